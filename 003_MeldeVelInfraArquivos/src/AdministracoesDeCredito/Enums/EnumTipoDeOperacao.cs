@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
+{
+    /// <summary>
+    /// 0 means not informed. Only 1 and 2 are real operations.
+    /// </summary>
+    public enum EnumTipoDeOperacao
+    {
+        [Description("Não Informado")]
+        NaoInformado = 0,
+        [Description("Inclusão")]
+        Inclusao = 1,
+        [Description("Exclusão")]
+        Exclusao = 2
+    }
+}

@@ -1,0 +1,4 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixAutomaticoV10.Retornos
+{
+
+}

@@ -1,0 +1,14 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.Citibank.EmeaXmlV3.Registros
+{
+    /// <summary>
+    /// Placeholder record type so the FileHelpers engine can be built. Its content is never
+    /// written.
+    /// </summary>
+    [DelimitedRecord(",")]
+    public  class RegistroEmeaXmlV3Trailer
+    {
+        public string LinhaEmBranco;
+    }
+}

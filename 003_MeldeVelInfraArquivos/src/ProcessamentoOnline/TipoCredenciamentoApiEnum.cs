@@ -1,0 +1,13 @@
+namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
+{
+    /// <summary>
+    /// InternoExterno covers both internal and external credentialing.
+    /// </summary>
+    public enum TipoCredenciamentoApiEnum
+    {
+        Nenhum = 0,
+        Interno = 1,
+        Externo = 2,
+        InternoExterno = 3
+    }
+}

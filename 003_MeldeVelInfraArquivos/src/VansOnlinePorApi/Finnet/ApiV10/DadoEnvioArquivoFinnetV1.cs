@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+
+namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
+{
+    /// <summary>
+    /// The SOAP envelope for send, in the SOAP 1.1 envelope namespace.
+    /// </summary>
+    [XmlRoot(ElementName = "Envelope", Namespace = "http://schemas.xmlsoap.org/soap/envelope/")]
+    public class DadoEnvioArquivoFinnetV1
+    {
+        [XmlElement(ElementName = "Body")] public CorpoEnviarArquivos Body { get; set; }
+    }
+}

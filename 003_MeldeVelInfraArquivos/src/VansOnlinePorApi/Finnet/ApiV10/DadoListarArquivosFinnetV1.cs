@@ -1,0 +1,13 @@
+using System.Xml.Serialization;
+
+namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
+{
+    /// <summary>
+    /// The SOAP envelope for list, in the SOAP 1.1 envelope namespace.
+    /// </summary>
+    [XmlRoot(ElementName = "Envelope", Namespace = "http://schemas.xmlsoap.org/soap/envelope/")]
+    public class DadoListarArquivosFinnetV1
+    {
+        [XmlElement(ElementName = "Body")] public CorpoListarArquivosRequest Body { get; set; }
+    }
+}

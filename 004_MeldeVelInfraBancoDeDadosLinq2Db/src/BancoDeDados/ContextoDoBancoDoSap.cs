@@ -1,0 +1,5 @@
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+
+public class ContextoDoBancoDoSap
+{
+}

@@ -1,0 +1,31 @@
+using MeldeVel.Dominio.Comum;
+using MeldeVel.Dominio.CobrancaBancaria.TipoDeAmbiente;
+
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados
+{
+    public static class ExtencoesParaObjetosDoBancoDeDados
+    {
+        public static ITipoDeAmbiente TipoDeAmbiente { get; set; }
+
+        public static string PrefixoDeTabela(this string objectName)
+        {
+            return "IV_IB_" + objectName;
+        }
+
+        public static string PrefixoDaCobranca(this string objectName)
+        {
+            return "IV_IB_" + objectName;
+        }
+
+        public static string PrefixoDaMigrationCobranca(this string objectName)
+        {
+            return TipoDeAmbiente.AmbienteCloud ? "IV_IB_" + objectName : objectName ?? "";
+        }
+
+        public static bool EhAmbienteCcc()
+        {
+            return TipoDeAmbiente.AmbienteCloud;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using FluentMigrator;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
+{
+	[Migration(20190128162801, "Criação do Campo [ContasReceberAgrupado] na Tabela ContratosDeCartaoDeCredito")]
+	public class _20190128162801_Criacao_de_Campo_na_Tabela_ContratosDeCartaoDeCredito : Migration
+	{
+		private readonly string _nomeDaTabela = PrefixoDeTabela("ContratosDeCartaoDeCredito");
+
+		public override void Up()
+		{
+			var tiposDeConexaoComBancoDeDados = PadraoParaInjecaoDependeciaDb.ResolveParaDb<ITiposDeConexaoComBancoDeDados>(this);
+
+			// On HANA the column is created nullable from the start; elsewhere the nullable flag
+			// is false, and the chained Nullable() then decides the final nullability.
+			Create.Column("ContasReceberAgrupado").OnTable(_nomeDaTabela).AsBool(nullable: tiposDeConexaoComBancoDeDados.EhHana).Nullable();
+		}
+
+		public override void Down()
+		{
+			Delete.Column("ContasReceberAgrupado").FromTable(_nomeDaTabela);
+		}
+	}
+}

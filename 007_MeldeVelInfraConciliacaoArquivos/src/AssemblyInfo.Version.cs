@@ -1,0 +1,3 @@
+using System.Reflection;
+
+[assembly: AssemblyVersionAttribute("26.12.4.587")]

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using FileHelpers;
+using TortaRia.Infra.Conciliacao.Arquivos.Comum;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pagamento
+{
+    /// <summary>
+    /// Summary of an installment credit payment order, owning its details in
+    /// installmentFinanceReceipt.
+    /// </summary>
+    public class FiservResumoOrdemPagamentoCreditoParceladoV760
+    {
+        public string recordType { get; set; }
+        public CodigoDescricaoFiservV760 cardScheme { get; set; }
+        public string cardSchemeDescription { get; set; }
+        public string paymentDate { get; set; }
+        public string clientCode { get; set; }
+        public string centralizingClientCode { get; set; }
+        public string paymentInstructionNumber { get; set; }
+        /// <summary>
+        /// Unlike the plain credit summary, paymentAmount is a string here, so totals cannot be
+        /// compared with the details' decimals without parsing.
+        /// </summary>
+        public string paymentAmount { get; set; }
+        public string paymentAmountField { get; set; }
+        public string bank { get; set; }
+        public string agency { get; set; }
+        public CodigoDescricaoFiservV760 accountType { get; set; }
+        public string accountTypeDescription { get; set; }
+        public string accountNumber { get; set; }
+        public string transactionGenerationDate { get; set; }
+        public string quantityOfSales { get; set; }
+        public string recordNumber { get; set; }
+        public List<FiservDetalhamentoOrdemPagamentoCreditoParceladoV760> installmentFinanceReceipt { get; set; }
+    }
+}

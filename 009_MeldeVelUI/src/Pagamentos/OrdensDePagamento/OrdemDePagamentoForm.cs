@@ -1,0 +1,474 @@
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
+using MeldeVel.Dominio.AutorizacoesDeUsuario;
+using MeldeVel.Dominio.Bancos;
+using MeldeVel.Dominio.Comum.Enumeradores;
+using MeldeVel.Dominio.Comum.ListaDeSelecao;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Filiais;
+using MeldeVel.Dominio.FormasDePagamento;
+using MeldeVel.Dominio.IntegracaosVanOnline.Vans;
+using MeldeVel.Dominio.LogsCadastro;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
+using MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao;
+using MeldeVel.Dominio.Pagamentos.AprovacoesPagamento;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos.FiliaisDoContratoDePagamento;
+using MeldeVel.Dominio.Pagamentos.DDAs;
+using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
+using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
+using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
+using MeldeVel.Dominio.Parceiros.Filtros;
+using MeldeVel.Dominio.ParametroGerais;
+using MeldeVel.Dominio.ParametroGerais.Certificados;
+using MeldeVel.Dominio.Sbo.ContasContabils;
+using MeldeVel.Dominio.Sbo.ItensDeFormulario;
+using MeldeVel.Dominio.Sbo.Usuarios;
+using MeldeVel.Dominio.TiposDeEndereco;
+using MeldeVel.Dominio.WebHook;
+using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.UI.Comum;
+using Nampula.UI;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
+{
+    public partial class OrdemDePagamentoForm : Nampula.UI.Form
+    {
+        private readonly ITodosOsTiposDeMeioDePgto _todosOsTiposDeMeioPgto;
+        private readonly IServicoDeOrdemDePagamento _servicoDeOrdemDePagamento;
+        /// <summary>
+        /// This field is static, unlike the instance field above it with a similar name. Each new
+        /// form overwrites it, so every open instance shares the last assigned value.
+        /// </summary>
+        private static ITodosOsTiposDeMeioDePgto _todosOsTiposDeMeioDePgto;
+        private readonly ITodosTipoDeTransferencia _todosTipoDeTransferencia;
+        private static ITodosTipoSegmentoDeBoleto _todosTipoSegmentoDeBoleto;
+        private static ITodosOsTiposDeFormasDePagamentoBanco _todosOsTiposDeFormasDePagamentoBanco;
+        private readonly IFiltraOrdemDePagamentoPorContrato _filtraOrdemDePagamentoPorContrato;
+        private readonly IFiltraOrdemDePagamentoPorData _filtraOrdemDePagamentoPorData;
+        private readonly IFiltraOrdemDePagamentoPorStatus _filtraOrdemDePagamentoPorStatus;
+        /// <summary>
+        /// Static as well: the last form constructed replaces the contract service for all
+        /// instances.
+        /// </summary>
+        private static IServicoDoContrato _servicoDoContrato;
+        private readonly ITodosOsBoletoStatus _todosOsBoletoStatus;
+        private readonly ITodasAsSituacoesDoBoleto _todasAsSituacoesDoBoleto;
+        private readonly IServicoDePagamento _servicoDePagamento;
+        private readonly IServicoDeFilial _servicoDeFilial;
+        private ContratoBancarioDePagamento _contratoSelecionado;
+        private List<KeyValuePair<int, string?>>? _dicionarioDeTodosOsContratos = null;
+        private List<KeyValuePair<int, string?>> _meiosDePagamentos = null;
+        /// <summary>
+        /// The expression-bodied property builds a new dictionary on every access. Callers may
+        /// change their copy without affecting other callers. Keys 0, 1 and 2 are the registration
+        /// types.
+        /// </summary>
+        private static Dictionary<int, string> ListaDeTipoDeInscricao => new()
+        {
+            [0] = "CPF",
+            [1] = "CNPJ",
+            [2] = "Outros"
+        };
+        /// <summary>
+        /// These are tab page indexes. They must match the order of the pages in tabRemessa: open
+        /// first, processed second.
+        /// </summary>
+        private const int TabPageDeTransacoesAbertas = 0;
+        private const int TabPageDeTransacoesProcessados = 1;
+        private List<TiposDeTransferencia> _tiposDeTransferencias;
+        private List<KeyValuePair<int, string>> _todosSegmentosDoBoleto;
+        private List<KeyValuePair<int, string>> _todasFormasDePagamentoBanco;
+        private List<KeyValuePair<int, string?>> _todosOsContratos;
+        private readonly IServicoAdministracaoAprovacao _servicoAdministracaoAprovacao;
+        private readonly List<BaseParaEnumerador<TipoChavePixEnum>> _tipoChavePix;
+        private readonly bool _exibirSomenteTituloFilialUsuario;
+        private readonly List<BaseParaEnumerador<TipoDaOrdemDePagamentoEnum>> _tiposDaOrdemPagamento;
+        private readonly IFiltraContratoBancarioDePagamentoPorFilial _filtraContratoBancarioDePagamentoPorFilial;
+        private readonly ITodosOsParametros _todosOsParametros;
+        private readonly ITodosOsParametrosGerais _todosOsParametrosGerais;
+        private readonly IDetalhesDaEmpresa _detalhesDaEmpresa;
+        private readonly IServicoAprovacaoPagamento _servicoAprovacaoPagamento;
+        private readonly ITodosOsEnumeradores _todosOsEnumeradores;
+        private readonly IUsuarioConectado _usuarioConectado;
+        private readonly ITodasFilialUsuario _todasFilialUsuario;
+        private readonly IServicoDeParametrosGerais _servicoDeParametrosGerais;
+        private List<FilialUsuario> _filiaisUsuario;
+        private readonly IPermissao _permissao;
+        private readonly ITodosOsBancos _todosOsBancos;
+        private readonly ITodasAsFiliais _todasAsFiliais;
+        private readonly ITodasAsFormasDePagamento _todasAsFormasDePagamento;
+        private readonly ITodasAsFormasDePagamentoDoContratoDePagamento _todasAsFormasDePagamentoDoContratoDePagamento;
+        private readonly ITodosOsCodigosDeMovimentoDeRemessa _todosOsCodigosDeMovimentoDeRemessa;
+        private readonly ITodosOsTipoDeEndereco _todosOsTipoDeEndereco;
+        private readonly IEmpresaLogada _empresaLogada;
+        private readonly ITodosOsSboItensDeFormulario _todosOsSboItensDeFormulario;
+        private readonly IServicoApiDePagamentoOnline _servicoApiDePagamentoOnline;
+        private readonly IServicoPagamentoOnline _servicoPagamentoOnline;
+        private readonly ITodasAsFilialDoContratoDePagamento _todasAsFilialDoContratoDePagamento;
+        private readonly IServicoCertificado _servicoCertificado;
+        private readonly IServicoDeTransferenciaParaCliente _servicoDeTransferenciaParaCliente;
+        private readonly IServicoDeTransferenciaEntreConta _servicoDeTransferenciaEntreConta;
+        private readonly IServicoApiDeDdaOnline _servicoApiDeDdaOnline;
+        private readonly IServicoDeDda _servicoDeDda;
+        private readonly IServicoLogCadastro _servicoLogCadastro;
+        private readonly ITodasListaDeSelecao<Filial> _listaDeSelecaoFilial;
+        private readonly ITodasListaDeSelecao<ContaContabilDoSap> _listaDeSelecaoSboContaContabil;
+        private readonly ITodosOsContratoBancarioDePagamentoParametroApi _todosOsContratoBancarioDePagamentoParametroApi;
+        private readonly IServicoWebHook _servicoWebHook;
+        private readonly IServicoVanOnlineApi _servicoVanOnlineApi;
+        private readonly ITodasListaDeSelecao<ContaBancariaDaEmpresa> _todasContasBancariasEmpresa;
+        private readonly ITodasListaDeSelecao<ContratoBancarioDePagamento> _listaDeSelecaoParaContratoDePagamento;
+        private AjudaExplorerWindwos _ajudaExplorerWindwos;
+        private readonly Parametro _parametroDoPagamento;
+        private readonly DetalheDaEmpresa _detalheDaEmpresa;
+        private readonly ITodasListaDeSelecao<MeldeVel.Dominio.Parceiros.Parceiro> _todasListaDeSelecaoParceiro;
+        private readonly IFiltroParceiroPorLimitarLinha _filtroParceiroPorLimitarLinha;
+        private string _pastaAnterior = string.Empty;
+
+        private IContainer components = null;
+        private Nampula.UI.StaticText totalSelecionadoTxt;
+        private Nampula.UI.LinkedButton contractLinkedButton;
+        private Nampula.UI.StaticText lblContract;
+        private Nampula.UI.Button cmdOK;
+        private Nampula.UI.TabControl tabRemessa;
+        private XtraTabPage paginaEmAberto;
+        private System.Windows.Forms.SplitContainer splitOpen;
+        private Nampula.UI.DataGrid gridOrdemPagamentoAbertas;
+        private GridView viewOrdemDePagamentoAbertas;
+        private System.Windows.Forms.Panel panel1;
+        private Nampula.UI.Button cmdProcess;
+        private Nampula.UI.Button cmdAdd;
+        private Nampula.UI.Button cmdRemove;
+        private Nampula.UI.DataGrid gridTransacoesAbertas;
+        private GridView ViewTransacoesAberta;
+        private System.Windows.Forms.Panel panel3;
+        private Nampula.UI.Button incluirPrevisoesButton;
+        private Nampula.UI.Button removerPrevisoesButton;
+        private XtraTabPage paginaProcessada;
+        private System.Windows.Forms.SplitContainer splitProcessed;
+        private Nampula.UI.DataGrid gridOrdemDePagamentoProcesssadas;
+        private GridView viewOrdemDePagamentoProcessadas;
+        private System.Windows.Forms.Panel panel2;
+        private Nampula.UI.Button botaoDeCancelar;
+        private Nampula.UI.Button cmdSaveFile;
+        private Nampula.UI.DataGrid grdTransacoesProcessadas;
+        private GridView ViewTransacoesProcessada;
+        private System.Windows.Forms.Label lblTransacoesDePagamento;
+        private System.Windows.Forms.Label lblOrdemDePagamento;
+        private System.Windows.Forms.Label label1;
+        private GridView viewDeParcelasDeTransacoesAbertas;
+        private System.Windows.Forms.Panel panel4;
+        private System.Windows.Forms.Label label3;
+        private Nampula.UI.StaticText staticText1;
+        private Nampula.UI.EditDateTime dataDaOrdemDeEdit;
+        private Nampula.UI.EditDateTime dataDaOrdemAte;
+        private Nampula.UI.StaticText staticText2;
+        private Nampula.UI.ComboBoxSimple statusDaOrdemCbo;
+        private Nampula.UI.Button buttonLimparFiltro;
+        private Nampula.UI.Button buttonListar;
+        private Nampula.UI.StaticText staticText3;
+        private Nampula.UI.EditTextButton nomeDoContratoEdit;
+        private Nampula.UI.EditTextButton codigoDoContratoEdit;
+        private Nampula.UI.Button buttonAprovarOrdens;
+
+        public OrdemDePagamentoForm
+            (ITodosOsTiposDeMeioDePgto todosOsTiposDeMeioPgto,
+            IServicoDoContrato servicoDoContrato,
+            ITodosOsBoletoStatus todosOsBoletoStatus,
+            ITodasAsSituacoesDoBoleto todasAsSituacoesDoBoleto,
+            IServicoDePagamento servicoDePagamento,
+            ITodosOsTiposDeFormasDePagamentoBanco todosOsTiposDeFormasDePagamentoBanco,
+            IFiltraContratoBancarioDePagamentoPorFilial filtraContratoBancarioDePagamentoPorFilial,
+            ITodosOsParametros todosOsParametros,
+            ITodosOsParametrosGerais todosOsParametrosGerais,
+            IDetalhesDaEmpresa detalhesDaEmpresa,
+            IUsuarioConectado usuarioConectado,
+            ITodasFilialUsuario todasFilialUsuario,
+            IServicoDeParametrosGerais servicoDeParametrosGerais,
+            IPermissao permissao,
+            ITodosOsBancos todosOsBancos,
+            ITodasAsFiliais todasAsFiliais,
+            ITodasAsFormasDePagamento todasAsFormasDePagamento,
+            ITodasAsFormasDePagamentoDoContratoDePagamento todasAsFormasDePagamentoDoContratoDePagamento,
+            ITodosOsCodigosDeMovimentoDeRemessa todosOsCodigosDeMovimentoDeRemessa,
+            ITodosOsTipoDeEndereco todosOsTipoDeEndereco,
+            IEmpresaLogada empresaLogada,
+            ITodosOsSboItensDeFormulario todosOsSboItensDeFormulario,
+            IServicoApiDePagamentoOnline servicoApiDePagamentoOnline,
+            IServicoPagamentoOnline servicoPagamentoOnline,
+            ITodasAsFilialDoContratoDePagamento todasAsFilialDoContratoDePagamento,
+            IServicoCertificado servicoCertificado,
+            IServicoDeTransferenciaParaCliente servicoDeTransferenciaParaCliente,
+            IServicoDeTransferenciaEntreConta servicoDeTransferenciaEntreConta,
+            IServicoApiDeDdaOnline servicoApiDeDdaOnline,
+            IServicoDeDda servicoDeDda,
+            IServicoLogCadastro servicoLogCadastro,
+            ITodasListaDeSelecao<Filial> listaDeSelecaoFilial,
+            ITodasListaDeSelecao<ContaContabilDoSap> listaDeSelecaoSboContaContabil,
+            ITodosOsContratoBancarioDePagamentoParametroApi todosOsContratoBancarioDePagamentoParametroApi,
+            IServicoWebHook servicoWebHook,
+            IServicoVanOnlineApi servicoVanOnlineApi,
+            ITodasListaDeSelecao<ContaBancariaDaEmpresa> todasContasBancariasEmpresa,
+            ITodasListaDeSelecao<ContratoBancarioDePagamento> listaDeSelecaoParaContratoDePagamento,
+            ITodosOsTiposDeMeioDePgto todosOsTiposDeMeioDePgto,
+            ITodosTipoDeTransferencia todosTipoDeTransferencia,
+            ITodosTipoSegmentoDeBoleto todosTipoSegmentoDeBoleto,
+            ITodosOsUsuariosSbo todosOsUsuariosSbo,
+            IServicoAdministracaoAprovacao servicoAdministracaoAprovacao,
+            IServicoDeOrdemDePagamento servicoDeOrdemDePagamento,
+            IFiltraOrdemDePagamentoPorData filtraOrdemDePagamentoPorData,
+            IFiltraOrdemDePagamentoPorStatus filtraOrdemDePagamentoPorStatus,
+            IFiltraOrdemDePagamentoPorContrato filtraOrdemDePagamentoPorContrato,
+            IServicoAprovacaoPagamento servicoAprovacaoPagamento,
+            ITodosOsEnumeradores todosOsEnumeradores,
+            IServicoDeFilial servicoDeFilial,
+            ITodasListaDeSelecao<MeldeVel.Dominio.Parceiros.Parceiro> todasListaDeSelecaoParceiro,
+            IFiltroParceiroPorLimitarLinha filtroParceiroPorLimitarLinha)
+        {
+            InitializeComponent();
+
+            _permissao = permissao;
+            // The permission check runs right after InitializeComponent and before any service is
+            // stored or any data is loaded. If it throws, the constructor fails and the screen
+            // never opens.
+            _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamento);
+
+            _todosOsBancos = todosOsBancos;
+            _todasAsFiliais = todasAsFiliais;
+            _todasAsFormasDePagamento = todasAsFormasDePagamento;
+            _todasAsFormasDePagamentoDoContratoDePagamento = todasAsFormasDePagamentoDoContratoDePagamento;
+            _todosOsCodigosDeMovimentoDeRemessa = todosOsCodigosDeMovimentoDeRemessa;
+            _todosOsTipoDeEndereco = todosOsTipoDeEndereco;
+            _empresaLogada = empresaLogada;
+            _todosOsSboItensDeFormulario = todosOsSboItensDeFormulario;
+            _servicoApiDePagamentoOnline = servicoApiDePagamentoOnline;
+            _servicoPagamentoOnline = servicoPagamentoOnline;
+            _todasAsFilialDoContratoDePagamento = todasAsFilialDoContratoDePagamento;
+            _servicoCertificado = servicoCertificado;
+            _servicoDeTransferenciaParaCliente = servicoDeTransferenciaParaCliente;
+            _servicoDeTransferenciaEntreConta = servicoDeTransferenciaEntreConta;
+            _servicoApiDeDdaOnline = servicoApiDeDdaOnline;
+            _servicoDeDda = servicoDeDda;
+            _servicoLogCadastro = servicoLogCadastro;
+            _listaDeSelecaoFilial = listaDeSelecaoFilial;
+            _listaDeSelecaoSboContaContabil = listaDeSelecaoSboContaContabil;
+            _todosOsContratoBancarioDePagamentoParametroApi = todosOsContratoBancarioDePagamentoParametroApi;
+            _servicoWebHook = servicoWebHook;
+            _servicoVanOnlineApi = servicoVanOnlineApi;
+            _todasContasBancariasEmpresa = todasContasBancariasEmpresa;
+            _listaDeSelecaoParaContratoDePagamento = listaDeSelecaoParaContratoDePagamento;
+            _todosOsTiposDeMeioPgto = todosOsTiposDeMeioPgto;
+            _todosOsTiposDeMeioDePgto = todosOsTiposDeMeioDePgto;
+            _todosTipoDeTransferencia = todosTipoDeTransferencia;
+            _todosTipoSegmentoDeBoleto = todosTipoSegmentoDeBoleto;
+            _todosOsTiposDeFormasDePagamentoBanco = todosOsTiposDeFormasDePagamentoBanco;
+            _servicoAdministracaoAprovacao = servicoAdministracaoAprovacao;
+            _servicoDeOrdemDePagamento = servicoDeOrdemDePagamento;
+            _filtraOrdemDePagamentoPorContrato = filtraOrdemDePagamentoPorContrato;
+            _filtraOrdemDePagamentoPorData = filtraOrdemDePagamentoPorData;
+            _filtraOrdemDePagamentoPorStatus = filtraOrdemDePagamentoPorStatus;
+            _servicoDoContrato = servicoDoContrato;
+            _todosOsBoletoStatus = todosOsBoletoStatus;
+            _todasAsSituacoesDoBoleto = todasAsSituacoesDoBoleto;
+            _servicoDePagamento = servicoDePagamento;
+            _servicoAprovacaoPagamento = servicoAprovacaoPagamento;
+            _todosOsEnumeradores = todosOsEnumeradores;
+            _usuarioConectado = usuarioConectado;
+            _todasFilialUsuario = todasFilialUsuario;
+            _servicoDeParametrosGerais = servicoDeParametrosGerais;
+            _filtraContratoBancarioDePagamentoPorFilial = filtraContratoBancarioDePagamentoPorFilial;
+            _todosOsParametros = todosOsParametros;
+            _todosOsParametrosGerais = todosOsParametrosGerais;
+            _detalhesDaEmpresa = detalhesDaEmpresa;
+            _servicoDeFilial = servicoDeFilial;
+            _todasListaDeSelecaoParceiro = todasListaDeSelecaoParceiro;
+            _filtroParceiroPorLimitarLinha = filtroParceiroPorLimitarLinha;
+
+            _detalheDaEmpresa = detalhesDaEmpresa.Obter();
+            // Both conditions must hold: the general parameter only narrows the view when the
+            // company has multiple branches enabled. A missing parameter or missing company
+            // details count as false, so the default is to show every branch.
+            _exibirSomenteTituloFilialUsuario = _todosOsParametrosGerais.Obter()?.ExibirSomenteTituloFilialUsuario == true && _detalheDaEmpresa?.MultiplasFiliaisAtivada == true;
+            _tiposDaOrdemPagamento = _todosOsEnumeradores.ObterTodos<TipoDaOrdemDePagamentoEnum>();
+
+            PreencherFilialDoUsuario();
+            _tipoChavePix = todosOsEnumeradores.ObterTodos<TipoChavePixEnum>();
+
+            // When no payment parameter is stored, a default Parametro is used, so
+            // _parametroDoPagamento is never null after construction.
+            _parametroDoPagamento = _todosOsParametros.Obter() ?? new Parametro();
+            // The combo data must be loaded before PrepararTela, because the grid formatting and
+            // filters set up there may read these lists.
+            CarregarDadosUsadosEmCombos();
+            PrepararTela();
+        }
+
+        /// <summary>
+        /// Fills the branches the connected user may see. It must run after
+        /// _exibirSomenteTituloFilialUsuario is computed in the constructor, because that flag
+        /// decides whether any lookup happens.
+        /// </summary>
+        private void PreencherFilialDoUsuario()
+        {
+            // The list is set to an empty list before the early return, so later code can read it
+            // without a null check even when branch limits are off.
+            _filiaisUsuario = [];
+            if (!_exibirSomenteTituloFilialUsuario)
+                return;
+
+            // Only reached when the branch limit applies. The branches are looked up by the
+            // connected user's name.
+            _filiaisUsuario = _todasFilialUsuario.ObterPor(_usuarioConectado.UserName);
+        }
+
+        private void CarregarDadosUsadosEmCombos()
+        {
+            // _dicionarioDeTodosOsContratos and _todosOsContratos are filled by two separate calls
+            // to the same method.
+            _dicionarioDeTodosOsContratos = _servicoDoContrato.ObterDicionarioComTodosOsContratos();
+            _meiosDePagamentos = _todosOsTiposDeMeioDePgto.ObterTodos();
+            _tiposDeTransferencias = _todosTipoDeTransferencia.ObterTodos();
+            _todosSegmentosDoBoleto = _todosTipoSegmentoDeBoleto.ObterTodos();
+            _todasFormasDePagamentoBanco = _todosOsTiposDeFormasDePagamentoBanco.ObterTodos();
+            _todosOsContratos = _servicoDoContrato.ObterDicionarioComTodosOsContratos();
+        }
+
+        /// <summary>
+        /// Both grid pairs, open and processed, are formatted the same way. The filters are loaded
+        /// only after the status combo is filled, since the initial filters may select a status.
+        /// </summary>
+        private void PrepararTela()
+        {
+            FormataGridOrdemDePagamento(viewOrdemDePagamentoAbertas, ViewTransacoesAberta);
+            FormataGridOrdemDePagamento(viewOrdemDePagamentoProcessadas, ViewTransacoesProcessada);
+
+            FormataGridTransferencia(ViewTransacoesAberta);
+            FormataGridTransferencia(ViewTransacoesProcessada);
+            PrepararListaDeSelecaoDeContrato();
+            PreencherComboDeStatus();
+            CarregarFiltrosIniciais();
+            PreparaMenuRemessa();
+
+            // KeyPreview lets the form see key presses before the focused control does, so
+            // OrdemDePagamentoForm_KeyPress handles them screen-wide.
+            KeyPreview = true;
+            KeyPress += OrdemDePagamentoForm_KeyPress;
+            buttonLimparFiltro.Click += ButtonLimparFiltro_Click;
+            buttonListar.Click += ButtonListar_Click;
+            dataDaOrdemAte.KeyDown += LimparCampoData_KeyDown;
+            dataDaOrdemDeEdit.KeyDown += LimparCampoData_KeyDown;
+
+            // The approve button is shown only to users the approval service reports as approvers.
+            // Other users never see it.
+            buttonAprovarOrdens.Visible = _servicoAdministracaoAprovacao.VerificarSeUsuarioAprovador();
+        }
+
+        /// <summary>
+        /// Builds the Add button menu with one item per order type. The ID of 0 is left out, so
+        /// only concrete order types can be generated.
+        /// </summary>
+        private void PreparaMenuRemessa()
+        {
+            var menu = new ContextMenuStrip();
+
+            var itensParaCobranca = _tiposDaOrdemPagamento
+                .Where(c => c.ID != 0)
+                .ToList();
+
+            foreach (var item in itensParaCobranca)
+            {
+                var menuItem = menu.Items.Add(item.Description);
+                // The enum value is stored in Tag as an int. GeracaoRemessa_Click casts it back to
+                // TipoDaOrdemDePagamentoEnum.
+                menuItem.Tag = item.ID.To<int>();
+                menuItem.Click += GeracaoRemessa_Click;
+            }
+            cmdAdd.ContextMenuStrip = menu;
+            // A left click opens the same context menu at the mouse position, so the order types
+            // are reachable without a right click.
+            cmdAdd.Click += (sender, args) =>
+            {
+                try
+                {
+                    cmdAdd.ContextMenuStrip.Show(Cursor.Position);
+                }
+                catch (Exception ex)
+                {
+                    ShowMessageError(ex);
+                }
+            };
+        }
+
+        /// <summary>
+        /// The insert permission is checked before the menu item is read. A user without permission
+        /// gets the error message, and no order is started.
+        /// </summary>
+        private void GeracaoRemessa_Click(object? sender, EventArgs e)
+        {
+            try
+            {
+                _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Inserir);
+                Cursor.Current = Cursors.WaitCursor;
+
+                // If the sender is not a menu item, the method returns silently. The finally block
+                // still restores the cursor.
+                if (sender is not ToolStripItem menu) return;
+
+                var tipo = menu.Tag.To<int>();
+
+                var tipoOrdemPagamento = (TipoDaOrdemDePagamentoEnum)tipo;
+
+                // Supplier and Setrans orders share one path. ParaGcb calls the same method with
+                // the same arguments. Any other type, including a value not defined in the enum,
+                // raises an error that is shown to the user.
+                switch (tipoOrdemPagamento)
+                {
+                    case TipoDaOrdemDePagamentoEnum.ParaFornecedor:
+                    case TipoDaOrdemDePagamentoEnum.Setrans:
+                        InclusaoDePagamentosNaOrdemDePagamento(false, tipoOrdemPagamento);
+                        break;
+                    case TipoDaOrdemDePagamentoEnum.ParaGcb:
+                        InclusaoDePagamentosNaOrdemDePagamento(false, tipoOrdemPagamento);
+                        break;
+                    default:
+                        throw new Exception($"Menu {tipoOrdemPagamento} não Implementado!");
+                }
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+            finally
+            {
+                // The cursor is restored on every path, including errors and the early return.
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Delete or Backspace clears the date editor. A null value is how a date filter gets
+        /// removed. The sender is assumed to be an EditDateTime, because this handler is attached
+        /// only to the two date fields.
+        /// </summary>
+        private void LimparCampoData_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Back)
+                ((EditDateTime)sender).EditValue = null;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Microsoft.AspNetCore.OData;
+using Microsoft.AspNetCore.OData.Batch;
+using Microsoft.AspNetCore.OData.NewtonsoftJson;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace TortaRia.Web.API.Extensions;
+
+public static class ODataExtensions
+{
+    public static void AddODataSupport(this IMvcBuilder builder)
+    {
+        var batchHandler = new DefaultODataBatchHandler
+        {
+            MessageQuotas =
+            {
+                MaxNestingDepth = 2,
+                MaxOperationsPerChangeset = 10,
+                MaxReceivedMessageSize = 100
+            }
+        };
+        builder.AddODataNewtonsoftJson().AddOData(options => options
+                .AddRouteComponents("odata", ODataExposedModels.GetEdmModels(), batchHandler)
+                .Select()
+                .Expand()
+                .Filter()
+                .OrderBy()
+                .SetMaxTop(null)
+                .Count());
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Net;
+
+namespace TortaRia.Web.API;
+
+/// <summary>
+/// Portuguese display texts for HTTP error statuses, looked up by status code.
+/// </summary>
+public static class HttpErrorMessages
+{
+    /// <summary>
+    /// Format string whose {0} placeholder takes the status code that has no entry in Messages.
+    /// </summary>
+    public static string HttpStatusNotFound = "Status Http {0} não foi encontrado";
+
+    /// <summary>
+    /// Covers only the listed 4xx and 5xx codes, so a lookup with any other code must use
+    /// TryGetValue or fall back to HttpStatusNotFound. The field is public and mutable, so entries
+    /// added at runtime affect every caller.
+    /// </summary>
+    public static Dictionary<HttpStatusCode, string> Messages = new()
+    {
+        { HttpStatusCode.BadRequest, "Solicitação inválida" },
+        { HttpStatusCode.Unauthorized, "Não autorizado" },
+        { HttpStatusCode.PaymentRequired, "Pagamento necessário" },
+        { HttpStatusCode.Forbidden, "Proibido" },
+        { HttpStatusCode.NotFound, "Não encontrado" },
+        { HttpStatusCode.MethodNotAllowed, "Método não permitido" },
+        { HttpStatusCode.NotAcceptable, "Não aceito" },
+        { HttpStatusCode.ProxyAuthenticationRequired, "Autenticação de proxy necessária" },
+        { HttpStatusCode.RequestTimeout, "Tempo de solicitação esgotado" },
+        { HttpStatusCode.Conflict, "Conflito" },
+        { HttpStatusCode.Gone, "Perdido" },
+        { HttpStatusCode.LengthRequired, "Duração necessária" },
+        { HttpStatusCode.PreconditionFailed, "Falha de pré-condição" },
+        { HttpStatusCode.RequestEntityTooLarge, "Solicitação da entidade muito extensa" },
+        { HttpStatusCode.RequestUriTooLong, "Solicitação de URL muito Longa" },
+        { HttpStatusCode.UnsupportedMediaType, "Tipo de mídia não suportado" },
+        { HttpStatusCode.RequestedRangeNotSatisfiable, "Solicitação de faixa não satisfatória" },
+        { HttpStatusCode.ExpectationFailed, "Falha na expectativa" },
+        { HttpStatusCode.InternalServerError, "Erro do servidor interno" },
+        { HttpStatusCode.NotImplemented, "Não implementado" },
+        { HttpStatusCode.BadGateway, "Porta de entrada ruim" },
+        { HttpStatusCode.ServiceUnavailable, "Serviço indisponível" },
+        { HttpStatusCode.GatewayTimeout, "Tempo limite da porta de entrada" },
+        { HttpStatusCode.HttpVersionNotSupported, "Versão HTTP não suportada" }
+    };
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.AutorizacoesDeUsuario
+{
+    public interface ITodasAsAutorizacaoDoGrupo
+    {
+        AutorizacaoDoGrupo ObterPor(int grupoId, string permissaoId);
+
+        List<AutorizacaoDoGrupo> ObterPor(int grupoId);
+    }
+}

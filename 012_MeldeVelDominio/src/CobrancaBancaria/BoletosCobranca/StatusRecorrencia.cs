@@ -1,0 +1,13 @@
+using System.ComponentModel.DataAnnotations;
+using MeldeVel.Dominio.Comum.Enumeradores;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
+{
+    /// <summary>
+    /// Enumerador que representa o tipo do status da recorrencia
+    /// </summary>
+    public class StatusRecorrencia : BaseParaEnumerador<StatusRecorrenciaEnum>
+    {
+    }
+}

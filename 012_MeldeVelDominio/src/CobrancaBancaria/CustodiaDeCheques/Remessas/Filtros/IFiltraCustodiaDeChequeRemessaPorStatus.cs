@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Remessas.Filtros
+{
+    public interface IFiltraCustodiaDeChequeRemessaPorStatus : IFiltraCustodiaDeChequeRemessa
+    {
+        List<int> StatusIds { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Retornos.Filtros
+{
+    public interface IFiltraCustodiaDeChequeRetornoPorContrato : IFiltraCustodiaDeChequeRetorno
+    {
+        int ContratoId { get; set; }
+    }
+}

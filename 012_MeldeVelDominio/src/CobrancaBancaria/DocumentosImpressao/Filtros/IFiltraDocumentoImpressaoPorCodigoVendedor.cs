@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros
+{
+    public interface IFiltraDocumentoImpressaoPorCodigoVendedor : IFiltraDocumentoImpressao
+    {
+        int CodigoVendedor { get; set; }
+    }
+}

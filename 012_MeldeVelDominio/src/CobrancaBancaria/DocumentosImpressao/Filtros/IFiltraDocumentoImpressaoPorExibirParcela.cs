@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros
+{
+    public interface IFiltraDocumentoImpressaoPorExibirParcela : IFiltraDocumentoImpressao
+    {
+        bool ExibirParcela { get; set; }
+    }
+}

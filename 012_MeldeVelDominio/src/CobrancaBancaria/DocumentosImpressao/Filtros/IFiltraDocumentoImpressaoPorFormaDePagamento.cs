@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros
+{
+    public interface IFiltraDocumentoImpressaoPorFormaDePagamento : IFiltraDocumentoImpressao
+    {
+        string FormaDePagamento { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
+{
+    /// <summary>
+    /// Third-party NFe software in use; the integer values are stored, so they must stay unchanged.
+    /// </summary>
+    public enum TipoSoftwareTerceiroNfeEnum
+    {
+        [Description("Não Definido")]
+        NaoInformado = 0,
+        [Description("T1")]
+        SoftwareTerceiroT1 = 1,
+        [Description("ObtaVan NFe e NFSe")]
+        SoftwareTerceiroObtaVanNFeNfse = 2,
+        [Description("ObtaVan NFe ")]
+        SoftwareTerceiroObtaVanNFe = 3
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.InstrucoesDeProtesto
+{
+    /// <summary>
+    /// Repository for protest instructions.
+    /// </summary>
+    public interface ITodasAsInstrucaoDeProtesto
+    {
+        List<InstrucaoDeProtesto> ObterTodas();
+        void Incluir(List<InstrucaoDeProtesto> instrucoes);
+        void Atualizar(List<InstrucaoDeProtesto> instrucoes);
+        void Remover(List<InstrucaoDeProtesto> instrucoes);
+        InstrucaoDeProtesto ObterPor(int instrucaoProtestoId);
+    }
+}

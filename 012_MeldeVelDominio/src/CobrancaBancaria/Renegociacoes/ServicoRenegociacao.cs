@@ -1,0 +1,436 @@
+using FluentValidation;
+using InventApp.Client;
+using MeldeVel.Dominio.Addons;
+using MeldeVel.Dominio.Clientes.Enumeradores.StatusRenegociacao;
+using MeldeVel.Dominio.Comum;
+using MeldeVel.Dominio.Comum.Enumeradores;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
+using MeldeVel.Dominio.CobrancaBancaria.Emails;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Filtros;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Ocorrencias;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Parametros;
+using MeldeVel.Dominio.Common;
+using MeldeVel.Dominio.Conciliacoes;
+using MeldeVel.Dominio.ConfiguracoesCoberanca;
+using MeldeVel.Dominio.ConfiguracoesCoberanca.AcessoBancDeDados.AcessoAdmin;
+using MeldeVel.Dominio.ConfiguracoesCoberanca.AcessoAplicativo.AcessoAppAdmin;
+using MeldeVel.Dominio.Contratos;
+using MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CondicoesDePagamento;
+using MeldeVel.Dominio.Conhecimentos;
+using MeldeVel.Dominio.ConhecimentosTransportes;
+using MeldeVel.Dominio.Contratos_antigo;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Bralevo.ErrosMigracoes.Filtros;
+using MeldeVel.Dominio.Bralevo.Menor100.ErrosMigracoes;
+using MeldeVel.Dominio.Bralevo.Menor100.StatusMigracaoUnidadeConsumidoras;
+using MeldeVel.Dominio.Filiais;
+using MeldeVel.Dominio.FormasDeAbertura;
+using MeldeVel.Dominio.FormasDePagamento;
+using MeldeVel.Dominio.HistoricoWeb.Protocolos;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Licenciamentos;
+using MeldeVel.Dominio.LogsCadastro;
+using MeldeVel.Dominio.Maximo.FuncionalidadesIntegracao;
+using MeldeVel.Dominio.ParametroGerais;
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Dominio.Pedidos.Retornos_Envelopes_Vip;
+using MeldeVel.Dominio.Sap.Erro;
+using MeldeVel.Dominio.Sbo;
+using MeldeVel.Dominio.Sbo.CondicoesDePagamento;
+using MeldeVel.Dominio.Sbo.ConhecimentosDeTransporte;
+using MeldeVel.Dominio.Sbo.ConhecimentosTransportes;
+using MeldeVel.Dominio.Sbo.ContasContabils;
+using MeldeVel.Dominio.Sbo.ContasRecebers;
+using MeldeVel.Dominio.Sbo.Documentos;
+using MeldeVel.Dominio.Sbo.ExcecoesLogs;
+using MeldeVel.Dominio.Sbo.LancamentosContabil;
+using MeldeVel.Dominio.Sbo.NotasFiscal;
+using MeldeVel.Dominio.Sbo.Rateios;
+using MeldeVel.Dominio.Sbo.ReconciliacoesExterna;
+using MeldeVel.Dominio.Sbo.ReconciliacoesInterna;
+using MeldeVel.Dominio.Sbo.TiposClassificacoesContabeis;
+using MeldeVel.Dominio.Sbo.TiposDocumentos;
+using MeldeVel.Dominio.Sbo.Vendedores;
+using MeldeVel.Dominio.Templates;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.RelatorioRenegociacoes;
+using MeldeVel.Infra.Tipos.Extensoes;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+
+namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
+{
+    public partial class ServicoRenegociacao : IServicoRenegociacao
+    {
+        private readonly IControleDeTransacao _controleDeTransacao;
+        private readonly ITodasAsRenegociacao _todasAsRenegociacao;
+        private readonly ITodasAsRenegociacaoParcela _todasAsParcelaRenegociada;
+        private readonly ITodasAsRenegociacaoProposta _todasAsRenegociacaoProposta;
+        private readonly IFiltraRenegociacaoPorParceiroId _filtraRenegociacaoPorParceiroId;
+        private readonly IFiltraRenegociacaoPorData _filtraRenegociacaoPorData;
+        private readonly IFiltraRenegociacaoPorStatus _filtraRenegociacaoPorStatus;
+        private readonly ITodosOsParametroCobrancaBoleto _todosOsParametroCobrancaBoleto;
+        private readonly IUsuarioConectado _usuarioConectado;
+        private readonly ITodosOsParametroCobrancaObjeto _todosOsParametroCobrancaObjeto;
+        private readonly ITodosOsParametroCobranca _todosOsParametroCobranca;
+        private readonly IInformacoesAmbiente _informacoesAmbiente;
+        private readonly IServicoDeDocumentoImpressao _servicoDeDocumentoImpressao;
+        private readonly IServicoDeBoletoDeCobranca _servicoDeBoletoDeCobranca;
+        private readonly IValidator<Renegociacao> _validatorDeRenegociacao;
+        private readonly IServicoDeEmpresaLocal _servicoDeEmpresaLocal;
+        private readonly IServicoDeAdministracaoAprovacaoCobranca _servicoDeAdministracaoAprovacaoCobranca;
+        private readonly IServicoDeRenegociacaoParametro _servicoDeRenegociacaoParametro;
+        private readonly ITodasAsAssinaturasAprovacaoCobranca _todasAsAssinaturasAprovacaoCobranca;
+        private readonly ITodosOsContasAReceberDoSap _todosOsContasAReceberDoSap;
+        private readonly ITodasAsNotasFiscalXmlDoSap _todasAsNotasFiscalXmlDoSap;
+        private readonly ITodosOsBoletosDeCobranca _todosOsBoletosDeCobranca;
+        private readonly ITodasAsRenegociacaoHistorico _todasAsRenegociacaoHistorico;
+        private readonly IFiltraRenegociacaoPorIds _filtraRenegociacaoPorIds;
+        private readonly IFiltraBoletoCobrancaPorIdDocumento _filtraBoletoCobrancaPorIdDocumento;
+        private readonly ITodasAsReconciliacaoInternaSap _todasAsReconciliacaoInternaSap;
+        private readonly IFiltraRenegociacaoPorEmpresaId _filtraRenegociacaoPorEmpresaId;
+        private readonly IFiltraRenegociacaoPorFilialId _filtraRenegociacaoPorFilialId;
+        private readonly ITodosOsDocumentosDoSap _todosOsDocumentosDoSap;
+        private readonly ITodosSboVersion _todosSboVersion;
+        private readonly IImpressaoDeRelatorioRenegociacao _impressaoDeRelatorioRenegociacao;
+        private readonly ITodosOsParceiros _todosOsParceiros;
+        private readonly IServicoDeEnvioDeEmail _servicoDeEnvioDeEmail;
+        private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
+        private readonly ITodosOsEnumeradores _todosOsEnumeradores;
+
+        private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
+        private readonly IServicoLogCadastro _servicoLogCadastro;
+        private readonly ITodasAsFormasDePagamento _todasAsFormasDePagamento;
+        private readonly ITodosOsContratoBancario _todosOsContratoBancario;
+        private readonly ITodosOsVendedoresSap _todosOsVendedoresSap;
+        private readonly ITodosOsLancamentoContabilLinhaDoSap _todosOsLancamentoContabilLinhaDoSap;
+        private readonly ParametroGeral _parametroGerais;
+        private readonly ITodasAsContaContabilDoSap _todasContasContabilSap;
+        private readonly ITodasConfiguracoesGerais _todasConfiguracoesGerais;
+        private readonly ITodosOsLancamentoContabilDoSap _todosOsLancamentoContabilDoSap;
+        private readonly IServicoDeContratoBancario _servicoDeContratoBancario;
+        private readonly ITodasAsRenegociacaoParcelaRateio _todasAsRenegociacaoParcelaRateio;
+        private readonly IValidadorDeLicenca _validadorDeLicenca;
+        private readonly ConfiguracaoGeral _configuracaoGeral;
+        private readonly IDetalhesDaEmpresa _detalhesDaEmpresa;
+        /// <summary>
+        /// Message format whose placeholder receives the subject lacking an approval model.
+        /// </summary>
+        private const string MenagemModeloDeAprovao = "Nenhum modelo de aprovação configurado para {0} no período vigente!";
+        private const int ValorZero = 0;
+        private readonly List<EmpresaLocal> _empresasLocals;
+        private readonly List<Sbo.CondicoesDePagamento.SboCondicaoDePagamento> _condicoesDePagamentos;
+        private readonly List<Filial> _listaDeFilial;
+
+        /// <summary>
+        /// Settable flag telling whether the call comes from the service.
+        /// </summary>
+        public bool ChamadoPeloServico { get; set; }
+
+        public ServicoRenegociacao(
+            IControleDeTransacao controleDeTransacao,
+            ITodasAsRenegociacao todasAsRenegociacao,
+            ITodasAsRenegociacaoParcela todasAsParcelaRenegociada,
+            ITodasAsRenegociacaoProposta todasAsRenegociacaoProposta,
+            IFiltraRenegociacaoPorParceiroId filtraRenegociacaoPorParceiroId,
+            IFiltraRenegociacaoPorData filtraRenegociacaoPorData,
+            IFiltraRenegociacaoPorStatus filtraRenegociacaoPorStatus,
+            ITodosOsParametroCobrancaBoleto todosOsParametroCobrancaBoleto,
+            IUsuarioConectado usuarioConectado,
+            ITodosOsParametroCobrancaObjeto todosOsParametroCobrancaObjeto,
+            ITodosOsParametroCobranca todosOsParametroCobranca,
+            IInformacoesAmbiente informacoesAmbiente,
+            IServicoDeDocumentoImpressao servicoDeDocumentoImpressao,
+            IServicoDeBoletoDeCobranca servicoDeBoletoDeCobranca,
+            IValidator<Renegociacao> validatorDeRenegociacao,
+            IDataDoServidor dataDoServidor,
+            IServicoDeAdministracaoAprovacaoCobranca servicoDeAdministracaoAprovacaoCobranca,
+            IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro,
+            ITodasAsAssinaturasAprovacaoCobranca todasAsAssinaturasAprovacaoCobranca,
+            ITodosOsContasAReceberDoSap todosOsContasAReceberDoSap,
+            IServicoDeEmpresaLocal servicoDeEmpresaLocal,
+            ITodasAsNotasFiscalXmlDoSap todasAsNotasFiscalXmlDoSap,
+            ITodasAsSboCondicaoDePagamento todasAsSboCondicaoDePagamento,
+            ITodosOsBoletosDeCobranca todosOsBoletosDeCobranca,
+            ITodasAsRenegociacaoHistorico todasAsRenegociacaoHistorico,
+            IFiltraRenegociacaoPorIds filtraRenegociacaoPorIds,
+            IFiltraBoletoCobrancaPorIdDocumento filtraBoletoCobrancaPorIdDocumento,
+            ITodasAsReconciliacaoInternaSap todasAsReconciliacaoInternaSap,
+            IEmpresaLocalLogada empresaLocalLogada,
+            ITodasAsFiliais todasAsFiliais,
+            IFiltraRenegociacaoPorEmpresaId filtraRenegociacaoPorEmpresaId,
+            IFiltraRenegociacaoPorFilialId filtraRenegociacaoPorFilialId,
+            ITodosOsDocumentosDoSap todosOsDocumentosDoSap,
+            ITodosSboVersion todosSboVersion,
+            IImpressaoDeRelatorioRenegociacao impressaoDeRelatorioRenegociacao,
+            ITodosOsParceiros todosOsParceiros,
+            IServicoDeEnvioDeEmail servicoDeEnvioDeEmail,
+            ITodasAsTemplateDeString todasAsTemplateDeString,
+            ITodosOsEnumeradores todosOsEnumeradores,
+            IBancoDeDadosAddon bancoDeDadosAddon,
+            IServicoLogCadastro servicoLogCadastro,
+            ITodasAsFormasDePagamento todasAsFormasDePagamento,
+            ITodosOsContratoBancario todosOsContratoBancario,
+            ITodosOsVendedoresSap todosOsVendedoresSap,
+            ITodosOsLancamentoContabilLinhaDoSap todosOsLancamentoContabilLinhaDoSap,
+            ITodasAsContaContabilDoSap todasAsContaContabilDoSap,
+            IServicoDeParametrosGerais servicoDeParametrosGerais,
+            ITodasConfiguracoesGerais todasConfiguracoesGerais,
+            ITodosOsLancamentoContabilDoSap todosOsLancamentoContabilDoSap,
+            IServicoDeContratoBancario servicoDeContratoBancario,
+            ITodasAsRenegociacaoParcelaRateio todasAsRenegociacaoParcelaRateio,
+            IValidadorDeLicenca validadorDeLicenca, 
+            IDetalhesDaEmpresa detalhesDaEmpresa)
+        {
+            _filtraBoletoCobrancaPorIdDocumento = filtraBoletoCobrancaPorIdDocumento;
+            _todasAsReconciliacaoInternaSap = todasAsReconciliacaoInternaSap;
+            _filtraRenegociacaoPorEmpresaId = filtraRenegociacaoPorEmpresaId;
+            _filtraRenegociacaoPorFilialId = filtraRenegociacaoPorFilialId;
+            _todosOsDocumentosDoSap = todosOsDocumentosDoSap;
+            _todosSboVersion = todosSboVersion;
+            _impressaoDeRelatorioRenegociacao = impressaoDeRelatorioRenegociacao;
+            _todosOsParceiros = todosOsParceiros;
+            _servicoDeEnvioDeEmail = servicoDeEnvioDeEmail;
+            _todasAsTemplateDeString = todasAsTemplateDeString;
+            _todosOsEnumeradores = todosOsEnumeradores;
+            _filtraRenegociacaoPorIds = filtraRenegociacaoPorIds;
+            _servicoDeAdministracaoAprovacaoCobranca = servicoDeAdministracaoAprovacaoCobranca;
+            _servicoDeRenegociacaoParametro = servicoDeRenegociacaoParametro;
+            _todasAsAssinaturasAprovacaoCobranca = todasAsAssinaturasAprovacaoCobranca;
+            _todosOsContasAReceberDoSap = todosOsContasAReceberDoSap;
+            _todasAsNotasFiscalXmlDoSap = todasAsNotasFiscalXmlDoSap;
+            _todosOsBoletosDeCobranca = todosOsBoletosDeCobranca;
+            _todasAsRenegociacaoHistorico = todasAsRenegociacaoHistorico;
+            _controleDeTransacao = controleDeTransacao;
+            _todasAsRenegociacao = todasAsRenegociacao;
+            _todasAsParcelaRenegociada = todasAsParcelaRenegociada;
+            _todasAsRenegociacaoProposta = todasAsRenegociacaoProposta;
+            _filtraRenegociacaoPorParceiroId = filtraRenegociacaoPorParceiroId;
+            _filtraRenegociacaoPorData = filtraRenegociacaoPorData;
+            _filtraRenegociacaoPorStatus = filtraRenegociacaoPorStatus;
+            _todosOsParametroCobrancaBoleto = todosOsParametroCobrancaBoleto;
+            _usuarioConectado = usuarioConectado;
+            _todosOsParametroCobrancaObjeto = todosOsParametroCobrancaObjeto;
+            _todosOsParametroCobranca = todosOsParametroCobranca;
+            _informacoesAmbiente = informacoesAmbiente;
+            _servicoDeDocumentoImpressao = servicoDeDocumentoImpressao;
+            _servicoDeBoletoDeCobranca = servicoDeBoletoDeCobranca;
+            _validatorDeRenegociacao = validatorDeRenegociacao;
+            _servicoDeEmpresaLocal = servicoDeEmpresaLocal;
+            // Companies, payment conditions, branches, general parameters and configuration are
+            // read once here, so changes made after this instance is built are not seen by it.
+            _empresasLocals = servicoDeEmpresaLocal.ObterTodas();
+            _condicoesDePagamentos = todasAsSboCondicaoDePagamento.ObterTodas();
+            // Branches are loaded only for the database of the company logged in when the service
+            // is built.
+            _listaDeFilial = todasAsFiliais.ObterTodas(empresaLocalLogada.BancoDeDados);
+            _bancoDeDadosAddon = bancoDeDadosAddon;
+            _servicoLogCadastro = servicoLogCadastro;
+            _todasAsFormasDePagamento = todasAsFormasDePagamento;
+            _todosOsContratoBancario = todosOsContratoBancario;
+            _todosOsVendedoresSap = todosOsVendedoresSap;
+            _todosOsLancamentoContabilLinhaDoSap = todosOsLancamentoContabilLinhaDoSap;
+            _servicoLogCadastro = servicoLogCadastro;
+            _todasContasContabilSap = todasAsContaContabilDoSap;
+            _parametroGerais = servicoDeParametrosGerais.Obter();
+            _todasContasContabilSap = todasAsContaContabilDoSap;
+            _todasConfiguracoesGerais = todasConfiguracoesGerais;
+            _todosOsLancamentoContabilDoSap = todosOsLancamentoContabilDoSap;
+            _servicoDeContratoBancario = servicoDeContratoBancario;
+            _todasAsRenegociacaoParcelaRateio = todasAsRenegociacaoParcelaRateio;
+            _validadorDeLicenca = validadorDeLicenca;
+            _configuracaoGeral = todasConfiguracoesGerais.Obter();
+            _detalhesDaEmpresa = detalhesDaEmpresa;
+        }
+
+        /// <summary>
+        /// Returns null when the id does not exist; otherwise attaches proposals and instalments,
+        /// filling their labels only when preencherCombos is set.
+        /// </summary>
+        public Renegociacao ObterRenegociacaoPor(int renegociacaoId, bool preencherCombos = false)
+        {
+            Renegociacao renegociacao = _todasAsRenegociacao.ObterPor(renegociacaoId);
+            if (renegociacao == null) return null;
+            PreencherCombos(new List<Renegociacao> { renegociacao }, preencherCombos);
+            renegociacao.Propostas = ObterPropostasPor(renegociacaoId, preencherCombos);
+            renegociacao.ParcelaRenegociadas = ObterParcelaRenegociadaPor(renegociacaoId, preencherCombos);
+            
+            // Instalments take the control account from their parent so they always show the same
+            // account as the renegotiation.
+            foreach (var renegociacaoParcela in renegociacao.ParcelaRenegociadas)
+            {
+                renegociacaoParcela.ContaControle = renegociacao.ContaControle;
+                renegociacaoParcela.ContaControleNome = renegociacao.ContaControleNome;
+            }
+            
+            return renegociacao;
+        }
+
+        public List<Renegociacao> ObterRenegociacaoPor(FiltroRenegociacao filtroRenegociacao)
+        {
+            List<IFiltroRenegociacao> filtros = ObterFiltros(filtroRenegociacao);
+            List<Renegociacao> renegociacaos = _todasAsRenegociacao.ObterPor(filtros.ToArray());
+            PreencherCombos(renegociacaos, filtroRenegociacao.PreencherCombos);
+            return renegociacaos;
+        }
+
+        /// <summary>
+        /// Fills display labels only; returns at once for an empty list or when labels are not
+        /// wanted, which avoids the company, status and payment-method lookups.
+        /// </summary>
+        public void PreencherCombos(List<Renegociacao> renegociacoes, bool preencherCombos)
+        {
+            if (!renegociacoes.Any() || !preencherCombos)
+                return;
+
+            List<EmpresaLocal> empresasLocais = _servicoDeEmpresaLocal.ObterPor(renegociacoes.Select(c => c.EmpresaId).ToList());
+            var listaStatusRenegociacao = _todosOsEnumeradores.ObterTodos<StatusRenegociacaoEnum>();
+            // Only receipt methods paid by boleto are looked up, so any other method leaves
+            // FormaDePagamentoCombo empty.
+            List<FormaDePagamento> formasDePagamento = _todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento, MeiosDaFormaDePagamento.Boleto);
+
+            renegociacoes.ForEach(renegociacao =>
+            {
+                EmpresaLocal empresa = empresasLocais.FirstOrDefault(c => c.Codigo == renegociacao.EmpresaId);
+                // Branches come from the list loaded at construction for the logged company's
+                // database, not from the renegotiation's own company.
+                Filial filial = _listaDeFilial.FirstOrDefault(f => f.Codigo == renegociacao.FilialId);
+                // Status ids are compared as int after conversion, e.g. an enum entry with ID "3"
+                // matches StatusId 3.
+                var baseStatus = listaStatusRenegociacao.FirstOrDefault(s => s.ID.To<int>() == renegociacao.StatusId);
+                FormaDePagamento formaDePagamento = formasDePagamento.FirstOrDefault(c => c.Codigo == renegociacao.FormaDePagamento);
+
+
+                // Each label reads "code - name", e.g. company 2 named Matriz gives "2 - Matriz";
+                // a missing lookup leaves an empty string rather than null.
+                renegociacao.EmpresaCombo = empresa != null ? string.Format("{0} - {1}", empresa.Codigo, empresa.NomeDaEmpresa) : string.Empty;
+                renegociacao.FilialCombo = filial != null ? string.Format("{0} - {1}", filial.Codigo, filial.NomeDaEmpresa) : string.Empty;
+                renegociacao.StatusCombo = baseStatus?.Description ?? string.Empty;
+                renegociacao.FormaDePagamentoCombo = formaDePagamento != null ? $"{formaDePagamento.Codigo} - {formaDePagamento.Descricao}" : string.Empty;
+               // The customer label depends on the name only: with an empty name it is blank even
+               // when a code exists.
+               renegociacao.ParceiroCombo = !string.IsNullOrEmpty(renegociacao.NomeParceiro) ? renegociacao.CodigoParceiro + " - " + renegociacao.NomeParceiro : string.Empty;
+            });
+
+        }
+
+        /// <summary>
+        /// The filter objects are injected singletons per service instance: this method mutates
+        /// their properties and returns them, so two calls on the same instance share state, and a
+        /// filter left set by an earlier call keeps its old values unless overwritten here.
+        /// </summary>
+        private List<IFiltroRenegociacao> ObterFiltros(FiltroRenegociacao filtroRenegociacao)
+        {
+            List<IFiltroRenegociacao> filtros = new List<IFiltroRenegociacao>();
+
+            // A null filter yields an empty list, which passes no restriction to the repository.
+            if (filtroRenegociacao == null)
+                return filtros;
+            
+            // Both bounds are truncated with FirstHour, so a final date keeps only its first hour;
+            // a date filter is added when either bound is present, and the other bound keeps
+            // whatever value the shared filter already held.
+            if (filtroRenegociacao.DataFinal.HasValue)
+                _filtraRenegociacaoPorData.DataDeTermino = filtroRenegociacao.DataFinal.Value.FirstHour();
+            if (filtroRenegociacao.DataInicio.HasValue)
+                _filtraRenegociacaoPorData.DataDeInicio = filtroRenegociacao.DataInicio.Value.FirstHour();
+            if (filtroRenegociacao.DataFinal.HasValue || filtroRenegociacao.DataInicio.HasValue)
+                filtros.Add(_filtraRenegociacaoPorData);
+
+            if (!string.IsNullOrEmpty(filtroRenegociacao.ParceiroId))
+            {
+                _filtraRenegociacaoPorParceiroId.ParceiroId = filtroRenegociacao.ParceiroId;
+                filtros.Add(_filtraRenegociacaoPorParceiroId);
+            }
+
+            // Zero means no status filter.
+            if (filtroRenegociacao.StatusId != 00)
+            {
+                _filtraRenegociacaoPorStatus.StatusId = filtroRenegociacao.StatusId;
+                filtros.Add(_filtraRenegociacaoPorStatus);
+            }
+
+            // RenegociacaoIds and EmpresaIds must be non-null here; Any() throws on null.
+            if (filtroRenegociacao.RenegociacaoIds.Any())
+            {
+                _filtraRenegociacaoPorIds.RenegociacaoIds = filtroRenegociacao.RenegociacaoIds;
+                filtros.Add(_filtraRenegociacaoPorIds);
+            }
+
+            if (filtroRenegociacao.EmpresaIds.Any())
+            {
+                _filtraRenegociacaoPorEmpresaId.EmpresaIds = filtroRenegociacao.EmpresaIds;
+                filtros.Add(_filtraRenegociacaoPorEmpresaId);
+            }
+
+            // The branch filter is applied only when more than one branch was loaded at
+            // construction and a positive branch id was asked for; with a single branch the
+            // request is ignored.
+            if (_listaDeFilial.Count > 1 && filtroRenegociacao.FilialId > 00)
+            {
+                _filtraRenegociacaoPorFilialId.FilialId = filtroRenegociacao.FilialId;
+                filtros.Add(_filtraRenegociacaoPorFilialId);
+            }
+
+            // A non-zero SerialDocumento overwrites the ids set from RenegociacaoIds above on the
+            // same shared filter object, so the document lookup wins; the filter may then be in
+            // the list twice, both times holding the document-derived ids.
+            if (filtroRenegociacao.SerialDocumento == 00)
+                return filtros;
+            
+            // Each instalment carrying the document yields its renegotiation id once, e.g.
+            // instalments from renegotiations 7, 7 and 9 give ids 7 and 9; no match gives an empty
+            // id list.
+            _filtraRenegociacaoPorIds.RenegociacaoIds =
+                _todasAsParcelaRenegociada.Obter(filtroRenegociacao.SerialDocumento)
+                    .GroupBy(c => c.RenegociacaoId).Select(c => c.Key).ToList();
+
+            filtros.Add(_filtraRenegociacaoPorIds);
+
+            return filtros;
+        }
+
+        /// <summary>
+        /// Order matters: the licence is checked for the companies of the instalments, the control
+        /// account is filled before validation so the validator sees it, and validation throws
+        /// before anything is written.
+        /// </summary>
+        public void Salvar(Renegociacao renegociacao)
+        {
+            _validadorDeLicenca.VerificarLicenciamento(ObterEmpresaParaValidaLicenca(renegociacao));
+            PreencherContaControle(renegociacao);
+            _validatorDeRenegociacao.ValidateAndThrow(renegociacao);
+            // Code zero marks a renegotiation not yet stored; any other value is treated as an
+            // update of an existing one.
+            if (renegociacao.Codigo == 00)
+                AdicionarRenegociacao(renegociacao);
+            else
+                AtualizarRenegociacao(renegociacao);
+        }
+
+        /// <summary>
+        /// Licences are checked per company that owns an instalment, not per the renegotiation's
+        /// own EmpresaId; company ids unknown to the list loaded at construction are dropped
+        /// silently, and with no instalments the list is empty.
+        /// </summary>
+        private List<EmpresaLicenciamento> ObterEmpresaParaValidaLicenca(Renegociacao renegociacao)
+        {
+            // Distinct keeps one entry per company even when many instalments share it.
+            var empresaIds = renegociacao.ParcelaRenegociadas
+                .Select(p => p.EmpresaId).Distinct().ToList();
+            return _empresasLocals.Where(e => empresaIds.Contains(e.Codigo))
+                .Select(empresaLocal => new EmpresaLicenciamento {BancoDeDados = empresaLocal.BancoDeDados, CodigoDaFilial = empresaLocal.CodigoDaFilial})
+                .ToList();
+        }
+    }
+}

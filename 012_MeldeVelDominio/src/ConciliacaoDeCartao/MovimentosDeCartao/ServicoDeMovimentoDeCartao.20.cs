@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
+{
+    public partial class ServicoDeMovimentoDeCartao : IServicoDeMovimentoDeCartao
+    {
+    }
+}

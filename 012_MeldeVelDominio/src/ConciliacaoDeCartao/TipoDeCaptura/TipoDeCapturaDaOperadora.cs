@@ -1,0 +1,14 @@
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.TipoDeCaptura
+{
+    /// <summary>
+    /// Capture-type code, scoped by consolidator and operator.
+    /// </summary>
+    public class TipoDeCapturaDaOperadora
+    {
+        public int    Id { get; set; }
+        public string ConsolidadorCodigo { get; set; }
+        public string OperadoraCodigo { get; set; }
+        public string Codigo { get; set; }
+        public string Descricao { get; set; }
+    }
+}

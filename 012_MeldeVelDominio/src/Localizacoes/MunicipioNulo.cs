@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Localizacoes
+{
+    public class MunicipioNulo : Municipio
+    {
+    }
+}

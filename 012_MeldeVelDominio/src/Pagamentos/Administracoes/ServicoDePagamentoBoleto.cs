@@ -1,0 +1,451 @@
+using MeldeVel.Dominio.Enumeradores.Pagamento;
+using MeldeVel.Dominio.Enumerios.Pagamento;
+using MeldeVel.Dominio.NFe.Documentos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Barcode;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
+using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
+using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao.Filtros;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Parcelas.Filtros;
+using MeldeVel.Dominio.Pagamentos.Administracoes.ParcelasRestringidasPorFilial.Registros;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Retencoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.SegmentosRegistroFTEL;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.Profiles;
+using MeldeVel.Dominio.Pagamentos.Administracoes.ValoresAPagar;
+using MeldeVel.Dominio.Pagamentos.Administracoes.ValoresAPagar.Filtros;
+using MeldeVel.Dominio.Pagamentos.Agendamentos.Arquivos.AgendamentosCanalWeb;
+using MeldeVel.Dominio.Pagamentos.Agendamentos.Arquivos.AgendamentosCanalWeb.Filtros;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Descompactacao;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoAntigo.ImportadorDePosicaoDePagamento;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoNovo.ImportadorDePosicaoDePagamentos;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoNovo.ImportadorDePosicaoDePagamentos.Filtros;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosRecebidosDoBeldeLor.ImportadorDePosicaoDePagamento;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.Administracoes.ImportadorArquivos;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.ProcessadorDeRetornos.PosicaoDePagamento.Filtros;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.ProcessadorDeRetornos.PosicaoDePagamento.Mensagens.Servicos;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin.Registros;
+using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin.Registros.MensagemResponsavelPelaRecusa;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Administracoes.ConfiguracaoDoLayout;
+using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Itau;
+using MeldeVel.Dominio.Pagamentos.Bancos;
+using MeldeVel.Dominio.Pagamentos.Comunicados;
+using MeldeVel.Dominio.Pagamentos.Comunicados.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Comunicados.TelasDeComunicados;
+using MeldeVel.Dominio.Pagamentos.Conciliacoes;
+using MeldeVel.Dominio.Pagamentos.Conciliacoes.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Conciliacoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Contratos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos.RegrasPagamentoEmSerie;
+using MeldeVel.Dominio.Pagamentos.Contratos.RegrasPagamentoEmSerie.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos.ValoresDeMultaEJuros;
+using MeldeVel.Dominio.Pagamentos.Contratos.ValoresDeMultaEJuros.Filtros;
+using MeldeVel.Dominio.Pagamentos.Controlando.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Enums;
+using MeldeVel.Dominio.Pagamentos.EstoqueDeModelosDeEnvio.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.ExibindoOsPagamentos.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Administracoes;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Administracoes.Servicos;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Builders;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Filtros;
+using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento;
+using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Servicos;
+using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Servicos.Calcular;
+using MeldeVel.Dominio.Pagamentos.Leitura.Filtros;
+using MeldeVel.Dominio.Pagamentos.LeiturasDeRetornos;
+using MeldeVel.Dominio.Pagamentos.LeiturasDeRetornos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Lms.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Lms.Administracoes.Erros.Filtros;
+using MeldeVel.Dominio.Pagamentos.Lms.Itau.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Notificacoes;
+using MeldeVel.Dominio.Pagamentos.Notificacoes.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Notificacoes.Erros;
+using MeldeVel.Dominio.Pagamentos.Notificacoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.Pagamentos.Parcelas.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Parcelas.Administracoes.Parcelas.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Parcelas.Coletores.Sap.Administracoes.Parcelas.Filtros;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Pagamentos.PerMit;
+using MeldeVel.Dominio.Pagamentos.PerMit.Filtros;
+using MeldeVel.Dominio.Pagamentos.Remittances;
+using MeldeVel.Dominio.Pagamentos.Remittances.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Remittances.Getters;
+using MeldeVel.Dominio.Pagamentos.Remittances.Getters.S1;
+using MeldeVel.Dominio.Pagamentos.SegmentoBoletos;
+using MeldeVel.Dominio.Pagamentos.SegmentoBoletos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.SegmentoBoletos.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Servicos.Conciliacoes;
+using MeldeVel.Dominio.Pagamentos.Servicos.Sincronizacoes;
+using MeldeVel.Dominio.Pagamentos.SincronizandoPoDict;
+using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas;
+using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Administracoes;
+using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Telegramas.Administracoes;
+using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Telegramas.Administracoes.Filtros;
+using MeldeVel.Dominio.Pagamentos.Templates.Boletos.Administracoes.Arquivos;
+using MeldeVel.Dominio.Pagamentos.Templates.Boletos.Administracoes.Arquivos.Ocorrencias;
+using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao;
+using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao.Pagamentos.Administracoes.Filtros;
+using MeldeVel.Dominio.Parceiros.Administracoes;
+using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Arquivos.BoletoTemplate;
+using MeldeVel.Infra.Arquivos.Leituras;
+using MeldeVel.Infra.Dados.Client.AGlue;
+using MeldeVel.Infra.Tipos.Email;
+using MeldeVel.Infra.Tipos.Erro.DuplicidadeNoCredito;
+using MeldeVel.Infra.Tipos.Erro.DuplicidadeOrigem306;
+using MeldeVel.Infra.Tipos.Erro.DuplicidadeSMS;
+using MeldeVel.Infra.Tipos.Erro.RetornoInconsistentePar;
+using MeldeVel.Infra.Tipos.Erros;
+using MeldeVel.Infra.Tipos.Excecoes;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace MeldeVel.Dominio.Pagamentos.Administracoes
+{
+	public partial class ServicoDePagamento : IServicoDePagamento
+	{
+		/// <summary>
+		/// Sets the transfer type and payment means on the forecast from the batch transfer type. A
+		/// payment bank equal to the contract bank gives the same-bank variant; any other bank
+		/// gives the inter-bank one. A transfer type other than Pix, TED or DOC leaves the forecast
+		/// unchanged.
+		/// </summary>
+		private static void ObtemTipoDeTransferencia(ParametroDaTransferenciaEmLote parametroDaTransferenciaEmLote, ContratoBancarioDePagamento contratoBancario, MeldeVel.Dominio.Parceiros.ContaBancariaDoParceiro contaPadraoDoParceiro, string bancoDoPagamento, Boleto previsao)
+		{
+			switch (parametroDaTransferenciaEmLote.TipoDeTransferenciaEnum)
+			{
+				case TipoTransferenciaPadraoEnum.Pix:
+					if (bancoDoPagamento == (contratoBancario.CodigoDoBanco ?? ""))
+					{
+						if (!string.IsNullOrEmpty(contaPadraoDoParceiro?.ChavePix) || parametroDaTransferenciaEmLote.TipoDeTransferenciaEnum == TipoTransferenciaPadraoEnum.Pix)
+						{
+							// Without a supplier account, the Pix key is empty and the key type
+							// and account type are 0.
+							previsao.ChavePix = contaPadraoDoParceiro?.ChavePix ?? "";
+							previsao.TipoChavePix = contaPadraoDoParceiro?.TipoChavePix ?? 0;
+							previsao.TipoTransfEnum = TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco;
+
+							previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+							previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.PixTransferencia;
+						}
+					}
+					else
+					{
+						if (!string.IsNullOrEmpty(contaPadraoDoParceiro?.ChavePix) || parametroDaTransferenciaEmLote.TipoDeTransferenciaEnum == TipoTransferenciaPadraoEnum.Pix)
+						{
+							previsao.ChavePix = contaPadraoDoParceiro?.ChavePix ?? "";
+							previsao.TipoChavePix = contaPadraoDoParceiro?.TipoChavePix ?? 0;
+							previsao.TipoTransfEnum = TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco;
+							previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+							previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.PixTransferencia;
+						}
+					}
+					break;
+				case TipoTransferenciaPadraoEnum.Ted:
+					if (bancoDoPagamento == (contratoBancario.CodigoDoBanco ?? ""))
+					{
+						// TED and DOC within the same bank both become a credit in account. Only
+						// the inter-bank case differs, giving TED_CIP or DOC.
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
+					}
+					else
+					{
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.TED_CIP;
+						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
+					}
+					break;
+				case TipoTransferenciaPadraoEnum.Doc:
+					if (bancoDoPagamento == (contratoBancario.CodigoDoBanco ?? ""))
+					{
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
+					}
+					else
+					{
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.DOC;
+						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
+						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
+					}
+					break;
+			}
+		}
+		/// <summary>
+		/// Only acts when the parameter allows an account taken from the document. Agency and
+		/// account are compared only up to the first '-', so "1234-5" matches "1234". When an
+		/// installment has full bank data but no registered account matches, the default account is
+		/// replaced by null. The forecast then ends up with BoletoEhValido false.
+		/// </summary>
+		private void PreencherContaPadraoParceiroComContaDocumentoSeNecessario(
+			List<Parcela> parcelas,
+			List<MeldeVel.Dominio.Parceiros.ContaBancariaDoParceiro> contasDoParceiro,
+			string parceiroCodigo,
+			ref MeldeVel.Dominio.Parceiros.ContaBancariaDoParceiro contaPadraoDoParceiro)
+		{
+			if (_parametrosPagamento == null || !_parametrosPagamento.PermitirInformarContaPagamentoDocumento)
+			{
+				return;
+			}
+
+			var parcelaComConta = ObterParcelaComContaParaPagamento(parcelas, parceiroCodigo);
+
+			if (parcelaComConta != null)
+			{
+				contaPadraoDoParceiro = contasDoParceiro.FirstOrDefault(p =>
+					p.CodigoDoParceiro == parceiroCodigo &&
+					p.CodigoDoBanco == (parcelaComConta.BancoPagamento ?? "") &&
+					p.NumeroDaAgencia?.Split('-')[0] == parcelaComConta.AgenciaPagamento?.Split('-')[0] &&
+					p.NumeroDaConta?.Split('-')[0] == parcelaComConta.ContaPagamento?.Split('-')[0]);
+			}
+		}
+		/// <summary>
+		/// Only acts when third-party payment from the document is allowed. The first installment
+		/// with a beneficiary above zero decides. The contact is overwritten, and becomes null when
+		/// no installment has a beneficiary or no contact matches both supplier and code.
+		/// </summary>
+		private void TrocarBeneficiarioPagamentoPorBeneficiarioNotaSeNecessario(List<Parcela> listaDeParcelas, ref MeldeVel.Dominio.Parceiros.ParceiroContato contatoBeneficiario, List<MeldeVel.Dominio.Parceiros.ParceiroContato> contatosBeceficiarios, string parceiroCodigo)
+		{
+			if (_parametrosPagamento == null || !_parametrosPagamento.PermitirInformarPagamentoTerceiroDocumento)
+				return;
+
+			var parcelaComBeneficiario = listaDeParcelas.FirstOrDefault(x => x.BeneficiarioDePagamento > 0);
+			contatoBeneficiario =
+				contatosBeceficiarios?.FirstOrDefault(x =>
+					x.ParceiroCodigo == parceiroCodigo &&
+					x.Codigo == parcelaComBeneficiario?.BeneficiarioDePagamento);
+		}
+		/// <summary>
+		/// Bank, agency and account must all be non-blank after trimming. The first installment of
+		/// the supplier that meets this wins.
+		/// </summary>
+		private static Parcela ObterParcelaComContaParaPagamento(List<Parcela> parcelas, string parceiroCodigo)
+		{
+			return parcelas.FirstOrDefault(p =>
+				p.CodigoFornecedor == parceiroCodigo &&
+				!string.IsNullOrEmpty(p.BancoPagamento?.Trim()) &&
+				!string.IsNullOrEmpty(p.AgenciaPagamento?.Trim()) &&
+				!string.IsNullOrEmpty(p.ContaPagamento?.Trim()));
+		}
+
+		/// <summary>
+		/// Builds one forecast per supplier code and adds it to the given collection. With
+		/// PagarNoContratoPadraoDaFilial set, the contract is swapped each iteration for the branch
+		/// default. When no default exists, it falls back to an empty contract with no codes.
+		/// </summary>
+		private void ObterOrdemDePagamentoPorAgrupamentoDeParcela(List<Parcela> parcelas, ParametroDaOrdemDePagamentoADisposicao parametroDaTransferenciaEmLote, ContratoBancarioDePagamento contratoBancario, ICollection<Boleto> listaDePrevisaoDePagamento, ConfiguracaoDeBanco configuracaoDeBanco, List<ContratoBancarioDePagamento> contratosPadroesDasFiliais = null)
+		{
+			foreach (var grupoFornecedor in parcelas.GroupBy(x => x.CodigoFornecedor))
+			{
+				var primeiraParcela = parcelas.FirstOrDefault();
+
+				if (parametroDaTransferenciaEmLote.PagarNoContratoPadraoDaFilial)
+				{
+					contratoBancario = contratosPadroesDasFiliais?.FirstOrDefault(x => x.CodigoDaFilial == primeiraParcela?.CodigoDaFilial) ?? new ContratoBancarioDePagamento();
+				}
+
+				var fornecedor = this._todosOsParceiros.ObterPor(grupoFornecedor.Key);
+				// Sorting by ContaPadrao descending puts true before false. FirstOrDefault
+				// therefore takes the default account when one exists, otherwise any account of
+				// that bank.
+				var contasDoFornecedor = this._todasAsContasBancariasDoParceiro.ObterPor(fornecedor.Codigo, contratoBancario.CodigoDoBanco, _empresaLogada.CompanyDb).OrderByDescending(c => c.ContaPadrao).ToList();
+				var contaPadraoDoFornecedor = contasDoFornecedor.FirstOrDefault();
+
+				PreencherContaPadraoParceiroComContaDocumentoSeNecessario(parcelas, contasDoFornecedor, grupoFornecedor.Key, ref contaPadraoDoFornecedor);
+
+				decimal somatoria = parcelas.Where(p => p.CodigoFornecedor == grupoFornecedor.Key).Sum(p => p.TotalDoPagamento);
+				// The forecast falls due on the next business day after the latest installment due
+				// date. Due dates on the 10th and the 15th give the 15th, moved forward if that is
+				// not a business day.
+				var maiorVencimento = parcelas.Where(p => p.CodigoFornecedor == grupoFornecedor.Key).OrderByDescending(x => x.DataVencimento).FirstOrDefault()?.DataVencimento ?? DateTime.Today;
+				var proximoDiaUtil = this._servicoVencimentoDiaUtil.ObterProximoVencimentoDiaUtil(maiorVencimento);
+
+				Boleto previsao = new Boleto()
+				{
+					CardCode = grupoFornecedor.Key,
+					CardName = fornecedor.RazaoSocial,
+					CodigoDoContrato = contratoBancario.Codigo,
+					CodigoContaDoForn = contaPadraoDoFornecedor?.Codigo ?? Convert.ToInt32(0),
+					CodigoBanco = contaPadraoDoFornecedor?.CodigoDoBanco ?? contratoBancario.CodigoDoBanco,
+					NumeroDaAgencia = contaPadraoDoFornecedor?.NumeroDaAgencia,
+					NumeroDaConta = contaPadraoDoFornecedor?.NumeroDaConta,
+					BoeSum = somatoria,
+					BPBankCod = contratoBancario.CodigoDoBanco,
+					TipoBoleto = Convert.ToInt32(TiposDeMeioDePagamentoBoleto.NaoDefinido).ToString(),
+					SituacaoDoBoleto = Convert.ToInt32(BoletoSituacao.Gerado),
+					TipoMeioPagamentoEnum = TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
+					TipoMeioPagamento = (int)TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
+					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.Nenhum,
+					TipoTransfEnum = TiposDeTransferenciaEnum.Nenhum,
+					DataVencimento = proximoDiaUtil,
+					TipoDePagamentoBanco = (int)TipoDePagamentoBancoEnum.Transferencia,
+					ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,
+					FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.OrdemDePagamentoADisposicao,
+					Contrato = contratoBancario,
+					BoletoEhValido = contaPadraoDoFornecedor != null
+				};
+				var parcelaComSerie = parcelas.FirstOrDefault(x => x.ItemDeFormulario > 0);
+
+				if (parcelaComSerie != null)
+				{
+					previsao.ItemDeFormulario = parcelaComSerie.ItemDeFormulario;
+				}
+				var ocorrencia = ObtemOcorrenciaPagamento(EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento, "Inclusão de Pagamento no SAP");
+				previsao.ListaDeOcorrenciasDoPagamento.Add(ocorrencia);
+				Parcela parcelaComNota = parcelas.FirstOrDefault(x => x.NumeroNota > 0);
+
+				// Note data is copied only when the contract generates segment F and the document
+				// is not a manual payment journal entry.
+				if (parcelaComNota != null && contratoBancario.GerarSegmentoF && parcelaComNota.TipoDeDocumento != TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento)
+				{
+					previsao.DataReferenciaNota = parcelaComNota.DataDocumento;
+					previsao.NumeroParcelaNotificacao = parcelaComNota.NumeroDaParcela.ToString();
+					previsao.SerieStr = parcelaComNota.SerieStr;
+				}
+
+				previsao.IncluirParcela(parcelas.Where(x => x.CodigoFornecedor == grupoFornecedor.Key).ToArray());
+				previsao.CreateDate = _dataDoServidor.DataAgora();
+				// DueDate keeps the batch date as given, while the meio's payment date is moved to
+				// the next business day.
+				previsao.DueDate = parametroDaTransferenciaEmLote.DataDoPagamento;
+				previsao.NumeroDaNota = ObterNumeroDaNota(previsao.Parcelas);
+
+				MeioDePagamentoOrdemDePagamentoADisposicao meioDePagamento = new MeioDePagamentoOrdemDePagamentoADisposicao(new ValidadorDeMeioDePagamentoOrdemDePagamentoADisposicao(_todosContratos))
+				{
+					CodigoDoContrato = previsao.CodigoDoContrato,
+					CodigoDoBanco = previsao.CodigoBanco,
+					CodigoDaContaDoFornecedor = previsao.CodigoContaDoForn,
+					NumeroDaConta = previsao.NumeroDaConta,
+					NumeroDaAgencia = previsao.NumeroDaAgencia,
+					FormaDePagamentoBanco = (TiposDeFormaDePagamentoBancoEnum)previsao.FormaDePagamentoBanco,
+					DataDePagamento = this._servicoVencimentoDiaUtil.ObterProximoVencimentoDiaUtil(parametroDaTransferenciaEmLote.DataDoPagamento),
+					SegmentoDoBoleto = (TipoSegmentoDeBoletoEnum)previsao.SegmentoDoBoleto,
+					TotalDoPagamento = previsao.BoeSum,
+					TipoDePagamentoBanco = previsao.TipoDePagamentoBanco,
+					RestrigirProjeto = parametroDaTransferenciaEmLote.RestringirProjeto,
+					Projeto = parametroDaTransferenciaEmLote.Projeto,
+					ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,
+					DataVencimento = previsao.DataVencimento,
+					TipoDePagamentoBancoEnum = previsao.TipoDePagamentoBancoEnum,
+					Vencimento = previsao.DataVencimento,
+					ConfiguracaoDeBanco = configuracaoDeBanco,
+					Contrato = contratoBancario
+				};
+
+				if (_parametrosPagamento != null && _parametrosPagamento.SugerirObservacaoDoumentoNaPrevisao)
+				{
+					var todasAsParcelasComObservacao = parcelas.Where(x => !string.IsNullOrEmpty(x.Observacao));
+					// Distinct observations are joined in first-seen order, so "A", "B", "A" gives
+					// "A, B".
+					var observacao = string.Join(", ", todasAsParcelasComObservacao.GroupBy(x => x.Observacao).Select(x => x.Key));
+					previsao.Observacao = observacao;
+				}
+				ValidarEPreencherLogParaContratoPadraoFilial(parametroDaTransferenciaEmLote.PagarNoContratoPadraoDaFilial, previsao);
+
+				ValidarParcelasRestringidasPorFilialSeNecessario(previsao);
+				// The meio is bound after the branch checks and logging, so those run on the
+				// filled-in forecast.
+				previsao.VinculeMeioDePagamento(meioDePagamento);
+
+				listaDePrevisaoDePagamento.Add(previsao);
+			}
+		}
+		/// <summary>
+		/// The three filters are shared instance fields. They are reset from this slip before the
+		/// query, so the lookup reflects only the current slip. ToDictionary throws if two links
+		/// share the same payment form.
+		/// </summary>
+		private void ObterFormaDePagamentoBancoTransferenciaEmLote(Boleto boleto)
+		{
+			IList<IFiltroFormaDePagamentoBancoComMeioDePagamento> filtros = new List<IFiltroFormaDePagamentoBancoComMeioDePagamento>
+			{
+				_filtroFormaDePagamentoBancoComMeioDePagamentoPorMeio,
+				_filtroFormaDePagamentoBancoComMeioDePagamentoPorSegmento,
+				_filtroFormaDePagamentoBancoComMeioDePagamentoPorTipo
+			};
+			_filtroFormaDePagamentoBancoComMeioDePagamentoPorMeio.MeioDePagamento = boleto.TipoMeioPagamentoEnum;
+			_filtroFormaDePagamentoBancoComMeioDePagamentoPorSegmento.SegmentoDoBoleto = (TipoSegmentoDeBoletoEnum)boleto.SegmentoDoBoleto;
+			_filtroFormaDePagamentoBancoComMeioDePagamentoPorTipo.TipoDeTransferencia = boleto.TipoTransfEnum;
+			var vinculoFormaPagtoBancoMeioPagto = _todosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento
+				.ObterPor(filtros.ToArray())
+				.ToDictionary(c => Convert.ToInt32(c.FormaDePagamentoBanco), c => c.Codigo);
+
+			var todosOsTiposDeFormasDePagamentoBanco = _todosOsTiposDeFormasDePagamentoBanco
+				  .ObterTodos()
+				  .Where(c => vinculoFormaPagtoBancoMeioPagto.Keys.Contains(c.Key))
+				  .OrderBy(c => c.Key)
+				  .ToList();
+
+			// A savings account paid by transfer, while the form is still checking account, is
+			// switched to savings credit. Every other case takes the lowest-keyed form linked to
+			// the slip's meio, segment and transfer type.
+			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.Poupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.ContaCorrente)
+			{
+				boleto.FormaDePagamentoBanco = Convert.ToInt32(TiposDeFormaDePagamentoBancoEnum.CreditoEmContaPoupança);
+			}
+			else
+				boleto.FormaDePagamentoBanco = todosOsTiposDeFormasDePagamentoBanco.FirstOrDefault().Key;
+		}
+		/// <summary>
+		/// Generates each slip on its own, so one failure never stops the batch. A slip whose meio
+		/// is not a MeioDePagamentoBoleto fails the cast, and that failure is reported like any
+		/// other. Returns only the installments of slips that threw; an empty input returns an
+		/// empty list.
+		/// </summary>
+		public List<Parcela> GeraBoletoEmLote(List<Boleto> listaDePrevisaoDePagamento, Action<int> acaoProgresso = null)
+		{
+			var parcelasNaoProcessadas = new List<Parcela>();
+			var acumuladoProgresso = 0;
+			foreach (var boleto in listaDePrevisaoDePagamento)
+			{
+				try
+				{
+					var meioDePagamento = (MeioDePagamentoBoleto)boleto.MeioDePagamento;
+					// The contract is copied from the meio before conversion and inclusion, so
+					// both see the contract the meio was validated against.
+					boleto.Contrato = meioDePagamento.Contrato;
+					if (boleto.DescontoPorInstrucao)
+					{
+						// With a discount by instruction, the total comes from the meio's slip
+						// value instead of the summed installments, and it is set before the
+						// conversion reads it.
+						boleto.BoeSum = meioDePagamento.ValorDoBoleto;
+					}
+
+					ConverteParaTipoDePagamento(boleto, meioDePagamento);
+					Incluir(boleto);
+				}
+				catch (Exception ex)
+				{
+					// Each failed installment carries the exception message, with the "Validation
+					// failed:" prefix removed, so the caller can show the reason per installment.
+					boleto.Parcelas.ForEach(c => c.Observacao = ex.Message.Replace("Validation failed:", "").Trim());
+					parcelasNaoProcessadas.AddRange(boleto.Parcelas);
+				}
+				if (acaoProgresso != null)
+				{
+					// Post-increment sends 0, 1, 2 and so on, so for 3 slips the callback gets 0,
+					// 1 and 2. It fires after failures as well as successes.
+					acaoProgresso(acumuladoProgresso++);
+				}
+			}
+			return parcelasNaoProcessadas;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Pagamentos.ParcelaClientes;
+
+public enum StatusDaParcelaCliente
+{
+    Aberto,
+    Fechado
+}

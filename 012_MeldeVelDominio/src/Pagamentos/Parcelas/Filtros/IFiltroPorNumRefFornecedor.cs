@@ -1,0 +1,8 @@
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using System.Linq.Expressions;
+
+namespace MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
+public interface IFiltroPorNumRefFornecedor : IFiltroDaParcela
+{
+    string NumRefFornecedor { get; set; }
+}

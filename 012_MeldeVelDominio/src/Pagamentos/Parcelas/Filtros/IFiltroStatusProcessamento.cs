@@ -1,0 +1,11 @@
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
+
+public interface IFiltroStatusProcessamento : IFiltroDaParcela
+{
+    List<StatusProcessamentoEnum>? StatusProcessamento { get; set; }
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel;
+
+namespace MeldeVel.Dominio.Pagamentos.Parcelas;
+
+public enum ParcelaTipoDeJurosEnum
+{
+    [Description("Juros Manual")]
+    JurosManual,
+
+    [Description("Juros ao Dia")]
+    JurosAoDia,
+    [Description("Juros ao Mês")]
+    JurosAoMes
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Pagamentos.Parcelas;
+
+public enum StatusDaParcela
+{
+    Aberto,
+    Fechado
+}

@@ -1,0 +1,5 @@
+namespace MeldeVel.Dominio.Pagamentos.RelatoriosPagamento;
+public interface IServicoRelatorioPagamento
+{
+    System.IO.MemoryStream ObterRelatorioPdf(MeldeVel.Infra.Arquivos.Pagamento.Relatorios.FiltroRelatorioPagamento filtroRelatorioPagamento);
+}

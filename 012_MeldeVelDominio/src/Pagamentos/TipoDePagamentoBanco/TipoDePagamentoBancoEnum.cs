@@ -1,0 +1,14 @@
+namespace MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco
+{
+    /// <summary>
+    /// Values start at 1, so zero is not a valid payment type.
+    /// </summary>
+    public enum TipoDePagamentoBancoEnum
+    {
+        Fornecedor = 1,
+        Salarios = 2,
+        Beneficio = 3,
+        Tributo = 4,
+        Cliente = 5
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.Sbo.CodigosTransacao
+{
+    public interface ITodosOsCodigoTransacaoDoSap
+    {
+        /// <summary>
+        /// Transaction code in the given database.
+        /// </summary>
+        CodigoTransacao ObterPor(string bancoDeDados, string codigo);
+        List<CodigoTransacao> ObterTodosPor(string bancoDeDados);
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+
+namespace MeldeVel.Dominio.Sbo.TaxOne.NfeTerceiro.NfesSkil
+{
+    /// <summary>
+    /// NF-e result record; Autorizada and CodigoErro carry the authorization outcome.
+    /// </summary>
+    public class NfeSkil
+    {
+        public int DocumentoId { get; set; }
+
+        public string DocumentoTipo { get; set; }
+
+        public string Numero { get; set; }
+
+        public decimal ValorNota { get; set; }
+
+        public DateTime DataEmissao { get; set; }
+
+        public string Chave { get; set; }
+
+        public string StatusNota { get; set; }
+
+        public string Protocolo { get; set; }
+
+        public string XmlNfe { get; set; }
+
+        public string XmlRecibo { get; set; }
+
+        public string XmlCancelamento { get; set; }
+
+        public string CaminhoDanfe { get; set; }
+
+        public string CaminhoPdf { get; set; }
+
+        public bool Autorizada { get; set; }
+
+        public string CodigoErro { get; set; }
+    }
+}

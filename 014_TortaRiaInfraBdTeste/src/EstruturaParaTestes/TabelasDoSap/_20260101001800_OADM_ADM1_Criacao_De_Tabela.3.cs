@@ -1,0 +1,212 @@
+using FluentMigrator;
+
+namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap;
+
+public partial class _20260101001800_OADM_ADM1_Criacao_De_Tabela : Migration
+{
+    /// <summary>
+    /// Part of the partial migration class for the company-settings tables. It is a plain public
+    /// method rather than an Up or Down override, so it runs only when called from elsewhere in the
+    /// migration. Both guards make a repeated call a no-op once the columns exist.
+    /// </summary>
+    public void AlteracaoDaTabelaOADM()
+    {
+        // This method only extends an existing company-settings table and never creates one. When
+        // the table is absent it returns without any change and without an error. For the columns
+        // to appear, it must run after whatever creates the table within this migration. Otherwise
+        // the test schema silently keeps its basic shape.
+        if (!Schema.Table(NomeDaTabela_OADM).Exists())
+            return;
+
+        // Only ReptMethod is checked, and its presence is taken to mean that every column below
+        // already exists. The whole set is added in one pass or not at all. A table that has some
+        // of these columns but not ReptMethod will still receive every AddColumn, including ones
+        // for columns it already has. A table that has ReptMethod but lacks later columns gets
+        // none of them. Anyone adding a column to the chain below should keep this all-or-nothing
+        // assumption in mind.
+        if (Schema.Table(NomeDaTabela_OADM).Column("ReptMethod").Exists())
+            return;
+
+        // Every column is declared Nullable, so the ALTER succeeds on a table that already holds
+        // rows without needing a default value. Existing rows simply read NULL for each new field.
+        // Any code reading these columns in tests must therefore accept NULL, not just values
+        // written by the add-on. The chain is one Alter.Table expression, so all columns are
+        // issued together for this table. String lengths follow the kinds of data held.
+        // Single-character flag columns use AsString(1). Short codes use 2 to 10 characters. Names
+        // and contact fields use up to 100. Folder and file path columns such as BoletoPath,
+        // AttachPath and DTWPath use 2000. Numeric settings use Int16, Int32 or Double, and
+        // MMLastImpD is the only DateTime. Changing a length or type here changes what the test
+        // database accepts, so values inserted by tests must fit. For example, a 3-character
+        // BTWDecProv or a 9-character SirenNo will reject longer text. U_CmpnyKey is the last
+        // column and is added with the same nullable rule as the rest.
+        Alter.Table(NomeDaTabela_OADM)
+                .AddColumn("ReptMethod").AsString(2).Nullable()
+                .AddColumn("AcctMethod").AsString(2).Nullable()
+                .AddColumn("Bookpitype").AsString(2).Nullable()
+                .AddColumn("ActSoftNam").AsString(100).Nullable()
+                .AddColumn("OpnClsRmrk").AsString(1).Nullable()
+                .AddColumn("TaxRndRule").AsString(1).Nullable()
+                .AddColumn("NegTax").AsString(1).Nullable()
+                .AddColumn("ZeroLine").AsString(1).Nullable()
+                .AddColumn("GBOpenFile").AsString(1).Nullable()
+                .AddColumn("GBIntface").AsString(1).Nullable()
+                .AddColumn("DfltCDPV").AsInt16().Nullable()
+                .AddColumn("OnHldPert").AsDouble().Nullable()
+                .AddColumn("WTRndRule").AsString(1).Nullable()
+                .AddColumn("GPPrcntSrv").AsDouble().Nullable()
+                .AddColumn("DspFrznBP").AsString(1).Nullable()
+                .AddColumn("DspFrznITM").AsString(1).Nullable()
+                .AddColumn("WTAccumAmt").AsDouble().Nullable()
+                .AddColumn("NewDPRCus").AsString(1).Nullable()
+                .AddColumn("ServNature").AsString(1).Nullable()
+                .AddColumn("PickLimit").AsString(1).Nullable()
+                .AddColumn("WTAccAmtAR").AsDouble().Nullable()
+                .AddColumn("UseProdPL").AsString(1).Nullable()
+                .AddColumn("QueryDec").AsInt16().Nullable()
+                .AddColumn("ExRtDefTax").AsString(1).Nullable()
+                .AddColumn("BoletoPath").AsString(2000).Nullable()
+                .AddColumn("UserSign2").AsInt16().Nullable()
+                .AddColumn("MMLastImpD").AsDateTime().Nullable()
+                .AddColumn("CpyExhRate").AsString(1).Nullable()
+                .AddColumn("MapService").AsInt32().Nullable()
+                .AddColumn("ODWFreq").AsInt32().Nullable()
+                .AddColumn("GTSOutPath").AsString(2000).Nullable()
+                .AddColumn("UseMltDims").AsString(1).Nullable()
+                .AddColumn("MDStyle").AsString(1).Nullable()
+                .AddColumn("GTSInPath").AsString(2000).Nullable()
+                .AddColumn("GTSSep").AsString(10).Nullable()
+                .AddColumn("GTSDftChk").AsInt32().Nullable()
+                .AddColumn("GTSDftPye").AsInt32().Nullable()
+                .AddColumn("GTSMaxAmt").AsDouble().Nullable()
+                .AddColumn("RspOverAmt").AsString(1).Nullable()
+                .AddColumn("DRBlock1").AsString(1).Nullable()
+                .AddColumn("DRBlock2").AsString(1).Nullable()
+                .AddColumn("DRBlock3").AsString(1).Nullable()
+                .AddColumn("DRBlock4").AsString(1).Nullable()
+                .AddColumn("DRBlock5").AsString(1).Nullable()
+                .AddColumn("PrjBlock").AsString(1).Nullable()
+                .AddColumn("SimReport").AsString(1).Nullable()
+                .AddColumn("SnapShotId").AsInt32().Nullable()
+                .AddColumn("BackOrder").AsString(1).Nullable()
+                .AddColumn("HQLocation").AsString(1).Nullable()
+                .AddColumn("DigCrtPath").AsString(2000).Nullable()
+                .AddColumn("DflWTS").AsInt16().Nullable()
+                .AddColumn("EnbApprDI").AsString(1).Nullable()
+                .AddColumn("ChBPSerie").AsString(1).Nullable()
+                .AddColumn("ChItmSerie").AsString(1).Nullable()
+                .AddColumn("ETRTaxOffi").AsInt32().Nullable()
+                .AddColumn("ETRTaxPers").AsString(1).Nullable()
+                .AddColumn("EDocExpFrm").AsInt32().Nullable()
+                .AddColumn("PCN874RTyp").AsString(1).Nullable()
+                .AddColumn("BTWDecProv").AsString(3).Nullable()
+                .AddColumn("BTWDcPrvID").AsString(100).Nullable()
+                .AddColumn("BTWName").AsString(100).Nullable()
+                .AddColumn("BTWStreet").AsString(100).Nullable()
+                .AddColumn("BTWCity").AsString(100).Nullable()
+                .AddColumn("BTWZip").AsString(30).Nullable()
+                .AddColumn("BTWPhone").AsString(100).Nullable()
+                .AddColumn("BTWOB").AsInt32().Nullable()
+                .AddColumn("BTWICP").AsInt32().Nullable()
+                .AddColumn("BTWOBFmt").AsInt32().Nullable()
+                .AddColumn("BTWICPFmt").AsInt32().Nullable()
+                .AddColumn("ETRPhoneNo").AsString(20).Nullable()
+                .AddColumn("EDTestMode").AsString(1).Nullable()
+                .AddColumn("EDocGenTyp").AsString(1).Nullable()
+                .AddColumn("EDocRptFmt").AsInt32().Nullable()
+                .AddColumn("InputMsg").AsInt32().Nullable()
+                .AddColumn("EDProcess").AsString(1).Nullable()
+                .AddColumn("PAC").AsString(20).Nullable()
+                .AddColumn("NotifAlert").AsString(1).Nullable()
+                .AddColumn("NotifEmail").AsString(1).Nullable()
+                .AddColumn("EDocUDQCat").AsInt32().Nullable()
+                .AddColumn("EOutputPth").AsString(2000).Nullable()
+                .AddColumn("EDelDocFrm").AsInt32().Nullable()
+                .AddColumn("free22").AsString(1).Nullable()
+                .AddColumn("free21").AsString(1).Nullable()
+                .AddColumn("ETRFaxNo").AsString(20).Nullable()
+                .AddColumn("ETRMgrPhn").AsString(20).Nullable()
+                .AddColumn("EDFormat").AsInt32().Nullable()
+                .AddColumn("AIDFormat").AsInt32().Nullable()
+                .AddColumn("CrtLineRFQ").AsString(1).Nullable()
+                .AddColumn("DflJET").AsString(60).Nullable()
+                .AddColumn("OnlyPaidIn").AsString(1).Nullable()
+                .AddColumn("PDDEnabled").AsString(1).Nullable()
+                .AddColumn("MaxDays4DD").AsInt32().Nullable()
+                .AddColumn("AutoAddUoM").AsString(1).Nullable()
+                .AddColumn("AutoAddPkg").AsString(1).Nullable()
+                .AddColumn("BinActivat").AsString(1).Nullable()
+                .AddColumn("IssuePriBy").AsInt16().Nullable()
+                .AddColumn("InstFixAst").AsString(1).Nullable()
+                .AddColumn("DeprecCalc").AsString(1).Nullable()
+                .AddColumn("FixAstMod").AsString(1).Nullable()
+                .AddColumn("SopPath").AsString(2000).Nullable()
+                .AddColumn("NewAcctDe").AsString(1).Nullable()
+                .AddColumn("ClnZeroPln").AsString(1).Nullable()
+                .AddColumn("CmdDisBoth").AsString(1).Nullable()
+                .AddColumn("CnclMaxDay").AsInt32().Nullable()
+                .AddColumn("AttachPath").AsString(2000).Nullable()
+                .AddColumn("ConfigPath").AsString(2000).Nullable()
+                .AddColumn("WrkshtPath").AsString(2000).Nullable()
+                .AddColumn("ICDifExPe1").AsDouble().Nullable()
+                .AddColumn("ICDifExPe2").AsDouble().Nullable()
+                .AddColumn("ClsZoDiffR").AsString(1).Nullable()
+                .AddColumn("ClsNoConfi").AsString(1).Nullable()
+                .AddColumn("DTWPath").AsString(2000).Nullable()
+                .AddColumn("DfltByEml").AsString(1).Nullable()
+                .AddColumn("free46").AsString(1).Nullable()
+                .AddColumn("INVOBPrice").AsString(1).Nullable()
+                .AddColumn("SplitFBSh").AsString(1).Nullable()
+                .AddColumn("NotifyRqr").AsString(1).Nullable()
+                .AddColumn("DeactivFA").AsString(1).Nullable()
+                .AddColumn("CshDctFA").AsString(1).Nullable()
+                .AddColumn("SendAlert").AsString(1).Nullable()
+                .AddColumn("BdgtPRQDOC").AsString(1).Nullable()
+                .AddColumn("IsReuseNum").AsString(1).Nullable()
+                .AddColumn("IsReuseNFN").AsString(1).Nullable()
+                .AddColumn("SIPLReport").AsString(1).Nullable()
+                .AddColumn("SIPLDoc").AsString(1).Nullable()
+                .AddColumn("SIPLSeting").AsString(1).Nullable()
+                .AddColumn("PriceProcM").AsString(1).Nullable()
+                .AddColumn("ChkQtyINV").AsString(1).Nullable()
+                .AddColumn("EnbAdvATP").AsString(1).Nullable()
+                .AddColumn("EnblCase").AsString(1).Nullable()
+                .AddColumn("EnbSupplC").AsString(1).Nullable()
+                .AddColumn("MBAOnPer").AsString(1).Nullable()
+                .AddColumn("MBAOnAP").AsString(1).Nullable()
+                .AddColumn("MBAOnAR").AsString(1).Nullable()
+                .AddColumn("ApyBsActSP").AsString(1).Nullable()
+                .AddColumn("ApyBsActPV").AsString(1).Nullable()
+                .AddColumn("ApyBsActPL").AsString(1).Nullable()
+                .AddColumn("IsUpdNstdB").AsString(1).Nullable()
+                .AddColumn("SnBDfltSB").AsString(1).Nullable()
+                .AddColumn("OneBOneRec").AsString(1).Nullable()
+                .AddColumn("ReptCurrcy").AsString(2).Nullable()
+                .AddColumn("ICDifExPe3").AsDouble().Nullable()
+                .AddColumn("INCSingToV").AsString(1).Nullable()
+                .AddColumn("POrCByINC").AsString(1).Nullable()
+                .AddColumn("EnbNegPym").AsString(1).Nullable()
+                .AddColumn("SirenNo").AsString(9).Nullable()
+                .AddColumn("SEPACredID").AsString(35).Nullable()
+                .AddColumn("InstitCode").AsString(2).Nullable()
+                .AddColumn("ECDFormat").AsInt32().Nullable()
+                .AddColumn("ApyDRinPEC").AsString(1).Nullable()
+                .AddColumn("ApyPRinPEC").AsString(1).Nullable()
+                .AddColumn("TaxPyerSta").AsString(2).Nullable()
+                .AddColumn("MaxINVRptR").AsInt32().Nullable()
+                .AddColumn("DftResWhs").AsString(8).Nullable()
+                .AddColumn("AutoResWhs").AsString(1).Nullable()
+                .AddColumn("InActRpt").AsString(1).Nullable()
+                .AddColumn("InActMkt").AsString(1).Nullable()
+                .AddColumn("InActPln").AsString(1).Nullable()
+                .AddColumn("StartFrom").AsString(1).Nullable()
+                .AddColumn("Months").AsInt16().Nullable()
+                .AddColumn("Days").AsInt16().Nullable()
+                .AddColumn("JEInFATran").AsString(1).Nullable()
+                .AddColumn("TPLId").AsInt16().Nullable()
+                .AddColumn("TxtSrch").AsString(1).Nullable()
+                .AddColumn("ApyIBtoACT").AsString(1).Nullable()
+                .AddColumn("JeUnGroup").AsString(1).Nullable()
+                .AddColumn("IgnoreAdde").AsString(1).Nullable()
+                .AddColumn("U_CmpnyKey").AsString(3).Nullable();
+    }
+}

@@ -1,0 +1,6 @@
+namespace LicenseControlLib.ApiRequests.Interfaces;
+
+internal interface IComIdDaLicenca
+{
+    public string HashLicenseId { get; set; }
+}

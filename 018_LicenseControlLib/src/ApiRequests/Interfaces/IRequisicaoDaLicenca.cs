@@ -1,0 +1,6 @@
+namespace LicenseControlLib.ApiRequests.Interfaces;
+
+public interface IRequisicaoDaLicenca
+{
+    object InSnakeCase();
+}

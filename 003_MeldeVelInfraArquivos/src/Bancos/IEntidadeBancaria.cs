@@ -1,5 +1,4 @@
 using System;
-using MeldeVel.Infra.Arquivos.Utilitarios;
 using System.Xml.Serialization;
 
 namespace MeldeVel.Infra.Arquivos.Bancos

@@ -1,4 +1,3 @@
-using MeldeVel.Infra.Arquivos.Utilitarios;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
 {

@@ -86,7 +86,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoCaixa.Cnab400
                 listaDeRegistros.Add(detalhe1);
 
                 //Nao envia boleto pelo banco, nao sera necessari preencher o detalhe 2 nem 3.
-                if (!documento.BancoEnviarBoleto)
+                if (!documento.BancoEnviaBoletoPorEmail)
                     continue;
 
                 var detalhe2 = ObterRegistroDetalhe2(documento);

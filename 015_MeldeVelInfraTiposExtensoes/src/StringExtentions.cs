@@ -28,5 +28,26 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         public static string RemoverTagHtml(this string value) => string.IsNullOrEmpty(value) ? value : Regex.Replace(value, "<[^>]*>", string.Empty);
 
         public static string NoSpaces(this string value) => value?.Replace(" ", string.Empty);
+
+        /// <summary>
+        /// Strips the marks of CPF, CNPJ, agency and account numbers: "12.345.678/0001-90" gives
+        /// "12345678000190".
+        /// </summary>
+        public static string RemoverFormatacao(this string value) => value?.SubstituaCaracteres(".-/ ", string.Empty);
+
+        public static string ComZerosAEsquerda(this string value, int tamanho) => (value ?? string.Empty).Trim().PadLeft(tamanho, '0');
+
+        /// <summary>
+        /// "S", "Sim", "Y" and "Yes", in any case, are true; anything else is false.
+        /// </summary>
+        public static bool ObterValorSimNaoParaBoolean(this string value) =>
+            new[] { "S", "SIM", "Y", "YES" }.Contains(value?.Trim().ToUpperInvariant());
+
+        public static bool EhSomenteLetrasENumeros(this string value) => value != null && Regex.IsMatch(value, "^[A-Za-z0-9]*$");
+
+        /// <summary>
+        /// True for null, blank or only zeros, as in an empty numeric field of a bank file.
+        /// </summary>
+        public static bool IsZeroOrNull(this string value) => string.IsNullOrEmpty(value?.Trim().TrimStart('0'));
     }
 }

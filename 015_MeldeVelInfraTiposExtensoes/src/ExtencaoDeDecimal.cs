@@ -1,0 +1,16 @@
+namespace MeldeVel.Infra.Tipos.Extensoes
+{
+    using System.Globalization;
+
+    public static class ExtencaoDeDecimal
+    {
+        private static readonly CultureInfo CulturaEnUs = CultureInfo.GetCultureInfo("en-US");
+
+        /// <summary>
+        /// Point as the decimal separator and no thousands separator, as the banks' JSON asks:
+        /// 1234.5 with 2 places gives "1234.50".
+        /// </summary>
+        public static string FormatarValorEmFormatoCulturaEnUsComDecimais(this decimal valor, int casasDecimais) =>
+            valor.ToString("F" + casasDecimais, CulturaEnUs);
+    }
+}

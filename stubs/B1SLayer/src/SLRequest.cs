@@ -1,0 +1,76 @@
+// Stand-in for B1SLayer (SAP Business One Service Layer client), over Flurl.Http: one request to a
+// Service Layer resource. A body given as a string is sent as it is; any other object as JSON.
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Flurl.Http;
+
+namespace B1SLayer
+{
+    public class SLRequest
+    {
+        private readonly SLConnection _conexao;
+        private readonly string _recurso;
+
+        internal SLRequest(SLConnection conexao, string recurso)
+        {
+            _conexao = conexao;
+            _recurso = recurso;
+        }
+
+        public Task PostAsync() => EnviarAsync(HttpMethod.Post, null);
+
+        public Task PostAsync(object data) => EnviarAsync(HttpMethod.Post, data);
+
+        public Task PatchAsync(object data) => EnviarAsync(new HttpMethod("PATCH"), data);
+
+        /// <summary>
+        /// With unwrapCollection, an answer of the form { "value": [...] } gives the collection.
+        /// </summary>
+        public async Task<T> PostAsync<T>(object data, bool unwrapCollection = true)
+        {
+            var resposta = await EnviarAsync(HttpMethod.Post, data).ConfigureAwait(false);
+            var texto = await resposta.GetStringAsync().ConfigureAwait(false);
+
+            if (string.IsNullOrWhiteSpace(texto))
+                return default;
+
+            using var documento = JsonDocument.Parse(texto);
+            var raiz = documento.RootElement;
+
+            if (unwrapCollection && raiz.ValueKind == JsonValueKind.Object && raiz.TryGetProperty("value", out var colecao))
+                raiz = colecao;
+
+            return JsonSerializer.Deserialize<T>(raiz.GetRawText());
+        }
+
+        private async Task<IFlurlResponse> EnviarAsync(HttpMethod metodo, object data)
+        {
+            for (var tentativa = 1; ; tentativa++)
+            {
+                try
+                {
+                    var requisicao = await _conexao.CriarRequisicaoAsync(_recurso).ConfigureAwait(false);
+                    return await requisicao.SendAsync(metodo, CriarConteudo(data)).ConfigureAwait(false);
+                }
+                catch (FlurlHttpException erro) when (tentativa < _conexao.NumberOfAttempts)
+                {
+                    // An expired session answers 401: log in again before the next attempt.
+                    if (erro.StatusCode == 401)
+                        _conexao.DescartarSessao();
+                }
+            }
+        }
+
+        private static HttpContent CriarConteudo(object data)
+        {
+            if (data == null)
+                return null;
+
+            var json = data as string ?? JsonSerializer.Serialize(data, data.GetType());
+            return new StringContent(json, Encoding.UTF8, "application/json");
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC.Registros;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATH.Registros
+{
+    /// <summary>
+    /// Detalhe1 of the bank's 400-column layout for this fund; the columns are those of
+    /// BancoBradescoCob400Detalhe1Fdic.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class BancoBradescoCob400Detalhe1Athena : BancoBradescoCob444Detalhe1Fdic
+    {
+    }
+}

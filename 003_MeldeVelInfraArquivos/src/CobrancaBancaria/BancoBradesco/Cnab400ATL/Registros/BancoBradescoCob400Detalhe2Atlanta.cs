@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC.Registros;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATL.Registros
+{
+    /// <summary>
+    /// Detalhe2 of the bank's 400-column layout for this fund; the columns are those of
+    /// BancoBradescoCob400Detalhe2Fdic.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoBradescoCob400Detalhe2Atlanta : BancoBradescoCob400Detalhe2Fdic
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC.Registros;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA.Registros
+{
+    /// <summary>
+    /// Trailer of the bank's 400-column layout for this fund; the columns are those of
+    /// BancoBradescoCob400TrailerFdic.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoBradescoCob400TrailerQuatar : BancoBradescoCob400TrailerFdic
+    {
+    }
+}

@@ -6,7 +6,6 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.Retorno;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT.Layout;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT.Registros.Retorno;

@@ -5,7 +5,6 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC.Registros;
-using MeldeVel.Infra.Arquivos.Qualificadores;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC

@@ -7,7 +7,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN
     /// lookups must use the zero-padded form ("05", not "5"). Each call builds a new dictionary, so
     /// callers may change the result without affecting later calls.
     /// </summary>
-    class TabelasDoBancoBradescoCob400Genial : TabelasDoBanco
+    partial class TabelasDoBancoBradescoCob400Genial : TabelasDoBanco
     {
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.BancosMensseger;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PIN.Registros;
 using MeldeVel.Infra.Tipos.Extensoes;
 

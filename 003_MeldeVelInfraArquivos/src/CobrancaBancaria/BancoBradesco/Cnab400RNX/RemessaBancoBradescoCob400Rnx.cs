@@ -6,12 +6,7 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400RNX.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.ContaBancaria;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Layouts.RetornoCobranca;
-using MeldeVel.Infra.Arquivos.Context;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
-using MeldeVel.Infra.Arquivos.RemessaCobranca;
-using MeldeVel.Infra.Arquivos.Templates;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 

@@ -1,7 +1,6 @@
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF.TabelasAuxiliares;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

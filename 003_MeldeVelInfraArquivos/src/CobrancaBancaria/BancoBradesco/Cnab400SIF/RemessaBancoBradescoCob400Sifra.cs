@@ -6,7 +6,6 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SIF.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Comum;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 

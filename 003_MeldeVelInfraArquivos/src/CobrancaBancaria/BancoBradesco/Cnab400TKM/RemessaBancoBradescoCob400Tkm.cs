@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RetornosPadrao;
-using MeldeVel.Infra.Arquivos.Juridico.Protesto.Retornos;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM

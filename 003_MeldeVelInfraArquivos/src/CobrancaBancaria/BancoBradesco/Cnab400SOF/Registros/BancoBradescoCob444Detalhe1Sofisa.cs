@@ -12,6 +12,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SOF.Regi
         /// 401-444 Chave da nota fiscal eletrônica
         /// </summary>
         [FieldFixedLength(44), FieldAlign(AlignMode.Right, '0')]
-        public string ChaveNfe;
+        public string ChaveNFE;
     }
 }

@@ -4,7 +4,7 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT.Layout
 {
     /// <summary>
     /// The bank's 400-column billing layout as NT Correspondente Bradesco uses it: wallet 09 and the bank's slip formats.

@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC.Registros;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ALNOVO.Registros
+{
+    /// <summary>
+    /// Record of the bank's 400-column layout as this fund uses it; the columns are those of
+    /// BancoBradescoCob400Detalhe1Fdic.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoBradescoCob400Detalhe1Alnovo : BancoBradescoCob400Detalhe1Fdic
+    {
+    }
+}

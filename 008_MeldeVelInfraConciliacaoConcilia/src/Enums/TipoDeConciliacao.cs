@@ -1,0 +1,62 @@
+namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
+{
+    /// <summary>
+    /// Kind of statement a layout or a transaction belongs to. Nenhuma, Venda, Pagamento and
+    /// VendaEPagamento come first, with the values the stored origin of a card movement uses (1 sale,
+    /// 2 payment).
+    /// </summary>
+    public enum TipoDeConciliacao
+    {
+        Nenhuma = 0,
+        Venda = 1,
+        Pagamento = 2,
+        VendaEPagamento = 3,
+        AgendaRecebiveis = 4,
+        Ajuste = 5,
+        Ambos = 6,
+        Antecipacao = 7,
+        API = 8,
+        Arquivo = 9,
+        Automatica = 10,
+        AutomaticaViaArquivo = 11,
+        Cancelamento = 12,
+        Captura = 13,
+        Cartao = 14,
+        cartaoDeCredito = 15,
+        CicloCompleto = 16,
+        COM_CIELO_AJUSTES_RECEBIVEIS = 17,
+        ComGeracaoDeComissao = 18,
+        COMPROVANTE_DE_CARTAO = 19,
+        Conciliacao = 20,
+        ConciliacaoAutomatica = 21,
+        ConciliacaoCredito = 22,
+        ConciliacaoDeCartoesDeCredito = 23,
+        ConciliacaoManual = 24,
+        Credito = 25,
+        Debito = 26,
+        DETALHE = 27,
+        ExtratoEletrônico = 28,
+        Financeira = 29,
+        Financeiro = 30,
+        Gerenciador = 31,
+        IDCRed = 32,
+        LiquidacaoFinanceira = 33,
+        Manual = 34,
+        ManualViaArquivo = 35,
+        Outro = 36,
+        Pagamentos = 37,
+        PagamentosDeVendas = 38,
+        Recebimento = 39,
+        Recebiveis = 40,
+        Recebivel = 41,
+        ReceitasDespesasCartao = 42,
+        SomenteBaixa = 43,
+        Transacao = 44,
+        Transacional = 45,
+        TransferenciaBancaria = 46,
+        TresTrilhas = 47,
+        VENDA = 48,
+        Vendas = 49,
+        VendasEPagamentos = 50
+    }
+}

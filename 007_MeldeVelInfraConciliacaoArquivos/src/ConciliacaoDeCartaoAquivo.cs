@@ -83,6 +83,14 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
         }
 
         /// <summary>
+        /// A file is read with no credential, so there is no token to give.
+        /// </summary>
+        public object ObterToken()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// When no layout is set, identification falls back to PathArquivo. Both the layout code
         /// and the acquirer must match a registered layout, or null reaches the factory.
         /// </summary>

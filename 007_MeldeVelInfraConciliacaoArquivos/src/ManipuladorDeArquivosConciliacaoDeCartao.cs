@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
 {

@@ -7,7 +7,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv
     /// Lookup tables for the acquirer identified by operator code "026"; every entry in the three
     /// lists carries that same code, so a new entry must use it too.
     /// </summary>
-    public class TabelasFiserv : TabelasOperadoraCartao
+    public partial class TabelasFiserv : TabelasOperadoraCartao
     {
         /// <summary>
         /// Returns a single catch-all transaction type, code "00", so no finer transaction-type

@@ -1,5 +1,5 @@
 using FileHelpers;
-using TortaRia.Infra.Conciliacao.Arquivos.Comum;
+using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760;
 
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pagamento
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using FileHelpers;
-using TortaRia.Infra.Conciliacao.Arquivos.Comum;
+using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760;
 
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pagamento
 {

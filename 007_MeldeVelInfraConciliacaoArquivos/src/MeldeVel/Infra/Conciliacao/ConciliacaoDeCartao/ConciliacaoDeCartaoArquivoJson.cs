@@ -86,6 +86,14 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao
         }
 
         /// <summary>
+        /// A file is read with no credential, so there is no token to give.
+        /// </summary>
+        public object ObterToken()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// When neither overload has set a layout, identification falls back to PathArquivo, so at
         /// least one of the two must be available.
         /// </summary>

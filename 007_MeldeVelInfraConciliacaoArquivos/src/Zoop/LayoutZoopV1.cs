@@ -14,8 +14,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Zoop
 
 		public LayoutZoopV1()
 		{
-			TipoDeConciliacao = TipoDeConciliacao.ExtratoEletrônico;
-			TipoDeComunicacao = TipoDeComunicacaoGenerico.Arquivo;
+			TipoDeConciliacao = TipoDeConciliacao.Pagamento;
+			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
 			_tabelasDaZoop = new TabelasDaZoop();
 		}
 

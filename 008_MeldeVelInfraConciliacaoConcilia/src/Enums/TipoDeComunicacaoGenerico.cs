@@ -9,17 +9,6 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
         ArquivoTexto = 0,
         WebServiceSoap = 1,
         WebServiceRest = 2,
-        ArquivoJson = 3,
-        Arquivo = 4,
-        arquivo = 5,
-        ArquivoCSVViewController = 6,
-        ArquivoLeituraEnvio = 7,
-        ArquivoParaConsultar = 8,
-        LeituraEGravacao = 9,
-        Manual = 10,
-        SITE = 11,
-        SOAP = 12,
-        ViaWebServicePorHttp = 13,
-        WebService = 14
+        ArquivoJson = 3
     }
 }

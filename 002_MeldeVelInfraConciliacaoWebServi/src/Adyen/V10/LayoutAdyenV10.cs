@@ -14,9 +14,9 @@ public class LayoutAdyenV10 : ILayoutDeConciliacaoDeCartao
     
     public LayoutAdyenV10()
     {
-        // Gerenciador conciliation over a web-service channel.
-        TipoDeConciliacao = TipoDeConciliacao.Gerenciador;
-        TipoDeComunicacao = TipoDeComunicacaoGenerico.WebService;
+        // Payment conciliation over a web-service channel.
+        TipoDeConciliacao = TipoDeConciliacao.Pagamento;
+        TipoDeComunicacao = TipoDeComunicacaoGenerico.WebServiceRest;
         _tabelasAdyen = new TabelasAdyen();
     }
     

@@ -75,8 +75,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
         /// </summary>
         public LayoutMercadoPago()
         {
-            TipoDeConciliacao = TipoDeConciliacao.VendasEPagamentos;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebService;
+            TipoDeConciliacao = TipoDeConciliacao.VendaEPagamento;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebServiceRest;
             _tabelasDaMercadoPago = new TabelasDaMercadoPago();
         }
 

@@ -31,10 +31,10 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
         #region Construtor
         public LayoutPagSeguroV20()
         {
-            // Ambos because one run fetches both sales (tipoMovimento 1) and receivables
+            // Both sales and payments, because one run fetches both sales (tipoMovimento 1) and receivables
             // (tipoMovimento 2).
-            TipoDeConciliacao = TipoDeConciliacao.Ambos;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebService;
+            TipoDeConciliacao = TipoDeConciliacao.VendaEPagamento;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebServiceRest;
 
             _tabelasDaPagSeguro = new TabelasDaPagSeguro();
         }

@@ -14,8 +14,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
 
         public LayoutYapayV30()
         {
-            TipoDeConciliacao = TipoDeConciliacao.Outro;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebService;
+            TipoDeConciliacao = TipoDeConciliacao.VendaEPagamento;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.WebServiceRest;
             _tabelasYapay = new TabelasYapay();
         }
 

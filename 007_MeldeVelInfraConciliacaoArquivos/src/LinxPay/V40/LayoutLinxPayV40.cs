@@ -17,7 +17,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V40
 			// This layout is set up for sales reconciliation, not payments. The setter is public,
 			// so a caller can still change it.
 			TipoDeConciliacao = TipoDeConciliacao.Venda;
-			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoLeituraEnvio;
+			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
 			_tabelasLinxPay = new TabelasLinxPayV40();
 		}
 

@@ -15,8 +15,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVC
 
         public LayoutRedeCardEevc()
         {
-            TipoDeConciliacao = TipoDeConciliacao.Arquivo;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.Manual;
+            TipoDeConciliacao = TipoDeConciliacao.Venda;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
             // A single table instance is created per layout, and every Obter method delegates to
             // it.
             _tabelasDaRedeCard = new TabelasDaRedeCard();

@@ -14,13 +14,12 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVD
 
         public LayoutRedeCardEevd()
         {
-            // Reports credit reconciliation even though the layout covers debit sales. Consumers
-            // branch on this value, so changing it changes how the files are routed.
+            // Consumers branch on this value, so changing it changes how the files are routed.
             TipoDeConciliacao =
-                TipoDeConciliacao.ConciliacaoCredito;
-            // Set to SOAP, while the base URI is empty and HabilitaWsBaseUrl is false, so no
-            // service address is ever supplied from here.
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.SOAP;
+                TipoDeConciliacao.Venda;
+            // The base URI is empty and HabilitaWsBaseUrl is false, so no service address is ever
+            // supplied from here.
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
             // The lookup tables are created once per layout instance, and every Obter method
             // delegates to them.
             _tabelasDaRedeCard = new TabelasDaRedeCard();

@@ -15,7 +15,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._03V
         public LayoutCielo03VendaV15()
         {
             TipoDeConciliacao = Enums.TipoDeConciliacao.Venda;
-            TipoDeComunicacao = Enums.TipoDeComunicacaoGenerico.Arquivo;
+            TipoDeComunicacao = Enums.TipoDeComunicacaoGenerico.ArquivoTexto;
             // One table instance is created per layout, and every lookup method delegates to it.
             _tabelasDaCielo = new TabelasDaCielo();
         }

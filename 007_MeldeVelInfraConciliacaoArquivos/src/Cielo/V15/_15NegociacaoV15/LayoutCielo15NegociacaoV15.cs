@@ -15,8 +15,8 @@ public class LayoutCielo15NegociacaoV15 : ILayoutDeConciliacaoDeCartao
     private readonly TabelasDaCielo _tabelasDaCielo;
     public LayoutCielo15NegociacaoV15()
     {
-        TipoDeConciliacao = TipoDeConciliacao.ReceitasDespesasCartao;
-        TipoDeComunicacao = TipoDeComunicacaoGenerico.ViaWebServicePorHttp;
+        TipoDeConciliacao = TipoDeConciliacao.Pagamento;
+        TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
         _tabelasDaCielo = new TabelasDaCielo();
 
     }

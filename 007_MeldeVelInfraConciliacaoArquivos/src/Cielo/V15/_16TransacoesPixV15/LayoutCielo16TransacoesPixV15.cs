@@ -13,9 +13,9 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._16T
 
         public LayoutCielo16TransacoesPixV15() {
             // Only TipoDeConciliacao has a setter, so callers may switch it after construction.
-            // The communication type stays SITE.
-            TipoDeConciliacao = TipoDeConciliacao.Arquivo;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.SITE;
+            // The communication type stays a text file.
+            TipoDeConciliacao = TipoDeConciliacao.Venda;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
             _tabelasDaCielo = new TabelasDaCielo();
         }
 

@@ -21,8 +21,8 @@
             /// </summary>
             public LayoutFiservPagamentoV760()
             {
-                TipoDeConciliacao = TipoDeConciliacao.cartaoDeCredito;
-                TipoDeComunicacao = TipoDeComunicacaoGenerico.arquivo;
+                TipoDeConciliacao = TipoDeConciliacao.Pagamento;
+                TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoJson;
                 _tabelasFiserv = new TabelasFiserv();
             }
 

@@ -14,7 +14,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
     /// Turns a JSON payment settlement file into card transactions. Credit, debit, instalment,
     /// inter-account and scheduled-adjustment records are all marked as credit reconciliation.
     /// </summary>
-    public class RetornoFiservPagamentoV760 : BaseLeitorDeArquivosConciliacaoDeCartao
+    public class RetornoFiservPagamentoV760 : BaseLeitorDeArquivosConciliacaoDeCartaoJson
     {
         #region Campos
 
@@ -38,7 +38,13 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
         /// The argument is not read, because the data comes from the parsed JSON file. The returned
         /// object is the same reconciliation instance each time, refilled on each call.
         /// </summary>
-        protected override IConciliacaoCartao ConvertaListaDeRegistrosEmTransacaoCartao(object[] listaDeRegistrosDoArquivoDeRetorno)
+        protected override IConciliacaoCartao ConvertaConteudoEmTransacaoCartao(string conteudo)
+        {
+            _arquivo = JsonConvert.DeserializeObject<ArquivoFiservPagamentoV760>(conteudo);
+            return ConvertaListaDeRegistrosEmTransacaoCartao(null);
+        }
+
+        protected IConciliacaoCartao ConvertaListaDeRegistrosEmTransacaoCartao(object[] listaDeRegistrosDoArquivoDeRetorno)
         {
             // The reconciliation object belongs to the reader instance. Clearing it first keeps a
             // second file read by the same instance from adding to the transactions of the
@@ -87,7 +93,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
         {
             try
             {
-                var text = BaseLeitorDeArquivosConciliacaoDeCartao.LerTexto(conteudo);
+                var text = BaseLeitorDeArquivosConciliacaoDeCartaoJson.LerTexto(conteudo);
 
                 _arquivo = JsonConvert.DeserializeObject<ArquivoFiservPagamentoV760>(text);
 

@@ -16,8 +16,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
         {
             // Set once here. TipoDeConciliacao keeps a public setter, while TipoDeComunicacao can
             // only be set in the constructor.
-            TipoDeConciliacao = TipoDeConciliacao.Cartao;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoParaConsultar;
+            TipoDeConciliacao = TipoDeConciliacao.Venda;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoJson;
             _tabelasFiserv = new TabelasFiserv();
         }
 

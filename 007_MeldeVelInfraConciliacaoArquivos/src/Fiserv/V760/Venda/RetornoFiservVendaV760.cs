@@ -15,7 +15,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
     /// receipt. Instance state is reused between calls, so a single instance should not read two
     /// files at once.
     /// </summary>
-    public class RetornoFiservVendaV760 : BaseLeitorDeArquivosConciliacaoDeCartao
+    public class RetornoFiservVendaV760 : BaseLeitorDeArquivosConciliacaoDeCartaoJson
     {
         private FiservHeaderArquivoV760 _headerDoArquivo;
         private ArquivoFiservVendaV760 _arquivo;
@@ -29,7 +29,13 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
         /// The record array argument is ignored because the data comes from the deserialized
         /// _arquivo. Callers pass null.
         /// </summary>
-        protected override IConciliacaoCartao ConvertaListaDeRegistrosEmTransacaoCartao(object[] listaDeRegistrosDoArquivoDeRetorno)
+        protected override IConciliacaoCartao ConvertaConteudoEmTransacaoCartao(string conteudo)
+        {
+            _arquivo = JsonConvert.DeserializeObject<ArquivoFiservVendaV760>(conteudo);
+            return ConvertaListaDeRegistrosEmTransacaoCartao(null);
+        }
+
+        protected IConciliacaoCartao ConvertaListaDeRegistrosEmTransacaoCartao(object[] listaDeRegistrosDoArquivoDeRetorno)
         {
             // Clears earlier results so that reusing the reader does not accumulate transactions
             // from a previously read file.

@@ -12,12 +12,12 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Mooz.V40.Regis
 	{
 		private readonly TabelasMooz _tabelasMooz;
 		/// <summary>
-		/// TipoDeConciliacao starts as Pagamentos but stays settable.
+		/// TipoDeConciliacao starts as Pagamento but stays settable.
 		/// </summary>
 		public LayoutMoozPagamentoV40()
 		{
-			TipoDeConciliacao = TipoDeConciliacao.Pagamentos;
-			TipoDeComunicacao = TipoDeComunicacaoGenerico.LeituraEGravacao;
+			TipoDeConciliacao = TipoDeConciliacao.Pagamento;
+			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
 			_tabelasMooz = new TabelasMooz();
 		}
 

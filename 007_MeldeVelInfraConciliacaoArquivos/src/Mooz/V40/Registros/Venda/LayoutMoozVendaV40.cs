@@ -19,7 +19,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Mooz.V40.Regis
 		public LayoutMoozVendaV40()
 		{
 			TipoDeConciliacao = TipoDeConciliacao.Venda;
-			TipoDeComunicacao = TipoDeComunicacaoGenerico.LeituraEGravacao;
+			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
 			_tabelasMooz = new TabelasMooz();
 		}
 

@@ -18,12 +18,12 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.PagSeguro.V300
 
         public LayoutPagSeguroV30Financeiro()
         {
-            TipoDeConciliacao = TipoDeConciliacao.Financeiro;
+            TipoDeConciliacao = TipoDeConciliacao.Pagamento;
 
-            // The file comes in by the CSV/view controller route, not a web service, which is why
+            // The file comes in as a file, not a web service, which is why
             // every authentication key, web-service user, password and URL option below is turned
             // off.
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoCSVViewController;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
 
             _tabelasDaPago = new TabelasDaPagSeguroV30();
         }

@@ -18,8 +18,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.PagSeguro.V300
         /// </summary>
         public LayoutPagSeguroV30Transacional()
         {
-            TipoDeConciliacao = TipoDeConciliacao.Transacao;
-            TipoDeComunicacao = TipoDeComunicacaoGenerico.Arquivo;
+            TipoDeConciliacao = TipoDeConciliacao.Venda;
+            TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
             // Each Obter call builds new lists from the tables, so callers may modify what they
             // receive without affecting later calls.
             _tabelasDaPago = new TabelasDaPagSeguroV30();

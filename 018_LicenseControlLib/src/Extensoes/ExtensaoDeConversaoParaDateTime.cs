@@ -8,7 +8,7 @@ namespace LicenseControlLib.Extensoes
         /// Null or DBNull gives DateTime.MinValue; TimeSpan becomes today plus that time; anything
         /// else uses Convert.
         /// </summary>
-        public static DateTime ConvertToDateTime(object value)
+        public static DateTime ConvertToDateTime(this object value)
         {
             if (value == null || value == DBNull.Value)
                 return DateTime.MinValue;

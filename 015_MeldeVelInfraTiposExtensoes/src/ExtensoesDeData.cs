@@ -40,5 +40,17 @@ namespace MeldeVel.Infra.Tipos.Extensoes
             int Parte(int indice) => data.Length > indice ? data[indice] : 0;
             return new DateTime(data[0], data[1], data[2], Parte(3), Parte(4), Parte(5));
         }
+
+        public static DateTime FirstHour(this DateTime data) => data.Date;
+
+        /// <summary>
+        /// The last tick of the day, so that a range from FirstHour to LastHour holds the whole day.
+        /// </summary>
+        public static DateTime LastHour(this DateTime data) => data.Date.AddDays(1).AddTicks(-1);
+
+        public static DateTime FirstDayOfMonth(this DateTime data) => new DateTime(data.Year, data.Month, 1, 0, 0, 0, data.Kind);
+
+        public static DateTime LastDayOfMonth(this DateTime data) =>
+            new DateTime(data.Year, data.Month, DateTime.DaysInMonth(data.Year, data.Month), 0, 0, 0, data.Kind);
     }
 }

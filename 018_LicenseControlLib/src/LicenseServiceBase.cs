@@ -28,8 +28,8 @@ namespace LicenseControlLib
         public string DbName { get; private set; }
         public string Prefix { get; private set; }
         public bool IsDisposed { get; private set; }
-        public ILicenseHelper LicenseHelper { get; set; } = new SldLicenseHelper();
-        public ServidorDeLicencaApi ServidorDeLicenca { get; set; } = new ServidorDeLicencaApi();
+        protected ILicenseHelper LicenseHelper { get; } = new SldLicenseHelper();
+        protected ServidorDeLicencaApi ServidorDeLicenca { get; } = new ServidorDeLicencaApi();
         protected IDataExtractionService DataExtractionService { get; private set; }
 
         /// <summary>

@@ -7,18 +7,18 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V40
 {
 	/// <summary>
 	/// Layout "004.00" for operator "013". It reads files only: the base URI and every web service
-	/// and authentication option are empty or off, and every table call goes to TabelasLinxPayV40.
+	/// and authentication option are empty or off, and every table call goes to TabelasLinxPay.
 	/// </summary>
 	public class LayoutLinxPayV40 : ILayoutDeConciliacaoDeCartao
     {
-		private readonly TabelasLinxPayV40 _tabelasLinxPay;
+		private readonly TabelasLinxPay _tabelasLinxPay;
 		public LayoutLinxPayV40()
         {
 			// This layout is set up for sales reconciliation, not payments. The setter is public,
 			// so a caller can still change it.
 			TipoDeConciliacao = TipoDeConciliacao.Venda;
 			TipoDeComunicacao = TipoDeComunicacaoGenerico.ArquivoTexto;
-			_tabelasLinxPay = new TabelasLinxPayV40();
+			_tabelasLinxPay = new TabelasLinxPay();
 		}
 
 		public string CodigoDoLayout => "004.00";

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Arquivos
+{
+    public class Arquivo
+    {
+    }
+}

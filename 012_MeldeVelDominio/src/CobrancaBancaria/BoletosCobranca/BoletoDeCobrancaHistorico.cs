@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
+{
+    public class BoletoDeCobrancaHistorico
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral
+{
+    public class ConfiguracaoGeral
+    {
+    }
+}

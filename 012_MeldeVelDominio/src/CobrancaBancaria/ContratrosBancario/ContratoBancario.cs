@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
+{
+    public class ContratoBancario
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao
+{
+    public class DocumentoImpressao
+    {
+    }
+}

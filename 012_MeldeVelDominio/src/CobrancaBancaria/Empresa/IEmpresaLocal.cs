@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
+{
+    public interface IEmpresaLocal
+    {
+    }
+}

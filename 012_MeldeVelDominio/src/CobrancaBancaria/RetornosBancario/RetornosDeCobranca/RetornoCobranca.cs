@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
+{
+    public class RetornoCobranca
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
+{
+    public class TemplateEmail
+    {
+    }
+}

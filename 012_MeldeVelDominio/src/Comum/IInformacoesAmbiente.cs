@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Comum
+{
+    public interface IInformacoesAmbiente
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace MeldeVel.Dominio.Comum
+{
+    public interface IRelogio
+    {
+        DateTime Agora();
+    }
+}

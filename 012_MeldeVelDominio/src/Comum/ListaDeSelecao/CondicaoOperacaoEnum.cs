@@ -1,0 +1,11 @@
+namespace MeldeVel.Dominio.Comum.ListaDeSelecao
+{
+    /// <summary>
+    /// Igual compares for equality; Contem matches the value anywhere in the text.
+    /// </summary>
+    public enum CondicaoOperacaoEnum
+    {
+        Igual,
+        Contem
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.ParametroGerais.Certificados
+{
+    public class Certificado
+    {
+    }
+}

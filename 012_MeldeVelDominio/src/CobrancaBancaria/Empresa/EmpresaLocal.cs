@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using MeldeVel.Dominio.Comum;
-using MeldeVel.Dominio.CobrancaBancaria.CadastroDeContas.VisoesPorContas;
-using MeldeVel.Dominio.CobrancaBancaria.CadastroDeContas.VisoesPorContas.Filtros;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
-using MeldeVel.Dominio.ModeloContrato;
 using LinqToDB.Mapping;
 using MeldeVel.Dominio.Emails;
-using MeldeVel.Dominio.ConvivenciaEntreIntegradorEMeldeVel.FilialAssociada;
 using MeldeVel.Infra.Conciliacao;
 
 

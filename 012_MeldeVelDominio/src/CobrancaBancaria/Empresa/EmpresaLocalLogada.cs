@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.ConvivenciaEntreIntegradorEMeldeVel.FilialAssociada;
 using MeldeVel.Infra.Conciliacao;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.Empresa

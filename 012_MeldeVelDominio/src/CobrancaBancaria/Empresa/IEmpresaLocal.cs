@@ -1,6 +1,9 @@
 namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
 {
-    public interface IEmpresaLocal
+    /// <summary>
+    /// A company configured in the add-on, seen by its identity only.
+    /// </summary>
+    public interface IEmpresaLocal : IEmpresa
     {
     }
 }

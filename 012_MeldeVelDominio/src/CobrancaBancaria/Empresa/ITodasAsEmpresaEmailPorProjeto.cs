@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.Sbo.Parceiros;
 using System.Collections.Generic;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.Empresa

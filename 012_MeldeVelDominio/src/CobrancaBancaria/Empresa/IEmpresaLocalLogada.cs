@@ -1,0 +1,9 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
+{
+    /// <summary>
+    /// The company and branch of the current session.
+    /// </summary>
+    public interface IEmpresaLocalLogada : IEmpresa
+    {
+    }
+}

@@ -4,9 +4,6 @@ using System.Linq;
 using FluentValidation;
 
 using MeldeVel.Dominio.AnalisesFinanceiras.Enums;
-using MeldeVel.Dominio.AnalisesFinanceiras.VisaosFluxo.Includes;
-using MeldeVel.Dominio.AnalisesFinanceiras.VisaosFluxoFilial;
-using MeldeVel.Dominio.AnalisesFinanceiras.VisaosFluxoFilial.Includes;
 using MeldeVel.Dominio.Comum.Validacoes;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.ContasContabils;

@@ -1,0 +1,10 @@
+namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo.Filtros
+{
+    /// <summary>
+    /// Lines of one financial category.
+    /// </summary>
+    public interface IFiltroAnaliseVisaoFluxoPorUmaCategoria : IFiltroAnaliseVisaoFluxo
+    {
+        string CategoriaFinanceira { get; set; }
+    }
+}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Nampula.DI;
 using Nampula.Framework;
-using MeldeVel.Infra.Cobranca.Common;
 using System.Data;
 using TortaRia.Infra.Cobranca.Antigo.BillOfExchanges;
 using TortaRia.Infra.Cobranca.Antigo.Common;

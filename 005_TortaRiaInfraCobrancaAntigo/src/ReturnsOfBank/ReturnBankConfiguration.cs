@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Nampula.DI;
 using Nampula.Framework;
-using TortaRia.Infra.Cobranca.Antigo.BankInterfaces;
 using TortaRia.Infra.Cobranca.Antigo.BillOfExchanges;
 using Nampula.DI.B1.Banks;
 using TortaRia.Infra.Cobranca.Antigo.Common;
@@ -130,7 +129,7 @@ namespace TortaRia.Infra.Cobranca.Antigo.ReturnsOfBank
             get { return m_ID.GetInt32(); }
         }
 
-        public meldeVel
+        public int Bank
         {
             set { m_Bank.Value = value; }
             get { return m_Bank.GetInt32(); }

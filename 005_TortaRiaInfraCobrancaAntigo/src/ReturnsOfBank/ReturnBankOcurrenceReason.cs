@@ -3,9 +3,6 @@ using System.Text;
 
 using Nampula.DI;
 
-using MeldeVel.Infra.Bancos;
-using MeldeVel.Infra.Cobranca.Common;
-using MeldeVel.Infra.Cobranca.BillOfExchanges;
 using TortaRia.Infra.Cobranca.Antigo.Common;
 
 namespace TortaRia.Infra.Cobranca.Antigo.ReturnsOfBank

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using Nampula.DI;
 
-using MeldeVel.Infra.Base.Data;
-using MeldeVel.Infra.Cobranca.Common;
 using TortaRia.Infra.Cobranca.Antigo.Common;
 
 namespace TortaRia.Infra.Cobranca.Antigo.ReturnsOfBank

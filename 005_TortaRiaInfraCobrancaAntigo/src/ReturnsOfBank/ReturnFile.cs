@@ -4,7 +4,6 @@ using System.IO;
 
 using Nampula.DI;
 
-using MeldeVel.Infra.Cobranca.Common;
 using System.Linq;
 using TortaRia.Infra.Cobranca.Antigo.Common;
 

@@ -1,7 +1,4 @@
-using Nampula.Common.TSYS;
 using Nampula.DI;
-using TortaRia.Infra.Tipos.TEXTS;
-using TortaRia.Infra.Tipos.TSYS;
 
 namespace TortaRia.Infra.Cobranca.Antigo.Settings
 {

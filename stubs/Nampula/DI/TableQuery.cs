@@ -1,0 +1,32 @@
+// Stand-in for Nampula.DI (the add-on framework's data layer, not served): a query on one table
+// adapter's table, filtered by its Where conditions, all of which must hold.
+using System.Collections.Generic;
+
+namespace Nampula.DI
+{
+    public class TableQuery
+    {
+        /// <param name="pAllFields">Every column of the table is read either way; the flag only
+        /// matters to queries that join tables.</param>
+        public TableQuery(TableAdapter tableAdapter, bool pAllFields = true)
+        {
+            TableAdapter = tableAdapter;
+        }
+
+        public TableAdapter TableAdapter { get; }
+
+        public List<QueryParam> Where { get; } = new List<QueryParam>();
+
+        internal SqlStatement CreateStatement()
+        {
+            var statement = new SqlStatement("SELECT * FROM " + TableAdapter.FullTableName);
+            for (var i = 0; i < Where.Count; i++)
+            {
+                statement.Append(i == 0 ? " WHERE " : " AND ").Append(SqlStatement.Quote(Where[i].Field.Name));
+                if (Where[i].Value == null) statement.Append(" IS NULL");
+                else statement.Append(" = ").AppendValue(Where[i].Value);
+            }
+            return statement;
+        }
+    }
+}

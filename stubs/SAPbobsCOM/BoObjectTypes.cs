@@ -1,0 +1,23 @@
+// Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
+namespace SAPbobsCOM
+{
+    public enum BoObjectTypes
+    {
+        oBusinessPartners = 2,
+        oItems = 4,
+        oInvoices = 13,
+        oIncomingPayments = 24,
+        oJournalEntries = 30,
+        oCreditCards = 36,
+        oVendorPayments = 46,
+        oDrafts = 112,
+        oDownPayments = 203,
+        BoRecordset = 300,
+        oUserFields = 301,
+        oUserTables = 302,
+        oAttachments2 = 303,
+        oAlternateCatNum = 304,
+        oBankPages = 305,
+        oUserPermissionTree = 306,
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
+namespace SAPbobsCOM
+{
+    public interface Field
+    {
+        object Value { get; set; }
+
+        string Name { get; }
+    }
+}

@@ -3,5 +3,8 @@ namespace SAPbobsCOM
 {
     public interface BankPages
     {
+        int BankMatch { get; }
+
+        bool GetByKey(string accountCode, int sequence);
     }
 }

@@ -3,5 +3,6 @@ namespace SAPbobsCOM
 {
     public interface ExternalReconciliation
     {
+        ReconciliationAccountTypeEnum ReconciliationAccountType { get; set; }
     }
 }

@@ -4,5 +4,7 @@ namespace SAPbobsCOM
     public interface ExternalReconciliationsService
     {
         object GetDataInterface(ExternalReconciliationsServiceDataInterfaces dataInterface);
+
+        void CancelReconciliation(ExternalReconciliationParams reconciliationParams);
     }
 }

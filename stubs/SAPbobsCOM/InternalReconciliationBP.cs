@@ -3,5 +3,6 @@ namespace SAPbobsCOM
 {
     public interface InternalReconciliationBP
     {
+        string BPCode { get; set; }
     }
 }

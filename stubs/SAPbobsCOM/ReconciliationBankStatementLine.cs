@@ -3,5 +3,8 @@ namespace SAPbobsCOM
 {
     public interface ReconciliationBankStatementLine
     {
+        int Sequence { get; set; }
+
+        string BankStatementAccountCode { get; set; }
     }
 }

@@ -3,5 +3,8 @@ namespace SAPbobsCOM
 {
     public interface ReconciliationJournalEntryLine
     {
+        int TransactionNumber { get; set; }
+
+        int LineNumber { get; set; }
     }
 }

@@ -1,9 +1,9 @@
 // Stand-in for Nampula.DI (the add-on framework's data layer, not served): the one connection the
 // add-on keeps to the company's database server, through ADO.NET.
-using System;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Data.SqlClient;
+using Sap.Data.Hana;
 
 namespace Nampula.DI
 {
@@ -52,7 +52,16 @@ namespace Nampula.DI
         private DbConnection CreateDbConnection()
         {
             if (IsHana)
-                throw new NotSupportedException("Conexão HANA não disponível nesta instalação.");
+            {
+                var hana = new DbConnectionStringBuilder
+                {
+                    ["UID"] = ConnectionParameter.DBUser,
+                    ["PWD"] = ConnectionParameter.DBPassword,
+                    ["serverNode"] = ConnectionParameter.Server,
+                    ["CURRENTSCHEMA"] = ConnectionParameter.Database ?? ConnectionParameter.CompanyDb ?? ""
+                };
+                return new HanaConnection(hana.ConnectionString);
+            }
 
             var builder = new SqlConnectionStringBuilder
             {

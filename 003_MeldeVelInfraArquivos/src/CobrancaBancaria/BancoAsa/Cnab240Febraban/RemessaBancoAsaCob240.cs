@@ -6,9 +6,8 @@ using System.Reflection;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban.Registros;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.DocumentosCobranca.ComProvisoesFedebran;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban

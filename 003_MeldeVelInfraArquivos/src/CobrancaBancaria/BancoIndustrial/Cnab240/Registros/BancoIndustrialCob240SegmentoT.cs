@@ -31,7 +31,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// 009-013 Número sequencial do registro no lote
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public int Sequencia;
+        public string SequencialRegistroLote;
 
         /// <summary>
         /// 014-014 Código do segmento do registro detalhe
@@ -49,7 +49,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// 016-017 Código de movimento
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
-        public string CodigoMovimentoRemessa;
+        public string Ocorrencia;
 
         /// <summary>
         /// 018-022 Agência mantenedora da conta
@@ -133,7 +133,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// 106-130 Identificação do título na empresa
         /// </summary>
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
-        public string UsoDaEmpresa;
+        public string SeuNumero;
 
         /// <summary>
         /// 131-132 Código da moeda
@@ -169,18 +169,24 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// 199-213 Valor da tarifa/custas
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorTarifa;
+        public decimal ValorTarifas;
 
         /// <summary>
         /// 214-223 Motivos da ocorrência
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string Motivos;
+        public string MotivosOcorrencia;
 
         /// <summary>
         /// 224-240 Uso exclusivo FEBRABAN
         /// </summary>
         [FieldFixedLength(17), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
+
+        /// <summary>
+        /// Controle da leitura, fora do arquivo
+        /// </summary>
+        [FieldNotInFile]
+        public int Sequencia;
     }
 }

@@ -31,7 +31,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// 009-013 Número sequencial do registro no lote
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public int Sequencia;
+        public string SequencialRegistroLote;
 
         /// <summary>
         /// 014-014 Código do segmento do registro detalhe
@@ -152,5 +152,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240.Regis
         /// </summary>
         [FieldFixedLength(7), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
+
+        /// <summary>
+        /// Controle da leitura, fora do arquivo
+        /// </summary>
+        [FieldNotInFile]
+        public int Sequencia;
     }
 }

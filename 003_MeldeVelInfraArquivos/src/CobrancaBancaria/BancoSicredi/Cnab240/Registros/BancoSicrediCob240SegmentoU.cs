@@ -19,7 +19,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 004-007 Lote de serviço
         /// </summary>
         [FieldFixedLength(4), FieldAlign(AlignMode.Right, '0')]
-        public string LoteDeServico;
+        public string LoteServico;
 
         /// <summary>
         /// 008-008 Tipo de registro (3 detalhe)
@@ -31,7 +31,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 009-013 Número sequencial do registro no lote
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public string SequencialRegistroLote;
+        public string SequencialLote;
 
         /// <summary>
         /// 014-014 Código do segmento do registro detalhe
@@ -55,19 +55,19 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 018-032 Juros/multa/encargos
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorJurosMulta;
+        public decimal ValorAcrecimo;
 
         /// <summary>
         /// 033-047 Valor do desconto concedido
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorDescontos;
+        public decimal ValorDesconto;
 
         /// <summary>
         /// 048-062 Valor do abatimento concedido/cancelado
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorAbatimentos;
+        public decimal ValorAbatimento;
 
         /// <summary>
         /// 063-077 Valor do IOF recolhido

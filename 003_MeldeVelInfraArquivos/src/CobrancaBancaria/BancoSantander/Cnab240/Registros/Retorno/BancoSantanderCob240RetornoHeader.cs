@@ -108,8 +108,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// <summary>
         /// 144-151 Data de geração do arquivo
         /// </summary>
-        [FieldFixedLength(8), FieldConverter(ConverterKind.Date, "ddMMyyyy")]
-        public DateTime DataGeracao;
+        [FieldFixedLength(8), FieldAlign(AlignMode.Right, '0')]
+        public string DataGeracao;
 
         /// <summary>
         /// 152-157 Hora de geração do arquivo

@@ -49,7 +49,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 016-017 Código de movimento
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
-        public string CodigoMovimentoRemessa;
+        public string CodigoMovimentoRetorno;
 
         /// <summary>
         /// 018-022 Agência mantenedora da conta
@@ -67,7 +67,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 024-035 Número da conta corrente
         /// </summary>
         [FieldFixedLength(12), FieldAlign(AlignMode.Right, '0')]
-        public string Conta;
+        public string ContaCobranca;
 
         /// <summary>
         /// 036-036 Dígito verificador da conta
@@ -91,7 +91,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 058-058 Código da carteira
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
-        public string Carteira;
+        public string CodigoCarteira;
 
         /// <summary>
         /// 059-073 Número do documento de cobrança
@@ -133,7 +133,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 106-130 Identificação do título na empresa
         /// </summary>
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
-        public string UsoDaEmpresa;
+        public string UsoEmpresa;
 
         /// <summary>
         /// 131-132 Código da moeda
@@ -169,13 +169,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 199-213 Valor da tarifa/custas
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorTarifa;
+        public decimal ValorTarifas;
 
         /// <summary>
         /// 214-223 Motivos da ocorrência
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string Motivos;
+        public string MotivosOcorrencia;
 
         /// <summary>
         /// 224-240 Uso exclusivo FEBRABAN

@@ -55,7 +55,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 018-032 Juros/multa/encargos
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorJurosMulta;
+        public decimal ValosAcrescimos;
 
         /// <summary>
         /// 033-047 Valor do desconto concedido
@@ -91,13 +91,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 108-122 Valor de outras despesas
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorOutrasDespesas;
+        public decimal OutrasDespesas;
 
         /// <summary>
         /// 123-137 Valor de outros créditos
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
-        public decimal ValorOutrosCreditos;
+        public decimal OutrosCreditos;
 
         /// <summary>
         /// 138-145 Data da ocorrência

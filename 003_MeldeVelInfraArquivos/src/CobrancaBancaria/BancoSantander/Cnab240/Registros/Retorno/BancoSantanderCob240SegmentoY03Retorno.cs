@@ -66,13 +66,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         /// 021-097 Chave Pix do recebedor
         /// </summary>
         [FieldFixedLength(77), FieldAlign(AlignMode.Left, ' ')]
-        public string ChavePix;
+        public string LinkUrlPix;
 
         /// <summary>
         /// 098-132 Identificador da transação (txid)
         /// </summary>
         [FieldFixedLength(35), FieldAlign(AlignMode.Left, ' ')]
-        public string TxId;
+        public string TxIdPix;
 
         /// <summary>
         /// 133-240 Uso exclusivo FEBRABAN

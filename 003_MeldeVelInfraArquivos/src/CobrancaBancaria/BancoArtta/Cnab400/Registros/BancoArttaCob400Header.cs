@@ -1,0 +1,87 @@
+using System;
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoArttaCob400Header
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "0";
+
+        /// <summary>
+        /// 002-004
+        /// </summary>
+        [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
+        public string Banco;
+
+        /// <summary>
+        /// 005-005
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public int Operacao;
+
+        /// <summary>
+        /// 006-012
+        /// </summary>
+        [FieldFixedLength(7), FieldAlign(AlignMode.Left, ' ')]
+        public string LiteralRemessa;
+
+        /// <summary>
+        /// 013-027
+        /// </summary>
+        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
+        public string LiteralServico;
+
+        /// <summary>
+        /// 028-029
+        /// </summary>
+        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeServico;
+
+        /// <summary>
+        /// 030-036
+        /// </summary>
+        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
+        public string ContaCorrente;
+
+        /// <summary>
+        /// 037-042
+        /// </summary>
+        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataGeracao;
+
+        /// <summary>
+        /// 043-082
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string NomeDaEmpresa;
+
+        /// <summary>
+        /// 083-097
+        /// </summary>
+        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
+        public string NomeDoBanco;
+
+        /// <summary>
+        /// 098-104
+        /// </summary>
+        [FieldFixedLength(7), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialRemessa;
+
+        /// <summary>
+        /// 105-394
+        /// </summary>
+        [FieldFixedLength(290), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+
+        /// <summary>
+        /// 395-400
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialArquivo;
+    }
+}

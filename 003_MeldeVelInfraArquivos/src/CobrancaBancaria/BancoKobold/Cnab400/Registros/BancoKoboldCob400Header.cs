@@ -1,0 +1,69 @@
+using System;
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoKobold.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoKoboldCob400Header
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "0";
+
+        /// <summary>
+        /// 002-002
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public int Operacao;
+
+        /// <summary>
+        /// 003-009
+        /// </summary>
+        [FieldFixedLength(7), FieldAlign(AlignMode.Left, ' ')]
+        public string LiteralRemessa;
+
+        /// <summary>
+        /// 010-024
+        /// </summary>
+        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
+        public string LiteralServico;
+
+        /// <summary>
+        /// 025-026
+        /// </summary>
+        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeServico;
+
+        /// <summary>
+        /// 027-046
+        /// </summary>
+        [FieldFixedLength(20), FieldAlign(AlignMode.Right, '0')]
+        public string Convenio;
+
+        /// <summary>
+        /// 047-052
+        /// </summary>
+        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataGeracao;
+
+        /// <summary>
+        /// 053-092
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string NomeDaEmpresa;
+
+        /// <summary>
+        /// 093-394
+        /// </summary>
+        [FieldFixedLength(302), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+
+        /// <summary>
+        /// 395-400
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialArquivo;
+    }
+}

@@ -1,0 +1,20 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoOurinvestCob400Detalhe3
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "3";
+
+        /// <summary>
+        /// 002-400
+        /// </summary>
+        [FieldFixedLength(399), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+    }
+}

@@ -1,0 +1,44 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoSafraCob400Trailer
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "9";
+
+        /// <summary>
+        /// 002-007
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string QuantidadeTitulos;
+
+        /// <summary>
+        /// 008-017
+        /// </summary>
+        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        public string ValorTotalTitulos;
+
+        /// <summary>
+        /// 018-388
+        /// </summary>
+        [FieldFixedLength(371), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+
+        /// <summary>
+        /// 389-394
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialArquivo;
+
+        /// <summary>
+        /// 395-400
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialRegistro;
+    }
+}

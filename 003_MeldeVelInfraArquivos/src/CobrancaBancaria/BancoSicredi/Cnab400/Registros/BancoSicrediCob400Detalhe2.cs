@@ -1,0 +1,62 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoSicrediCob400Detalhe2
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "2";
+
+        /// <summary>
+        /// 002-041
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string Mensagem1;
+
+        /// <summary>
+        /// 042-081
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string Mensagem2;
+
+        /// <summary>
+        /// 082-121
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string Mensagem3;
+
+        /// <summary>
+        /// 122-161
+        /// </summary>
+        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        public string Mensagem4;
+
+        /// <summary>
+        /// 162-173
+        /// </summary>
+        [FieldFixedLength(12), FieldAlign(AlignMode.Right, '0')]
+        public string NossoNumero;
+
+        /// <summary>
+        /// 174-183
+        /// </summary>
+        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        public string NumeroDoDocumento;
+
+        /// <summary>
+        /// 184-394
+        /// </summary>
+        [FieldFixedLength(211), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+
+        /// <summary>
+        /// 395-400
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialArquivo;
+    }
+}

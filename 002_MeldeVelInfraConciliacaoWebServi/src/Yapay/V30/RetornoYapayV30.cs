@@ -281,7 +281,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
                 // duplicate key.
                 ComunicadorWebService.WsParams["page"] = numeroPagina;
 
-                var retorno = ComunicadorWebService.ObtenhaResposta();
+                var retorno = (IRestResponse)ComunicadorWebService.ObtenhaResposta();
                 // Every raw response body, including failed ones, is kept in JsonRetornoApi in
                 // request order.
                 PreencherJsonRetornoApi(retorno);

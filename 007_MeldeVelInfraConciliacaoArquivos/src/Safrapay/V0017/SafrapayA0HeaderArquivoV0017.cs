@@ -1,0 +1,14 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Safrapay.V0017
+{
+    /// <summary>
+    /// Header line of the Safrapay 001.7 file, as the layout identification recognises it; the line is kept whole.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class SafrapayA0HeaderArquivoV0017
+    {
+        [FieldFixedLength(1000)]
+        public string Registro;
+    }
+}

@@ -1,0 +1,14 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.SoftwareExpress.ValeCard.V16B
+{
+    /// <summary>
+    /// Header line of the Software Express ValeCard 1.6b file, as the layout identification recognises it; the line is kept whole.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class SoftwareExpressValeCardA0HeaderV16B
+    {
+        [FieldFixedLength(1000)]
+        public string Registro;
+    }
+}

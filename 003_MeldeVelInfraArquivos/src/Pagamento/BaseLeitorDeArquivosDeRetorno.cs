@@ -6,6 +6,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento
 {
     public abstract class BaseLeitorDeArquivosDeRetorno : BaseServicosFileHelpers
     {
+        public ContaCorrente ContaCorrente { get; set; }
+
         protected object[] ObtenhaListaDeRegistros(string nomeDoArquivo)
         {
             this.EngineDeGeracaoDoArquivo.Encoding = GetEncoding(nomeDoArquivo);

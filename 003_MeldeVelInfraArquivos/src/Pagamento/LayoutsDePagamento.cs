@@ -22,7 +22,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento
                 if (baseGeradorDeArquivoDeRemessa == null)
                     continue;
 
-                listaDeLayouts.Add(baseGeradorDeArquivoDeRemessa.LayoutBancario);
+                listaDeLayouts.Add((ILayoutDePagamento)baseGeradorDeArquivoDeRemessa.LayoutBancario);
             }
 
             var assemblyDDAs = typeof(DdaBaseLeitorDeArquivos).Assembly;
@@ -35,7 +35,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento
                 if (baseLeitorDdaArquivoDeRemessa == null)
                     continue;
 
-                listaDeLayouts.Add(baseLeitorDdaArquivoDeRemessa.LayoutBancario);
+                listaDeLayouts.Add((ILayoutDePagamento)baseLeitorDdaArquivoDeRemessa.LayoutBancario);
             }
 
             return listaDeLayouts;

@@ -335,7 +335,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                 case EnumCodigosDoMovimentoGenerico.InclusaoDePagamentoPendente:
                     return "09";
                 case EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento:
-                    return CodigoDeInstrucaoDeMovimentoFebraban.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
+                    return CodigoDeInstrucaoParaMovimento.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
                 default:
                     throw new Exception($"Instrucao de Movimento {codigoDeInstrucaoDeMovimento} não convertida para Instrucao De Movimento do Bradesco");
             }

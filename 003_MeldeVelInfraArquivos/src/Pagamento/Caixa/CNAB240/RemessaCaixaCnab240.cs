@@ -309,7 +309,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
             if (transacaoDePagamento.TipoChavePix == TipoChavePixEnum.ChaveDadosBancarios)
                 return true;
 
-            if (transacaoDePagamento.TipoChavePix == TipoChavePixEnum.NaoInformado)
+            if (transacaoDePagamento.TipoChavePix == TipoChavePixEnum.NaoDefinido)
                 return true;
 
             return string.IsNullOrWhiteSpace(transacaoDePagamento.ChavePix);

@@ -309,7 +309,7 @@ public class RemessaFebrabanCnab240 : BaseGeradorDeArquivoDeRemessa
             case EnumCodigosDoMovimentoGenerico.ReAutorizarAgendamento:
                 return "11";
             case EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento:
-                return CodigoDeInstrucaoDeMovimentoFebraban.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
+                return CNAB240.CodigoDeInstrucaoParaMovimento.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
             default:
                 throw new Exception(
                     $"Instrucao de Movimento {codigoDeInstrucaoDeMovimento} não convertida para Instrucao De Movimento do Bradesco");
@@ -1046,7 +1046,7 @@ public class RemessaFebrabanCnab240 : BaseGeradorDeArquivoDeRemessa
         }
         // The early return happens unless the key type is Nenhuma and the key is blank. In that
         // case both conditions fail and the payment is treated as Pix by bank details.
-        if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.Nenhuma || !string.IsNullOrEmpty(transacaoDePagamento.ChavePix?.Trim()))
+        if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.NaoDefinido || !string.IsNullOrEmpty(transacaoDePagamento.ChavePix?.Trim()))
             return registroSegmentoB;// Retorna a chave pix caso seja outro tipo de chave
         // Caso a chave venha vazia, trata o padrão de Dados Bancários
         string tipoChaveDadosBancario = "05";

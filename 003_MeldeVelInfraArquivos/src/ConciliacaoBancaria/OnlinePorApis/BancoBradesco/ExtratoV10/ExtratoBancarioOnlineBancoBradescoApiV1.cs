@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MeldeVel.Infra.Arquivos.MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.TiposDeComunicacao;

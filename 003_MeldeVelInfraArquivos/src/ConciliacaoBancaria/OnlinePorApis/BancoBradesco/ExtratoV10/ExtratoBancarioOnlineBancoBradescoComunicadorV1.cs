@@ -5,7 +5,7 @@ using System.ServiceModel;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBradesco.ExtratoV10.Retorno;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.OnlinePorApis.BancoBradesco.EnvioV03;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.OnlinePorApis.BancoBradesco.EnvioV03.Retorno;
-using MeldeVel.Infra.Arquivos.MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Newtonsoft.Json;
 using RestSharp;

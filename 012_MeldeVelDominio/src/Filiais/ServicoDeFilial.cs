@@ -1,7 +1,4 @@
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Notas.Compras;
-using MeldeVel.Dominio.Notas.ContaContabeis;
-using MeldeVel.Dominio.Notas.Parametros;
 using MeldeVel.Dominio.ParametroGerais;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Infra.Arquivos.Bancos;

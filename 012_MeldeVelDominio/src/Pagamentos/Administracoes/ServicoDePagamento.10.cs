@@ -2,28 +2,16 @@ using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Exceptions;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Exceptions;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Validators;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Validators;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Validators.ValidatorTED;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Validators.ValidatorTED.Commands;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Validators.ValidatorTEC;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Validators.ValidatorTEC.Commands;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Parceiros.Exceptions;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
-using Itau.Bruxelas.Entidades.ResumoBoleto;
 using System;
 
 using System.Linq;
 using System.Collections.Generic;
-using MeldeVel.Dominio.Pagamentos.Parcelas.BD;
-using MeldeVel.Dominio.Pagamentos.Administracoes.FornecedorUnico;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {

@@ -6,30 +6,22 @@ using MeldeVel.Dominio.Licenciamentos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.CompensadorDeLancamentos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
-using MeldeVel.Dominio.Pagamentos.Validadores;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Dominio.Sbo.ObservacoesDiario;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
-using MeldeVel.Dominio.Sbo.Sap;
-using MeldeVel.Dominio.ViewModels;
 using MeldeVel.Infra.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Tipos.Exceptions;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Pagamentos.Administracoes.CompensadorAutomatico;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {

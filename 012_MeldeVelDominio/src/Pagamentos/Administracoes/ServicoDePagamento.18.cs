@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Dominios;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
@@ -18,18 +17,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     public partial class ServicoDePagamento: IServicoDePagamento
     {
-        private readonly ITodasAsConfiguracaoesDeBancos _todasAsConfiguracaoesDeBancos;
-        private readonly ITodasAsFormasDePagamentoDoContratoDePagamento _todasAsFormasDePagamentoDoContratoDePagamento;
-        private readonly ITodasAsContasBancariasDoParceiro _todasAsContasBancariasDoParceiro;
-        private readonly IServicoDeFilial _servicoDeFilial;
-        private readonly IServicoDeParcela _servicoDeParcela;
-        private readonly IServicoDoContrato _servicoDoContrato;
-        private readonly ITodosOsBancos _todosOsBancos;
-        private readonly IServicoDeParceiro _servicoDeParceiro;
-        private readonly IServicoDeSboCentroDeCusto _servicoDeSboCentroDeCusto;
-
-        private Parametro _parametrosPagamento;
-
         /// <summary>
         /// Runs one automatic pass. Only instalments whose status is NaoProcessado are selected, so
         /// an instalment marked Processado or Erro is never picked up again. One left as

@@ -23,7 +23,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
-using MeldeVel.Dominio.Sbo.BaixaPorLote;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Dominio.Sbo.Documentos;
@@ -47,7 +46,6 @@ using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
-using MeldeVel.Infra.Conciliacao.ItauApi.Models;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {

@@ -1,65 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Enuns;
-using MeldeVel.Dominio.Pagamentos.Administracoes.BoletosArquivos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Debitos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
-using MeldeVel.Dominio.Pagamentos.Administracoes.PayMeth;
 using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
-using MeldeVel.Dominio.Sbo.Filiais;
 using InventApp.Client.Client.Requests;
-using MeldeVel.Dominio.Pagamentos.Administracoes.PedidoDeCompras;
 using PagamentoQrCode = MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.Pagamento;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Faturamento;
-using MeldeVel.Dominio.Sbo.Empregados;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     using Boletos;
     using Comum.Enumeradores;
     using Contratos;
-    using Empregados;
-    using Infra.Arquivos.Cnab.Escritas.Cnab240.Enumeradores;
     using Infra.Tipos.Extensoes;
     using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
-    using MeldeVel.Dominio.Pagamentos.Administracoes.ONFs;
-    using MeldeVel.Dominio.Pagamentos.Administracoes.Seguros;
-    using MeldeVel.Dominio.Pagamentos.Administracoes.TributosComCodigoDeBarras;
     using MeldeVel.Dominio.Pagamentos.Parcelas;
     using MeldeVel.Dominio.ParametroGerais;
     using MeldeVel.Dominio.Sbo;
-    using MeldeVel.Dominio.Sbo.Boletos;
-    using MeldeVel.Dominio.Sbo.Centros;
     using MeldeVel.Dominio.Sbo.CentrosDeCusto;
-    using MeldeVel.Dominio.Sbo.Fornecedores;
     using MeldeVel.Dominio.Sbo.Impostos;
-    using MeldeVel.Dominio.Sbo.OP;
-    using MeldeVel.Dominio.Sbo.PaymentMethod;
-    using MeldeVel.Dominio.Sbo.PayTerms;
-    using MeldeVel.Dominio.Sbo.PedidosCompra;
-    using MeldeVel.Framework.Api.Servicos;
-    using MeldeVel.Framework.Database;
-    using MeldeVel.Framework.Database.Expression.Atributos;
-    using DataBaseAttribute = MeldeVel.Framework.Database.Expression.Atributos.DataBaseAttribute;
-    using Infra.Arquivos.CnabNexxera.Enumeradores;
-    using MeldeVel.Dominio.Auxiliares;
-    using MeldeVel.Dominio.Auxiliares.Anexos;
-    using MeldeVel.Dominio.Sbo.AnexosParcial;
-    using MeldeVel.SapService.V8_918.SAPbobsCOM;
-    using MeldeVel.Dominio.Sbo.TiposDeDividaAtiva;
-    using MeldeVel.Framework.Logs;
-    using MeldeVel.Dominio.Sbo.RelatorioDeDivergenciaCancelamentos;
-    using MeldeVel.Dominio.Sbo.TiposDePessoa;
     using Parcela = Parcelas.Parcela;
-    using MeldeVel.Framework.Api.Servicos.Notifications;
-    using MeldeVel.Framework.Api.Servicos.Results;
-    using MeldeVel.Infra.Tipos.Helpers;
-    using MeldeVel.Infra.Tipos.Paginacoes;
-    using TinyIoC;
     using Transferencias = Transferencia.Transferencias;
-    using MeldeVel.Dominio.Sbo.Adicionais;
 
     public partial class ServicoDePagamento : IServicoDePagamento
     {

@@ -1,10 +1,7 @@
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Clientes;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.VencimentosEmDiaUtils;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Exceptions;
-using MeldeVel.Dominio.Extensoes;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
@@ -15,7 +12,6 @@ using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CNAB;
 using MeldeVel.Infra.Conciliacao;
 using MeldeVel.Infra.Tipos;
 using System;

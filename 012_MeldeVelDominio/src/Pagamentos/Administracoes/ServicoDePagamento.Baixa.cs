@@ -11,7 +11,6 @@ using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.RetornoApi;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

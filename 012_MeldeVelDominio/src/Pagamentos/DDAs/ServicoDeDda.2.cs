@@ -8,15 +8,11 @@ using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
-using MeldeVel.Dominio.Pagamentos.Titulos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
-using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Layouts;
-using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Xmls;
-using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Xmls.V1.Modelos;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.Pagamentos.DDAs

@@ -8,9 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Dominio.EventosDeDominio;
-using MeldeVel.Infra.Tipos.Resultados;
-using MeldeVel.Infra.Tipos.Enums;
 
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {

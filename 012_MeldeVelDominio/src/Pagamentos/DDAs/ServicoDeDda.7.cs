@@ -1,36 +1,22 @@
-using TortaRia.Dominio.Pagamentos.DDAs;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
-using MeldeVel.Dominio.Pagamentos.ArquivoDeRetorno.Sicoob;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.DDAs.Filtros;
 using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
-using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi.Arquivos;
-using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi.Comandos;
-using MeldeVel.Dominio.Pagamentos.Fornecedores;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
-using MeldeVel.Dominio.Pagamentos.Troca;
-using MeldeVel.Dominio.Pagamentos.Validacoes;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Util;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Infra.Tipos;
-using MeldeVel.Infra.Tipos.IO;
-using MeldeVel.Infra.Tipos.Dados.CNAB;
-using MeldeVel.Infra.Tipos.Dados.CNAB.Enumeradores;
-using TortaRia.Infra.Conciliacao;
-using TortaRia.Infra.Conciliacao.Arquivos.CNAB;
-using TortaRia.Dominio.Servicos;
 
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Conciliacao.Modelos;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Extensoes;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Pagamentos.BoletosAdicionais;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Dominio.Pagamentos.DDAs.Dicionarios;
@@ -16,9 +13,7 @@ using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Dominio.Pagamentos.DDAs.DdasPix.CodigoPix;
 using MeldeVel.Dominio.Integridade;
-using MeldeVel.Dominio.Login;
 
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {

@@ -1,44 +1,23 @@
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {
     using System;
-    using MeldeVel.Dominio.Extensoes;
     using MeldeVel.Dominio.Filiais;
     using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
     using MeldeVel.Dominio.Pagamentos.Parcelas;
     using MeldeVel.Dominio.Parceiros;
     using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
     using MeldeVel.Dominio.Pagamentos.Bancos;
-    using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Enumeradores;
     using MeldeVel.Dominio.Pagamentos.Contratos;
-    using MeldeVel.Dominio.Pagamentos.Caixas.FormaDeCaixa.Enumeradores;
-    using MeldeVel.Dominio.Pagamentos.Pagamentos;
-    using MeldeVel.Dominio.Pagamentos.Parcelas.Enumeradores;
-    using MeldeVel.Dominio.Pagamentos.PessoaFisicaDadoComplementar;
-    using MeldeVel.Dominio.Pagamentos.GruposEmpresas;
-    using MeldeVel.Dominio.Pagamentos.ContratosBancarios;
-    using MeldeVel.Dominio.Pagamentos.FormasDePagamento;
-    using MeldeVel.Dominio.Pagamentos.BancosEntidades;
-    using MeldeVel.Dominio.Pagamentos.Transferencias;
-    using MeldeVel.Dominio.Pagamentos.Transferencias.Novas;
     using MeldeVel.Infra.Arquivos;
-    using MeldeVel.Infra.Arquivos.Concessoes;
-    using MeldeVel.Infra.Arquivos.Pagamento.Boletos.Enumeradores;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis;
     using MeldeVel.Infra.Arquivos.Arquivos;
     using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-    using MeldeVel.Infra.Arquivos.Utilidades;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.BoletoUtilidade;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.PagamentoUtilidade;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.PagamentoUtilidade.Enumeradores;
-    using MeldeVel.Infra.Arquivos.Utilidades.Boleto;
     using MeldeVel.Infra.Conciliacao.Arquivos;
     using MeldeVel.Infra.Conciliacao;
-    using MeldeVel.Infra.Tipos.DadosDeEspecializacao;
     using MeldeVel.Infra.Tipos.Extensoes;
     using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
-    using MeldeVel.Infra.Conciliacao.WebServices.Providers.MensageriaClient;
 
     /// <summary>
     /// TortaRia.Dominio.Pagamentos.DDAs[ServicoDeDda]

@@ -12,7 +12,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.DDAs.Filtros;
 using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
-using MeldeVel.Dominio.Pagamentos.Exceptions;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;

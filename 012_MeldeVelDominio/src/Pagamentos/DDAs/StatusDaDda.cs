@@ -2,7 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 {
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
-    using MeldeVel.Infra.Tipos.DadosDeEspecializacao;
     using LinqToDB;
     using LinqToDB.Mapping;
     using MeldeVel.Infra.Conciliacao;

@@ -1,17 +1,14 @@
-using MeldeVel.Dominio.Pagamentos.Administracoes.BaixasDocumentosExterno;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using System;
 using System.Collections.Generic;
 using B1SLayer;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Fornecedores;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Arquivos.Pagamento;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Contas;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 
 #nullable enable

@@ -7,7 +7,6 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Controlado.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Filtros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
@@ -16,15 +15,7 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtr
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
-using MeldeVel.Dominio.Validacoes.Pagamento;
-using MeldeVel.Dominio.Validacoes.Pagamento.OrdemDePagamento;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Bancos.Segmentos;
-using MeldeVel.Infra.Arquivos.Bancos.Segmentos.ArquivosPagamentos;
-using MeldeVel.Infra.Arquivos.Bancos.Segmentos.ArquivosPagamentos.Entidades;
-using MeldeVel.Infra.Conciliacao.Filtros.Inserir;
-using MeldeVel.Infra.Conciliacao.Remessa.Manual;
-using MeldeVel.Infra.Consulta;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento

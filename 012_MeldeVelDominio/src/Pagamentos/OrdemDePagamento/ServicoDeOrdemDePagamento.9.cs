@@ -2,11 +2,9 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using FluentValidation;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
-using MeldeVel.Dominio.Comum.Extensoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Aprovacoes;
 using MeldeVel.Dominio.Pagamentos.BloqueioDePagamento;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos;
@@ -14,8 +12,6 @@ using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
-using MeldeVel.Dominio.Pagamentos.Remessa;
-using MeldeVel.Dominio.Pagamentos.StatusDaBaixa;
 using MeldeVel.Dominio.Parceiros;
 
 namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento

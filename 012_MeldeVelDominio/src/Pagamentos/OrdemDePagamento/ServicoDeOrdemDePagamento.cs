@@ -15,7 +15,6 @@ using MeldeVel.Dominio.Pagamentos.BloqueioDePagamento;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Enumeradores;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
@@ -34,7 +33,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
         private readonly ITodasOsPagamentosDaOrdemDePagamento _todasOsPagamentosDaOrdemDePagamento;
         private readonly IUsuarioConectado _usuarioConectado;
-        private readonly IValidator<Administracoes.OrdemDePagamento.OrdemDePagamento> _validator;
+        private readonly IValidator<OrdemDePagamento> _validator;
         private readonly IControleDeTransacao _controleDeTransacao;
         private readonly ITodosOsContratos _todosOsContratos;
         private readonly ITodosOsArquivosDeOrdensDePagamento _todosOsArquivosDeOrdensDePagamento;
@@ -75,7 +74,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             ITodasAsOrdensDePagamento todasAsOrdensDePagamento
             , IUsuarioConectado usuarioConectado
             , ITodasOsPagamentosDaOrdemDePagamento todasOsPagamentosDaOrdemDePagamento
-            , IValidator<Administracoes.OrdemDePagamento.OrdemDePagamento> validator
+            , IValidator<OrdemDePagamento> validator
             , IControleDeTransacao controleDeTransacao
             , ITodosOsContratos todosOsContratos
             , IServicoDePagamento servicoDePagamento
@@ -143,7 +142,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         /// Returns the orders matching every filter passed. When preencherPagamentos is true, the
         /// payments of each order are loaded as well.
         /// </summary>
-        public List<Administracoes.OrdemDePagamento.OrdemDePagamento> ObterPor(IFiltraOrdemDePagamento[] filtros, bool preencherPagamentos = false)
+        public List<OrdemDePagamento> ObterPor(IFiltraOrdemDePagamento[] filtros, bool preencherPagamentos = false)
         {
             var ordemDePagamentos = _todasAsOrdensDePagamento.ObterPor(filtros);
             if (preencherPagamentos)
@@ -154,12 +153,12 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             return ordemDePagamentos;
         }
 
-        public List<Administracoes.OrdemDePagamento.OrdemDePagamento> TodasAsOrdens(int codigoDoContrato, StatusDaOrdemDePagamentoEnum statusDaOrdemDePagamentoEnum)
+        public List<OrdemDePagamento> TodasAsOrdens(int codigoDoContrato, StatusDaOrdemDePagamentoEnum statusDaOrdemDePagamentoEnum)
         {
             return _todasAsOrdensDePagamento.ObterTodasPorStatus(codigoDoContrato, statusDaOrdemDePagamentoEnum);
         }
 
-        public List<Administracoes.OrdemDePagamento.OrdemDePagamento> TodasAsOrdens(int codigoDoContrato)
+        public List<OrdemDePagamento> TodasAsOrdens(int codigoDoContrato)
         {
             return _todasAsOrdensDePagamento.ObterTodasPorContrato(codigoDoContrato);
         }
@@ -170,9 +169,9 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         /// approved and record the machine name. Orders created by a user start unapproved and
         /// record the user name.
         /// </summary>
-        public Administracoes.OrdemDePagamento.OrdemDePagamento NovaOrdem(ContratoBancarioDePagamento contratoCorrente, TipoDaOrdemDePagamentoEnum tipoDaOrdemDePagamentoEnum)
+        public OrdemDePagamento NovaOrdem(ContratoBancarioDePagamento contratoCorrente, TipoDaOrdemDePagamentoEnum tipoDaOrdemDePagamentoEnum)
         {
-            var _ordemDePagamento = new Administracoes.OrdemDePagamento.OrdemDePagamento()
+            var _ordemDePagamento = new OrdemDePagamento()
             {
                 CodigoDoContratoBancario = contratoCorrente.Codigo,
                 Status = ObterStatusOrdemDePagamento(contratoCorrente),
@@ -233,7 +232,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             return nomeDoArquivo;
         }
 
-        public List<Parceiro> IncluirPagamento(Administracoes.OrdemDePagamento.OrdemDePagamento ordemDePagamento, List<Boleto> previsaoDePagamentos, List<TransferenciaEntreConta> transferenciasEntreContas, List<TransferenciaParaCliente> transferenciaParaClientes)
+        public List<Parceiro> IncluirPagamento(OrdemDePagamento ordemDePagamento, List<Boleto> previsaoDePagamentos, List<TransferenciaEntreConta> transferenciasEntreContas, List<TransferenciaParaCliente> transferenciaParaClientes)
         {
             ValidaSeContratoPermiteSomenteUmLotePorRemessa(ordemDePagamento, previsaoDePagamentos, transferenciasEntreContas, transferenciaParaClientes);
             // Builds one lock list covering all three payment kinds. Each entry keeps the

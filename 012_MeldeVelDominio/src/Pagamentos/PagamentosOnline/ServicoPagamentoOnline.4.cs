@@ -7,15 +7,12 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Enums;
-using MeldeVel.Dominio.Pagamentos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.Previsoes;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
 using B = MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using E = MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Infra.Tipos;
-using MeldeVel.Infra.Tipos.Constantes;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline

@@ -5,7 +5,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administradoras;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;

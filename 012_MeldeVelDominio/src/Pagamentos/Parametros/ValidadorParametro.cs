@@ -3,7 +3,6 @@ using MeldeVel.Dominio.Emails;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Sbo.BoletosSap;
-using MeldeVel.Infra.Arquivos.Pagamento.LayoutPagamento;
 
 namespace MeldeVel.Dominio.Pagamentos.Parametros;
 

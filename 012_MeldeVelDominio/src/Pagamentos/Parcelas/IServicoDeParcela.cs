@@ -4,10 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.EmissaoBoleto.Combos;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.DDAs;
-using MeldeVel.Dominio.Pagamentos.Parceiros;
 
 namespace MeldeVel.Dominio.Pagamentos.Parcelas;
 public interface IServicoDeParcela

@@ -1,7 +1,5 @@
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Empresas.CamposDeUsuario.Combos;
 using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
-using MeldeVel.Dominio.Pagamentos.Parceiros;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq.Expressions;

@@ -20,7 +20,6 @@ using Parametro = MeldeVel.Dominio.Pagamentos.Parametros.Parametro;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
-using MeldeVel.Dominio.Pagamentos.Parcelas.ProdutosPagamentos.Itens;
 
 namespace MeldeVel.Dominio.Pagamentos.Parcelas
 {

@@ -7,7 +7,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Sbo.Conexoes;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
 using MeldeVel.Infra.Tipos.Extensoes;
 

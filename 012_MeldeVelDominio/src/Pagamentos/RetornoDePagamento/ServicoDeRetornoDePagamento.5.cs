@@ -1,27 +1,12 @@
-using MeldeVel.Dominio.DesconhecidosTortaRia;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Exceptions;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Comprovante;
-using MeldeVel.Dominio.Pagamentos.Configuracoes;
-using MeldeVel.Dominio.Pagamentos.Configuracoes.Empresa;
-using MeldeVel.Dominio.Pagamentos.Configuracoes.Empresa.Logs;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Enums;
-using MeldeVel.Dominio.Pagamentos.Lotes;
-using MeldeVel.Dominio.Pagamentos.Lotes.Validacao;
-using MeldeVel.Dominio.Pagamentos.ParametrosDoArquivo;
-using MeldeVel.Dominio.Pagamentos.RetornoDePagamento.Validacoes.DetalhesDoArquivo;
-using MeldeVel.Dominio.Pagamentos.Validacoes;
-using MeldeVel.Dominio.Pagamentos.Validacoes.Integridades;
-using MeldeVel.Dominio.Sbo.AtualizacoesSap;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
-using MeldeVel.Dominio.Util.Dados;
-using MeldeVel.Infra.Arquivos.v240;
-using MeldeVel.Infra.Arquivos.v240.Modelos.Retorno;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 using System;

@@ -1,9 +1,7 @@
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Arquivos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeBaixa;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Contratos;
@@ -17,7 +15,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Transactions;
-using MeldeVel.Dominio.Pagamentos.Administracoes.meioDePgtoEventosBancos;
 
 namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {

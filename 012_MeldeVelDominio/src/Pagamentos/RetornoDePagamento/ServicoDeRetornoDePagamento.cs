@@ -17,33 +17,16 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.PagamentoEFE;
 using MeldeVel.Dominio.Licenciamentos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Conversor;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
-using MeldeVel.Dominio.Pagamentos.Bancos.CodigosDeRetorno;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar.Filtros;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.PagamentoEFE.Filtros;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Pagamentos.Confiramento;
-using MeldeVel.Dominio.Pagamentos.Confiramento.Filtros;
-using MeldeVel.Dominio.Pagamentos.Identificacoes.Integracoes;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Eventos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Eventos;
-using MeldeVel.Dominio.Pagamentos.Comum;
-using MeldeVel.Dominio.Sbo.PlanoDeContas;
-using MeldeVel.Dominio.Sbo.Parceiros.Filtros;
-using MeldeVel.Dominio.Sbo.MetodosDePagamento.Filtros;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Pagamento;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Conciliacao.Tipos.Extensoes;
-using MeldeVel.Dominio.Pagamentos.Contratos.Layouts;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.WebServices.OperacaoContaCorrente.v1;
 
 namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {

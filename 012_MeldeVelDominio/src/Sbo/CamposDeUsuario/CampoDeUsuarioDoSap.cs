@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MeldeVel.Dominio.Sbo.TabelasDeUsuario;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Dominio.Sbo.CamposDeUsuario

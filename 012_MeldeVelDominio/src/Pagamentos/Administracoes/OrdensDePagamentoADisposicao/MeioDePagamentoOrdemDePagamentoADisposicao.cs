@@ -5,7 +5,6 @@ using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco;
 using FluentValidation;
-using MeldeVel.Dominio.Naveg;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao
 {

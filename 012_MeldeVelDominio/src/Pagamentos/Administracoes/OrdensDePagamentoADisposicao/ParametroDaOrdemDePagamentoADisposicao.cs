@@ -1,9 +1,7 @@
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Remessas;
 using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Dominio.Pagamentos.Parcelas.Unidades;
 using System;
 using TiposDeFormaDePagamentoBancoEnum = MeldeVel.Dominio.Pagamentos.Bancos.TiposDeFormaDePagamentoBancoEnum;
 

@@ -5,7 +5,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using FluentValidation;
 using MeldeVel.Dominio.Arquivos;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Comum.Validacoes;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.IntegracaosVanOnline;
 using MeldeVel.Dominio.Pagamentos.Administracoes;

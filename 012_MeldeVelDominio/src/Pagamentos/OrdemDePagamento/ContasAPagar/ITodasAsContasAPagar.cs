@@ -1,8 +1,6 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.Pagamentos.Administracoes.PagamentosOnline;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaContaAPagar;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 
 namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;

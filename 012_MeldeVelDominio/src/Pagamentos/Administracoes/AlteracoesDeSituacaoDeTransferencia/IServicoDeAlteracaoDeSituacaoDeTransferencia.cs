@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.AlteracoesDeSituacaoDeTransferencia
+{
+    public interface IServicoDeAlteracaoDeSituacaoDeTransferencia
+    {
+    }
+}

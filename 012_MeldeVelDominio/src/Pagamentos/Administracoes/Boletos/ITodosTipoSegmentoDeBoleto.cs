@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
+{
+    public interface ITodosTipoSegmentoDeBoleto
+    {
+    }
+}

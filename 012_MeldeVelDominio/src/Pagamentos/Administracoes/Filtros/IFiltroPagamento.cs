@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Filtros
+{
+    public interface IFiltroPagamento
+    {
+    }
+}

@@ -1,0 +1,31 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes
+{
+    public class MeioDePagamentoPixQrCode
+    {
+        public int BeneficiarioDePagamento { get; set; }
+        public string CnpjContribuinte { get; set; }
+        public string CodigoDaReceita { get; set; }
+        public string CodigoDoBanco { get; set; }
+        public int CodigoDoContrato { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
+        public DateTime DataDePagamento { get; set; }
+        public bool DescontoPorInstrucao { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeFormaDePagamentoBancoEnum FormaDePagamentoBanco { get; set; }
+        public int ItemDeFormulario { get; set; }
+        public string LinkUrlPix { get; set; }
+        public string NumeroDoDocumento { get; set; }
+        public string Observacao { get; set; }
+        public bool PermitirPagaBoletoMultaJuros { get; set; }
+        public string Projeto { get; set; }
+        public string QrCodePix { get; set; }
+        public bool RestrigirProjeto { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.TipoSegmentoDeBoletoEnum SegmentoDoBoleto { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento TipoDePagamento { get; set; }
+        public int TipoDePagamentoBanco { get; set; }
+        public MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco.TipoDePagamentoBancoEnum TipoDePagamentoBancoEnum { get; set; }
+        public decimal TotalDoPagamento { get; set; }
+        public string TxId { get; set; }
+        public decimal ValorDoBoleto { get; set; }
+        public DateTime Vencimento { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes
+{
+    public class ParametroParaPixQrCodeEmLote
+    {
+        public DateTime DataDoPagamento { get; set; }
+        public object Contrato { get; set; } //??
+        public int ItemDeFormulario { get; set; }
+        public bool PagarNoContratoPadraoDaFilial { get; set; }
+        public string Projeto { get; set; }
+        public bool RestringirProjeto { get; set; }
+        public bool SugerirVencimentoComoDataDePagamento { get; set; }
+    }
+}

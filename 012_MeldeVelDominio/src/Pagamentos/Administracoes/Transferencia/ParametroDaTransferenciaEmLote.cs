@@ -1,0 +1,17 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
+{
+    public class ParametroDaTransferenciaEmLote
+    {
+        public bool AgrupaPorParceiro { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
+        public object FinalidadeDocOuTed { get; set; } //??
+        public int ItemDeFormulario { get; set; }
+        public bool PagarNaDataVencimentoDaPacela { get; set; }
+        public bool PagarNoContratoPadraoDaFilial { get; set; }
+        public bool PermitirRiscoSacado { get; set; }
+        public string Projeto { get; set; }
+        public bool RestringirProjeto { get; set; }
+        public decimal TaxaAntecipacao { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Enums.TipoTransferenciaPadraoEnum TipoDeTransferenciaEnum { get; set; }
+    }
+}

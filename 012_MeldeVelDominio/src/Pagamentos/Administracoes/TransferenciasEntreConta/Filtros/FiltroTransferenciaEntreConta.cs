@@ -1,0 +1,12 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros
+{
+    public class FiltroTransferenciaEntreConta
+    {
+        public List<int> ContratosCodigo { get; set; }
+        public DateTime? DataVencimentoAte { get; set; }
+        public DateTime? DataVencimentoDe { get; set; }
+        public List<int> ListaDeIds { get; set; }
+        public List<int> ListaDeSituacao { get; set; }
+        public List<int> ListaDeStatus { get; set; }
+    }
+}

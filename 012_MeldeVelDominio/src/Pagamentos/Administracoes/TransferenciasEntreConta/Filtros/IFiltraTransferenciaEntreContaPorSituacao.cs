@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros
+{
+    public interface IFiltraTransferenciaEntreContaPorSituacao : IFiltraTransferenciaEntreConta
+    {
+    }
+}

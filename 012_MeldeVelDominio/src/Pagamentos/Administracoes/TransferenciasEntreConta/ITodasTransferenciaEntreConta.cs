@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
+{
+    public interface ITodasTransferenciaEntreConta
+    {
+    }
+}

@@ -1,0 +1,52 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
+{
+    public class TransferenciaEntreConta
+    {
+        public DateTime DataDoPagamento { get; set; }
+        public int ContratoDestino { get; set; }
+        public int ContratoOrigem { get; set; }
+        public DateTime? DataCriacaoPagamento { get; set; }
+        public DateTime DataLancamento { get; set; }
+        public DateTime DataTransferencia { get; set; }
+        public string FavorecidoAgencia { get; set; }
+        public string FavorecidoBanco { get; set; }
+        public string FavorecidoConta { get; set; }
+        public object FavorecidoContaNome { get; set; } //??
+        public string FavorecidoEnderecoBairro { get; set; }
+        public string FavorecidoEnderecoCep { get; set; }
+        public string FavorecidoEnderecoComplemento { get; set; }
+        public string FavorecidoEnderecoLogradouro { get; set; }
+        public string FavorecidoEnderecoMunicipio { get; set; }
+        public string FavorecidoEnderecoNumero { get; set; }
+        public string FavorecidoEnderecoTipoLogradouro { get; set; }
+        public string FavorecidoEnderecoUf { get; set; }
+        public string FavorecidoInscricao { get; set; }
+        public object FavorecidoNome { get; set; } //??
+        public object FavorecidoPaisBanco { get; set; } //??
+        public int FavorecidoTipoInscricao { get; set; }
+        public object FilialDestinoCodigo { get; set; } //??
+        public string Finalidade { get; set; }
+        public int FormaDePagamentoBanco { get; set; }
+        public int Id { get; set; }
+        public int MeioDePagamento { get; set; }
+        public string NrTransferencia { get; set; }
+        public string Observacao { get; set; }
+        public List<MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias.OcorrenciasDoPagamento> Ocorrencias { get; set; }
+        public string Operacao { get; set; }
+        public string ProjetoDestino { get; set; }
+        public string ProtocoloPagamentoOnline { get; set; }
+        public string SacadoBancoAgencia { get; set; }
+        public string SacadoBancoCodigo { get; set; }
+        public string SacadoBancoConta { get; set; }
+        public string SacadoBancoNome { get; set; }
+        public string SacadoBancoPais { get; set; }
+        public int Situacao { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get; set; }
+        public int Status { get; set; }
+        public int TipoDeTransfrencia { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }
+        public string Usuario { get; set; }
+        public decimal ValorDaTransferencia { get; set; }
+        public string ValorPorExtenso { get; set; }
+    }
+}

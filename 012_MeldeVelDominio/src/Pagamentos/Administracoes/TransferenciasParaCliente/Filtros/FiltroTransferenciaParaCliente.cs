@@ -1,0 +1,12 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros
+{
+    public class FiltroTransferenciaParaCliente
+    {
+        public string CodigoCliente { get; set; }
+        public List<int> ContratosCodigo { get; set; }
+        public DateTime? DataVencimentoAte { get; set; }
+        public DateTime? DataVencimentoDe { get; set; }
+        public List<int> ListaDeSituacao { get; set; }
+        public List<int> ListaDeStatus { get; set; }
+    }
+}

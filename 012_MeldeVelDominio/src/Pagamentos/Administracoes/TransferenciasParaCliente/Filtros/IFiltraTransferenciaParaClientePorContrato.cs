@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros
+{
+    public interface IFiltraTransferenciaParaClientePorContrato : IFiltraTransferenciaParaCliente
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras
+{
+    public class ParametroDaTributoSemCodigoDeBarraEmLote
+    {
+        public DateTime DataDoPagamento { get; set; }
+        public int ItemDeFormulario { get; set; }
+        public bool PagarNoContratoPadraoDaFilial { get; set; }
+        public string Projeto { get; set; }
+        public bool RestringirProjeto { get; set; }
+        public int TiposDeFormaDePagamentoId { get; set; }
+    }
+}

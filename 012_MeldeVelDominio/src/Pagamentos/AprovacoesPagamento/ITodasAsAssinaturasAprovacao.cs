@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
+{
+    public interface ITodasAsAssinaturasAprovacao
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Bancos
+{
+    public class ServicoDeConfiguracaoDosBancos
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace MeldeVel.Dominio.Pagamentos.Comprovante
+{
+    public class PagamentoComprovante
+    {
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Boleto Boleto { get; set; }
+        public string CaminhoComprovante { get; set; }
+        public ComprovantePagamento ComprovantePagamento { get; set; }
+        public Parceiro Parceiro { get; set; }
+        public object TransferenciaParaCliente { get; set; } //??
+    }
+}

@@ -1,0 +1,8 @@
+namespace MeldeVel.Dominio.Pagamentos.Comprovante
+{
+    public class ProgressoEnvioComprovante
+    {
+        public int Progresso { get; set; }
+        public int QuantidadeTotal { get; set; }
+    }
+}

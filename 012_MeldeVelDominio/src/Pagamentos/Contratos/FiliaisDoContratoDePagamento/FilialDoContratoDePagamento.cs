@@ -1,0 +1,11 @@
+namespace MeldeVel.Dominio.Pagamentos.Contratos.FiliaisDoContratoDePagamento
+{
+    public class FilialDoContratoDePagamento
+    {
+        public int FilialId { get; set; }
+        public string ContaCredito { get; set; }
+        public string ContaTransitoria { get; set; }
+        public int ContratoId { get; set; }
+        public bool Transitoria { get; set; }
+    }
+}

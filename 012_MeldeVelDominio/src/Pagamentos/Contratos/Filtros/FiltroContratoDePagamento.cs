@@ -1,0 +1,13 @@
+namespace MeldeVel.Dominio.Pagamentos.Contratos.Filtros
+{
+    public class FiltroContratoDePagamento
+    {
+        public List<string> CodigosBancos { get; set; }
+        public List<int> CodigosFilial { get; set; }
+        public string Descricao { get; set; }
+        public bool HabilitarWebHook { get; set; }
+        public bool PagamentoOnlineApi { get; set; }
+        public bool PreencheCombos { get; set; }
+        public bool ProcessamentoRemessaAutomatico { get; set; }
+    }
+}

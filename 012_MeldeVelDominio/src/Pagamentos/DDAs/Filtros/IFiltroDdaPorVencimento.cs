@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.DDAs.Filtros
+{
+    public interface IFiltroDdaPorVencimento : IFiltroDda
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros
+{
+    public interface IFiltraOrdemDePagamentoPorData : IFiltraOrdemDePagamento
+    {
+    }
+}

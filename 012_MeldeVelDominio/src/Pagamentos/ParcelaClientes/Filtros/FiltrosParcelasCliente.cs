@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.ParcelaClientes.Filtros
+{
+    public class FiltrosParcelasCliente
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.ParcelaClientes
+{
+    public class ParcelaCliente
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.Parcelas.Filtros
+{
+    public interface IFiltroPorDataPagamento : IFiltroDaParcela
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento.Filtros
+{
+    public interface IFiltraRetornoDeOrdemDePagamentoPorData : IFiltraRetornoDeOrdemDePagamento
+    {
+    }
+}

@@ -1,0 +1,16 @@
+namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
+{
+    public class LancamentoPagamento
+    {
+        public int CodigoContasPagar { get; set; }
+        public int CodigoDaFilial { get; set; }
+        public int CodigoParcela { get; set; }
+        public int CodigoRetorno { get; set; }
+        public int IdLancamentoContabil { get; set; }
+        public string NomeParceiro { get; set; }
+        public int NumeroDocumento { get; set; }
+        public int NumeroPagamento { get; set; }
+        public string NumeroParceiro { get; set; }
+        public string Observacao { get; set; }
+    }
+}

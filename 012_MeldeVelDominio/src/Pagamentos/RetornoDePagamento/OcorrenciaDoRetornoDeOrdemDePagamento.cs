@@ -1,0 +1,46 @@
+namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
+{
+    public class OcorrenciaDoRetornoDeOrdemDePagamento
+    {
+        public string ContratoDestinoDescricao { get; set; }
+        public string ContratoOrigemDescricao { get; set; }
+        public int RetornoDeOrdemDePagamentoId { get; set; }
+        public string SituacaoDescricao { get; set; }
+        public string StatusDescricao { get; set; }
+        public string TipoDePagamentoDescricao { get; set; }
+        public string AutenticacaoDoPagamento { get; set; }
+        public int Boleto { get; set; }
+        public int Codigo { get; set; }
+        public object CodigoContasAPagar { get; set; } //??
+        public int CodigoDaFilial { get; set; }
+        public int CodigoDoPagamento { get; set; }
+        public int ContratoDestino { get; set; }
+        public int ContratoOrigem { get; set; }
+        public DateTime Data { get; set; }
+        public DateTime DataRealVencimento { get; set; }
+        public string DescricaoDaOcorrencia { get; set; }
+        public string Documento { get; set; }
+        public bool Identificado { get; set; }
+        public int IofDeDesconto { get; set; }
+        public decimal JurosDeDesconto { get; set; }
+        public string LogDoProcessamento { get; set; }
+        public string NossoNumero { get; set; }
+        public string NrTransferencia { get; set; }
+        public int NumeroDoBoleto { get; set; }
+        public string Observacao { get; set; }
+        public string Ocorrencia { get; set; }
+        public bool Pago { get; set; }
+        public string ParceiroCodigo { get; set; }
+        public string ParceiroNome { get; set; }
+        public int RetornoPagamento_Id { get; set; }
+        public int Situacao { get; set; }
+        public int Status { get; set; }
+        public decimal TaxaBancaria { get; set; }
+        public int TecId { get; set; }
+        public string TipoDePagamento { get; set; }
+        public string TipoDePagamentoAnterior { get; set; }
+        public bool Validado { get; set; }
+        public decimal ValorLancamento { get; set; }
+        public decimal ValorPago { get; set; }
+    }
+}

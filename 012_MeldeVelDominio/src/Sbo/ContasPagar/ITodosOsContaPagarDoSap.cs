@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ContasPagar
+{
+    public interface ITodosOsContaPagarDoSap
+    {
+    }
+}

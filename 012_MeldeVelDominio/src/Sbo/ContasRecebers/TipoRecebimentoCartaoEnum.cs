@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ContasRecebers
+{
+    public enum TipoRecebimentoCartaoEnum
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Depositos
+{
+    public interface ITodosOsDepositoSap
+    {
+    }
+}

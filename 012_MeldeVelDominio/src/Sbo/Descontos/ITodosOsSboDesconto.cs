@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Descontos
+{
+    public interface ITodosOsSboDesconto
+    {
+    }
+}

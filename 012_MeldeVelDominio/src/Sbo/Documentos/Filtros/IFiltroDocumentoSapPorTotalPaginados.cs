@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
+{
+    public interface IFiltroDocumentoSapPorTotalPaginados : IFiltroDocumentoSap
+    {
+    }
+}

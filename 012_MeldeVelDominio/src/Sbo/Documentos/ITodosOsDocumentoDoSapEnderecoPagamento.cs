@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Documentos
+{
+    public interface ITodosOsDocumentoDoSapEnderecoPagamento
+    {
+    }
+}

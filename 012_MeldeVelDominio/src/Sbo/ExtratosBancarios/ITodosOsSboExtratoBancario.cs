@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ExtratosBancarios
+{
+    public interface ITodosOsSboExtratoBancario
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Impostos
+{
+    public enum CategoriaDocumentoEnum
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Itens
+{
+    public interface ITodosOsSboItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ItensDeFormulario
+{
+    public interface ITodosOsSboItensDeFormulario
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.LancamentosContabil
+{
+    public interface ITodosOsLancamentoContabilLinhaDoSap
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Municipios
+{
+    public interface ITodoOsSboMunicipio
+    {
+    }
+}

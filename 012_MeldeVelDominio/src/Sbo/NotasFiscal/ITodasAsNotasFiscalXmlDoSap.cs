@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.NotasFiscal
+{
+    public interface ITodasAsNotasFiscalXmlDoSap
+    {
+    }
+}

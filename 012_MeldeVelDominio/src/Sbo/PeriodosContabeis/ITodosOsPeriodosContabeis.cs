@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.PeriodosContabeis
+{
+    public interface ITodosOsPeriodosContabeis
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.PreLancamentoContabil
+{
+    public interface ITodosOsPreLancamentoContabilSap
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Projetos
+{
+    public interface ITodosOsSboProjeto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.PropriedadeDados
+{
+    public interface ITodosOsDonosDoDocumentoDoSap
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ReconciliacoesExternas
+{
+    public enum TipoReconcilicaoExternaEnum
+    {
+    }
+}

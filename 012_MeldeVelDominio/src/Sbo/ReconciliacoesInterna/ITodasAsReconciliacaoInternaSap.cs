@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.ReconciliacoesInterna
+{
+    public interface ITodasAsReconciliacaoInternaSap
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.SaldosContaContabil.Filtros
+{
+    public interface IFiltroSaldoContaContabilPorContas : IFiltroSaldoContaContabil
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.SaldosContaContabil
+{
+    public interface IServicoSaldoContaContabil
+    {
+    }
+}

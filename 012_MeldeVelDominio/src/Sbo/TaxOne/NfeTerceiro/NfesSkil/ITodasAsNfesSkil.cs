@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.TaxOne.NfeTerceiro.NfesSkil
+{
+    public interface ITodasAsNfesSkil
+    {
+    }
+}

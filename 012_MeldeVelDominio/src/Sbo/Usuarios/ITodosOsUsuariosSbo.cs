@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Usuarios
+{
+    public interface ITodosOsUsuariosSbo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.Sbo.Vendedores
+{
+    public interface ITodosOsVendedoresSap
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
+namespace SAPbobsCOM
+{
+    public interface BankPages
+    {
+        int BankMatch { get; }
+
+        bool GetByKey(string accountCode, int sequence);
+    }
+}

@@ -140,7 +140,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         {
             // When one Id appears on several ERP lines, the first line carrying a real action
             // wins. The first line of the group is used only when every line has action None.
-            return comprovantesDoMesmoId.FirstOrDefault(x => x.TipoDeAcaoEnum != TipoAcaoDeComprovanteDeCartaoEnum.None) ??
+            return comprovantesDoMesmoId.FirstOrDefault(x => x.TipoDeAcaoEnum != TipoAcaoDeComprovanteDeCartaoEnum.Nenhuma) ??
                    comprovantesDoMesmoId.First();
         }
 

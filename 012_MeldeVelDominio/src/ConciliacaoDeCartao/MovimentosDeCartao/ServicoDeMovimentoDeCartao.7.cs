@@ -227,7 +227,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     if (contrato.ConciliacaoConsolidada && filtroPorFiliaisUsuario)
                     {
                         var filiaisDoMovimentoContrato = filiaisDoContrato.Where(f => f.ContratoCodigo == contrato.Codigo).ToList();
-                        var codigoDaFiliais = filiaisDoMovimentoContrato.Select(f => f.FilialCodigo).ToList();
+                        var codigoDaFiliais = filiaisDoMovimentoContrato.Select(f => f.FilialId).ToList();
                         filiaisUsuario.AddRange(codigoDaFiliais);
                     }
 

@@ -21,7 +21,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Filtros
     }
 
     /// <summary>
-    /// Status is an int here; StatusProcessamentoVanEnum holds values 0 to 2.
+    /// Status is an int here; StatusProcessamentoVanEnum holds values 0 to 3.
     /// </summary>
     public interface IFiltroHistoricoIntegracaoVanApiPorStatus : IFiltroHistoricoIntegracaoVanApi
     {

@@ -1,0 +1,49 @@
+using MeldeVel.Dominio.ConciliacaoDeCartao.TiposDeAutenticacao;
+using MeldeVel.Infra.Tipos.TiposDeComunicacao;
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao
+{
+    /// <summary>
+    /// A card acquirer or consolidator whose statements are imported: how they arrive (file,
+    /// web service), where the service reads them and how its movements are reconciled.
+    /// </summary>
+    [Table(Name = "IV_IB_ConsolidadorDeCartao")]
+    public class ConsolidadorDeCartao
+    {
+        [Column(Name = "CodigoDoBanco", IsPrimaryKey = true)]
+        public string Codigo { get; set; }
+        [Column(Name = "NomeDoConsolidador")]
+        public string Nome { get; set; }
+        [Column(Name = "TipoDeConsolidador")]
+        public int Tipo { get; set; }
+        [Column(Name = "TemLayoutProprio")]
+        public int TemLayout { get; set; }
+        [NotColumn]
+        public bool EhLayoutProprio => TemLayout == 1;
+        [Column] public int TipoDeComunicacao { get; set; }
+        [NotColumn]
+        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum
+        {
+            get { return (TipoDeComunicacaoEnum)TipoDeComunicacao; }
+            set { TipoDeComunicacao = (int)value; }
+        }
+        [Column] public int TipoDeAutenticacao { get; set; }
+        [NotColumn]
+        public TipoDeAutenticacaoEnum TipoDeAutenticacaoEnum
+        {
+            get { return (TipoDeAutenticacaoEnum)TipoDeAutenticacao; }
+            set { TipoDeAutenticacao = (int)value; }
+        }
+        [Column] public bool ImportacaoPeloServico { get; set; }
+        [Column] public string DiretorioParaRetorno { get; set; }
+        [Column] public bool ConciliarPeloServico { get; set; }
+        [Column] public int DiasParaConciliacaoAutomatica { get; set; }
+        [Column] public bool AgruparParcelaLiquidada { get; set; }
+        [Column] public bool NaoImportarDetalheDeVenda { get; set; }
+        [Column] public bool NaoValidarDataNaConciliacao { get; set; }
+        [Column] public bool EstornarTarifaNoAjusteDebito { get; set; }
+        [Column] public bool UsarContaContabilMotivoAjuste { get; set; }
+        [Column] public bool ContabilizarPorDiferenca { get; set; }
+    }
+}

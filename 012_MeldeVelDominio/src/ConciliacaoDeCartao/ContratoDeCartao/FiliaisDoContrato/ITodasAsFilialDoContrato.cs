@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.FiliaisDoContrato
+{
+    /// <summary>
+    /// Persistence of the branches of the card contracts.
+    /// </summary>
+    public interface ITodasAsFilialDoContrato
+    {
+        List<FilialDoContrato> ObterPor(int contratoCodigo);
+        List<FilialDoContrato> ObterTodosPorContrato(List<int> contratosCodigos);
+    }
+}

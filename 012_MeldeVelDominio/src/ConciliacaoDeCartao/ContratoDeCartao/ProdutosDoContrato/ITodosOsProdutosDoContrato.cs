@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato
+{
+    /// <summary>
+    /// Persistence of the products of the card contracts.
+    /// </summary>
+    public interface ITodosOsProdutosDoContrato
+    {
+        List<ProdutoDoContrato> ObterTodosPorContrato(List<int> contratosCodigos);
+    }
+}

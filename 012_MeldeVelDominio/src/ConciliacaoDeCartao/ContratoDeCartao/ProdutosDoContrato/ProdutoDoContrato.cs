@@ -1,0 +1,25 @@
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato
+{
+    /// <summary>
+    /// A card product (credit, debit, a brand's product) of a contract, with the accounts that
+    /// replace the contract's own for its movements.
+    /// </summary>
+    [Table(Name = "IV_IB_ProdutosDoContrato")]
+    public class ProdutoDoContrato
+    {
+        [Column("Id", IsPrimaryKey = true, IsIdentity = true)]
+        public int Id { get; set; }
+        [Column] public int CodigoDoContrato { get; set; }
+        [Column] public string Codigo { get; set; }
+        [Column] public string Descricao { get; set; }
+        [Column] public int CartaoCreditoId { get; set; }
+        [Column] public int MetodoDePagamentoCartaoId { get; set; }
+        [Column] public string ContaDoBanco { get; set; }
+        [Column] public string ContaDeProvisao { get; set; }
+        [Column] public string ContaDeAntecipacao { get; set; }
+        [Column] public string ContaDeCancelamento { get; set; }
+        [Column] public string ContaDeCompensacao { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento
+{
+    /// <summary>
+    /// The instalment fees of the contracts' products.
+    /// </summary>
+    public interface ITodasAsTaxaParcelamento
+    {
+        List<TaxaParcelamento> ObterTodosPorContratos(List<int> contratosCodigos);
+    }
+}

@@ -37,6 +37,11 @@ namespace SAPbobsCOM
 
         public virtual bool XMLAsString { get; set; }
 
+        /// <summary>
+        /// No SAP Business One release stands behind the stand-in, so none is reported.
+        /// </summary>
+        public virtual int Version => 0;
+
         public virtual bool Connected { get; private set; }
 
         public virtual bool InTransaction { get; private set; }

@@ -1,8 +1,7 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
 namespace SAPbobsCOM
 {
-    public interface CompanyService
+    public interface CompanyService : ICompanyService
     {
-        object GetBusinessService(ServiceTypes serviceType);
     }
 }

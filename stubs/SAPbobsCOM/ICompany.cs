@@ -30,6 +30,11 @@ namespace SAPbobsCOM
 
         bool XMLAsString { get; set; }
 
+        /// <summary>
+        /// The SAP Business One version number (1000320 for 10.0 FP 2602).
+        /// </summary>
+        int Version { get; }
+
         bool Connected { get; }
 
         bool InTransaction { get; }

@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.BancoDeDados;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using LinqToDB;
 using LinqToDB.Data;

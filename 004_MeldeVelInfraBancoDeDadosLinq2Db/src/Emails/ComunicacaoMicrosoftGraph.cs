@@ -20,7 +20,7 @@ public sealed class ComunicacaoMicrosoftGraph : IComunicacaoMicrosoftGraph
     public TokenResponse ObterToken(string url, Dictionary<string, string> parametros)
     {
         var cliente = new RestClient(url);
-        var request = new RestRequest(Method.POST);
+        var request = new RestRequest(RestSharp.Method.POST);
         request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
 
         foreach (var p in parametros)

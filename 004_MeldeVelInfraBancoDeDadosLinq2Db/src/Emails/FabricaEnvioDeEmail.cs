@@ -21,11 +21,11 @@ public class FabricaEnvioDeEmail : IFabricaEnvioDeEmail
     {
         switch (tipoEnvioEmailEnum)
         {
-            case TipoEnvioEmailEnum.Smtp:
+            case TipoEnvioEmailEnum.SmtpNativo:
                 return new TodosOsEnvioDeEmail(_comunicacaoSmtp);
-            case TipoEnvioEmailEnum.Google:
+            case TipoEnvioEmailEnum.GoogleOAuth2:
                 return new TodosOsEnvioDeEmailGoogleOAuth2(_comunicacaoGmail);
-            case TipoEnvioEmailEnum.MicrosoftGraph:
+            case TipoEnvioEmailEnum.MicrosoftOAuth2:
                 return new TodosOsEnviosDeEmailMicrosoftAuth2(_comunicacaoMicrosoftGraph);
             default:
                 return new TodosOsEnvioDeEmail(_comunicacaoSmtp);

@@ -1,6 +1,5 @@
 using FluentMigrator;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.Extensao;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
 using SAPbobsCOM;
 

@@ -4,7 +4,6 @@ using MeldeVel.Dominio.Enumeradores;
 using MeldeVel.Dominio.Interfaces.Repositorios;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.Extensao;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 {

@@ -1,6 +1,5 @@
 using FluentMigrator;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.Extensao;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 {

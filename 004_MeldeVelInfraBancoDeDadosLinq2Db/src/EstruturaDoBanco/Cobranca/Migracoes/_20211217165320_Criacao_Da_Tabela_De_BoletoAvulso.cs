@@ -2,7 +2,7 @@ using FluentMigrator;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoes;
 
-using MeldeVel.Dominio.Cobranca.Entidades;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.BoletosAvulsos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
 [Migration(20211217165320, "Criação tabela BoletoAvulso")]

@@ -10,7 +10,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.Schema;
 using LinqToDB;
 
 using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
-using static MeldeVel.Infra.Conciliacao.Api.Database.PadraoParaInjecaoDependeciaDb;
+using static MeldeVel.Infra.BancoDeDados.Linq2Db.PadraoParaInjecaoDependeciaDb;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoes;
 

@@ -1,7 +1,7 @@
 using FluentMigrator;
 
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.Schema;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Entidades;
 
 using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
 

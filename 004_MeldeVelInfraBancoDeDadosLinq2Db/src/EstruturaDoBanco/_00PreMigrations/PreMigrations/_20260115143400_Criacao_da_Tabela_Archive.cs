@@ -1,6 +1,4 @@
 using FluentMigrator;
-using MeldeVel.Dominios.Entidades.Modelos.Documentos;
-using MeldeVel.Infra.BancoDeDados.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
 
@@ -12,7 +10,7 @@ public class _20260115143400_Criacao_da_Tabela_Archive : Migration
     /// <summary>
     /// The table name carries the shared prefix, so key names and lookups must all use this field.
     /// </summary>
-    private readonly string _nomeDaTabela = PrefixoDeTabela(nameof(Archive));
+    private readonly string _nomeDaTabela = PrefixoDeTabela("Archive");
 
     public override void Up()
     {

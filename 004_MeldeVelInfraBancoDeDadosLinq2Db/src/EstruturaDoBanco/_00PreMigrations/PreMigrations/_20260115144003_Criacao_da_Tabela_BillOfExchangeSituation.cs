@@ -1,7 +1,6 @@
 using FluentMigrator;
 
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.aaDadosDeApoio;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations
 {
 

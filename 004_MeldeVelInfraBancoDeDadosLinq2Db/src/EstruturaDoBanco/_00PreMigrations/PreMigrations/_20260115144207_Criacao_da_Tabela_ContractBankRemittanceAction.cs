@@ -1,4 +1,5 @@
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Entidades;
 using FluentMigrator;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations;

@@ -1,9 +1,7 @@
 using System;
 using FluentMigrator;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using TortaRia.Infra.Tipos;
-using TortaRia.Dominio;
-using TortaRia.Dominio.ObjetosDeValor.Eventos;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Entidades;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations;
 

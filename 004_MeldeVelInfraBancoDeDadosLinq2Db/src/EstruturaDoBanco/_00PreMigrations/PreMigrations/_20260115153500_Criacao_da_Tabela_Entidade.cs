@@ -1,5 +1,4 @@
 using FluentMigrator;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.JanCore;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations
 {
 

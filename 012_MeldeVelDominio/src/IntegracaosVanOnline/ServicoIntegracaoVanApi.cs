@@ -177,14 +177,14 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
         /// </summary>
         public void ProcessarEnvio(List<HistoricoIntegracaoVanApi> historicoIntegracaoVanApis, Action<int, int, string> barraDeProgresso = null)
         {
-            var listaProcessoVan = new List<ProcessoVanEnum> { ProcessoVanEnum.Cobranca, ProcessoVanEnum.Pagamentos };
+            var listaProcessoVan = new List<ProcessoVanEnum> { ProcessoVanEnum.EnvioCobranca, ProcessoVanEnum.EnvioPagamento };
             // Only Cobranca and Pagamentos histories that are still Pendente are sent. DDA,
             // statements and the other kinds are skipped. Files are grouped by process and
             // contract, so each contract and its VAN are looked up once.
             var processos = historicoIntegracaoVanApis.Where(x => listaProcessoVan.Contains(x.ProcessoVanEnum) && x.StatusEnum == StatusProcessamentoVanEnum.Pendente)
                                                       .GroupBy(x => new { x.ProcessoVanEnum, x.ContratoId }).ToList();
-            var codigosCobranca = processos.Where(x => x.Key.ProcessoVanEnum == ProcessoVanEnum.Cobranca).Select(x => x.Key.ContratoId).ToList();
-            var codigosPagamentos = processos.Where(x => x.Key.ProcessoVanEnum == ProcessoVanEnum.Pagamentos).Select(x => x.Key.ContratoId).ToList();
+            var codigosCobranca = processos.Where(x => x.Key.ProcessoVanEnum == ProcessoVanEnum.EnvioCobranca).Select(x => x.Key.ContratoId).ToList();
+            var codigosPagamentos = processos.Where(x => x.Key.ProcessoVanEnum == ProcessoVanEnum.EnvioPagamento).Select(x => x.Key.ContratoId).ToList();
             // Contracts and VANs are loaded in bulk before the loop, so the number of queries does
             // not grow with the number of files.
             var contratosCobranca = _servicoDeContratoBancario.ObterPor(codigosCobranca, true, false);
@@ -195,7 +195,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             barraDeProgresso?.Invoke(0, processos.Count, $"Iniciando o processamento de Envio de arquivos para as VANs..Aguarde..");
             foreach (var grupo in processos)
             {
-                if (grupo.Key.ProcessoVanEnum == ProcessoVanEnum.Cobranca)
+                if (grupo.Key.ProcessoVanEnum == ProcessoVanEnum.EnvioCobranca)
                 {
                     var progressoAtual = 0;
                     var contratoCobranca = contratosCobranca.FirstOrDefault(x => x.Codigo == grupo.Key.ContratoId);
@@ -243,7 +243,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             // The shared _integracaoVanOnline is refilled on every call with this VAN's keys,
             // token, URLs and account. Every later step reads from that state, so it must be
             // filled before the files are converted and sent.
-            PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.Cobranca, contrato.BancoNumero, contrato.Agencia, contrato.Conta, DateTime.Today, DateTime.Today);
+            PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.EnvioCobranca, contrato.BancoNumero, contrato.Agencia, contrato.Conta, DateTime.Today, DateTime.Today);
             string ln;
             // The files are written to the temp folder before the try block. A failure while
             // writing them is not turned into a history record and goes straight to the caller.
@@ -438,8 +438,8 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
 
                 var processosComArquivoDeRetornoDeProcessamento = new List<ProcessoVanEnum?>
                                                                   {
-                                                                      ProcessoVanEnum.Cobranca,
-                                                                      ProcessoVanEnum.Pagamentos
+                                                                      ProcessoVanEnum.EnvioCobranca,
+                                                                      ProcessoVanEnum.EnvioPagamento
                                                                   };
                 // Sent files use their own date. Downloaded files use the date the VAN reported,
                 // read in pt-BR format as dd/MM/yyyy.
@@ -499,7 +499,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             {
                 throw new Exception($"A VAN de Codigo [{contrato.VanApiCodigo}], Contrato de Pagamento Nº [{contrato.Codigo}] encontrada para integração via API");
             }
-            PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.Pagamentos, contrato.CodigoDoBanco, contrato.Agencia, contrato.ContaCorrente, DateTime.Today, DateTime.Today);
+            PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.EnvioPagamento, contrato.CodigoDoBanco, contrato.Agencia, contrato.ContaCorrente, DateTime.Today, DateTime.Today);
             var arquivosVan = ConverteArquivoEmArquivoVan(_integracaoVanOnline, arquivos);
             List<HistoricoIntegracaoVanApi> historicos;
             try
@@ -620,7 +620,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
         private void ProcessarVanDePagamento(List<OrigemDeIntegracaoVanApi> origensIntegracaoVan, Action<int, int, string> barraDeProgresso, List<string> listaDeErros, ref string mensagemProg)
         {
             var progressoAtual = 0;
-            var origensPagamento = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamentos).ToList();
+            var origensPagamento = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamento).ToList();
 
             if (!origensPagamento.Any()) return;
 
@@ -628,7 +628,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             {
                 var contratoDePagamento = (ContratoBancarioDePagamento)origem.OrigemIntegracao;
                 ProcessarVan(progressoAtual, origensPagamento.Count, origem, barraDeProgresso,
-                             listaDeErros, ref mensagemProg, ProcessoVanEnum.RetornoPagamentos, contratoDePagamento.CodigoDoBanco,
+                             listaDeErros, ref mensagemProg, ProcessoVanEnum.RetornoPagamento, contratoDePagamento.CodigoDoBanco,
                              contratoDePagamento.Agencia, contratoDePagamento.ContaCorrente, contratoDePagamento.Codigo.ToString(),
                              contratoDePagamento.DescricaoComContaEBanco, contratoDePagamento.DiretorioPadraoDoDeRetorno,
                              contratoDePagamento.DescricaoComContaEBanco);
@@ -638,7 +638,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
         private void ProcessarVanDeDDA(List<OrigemDeIntegracaoVanApi> origensIntegracaoVan, Action<int, int, string> barraDeProgresso, List<string> listaDeErros, ref string mensagemProg)
         {
             var progressoAtual = 0;
-            var origensDda = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.Dda).ToList();
+            var origensDda = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoDda).ToList();
 
             if (!origensDda.Any()) return;
 
@@ -649,7 +649,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 // target folder is set.
                 if (string.IsNullOrEmpty(contratoDDA.DiretorioPadraoDeDda)) continue;
                 ProcessarVan(progressoAtual, origensDda.Count, origemDda, barraDeProgresso,
-                             listaDeErros, ref mensagemProg, ProcessoVanEnum.Dda, contratoDDA.CodigoDoBanco,
+                             listaDeErros, ref mensagemProg, ProcessoVanEnum.RetornoDda, contratoDDA.CodigoDoBanco,
                              contratoDDA.Agencia, contratoDDA.ContaCorrente, contratoDDA.Codigo.ToString(),
                              contratoDDA.DescricaoComContaEBanco, contratoDDA.DiretorioPadraoDeDda,
                              contratoDDA.DescricaoComContaEBanco);
@@ -659,7 +659,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
         private void ProcessarVanDeExtratoBancario(List<OrigemDeIntegracaoVanApi> origensIntegracaoVan, Action<int, int, string> barraDeProgresso, List<string> listaDeErros, ref string mensagemProg)
         {
             var progressoAtual = 0;
-            var origensExtratos = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.Extrato).ToList();
+            var origensExtratos = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoExtrato).ToList();
 
             if (!origensExtratos.Any()) return;
 
@@ -670,7 +670,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 // Statements have no branch or account of their own. The accounts come from
                 // extratoConfiguracao inside PreencherIntegracaoVanOnline.
                 ProcessarVan(progressoAtual, origensExtratos.Count, origem, barraDeProgresso, listaDeErros, ref mensagemProg,
-                             ProcessoVanEnum.Extrato, extratoConfiguracao.BancoCodigo, string.Empty,
+                             ProcessoVanEnum.RetornoExtrato, extratoConfiguracao.BancoCodigo, string.Empty,
                              string.Empty, extratoConfiguracao.Id.ToString(), string.Empty,
                              extratoConfiguracao.DiretorioRetorno, string.Empty, extratoConfiguracao);
             }
@@ -796,11 +796,11 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 case ContratoBancarioDePagamento contratoDePagamento:
                     switch (arquivoVan.ProcessoVan)
                     {
-                        case ProcessoVanEnum.RetornoPagamentos:
+                        case ProcessoVanEnum.RetornoPagamento:
                             arquivoVan.BuscarArquivoRetornoPorNomeConfigurado = contratoDePagamento.BuscarArquivoRetornoPagamentoPorNomeConfigurado;
                             arquivoVan.TemplateNomeArquivoRetorno = contratoDePagamento.TemplateNomeArquivoRetornoPagamentoVan;
                             break;
-                        case ProcessoVanEnum.Dda:
+                        case ProcessoVanEnum.RetornoDda:
                             arquivoVan.BuscarArquivoRetornoPorNomeConfigurado = contratoDePagamento.BuscarArquivoRetornoDdaPorNomeConfigurado;
                             arquivoVan.TemplateNomeArquivoRetorno = contratoDePagamento.TemplateNomeArquivoRetornoDdaVan;
                             break;
@@ -822,8 +822,8 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             var listaDeRetornos = new List<ProcessoVanEnum>
                                   {
                                       ProcessoVanEnum.RetornoCobranca,
-                                      ProcessoVanEnum.Extrato,
-                                      ProcessoVanEnum.RetornoPagamentos
+                                      ProcessoVanEnum.RetornoExtrato,
+                                      ProcessoVanEnum.RetornoPagamento
                                   };
 
             // Only processed return, statement and payment-return files are exported. DDA and sent
@@ -893,8 +893,8 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             // Each payment-return origin is copied and the copy is switched to DDA, so automatic
             // runs also download DDA files with the same VAN, contract and period. The copies come
             // from Copy2, so changing the enum does not touch the original payment origins.
-            var contratosDeProcessamentoVanSemDda = origemDeIntegracaoVanApi.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamentos).ToList().Copy2();
-            contratosDeProcessamentoVanSemDda.ForEach(c => c.ProcessoVanEnum = ProcessoVanEnum.Dda);
+            var contratosDeProcessamentoVanSemDda = origemDeIntegracaoVanApi.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamento).ToList().Copy2();
+            contratosDeProcessamentoVanSemDda.ForEach(c => c.ProcessoVanEnum = ProcessoVanEnum.RetornoDda);
             // The copies are appended to the same list the caller passes in, so this list grows on
             // every call. Running it twice on one list adds a second set of DDA origins.
             origemDeIntegracaoVanApi.AddRange(contratosDeProcessamentoVanSemDda);
@@ -914,14 +914,14 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 var file = new ArquivoVan
                 {
                     FileName = f,
-                    ProcessoVan = ProcessoVanEnum.Redisponibilizar
+                    ProcessoVan = ProcessoVanEnum.RedisponibilizarDownload
                 };
                 arquivosVan.Add(file);
             });
             // No account or contract is needed to make files available again. Only the VAN
             // settings and the file names are sent.
             PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline,
-                ProcessoVanEnum.Redisponibilizar, string.Empty, string.Empty,
+                ProcessoVanEnum.RedisponibilizarDownload, string.Empty, string.Empty,
                 string.Empty, DateTime.Today, DateTime.Today);
             barraDeProgresso?.Invoke(
                 0,
@@ -944,8 +944,8 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
             }
 
             var origenscobranca = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoCobranca).ToList();
-            var origensPagamento = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamentos).ToList();
-            var origensExtrato = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.Extrato).ToList();
+            var origensPagamento = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoPagamento).ToList();
+            var origensExtrato = origensIntegracaoVan.Where(x => x.ProcessoVanEnum == ProcessoVanEnum.RetornoExtrato).ToList();
 
             var arquivosVan = new List<IDocumento>();
             // The VAN given by the caller is reloaded by id. Cobranca and payment lookups use it,
@@ -956,7 +956,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                          var file = new ArquivoVan
                                                     {
                                                         FileName = f,
-                                                        ProcessoVan = ProcessoVanEnum.BaixaDeBackup
+                                                        ProcessoVan = ProcessoVanEnum.ArquivoDoBackup
                                                     };
                                          arquivosVan.Add(file);
                                      });
@@ -1038,7 +1038,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 var contratoDePagamento = (ContratoBancarioDePagamento)origem.OrigemIntegracao;
                 try
                 {
-                    PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.RetornoPagamentos,
+                    PreencherIntegracaoVanOnline(vanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.RetornoPagamento,
                                                  contratoDePagamento.CodigoDoBanco, contratoDePagamento.Agencia,
                                                  contratoDePagamento.ContaCorrente, origem.DataDeOperacaoInicial,
                                                  origem.DataDeOperacaoFinal);
@@ -1064,7 +1064,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                         f.Banco = contratoDePagamento.CodigoDoBanco;
                                                         f.Agencia = contratoDePagamento.Agencia;
                                                         f.ContaBancaria = contratoDePagamento.ContaCorrente;
-                                                        f.ProcessoVan = ProcessoVanEnum.RetornoPagamentos;
+                                                        f.ProcessoVan = ProcessoVanEnum.RetornoPagamento;
                                                         var arquivo = _servicoDeArquivo.LerArquivo(f.FilePath);
                                                         var historicosDoArquivo = ObterHistoricoIntegracaoApi(new List<Arquivo> { arquivo }, new List<IDocumento> { f },
                                                                                                               StatusProcessamentoVanEnum.Processado,
@@ -1105,7 +1105,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                     {
                         continue;
                     }
-                    PreencherIntegracaoVanOnline(origem.VanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.Dda,
+                    PreencherIntegracaoVanOnline(origem.VanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.RetornoDda,
                                                  contratoDePagamento.CodigoDoBanco, contratoDePagamento.Agencia,
                                                  contratoDePagamento.ContaCorrente, origem.DataDeOperacaoInicial,
                                                  origem.DataDeOperacaoFinal);
@@ -1129,7 +1129,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                         f.Banco = contratoDePagamento.CodigoDoBanco;
                                                         f.Agencia = contratoDePagamento.Agencia;
                                                         f.ContaBancaria = contratoDePagamento.ContaCorrente;
-                                                        f.ProcessoVan = ProcessoVanEnum.Dda;
+                                                        f.ProcessoVan = ProcessoVanEnum.RetornoDda;
                                                         var arquivo = _servicoDeArquivo.LerArquivo(f.FilePath);
                                                         var historicosDoArquivo = ObterHistoricoIntegracaoApi(new List<Arquivo> { arquivo }, new List<IDocumento> { f },
                                                                                                               StatusProcessamentoVanEnum.Processado,
@@ -1165,7 +1165,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 var extratoConfiguracao = (ExtratoConfiguracao)origem.OrigemIntegracao;
                 try
                 {
-                    PreencherIntegracaoVanOnline(origem.VanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.Extrato,
+                    PreencherIntegracaoVanOnline(origem.VanOnlineApi, _integracaoVanOnline, ProcessoVanEnum.RetornoExtrato,
                                                  extratoConfiguracao.BancoCodigo, string.Empty, string.Empty,
                                                  origem.DataDeOperacaoInicial,
                                                  origem.DataDeOperacaoFinal);
@@ -1188,7 +1188,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                          || f.FileName.StartsWith("DDA")) return;
                                                         f.FilePath = extratoConfiguracao.DiretorioRetorno + "\\" + f.FileName;
                                                         f.Banco = extratoConfiguracao.BancoCodigo;
-                                                        f.ProcessoVan = ProcessoVanEnum.Extrato;
+                                                        f.ProcessoVan = ProcessoVanEnum.RetornoExtrato;
                                                         var arquivo = _servicoDeArquivo.LerArquivo(f.FilePath);
                                                         var historicosDoArquivo = ObterHistoricoIntegracaoApi(new List<Arquivo> { arquivo }, new List<IDocumento> { f },
                                                                                                               StatusProcessamentoVanEnum.Processado,

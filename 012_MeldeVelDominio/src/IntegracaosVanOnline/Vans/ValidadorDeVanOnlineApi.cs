@@ -84,7 +84,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Vans
                 _todasAsVanOnlineApi.ValidaVanVinculadaProcesso(vanOnlineApi.Id);
             // The message is set before the result is returned, so a failure shows the default
             // text followed by the reason.
-            contexto.Rule.CurrentValidator.ErrorMessageSource = 
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = 
                 new StaticStringSource(mensagemPadrao +" "+mensagemDeErro);
             return string.IsNullOrEmpty(mensagemDeErro?.Trim());
         }
@@ -94,14 +94,14 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Vans
             if (vanApi.IntegracaoVanOnlineApi == null || !vanApi.IntegracaoVanOnlineApi.HabilitaCertificado)
                 return true;
             
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new StaticStringSource($"O campo [{vanApi.IntegracaoVanOnlineApi.LabelCertificado}] obrigatório não foi prenchido!");
             return vanApi.CertificadoApi > 0;
         }
 
         private bool EhApiValida(VanOnlineApi vanApi, string versaoApi, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new StaticStringSource($"A Api [{vanApi.VersaoApi}] não foi encontrada!");
             return vanApi.IntegracaoVanOnlineApi != null;
         }
@@ -111,7 +111,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Vans
             if (vanApi.IntegracaoVanOnlineApi == null || !vanApi.IntegracaoVanOnlineApi.HabilitaChaveAutenticacao1)
                 return true;
             
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new StaticStringSource($"O campo [{vanApi.IntegracaoVanOnlineApi.LabelChaveAutenticacao1}] obrigatório não foi prenchido!");
             return !string.IsNullOrEmpty(chaveAutenticacao1?.Trim());
         }
@@ -121,7 +121,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Vans
             if (vanApi.IntegracaoVanOnlineApi == null || !vanApi.IntegracaoVanOnlineApi.HabilitaChaveAutenticacao2)
                 return true;
             
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new StaticStringSource($"O campo [{vanApi.IntegracaoVanOnlineApi.LabelChaveAutenticacao2}] obrigatório não foi prenchido!");
             return !string.IsNullOrEmpty(chaveAutenticacao2?.Trim());
         }
@@ -131,7 +131,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline.Vans
             if (vanApi.IntegracaoVanOnlineApi == null || !vanApi.IntegracaoVanOnlineApi.HabilitaChaveAutenticacao3)
                 return true;
             
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new StaticStringSource($"O campo [{vanApi.IntegracaoVanOnlineApi.LabelChaveAutenticacao3}] obrigatório não foi prenchido!");
             return !string.IsNullOrEmpty(chaveAutenticacao3?.Trim());
         }

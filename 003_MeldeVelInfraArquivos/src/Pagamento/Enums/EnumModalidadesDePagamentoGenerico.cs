@@ -36,6 +36,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Enums
         Gnre = 28,
         CreditoEmContaRealTime = 29,
         Gru = 30,
+        ArrecadacaoFebraban = 31,
         /// <summary>
         /// The Pix values 45 to 48 match the ones in the consolidated payment form list.
         /// </summary>

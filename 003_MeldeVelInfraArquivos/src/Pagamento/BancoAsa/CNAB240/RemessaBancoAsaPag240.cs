@@ -6,7 +6,6 @@ using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Contas;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Enumeradores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros;
@@ -14,7 +13,6 @@ using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros.Lote2;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros.Lote3;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros.Lote4;
-using MeldeVel.Infra.Arquivos.Pagamento.Bancos.Layout;
 using MeldeVel.Infra.Arquivos.Pagamento.CNAB240;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -878,7 +876,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240
                     ?.RemoveCharacter("()-.,", "").NoSpaces();
             // For account-data keys, the key type is replaced with "005". The key field then holds
             // the payee's account type as two digits instead of a Pix key.
-            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChaveDadosDaConta) return registroDetalheBanco;
+            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChaveDadosBancarios) return registroDetalheBanco;
             var tipoChave = "005";
             registroDetalheBanco.TipoChavePix = tipoChave;
             registroDetalheBanco.ChavePix = transacaoDePagamento.ContaFavorecido.TipoConta.To<int>().ToString("D2");

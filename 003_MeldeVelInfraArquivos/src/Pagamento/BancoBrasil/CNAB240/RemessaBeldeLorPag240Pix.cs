@@ -660,11 +660,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
                         .NoSpaces();
             }
 
-            // Any key type other than ChavePixAqui returns here with the key cleaned above.
-            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChavePixAqui)
+            // Any key type other than ChaveDadosBancarios returns here with the key cleaned above.
+            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChaveDadosBancarios)
                 return registroSegmentoB;
 
-            // For ChavePixAqui the type is forced to "005" and the key field holds the payee's
+            // For ChaveDadosBancarios the type is forced to "005" and the key field holds the payee's
             // account type as 2 digits. Example: account type 1 becomes "01".
             var tipoChavePix = "005";
             registroSegmentoB.TipoChavePix = tipoChavePix;

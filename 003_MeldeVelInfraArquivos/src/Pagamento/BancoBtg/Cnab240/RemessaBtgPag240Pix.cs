@@ -908,7 +908,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBtg.Cnab240
                 PeriodoDeApuracao = transacaoDePagamento.DataReferencia,
                 NumeroDeReferencia = transacaoDePagamento.NumeroDoDocumento.RemovaSimbolos(),
                 Contribuinte = ContaCorrente.Sacado.Nome.RemoverAcentos().RemovaSimbolos().EmMaiusculo(),
-                Tributo = ((int)EnumTributoBtg.TributoDarfNormal),
+                Tributo = ((int)Febraban.EnumTributoFebraban.TributoDarfNormal),
                 ValorDoPagamento = transacaoDePagamento.ValorDoPagamento,
                 ValorDeMulta = transacaoDePagamento.ValorDaMulta,
                 ValorDeJuros = transacaoDePagamento.ValorDaMora
@@ -924,9 +924,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBtg.Cnab240
                 IdentificadorDoFgts = transacaoDePagamento.IdentificadorFgts,
                 TipoDaInscricaoDaEmpresa = headerDoLote.TipoDaInscricaoDaEmpresa,
                 NumeroDaInscricaoDaEmpresa = headerDoLote.NumeroDaInscricaoDaEmpresa,
-                IdentificacaoDoTributo = ((int)EnumTributoBtg.TributoFgts),
+                IdentificacaoDoTributo = ((int)Febraban.EnumTributoFebraban.TributoFgts),
                 CodigoDaReceita = (transacaoDePagamento.CodigoDaReceita),
-                IdentificaUsoDaInformacao = ((int)TipoDeInformacaoBtg.EmpresaBancoNaoValida).ToString()
+                IdentificaUsoDaInformacao = ((int)Febraban.TipoDeInformacaoFebraban.EmpresaBancoNaoValida).ToString()
             };
         }
         private BtgPag240PixTrailerDoLote ObterRegistroTrailerDoLote(int loteDeServico, int quantidadeRegistrosNoLote, decimal somatorioDeRegistrosDoLote)
@@ -967,7 +967,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBtg.Cnab240
                 case EnumCodigosDoMovimentoGenerico.InclusaoDePagamentoPendente:
                     return "09";
                 case EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento:
-                    return CodigoDeInstrucaoDeMovimentoBtg.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
+                    return CodigoDeInstrucaoParaMovimento.ExclusaoDoRegistroDetalheIncluidoAnteriormente;
                 default:
                     throw new Exception(string.Format("Instrucao de Movimento {0} não convertida para Instrucao De Movimento do Bradesco", codigoDeInstrucaoDeMovimento));
             }

@@ -960,7 +960,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
             // An account type of Indefinido or ChaveDeEnderecamento is replaced by ContaCorrente.
             // The number is written as two digits, e.g. 1 → "01".
             segmentoBChavePix.Informacao12 =
-                ((transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.Indefinido) ||
+                ((transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.NaoDefinido) ||
                  (transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChaveDeEnderecamento)) ?
                 TipoContaBancariaEnum.ContaCorrente.To<int>().ToString("00") :
                 transacaoDePagamento.ContaFavorecido.TipoConta.To<int>().ToString("00");

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
-using MeldeVel.Infra.Arquivos.ArquivosRetorno.FebrabanCnab240;
 using MeldeVel.Infra.Arquivos.Manipuladores;
-using MeldeVel.Infra.Arquivos.Pagamento.Bradesco.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
-using MeldeVel.Infra.Arquivos.Pagamento.Santander.CNAB240.Registros.Lote4;
 using MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240.Registros.Lote2;
@@ -1383,14 +1380,14 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240
                 case EnumModalidadesDePagamentoGenerico.TedCip:
                     return formaDePagamentoBancoPadraoConsolidado ==
                            EnumFormaDePagamentoBancoPadraoConsolidado.TedOutraTitularidade
-                        ? EnumFormaPagamentoSicoob.TedDiferenteTitularidade
-                        : EnumFormaPagamentoSicoob.TedTitularidade;
+                        ? EnumFormaPagamentoSicoob.Ted
+                        : EnumFormaPagamentoSicoob.TedMesmaTitularidade;
 
                 case EnumModalidadesDePagamentoGenerico.TedStr:
                     return formaDePagamentoBancoPadraoConsolidado ==
                            EnumFormaDePagamentoBancoPadraoConsolidado.TedOutraTitularidade
-                        ? EnumFormaPagamentoSicoob.TedDiferenteTitularidade
-                        : EnumFormaPagamentoSicoob.TedTitularidade;
+                        ? EnumFormaPagamentoSicoob.Ted
+                        : EnumFormaPagamentoSicoob.TedMesmaTitularidade;
 
                 case EnumModalidadesDePagamentoGenerico.TituloBancarioTerceiros:
                     return EnumFormaPagamentoSicoob.LiquidacaoDeTitulosDeOutrosBancos;

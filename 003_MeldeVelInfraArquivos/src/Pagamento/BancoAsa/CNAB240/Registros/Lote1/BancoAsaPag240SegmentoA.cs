@@ -1,0 +1,45 @@
+using System;
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240.Registros.Lote1
+{
+    /// <summary>
+    /// Segmento A do CNAB 240 de pagamentos do Banco ASA: crédito em conta, DOC, TED e Pix por dados
+    /// bancários, com o favorecido, a data e o valor do pagamento.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoAsaPag240SegmentoA
+    {
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBanco = "594";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public int LoteDeServico;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "3";
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public int NumeroSequencialDoRegistroNoLote;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Segmento = "A";
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int TipoDeMovimento;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string CodigoDaInstrucaoParaMovimento;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public int CodigoDaCamaraCentralizadora;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBancoFavorecido;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string AgenciaMantenedoraDaConta;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string DigitoVerificadorDaAgencia;
+        [FieldFixedLength(12)][FieldAlign(AlignMode.Right, '0')] public string NumeroDaContaCorrente;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string DigitoVerificadorDaConta;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string NumeroVerificadorDaAgenciaConta;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string NomeDoFavorecido;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NumeroDoDocumentoDoCliente;
+        [FieldFixedLength(8)][FieldConverter(ConverterKind.Date, "ddMMyyyy")] public DateTime DataDoPagamento;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Left, ' ')] public string TipoDaMoeda = "BRL";
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(FiveDecimalsConverter))] public decimal QuantidadeDaMoeda;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoPagamento;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NossoNumero;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string DataRealDoPagamento;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorRealDoPagamento;
+        [FieldFixedLength(40)][FieldAlign(AlignMode.Left, ' ')] public string Informacao2;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string FinalidadeDoc;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Left, ' ')] public string CodigoFinalidadeDaTed;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string FinalidadeComplementar;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Left, ' ')] public string Brancos1;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string AvisoAoFavorecido = "0";
+        [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string CodigosDasOcorrenciasParaRetorno;
+    }
+}

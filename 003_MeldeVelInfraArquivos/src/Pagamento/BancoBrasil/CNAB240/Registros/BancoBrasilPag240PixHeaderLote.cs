@@ -1,0 +1,40 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240.Registros
+{
+    /// <summary>
+    /// Header de lote do CNAB 240 de pagamentos do Banco do Brasil: abre cada lote com o tipo de serviço, a forma
+    /// de lançamento e os dados da empresa pagadora.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoBrasilPag240PixHeaderLote
+    {
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBanco = "001";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public int LoteDeServico;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "1";
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string TipoDeOperacao = "C";
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public int TipoDoServico;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public int FormaDeLancamento;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string LayoutDoLote = "046";
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Brancos1;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int TipoDeInscricaoDaEmpresa;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')] public string NumeroInscricaoDaEmpresa;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NumeroConvenio;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string AgenciaMantenedoraDaConta;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string DigitoVerificadorDaAgencia;
+        [FieldFixedLength(12)][FieldAlign(AlignMode.Right, '0')] public string NumeroDaContaCorrente;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string DigitoVerificadorDaConta;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string DigitoVerificadorDaAgenciaConta;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string NomeDaEmpresa;
+        [FieldFixedLength(40)][FieldAlign(AlignMode.Left, ' ')] public string MensagemAviso1;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string Endereco;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string Numero;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string Complemento;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string Cidade;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string Cep;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string Uf;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string IndicativoDeFormaDePagamento;
+        [FieldFixedLength(6)][FieldAlign(AlignMode.Left, ' ')] public string Brancos2;
+        [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string Ocorrencias;
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240.Registros.Lote4
+{
+    /// <summary>
+    /// Segmento N do CNAB 240 de pagamentos do Banco do Brasil para GARE-SP (ICMS): receita, contribuinte,
+    /// inscrição estadual e valores.
+    /// </summary>
+    [FixedLengthRecord]
+    public class BancoBrasilPag240PixSegmentoN4
+    {
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBanco = "001";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public int LoteDeServico;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "3";
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public int NumeroSequencialDoRegistroNoLote;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Segmento = "N";
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int TipoDeMovimento;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string CodigoDaInstrucaoDeMovimento;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NumeroDoDocumentoEmpresa;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NumeroDoDocumentoBanco;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string NomeDoContribuinte;
+        [FieldFixedLength(8)][FieldConverter(ConverterKind.Date, "ddMMyyyy")] public DateTime DataDoPagamento;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoTotalDoPagamento;
+        [FieldFixedLength(6)][FieldAlign(AlignMode.Right, '0')] public string CodigoDaReceitaDoTributo;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public int TipoDeIdentificacaoDoContribuinte;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')] public string IdentificacaoDoContribuinte;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public int CodigoDeIdentificacaoDoTributo;
+        [FieldFixedLength(8)][FieldConverter(ConverterKind.Date, "ddMMyyyy")] public DateTime DataDeVencimento;
+        [FieldFixedLength(12)][FieldAlign(AlignMode.Right, '0')] public string InscricaoEstadual;
+        [FieldFixedLength(13)][FieldAlign(AlignMode.Right, '0')] public string DividaAtiva;
+        [FieldFixedLength(6)][FieldConverter(ConverterKind.Date, "MMyyyy")] public DateTime PeriodoDeReferencia;
+        [FieldFixedLength(13)][FieldAlign(AlignMode.Right, '0')] public string NumeroDaParcela;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDaReceita;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDosJurosEncargos;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDaMulta;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Brancos1;
+        [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string Ocorrencias;
+    }
+}

@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Pagamento.Febraban.Cnab240.Registros.Lote1;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240.Registros.Lote1
+{
+    /// <summary>
+    /// Registro do CNAB 240 de pagamentos do Banco Industrial: o banco segue o padrão FEBRABAN posição a posição,
+    /// então o registro tem os campos de Febraban240SegmentoBChavePix.
+    /// </summary>
+    [FixedLengthRecord]
+    public class Industrial240SegmentoBChavePix : Febraban240SegmentoBChavePix
+    {
+    }
+}

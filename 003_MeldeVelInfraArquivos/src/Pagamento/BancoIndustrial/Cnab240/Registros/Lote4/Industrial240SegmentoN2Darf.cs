@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Pagamento.Febraban.Cnab240.Registros.Lote4;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240.Registros.Lote4
+{
+    /// <summary>
+    /// Registro do CNAB 240 de pagamentos do Banco Industrial: o banco segue o padrão FEBRABAN posição a posição,
+    /// então o registro tem os campos de Febraban240SegmentoN2Darf.
+    /// </summary>
+    [FixedLengthRecord]
+    public class Industrial240SegmentoN2Darf : Febraban240SegmentoN2Darf
+    {
+    }
+}

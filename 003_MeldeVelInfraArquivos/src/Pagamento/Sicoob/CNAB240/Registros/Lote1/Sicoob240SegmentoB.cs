@@ -1,0 +1,40 @@
+using System;
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240.Registros.Lote1
+{
+    /// <summary>
+    /// Segmento B do CNAB 240 de pagamentos do Sicoob: complemento do segmento A com a inscrição e o
+    /// endereço do favorecido.
+    /// </summary>
+    [FixedLengthRecord]
+    public class Sicoob240SegmentoB
+    {
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBanco = "756";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public int LoteDeServico;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "3";
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public int NumeroSequencialDoRegistroNoLote;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Segmento = "B";
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string TipoDeChavePix;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int TipoDeInscricaooDoFavorecido;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')] public string InscriacaoFavorecido;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string LogradouroDoFavorecido;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string NumeroDoLocalDoFavorecido;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string ComplementoDoLocalDoFavorecido;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string BairroDoFavorecido;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string CidadeDoFavorecido;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string CepDoFavorecido;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string EstadoDoFavorecido;
+        [FieldFixedLength(8)][FieldConverter(ConverterKind.Date, "ddMMyyyy")] public DateTime DataDeVencimento;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoDocumento;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoAbatimento;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoDesconto;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDaMora;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDaMulta;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string CodigoOuDocumentoDoFavorecido;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string AvisoAoFavorecido = "0";
+        [FieldFixedLength(6)][FieldAlign(AlignMode.Right, '0')] public string CodigoUgSiape;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string CodigoIspb;
+    }
+}

@@ -101,7 +101,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
                         CategoriaCodigo = categoria.Key,
                         CategoriaDescricao = categoria.Value,
                         TipoOperacao = tipoOperacao.Value,
-                        OrigemContaContabil = OrigemCodigoContaContabilEnum.Nenhum,
+                        OrigemContaContabil = (int)Enums.ExtratoOrigemDaContaContabilEnum.Nenhuma,
                         CriterioConciliacaoEnum = Enums.ExtratoCriterioConciliacaoEnum.DataEValor,
                         TipoLancamentoEnum = Enums.ExtratoTipoLancamentoEnum.Nenhum
                     }

@@ -11,5 +11,13 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         Nenhuma = 0,
         [Description("Origem Conta da Categoria")]
         OrigemContaDaCategoria = 1,
+        // The name the repository tests (014) give the category's own account; same value.
+        [Browsable(false)]
+        ExtratoContaContabilDefinidaNaCategoria = OrigemContaDaCategoria,
+        // Counterpart origins the line tests (014) store and read back.
+        [Description("Movimento de Crédito Banco Pré")]
+        MovimentoCreditoBancoPre = 2,
+        [Description("TCC")]
+        Tcc = 3,
     }
 }

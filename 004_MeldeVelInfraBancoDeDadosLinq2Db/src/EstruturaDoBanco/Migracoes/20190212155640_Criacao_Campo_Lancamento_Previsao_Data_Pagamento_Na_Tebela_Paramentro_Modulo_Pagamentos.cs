@@ -15,9 +15,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
 		public override void Up()
 		{
-			// The chained Nullable() comes after AsBool(nullable: false) and decides whether the
-			// column accepts null.
-			Create.Column("LancamentoPrevisaoDataPagamento").OnTable(_nomeDaTabela).AsBool(nullable: false).Nullable();
+			// AsBool(ehHana: false) gives the provider's boolean type; the chained Nullable() makes
+			// the column accept null.
+			Create.Column("LancamentoPrevisaoDataPagamento").OnTable(_nomeDaTabela).AsBool(ehHana: false).Nullable();
 		}
 	}
 }

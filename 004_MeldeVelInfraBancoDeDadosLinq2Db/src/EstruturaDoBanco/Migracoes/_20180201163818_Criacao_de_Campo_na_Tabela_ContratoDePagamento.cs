@@ -1,7 +1,5 @@
 using FluentMigrator;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Enumeradores;
-using MeldeVel.Dominio.Interfaces.Repositorios;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 

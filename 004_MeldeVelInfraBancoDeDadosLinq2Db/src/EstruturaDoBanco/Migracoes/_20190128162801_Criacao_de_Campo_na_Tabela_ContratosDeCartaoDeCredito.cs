@@ -13,9 +13,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 		{
 			var tiposDeConexaoComBancoDeDados = PadraoParaInjecaoDependeciaDb.ResolveParaDb<ITiposDeConexaoComBancoDeDados>(this);
 
-			// On HANA the column is created nullable from the start; elsewhere the nullable flag
-			// is false, and the chained Nullable() then decides the final nullability.
-			Create.Column("ContasReceberAgrupado").OnTable(_nomeDaTabela).AsBool(nullable: tiposDeConexaoComBancoDeDados.EhHana).Nullable();
+			// On HANA the column is a TINYINT, elsewhere the provider's boolean type; the chained
+			// Nullable() makes it accept null.
+			Create.Column("ContasReceberAgrupado").OnTable(_nomeDaTabela).AsBool(ehHana: tiposDeConexaoComBancoDeDados.EhHana).Nullable();
 		}
 
 		public override void Down()

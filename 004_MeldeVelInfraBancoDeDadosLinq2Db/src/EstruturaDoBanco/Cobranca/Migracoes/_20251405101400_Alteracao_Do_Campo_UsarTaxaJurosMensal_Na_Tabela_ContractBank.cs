@@ -10,7 +10,6 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.Schema;
 using LinqToDB;
 
 using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
-using static MeldeVel.Infra.BancoDeDados.Linq2Db.PadraoParaInjecaoDependeciaDb;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoes;
 
@@ -19,7 +18,7 @@ public class _20251405101400_Alteracao_Do_Campo_UsarTaxaJurosMensal_Na_Tabela_Co
 {
     public override void Up()
     {
-        IEmpresaDoSapConectada empresa = ResolveParaDb<IEmpresaDoSapConectada>(this);
+        IEmpresaDoSapConectada empresa = this.ResolveParaDb<IEmpresaDoSapConectada>();
         // Doubles any embedded double quote so the company database name stays a single quoted
         // identifier inside the SQL.
         var compdb = empresa.CompanyDb?.Replace("\"", "\"\"");

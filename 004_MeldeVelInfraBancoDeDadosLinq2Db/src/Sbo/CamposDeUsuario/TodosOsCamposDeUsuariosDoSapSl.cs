@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.XtraPrinting.Native.Extensions;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;

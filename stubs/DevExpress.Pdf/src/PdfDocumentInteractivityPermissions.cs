@@ -1,0 +1,8 @@
+// Stand-in for DevExpress.Pdf (not served here).
+namespace DevExpress.Pdf
+{
+    public enum PdfDocumentInteractivityPermissions
+    {
+        NotAllowed, Allowed
+    }
+}

@@ -1,7 +1,11 @@
 namespace MeldeVel.Infra.Tipos.Extensoes
 {
+    using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
+    using MeldeVel.Infra.Tipos.LogsCadastro;
     using Newtonsoft.Json;
 
     public static class ObjectExtentions
@@ -44,5 +48,49 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// The bytes of a Base64 text (a certificate, a file) in a stream at position zero.
         /// </summary>
         public static MemoryStream Base64ToMemory(this string base64) => new MemoryStream(System.Convert.FromBase64String(base64 ?? string.Empty));
+
+        /// <summary>
+        /// True when every public property of a plain value type (number, text, date, enum, and
+        /// their nullable forms) holds equal values on both, leaving out the names given; lists and
+        /// other objects inside are not compared.
+        /// </summary>
+        public static bool PublicInstancePropertiesEqual<T>(this T objeto, T outro, params string[] ignorar) where T : class
+        {
+            if (objeto == null || outro == null)
+                return objeto == outro;
+
+            return PropriedadesComparaveis(objeto.GetType(), ignorar).All(p => Equals(p.GetValue(objeto), p.GetValue(outro)));
+        }
+
+        /// <summary>
+        /// One log row for each such property whose value differs: Classe is the type name, Campo
+        /// the property, ValorAntigo the value of the other (a null other counts as all nulls) and
+        /// ValorNovo this one's.
+        /// </summary>
+        public static List<LogCadastro> PropriedadePublicaDiferente<T>(this T objeto, T outro, params string[] ignorar) where T : class
+        {
+            return PropriedadesComparaveis(objeto.GetType(), ignorar)
+                .Select(p => new { p.Name, Novo = p.GetValue(objeto), Antigo = outro == null ? null : p.GetValue(outro) })
+                .Where(x => !Equals(x.Novo, x.Antigo))
+                .Select(x => new LogCadastro
+                {
+                    Classe = objeto.GetType().Name,
+                    Campo = x.Name,
+                    ValorAntigo = x.Antigo?.ToString(),
+                    ValorNovo = x.Novo?.ToString()
+                })
+                .ToList();
+        }
+
+        private static IEnumerable<PropertyInfo> PropriedadesComparaveis(Type tipo, string[] ignorar) =>
+            tipo.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && !ignorar.Contains(p.Name) && EhValorSimples(p.PropertyType));
+
+        private static bool EhValorSimples(Type tipo)
+        {
+            tipo = Nullable.GetUnderlyingType(tipo) ?? tipo;
+            return tipo.IsPrimitive || tipo.IsEnum || tipo == typeof(string) || tipo == typeof(decimal) || tipo == typeof(DateTime)
+                || tipo == typeof(DateTimeOffset) || tipo == typeof(TimeSpan) || tipo == typeof(Guid);
+        }
     }
 }

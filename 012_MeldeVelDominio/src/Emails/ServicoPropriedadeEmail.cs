@@ -51,7 +51,7 @@ namespace MeldeVel.Dominio.Emails
                             LabelRefreshToken = "Refresh Token"
                         };
                     }
-                case TipoEnvioEmailEnum.Nativo:
+                case TipoEnvioEmailEnum.SmtpNativo:
                 // Unknown values fall back to native SMTP, so a new enum member shows only the
                 // SMTP fields until it gets a case.
                 default:

@@ -8,7 +8,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
     public enum TipoSoftwareTerceiroNfeEnum
     {
         [Description("Não Definido")]
-        NaoInformado = 0,
+        Nenhum = 0,
         [Description("T1")]
         SoftwareTerceiroT1 = 1,
         [Description("ObtaVan NFe e NFSe")]

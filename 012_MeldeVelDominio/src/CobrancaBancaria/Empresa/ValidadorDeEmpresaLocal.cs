@@ -110,14 +110,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
         /// </summary>
         private bool EhSoftwareDeTerceiroValido(EmpresaLocal empresaLocal, bool usaSoftwareTerceiro)
         {
-            return !usaSoftwareTerceiro || empresaLocal.SoftwareTerceiroNfeEnum != SoftwareTerceiroNfeEnum.Nenhum;
+            return !usaSoftwareTerceiro || empresaLocal.SoftwareTerceiroNfeEnum != TipoSoftwareTerceiroNfeEnum.Nenhum;
         }
 
         private bool ValidaEnivoApiWhasApp(EmpresaLocal empresa, bool enviarWhatsApp, PropertyValidatorContext contexto)
         {
             // Replaces the message of the current validator so the error names the company code
             // and name.
-            void MsgErro() => contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"WhatsApp não habilitado para a empresa [{empresa.Codigo}-{empresa.NomeDaEmpresa}");
+            void MsgErro() => contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"WhatsApp não habilitado para a empresa [{empresa.Codigo}-{empresa.NomeDaEmpresa}");
 
             if (!empresa.EnviarMensagemWatsApp)
             {
@@ -179,7 +179,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
         /// </summary>
         private bool RetornoSeNaoExisteBoletoParaAEmpresa(EmpresaLocal empresaLocal, string operacao, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"{operacao} não permitido para a empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}], Banco de Dados [{empresaLocal.BancoDeDados}], Multi-Filial [{empresaLocal.CodigoDaFilial}],\nExistem boletos gerados para essa empresa!");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"{operacao} não permitido para a empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}], Banco de Dados [{empresaLocal.BancoDeDados}], Multi-Filial [{empresaLocal.CodigoDaFilial}],\nExistem boletos gerados para essa empresa!");
             return !_todosOsBoletosDeCobranca.ExisteBoletoComAEmpresa(empresaLocal.Codigo);
         }
 

@@ -14,6 +14,7 @@ using MeldeVel.Infra.Arquivos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.LogsCadastro;
 using Moq;
+using ProcessamentoOnline = MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Xunit;
 
 namespace MeldeVel.Dominio.Teste.CobrancaBancaria.Empresa;

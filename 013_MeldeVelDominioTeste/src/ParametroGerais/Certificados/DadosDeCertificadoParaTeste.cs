@@ -40,7 +40,7 @@ public static class DadosDeCertificadoParaTeste
             FilialCodigo = filialCodigo,
             ArquivoId = 100 + codigo,
             NomeDoArquivo = $"certificado{codigo}.pfx",
-            Arquivo = new CobrancaBancaria.Arquivos.ArquivoCobranca
+            Arquivo = new Dominio.CobrancaBancaria.Arquivos.ArquivoCobranca
             {
                 Codigo = 100 + codigo,
                 Nome = $"certificado{codigo}.pfx",

@@ -2,6 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     public class Pagamento
     {
+        public int StatusId { get; set; }
         public string Agencia { get; set; }
         public bool AtribuirProjetoDocumentoPagamento { get; set; }
         public string AutenticacaoPagamento { get; set; }
@@ -13,7 +14,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string CentrosDeCusto { get; set; }
         public string ChavePix { get; set; }
         public string CnpjContribuinte { get; set; }
-        public object Codigo { get; set; } //??
+        public long Codigo { get; set; }
         public string CodigoBanco { get; set; }
         public string CodigoBarras { get; set; }
         public int CodigoContaDoForn { get; set; }

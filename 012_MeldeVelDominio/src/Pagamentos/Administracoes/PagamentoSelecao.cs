@@ -2,6 +2,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     public class PagamentoSelecao
     {
+        public string SituacaoDescricao { get; set; }
+        public string StatusDescricao { get; set; }
         public string ContratoOrigemDescricao { get; set; }
         public string FormaDePagamentoBancoDescricao { get; set; }
         public string TipoMeioPagamentoDescricao { get; set; }
@@ -24,7 +26,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string FavorecidoAgencia { get; set; }
         public string FavorecidoBanco { get; set; }
         public string FavorecidoConta { get; set; }
-        public object FavorecidoContaNome { get; set; } //??
+        public string FavorecidoContaNome { get; set; }
         public string FavorecidoEnderecoBairro { get; set; }
         public string FavorecidoEnderecoCep { get; set; }
         public string FavorecidoEnderecoComplemento { get; set; }
@@ -34,11 +36,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string FavorecidoEnderecoTipoLogradouro { get; set; }
         public string FavorecidoEnderecoUf { get; set; }
         public string FavorecidoInscricao { get; set; }
-        public object FavorecidoNome { get; set; } //??
-        public object FavorecidoPaisBanco { get; set; } //??
-        public object FavorecidoTipoConta { get; set; } //??
+        public string FavorecidoNome { get; set; }
+        public string FavorecidoPaisBanco { get; set; }
+        public int FavorecidoTipoConta { get; set; }
         public int FavorecidoTipoInscricao { get; set; }
-        public object FilialDestinoCodigo { get; set; } //??
+        public int FilialDestinoCodigo { get; set; }
         public string Finalidade { get; set; }
         public int FormaDePagamentoBanco { get; set; }
         public string IBAN { get; set; }

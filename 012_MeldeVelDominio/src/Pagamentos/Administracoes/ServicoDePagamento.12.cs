@@ -66,7 +66,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             //meio pgto
             TiposDeMeioPagamento meioPagamento = (linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoBancario)
-                ? TiposDeMeioPagamento.BoletoBancario : (linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
+                ? TiposDeMeioPagamento.Boleto : (linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
                 ? TiposDeMeioPagamento.BoletoDeArrecadacao : TiposDeMeioPagamento.Transferencia;
 
             // A collection slip can report a due date yet yield MinValue. In that case the
@@ -148,11 +148,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // from the contract's bank, the form becomes "other bank, other holder". This check
             // runs after ObterFormaDePagamentoBancoTransferenciaEmLote, so that call cannot
             // overwrite the downgrade.
-            if (previsao.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.BoletoBancario)
+            if (previsao.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.LiquidacaoTitulosDoProprioBanco)
             {
                 if (previsao.CodigoBanco != previsao.BPBankCod)
                 {
-                    previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.BoletoOutroBancoOutroTitular;
+                    previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PagamentoDeTitulosDeOutrosBancos;
                 }
             }
 

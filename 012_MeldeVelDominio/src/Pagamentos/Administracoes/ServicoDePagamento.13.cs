@@ -116,7 +116,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // The bank encoded in the QR code is compared with the batch parameter's contract, not
             // with contratoBancario, which may have been replaced by the branch default above. An
             // empty bank code counts as the same institution.
-            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.Pix : TiposDeFormaDePagamentoBancoEnum.PixMesmaInstituicao);
+            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco : TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco);
             var parcelaNfs = parcelas.FirstOrDefault(x => x.NumeroNota > 0m);
             // Note reference data is copied only when the contract generates segment F and the
             // first instalment with a note number is not a manual accounting entry.

@@ -273,19 +273,19 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             switch (previsao.MeioPagamentoEnum)
             {
                 case TiposDeMeioPagamento.PixTransferencia:
-                    return pesquisaMesmaInstituicao ? TiposDeFormaDePagamentoBancoEnum.PagamentoPixTransferenciaEntreContas : TiposDeFormaDePagamentoBancoEnum.PagamentoPixTransferencia;
+                    return pesquisaMesmaInstituicao ? TiposDeFormaDePagamentoBancoEnum.PixTransferenciaProprioBanco : TiposDeFormaDePagamentoBancoEnum.PixTransferenciaOutroBanco;
                 case TiposDeMeioPagamento.Transferencia:
-                    return pesquisaMesmaInstituicao ? TiposDeFormaDePagamentoBancoEnum.PagamentoTedEntreContas : TiposDeFormaDePagamentoBancoEnum.PagamentoTed;
+                    return pesquisaMesmaInstituicao ? TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario : TiposDeFormaDePagamentoBancoEnum.TedOutraTitularidade;
                 case TiposDeMeioPagamento.Boleto:
                     // The first three characters of the digitable line are compared with the
                     // contract bank code to pick same-bank or other-bank.
                     return previsao.LinhaDigitavel.MaxLength(3) == contrato.CodigoDoBanco ?
-                        TiposDeFormaDePagamentoBancoEnum.PagamentoBoletoMesmoBanco :
-                        TiposDeFormaDePagamentoBancoEnum.PagamentoBoletoOutroBanco;
+                        TiposDeFormaDePagamentoBancoEnum.LiquidacaoTitulosDoProprioBanco :
+                        TiposDeFormaDePagamentoBancoEnum.PagamentoDeTitulosDeOutrosBancos;
                 case TiposDeMeioPagamento.PixQrCode:
                     return pesquisaMesmaInstituicao ?
-                        TiposDeFormaDePagamentoBancoEnum.PagamentoPixTransferenciaEntreContas :
-                        TiposDeFormaDePagamentoBancoEnum.PagamentoPixQrCodeJson;
+                        TiposDeFormaDePagamentoBancoEnum.PixTransferenciaProprioBanco :
+                        TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco;
                 case TiposDeMeioPagamento.BoletoDeArrecadacao:
                     // For tax boletos, the TipoImposto number is used directly as the bank payment
                     // method. The two enums must therefore keep matching values.

@@ -204,9 +204,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             var ehMesmoBanco = contaBancariaFornecedor?.CodigoDoBanco == contrato.CodigoDoBanco;
 
             if (tipoMeioPagamento == TiposDeMeioPagamento.PixTransferencia)
-                return ehMesmoBanco ? TiposDeTransferenciaEnum.PixDentroDoBanco : TiposDeTransferenciaEnum.PixTransEletronicaDisponivel;
+                return ehMesmoBanco ? TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco : TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco;
 
-            return ehMesmoBanco ? TiposDeTransferenciaEnum.Transf_Bancaria_mesmo_banco : TiposDeTransferenciaEnum.ted;
+            return ehMesmoBanco ? TiposDeTransferenciaEnum.CreditoEmConta : TiposDeTransferenciaEnum.TED_CIP;
         }
 
         private MeioDePagamentoBoleto CriarMeioPagamentoBoleto(Parcela previsao, ContratoBancarioDePagamento contrato, ContaBancariaDoParceiro contaBancariaFornecedor)
@@ -243,7 +243,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
         private TiposDeMeioDePagamentoBoleto ObterTipoMeioPagamentoBoleto(Parcela previsao)
         {
-            return previsao.MeioPagamentoEnum == TiposDeMeioPagamento.Boleto ? TiposDeMeioDePagamentoBoleto.Boleto : TiposDeMeioDePagamentoBoleto.BoletoArrecadacao;
+            return previsao.MeioPagamentoEnum == TiposDeMeioPagamento.Boleto ? TiposDeMeioDePagamentoBoleto.BoletoBancario : TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
         }
 
         /// <summary>

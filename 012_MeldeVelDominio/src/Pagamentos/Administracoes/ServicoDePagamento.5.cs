@@ -340,14 +340,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 case TiposDeMeioPagamento.Boleto:
                     boleto.CodigoBanco = bancoDoPagamento; 
                     boleto.FormaDePagamentoBanco = Convert.ToInt32(bancoDoPagamento != novoContrato.CodigoDoBanco
-                        ? TiposDeFormaDePagamentoBancoEnum.BoletoOutroTitular
-                        : TiposDeFormaDePagamentoBancoEnum.BoletoMesmoTitular);
+                        ? TiposDeFormaDePagamentoBancoEnum.PagamentoDeTitulosDeOutrosBancos
+                        : TiposDeFormaDePagamentoBancoEnum.LiquidacaoTitulosDoProprioBanco);
                     break;
                 case TiposDeMeioPagamento.PixQrCode:
                     boleto.CodigoBanco = bancoDoPagamento;
                     boleto.FormaDePagamentoBanco = Convert.ToInt32(bancoDoPagamento != novoContrato.CodigoDoBanco
-                        ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroTitular
-                        : TiposDeFormaDePagamentoBancoEnum.PixQrCodePagarProprioBanco);
+                        ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco
+                        : TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco);
                     break;
                 case TiposDeMeioPagamento.Transferencia:
                 case TiposDeMeioPagamento.PixTransferencia:
@@ -374,7 +374,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     case TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco:
                     case TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco:
                         boleto.TipoTransfEnum = TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco;
-                        boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PixOutraTitularidade;
+                        boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PixTransferenciaOutroBanco;
                         break;
                     case TiposDeTransferenciaEnum.TED_CIP:
                         boleto.TipoTransfEnum = TiposDeTransferenciaEnum.TED_CIP;
@@ -382,7 +382,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                         break;
                     case TiposDeTransferenciaEnum.DOC:
                         boleto.TipoTransfEnum = TiposDeTransferenciaEnum.DOC;
-                        boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DocOutraTitularidade;
+                        boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DocTed;
                         break;
                     default:
                         // Other transfer types are chosen by amount. With a minimum of 1000, a sum
@@ -410,11 +410,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 case TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco:
                 case TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco:
                     boleto.TipoTransfEnum = TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco;
-                    boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PixMesmaTitularidade;
+                    boleto.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PixTransferenciaProprioBanco;
                     break;
                 default:
                     boleto.CodigoBanco = bancoDoPagamento;
-                    boleto.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+                    boleto.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmConta;
                     boleto.FormaDePagamentoBanco =
                         Convert.ToInt32(TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario);
                     break;

@@ -120,7 +120,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     TipoMeioPagamento = (int)TiposDeMeioPagamento.Transferencia,
                     SegmentoDoBoleto = 0,
                     Finalidade = finalidadeDocOuTed,
-                    TipoTransfEnum = bancoDoPagamento == (contratoBancario?.CodigoDoBanco ?? "") ? TiposDeTransferenciaEnum.MesmaConta : TiposDeTransferenciaEnum.OutroBanco,
+                    TipoTransfEnum = bancoDoPagamento == (contratoBancario?.CodigoDoBanco ?? "") ? TiposDeTransferenciaEnum.CreditoEmConta : TiposDeTransferenciaEnum.TED_CIP,
                     DataVencimento = dataProximoVencimentoUtil,
                     TipoDePagamentoBanco = finalidadeDocTed?.TipoDePagamento ?? 0,
                     ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,

@@ -62,7 +62,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 					{
 						// TED and DOC within the same bank both become a credit in account. Only
 						// the inter-bank case differs, giving TED_CIP or DOC.
-						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmConta;
 						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
 						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
 					}
@@ -76,7 +76,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 				case TipoTransferenciaPadraoEnum.Doc:
 					if (bancoDoPagamento == (contratoBancario.CodigoDoBanco ?? ""))
 					{
-						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmConta;
 						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
 						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
 					}
@@ -193,7 +193,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 					SituacaoDoBoleto = Convert.ToInt32(BoletoSituacao.Gerado),
 					TipoMeioPagamentoEnum = TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
 					TipoMeioPagamento = (int)TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
-					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.Nenhum,
+					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.NaoDefinido,
 					TipoTransfEnum = TiposDeTransferenciaEnum.Nenhum,
 					DataVencimento = proximoDiaUtil,
 					TipoDePagamentoBanco = (int)TipoDePagamentoBancoEnum.Transferencia,
@@ -297,7 +297,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 			// A savings account paid by transfer, while the form is still checking account, is
 			// switched to savings credit. Every other case takes the lowest-keyed form linked to
 			// the slip's meio, segment and transfer type.
-			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.Poupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.ContaCorrente)
+			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.Poupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario)
 			{
 				boleto.FormaDePagamentoBanco = Convert.ToInt32(TiposDeFormaDePagamentoBancoEnum.CreditoEmContaPoupança);
 			}

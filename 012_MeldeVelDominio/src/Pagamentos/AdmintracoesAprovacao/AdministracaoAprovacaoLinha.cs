@@ -2,7 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao
 {
     public class AdministracaoAprovacaoLinha
     {
-        public object Filiais { get; set; } //??
+        public List<AdministracaoAprovacaoLinhaFilial> Filiais { get; set; }
         public string Usuario { get; set; }
         public decimal ValorLimiteOrdem { get; set; }
         public decimal ValorMinimoOrdem { get; set; }

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 {
     public interface IServicoAprovacaoPagamento
     {
+        void AprovarOrdemPagamento(List<OrdemDePagamento.OrdemDePagamento> ordemDePagamentos, string usuarioAprovador);
+
+        void ReprovarOrdemPagamento(List<OrdemDePagamento.OrdemDePagamento> ordemDePagamentos, string usuarioAprovador, string motivoReprovacao);
     }
 }

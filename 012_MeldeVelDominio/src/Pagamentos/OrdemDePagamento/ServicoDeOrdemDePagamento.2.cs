@@ -264,7 +264,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
             // Payments from an exclusion order are marked for exclusion. Otherwise they return to
             // awaiting TED generation.
-            _servicoDeTransferenciaParaCliente.AtualizarSituacao(tecIds, EhRemessaExclusao(ordemDePagamento) ? BoletoSituacao.Exclusao : BoletoSituacao.AguardandoGeracaoTED);
+            _servicoDeTransferenciaParaCliente.AtualizarSituacao(tecIds, EhRemessaExclusao(ordemDePagamento) ? BoletoSituacao.Cancelado : BoletoSituacao.Remessa);
         }
 
         private bool EhRemessaExclusao(OrdemDePagamento ordemDePagamento)

@@ -254,7 +254,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             {
                 TiposDeTransferenciaEnum.TED_STR,
                 TiposDeTransferenciaEnum.TED_CIP,
-                TiposDeTransferenciaEnum.CreditoEmContra,
+                TiposDeTransferenciaEnum.CreditoEmConta,
                 TiposDeTransferenciaEnum.DOC,
             };
 

@@ -2,6 +2,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {
     public class LancamentoPagamento
     {
+        public string FilialDescricao { get; set; }
+        public int Status { get; set; }
+        public string TipoLancamento { get; set; }
         public int CodigoContasPagar { get; set; }
         public int CodigoDaFilial { get; set; }
         public int CodigoParcela { get; set; }

@@ -2,6 +2,17 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {
     public class OcorrenciaDoRetornoDeOrdemDePagamento
     {
+        public string FormaDePagamentoDescricao { get; set; }
+        public decimal Juros { get; set; }
+        public decimal Multa { get; set; }
+        public decimal OutrasTaxas { get; set; }
+        public string CodigoDoBanco { get; set; }
+        public DateTime? DataPagamento { get; set; }
+        public decimal Desconto { get; set; }
+        public string FilialDescricao { get; set; }
+        public string FormaDePagamento { get; set; }
+        public int LancamentoContabilTransitoria { get; set; }
+        public int? NrBoleto { get; set; }
         public string ContratoDestinoDescricao { get; set; }
         public string ContratoOrigemDescricao { get; set; }
         public int RetornoDeOrdemDePagamentoId { get; set; }
@@ -11,7 +22,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public string AutenticacaoDoPagamento { get; set; }
         public int Boleto { get; set; }
         public int Codigo { get; set; }
-        public object CodigoContasAPagar { get; set; } //??
+        public int CodigoContasAPagar { get; set; }
         public int CodigoDaFilial { get; set; }
         public int CodigoDoPagamento { get; set; }
         public int ContratoDestino { get; set; }

@@ -2,6 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {
     public class RetornoDeOrdemDePagamento
     {
+        public string StatusDescricao { get; set; }
         public string ContratoDescricao { get; set; }
         public int AnoMesArquivo { get; set; }
         public int ArquivoCodigo { get; set; }

@@ -1,6 +1,10 @@
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.Integridade;
+
 namespace MeldeVel.Dominio.Sbo.Documentos
 {
     public interface ITodosOsTipoDeTransporteSap
     {
+        List<TipoDeTransporteSap> ObterTodosPor(string? bancoDeDados = null);
     }
 }

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.Sbo.ExtratosBancarios
 {
     public interface ITodosOsSboExtratoBancario
     {
+        List<ExtratoBancario> ObterPor(List<int> codigosDosExtratos, List<string> contasContabeis);
+        int Incluir(ExtratoBancario extratoBancario);
+        void Apagar(ExtratoBancario extratoBancario);
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
 {
     public interface ITodosOsTiposDeBoleto
     {
+        List<KeyValuePair<int, string>> ObterTodos();
     }
 }

@@ -9,8 +9,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         public DateTime DataDeVencimento { get; set; }
         public string LinhaDigitavel { get; set; }
         public bool LinhaEhValida { get; set; }
-        public object SegmentoDoBoleto { get; set; } //??
-        public object TipoDeBoleto { get; set; } //??
+        public TipoSegmentoDeBoletoEnum SegmentoDoBoleto { get; set; }
+        public TiposDeMeioDePagamentoBoleto TipoDeBoleto { get; set; }
         public decimal ValorDoBoleto { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
     public class ParametroParaBoletoEmLote
     {
         public DateTime DataDoPagamento { get; set; }
-        public object Contrato { get; set; } //??
+        public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
         public int ItemDeFormulario { get; set; }
         public bool PagarNoContratoPadraoDaFilial { get; set; }
         public string Projeto { get; set; }

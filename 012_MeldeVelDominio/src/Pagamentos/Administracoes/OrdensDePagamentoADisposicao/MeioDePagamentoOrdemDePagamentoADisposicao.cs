@@ -95,7 +95,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposica
         }
 
         private Boolean EhValidaFormaDePagamentoBanco(TiposDeFormaDePagamentoBancoEnum formaDePagamentoBanco) =>
-            formaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoInformado;
+            formaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoConfigurada;
 
         private bool ValidouADataDePagamento(ITodosOsContratos todosOsContratos, MeioDePagamentoOrdemDePagamentoADisposicao meioDePagamentoOp)
         {

@@ -4,7 +4,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
     {
         public bool AgrupaPorParceiro { get; set; }
         public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
-        public object FinalidadeDocOuTed { get; set; } //??
+        public MeldeVel.Dominio.Pagamentos.Bancos.FinalidadeDocOuTed FinalidadeDocOuTed { get; set; }
         public int ItemDeFormulario { get; set; }
         public bool PagarNaDataVencimentoDaPacela { get; set; }
         public bool PagarNoContratoPadraoDaFilial { get; set; }

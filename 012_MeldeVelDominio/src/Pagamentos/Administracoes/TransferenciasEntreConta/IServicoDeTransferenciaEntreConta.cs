@@ -1,6 +1,16 @@
+using System.Collections.Generic;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
+using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public interface IServicoDeTransferenciaEntreConta
     {
+        List<TransferenciaEntreConta> ObterPor(FiltroTransferenciaEntreConta filtro);
+        void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
+        void Baixar(List<TransferenciaEntreConta> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, bool validarPeriodoContabil = true);
+        void Baixar(List<TransferenciaEntreConta> transferencias, bool validarPeriodoContabil);
+        void Cancelar(List<TransferenciaEntreConta> transferencias);
     }
 }

@@ -1,6 +1,16 @@
+using System.Collections.Generic;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public interface ITodasTransferenciaEntreConta
     {
+        TransferenciaEntreConta ObterPor(int id);
+        List<TransferenciaEntreConta> ObterPor(params IFiltraTransferenciaEntreConta[] filtros);
+        int Incluir(TransferenciaEntreConta transferenciaEntreConta);
+        void Atualizar(List<TransferenciaEntreConta> transferenciasEntreConta);
+        void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
+        void AtualizarSituacaoDeProcessamento(int id, int idDaSituacao);
     }
 }

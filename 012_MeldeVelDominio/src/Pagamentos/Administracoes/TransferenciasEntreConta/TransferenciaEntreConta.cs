@@ -2,6 +2,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public class TransferenciaEntreConta
     {
+        public int ContasAPagarCodigo { get; set; }
+        public string AutenticacaoDoPagamento { get; set; }
+        public string NossoNumeroBanco { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get; set; }
         public DateTime DataDoPagamento { get; set; }
         public int ContratoDestino { get; set; }
         public int ContratoOrigem { get; set; }
@@ -11,7 +15,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public string FavorecidoAgencia { get; set; }
         public string FavorecidoBanco { get; set; }
         public string FavorecidoConta { get; set; }
-        public object FavorecidoContaNome { get; set; } //??
+        public string FavorecidoContaNome { get; set; }
         public string FavorecidoEnderecoBairro { get; set; }
         public string FavorecidoEnderecoCep { get; set; }
         public string FavorecidoEnderecoComplemento { get; set; }
@@ -21,10 +25,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public string FavorecidoEnderecoTipoLogradouro { get; set; }
         public string FavorecidoEnderecoUf { get; set; }
         public string FavorecidoInscricao { get; set; }
-        public object FavorecidoNome { get; set; } //??
-        public object FavorecidoPaisBanco { get; set; } //??
+        public string FavorecidoNome { get; set; }
+        public string FavorecidoPaisBanco { get; set; }
         public int FavorecidoTipoInscricao { get; set; }
-        public object FilialDestinoCodigo { get; set; } //??
+        public int FilialDestinoCodigo { get; set; }
         public string Finalidade { get; set; }
         public int FormaDePagamentoBanco { get; set; }
         public int Id { get; set; }

@@ -1,6 +1,18 @@
+using System.Collections.Generic;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
+using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
 {
     public interface IServicoDeTransferenciaParaCliente
     {
+        List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro);
+        List<TransferenciaParaCliente> ObterPor(List<int> ids, bool incluirParcelas);
+        TransferenciaParaCliente ObterTransferenciaParaClientePor(int id);
+        List<TransferenciaParaClienteParcela> ObterTransferenciaClienteParcelasPor(List<int> transferenciasIds);
+        void Atualizar(List<TransferenciaParaCliente> transferencias);
+        void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
+        void Baixar(List<TransferenciaParaCliente> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento);
     }
 }

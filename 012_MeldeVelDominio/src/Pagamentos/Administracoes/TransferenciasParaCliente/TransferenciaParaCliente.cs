@@ -2,6 +2,17 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
 {
     public class TransferenciaParaCliente
     {
+        public int CodigoTransferenciaSap { get; set; }
+        public string ChavePix { get; set; }
+        public int ItemDeFormulario { get; set; }
+        public MeldeVel.Infra.Arquivos.Bancos.TipoChavePixEnum TipoChavePix { get; set; }
+        public int TipoConta { get; set; }
+        public MeldeVel.Infra.Arquivos.Bancos.TipoContaBancariaEnum TipoContaFornecedor { get; set; }
+        public string TxIdPix { get; set; }
+        public string AutenticacaoDoPagamento { get; set; }
+        public string NossoNumeroBanco { get; set; }
+        public List<TransferenciaParaClienteParcela> Parcelas { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get; set; }
         public DateTime DataLancamento { get; set; }
         public string CodigoCliente { get; set; }
         public int ContratoOrigem { get; set; }
@@ -20,7 +31,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public string FavorecidoEnderecoTipoLogradouro { get; set; }
         public string FavorecidoEnderecoUf { get; set; }
         public string FavorecidoInscricao { get; set; }
-        public object FavorecidoNome { get; set; } //??
+        public string FavorecidoNome { get; set; }
         public int FavorecidoTipoInscricao { get; set; }
         public string Finalidade { get; set; }
         public int FormaDePagamentoBanco { get; set; }

@@ -2,6 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras
 {
     public class ParametroDaTributoSemCodigoDeBarraEmLote
     {
+        public TiposDeFormaDePagamentoBancoEnum TiposDeFormaDePagamentoBancoEnum { get; set; }
         public DateTime DataDoPagamento { get; set; }
         public int ItemDeFormulario { get; set; }
         public bool PagarNoContratoPadraoDaFilial { get; set; }

@@ -2,6 +2,8 @@ namespace MeldeVel.Dominio.Pagamentos.Contratos.FiliaisDoContratoDePagamento
 {
     public class FilialDoContratoDePagamento
     {
+        public int Codigo { get; set; }
+        public string ObservacaoLcm { get; set; }
         public int FilialId { get; set; }
         public string ContaCredito { get; set; }
         public string ContaTransitoria { get; set; }

@@ -2,5 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs.Filtros
 {
     public interface IFiltroDdaPorVencimento : IFiltroDda
     {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
     }
 }

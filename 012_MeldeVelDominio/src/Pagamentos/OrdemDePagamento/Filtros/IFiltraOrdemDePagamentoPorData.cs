@@ -2,5 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros
 {
     public interface IFiltraOrdemDePagamentoPorData : IFiltraOrdemDePagamento
     {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
     }
 }

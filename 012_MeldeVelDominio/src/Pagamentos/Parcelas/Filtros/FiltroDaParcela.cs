@@ -2,10 +2,15 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas.Filtros
 {
     public class FiltroDaParcela
     {
+        public DateTime? DataLancamentoInicio { get; set; }
+        public DateTime? DataLancamentoTermino { get; set; }
+        public DateTime? DataVencimentoInicio { get; set; }
+        public DateTime? DataVencimentoTermino { get; set; }
+        public DateTime? DataPagamentoTermino { get; set; }
         public bool BloqueioDePagamento { get; set; }
         public List<int> CodigoDaFilial { get; set; }
         public int CodigoGrupo { get; set; }
-        public DateTime DataPagamentoInicio { get; set; }
+        public DateTime? DataPagamentoInicio { get; set; }
         public string FormaDePagamento { get; set; }
         public string NumRefFornecedor { get; set; }
         public List<int> NumeroDoDocumento { get; set; }

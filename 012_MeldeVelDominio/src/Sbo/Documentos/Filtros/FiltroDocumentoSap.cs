@@ -2,6 +2,11 @@ namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
 {
     public class FiltroDocumentoSap
     {
+        public bool Cancelado { get; set; }
+        public List<int> DocumentosIds { get; set; }
+        public List<string> Status { get; set; }
+        public TipoOrdenacaoEnum TipoOrdenacao { get; set; }
+        public List<int> Tipos { get; set; }
         public bool ComItems { get; set; }
         public int LimitarLinha { get; set; }
         public int NumeroDocumento { get; set; }

@@ -1,6 +1,8 @@
+
 namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
 {
     public interface IFiltroDocumentoSapPorNumeroDocumento : IFiltroDocumentoSap
     {
+        int NumeroDocumento { get; set; }
     }
 }

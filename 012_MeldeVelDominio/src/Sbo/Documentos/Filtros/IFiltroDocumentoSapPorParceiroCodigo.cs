@@ -1,6 +1,8 @@
+
 namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
 {
     public interface IFiltroDocumentoSapPorParceiroCodigo : IFiltroDocumentoSap
     {
+        string ParceiroCodigo { get; set; }
     }
 }

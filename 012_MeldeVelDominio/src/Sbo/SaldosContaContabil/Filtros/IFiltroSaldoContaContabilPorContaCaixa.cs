@@ -1,6 +1,8 @@
+
 namespace MeldeVel.Dominio.Sbo.SaldosContaContabil.Filtros
 {
     public interface IFiltroSaldoContaContabilPorContaCaixa : IFiltroSaldoContaContabil
     {
+        bool ContaCaixa { get; set; }
     }
 }

@@ -2,5 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Fi
 {
     public interface IFiltraTransferenciaEntreContaPorVencimento : IFiltraTransferenciaEntreConta
     {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
     }
 }

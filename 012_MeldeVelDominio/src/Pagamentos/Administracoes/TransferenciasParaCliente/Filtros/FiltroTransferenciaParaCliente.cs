@@ -2,6 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
 {
     public class FiltroTransferenciaParaCliente
     {
+        public List<int> ListaDeIds { get; set; }
         public string CodigoCliente { get; set; }
         public List<int> ContratosCodigo { get; set; }
         public DateTime? DataVencimentoAte { get; set; }

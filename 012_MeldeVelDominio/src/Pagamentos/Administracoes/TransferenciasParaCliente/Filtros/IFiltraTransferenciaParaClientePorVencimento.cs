@@ -2,5 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
 {
     public interface IFiltraTransferenciaParaClientePorVencimento : IFiltraTransferenciaParaCliente
     {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
     }
 }

@@ -1,0 +1,8 @@
+
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros
+{
+    public interface IFiltroBoletoPorContrato : IFiltroBoleto
+    {
+        int CodigoDoContrato { get; set; }
+    }
+}

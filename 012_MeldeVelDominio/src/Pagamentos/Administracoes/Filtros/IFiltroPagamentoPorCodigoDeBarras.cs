@@ -1,0 +1,8 @@
+
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Filtros
+{
+    public interface IFiltroPagamentoPorCodigoDeBarras : IFiltroPagamento
+    {
+        string CodigoDeBarras { get; set; }
+    }
+}

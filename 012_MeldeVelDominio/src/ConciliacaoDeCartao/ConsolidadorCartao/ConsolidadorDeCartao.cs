@@ -1,12 +1,13 @@
-using MeldeVel.Dominio.ConciliacaoDeCartao.TiposDeAutenticacao;
-using MeldeVel.Infra.Tipos.TiposDeComunicacao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao
 {
     /// <summary>
     /// A card acquirer or consolidator whose statements are imported: how they arrive (file,
-    /// web service), where the service reads them and how its movements are reconciled.
+    /// web service), where the service reads them and how its movements are reconciled. The kinds
+    /// of communication and authentication are the reconciliation engine's own (part 008), since the
+    /// import hands them to it as they are.
     /// </summary>
     [Table(Name = "IV_IB_ConsolidadorDeCartao")]
     public class ConsolidadorDeCartao
@@ -17,22 +18,28 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao
         public string Nome { get; set; }
         [Column(Name = "TipoDeConsolidador")]
         public int Tipo { get; set; }
+        [NotColumn]
+        public TipoDeConsolidadorEnum TipoEnum
+        {
+            get { return (TipoDeConsolidadorEnum)Tipo; }
+            set { Tipo = (int)value; }
+        }
         [Column(Name = "TemLayoutProprio")]
         public int TemLayout { get; set; }
         [NotColumn]
         public bool EhLayoutProprio => TemLayout == 1;
         [Column] public int TipoDeComunicacao { get; set; }
         [NotColumn]
-        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum
+        public TipoDeComunicacaoGenerico TipoDeComunicacaoEnum
         {
-            get { return (TipoDeComunicacaoEnum)TipoDeComunicacao; }
+            get { return (TipoDeComunicacaoGenerico)TipoDeComunicacao; }
             set { TipoDeComunicacao = (int)value; }
         }
         [Column] public int TipoDeAutenticacao { get; set; }
         [NotColumn]
-        public TipoDeAutenticacaoEnum TipoDeAutenticacaoEnum
+        public TipoDeAutenticacaoGenerico TipoDeAutenticacaoEnum
         {
-            get { return (TipoDeAutenticacaoEnum)TipoDeAutenticacao; }
+            get { return (TipoDeAutenticacaoGenerico)TipoDeAutenticacao; }
             set { TipoDeAutenticacao = (int)value; }
         }
         [Column] public bool ImportacaoPeloServico { get; set; }

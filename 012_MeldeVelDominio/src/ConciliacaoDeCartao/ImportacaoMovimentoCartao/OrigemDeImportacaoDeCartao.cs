@@ -1,5 +1,5 @@
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
-using MeldeVel.Infra.Tipos.TiposDeComunicacao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using System;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
@@ -12,7 +12,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
     {
         public string Descricao { get; set; }
         public ILayoutDeConciliacaoDeCartao LayoutDeConciliacao { get; set; }
-        public TipoDeComunicacaoEnum TipoDeComunicacao { get; set; }
+        public TipoDeComunicacaoGenerico TipoDeComunicacao { get; set; }
         public string ContratoAdquirente { get; set; }
         public string AdquirenteId { get; set; }
         public string CodigoLoja { get; set; }

@@ -10,7 +10,6 @@ using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao.Filtro;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MotivoDeAjuste;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.Filtro;
@@ -1827,7 +1826,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
         public List<int> ImportacaoAutomatica(ConsolidadorDeCartao consolidador, Action<int, int, string> barraProgresso = null)
         {
             var listaImportacaoCodigo = new List<int>();
-            if (consolidador.TipoDeComunicacaoEnum != TipoDeComunicacaoEnum.Manual)
+            if (consolidador.TipoDeComunicacaoEnum != TipoDeComunicacaoGenerico.ArquivoTexto)
             {
                 try
                 {

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato
+{
+    /// <summary>
+    /// The statement kinds a card contract receives, read by contract.
+    /// </summary>
+    public interface ITodosOsTiposDeExtratoDoContrato
+    {
+        List<TipoDeExtratoDoContrato> ObterPor(int contratoCodigo);
+    }
+}

@@ -1,7 +1,7 @@
 using FluentMigrator;
 
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.Schema;
+using CompanyLocal = MeldeVel.Dominio.CobrancaBancaria.Empresa.EmpresaLocal;
 
 using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
 

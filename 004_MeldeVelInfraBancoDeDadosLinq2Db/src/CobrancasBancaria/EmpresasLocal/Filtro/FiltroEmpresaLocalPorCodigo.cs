@@ -1,0 +1,15 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa.Filtro;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.EmpresasLocal.Filtro;
+
+/// <summary>
+/// Companies whose code is in the list; an empty list matches none.
+/// </summary>
+public class FiltroEmpresaLocalPorCodigo : IFiltroEmpresaLocalPorCodigo
+{
+    public List<int> Codigos { get; set; } = new List<int>();
+
+    public Expression<Func<EmpresaLocal, bool>> ObterExpressaoLambdaParaFiltro() => e => Codigos.Contains(e.Codigo);
+}

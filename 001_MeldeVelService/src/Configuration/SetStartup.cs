@@ -11,7 +11,7 @@ using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Comum;
 using System.Runtime.InteropServices;
-using SyteVel.Client.LiteDbLoggers;
+using InventApp.Client.LiteDbLoggers;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
@@ -206,10 +206,10 @@ namespace MeldeVel.Service.Configuration
             var servico = informacoesAmbiente.ServicoDeConexao;
             // With no connection configured, an empty ServiceConnection is used, so the DI API is
             // given whatever defaults its properties hold.
-            var conexaoServico = servico.Connection ?? new SyteVel.Client.ServicesConnection.ServiceConnection();
+            var conexaoServico = servico.Connection ?? new InventApp.Client.ServicesConnection.ServiceConnection();
 
 
-            var todoOsEventoLogRepositorio = InjecaoDependenciaInfraServico.Resolve<SyteVel.Client.InfrasLiteDb.RepositorioLiteDb<SyteVel.Client.LiteDbLoggers.EventoLog>>(this);
+            var todoOsEventoLogRepositorio = InjecaoDependenciaInfraServico.Resolve<InventApp.Client.InfrasLiteDb.RepositorioLiteDb<InventApp.Client.LiteDbLoggers.EventoLog>>(this);
 
             // Connection attempts are logged through the LiteDb event-log repository at Debug
             // level and above.
@@ -268,7 +268,7 @@ namespace MeldeVel.Service.Configuration
         }
 
 
-        private void PreencherDadosDeConexaoDeAcordoComServidor(Company sboCompany, SyteVel.Client.ServicesConnection.ServiceConnection conexaoServico)
+        private void PreencherDadosDeConexaoDeAcordoComServidor(Company sboCompany, InventApp.Client.ServicesConnection.ServiceConnection conexaoServico)
         {
             // HANA uses SAPHost as the server and string XML. SQL Server uses the full server name
             // and a version-specific server type.

@@ -1,5 +1,5 @@
-using SyteVel.Client.InfrasLiteDb;
-using SyteVel.Client.ServicesConnection;
+using InventApp.Client.InfrasLiteDb;
+using InventApp.Client.ServicesConnection;
 
 namespace TortaRia.Web.API.Inicializacao;
 

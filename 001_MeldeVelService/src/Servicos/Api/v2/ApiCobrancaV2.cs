@@ -2,8 +2,8 @@ using Microsoft.Extensions.Logging;
 
 using MeldeVel.Service.Configuration;
 
-using SyteVel.Client.InfrasLiteDb;
-using SyteVel.Client.LiteDbLoggers;
+using InventApp.Client.InfrasLiteDb;
+using InventApp.Client.LiteDbLoggers;
 
 using MeldeVel.Dominio.Cadastros.Entidades.InvAppCliente;
 using MeldeVel.Dominio.CobrancaBancaria.IndicesNacionaisEconomicos.Filtros;

@@ -1,4 +1,3 @@
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Layout;
 using System.Collections.Generic;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400SYVEREL

@@ -105,9 +105,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
                     switch (ProcessoWebService)
                     {
                         case EnumTipoProcessoWebService.RegistroBoleto:
-                            return new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoSucessoRegistroBancoABCBrasilApiV10>(resposta);
+                            return new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoSucessoRegistroBancoABCBrasilApiV10>(resposta);
                         case EnumTipoProcessoWebService.ConsultarBoleto:
-                            return new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoSucessoConsultaBancoABCBrasilApiV10>(resposta);
+                            return new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoSucessoConsultaBancoABCBrasilApiV10>(resposta);
                         default:
                             throw ExcessaoSeNecessarioParaProcessoNaoConfiguradoParaAlteracao();
                     }

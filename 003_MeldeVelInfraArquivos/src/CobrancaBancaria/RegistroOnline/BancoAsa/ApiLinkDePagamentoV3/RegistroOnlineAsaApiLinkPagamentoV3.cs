@@ -311,7 +311,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
                     var respostaDeErro = new RetornoErroAsaLinkPagamento();
                     if (!String.IsNullOrEmpty(resposta.Content))
                     {
-                        respostaDeErro = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoErroAsaLinkPagamento>(resposta);
+                        respostaDeErro = new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoErroAsaLinkPagamento>(resposta);
                         respostaDeErro.JsonRetorno = resposta.Content;
                         return respostaDeErro;
                     }

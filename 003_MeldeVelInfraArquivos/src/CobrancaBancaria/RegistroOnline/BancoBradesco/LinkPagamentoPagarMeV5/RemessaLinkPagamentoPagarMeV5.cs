@@ -533,7 +533,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.
             // JsonRetorno.
             if (!string.IsNullOrEmpty(restResponse.Content))
             {
-                response = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoErroPagarmeLinkPagamento>(restResponse);
+                response = new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoErroPagarmeLinkPagamento>(restResponse);
                 response.JsonRetorno = restResponse.Content;
 
                 return response;

@@ -63,7 +63,7 @@ public class RegistroOnlinePixBradescoComunicadorV20 : IRegistroOnlineCobrancaCo
         // is empty, e.g. a connection failure with status 0.
         return response.StatusCode != HttpStatusCode.OK ?
              string.Format("Erro: na tentativa de obtenção do Token [{0} - {1}]", response.StatusCode.To<int>(), string.IsNullOrEmpty(response.Content) ? response.ErrorMessage : response.Content) :
-             new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<TokenBradescoApiV10>(response);
+             new RestSharp.Deserializers.JsonDeserializer().Deserialize<TokenBradescoApiV10>(response);
     }
 
     public object ExecutarRequisicao(Method method, object corpo, string complementoUrl = null)

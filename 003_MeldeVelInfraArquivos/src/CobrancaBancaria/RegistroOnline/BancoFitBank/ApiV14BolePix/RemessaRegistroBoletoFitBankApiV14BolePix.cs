@@ -576,7 +576,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.A
         private object ConverteRetornoEmResposta(object retorno)
         {
             IRestResponse resposta = (RestSharp.IRestResponse)retorno;
-            var jsonDeserializer = new RestSharp.Serialization.Json.JsonDeserializer();
+            var jsonDeserializer = new RestSharp.Deserializers.JsonDeserializer();
             // The body is deserialized whatever the HTTP status, so error replies are read through
             // the same success type.
             return jsonDeserializer.Deserialize<RetornoSucessoFitBankApiV14BolePix>(resposta);

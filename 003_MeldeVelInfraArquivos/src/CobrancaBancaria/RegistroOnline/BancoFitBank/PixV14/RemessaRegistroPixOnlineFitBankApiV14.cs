@@ -684,7 +684,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.P
             // body, the HTTP status code and transport message are used.
             if (!string.IsNullOrEmpty(restResponse.Content))
             {
-                jsonRetornoErro = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoErroFitBankPixApiV14>(restResponse);
+                jsonRetornoErro = new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoErroFitBankPixApiV14>(restResponse);
                 jsonRetornoErro.JsonRetorno = restResponse.Content;
                 return jsonRetornoErro;
             }

@@ -75,7 +75,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
             }
             else
             {
-                var deserializer = new RestSharp.Serialization.Json.JsonDeserializer();
+                var deserializer = new RestSharp.Deserializers.JsonDeserializer();
                 return deserializer.Deserialize<TokenItauApi>(response);
             }           
         }

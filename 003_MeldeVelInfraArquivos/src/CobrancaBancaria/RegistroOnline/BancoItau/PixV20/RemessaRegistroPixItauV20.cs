@@ -236,7 +236,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
             {
                 case 200:
                 case 201:
-                    return new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<Retornos.RetornoSucessoItauPixV20>(retornoNaoTipado);
+                    return new RestSharp.Deserializers.JsonDeserializer().Deserialize<Retornos.RetornoSucessoItauPixV20>(retornoNaoTipado);
                 case 400:
                 case 403:
                     var erroBase = new Retornos.RetornoErroItauPixV20();
@@ -244,7 +244,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
                     // so network failures still produce a readable message.
                     if (!string.IsNullOrEmpty(retornoNaoTipado.Content))
                     {
-                        erroBase = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
+                        erroBase = new RestSharp.Deserializers.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
                     }
                     else
                     {
@@ -261,7 +261,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
                     var erroToken = new Retornos.RetornoErroItauPixV20();
                     if (!string.IsNullOrEmpty(retornoNaoTipado.Content))
                     {
-                        erroToken = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
+                        erroToken = new RestSharp.Deserializers.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
                     }
                     else
                     {
@@ -278,7 +278,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
                     var erro = new Retornos.RetornoErroItauPixV20();
                     if (!string.IsNullOrEmpty(retornoNaoTipado.Content))
                     {
-                        erro = new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
+                        erro = new RestSharp.Deserializers.JsonDeserializer().Deserialize<Retornos.RetornoErroItauPixV20>(retornoNaoTipado);
                     }
                     else
                     {

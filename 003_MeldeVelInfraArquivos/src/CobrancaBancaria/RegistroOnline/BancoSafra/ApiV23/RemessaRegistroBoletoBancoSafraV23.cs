@@ -337,14 +337,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     {
                         case EnumTipoProcessoWebService.ConsultarBoleto:
                         {
-                            var jsonDeserializerConsulta = new RestSharp.Serialization.Json.JsonDeserializer();
+                            var jsonDeserializerConsulta = new RestSharp.Deserializers.JsonDeserializer();
                             var respostaErroBancoSafraConsulta = jsonDeserializerConsulta.Deserialize<RetornoSucessoConsultaBancoSafraApiV23>(response);
                             return respostaErroBancoSafraConsulta;
                         }
 
                         case EnumTipoProcessoWebService.AlteracaoCobrancaVencimento:
                         {
-                            var jsonDeserializerAlteracao = new RestSharp.Serialization.Json.JsonDeserializer();
+                            var jsonDeserializerAlteracao = new RestSharp.Deserializers.JsonDeserializer();
                             var respostaErroBancoSafraAlteracao = jsonDeserializerAlteracao.Deserialize<RetornoSucessoAlteracaoBancoSafraApiV23>(response);
                             return respostaErroBancoSafraAlteracao;
                         }
@@ -509,7 +509,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                 case 200:
                 case 201:
                 {
-                    var jsonDeserializer = new RestSharp.Serialization.Json.JsonDeserializer();
+                    var jsonDeserializer = new RestSharp.Deserializers.JsonDeserializer();
                     var respostaSucessoBancoSafra = jsonDeserializer.Deserialize<RetornoSucessoEmissaoBancoSafraApiV23>(response);
                     return respostaSucessoBancoSafra;
                 }
@@ -517,7 +517,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                 // slip is resent. For consultation and alteration, 403 is an ordinary error.
                 case 403:
                 {
-                    var jsonDeserializerSafra = new RestSharp.Serialization.Json.JsonDeserializer();
+                    var jsonDeserializerSafra = new RestSharp.Deserializers.JsonDeserializer();
                     var respostaErroBancoSafra403 = jsonDeserializerSafra.Deserialize<RetornoErroBancoSafraApiV23>(response);
                     respostaErroBancoSafra403.ErroToken = true;
                     respostaErroBancoSafra403.code = ((int)response.StatusCode).ToString();
@@ -526,7 +526,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
                 case 401:
                 {
-                    var jsonDeserializerSafra = new RestSharp.Serialization.Json.JsonDeserializer();
+                    var jsonDeserializerSafra = new RestSharp.Deserializers.JsonDeserializer();
                     var respostaErroBancoSafra401 = jsonDeserializerSafra.Deserialize<RetornoErroBancoSafraApiV23>(response);
                     respostaErroBancoSafra401.ErroToken = true;
                     respostaErroBancoSafra401.code = ((int)response.StatusCode).ToString();
@@ -535,14 +535,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
                 case 422:
                 {
-                    var jsonDeserializerSafra = new RestSharp.Serialization.Json.JsonDeserializer();
+                    var jsonDeserializerSafra = new RestSharp.Deserializers.JsonDeserializer();
                     var respostaErroBancoSafra = jsonDeserializerSafra.Deserialize<RetornoErroBancoSafraApiV23>(response);
                     respostaErroBancoSafra.code = ((int)response.StatusCode).ToString();
                     return respostaErroBancoSafra;
                 }
                 default:
                 {
-                    var jsonDeserializerSafra = new RestSharp.Serialization.Json.JsonDeserializer();
+                    var jsonDeserializerSafra = new RestSharp.Deserializers.JsonDeserializer();
                     var respostaErroBancoSafra = jsonDeserializerSafra.Deserialize<RetornoErroBancoSafraApiV23>(response);
                     respostaErroBancoSafra.code = ((int)response.StatusCode).ToString();
                     return respostaErroBancoSafra;
@@ -825,7 +825,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             // and the transport message.
             if (!string.IsNullOrEmpty(restResponse.Content))
             {
-                var jsonDeserializer = new RestSharp.Serialization.Json.JsonDeserializer();
+                var jsonDeserializer = new RestSharp.Deserializers.JsonDeserializer();
                 respostaErroSafra = jsonDeserializer.Deserialize<RetornoErroBancoSafraApiV23>(restResponse);
             }
             else

@@ -59,8 +59,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Pi
 
 			// Any status other than 200 is read as an error body, including 201 or 204.
 			return response.StatusCode == HttpStatusCode.OK
-				? (object)new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<TokenSicoobPixV20>(response)
-				: new RestSharp.Serialization.Json.JsonDeserializer().Deserialize<RetornoErroSicoobPixV20>(response);
+				? (object)new RestSharp.Deserializers.JsonDeserializer().Deserialize<TokenSicoobPixV20>(response)
+				: new RestSharp.Deserializers.JsonDeserializer().Deserialize<RetornoErroSicoobPixV20>(response);
 		}
 
 		public object ExecutarRequisicao(Method method, object corpo, string complementoUrl = null)

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
+using MeldeVel.Infra.Arquivos.Layouts;
+using MeldeVel.Infra.Tipos.Extensoes;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoCaixa.Cnab400
+{
+    /// <summary>
+    /// The Caixa CNAB400 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// </summary>
+    public class BancoCaixaCob400Layout : ILayoutDeCobranca
+    {
+        private readonly TabelasDoBancoCaixaCnab400 _tabelasDoBanco;
+
+        public BancoCaixaCob400Layout()
+        {
+            _tabelasDoBanco = new TabelasDoBancoCaixaCnab400();
+            PropriedadeDaLicenca = new BancoCaixaCobPropriedadeDaLicenca();
+            Carteiras = new List<ICarteira>
+            {
+                new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
+            };
+            FormatosDeBoleto = new List<string> { "104_Boleto", "104_BoletoComprovanteEntrega", "104_BoletoLogoBancoRecibo" };
+        }
+
+        public string CodigoDoLayout => "104_CNAB400";
+        public string DescricaoDoLayout => "Caixa CNAB400";
+        public List<string> CodigosDeBanco => new List<string> { "104" };
+        public List<string> Paises => new List<string> { "BR" };
+        public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
+
+        public Dictionary<string, string> ObterSiglaEspeciesDeDocumentos() => _tabelasDoBanco.ObterSiglaEspeciesDeDocumentos();
+        public List<OcorrenciaBancaria> ObterOcorrenciaBancarias() => _tabelasDoBanco.OcorrenciaBancarias();
+        public Dictionary<string, string> ObterAcoesRemessa() => _tabelasDoBanco.ObterAcoesDaRemessa();
+        public Dictionary<string, string> ObterEspecieDocumento() => _tabelasDoBanco.ObterEspeciesDeDocumentos();
+
+        public List<string> FormatosDeBoleto { get; }
+        public IPropriedadeDaLicenca PropriedadeDaLicenca { get; }
+        public List<ICarteira> Carteiras { get; }
+        public ModalidadeDeBoletoEnum ModalidadeDeBoleto => PropriedadeDaLicenca.ModalidadeDeBoleto;
+    }
+}

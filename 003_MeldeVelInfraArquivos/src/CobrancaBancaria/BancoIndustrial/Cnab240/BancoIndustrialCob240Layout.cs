@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
+using MeldeVel.Infra.Arquivos.Layouts;
+using MeldeVel.Infra.Tipos.Extensoes;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab240
+{
+    /// <summary>
+    /// The Banco Industrial CNAB240 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// </summary>
+    public class BancoIndustrialCob240Layout : ILayoutDeCobranca
+    {
+        private readonly TabelasDoBancoIndustrialCob240 _tabelasDoBanco;
+
+        public BancoIndustrialCob240Layout()
+        {
+            _tabelasDoBanco = new TabelasDoBancoIndustrialCob240();
+            PropriedadeDaLicenca = new BancoIndustrialCob240PropriedadeDaLicenca();
+            Carteiras = new List<ICarteira>
+            {
+                new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
+            };
+            FormatosDeBoleto = new List<string> { "604_Boleto", "604_BoletoComprovanteEntrega", "604_BoletoLogoBancoRecibo" };
+        }
+
+        public string CodigoDoLayout => "604_CNAB240";
+        public string DescricaoDoLayout => "Banco Industrial CNAB240";
+        public List<string> CodigosDeBanco => new List<string> { "604" };
+        public List<string> Paises => new List<string> { "BR" };
+        public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
+
+        public Dictionary<string, string> ObterSiglaEspeciesDeDocumentos() => _tabelasDoBanco.ObterSiglaEspeciesDeDocumentos();
+        public List<OcorrenciaBancaria> ObterOcorrenciaBancarias() => _tabelasDoBanco.OcorrenciaBancarias();
+        public Dictionary<string, string> ObterAcoesRemessa() => _tabelasDoBanco.ObterAcoesDaRemessa();
+        public Dictionary<string, string> ObterEspecieDocumento() => _tabelasDoBanco.ObterEspeciesDeDocumentos();
+
+        public List<string> FormatosDeBoleto { get; }
+        public IPropriedadeDaLicenca PropriedadeDaLicenca { get; }
+        public List<ICarteira> Carteiras { get; }
+        public ModalidadeDeBoletoEnum ModalidadeDeBoleto => PropriedadeDaLicenca.ModalidadeDeBoleto;
+    }
+}

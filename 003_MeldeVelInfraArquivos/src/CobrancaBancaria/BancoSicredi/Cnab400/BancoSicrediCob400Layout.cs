@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi;
+using MeldeVel.Infra.Arquivos.Layouts;
+using MeldeVel.Infra.Tipos.Extensoes;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400
+{
+    /// <summary>
+    /// The Sicredi CNAB400 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// </summary>
+    public class BancoSicrediCob400Layout : ILayoutDeCobranca
+    {
+        private readonly TabelasDoBancoSicredi400 _tabelasDoBanco;
+
+        public BancoSicrediCob400Layout()
+        {
+            _tabelasDoBanco = new TabelasDoBancoSicredi400();
+            PropriedadeDaLicenca = new BancoSicrediCobPropriedadeDaLicenca();
+            Carteiras = new List<ICarteira>
+            {
+                new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
+            };
+            FormatosDeBoleto = new List<string> { "748_Boleto", "748_BoletoComprovanteEntrega", "748_BoletoLogoBancoRecibo" };
+        }
+
+        public string CodigoDoLayout => "748_CNAB400";
+        public string DescricaoDoLayout => "Sicredi CNAB400";
+        public List<string> CodigosDeBanco => new List<string> { "748" };
+        public List<string> Paises => new List<string> { "BR" };
+        public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
+
+        public Dictionary<string, string> ObterSiglaEspeciesDeDocumentos() => _tabelasDoBanco.ObterSiglaEspeciesDeDocumentos();
+        public List<OcorrenciaBancaria> ObterOcorrenciaBancarias() => _tabelasDoBanco.OcorrenciaBancarias();
+        public Dictionary<string, string> ObterAcoesRemessa() => _tabelasDoBanco.ObterAcoesDaRemessa();
+        public Dictionary<string, string> ObterEspecieDocumento() => _tabelasDoBanco.ObterEspeciesDeDocumentos();
+
+        public List<string> FormatosDeBoleto { get; }
+        public IPropriedadeDaLicenca PropriedadeDaLicenca { get; }
+        public List<ICarteira> Carteiras { get; }
+        public ModalidadeDeBoletoEnum ModalidadeDeBoleto => PropriedadeDaLicenca.ModalidadeDeBoleto;
+    }
+}

@@ -1,8 +1,5 @@
 using System;
-using MeldeVel.Infra.Arquivos.Automacao.Remota.TiposDeWebService;
-using MeldeVel.Infra.Arquivos.WebService;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Arquivos.Automacao.Remota;
 using MeldeVel.Infra.Arquivos.Bancos;
 
 namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Infra.Arquivos.Automacao.Remota.TiposDeWebService;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -35,7 +34,7 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         /// Um único corpo é retornado diretamente; vários corpos resultam na lista e nenhum
         /// corpo resulta em <c>null</c>.
         /// </summary>
-        public static object CorpoUnicoOuLista(IEnumerable<object> corpos)
+        public static object CorpoUnicoOuLista(this IEnumerable<object> corpos)
         {
             var lista = corpos.ToList();
             if (lista.Count == 1)

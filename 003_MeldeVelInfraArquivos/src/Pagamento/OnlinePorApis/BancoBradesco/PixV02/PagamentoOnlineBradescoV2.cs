@@ -1,4 +1,3 @@
-using TortaRia.Produtos.Financeiro.Arquivos.V02.Rules.Agregacoes;
 using System.Collections.Generic;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.PixV02

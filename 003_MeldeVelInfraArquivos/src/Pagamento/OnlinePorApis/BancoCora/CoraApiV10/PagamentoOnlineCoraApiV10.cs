@@ -1,5 +1,4 @@
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.ProcessamentoOnline.Parametros;
 using MeldeVel.Infra.Tipos.Extensoes;
 using RestSharp;
 using RestSharp.Deserializers;

@@ -366,7 +366,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoItau.SisPagV10
         {
             // An accepted inclusion counts as paid for Pix transfers and Pix QR code payments, and
             // only as confirmed for other types.
-            return PagamentoPix(tipoPagamento) ? SituacaoDaOcorrenciaEnum.Pago : SituacaoDaOcorrenciaEnum.Confirmado;
+            return PagamentoPix(tipoPagamento) ? SituacaoDaOcorrenciaEnum.Liquidado : SituacaoDaOcorrenciaEnum.Agendado;
         }
 
         private static bool PagamentoPix(EnumTipoPagamentoOnline tipoPagamento)

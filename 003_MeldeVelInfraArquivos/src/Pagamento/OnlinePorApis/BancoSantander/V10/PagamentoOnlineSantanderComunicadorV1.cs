@@ -1,3 +1,4 @@
+using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
@@ -34,7 +35,7 @@ public class PagamentoOnlineSantanderComunicadorV1 : IPagamentoOnlineComunicador
 
     public string Escopo { get; set; }
     /// <summary>
-    /// Returns either a TokenSantanderApi or an error message string, so callers must check the
+    /// Returns either a TokenSantanderApiDda or an error message string, so callers must check the
     /// type.
     /// </summary>
     public object ObterToken(object obj = null)
@@ -75,7 +76,7 @@ public class PagamentoOnlineSantanderComunicadorV1 : IPagamentoOnlineComunicador
         // Any non-200 status becomes a text message with the numeric code and the cleaned body.
         object objToken = response.StatusCode != HttpStatusCode.OK
             ? $"Erro: na tentativa de obtenção do Token [{response.StatusCode.To<int>()} - {content}]"
-            : JsonConvert.DeserializeObject<TokenSantanderApi>(content);
+            : JsonConvert.DeserializeObject<TokenSantanderApiDda>(content);
 
         return objToken;
     }

@@ -1,11 +1,9 @@
-using MeldeVel.Comum.Classes.API.Santander.Util;
 using MeldeVel.Infra.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.Bancos.Vendors;
-using MeldeVel.Infra.Arquivos.Geracao;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10.Retorno;
+using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
@@ -1530,11 +1528,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
             ComunicadorWebService.ParametrosApi = PagamentoOnline.ParametrosApi;
             var obterToken = ComunicadorWebService.ObterToken(null);
             var tipoRetorno = obterToken.GetType();
-            // Any result that is not a TokenSantanderApi is treated as a failure, and its
+            // Any result that is not a TokenSantanderApiDda is treated as a failure, and its
             // ToString() becomes the error text stored on each document.
-            if (tipoRetorno != typeof(TokenSantanderApi)) return obterToken.ToString();
+            if (tipoRetorno != typeof(TokenSantanderApiDda)) return obterToken.ToString();
 
-            var tokenSantanderApi = (TokenSantanderApi)obterToken;
+            var tokenSantanderApi = (TokenSantanderApiDda)obterToken;
             // The communicator receives the whole string as the token, so the "Bearer " prefix (7
             // characters) has to be kept here.
             PagamentoOnline.Token = "Bearer " + tokenSantanderApi.access_token; //Os primeiros 7 caracteres deverão ser Bearer

@@ -1,6 +1,4 @@
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.BaseEstruturada;
-using MeldeVel.Infra.Arquivos.BaseEstruturada.Retorno;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.PagBbV12.Retornos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

@@ -647,9 +647,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.PagBbV12
             }
 
             // The entry's own state is used when it was found, otherwise the request state. A
-            // state missing from the table is recorded as EoCancelado.
+            // state missing from the table is recorded as Cancelado.
             var estado = lancamento?.estadoLancamento ?? sucesso.estadoRequisicao;
-            documento.SituacaoPagamento = _tabelaDeEstadoDoLancamento.EstadoConhecido(estado) ? _tabelaDeEstadoDoLancamento.ObterSituacaoPor(estado) : SituacaoDaOcorrenciaEnum.EoCancelado;
+            documento.SituacaoPagamento = _tabelaDeEstadoDoLancamento.EstadoConhecido(estado) ? _tabelaDeEstadoDoLancamento.ObterSituacaoPor(estado) : SituacaoDaOcorrenciaEnum.Cancelado;
             documento.MensagemPagamento = _tabelaDeEstadoDoLancamento.ObterDescricaoPor(estado);
         }
 

@@ -12,7 +12,6 @@ using RestSharp;
 using RestSharp.Deserializers;
 using RestSharp.Serializers;
 using SimpleJson;
-using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.OpenBanking;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
 {

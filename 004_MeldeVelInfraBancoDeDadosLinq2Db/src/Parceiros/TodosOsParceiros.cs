@@ -18,7 +18,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros;
 
 public partial class TodosOsParceiros : Repositorio<Parceiro>, ITodosOsParceiros, ITodasListaDeSelecao<Parceiro>
 {
-    public Parceiro Obter(string cnpj, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.Todos)
+    public Parceiro Obter(string cnpj, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.NaoDefinido)
     {
         return Execucao(db =>
         {
@@ -36,13 +36,13 @@ public partial class TodosOsParceiros : Repositorio<Parceiro>, ITodosOsParceiros
 
             // When several partners share a document, the first one wins. A specific type filters
             // the list in memory after the query has run.
-            return tipoDeParceiro == TipoDeParceiro.Todos
+            return tipoDeParceiro == TipoDeParceiro.NaoDefinido
                 ? resultado.FirstOrDefault()
                 : resultado.FirstOrDefault(c => c.TipoDeParceiro == tipoDeParceiro);
         });
     }
 
-    public List<Parceiro> Obter(List<string> documentos, int tamanhoDocumentoPj, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.Todos, Expression<Func<Parceiro, bool>> expressao = null, bool usarCnpjRaizNoDda = false)
+    public List<Parceiro> Obter(List<string> documentos, int tamanhoDocumentoPj, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.NaoDefinido, Expression<Func<Parceiro, bool>> expressao = null, bool usarCnpjRaizNoDda = false)
     {
         return Execucao(db =>
         {

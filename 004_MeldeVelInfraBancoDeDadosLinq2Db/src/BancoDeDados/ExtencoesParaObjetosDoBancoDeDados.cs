@@ -8,17 +8,17 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados
     {
         public static ITipoDeAmbiente TipoDeAmbiente { get; set; }
 
-        public static string PrefixoDeTabela(this string objectName)
+        public static string PrefixoDeTabela(string objectName)
         {
             return "IV_IB_" + objectName;
         }
 
-        public static string PrefixoDaCobranca(this string objectName)
+        public static string PrefixoDaCobranca(string objectName)
         {
             return "IV_IB_" + objectName;
         }
 
-        public static string PrefixoDaMigrationCobranca(this string objectName)
+        public static string PrefixoDaMigrationCobranca(string objectName)
         {
             return TipoDeAmbiente.AmbienteCloud ? "IV_IB_" + objectName : objectName ?? "";
         }

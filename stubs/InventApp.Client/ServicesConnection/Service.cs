@@ -16,6 +16,8 @@ namespace InventApp.Client.ServicesConnection
         public ServiceConnection Connection { get; set; }
         public List<Parametro> Parametros { get; set; } = new List<Parametro>();
         public bool UseServiceLayer { get; set; }
+        /// <summary>Minutes between two runs of the service's job.</summary>
+        public int IntervaloEmMinutos { get; set; }
         /// <summary>Name of the LiteDB file, beside the registry, that holds this service's log.</summary>
         public string BancoDadosLog { get; set; }
         public string Schema { get; set; }

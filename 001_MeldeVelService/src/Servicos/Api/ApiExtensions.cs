@@ -1,5 +1,3 @@
-using MeldeVel.Dominio.Configuracao;
-using MeldeVel.Dominio.Configuracoes;
 using log4net;
 using Nancy;
 using Nancy.Responses;

@@ -60,7 +60,7 @@ namespace MeldeVel.Service.Servicos.Api
         /// </summary>
         private DateTime _ultimaExecucao;
 
-        private readonly Service _servicoDeConexao;
+        private readonly InventApp.Client.ServicesConnection.Service _servicoDeConexao;
 
         private readonly ILogger<TortaRiaWebHook> _log;
 

@@ -27,7 +27,7 @@ internal class TortaRiaGeracaoDeBoleto : ServiceBase
     private readonly IServicoProcessamentoLogs _servicoProcessamentoLogs;
     public const string ProcessoGeracaoDeBoletoDeCobranca = "--mult-geracao-cobranca";
     private DateTime _ultimaExecucao;
-    private Service? _servicoDeConexao;
+    private InventApp.Client.ServicesConnection.Service? _servicoDeConexao;
     private readonly BackgroundWorker _backgroundWorker = new() { WorkerSupportsCancellation = true };
     private readonly ILogger<TortaRiaGeracaoDeBoleto> _log;
 

@@ -52,7 +52,7 @@ internal class TortaRiaGeracaoDeRemessaDeCobranca : ServiceBase
 
 	private IContainer components = null;
 
-	private readonly Service _servicoDeConexao;
+	private readonly InventApp.Client.ServicesConnection.Service _servicoDeConexao;
 
 	private readonly ILogger<TortaRiaGeracaoDeRemessaDeCobranca> _log;
 

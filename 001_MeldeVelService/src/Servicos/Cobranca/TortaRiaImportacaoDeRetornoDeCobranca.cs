@@ -4,7 +4,6 @@ using System.Globalization;
 using System.ServiceProcess;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.Arquivos;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.ContextoDaAplicacao;
@@ -47,7 +46,7 @@ internal class TortaRiaImportacaoDeRetornoDeCobranca : ServiceBase
 
 	private IContainer components = null;
 
-	private readonly Service _servicoDeConexao;
+	private readonly InventApp.Client.ServicesConnection.Service _servicoDeConexao;
 
 	private readonly ILogger<TortaRiaImportacaoDeRetornoDeCobranca> _log;
 

@@ -1,4 +1,3 @@
-using TortaRia.Infra.Tipos.ExtensoesSap;
 using InventApp.Client.InfrasLiteDb;
 using InventApp.Client.LiteDbLoggers;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario.Filtros;
@@ -15,8 +14,6 @@ using System.Linq;
 using System.ServiceProcess;
 using System.Threading;
 using InventApp.Client.ServicesConnection;
-using MeldeVel.Service.Util;
-using TortaRia.Infra.Conciliacao.Extensoes;
 
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 namespace MeldeVel.Service.Servicos.Cobranca
@@ -44,7 +41,7 @@ namespace MeldeVel.Service.Servicos.Cobranca
         public const string ProcessoProcessamentoDeRetornoDeCobranca = "--mult-retorno-cobranca";
         private DateTime _ultimaExecucao;
         private readonly BackgroundWorker _backgroundWorker = new() { WorkerSupportsCancellation = true };
-        private readonly Service _servicoDeConexao;
+        private readonly InventApp.Client.ServicesConnection.Service _servicoDeConexao;
         private readonly ILogger<TortaRiaProcessamentoDeRetornoDeCobranca> _log;
         private IContainer components = null;
 

@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.LogsServicos;
-using MeldeVel.Infra.Arquivos.Text;
 using MeldeVel.Service.Configuration;
 using System;
 using System.ComponentModel;

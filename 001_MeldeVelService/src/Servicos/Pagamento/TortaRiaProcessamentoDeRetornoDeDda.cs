@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Collections.Generic;
 using System.ServiceProcess;
-using TortaRia.Infra.BancoDeDados.Linq2Db;
+using MeldeVel.Infra.BancoDeDados.Linq2Db;
 using InventApp.Client.InfrasLiteDb;
 using InventApp.Client.LiteDbLoggers;
 using MeldeVel.Dominio.ContextoDaAplicacao;

@@ -52,6 +52,26 @@ public static class ApiExtensions
         return jsonresponse;
     }
 
+    /// <summary>
+    /// Runs the handler and turns any exception it raises into the error response of the request.
+    /// </summary>
+    public static Response ExecutarMetodoProtegido(NancyContext context, Func<Response> metodo)
+    {
+        try
+        {
+            return metodo();
+        }
+        catch (Exception ex)
+        {
+            return context.ObterResponseDeErro(ex, context.Request.Url);
+        }
+    }
+
+    /// <summary>
+    /// The handler has already run and caught its own errors; its response is returned as it is.
+    /// </summary>
+    public static Response ExecutarMetodoProtegido(NancyContext context, Response response) => response;
+
     public static string ObterBodyString(this Request request)
     {
         var newStrem = request.Body;

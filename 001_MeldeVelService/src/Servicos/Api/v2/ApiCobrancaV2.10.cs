@@ -3,16 +3,13 @@ using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum;
-using MeldeVel.Dominio.Excptions;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Service.Configuration;
-using MeldeVel.Service.Servicos.Api.v1;
 using MeldeVel.Service.Servicos.Api;
 using Microsoft.Extensions.Logging;
 using Nancy;
-using Nancy.Extensions;
 using Nancy.Responses;
 using Nancy.Security;
 using Newtonsoft.Json;
@@ -26,11 +23,9 @@ namespace MeldeVel.Service.Servicos.Api.v2
 {
     public partial class ApiCobrancaV2 : NancyModule
     {
-        public ApiCobrancaV2(ITodosOsEnumeradores todosOsEnumeradores) : base("/v2/cobranca")
+        private Response ObterboletosPorFilial(dynamic parameters)
         {
 
-            Get("/obterBoletos", parameters =>
-            {
 
                 // Nancy builds a new module per request, so this shared static lock makes every
                 // call to this endpoint run one at a time, across all requests.
@@ -168,7 +163,6 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         return this.Context.ObterResponseDeErro(e, this.Request.Url);
                     }
                 }
-            });
         }
     }
 }

@@ -20,10 +20,8 @@ using ServiceAtualizacaoDeStatusDeBoletoDeCobranca = Dominio.CobrancaBancaria.Bo
 
 public partial class ApiCobrancaV2 : NancyModule
 {
-    public ApiCobrancaV2()
+    private Response ObterBoletoPor()
     {
-        Get("BuscarTituloEmAberto", parameters =>
-        {
             lock (StaticObject)
             {
                 try
@@ -175,6 +173,6 @@ public partial class ApiCobrancaV2 : NancyModule
                   return response;
                 }
      
-            }});
+            }
     }
 }

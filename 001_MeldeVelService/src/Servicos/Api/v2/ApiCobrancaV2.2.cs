@@ -6,8 +6,6 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Service.Configuration;
-using MeldeVel.Service.Conversores;
-using MeldeVel.Service.Servicos.Api.v1;
 using Microsoft.Extensions.Logging;
 using Nancy;
 using Nancy.Responses;
@@ -21,7 +19,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
 {
     public partial class ApiCobrancaV2 : NancyModule
     {
-        private Response GerarBoletos(dynamic parameters)
+        private Response GerarBoletoAgrupadoPor(dynamic parameters)
         {
 			// All calls to both endpoints share one lock, so slip generation and slip lookup never
 			// run at the same time. Every step below, including the save, happens inside it.
@@ -226,7 +224,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                 }
 			}
         }
-        private Response ObterBoleto(dynamic parameters)
+        private Response ObterBoletoPorIdInterno(dynamic parameters)
         {
             lock (StaticObject)
             {

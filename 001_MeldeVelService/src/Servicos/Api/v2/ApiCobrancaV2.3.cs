@@ -1,24 +1,8 @@
 using MeldeVel.Dominio;
-using MeldeVel.Dominio.CobrancaBancaria.Api;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
-using MeldeVel.Dominio.CobrancaBancaria.DataAccess;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.EventoBoletoAdicional;
-using MeldeVel.Dominio.CobrancaBancaria.EventoBoletoAdicional.DataAccess;
-using MeldeVel.Dominio.CobrancaBancaria.Esperado;
-using MeldeVel.Dominio.CobrancaBancaria.Esperado.DataAccess;
-using MeldeVel.Dominio.CobrancaBancaria.Inscricao;
-using MeldeVel.Dominio.CobrancaBancaria.TipoCobranca;
-using MeldeVel.Dominio.Entidades;
-using MeldeVel.Dominio.InjecaoDependencia;
-using MeldeVel.Dominio.Model;
-using MeldeVel.Dominio.Servicos;
-using MeldeVel.Infra.Arquivos.Interfaces;
 using MeldeVel.Infra.BancoDeDados.Linq2Db;
-using MeldeVel.Infra.Comum.Extensoes;
-using MeldeVel.Infra.Comum.Servico.HttpListener.ModuleExtensions;
-using MeldeVel.Infra.InjecaoDependencia;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Service.Configuration;
 using Microsoft.Extensions.Logging;
@@ -34,7 +18,7 @@ public partial class ApiCobrancaV2 : NancyModule
     /// Every handler here takes the same lock, so only one of these requests runs at a time and
     /// each call to the slip service is serialized.
     /// </summary>
-    private Response ep(dynamic parameters)
+    private Response ObterPdfDoBoletoPorId(dynamic parameters)
     {
         lock (StaticObject)
         {
@@ -85,7 +69,7 @@ public partial class ApiCobrancaV2 : NancyModule
         }
     }
 
-    private Response eq(dynamic parameters)
+    private Response CancelarBoletoPorId(dynamic parameters)
     {
         // Cancelling shares the lock with the other handlers, so it never overlaps an update or a
         // download.
@@ -125,7 +109,7 @@ public partial class ApiCobrancaV2 : NancyModule
         }
     }
 
-    private Response er(dynamic parameters)
+    private Response AlterarVencimentoBoletoPorId(dynamic parameters)
     {
         lock (StaticObject)
         {
@@ -174,7 +158,7 @@ public partial class ApiCobrancaV2 : NancyModule
         }
     }
 
-    private Response es(dynamic parameters)
+    private Response AtualizarBoletoPorId(dynamic parameters)
     {
         lock (StaticObject)
         {

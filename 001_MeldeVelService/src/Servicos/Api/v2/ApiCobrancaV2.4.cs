@@ -7,9 +7,7 @@ using MeldeVel.Service.Configuration;
 using Microsoft.Extensions.Logging;
 using Nancy;
 using Nancy.Responses;
-using Nancy.Responses.Negotiation;
 using Nancy.Security;
-using Nancy.TinyIoc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +21,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
     /// by the route values codigoDaEmpresa and cnpjCpf. It returns a JSON list, or 400 when the
     /// filter matches nothing.
     /// </summary>
-    private Response ObterBoletosPorParceiro(dynamic parameters)
+    private Response ObterBoletosPorCnpj(dynamic parameters)
     {
       // Every call holds StaticObject, so these requests run one at a time through the lookup and
       // mapping below.

@@ -5,7 +5,6 @@ using Nancy;
 using Nancy.Responses;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Service.Servicos.BoletoServicos;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,84 +22,9 @@ namespace MeldeVel.Service.Servicos.Api.v2
         public void RecursosQueNaoPrecisarDeAutenticacao(IEmpresaLogada empresaLogada, ITodosOsEnumeradores todosOsEnumeradores)
         {
 
-            Get("/v2/empresa", parameters =>
-            {
-                lock (StaticObject)
-                {
-                    try
-                    {
-                        _log.LogInformation($"Chamada do Metodo {Request.Method}, Url: {Request.Url}]");
+            Get("/v2/empresa", _ => ObterTodasAsEmpresaLocais());
 
-                        var empresas = this.Resolve<IServicoDeEmpresaLocal>().ObterPor(empresaLogada.CompanyDb);
-
-                        var listaDeEmpresas = new List<Empresa>();
-
-                        empresas.ForEach(c =>
-                        {
-                            var empresa = new Empresa
-                            {
-                                Id = c.Codigo,
-                                BancoDeDados = c.BancoDeDados,
-                                NomeDaEmpresa = c.NomeDaEmpresa,
-                                CodigoDaFilial = c.CodigoDaFilial,
-                            };
-
-                            listaDeEmpresas.Add(empresa);
-                        });
-
-                        var response = new JsonResponse<List<Empresa>>(listaDeEmpresas.ToList(), new DefaultJsonSerializer(Context.Environment), Context.Environment)
-                        {
-                            StatusCode = HttpStatusCode.OK
-                        };
-
-                        return response;
-                    }
-                    catch (Exception ex)
-                    {
-                        return ApiExtensions.ObterResponseDeErro(Context, ex, Request.Url);
-                    }
-                }
-            });
-
-            Get("/v2/empresa/{codigoDaEmpresa}", parameters =>
-            {
-                lock (StaticObject)
-                {
-                    try
-                    {
-                        _log.LogInformation($"Chamada do Metodo {Request.Method}, Url: {Request.Url}]");
-
-                        int.TryParse(parameters.codigoDaEmpresa, out int codigoDaEmpresa);
-
-                        var empresaDoBanco = this.Resolve<IServicoDeEmpresaLocal>()
-                            .ObterPor(empresaLogada.CompanyDb)
-                            .FirstOrDefault(c => c.Codigo == codigoDaEmpresa);
-
-                        if (empresaDoBanco == null) return ApiExtensions.ObterJsonResponse(Context, $"Empresa de código [{codigoDaEmpresa}] inválida!", HttpStatusCode.BadRequest);
-
-                        var empresa = new Empresa
-                        {
-                            Id = empresaDoBanco.Codigo,
-                            BancoDeDados = empresaDoBanco.BancoDeDados,
-                            NomeDaEmpresa = empresaDoBanco.NomeDaEmpresa,
-                            CodigoDaFilial = empresaDoBanco.CodigoDaFilial
-
-                        };
-
-                        var response = new JsonResponse<Empresa>(empresa, new DefaultJsonSerializer(Context.Environment), Context.Environment)
-                        {
-                            StatusCode = HttpStatusCode.OK
-                        };
-
-                        return response;
-
-                    }
-                    catch (Exception ex)
-                    {
-                        return ApiExtensions.ObterResponseDeErro(Context, ex, Request.Url);
-                    }
-                }
-            });
+            Get("/v2/empresa/{codigoDaEmpresa}", parameters => ObterEmpresaLocal(parameters));
 
 
 
@@ -186,6 +110,85 @@ namespace MeldeVel.Service.Servicos.Api.v2
             });
 
             
+        }
+
+        private Response ObterTodasAsEmpresaLocais()
+        {
+                lock (StaticObject)
+                {
+                    try
+                    {
+                        _log.LogInformation($"Chamada do Metodo {Request.Method}, Url: {Request.Url}]");
+
+                        var empresas = this.Resolve<IServicoDeEmpresaLocal>().ObterPor(empresaLogada.CompanyDb);
+
+                        var listaDeEmpresas = new List<Empresa>();
+
+                        empresas.ForEach(c =>
+                        {
+                            var empresa = new Empresa
+                            {
+                                Id = c.Codigo,
+                                BancoDeDados = c.BancoDeDados,
+                                NomeDaEmpresa = c.NomeDaEmpresa,
+                                CodigoDaFilial = c.CodigoDaFilial,
+                            };
+
+                            listaDeEmpresas.Add(empresa);
+                        });
+
+                        var response = new JsonResponse<List<Empresa>>(listaDeEmpresas.ToList(), new DefaultJsonSerializer(Context.Environment), Context.Environment)
+                        {
+                            StatusCode = HttpStatusCode.OK
+                        };
+
+                        return response;
+                    }
+                    catch (Exception ex)
+                    {
+                        return ApiExtensions.ObterResponseDeErro(Context, ex, Request.Url);
+                    }
+                }
+        }
+
+        private Response ObterEmpresaLocal(dynamic parameters)
+        {
+                lock (StaticObject)
+                {
+                    try
+                    {
+                        _log.LogInformation($"Chamada do Metodo {Request.Method}, Url: {Request.Url}]");
+
+                        int.TryParse(parameters.codigoDaEmpresa, out int codigoDaEmpresa);
+
+                        var empresaDoBanco = this.Resolve<IServicoDeEmpresaLocal>()
+                            .ObterPor(empresaLogada.CompanyDb)
+                            .FirstOrDefault(c => c.Codigo == codigoDaEmpresa);
+
+                        if (empresaDoBanco == null) return ApiExtensions.ObterJsonResponse(Context, $"Empresa de código [{codigoDaEmpresa}] inválida!", HttpStatusCode.BadRequest);
+
+                        var empresa = new Empresa
+                        {
+                            Id = empresaDoBanco.Codigo,
+                            BancoDeDados = empresaDoBanco.BancoDeDados,
+                            NomeDaEmpresa = empresaDoBanco.NomeDaEmpresa,
+                            CodigoDaFilial = empresaDoBanco.CodigoDaFilial
+
+                        };
+
+                        var response = new JsonResponse<Empresa>(empresa, new DefaultJsonSerializer(Context.Environment), Context.Environment)
+                        {
+                            StatusCode = HttpStatusCode.OK
+                        };
+
+                        return response;
+
+                    }
+                    catch (Exception ex)
+                    {
+                        return ApiExtensions.ObterResponseDeErro(Context, ex, Request.Url);
+                    }
+                }
         }
     }
 }

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Nancy;
-using Nancy.Extensions;
 using Nancy.Responses;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
 {
     public partial class ApiCobrancaV2 : NancyModule
     {
-        public Response get(dynamic parameters)
+        public Response ObterTodosOsBoletos(dynamic parameters)
         {
             // Every request to this module runs one at a time under StaticObject, so a slow query
             // blocks all other callers of this lock.

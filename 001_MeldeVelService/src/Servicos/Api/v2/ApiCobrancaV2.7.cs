@@ -1,17 +1,14 @@
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
-using MeldeVel.Dominio.Extensoes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Service.Events;
 using Microsoft.Extensions.Logging;
 using Nancy;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
-using static MeldeVel.Service.Servicos.Api.Versao1.ApiImagemParceiro;
 using Microsoft.CSharp.RuntimeBinder;
 using MeldeVel.Service.Configuration;
 
@@ -19,10 +16,8 @@ namespace MeldeVel.Service.Servicos.Api.v2
 {
     public partial class ApiCobrancaV2 : NancyModule
     {
-        public ApiCobrancaV2() : base("StatusServico/v2")
+        private Response ObterboletosPorParceiros(dynamic parameters)
         {
-            Get[$"ObterBoletoPorEmpresaEParceiro"] = parameters =>
-            {
                 // Every call to this endpoint runs under one shared lock, so requests are handled
                 // one at a time.
                 lock (StaticObject)
@@ -160,7 +155,6 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         return Context.ObterResponseDeErro(ex, Request.Url);
                     }
                 }
-            };
         }
     }
 }

@@ -5,27 +5,20 @@ using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
-using MeldeVel.Dominio.PaginacaoResultado;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
-using MeldeVel.Infra.BancoDeDados.BoletoDeCobranca;
-using MeldeVel.Infra.BancoDeDados.PaginacaoResultado;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Service.Configuration;
 using Microsoft.Extensions.Logging;
 using Nancy;
-using Nancy.Extensions;
 using Nancy.Responses;
 
 namespace MeldeVel.Service.Servicos.Api.v2
 {
     public partial class ApiCobrancaV2 : NancyModule
     {
-        public ApiCobrancaV2()
+        private Response ObterBoletoPorTipoENota(dynamic parameters)
         {
-            var todosOsEnumeradores = ITodosOsEnumeradoresExtencao.ObterTodosOsEnumeradores();
-            Get("v2/cobrancas", parameters =>
-            {
                 // Every request to this route is serialised on StaticObject, so only one lookup
                 // runs at a time across the module; the whole handler, including the error path,
                 // holds the lock.
@@ -146,7 +139,6 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         return Context.ObterResponseDeErro(ex, Request.Url);
                     }
                 }
-            });
         }
     }
 }

@@ -8,7 +8,6 @@ namespace MeldeVel.Service.Servicos.Api.v2
     using Dominio.Comum;
     using Dominio.Comum.Enumeradores;
     using Nancy;
-    using Nancy.Extensions;
     using Nancy.Responses;
     using Newtonsoft.Json;
     using System;
@@ -21,13 +20,11 @@ namespace MeldeVel.Service.Servicos.Api.v2
     public partial class ApiCobrancaV2 : NancyModule
     {
         #pragma warning disable CRR0035
-        public ApiCobrancaV2() : base("/api/v2")
+        private Response GerarBoleto(dynamic parameters)
 #pragma warning restore CRR0035
         {
             ITodosOsEnumeradores todosOsEnumeradores = new TodosOsEnumeradores();
 
-            this.Get("/gerar/boleto/{codigoDaEmpresa}/{tipoDeDocumento}/{numeroDaNota}", parameters =>
-            {
                 // Holding the shared StaticObject lock serializes every slip request that goes
                 // through this lock, so two simultaneous calls for the same document cannot both
                 // see no slips and each create a set.
@@ -58,7 +55,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
 
                         // A request can pass GerarBoletoValido and still fail here, when the
                         // document type maps to no known object type.
-                        if (gerarBoletoRequest.TipoDeObjeto == eTipoDeObjeto.NaoIdentificado)
+                        if (gerarBoletoRequest.TipoDeObjeto == 0)
                         {
                             return ApiExtensions.ObterJsonResponse(this.Context, $"Tipo de Documento [{gerarBoletoRequest.TipoDeDocumento}] inválido!", HttpStatusCode.BadRequest);
                         }
@@ -138,7 +135,6 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         return ApiExtensions.ObterResponseDeErro(Context, e, Request.Url);
                     }
                 }
-            });
         }
     }
 }

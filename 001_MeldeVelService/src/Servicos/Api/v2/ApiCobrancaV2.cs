@@ -5,25 +5,18 @@ using MeldeVel.Service.Configuration;
 using InventApp.Client.InfrasLiteDb;
 using InventApp.Client.LiteDbLoggers;
 
-using MeldeVel.Dominio.Cadastros.Entidades.InvAppCliente;
-using MeldeVel.Dominio.CobrancaBancaria.IndicesNacionaisEconomicos.Filtros;
-using MeldeVel.Dominio.CobrancaBancaria.IndicesNacionaisEconomicos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
-using MeldeVel.Dominio.CobrancaBancaria.MensagensFixas;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.BoletosAvulsos;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
-using MeldeVel.Dominio.CobrancaBancaria.Infra.ToPdf;
 using MeldeVel.Dominio.CobrancaBancaria.RelatoriosModeloDeFatura;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum;
-using MeldeVel.Dominio.Comum.Enumeradores.Entidades;
-using MeldeVel.Infra.Lanravex;
 using Nancy;
 using Nancy.Authentication.Stateless;
 using Nancy.Responses;
@@ -35,6 +28,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Security.Claims;
 using SAPbobsCOM;
 using MeldeVel.Dominio.Sbo.Documentos;
 
@@ -43,6 +37,8 @@ namespace MeldeVel.Service.Servicos.Api.v2
     public partial class ApiCobrancaV2 : NancyModule
     {
         private readonly ILogger<ApiCobrancaV2> _log;
+        private readonly IEmpresaLogada empresaLogada;
+        private readonly ITodosOsEnumeradores todosOsEnumeradores;
         private static readonly object StaticObject = new object();
 
         private const string SimOuNaoTipoSim = "S";
@@ -57,18 +53,20 @@ namespace MeldeVel.Service.Servicos.Api.v2
             var configuration = new StatelessAuthenticationConfiguration(this.Validate);
             StatelessAuthentication.Enable(this, configuration);
 
-            // These resolved services are not used by the constructor's routes. The handlers
-            // resolve their own services on each call.
-            var empresaLogada = InjecaoDependenciaInfraServico.Resolve<IEmpresaLogada>(this);
-            var todosOsEnumeradores = InjecaoDependenciaInfraServico.Resolve<ITodosOsEnumeradores>(this);
+            // The company and the enumerators are kept for the handlers; the handlers resolve
+            // their other services on each call.
+            empresaLogada = InjecaoDependenciaInfraServico.Resolve<IEmpresaLogada>(this);
+            todosOsEnumeradores = InjecaoDependenciaInfraServico.Resolve<ITodosOsEnumeradores>(this);
             var todoOsEventoLogRepositorio = InjecaoDependenciaInfraServico.Resolve<RepositorioLiteDb<EventoLog>>(this);
 
             var loggerFactory = LoggerFactory.Create(builder => builder.AddConsole());
             _log = loggerFactory.CreateLogger<ApiCobrancaV2>();
 
+            RecursosQueNaoPrecisarDeAutenticacao(empresaLogada, todosOsEnumeradores);
+
             Get<Response>("/{ambiente}/cobranca/empresas", _ =>  ApiCobrancaV2Parametros.ObterTodasAsEmpresaLocais());
             Get<Response>("/{ambiente}/cobranca/empresas/{codigoDaEmpresa}", parameters =>  ApiCobrancaV2Parametros.ObterEmpresaLocal(parameters));
-            Get<Response>("/{ambiente}/cobranca/{codigoDaEmpresa}/boletos", _ => ApiCobrancaV2Parametros.ObterTodosOsBoletos());
+            Get<Response>("/{ambiente}/cobranca/{codigoDaEmpresa}/boletos", parameters => ApiCobrancaV2Parametros.ObterTodosOsBoletos(parameters));
             Get<Response>("/{ambiente}/cobranca/{codigoDaEmpresa}/{cardcode}/boletos", parameters => ApiCobrancaV2Parametros.ObterboletosPorParceiros(parameters));
             // The GET and POST routes with the same path tell lookup and generation apart only by
             // HTTP method.
@@ -89,12 +87,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                                         ApiExtensions
                                                .ExecutarMetodoProtegido(this.Context, ApiCobrancaV2Parametros.ObterBoletoPorIdInterno(parameters)));
 
-            // "id" is cast with "as int?", so a non-integer id reaches ObterGenericFileResponse as
-            // null.
-            Get<Response>("/{ambiente}/cobranca/boletos/{id}/pdf", parameters => 
-                                       ObterGenericFileResponse(InjecaoDependenciaInfraServico.Resolve<IServicoDeBoletoDeCobranca>(this), 
-                                                                parameters.id as int?, false, InjecaoDependenciaInfraServico.Resolve<IServicoDeArquivoCobranca>(this), 
-                                                                InjecaoDependenciaInfraServico.Resolve<IServicoDeEmpresaLocal>(this)));
+            Get<Response>("/{ambiente}/cobranca/boletos/{id}/pdf", parameters => ApiCobrancaV2Parametros.ObterPdfDoBoletoPorId(parameters));
 
             Patch<Response>("/{ambiente}/cobranca/boletos/{id}/cancelar", parameters => 
                                                     ApiExtensions
@@ -114,6 +107,20 @@ namespace MeldeVel.Service.Servicos.Api.v2
             // only in form. Here "boletos" comes before the variable, so the two routes do not
             // collide.
             Get<Response>("/{ambiente}/cobranca/{codigoDaEmpresa}/boletos/{cnpjCpf}", parameters => ApiCobrancaV2Parametros.ObterBoletosPorCnpj(parameters));
+        }
+
+        /// <summary>
+        /// The handlers of the routes above are this module's own methods, in its partial files.
+        /// </summary>
+        private ApiCobrancaV2 ApiCobrancaV2Parametros => this;
+
+        /// <summary>
+        /// The user of a request whose Authorization header holds the connection's token, or null.
+        /// </summary>
+        private ClaimsPrincipal Validate(NancyContext context)
+        {
+            context.Request.Headers.TryGetValue("Authorization", out var apiKey);
+            return UserDatabase.GetUserFromApiKey(apiKey);
         }
 
         private static List<DocumentoImpressao> ObterDocumentosImpressoes(GerarBoletoRequest gerarBoletoRequest, EmpresaLocal empresa, IServicoDeDocumentoImpressao servicoDeDocumentoImpressao)

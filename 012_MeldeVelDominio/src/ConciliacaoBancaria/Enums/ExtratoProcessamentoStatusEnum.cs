@@ -20,10 +20,15 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         [Description("Conciliado")]
         Conciliado,
         /// <summary>
-        /// EmProcessamento is last, number 4, even though in the workflow it sits between Aberto
+        /// EmProcessamento is number 4, even though in the workflow it sits between Aberto
         /// and Processado.
         /// </summary>
         [Description("Em Processamento")]
         EmProcessamento,
+        /// <summary>
+        /// Cancelled, 5: like Processado, a cancelled statement cannot be processed again.
+        /// </summary>
+        [Description("Cancelado")]
+        Cancelado,
     }
 }

@@ -34,5 +34,10 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         [Column] public int NrTentativaProcessamento { get; set; }
 
         [NotColumn] public List<ExtratoProcessamentoLinha> Linhas { get; set; } = new List<ExtratoProcessamentoLinha>();
+        /// <summary>
+        /// What the online read returned for this statement; saved in its own table after the
+        /// statement, by its id.
+        /// </summary>
+        [NotColumn] public List<ExtratoProcessamentoHistorico> Historico { get; set; } = new List<ExtratoProcessamentoHistorico>();
     }
 }

@@ -111,6 +111,12 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         /// The SAP journal entry and line matched to this entry while reconciling; kept in memory
         /// only, since TransacaoId and LinhaId are cleared once the entry is reconciled.
         /// </summary>
+        // Display texts the service fills for the screens: "code - name" of the branch, the
+        // operation and entry kinds, and the form item.
+        [NotColumn] public string NomeEmpresa { get; set; }
+        [NotColumn] public string TipoOperacaoDescricao { get; set; }
+        [NotColumn] public string TipoLancamentoDescricao { get; set; }
+        [NotColumn] public string ItemDeFormularioDescricao { get; set; }
         [NotColumn] public int SboTransacaoId { get; set; }
         [NotColumn] public int SboTransacaoLinhaId { get; set; }
     }

@@ -3,7 +3,6 @@ using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Dominio.Sbo.ContasBancarias;
 using MeldeVel.Dominio.Sbo.ContasContabils;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Dominio.Sbo.PreLancamentoContabil;

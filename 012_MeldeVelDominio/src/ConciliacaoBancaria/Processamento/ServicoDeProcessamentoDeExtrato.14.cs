@@ -1,6 +1,5 @@
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
-using MeldeVel.Dominio.ConciliacaoBancaria.Processamento.Infos;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.ExtratosBancarios;

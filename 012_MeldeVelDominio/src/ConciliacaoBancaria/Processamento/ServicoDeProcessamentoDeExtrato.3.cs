@@ -6,7 +6,6 @@ using MeldeVel.Dominio.ParametroGerais.Certificados;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis;
-using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoCnab240;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoOfx;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
@@ -15,12 +14,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using MeldeVel.Dominio.ConciliacaoBancaria.Extratos;
 using MeldeVel.Dominio.Comum;
 using System.Web;
-using MeldeVel.Dominio.ConciliacaoBancaria.Enums.Cnab240;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Lancamentos;
 
 namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 {

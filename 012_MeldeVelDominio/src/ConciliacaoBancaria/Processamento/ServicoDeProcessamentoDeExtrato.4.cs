@@ -316,7 +316,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             if (!extratosConfiguracao.Any())
             {
                 extratosConfiguracao = _servicoDeExtratoConfiguracao
-                    .ObterTodos(somenteComContas: false, useNoModoInstantes: false, false)
+                    .ObterTodos(false, false, false)
                     .Where(x => x.ProcessarPeloServico).ToList();
             }
 

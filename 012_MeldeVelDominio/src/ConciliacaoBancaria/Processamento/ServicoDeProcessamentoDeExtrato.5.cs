@@ -314,7 +314,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
             var linhasDoProcessamento = _todosOsExtratoProcessamentoLinha.ObterTodosPor(extratoProcessamento.Id);
 
-            int qtdLinhasSemExtrato = linhasDoProcessamento.Count(c=>c.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Indefinido && c.ValorLancamento > 0 && c.CodigoDoExtratoNoSap <= 0);
+            int qtdLinhasSemExtrato = linhasDoProcessamento.Count(c=>c.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Nenhuma && c.ValorLancamento > 0 && c.CodigoDoExtratoNoSap <= 0);
 
             // Returning here leaves the file with the status it already had, so a file with
             // unposted lines is not marked processed.
@@ -340,7 +340,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
             var linhas = (from x in processamento.Linhas
 
-                          where x.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Indefinido
+                          where x.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Nenhuma
 
                               && x.ValorLancamento > 0
 

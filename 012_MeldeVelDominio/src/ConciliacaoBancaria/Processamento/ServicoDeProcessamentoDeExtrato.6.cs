@@ -7,7 +7,6 @@ using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Dominio.Sbo.ExtratosBancarios;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Dominio.Sbo.ReconciliacoesExternas;
-using MeldeVel.Dominio.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;

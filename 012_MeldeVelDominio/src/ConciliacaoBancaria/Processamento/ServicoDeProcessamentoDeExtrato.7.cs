@@ -33,7 +33,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 var bancoDoExtrato = extratoProcessamento.Linhas.Select(x => x.Banco).FirstOrDefault();
                 _extratoConfiguracao = _todosOsExtratoConfiguracao.ObterPor(extratoProcessamento.ConfiguracaoExtratoId);
 
-                var categoriasConfiguracao = _todosOsExtratoConfiguracaoCategoria.ObterTodosPor(_extratoConfiguracao.Id);
+                var categoriasConfiguracao = _todosOsExtratoConfiguracaoCategoria.ObterTodosPor(new[] { _extratoConfiguracao.Id });
                 var arrayIdDasCategorias = categoriasConfiguracao.Select(x => x.Id).ToArray();
 
                 var contasDasCategorias = _todosOsExtratoConfiguracaoCategoriaConta.ObterTodosPor(arrayIdDasCategorias);

@@ -4,17 +4,14 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Extensoes;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros.Filtros;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Dominio.Sbo.ExtratosBancarios;
-using MeldeVel.Dominio.Sbo.Servicos;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Dominio.Sbo.ServicoAutorizacao;
 
 namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 {

@@ -391,7 +391,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         /// </summary>
         public void Importar(ExtratoConfiguracao extratoConfiguracao = null, string fileName = null, List<OrigemDeImportacaoDeExtratoApi> origemDeImportacaoDeExtratoApi = null, Action<int, int, string> barraDeProgresso = null)
         {
-            ImportarExtrato(extratoConfiguracao, fileName, origemDeImportacaoDeExtratoApi, ExtensoesDeSimulacaoDeApi.SemRetornosSimulados(), barraDeProgresso);
+            ImportarExtrato(extratoConfiguracao, fileName, origemDeImportacaoDeExtratoApi, ExtensoesDeSimulacaoDeApi.SemRetornosSimulados(), barraDeProgresso, chamadoPeloServico: false);
         }
     }
 }

@@ -103,6 +103,23 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         [NotColumn] public string Observacoes { get; set; }
         [Column] public string ObservacaoMovimento { get; set; }
         [NotColumn] public string ContaContabilAjuste { get; set; }
+        /// <summary>
+        /// The consolidator's adjustment reason matched to the movement, when the consolidator
+        /// posts adjustments to the reason's account: a reason with an account sets
+        /// ContaContabilAjuste, which the adjustment entries use before the contract's account.
+        /// </summary>
+        [NotColumn]
+        public MotivoDeAjuste.MotivoDeAjusteDaOperadora MotivosDeAjuste
+        {
+            get => _motivosDeAjuste;
+            set
+            {
+                _motivosDeAjuste = value;
+                if (!string.IsNullOrWhiteSpace(value?.ContaContabil))
+                    ContaContabilAjuste = value.ContaContabil;
+            }
+        }
+        private MotivoDeAjuste.MotivoDeAjusteDaOperadora _motivosDeAjuste;
         [Column] public bool ProcessadoPeloServico { get; set; }
         [NotColumn] public string Comprovante { get; set; }
         [NotColumn] public string ContaContabilAjusteContraPartida { get; set; }

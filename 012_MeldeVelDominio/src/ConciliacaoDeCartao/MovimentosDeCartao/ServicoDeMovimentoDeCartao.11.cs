@@ -1,23 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Base;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Conversores;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Dominio.Financeiro;
 using MeldeVel.Dominio.Integridade;
-using MeldeVel.Dominio.Utils;
-using MeldeVel.Dominio.Validacoes;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Dominio.Sbo.OrdensDeVenda;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Arquivos;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Erros;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Mensagens;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {
@@ -551,7 +542,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             var movimentos = movimentosCancelamento
                 .Where(c => c.LancamentoContabilId > 0 && c.DepositoFinanceiroId <= 0).ToList();
 
-            ProcessarCancelamentoDeLancamentoContabilDeMovimentoDeCartao(movimentos);
+            ProcessarCancelamentoDeLancamentoContabilDeMovimentoDeCartao(movimentos, null);
         }
     }
 }

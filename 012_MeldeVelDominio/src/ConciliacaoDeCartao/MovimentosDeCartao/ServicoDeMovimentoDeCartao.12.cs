@@ -1,7 +1,6 @@
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Dominio.Sbo.ContasPagars;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using System;

@@ -8,7 +8,6 @@ using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
-using MeldeVel.Infra.Conciliacao.Arquivos.Extensions;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao

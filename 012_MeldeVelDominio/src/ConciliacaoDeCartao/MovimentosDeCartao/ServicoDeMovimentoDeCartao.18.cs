@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Alerta;
-using MeldeVel.Dominio.Alerta.AlertasCompostos;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.Filtro;
-using MeldeVel.Dominio.FechamentoCartaoPorParceiro.Enum;
-using MeldeVel.Dominio.FechamentoCartaoPorParceiro.Interface.Recebivel;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Dominio.TiposDePagamento.Enumerador;
 using MeldeVel.Infra.Tipos.Extensoes;
-using TortaRia.Dominio.Enumeradores;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {
@@ -306,7 +300,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             }
 
             // The default Origem means "no origin filter".
-            if (filtro.Origem != default(OrigemCartaoEnum))
+            if (filtro.Origem != default(int))
             {
                 _filtraMovimentoDeCartaoPorOrigem.Origem = filtro.Origem;
                 filtros.Add(_filtraMovimentoDeCartaoPorOrigem);

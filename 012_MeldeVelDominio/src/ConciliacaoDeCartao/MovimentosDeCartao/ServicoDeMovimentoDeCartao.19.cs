@@ -1,17 +1,12 @@
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ConveniosDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.Filtro;
 using MeldeVel.Dominio.Integridade;
-using MeldeVel.Infra.Validacao;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Funcoes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Nucleo.Configlic;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento;
-using MeldeVel.Infra.Conciliacao.Arquivos.Validacao.Constantes;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {

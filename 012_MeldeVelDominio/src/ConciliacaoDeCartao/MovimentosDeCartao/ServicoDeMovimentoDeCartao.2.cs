@@ -363,7 +363,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     movimentosDoGrupo.ForEach(m =>
                     {
                         var motivoDeAjuste = motivosDoConsolidador.FirstOrDefault(
-                            mg => mg.CodigoDoMotivo.Equals(m.CodigoDoMotivoDeAjuste));
+                            mg => mg.Codigo.Equals(m.MotivoAjuste));
                         if (motivoDeAjuste != null)
                             m.StatusEnum = StatusDoMovimentoDeCartaoEnum.PendenteDeConciliacao;
                     });

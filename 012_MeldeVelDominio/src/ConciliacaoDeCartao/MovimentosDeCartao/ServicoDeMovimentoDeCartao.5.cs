@@ -1,4 +1,3 @@
-using InventApp.Client;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;

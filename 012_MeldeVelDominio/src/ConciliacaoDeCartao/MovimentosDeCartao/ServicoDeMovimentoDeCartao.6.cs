@@ -1,23 +1,14 @@
-using MeldeVel.Dominio.ContaContabilDeLancamento;
-using MeldeVel.Dominio.LancamentoME;
-using MeldeVel.Dominio.MovimentosExtrato;
-using MeldeVel.Dominio.Processo;
-using MeldeVel.Dominio.SolicitacaoTransferencia;
-using MeldeVel.Interface.Solicitacao.SolicitacaoTransferencia;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Arquivos.Extensoes;
-using MeldeVel.Dominio.LancamentoME.MotivoCambial;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Conciliacao.Entidade.Enums;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.Extensoes;
 
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.FiliaisDoContrato;
 

@@ -1,30 +1,16 @@
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Dominio.ConciliacaoDeCartao.BuscarParcelasPorParcele;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.CartaoMaster;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.CartaoSap;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.EntradaManual;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Repositorio;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.FiliaisDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Dominio.Fornecedores;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao.ConsolidadorConfiguracao;
-using MeldeVel.Dominio.ControleFilialPais;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Integridade;
-using MeldeVel.Dominio.Log.CamposAuditados;
-using MeldeVel.Dominio.Pais;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Infra.Conciliacao.Common.Common;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.ConsolidadorCartao.ConsolidadorConfiguracao;
-using MeldeVel.Tipos.Financeiro;
-using MeldeVel.Tipos.Utilitarios;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {

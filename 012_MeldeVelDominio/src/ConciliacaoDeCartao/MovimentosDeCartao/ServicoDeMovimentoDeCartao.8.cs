@@ -1,17 +1,9 @@
-using MeldeVel.Dominio.BancoGeral.QuaseConciliado;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Arquivo;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Reconciliador;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Arquivos.Cnab240.Enum;
-using MeldeVel.Infra.Arquivos.Cnab400;
-using MeldeVel.Infra.Arquivos.LayoutEmelhanteCnab240;
-using MeldeVel.Infra.Arquivos.Relatorio;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Bradesco;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
@@ -216,14 +208,14 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 
             movimentos
                 .GroupBy(m => m.ContratoCodigo)
-                .Select(m => new { m.Key, currentId = m.First().ConsolidadorDeCartaoId, list = m.ToList() })
+                .Select(m => new { m.Key, currentId = m.First().ConsolidadorCodigo, list = m.ToList() })
                 .ToList()
                 .ForEach(m =>
                 {
                     // Every movement of a contract takes the ConsolidadorDeCartaoId of the first
                     // movement in that contract group, so each contract ends up with a single
                     // consolidator id.
-                    m.list.ForEach(c => c.ConsolidadorDeCartaoId = m.currentId);
+                    m.list.ForEach(c => c.ConsolidadorCodigo = m.currentId);
                     movimentoParaReconciliar.AddRange(m.list);
                 });
 
@@ -231,7 +223,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             // groups run in ascending enum value order.
             var gruposDeMovimento = movimentoParaReconciliar
                 .OrderBy(c => c.TipoDeMovimentoEnum)
-                .Where(c => listaDeAgrupamentoNaBaixa.Contains(c.AgrupadorNaBaixaEnum))
+                .Where(c => listaDeAgrupamentoNaBaixa.Contains(c.AgrupadorNaBaixa))
                 .GroupBy(c => new { c.TipoDeMovimentoEnum });
 
             foreach (var grupoDeMovimento in gruposDeMovimento)

@@ -1,13 +1,11 @@
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.Pesquisa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Licenciamentos;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.Depositos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.MovimentoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

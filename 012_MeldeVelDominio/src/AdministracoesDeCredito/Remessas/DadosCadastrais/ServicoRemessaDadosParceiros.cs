@@ -13,10 +13,8 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.ParametroGerais;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.TiposDeEndereco;
-using MeldeVel.Dominio.TiposRefatorados;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito;
 using MeldeVel.Infra.Arquivos.Arquivos;
-using MeldeVel.Infra.Tipos.DateTimeExtensions;
 using MeldeVel.Infra.Tipos.Extensoes;
 using static System.String;
 

@@ -100,7 +100,26 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         AguardandoAlteracaoVencimento = 15,
 
         [Description("Liquidação Agendada")]
-        LiquidacaoAgendada = 16
+        LiquidacaoAgendada = 16,
+
+        /// <summary>
+        /// The slip was registered by the bank's online API and waits for payment.
+        /// </summary>
+        [Description("Em Aberto")]
+        Aberto = 17,
+
+        /// <summary>
+        /// The bank closed the slip because it was paid (a hybrid slip paid by Pix, say); the
+        /// receivable is written off locally afterwards.
+        /// </summary>
+        [Description("Liquidado no Banco")]
+        Liquidado = 18,
+
+        /// <summary>
+        /// The bank accepted a change of the due date sent through its online API.
+        /// </summary>
+        [Description("Vencimento Alterado")]
+        AlteracaoDeVencimento = 19
     }
     public enum StatusRecorrenciaEnum
     {

@@ -6,7 +6,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240GEN;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240VND;
 using MeldeVel.Infra.Arquivos.ModulosDeCalculos;
-using MeldeVel.Infra.Cobranca.HelperDigitoVerificadoNossoNumeroVarios;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander

@@ -5,7 +5,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400SYVEREL;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400SOF;
 using MeldeVel.Infra.Arquivos.ModulosDeCalculos;
-using MeldeVel.Infra.Cobranca.HelperDigitoVerificadoNossoNumeroVarios;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander

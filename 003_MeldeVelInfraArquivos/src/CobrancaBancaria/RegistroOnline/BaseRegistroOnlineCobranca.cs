@@ -2,9 +2,7 @@ using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.ServiceModel;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RemessaCobranca;
 using MeldeVel.Infra.Arquivos.Comum;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RetornoDeCobranca;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline
 {

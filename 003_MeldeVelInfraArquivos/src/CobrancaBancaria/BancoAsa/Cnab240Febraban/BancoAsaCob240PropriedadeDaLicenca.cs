@@ -1,4 +1,3 @@
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Layouts;
 using System.Collections.Generic;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban

@@ -7,7 +7,6 @@ using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBS2.Cnab400.Registros;
-using MeldeVel.Infra.Arquivos.Deprecated;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBS2.Cnab400

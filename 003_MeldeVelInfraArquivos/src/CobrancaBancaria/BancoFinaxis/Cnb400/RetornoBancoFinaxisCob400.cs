@@ -1,7 +1,6 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFinaxis.Cnb400.Registros.Retorno;
-using MeldeVel.Infra.Arquivos.ModeloDeArquivosBancarios;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;

@@ -7,10 +7,7 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoInter.Cnab400.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicoob;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Cedentes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Sacados;
-using MeldeVel.Infra.Arquivos.Extentions;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 

@@ -1,4 +1,3 @@
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI.Assets;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI.Registros;
 using FileHelpers;
 using System;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Arquivos;
-using MeldeVel.Infra.Arquivos.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Tipos;

@@ -106,8 +106,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400
         /// The header must start with "0", the numeric return file type and "RETORNO", and carry
         /// bank code 341 at columns 77 to 79.
         /// </summary>
-        private static bool SeForHeaderDoArquivo(string recordString) => recordString.StartsWith($"{"0"}{Arquivos.Arquivos.EnumTipoDeArquivo.Retorno.To<int>()}{"RETORNO"}") && recordString.Substring(76, 3).Equals("341");
-        private static bool SeForTrailerDoArquivo(string recordString) => recordString.StartsWith($"{"9"}{Arquivos.Arquivos.EnumTipoDeArquivo.Retorno.To<int>()}") && recordString.Substring(4, 3).Equals("341");
+        private static bool SeForHeaderDoArquivo(string recordString) => recordString.StartsWith($"{"0"}{Arquivos.EnumTipoDeArquivo.Retorno.To<int>()}{"RETORNO"}") && recordString.Substring(76, 3).Equals("341");
+        private static bool SeForTrailerDoArquivo(string recordString) => recordString.StartsWith($"{"9"}{Arquivos.EnumTipoDeArquivo.Retorno.To<int>()}") && recordString.Substring(4, 3).Equals("341");
         /// <summary>
         /// Detalhe1 lines start with "101" or "102" and must have "00" at columns 22 and 23.
         /// </summary>

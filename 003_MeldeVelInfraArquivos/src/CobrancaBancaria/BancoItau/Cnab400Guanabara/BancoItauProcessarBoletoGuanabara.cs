@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static MeldeVel.Infra.Arquivos.CobrancaBancaria.Funcoes.CalculoDeMultaEJuros;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Guanabara
 {

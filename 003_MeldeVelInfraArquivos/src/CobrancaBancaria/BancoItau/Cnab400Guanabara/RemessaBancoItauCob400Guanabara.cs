@@ -1,5 +1,6 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
+using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Guanabara.Registros;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

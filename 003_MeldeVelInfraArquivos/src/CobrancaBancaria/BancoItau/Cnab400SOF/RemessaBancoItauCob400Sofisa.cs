@@ -5,11 +5,9 @@ using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Bancos.RemessaCobranca;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
-using MeldeVel.Infra.Arquivos.ResultadoGeracaoArquivos;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 

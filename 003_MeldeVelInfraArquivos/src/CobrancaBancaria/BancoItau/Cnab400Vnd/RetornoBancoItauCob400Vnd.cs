@@ -7,8 +7,6 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Vnd.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Vnd.Registros.Retorno;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Vnd.Tabelas;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Layout;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Vnd;

@@ -1,4 +1,3 @@
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.ItauBank.Cnab400;
 using MeldeVel.Infra.Arquivos.ModulosDeCalculos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Abstracoes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.LayoutsBancarios;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
-using MeldeVel.Infra.Tipos.Diversos;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400

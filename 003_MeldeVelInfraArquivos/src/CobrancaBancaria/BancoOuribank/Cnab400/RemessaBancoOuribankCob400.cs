@@ -6,9 +6,7 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400.Registros;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
-using MeldeVel.Infra.Arquivos.Remessa;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Interfaces;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400
 {

@@ -1,6 +1,5 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab240.SegmentoQ;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab400.Registros;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

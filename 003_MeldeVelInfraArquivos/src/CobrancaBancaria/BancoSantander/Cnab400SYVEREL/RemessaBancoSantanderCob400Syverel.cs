@@ -2,7 +2,6 @@ using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400SYVEREL.Registros;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Conversores;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
 using MeldeVel.Infra.Tipos.Extensoes;

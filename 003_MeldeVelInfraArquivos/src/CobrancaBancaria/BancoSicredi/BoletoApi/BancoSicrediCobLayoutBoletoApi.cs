@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400;
-using MeldeVel.Infra.Arquivos.DocumentosDeCobranca.BancoSicredi;
-using MeldeVel.Infra.Arquivos.Geradores.Informacoes;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using FileHelpers;
-using MeldeVel.Infra.Arquivos.Geradores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.BoletoApi
 {

@@ -6,11 +6,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using MeldeVel.Infra.Arquivos.Arquivos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBrasil.Cnab240;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.Negocios;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240

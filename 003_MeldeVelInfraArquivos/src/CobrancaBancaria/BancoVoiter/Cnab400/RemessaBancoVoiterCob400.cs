@@ -6,7 +6,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVoiter.Cnab400
     using System.Linq;
 
     using MeldeVel.Infra.Arquivos.Bancos;
-    using MeldeVel.Infra.Arquivos.Bancos.Boleto;
     using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVoiter.Cnab400.Registros;
     using MeldeVel.Infra.Tipos.Extensoes;
 

@@ -1,7 +1,6 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CnabGenerico.Cnab400;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections;

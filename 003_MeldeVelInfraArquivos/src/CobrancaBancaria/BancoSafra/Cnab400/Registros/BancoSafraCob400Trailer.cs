@@ -1,4 +1,5 @@
 using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab400.Registros
 {
@@ -18,15 +19,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab400.Registros
         public string QuantidadeTitulos;
 
         /// <summary>
-        /// 008-017
+        /// 008-020
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorTotalTitulos;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorTotalTitulos;
 
         /// <summary>
-        /// 018-388
+        /// 021-388
         /// </summary>
-        [FieldFixedLength(371), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(368), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

@@ -73,8 +73,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240VND.Reg
         /// <summary>
         /// 058-072 Valor de juros de mora
         /// </summary>
-        [FieldFixedLength(15), FieldAlign(AlignMode.Right, '0')]
-        public string ValorDeJurosDeMora;
+        [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal JurosMora;
 
         /// <summary>
         /// 073-087 Valor do IOF sobre o atraso
@@ -91,8 +91,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240VND.Reg
         /// <summary>
         /// 103-117 Valor do desconto
         /// </summary>
-        [FieldFixedLength(15), FieldAlign(AlignMode.Right, '0')]
-        public string ValorDoDesconto;
+        [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal Desconto;
 
         /// <summary>
         /// 118-132 Valor da equalização
@@ -163,8 +163,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240VND.Reg
         /// <summary>
         /// 186-200 Valor do abatimento
         /// </summary>
-        [FieldFixedLength(15), FieldAlign(AlignMode.Right, '0')]
-        public string ValorDeAbatimento;
+        [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorAbatimento;
 
         /// <summary>
         /// 201-215 Valor concentrado

@@ -1,4 +1,5 @@
 using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Registros
 {
@@ -18,15 +19,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Regist
         public int QuantidadeRegistroArquivo;
 
         /// <summary>
-        /// 008-017
+        /// 008-020
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorTotalTitulos;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorTotalTitulos;
 
         /// <summary>
-        /// 018-394
+        /// 021-394
         /// </summary>
-        [FieldFixedLength(377), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(374), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 004-007 Lote de serviço
         /// </summary>
         [FieldFixedLength(4), FieldAlign(AlignMode.Right, '0')]
-        public string LoteServico;
+        public int LoteServico;
 
         /// <summary>
         /// 008-008 Tipo de registro (3 detalhe)
@@ -31,7 +31,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 009-013 Número sequencial do registro no lote
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
-        public string SequencialRegistroLote;
+        public string SequencialLote;
 
         /// <summary>
         /// 014-014 Código do segmento do registro detalhe
@@ -49,7 +49,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 016-017 Código de movimento
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
-        public string CodigoMovimentoRemessa;
+        public string CodigoMovimento;
 
         /// <summary>
         /// 018-022 Agência mantenedora da conta
@@ -91,7 +91,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 058-058 Código da carteira
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
-        public string Carteira;
+        public string CodigoCarteira;
 
         /// <summary>
         /// 059-073 Número do documento de cobrança
@@ -133,7 +133,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 106-130 Identificação do título na empresa
         /// </summary>
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
-        public string UsoDaEmpresa;
+        public string NumeroControle;
 
         /// <summary>
         /// 131-132 Código da moeda

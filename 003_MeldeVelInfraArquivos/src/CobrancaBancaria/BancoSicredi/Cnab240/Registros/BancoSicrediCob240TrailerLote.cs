@@ -19,7 +19,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240.Registro
         /// 004-007 Lote de serviço
         /// </summary>
         [FieldFixedLength(4), FieldAlign(AlignMode.Right, '0')]
-        public string LoteServico;
+        public int LoteServico;
 
         /// <summary>
         /// 008-008 Tipo de registro (5 trailer de lote)

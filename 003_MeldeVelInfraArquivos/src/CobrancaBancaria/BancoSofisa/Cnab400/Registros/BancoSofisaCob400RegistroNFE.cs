@@ -1,5 +1,4 @@
 using FileHelpers;
-using MeldeVel.Infra.Arquivos.Base;
 using MeldeVel.Infra.Arquivos.Conversores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSofisa.Cnab400.Registros {

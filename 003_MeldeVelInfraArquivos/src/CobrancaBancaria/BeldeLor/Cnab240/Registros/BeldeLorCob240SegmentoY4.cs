@@ -3,7 +3,7 @@ using FileHelpers;
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab240.Registros
 {
     /// <summary>
-    /// Optional segment Y: the payer's e-mail and mobile number.
+    /// Optional segment Y: the payer's e-mail and phone and the Pix data of a hybrid slip.
     /// </summary>
     [FixedLengthRecord]
     public class BeldeLorCob240SegmentoY4
@@ -63,21 +63,39 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab240.Registros
         public string Email;
 
         /// <summary>
-        /// 070-071 DDD do celular do pagador
+        /// 070-071 DDD do telefone do pagador
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
-        public string DddCelular;
+        public string CodigoDdd;
 
         /// <summary>
-        /// 072-080 Número do celular do pagador
+        /// 072-080 Telefone do pagador
         /// </summary>
         [FieldFixedLength(9), FieldAlign(AlignMode.Right, '0')]
-        public string Celular;
+        public string Telefone;
 
         /// <summary>
-        /// 081-240 Uso exclusivo FEBRABAN
+        /// 081-081 Tipo da chave Pix
         /// </summary>
-        [FieldFixedLength(160), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoChave;
+
+        /// <summary>
+        /// 082-158 Chave Pix ou URL do QR code
+        /// </summary>
+        [FieldFixedLength(77), FieldAlign(AlignMode.Left, ' ')]
+        public string LinkUrlPix;
+
+        /// <summary>
+        /// 159-193 Identificador da transação (txid)
+        /// </summary>
+        [FieldFixedLength(35), FieldAlign(AlignMode.Left, ' ')]
+        public string TxIdPix;
+
+        /// <summary>
+        /// 194-240 Uso exclusivo FEBRABAN
+        /// </summary>
+        [FieldFixedLength(47), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
     }
 }

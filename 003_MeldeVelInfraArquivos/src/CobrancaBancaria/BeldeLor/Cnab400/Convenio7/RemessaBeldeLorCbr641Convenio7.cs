@@ -5,10 +5,8 @@ using FileHelpers;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Cnab240.Itau.Convenio0331;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.Exceptions;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
 {
@@ -114,7 +112,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
         private BeldeLorCbr641Detalhe5Multa ObterRegistroDetalhe5OpcionalMulta(DocumentoCobranca documento)
         {
             List<TipoMensagemEnum> tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa };
-            List<Tipos.Extensoes.DestinoMensagenEnum> destinoMensagenm = new List<Tipos.Extensoes.DestinoMensagenEnum>() { Tipos.Extensoes.DestinoMensagenEnum.BoletoERemessa, Tipos.Extensoes.DestinoMensagenEnum.Remessa };
+            List<DestinoMensagenEnum> destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             var regMulta = new BeldeLorCbr641Detalhe5Multa();
 
             var mensagens = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
@@ -158,7 +156,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
         }
         private BeldeLorCbr641Detalhe5Descontos ObterRegistroDetalhe5OpcionalDesconto(DocumentoCobranca documento)
         {
-            List<Tipos.Extensoes.DestinoMensagenEnum> destinoMensagenm = new List<Tipos.Extensoes.DestinoMensagenEnum>() { Tipos.Extensoes.DestinoMensagenEnum.BoletoERemessa, Tipos.Extensoes.DestinoMensagenEnum.Remessa };
+            List<DestinoMensagenEnum> destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
 
             // Skip(1) leaves out the first eligible discount, because that one is already written
             // into the detail record by PreencherDesconto1. Only the second and third discounts go
@@ -274,7 +272,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
 
         private void PreencherDesconto1(BeldeLorCbr641Detalhe7 registroDetalhe1, DocumentoCobranca documento)
         {
-            List<Tipos.Extensoes.DestinoMensagenEnum> destinoMensagenm = new List<Tipos.Extensoes.DestinoMensagenEnum>() { Tipos.Extensoes.DestinoMensagenEnum.BoletoERemessa, Tipos.Extensoes.DestinoMensagenEnum.Remessa };
+            List<DestinoMensagenEnum> destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
 
             var mensagem = documento.Mensagens.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(m.DestinoEnum));
             if (mensagem == null)

@@ -134,94 +134,94 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros
         public string InscricaoPagador;
 
         /// <summary>
-        /// 134-153
+        /// 134-150
         /// </summary>
-        [FieldFixedLength(20), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(17), FieldAlign(AlignMode.Left, ' ')]
         public string NomePagador;
 
         /// <summary>
-        /// 154-193
+        /// 151-190
         /// </summary>
         [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
         public string Endereco;
 
         /// <summary>
-        /// 194-205
+        /// 191-202
         /// </summary>
         [FieldFixedLength(12), FieldAlign(AlignMode.Left, ' ')]
         public string Bairro;
 
         /// <summary>
-        /// 206-213
+        /// 203-210
         /// </summary>
         [FieldFixedLength(8), FieldAlign(AlignMode.Right, '0')]
         public string Cep;
 
         /// <summary>
-        /// 214-228
+        /// 211-225
         /// </summary>
         [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
         public string Cidade;
 
         /// <summary>
-        /// 229-230
+        /// 226-227
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Left, ' ')]
         public string Estado;
 
         /// <summary>
-        /// 231-232
+        /// 228-229
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string DiasProtestoDevolucao;
 
         /// <summary>
-        /// 233-234
+        /// 230-231
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string Especie;
 
         /// <summary>
-        /// 235-254
+        /// 232-251
         /// </summary>
         [FieldFixedLength(20), FieldAlign(AlignMode.Right, '0')]
         public string NumeroConvenio;
 
         /// <summary>
-        /// 255-267
+        /// 252-264
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorAbatimento;
 
         /// <summary>
-        /// 268-272
+        /// 265-269
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
         public string AgenciaCobradora;
 
         /// <summary>
-        /// 273-282
+        /// 270-279
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string Comando;
 
         /// <summary>
-        /// 283-285
+        /// 280-282
         /// </summary>
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public string VariacaoCarteira;
 
         /// <summary>
-        /// 286-291
+        /// 283-288
         /// </summary>
         [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
         public string DataLimiteDesconto;
 
         /// <summary>
-        /// 292-301
+        /// 289-301
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorDesconto;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorDesconto;
 
         /// <summary>
         /// 302-314

@@ -7,7 +7,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BolePixV10;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BolePixV10.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.RetornoCobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
 using RestSharp;
@@ -448,7 +447,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
             // Unlike the guarantor fields, payer name, address, district, city and CPF/CNPJ are
             // not null-guarded and are expected to be filled.
             objCorpo.Add("cnpjCPF", pagador.CnpjCpf.RemovaSimbolos());
-            objCorpo.Add("tipoPessoa", pagador.TipoDeInscricao == EnumInscricaoBancaria.CpfFisica ? Cpf : Cnpj);
+            objCorpo.Add("tipoPessoa", pagador.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? Cpf : Cnpj);
             objCorpo.Add("nome", pagador.Nome.MaxLength(40));
             objCorpo.Add("endereco", pagador.Endereco.MaxLength(40));
             objCorpo.Add("bairro", pagador.BairroDoFavorecido.MaxLength(20));
@@ -478,7 +477,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
             if (sacadorAvalista == null || string.IsNullOrWhiteSpace(sacadorAvalista.CnpjCpf))
                 return;
 
-            objCorpo.Add("tipoPessoaSacador", sacadorAvalista.TipoDeInscricao == EnumInscricaoBancaria.CpfFisica ? Cpf : Cnpj);
+            objCorpo.Add("tipoPessoaSacador", sacadorAvalista.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? Cpf : Cnpj);
             objCorpo.Add("cnpjCPFSacador", sacadorAvalista.CnpjCpf.RemovaSimbolos());
             objCorpo.Add("nomeSacador", (sacadorAvalista.Nome ?? "").MaxLength(40));
             objCorpo.Add("enderecoSacador", (sacadorAvalista.Endereco ?? "").MaxLength(40));

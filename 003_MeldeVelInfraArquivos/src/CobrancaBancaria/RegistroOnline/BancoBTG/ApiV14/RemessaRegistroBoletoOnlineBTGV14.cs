@@ -1,6 +1,4 @@
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Bancos.Comunicador.Online.ProcessoNaWeb;
-using MeldeVel.Infra.Arquivos.Bancos.Comunicadores.Online;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV14;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV14.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;

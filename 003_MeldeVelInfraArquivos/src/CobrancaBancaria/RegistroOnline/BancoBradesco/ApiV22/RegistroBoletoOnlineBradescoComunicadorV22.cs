@@ -72,8 +72,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.
             // signature using only the body.
             certList.Add(bcCert);
 
-            var collection = X509StoreFactory.Create("Certificate/Collection",
-                new X509CollectionStoreParameters(certList));
+            var collection = Org.BouncyCastle.Utilities.Collections.CollectionUtilities.CreateStore(
+                System.Linq.Enumerable.Cast<Org.BouncyCastle.X509.X509Certificate>(certList));
 
             signedDataGenerator.AddCertificates(collection);
 

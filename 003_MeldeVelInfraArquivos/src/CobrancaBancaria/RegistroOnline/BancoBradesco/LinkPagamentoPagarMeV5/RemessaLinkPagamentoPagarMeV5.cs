@@ -4,7 +4,6 @@ using System.Linq;
 using RestSharp;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.LinkPagamento.Environments;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.LinkPagamentoPagarMeV5.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Newtonsoft.Json;

@@ -1,6 +1,5 @@
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.PixV14.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Tipos.Erros;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
 using RestSharp;
@@ -75,7 +74,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.P
                         return documentosCobranca;
                     }
                 case EnumTipoProcessoWebService.AlteracaoCobrancaVencimento:
-                case EnumTipoProcessoWebService.CancelamentoCobrancaPix:
+                case EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca:
                     {
                         // Due-date change and cancel share the same body builder and response
                         // handling; only the method name differs, and it also becomes the request

@@ -6,7 +6,6 @@ using RestSharp.Deserializers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV10.Retornos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.InfraDeQRCode;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 

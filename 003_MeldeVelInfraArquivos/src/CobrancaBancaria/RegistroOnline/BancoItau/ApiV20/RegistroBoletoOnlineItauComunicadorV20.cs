@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Tipos.Excecoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using RestSharp;
 using RestSharp.Deserializers;

@@ -140,7 +140,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
             ComunicadorWebService.WsBaseUri = consultaPix ?UrlConsultaQrCode: UrlCobrancaRecorrente;
             var resourceUrl = consultaPix ? $"cobv/{documentoCobranca.TxIdPix}" : $"cobr/{documentoCobranca.TxIdPix}";
             var response = ComunicadorWebService.ExecutarRequisicao(Method.GET, null, resourceUrl);
-            var conteudoDoRetorno = response?.Content ?? string.Empty;
+            var conteudoDoRetorno = (response as IRestResponse)?.Content ?? string.Empty;
             // The raw body is stored first so the document keeps the reply even if parsing fails.
             // A null response is stored as an empty string.
             documentoCobranca.JsonRetornoApi = conteudoDoRetorno;
@@ -287,7 +287,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
             var resourceUrl = $"cobrancas/{documentoCobranca.TxIdPix}";
 
             var response = ComunicadorWebService.ExecutarRequisicao(Method.PATCH, objCorpo, resourceUrl);
-            var conteudoDoRetorno = response?.Content ?? string.Empty;
+            var conteudoDoRetorno = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = conteudoDoRetorno;
             PreencherDadosDaRespostaCancelamento(documentoCobranca, response);
         }
@@ -338,7 +338,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
             var resourceUrl = $"cobr";
 
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, resourceUrl);
-            var conteudoDoRetorno = response?.Content ?? string.Empty;
+            var conteudoDoRetorno = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = conteudoDoRetorno;
             PreencherDadosDaRespostaCobrancaRecorrente(documentoCobranca, response);
         }
@@ -389,7 +389,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
             var resourceUrl = $"cobrancas";
 
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, resourceUrl);
-            var conteudoDoRetorno = response?.Content ?? string.Empty;
+            var conteudoDoRetorno = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = conteudoDoRetorno;
             PreencherDadosDaResposta(documentoCobranca, response);
         }
@@ -765,7 +765,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
         private void PreencherDevedor(JsonObject objCorpo, DocumentoCobranca documentoCobranca, string tipoQrCode)
         {
             // Any inscription type other than CPF is sent under the "cnpj" key.
-            var tipoInscricaoSacado = documentoCobranca.Sacado.TipoDeInscricao == TipoDeInscricaoEnum.CPF ? "cpf" : "cnpj";
+            var tipoInscricaoSacado = documentoCobranca.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
             var objDevedor = new JsonObject
             {
                 { tipoInscricaoSacado ?? "", ObterInscricaoPagador(documentoCobranca) },

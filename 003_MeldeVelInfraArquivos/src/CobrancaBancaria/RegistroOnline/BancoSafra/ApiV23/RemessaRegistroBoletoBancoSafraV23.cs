@@ -1,9 +1,7 @@
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Pix;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.ApiV23.Retornos;
 using MeldeVel.Infra.Arquivos.NotasFiscais;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.Shared;
 using MeldeVel.Infra.Tipos.Extensoes;
 using RestSharp;
 using SimpleJson;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.ApiV30.Retornos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Enumerados;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using RestSharp;
 using RestSharp.Deserializers;

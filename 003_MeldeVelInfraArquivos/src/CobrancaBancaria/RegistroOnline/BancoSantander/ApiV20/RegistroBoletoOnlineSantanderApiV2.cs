@@ -6,13 +6,10 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander.ApiV1;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Modelos;
 using Newtonsoft.Json;
 using RestSharp;
-using ModalidadeDeBoletoEnum = MeldeVel.Infra.Arquivos.ProcessamentoOnline.ModalidadeDeBoletoEnum;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander.ApiV20
 {

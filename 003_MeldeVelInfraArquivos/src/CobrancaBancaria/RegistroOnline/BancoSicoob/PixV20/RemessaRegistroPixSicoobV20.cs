@@ -591,7 +591,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Pi
         {
             // The payer id goes under "cpf" or "cnpj" by the payer's registration type; any type
             // other than Cpf is sent as "cnpj".
-            var cpfCnpj = documentoCobranca.Sacado.TipoDeInscricao == TipoDeInscricaoSacadoEnum.Cpf ? "cpf" : "cnpj";
+            var cpfCnpj = documentoCobranca.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
 
             var objDevedor = new JsonObject()
             {

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Boleto;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Justa.ApiLinkPagamento.Retornos;
-using MeldeVel.Infra.Arquivos.Interfaces.TcpSocketAsync;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using RestSharp;

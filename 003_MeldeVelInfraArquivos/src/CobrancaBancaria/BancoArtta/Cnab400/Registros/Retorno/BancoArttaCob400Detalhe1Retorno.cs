@@ -43,63 +43,63 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros.
         public decimal ValorPago;
 
         /// <summary>
-        /// 039-048
+        /// 039-051
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Right, '0')]
-        public int DescontoConcedido;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal DescontoConcedido;
 
         /// <summary>
-        /// 049-061
+        /// 052-064
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorTitulo;
 
         /// <summary>
-        /// 062-062
+        /// 065-065
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
         public string IdentificacaoTituloNoBanco;
 
         /// <summary>
-        /// 063-087
+        /// 066-090
         /// </summary>
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
         public string NumeroControleParticipante;
 
         /// <summary>
-        /// 088-097
+        /// 091-100
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string NumeroDocumento;
 
         /// <summary>
-        /// 098-110
+        /// 101-113
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal AbatimentoConcedido;
 
         /// <summary>
-        /// 111-115
+        /// 114-118
         /// </summary>
         [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
         public string AgenciaCobradora;
 
         /// <summary>
-        /// 116-128
+        /// 119-131
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal JurosDeMora;
 
         /// <summary>
-        /// 129-141
+        /// 132-144
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal DespesasCobranca;
 
         /// <summary>
-        /// 142-400
+        /// 145-400
         /// </summary>
-        [FieldFixedLength(259), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(256), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
     }
 }

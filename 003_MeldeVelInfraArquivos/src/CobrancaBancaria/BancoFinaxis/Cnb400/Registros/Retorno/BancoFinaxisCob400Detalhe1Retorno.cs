@@ -67,57 +67,57 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFinaxis.Cnb400.Registros
         public string ControleDoParticipante;
 
         /// <summary>
-        /// 075-084
+        /// 075-087
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorNominal;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorNominal;
 
         /// <summary>
-        /// 085-097
+        /// 088-100
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorJuros;
 
         /// <summary>
-        /// 098-110
+        /// 101-113
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorDesconto;
 
         /// <summary>
-        /// 111-123
+        /// 114-126
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorAbatimento;
 
         /// <summary>
-        /// 124-136
+        /// 127-139
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorIof;
 
         /// <summary>
-        /// 137-149
+        /// 140-152
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal DespesasDeCobranca;
 
         /// <summary>
-        /// 150-161
+        /// 153-164
         /// </summary>
         [FieldFixedLength(12), FieldAlign(AlignMode.Right, '0')]
         public string NossoNumero;
 
         /// <summary>
-        /// 162-171
+        /// 165-174
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string MotivosDasRejeicoes;
 
         /// <summary>
-        /// 172-400
+        /// 175-400
         /// </summary>
-        [FieldFixedLength(229), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(226), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Conversores;
 
@@ -27,8 +28,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Vnd.Registro
         /// <summary>
         /// 014-019
         /// </summary>
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
-        public string DataOcorrencia;
+        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataOcorrencia;
 
         /// <summary>
         /// 020-032

@@ -1,3 +1,4 @@
+using System;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Conversores;
 
@@ -33,8 +34,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400SOF.Reg
         /// <summary>
         /// 020-025
         /// </summary>
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
-        public string DataOcorrencia;
+        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataOcorrencia;
 
         /// <summary>
         /// 026-038

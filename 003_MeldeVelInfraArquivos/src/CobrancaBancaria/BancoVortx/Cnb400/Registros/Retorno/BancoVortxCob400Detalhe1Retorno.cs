@@ -73,63 +73,63 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVortx.Cnb400.Registros.R
         public string NumeroDoDocumento;
 
         /// <summary>
-        /// 079-088
+        /// 079-091
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorDoTitulo;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorDoTitulo;
 
         /// <summary>
-        /// 089-101
+        /// 092-104
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal AbatimentoConcedido;
 
         /// <summary>
-        /// 102-114
+        /// 105-117
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal DescontoConcedido;
 
         /// <summary>
-        /// 115-127
+        /// 118-130
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal JurosDeMora;
 
         /// <summary>
-        /// 128-140
+        /// 131-143
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal OutrosCreditos;
 
         /// <summary>
-        /// 141-153
+        /// 144-156
         /// </summary>
         [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal DespesasDeCobranca;
 
         /// <summary>
-        /// 154-154
+        /// 157-157
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
         public string IdentificacaoDaEmpresaBeneficiariaNoBanco;
 
         /// <summary>
-        /// 155-156
+        /// 158-159
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string MotivoDaInstrucaoDeProtesto;
 
         /// <summary>
-        /// 157-166
+        /// 160-169
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string MotivosDeRejeicao;
 
         /// <summary>
-        /// 167-400
+        /// 170-400
         /// </summary>
-        [FieldFixedLength(234), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(231), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
     }
 }

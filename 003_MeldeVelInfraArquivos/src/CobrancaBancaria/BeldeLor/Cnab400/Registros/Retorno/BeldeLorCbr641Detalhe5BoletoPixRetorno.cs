@@ -12,9 +12,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros.Re
         public string TipoDeRegistro = "5";
 
         /// <summary>
-        /// 002-394
+        /// 002-011
         /// </summary>
-        [FieldFixedLength(393), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        public string LinkUrlPix;
+
+        /// <summary>
+        /// 012-021
+        /// </summary>
+        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        public string TxIdPix;
+
+        /// <summary>
+        /// 022-394
+        /// </summary>
+        [FieldFixedLength(373), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

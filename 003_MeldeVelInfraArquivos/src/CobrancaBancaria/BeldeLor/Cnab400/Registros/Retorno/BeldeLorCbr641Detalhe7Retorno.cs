@@ -151,15 +151,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros.Re
         public string IndicadorDebitoCredito;
 
         /// <summary>
-        /// 234-243
+        /// 234-246
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorDoTitulo;
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorDoTitulo;
 
         /// <summary>
-        /// 244-394
+        /// 247-394
         /// </summary>
-        [FieldFixedLength(151), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(148), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Infra.Tipos.Excecoes;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixAutomaticoV10.Retornos
 {

@@ -1,5 +1,3 @@
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.RegistroV2;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.RegistroV2.Retornos;
 using System.Collections.Generic;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.PixV20.Retornos

@@ -1,5 +1,4 @@
 using FileHelpers;
-using MeldeVel.Infra.Tipos.Entidades;
 using MeldeVel.Infra.Arquivos.Conversores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240.Regsitros.Retorno

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFitBank
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFitBank.ApiV14BolePix
 {
     /// <summary>
     /// Account masks and labels of the FitBank billing layouts.

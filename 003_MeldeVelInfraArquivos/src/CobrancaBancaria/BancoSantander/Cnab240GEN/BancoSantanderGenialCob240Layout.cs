@@ -1,31 +1,32 @@
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240GEN
 {
     /// <summary>
-    /// The Banco Santander CNAB150 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// The Genial Correspondente Santander CNAB240 billing layout: its code, wallets, slip formats and the bank's tables.
     /// </summary>
-    public class BancoSantaderCob150Layout : ILayoutDeCobranca
+    public class BancoSantanderGenialCob240Layout : ILayoutDeCobranca
     {
         private readonly TabelasDoBancoSantander240 _tabelasDoBanco;
 
-        public BancoSantaderCob150Layout()
+        public BancoSantanderGenialCob240Layout()
         {
             _tabelasDoBanco = new TabelasDoBancoSantander240();
             PropriedadeDaLicenca = new BancoSantanderCobPropriedadeDaLicenca();
             Carteiras = new List<ICarteira>
             {
-                new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
+                new Carteira { Codigo = "101", Nome = "101 - Cobrança Simples Rápida com Registro", Tipo = "1" }
             };
             FormatosDeBoleto = new List<string> { "033_Boleto", "033_BoletoComprovanteEntrega", "033_BoletoLogoBancoRecibo" };
         }
 
-        public string CodigoDoLayout => "033_CNAB150";
-        public string DescricaoDoLayout => "Banco Santander CNAB150";
+        public string CodigoDoLayout => "033_CNAB240_GEN";
+        public string DescricaoDoLayout => "Genial Correspondente Santander CNAB240";
         public List<string> CodigosDeBanco => new List<string> { "033" };
         public List<string> Paises => new List<string> { "BR" };
         public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();

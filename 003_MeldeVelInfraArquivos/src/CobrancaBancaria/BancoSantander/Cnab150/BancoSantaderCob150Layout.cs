@@ -1,32 +1,33 @@
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cheque
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab150
 {
     /// <summary>
-    /// The Banco do Brasil Custódia de Cheques CNAB240 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// The Banco Santander CNAB150 billing layout: its code, wallets, slip formats and the bank's tables.
     /// </summary>
-    public class BeldeLorCobCheque240Layout : ILayoutDeCobranca
+    public class BancoSantaderCob150Layout : ILayoutDeCobranca
     {
-        private readonly TabelasDoBanco _tabelasDoBanco;
+        private readonly TabelasDoBancoSantander240 _tabelasDoBanco;
 
-        public BeldeLorCobCheque240Layout()
+        public BancoSantaderCob150Layout()
         {
-            _tabelasDoBanco = new TabelasDoBanco();
-            PropriedadeDaLicenca = new BeldeLorCobPropriedadeDaLicenca();
+            _tabelasDoBanco = new TabelasDoBancoSantander240();
+            PropriedadeDaLicenca = new BancoSantanderCobPropriedadeDaLicenca();
             Carteiras = new List<ICarteira>
             {
                 new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
             };
-            FormatosDeBoleto = new List<string> { "001_Boleto", "001_BoletoComprovanteEntrega", "001_BoletoLogoBancoRecibo" };
+            FormatosDeBoleto = new List<string> { "033_Boleto", "033_BoletoComprovanteEntrega", "033_BoletoLogoBancoRecibo" };
         }
 
-        public string CodigoDoLayout => "001_CHEQUE_CNAB240";
-        public string DescricaoDoLayout => "Banco do Brasil Custódia de Cheques CNAB240";
-        public List<string> CodigosDeBanco => new List<string> { "001" };
+        public string CodigoDoLayout => "033_CNAB150";
+        public string DescricaoDoLayout => "Banco Santander CNAB150";
+        public List<string> CodigosDeBanco => new List<string> { "033" };
         public List<string> Paises => new List<string> { "BR" };
         public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
 

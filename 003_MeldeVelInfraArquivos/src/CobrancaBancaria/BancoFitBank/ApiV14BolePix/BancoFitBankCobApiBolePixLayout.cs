@@ -3,16 +3,16 @@ using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFitBank
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFitBank.ApiV14BolePix
 {
     /// <summary>
-    /// The FitBank Boleto API - Sem Remessa de Arquivo billing layout: its code, wallets, slip formats and the bank's tables.
+    /// The FitBank Boleto com Pix API - Sem Remessa de Arquivo billing layout: its code, wallets, slip formats and the bank's tables.
     /// </summary>
-    public class BancoFitBankCobApiLayout : ILayoutDeCobranca
+    public class BancoFitBankCobApiBolePixLayout : ILayoutDeCobranca
     {
         private readonly TabelasDoBanco _tabelasDoBanco;
 
-        public BancoFitBankCobApiLayout()
+        public BancoFitBankCobApiBolePixLayout()
         {
             _tabelasDoBanco = new TabelasDoBanco();
             PropriedadeDaLicenca = new BancoFitBankCobApiBolePixPropriedadeDaLicenca();
@@ -23,8 +23,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoFitBank
             FormatosDeBoleto = new List<string> { "450_Boleto", "450_BoletoComprovanteEntrega", "450_BoletoLogoBancoRecibo" };
         }
 
-        public string CodigoDoLayout => "450_BOLETO_API";
-        public string DescricaoDoLayout => "FitBank Boleto API - Sem Remessa de Arquivo";
+        public string CodigoDoLayout => "450_BOLEPIX_API";
+        public string DescricaoDoLayout => "FitBank Boleto com Pix API - Sem Remessa de Arquivo";
         public List<string> CodigosDeBanco => new List<string> { "450" };
         public List<string> Paises => new List<string> { "BR" };
         public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();

@@ -1,32 +1,32 @@
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cheque.Cnab240
 {
     /// <summary>
-    /// The Genial Correspondente Santander CNAB240 billing layout: its code, wallets, slip formats and the bank's tables.
+    /// The Banco do Brasil Custódia de Cheques CNAB240 billing layout: its code, wallets, slip formats and the bank's tables.
     /// </summary>
-    public class BancoSantanderGenialCob240Layout : ILayoutDeCobranca
+    public class BeldeLorCobCheque240Layout : ILayoutDeCobranca
     {
-        private readonly TabelasDoBancoSantander240 _tabelasDoBanco;
+        private readonly TabelasDoBanco _tabelasDoBanco;
 
-        public BancoSantanderGenialCob240Layout()
+        public BeldeLorCobCheque240Layout()
         {
-            _tabelasDoBanco = new TabelasDoBancoSantander240();
-            PropriedadeDaLicenca = new BancoSantanderCobPropriedadeDaLicenca();
+            _tabelasDoBanco = new TabelasDoBanco();
+            PropriedadeDaLicenca = new BeldeLorCobPropriedadeDaLicenca();
             Carteiras = new List<ICarteira>
             {
-                new Carteira { Codigo = "101", Nome = "101 - Cobrança Simples Rápida com Registro", Tipo = "1" }
+                new Carteira { Codigo = "1", Nome = "1 - Cobrança Simples com Registro", Tipo = "1" }
             };
-            FormatosDeBoleto = new List<string> { "033_Boleto", "033_BoletoComprovanteEntrega", "033_BoletoLogoBancoRecibo" };
+            FormatosDeBoleto = new List<string> { "001_Boleto", "001_BoletoComprovanteEntrega", "001_BoletoLogoBancoRecibo" };
         }
 
-        public string CodigoDoLayout => "033_CNAB240_GEN";
-        public string DescricaoDoLayout => "Genial Correspondente Santander CNAB240";
-        public List<string> CodigosDeBanco => new List<string> { "033" };
+        public string CodigoDoLayout => "001_CHEQUE_CNAB240";
+        public string DescricaoDoLayout => "Banco do Brasil Custódia de Cheques CNAB240";
+        public List<string> CodigosDeBanco => new List<string> { "001" };
         public List<string> Paises => new List<string> { "BR" };
         public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
 

@@ -11,6 +11,11 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria
     public abstract class ExtratoBaseLeitorDeArquivos : BaseServicosFileHelpers
     {
         /// <summary>
+        /// Statement that receives the file data and the entries read.
+        /// </summary>
+        public ExtratoArquivo ExtratoArquivo { get; set; }
+
+        /// <summary>
         /// Each layout turns the parsed FileHelpers records into a statement.
         /// </summary>
         protected abstract ExtratoArquivo ConvertaListaDeRegistrosEmExtratoArquivo(object[] listaDeRegistrosDoArquivoDeExtrato);

@@ -26,6 +26,6 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         /// <summary>
         /// Complements the base URI with the given suffix when one is passed.
         /// </summary>
-        Object ExecutarRequisicao(Method method, Object corpo, string complementoUrl = null);
+        Object ExecutarRequisicao(Method method, Object corpo = null, string complementoUrl = null);
     }
 }

@@ -1,6 +1,5 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bocom.Cnab240.Registros;
-using MeldeVel.Infra.Arquivos.Extratos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.IO;

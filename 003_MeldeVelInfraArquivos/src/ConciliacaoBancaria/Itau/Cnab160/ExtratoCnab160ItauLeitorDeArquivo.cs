@@ -4,7 +4,6 @@ using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Itau.Cnab160.Registros;
-using MeldeVel.Infra.Arquivos.Helpers;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 

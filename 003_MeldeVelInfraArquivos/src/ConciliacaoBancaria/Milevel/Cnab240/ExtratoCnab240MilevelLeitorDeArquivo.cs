@@ -1,5 +1,7 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Milevel.Cnab240.Registros;
+using ExtratoCnab240MilevelTrailerLote = MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Itau.Cnab240.Registros.ExtratoCnab240MilevelTrailerLote;
+using ExtratoCnab240MilevelTrailerArquivo = MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Itau.Cnab240.Registros.ExtratoCnab240MilevelTrailerArquivo;
 using MeldeVel.Infra.Arquivos.Conversores;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBradesco.ExtratoV10.Retorno;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.OnlinePorApis.BancoBradesco.EnvioV03;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.OnlinePorApis.BancoBradesco.EnvioV03.Retorno;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Newtonsoft.Json;

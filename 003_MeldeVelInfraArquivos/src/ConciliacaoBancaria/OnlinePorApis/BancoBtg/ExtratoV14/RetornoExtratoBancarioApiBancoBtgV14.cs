@@ -5,7 +5,6 @@ using System.Net;
 using System.Web;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBtg.ExtratoV10.Retorno;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.ProcessamentoOnline.WebSystem;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
 using RestSharp;

@@ -1,4 +1,4 @@
-namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoItau.SisPagV10
+namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoItau
 {
     /// <summary>
     /// OAuth token answer of the payments API. Property names follow the JSON keys.

@@ -1,0 +1,14 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Milevel.Cnab240.Registros;
+
+namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240.Registros
+{
+    /// <summary>
+    /// Registro do extrato CNAB 240 do Bradesco: segue o extrato padrão posição a posição, então o registro
+    /// tem os campos de ExtratoCnab240MilevelHeaderArquivo.
+    /// </summary>
+    [FixedLengthRecord]
+    public class ExtratoCnab240BradescoHeaderArquivo : ExtratoCnab240MilevelHeaderArquivo
+    {
+    }
+}

@@ -1,5 +1,3 @@
-using MeldeVel.Dominio.Configuracao;
-using MeldeVel.Dominio.Configuracoes;
 using log4net;
 using Nancy;
 using Nancy.Responses;
@@ -53,6 +51,26 @@ public static class ApiExtensions
         var jsonresponse = context.ObterJsonResponse(ex.Message, HttpStatusCode.InternalServerError);
         return jsonresponse;
     }
+
+    /// <summary>
+    /// Runs the handler and turns any exception it raises into the error response of the request.
+    /// </summary>
+    public static Response ExecutarMetodoProtegido(NancyContext context, Func<Response> metodo)
+    {
+        try
+        {
+            return metodo();
+        }
+        catch (Exception ex)
+        {
+            return context.ObterResponseDeErro(ex, context.Request.Url);
+        }
+    }
+
+    /// <summary>
+    /// The handler has already run and caught its own errors; its response is returned as it is.
+    /// </summary>
+    public static Response ExecutarMetodoProtegido(NancyContext context, Response response) => response;
 
     public static string ObterBodyString(this Request request)
     {

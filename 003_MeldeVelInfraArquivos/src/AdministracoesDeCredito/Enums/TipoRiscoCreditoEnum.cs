@@ -8,6 +8,11 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
     /// </summary>
     public enum TipoRiscoCreditoEnum
     {
+        /// <summary>
+        /// Filter value of the score screens: any risk.
+        /// </summary>
+        [Description("Todos")]
+        TodosOsRiscos = -1,
         [Description("Nenhum")]
         NaoInformado = 0,
         [Description("Baixo")]
@@ -15,6 +20,11 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
         [Description("Médio")]
         RiscoModerado = 20,
         [Description("Alto")]
-        AltoRisco = 30
+        AltoRisco = 30,
+        /// <summary>
+        /// A score outside the bureau's range.
+        /// </summary>
+        [Description("Inválido")]
+        Invalido = 40
     }
 }

@@ -1,5 +1,7 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130CON.Registros;
+using SerasaCob130HeaderConc = MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130REC.Registros.SerasaCob130HeaderRec;
+using SerasaCob130TrailerConc = MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130REC.Registros.SerasaCob130TrailerRec;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.IO;

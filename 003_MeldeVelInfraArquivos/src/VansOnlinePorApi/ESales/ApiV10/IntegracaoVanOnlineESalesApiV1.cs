@@ -61,7 +61,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
         /// <summary>
         /// The communicator picks the request type by converting Identificador to a number.
         /// </summary>
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.UtilizaIdentificador;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
         public string Pais => "BR";
         public TipoCredenciamentoApiEnum TipoCredenciamento => TipoCredenciamentoApiEnum.Nenhum;
         public string UrlCredenciamento => "";

@@ -128,7 +128,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
         /// <summary>
         /// Requests go as plain HTTPS POST with a SOAP body, not through a WCF client.
         /// </summary>
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.HttpsPost; //WcfPost - mesmo dizendo que é WCF, a Finnet utiliza HTTPS POST...
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Xml; //WcfPost - mesmo dizendo que é WCF, a Finnet utiliza HTTPS POST...
 
         /// <summary>
         /// Pais que utilizará a API.

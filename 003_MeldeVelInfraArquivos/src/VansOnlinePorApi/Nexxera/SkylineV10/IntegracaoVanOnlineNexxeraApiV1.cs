@@ -53,7 +53,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Nexxera.SkylineV10
         
         public bool HabilitaCertificado => false;
         public string LabelCertificado => "Certificado Digital";
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Rest;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
         public TipoCredenciamentoApiEnum TipoCredenciamento => TipoCredenciamentoApiEnum.Nenhum;
 
         public string UrlCredenciamento => "";

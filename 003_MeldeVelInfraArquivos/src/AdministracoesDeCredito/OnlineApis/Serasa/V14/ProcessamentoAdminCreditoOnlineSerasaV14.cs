@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Schema;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums;
-using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14.APIRestStructure;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -1204,7 +1203,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
             }
 
             return score == decimal.Zero
-                       ? TipoRiscoCreditoEnum.NaoDisponivel
+                       ? TipoRiscoCreditoEnum.NaoInformado
                        : TipoRiscoCreditoEnum.Invalido;
         }
 

@@ -63,7 +63,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
         public bool HabilitaCertificado => false;
         public string LabelCertificado => "";
 
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.WebApiRest;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         public TipoCredenciamentoApiEnum TipoCredenciamento => TipoCredenciamentoApiEnum.Nenhum;
         public string UrlCredenciamento => "";

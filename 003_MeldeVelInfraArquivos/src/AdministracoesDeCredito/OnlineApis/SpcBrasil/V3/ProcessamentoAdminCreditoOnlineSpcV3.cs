@@ -108,7 +108,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                     var score = transacaoAnaliseCredito.Score ?? new AnaliseCreditoScore();
                     // consumidor and consumidorPessoaJuridica are dereferenced without null checks
                     // here and in several fill methods. A response without company data throws.
-                    score.DataFundacao = retornoObject.consumidor.consumidorPessoaJuridica.dataFundacao.ConverteMiliSegundosUtcZonaParaData();
+                    score.DataFundacao = retornoObject.consumidor.consumidorPessoaJuridica.dataFundacao.ConverteMileSegundosUtcZonaParaData();
                     score.DataConsulta = dataConsulta;
                     score.ParceiroDocumento = ObterCpfCnpj(transacaoAnaliseCredito, retornoObject);
                     score.ParceiroNome = ObterNome(transacaoAnaliseCredito, retornoObject);
@@ -314,9 +314,9 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 return TipoRiscoCreditoEnum.AltoRisco;
             }
 
-            // Zero is the only value mapped to SemRisco. Out-of-range scores are deliberately left
+            // Zero is the only value mapped to NaoInformado. Out-of-range scores are deliberately left
             // in the moderate band rather than rejected.
-            return score == 0 ? TipoRiscoCreditoEnum.SemRisco : TipoRiscoCreditoEnum.RiscoModerado;
+            return score == 0 ? TipoRiscoCreditoEnum.NaoInformado : TipoRiscoCreditoEnum.RiscoModerado;
         }
 
         private static void PreencherLimiteDeCredito(Resultado resultado, AnaliseCreditoScore score)
@@ -342,7 +342,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 {
                     Contrato = pendencia.contrato,
                     TipoDebito = "Pendencias financeiras",
-                    DataInclusao = pendencia.dataOcorrencia.ConverteMiliSegundosUtcZonaParaData(),
+                    DataInclusao = pendencia.dataOcorrencia.ConverteMileSegundosUtcZonaParaData(),
                     Valor = pendencia.valorPendencia,
                     Uf = pendencia.cidade?.estado?.siglaUf,
                     Cidade = pendencia.cidade?.nome,
@@ -366,7 +366,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 {
                     Contrato = acao.vara?.nome,
                     TipoDebito = "Ações",
-                    DataInclusao = acao.dataAcao.ConverteMiliSegundosUtcZonaParaData(),
+                    DataInclusao = acao.dataAcao.ConverteMileSegundosUtcZonaParaData(),
                     Valor = acao.valorAcao,
                     Uf = acao.vara?.comarca?.estado?.siglaUf,
                     Cidade = acao.vara?.comarca?.nome,
@@ -389,7 +389,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 {
                     Contrato = ccf.motivo?.codigo,
                     TipoDebito = "CCF",
-                    DataInclusao = ccf.dataUltimoCheque.ConverteMiliSegundosUtcZonaParaData()
+                    DataInclusao = ccf.dataUltimoCheque.ConverteMileSegundosUtcZonaParaData()
                 };
 
                 score.Debitos.Add(debito);
@@ -407,8 +407,8 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 {
                     Contrato = debito.contrato,
                     TipoDebito = debito.codigoEntidade + " - " + debito.nomeEntidade,
-                    DataInclusao = debito.dataInclusao.ConverteMiliSegundosUtcZonaParaData(),
-                    DataVencimento = debito.dataVencimento.ConverteMiliSegundosUtcZonaParaData(),
+                    DataInclusao = debito.dataInclusao.ConverteMileSegundosUtcZonaParaData(),
+                    DataVencimento = debito.dataVencimento.ConverteMileSegundosUtcZonaParaData(),
                     Valor = debito.valor,
                     Uf = debito.cidadeAssociado?.estado?.siglaUf,
                     Cidade = debito.cidadeAssociado?.nome,
@@ -428,7 +428,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
             {
                 var protestoConverter = new AnaliseCreditoScoreProtesto
                 {
-                    Data = protesto.dataProtesto.ConverteMiliSegundosUtcZonaParaData(),
+                    Data = protesto.dataProtesto.ConverteMileSegundosUtcZonaParaData(),
                     Uf = protesto.cartorio?.cidade?.estado?.siglaUf,
                     Cidade = protesto.cartorio?.cidade?.nome,
                     Cartorio = protesto.cartorio?.nome,
@@ -450,7 +450,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 {
                     Documento = socio.documento,
                     NomeOuRazaoSocial = socio.nome,
-                    DataEntrada = socio.dataEntrada.ConverteMiliSegundosUtcZonaParaData(),
+                    DataEntrada = socio.dataEntrada.ConverteMileSegundosUtcZonaParaData(),
                     CapitalVotante = decimal.Zero,
                     CapitalTotal = socio.porcentualParticipacao
                 };
@@ -472,7 +472,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                     NomeDaParticipacao = empresaParticipante.nome,
                     StatusDaEmpresa = empresaParticipante.situacaoDocumento,
                     IndicatorDeNegativo = empresaParticipante.indicadorRestricao,
-                    DataDeAtualizacao = empresaParticipante.dataEntrada.ConverteMiliSegundosUtcZonaParaData(),
+                    DataDeAtualizacao = empresaParticipante.dataEntrada.ConverteMileSegundosUtcZonaParaData(),
                     PercentualTotalDosParticipantes = empresaParticipante.porcentualParticipacao
                 };
 
@@ -492,7 +492,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                     Cnpj = administrador.documento,
                     RazaoSocial = administrador.nome,
                     Cargo = administrador.cargoAdministracao,
-                    DataEntrada = administrador.dataEntrada.ConverteMiliSegundosUtcZonaParaData(),
+                    DataEntrada = administrador.dataEntrada.ConverteMileSegundosUtcZonaParaData(),
                 };
 
                 score.Empresas.Add(empresaConsulta);
@@ -643,7 +643,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
             var cnpj = consumidorPessoaJuridica.cnpj.numero;
             // The age counts calendar years only, so a company founded in December of last year
             // already has age 1.
-            var idade = DateTime.Now.Year - consumidorPessoaJuridica.dataFundacao.ConverteMiliSegundosUtcZonaParaData().Year;
+            var idade = DateTime.Now.Year - consumidorPessoaJuridica.dataFundacao.ConverteMileSegundosUtcZonaParaData().Year;
 
             var cadastroConsulta = new AnaliseCreditoScoreCadastro
             {
@@ -652,10 +652,10 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
                 RazaoSocial = consumidorPessoaJuridica.razaoSocial,
                 NomeFantasia = consumidorPessoaJuridica.nomeComercial,
                 SituacaoCadastral = consumidorPessoaJuridica.situacaoCnpj?.descricaoSituacao,
-                DataSituacaoCadastral = consumidorPessoaJuridica.situacaoCnpj?.dataSituacao.ConverteMiliSegundosUtcZonaParaData(),
+                DataSituacaoCadastral = consumidorPessoaJuridica.situacaoCnpj?.dataSituacao.ConverteMileSegundosUtcZonaParaData(),
                 NaturezaJuridica = $"{consumidorPessoaJuridica.naturezaJuridica?.codigo} - {consumidorPessoaJuridica.naturezaJuridica?.descricao}",
-                DataAbertura = consumidorPessoaJuridica.dataFundacao.ConverteMiliSegundosUtcZonaParaData(),
-                DataNascimento = consumidorPessoaJuridica.dataFundacao.ConverteMiliSegundosUtcZonaParaData(),
+                DataAbertura = consumidorPessoaJuridica.dataFundacao.ConverteMileSegundosUtcZonaParaData(),
+                DataNascimento = consumidorPessoaJuridica.dataFundacao.ConverteMileSegundosUtcZonaParaData(),
                 Idade = idade,
             };
 
@@ -716,7 +716,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.SpcBrasil.V
             {
                 var consultaConverter = new AnaliseCreditoScoreConsulta()
                 {
-                    DataOcorrencia = consultaRealizada.dataConsulta.ConverteMiliSegundosUtcZonaParaData(),
+                    DataOcorrencia = consultaRealizada.dataConsulta.ConverteMileSegundosUtcZonaParaData(),
                     Consultante = consultaRealizada.nomeAssociado,
                     NomeDoConsultante = consultaRealizada.nomeEntidadeOrigem,
                 };

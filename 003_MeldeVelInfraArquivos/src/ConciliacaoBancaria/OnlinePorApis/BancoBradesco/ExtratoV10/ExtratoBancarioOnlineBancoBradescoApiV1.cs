@@ -75,7 +75,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBradesc
         /// </summary>
         public bool HabilitaCertificado => true;
         public string LabelCertificado => "Certificado Digital";
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Certificado;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
         /// <summary>
         /// Placeholders in braces are filled per operation, e.g. bank 237, an account and a date
         /// give one JSON file per account and day.

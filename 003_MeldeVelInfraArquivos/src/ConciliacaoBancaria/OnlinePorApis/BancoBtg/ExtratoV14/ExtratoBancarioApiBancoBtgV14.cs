@@ -73,7 +73,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBtg.Ext
 
         public string LabelCertificado => "Certificado Digital";
 
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.JSON;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         /// <summary>
         /// Doubled braces yield literal {BancoCodigo}, {Layout} and {DataOperacao} placeholders for

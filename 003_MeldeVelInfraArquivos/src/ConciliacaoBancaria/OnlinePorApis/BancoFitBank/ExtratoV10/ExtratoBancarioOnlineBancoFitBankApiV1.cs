@@ -94,7 +94,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoFitBank
 
         public string LabelCertificado => string.Empty;
 
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.WebServiceAPI;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         /// <summary>
         /// The placeholders are replaced when the file name is filled after a successful response.

@@ -109,7 +109,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoItau.Ex
         public bool HabilitaCertificado => true;
         public string LabelCertificado => "Certificado Digital";
 
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Post;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         /// <summary>
         /// Placeholders are replaced by text substitution, so their spelling must match the Replace

@@ -80,7 +80,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
 
         public string LabelCertificado => "Certificado Digital";
 
-        public Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum TipoDeComunicacao => Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.RestFul;
+        public Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum TipoDeComunicacao => Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Json;
 
         public List<IParametroApi> ParametrosApi { get; set; }
 

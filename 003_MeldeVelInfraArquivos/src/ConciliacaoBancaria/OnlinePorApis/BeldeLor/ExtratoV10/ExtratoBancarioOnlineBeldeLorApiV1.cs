@@ -52,7 +52,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BeldeLor.Ext
         public bool ExibirGravarValidadeToken => false;
         public bool HabilitaCertificado => true;
         public string LabelCertificado => "Certificado Digital";
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.REST;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         /// <summary>
         /// Placeholders are replaced literally in PreencherNomeEDataDoArquivo; DataOperacao is the

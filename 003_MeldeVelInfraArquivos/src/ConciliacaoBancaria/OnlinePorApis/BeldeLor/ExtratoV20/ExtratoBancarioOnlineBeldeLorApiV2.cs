@@ -73,7 +73,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BeldeLor.Ext
         public bool HabilitaCertificado => true;
 
         public string LabelCertificado => "Certificado Digital";
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.WebServiceAPI;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         public string TemplateNomeArquivo => "ExtratoBancario-{BancoCodigo}-{Layout}-{DataOperacao}-{Agencia}-{Conta}.json";
 

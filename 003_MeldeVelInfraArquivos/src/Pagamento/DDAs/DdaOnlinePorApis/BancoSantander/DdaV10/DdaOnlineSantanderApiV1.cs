@@ -57,7 +57,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
 
         public List<IParametroApi> ParametrosApi { get; set; }
 
-        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum => TipoDeComunicacaoEnum.INT002;
+        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum => TipoDeComunicacaoEnum.Json;
         /// <summary>
         /// Placeholders are replaced in ObterNomeDoArquivo; any placeholder not named there stays
         /// in the name as it is.

@@ -60,7 +60,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BeldeLor.DdaV1
         public string LabelCertificado { get => "Certificado Digital"; }
 
         public List<IParametroApi> ParametrosApi { get; set; }
-        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum { get => TipoDeComunicacaoEnum.HttpsJson; }
+        public TipoDeComunicacaoEnum TipoDeComunicacaoEnum { get => TipoDeComunicacaoEnum.Json; }
         /// <summary>
         /// Placeholders are replaced by ObterNomeDoArquivo; a placeholder renamed here must be
         /// renamed there too, or it stays literal in the file name.

@@ -6,5 +6,10 @@ namespace MeldeVel.Infra.Tipos.Extensoes
     public static class ListExtentions
     {
         public static bool IsZeroOrNull<T>(this IEnumerable<T> lista) => lista == null || !lista.Any();
+
+        /// <summary>
+        /// A new list holding only the given item.
+        /// </summary>
+        public static List<T> ParaLista<T>(this T item) => new List<T> { item };
     }
 }

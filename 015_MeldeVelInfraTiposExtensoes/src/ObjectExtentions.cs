@@ -26,6 +26,11 @@ namespace MeldeVel.Infra.Tipos.Extensoes
             objeto == null ? default(T) : JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(objeto, typeof(T), Configuracao), Configuracao);
 
         /// <summary>
+        /// The same deep copy as Copy2, under the name most callers use.
+        /// </summary>
+        public static T Copy<T>(this T objeto) => objeto.Copy2();
+
+        /// <summary>
         /// Copies into the target every public property of the source that the target has under the
         /// same name, can write and can hold; returns the target.
         /// </summary>

@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.Comum.Validacoes.Contas;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Dominio.DetalhesDaEmpresas

@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
-using MeldeVel.Dominio.CobrancaBancaria.Enums;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Arquivos.Bancos;

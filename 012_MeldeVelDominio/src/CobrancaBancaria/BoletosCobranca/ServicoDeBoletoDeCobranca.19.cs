@@ -5,20 +5,12 @@ using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.Identidade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
-using MeldeVel.Dominio.CobrancaBancaria.ContasMovimentos;
-using MeldeVel.Dominio.CobrancaBancaria.Servicos.Integrador;
-using MeldeVel.Dominio.CobrancaBancaria.Servicos.Interface;
-using MeldeVel.Dominio.CobrancaBancaria.Servicos.NotasFiscais;
 using MeldeVel.Dominio.Localizacoes;
-using MeldeVel.Infra.Conciliacao.WebServices.WebSevicesBtgPactual;
 using InventApp.Client;
-using InventApp.ExtensionsTypes;
-using InventApp.ExtensionsTypes.ExtensionsList;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {

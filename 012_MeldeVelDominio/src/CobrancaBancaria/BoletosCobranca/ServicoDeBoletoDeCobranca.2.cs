@@ -11,7 +11,6 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Impressoes;
 using MeldeVel.Dominio.CobrancaBancaria.InstrucoesDeProtesto;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
-using MeldeVel.Dominio.CobrancaBancaria.RegistrosOnline;
 using MeldeVel.Dominio.CobrancaBancaria.RelatoriosModeloDeFatura;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail;

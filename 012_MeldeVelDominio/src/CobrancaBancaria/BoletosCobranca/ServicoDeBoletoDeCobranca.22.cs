@@ -1,16 +1,11 @@
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.InstrucoesDeProtesto;
-using MeldeVel.Dominio.CobrancaBancaria.Vencimentos;
-using MeldeVel.Dominio.Logger;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Documentos;
-using MeldeVel.Dominio.Sbo.JurosMultaTaxaAtraso;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Criticas;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.Instrucoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;

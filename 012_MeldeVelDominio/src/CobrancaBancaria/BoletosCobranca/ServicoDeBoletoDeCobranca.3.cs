@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using MeldeVel.Dominio.AutorizacoesWsdl;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Excecoes;
 using MeldeVel.Dominio.CobrancaBancaria.Servicos;
 using MeldeVel.Dominio.Localizacoes;
 using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Dominio.Sbo.ContasBancarias;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.Empresas;
-using MeldeVel.Dominio.Sbo.FluxoDeCaixaRecorrentes;
 using MeldeVel.Dominio.Sbo.Impostos;
 using MeldeVel.Dominio.Sbo.Municipios;
 

@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
-using MeldeVel.Dominio.CobrancaBancaria.ReferenciasFiscais;
 using System;
 using System.Collections.Generic;
 

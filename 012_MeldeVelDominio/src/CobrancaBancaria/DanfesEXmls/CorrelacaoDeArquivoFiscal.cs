@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.CobrancaBancaria.ReferenciasFiscais;
 using System;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls

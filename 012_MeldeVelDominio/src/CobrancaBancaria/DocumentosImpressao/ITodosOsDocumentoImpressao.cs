@@ -2,7 +2,6 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using System.Collections.Generic;
 using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
-using MeldeVel.Dominio.CobrancaBancaria.ContasAReceber;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Servicos;
 

@@ -23,7 +23,6 @@ using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Tipos.Log;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
 {

@@ -1,10 +1,4 @@
 using FluentValidation;
-using MeldeVel.Dominio.CobrancaBancaria.Documentos;
-using MeldeVel.Dominio.CobrancaBancaria.Parceiros;
-using MeldeVel.Dominio.CobrancaBancaria.Parceiros.Enquadramentos;
-using MeldeVel.Dominio.CobrancaBancaria.Parametros.Documento;
-using MeldeVel.Dominio.CobrancaBancaria.Parametros.Validacoes;
-using MeldeVel.Dominio.CobrancaBancaria.Propostas;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Parametros;
 using MeldeVel.Dominio.Comum;
 using System;

@@ -5,7 +5,6 @@ using MeldeVel.Dominio.CobrancaBancaria.Servicos;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.FormasDePagamento;
-using MeldeVel.Dominio.Vendedores;
 using System;
 using System.Collections.Generic;
 

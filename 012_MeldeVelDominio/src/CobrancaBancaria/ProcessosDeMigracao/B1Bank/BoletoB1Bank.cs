@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
-using MeldeVel.Dominio.CobrancaBancaria.Documento;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using LinqToDB.Mapping;

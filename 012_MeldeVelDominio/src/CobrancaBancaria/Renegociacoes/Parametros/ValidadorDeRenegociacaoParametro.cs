@@ -1,5 +1,4 @@
 using FluentValidation;
-using MeldeVel.Dominio.CobrancaBancaria.Parametros.Rateios;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Parametros
 {

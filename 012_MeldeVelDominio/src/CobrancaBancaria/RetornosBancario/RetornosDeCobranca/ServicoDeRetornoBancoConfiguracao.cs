@@ -2,7 +2,6 @@ using FluentValidation;
 using MeldeVel.Dominio.Comum.Validacoes;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosCobrancaHistorico;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.LogsCadastro;

@@ -2,9 +2,6 @@ using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca.Filtros;
-using MeldeVel.Dominio.Comum.Paginacao;
-using MeldeVel.Dominio.Contexto;
-using MeldeVel.Dominio.Parceiro;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
 

@@ -9,13 +9,11 @@ using MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Excecoes;
-using MeldeVel.Dominio.CobrancaBancaria.Logs;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.VencimentosEmDiaUtils;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
-using MeldeVel.Infra.Tipos.Excecoes.Validacoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca

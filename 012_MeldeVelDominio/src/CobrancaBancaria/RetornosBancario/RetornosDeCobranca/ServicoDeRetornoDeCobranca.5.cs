@@ -4,34 +4,18 @@ using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
-using MeldeVel.Dominio.CobrancaBancaria.DimTransacoes;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.HistoricosDoBoletos;
-using MeldeVel.Dominio.CobrancaBancaria.ParceirosDeNegocios;
-using MeldeVel.Dominio.CobrancaBancaria.Parcelas;
-using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.Abstratos;
-using MeldeVel.Dominio.CobrancaBancaria.SbosParceirosDeNegocios;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
-using MeldeVel.Dominio.CobrancaBancaria.UsuariosBancario;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
-using MeldeVel.Dominio.CrossInstance.Extensions;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Licenciamentos;
-using MeldeVel.Dominio.Licenciamentos.Validacoes;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
-using MeldeVel.Dominio.Sbo.LancamentosContabeis;
-using MeldeVel.Dominio.Sbo.LancamentosContabeisCabecalhos;
-using MeldeVel.Dominio.Sbo.PartidasDoLancamento;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.ImportacoesL58.Retorno;
-using MeldeVel.Infra.Comum;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
-using MeldeVel.Dominio.CrossInstance;
-using MeldeVel.Dominio.CrossInstance.ConfiguracoesWms;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 {

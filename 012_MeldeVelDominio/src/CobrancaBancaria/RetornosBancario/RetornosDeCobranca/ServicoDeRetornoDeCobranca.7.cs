@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.BaixasAutomaticas;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.ContasBancarias;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.FormasDePagamentos;
-using MeldeVel.Dominio.IntegracoesConfiguracoes;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
-using MeldeVel.Dominio.Sbo.Baixas;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Dominio.Sbo.Paises;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos;
 

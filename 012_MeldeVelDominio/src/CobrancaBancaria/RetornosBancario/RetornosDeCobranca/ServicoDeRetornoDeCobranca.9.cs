@@ -1,27 +1,12 @@
-using MeldeVel.ComumCore.Extensoes;
-using MeldeVel.ComumCore.Queryables;
-using MeldeVel.Dominio.BoletosDeCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
-using MeldeVel.Dominio.CobrancaBancaria.BoletosCobrancaHistoricos;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos;
-using MeldeVel.Dominio.CobrancaBancaria.Movimentos.Arquivos.Escrita;
-using MeldeVel.Dominio.CobrancaBancaria.Movimentos.Arquivos.Leitura;
-using MeldeVel.Dominio.CobrancaBancaria.Movimentos.ExtratoDeContas;
-using MeldeVel.Dominio.CobrancaBancaria.Movimentos.MovimentosGenericos;
-using MeldeVel.Dominio.CobrancaBancaria.Movimentos.Pix;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo;
-using MeldeVel.Dominio.Sbo.ContasReceber;
-using MeldeVel.Dominio.Sbo.Titulos;
-using MeldeVel.Dominio.Utilidades;
-using MeldeVel.Infra.Arquivos.CartorioCobranca.RetornoDeCartorio;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
-using MeldeVel.Infra.Conciliacao.Arquivos.CNAB;
-using MeldeVel.Infra.Licenca;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;
@@ -39,21 +24,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
     using Dominio.Sbo;
     using Dominio.Sbo.Documentos;
     using Dominio.Sbo.LancamentosContabil;
-    using Dominio.Sbo.Titulos;
-    using Dominio.Utilidades;
     using MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos;
     using MeldeVel.Dominio.Filiais;
-    using MeldeVel.Dominio.RestricoesDosUsuarios.UsuariosEmpresa;
     using InventApp.Client.CobrancaBancaria;
     using InventApp.Client.ExtratoContas;
     using InventApp.Client.Pix;
-    using MeldeVel.Dominio.Sbo.Consultas;
-    using MeldeVel.Dominio.Comum.Frases;
-    using MeldeVel.ComumCore.Utilidades;
-    using MeldeVel.Infra.Configuracoes;
-    using MeldeVel.Expressoes.Arquivos.ConfiguracoesEmissaoBoleto;
-    using MeldeVel.Expressoes.Arquivos.ConfiguracoesBaixa;
-    using MeldeVel.Dominio.Configuracoes;
 
     public partial class ServicoDeRetornoDeCobranca : IServicoDeRetornoDeCobranca
     {

@@ -1,6 +1,0 @@
-namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
-{
-    public class DocumentoCobranca
-    {
-    }
-}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Comum
+{
+    public class InformacoesAmbiente : IInformacoesAmbiente
+    {
+        public string NomeMaquina { get; set; }
+    }
+}

@@ -1,7 +1,41 @@
+using System;
+using FluentValidation;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco;
+using MeldeVel.Dominio.Pagamentos.Bancos;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
 {
-    public class MeioDePagamentoTransferencia
+    public class MeioDePagamentoTransferencia : IMeioDePagamento
     {
+        public string CodigoDaReceita { get; set; }
+        public DateTime Vencimento { get; set; }
+        private readonly IValidator<MeioDePagamentoTransferencia> _validator;
+
+        public MeioDePagamentoTransferencia(IValidator<MeioDePagamentoTransferencia> validator)
+        {
+            _validator = validator;
+        }
+
+        public void ValidateAndThrow()
+        {
+            _validator.ValidateAndThrow(this);
+        }
+
+        public TiposDeMeioPagamento TipoDePagamento { get; private set; } = TiposDeMeioPagamento.Transferencia;
+
+        /// <summary>
+        /// A transfer is either a bank transfer or a Pix transfer; the method says which.
+        /// </summary>
+        public void AtualizarMeioDePagamento(TiposDeMeioPagamento tipoDePagamento)
+        {
+            TipoDePagamento = tipoDePagamento;
+        }
+
+        public TipoDePagamentoBancoEnum TipoDePagamentoBancoEnum { get => (TipoDePagamentoBancoEnum)TipoDePagamentoBanco; set => TipoDePagamentoBanco = (int)value; }
+
         public int BeneficiarioDePagamento { get; set; }
         public string ChavePix { get; set; }
         public int CodigoDaContaDoFornecedor { get; set; }
@@ -9,10 +43,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
         public int CodigoDoContrato { get; set; }
         public int CodigoDoTipoDeTransferencia { get; set; }
         public MeldeVel.Dominio.Pagamentos.Bancos.ConfiguracaoDeBanco ConfiguracaoDeBanco { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
+        public ContratoBancarioDePagamento Contrato { get; set; }
         public DateTime DataDePagamento { get; set; }
         public string FinalidadeDoDocOuTed { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeFormaDePagamentoBancoEnum FormaDePagamentoBanco { get; set; }
+        public TiposDeFormaDePagamentoBancoEnum FormaDePagamentoBanco { get; set; }
         public string IdentificacaoJudicial { get; set; }
         public string IdentificadorTedJudicial { get; set; }
         public int ItemDeFormulario { get; set; }
@@ -24,13 +58,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
         public bool PermitirRiscoSacado { get; set; }
         public string Projeto { get; set; }
         public bool RestrigirProjeto { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.TipoSegmentoDeBoletoEnum SegmentoDoBoleto { get; set; }
+        public TipoSegmentoDeBoletoEnum SegmentoDoBoleto { get; set; }
         public decimal TaxaAntecipacao { get; set; }
         public MeldeVel.Infra.Arquivos.Bancos.TipoChavePixEnum TipoChavePix { get; set; }
         public MeldeVel.Infra.Arquivos.Bancos.TipoContaBancariaEnum TipoContaFornecedor { get; set; }
         public int TipoDePagamentoBanco { get; set; }
-        public MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco.TipoDePagamentoBancoEnum TipoDePagamentoBancoEnum { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TipoDeTransferencia { get; set; }
+        public Transferencia.TiposDeTransferenciaEnum TipoDeTransferencia { get; set; }
         public int TipoDoBoleto { get; set; }
         public decimal TotalDoPagamento { get; set; }
     }

@@ -25,7 +25,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string ContaCorrente { get; set; }
         public int ContaPagarId { get; set; }
         public string CpfCnpj { get; set; }
-        public DateTime DataCriacao { get; set; }
+        public DateTime? DataCriacao { get; set; }
         public DateTime? DataCriacaoPagamento { get; set; }
         public DateTime DataDaTransf { get; set; }
         public DateTime? DataPagamento { get; set; }

@@ -420,7 +420,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             if (IncluirPagamentoDoSap(previsaoPagamento, contaAPagarBoletoSap, contrato, pagamento, out var retorno))
                 return retorno;
 
-            retorno = IncluirPagamento(pagamento);
+            retorno = IncluirPagamento(pagamento, false);
 
             // A caller-provided positive key is kept; only a zero or negative key is replaced by
             // the key returned from storage.

@@ -196,7 +196,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.NaoDefinido,
 					TipoTransfEnum = TiposDeTransferenciaEnum.Nenhum,
 					DataVencimento = proximoDiaUtil,
-					TipoDePagamentoBanco = (int)TipoDePagamentoBancoEnum.Transferencia,
+					TipoDePagamentoBanco = (int)TipoDePagamentoBanco.TipoDePagamentoBancoEnum.Fornecedor,
 					ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,
 					FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.OrdemDePagamentoADisposicao,
 					Contrato = contratoBancario,

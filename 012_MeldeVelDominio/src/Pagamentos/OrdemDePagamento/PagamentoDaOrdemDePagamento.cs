@@ -2,12 +2,12 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 {
     public class PagamentoDaOrdemDePagamento
     {
-        public int FavorecidoTipoConta { get; set; }
+        public MeldeVel.Infra.Arquivos.Bancos.TipoContaBancariaEnum FavorecidoTipoConta { get; set; }
         public string SegmentoDoBoletoDescricao { get; set; }
         public string TipoChavePixDescricao { get; set; }
         public StatusDaPrevisaoDeDocumentoEnum TipoPagamentoDaPrevisaoEnum { get; set; }
         public string TipoTransferenciaDescricao { get; set; }
-        public int TiposDeBoleto { get; set; }
+        public string TiposDeBoleto { get; set; }
         public string ChavePix { get; set; }
         public int Codigo { get; set; }
         public string CodigoDaReceita { get; set; }

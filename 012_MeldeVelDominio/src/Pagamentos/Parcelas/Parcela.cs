@@ -119,7 +119,11 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
 
         public int TipoDeJurosId { get; set; }
         public string TipoDeJurosDescricao { get; set; }
-        public ParcelaTipoDeJurosEnum ParcelaTipoDeJurosEnum => (ParcelaTipoDeJurosEnum)TipoDeJurosId;
+        public ParcelaTipoDeJurosEnum ParcelaTipoDeJurosEnum
+        {
+            get => (ParcelaTipoDeJurosEnum)TipoDeJurosId;
+            set => TipoDeJurosId = (int)value;
+        }
 
         /// <summary>
         /// Automatic payment generation fields of the instalment (U_IV_*): "1" in

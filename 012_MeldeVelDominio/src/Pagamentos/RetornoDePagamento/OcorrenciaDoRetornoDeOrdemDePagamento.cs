@@ -10,7 +10,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public DateTime? DataPagamento { get; set; }
         public decimal Desconto { get; set; }
         public string FilialDescricao { get; set; }
-        public string FormaDePagamento { get; set; }
+        public short FormaDePagamento { get; set; }
         public int LancamentoContabilTransitoria { get; set; }
         public int? NrBoleto { get; set; }
         public string ContratoDestinoDescricao { get; set; }

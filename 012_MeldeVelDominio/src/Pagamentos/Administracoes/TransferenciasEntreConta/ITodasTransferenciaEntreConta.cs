@@ -6,7 +6,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public interface ITodasTransferenciaEntreConta
     {
-        TransferenciaEntreConta ObterPor(int id);
+        TransferenciaEntreConta ObterPor(long id);
         List<TransferenciaEntreConta> ObterPor(params IFiltraTransferenciaEntreConta[] filtros);
         int Incluir(TransferenciaEntreConta transferenciaEntreConta);
         void Atualizar(List<TransferenciaEntreConta> transferenciasEntreConta);

@@ -2,9 +2,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
 {
     public class TransferenciaParaCliente
     {
-        public int CodigoTransferenciaSap { get; set; }
+        public int? CodigoTransferenciaSap { get; set; }
         public string ChavePix { get; set; }
-        public int ItemDeFormulario { get; set; }
+        public int? ItemDeFormulario { get; set; }
         public MeldeVel.Infra.Arquivos.Bancos.TipoChavePixEnum TipoChavePix { get; set; }
         public int TipoConta { get; set; }
         public MeldeVel.Infra.Arquivos.Bancos.TipoContaBancariaEnum TipoContaFornecedor { get; set; }

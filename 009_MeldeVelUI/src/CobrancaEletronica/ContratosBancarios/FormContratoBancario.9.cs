@@ -16,16 +16,16 @@ using MeldeVel.Infra.Servicos.Extensoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.InjecaoDependencia;
 using MeldeVel.UI.Comum.FluentValidation.InterfacesDeValidacao;
-using Obberel.UI;
+using Nampula.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using CheckBox = Obberel.UI.CheckBox;
+using CheckBox = Nampula.UI.CheckBox;
 
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 {
-    public partial class FormContratoBancario : Obberel.UI.Form
+    public partial class FormContratoBancario : Nampula.UI.Form
     {
         /// <summary>
         /// Saves the status selections of the row losing focus into _acoesDaRemessa before the

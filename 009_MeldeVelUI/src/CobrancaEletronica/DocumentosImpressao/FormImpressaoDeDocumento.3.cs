@@ -24,7 +24,7 @@ using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Infra.Tipos.Extensoes;
-using Obberel.UI;
+using Nampula.UI;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
 using MeldeVel.UI.Conciliacao.ExportacaoSisbr;
 using MeldeVel.UI.LancamentosContabeis.RelatorioLancamentoContabil;
@@ -32,7 +32,7 @@ using MeldeVel.UI.LancamentosContabeis.RelatorioLancamentoContabil;
 
 namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;
 
-public partial class FormImpressaoDeDocumento : Obberel.UI.Form
+public partial class FormImpressaoDeDocumento : Nampula.UI.Form
 {
     private void PreencherDocumentos()
     {

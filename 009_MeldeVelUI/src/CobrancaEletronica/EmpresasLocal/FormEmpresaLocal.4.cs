@@ -14,22 +14,22 @@ using MeldeVel.UI.CobrancaEletronica.Emails;
 using MeldeVel.UI.Componentes.NFSE;
 using Microsoft.VisualBasic;
 using Obberel.Framework.Dados;
-using Obberel.UI;
+using Nampula.UI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using static MeldeVel.UI.CobrancaEletronica.EmpresasLocal.FormEmpresaLocalConfigOfx;
-using Button = Obberel.UI.Button;
-using CheckBox = Obberel.UI.CheckBox;
-using EditText = Obberel.UI.EditText;
-using EditValue = Obberel.UI.EditValue;
-using StaticText = Obberel.UI.StaticText;
+using Button = Nampula.UI.Button;
+using CheckBox = Nampula.UI.CheckBox;
+using EditText = Nampula.UI.EditText;
+using EditValue = Nampula.UI.EditValue;
+using StaticText = Nampula.UI.StaticText;
 
 namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
 {
-    public partial class FormEmpresaLocal : Obberel.UI.Form
+    public partial class FormEmpresaLocal : Nampula.UI.Form
     {
         private void chkSendEmailAutomatic_CheckedChanged(object sender, EventArgs e)
         {

@@ -1,3 +1,5 @@
+using Obberel = Nampula;
+
 namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 {
     partial class FormRenegociacaoEditar

@@ -1,9 +1,9 @@
 using System;
-using Obberel.UI;
+using Nampula.UI;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 {
-    public partial class ExtratoConfiguracaoForm : Obberel.UI.Form
+    public partial class ExtratoConfiguracaoForm : Nampula.UI.Form
     {
         /// <summary>
         /// Builds the layout; Begin/EndInit pairs defer control setup until every property is

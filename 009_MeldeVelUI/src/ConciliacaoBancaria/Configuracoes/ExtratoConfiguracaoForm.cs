@@ -4,15 +4,15 @@ using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.IntegracaosVanOnline.Vans;
 using MeldeVel.Dominio.Sbo.ContasContabils;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using Obberel.UI;
-using Obberel.UI.Helpers.Extentions;
+using Nampula.UI;
+using Nampula.UI.Helpers.Extentions;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 {
-    public partial class ExtratoConfiguracaoForm : Obberel.UI.Form
+    public partial class ExtratoConfiguracaoForm : Nampula.UI.Form
     {
         private void RestaurarFoco(int rowHandle, int categoriaRowHandle)
         {

@@ -1,0 +1,11 @@
+// Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+namespace DevExpress.Utils
+{
+    public enum FormatType
+    {
+        None,
+        Numeric,
+        DateTime,
+        Custom,
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+namespace DevExpress.XtraEditors.Controls
+{
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+}

@@ -1,0 +1,9 @@
+// Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+namespace DevExpress.XtraEditors
+{
+    public enum FormShowMode
+    {
+        Default,
+        AfterInitialization,
+    }
+}

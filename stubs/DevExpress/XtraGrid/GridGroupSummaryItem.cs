@@ -1,0 +1,21 @@
+// Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+using DevExpress.Data;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridGroupSummaryItem : GridSummaryItem
+    {
+        public GridGroupSummaryItem()
+        {
+        }
+
+        public GridGroupSummaryItem(SummaryItemType summaryType, string fieldName, GridColumn showInGroupColumnFooter, string displayFormat)
+            : base(summaryType, fieldName, displayFormat)
+        {
+            ShowInGroupColumnFooter = showInGroupColumnFooter;
+        }
+
+        public GridColumn ShowInGroupColumnFooter { get; set; }
+    }
+}

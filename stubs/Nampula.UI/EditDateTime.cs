@@ -1,0 +1,10 @@
+// Stand-in for Nampula.UI (the add-on framework's screen layer, not served):
+using DevExpress.XtraEditors;
+
+namespace Nampula.UI
+{
+    public class EditDateTime : DateEdit
+    {
+        public string DataSourceInformation { get; set; }
+    }
+}

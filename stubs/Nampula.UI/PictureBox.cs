@@ -1,0 +1,7 @@
+// Stand-in for Nampula.UI (the add-on framework's screen layer, not served):
+namespace Nampula.UI
+{
+    public class PictureBox : DevExpress.XtraEditors.PictureEdit
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Nampula.UI (the add-on framework's screen layer, not served):
+namespace Nampula.UI
+{
+    public enum eValueAlign
+    {
+        Left,
+        Center,
+        Right,
+    }
+}

@@ -15,9 +15,9 @@ namespace MeldeVel.UI.Sbo
         {
             var colunas = new List<CampoColuna>();
             // Every column is a text column 100 wide, including Codigo.
-            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Codigo, "Codigo", TipoDaColuna.Texto, 100));
-            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Nome, "Nome", TipoDaColuna.Texto, 100));
-            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Pais, "Pais", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Codigo, "Codigo", TipoDaColuna.ft_AlphaNumeric, 100));
+            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Nome, "Nome", TipoDaColuna.ft_AlphaNumeric, 100));
+            colunas.Add(new CampoColuna().Para<Banco, object>(c => c.Pais, "Pais", TipoDaColuna.ft_AlphaNumeric, 100));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

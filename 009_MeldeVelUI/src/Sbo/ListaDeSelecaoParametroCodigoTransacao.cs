@@ -15,8 +15,8 @@ namespace MeldeVel.UI.Sbo
         {
             var colunas = new List<CampoColuna>();
             // The code column is 30 wide and the description column 100 wide.
-            colunas.Add(new CampoColuna().Para<CodigoTransacao, object>(c => c.Codigo, "Código", TipoDaColuna.Texto, 30));
-            colunas.Add(new CampoColuna().Para<CodigoTransacao, object>(c => c.Descricao, "Descrição", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<CodigoTransacao, object>(c => c.Codigo, "Código", TipoDaColuna.ft_AlphaNumeric, 30));
+            colunas.Add(new CampoColuna().Para<CodigoTransacao, object>(c => c.Descricao, "Descrição", TipoDaColuna.ft_AlphaNumeric, 100));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -16,13 +16,13 @@ namespace MeldeVel.UI.Sbo
             var colunas = new List<CampoColuna>();
             // The columns run bank, branch, account, account name, ledger account, ledger name,
             // then country. The order of these Add calls is the display order.
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.CodigoDoBanco, "Banco", TipoDaColuna.Texto, 10));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NumeroDaAgencia, "Agência", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NumeroDaConta, "Nº Conta Bancária", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NomeDaConta, "Nome da Conta", TipoDaColuna.Texto, 50));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.ContaContabil, "Conta Contábil", TipoDaColuna.Texto, 30));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.ContaContabilNome, "Conta Contábil Nome", TipoDaColuna.Texto, 100));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.CodigoDoPais, "País", TipoDaColuna.Texto, 10));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.CodigoDoBanco, "Banco", TipoDaColuna.ft_AlphaNumeric, 10));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NumeroDaAgencia, "Agência", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NumeroDaConta, "Nº Conta Bancária", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.NomeDaConta, "Nome da Conta", TipoDaColuna.ft_AlphaNumeric, 50));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.ContaContabil, "Conta Contábil", TipoDaColuna.ft_AlphaNumeric, 30));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.ContaContabilNome, "Conta Contábil Nome", TipoDaColuna.ft_AlphaNumeric, 100));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDaEmpresa, object>(c => c.CodigoDoPais, "País", TipoDaColuna.ft_AlphaNumeric, 10));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -16,10 +16,10 @@ namespace MeldeVel.UI.Sbo
             var colunas = new List<CampoColuna>();
             // Bank and branch come before the account number and name, with widths of 10, 20, 20
             // and 50.
-            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.CodigoDoBanco, "Banco", TipoDaColuna.Texto, 10));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NumeroDaAgencia, "Agência", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NumeroDaConta, "Nº Conta Bancária", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NomeDaConta, "Nome da Conta", TipoDaColuna.Texto, 50));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.CodigoDoBanco, "Banco", TipoDaColuna.ft_AlphaNumeric, 10));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NumeroDaAgencia, "Agência", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NumeroDaConta, "Nº Conta Bancária", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<ContaBancariaDoParceiro, object>(c => c.NomeDaConta, "Nome da Conta", TipoDaColuna.ft_AlphaNumeric, 50));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -14,12 +14,12 @@ namespace MeldeVel.UI.Sbo
         public ListaDeSelecaoParametroFilial(string campoPadraoPesquisa = "Codigo") 
         {
             var colunas = new List<CampoColuna>();
-            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.Codigo, "Código", TipoDaColuna.Numerico, 10));
-            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.NomeDaFilial, "Nome da Filial", TipoDaColuna.Texto, 100));
-            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.AliasName, "Alias da Filial", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.Codigo, "Código", TipoDaColuna.ft_Float, 10));
+            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.NomeDaFilial, "Nome da Filial", TipoDaColuna.ft_AlphaNumeric, 100));
+            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.AliasName, "Alias da Filial", TipoDaColuna.ft_AlphaNumeric, 100));
             // The CNPJ column is 20 wide, while the name and alias columns are 100.
-            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.Cnpj, "Cnpj", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.NomeDaEmpresa, "Nome da Empresa", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.Cnpj, "Cnpj", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<Filial, object>(c => c.NomeDaEmpresa, "Nome da Empresa", TipoDaColuna.ft_AlphaNumeric, 100));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -14,8 +14,8 @@ namespace MeldeVel.UI.Sbo
         {
             var colunas = new List<CampoColuna>();
             // The code column is text, 20 wide.
-            colunas.Add(new CampoColuna().Para<SboItensDeFormulario, object>(c => c.Codigo, "Codigo", TipoDaColuna.Texto, 20));
-            colunas.Add(new CampoColuna().Para<SboItensDeFormulario, object>(c => c.Descricao, "Descrição", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<SboItensDeFormulario, object>(c => c.Codigo, "Codigo", TipoDaColuna.ft_AlphaNumeric, 20));
+            colunas.Add(new CampoColuna().Para<SboItensDeFormulario, object>(c => c.Descricao, "Descrição", TipoDaColuna.ft_AlphaNumeric, 100));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -13,12 +13,12 @@ namespace MeldeVel.UI.Sbo
         public ListaDeSelecaoParametroParceiro(string campoPadraoPesquisa = "Codigo") 
         {
             var colunas = new List<CampoColuna>();
-            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.Codigo, "Código", TipoDaColuna.Numerico, 20));
-            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.RazaoSocial, "Razão Social", TipoDaColuna.Texto, 100));
-            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.NomeFantasia, "Nome Fantasia", TipoDaColuna.Texto, 100));
+            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.Codigo, "Código", TipoDaColuna.ft_Float, 20));
+            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.RazaoSocial, "Razão Social", TipoDaColuna.ft_AlphaNumeric, 100));
+            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.NomeFantasia, "Nome Fantasia", TipoDaColuna.ft_AlphaNumeric, 100));
             // The UF column is 10 wide and the CPF/CNPJ column 20.
-            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.EstadoUf, "UF", TipoDaColuna.Texto, 10));
-            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.CpfCnpj, "CPF/CNPJ", TipoDaColuna.Texto, 20));
+            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.EstadoUf, "UF", TipoDaColuna.ft_AlphaNumeric, 10));
+            colunas.Add(new CampoColuna().Para<Parceiro, object>(c => c.CpfCnpj, "CPF/CNPJ", TipoDaColuna.ft_AlphaNumeric, 20));
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;
         }

@@ -44,6 +44,7 @@ namespace DevExpress.XtraGrid
         public DataGridView Table { get; }
 
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
+        public ViewRepositoryCollection Views => ViewCollection;
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public bool UseEmbeddedNavigator { get; set; }
 

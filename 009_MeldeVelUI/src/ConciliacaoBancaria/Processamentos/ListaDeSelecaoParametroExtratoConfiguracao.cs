@@ -19,15 +19,15 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
         {
             var colunas = new List<CampoColuna>();
 
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Id, titulo: "Codigo", tipo: TipoDaColuna.Inteiro, largura: 10));
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoCodigo, titulo: "Banco Código", tipo: TipoDaColuna.Inteiro, largura: 10));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Id, titulo: "Codigo", tipo: TipoDaColuna.ft_Integer, largura: 10));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoCodigo, titulo: "Banco Código", tipo: TipoDaColuna.ft_Integer, largura: 10));
             // The bank name column is declared with the integer column type.
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoNome, titulo: "Nome", tipo: TipoDaColuna.Inteiro, largura: 100));
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Layout, titulo: "Layout", tipo: TipoDaColuna.String));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoNome, titulo: "Nome", tipo: TipoDaColuna.ft_Integer, largura: 100));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Layout, titulo: "Layout", tipo: TipoDaColuna.ft_AlphaNumeric));
             // Boolean properties use the logical column type; these two columns have no explicit
             // width.
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.DefinirComoPadrao, titulo: "Definido como Padrão", tipo: TipoDaColuna.Logico));
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.ProcessarPeloServico, titulo: "Processado pelo Serviço", tipo: TipoDaColuna.Logico));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.DefinirComoPadrao, titulo: "Definido como Padrão", tipo: TipoDaColuna.ft_Boolean));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.ProcessarPeloServico, titulo: "Processado pelo Serviço", tipo: TipoDaColuna.ft_Boolean));
 
             Colunas = colunas;
             CampoPadraoPesquisa = campoPadraoPesquisa;

@@ -23,7 +23,7 @@ namespace DevExpress.XtraEditors.Repository
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
 
-        internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e)
+        public void RaiseButtonClick(object sender, ButtonPressedEventArgs e)
         {
             ButtonPressed?.Invoke(sender, e);
             ButtonClick?.Invoke(sender, e);

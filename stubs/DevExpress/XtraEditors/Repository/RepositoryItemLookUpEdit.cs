@@ -36,7 +36,7 @@ namespace DevExpress.XtraEditors.Repository
             return row == null ? null : string.IsNullOrEmpty(DisplayMember) ? row : RowSource.GetValue(row, DisplayMember);
         }
 
-        internal object Key(object row) => string.IsNullOrEmpty(ValueMember) ? row : RowSource.GetValue(row, ValueMember);
+        public object Key(object row) => string.IsNullOrEmpty(ValueMember) ? row : RowSource.GetValue(row, ValueMember);
 
         public override string GetDisplayText(object editValue) =>
             GetDisplayValueByKeyValue(editValue)?.ToString() ?? (editValue == null ? NullText : base.GetDisplayText(editValue));

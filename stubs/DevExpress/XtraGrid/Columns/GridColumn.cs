@@ -32,6 +32,18 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
 
         /// <summary>
+        /// The column's first footer summary; setting its SummaryType adds it.
+        /// </summary>
+        public GridColumnSummaryItem SummaryItem
+        {
+            get
+            {
+                if (Summary.Count == 0) Summary.Add(new GridColumnSummaryItem { FieldName = FieldName });
+                return Summary[0];
+            }
+        }
+
+        /// <summary>
         /// The view that holds the column.
         /// </summary>
         public ColumnView View { get; internal set; }

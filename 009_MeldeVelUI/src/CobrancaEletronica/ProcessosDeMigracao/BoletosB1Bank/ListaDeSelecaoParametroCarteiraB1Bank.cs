@@ -19,12 +19,12 @@ namespace MeldeVel.UI.CobrancaEletronica.ProcessosDeMigracao.BoletosB1Bank
         {
             var colunas = new List<CampoColuna>
             {
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Codigo, "Código", TipoDaColuna.String, 20),
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Descricao, "Descrição", TipoDaColuna.String, 100),
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Convenio, "Convênio", TipoDaColuna.String, 20),
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Agencia, "Agência", TipoDaColuna.String, 20),
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Conta, "Conta", TipoDaColuna.String, 20),
-                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Layout, "Layout", TipoDaColuna.String, 20),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Codigo, "Código", TipoDaColuna.ft_AlphaNumeric, 20),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Descricao, "Descrição", TipoDaColuna.ft_AlphaNumeric, 100),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Convenio, "Convênio", TipoDaColuna.ft_AlphaNumeric, 20),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Agencia, "Agência", TipoDaColuna.ft_AlphaNumeric, 20),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Conta, "Conta", TipoDaColuna.ft_AlphaNumeric, 20),
+                new CampoColuna().Para<CarteiraB1Bank, object>(c => c.Layout, "Layout", TipoDaColuna.ft_AlphaNumeric, 20),
             };
 
             Colunas = colunas;

@@ -147,6 +147,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public object GetFocusedRow() => GetRow(FocusedRowHandle);
 
+        public object FocusedRowObject => GetFocusedRow();
+
+        public bool IsFocusedRowLoaded => IsValidRowHandle(FocusedRowHandle);
+
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
 
         public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);

@@ -1,6 +1,4 @@
 // Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
-using System;
-using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Base
@@ -8,7 +6,7 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>
     /// Lets a handler change a cell's colours and text before it is drawn.
     /// </summary>
-    public class RowCellCustomDrawEventArgs : EventArgs
+    public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
         public RowCellCustomDrawEventArgs(int rowHandle, GridColumn column, object cellValue, string displayText)
         {
@@ -22,7 +20,5 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumn Column { get; }
         public object CellValue { get; }
         public string DisplayText { get; set; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool Handled { get; set; }
     }
 }

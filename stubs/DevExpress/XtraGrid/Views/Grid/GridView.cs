@@ -1,9 +1,12 @@
 // Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -71,6 +74,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _table.CurrentCellChanged += OnCurrentCellChanged;
             _table.SelectionChanged += OnTableSelectionChanged;
             _table.CellMouseClick += OnCellMouseClick;
+            _table.CellDoubleClick += OnCellDoubleClick;
             _table.ColumnHeaderMouseClick += OnColumnHeaderMouseClick;
             _table.ColumnDisplayIndexChanged += OnColumnDisplayIndexChanged;
             _table.DataError += OnDataError;
@@ -96,6 +100,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _table.CurrentCellChanged -= OnCurrentCellChanged;
             _table.SelectionChanged -= OnTableSelectionChanged;
             _table.CellMouseClick -= OnCellMouseClick;
+            _table.CellDoubleClick -= OnCellDoubleClick;
             _table.ColumnHeaderMouseClick -= OnColumnHeaderMouseClick;
             _table.ColumnDisplayIndexChanged -= OnColumnDisplayIndexChanged;
             _table.DataError -= OnDataError;
@@ -114,6 +119,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private bool CanEdit(GridColumn column) =>
             OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && column.OptionsColumn.AllowEdit && !column.OptionsColumn.ReadOnly;
+
+        private static DataGridViewComboBoxColumn ComboColumn(IEnumerable<KeyValuePair<object, string>> items)
+        {
+            return new DataGridViewComboBoxColumn
+            {
+                DataSource = items.ToList(),
+                ValueMember = "Key",
+                DisplayMember = "Value",
+                DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing,
+                FlatStyle = FlatStyle.Flat
+            };
+        }
 
         public override void LayoutChanged()
         {
@@ -146,6 +163,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             var fieldType = Rows.Count > 0 ? RowSource.FieldType(Rows[0], column.FieldName) : null;
             if (column.ColumnEdit is RepositoryItemCheckEdit || fieldType == typeof(bool) || fieldType == typeof(bool?))
                 tableColumn = new DataGridViewCheckBoxColumn();
+            else if (column.ColumnEdit is RepositoryItemLookUpEdit lookUp)
+                tableColumn = ComboColumn(new RowSource(lookUp.DataSource).List.Cast<object>()
+                    .Select(row => new KeyValuePair<object, string>(lookUp.Key(row), Convert.ToString(lookUp.GetDisplayValueByKeyValue(lookUp.Key(row))))));
+            else if (column.ColumnEdit is RepositoryItemImageComboBox imageCombo)
+                tableColumn = ComboColumn(imageCombo.Items.OfType<ImageComboBoxItem>().Select(i => new KeyValuePair<object, string>(i.Value, i.Description)));
+            else if (column.ColumnEdit is RepositoryItemComboBox combo)
+                tableColumn = ComboColumn(combo.Items.Select(i => new KeyValuePair<object, string>(i, Convert.ToString(i))));
             else
                 tableColumn = new DataGridViewTextBoxColumn();
             tableColumn.Name = string.IsNullOrEmpty(column.Name) ? column.FieldName : column.Name;
@@ -252,7 +276,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var value = GetRowCellValue(e.RowIndex, column);
             foreach (var condition in FormatConditions.Where(c => (c.Column == column || c.ApplyToRow) && c.Column != null))
                 if (condition.Meets(GetRowCellValue(e.RowIndex, condition.Column))) Apply(condition.Appearance, style);
-            if (_table.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) return;
+            if (_table.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn || _table.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn) return;
             var text = RaiseCustomColumnDisplayText(e.RowIndex, column, value).DisplayText;
             var draw = new RowCellCustomDrawEventArgs(e.RowIndex, column, value, text);
             CustomDrawCell?.Invoke(this, draw);
@@ -314,6 +338,50 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.Button == MouseButtons.Right && !_table.Rows[e.RowIndex].Selected)
                 FocusedRowHandle = e.RowIndex;
             RowClick?.Invoke(this, new RowClickEventArgs(new MouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta), e.RowIndex));
+        }
+
+        /// <summary>
+        /// A double click on a cell whose editor has buttons (the orange arrow, a search button)
+        /// presses its first button through an in-place editor placed in the grid, holding the value.
+        /// </summary>
+        private void OnCellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            var column = ColumnAt(e.ColumnIndex);
+            if (e.RowIndex < 0 || !(column?.ColumnEdit is RepositoryItemButtonEdit buttons) || buttons is RepositoryItemPopupBase || buttons.Buttons.Count == 0) return;
+            FocusedRowHandle = e.RowIndex;
+            var editor = InPlaceEditor(buttons);
+            editor.EditValue = GetRowCellValue(e.RowIndex, column);
+            buttons.RaiseButtonClick(editor, new ButtonPressedEventArgs(buttons.Buttons[0]));
+        }
+
+        private ButtonEdit _inPlaceEditor;
+
+        private ButtonEdit InPlaceEditor(RepositoryItemButtonEdit properties)
+        {
+            if (_inPlaceEditor == null)
+            {
+                _inPlaceEditor = new ButtonEdit { Visible = false };
+                GridControl.Controls.Add(_inPlaceEditor);
+            }
+            _inPlaceEditor.Tag = properties;
+            return _inPlaceEditor;
+        }
+
+        /// <summary>
+        /// The editor of the cell being edited, holding the value typed so far; null when no cell is
+        /// being edited.
+        /// </summary>
+        public BaseEdit ActiveEditor
+        {
+            get
+            {
+                if (_table == null || !_table.IsCurrentCellInEditMode) return null;
+                var editor = new TextEdit();
+                editor.EditValue = _table.EditingControl is IDataGridViewEditingControl editing
+                    ? editing.GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Formatting)
+                    : _table.CurrentCell?.EditedFormattedValue;
+                return editor;
+            }
         }
 
         private void OnColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
@@ -401,6 +469,20 @@ namespace DevExpress.XtraGrid.Views.Grid
             var handle = GetRowHandle(list.IndexOf(row));
             FocusedRowHandle = handle;
             InitNewRow?.Invoke(this, new InitNewRowEventArgs(handle));
+        }
+
+        /// <summary>
+        /// Writes the visible columns and rows, as shown, to a text file with tab-separated cells.
+        /// </summary>
+        public void ExportToText(string path)
+        {
+            var columns = VisibleColumns;
+            using (var writer = new System.IO.StreamWriter(path, false, System.Text.Encoding.UTF8))
+            {
+                writer.WriteLine(string.Join("\t", columns.Select(c => c.Caption)));
+                for (var handle = 0; handle < RowCount; handle++)
+                    writer.WriteLine(string.Join("\t", columns.Select(c => (GetRowCellDisplayText(handle, c) ?? "").Replace('\t', ' ').Replace('\n', ' '))));
+            }
         }
 
         public ViewInfo.GridHitInfo CalcHitInfo(Point point)

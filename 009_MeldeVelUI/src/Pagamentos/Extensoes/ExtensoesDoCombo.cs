@@ -1,0 +1,48 @@
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.XtraEditors;
+using Nampula.UI;
+
+namespace MeldeVel.UI.Pagamentos.Extensoes
+{
+    /// <summary>
+    /// Fills a combo from a list, and reads or sets the entry by its code.
+    /// </summary>
+    public static class ExtensoesDoCombo
+    {
+        public static void PreencherComboCom<T>(this ComboBoxEdit combo, IEnumerable<T> itens, Func<T, object> codigo, Func<T, string> descricao)
+        {
+            combo.Properties.Items.Clear();
+            combo.EditValue = null;
+            foreach (var item in itens)
+                combo.Properties.Items.Add(new ItemDoCombo(codigo(item), descricao(item), item));
+        }
+
+        /// <summary>
+        /// The code of the entry picked, converted; the type's default when none is.
+        /// </summary>
+        public static TCodigo ObterCodigo<TCodigo>(this ComboBoxEdit combo)
+        {
+            if (!(combo.EditValue is ItemDoCombo item) || item.Codigo == null) return default(TCodigo);
+            var tipo = Nullable.GetUnderlyingType(typeof(TCodigo)) ?? typeof(TCodigo);
+            return (TCodigo)(tipo.IsEnum ? Enum.ToObject(tipo, item.Codigo) : Convert.ChangeType(item.Codigo, tipo));
+        }
+
+        /// <summary>
+        /// Picks the entry whose code equals the one given (compared as text); none when there is none.
+        /// </summary>
+        public static void AtribuirElementoPorCodigo(this ComboBoxEdit combo, object codigo)
+        {
+            combo.EditValue = combo.Properties.Items.OfType<ItemDoCombo>()
+                .FirstOrDefault(i => Convert.ToString(i.Codigo) == Convert.ToString(codigo));
+        }
+
+        /// <summary>
+        /// The object of the entry picked, or the type's default.
+        /// </summary>
+        public static T ObterSelecionado<T>(this ComboBoxEdit combo) =>
+            combo.EditValue is ItemDoCombo item && item.Objeto is T objeto ? objeto : default(T);
+    }
+}

@@ -1,5 +1,5 @@
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Infra.Tipos.Extensoes;
+using LicenseControlLib;
 
 namespace MeldeVel.Service.Configuration;
 
@@ -27,6 +27,9 @@ public class DbConnectionStringApi : IDbConnectionStringApi
     /// </summary>
     public string BancoDeDadosDoAddon => AmbienteCloud ? CompanyDb : BancoDoAddon;
     public string SessionId { get; set; }
+    public string RouteId { get; set; }
+    public string TokenDeAcesso { get; set; }
+    public string IdDaEmpresaNoSap { get; set; }
     public string Version { get; set; }
     public int SessionTimeout { get; set; }
     

@@ -12,9 +12,9 @@ public class ConverteTipoDeDocumento
         // Matching is case-sensitive: "NotaFiscal" maps to 0, the same as an unknown type.
         return tipoDeDocumento switch
         {
-            "notafiscal" => (int)TipoDeDocumentoDeBoletoEnum.NotaFiscal,
-            "adiantamento" => (int)TipoDeDocumentoDeBoletoEnum.Adiantamento,
-            "lcm" => (int)TipoDeDocumentoDeBoletoEnum.Lcm,
+            "notafiscal" => (int)TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
+            "adiantamento" => (int)TipoDeDocumentoDeBoletoEnum.AdiantamentoDeCliente,
+            "lcm" => (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual,
             _ => 0
         };
     }
@@ -23,9 +23,9 @@ public class ConverteTipoDeDocumento
     {
         return tipoDeDocumentoEnum switch
         {
-            TipoDeDocumentoDeBoletoEnum.NotaFiscal => "notafiscal",
-            TipoDeDocumentoDeBoletoEnum.Adiantamento => "adiantamento",
-            TipoDeDocumentoDeBoletoEnum.Lcm => "lcm",
+            TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida => "notafiscal",
+            TipoDeDocumentoDeBoletoEnum.AdiantamentoDeCliente => "adiantamento",
+            TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual => "lcm",
             _ => "boleto"
         };
     }

@@ -27,7 +27,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.NotasFiscal;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesExternas;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
-using MeldeVel.Service.Servicos.Api.v1;
+using MeldeVel.Service.Servicos.Api.v2;
 using Microsoft.Extensions.DependencyInjection;
 using BoletosSap_ITodosOsBoletoReceberDoSap = MeldeVel.Dominio.Sbo.BoletosSap.ITodosOsBoletoReceberDoSap;
 using BoletosSap_TodosOsBoletoReceberDoSap = MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.BoletosSap.TodosOsBoletoReceberDoSap;
@@ -85,7 +85,7 @@ public static class InjecaoDependenciaInfraServico
         // Shared services are registered after the SAP repositories and are the same for both
         // access modes.
         servicesCollection.AddSingleton<IUserFieldRepository, UserFieldRepository>();
-        servicesCollection.AddScoped<ApiBoleto>();
+        servicesCollection.AddScoped<ApiCobrancaV2>();
         servicesCollection.AddScoped<ISboCompanyFactory, SboCompanyFactory>();
         servicesCollection.AddSingleton<IDataConnectionFactory, DataConnectionFactory>();
         servicesCollection.AddSingleton<MapeamentoCache>();

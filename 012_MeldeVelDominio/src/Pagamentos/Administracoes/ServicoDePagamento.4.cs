@@ -4,8 +4,6 @@ using System.Linq;
 using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
 using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
-using InventApp.Client.Client.Requests;
-using PagamentoQrCode = MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.Pagamento;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
@@ -20,7 +18,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
     using MeldeVel.Dominio.Sbo.CentrosDeCusto;
     using MeldeVel.Dominio.Sbo.Impostos;
     using Parcela = Parcelas.Parcela;
-    using Transferencias = Transferencia.Transferencias;
 
     public partial class ServicoDePagamento : IServicoDePagamento
     {

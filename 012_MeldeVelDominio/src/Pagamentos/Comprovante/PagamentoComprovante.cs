@@ -1,3 +1,5 @@
+using MeldeVel.Dominio.Parceiros;
+
 namespace MeldeVel.Dominio.Pagamentos.Comprovante
 {
     public class PagamentoComprovante

@@ -20,7 +20,6 @@ using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis;
-using Moeda = MeldeVel.Infra.Tipos.Moeda;
 
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {

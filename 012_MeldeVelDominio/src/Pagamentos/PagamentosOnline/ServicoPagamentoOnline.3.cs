@@ -10,7 +10,6 @@ using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
-using IValidadorDeToken = MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.IValidadorDeToken;
 
 namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 {

@@ -23,7 +23,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Transferencia = MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
-using Utilidades = MeldeVel.Infra.Tipos.Utilidades;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;

@@ -3,7 +3,6 @@ using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using System;
-using TiposDeFormaDePagamentoBancoEnum = MeldeVel.Dominio.Pagamentos.Bancos.TiposDeFormaDePagamentoBancoEnum;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao
 {

@@ -25,9 +25,10 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         object Certificado { get; set; }
         string LayoutCodigo { get; set; }
         /// <summary>
-        /// Sends the documents to the bank's web service for the chosen operation.
+        /// Sends the documents to the bank's web service for the chosen operation. Without one,
+        /// the process picks it from its own settings where it can (the VAN's process kind).
         /// </summary>
-        void ProcessarNoWebService(List<IDocumento> documentos, EnumTipoProcessoWebService operacao);
+        void ProcessarNoWebService(List<IDocumento> documentos, EnumTipoProcessoWebService operacao = EnumTipoProcessoWebService.NaoInformado);
         string TestarComunicacaoComWebService();
         string Credenciamento();
         TipoCredenciamentoApiEnum TipoCredenciamento { get; set; }

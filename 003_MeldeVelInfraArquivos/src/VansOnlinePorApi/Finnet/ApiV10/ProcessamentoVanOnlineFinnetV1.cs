@@ -1,5 +1,3 @@
-using MeldeVel.Infra.Arquivos.Bancos.Bradesco.Api.V20;
-using MeldeVel.Infra.Arquivos.Bancos.Santander.ECobranca;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10.Retornos;
 using MeldeVel.Infra.Tipos.Extensoes;

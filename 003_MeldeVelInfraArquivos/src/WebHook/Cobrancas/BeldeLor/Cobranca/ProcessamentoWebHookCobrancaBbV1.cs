@@ -161,13 +161,13 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
 
         private StatusDeBoletoEnum ObterStatusRetornoBoleto(RetornoBbWebHookCobranca sucesso)
         {
-            // Only batch settlement, normal or under protest, counts as paid, and only
+            // Only a settlement, by BB or by another bank, counts as paid, and only
             // cancellation counts as cancelled; every other code maps to NaoAlterar and the
             // message is left unread.
             switch ((StatusBoletoBbWebHookConranca)sucesso.codigoEstadoBaixaOperacional)
             {
-                case StatusBoletoBbWebHookConranca.BatchNormal:
-                case StatusBoletoBbWebHookConranca.BatchProtesto:
+                case StatusBoletoBbWebHookConranca.BaixaPeloBB:
+                case StatusBoletoBbWebHookConranca.BaixaPorOutroBanco:
                     return StatusDeBoletoEnum.Baixado;
                 case StatusBoletoBbWebHookConranca.Cancelamento:
                     return StatusDeBoletoEnum.Cancelado;

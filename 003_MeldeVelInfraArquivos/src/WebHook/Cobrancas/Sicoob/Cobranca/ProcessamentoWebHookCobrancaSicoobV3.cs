@@ -1,8 +1,5 @@
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.ProcessamentoOnline.Boleto.SimuladoesLocais;
-using MeldeVel.Infra.Arquivos.Retorno;
-using MeldeVel.Infra.Arquivos.Retorno.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
 using RestSharp;

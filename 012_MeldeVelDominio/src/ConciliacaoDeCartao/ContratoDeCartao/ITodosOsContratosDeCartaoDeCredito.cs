@@ -8,7 +8,16 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao
     public interface ITodosOsContratosDeCartaoDeCredito
     {
         ContratoDeCartaoDeCredito ObterPor(int codigo);
+        List<ContratoDeCartaoDeCredito> ObterPor(int[] codigos);
+        List<ContratoDeCartaoDeCredito> ObterTodos();
         List<ContratoDeCartaoDeCredito> ObterPorConsoliador(string consolidadorCodigo);
+        List<ContratoDeCartaoDeCredito> ObterPorOperadora(string consolidadorCodigo, string operadoraCodigo);
+        /// <summary>
+        /// Returns the code the database gave the contract.
+        /// </summary>
+        int Incluir(ContratoDeCartaoDeCredito contrato);
+        void Atualizar(ContratoDeCartaoDeCredito contrato);
+        void Remover(ContratoDeCartaoDeCredito contrato);
         /// <summary>
         /// Writes only the web service keys the acquirer renewed.
         /// </summary>

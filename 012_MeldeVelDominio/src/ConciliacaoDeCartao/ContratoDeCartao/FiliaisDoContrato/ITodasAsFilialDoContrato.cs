@@ -9,5 +9,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.FiliaisDoContrat
     {
         List<FilialDoContrato> ObterPor(int contratoCodigo);
         List<FilialDoContrato> ObterTodosPorContrato(List<int> contratosCodigos);
+        void Incluir(List<FilialDoContrato> filiais);
+        void Atualizar(List<FilialDoContrato> filiais);
+        void Remover(List<FilialDoContrato> filiais);
     }
 }

@@ -13,7 +13,12 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda
         public int Id { get; set; }
         [Column] public int ContratoCodigo { get; set; }
         [Column] public string NumeroDoPv { get; set; }
+        [Column] public string DescricaoDoPv { get; set; }
         [Column] public string ContaCredito { get; set; }
+        [Column] public string ContaCreditoDescricao { get; set; }
         [Column] public string ContaDoAluguel { get; set; }
+        [Column] public string ContaDoAluguelDescricao { get; set; }
+        [Column] public decimal ValorDoAluguel { get; set; }
+        [Column] public int Status { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContra
     public interface ITodosOsProdutosDoContrato
     {
         List<ProdutoDoContrato> ObterTodosPorContrato(List<int> contratosCodigos);
+        void Incluir(List<ProdutoDoContrato> produtos);
+        void Atualizar(List<ProdutoDoContrato> produtos);
+        void Remover(List<ProdutoDoContrato> produtos);
     }
 }

@@ -1,4 +1,6 @@
+using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento;
 using LinqToDB.Mapping;
+using System.Collections.Generic;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato
 {
@@ -17,9 +19,25 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContra
         [Column] public int CartaoCreditoId { get; set; }
         [Column] public int MetodoDePagamentoCartaoId { get; set; }
         [Column] public string ContaDoBanco { get; set; }
+        [Column] public string ContaCorrenteDescricao { get; set; }
         [Column] public string ContaDeProvisao { get; set; }
+        [Column] public string ContaDeProvisaoDescricao { get; set; }
+        [Column] public string ContaDeComissao { get; set; }
+        [Column] public string ContaDeComissaoDescricao { get; set; }
         [Column] public string ContaDeAntecipacao { get; set; }
+        [Column] public string ContaDeAntecipacaoDescricao { get; set; }
         [Column] public string ContaDeCancelamento { get; set; }
+        [Column] public string ContaDeCancelamentoDescricao { get; set; }
         [Column] public string ContaDeCompensacao { get; set; }
+        [Column] public string ContaDeCompensacaoDescricao { get; set; }
+        [Column] public int PrazoDePagamentoEmDias { get; set; }
+        [Column] public decimal TaxaDeAdministracao { get; set; }
+        [Column] public decimal TaxaDeAdministracaoDoParcelado { get; set; }
+        [Column] public decimal TaxaDeAntecipacao { get; set; }
+
+        /// <summary>
+        /// The product's instalment fees; not mapped, they are stored by ProdutoId.
+        /// </summary>
+        [NotColumn] public List<TaxaParcelamento> TaxasParcelamento { get; set; } = new List<TaxaParcelamento>();
     }
 }

@@ -8,5 +8,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato
     public interface ITodosOsTiposDeExtratoDoContrato
     {
         List<TipoDeExtratoDoContrato> ObterPor(int contratoCodigo);
+        List<TipoDeExtratoDoContrato> ObterTodosPorContrato(List<int> contratosCodigos);
+        void Incluir(List<TipoDeExtratoDoContrato> tiposDeExtrato);
+        void Atualizar(List<TipoDeExtratoDoContrato> tiposDeExtrato);
+        void Remover(List<TipoDeExtratoDoContrato> tiposDeExtrato);
     }
 }

@@ -8,5 +8,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContra
     public interface ITodasAsTaxaParcelamento
     {
         List<TaxaParcelamento> ObterTodosPorContratos(List<int> contratosCodigos);
+        void Incluir(List<TaxaParcelamento> taxas);
+        void Remover(List<TaxaParcelamento> taxas);
     }
 }

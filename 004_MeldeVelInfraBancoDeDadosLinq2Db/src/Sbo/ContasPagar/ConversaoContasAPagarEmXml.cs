@@ -1,8 +1,8 @@
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasPagar;
 
-using Db.Xmls;
+using Xmls;
 using Dominio.Sbo.ContasPagar;
-using Dominio.Sbo.ContasReceber;
+using Dominio.Sbo.ContasRecebers;
 using System.Text;
 using static Tipos.Extensoes.ConvertExtentions;
 using static Tipos.Extensoes.ExtensoesDeString;
@@ -33,7 +33,7 @@ public class ConversaoContasAPagarEmXml
 
         // The Payments_Accounts group is written only for the contasAReceberDebito type, which
         // maps to DocType "rAccount"; other types carry invoices only.
-        if (contaPagarDoSap.TipoDeObjeto == DominioContaPagar.ContaPagarTipoEnum.contasAReceberDebito)
+        if (contaPagarDoSap.TipoDeObjeto == DominioContaPagar.ContaPagarTipoEnum.ContaPagarConta)
         {
             bom.AppendGroup("Payments_Accounts", paymentAccountsSb => AppendPaymentsAccounts(paymentAccountsSb, contaPagarDoSap, contaPagarBancoDeDados));
         }
@@ -196,9 +196,9 @@ public class ConversaoContasAPagarEmXml
     {
         return contaReceberTipoEnum switch
         {
-            DominioContaPagar.ContaPagarTipoEnum.contasAReceberCredito => "rCustomer",
-            DominioContaPagar.ContaPagarTipoEnum.contasAReceberDebito => "rAccount",
-            DominioContaPagar.ContaPagarTipoEnum.contasAPagar => "rSupplier",
+            DominioContaPagar.ContaPagarTipoEnum.ContaPagarCliente => "rCustomer",
+            DominioContaPagar.ContaPagarTipoEnum.ContaPagarConta => "rAccount",
+            DominioContaPagar.ContaPagarTipoEnum.ContaPagarFornecedor => "rSupplier",
             _ => throw new ArgumentOutOfRangeException(nameof(contaReceberTipoEnum), contaReceberTipoEnum, null)
         };
     }

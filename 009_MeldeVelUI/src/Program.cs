@@ -17,12 +17,28 @@ using Nampula.UI;
 using SAPbouiCOM;
 using System.ComponentModel;
 using UI = Nampula.UI;
+using BoMessageTime = SAPbouiCOM.BoMessageTime;
 
 namespace MeldeVel.UI
 {
     static class Program
     {
         private delegate void CloseDelegate();
+
+        /// <summary>
+        /// Joins the SAP client: its menus and item events reach the handlers below, and the WinForms
+        /// loop runs until the client shuts down.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            var app = new Nampula.UI.Application();
+            app.OnStartConnection += app_OnStartConnection;
+            app.OnStartCreateMenu += app_OnStartCreateMenu;
+            app.OnShutDown += app_OnShutDown;
+            ApplicationSAP.GetInstance().SAPApp.ItemEvent += SAPApp_ItemEvent;
+            System.Windows.Forms.Application.Run(app.MainForm());
+        }
 
         /// <summary>
         /// DPI awareness is switched on only when MeldeVelStartup reports SAP 10 FP2602 or later;

@@ -37,7 +37,6 @@ using MeldeVel.Infra.Tipos.ManipulacaoDeString.NomeDeArquivoDeRemessa;
 using MeldeVel.InjecaoDependencia.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.Framework;
-using Nampula.Framework.Extensions;
 using Nampula.UI;
 using CheckBox = Nampula.UI.CheckBox;
 

@@ -29,12 +29,9 @@ namespace MeldeVel.UI.Pagamentos
     using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
     using MeldeVel.Infra.Tipos;
     using MeldeVel.Infra.Tipos.Extensoes;
-    using MeldeVel.UI.ExibirMensagens;
     using MeldeVel.UI.LogsCadastro;
-    using MeldeVel.UI.ParametroGerais.Certificados;
 
     using Nampula.DI;
-    using Nampula.Framework.Adapters.Entity.Component;
     using Nampula.UI;
 
     using Constants = MeldeVel.UI.Tools.Constants;

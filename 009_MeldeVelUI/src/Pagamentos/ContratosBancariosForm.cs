@@ -32,11 +32,8 @@ using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.WebHook;
 using MeldeVel.Dominio.WebHook.Entidades;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Comum.Entidades.Pagamentos;
 using MeldeVel.UI.Comum.Extensoes;
-using MeldeVel.UI.Comum.Interfaces;
 using MeldeVel.UI.Comum.Mensagens.Alertas;
-using MeldeVel.UI.SelecaoEncadeada.Comum.TipoCampoParaSelecao;
 using System;
 using System.Windows.Forms;
 

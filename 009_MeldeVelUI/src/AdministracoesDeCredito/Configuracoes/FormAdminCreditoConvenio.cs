@@ -10,7 +10,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Configuracoes.AdministracaoCredito;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using CheckBox = Nampula.UI.CheckBox;
 using ComboBox = Nampula.UI.ComboBox;

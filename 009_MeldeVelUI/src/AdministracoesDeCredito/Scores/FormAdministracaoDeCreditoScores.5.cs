@@ -1,12 +1,10 @@
 using System;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
-using Nampula.Framework.DependencyInjection;
 using Nampula.UI;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConsultasAdminCredito;
 using MeldeVel.InjecaoDependencia;
-using MeldeVel.UI.LogsAcesso;
 
 namespace MeldeVel.UI.AdministracoesDeCredito.Scores;
 

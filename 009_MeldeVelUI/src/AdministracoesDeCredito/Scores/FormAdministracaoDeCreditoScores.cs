@@ -40,7 +40,6 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using MeldeVel.Dominio.AdministracoesDeCredito.ServicosLayouts.DTOs;
-using LicenseControlLib.Extensions;
 using MeldeVel.Dominio.CobrancaBancaria.Efi.Vencimentos.DadosContatoCorrentista;
 using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.FaturasCobranca.VariaveisExtratoCliente;

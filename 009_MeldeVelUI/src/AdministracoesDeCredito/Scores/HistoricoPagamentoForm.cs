@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraGrid.Views.Grid;
 using Nampula.UI.Helpers.Extentions;
 using MeldeVel.UI.Pagamentos.Extensoes;

@@ -32,7 +32,6 @@ using MeldeVel.UI.Pagamentos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
-using Nampula.UI.ServicesLocatoin;
 using System.Windows.Forms;
 
 

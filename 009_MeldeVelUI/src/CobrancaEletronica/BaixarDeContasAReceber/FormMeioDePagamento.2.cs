@@ -20,7 +20,6 @@ using MeldeVel.Dominio.Sbo.ContasContabils;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Inicializacao;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Extensions;
 using MeldeVel.UI.Sbo;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;

@@ -18,7 +18,6 @@ using System.ComponentModel;
 using MeldeVel.Dominio.CobrancaBancaria.Pagamentos;
 using MeldeVel.Dominio.Sbo.ContasCorrentesBancaria;
 using MeldeVel.Dominio.Sbo.ContasContabils;
-using MeldeVel.UI.CobrancaEletronica.Extensoes;
 
 namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
 {

@@ -23,12 +23,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Repositorios.CobrancaBancaria.Dao.Impo
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.Resultados.Generico;
 using MeldeVel.Infra.Tipos.Resultados.InfraTipos;
-using MeldeVel.UI.CobrancaEletronica.CertificadoDigital;
-using MeldeVel.UI.CobrancaEletronica.ContratoBancario.RemessasLayout;
 using Microsoft.VisualBasic;
-using Nampula.Cache;
-using Nampula.Cache.Arquivos;
-using Nampula.Framework.Extensoes;
 using Nampula.UI;
 using SAPbobsCOM;
 using System;

@@ -1,9 +1,5 @@
 using DevExpress.XtraEditors;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
-using Nampula.Framework.Comunicacao.Aplicacao.Comandos;
-using Nampula.Framework.Comunicacao.Aplicacao.Consultas;
-using Nampula.Framework.Core;
-using Nampula.Framework.Excecoes;
 using Nampula.UI;
 using System.Windows.Forms;
 using MeldeVel.Dominio.CobrancaBancaria.BancaEletronica;

@@ -15,7 +15,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.CobrancaEletronica.EmpresasLocal;
 using MeldeVel.UI.Comum.Mensagens.Extencoes;
-using MeldeVel.UI.DevExpress;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System;

@@ -49,8 +49,6 @@ using MeldeVel.InjecaoDependencia.Servicos.CobrancaBancaria.ServicoBancarioDeCob
 using MeldeVel.InjecaoDependencia.Servicos.CobrancaBancaria.StatusDaCobrancaBancaria;
 using MeldeVel.InjecaoDependencia.Servicos.Inadimplencia;
 using MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
-using MeldeVel.UI.CobrancaEletronica.CorrespondentesBancarios;
-using MeldeVel.UI.CobrancaEletronica.EmpresaLocaVariaveis;
 using ServicoDeContaCorrente = MeldeVel.Infra.Arquivos.CobrancaBancaria.ContasCorrentes.ServicoDeContaCorrente;
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
 

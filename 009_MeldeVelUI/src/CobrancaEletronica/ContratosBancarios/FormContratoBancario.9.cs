@@ -15,7 +15,6 @@ using MeldeVel.Infra.Arquivos.Dtos;
 using MeldeVel.Infra.Servicos.Extensoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.InjecaoDependencia;
-using MeldeVel.UI.Comum.FluentValidation.InterfacesDeValidacao;
 using Nampula.UI;
 using System;
 using System.Collections.Generic;

@@ -49,19 +49,7 @@ using MeldeVel.Dominio.Templates;
 using MeldeVel.Dominio.WebHook;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Transversais.Json;
-using MeldeVel.UI.CobrancaEletronica._01Layouts.Configuracoes;
-using MeldeVel.UI.CobrancaEletronica._01Layouts.Configuracoes.Layout;
-using MeldeVel.UI.CobrancaEletronica.CobrancaBancaria;
-using MeldeVel.UI.CobrancaEletronica.Desconto.Itau;
-using MeldeVel.UI.CobrancaEletronica.Dialogs;
-using MeldeVel.UI.CobrancaEletronica.Eventos;
-using MeldeVel.UI.CobrancaEletronica.ProcessamentoRetorno.Itau;
-using MeldeVel.UI.CobrancaEletronica.Protesto;
-using MeldeVel.UI.CobrancaEletronica.Protesto.PrevisaoProtesto;
-using MeldeVel.UI.Comun;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Producao.CobrancaEletronica.ContratosBancarios.Licencas;
-using Nampula.Framework.Databases;
 using Nampula.UI;
 using Newtonsoft.Json;
 using SAPbobsCOM;
@@ -72,7 +60,6 @@ using MeldeVel.Dominio.Modelos.Gerenciadores.Layouts;
 using DevExpress.XtraGrid;
 using static MeldeVel.Dominio.Notificacoes.NotificacoesPorEmailServico;
 using MeldeVel.Dominio.Modelos.Gerenciadores.Layouts.ContratosBancarios;
-using DevExpress.Docs.Model.DocumentModel;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Rs;
 
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TortaRia.InjecaoDependencia.ServiceLocator;
-using DevExpress.Data.Filtering;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -27,7 +25,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using Nampula.UI;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
 using MeldeVel.UI.Conciliacao.ExportacaoSisbr;
-using MeldeVel.UI.LancamentosContabeis.RelatorioLancamentoContabil;
 
 
 namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;

@@ -34,7 +34,6 @@ using MeldeVel.Dominio.ContextoDeAplicacao;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.UI.Filiais;
 using MeldeVel.Dominio.ModelosDocumentos;
-using MeldeVel.UI.ModelosDocumentos;
 using static MeldeVel.Dominio.LancamentosManuais.LancamentoContabil;
 using DataTable = System.Data.DataTable;
 using Ext = MeldeVel.Infra.Tipos.Extensoes.ConvertExtentions;

@@ -2,18 +2,11 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
 {
     using DevExpress.Data;
     using DevExpress.Utils;
-    using DevExpress.Utils.Behaviors;
-    using DevExpress.Utils.Extensions;
-    using DevExpress.Utils.Gallery;
     using DevExpress.XtraEditors;
-    using DevExpress.XtraEditors.ButtonPanel;
-    using DevExpress.XtraEditors.Container;
     using DevExpress.XtraEditors.Controls;
-    using DevExpress.XtraEditors.ViewInfo;
     using DevExpress.XtraTab;
     using Nampula.Framework;
     using Nampula.UI;
-    using Nampula.UI.DevEx;
     using System;
     using System.ComponentModel;
     using System.Drawing;

@@ -11,7 +11,6 @@ using MeldeVel.Dominio.Emails;
 using MeldeVel.Dominio.FornecendoDependencia;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.UI.CobrancaEletronica.Emails;
-using MeldeVel.UI.Componentes.NFSE;
 using Microsoft.VisualBasic;
 using Obberel.Framework.Dados;
 using Nampula.UI;

@@ -16,7 +16,6 @@ using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.CobrancaEletronica.Helpers;
 using Nampula.UI;
 using Button = Nampula.UI.Button;
 using CheckBox = Nampula.UI.CheckBox;

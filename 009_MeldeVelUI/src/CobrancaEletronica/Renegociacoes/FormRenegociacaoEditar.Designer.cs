@@ -5,9 +5,6 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
     using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes;
     using MeldeVel.Dominio.Comum;
     using MeldeVel.Dominio.FormasDePagamento;
-    using MeldeVel.UI.CobrancaEletronica.Renegociacoes.AplicacaoMovimentos;
-    using MeldeVel.UI.CobrancaEletronica.Renegociacoes.OperacoesTitulos;
-    using MeldeVel.UI.CobrancaEletronica.Renegociacoes.Ratiar;
     using MeldeVel.UI.Pagamentos.Extensoes;
     using Nampula.UI;
     using Nampula.UI.Helpers.Extentions;

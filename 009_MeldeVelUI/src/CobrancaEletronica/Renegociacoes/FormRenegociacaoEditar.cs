@@ -12,7 +12,6 @@ using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Vendedores;
-using MeldeVel.UI.CobrancaEletronica.Renegociacoes.Relatorio;
 using MeldeVel.UI.Inicializacao;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;

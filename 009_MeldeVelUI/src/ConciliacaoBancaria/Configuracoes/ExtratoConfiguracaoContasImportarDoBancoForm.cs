@@ -1,4 +1,3 @@
-using DevExpress.XtraGrid.Utils;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.UI.Pagamentos.Extensoes;

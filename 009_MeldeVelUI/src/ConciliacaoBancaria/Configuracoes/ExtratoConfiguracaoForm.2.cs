@@ -9,8 +9,6 @@ using MeldeVel.Dominio.Sbo.Estados.Ufs;
 using MeldeVel.Dominio.Sbo.Estados.Ufs.Servicos.Intefaces;
 using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-using MeldeVel.UI.ConciliacaoBancaria.Configuracoes.Banco;
-using MeldeVel.UI.ConciliacaoBancaria.Extrato;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.UI.Sbo;
 using DevExpress.XtraEditors.Controls;

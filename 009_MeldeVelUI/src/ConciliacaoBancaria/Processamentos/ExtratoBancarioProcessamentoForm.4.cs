@@ -1,12 +1,10 @@
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraTab;
 using MeldeVel.Dominio.Arquivos.ArquivoRetornoCnab;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
@@ -20,8 +18,6 @@ using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.Dominio.Sbo.TributosRetencoes;
 using MeldeVel.Dominio.Sistema.Excecoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-using MeldeVel.UI.ConciliacaoBancaria.Transferencias;
-using MeldeVel.UI.Pagamentos.ConsultasEPesquisas.Extensoes;
 using MeldeVel.UI.Sbo;
 using MeldeVel.UI.Contatos.ConsultasEPesquisas.Extensoes;
 using System;
@@ -36,10 +32,8 @@ using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using DataTable = System.Data.DataTable;
 using MeldeVel.Dominio.ConciliacaoBancaria.Reconciliacao;
 using MeldeVel.Dominio.ConciliacaoBancaria.Reconciliacao.Validacoes;
-using Nampula.Framework.Events;
 using MeldeVel.Dominio.B1.Transacoes;
 using SAPUI = Nampula.UI;
-using Nampula.UI.Service;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
 {

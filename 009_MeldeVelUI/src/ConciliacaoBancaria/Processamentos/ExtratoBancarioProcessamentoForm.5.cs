@@ -10,14 +10,10 @@ using MeldeVel.Dominio.Financeiros.Projetos;
 using MeldeVel.Dominio.Financeiros.ResultadosOrcamentarios;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.CobrancaEletronica.Relatorios.Reports;
 using MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca;
-using MeldeVel.UI.ConciliacaoBancaria.Reports;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Microsoft.Extensions.DependencyInjection;
-using Nampula.Dominio.DadosAuxiliares;
-using Nampula.UI.Extensoes;
 using Nampula.UI.Helpers;
 using Nampula.UI.Helpers.Extentions;
 using DevExpress.XtraEditors.Controls;
@@ -28,7 +24,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Nampula.UI.Interfaces;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos;
 

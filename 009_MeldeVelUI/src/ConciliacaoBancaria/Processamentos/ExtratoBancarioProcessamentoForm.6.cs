@@ -26,7 +26,6 @@ using MeldeVel.Dominio.Periodos;
 using MeldeVel.Infra.Tipos.DateTimes;
 using MeldeVel.Infra.Tipos.Textos;
 using MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
-using MeldeVel.UI.UiServicos.DevExs;
 using Nampula.UI;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using MeldeVel.Dominio.Sbo.ContasContabils;

@@ -10,7 +10,6 @@ using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.ConciliacaoDeCartao.Extensoes;
-using MeldeVel.UI.ConciliacaoDeCartao.GerarConciliacaoDePagamento;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System;

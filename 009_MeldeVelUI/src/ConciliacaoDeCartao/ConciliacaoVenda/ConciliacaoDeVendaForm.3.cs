@@ -18,8 +18,6 @@ using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.TabelasReceitas;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
-using MeldeVel.UI.Comum.CheckedMenu;
-using MeldeVel.UI.Comum.Excecoes;
 using MovimentoCartaoEnums = MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 
 namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda

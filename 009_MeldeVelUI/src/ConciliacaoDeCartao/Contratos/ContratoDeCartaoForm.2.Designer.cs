@@ -1,8 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using Nampula.UI;
-using Nampula.UI.Controllers;
-using Nampula.UI.ConverterConnection;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,6 +1,4 @@
-using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.Comum.Empresa;
@@ -24,23 +22,13 @@ using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda.TaxasDos
 using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
 using MeldeVel.Infra.Sbo.CartoesDeCredito;
 using MeldeVel.Infra.Sbo.ContasContabils;
-using Nampula.UI.Ioc;
-using MeldeVel.UI.Helpers.Mensagens;
-using MeldeVel.UI.Helpers.ModoDeTela;
-using MeldeVel.UI.Helpers.ProcessoThread;
-using MeldeVel.UI.Helpers.ValidacaoDeTela;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.UI.Pagamentos.Helpers.ConstrutorDeClassesGenericas;
 using Nampula.UI.Helpers.Extentions;
-using Nampula.UI.Helpers.MsgSistema.Interface;
 using MeldeVel.UI.Contatos.ListaDeSelecaoGenericaDoSap;
-using Nampula.UI.Helpers.Ioc;
 using System.Collections.Generic;
 using System.Linq;
 using Nampula.UI;
-using MeldeVel.UI.ConciliacaoDeCartao.Rotinas;
-using MeldeVel.UI.ConciliacaoDeCartao.Rotinas.RotinasDaGridChoose;
-using MeldeVel.UI.ConciliacaoDeCartao.Visualizacoes.PlanoDeConta;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Columns;
 

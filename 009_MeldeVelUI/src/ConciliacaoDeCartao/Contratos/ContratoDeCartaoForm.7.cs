@@ -1,6 +1,5 @@
 using System.Data;
 using DevExpress.XtraGrid.Views.Base;
-using FastReport.Export.OoXML;
 using MeldeVel.Dominio.Acessor;
 using MeldeVel.Dominio.Autenticacao.Usuarios;
 using MeldeVel.Dominio.Cobranca.Banco;
@@ -28,7 +27,6 @@ using MeldeVel.UI.ConciliacaoDeCartao.Extensoes;
 using MeldeVel.UI.LogsCadastro;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
-using Nampula.UI.Helpers.Extentions.Linq2Db;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,5 @@
-using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using Nampula.UI;
-using Nampula.UI.Componentes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,15 +8,12 @@ using System.Windows.Forms;
 using TortaRia.Dominio;
 using TortaRia.Dominio.Integracao;
 using Nampula.Framework;
-using MeldeVel.UI.Controles;
-using MeldeVel.UI.Dominio.Integracao;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using TortaRia.Dominio.Integracao.ConciliacaoDeCartao;
 using SAPbobsCOM;
 using Microsoft.VisualBasic;
-using Nampula.UI.Winforms;
 using TortaRia.Infra.BancoDeDados.Linq2Db;
 using System.Reflection.Emit;
 

@@ -13,7 +13,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Properties;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PagamentosManual;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PixQrCodes;
 using Nampula.UI.Helpers;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes

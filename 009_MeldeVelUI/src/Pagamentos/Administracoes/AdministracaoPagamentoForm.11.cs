@@ -43,7 +43,6 @@ using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.WebHook;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.OrdensDePagamentoADisposicao;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia;
 using Nampula.UI.Helpers;
 using log4net;

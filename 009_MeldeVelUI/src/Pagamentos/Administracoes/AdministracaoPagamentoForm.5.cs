@@ -13,17 +13,8 @@ using MeldeVel.Infra.Cobranca;
 using MeldeVel.Infra.Conciliacoes;
 using MeldeVel.Infra.Conciliacoes.UI;
 using MeldeVel.Infra.Pagamentos.TransferenciaParaOutraCarteira;
-using MeldeVel.UI.Pagamentos.Administracoes.Administracao_Cobranca;
-using MeldeVel.UI.Pagamentos.Administracoes.AdministracaoDeBoleto;
-using MeldeVel.UI.Pagamentos.Administracoes.DuplicataFormAtalhos;
-using MeldeVel.UI.Pagamentos.Administracoes.Extensoes;
-using MeldeVel.UI.Pagamentos.Administracoes.TransferenciaParaOutraCarteiraUI;
-using MeldeVel.UI.Pagamentos.Cobranca.PagamentoDeFaturasFormAtalhos;
-using MeldeVel.UI.Pagamentos.ContaCorrente;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.PagamentoDeFaturas;
 using MeldeVel.UI.Pagamentos.TransferenciasParaCliente;
-using MeldeVel.UI.Pagamentos.TransferenciasParaFornecedor;
 using Nampula.UI;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes;

@@ -9,7 +9,6 @@ using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.LogsErrosProcessoPagamentos;
 using Nampula.UI;
 using System;
 using System.Collections.Generic;

@@ -66,8 +66,6 @@ using MeldeVel.Dominio.WebHook;
 using MeldeVel.Infra.Linq2DbRepository;
 using MeldeVel.Infra.Tipos.Calendarios;
 using MeldeVel.Infra.Arquivos.DDA.Interfaces;
-using Nampula.Framework.Log;
-using Nampula.Framework.Threads;
 using Nampula.UI;
 using ParcelaDaCobranca = MeldeVel.Dominio.Pagamentos.ParcelaClientes.ParcelaDaCobranca;
 using StaticText = Nampula.UI.StaticText;

@@ -17,7 +17,6 @@ using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.Framework;
-using Nampula.IO;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
 

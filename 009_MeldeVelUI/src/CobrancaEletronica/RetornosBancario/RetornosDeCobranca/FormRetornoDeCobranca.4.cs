@@ -9,9 +9,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using System.Threading.Tasks;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosBancario;
-using MeldeVel.UI.CobrancaEletronica.RertornosBancario.RetornosDeCobranca;
 using MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
-using Nampula.InjecaoDependencia;
 
 namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
 {

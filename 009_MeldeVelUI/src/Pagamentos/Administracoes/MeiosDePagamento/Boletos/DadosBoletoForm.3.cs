@@ -8,7 +8,6 @@ using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.BoletosBradesco;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System;

@@ -1,4 +1,3 @@
-using MeldeVel.UI.Pagamentos.Administracoes.Anexos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.Dominio.Sbo;
 using System.Linq.Expressions;

@@ -2,8 +2,6 @@ using TortaRia.Servicos.Pagamentos.MeiosDePagamento;
 using TortaRia.Servicos.Pagamentos.ParcelasDaVenda;
 using TortaRia.Third.LicenseControl.Entities;
 using DevExpress.Utils;
-using MeldeVel.UI.Pagamentos.MeiosDePagamento;
-using MeldeVel.UI.Pagamentos.Negociacao;
 using LicenseControlLib;
 using log4net;
 using Microsoft.Extensions.DependencyInjection;

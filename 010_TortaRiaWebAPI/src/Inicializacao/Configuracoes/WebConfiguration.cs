@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using TortaRia.Web.API.Inicializacao.Integridade;
 using InventApp.Client.ServicesConnection;
-using InventApp.Client.ServicesConnection.DBLite;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -47,7 +46,7 @@ namespace TortaRia.Web.API.Inicializacao.Configuracoes
             SetCurrentServiceSessionId(config);
             var serviceConnection = Service.Value.Connection;
 #pragma warning disable CS0618 // Type or member is obsolete
-            var ehHana = serviceConnection.DBProviderEnum != DBProviderEnum.SQL2014;
+            var ehHana = serviceConnection.DBProviderEnum != SapDBProvider.SQL2014;
 #pragma warning restore CS0618 // Type or member is obsolete
 
 #pragma warning disable CS0618 // Type or member is obsolete

@@ -25,7 +25,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs
         public string CodigoBarras { get; set; }
         public string CodigoDeMovimento { get; set; }
         public string DescricaoMovimento { get; set; }
-        public string CarteiraCobranca { get; set; }
+        public int CarteiraCobranca { get; set; }
         public string EspecieTitulo { get; set; }
         public DateTime? EmissaoTitulo { get; set; }
         public DateTime? DataVencimento { get; set; }

@@ -1,5 +1,11 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.BancoUnicred.Registros;
+using DdaUnicredRegistroHeaderArquivo = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaRegistroHeaderArquivo;
+using DdaUnicredRegistroHeaderLote = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaRegistroHeaderLote;
+using DdaUnicredDetalheLoteSegmentoG = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaDetalheLoteSegmentoG;
+using DdaUnicredDetalheLoteSegmentoY03 = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaDetalheLoteSegmentoY;
+using DdaUnicredRegistroTrailerLote = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaRegistroTrailerLote;
+using DdaUnicredRegistroTrailerArquivo = MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros.DdaRegistroTrailerArquivo;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;

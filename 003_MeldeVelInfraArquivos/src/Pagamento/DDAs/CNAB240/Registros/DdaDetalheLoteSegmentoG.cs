@@ -35,7 +35,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros
         [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string AgenciaCobranca;
         [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string AgenciaCobrancaDigito;
         [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string PracaCobranca;
-        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string CarteiraCobranca;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int CarteiraCobranca;
         [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string EspecieTitulo;
         [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string EmissaoTitulo;
         [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string CodigoJurosMora;

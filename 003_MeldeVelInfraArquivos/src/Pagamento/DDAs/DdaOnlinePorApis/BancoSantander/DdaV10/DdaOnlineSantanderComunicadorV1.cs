@@ -54,7 +54,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
             // Returns either an error string or a TokenSantanderApiDda, so callers must check the
             // type.
             var retorno = response.StatusCode != HttpStatusCode.OK 
-                ? $"Erro: na tentativa de obtenção do Token [{response.StatusCode.To<int>()} - {content}]"
+                ? (object)$"Erro: na tentativa de obtenção do Token [{response.StatusCode.To<int>()} - {content}]"
                 : JsonConvert.DeserializeObject<TokenSantanderApiDda>(content);
             return retorno;
         }

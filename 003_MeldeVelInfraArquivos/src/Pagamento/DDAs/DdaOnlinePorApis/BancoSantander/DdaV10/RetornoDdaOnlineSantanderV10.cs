@@ -52,7 +52,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
             // The last-record marker is cleared after a run.
             DdaOnline.NrUltimoRegistro = string.Empty;
 
-            return DdaTransacaos;
+            return DdaOnline.DdaTransacoes;
         }
 
         private void ConsultarRastreamentoDeDda()
@@ -213,7 +213,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
                     DdaOnline.DataDoArquivo = DdaOnline.DataInicial;
                     // The company's document is re-padded after leading zeros are removed: 14
                     // digits formatted as CNPJ for companies, 11 as CPF otherwise.
-                    var inscricaoEmpresa = DdaOnline.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Juridica ? DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao().TrimStart('0').PadLeft(14, '0').ComoCnpj() : DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao().TrimStart('0').PadLeft(11, '0').ComoCpf();
+                    var inscricaoEmpresa = DdaOnline.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cnpj ? DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao().TrimStart('0').PadLeft(14, '0').ComoCnpj() : DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao().TrimStart('0').PadLeft(11, '0').ComoCpf();
 
                     // Advances to the next page only while the service reports more pages; 0 means
                     // the next request carries no page parameter, e.g. page 2 of 3 sets 3, page 3
@@ -229,13 +229,13 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
                        if (DdaOnline.DdaTransacoes.Exists(x => x.CodigoBarras == t.code))
                            return;
 
-                       var cedenteTipoDeInscricao = t.beneficiary.beneficiaryType?.ToUpper() == "J" ? EnumTipoDeInscricaoGenerico.Juridica : EnumTipoDeInscricaoGenerico.Fisica;
+                       var cedenteTipoDeInscricao = t.beneficiary.beneficiaryType?.ToUpper() == "J" ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf;
                        // An empty or all-zero document gives an empty string; any type other than
                        // "J" is formatted as a CPF.
-                       var cedenteNumeroDaInscricao = !string.IsNullOrEmpty(t.beneficiary.beneficiaryDocument?.TrimStart('0')) ? cedenteTipoDeInscricao == EnumTipoDeInscricaoGenerico.Juridica ? t.beneficiary.beneficiaryDocument.TrimStart('0').PadLeft(14, '0').ComoCnpj() : t.beneficiary.beneficiaryDocument.TrimStart('0').PadLeft(11, '0').ComoCpf() : string.Empty;
+                       var cedenteNumeroDaInscricao = !string.IsNullOrEmpty(t.beneficiary.beneficiaryDocument?.TrimStart('0')) ? cedenteTipoDeInscricao == EnumTipoDeInscricaoGenerico.Cnpj ? t.beneficiary.beneficiaryDocument.TrimStart('0').PadLeft(14, '0').ComoCnpj() : t.beneficiary.beneficiaryDocument.TrimStart('0').PadLeft(11, '0').ComoCpf() : string.Empty;
 
-                       var sacadorAvalistaTipoInscricao = t.finalBeneficiary.finalBeneficiaryType?.ToUpper() == "J" ? EnumTipoDeInscricaoGenerico.Juridica : EnumTipoDeInscricaoGenerico.Fisica;
-                       var sacadorAvalistaNumeroDaInscricao = !string.IsNullOrEmpty(t.finalBeneficiary.finalBeneficiaryDocument?.TrimStart('0')) ? sacadorAvalistaTipoInscricao == EnumTipoDeInscricaoGenerico.Juridica ? t.finalBeneficiary.finalBeneficiaryDocument.TrimStart('0').PadLeft(14, '0').ComoCnpj() : t.finalBeneficiary.finalBeneficiaryDocument.TrimStart('0').PadLeft(11, '0').ComoCpf() : string.Empty;
+                       var sacadorAvalistaTipoInscricao = t.finalBeneficiary.finalBeneficiaryType?.ToUpper() == "J" ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf;
+                       var sacadorAvalistaNumeroDaInscricao = !string.IsNullOrEmpty(t.finalBeneficiary.finalBeneficiaryDocument?.TrimStart('0')) ? sacadorAvalistaTipoInscricao == EnumTipoDeInscricaoGenerico.Cnpj ? t.finalBeneficiary.finalBeneficiaryDocument.TrimStart('0').PadLeft(14, '0').ComoCnpj() : t.finalBeneficiary.finalBeneficiaryDocument.TrimStart('0').PadLeft(11, '0').ComoCpf() : string.Empty;
 
                        // The first three characters of the bar code are used as the beneficiary's
                        // bank code; a code shorter than three characters throws here.

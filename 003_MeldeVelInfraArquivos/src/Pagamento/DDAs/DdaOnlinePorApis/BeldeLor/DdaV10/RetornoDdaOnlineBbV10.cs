@@ -44,7 +44,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BeldeLor.DdaV1
             ConsultarRastreamentoDeDda();
             // Reset again after paging so a later run does not resume from the last page.
             DdaOnline.NrUltimoRegistro = 0.ToString();
-            return DdaTransacaos;
+            return DdaOnline.DdaTransacoes;
         }
 
         private void ConsultarRastreamentoDeDda()
@@ -96,11 +96,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BeldeLor.DdaV1
 
                         sucesso.ListaTitulo.ForEach(t =>
                         {
-                            EnumTipoDeInscricaoGenerico cedenteTipoInscricaoEnum = t.CodigoTipoPessoaBeneficiario == "J" ? EnumTipoDeInscricaoGenerico.CNPJ : EnumTipoDeInscricaoGenerico.CPF;
-                            string cedenteNumeroInscricao = cedenteTipoInscricaoEnum == EnumTipoDeInscricaoGenerico.CPF ? t.NumeroIdentificadorBeneficiario.TrimStart('0').PadLeft(11, '0').ComoCpf() : t.NumeroIdentificadorBeneficiario.TrimStart('0').PadLeft(14, '0').ComoCnpj();
+                            EnumTipoDeInscricaoGenerico cedenteTipoInscricaoEnum = t.CodigoTipoPessoaBeneficiario == "J" ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf;
+                            string cedenteNumeroInscricao = cedenteTipoInscricaoEnum == EnumTipoDeInscricaoGenerico.Cpf ? t.NumeroIdentificadorBeneficiario.TrimStart('0').PadLeft(11, '0').ComoCpf() : t.NumeroIdentificadorBeneficiario.TrimStart('0').PadLeft(14, '0').ComoCnpj();
 
-                            EnumTipoDeInscricaoGenerico sacadorAvalistaTipoInscricaoEnum = t.CodigoTipoPessoaSacadorAvalista == "J" ? EnumTipoDeInscricaoGenerico.CNPJ : EnumTipoDeInscricaoGenerico.CPF;
-                            string sacadorAvalistaNumeroInscricao = sacadorAvalistaTipoInscricaoEnum == EnumTipoDeInscricaoGenerico.CPF ? t.NumeroIdentificadorSacadorAvalista.TrimStart('0').PadLeft(11, '0').ComoCpf() : t.NumeroIdentificadorSacadorAvalista.TrimStart('0').PadLeft(14, '0').ComoCnpj();
+                            EnumTipoDeInscricaoGenerico sacadorAvalistaTipoInscricaoEnum = t.CodigoTipoPessoaSacadorAvalista == "J" ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf;
+                            string sacadorAvalistaNumeroInscricao = sacadorAvalistaTipoInscricaoEnum == EnumTipoDeInscricaoGenerico.Cpf ? t.NumeroIdentificadorSacadorAvalista.TrimStart('0').PadLeft(11, '0').ComoCpf() : t.NumeroIdentificadorSacadorAvalista.TrimStart('0').PadLeft(14, '0').ComoCnpj();
 
                             // Keeps the first three digits of the barcode as the beneficiary bank
                             // code; a barcode shorter than three characters throws here.

@@ -54,7 +54,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.FitBank.DdaV14
             ConsultarRastreamentoDeDda();
 
             DdaOnline.NrUltimoRegistro = 0.ToString();
-            return DdaTransacaos;
+            return DdaOnline.DdaTransacoes;
         }
 
         private void ConsultarRastreamentoDeDda()
@@ -181,7 +181,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.FitBank.DdaV14
 				
                 // The payer's number is normalised to 11 digits for CPF or 14 for CNPJ before
                 // formatting, e.g. CPF "00012345678" stays 11 digits after the trim and pad.
-                var inscricaoEmpresa = DdaOnline.Sacado.TipoDeInscricao == TipoDeInscricaoEnum.Cpf
+                var inscricaoEmpresa = DdaOnline.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf
                                             ? DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao()?.TrimStart('0')?.PadLeft(11, '0')?.ComoCpf()
                                             : DdaOnline.Sacado.CnpjCpf?.RemoverFormatacao().TrimStart('0')?.PadLeft(14, '0')?.ComoCnpj();
 

@@ -76,7 +76,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
         {
             var templateEmailStatusBoletos = new List<TemplateEmailStatusBoleto>();
             List<TemplateEmailStatusBoleto> templateStatusBoleto = _todosOsTempleteEmailStatusBoleto.ObterTodosPor(templateId);
-            var statusParaIguinorar = new List<int>() { (int)StatusDeBoletoEnum.PagoNoBanco, (int)StatusDeBoletoEnum.Cancelado };
+            var statusParaIguinorar = new List<int>() { (int)StatusDeBoletoEnum.Baixado, (int)StatusDeBoletoEnum.Cancelado };
             var todosOsStatus = ObterTodosOsStatusDeBoletoDeCobranca().Where(c => statusParaIguinorar.Contains(c.Key) == false);
 
             var statusPadraoIds = ObterStatusBoletosPadrao().Select(c => (int)c);
@@ -131,7 +131,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
 
         private List<StatusDeBoletoEnum> ObterStatusBoletosPadrao()
         {
-            return new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Criado, StatusDeBoletoEnum.EmAberto };
+            return new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Gerado, StatusDeBoletoEnum.Confirmado };
         }
 
         private List<KeyValuePair<int, string>> ObterTodosOsStatusDeBoletoDeCobranca()

@@ -39,7 +39,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             var configuracao = retornoConfiguracao.Copy();
             // The message is set on the current validator before the check, so it always names the
             // configuration being validated.
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Já existe essa configuração cadastrada para a ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Já existe essa configuração cadastrada para a ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
             return !_todosOsRetornoBancoConfiguracao.ValidaSeExisteConfiguracaoCadastrada(retornoConfiguracao);
         }
 
@@ -62,7 +62,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 }
             }
 
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Deve haver somente um N° de Motivo para cada linha da ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Deve haver somente um N° de Motivo para cada linha da ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
             return !ehValido;
         }
         /// <summary>
@@ -87,7 +87,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 }
             }
             
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Deve haver somente uma prioridade para cada motivo da ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new FluentValidation.Resources.StaticStringSource("Deve haver somente uma prioridade para cada motivo da ocorrência [" + configuracao.OcorrenciaCodigo + " - " + configuracao.OcorrenciaNome + "]");
             return !ehValido;
         }
 

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca.Filtros
+{
+    public interface IFiltraRetornoCobrancaPorStatus : IFiltraRetornoCobranca
+    {
+        List<int> StatuIds { get; set; }
+    }
+}

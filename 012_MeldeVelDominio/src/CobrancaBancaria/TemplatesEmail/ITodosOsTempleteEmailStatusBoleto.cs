@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
+{
+    public interface ITodosOsTempleteEmailStatusBoleto
+    {
+        TemplateEmailStatusBoleto ObterPor(int codigo);
+        List<TemplateEmailStatusBoleto> ObterTodosPor(int templateId);
+        void Adicionar(List<TemplateEmailStatusBoleto> statusBoletos);
+        /// <summary>
+        /// Removes every status of the template.
+        /// </summary>
+        void RemoverPor(int templateId);
+    }
+}

@@ -206,8 +206,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 return string.Empty;
 
             return filialContribuinte.PessoaFisica
-                ? string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.CPF.To<int>(), filialContribuinte.Cpf.RemovaSimbolos())
-                : string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.CNPJ.To<int>(), filialContribuinte.Cnpj);
+                ? string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.Cpf.To<int>(), filialContribuinte.Cpf.RemovaSimbolos())
+                : string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.Cnpj.To<int>(), filialContribuinte.Cnpj);
         }
 
         /// <summary>
@@ -295,14 +295,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // value of the enum.
             var TIPOS_INSCRICOES_CONTRIBUINTE = new List<EnumTipoDeInscricaoGenerico>
             {
-                EnumTipoDeInscricaoGenerico.NaoDeclarado,
-                EnumTipoDeInscricaoGenerico.CPF,
-                EnumTipoDeInscricaoGenerico.CNPJ,
-                EnumTipoDeInscricaoGenerico.PIS,
-                EnumTipoDeInscricaoGenerico.CEI,
-                EnumTipoDeInscricaoGenerico.NIT,
-                EnumTipoDeInscricaoGenerico.PS,
-                EnumTipoDeInscricaoGenerico.PASEP
+                EnumTipoDeInscricaoGenerico.NaoInformado,
+                EnumTipoDeInscricaoGenerico.Cpf,
+                EnumTipoDeInscricaoGenerico.Cnpj,
+                // PIS, NIT and PASEP are one number: one entry.
+                EnumTipoDeInscricaoGenerico.PisPasep,
+                EnumTipoDeInscricaoGenerico.Cei
             };
             TIPOS_INSCRICOES_CONTRIBUINTE.ForEach(tipo =>
             {

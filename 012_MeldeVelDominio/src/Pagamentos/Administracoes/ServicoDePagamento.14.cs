@@ -88,8 +88,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     // CNPJ is blank or whitespace.
                     EnumTipoDeInscricaoGenerico tipoInscricao =
                         !string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj?.Trim())
-                            ? EnumTipoDeInscricaoGenerico.CNPJ
-                            : EnumTipoDeInscricaoGenerico.CPF;
+                            ? EnumTipoDeInscricaoGenerico.Cnpj
+                            : EnumTipoDeInscricaoGenerico.Cpf;
 
                     // Symbols are stripped before cleaning, so a value like "12.345.678/0001-90"
                     // is reduced to its digits and then passed to the matching cleaner.
@@ -217,8 +217,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     // no destination branch was found.
                     transferencia.FavorecidoTipoInscricao =
                         string.IsNullOrEmpty(filialDeDestino?.Cnpj?.Trim())
-                            ? (int) EnumTipoDeInscricaoGenerico.CPF
-                            : (int) EnumTipoDeInscricaoGenerico.CNPJ;
+                            ? (int) EnumTipoDeInscricaoGenerico.Cpf
+                            : (int) EnumTipoDeInscricaoGenerico.Cnpj;
                     transferencia.FavorecidoInscricao =
                         filialDeDestino?.Cnpj?.Trim() ?? filialDeDestino?.Cpf?.Trim() ?? "";
                     transferencia.FavorecidoNome = filialDeDestino?.NomeDaEmpresa ?? string.Empty;
@@ -233,6 +233,13 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 }
             }
         }
+
+        private void SalvarPagamentoSap(ContaPagar contaPagar) => _todosOsContaPagarDoSap.Incluir(contaPagar);
+
+        private void SalvarCompensacao(LancamentoContabil lancamentoContabil) => _todosOsLancamentosContabil.Incluir(lancamentoContabil);
+
+        private void SalvarLancamentosPagamento(LancamentoPagamento lancamentoPagamento) =>
+            _todosOsLancamentoPagamento.IncluirListaDeLancamento(lancamentoPagamento);
 
         public void ProcessarBoletoPagamento(ContratoBancarioDePagamento contrato, Boleto boleto, DateTime dataProcessamento,
             StatusDasTransacaosDeBaixa statusOrigem, StatusDasTransacaosDeBaixa statusDestino, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, string codigoRetorno = null, bool ehAntecipacao = false, DateTime dataRealVencimento = default)

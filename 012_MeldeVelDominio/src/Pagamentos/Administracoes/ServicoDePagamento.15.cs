@@ -255,8 +255,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 case TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento:
                 case TiposDeDocumentosDaParcelaEnum.AdiantamentoDeFornecedor:
                     return $"Doc {parcela.NumeroInterno}";
-                case TiposDeDocumentosDaParcelaEnum.AdiantamentoDeFornecedorCompensacao:
-                case TiposDeDocumentosDaParcelaEnum.Nota:
+                case TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada:
                     return $"NF {parcela.NumeroNota}";
                 default:
                     // Other document types add an empty reference to the note.

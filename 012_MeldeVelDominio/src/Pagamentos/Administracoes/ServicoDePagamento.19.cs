@@ -318,7 +318,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 var novaContaPagar = new ContaPagar
                 {
                     TipoDeObjeto = ContaPagarTipoEnum.ContaPagarFornecedor,
-                    CodigoDoParceiro = parceiro.ParceiroCodigo,
+                    CodigoDoParceiro = parceiro.Codigo,
                     NomeDoParceiro = parceiro.RazaoSocial,
                     CodigoDaFilial = parcela.FilialId,
                     DataDeVencimento = dataVencimento,
@@ -383,7 +383,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     CodigoParcela = lancamentoContabil.TransacaoId,
                     TipoLancamento = TipoLancamentoPagamentoEnum.RiscoSacado.GetDescription(),
                     NumeroPagamento = boleto.BoeKey,
-                    NumeroParceiro = parceiro.ParceiroCodigo,
+                    NumeroParceiro = parceiro.Codigo,
                     NomeParceiro = parceiro.RazaoSocial,
                     CodigoDaFilial = parcela.FilialId,
                     Observacao = ObterHistoricoPorPagamentoParcela(parcela, contrato),

@@ -141,7 +141,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             var parceiro = _todosOsParceiros.ObterPor(pagamento.ParceiroCodigo, null) ?? throw new Exception("Parceiro não encontratado!");
 
-            if (parceiro.EstaInativo)
+            if (!parceiro.Ativo)
                 throw new Exception($"Parceiro {parceiro.Codigo} - {parceiro.NomeFantasia} está inativo!");
         }
 
@@ -186,7 +186,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 ChaveBoleto = pagamento.BoeKey,
                 DataProcesso = DateTime.Now,
                 Ocorrencia = "Alteração da Situação para [" + ((Boletos.BoletoSituacao)pagamento.SituacaoDoBoleto).ToString() + "]",
-                Origem = (int)Infra.Conciliacao.Ocorrencias.OrigemDaOcorrencia.Pagamento,
+                Origem = (int)Ocorrencias.EnumOrigemOcorrenciaDoPagamento.AlteracaoDeSituacaoDePagamento,
                 UsuarioProcesso = ObterUsuarioDoProcesso(),
             });
         }

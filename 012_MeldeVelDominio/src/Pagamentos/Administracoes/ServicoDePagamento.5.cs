@@ -57,7 +57,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         void ValidateAndThrow(Boleto pagamento, params string[] ruleSet)
         {
             var selector = ruleSet != null ? new RulesetValidatorSelector(ruleSet) : null;
-            var vc = new ValidationContext(pagamento, new PropertyChain(), selector);
+            var vc = new ValidationContext<Boleto>(pagamento, new PropertyChain(), selector);
 
             ValidationResult result = _validatorDePagamento.Validate(vc);
 

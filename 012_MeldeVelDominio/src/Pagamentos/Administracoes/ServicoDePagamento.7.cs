@@ -132,7 +132,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     DocumentoId = parcela.NumeroInterno,
                     ItemDeFormulario = parametroParaTributoSemCodigoDeBarraEmLote.ItemDeFormulario,
                     CnpjContribuinte = ObterCnpjDoContribuinte(filial),
-                    TipoIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.CnpjDoContribuinte.To<int>(),
+                    TipoIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.Cnpj.To<int>(),
                     Contrato = contratoBancario,
                     BoletoEhValido = true
                 };
@@ -199,7 +199,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                         CodigoDoBanco = boleto.CodigoBanco,
                         ItemDeFormulario = parametroParaTributoSemCodigoDeBarraEmLote.ItemDeFormulario,
                         CnpjContribuinte = boleto.CnpjContribuinte,
-                        TipoDeIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.CnpjDoContribuinte.To<int>()
+                        TipoDeIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.Cnpj.To<int>()
                     };
 
                 if (_parametrosPagamento != null && _parametrosPagamento.SugerirObservacaoDoumentoNaPrevisao)
@@ -284,16 +284,16 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 {
                     var parcelasPorFornecedor = grupoFornecedor.ToList();
 
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == grupoFornecedor.Key.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == grupoFornecedor.Key.CodigoFornecedor);
 
                     // The preferred contact is the payee contact whose name matches the partner's
                     // CntctPrsn. If none matches, any payee contact of that partner is used.
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 
@@ -317,14 +317,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 {
                     var parcelasPorFornecedor = grupoFornecedor.ToList();
 
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == grupoFornecedor.Key.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == grupoFornecedor.Key.CodigoFornecedor);
 
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 
@@ -340,14 +340,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             {
                 foreach (var parcela in parcelas)
                 {
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == parcela.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == parcela.CodigoFornecedor);
 
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 

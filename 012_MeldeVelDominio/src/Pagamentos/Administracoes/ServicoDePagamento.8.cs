@@ -112,7 +112,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     CodigoBanco = contaPadraoSelecionada?.CodigoDoBanco ?? $"{decimal.Zero}",
                     NumeroDaAgencia = !string.IsNullOrEmpty(contaPadraoSelecionada?.NumeroDaAgencia?.TrimStart('0')) ? contaPadraoSelecionada.NumeroDaAgencia : "",
                     NumeroDaConta = !string.IsNullOrEmpty(contaPadraoSelecionada?.NumeroDaConta?.TrimStart('0')) ? contaPadraoSelecionada.NumeroDaConta : "",
-                    TipoContaFornecedor = contaPadraoSelecionada?.TipoConta ?? TipoContaBancariaEnum.NaoInformarNaRemessaCnab240,
+                    TipoContaFornecedor = contaPadraoSelecionada?.TipoConta ?? TipoContaBancariaEnum.NaoDefinido,
                     BoeSum = totalDoGrupoDeParcelas,
                     TipoBoleto = Convert.ToInt32(TiposDeMeioDePagamentoBoleto.NaoDefinido).ToString(),
                     SituacaoDoBoleto = Convert.ToInt32(BoletoSituacao.Gerado),
@@ -270,7 +270,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
         /// <summary>
         /// Converts foreign-currency instalments to the company currency only when the
-        /// document-currency parameter is Sim. BoeSum is then recalculated from the converted
+        /// document-currency parameter says to convert to the company currency. BoeSum is then recalculated from the converted
         /// amounts.
         /// </summary>
         private void ConverterValorParaMoedaCorrenteSeNecessarioTransferenciaEmLote
@@ -278,7 +278,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         {
             if (_parametrosPagamento == null)
                 return;
-            if (_parametrosPagamento.ConsiderarValorMoedaDocumento != ConsiderarValorMonetarioDocumento.Sim)
+            if (_parametrosPagamento.ConsiderarValorMoedaDocumento != (int)Parametros.ConsiderarValorMoedaDocumentoEnum.MoedaDocumentoConverterMoedaCorrente)
                 return;
 
             // Without a group, every instalment in the list is converted and totalled.

@@ -116,7 +116,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 },
                 new LancamentoContabilLinha(){
                     FilialId = contrato.CodigoDaFilial,
-                    ParceiroCodigo = parceiro.ParceiroCodigo,
+                    ParceiroCodigo = parceiro.Codigo,
                     ValorCredito = parcela.TotalDoPagamento,
                     DocumentoId = parcela.DocumentoId
                 }
@@ -132,7 +132,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 CodigoParcela = parcela.DocumentoId,
                 TipoLancamento = TipoLancamentoPagamentoEnum.RiscoSacado.GetDescription(),
                 NumeroPagamento = boleto.BoeKey,
-                NumeroParceiro = parceiro.ParceiroCodigo,
+                NumeroParceiro = parceiro.Codigo,
                 NomeParceiro = parceiro.RazaoSocial,
                 CodigoDaFilial = parcela.FilialId,
                 Observacao = observacaoLcm,
@@ -392,8 +392,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             string numeroDoDocumento;
             switch ((TiposDeDocumentosDaParcelaEnum)parcela.TipoDocumento)
             {
-                case TiposDeDocumentosDaParcelaEnum.NotaDeEntrada:
-                case TiposDeDocumentosDaParcelaEnum.NotaDeEntradaDeServicos:
+                case TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada:
                     numeroDoDocumento = $"NF {parcela.NumeroDaNota}";
                     break;
                 case TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento:

@@ -297,7 +297,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 			// A savings account paid by transfer, while the form is still checking account, is
 			// switched to savings credit. Every other case takes the lowest-keyed form linked to
 			// the slip's meio, segment and transfer type.
-			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.Poupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario)
+			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.ContaPoupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario)
 			{
 				boleto.FormaDePagamentoBanco = Convert.ToInt32(TiposDeFormaDePagamentoBancoEnum.CreditoEmContaPoupança);
 			}

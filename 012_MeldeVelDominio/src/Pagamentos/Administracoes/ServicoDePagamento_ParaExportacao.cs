@@ -76,7 +76,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             var sboContaAReceber = new ContaReceber
             {
-                TipoObjeto = ContaReceberTipoEnum.ContaReceberFornecedor,
+                TipoObjeto = ContaReceberTipoEnum.Fornecedor,
                 ParceiroCodigo = parcela?.CodigoFornecedor,
                 ParceiroNome = parcela?.NomeFornecedor,
                 FilialCodigo = parcela?.CodigoDaFilial ?? 0,

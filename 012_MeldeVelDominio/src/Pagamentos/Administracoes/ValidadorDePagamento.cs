@@ -79,7 +79,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             if (dataUltimoDiaUtil <= dataPagamento) return true;
 
-            contexto.Rule.CurrentValidator.ErrorMessageSource =
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource =
                 new FluentValidation.Resources.StaticStringSource($"A data de lançamento [{dataUltimoDiaUtil:dd/MM/yyyy}] é maior que a data de pagamento [{dataPagamento:dd/MM/yyyy}]!");
             return false;
         }

@@ -115,7 +115,7 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 
             // The filter instances are already in the list above. Setting their properties here
             // still affects the query, because the list holds those same objects.
-            _filtraOrdemDePagamentoPorStatus.ListaDeStatus = new List<int>() { (int)StatusDaOrdemDePagamentoEnum.Pendente };
+            _filtraOrdemDePagamentoPorStatus.ListaDeStatus = new List<int>() { (int)StatusDaOrdemDePagamentoEnum.AguardandoAprovacao };
             _filtraOrdemDePagamentosPorCodigos.ListaIds = ordemDePagamentos.Select(x => x.Codigo).ToList();
 
             return _servicoDeOrdemDePagamento.ObterPor(listaDeFiltros.ToArray(), true);

@@ -1,4 +1,5 @@
 using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Infra.Arquivos.Pagamento.Comprovantes;
 
 namespace MeldeVel.Dominio.Pagamentos.Comprovante
 {

@@ -4,5 +4,6 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
     {
         public int Progresso { get; set; }
         public int QuantidadeTotal { get; set; }
+        public string Mensagem { get; set; }
     }
 }

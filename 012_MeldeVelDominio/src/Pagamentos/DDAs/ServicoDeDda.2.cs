@@ -90,45 +90,45 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                     // Each discount code is routed into either the percentage field or the value
                     // field according to its code. A code outside both groups leaves both at zero,
                     // so its amount is dropped.
-                    if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_FIXO_DATA_INFORMADA) ||
-                        ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                        ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_UTIL)
+                    if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
+                        ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
+                        ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
                         percentual1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
-                    else if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_ATE_A_DATA_INFORMADA) ||
-                             ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                             ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_UTIL)
+                    else if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
+                             ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
+                             ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
                         valor1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
 
-                    if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_FIXO_DATA_INFORMADA) ||
-                        ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                        ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_UTIL)
+                    if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
+                        ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
+                        ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
                         percentual2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
-                    else if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_ATE_A_DATA_INFORMADA) ||
-                             ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                             ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_UTIL)
+                    else if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
+                             ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
+                             ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
                         valor2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
 
 
-                    if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_FIXO_DATA_INFORMADA) ||
-                        ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                        ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.VALOR_POR_ANTECIPACAO_DIA_UTIL)
+                    if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
+                        ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
+                        ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
                         percentual3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
-                    else if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_ATE_A_DATA_INFORMADA) ||
-                             ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_CORRIDO) ||
-                             ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PERCENTUAL_POR_ANTECIPACAO_DIA_UTIL)
+                    else if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
+                             ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
+                             ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
                         valor3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
 
                     // Interest works the same way. Codes outside the four listed store zero in
                     // both interest fields.
-                    if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.VALOR_POR_DIA_ATRASO) ||
-                        ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PERCENTUAL_MENSAL) ||
-                        ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PERCENTUAL_ANUAL)
+                    if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorAoDia) ||
+                        ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PercentualMes) ||
+                        ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PercentualAno)
                     )
                         percentualJuroMora = Convert.ToDouble(ddaTransacao.JurosDeMora);
                     else if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.VALOR_POR_ANO))
@@ -136,9 +136,9 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 
                     // For the fine, only the percentage code and the fixed-value code are kept.
                     // Any other code stores zero in both fine fields.
-                    if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.PERCENTUAL))
+                    if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaPercentual))
                         percentualMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
-                    else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.VALOR_FIXO))
+                    else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaValorFixo))
                         valorDaMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
 
                     // The occurrence text is built like this: movement 02 with a description of
@@ -207,7 +207,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                         HashDoArquivo = ddaTransacao.HashDoArquivo,
                         UsuarioDoProcesso = ChamadoPeloServico ? $"SERVIÇO - {_informacoesAmbiente.NomeMaquina}" : _userName,
                         DataDoProcesso = DateTime.Now,
-                        StatusId = Convert.ToInt32(EnumDdaTipoStatus.FALTANTE),
+                        StatusId = Convert.ToInt32(EnumDdaTipoStatus.NaoVinculado),
                         CompanyId = detalheDaEmpresa.MultiplasFiliaisAtivada ? filial?.Codigo ?? 0 : 0,
                         MensagemDaUltimaOcorrencia = mensagemDaUltimaOcorrencia,
                     };

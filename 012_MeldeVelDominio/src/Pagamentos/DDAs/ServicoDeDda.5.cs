@@ -28,14 +28,14 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                 // candidate, the existing code is kept rather than picking one arbitrarily.
                 if (!string.IsNullOrEmpty(ddaParam.CodigoParceiro) && listaDeParceirosDoDda.Count > 1) return;
                 var parceiroSelecionado = listaDeParceirosDoDda.FirstOrDefault();
-                ddaParam.CodigoParceiro = parceiroDoDda != null ? parceiroDoDda.ParceiroCodigo : parceiroSelecionado?.ParceiroCodigo;
+                ddaParam.CodigoParceiro = parceiroDoDda != null ? parceiroDoDda.Codigo : parceiroSelecionado?.Codigo;
             }
             else
             {
                 // A registration on the slip always overrides the current code, and sets it to
                 // null when no supplier has that tax ID.
                 var parceiroTotvs = _todosOsParceiros.ObterPorCnpj(cnpjCpfParceiro, TipoDeParceiro.Fornecedor);
-                ddaParam.CodigoParceiro = parceiroTotvs?.ParceiroCodigo;
+                ddaParam.CodigoParceiro = parceiroTotvs?.Codigo;
             }
         }
         /// <summary>
@@ -67,7 +67,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                 // With no slips selected, every slip with the waiting status is loaded and
                 // processed instead.
                 List<IFiltroDda> filtrosDda = new List<IFiltroDda>() { _filtroDdaPorStatus };
-                _filtroDdaPorStatus.StatusDda = Convert.ToInt32(EnumDdaTipoStatus.Aguardando);
+                _filtroDdaPorStatus.StatusDda = Convert.ToInt32(EnumDdaTipoStatus.NaoVinculado);
                 ddaEmAberto = _todosDda.ObterPor(filtrosDda.ToArray()).ToList();
             }
             int[] listaCodigosDos = ddaEmAberto.Select(d => d.CodigoDoContrato).ToArray();

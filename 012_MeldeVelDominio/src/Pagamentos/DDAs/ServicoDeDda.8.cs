@@ -200,7 +200,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             // message stays empty and a default occurrence object is still saved.
             switch (statusDdaAtual)
             {
-                case EnumDdaTipoStatus.EmAberto:
+                case EnumDdaTipoStatus.NaoVinculado:
                     ocorrencia = "Ocorrência [" + ddaTransacao.CodigoDeMovimento + " - " + ddaTransacao.DescricaoMovimento?.Trim() + "]";
                     ocorrenciasDDA = new OcorrenciasDDA
                     {
@@ -216,7 +216,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                     dda = ConverteTransacaoEmDDA(dda, ddaTransacao);
                     if (ddaTransacao.CodigoDeMovimento == OcorrenciaDeBaixa) dda.StatusId = Convert.ToInt32(EnumDdaTipoStatus.Baixado);
                     break;
-                case EnumDdaTipoStatus.EmAbertoVinculado:
+                case EnumDdaTipoStatus.Vinculado:
                     // A linked slip is not converted. Only the refusal message is recorded against
                     // it.
                     ocorrencia = "Títulos vinculados não podem ser atualizados";

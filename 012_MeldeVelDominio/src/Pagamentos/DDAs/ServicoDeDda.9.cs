@@ -59,7 +59,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             // A discount code picks which field the bank's single Valor1Desconto lands in. The
             // first three codes store it as a percentage, the next three store it as a money
             // value, and any other code leaves both fields at their starting values.
-            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite))
             {
@@ -74,7 +74,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             }
 
             // Same routing as the first discount, applied to the second discount slot.
-            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
@@ -88,7 +88,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             }
 
             // Same routing as the first discount, applied to the third discount slot.
-            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
@@ -108,18 +108,18 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                 percentualJurosDemora = Convert.ToDouble(ddaTransacao.JurosDeMora);
             }
 
-            if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorFixoPorDia))
+            if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorAoDia))
             {
                 jurosMora = Convert.ToDouble(ddaTransacao.JurosDeMora);
             }
 
             // The fine follows the same rule: the Percentual code fills PercentualMulta, the
             // ValorFixo code fills ValorDaMulta, and any other code leaves both unchanged.
-            if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.Percentual))
+            if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaPercentual))
             {
                 percentualMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
             }
-            else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.ValorFixo))
+            else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaValorFixo))
             {
                 valorMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
             }

@@ -127,7 +127,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                     // The tax ID is checked only for partners with at least one payment whose
                     // InscricaoTerceiro is null or empty. All other partners count as having a
                     // valid tax ID here.
-                    if (parceirosPagInscricaoNulo.Contains(parceiro.ParceiroCodigo))
+                    if (parceirosPagInscricaoNulo.Contains(parceiro.Codigo))
                     {
                         cnpjValidoParaExibicaoDoStatus = _servicoDeParceiro.ValidaCnpjParaPagamentoEletronico(parceiro);
                     }
@@ -147,7 +147,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             if (string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj))
             {
                 prev.FavorecidoInscricao = parceiro.DadosFiscais?.Cpf?.LimparCpf();
-                prev.FavorecidoTipoInscricao = Convert.ToInt32(EnumTipoDeInscricaoGenerico.TipoCpf);
+                prev.FavorecidoTipoInscricao = Convert.ToInt32(EnumTipoDeInscricaoGenerico.Cpf);
                 PreencherComIdentificacaoFiscalPadraoCasoNecessario(prev, parceiro);
             }
             else
@@ -155,7 +155,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                 // For "BR" bank countries the CNPJ is stored with its formatting removed. Other
                 // countries keep the raw value.
                 prev.FavorecidoInscricao = prev.BPBankCtr == "BR" ? parceiro.DadosFiscais?.Cnpj?.LimparCnpj() : parceiro.DadosFiscais?.Cnpj;
-                prev.FavorecidoTipoInscricao = Convert.ToInt32(EnumTipoDeInscricaoGenerico.TipoCnpj);
+                prev.FavorecidoTipoInscricao = Convert.ToInt32(EnumTipoDeInscricaoGenerico.Cnpj);
             }
 
             _servicoDePagamento.PreencherDadosBeneficiarioPagamento(prev, parceiro);
@@ -180,7 +180,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             prev.FavorecidoInscricao = prev.BPBankCtr == "BR" ? parceiro.IdentificacaoFiscalPadrao.RetornaSomenteNumeros() : parceiro.IdentificacaoFiscalPadrao;
             // A default tax ID longer than 11 characters is typed as CNPJ, otherwise as CPF. For
             // example, 14 digits becomes CNPJ and 11 digits becomes CPF.
-            prev.FavorecidoTipoInscricao = parceiro.IdentificacaoFiscalPadrao.Length > 11 ? Convert.ToInt32(EnumTipoDeInscricaoGenerico.TipoCnpj) : Convert.ToInt32(EnumTipoDeInscricaoGenerico.TipoCpf);
+            prev.FavorecidoTipoInscricao = parceiro.IdentificacaoFiscalPadrao.Length > 11 ? Convert.ToInt32(EnumTipoDeInscricaoGenerico.Cnpj) : Convert.ToInt32(EnumTipoDeInscricaoGenerico.Cpf);
         }
 
         public void RemoverPagamentos(List<PagamentoDaOrdemDePagamento> previsoesDePagamentos, OrdemDePagamento ordemDePagamento)

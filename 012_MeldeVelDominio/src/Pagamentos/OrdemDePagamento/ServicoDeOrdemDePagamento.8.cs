@@ -102,8 +102,8 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                     // Contracts with online API payment get online orders and are sent by API; all
                     // others get manual orders and a remittance file.
                     var tipoDeOrdemDePagamentoEnum = contrato.PagamentoOnlineApi
-                        ? TipoDaOrdemDePagamentoEnum.PagamentoOnline
-                        : TipoDaOrdemDePagamentoEnum.Manual;
+                        ? TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline
+                        : TipoDaOrdemDePagamentoEnum.InclusaoDePagamento;
                     // Filled through the ref parameter with the ids of any orders created,
                     // separated by commas; it stays empty when no order was generated.
                     var idsNovasOrdens = string.Empty;

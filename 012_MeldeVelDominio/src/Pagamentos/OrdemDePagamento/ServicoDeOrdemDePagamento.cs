@@ -189,15 +189,15 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
         /// <summary>
         /// Contracts whose approval type is per order, or per forecast and order, start their
-        /// orders as PENDENTE so they wait for approval. All other approval types go straight to
-        /// EMPROCESSAMENTO.
+        /// orders as AguardandoAprovacao so they wait for approval. All other approval types go straight to
+        /// Aberto.
         /// </summary>
         private StatusDaOrdemDePagamentoEnum ObterStatusOrdemDePagamento(ContratoBancarioDePagamento contratoCorrente)
         {
             var statusDaOrdemDePagamentoEnum =
                 ValidarTipoDeAprovacaoParaOrdemDePagamento(contratoCorrente.TiposDeAprovacoesEnum)
-                    ? StatusDaOrdemDePagamentoEnum.PENDENTE
-                    : StatusDaOrdemDePagamentoEnum.EMPROCESSAMENTO;
+                    ? StatusDaOrdemDePagamentoEnum.AguardandoAprovacao
+                    : StatusDaOrdemDePagamentoEnum.Aberto;
 
             return statusDaOrdemDePagamentoEnum;
 

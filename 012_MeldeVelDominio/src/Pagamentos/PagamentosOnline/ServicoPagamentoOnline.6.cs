@@ -186,7 +186,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
         {
             if (!string.IsNullOrEmpty(pagamento.BoletoOrigem.NumeroParcelaNotificacao))
                 return pagamento.BoletoOrigem.NumeroParcelaNotificacao.RemovaSimbolos().RemovaEspacos();
-            else if (pagamento.BoletoOrigem.TipoIdentificacaoContribuite == (int)EnumTipoIdentificacaoContribuite.CEI)
+            else if (pagamento.BoletoOrigem.TipoIdentificacaoContribuite == (int)EnumTipoDeInscricaoGenerico.Cei)
                 return contrato.CodigoCei.RemovaSimbolos().RemovaEspacos();
             else
                 return null;
@@ -376,7 +376,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             if (!string.IsNullOrEmpty(pagamento.FavorecidoInscricao))
             {
                 entidadeCedente.TipoDeInscricao = (EnumTipoDeInscricaoGenerico)pagamento.FavorecidoTipoInscricao;
-                entidadeCedente.CnpjCpf = entidadeCedente.TipoDeInscricao == EnumTipoDeInscricaoGenerico.CNPJ ?
+                entidadeCedente.CnpjCpf = entidadeCedente.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cnpj ?
                                            pagamento.FavorecidoInscricao.LimparCnpj() : pagamento.FavorecidoInscricao.LimparCpf();
             }
             else
@@ -387,12 +387,12 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                 if (string.IsNullOrEmpty(fiscal.Cnpj))
                 {
                     entidadeCedente.CnpjCpf = fiscal.Cpf?.LimparCpf();
-                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.CPF;
+                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cpf;
                 }
                 else
                 {
                     entidadeCedente.CnpjCpf = fiscal.Cnpj.LimparCnpj();
-                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.CNPJ;
+                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj;
                 }
 
                 // The foreigner flag is set only from partner data, never from a tax id typed on

@@ -1020,11 +1020,11 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
             var valor = (EnumDdaCodigoJuroMoraGenerico)codigoJurosMora;
             switch (valor)
             {
-                case EnumDdaCodigoJuroMoraGenerico.TaxaMensal:
-                case EnumDdaCodigoJuroMoraGenerico.ValorDia:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualMes:
+                case EnumDdaCodigoJuroMoraGenerico.ValorAoDia:
                     return ParcelaTipoDeJurosEnum.JurosAoDia;
                 case EnumDdaCodigoJuroMoraGenerico.Isento:
-                case EnumDdaCodigoJuroMoraGenerico.TaxaDiaria:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualAoDia:
                     return ParcelaTipoDeJurosEnum.JurosAoMes;
                 default:
                     return ParcelaTipoDeJurosEnum.JurosManual;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
+using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Sbo.Documentos.Filtros;
 
 namespace MeldeVel.Dominio.Sbo.Documentos
@@ -134,7 +135,7 @@ namespace MeldeVel.Dominio.Sbo.Documentos
             }
 
             // Ordering is applied only when a type other than Nenhum is chosen.
-            if (filtro.TipoOrdenacao != TipoOrdenacaoDoObjetoSap.Nenhum)
+            if (filtro.TipoOrdenacao != TipoOrdenacaoEnum.Nenhum)
             {
                 _filtroDocumentoSapPorOrder.TipoOrdenacao = filtro.TipoOrdenacao;
                 filtros.Add(_filtroDocumentoSapPorOrder);

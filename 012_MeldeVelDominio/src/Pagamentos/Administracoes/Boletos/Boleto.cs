@@ -369,7 +369,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         /// run. The CPF/CNPJ comes from the first installment whenever it has one. The supplier
         /// code is used only if CardCode is still empty.
         /// </summary>
-        public void IncluirParcela(Parcela[] parcela)
+        public void IncluirParcela(params Parcela[] parcela)
         {
             Parcelas.AddRange(parcela);
 

@@ -3,7 +3,8 @@ using System.ComponentModel;
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
 {
     /// <summary>
-    /// Situation of a payment slip in the bank flow (OBOE U_SituacaoDoBoleto, table BoletoSituacao).
+    /// Situation of a payment slip in the bank flow (OBOE U_SituacaoDoBoleto, table BoletoSituacao): the codes of the
+    /// field's valid values and of the table's rows.
     /// </summary>
     public enum BoletoSituacao
     {
@@ -15,10 +16,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         Remessa = 2,
         [Description("Agendado")]
         Agendado = 3,
-        [Description("Liquidado")]
-        Liquidado = 4,
         [Description("Rejeitado")]
-        Rejeitado = 5,
+        Rejeitado = 4,
+        [Description("Liquidado")]
+        Liquidado = 5,
         [Description("Cancelado")]
         Cancelado = 6,
         [Description("Vinculado OP")]
@@ -27,7 +28,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         Estorno = 8,
         [Description("Em Processamento")]
         EmProcessamento = 9,
+        [Description("Aguardando Assinatura")]
+        AguardandoAssinatura = 10,
         [Description("Aguardando Liberação")]
-        AguardandoLiberacao = 11
+        AguardandoLiberacao = 11,
+        [Description("Antecipado")]
+        Antecipado = 12
     }
 }

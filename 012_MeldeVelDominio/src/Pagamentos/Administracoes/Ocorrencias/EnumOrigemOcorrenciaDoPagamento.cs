@@ -3,29 +3,30 @@ using System.ComponentModel;
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias
 {
     /// <summary>
-    /// The step of the payment flow that wrote an occurrence of the payment.
+    /// Origin of a payment occurrence, stored as an int in OcorrenciasDoPagamento.Origem: the codes
+    /// are those that OrigemDaOcorrenciaDoPagamento names for display.
     /// </summary>
     public enum EnumOrigemOcorrenciaDoPagamento
     {
         [Description("Geração do Pagamento")]
         GeracaoPagamento = 1,
-        [Description("Geração da Remessa")]
+        [Description("Geração de Remessa")]
         GeracaoRemessa = 2,
-        [Description("Retorno da Remessa")]
+        [Description("Retorno de Remessa")]
         RetornoRemessa = 3,
-        [Description("Cancelamento do Pagamento")]
-        CancelamentoPagamento = 4,
-        [Description("Aprovação da Ordem de Pagamento")]
-        AprovacaoOrdemPagamento = 5,
-        [Description("Comprovante")]
-        Comprovante = 6,
-        [Description("Pagamento Online")]
-        PagamentoOnline = 7,
+        [Description("Vinculo de DDA")]
+        VinculoDeDda = 4,
+        [Description("Cancelamento de Pagamento")]
+        CancelamentoPagamento = 5,
+        [Description("Desfazer Vínculo de DDA")]
+        DesfazerVinculoDda = 7,
         [Description("Alteração de Situação do Pagamento")]
         AlteracaoDeSituacaoDePagamento = 8,
-        [Description("Vínculo de DDA")]
-        VinculoDeDda = 9,
-        [Description("Desfazer Vínculo de DDA")]
-        DesfazerVinculoDda = 10
+        [Description("Pagamento Online por API")]
+        PagamentoOnline = 12,
+        [Description("Comprovante de Pagamento")]
+        Comprovante = 13,
+        [Description("Aprovação de Ordem de Pagamento")]
+        AprovacaoOrdemPagamento = 14
     }
 }

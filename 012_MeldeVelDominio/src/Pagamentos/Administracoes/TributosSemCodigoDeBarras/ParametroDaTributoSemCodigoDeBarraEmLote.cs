@@ -3,6 +3,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras
     public class ParametroDaTributoSemCodigoDeBarraEmLote
     {
         public TiposDeFormaDePagamentoBancoEnum TiposDeFormaDePagamentoBancoEnum { get; set; }
+        public int ContratoCodigo { get; set; }
+        public string ContratoCombo { get; set; }
         public DateTime DataDoPagamento { get; set; }
         public int ItemDeFormulario { get; set; }
         public bool PagarNoContratoPadraoDaFilial { get; set; }

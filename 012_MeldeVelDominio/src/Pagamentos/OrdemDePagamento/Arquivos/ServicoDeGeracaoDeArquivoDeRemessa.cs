@@ -383,7 +383,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                 remessaDePagamento.ModalidadeDePagamento = ObterModalidade(previsaoDePagamento, contrato);
                 remessaDePagamento.FormaDePagamentoBancoPadraoConsolidado = ObtemFormaDePagamentoBancoConsolidado(previsaoDePagamento);
                 remessaDePagamento.ContaComplementar = ObtemContaSemDigito(contrato.ContaCorrente);
-                remessaDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.OutrosDocumentos;
+                remessaDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.Outros;
                 remessaDePagamento.CodigoDeInstrucaoDeMovimento = ObterTipoInstrucaoMovimento(contrato, ordemDePagamento);
                 remessaDePagamento.CodigoDaReceita = previsaoDePagamento.CodigoDaReceita;
                 remessaDePagamento.IdentificadorFgts = previsaoDePagamento.IdentificadorFgts;
@@ -449,7 +449,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
 
                 // A deletion has to refer to the bank's own number for the payment, so NossoNumero
                 // is only filled for deletions.
-                if (remessaDePagamento.TipoDeMovimento == EnumTiposDeMovimentoGenerico.ExclusaoDePagamento)
+                if (remessaDePagamento.TipoDeMovimento == EnumTiposDeMovimentoGenerico.Exclusao)
                     remessaDePagamento.NossoNumero = previsaoDePagamento.NossoNumeroBanco;
 
                 pagamentos.Add(remessaDePagamento);
@@ -464,7 +464,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
         /// </summary>
         private EnumCodigosDoMovimentoGenerico ObterTipoInstrucaoMovimento(ContratoBancarioDePagamento contrato, OrdemDePagamento ordemDePagamento)
         {
-            return ordemDePagamento.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ExclusaoDePagamento ? EnumCodigosDoMovimentoGenerico.CancelamentoDeInstrucao : contrato.CodigoMovimentoRemessaEnum;
+            return ordemDePagamento.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ExclusaoDePagamento ? EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento : contrato.CodigoMovimentoRemessaEnum;
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
             switch (tipoDePagamentoBancoEnum)
             {
                 case TipoDePagamentoBancoEnum.Fornecedor:
-                    return EnumTipoDePagamentoGenerico.Fornecedor;
+                    return EnumTipoDePagamentoGenerico.Fornecedores;
 
                 case TipoDePagamentoBancoEnum.Salarios:
                     return EnumTipoDePagamentoGenerico.Salarios;
@@ -490,7 +490,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                     return EnumTipoDePagamentoGenerico.Clientes;
 
                 default:
-                    return EnumTipoDePagamentoGenerico.Fornecedor;
+                    return EnumTipoDePagamentoGenerico.Fornecedores;
             }
         }
 
@@ -594,7 +594,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                 transacaoDePagamento.NomeDoFavorecido = previsaoDePagamento.NomeDoParceiro ?? previsaoDePagamento.FavorecidoNome;
                 transacaoDePagamento.FormaDePagamentoBancoPadraoConsolidado = ObtemFormaDePagamentoBancoConsolidado(previsaoDePagamento);
                 transacaoDePagamento.ContaComplementar = ObtemContaSemDigito(contrato.ContaCorrente);
-                transacaoDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.OutrosDocumentos;
+                transacaoDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.Outros;
                 transacaoDePagamento.FinalidadeDocTedTransferenciaPorBanco = previsaoDePagamento.Finalidade;
                 transacaoDePagamento.CodigoDeInstrucaoDeMovimento = ObterTipoInstrucaoMovimento(contrato, ordemDePagamento);
                 transacaoDePagamento.CodigoDaReceita = previsaoDePagamento.CodigoDaReceita;
@@ -653,7 +653,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                 transacaoDePagamento.EhMesmaTitularidade = EhMesmaTitularidadeDoFavorecidoEDaEmpresa(transacaoDePagamento.Cedente, sacado);
                 transacaoDePagamento.TipoDeMovimento = ObterTipoDeMovimento(transacaoDePagamento);
 
-                if (transacaoDePagamento.TipoDeMovimento == EnumTiposDeMovimentoGenerico.ExclusaoDePagamento)
+                if (transacaoDePagamento.TipoDeMovimento == EnumTiposDeMovimentoGenerico.Exclusao)
                     transacaoDePagamento.NossoNumero = previsaoDePagamento.NossoNumeroBanco;
 
                 pagamentos.Add(transacaoDePagamento);
@@ -738,7 +738,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                 remessaDePagamento.NomeDoFavorecido = previsaoDePagamento.NomeDoParceiro ?? previsaoDePagamento.FavorecidoNome;
                 remessaDePagamento.FormaDePagamentoBancoPadraoConsolidado = ObtemFormaDePagamentoBancoConsolidado(previsaoDePagamento);
                 remessaDePagamento.ContaComplementar = ObtemContaSemDigito(contrato.ContaCorrente);
-                remessaDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.OutrosDocumentos;
+                remessaDePagamento.TipoDeDocumento = EnumTiposDeDocumentoGenerico.Outros;
                 remessaDePagamento.CodigoDeInstrucaoDeMovimento = ObterTipoInstrucaoMovimento(contrato, ordemDePagamento);
                 remessaDePagamento.CodigoDaReceita = previsaoDePagamento.CodigoDaReceita;
                 remessaDePagamento.IdentificadorFgts = previsaoDePagamento.IdentificadorFgts;
@@ -788,11 +788,11 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
         {
             switch (transacaoDePagamento.CodigoDeInstrucaoDeMovimento)
             {
-                case EnumCodigosDoMovimentoGenerico.CancelamentoDeInstrucao:
-                    return EnumTiposDeMovimentoGenerico.ExclusaoDePagamento;
+                case EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento:
+                    return EnumTiposDeMovimentoGenerico.Exclusao;
 
                 default:
-                    return EnumTiposDeMovimentoGenerico.InclusaoDePagamento;
+                    return EnumTiposDeMovimentoGenerico.Inclusao;
             }
         }
 
@@ -976,19 +976,19 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                     throw new Exception($"Erro: A previsão de pagamento de Nr [{pagamento.ChaveBoleto}] do Parceiro [{pagamento.CodigoDoParceiro} - {pagamento.NomeDoParceiro}] está sem a Forma de pagamento banco!");
 
                 case TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario:
-                    return contrato.CreditoEmContaRealtime ? EnumModalidadesDePagamentoGenerico.CreditoEmContaRealtimeConvenioSalaria : EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente;
+                    return contrato.CreditoEmContaRealtime ? EnumModalidadesDePagamentoGenerico.CreditoEmContaRealTime : EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente;
 
                 case TiposDeFormaDePagamentoBancoEnum.CreditoEmContaPoupança:
-                    return EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupança;
+                    return EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupanca;
 
                 case TiposDeFormaDePagamentoBancoEnum.DocTed:
-                    return EnumModalidadesDePagamentoGenerico.DOC;
+                    return EnumModalidadesDePagamentoGenerico.DocCompe;
 
                 case TiposDeFormaDePagamentoBancoEnum.TedParaTransferenciaDeContaInvestimento:
                     return EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente;
 
                 case TiposDeFormaDePagamentoBancoEnum.OrdemDePagamentoADisposicao:
-                    return EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposicao;
+                    return EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposição;
 
                 case TiposDeFormaDePagamentoBancoEnum.TedMesmaTitularidade:
                     // A TED without a known transfer type is sent as TED CIP. The same rule holds
@@ -1018,68 +1018,68 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                             return EnumModalidadesDePagamentoGenerico.TedCip;
                     }
                 case TiposDeFormaDePagamentoBancoEnum.LiquidacaoTitulosDoProprioBanco:
-                    return EnumModalidadesDePagamentoGenerico.LiquidacaoTitulosDoProprioBanco;
+                    return EnumModalidadesDePagamentoGenerico.TituloBancarioProprioBanco;
 
                 case TiposDeFormaDePagamentoBancoEnum.DepositoJudicialEmContaCorrente:
-                    return EnumModalidadesDePagamentoGenerico.DepositoJudicial;
+                    return EnumModalidadesDePagamentoGenerico.DepositoJudicialEmContaCorrente;
 
                 case TiposDeFormaDePagamentoBancoEnum.DepositoJudicialEmPoupanca:
-                    return EnumModalidadesDePagamentoGenerico.DepositoJudicialPoupanca;
+                    return EnumModalidadesDePagamentoGenerico.DepositoJudicialEmPoupanca;
 
                 case TiposDeFormaDePagamentoBancoEnum.PagamentoDeTitulosDeOutrosBancos:
-                    return EnumModalidadesDePagamentoGenerico.PagamentoDeTitulosDeOutrosBancos;
+                    return EnumModalidadesDePagamentoGenerico.TituloBancarioTerceiros;
 
                 case TiposDeFormaDePagamentoBancoEnum.PagamentoConcessionaria:
-                    return EnumModalidadesDePagamentoGenerico.PagamentoConcessionaria;
+                    return EnumModalidadesDePagamentoGenerico.PagamentoDeConcessionarias;
 
                 // Some tax forms change modality when they are paid without barcode. Others keep
                 // one modality however they are paid.
                 case TiposDeFormaDePagamentoBancoEnum.TributoDarfNormal:
                     return pagamento.TipoMeioPagamentoEnum == TiposDeMeioPagamento.TributoSemCodigoDeBarras
-                        ? EnumModalidadesDePagamentoGenerico.TributoDarfNormal
-                        : EnumModalidadesDePagamentoGenerico.OutrosTributos;
+                        ? EnumModalidadesDePagamentoGenerico.DarfNormal
+                        : EnumModalidadesDePagamentoGenerico.TributosComCodigoDeBarras;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoDarfSimples:
-                    return EnumModalidadesDePagamentoGenerico.TributoDarfSimples;
+                    return EnumModalidadesDePagamentoGenerico.DarfSimples;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoDarj:
-                    return EnumModalidadesDePagamentoGenerico.TributoDarj;
+                    return EnumModalidadesDePagamentoGenerico.Darj;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoDpvat:
-                    return EnumModalidadesDePagamentoGenerico.TributoDpvat;
+                    return EnumModalidadesDePagamentoGenerico.Dpvat;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoFgtsGfip:
-                    return EnumModalidadesDePagamentoGenerico.TributoFgtsGfip;
+                    return EnumModalidadesDePagamentoGenerico.Fgts;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoDareSpIcms:
                     return pagamento.TipoMeioPagamentoEnum == TiposDeMeioPagamento.TributoSemCodigoDeBarras
-                        ? EnumModalidadesDePagamentoGenerico.TributoSemCodigoDeBarras
-                        : EnumModalidadesDePagamentoGenerico.TributoDareSpIcms;
+                        ? EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts
+                        : EnumModalidadesDePagamentoGenerico.DareIcmsSp;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoDareSpDr:
                 case TiposDeFormaDePagamentoBancoEnum.TributoDareSpItCmd:
                     return pagamento.TipoMeioPagamentoEnum == TiposDeMeioPagamento.TributoSemCodigoDeBarras
-                        ? EnumModalidadesDePagamentoGenerico.TributoSemCodigoDeBarras
-                        : EnumModalidadesDePagamentoGenerico.TributoDareSpItCmd;
+                        ? EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts
+                        : EnumModalidadesDePagamentoGenerico.Gare;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoGnre:
-                    return EnumModalidadesDePagamentoGenerico.TributoGnre;
+                    return EnumModalidadesDePagamentoGenerico.Gnre;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoGps:
                     return pagamento.TipoMeioPagamentoEnum == TiposDeMeioPagamento.TributoSemCodigoDeBarras
-                        ? EnumModalidadesDePagamentoGenerico.TributoSemCodigoDeBarras
-                        : EnumModalidadesDePagamentoGenerico.TributoGps;
+                        ? EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts
+                        : EnumModalidadesDePagamentoGenerico.Gps;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoIpva:
-                    return EnumModalidadesDePagamentoGenerico.TributoIpva;
+                    return EnumModalidadesDePagamentoGenerico.Ipva;
 
                 case TiposDeFormaDePagamentoBancoEnum.OutrosTributosComCodigoDeBarras:
                 case TiposDeFormaDePagamentoBancoEnum.TributoLicenciamento:
                 case TiposDeFormaDePagamentoBancoEnum.MultaDeTransito:
-                    return EnumModalidadesDePagamentoGenerico.OutrosTributos;
+                    return EnumModalidadesDePagamentoGenerico.TributosComCodigoDeBarras;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoIptUPrefeituras:
-                    return EnumModalidadesDePagamentoGenerico.TributoIptUPrefeituras;
+                    return EnumModalidadesDePagamentoGenerico.IptuIssOutrosTributosMunicipais;
 
                 case TiposDeFormaDePagamentoBancoEnum.PixTransferenciaProprioBanco:
                     return EnumModalidadesDePagamentoGenerico.PixTransferenciaProprioBanco;
@@ -1094,7 +1094,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                     return EnumModalidadesDePagamentoGenerico.PixQrCodeOutroBanco;
 
                 case TiposDeFormaDePagamentoBancoEnum.TributoGru:
-                    return EnumModalidadesDePagamentoGenerico.TributoGru;
+                    return EnumModalidadesDePagamentoGenerico.Gru;
 
                 // Forms not listed are sent as credit to a current account.
                 default:

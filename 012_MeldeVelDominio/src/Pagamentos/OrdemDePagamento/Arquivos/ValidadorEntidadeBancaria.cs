@@ -35,7 +35,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
         /// </summary>
         private static bool EhUfValida(EntidadeBancaria entidade, string? uf, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"A Uf da [{entidade.Nome}] não foi preenchido.");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"A Uf da [{entidade.Nome}] não foi preenchido.");
             // Null, empty and blank all fail; the value is trimmed only for the test and stays as
             // it is.
             return !String.IsNullOrEmpty(uf?.Trim());
@@ -43,25 +43,25 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
 
         private static bool EhCepValido(EntidadeBancaria entidade, string? cep, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"O CEP da [{entidade.Nome}] não foi preenchido.");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"O CEP da [{entidade.Nome}] não foi preenchido.");
             return !String.IsNullOrEmpty(cep?.Trim());
         }
 
         private static bool EhCidadeValida(EntidadeBancaria entidade, string? cidade, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"A cidade da [{entidade.Nome}] não foi preenchido.");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"A cidade da [{entidade.Nome}] não foi preenchido.");
             return !String.IsNullOrEmpty(cidade?.Trim());
         }
 
         private static bool EhBairroValido(EntidadeBancaria entidade, string? bairro, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"O bairro da [{entidade.Nome}] não foi preenchido.");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"O bairro da [{entidade.Nome}] não foi preenchido.");
             return !String.IsNullOrEmpty(bairro?.Trim());
         }
 
         private static bool EhEnderecoValido(EntidadeBancaria entidade, string? endereco, PropertyValidatorContext contexto)
         {
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource($"Endereço da [{entidade.Nome}] não foi preenchido.");
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource($"Endereço da [{entidade.Nome}] não foi preenchido.");
             return !String.IsNullOrEmpty(endereco?.Trim());
         }
     }

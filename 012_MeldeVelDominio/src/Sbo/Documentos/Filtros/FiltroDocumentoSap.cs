@@ -1,3 +1,5 @@
+using MeldeVel.Dominio.Comum;
+
 namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
 {
     public class FiltroDocumentoSap

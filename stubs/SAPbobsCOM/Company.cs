@@ -1,7 +1,8 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
 // a session on a company. No SAP Business One server is reachable from here: the session
-// connects once it names a server, a company and a user, and keeps its transaction state, but it
-// holds no business objects, so asking for one fails and is recorded as the last error.
+// connects once it names a server, a company and a user, and keeps its transaction state and the
+// user tables and fields created in it (in memory, for the process); other business objects are
+// not held, so asking for one fails and is recorded as the last error.
 using System;
 
 namespace SAPbobsCOM
@@ -78,6 +79,12 @@ namespace SAPbobsCOM
 
         public virtual object GetBusinessObject(BoObjectTypes objectType)
         {
+            // User tables and fields are kept for the session, per server and company database.
+            if (objectType == BoObjectTypes.oUserFields)
+                return new UserFieldsMDEmMemoria(MetadadosDeUsuario.Da(this), Fail);
+            if (objectType == BoObjectTypes.oUserTables)
+                return new UserTablesMDEmMemoria(MetadadosDeUsuario.Da(this), Fail);
+
             Fail(-1, $"Objeto {objectType} não disponível sem o SAP Business One.");
             throw new NotSupportedException(_lastErrorDescription);
         }
@@ -103,7 +110,7 @@ namespace SAPbobsCOM
             errMsg = _lastErrorDescription;
         }
 
-        private int Fail(int code, string description)
+        internal int Fail(int code, string description)
         {
             _lastErrorCode = code;
             _lastErrorDescription = description;

@@ -26,5 +26,14 @@ namespace SAPbobsCOM
         ValidValuesMD ValidValues { get; }
 
         int Add();
+
+        /// <summary>
+        /// Loads the field FieldID of the table; false when there is none.
+        /// </summary>
+        bool GetByKey(string TableName, int FieldID);
+
+        int Update();
+
+        int Remove();
     }
 }

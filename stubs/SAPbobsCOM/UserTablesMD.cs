@@ -8,5 +8,12 @@ namespace SAPbobsCOM
         string TableDescription { get; set; }
 
         int Add();
+
+        /// <summary>
+        /// Loads the user table (its name without the @); false when there is none.
+        /// </summary>
+        bool GetByKey(string TableName);
+
+        int Remove();
     }
 }

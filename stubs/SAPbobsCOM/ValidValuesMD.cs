@@ -8,5 +8,9 @@ namespace SAPbobsCOM
         string Description { get; set; }
 
         void Add();
+
+        int Count { get; }
+
+        void SetCurrentLine(int LineNum);
     }
 }

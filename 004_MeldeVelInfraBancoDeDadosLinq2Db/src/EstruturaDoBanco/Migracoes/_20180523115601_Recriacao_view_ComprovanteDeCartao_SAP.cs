@@ -11,9 +11,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
         public override void Up()
         {
-            // The view is dropped before it is rebuilt, so this step fails if the view does not
-            // exist.
-            Execute.Sql("DROP VIEW \"IV_IB_View_ComprovanteDeCartaoSap\"");
+            // No earlier migration creates this view, so it is dropped only where it exists.
+            IfDatabase(ConstantesDoBancoDados.SqlServerForMigration).Execute.Sql("IF OBJECT_ID('IV_IB_View_ComprovanteDeCartaoSap', 'V') IS NOT NULL DROP VIEW \"IV_IB_View_ComprovanteDeCartaoSap\"");
+            IfDatabase(ConstantesDoBancoDados.HanaForMigration).Execute.Sql("DO BEGIN DECLARE n INT; SELECT COUNT(*) INTO n FROM \"SYS\".\"VIEWS\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"VIEW_NAME\" = 'IV_IB_View_ComprovanteDeCartaoSap'; IF :n > 0 THEN EXEC 'DROP VIEW \"IV_IB_View_ComprovanteDeCartaoSap\"'; END IF; END");
 
             // Only the script that matches the database in use runs, so the SQL Server and HANA
             // scripts must both define the view.

@@ -15,9 +15,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
 		public override void Up()
 		{
-			// The DROP runs with no existence check, so the view has to exist before this
-			// migration runs.
-			Execute.Sql("DROP VIEW \"IV_IB_View_ParcelaBaixadaDoSap\"");
+			// No earlier migration creates this view, so it is dropped only where it exists.
+			IfDatabase(ConstantesDoBancoDados.SqlServerForMigration).Execute.Sql("IF OBJECT_ID('IV_IB_View_ParcelaBaixadaDoSap', 'V') IS NOT NULL DROP VIEW \"IV_IB_View_ParcelaBaixadaDoSap\"");
+			IfDatabase(ConstantesDoBancoDados.HanaForMigration).Execute.Sql("DO BEGIN DECLARE n INT; SELECT COUNT(*) INTO n FROM \"SYS\".\"VIEWS\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"VIEW_NAME\" = 'IV_IB_View_ParcelaBaixadaDoSap'; IF :n > 0 THEN EXEC 'DROP VIEW \"IV_IB_View_ParcelaBaixadaDoSap\"'; END IF; END");
 
 			// Only the script for the current database runs; the file names have to match the
 			// embedded resource names exactly.

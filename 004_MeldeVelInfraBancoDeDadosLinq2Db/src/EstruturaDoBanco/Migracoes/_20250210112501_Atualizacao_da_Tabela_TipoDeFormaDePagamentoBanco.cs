@@ -53,7 +53,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
         {
             return new()
             {
-               {  (int)TiposDeFormaDePagamentoBancoEnum.TributoGRU, "Tributo - GRU" }
+               {  (int)TiposDeFormaDePagamentoBancoEnum.TributoGru, "Tributo - GRU" }
             };
         }
 

@@ -35,7 +35,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                 MeioDePagamento = TiposDeMeioPagamento.Boleto,
                 TipoDeTransferencia = TiposDeTransferenciaEnum.Boleto,
                 SegmentoDoBoleto = TipoSegmentoDeBoletoEnum.Convenios,
-                FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.TributoGRU
+                FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.TributoGru
 
             };
         }

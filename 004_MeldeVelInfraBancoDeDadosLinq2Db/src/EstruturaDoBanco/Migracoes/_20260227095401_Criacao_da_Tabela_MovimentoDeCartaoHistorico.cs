@@ -1,6 +1,6 @@
 using FluentMigrator;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.ContextoDoBanco.BaseDeDados;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
@@ -51,16 +51,16 @@ public class _20260227095401_Criacao_da_Tabela_MovimentoDeCartaoHistorico : Migr
                 .PrimaryKey("PK_" + this._nomeTabela + "_Id")
                 .Identity()
                 .NotNullable()
-            .WithColumn(nameof(RegistroHistoricoMovimentoDeCartao.MovimentoId))
+            .WithColumn(nameof(MovimentoDeCartaoHistorico.MovimentoId))
                 .AsInt64()
                 .NotNullable()
-            .WithColumn(nameof(RegistroHistoricoMovimentoDeCartao.JsonRetorno))
+            .WithColumn(nameof(MovimentoDeCartaoHistorico.JsonRetorno))
                 .AsCustom(tipoTextoMax)
                 .Nullable()
-            .WithColumn(nameof(RegistroHistoricoMovimentoDeCartao.DataHora))
+            .WithColumn(nameof(MovimentoDeCartaoHistorico.DataHora))
                 .AsDateTime()
                 .NotNullable()
-            .WithColumn(nameof(RegistroHistoricoMovimentoDeCartao.UsuarioProcesso))
+            .WithColumn(nameof(MovimentoDeCartaoHistorico.UsuarioProcesso))
                 .AsString(50)
                 .NotNullable()
         ;

@@ -1,7 +1,5 @@
 using FluentMigrator;
-using MeldeVel.Dominio.ContextoDoBanco;
-using MeldeVel.Dominio.ContextoDoBanco.Cobranca;
-using MeldeVel.Dominio.ContextoDoBanco.VendasEComunicacao;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;

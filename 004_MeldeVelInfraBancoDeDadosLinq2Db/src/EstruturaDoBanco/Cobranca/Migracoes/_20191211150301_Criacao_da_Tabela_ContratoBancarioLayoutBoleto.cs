@@ -14,7 +14,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoe
         {
             // Sets the binary length of Formato: 5,000 when the HANA condition holds, otherwise
             // int.MaxValue.
-            var tamanho = (object)IfDatabase(BancoDeDados.ConstantesDoBancoDados.HanaForMigration) != null ? 5_000 : int.MaxValue;
+            var tamanho = (object)IfDatabase(ConstantesDoBancoDados.HanaForMigration) != null ? 5_000 : int.MaxValue;
 
             Create
                 .Table(_nomeDaTabela)

@@ -1,0 +1,15 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.Pagamentos.DDAs;
+using MeldeVel.Dominio.Pagamentos.DDAs.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs.Filtros;
+
+public class FiltroDdaPorStatus : IFiltroDdaPorStatus
+{
+    public int StatusDda { get; set; }
+
+    public Expression<Func<Dda, bool>> ObterExpressaoLambdaParaFiltro()
+    {
+        return e => e.StatusId == StatusDda;
+    }
+}

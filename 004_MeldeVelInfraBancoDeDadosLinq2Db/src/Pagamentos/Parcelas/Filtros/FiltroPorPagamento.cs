@@ -1,0 +1,15 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parcelas.Filtros;
+
+public class FiltroPorPagamento : IFiltroPorPagamento
+{
+    public int CodigoDoPagamento { get; set; }
+
+    public Expression<Func<Parcela, bool>> ObterExpressaoLambdaParaFiltro()
+    {
+        return e => e.CodigoDoPagamento == CodigoDoPagamento;
+    }
+}

@@ -1,0 +1,18 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.Sbo.SaldosContaContabil;
+using MeldeVel.Dominio.Sbo.SaldosContaContabil.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.SaldosContaContabil.Filtros;
+
+public class FiltroSaldoContaContabilPorFilial : IFiltroSaldoContaContabilPorFilial
+{
+    public List<int> FilialIds { get; set; } = [];
+
+    public Expression<Func<SaldoContaContabil, bool>> ObterExpressaoParaFiltro()
+    {
+        if (FilialIds == null || !FilialIds.Any())
+            return null;
+
+        return e => FilialIds.Contains(e.FilialId);
+    }
+}

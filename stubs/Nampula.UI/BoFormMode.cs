@@ -8,7 +8,6 @@ namespace Nampula.UI
         fm_UPDATE_MODE = 2,
         fm_ADD_MODE = 3,
         fm_VIEW_MODE = 4,
-        fm_PRINT_MODE = 5,
         fm_EDIT_MODE = 6,
     }
 }

@@ -15,5 +15,6 @@ namespace Nampula.UI
         lf_VendorPayment = 46,
         lf_ProjectCodes = 63,
         lf_BillOfExchange = 181,
+        lf_HouseBankAccounts = 231,
     }
 }

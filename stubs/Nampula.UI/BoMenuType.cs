@@ -8,6 +8,5 @@ namespace Nampula.UI
     {
         mt_STRING = 1,
         mt_POPUP = 2,
-        mt_SEPERATOR = 3,
     }
 }

@@ -8,6 +8,5 @@ namespace Nampula.UI
     {
         psk_Index,
         psk_ByValue,
-        psk_ByDescription,
     }
 }

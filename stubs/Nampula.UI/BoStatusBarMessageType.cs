@@ -3,7 +3,6 @@ namespace Nampula.UI
 {
     public enum BoStatusBarMessageType
     {
-        smt_None = 0,
         smt_Warning = 1,
         smt_Error = 2,
         smt_Success = 3,

@@ -42,9 +42,7 @@ namespace Nampula.UI
                 return;
             }
             var text = Convert.ToString(value);
-            EditValue = ValidValues.FirstOrDefault(v => searchKey == BoSearchKey.psk_ByDescription
-                ? v.Description == text
-                : Convert.ToString(v.Value) == text);
+            EditValue = ValidValues.FirstOrDefault(v => Convert.ToString(v.Value) == text);
         }
 
         /// <summary>

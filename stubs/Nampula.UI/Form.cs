@@ -12,7 +12,7 @@ namespace Nampula.UI
     /// </summary>
     public class Form : XtraForm
     {
-        private BoFormMode _formMode = BoFormMode.fm_OK_MODE;
+        private BoFormMode _formMode = BoFormMode.fm_FIND_MODE;
 
         public Form()
         {

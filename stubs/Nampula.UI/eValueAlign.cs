@@ -4,7 +4,5 @@ namespace Nampula.UI
     public enum eValueAlign
     {
         Left,
-        Center,
-        Right,
     }
 }

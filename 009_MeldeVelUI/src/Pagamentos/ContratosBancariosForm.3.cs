@@ -161,7 +161,7 @@ public partial class ContratosBancariosForm : Form
 
             UpdateViewFormaDePagamento();
             // Opens in add mode, which enables the controls and shows save and cancel.
-            ExibirContrato(novoContrato, BoFormMode.fmAdd);
+            ExibirContrato(novoContrato, BoFormMode.fm_ADD_MODE);
 
             GeraTemplateNomeArquivo();
             tabContrato.SelectedTabPageIndex = 0;
@@ -212,7 +212,7 @@ public partial class ContratosBancariosForm : Form
     private void AlterarModoPara(BoFormMode fmEditMode)
     {
         // Only view and navigation are read-only; add, edit and any other mode enable editing.
-        bool desabilitarCampos = fmEditMode == BoFormMode.fmView || fmEditMode == BoFormMode.fmNavigation;
+        bool desabilitarCampos = fmEditMode == BoFormMode.fm_VIEW_MODE || fmEditMode == BoFormMode.fm_OK_MODE;
         if (desabilitarCampos)
         {
             DesativarControles();

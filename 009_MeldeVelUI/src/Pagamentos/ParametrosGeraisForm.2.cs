@@ -219,7 +219,7 @@ namespace MeldeVel.UI.Pagamentos
 
                 // In Ok mode there are no pending changes, so the button only closes the form and
                 // does not save.
-                if(FormMode == BoFormMode.Ok)
+                if(FormMode == BoFormMode.fm_OK_MODE)
                 {
                     this.Close();
                     return;
@@ -245,21 +245,21 @@ namespace MeldeVel.UI.Pagamentos
 
             switch (FormMode)
             {
-                case BoFormMode.Add:
-                case BoFormMode.Update:
-                case BoFormMode.Edit:
+                case BoFormMode.fm_ADD_MODE:
+                case BoFormMode.fm_UPDATE_MODE:
+                case BoFormMode.fm_EDIT_MODE:
                     // The screen values are copied into the parameter first, so the service saves
                     // what the user sees.
                     _formularioParametrosGerais.PreencherPropriedades(_parametro);
                     _servicoDeParametro.Salvar(_parametro);
-                    UpdateFormMode(cmdOk, BoFormMode.Ok);
+                    UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
 
                     ShowSucessfullMessage("Operação realizada com sucesso.");
                     break;
 
                 // Any other mode has nothing to save and just returns the form to Ok.
                 default:
-                    UpdateFormMode(cmdOk, BoFormMode.Ok);
+                    UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
                     break;
             }
         }
@@ -274,8 +274,8 @@ namespace MeldeVel.UI.Pagamentos
         {
             // A form in Add mode stays in Add, so the first save still goes through the Add
             // branch. Other modes move to Update once something changes.
-            if (FormMode != BoFormMode.Add)
-                UpdateFormMode(cmdOk, BoFormMode.Update);
+            if (FormMode != BoFormMode.fm_ADD_MODE)
+                UpdateFormMode(cmdOk, BoFormMode.fm_UPDATE_MODE);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             var parametro = ObterParametroAuth2();
             var url = _microsoftOAuth2Servico.GerarUrlAutorizacao(parametro);
-            this.AbrirBrowser(url); 
+            AbrirBrowser(url); 
 
             var textoDigitado = Microsoft.VisualBasic.Interaction
                 .InputBox("Após fazer login na Microsoft, copie a url e cole aqui:", "Autenticação Microsoft", "");

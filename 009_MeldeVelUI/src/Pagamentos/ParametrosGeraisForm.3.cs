@@ -13,6 +13,7 @@ using Nampula.UI;
 using Label = Nampula.UI.Label;
 using Form = Nampula.UI.Form;
 using CheckBox = Nampula.UI.CheckBox;
+using System.Windows.Forms;
 
 namespace MeldeVel.UI.Pagamentos
 {

@@ -4,6 +4,7 @@ using FluentValidation;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using BoFormMode = Nampula.UI.BoFormMode;
+using System.Windows.Forms;
 namespace MeldeVel.UI.Pagamentos
 {
     public partial class ParametrosGeraisForm : Nampula.UI.Form
@@ -163,7 +164,7 @@ namespace MeldeVel.UI.Pagamentos
             if (parametro == null)
             {
                 parametro = new MeldeVel.Dominio.Pagamentos.Parametros.Parametro();
-                UpdateFormMode(cmdOk, BoFormMode.NovoRegistro);
+                UpdateFormMode(cmdOk, BoFormMode.fm_ADD_MODE);
             }
             // _parametro is assigned here, before FormatarControles runs, because the currency
             // combo reads it to decide whether it is enabled.
@@ -178,8 +179,8 @@ namespace MeldeVel.UI.Pagamentos
 
             // A form left in the all-fields-empty mode after loading is moved to normal mode;
             // new-record mode set above is kept.
-            if (this.FormMode == BoFormMode.TodosOsCamposSaoVazios)
-                this.UpdateFormMode(this.cmdOk, BoFormMode.Normal);
+            if (this.FormMode == BoFormMode.fm_FIND_MODE)
+                this.UpdateFormMode(this.cmdOk, BoFormMode.fm_OK_MODE);
 
             cmdLog.Click += new EventHandler(cmdLog_Click);
 

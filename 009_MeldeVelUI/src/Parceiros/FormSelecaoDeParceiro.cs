@@ -12,6 +12,7 @@ using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
 using MeldeVel.Dominio.Parceiros.Enumeradores;
+using System.Windows.Forms;
 
 namespace MeldeVel.UI.Parceiros;
 

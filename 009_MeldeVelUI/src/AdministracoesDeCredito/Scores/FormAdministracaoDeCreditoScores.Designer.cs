@@ -355,7 +355,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Scores {
             this.cboRisco.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.DropDown)});
             this.cboRisco.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.cboRisco.ShowTextCombo = global::Nampula.UI.eShowTextCombo.Valor;
+            this.cboRisco.ShowTextCombo = global::Nampula.UI.eShowTextCombo.ShowValue;
             this.cboRisco.Size = new System.Drawing.Size(140, 21);
             this.cboRisco.TabIndex = 164;
             this.cboRisco.ValueAlign = global::Nampula.UI.eValueAlign.Left;
@@ -1299,7 +1299,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Scores {
             this.cboEntidade.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.DropDown)});
             this.cboEntidade.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.cboEntidade.ShowTextCombo = global::Nampula.UI.eShowTextCombo.Valor;
+            this.cboEntidade.ShowTextCombo = global::Nampula.UI.eShowTextCombo.ShowValue;
             this.cboEntidade.Size = new System.Drawing.Size(140, 21);
             this.cboEntidade.TabIndex = 163;
             this.cboEntidade.ValueAlign = global::Nampula.UI.eValueAlign.Left;
@@ -1325,7 +1325,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Scores {
             this.cboConvenio.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.DropDown)});
             this.cboConvenio.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.cboConvenio.ShowTextCombo = global::Nampula.UI.eShowTextCombo.Nome;
+            this.cboConvenio.ShowTextCombo = global::Nampula.UI.eShowTextCombo.ShowDescription;
             this.cboConvenio.Size = new System.Drawing.Size(448, 17);
             this.cboConvenio.TabIndex = 166;
             this.cboConvenio.ValueAlign = global::Nampula.UI.eValueAlign.Left;

@@ -495,7 +495,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorDinheiro.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             txtValorDinheiro.DataSourceInformation = null;
-            txtValorDinheiro.DataType = BoDataType.Money;
+            txtValorDinheiro.DataType = BoDataType.Valor;
             txtValorDinheiro.EditValue = "";
             txtValorDinheiro.Location = new System.Drawing.Point(127, 41);
             txtValorDinheiro.Name = "txtValorDinheiro";
@@ -684,7 +684,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalPagamento.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalPagamento.DataSourceInformation = null;
-            txtValorTotalPagamento.DataType = BoDataType.Money;
+            txtValorTotalPagamento.DataType = BoDataType.Valor;
             txtValorTotalPagamento.EditValue = "";
             txtValorTotalPagamento.Enabled = false;
             txtValorTotalPagamento.Location = new System.Drawing.Point(579, 419);
@@ -723,7 +723,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalDesconto.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalDesconto.DataSourceInformation = null;
-            txtValorTotalDesconto.DataType = BoDataType.Money;
+            txtValorTotalDesconto.DataType = BoDataType.Valor;
             txtValorTotalDesconto.EditValue = "";
             txtValorTotalDesconto.Enabled = false;
             txtValorTotalDesconto.Location = new System.Drawing.Point(579, 402);
@@ -774,7 +774,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalMulta.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalMulta.DataSourceInformation = null;
-            txtValorTotalMulta.DataType = BoDataType.Money;
+            txtValorTotalMulta.DataType = BoDataType.Valor;
             txtValorTotalMulta.EditValue = "";
             txtValorTotalMulta.Enabled = false;
             txtValorTotalMulta.Location = new System.Drawing.Point(579, 384);
@@ -825,7 +825,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalJuros.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalJuros.DataSourceInformation = null;
-            txtValorTotalJuros.DataType = BoDataType.Money;
+            txtValorTotalJuros.DataType = BoDataType.Valor;
             txtValorTotalJuros.EditValue = "";
             txtValorTotalJuros.Enabled = false;
             txtValorTotalJuros.Location = new System.Drawing.Point(579, 367);
@@ -952,7 +952,7 @@ public partial class FormMeioDePagamento : Form
             cboMoeda.Properties.AutoHeight = false;
             cboMoeda.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             cboMoeda.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            cboMoeda.ShowTextCombo = eShowTextCombo.DescriptionAndValue;
+            cboMoeda.ShowTextCombo = eShowTextCombo.Todos;
             cboMoeda.Size = new System.Drawing.Size(199, 17);
             cboMoeda.TabIndex = 243;
             cboMoeda.ValueAlign = eValueAlign.Left;
@@ -961,7 +961,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtTaxa.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             txtTaxa.DataSourceInformation = null;
-            txtTaxa.DataType = BoDataType.Money;
+            txtTaxa.DataType = BoDataType.Valor;
             txtTaxa.EditValue = "";
             txtTaxa.Location = new System.Drawing.Point(376, 11);
             txtTaxa.Name = "txtTaxa";
@@ -1015,7 +1015,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalDescontoFc.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalDescontoFc.DataSourceInformation = null;
-            txtValorTotalDescontoFc.DataType = BoDataType.Money;
+            txtValorTotalDescontoFc.DataType = BoDataType.Valor;
             txtValorTotalDescontoFc.EditValue = "";
             txtValorTotalDescontoFc.Enabled = false;
             txtValorTotalDescontoFc.Location = new System.Drawing.Point(684, 402);
@@ -1056,7 +1056,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtTotaPagamentoFc.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtTotaPagamentoFc.DataSourceInformation = null;
-            txtTotaPagamentoFc.DataType = BoDataType.Money;
+            txtTotaPagamentoFc.DataType = BoDataType.Valor;
             txtTotaPagamentoFc.EditValue = "";
             txtTotaPagamentoFc.Enabled = false;
             txtTotaPagamentoFc.Location = new System.Drawing.Point(684, 419);
@@ -1097,7 +1097,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalMultaFc.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalMultaFc.DataSourceInformation = null;
-            txtValorTotalMultaFc.DataType = BoDataType.Money;
+            txtValorTotalMultaFc.DataType = BoDataType.Valor;
             txtValorTotalMultaFc.EditValue = "";
             txtValorTotalMultaFc.Enabled = false;
             txtValorTotalMultaFc.Location = new System.Drawing.Point(684, 384);
@@ -1138,7 +1138,7 @@ public partial class FormMeioDePagamento : Form
             // 
             txtValorTotalJurosFc.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             txtValorTotalJurosFc.DataSourceInformation = null;
-            txtValorTotalJurosFc.DataType = BoDataType.Money;
+            txtValorTotalJurosFc.DataType = BoDataType.Valor;
             txtValorTotalJurosFc.EditValue = "";
             txtValorTotalJurosFc.Enabled = false;
             txtValorTotalJurosFc.Location = new System.Drawing.Point(684, 367);

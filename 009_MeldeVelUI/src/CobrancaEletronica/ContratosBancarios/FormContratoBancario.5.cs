@@ -48,7 +48,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             // The default file-name template is set only for a new contract, so a loaded contract
             // keeps its stored name.
-            if (FormMode == Nampula.UI.BoFormMode.AddMode)
+            if (FormMode == Nampula.UI.BoFormMode.fm_ADD_MODE)
                 txtRemittanceFileName.Text = "CB{Date:ddMMyy}{SeqFile:N0}{SeqRem:N0}.TST";
 
             // Handlers are attached after the grids and pickers are formatted. The two calls below

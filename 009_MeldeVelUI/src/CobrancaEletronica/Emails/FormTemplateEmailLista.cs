@@ -10,6 +10,7 @@ using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.UI.LogsCadastro;
 using Nampula.UI;
+using System.Windows.Forms;
 
 namespace MeldeVel.UI.CobrancaEletronica.Emails;
 

@@ -140,7 +140,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
     new EditorButton(ButtonPredefines.Combo)
             });
             ((RepositoryItemButtonEdit)cboPrinter.Properties).TextEditStyle = TextEditStyles.DisableTextEditor;
-            cboPrinter.ShowTextCombo = eShowTextCombo.BothTextCode;
+            cboPrinter.ShowTextCombo = eShowTextCombo.Todos;
             cboPrinter.Size = new Size(596, 17);
             cboPrinter.TabIndex = 6;
             cboPrinter.ToolTip = "Localiza uma impressora, por exemplo:\r\n\\\\nome_computador\\nome_impressora ou\r\n\\\\nome_computador//printers//nome_impressora/.printer";

@@ -108,10 +108,10 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             this.cboTipoAmbineteApiWhatsApp.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.cboTipoAmbineteApiWhatsApp.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-            this.cboTipoAmbineteApiWhatsApp.ShowTextCombo = global::Nampula.UI.eShowTextCombo.PersonalizadoSelecionado;
+            this.cboTipoAmbineteApiWhatsApp.ShowTextCombo = global::Nampula.UI.eShowTextCombo.ShowDescription;
             this.cboTipoAmbineteApiWhatsApp.Size = new System.Drawing.Size(286, 17);
             this.cboTipoAmbineteApiWhatsApp.TabIndex = 50;
-            this.cboTipoAmbineteApiWhatsApp.ValueAlign = global::Nampula.UI.eValueAlign.Esquerda;
+            this.cboTipoAmbineteApiWhatsApp.ValueAlign = global::Nampula.UI.eValueAlign.Left;
             this.cboTipoAmbineteApiWhatsApp.Visible = false;
             // cmdListaCustomizadaTelefone
             this.cmdListaCustomizadaTelefone.Location = new System.Drawing.Point(237, 65);

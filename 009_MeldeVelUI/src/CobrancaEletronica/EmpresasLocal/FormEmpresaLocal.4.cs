@@ -134,14 +134,14 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                 // form back to Query without closing. Other modes do nothing here.
                 switch (FormMode)
                 {
-                    case BoFormMode.Query:
+                    case BoFormMode.fm_OK_MODE:
 
                         DialogResult = System.Windows.Forms.DialogResult.OK;
                         Close();
 
                         break;
 
-                    case BoFormMode.Update:
+                    case BoFormMode.fm_UPDATE_MODE:
 
                         AtualizarEmpresaLocal();
 
@@ -149,7 +149,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                         // The form switches back to Query only after a successful save. A failing
                         // Salvar leaves the form in Update mode so the user can correct the data
                         // and retry.
-                        UpdateFormMode(cmdOk, BoFormMode.Query);
+                        UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
 
                         break;
                 }
@@ -323,7 +323,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             {
                 PreencherClasse();
 
-                var formEmpresaEmailQuery = new FormEmpresaLocalEmailQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.Insert);
+                var formEmpresaEmailQuery = new FormEmpresaLocalEmailQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.fm_ADD_MODE);
                 if (formEmpresaEmailQuery.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) { }
             }
             catch (System.Exception ex)
@@ -433,7 +433,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             {
                 PreencherClasse();
 
-                var formEmpresaTelefoneQuery = new FormEmpresaLocalTelefoneQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.Insert);
+                var formEmpresaTelefoneQuery = new FormEmpresaLocalTelefoneQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.fm_ADD_MODE);
                 if (formEmpresaTelefoneQuery.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) { }
             }
             catch (System.Exception ex)

@@ -181,7 +181,7 @@ public partial class FormEmpresaLocal : Nampula.UI.Form
     this.chkExportarXml.Text = "Exportar XML";
     this.chkExportarXml.UseVisualStyleBackColor = true;
     this.diaBuscaDocumentoText.DataSourceInformation = (string) null;
-    this.diaBuscaDocumentoText.DataType = BoDataType.dt_SHORT_NUMBER;
+    this.diaBuscaDocumentoText.DataType = BoDataType.Inteiro;
     this.diaBuscaDocumentoText.DecimalPlaces = 0;
     this.diaBuscaDocumentoText.Location = new Point(313, 26);
     this.diaBuscaDocumentoText.Name = "diaBuscaDocumentoText";
@@ -209,7 +209,7 @@ public partial class FormEmpresaLocal : Nampula.UI.Form
     this.diaBuscaDocumentoText.Size = new Size(60, 17);
     this.diaBuscaDocumentoText.TabIndex = 36;
     this.AttemptToGenerateBoeText.DataSourceInformation = (string) null;
-    this.AttemptToGenerateBoeText.DataType = BoDataType.dt_SHORT_NUMBER;
+    this.AttemptToGenerateBoeText.DataType = BoDataType.Inteiro;
     this.AttemptToGenerateBoeText.DecimalPlaces = 0;
     this.AttemptToGenerateBoeText.Location = new Point(313, 47);
     this.AttemptToGenerateBoeText.Name = "AttemptToGenerateBoeText";
@@ -258,10 +258,10 @@ public partial class FormEmpresaLocal : Nampula.UI.Form
       new EditorButton(ButtonPredefines.Combo)
     });
     this.cboPaymentMean.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
-    this.cboPaymentMean.ShowTextCombo = eShowTextCombo.scCodAndName;
+    this.cboPaymentMean.ShowTextCombo = eShowTextCombo.Todos;
     this.cboPaymentMean.Size = new Size(321, 17);
     this.cboPaymentMean.TabIndex = 34;
-    this.cboPaymentMean.ValueAlign = eValueAlign.evaValue;
+    this.cboPaymentMean.ValueAlign = eValueAlign.Left;
     this.cbSoftwareTerceiroNfe.DataSourceInformation = (string) null;
     this.cbSoftwareTerceiroNfe.Location = new Point(313, 146);
     this.cbSoftwareTerceiroNfe.Name = "cbSoftwareTerceiroNfe";
@@ -272,10 +272,10 @@ public partial class FormEmpresaLocal : Nampula.UI.Form
       new EditorButton(ButtonPredefines.Combo)
     });
     this.cbSoftwareTerceiroNfe.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
-    this.cbSoftwareTerceiroNfe.ShowTextCombo = eShowTextCombo.scCodAndName;
+    this.cbSoftwareTerceiroNfe.ShowTextCombo = eShowTextCombo.Todos;
     this.cbSoftwareTerceiroNfe.Size = new Size(207, 17);
     this.cbSoftwareTerceiroNfe.TabIndex = 34;
-    this.cbSoftwareTerceiroNfe.ValueAlign = eValueAlign.evaValue;
+    this.cbSoftwareTerceiroNfe.ValueAlign = eValueAlign.Left;
     this.chkPrintDanfe.AutoSize = true;
     this.chkPrintDanfe.DataSourceInformation = (string) null;
     this.chkPrintDanfe.Font = new Font("Tahoma", 8.25f);

@@ -540,10 +540,10 @@ public partial class FormEmpresaLocal : Nampula.UI.Form
 		((DevExpress.XtraEditors.Repository.RepositoryItem)this.cboTipoEnvioEmail.Properties).AutoHeight = false;
 		((DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)this.cboTipoEnvioEmail.Properties).Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
 		((DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)this.cboTipoEnvioEmail.Properties).TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-		cboTipoEnvioEmail.ShowTextCombo = eShowTextCombo.Descr_Combo;
+		cboTipoEnvioEmail.ShowTextCombo = eShowTextCombo.ShowDescription;
 		((global::System.Windows.Forms.Control)this.cboTipoEnvioEmail).Size = new global::System.Drawing.Size(185, 17);
 		((global::System.Windows.Forms.Control)this.cboTipoEnvioEmail).TabIndex = 1;
-		cboTipoEnvioEmail.ValueAlign = eValueAlign.Top;
+		cboTipoEnvioEmail.ValueAlign = eValueAlign.Left;
 		//staticText14
 		((global::System.Windows.Forms.Control)this.staticText14).Font = new global::System.Drawing.Font("Tahoma", 8.25f);
 		((global::System.Windows.Forms.Control)this.staticText14).ForeColor = global::System.Drawing.Color.FromArgb(40, 40, 40);

@@ -167,7 +167,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RemessasCobranca
             this.editTextTaxaComprador.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.editTextTaxaComprador.DataSourceInformation = null;
-            this.editTextTaxaComprador.DataType = Nampula.UI.BoDataType.dtMONEY;
+            this.editTextTaxaComprador.DataType = Nampula.UI.BoDataType.Valor;
             this.editTextTaxaComprador.DecimalPlaces = 6;
             this.editTextTaxaComprador.Location = new System.Drawing.Point(160, 52);
             this.editTextTaxaComprador.Name = "editTextTaxaComprador";
@@ -212,7 +212,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RemessasCobranca
             this.editTextTaxaVendedor.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.editTextTaxaVendedor.DataSourceInformation = null;
-            this.editTextTaxaVendedor.DataType = Nampula.UI.BoDataType.dtMONEY;
+            this.editTextTaxaVendedor.DataType = Nampula.UI.BoDataType.Valor;
             this.editTextTaxaVendedor.DecimalPlaces = 6;
             this.editTextTaxaVendedor.Location = new System.Drawing.Point(160, 29);
             this.editTextTaxaVendedor.Name = "editTextTaxaVendedor";
@@ -247,7 +247,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RemessasCobranca
             this.editTextContrato.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.editTextContrato.DataSourceInformation = null;
-            this.editTextContrato.DataType = Nampula.UI.BoDataType.dtALPHANUMERIC;
+            this.editTextContrato.DataType = Nampula.UI.BoDataType.Texto;
             this.editTextContrato.DecimalPlaces = 6;
             this.editTextContrato.Location = new System.Drawing.Point(160, 6);
             this.editTextContrato.Name = "editTextContrato";
@@ -310,10 +310,10 @@ namespace MeldeVel.UI.CobrancaEletronica.RemessasCobranca
             this.cboFormaPagamentoIof.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.cboFormaPagamentoIof.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.cboFormaPagamentoIof.ShowTextCombo = Nampula.UI.eShowTextCombo.Only_ID;
+            this.cboFormaPagamentoIof.ShowTextCombo = Nampula.UI.eShowTextCombo.ShowValue;
             this.cboFormaPagamentoIof.Size = new System.Drawing.Size(166, 17);
             this.cboFormaPagamentoIof.TabIndex = 3;
-            this.cboFormaPagamentoIof.ValueAlign = Nampula.UI.eValueAlign.vaLeftJustified;
+            this.cboFormaPagamentoIof.ValueAlign = Nampula.UI.eValueAlign.Left;
             // 
             // FormDadosVendor
             // 

@@ -30,7 +30,7 @@ public partial class FormRenegociacaoEditar : Nampula.UI.Form
                 .ComoCombo(_vendedoresLista, c => c.Codigo, c => c.Nome)
             .IncluirCampo(c => c.BeneficiarioFinalNome, "Nome do PN Documento")
             .IncluirCampo(c => c.ContaControle, "Conta Controle")
-                .ComSetaLaranja(BoLinkedObject.lf_Account)
+                .ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
             .IncluirCampo(c => c.ContaControleNome, "Nome Conta Controle")
             .IncluirCampo(c => c.MoedaCodigo, "Moeda")
             .IncluirCampo(c => c.SerialDaNf, "Serial Documento")

@@ -11,12 +11,12 @@ namespace MeldeVel.UI.Comum.ListaDeSelecao.Extencoes
         /// Describes the column of a property: its name is the property's (a dotted path for a nested one).
         /// </summary>
         public static CampoColuna Para<T, TPropriedade>(this CampoColuna coluna, Expression<Func<T, TPropriedade>> campo,
-            string descricao, TipoDaColuna tipo, int tamanho)
+            string titulo, TipoDaColuna tipo, int largura = 0)
         {
             coluna.Name = Nome(campo.Body);
-            coluna.Description = descricao;
+            coluna.Description = titulo;
             coluna.Type = tipo;
-            coluna.Size = tamanho;
+            coluna.Size = largura;
             return coluna;
         }
 

@@ -3,6 +3,7 @@ using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
+using System.Windows.Forms;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
 
@@ -29,7 +30,7 @@ public class ExtratoConfiguracaoContasImportarDoBancoForm : Nampula.UI.Form
         // auto-population is turned off in InitializeComponent.
         FormatarGrid();
         PreencherControles(codigoDoBanco);
-        UpdateFormMode(cmdOk, BoFormMode.AddForm);
+        UpdateFormMode(cmdOk, BoFormMode.fm_ADD_MODE);
     }
 
     private void PreencherControles(string codigoDoBanco)

@@ -275,7 +275,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.ReadAndWrite);
-                if (FormMode == BoFormMode.fm_OK)
+                if (FormMode == BoFormMode.fm_OK_MODE)
                 {
                     Close();
                     return;
@@ -420,7 +420,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 
         private void AtualizarModoParaOk()
         {
-            UpdateFormMode(salvarButton, BoFormMode.fm_OK);
+            UpdateFormMode(salvarButton, BoFormMode.fm_OK_MODE);
             salvarButton.Text = "Fechar";
         }
 

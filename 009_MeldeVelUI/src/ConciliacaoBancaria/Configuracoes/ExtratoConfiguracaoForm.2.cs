@@ -33,8 +33,8 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         private void FormataGridContasDaCategoria()
         {
             viewDeContas.DefinirColunasCom<ExtratoConfiguracaoCategoriaConta>()
-                .IncluirCampo(c => c.Agencia, "Agência").PermitirEdicao().ComSetaLaranja(BoLinkedObject.BoLinkedObject__boBank)
-                .IncluirCampo(c => c.ContaBancaria, "Conta Bancária").PermitirEdicao().ComSetaLaranja(BoLinkedObject.BoLinkedObject__boBank)
+                .IncluirCampo(c => c.Agencia, "Agência").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_HouseBankAccounts)
+                .IncluirCampo(c => c.ContaBancaria, "Conta Bancária").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_HouseBankAccounts)
                 .IncluirCampo(c => c.ContaContabil, "Conta Contábil Contrapartida").PermitirEdicao()
                 .IncluirCampo(c => c.ContaTransitoria, "Conta Transitória Contrapartida").PermitirEdicao()
                 .IncluirCampo(c=>c.HistoricoContaContabil,"Histórico").ComSetaLaranja(SetaLaranjaParaContaHistoricoContas)
@@ -64,7 +64,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             var parameterDescricaoContaContabil = new ListaDeSelecaoParametroSboContaContabil("Nome");
             var contaContabilColuna = viewDeCategorias.Columns["ContaContabil"];
             contaContabilColuna.CriarListaDeSelecaoPara(viewDeCategorias, this, _listaDeSelecaoSboContaContabil, parameterContaContabil, null, AposSelecionarContaContabil);
-            contaContabilColuna.ComoSetaLaranja(BoLinkedObject.BoLinkedObject__boObjectChartOfAccounts);
+            contaContabilColuna.ComoSetaLaranja(BoLinkedObject.lf_GLAccounts);
 
             var contaDescricaoContabilColoma = viewDeCategorias.Columns["ContaContabilDescricao"];
             contaDescricaoContabilColoma.CriarListaDeSelecaoPara(viewDeCategorias, this, _listaDeSelecaoSboContaContabil, parameterDescricaoContaContabil, null, AposSelecionarContaContabil);
@@ -72,7 +72,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             var parameterProjeto = new ListaDeSelecaoParametroSboProjeto("PrjCode");
             var colunaProjeto = viewDeCategorias.Columns["Projeto"];
             colunaProjeto.CriarListaDeSelecaoPara(viewDeCategorias, this, _listaDeSelecaSboProjeto, parameterProjeto,null, AposSelecionarProjetoParaCategoria);
-            colunaProjeto.ComoSetaLaranja(BoLinkedObject.BoLinkedObject__boObjectProjects);
+            colunaProjeto.ComoSetaLaranja(BoLinkedObject.lf_ProjectCodes);
 
             // One cost-centre parameter serves all five dimension columns; the dimension filter is
             // added per column in AntesDeSelecionarCentroDeCusto.
@@ -96,7 +96,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 
             var contaTransitriaCategoiaColoma = viewDeCategorias.Columns["ContaTransitoria"];
             contaTransitriaCategoiaColoma.CriarListaDeSelecaoPara(viewDeCategorias, this, _listaDeSelecaoSboContaContabil, parameterContaContabil, null, AposSelecionarContaTransitoria);
-            contaTransitriaCategoiaColoma.ComoSetaLaranja(BoLinkedObject.BoLinkedObject__boObjectChartOfAccounts);
+            contaTransitriaCategoiaColoma.ComoSetaLaranja(BoLinkedObject.lf_GLAccounts);
         
             var contaTransitriaCategoiaDescricaoColoma = viewDeCategorias.Columns["ContaTransitoriaDescricao"];
             contaTransitriaCategoiaDescricaoColoma.CriarListaDeSelecaoPara(viewDeCategorias, this, _listaDeSelecaoSboContaContabil, parameterDescricaoContaContabil, null, AposSelecionarContaTransitoria);

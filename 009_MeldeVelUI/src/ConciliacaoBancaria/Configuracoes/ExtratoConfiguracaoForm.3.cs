@@ -47,13 +47,13 @@ public partial class ExtratoConfiguracaoForm
         // Passing null as the before-handler means this lookup opens with no filter condition.
         colunaContaContabil.CriarListaDeSelecaoPara(viewDeContas, this, _listaDeSelecaoSboContaContabil, parametroSboCodigo,
             null, AposSelecionarContaContabilParaContaCategoria);
-        colunaContaContabil.ComoSetaLaranja(BoLinkedObject.Account);
+        colunaContaContabil.ComoSetaLaranja(BoLinkedObject.lf_GLAccounts);
 
         var parametroSboProjetoPrjCode = new ListaDeSelecaoParametroSboProjeto("PrjCode");
         var colunaProjeto = viewDeContas.Columns["Projeto"];
         colunaProjeto.CriarListaDeSelecaoPara(viewDeContas, this, _listaDeSelecaSboProjeto, parametroSboProjetoPrjCode,
             null, AposSelecionarProjetoParaContaCategoria);
-        colunaProjeto.ComoSetaLaranja(BoLinkedObject.Project);
+        colunaProjeto.ComoSetaLaranja(BoLinkedObject.lf_ProjectCodes);
 
         // All five cost centre columns share one parameter and one before-handler; only the
         // after-handler decides which Dimensao property gets the code. The dimension columns get
@@ -87,7 +87,7 @@ public partial class ExtratoConfiguracaoForm
         var colunaContaTransitoria = viewDeContas.Columns["ContaTransitoria"];
         colunaContaTransitoria.CriarListaDeSelecaoPara(viewDeContas, this, _listaDeSelecaoSboContaContabil, parametroSboCodigo,
             null, AposSelecionarContaTransitoriaDaContaDaCategoria);
-        colunaContaTransitoria.ComoSetaLaranja(BoLinkedObject.Account);
+        colunaContaTransitoria.ComoSetaLaranja(BoLinkedObject.lf_GLAccounts);
     }
 
     private void AntesDeSelecionarContaBancaria(object arg1, ListaDeSelecaoEventArg<ContaBancariaDaEmpresa> contaBancariaArgs)

@@ -346,10 +346,10 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             cbVanApiCodigo.Properties.Appearance.Options.UseFont = true;
             cbVanApiCodigo.Properties.AutoHeight = false;
             cbVanApiCodigo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
-            cbVanApiCodigo.ShowTextCombo = eShowTextCombo.CodigoEDescricao;
+            cbVanApiCodigo.ShowTextCombo = eShowTextCombo.Todos;
             cbVanApiCodigo.Size = new System.Drawing.Size(225, 20);
             cbVanApiCodigo.TabIndex = 194;
-            cbVanApiCodigo.ValueAlign = eValueAlign.Esquerda;
+            cbVanApiCodigo.ValueAlign = eValueAlign.Left;
             // 
             // chkPermitirImportarArquivosComMesmoNome
             // 
@@ -505,10 +505,10 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             cbLayout.Properties.AppearanceReadOnly.Options.UseForeColor = true;
             cbLayout.Properties.AutoHeight = false;
             cbLayout.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
-            cbLayout.ShowTextCombo = eShowTextCombo.Codigo;
+            cbLayout.ShowTextCombo = eShowTextCombo.ShowValue;
             cbLayout.Size = new System.Drawing.Size(246, 17);
             cbLayout.TabIndex = 8;
-            cbLayout.ValueAlign = eValueAlign.Esquerda;
+            cbLayout.ValueAlign = eValueAlign.Left;
             cbLayout.EditValueChanged += cbLayouts_EditValueChanged;
             // 
             // diretorioRetornoEdit
@@ -875,10 +875,10 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             cbCertificadoApi.Properties.Appearance.Options.UseFont = true;
             cbCertificadoApi.Properties.AutoHeight = false;
             cbCertificadoApi.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
-            cbCertificadoApi.ShowTextCombo = eShowTextCombo.Codigo;
+            cbCertificadoApi.ShowTextCombo = eShowTextCombo.ShowValue;
             cbCertificadoApi.Size = new System.Drawing.Size(496, 20);
             cbCertificadoApi.TabIndex = 1;
-            cbCertificadoApi.ValueAlign = eValueAlign.Esquerda;
+            cbCertificadoApi.ValueAlign = eValueAlign.Left;
             // 
             // staticText4
             // 
@@ -951,10 +951,10 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             cbTipoAmbienteApi.Properties.Appearance.Options.UseFont = true;
             cbTipoAmbienteApi.Properties.AutoHeight = false;
             cbTipoAmbienteApi.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
-            cbTipoAmbienteApi.ShowTextCombo = eShowTextCombo.Codigo;
+            cbTipoAmbienteApi.ShowTextCombo = eShowTextCombo.ShowValue;
             cbTipoAmbienteApi.Size = new System.Drawing.Size(275, 20);
             cbTipoAmbienteApi.TabIndex = 3;
-            cbTipoAmbienteApi.ValueAlign = eValueAlign.Esquerda;
+            cbTipoAmbienteApi.ValueAlign = eValueAlign.Left;
             // 
             // cbVersaoApi
             // 
@@ -964,10 +964,10 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             cbVersaoApi.Properties.Appearance.Options.UseFont = true;
             cbVersaoApi.Properties.AutoHeight = false;
             cbVersaoApi.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
-            cbVersaoApi.ShowTextCombo = eShowTextCombo.Codigo;
+            cbVersaoApi.ShowTextCombo = eShowTextCombo.ShowValue;
             cbVersaoApi.Size = new System.Drawing.Size(275, 20);
             cbVersaoApi.TabIndex = 1;
-            cbVersaoApi.ValueAlign = eValueAlign.Esquerda;
+            cbVersaoApi.ValueAlign = eValueAlign.Left;
             // 
             // edUrlProcessoApi
             // 

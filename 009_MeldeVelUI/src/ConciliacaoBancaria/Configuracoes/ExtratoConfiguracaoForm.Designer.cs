@@ -28,7 +28,6 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         private IServicoDeExtratoConfiguracao _servicoDeExtratoConfiguracao;
 
         private IServicoDeExtratoBancario _servicoDeExtratoBancario;
-        private IServicoDeSboCentroDeCusto _servicoDeSboCentroDeCusto;
         private IEmpresaLogada _empresaLogada;
         private IServicoApiDeExtratoBancarioOnline _servicoApiDeExtratoBancarioOnline;
         private IServicoLogCadastro _servicoLogCadastro;
@@ -406,7 +405,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         {
             try
             {
-                if (FormMode == BoFormMode.fm_Update_MODE || FormMode == BoFormMode.fm_Add_MODE)
+                if (FormMode == BoFormMode.fm_UPDATE_MODE || FormMode == BoFormMode.fm_ADD_MODE)
                     e.Cancel =
                         (this.ConfirmQuertion(
                             "Dados não gravados serão perdidos. Deseja continuar?") == false);

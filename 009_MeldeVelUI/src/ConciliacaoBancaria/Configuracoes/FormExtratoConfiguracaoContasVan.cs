@@ -73,7 +73,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             _todasAsContasBancariasDaEmpresa = todasAsContasBancariasDaEmpresa;
             _servicoVanOnlineApi = servicoVanOnlineApi;
             VanApiCodigo = vanApiCodigo;
-            FormMode = Nampula.UI.BoFormMode.mode_Ok;
+            FormMode = Nampula.UI.BoFormMode.fm_OK_MODE;
             FormatarControles();
             PreencherGridParametrosApis();
             PreencherNomeDosArquivosVanSeNecessario(null);
@@ -353,7 +353,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         private void AtualizarModoParaUpdate()
         {
             // Switching to update mode changes the OK button's state to signal unsaved changes.
-            UpdateFormMode(cmdOk, Nampula.UI.BoFormMode.mode_Update);
+            UpdateFormMode(cmdOk, Nampula.UI.BoFormMode.fm_UPDATE_MODE);
         }
 
         private void PreencherGridParametrosApis()

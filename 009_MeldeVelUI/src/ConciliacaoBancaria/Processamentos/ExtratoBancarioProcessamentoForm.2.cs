@@ -430,12 +430,12 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            if (FormMode == BoFormMode.Edit)
+            if (FormMode == BoFormMode.fm_EDIT_MODE)
             {
                 _servicoDeProcessamentoDeExtrato.Salvar(_extratoProcessamentoLinhaAlteradas);
             }
 
-            UpdateFormMode(cmdAtualizar, BoFormMode.Find);
+            UpdateFormMode(cmdAtualizar, BoFormMode.fm_FIND_MODE);
 
             // The save button's visibility depends on which tab is active.
             MostarEsconderAtualizar(tbcRetornoBancario.SelectedTabPageIndex);
@@ -606,7 +606,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             // Line edits not yet saved through CmdAtualizar_Click are discarded by reconciling, so
             // the user must confirm again.
-            if (FormMode == BoFormMode.Edit)
+            if (FormMode == BoFormMode.fm_EDIT_MODE)
                 if (!this.ConfirmQuertion("Existem alterações não salvas. Os dados serão perdidos. Deseja continuar mesmo assim?")) return;
 
             Cursor.Current = Cursors.WaitCursor;

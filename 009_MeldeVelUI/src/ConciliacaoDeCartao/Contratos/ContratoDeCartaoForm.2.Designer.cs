@@ -22,7 +22,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             codigoLojaEdit.Size = new System.Drawing.Size(124, 17);
             codigoLojaEdit.TabIndex = 5;
             variacaoParaConciliacaoManualEdit.DataSourceInformation = null;
-            variacaoParaConciliacaoManualEdit.DataType = Nampula.UI.BoDataType.adDecimal;
+            variacaoParaConciliacaoManualEdit.DataType = Nampula.UI.BoDataType.Valor;
 
             variacaoParaConciliacaoManualEdit.Location = new System.Drawing.Point(646, 195);
             variacaoParaConciliacaoManualEdit.Name = "variacaoParaConciliacaoManualEdit";

@@ -16,7 +16,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 
             switch (FormMode)
             {
-                case BoFormMode.CreateForm:
+                case BoFormMode.fm_ADD_MODE:
                     // Defaults apply only while the contract has no acquirer code, so a contract
                     // already prepared for creation keeps its values.
                     if (string.IsNullOrEmpty(_contratoSelecionado.ConsolidadorCodigo))
@@ -39,7 +39,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
                     }
                     break;
 
-                case BoFormMode.UpdateForm:
+                case BoFormMode.fm_UPDATE_MODE:
                     // Replaces the in-memory contract with a fresh copy that includes its lines.
                     // Everything below fills the screen from this copy.
                     _contratoSelecionado = _servicoDeContratoDeCartaoDeCredito.ObterPorComLinhas(_contratoSelecionado.Codigo);
@@ -59,7 +59,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             PreencherCentrosDeCusto();
             // This runs after the screen is filled, so any update mode set by change handlers
             // during the fill is replaced: view for existing contracts, create for new ones.
-            UpdateFormMode(cmdOK, FormMode != BoFormMode.CreateForm ? BoFormMode.ViewForm : BoFormMode.CreateForm);
+            UpdateFormMode(cmdOK, FormMode != BoFormMode.fm_ADD_MODE ? BoFormMode.fm_VIEW_MODE : BoFormMode.fm_ADD_MODE);
             ExibirControlesDoWebService();
             HabilitarDesabilitarCartaoEFormaDePagamento(_contratoSelecionado.GerarComprovanteCartao);
         }
@@ -95,8 +95,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         {
             // In create mode, edits leave the mode alone, so the form stays in create mode until
             // it is saved.
-            if (FormMode != BoFormMode.CreateForm)
-                UpdateFormMode(cmdOK, BoFormMode.UpdateForm);
+            if (FormMode != BoFormMode.fm_ADD_MODE)
+                UpdateFormMode(cmdOK, BoFormMode.fm_UPDATE_MODE);
         }
 
         private void FormatControls()

@@ -191,7 +191,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustosAjuste5.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustosAjuste5.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustosAjuste5.TabIndex = 137;
-			this.cbCentroDeCustosAjuste5.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustosAjuste5.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroDeCustoAjuste4
 			this.lblCentroDeCustoAjuste4.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroDeCustoAjuste4.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -215,7 +215,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustosAjuste4.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustosAjuste4.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustosAjuste4.TabIndex = 136;
-			this.cbCentroDeCustosAjuste4.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustosAjuste4.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroDeCustoAjuste3
 			this.lblCentroDeCustoAjuste3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroDeCustoAjuste3.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -239,7 +239,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustosAjuste3.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustosAjuste3.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustosAjuste3.TabIndex = 135;
-			this.cbCentroDeCustosAjuste3.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustosAjuste3.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroDeCustoAjuste2
 			this.lblCentroDeCustoAjuste2.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroDeCustoAjuste2.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -263,7 +263,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustosAjuste2.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustosAjuste2.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustosAjuste2.TabIndex = 134;
-			this.cbCentroDeCustosAjuste2.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustosAjuste2.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroDeCustoAjuste1
 			this.lblCentroDeCustoAjuste1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroDeCustoAjuste1.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -287,7 +287,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustosAjuste.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustosAjuste.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustosAjuste.TabIndex = 132;
-			this.cbCentroDeCustosAjuste.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustosAjuste.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//cbCentroDeCustos5
 			this.cbCentroDeCustos5.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.cbCentroDeCustos5.DataSourceInformation = null;
@@ -301,7 +301,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustos5.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustos5.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustos5.TabIndex = 131;
-			this.cbCentroDeCustos5.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustos5.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroCustos5
 			this.lblCentroCustos5.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroCustos5.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -325,7 +325,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustos4.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustos4.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustos4.TabIndex = 129;
-			this.cbCentroDeCustos4.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustos4.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroCustos4
 			this.lblCentroCustos4.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroCustos4.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -349,7 +349,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustos3.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustos3.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustos3.TabIndex = 127;
-			this.cbCentroDeCustos3.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustos3.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroCustos3
 			this.lblCentroCustos3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroCustos3.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -373,7 +373,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustos2.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustos2.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustos2.TabIndex = 125;
-			this.cbCentroDeCustos2.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustos2.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroCustos2
 			this.lblCentroCustos2.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroCustos2.Font = new System.Drawing.Font("Tahoma", 8.25F);
@@ -397,7 +397,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 			this.cbCentroDeCustos1.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
 			this.cbCentroDeCustos1.Size = new System.Drawing.Size(160, 17);
 			this.cbCentroDeCustos1.TabIndex = 123;
-			this.cbCentroDeCustos1.ValueAlign = Nampula.UI.eValueAlign.vMiddleLeft;
+			this.cbCentroDeCustos1.ValueAlign = Nampula.UI.eValueAlign.Left;
 			//lblCentroCustos1
 			this.lblCentroCustos1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.lblCentroCustos1.Font = new System.Drawing.Font("Tahoma", 8.25F);

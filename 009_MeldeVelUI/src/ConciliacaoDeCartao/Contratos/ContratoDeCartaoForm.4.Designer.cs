@@ -106,7 +106,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             this.wsUrlEdit.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.wsUrlEdit.DataSourceInformation = null;
-            this.wsUrlEdit.DataType = BoDataType.dt_ABS_ENTRY;
+            this.wsUrlEdit.DataType = BoDataType.Inteiro;
             this.wsUrlEdit.Enabled = false;
             this.wsUrlEdit.Location = new System.Drawing.Point(199, 47);
             this.wsUrlEdit.Name = "wsUrlEdit";
@@ -150,7 +150,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             this.wsChaveAutorizacaoEncryptedDataEdit.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.wsChaveAutorizacaoEncryptedDataEdit.DataSourceInformation = null;
-            this.wsChaveAutorizacaoEncryptedDataEdit.DataType = BoDataType.dt_ABS_ENTRY;
+            this.wsChaveAutorizacaoEncryptedDataEdit.DataType = BoDataType.Inteiro;
             this.wsChaveAutorizacaoEncryptedDataEdit.Location = new System.Drawing.Point(199, 105);
             this.wsChaveAutorizacaoEncryptedDataEdit.Name = "wsChaveAutorizacaoEncryptedDataEdit";
             this.wsChaveAutorizacaoEncryptedDataEdit.Properties.AllowMouseWheel = false;
@@ -194,7 +194,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             this.wsChaveAutorizacaoRawDataEdit.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.wsChaveAutorizacaoRawDataEdit.DataSourceInformation = null;
-            this.wsChaveAutorizacaoRawDataEdit.DataType = BoDataType.dt_ABS_ENTRY;
+            this.wsChaveAutorizacaoRawDataEdit.DataType = BoDataType.Inteiro;
             this.wsChaveAutorizacaoRawDataEdit.Location = new System.Drawing.Point(199, 85);
             this.wsChaveAutorizacaoRawDataEdit.Name = "wsChaveAutorizacaoRawDataEdit";
             this.wsChaveAutorizacaoRawDataEdit.Properties.AllowMouseWheel = false;
@@ -238,7 +238,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             this.wsChaveDeAutorizacaoEdit.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.wsChaveDeAutorizacaoEdit.DataSourceInformation = null;
-            this.wsChaveDeAutorizacaoEdit.DataType = BoDataType.dt_ABS_ENTRY;
+            this.wsChaveDeAutorizacaoEdit.DataType = BoDataType.Inteiro;
             this.wsChaveDeAutorizacaoEdit.Location = new System.Drawing.Point(199, 65);
             this.wsChaveDeAutorizacaoEdit.Name = "wsChaveDeAutorizacaoEdit";
             this.wsChaveDeAutorizacaoEdit.Properties.AllowMouseWheel = false;

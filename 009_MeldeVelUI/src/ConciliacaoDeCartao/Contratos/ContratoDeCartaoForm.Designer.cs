@@ -243,7 +243,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos {
             // codigoEdit
             // 
             codigoEdit.DataSourceInformation = null;
-            codigoEdit.DataType = Nampula.UI.BoDataType.Alpha;
+            codigoEdit.DataType = Nampula.UI.BoDataType.Texto;
             codigoEdit.Enabled = false;
             codigoEdit.Location = new System.Drawing.Point(181, 6);
             codigoEdit.Name = "codigoEdit";

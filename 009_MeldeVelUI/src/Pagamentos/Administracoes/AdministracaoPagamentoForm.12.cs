@@ -541,7 +541,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 // marked as changed.
                 _servicoDeParcela.ObtemNovaParcelaPeloCampo(parcela, e.Column.FieldName, _taxasDeCambio);
 
-                FormMode = BoFormMode.YetToBeChanged;
+                FormMode = BoFormMode.fm_UPDATE_MODE;
             }
             catch (Exception ex)
             {

@@ -134,7 +134,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
         }
 
@@ -220,7 +220,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
 
             finally
@@ -253,7 +253,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -307,7 +307,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -379,7 +379,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
 
             finally
@@ -406,7 +406,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -528,7 +528,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                if (this.FormMode == Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode == Nampula.UI.BoFormMode.fm_VIEW_MODE)
                 {
                     this.ConfirmAndClose();
                 }
@@ -571,7 +571,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             {
                 // A close is confirmed only in locked mode. Declining sets e.Cancel, which keeps
                 // the form open.
-                if (this.FormMode != Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode != Nampula.UI.BoFormMode.fm_VIEW_MODE)
                     return;
 
                 if (!this.ConfirmQuertion("Deseja cancelar a edição do meio de pagamento?"))
@@ -587,7 +587,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                if (this.FormMode == Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode == Nampula.UI.BoFormMode.fm_VIEW_MODE)
                 {
                     this.ConfirmAndClose();
                 }
@@ -641,7 +641,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {

@@ -338,7 +338,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 }
                 else
                 {
-                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.Short, BoStatusBarMessageType.Error);
+                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
                 }
             }
             catch (Exception ex)
@@ -377,7 +377,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 }
                 else
                 {
-                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.Short, BoStatusBarMessageType.Error);
+                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
                 }
             }
             catch (Exception ex)
@@ -429,7 +429,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 }
                 else
                 {
-                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.Short, BoStatusBarMessageType.Error);
+                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
                 }
             }
             catch (Exception ex)
@@ -512,7 +512,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 }
                 else
                 {
-                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.Short, BoStatusBarMessageType.Error);
+                    SetTextOnStatusBar("Nenhuma linha com status Pago e situação Liquidado selecionada.", BoMessageTime.bmt_Short, BoStatusBarMessageType.smt_Error);
                 }
             }
             catch (Exception ex)

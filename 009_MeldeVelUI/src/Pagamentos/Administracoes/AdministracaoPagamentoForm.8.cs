@@ -59,7 +59,7 @@ public partial class AdministracaoPagamentoForm : Form
             .IncluirCampo<TransferenciaEntreConta, string>(c => c.ProtocoloPagamentoOnline, "Protocolo Pagamento Online", false)
             .PermitirCopiar()
             .IncluirCampo<TransferenciaEntreConta, string>(c => c.Observacao, "Observação", false)
-            .IncluirCampo<TransferenciaEntreConta, string>(c => c.ProjetoDestino, "Projeto", false).ComSetaLaranja(BoLinkedObject.lf_Projects)
+            .IncluirCampo<TransferenciaEntreConta, string>(c => c.ProjetoDestino, "Projeto", false).ComSetaLaranja(BoLinkedObject.lf_ProjectCodes)
             .MultiSelecaoComCheckBox()
             .ExibirRodape();
         

@@ -12,12 +12,12 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
     /// </summary>
     public static class ExtensoesDoCombo
     {
-        public static void PreencherComboCom<T>(this ComboBoxEdit combo, IEnumerable<T> itens, Func<T, object> codigo, Func<T, string> descricao)
+        public static void PreencherComboCom<T>(this ComboBoxEdit combo, IEnumerable<T> colecao, Func<T, object> chave, Func<T, string> descricao)
         {
             combo.Properties.Items.Clear();
             combo.EditValue = null;
-            foreach (var item in itens)
-                combo.Properties.Items.Add(new ItemDoCombo(codigo(item), descricao(item), item));
+            foreach (var item in colecao)
+                combo.Properties.Items.Add(new ItemDoCombo(chave(item), descricao(item), item));
         }
 
         /// <summary>

@@ -36,10 +36,10 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
         /// Adds a visible column for the property; a read-only column cannot be edited.
         /// </summary>
         public static IColumnOrColumns<TSource> IncluirCampo<TSource, TProperty>(this IColumnOrColumns<TSource> columns,
-            Expression<Func<TSource, TProperty>> campo, string titulo, bool readOnly = true)
+            Expression<Func<TSource, TProperty>> campo, string headerText, bool readOnly = true)
         {
             var fieldName = NomeDoCampo(campo.Body);
-            var column = columns.GridColumns.AddVisible(fieldName, titulo);
+            var column = columns.GridColumns.AddVisible(fieldName, headerText);
             column.Name = "col" + fieldName.Replace(".", "");
             column.OptionsColumn.AllowEdit = !readOnly;
             column.OptionsColumn.ReadOnly = readOnly;

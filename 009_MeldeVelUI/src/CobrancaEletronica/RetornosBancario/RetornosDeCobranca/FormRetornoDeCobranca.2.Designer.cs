@@ -527,7 +527,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
         cboContrato.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
         cboContrato.Size = new System.Drawing.Size(362, 17);
         cboContrato.TabIndex = 9;
-        cboContrato.ValueAlign = Nampula.UI.eValueAlign.Esquerda;
+        cboContrato.ValueAlign = Nampula.UI.eValueAlign.Left;
         // 
         // lblContract
         // 
@@ -562,7 +562,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
         cboModePortfolio.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
         cboModePortfolio.Size = new System.Drawing.Size(223, 17);
         cboModePortfolio.TabIndex = 9;
-        cboModePortfolio.ValueAlign = Nampula.UI.eValueAlign.Esquerda;
+        cboModePortfolio.ValueAlign = Nampula.UI.eValueAlign.Left;
         // 
         // staticModePortfolio
         // 
@@ -683,7 +683,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
         cboStatusRetorno.ShowTextCombo = Nampula.UI.eShowTextCombo.Todos;
         cboStatusRetorno.Size = new System.Drawing.Size(298, 17);
         cboStatusRetorno.TabIndex = 9;
-        cboStatusRetorno.ValueAlign = Nampula.UI.eValueAlign.Esquerda;
+        cboStatusRetorno.ValueAlign = Nampula.UI.eValueAlign.Left;
         // 
         // FormRetornoDeCobranca
         // 

@@ -217,7 +217,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
                 if (empresaLocal.BancoDeDados != _empresaLocalLogada.BancoDeDados)
                     throw new Exception("A empresa do Lançamento contábil não é a empresa corrente.");
 
-                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_JournalEntry, Values = new List<object> { row.LancamentoContabilId } };
+                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_JournalPosting, Values = new List<object> { row.LancamentoContabilId } };
 
                 Nampula.UI.Application.GetInstance().PeformLinkedButton(this, args);
             }
@@ -415,7 +415,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
                 // session.
                 if (!empresaDiferenteDaBaseLogada) throw new Exception("Lançamento de adiantamento de cliente é de base diferente da base logada!");
 
-                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_IncomingPayment, Values = new List<object>{ codigoAdiantamento }};
+                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_Receipt, Values = new List<object>{ codigoAdiantamento }};
 
                 Nampula.UI.Application.GetInstance().PeformLinkedButton(this, args);
             }
@@ -456,7 +456,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
 
                 if (!empresaDiferenteDaBaseLogada) throw new Exception("Lançamento contábil manual é de base diferente da base logada!");
 
-                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_JournalEntry, Values = new List<object> { lcmDespesasCartorio } };
+                var args = new LinkedButtonEventArgs { LinkedObjectType = BoLinkedObject.lf_JournalPosting, Values = new List<object> { lcmDespesasCartorio } };
 
                 Nampula.UI.Application.GetInstance().PeformLinkedButton(this, args);
             }

@@ -62,7 +62,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
             // The receipt code is passed as the key of an incoming payment.
             var linked = new LinkedButtonEventArgs
             {
-                LinkedObjectType = BoLinkedObject.IncomingPayments,
+                LinkedObjectType = BoLinkedObject.lf_Receipt,
                 Values = new List<object>
                 {
                     validValues.To<int>()

@@ -41,6 +41,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler RowCountChanged;
         public event EventHandler ColumnPositionChanged;
         public event EventHandler DataSourceChanged;
+        public event RowObjectEventHandler RowUpdated;
+
+        /// <summary>
+        /// Raised when a row whose cells the user changed is left.
+        /// </summary>
+        protected void RaiseRowUpdated(int rowHandle) => RowUpdated?.Invoke(this, new RowObjectEventArgs(rowHandle, GetRow(rowHandle)));
 
         public List<GridColumn> VisibleColumns =>
             Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();

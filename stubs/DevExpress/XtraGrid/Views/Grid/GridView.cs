@@ -68,6 +68,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (_table == null) return;
             _table.CellValueNeeded += OnCellValueNeeded;
             _table.CellValuePushed += OnCellValuePushed;
+            _table.RowValidated += OnRowValidated;
             _table.CellFormatting += OnCellFormatting;
             _table.CellBeginEdit += OnCellBeginEdit;
             _table.CellValidating += OnCellValidating;
@@ -94,6 +95,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (_table == null) return;
             _table.CellValueNeeded -= OnCellValueNeeded;
             _table.CellValuePushed -= OnCellValuePushed;
+            _table.RowValidated -= OnRowValidated;
             _table.CellFormatting -= OnCellFormatting;
             _table.CellBeginEdit -= OnCellBeginEdit;
             _table.CellValidating -= OnCellValidating;
@@ -258,11 +260,28 @@ namespace DevExpress.XtraGrid.Views.Grid
             try
             {
                 SetRowCellValue(e.RowIndex, column, e.Value);
+                _changedRow = e.RowIndex;
             }
             catch (Exception exception) when (exception is FormatException || exception is InvalidCastException || exception is OverflowException)
             {
                 _table.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = exception.Message;
             }
+        }
+
+        private int _changedRow = -1;
+
+        private void OnRowValidated(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex != _changedRow) return;
+            _changedRow = -1;
+            RaiseRowUpdated(e.RowIndex);
+        }
+
+        /// <summary>
+        /// The view shows no groups, so every row is already in sight.
+        /// </summary>
+        public void ExpandAllGroups()
+        {
         }
 
         private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)

@@ -170,10 +170,10 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             ItemFormularioCombo.Properties.AutoHeight = false;
             ItemFormularioCombo.Properties.Buttons.AddRange(new EditorButton[] { new EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             ItemFormularioCombo.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
-            ItemFormularioCombo.ShowTextCombo = eShowTextCombo.Default;
+            ItemFormularioCombo.ShowTextCombo = eShowTextCombo.ShowDescription;
             ItemFormularioCombo.Size = new Size(350, 20);
             ItemFormularioCombo.TabIndex = 66;
-            ItemFormularioCombo.ValueAlign = eValueAlign.Default;
+            ItemFormularioCombo.ValueAlign = eValueAlign.Left;
             // 
             // staticText1
             // 
@@ -450,7 +450,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             // 
             valorDoBoletoEdit.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             valorDoBoletoEdit.DataSourceInformation = null;
-            valorDoBoletoEdit.DataType = BoDataType.Decimal;
+            valorDoBoletoEdit.DataType = BoDataType.Valor;
             valorDoBoletoEdit.Location = new Point(779, 50);
             valorDoBoletoEdit.Margin = new Padding(3, 2, 3, 2);
             valorDoBoletoEdit.Name = "valorDoBoletoEdit";

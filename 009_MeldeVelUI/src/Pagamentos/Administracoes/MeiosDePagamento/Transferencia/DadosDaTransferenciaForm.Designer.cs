@@ -259,10 +259,10 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             itemDeFormularioCombo.Properties.AutoHeight = false;
             itemDeFormularioCombo.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] { new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             itemDeFormularioCombo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            itemDeFormularioCombo.ShowTextCombo = Nampula.UI.eShowTextCombo.Yes;
+            itemDeFormularioCombo.ShowTextCombo = Nampula.UI.eShowTextCombo.ShowDescription;
             itemDeFormularioCombo.Size = new System.Drawing.Size(271, 18);
             itemDeFormularioCombo.TabIndex = 240;
-            itemDeFormularioCombo.ValueAlign = Nampula.UI.eValueAlign.InLeft;
+            itemDeFormularioCombo.ValueAlign = Nampula.UI.eValueAlign.Left;
             // 
             // itemDeFormulariotxt
             // 
@@ -575,7 +575,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             // 
             valorDescontoEdit.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             valorDescontoEdit.DataSourceInformation = null;
-            valorDescontoEdit.DataType = Nampula.UI.BoDataType.bo_Float;
+            valorDescontoEdit.DataType = Nampula.UI.BoDataType.Valor;
             valorDescontoEdit.Enabled = false;
             valorDescontoEdit.Location = new System.Drawing.Point(801, 155);
             valorDescontoEdit.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
@@ -623,7 +623,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             // 
             valorTransferenciaEdit.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             valorTransferenciaEdit.DataSourceInformation = null;
-            valorTransferenciaEdit.DataType = Nampula.UI.BoDataType.bo_Float;
+            valorTransferenciaEdit.DataType = Nampula.UI.BoDataType.Valor;
             valorTransferenciaEdit.Enabled = false;
             valorTransferenciaEdit.Location = new System.Drawing.Point(801, 133);
             valorTransferenciaEdit.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
@@ -813,7 +813,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             // 
             taxaAntecipacaoEdit.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             taxaAntecipacaoEdit.DataSourceInformation = null;
-            taxaAntecipacaoEdit.DataType = Nampula.UI.BoDataType.bo_Float;
+            taxaAntecipacaoEdit.DataType = Nampula.UI.BoDataType.Valor;
             taxaAntecipacaoEdit.Location = new System.Drawing.Point(295, 178);
             taxaAntecipacaoEdit.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             taxaAntecipacaoEdit.Name = "taxaAntecipacaoEdit";

@@ -136,7 +136,6 @@ public partial class DadosDaTransferenciaForm : Nampula.UI.Form, IControleDeMeio
     private Nampula.UI.StaticText txtTaxaAntecipacao;
     private Nampula.UI.EditText taxaAntecipacaoEdit;
 
-    private static readonly ILog Log = LogManager.GetLogger(typeof(DadosDaTransferenciaForm));
 
     private System.ComponentModel.IContainer components = null;
 

@@ -1,0 +1,5 @@
+// Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public delegate void RowObjectEventHandler(object sender, RowObjectEventArgs e);
+}

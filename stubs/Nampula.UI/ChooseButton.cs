@@ -9,7 +9,7 @@ namespace Nampula.UI
         public ChooseButton()
         {
             Size = new System.Drawing.Size(20, 20);
-            Text = "…";
+            Text = "...";
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Nampula.UI
         {
             Size = new Size(20, 20);
             ForeColor = Color.DarkOrange;
-            Text = "➔";
+            Text = "->";
         }
 
         public System.Windows.Forms.Control LinkedTo { get; set; }

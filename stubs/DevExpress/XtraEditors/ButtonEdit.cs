@@ -52,14 +52,17 @@ namespace DevExpress.XtraEditors
             _buttonPanel.Controls.Clear();
             foreach (var editorButton in Properties.Buttons.Where(b => b.Visible))
             {
-                var button = new Button
+                var button = new Label
                 {
                     Text = editorButton.DisplayText,
                     Enabled = editorButton.Enabled,
-                    Width = editorButton.Width > 0 ? editorButton.Width : 22,
+                    Width = editorButton.Width > 0 ? editorButton.Width : 24,
                     Height = Box.PreferredHeight,
                     Margin = Padding.Empty,
-                    TabStop = false,
+                    BorderStyle = BorderStyle.FixedSingle,
+                    BackColor = System.Drawing.SystemColors.Control,
+                    TextAlign = System.Drawing.ContentAlignment.MiddleCenter,
+                    Cursor = Cursors.Hand,
                     Tag = editorButton
                 };
                 button.Click += (sender, e) => PerformClick(editorButton);

@@ -49,10 +49,10 @@ namespace DevExpress.XtraEditors
         protected override Control CreatePopupControl()
         {
             if (Properties.Items.Count == 0) return null;
-            var list = new CheckedListBox { CheckOnClick = true, Width = Math.Max(Width, 150), IntegralHeight = false };
+            var list = new CheckedListBox { CheckOnClick = true, Width = Math.Max(Width, 150), IntegralHeight = false, Font = Font };
             foreach (var item in Properties.Items)
                 list.Items.Add(item, item.CheckState == CheckState.Checked);
-            list.Height = Math.Min(Properties.Items.Count, 10) * list.ItemHeight + 6;
+            list.Height = Math.Min(Properties.Items.Count, 10) * (list.Font.Height + 4) + 6;
             list.ItemCheck += (sender, e) =>
             {
                 Properties.Items[e.Index].CheckState = e.NewValue;

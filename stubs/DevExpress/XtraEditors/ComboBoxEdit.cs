@@ -58,9 +58,10 @@ namespace DevExpress.XtraEditors
         protected override Control CreatePopupControl()
         {
             if (Properties.Items.Count == 0) return null;
-            var list = new ListBox { IntegralHeight = false, Width = Math.Max(Width, 120) };
+            var list = new ListBox { IntegralHeight = false, Width = Math.Max(Width, 120), FormattingEnabled = true, Font = Font };
+            list.Format += (sender, e) => e.Value = FormatValue(e.ListItem);
             foreach (var item in Properties.Items) list.Items.Add(item ?? "");
-            list.Height = Math.Min(Properties.Items.Count, Math.Max(Properties.DropDownRows, 1)) * list.ItemHeight + 4;
+            list.Height = Math.Min(Properties.Items.Count, Math.Max(Properties.DropDownRows, 1)) * (list.Font.Height + 2) + 6;
             list.SelectedIndex = SelectedIndex;
             list.Click += (sender, e) =>
             {

@@ -45,10 +45,10 @@ namespace DevExpress.XtraEditors
         {
             var rows = new RowSource(Properties.DataSource);
             if (rows.Count == 0) return null;
-            var list = new ListBox { IntegralHeight = false, Width = Math.Max(Width, 150) };
+            var list = new ListBox { IntegralHeight = false, Width = Math.Max(Width, 150), Font = Font };
             foreach (var row in rows.List)
                 list.Items.Add(string.IsNullOrEmpty(Properties.DisplayMember) ? row : RowSource.GetValue(row, Properties.DisplayMember) ?? "");
-            list.Height = Math.Min(rows.Count, Math.Max(Properties.DropDownRows, 1)) * list.ItemHeight + 4;
+            list.Height = Math.Min(rows.Count, Math.Max(Properties.DropDownRows, 1)) * (list.Font.Height + 2) + 6;
             list.SelectedIndex = ItemIndex;
             list.Click += (sender, e) =>
             {

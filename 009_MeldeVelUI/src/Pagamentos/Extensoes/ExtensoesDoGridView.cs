@@ -221,7 +221,7 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
                 editor = new RepositoryItemButtonEdit();
                 column.ColumnEdit = editor;
             }
-            editor.Buttons.Add(new EditorButton(ButtonPredefines.Glyph) { Caption = "➔" });
+            editor.Buttons.Add(new EditorButton(ButtonPredefines.Glyph) { Caption = "->" });
             column.View?.LayoutChanged();
             return editor;
         }

@@ -35,15 +35,15 @@ namespace DevExpress.XtraEditors.Controls
                 {
                     case ButtonPredefines.Combo:
                     case ButtonPredefines.DropDown:
-                    case ButtonPredefines.Down: return "▾";
+                    case ButtonPredefines.Down: return "v";
                     case ButtonPredefines.Close:
                     case ButtonPredefines.Delete:
-                    case ButtonPredefines.Clear: return "×";
+                    case ButtonPredefines.Clear: return "x";
                     case ButtonPredefines.Plus: return "+";
                     case ButtonPredefines.Minus: return "-";
                     case ButtonPredefines.Search: return "?";
-                    case ButtonPredefines.OK: return "✓";
-                    default: return "…";
+                    case ButtonPredefines.OK: return "ok";
+                    default: return "...";
                 }
             }
         }

@@ -91,6 +91,7 @@ namespace DevExpress.XtraGrid.Columns
         {
             if (!DisplayFormat.IsEmpty) return DisplayFormat.GetDisplayText(value);
             if (ColumnEdit != null) return ColumnEdit.GetDisplayText(value);
+            if (value is System.DateTime date) return date.TimeOfDay == System.TimeSpan.Zero ? date.ToString("d") : date.ToString("g");
             return value == null ? "" : value.ToString();
         }
 

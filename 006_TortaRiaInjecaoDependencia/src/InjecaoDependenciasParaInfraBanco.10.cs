@@ -3,7 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.InjecaoDependencia;
 
-public static class InjecaoDependenciasParaInfraBanco
+public static partial class InjecaoDependenciasParaInfraBanco
 {
     /// <summary>
     /// Throws when T is not registered, because GetRequiredService never returns null for a missing

@@ -34,7 +34,7 @@ namespace TortaRia.InjecaoDependencia
     /// Static holder for the container registrations of the bank collections module's database
     /// filters. It has no state, so calling its methods only adds service descriptors.
     /// </summary>
-    public static class InjecaoDependenciasParaInfraBanco
+    public static partial class InjecaoDependenciasParaInfraBanco
     {
         /// <summary>
         /// Registers every collections filter as scoped, so each request scope gets one instance

@@ -1,7 +1,5 @@
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Licenciamentos;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Conexoes;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Licenciamentos.Repositorios;
 using TortaRia.InjecaoDependencia.Licenciamentos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using LicenseControlLib;
@@ -150,7 +148,7 @@ public class ValidadorDeLicenciamento : IValidadorDeLicenciamento
     {
         return new()
         {
-            DBProvider = dadoConexaoLicenciamento.EhHana ? HANA : SQLServer,
+            DBProvider = dadoConexaoLicenciamento.EhHana ? Hana : SqlServer2008,
             DBName = dadoConexaoLicenciamento.NomeBancoDeDados,
             ServerName = string.IsNullOrEmpty(dadoConexaoLicenciamento.InstanciaNome) ? dadoConexaoLicenciamento.Servidor : dadoConexaoLicenciamento.Servidor + @"\" + dadoConexaoLicenciamento.InstanciaNome,
             UserName = dadoConexaoLicenciamento.UsuarioDb,

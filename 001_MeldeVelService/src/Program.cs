@@ -329,7 +329,7 @@ namespace MeldeVel.Service
 
             // The id is the text after the last '='. For example, "registered_service_id=42" gives
             // "42". A missing argument, or one with nothing after '=', throws.
-            string? servicoDeConexaoId = servicoIdArg?.Split("=").LastOrDefault();
+            string? servicoDeConexaoId = servicoIdArg?.Split('=').LastOrDefault();
 
             if (string.IsNullOrEmpty(servicoDeConexaoId))
             {
@@ -378,7 +378,7 @@ namespace MeldeVel.Service
         private static bool ExecuteMultProcess(string[] args)
         {
             string[] resultados = args;
-            string resultadosCombinados = string.Join(' ', resultados);
+            string resultadosCombinados = string.Join(" ", resultados);
 
             // Every "--mult-" check joins the arguments with spaces and compares the start
             // case-insensitively. The flag must therefore be the first argument, and extra

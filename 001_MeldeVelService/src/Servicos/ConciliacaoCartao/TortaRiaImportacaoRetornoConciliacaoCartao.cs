@@ -183,7 +183,7 @@ namespace MeldeVel.Service.Servicos.ConciliacaoCartao
         private void AbrirNovoProcessoParaServico()
         {
             string targetExec = (Process.GetCurrentProcess().MainModule?.FileName ?? "");
-            string argument = String.Join(' ', ProcessoImportacaoRetornoConciliacaoCartao, $"{Program.ServiceIdExeArgumentName}={_servicoDeConexao.Id}");
+            string argument = String.Join(" ", ProcessoImportacaoRetornoConciliacaoCartao, $"{Program.ServiceIdExeArgumentName}={_servicoDeConexao.Id}");
 
             var processInfo = new ProcessStartInfo(targetExec, argument)
             {

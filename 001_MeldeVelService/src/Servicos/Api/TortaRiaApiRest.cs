@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Globalization;
 using System.ServiceProcess;
+using System.Windows.Forms;
 
 namespace MeldeVel.Service.Servicos.Api;
 

@@ -262,7 +262,7 @@ namespace MeldeVel.Service.Servicos.Cobranca
 
         private List<BoletoDeCobranca> ObterBoletosParaEnvio(IServicoDeBoletoDeCobranca servicoDeBoletoDeCobranca, EmpresaLocal empresaLocal)
         {
-            var boletosParaEnvio = servicoDeBoletoDeCobranca.ObterBoletosParaProcesso(empresaLocal, ProcessoDoServicoEnum.Envio);
+            var boletosParaEnvio = servicoDeBoletoDeCobranca.ObterBoletosParaProcesso(empresaLocal, ProcessoDoServicoEnum.EnviarEmail);
             if (!boletosParaEnvio.Any())
                 _log.LogInformation($"Nenhum boleto encontrado para o envio, na empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}]");
             return boletosParaEnvio;
@@ -275,7 +275,7 @@ namespace MeldeVel.Service.Servicos.Cobranca
             if (!empresaLocal.EnviarDanfe && !empresaLocal.EnviarXml)
                 return new List<DocumentoOuParcela>();
             
-            var documentos = servicoDeDocumentoImpressao.ObterDocumentosParaProcesso(empresaLocal, ProcessoDoServicoEnum.Envio, removerJaProcessados: true);
+            var documentos = servicoDeDocumentoImpressao.ObterDocumentosParaProcesso(empresaLocal, ProcessoDoServicoEnum.EnviarEmail, chamadoPeloServico: true);
             if (!documentos.Any())
                 _log.LogInformation($"Nenhum DANFE encontrado para o envio por email, na empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}]");
             return documentos;

@@ -239,7 +239,7 @@ internal class TortaRiaGeracaoDeBoleto : ServiceBase
             foreach (var empresa in empresas)
             {
                 var documentos = servicoDeDocumentoImpressao
-                    .ObterDocumentosParaProcesso(empresa, ProcessoDoServicoEnum.GerarBoleto, true, limiteNotaPorProcesso);
+                    .ObterDocumentosParaProcesso(empresa, ProcessoDoServicoEnum.GeracaoDeBoleto, true, limiteNotaPorProcesso);
 
                 if (!documentos.Any())
                 {

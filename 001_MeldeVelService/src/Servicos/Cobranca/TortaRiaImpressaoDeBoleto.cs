@@ -196,13 +196,13 @@ internal class TortaRiaImpressaoDeBoleto : ServiceBase
                 // kind the same as one with nothing pending.
                 if (empresa.ImpressaoBoleto)
                 {
-                    boletos = servicoDeCobrancaBoleto.ObterBoletosParaProcesso(empresa, ProcessoDoServicoEnum.ProcessoDeImpressaoDeBoleto);
+                    boletos = servicoDeCobrancaBoleto.ObterBoletosParaProcesso(empresa, ProcessoDoServicoEnum.ImprimirBoleto);
                 }
 
                 if (empresa.ImpressaoDeDanfe)
                 {
                     _log.LogInformation($"Buscando os documento(s) ou DANFE disponível para impressão [{empresa.Codigo} - {empresa.NomeDaEmpresa}]");
-                    documentos = servicoDeDocumentoImpressao.ObterDocumentosParaProcesso(empresa, ProcessoDoServicoEnum.ProcessoDeImpressaoDeDanfe, true);
+                    documentos = servicoDeDocumentoImpressao.ObterDocumentosParaProcesso(empresa, ProcessoDoServicoEnum.ImprimirDanfe, true);
                     string mensagemDeLog = !documentos.Any() ? $"Nenhum Documento ou DANFE disponível para impressão para a empresa [{empresa.Codigo} - {empresa.NomeDaEmpresa}]" : 
                         $"Documentos encontrado para impressão [{string.Join(",", documentos.Select(c => c.DocumentoId))}] [{empresa.Codigo} - {empresa.NomeDaEmpresa}]";
                     _log.LogInformation(mensagemDeLog);

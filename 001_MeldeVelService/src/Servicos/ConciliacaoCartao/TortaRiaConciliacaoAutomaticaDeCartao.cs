@@ -324,7 +324,7 @@ internal class TortaRiaConciliacaoAutomaticaDeCartao : System.ServiceProcess.Ser
         var filtroMovimentoDeVendaDeCartao = new FiltroMovimentoDeCartao
         {
             ConsolidadorCodigo = consolidador.Codigo,
-            ProcessoConciliacaoServicoEnum = ProcessoConciliacaoServicoEnum.Conciliacao,
+            ProcessoConciliacaoServicoEnum = ProcessoConciliacaoServicoEnum.ServicoConciliacaoAutomatica,
             StatusIds = new List<int> { 0 },
             Origem = TipoDeConciliacao.ManualViaArquivo.To<int>(),
             QuantidadeDeRegistros = limiteDeRegistrosPorProcesso

@@ -55,7 +55,7 @@ namespace MeldeVel.Service.Servicos.Licenciamento
                 var filialPorCodigo =
                     _todasAsFiliais.ObterPor(
                         codigo: empresa.CodigoDaFilial,
-                        companyDb: empresa.BancoDeDados);
+                        bancoDeDados: empresa.BancoDeDados);
 
                 // Returns null when no branch matches the code; callers must handle both null and
                 // empty.

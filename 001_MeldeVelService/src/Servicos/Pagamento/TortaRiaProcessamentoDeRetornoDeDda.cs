@@ -249,7 +249,7 @@ namespace MeldeVel.Service.Servicos.Pagamento
                             DataVencimentoDe = vincularDataInicio,
                             DataVencimentoAte = vincularDataFim,
                             StatusId = 0, // Não vínculado
-                            ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.VinculoAutomaticoDda
+                            ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.ServicoVinculo
                         });
                         if (!ddaNaoVinculadosNoDda.Any())
                         {
@@ -267,7 +267,7 @@ namespace MeldeVel.Service.Servicos.Pagamento
 
                         // The three matching passes always run in this order over the same list of
                         // slips.
-                        VincularAutomaticoDda(ddaNaoVinculadosNoDda, TipoVinculoDdaEnum.Cnpj);
+                        VincularAutomaticoDda(ddaNaoVinculadosNoDda, TipoVinculoDdaEnum.VinculoAutomaticoPorIdentificacaoFiscal);
                         VincularAutomaticoDda(ddaNaoVinculadosNoDda, TipoVinculoDdaEnum.ValorVencimentoTotalPagoigual);
                         VincularAutomaticoDda(ddaNaoVinculadosNoDda, TipoVinculoDdaEnum.CNPJCodigoBarrasContratoOperacaoISPBComValor);
 

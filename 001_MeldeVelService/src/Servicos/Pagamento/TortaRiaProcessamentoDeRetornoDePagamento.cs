@@ -288,7 +288,7 @@ internal class TortaRiaProcessamentoDeRetornoDePagamento : ServiceBase
                 // still validated.
                 var todosOsRetornoDePagamentos =
                     todosOsRetornoDePagamento
-                    .ObterTodasPorStatus(StatusDoRetornoDeOrdemDePagamento.Pendente, contrato.Codigo, quantidadeDeNotasParaImportacao, tentativaProcessarRetorno);
+                    .ObterTodasPorStatus(StatusDoRetornoDeOrdemDePagamento.Aberto, contrato.Codigo, quantidadeDeNotasParaImportacao, tentativaProcessarRetorno);
 
                 if (todosOsRetornoDePagamentos.Any())
                 {

@@ -48,7 +48,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
 
                         if (tipoDocumento == 0)
                             return this.Context.ObterJsonResponse(
-                                String.Format("Tipo de Documento [{0}] inválido!", tipoDeDocumento), HttpStatusCode.BadRequest);
+                                (string)String.Format("Tipo de Documento [{0}] inválido!", tipoDeDocumento), HttpStatusCode.BadRequest);
 
                         var ordem = (string)this.Request.Query["ordem"];
                         // A missing or blank "ordem" becomes empty, which keeps the default sort
@@ -70,7 +70,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         // caller.
                         var status = todosOsEnumeradores
                             .ObterTodos<StatusDeBoletoEnum>()
-                            .Where(x => x.ID != StatusDeBoletoEnum.REJEITADO)
+                            .Where(x => x.ID != StatusDeBoletoEnum.Rejeitado)
                             .Select(s => (int) s.ID).ToList();
 
                         var filtro = new FiltroBoletoCobranca()
@@ -112,7 +112,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         // document whose only slips were rejected.
                         if (!boletos.Any())
                             return this.Context.ObterJsonResponse(
-                            String.Format("Nenhum boleto encontrado para o [{0}:{1}] passado!", tipoDeDocumento, numeroDaNota), 
+                            (string)String.Format("Nenhum boleto encontrado para o [{0}:{1}] passado!", tipoDeDocumento, numeroDaNota), 
                             HttpStatusCode.BadRequest);
 
                         var mapeado = boletos.Select(x => new Boleto()

@@ -74,7 +74,7 @@ public partial class ApiCobrancaV2 : NancyModule
                     {
                         statusIds = new List<StatusDeBoletoEnum>()
                             {
-                                StatusDeBoletoEnum.Aberta,
+                                StatusDeBoletoEnum.Aberto,
                                 StatusDeBoletoEnum.Vencido,
                                 StatusDeBoletoEnum.Processando
                             }

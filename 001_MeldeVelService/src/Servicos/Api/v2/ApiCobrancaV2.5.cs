@@ -59,7 +59,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     {
                         _log.LogInformation($"Chamada do Metodo {Request.Method}, Url: {Request.Url}]");
 
-                        var servicoDoBleto = this.ObterServicoDoBoleto();
+                        var servicoDoBleto = InjecaoDependenciaInfraServico.Resolve<IServicoDeBoletoDeCobranca>(this);
 
                         StatusDeBoletoEnum statusBoleto = (StatusDeBoletoEnum)(int)parameters.status;
 

@@ -129,7 +129,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
             // Monthly entries (LCM) are looked up by filter with the note number as the only
             // document id, and every installment is shown. The resulting list may have any number
             // of items.
-            if (gerarBoletoRequest.TipoDeObjeto == (int)TipoDoDocumento.LancamentoMensal)
+            if (gerarBoletoRequest.TipoDeObjeto == (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual)
             {
                 var filtroLcm = new FiltroDocumentoImpressao
                 {

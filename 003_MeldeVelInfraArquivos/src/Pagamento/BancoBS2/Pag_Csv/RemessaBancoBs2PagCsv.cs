@@ -1,8 +1,5 @@
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv.Registros;
-using MeldeVel.Infra.Arquivos.Pagamento.Extensoes;
-using MeldeVel.Infra.Arquivos.Pagamento.Generico;
-using MeldeVel.Infra.Arquivos.Pagamento.Geracao;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
@@ -232,13 +229,13 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv
             // transfers leave the field blank.
             switch (transacaoDePagamento.TipoChavePix)
             {
-                case enumTipoChavePix.TelefoneChave:
+                case Bancos.TipoChavePixEnum.ChaveTelefone:
                     retorno = "03";
                     break;
-                case enumTipoChavePix.Email:
+                case Bancos.TipoChavePixEnum.ChaveEmail:
                     retorno = "04";
                     break;
-                case enumTipoChavePix.CpfCnpj:
+                case Bancos.TipoChavePixEnum.ChaveCpfCnpj:
                     // An 11-digit document is treated as a CPF ("01"); every other length,
                     // including 14-digit CNPJ, is "02".
                     if (transacaoDePagamento.ChavePix.RetornaSomenteNumeros().Length == 11)
@@ -246,7 +243,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv
                     else
                         retorno = "02";
                     break;
-                case enumTipoChavePix.Aleatoria:
+                case Bancos.TipoChavePixEnum.ChaveAleatoria:
                     retorno = "05";
                     break;
             }
@@ -259,16 +256,16 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv
 
             switch (transacaoDePagamento.TipoChavePix)
             {
-                case enumTipoChavePix.TelefoneChave:
+                case Bancos.TipoChavePixEnum.ChaveTelefone:
                     retorno = AdicioanrDDI(transacaoDePagamento.ChavePix.RetornaSomenteNumeros());
                     break;
-                case enumTipoChavePix.Email:
+                case Bancos.TipoChavePixEnum.ChaveEmail:
                     retorno = transacaoDePagamento.ChavePix;
                     break;
-                case enumTipoChavePix.CpfCnpj:
+                case Bancos.TipoChavePixEnum.ChaveCpfCnpj:
                     retorno = transacaoDePagamento.ChavePix.RetornaSomenteNumeros();
                     break;
-                case enumTipoChavePix.Aleatoria:
+                case Bancos.TipoChavePixEnum.ChaveAleatoria:
                     retorno = transacaoDePagamento.ChavePix;
                     break;
             }

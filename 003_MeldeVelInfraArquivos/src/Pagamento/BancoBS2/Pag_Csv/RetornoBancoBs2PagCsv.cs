@@ -1,5 +1,4 @@
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv.Registros;
-using MeldeVel.Infra.Arquivos.Pagamento.Generico;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using FileHelpers;
-using MeldeVel.Infra.Arquivos.Enums;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork.Registros.Remessa;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
-using MeldeVel.Infra.Arquivos.Enums;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork.Registros.Remessa;
 

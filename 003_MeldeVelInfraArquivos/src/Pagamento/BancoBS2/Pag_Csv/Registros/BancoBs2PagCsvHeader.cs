@@ -1,5 +1,4 @@
 using FileHelpers;
-using MeldeVel.Infra.Arquivos.Pagamento.Generico;
 using System;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv.Registros

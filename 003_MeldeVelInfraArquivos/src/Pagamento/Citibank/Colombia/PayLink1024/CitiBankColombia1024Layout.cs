@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Arquivos.Manipuladores;
-using MeldeVel.Infra.Arquivos.Pagamento.Colombia.Juridico.CuentasDeAhorro.Baseinformacion.Registros;
-using MeldeVel.Infra.Arquivos.Pagamento.Colombia.Juridico.PagoProveedoresYContratistas;
-using MeldeVel.Infra.Arquivos.Pagamento.Colombia.Juridico.PagoProveedoresYContratistas.Registros;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.Citibank.Colombia.PayLink1024

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Bancos.Mensagens;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 

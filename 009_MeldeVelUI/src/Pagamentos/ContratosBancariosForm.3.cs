@@ -16,12 +16,8 @@ using MeldeVel.Dominio.Pagamentos.Redes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Redes;
 using MeldeVel.Infra.Comum.Enumeradores;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Localizacoes;
-using MeldeVel.UI.Parceiros.PesquisaDeParceiros;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Seguranca;
 using MeldeVel.UI.Seguranca;
-using MeldeVel.UI.Venom;
 using Nampula.UI;
 using System;
 using System.Collections.Generic;
@@ -165,7 +161,7 @@ public partial class ContratosBancariosForm : Form
 
             UpdateViewFormaDePagamento();
             // Opens in add mode, which enables the controls and shows save and cancel.
-            ExibirContrato(novoContrato, BoFormMode.fmAdd);
+            ExibirContrato(novoContrato, BoFormMode.fm_ADD_MODE);
 
             GeraTemplateNomeArquivo();
             tabContrato.SelectedTabPageIndex = 0;
@@ -216,7 +212,7 @@ public partial class ContratosBancariosForm : Form
     private void AlterarModoPara(BoFormMode fmEditMode)
     {
         // Only view and navigation are read-only; add, edit and any other mode enable editing.
-        bool desabilitarCampos = fmEditMode == BoFormMode.fmView || fmEditMode == BoFormMode.fmNavigation;
+        bool desabilitarCampos = fmEditMode == BoFormMode.fm_VIEW_MODE || fmEditMode == BoFormMode.fm_OK_MODE;
         if (desabilitarCampos)
         {
             DesativarControles();

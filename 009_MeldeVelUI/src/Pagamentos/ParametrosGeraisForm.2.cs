@@ -23,10 +23,8 @@ using MeldeVel.Infra.Cobranca.Antigo.Italo_Brasileiro;
 using MeldeVel.Servicos;
 using MeldeVel.UI.LogsCadastro;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.TestarEdiCobrancaFolhaDePagamento;
 using log4net;
 using Nampula.DI.B1;
-using Nampula.DI.B1.Conexoes;
 using Nampula.Framework;
 using Nampula.UI;
 using SAPbobsCOM;
@@ -221,7 +219,7 @@ namespace MeldeVel.UI.Pagamentos
 
                 // In Ok mode there are no pending changes, so the button only closes the form and
                 // does not save.
-                if(FormMode == BoFormMode.Ok)
+                if(FormMode == BoFormMode.fm_OK_MODE)
                 {
                     this.Close();
                     return;
@@ -247,21 +245,21 @@ namespace MeldeVel.UI.Pagamentos
 
             switch (FormMode)
             {
-                case BoFormMode.Add:
-                case BoFormMode.Update:
-                case BoFormMode.Edit:
+                case BoFormMode.fm_ADD_MODE:
+                case BoFormMode.fm_UPDATE_MODE:
+                case BoFormMode.fm_EDIT_MODE:
                     // The screen values are copied into the parameter first, so the service saves
                     // what the user sees.
                     _formularioParametrosGerais.PreencherPropriedades(_parametro);
                     _servicoDeParametro.Salvar(_parametro);
-                    UpdateFormMode(cmdOk, BoFormMode.Ok);
+                    UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
 
                     ShowSucessfullMessage("Operação realizada com sucesso.");
                     break;
 
                 // Any other mode has nothing to save and just returns the form to Ok.
                 default:
-                    UpdateFormMode(cmdOk, BoFormMode.Ok);
+                    UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
                     break;
             }
         }
@@ -276,8 +274,8 @@ namespace MeldeVel.UI.Pagamentos
         {
             // A form in Add mode stays in Add, so the first save still goes through the Add
             // branch. Other modes move to Update once something changes.
-            if (FormMode != BoFormMode.Add)
-                UpdateFormMode(cmdOk, BoFormMode.Update);
+            if (FormMode != BoFormMode.fm_ADD_MODE)
+                UpdateFormMode(cmdOk, BoFormMode.fm_UPDATE_MODE);
         }
 
         /// <summary>
@@ -322,7 +320,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             var parametro = ObterParametroAuth2();
             var url = _microsoftOAuth2Servico.GerarUrlAutorizacao(parametro);
-            this.AbrirBrowser(url); 
+            AbrirBrowser(url); 
 
             var textoDigitado = Microsoft.VisualBasic.Interaction
                 .InputBox("Após fazer login na Microsoft, copie a url e cole aqui:", "Autenticação Microsoft", "");

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TortaRia.InjecaoDependencia.ServiceLocator;
-using DevExpress.Data.Filtering;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -24,15 +22,14 @@ using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Infra.Tipos.Extensoes;
-using Obberel.UI;
+using Nampula.UI;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
 using MeldeVel.UI.Conciliacao.ExportacaoSisbr;
-using MeldeVel.UI.LancamentosContabeis.RelatorioLancamentoContabil;
 
 
 namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;
 
-public partial class FormImpressaoDeDocumento : Obberel.UI.Form
+public partial class FormImpressaoDeDocumento : Nampula.UI.Form
 {
     private void PreencherDocumentos()
     {

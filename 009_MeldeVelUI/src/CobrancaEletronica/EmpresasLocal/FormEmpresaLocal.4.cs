@@ -11,25 +11,24 @@ using MeldeVel.Dominio.Emails;
 using MeldeVel.Dominio.FornecendoDependencia;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.UI.CobrancaEletronica.Emails;
-using MeldeVel.UI.Componentes.NFSE;
 using Microsoft.VisualBasic;
 using Obberel.Framework.Dados;
-using Obberel.UI;
+using Nampula.UI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using static MeldeVel.UI.CobrancaEletronica.EmpresasLocal.FormEmpresaLocalConfigOfx;
-using Button = Obberel.UI.Button;
-using CheckBox = Obberel.UI.CheckBox;
-using EditText = Obberel.UI.EditText;
-using EditValue = Obberel.UI.EditValue;
-using StaticText = Obberel.UI.StaticText;
+using Button = Nampula.UI.Button;
+using CheckBox = Nampula.UI.CheckBox;
+using EditText = Nampula.UI.EditText;
+using EditValue = Nampula.UI.EditValue;
+using StaticText = Nampula.UI.StaticText;
 
 namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
 {
-    public partial class FormEmpresaLocal : Obberel.UI.Form
+    public partial class FormEmpresaLocal : Nampula.UI.Form
     {
         private void chkSendEmailAutomatic_CheckedChanged(object sender, EventArgs e)
         {
@@ -135,14 +134,14 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                 // form back to Query without closing. Other modes do nothing here.
                 switch (FormMode)
                 {
-                    case BoFormMode.Query:
+                    case BoFormMode.fm_OK_MODE:
 
                         DialogResult = System.Windows.Forms.DialogResult.OK;
                         Close();
 
                         break;
 
-                    case BoFormMode.Update:
+                    case BoFormMode.fm_UPDATE_MODE:
 
                         AtualizarEmpresaLocal();
 
@@ -150,7 +149,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                         // The form switches back to Query only after a successful save. A failing
                         // Salvar leaves the form in Update mode so the user can correct the data
                         // and retry.
-                        UpdateFormMode(cmdOk, BoFormMode.Query);
+                        UpdateFormMode(cmdOk, BoFormMode.fm_OK_MODE);
 
                         break;
                 }
@@ -324,7 +323,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             {
                 PreencherClasse();
 
-                var formEmpresaEmailQuery = new FormEmpresaLocalEmailQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.Insert);
+                var formEmpresaEmailQuery = new FormEmpresaLocalEmailQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.fm_ADD_MODE);
                 if (formEmpresaEmailQuery.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) { }
             }
             catch (System.Exception ex)
@@ -434,7 +433,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             {
                 PreencherClasse();
 
-                var formEmpresaTelefoneQuery = new FormEmpresaLocalTelefoneQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.Insert);
+                var formEmpresaTelefoneQuery = new FormEmpresaLocalTelefoneQuery(_servicoDeBoletoDeCobranca, _servicoDeEmpresaLocal, _todasAsTemplateDeString, _empresaLocal, BoFormMode.fm_ADD_MODE);
                 if (formEmpresaTelefoneQuery.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) { }
             }
             catch (System.Exception ex)

@@ -1,3 +1,5 @@
+using Obberel = Nampula;
+
 namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 {
     partial class FormRenegociacaoEditar
@@ -1669,79 +1671,5 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 
         }
 
-        private DevExpress.XtraTab.XtraTabPage pagProposta;
-        private Obberel.UI.SpliContainer spliContainer2;
-        private Obberel.UI.Button cmdOk;
-        private Obberel.UI.Button cmdCancelar;
-        private Obberel.UI.Button cmdGerar;
-        private Obberel.UI.StaticText staticText8;
-        private Obberel.UI.EditTextButton txtQuantidadeParcelas;
-        private Obberel.UI.StaticText staticText7;
-        private Obberel.UI.DataGrid gridPropostas;
-        private DevExpress.XtraGrid.Views.Grid.GridView viewPropostas;
-        private DevExpress.XtraGrid.Views.Grid.GridView gridView3;
-        private Obberel.UI.StaticText staticText9;
-        private Obberel.UI.EditTextButton txtValorTotalJuros;
-        private Obberel.UI.StaticText staticText10;
-        private Obberel.UI.StaticText staticText11;
-        private Obberel.UI.EditTextButton txtValorTotalMulta;
-        private Obberel.UI.StaticText staticText12;
-        private DevExpress.XtraTab.XtraTabPage pagGeral;
-        private Obberel.UI.SpliContainer spliContainer1;
-        private System.Windows.Forms.Panel panel1;
-        private Obberel.UI.EditTextButton txtTaxaPercentual;
-        private Obberel.UI.EditTextButton txtMultaPercentual;
-        private Obberel.UI.EditTextButton txtJurosPercentual;
-        private Obberel.UI.StaticText staticText4;
-        private Obberel.UI.EditTextButton txtDescontoPercentual;
-        private Obberel.UI.StaticText staticText6;
-        private Obberel.UI.StaticText staticText5;
-        private Obberel.UI.StaticText staticText14;
-        private Obberel.UI.EditTextButton txtNomeParceiroNegocio;
-        private Obberel.UI.EditTextButton txtCodigoParceiroNegocio;
-        private System.Windows.Forms.Panel panel2;
-        private Obberel.UI.StaticText staticText13;
-        private Obberel.UI.Button cmdAdicionar;
-        private Obberel.UI.DataGrid gridParcelas;
-        private DevExpress.XtraGrid.Views.Grid.GridView viewParcelas;
-        private DevExpress.XtraGrid.Views.Grid.GridView gridView1;
-        private Obberel.UI.StaticText textTotalJurosAplicados;
-        private Obberel.UI.StaticText textValorPrincipal;
-        private Obberel.UI.Button cmdRemover;
-        private Obberel.UI.EditDateTime dataVencimentoDe;
-        private Obberel.UI.StaticText staticText20;
-        private Obberel.UI.StaticText staticText21;
-        private Obberel.UI.StaticText staticText22;
-        private Obberel.UI.EditDateTime dataVencimentoAte;
-        private Obberel.UI.StaticText fornecedorPrevisaoStatic;
-        private Obberel.UI.StaticText staticText2;
-        private Obberel.UI.EditDateTime dataVencimentoProposta;
-        private Obberel.UI.EditTextButton txtValorTotalDesconto;
-        private Obberel.UI.StaticText staticText15;
-        private Obberel.UI.EditTextButton txtValorTotalTaxa;
-        private Obberel.UI.StaticText textValorFinalParcelas;
-        private Obberel.UI.EditTextButton labelJurosTotalAplicado;
-        private Obberel.UI.EditTextButton labelTotalPrincipal;
-        private Obberel.UI.EditTextButton labelValorFinalParcelas;
-        private Obberel.UI.EditTextButton txtDiasIntervaloParcela;
-        private Obberel.UI.StaticText staticText18;
-		private Obberel.UI.EditDateTime dataRenegociacao;
-		private Obberel.UI.LinkedButton parceiroDeNegocioLinked;
-        private Obberel.UI.EditMemo txtComentario;
-        private Obberel.UI.StaticText staticText17;
-        private Obberel.UI.EditTextButton txtValorTotalRenegociado;
-		private Obberel.UI.EditTextButton txtNomeFilial;
-		private Obberel.UI.EditTextButton txtCodigoFilial;
-		private Obberel.UI.StaticText staticText1;
-        private Obberel.UI.ComboBox cboVendedor;
-        private Obberel.UI.StaticText staticText19;
-        private Obberel.UI.ComboBox cboFormaDePagamentoProposta;
-        private Obberel.UI.StaticText staticText16;
-        private Obberel.UI.ComboBox cboFormaPgto;
-        private Obberel.UI.StaticText staticText3;
-        private Obberel.UI.TabControl tabControl1;
-        private Obberel.UI.StaticText textValorJurosGlobal;
-        private Obberel.UI.EditTextButton editTextValorJurosGlobal;
-        private Obberel.UI.CheckBox chkAplicarDiaFixoVencimento;
     }
 }

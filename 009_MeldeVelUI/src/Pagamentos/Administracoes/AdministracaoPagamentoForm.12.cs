@@ -1,9 +1,6 @@
 using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Controls.ParentElements;
-using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -56,24 +53,15 @@ using MeldeVel.Dominio.PaymentOnline.API.TokenApi;
 using MeldeVel.UI.Filiais;
 using MeldeVel.UI.Inicializacao;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.TributosSemCodigoDeBarras;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Extensoes.TiposMeioDePagamentos;
-using MeldeVel.UI.Pagamentos.Administracoes.ParcelasAssociadas;
-using MeldeVel.UI.Pagamentos.Administracoes.ParametrosDePesquisa;
 using MeldeVel.UI.Seguranca;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
-using Nampula.BoExceptions;
 using Nampula.DI;
-using Nampula.Exceptions;
 using MeldeVel.Dominio.Notificacoes.LiberarPagamento;
-using Nampula.Framework.Transacoes;
 using Nampula.UI;
-using Nampula.UI.Extensions;
-using Nampula.UI.Filtros;
 using Nampula.UI.Helpers;
 using System;
 using System.Collections.Generic;
@@ -85,7 +73,6 @@ using System.Windows.Forms;
 using A1 = MeldeVel.Dominio.Pagamentos.FormasDePagamento.MeioDePagamentoConstantes;
 using Object = Nampula.UI.Object;
 using Item = DevExpress.XtraGrid.Columns.GridColumn;
-using DevExpress.XtraGrid.Menu;
 using FormContrato = Nampula.UI.Form;
 using Modulo = Nampula.UI.Enumerators.FWBoOutputSiteType;
 using MeldeVel.Dominio.Faturas.Faturas;
@@ -554,7 +541,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 // marked as changed.
                 _servicoDeParcela.ObtemNovaParcelaPeloCampo(parcela, e.Column.FieldName, _taxasDeCambio);
 
-                FormMode = BoFormMode.YetToBeChanged;
+                FormMode = BoFormMode.fm_UPDATE_MODE;
             }
             catch (Exception ex)
             {

@@ -1,3 +1,6 @@
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Infra.Arquivos.Pagamento.Comprovantes;
+
 namespace MeldeVel.Dominio.Pagamentos.Comprovante
 {
     public class PagamentoComprovante

@@ -1352,7 +1352,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
                     // TedOutraTitularidade.
                     return formaDePagamentoBancoPadraoConsolidado ==
                            EnumFormaDePagamentoBancoPadraoConsolidado.TedOutraTitularidade
-                        ? Hsbc269EmumFormaDePagamento.TedParaOutrosBancos
+                        ? Hsbc269EmumFormaDePagamento.TedOutraTitularidade
                         : Hsbc269EmumFormaDePagamento.TedMesmaTitularidade;
                 case EnumModalidadesDePagamentoGenerico.TituloBancarioTerceiros:
                     return Hsbc269EmumFormaDePagamento.LiquidacaoDeTitulosDeOutrosBancos;

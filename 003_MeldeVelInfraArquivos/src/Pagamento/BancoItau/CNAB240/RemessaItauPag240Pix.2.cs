@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote2;
-using MeldeVel.Infra.Arquivos.Config;
-using MeldeVel.Infra.Arquivos.ExtensoesGerais;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote4;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
-using MeldeVel.Infra.Tipos.Entities;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
 {

@@ -12,12 +12,8 @@ using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Extensoes;
-using MeldeVel.Infra.Arquivos.GeradorLinhaDigitavelBoleto;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.CNAB240;
-using MeldeVel.Infra.Arquivos.Pagamento.Consolidadores;
-using MeldeVel.Infra.Arquivos.Tipos;
-using MeldeVel.Infra.Tipos.Entidades;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240

@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.Ocorrencias.Itau;
-using MeldeVel.Infra.Arquivos.Pagamento.BancoBB.CNAB240.Registros.Lote1;
-using MeldeVel.Infra.Arquivos.Pagamento.BancoBB.CNAB240.Registros.Lote3;
-using MeldeVel.Infra.Arquivos.Pagamento.BancoBradesco.CNAB240.Registros.Lote1;
-using MeldeVel.Infra.Arquivos.Pagamento.BancoSantander.CNAB240.DARF;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote1;
@@ -16,9 +10,6 @@ using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote2;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote4;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.Manipuladores;
-using MeldeVel.Infra.Arquivos.Remessa.Header;
-using MeldeVel.Infra.Arquivos.Remessa.Trailler;
-using MeldeVel.Infra.Tipos.Util;
 
 namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
 {
@@ -267,10 +258,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
                     if (!string.IsNullOrEmpty(numeroDocBancario) && transacaoDePagamento.GerarSegmentoF &&
                         transacaoDePagamento.NaoGerarSegmentoB)
                     {
-                        var registroDeSegmentoF = ObterRegistroDeSegmentoF(registroHeaderDoLote.CodigoDoLote,
+                        var registroDeSegmentoFSemB = ObterRegistroDeSegmentoF(registroHeaderDoLote.CodigoDoLote,
                             registroSegmentoA.NumeroSequencialDoRegistro, transacaoDePagamento);
 
-                        listaDeRegistros.Add(registroDeSegmentoF);
+                        listaDeRegistros.Add(registroDeSegmentoFSemB);
                         contadorDeRegistrosNoLoteEmInstâncias += 1;
                     }
 

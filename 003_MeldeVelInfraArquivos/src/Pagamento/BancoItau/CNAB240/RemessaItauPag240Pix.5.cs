@@ -6,7 +6,6 @@ using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote4;
 using MeldeVel.Infra.Arquivos.Pagamento.CNAB240;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
-using MeldeVel.Infra.Arquivos.Pagamento.Interfaces;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
@@ -271,16 +270,16 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
 
             // Only an addressing-type key with a blank value falls through to identifying the
             // account by its type. Every other case keeps the key as given.
-            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChaveDeEnderecamento || !string.IsNullOrEmpty(transacaoDePagamento.ChavePix?.Trim()))
+            if (transacaoDePagamento.TipoChavePix != TipoChavePixEnum.ChaveDadosBancarios || !string.IsNullOrEmpty(transacaoDePagamento.ChavePix?.Trim()))
                 return segmentoB;
 
            //para pix de contas
 
             segmentoB.TipoChavePix = "05"; //pix de conta corrente;
 
-            // Overdraft and addressing account types are both reported with the checking-account
+            // Checking and addressing account types are both reported with the checking-account
             // code.
-            if (transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChequeEspecial || transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChaveDeEnderecamento)
+            if (transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ContaCorrente || transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChaveDeEnderecamento)
             {
                 segmentoB.ChavePix = TipoContaBancariaEnum.ContaCorrente.To<int>().ToString("00");
                 return segmentoB;

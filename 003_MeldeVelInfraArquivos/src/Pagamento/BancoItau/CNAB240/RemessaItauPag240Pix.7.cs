@@ -1,5 +1,4 @@
 using MeldeVel.Infra.Arquivos.Manipuladores;
-using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote1;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote2;

@@ -1,0 +1,39 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240.Registros.Lote4
+{
+    /// <summary>
+    /// Segmento N de IPVA e DPVAT do SISPAG CNAB 240 do Itaú.
+    /// </summary>
+    [FixedLengthRecord]
+    public class ItauPag240PixIpvaDpvat
+    {
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoBanco = "341";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public int CodigoDoLote;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "3";
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public int NumeroSequencialDoRegistro;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string Segmento = "N";
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Right, '0')] public int TipoDeMovimento;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string IdentificacaoDoTributo = "07";
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Left, ' ')] public string Brancos1;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public int TipoDaInscricaoDoContribuinte;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')] public string NumeroDaInscricaoDoContribuinte;
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Right, '0')] public string AnoBase;
+        [FieldFixedLength(9)][FieldAlign(AlignMode.Right, '0')] public string Renavam;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string UnidadeFederacao;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string CodigoDoMunicipio;
+        [FieldFixedLength(7)][FieldAlign(AlignMode.Left, ' ')] public string Placa;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string OpcaoDePagamento;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoTributo;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoDesconto;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorDoPagamento;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string DataDeVencimento;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string DataDoPagamento;
+        [FieldFixedLength(41)][FieldAlign(AlignMode.Left, ' ')] public string Brancos2;
+        [FieldFixedLength(30)][FieldAlign(AlignMode.Left, ' ')] public string NomeDoContribuinte;
+        [FieldFixedLength(20)][FieldAlign(AlignMode.Left, ' ')] public string NumeroDocAtribuidoPelaEmpresa;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string NumeroDocAtribuidoPeloBanco;
+        [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string Ocorrencias;
+    }
+}

@@ -2,7 +2,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.CNAB240
 {
     /// <summary>
     /// Form of launch (forma de lançamento) of the CNAB 240 lot header; the integer value is what
-    /// the file carries. Several names stand for the same code, as each bank's layout names it.
+    /// the file carries. Several names stand for the same code, as each bank's layout names it
+    /// (PagamentoDocCompe and PagamentoDocCompe2 are the Safra 400 names of the two boleto forms, "COB").
     /// </summary>
     public enum EnumFormaDePagamento
     {
@@ -10,13 +11,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.CNAB240
         CreditoEmContaCorrenteDoProprioBanco = 1,
         ChequePagamentoAdministrativo = 2,
         TransferenciasOutrosBancos = 3,
-        PagamentoDocCompe = 3,
         CreditoEmContaPoupanca = 5,
         TransferenciaContaPoupancaDoMesmoTitular = 5,
         CreditoEmContaCorrenteDoMesmoTitular = 6,
         CreditoEmContaCorrenteDeMesmaTitularidade = 6,
         DocD = 7,
-        PagamentoDocCompe2 = 7,
         OrdemDePagamento = 10,
         OrdemPagamento = 10,
         PagamentoDeContasETributosComCodigoDeBarras = 11,
@@ -30,7 +29,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.CNAB240
         Ipva = 23,
         Dpvat = 24,
         LiquidacaoDeTitulosEmCarteiraDeCobrançaProprioBanco = 30,
+        PagamentoDocCompe = 30,
         LiquidacaoDeTitulosDeOutrosBancos = 31,
+        PagamentoDocCompe2 = 31,
         NotaFiscal = 32,
         Fgts = 35,
         Ted = 41,

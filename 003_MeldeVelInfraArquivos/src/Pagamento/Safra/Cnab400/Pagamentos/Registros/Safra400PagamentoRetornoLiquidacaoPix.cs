@@ -1,0 +1,43 @@
+using System;
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos.Registros
+{
+    /// <summary>
+    /// Detalhe de liquidação de Pix do retorno de pagamentos do Safra em 400 posições.
+    /// </summary>
+    [FixedLengthRecord]
+    public class Safra400PagamentoRetornoLiquidacaoPix
+    {
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string TipoDeRegistro = "1";
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string CodigoInscricao;
+        [FieldFixedLength(14)][FieldAlign(AlignMode.Right, '0')] public string NumInscricao;
+        [FieldFixedLength(5)][FieldAlign(AlignMode.Right, '0')] public string Agencia;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string Conta;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string CodigoFornecedor;
+        [FieldFixedLength(16)][FieldAlign(AlignMode.Left, ' ')] public string NumCompromisso;
+        [FieldFixedLength(15)][FieldAlign(AlignMode.Left, ' ')] public string Brancos1;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Left, ' ')] public string TipoDocumento;
+        [FieldFixedLength(10)][FieldAlign(AlignMode.Left, ' ')] public string Brancos2;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string IndicadorDda;
+        [FieldFixedLength(17)][FieldAlign(AlignMode.Left, ' ')] public string SeuNumero;
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Left, ' ')] public string CodigoOperacao;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')] public string CodigoOcorrencia;
+        [FieldFixedLength(6)][FieldNullValue(typeof(DateTime), "0001-01-01")][FieldConverter(ConverterKind.Date, "ddMMyy")] public DateTime DataVencimentoComp;
+        [FieldFixedLength(13)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorCompromisso;
+        [FieldFixedLength(3)][FieldAlign(AlignMode.Left, ' ')] public string TipoPagamento;
+        [FieldFixedLength(8)][FieldAlign(AlignMode.Right, '0')] public string CodigoISPB;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string TipoDeContaDestino;
+        [FieldFixedLength(13)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorPago;
+        [FieldFixedLength(40)][FieldAlign(AlignMode.Left, ' ')] public string NomeFornecedor;
+        [FieldFixedLength(77)][FieldAlign(AlignMode.Left, ' ')] public string ChavePIX;
+        [FieldFixedLength(6)][FieldNullValue(typeof(DateTime), "0001-01-01")][FieldConverter(ConverterKind.Date, "ddMMyy")] public DateTime DataPagamento;
+        [FieldFixedLength(13)][FieldAlign(AlignMode.Right, '0')][FieldConverter(typeof(TwoDecimalsConverter))] public decimal ValorAutorizado;
+        [FieldFixedLength(4)][FieldAlign(AlignMode.Left, ' ')] public string Moeda;
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Right, '0')] public string FormaIniciacao;
+        [FieldFixedLength(35)][FieldAlign(AlignMode.Left, ' ')] public string Txid;
+        [FieldFixedLength(62)][FieldAlign(AlignMode.Left, ' ')] public string Brancos3;
+        [FieldFixedLength(6)][FieldAlign(AlignMode.Right, '0')] public int NumSequencial;
+    }
+}

@@ -1,4 +1,3 @@
-using bncDTO = MeldeVel.Infra.Arquivos.Bnc.Dto;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline

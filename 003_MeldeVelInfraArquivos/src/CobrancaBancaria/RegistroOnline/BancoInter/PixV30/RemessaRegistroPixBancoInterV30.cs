@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.PixV30.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -520,7 +521,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.Pix
                 { "numero", documentoCobranca.Sacado.NumeroDoEndereco.RemoverAcentos().MaxLength(10) },
                 { "complemento", documentoCobranca.Sacado.ComplementoDoEndereco.RemoverAcentos().MaxLength(30) },
                 { "cpfCnpj",documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos() },
-                { "tipoPessoa",documentoCobranca.Sacado.TipoDeInscricao == TipoDeInscricaoEnum.CPF ? "FISICA" : "JURIDICA" },
+                { "tipoPessoa",documentoCobranca.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? "FISICA" : "JURIDICA" },
                 { "nome" ,documentoCobranca.Sacado.Nome.MaxLength(100) },
                 { "endereco" ,documentoCobranca.Sacado.Endereco.MaxLength(100) },
                 { "cidade" ,documentoCobranca.Sacado.Cidade.RemoverAcentos().RemovaSimbolos().EmMaiusculo().MaxLength(60) },

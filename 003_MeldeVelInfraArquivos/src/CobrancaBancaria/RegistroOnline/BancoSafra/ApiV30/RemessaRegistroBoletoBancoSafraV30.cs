@@ -102,7 +102,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var uriCancelar = $"/cobrancas-baixa/v1/realizarBaixaBoleto";
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, uriCancelar);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -112,7 +112,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var uriAlterar = $"/cobrancas-instrucao/v1/realizarInstrucaoBoleto";
             var response = ComunicadorWebService.ExecutarRequisicao(Method.PUT, objCorpo, uriAlterar);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -138,7 +138,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
             var response = ComunicadorWebService.ExecutarRequisicao(Method.GET, objCorpo, uriConsulta);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaRespostaConsulta(documentoCobranca, response, objCorpo);
@@ -150,7 +150,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, uriRegistro);
 
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -563,8 +563,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
         private string ObterTipoDeInscricao(EnumTipoDeInscricaoGenerico tipoDeInscricao)
         {
-            // Every value other than PessoaFisica is sent as "J".
-            return (tipoDeInscricao == EnumTipoDeInscricaoGenerico.PessoaFisica) ? "F" : "J";
+            // Every value other than Cpf is sent as "J".
+            return (tipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf) ? "F" : "J";
         }
 
         private static void PreencherProtesto(JsonObject objDoc, DocumentoCobranca documentoCobranca)

@@ -775,7 +775,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
         {
             // CPF is padded or cut to 11 digits and anything else to 14, after symbols are
             // removed.
-            var cpfOuCnpj = (int)documentoCobranca.Cedente.TipoDeInscricao == (int)InscricaoEnum.CPF ? documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11) : documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
+            var cpfOuCnpj = (int)documentoCobranca.Cedente.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11) : documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
 
             objBeneficiario.Add("numeroCpfCnpj", cpfOuCnpj);
             // Name in upper case without symbols, cut to 30 characters, with trailing spaces
@@ -787,7 +787,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
         /// </summary>
         private void PreencherPagador(SimpleJson.JsonObject objPagador, DocumentoCobranca documentoCobranca)
         {
-            var cpfOuCnpj = (int)documentoCobranca.Sacado.TipoDeInscricao == (int)InscricaoEnum.CPF ? documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11) : documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
+            var cpfOuCnpj = (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11) : documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
 
             objPagador.Add("numeroCpfCnpj", cpfOuCnpj);
             objPagador.Add("nome", documentoCobranca.Sacado.Nome?.EmMaiusculo().RemovaSimbolos().PadRight(30, ' ').Substring(0, 30).Trim());

@@ -778,7 +778,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
         {
             // CPF values are padded or cut to 11 digits, and all others to 14. For example
             // "123.456.789-0" becomes "01234567890".
-            var numeroBeneficiario = documentoCobranca.Cedente.TipoDeInscricao == TipoInscricaoPagadorCorEnum.Cpf
+            var numeroBeneficiario = documentoCobranca.Cedente.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf
                 ? documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11)
                 : documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
 
@@ -791,7 +791,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
 
         private void PreencherPagador(JsonObject objPagador, DocumentoCobranca documentoCobranca)
         {
-            var numeroSacado = documentoCobranca.Sacado.TipoDeInscricao == TipoInscricaoPagadorCorEnum.Cpf
+            var numeroSacado = documentoCobranca.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf
                 ? documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(11, '0').MaxLength(11)
                 : documentoCobranca.Sacado.CnpjCpf.RemovaSimbolos().PadLeft(14, '0').MaxLength(14);
 

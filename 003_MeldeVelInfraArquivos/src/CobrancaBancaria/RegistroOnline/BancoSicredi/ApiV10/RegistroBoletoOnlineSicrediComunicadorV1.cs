@@ -2,7 +2,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.ApiV10;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.ApiV10.RegistroOnline.BancoSicredi.ApiV10;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.ApiV10.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using RestSharp;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
+using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.ApiV10.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
@@ -974,7 +975,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
 
         private object PreencherPagador(DocumentoCobranca documentoCobranca)
         {
-            var tipoPessoa = (int)documentoCobranca.Sacado.TipoDeInscricao == (int)TipoIncricaoEnum.CPF ? PessoaFisica : PessoaJuridica;
+            var tipoPessoa = (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? PessoaFisica : PessoaJuridica;
 
             var endereco = documentoCobranca.Sacado.Endereco?.EmMaiusculo().RemovaSimbolos() + "," + documentoCobranca.Sacado.BairroDoFavorecido;
 
@@ -994,7 +995,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
 
         private object ObterBeneficiarioFinal(DocumentoCobranca documentoCobranca)
         {
-            var tipoPessoa = (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == (int)TipoIncricaoEnum.CPF ? PessoaFisica : PessoaJuridica;
+            var tipoPessoa = (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? PessoaFisica : PessoaJuridica;
 
             var endereco = documentoCobranca.SacadorAvalista.Endereco?.EmMaiusculo().RemovaSimbolos() + "," + documentoCobranca.SacadorAvalista.BairroDoFavorecido;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV23.Retornos;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -589,7 +590,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
         private void PreencherPagador(JsonObject objCorpo, DocumentoCobranca documentoCobranca)
         {
             // Any inscription type other than Cpf is sent as "cnpj".
-            var tipoInscricao = documentoCobranca.Sacado.TipoDeInscricao == TipoDeInscricao.Cpf ? "cpf" : "cnpj";
+            var tipoInscricao = documentoCobranca.Sacado.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
 
             var objPagador = new JsonObject
             {

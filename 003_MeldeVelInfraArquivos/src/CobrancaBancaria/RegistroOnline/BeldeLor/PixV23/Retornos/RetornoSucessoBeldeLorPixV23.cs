@@ -2,6 +2,10 @@ using System;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV23.Retornos
 {
+    public class RetornoSucessoBeldeLorPixV23
+    {
+    }
+
     /// <summary>
     /// criacao is read as the credit date of a paid charge.
     /// </summary>

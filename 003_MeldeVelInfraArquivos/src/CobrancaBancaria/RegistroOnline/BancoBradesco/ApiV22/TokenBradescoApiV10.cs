@@ -1,0 +1,12 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.ApiV22
+{
+    /// <summary>
+    /// OAuth token reply of the bank's API, with fields named to match the JSON response.
+    /// </summary>
+    public class TokenBradescoApiV10
+    {
+        public string access_token { get; set; }
+        public string token_type { get; set; }
+        public int expires_in { get; set; }
+    }
+}

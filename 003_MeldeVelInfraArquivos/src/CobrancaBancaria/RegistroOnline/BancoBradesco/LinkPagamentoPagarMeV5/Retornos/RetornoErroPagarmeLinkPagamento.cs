@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.LinkPagamentoPagarMeV5.Retornos
+{
+    public class RetornoErroPagarmeLinkPagamento
+    {
+    }
+}

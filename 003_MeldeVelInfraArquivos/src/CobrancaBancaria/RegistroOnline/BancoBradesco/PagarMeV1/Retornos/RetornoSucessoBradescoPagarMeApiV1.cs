@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.PagarMeV1.Retornos
+{
+    public class RetornoSucessoBradescoPagarMeApiV1
+    {
+    }
+}

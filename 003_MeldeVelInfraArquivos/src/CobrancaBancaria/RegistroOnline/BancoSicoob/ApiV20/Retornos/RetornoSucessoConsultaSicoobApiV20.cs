@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.ApiV20.Retornos
+{
+    public class RetornoSucessoConsultaSicoobApiV20
+    {
+    }
+}

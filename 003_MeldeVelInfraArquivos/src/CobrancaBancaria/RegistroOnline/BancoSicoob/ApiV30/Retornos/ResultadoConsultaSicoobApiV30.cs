@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.ApiV30.Retornos
+{
+    public class ResultadoConsultaSicoobApiV30
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV20.Retornos
+{
+    public class RetornoErroBeldeLorApiV20
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV10.Retornos
+{
+    public class RetornoErroBeldeLorPixV10
+    {
+    }
+}

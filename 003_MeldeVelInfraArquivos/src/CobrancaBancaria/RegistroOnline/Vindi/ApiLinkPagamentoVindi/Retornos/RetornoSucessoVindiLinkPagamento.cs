@@ -1,0 +1,6 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkPagamentoVindi.Retornos
+{
+    public class RetornoSucessoVindiLinkPagamento
+    {
+    }
+}

@@ -1568,7 +1568,7 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
         {
             // The code is taken from Parcela for the Open status, so it has to match the 'Aberto'
             // and 'Fechado' literals the query emits.
-            var codigoDoSatus = new Parcela { Status = StatusDaParcela.Aberta }.CodigoDoStatusDaParcela;
+            var codigoDoSatus = new Parcela { Status = StatusDaParcela.Aberto }.CodigoDoStatusDaParcela;
 
             queryComplemento +=
             string.IsNullOrEmpty(queryComplemento.Trim())
@@ -1577,7 +1577,7 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
         }
         else
         {
-            var codigoDoSatus = new Parcela { Status = StatusDaParcela.Fechada }.CodigoDoStatusDaParcela;
+            var codigoDoSatus = new Parcela { Status = StatusDaParcela.Fechado }.CodigoDoStatusDaParcela;
             queryComplemento +=
             string.IsNullOrEmpty(queryComplemento.Trim())
                 ? $@" WHERE ""{nameof(Parcela.CodigoDoStatusDaParcela)}"" = '{codigoDoSatus}'"

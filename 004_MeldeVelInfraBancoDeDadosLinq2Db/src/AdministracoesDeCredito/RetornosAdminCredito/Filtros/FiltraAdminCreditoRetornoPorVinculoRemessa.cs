@@ -1,0 +1,15 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.AdministracoesDeCredito.Retornos;
+using MeldeVel.Dominio.AdministracoesDeCredito.Retornos.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.RetornosAdminCredito.Filtros;
+
+public class FiltraAdminCreditoRetornoPorVinculoRemessa : IFiltraAdminCreditoRetornoPorVinculoRemessa
+{
+    public int VinculadoRemessa { get; set; }
+
+    public Expression<Func<AdminCreditoRetorno, bool>> ObterExpressaoParaFiltro()
+    {
+        return e => e.VinculadoRemConcilacao == VinculadoRemessa;
+    }
+}

@@ -1,0 +1,19 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.Pagamentos.DDAs;
+using MeldeVel.Dominio.Pagamentos.DDAs.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs.Filtros;
+
+public class FiltroDdaPorServicoVinculoAutomatico : IFiltroDdaPorServicoVinculoAutomatico
+{
+    public ProcessoDdaServicoEnum ProcessoDdaServicoEnum { get; set; }
+
+    public Expression<Func<Dda, bool>> ObterExpressaoLambdaParaFiltro()
+    {
+        // The linking service takes the titles marked to be linked automatically; otherwise no condition.
+        if (ProcessoDdaServicoEnum != ProcessoDdaServicoEnum.ServicoVinculo)
+            return null;
+
+        return e => e.VinculoAutomaticoServico;
+    }
+}

@@ -107,7 +107,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario
         /// </summary>
         public void VerificaSeHaNovaPermissao(ArvoreAutorizacaoDeUsuario autorizacaoDeUsuario)
         {
-            VerificaSeHaNovaPermissao(new() { autorizacaoDeUsuario });
+            VerificaSeHaNovaPermissao(new List<ArvoreAutorizacaoDeUsuario> { autorizacaoDeUsuario });
         }
 
         private void VerificaSeHaNovaPermissao(List<ArvoreAutorizacaoDeUsuario> autorizacoesDeUsuario)

@@ -94,7 +94,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario
 
         public void VerificaSeHaNovaPermissao(ArvoreAutorizacaoDeUsuario autorizacaoDeUsuario)
         {
-            VerificaSeHaNovaPermissao(new() { autorizacaoDeUsuario });
+            VerificaSeHaNovaPermissao(new List<ArvoreAutorizacaoDeUsuario> { autorizacaoDeUsuario });
         }
 
         /// <summary>

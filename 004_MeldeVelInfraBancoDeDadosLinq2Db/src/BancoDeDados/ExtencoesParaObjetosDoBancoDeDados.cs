@@ -23,6 +23,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados
             return TipoDeAmbiente.AmbienteCloud ? "IV_IB_" + objectName : objectName ?? "";
         }
 
+        /// <summary>
+        /// The old billing tables carry the add-on prefix only in the cloud environment.
+        /// </summary>
+        public static string ObterPrefixoDeTabelaCobranca(this ITipoDeAmbiente tipoDeAmbiente, string objectName)
+        {
+            return tipoDeAmbiente.AmbienteCloud ? "IV_IB_" + objectName : objectName ?? "";
+        }
+
         public static bool EhAmbienteCcc()
         {
             return TipoDeAmbiente.AmbienteCloud;

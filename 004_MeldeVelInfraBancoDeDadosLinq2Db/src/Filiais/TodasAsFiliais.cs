@@ -64,8 +64,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Filiais
                 Codigo = fil.Codigo,
                 NomeDaFilial = fil.NomeDaFilial,
                 AliasName = fil.AliasName.Substring(0, 255),
-                NomeDaEmpresa = configuracaoGeral.OrigemNomeFilialEnum == OrigemNomeFilial.AliasName ? fil.AliasName.Substring(0, 255) :
-                                configuracaoGeral.OrigemNomeFilialEnum == OrigemNomeFilial.NomeDaFilial ? fil.NomeDaFilial :
+                NomeDaEmpresa = configuracaoGeral.OrigemNomeFilialEnum == OrigemNomeFilialEnum.NomeFantasia ? fil.AliasName.Substring(0, 255) :
+                                configuracaoGeral.OrigemNomeFilialEnum == OrigemNomeFilialEnum.NomeRazaoSocial ? fil.NomeDaFilial :
                                 $"{fil.NomeDaFilial}  -  {fil.AliasName.Substring(0, 255)}",
                 Cnpj = fil.Cnpj,
                 Cpf = fil.Cpf,

@@ -75,7 +75,7 @@ public partial class TodasAsAdminCreditoRemessaLinha : Repositorio<AdminCreditoR
 
     public void Remover(List<int> codigoArquivo)
     {
-        this.ExecutarComBancoETabela(_bancoDeDadosAddon.BancoDeDados, (db, table) =>
+        this.ExecutarComBancoETabela<object>(_bancoDeDadosAddon.BancoDeDados, (db, table) =>
         {
             // The delete runs in the database, so no rows are loaded into memory first. An empty
             // list deletes nothing.
@@ -115,7 +115,7 @@ public partial class TodasAsAdminCreditoRemessaLinha : Repositorio<AdminCreditoR
 
         return this.Executar(_bancoDeDadosAddon.BancoDeDados, (db) =>
         {
-            var query = ObterQueryArquivosAdministracaoDeCredito(db);
+            var query = ObterQueryArquivosAdministracaoDeCreditoParaRemessa(db);
 
             // A null expression means no usable filter was supplied, so every line is returned
             // unfiltered.

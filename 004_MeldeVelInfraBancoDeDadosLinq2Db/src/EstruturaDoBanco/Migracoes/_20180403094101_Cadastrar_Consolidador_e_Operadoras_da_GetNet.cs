@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using FluentMigrator;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
@@ -25,9 +27,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 		/// Enum values are cast to int because the columns hold the numeric code, not the enum
 		/// name.
 		/// </summary>
-		private readonly int _tipoDeComunicacaArquivoTexto = (int) ETipoDeComunicacao.ArquivoTexto;
-		private readonly int _tipoDeAutenticacaoNenhuma = (int) ETipoDeAutenticacao.Nenhum;
-		private readonly int _tipoDeConsolidadorAdquirente = (int) ETipoDeConsolidador.Adquirente;
+		private readonly int _tipoDeComunicacaArquivoTexto = (int) TipoDeComunicacaoGenerico.ArquivoTexto;
+		private readonly int _tipoDeAutenticacaoNenhuma = (int) TipoDeAutenticacaoGenerico.Nenhuma;
+		private readonly int _tipoDeConsolidadorAdquirente = (int) TipoDeConsolidadorEnum.Adquirente;
 		/// <summary>
 		/// TemLayoutProprio is stored as the integer 1, since Convert.ToInt32(true) gives 1.
 		/// </summary>

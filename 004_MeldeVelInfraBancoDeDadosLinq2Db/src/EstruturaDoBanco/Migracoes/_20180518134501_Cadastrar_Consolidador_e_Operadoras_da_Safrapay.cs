@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using FluentMigrator;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
@@ -17,9 +19,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 		private readonly string _nomeDaTabelaOperadoraDeCartao = ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("OperadorasDeCartao");
 		private readonly string _nomeDaTabelaConsolidadorDeCartao = ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("ConsolidadorDeCartao");
 
-		private readonly int _tipoDeComunicacaArquivoTexto = (int) ETipoDeComunicacao.ArquivoTexto;
-		private readonly int _tipoDeAutenticacaoNenhuma = (int) ETipoDeAutenticacao.Nenhum;
-		private readonly int _tipoDeConsolidadorAdquirente = (int) ETipoDeConsolidador.Adquirente;
+		private readonly int _tipoDeComunicacaArquivoTexto = (int) TipoDeComunicacaoGenerico.ArquivoTexto;
+		private readonly int _tipoDeAutenticacaoNenhuma = (int) TipoDeAutenticacaoGenerico.Nenhuma;
+		private readonly int _tipoDeConsolidadorAdquirente = (int) TipoDeConsolidadorEnum.Adquirente;
 		private readonly int _temLayoutProprio = Convert.ToInt32(true);
 
 		// Consolidador - Configuração

@@ -188,13 +188,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
             List<CampoDeUsuarioDoSap> campos = new()
             {
                 new CampoDeUsuarioDoSap { TableID = TabelaNomeOPch, AliasID = banco, Descr = "Banco Pagamento", EditSize = 10,
-                    Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None
+                    Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None
                 },
                 new CampoDeUsuarioDoSap { TableID = TabelaNomeOPch, AliasID = agencia, Descr = "Agência Pagamento", EditSize = 10,
-                    Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None
+                    Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None
                 },
                 new CampoDeUsuarioDoSap { TableID = TabelaNomeOPch, AliasID = conta, Descr = "Conta Pagamento", EditSize = 15,
-                    Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None
+                    Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None
                 }
             };
             // The field list is passed to Incluir with a null first argument, the same call used
@@ -236,10 +236,10 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
             List<CampoDeUsuarioDoSap> campos = new()
             {
                 new CampoDeUsuarioDoSap { TableID = TabelaNomePch6, AliasID = "IV_Multa", Descr = "Valor Multa", EditSize = 18,
-                    Type = TiposDeCamposDoSap.Float, SubType = SubTiposDeCamposDoSap.Sum1
+                    Type = TiposDeCamposDoSap.db_Float, SubType = SubTiposDeCamposDoSap.st_Sum
                 },
                 new CampoDeUsuarioDoSap { TableID = TabelaNomePch6, AliasID = "IV_Juros", Descr = "Valor Juros", EditSize = 18,
-                    Type = TiposDeCamposDoSap.Float, SubType = SubTiposDeCamposDoSap.Sum1
+                    Type = TiposDeCamposDoSap.db_Float, SubType = SubTiposDeCamposDoSap.st_Sum
                 }
             };
 
@@ -255,40 +255,40 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                 {
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_AutoPay", Descr = "Gerar pagamento automatico",
-                        EditSize = 2, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None,
+                        EditSize = 2, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None,
                         ValoresValidos = ObterValoresValidosGerarPagamento(),
                         ValorPadrao = 2.ToString() },
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_DataPagamento", Descr = "Data do Pagamento",
-                        Type = TiposDeCamposDoSap.Date, SubType = SubTiposDeCamposDoSap.None},
+                        Type = TiposDeCamposDoSap.db_Date, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_MeioPagto", Descr = "Meio de Pagamento",
-                        EditSize = 2, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None,
+                        EditSize = 2, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None,
                         ValoresValidos = ObterValoresValidosMeioPagamento(), ValorPadrao = ((int)TiposDeMeioPagamento.TransfElect).ToString()},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_ContratoID", Descr = "Contrato",
-                        EditSize = 11, Type = TiposDeCamposDoSap.Number, SubType = SubTiposDeCamposDoSap.None},
+                        EditSize = 11, Type = TiposDeCamposDoSap.db_Numeric, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_StatusProcesso", Descr = "Status processamento",
-                        EditSize = 2, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None,
+                        EditSize = 2, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None,
                         ValoresValidos = ObterValoresValidosStatusProcessamento(), 
                         ValorPadrao = "0" },
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_LogErro", Descr = "Logs de erro",
-                        Type = TiposDeCamposDoSap.varchar, EditSize = 100, SubType = SubTiposDeCamposDoSap.None},
+                        Type = TiposDeCamposDoSap.db_Alpha, EditSize = 100, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_Banco", Descr = "Banco",
-                        EditSize = 10, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None},
+                        EditSize = 10, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_Agencia", Descr = "Agencia",
-                        EditSize = 10, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None},
+                        EditSize = 10, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_Conta", Descr = "Conta",
-                        EditSize = 15, Type = TiposDeCamposDoSap.varchar, SubType = SubTiposDeCamposDoSap.None},
+                        EditSize = 15, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None},
                     new CampoDeUsuarioDoSap
                     {
                         TableID = TabelaNomePch6, AliasID = "IV_NrTentaGerarPagamento", Descr = "Tentativas gerar pagamento",
-                        EditSize = 2, Type = TiposDeCamposDoSap.Number, SubType = SubTiposDeCamposDoSap.None
+                        EditSize = 2, Type = TiposDeCamposDoSap.db_Numeric, SubType = SubTiposDeCamposDoSap.st_None
                     }
                 };
         }

@@ -203,17 +203,17 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.CamposDeUsuario
             // "st_Address".
             return subTipo switch
             {
-                SubTiposDeCamposDoSap.Object => "st_Address",
-                SubTiposDeCamposDoSap.Image => "st_Image",
-                SubTiposDeCamposDoSap.Link => "st_Link",
-                SubTiposDeCamposDoSap.Measurement => "st_Measurement",
-                SubTiposDeCamposDoSap.Percentage => "st_Percentage",
-                SubTiposDeCamposDoSap.Phone => "st_Phone",
-                SubTiposDeCamposDoSap.Price => "st_Price",
-                SubTiposDeCamposDoSap.Quantity => "st_Quantity",
-                SubTiposDeCamposDoSap.Rate => "st_Rate",
-                SubTiposDeCamposDoSap.Sum => "st_Sum",
-                SubTiposDeCamposDoSap.Time => "st_Time",
+                SubTiposDeCamposDoSap.st_Address => "st_Address",
+                SubTiposDeCamposDoSap.st_Image => "st_Image",
+                SubTiposDeCamposDoSap.st_Link => "st_Link",
+                SubTiposDeCamposDoSap.st_Measurement => "st_Measurement",
+                SubTiposDeCamposDoSap.st_Percentage => "st_Percentage",
+                SubTiposDeCamposDoSap.st_Phone => "st_Phone",
+                SubTiposDeCamposDoSap.st_Price => "st_Price",
+                SubTiposDeCamposDoSap.st_Quantity => "st_Quantity",
+                SubTiposDeCamposDoSap.st_Rate => "st_Rate",
+                SubTiposDeCamposDoSap.st_Sum => "st_Sum",
+                SubTiposDeCamposDoSap.st_Time => "st_Time",
                 _ => "st_None"
             };
         }
@@ -223,11 +223,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.CamposDeUsuario
             // Any unlisted type falls back to "db_Alpha", the same as Alfanumerico.
             return tipoCampo switch
             {
-                TiposDeCamposDoSap.Alfanumerico => "db_Alpha",
-                TiposDeCamposDoSap.Data => "db_Date",
-                TiposDeCamposDoSap.Decimal => "db_Float",
-                TiposDeCamposDoSap.Texto => "db_Memo",
-                TiposDeCamposDoSap.Inteiro => "db_Numeric",
+                TiposDeCamposDoSap.db_Alpha => "db_Alpha",
+                TiposDeCamposDoSap.db_Date => "db_Date",
+                TiposDeCamposDoSap.db_Float => "db_Float",
+                TiposDeCamposDoSap.db_Memo => "db_Memo",
+                TiposDeCamposDoSap.db_Numeric => "db_Numeric",
                 _ => "db_Alpha"
             };
         }

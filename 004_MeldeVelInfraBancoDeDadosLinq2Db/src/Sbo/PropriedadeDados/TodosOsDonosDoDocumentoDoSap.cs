@@ -4,6 +4,7 @@ using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.PropriedadeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
+using LinqToDB.Data;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PropriedadeDados;

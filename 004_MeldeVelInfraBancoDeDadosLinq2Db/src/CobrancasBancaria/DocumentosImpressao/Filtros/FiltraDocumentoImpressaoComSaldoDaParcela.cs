@@ -15,7 +15,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
         {
             // The "only with balance" mode keeps any non-zero balance, negative ones included.
             // Every other enum value keeps strictly positive balances only.
-            return ComSaldoDaParcela == ComSaldoDaParcelaEnum.ApenasOsDocumentosComSaldoDaParcela ?
+            return ComSaldoDaParcela == ComSaldoDaParcelaEnum.DiferenteDeZero ?
                 d => d.SaldoDaParcela != 0 :
                 d => d.SaldoDaParcela > 0;
         }

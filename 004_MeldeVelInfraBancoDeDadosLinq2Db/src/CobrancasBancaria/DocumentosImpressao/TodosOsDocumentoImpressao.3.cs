@@ -6,7 +6,7 @@ using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancaBancaria.BoletosCobranca;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Tipos;
@@ -14,7 +14,7 @@ using LinqToDB;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpressao;
 
-public partial class TodosOsDocumentoImpressao(IBancoDeDadosAddon? _bancoDeDadosAddon) : Repositorio<DocumentoImpressao>, ITodosOsDocumentoImpressao
+public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>, ITodosOsDocumentoImpressao
 {
     private IQueryable<DocumentoImpressao> ObterQueryDocumentosPorLcm(IEmpresaLocal empresaLocal, DataConnection db,
         Expression<Func<DocumentoImpressao, bool>>? expressaoDeFiltros)

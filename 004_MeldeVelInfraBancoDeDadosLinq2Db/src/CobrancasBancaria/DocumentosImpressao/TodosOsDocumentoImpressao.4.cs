@@ -4,8 +4,6 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpressao.Filtros;
-using IntTextoSql = MeldeVel.Infra.BancoDeDados.ConexaoComSqlDb.ConsultarTabelaSql.Textos ;
-using VariosTextoSql = MeldeVel.Infra.BancoDeDados.ConexaoComSqlDb.ConsultaSql.Textos ;
 using LinqToDB;
 using LinqToDB.Mapping;
 

@@ -125,9 +125,8 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
                     return;
 
                 // The full contract is reloaded from the service by its code instead of using the
-                // list row, so the caller gets the contract as the service returns it with these
-                // lookup flags.
-                contratoSelecionado = _servicoDeContratoBancario.ObterPor(contratoBancarioEventArg.ObjetoSelecionado.Codigo, verificarEmContaDocumentoPorContrato: true, utilizarControleContaDocumentoPorContrato: false);
+                // list row, so the caller gets the contract as the service returns it.
+                contratoSelecionado = _servicoDeContratoBancario.ObterPor(contratoBancarioEventArg.ObjetoSelecionado.Codigo);
 
                 txtContract.EditValue = contratoSelecionado.Codigo.ToString();
                 txtContractName.EditValue = contratoSelecionado.Descricao;

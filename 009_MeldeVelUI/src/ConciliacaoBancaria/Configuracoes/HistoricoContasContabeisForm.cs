@@ -93,7 +93,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             var colunaContaContabil = viewHistoricoContaContabil.Columns[nameof(ExtratoConfiguracaoHistoricoContaContabil.ContaContabil)];
             colunaContaContabil.CriarListaDeSelecaoPara(viewHistoricoContaContabil, this, _listaDeSelecaoSboContaContabil, porCodigo, null,
                 AposSelecionarContaContabil);
-            colunaContaContabil.ComoSetaLaranja();
+            colunaContaContabil.ComoSetaLaranja(Nampula.UI.BoLinkedObject.lf_GLAccounts);
 
             var colunaContaContabilDescricao = viewHistoricoContaContabil.Columns[nameof(ExtratoConfiguracaoHistoricoContaContabil.ContaContabilDescricao)];
             colunaContaContabilDescricao.CriarListaDeSelecaoPara(viewHistoricoContaContabil, this, _listaDeSelecaoSboContaContabil, porNome, null,

@@ -11,7 +11,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
-using MeldeVel.Dominio.Parceiros.Enumeradores;
 using System.Windows.Forms;
 
 namespace MeldeVel.UI.Parceiros;
@@ -292,14 +291,14 @@ public partial class FormSelecaoDeParceiro : Nampula.UI.Form
                 Propriedade = "Codigo",
                 Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ou
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = "RazaoSocial",
                 Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ou
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
 
             new()
@@ -307,21 +306,21 @@ public partial class FormSelecaoDeParceiro : Nampula.UI.Form
                 Propriedade = "NomeFantasia",
                 Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ou
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = "CpfCnpj",
                 Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ou
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = "EstadoUf",
                 Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ou
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {

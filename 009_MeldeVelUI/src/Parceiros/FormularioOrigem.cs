@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.Comum.BaseParaEntidade;
 using MeldeVel.Dominio.Comum.Enumeradores;
 
 namespace MeldeVel.UI.Parceiros

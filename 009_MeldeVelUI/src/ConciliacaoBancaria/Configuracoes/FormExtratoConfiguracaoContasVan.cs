@@ -15,7 +15,6 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
     using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis;
     using MeldeVel.Infra.Tipos.Extensoes;
     using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-    using MeldeVel.UI.Filiais;
     using MeldeVel.UI.Pagamentos.Extensoes;
     using MeldeVel.UI.Sbo;
     using Nampula.UI.Helpers.Extentions;
@@ -203,7 +202,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 
         private void CriarListaDeSelecaoParaFilial()
         {
-            var listaDeSelecaoFilial = new ListaDeSelecaoParametroFiliais(nameof(Filial.Codigo));
+            var listaDeSelecaoFilial = new ListaDeSelecaoParametroFilial(nameof(Filial.Codigo));
             GridColumn colunaEmpresa = viewExtratoConfiguracaoContas.Columns[nameof(ExtratoConfiguracaoContas.CodigoDaFilial)];
 
             colunaEmpresa.CriarListaDeSelecaoPara<Filial>(viewExtratoConfiguracaoContas, this, _listaDeSelecaoFilial, listaDeSelecaoFilial, antesDeSelecionar: null, AposSelecionarFilial);

@@ -5,7 +5,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Infra.Arquivos.Agencias.ctx;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
@@ -155,7 +154,7 @@ public partial class FormConsultaDeParceiroSemCadastro : Nampula.UI.Form
         return new Parceiro
         {
             TipoDeParceiro = TipoDeParceiro.Cliente,
-            TipoDeConsolidacao = TipoDeConsolidacao.Consolida_Parcela,
+            TipoDeConsolidacao = TipoDeConsolidacao.DePagamento,
             AutorizacaoDeCobracaEnum = SimNaoEnum.Sim
         };
     }

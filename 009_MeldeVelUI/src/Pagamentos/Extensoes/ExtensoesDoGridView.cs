@@ -70,6 +70,13 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             return columns;
         }
 
+        public static GridColumn PermitirEdicao(this GridColumn column)
+        {
+            column.OptionsColumn.AllowEdit = true;
+            column.OptionsColumn.ReadOnly = false;
+            return column;
+        }
+
         public static IColumnOrColumns<TSource> NaoPermitirEdicao<TSource>(this IColumnOrColumns<TSource> columns)
         {
             columns.GridColumn.OptionsColumn.AllowEdit = false;

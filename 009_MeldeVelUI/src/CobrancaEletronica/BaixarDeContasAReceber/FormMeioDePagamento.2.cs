@@ -11,7 +11,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
-using MeldeVel.Dominio.CobrancaBancaria.Comum;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.DetalhesDaEmpresas;

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Nampula.UI;
 using Button = Nampula.UI.Button;
 using CheckBox = Nampula.UI.CheckBox;
+using DataGrid = Nampula.UI.DataGrid;
 using ComboBox = Nampula.UI.ComboBox;
 using Form = Nampula.UI.Form;
 using TabControl = Nampula.UI.TabControl;

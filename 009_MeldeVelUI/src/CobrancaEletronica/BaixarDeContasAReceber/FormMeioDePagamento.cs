@@ -10,13 +10,11 @@ using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
-using static MeldeVel.UI.Pagamentos.Extensoes.ExtensoesDeCombo;
+using static MeldeVel.UI.Pagamentos.Extensoes.ExtensoesDoCombo;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using System.ComponentModel;
-using MeldeVel.Dominio.CobrancaBancaria.Pagamentos;
-using MeldeVel.Dominio.Sbo.ContasCorrentesBancaria;
 using MeldeVel.Dominio.Sbo.ContasContabils;
 
 namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber

@@ -61,6 +61,9 @@ namespace MeldeVel.Infra.Arquivos.Bancos
 
         [Description("Chave de Endereçamento")]
         ChaveDeEnderecamento = 4,
+
+        [Description("Cheque Especial")]
+        ChequeEspecial = 5,
     }
 
     /// <summary>

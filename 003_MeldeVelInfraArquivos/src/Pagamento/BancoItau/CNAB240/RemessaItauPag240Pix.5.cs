@@ -277,9 +277,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
 
             segmentoB.TipoChavePix = "05"; //pix de conta corrente;
 
-            // Checking and addressing account types are both reported with the checking-account
+            // Overdraft and addressing account types are both reported with the checking-account
             // code.
-            if (transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ContaCorrente || transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChaveDeEnderecamento)
+            if (transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChequeEspecial || transacaoDePagamento.ContaFavorecido.TipoConta == TipoContaBancariaEnum.ChaveDeEnderecamento)
             {
                 segmentoB.ChavePix = TipoContaBancariaEnum.ContaCorrente.To<int>().ToString("00");
                 return segmentoB;

@@ -96,6 +96,12 @@ namespace TortaRia.Web.API.Inicializacao
             set => _usuarioESenha.SessionTimeout = value;
         }
 
+        public string RouteId { get; set; }
+
+        public string TokenDeAcesso { get; set; }
+
+        public string IdDaEmpresaNoSap { get; set; }
+
         public string ProviderName => "";
 
         /// <summary>

@@ -96,6 +96,12 @@ public class DbConnectionString(Ambiente? ambienteDoSap = null, ClientLogin? cli
         set => _clientLogin.SessionTimeout = value;
     }
 
+    public string RouteId { get; set; }
+
+    public string TokenDeAcesso { get; set; }
+
+    public string IdDaEmpresaNoSap { get; set; }
+
     public string ProviderName => "";
 
     public string BancoDeDadosDoAddon => AmbienteCloud ? CompanyDb : BancoDoAddon;

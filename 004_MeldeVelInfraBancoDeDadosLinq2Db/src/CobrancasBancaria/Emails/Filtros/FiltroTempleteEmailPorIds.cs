@@ -10,9 +10,7 @@ public class FiltroTempleteEmailPorIds : IFiltroTempleteEmailPorIds
 
     public Expression<Func<TemplateEmail, bool>> ObterExpressaoParaFiltro()
     {
-        if (TemplateIds == null || !TemplateIds.Any())
-            return null;
-
+        // An empty list keeps no template.
         return e => TemplateIds.Contains(e.Codigo);
     }
 }

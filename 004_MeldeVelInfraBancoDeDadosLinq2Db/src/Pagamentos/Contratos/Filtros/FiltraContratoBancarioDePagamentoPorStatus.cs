@@ -10,6 +10,10 @@ public class FiltraContratoBancarioDePagamentoPorStatus : IFiltraContratoBancari
 
     public Expression<Func<ContratoBancarioDePagamento, bool>> ObterExpressaoLambdaParaFiltro()
     {
-        return e => e.Inativo != Ativo;
+        // Only the active contracts are asked for; otherwise no condition is added.
+        if (!Ativo)
+            return null;
+
+        return e => !e.Inativo;
     }
 }

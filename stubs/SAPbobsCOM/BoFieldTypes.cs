@@ -7,5 +7,6 @@ namespace SAPbobsCOM
         db_Memo,
         db_Numeric,
         db_Date,
+        db_Float,
     }
 }

@@ -12,7 +12,7 @@ using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB.Mapping;
 using MeldeVel.Dominio.Sbo.AnexosDocumentos;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Exames.Helpers;
+using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
 using MeldeVel.Infra.Tipos.Extensoes;
 using static SAPbobsCOM.BoObjectTypes;
@@ -65,7 +65,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 	private static bool EstaDentroDoDiretorio(string? diretorio, string caminho)
 	{
 		var diretorioBase = Path.GetFullPath(string.IsNullOrEmpty(diretorio) ? "." : diretorio);
-		if (!Path.EndsInDirectorySeparator(diretorioBase))
+		if (!diretorioBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			diretorioBase += Path.DirectorySeparatorChar;
 		return Path.GetFullPath(caminho).StartsWith(diretorioBase, StringComparison.OrdinalIgnoreCase);
 	}
@@ -103,7 +103,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		
 		if (anexoSap.Add() != NumeroZero)
 		{
-			throw new Exception(StringExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+			throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
 				company.GetLastErrorDescription()));
 		}
 		// GetNewObjectKey returns the key of the attachment just added. It is written back into
@@ -156,7 +156,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				if (anexoSap.Update() != NumeroZero)
 				{
 					controle.RollBack();
-					throw new Exception(StringExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+					throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
 						company.GetLastErrorDescription()));
 				}
 			}
@@ -224,7 +224,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				if (anexoSap.Update() != NumeroZero)
 				{
 					controle.RollBack();
-					throw new Exception(StringExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+					throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
 						company.GetLastErrorDescription()));
 				}
 			}
@@ -243,7 +243,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 
 				pagar.Browser.ReadXml(xml, 0);
 				if (pagar.Update() != NumeroZero)
-					throw new Exception(StringExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+					throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
 						company.GetLastErrorDescription()));
 			}
 			controle.Complete();
@@ -304,7 +304,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				if (anexoSap.Update() != NumeroZero)
 				{
 					controle.RollBack();
-					throw new Exception(StringExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+					throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
 						company.GetLastErrorDescription()));
 				}
 			}

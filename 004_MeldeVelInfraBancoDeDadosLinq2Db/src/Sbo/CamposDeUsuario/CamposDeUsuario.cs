@@ -13,7 +13,6 @@ using System.Reflection;
 using SAPbobsCOM;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Extencoes;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Join;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Dominio.Integridade;
 
@@ -335,7 +334,7 @@ public class TodosOsCamposDeUsuariosDoSap
             campoUser.TableName = campoDeUsuario.TableID;
             campoUser.Name = campoDeUsuario.AliasID;
             campoUser.Description = campoDeUsuario.Descr;
-            campoUser.Type = campoDeUsuario.Type;
+            campoUser.Type = (BoFieldTypes)campoDeUsuario.Type;
             // Fields are always created as optional.
             campoUser.Mandatory = BoYesNoEnum.tNO;
 
@@ -346,8 +345,8 @@ public class TodosOsCamposDeUsuariosDoSap
                 campoUser.DefaultValue = campoDeUsuario.ValorPadrao;
 
             // Optional attributes are set only when given, leaving the API defaults otherwise.
-            if (campoDeUsuario.SubType != BoFldSubTypes.st_None)
-                campoUser.SubType = campoDeUsuario.SubType;
+            if (campoDeUsuario.SubType != SubTiposDeCamposDoSap.st_None)
+                campoUser.SubType = (BoFldSubTypes)campoDeUsuario.SubType;
 
             // An edit size of 0 is treated the same as none.
             if (campoDeUsuario.EditSize.HasValue &&

@@ -11,26 +11,31 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// Null, DBNull and blank text give default(T); enums convert from their name or number,
         /// nullable targets from their underlying type, and the rest through Convert.ChangeType.
         /// </summary>
-        public static T To<T>(this object value)
+        public static T To<T>(this object value) => value is T valor ? valor : (T)(To(value, typeof(T)) ?? default(T));
+
+        /// <summary>
+        /// The same conversion to a type known only at run time (a property's type, say).
+        /// </summary>
+        public static object To(this object value, Type type)
         {
-            if (value is T valor)
-                return valor;
+            if (type.IsInstanceOfType(value))
+                return value;
 
-            if (value == null || value == DBNull.Value || (value is string texto && string.IsNullOrWhiteSpace(texto) && typeof(T) != typeof(string)))
-                return default(T);
+            if (value == null || value == DBNull.Value || (value is string texto && string.IsNullOrWhiteSpace(texto) && type != typeof(string)))
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
 
-            var tipo = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            var tipo = Nullable.GetUnderlyingType(type) ?? type;
 
             if (tipo.IsEnum)
-                return (T)(value is string nome ? Enum.Parse(tipo, nome.Trim(), true) : Enum.ToObject(tipo, value));
+                return value is string nome ? Enum.Parse(tipo, nome.Trim(), true) : Enum.ToObject(tipo, value);
 
             if (tipo == typeof(string))
-                return (T)(object)value.ToString();
+                return value.ToString();
 
             if (value is string numero && tipo != typeof(char) && tipo != typeof(DateTime))
                 value = numero.Trim();
 
-            return (T)Convert.ChangeType(value, tipo);
+            return Convert.ChangeType(value, tipo);
         }
 
         public static string Fmt(this string format, params object[] args) => string.Format(format, args);

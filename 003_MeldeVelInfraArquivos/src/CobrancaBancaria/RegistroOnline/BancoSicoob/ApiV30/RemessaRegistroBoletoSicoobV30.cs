@@ -154,7 +154,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
             PreencherDadosDaRespostaConsulta(documentoCobranca, ret);
         }
 
-        private StatusDeBoletoEnum ObterStatusRetornoBoleto(RetornoSucessoConsultaRegistroSicoobApiV30 sucesso)
+        private StatusDeBoletoEnum ObterStatusRetornoBoleto(RetornoSucessoConsultaSicoobApiV30 sucesso)
         {
             // Bank situations are matched by exact text. An unknown situation maps to status 0 and
             // sets situacaoBoleto to null, so the Cancelado message at line 176 may show an empty
@@ -182,7 +182,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
 
             switch (resposta)
             {
-                case RetornoSucessoConsultaRegistroSicoobApiV30 sucesso:
+                case RetornoSucessoConsultaSicoobApiV30 sucesso:
                 {
                     documentoCobranca.StatusRegistro = ObterStatusRetornoBoleto(sucesso);
                     if (documentoCobranca.StatusRegistro == StatusDeBoletoEnum.Cancelado)
@@ -356,7 +356,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                             }
 
                             var respostaSucesso =
-                                new JsonDeserializer().Deserialize<RetornoSucessoConsultaRegistroSicoobApiV30>(restResponse);
+                                new JsonDeserializer().Deserialize<RetornoSucessoConsultaSicoobApiV30>(restResponse);
                             return respostaSucesso;
                         }
                         case EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca:
@@ -513,7 +513,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
 
             switch (resposta)
             {
-                case RetornoSucessoConsultaRegistroSicoobApiV30 sucesso:
+                case RetornoSucessoConsultaSicoobApiV30 sucesso:
                 {
                     var nossoNumero = sucesso.resultado?.nossoNumero.ToString();
                     documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Confirmado;

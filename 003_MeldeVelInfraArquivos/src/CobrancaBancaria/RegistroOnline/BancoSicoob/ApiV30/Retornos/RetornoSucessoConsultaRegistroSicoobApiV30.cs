@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.ApiV30.Retornos
-{
-    public class RetornoSucessoConsultaRegistroSicoobApiV30
-    {
-    }
-}

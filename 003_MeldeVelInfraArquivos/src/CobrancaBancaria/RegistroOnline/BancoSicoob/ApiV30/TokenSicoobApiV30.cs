@@ -1,0 +1,13 @@
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.ApiV30
+{
+    /// <summary>
+    /// OAuth token reply of the bank's API; expires_in is in seconds.
+    /// </summary>
+    public class TokenSicoobApiV30
+    {
+        public string access_token { get; set; }
+        public string token_type { get; set; }
+        public int expires_in { get; set; }
+        public string scope { get; set; }
+    }
+}

@@ -135,7 +135,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab400
                 NossoNumero = ObterNossoNumero(documento),
                 DataEmissao = documento.DataDocumento,
                 DataVencimento = documento.DataVencimento,
-                NumeroDoDocumento = documento.NumeroDocumento.RemoveCharacter(),
+                NumeroDoDocumento = documento.NumeroDocumento.RemoveCharacter("_", ""),
                 ValorDoTitulo = documento.ValorDocumento,
                 TipoInscricaoPagador = ObterTipoDeInscricao(documento.Sacado.TipoDeInscricao).To<int>(),
                 InscricaoPagador = documento.Sacado.CnpjCpf.RemovaSimbolos(),

@@ -33,8 +33,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros.Re
         /// <summary>
         /// 019-028
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ValorRecebito;
+        [FieldFixedLength(10), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorRecebito;
 
         /// <summary>
         /// 029-034
@@ -51,8 +51,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros.Re
         /// <summary>
         /// 041-050
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string OutrosRecebimento;
+        [FieldFixedLength(10), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal OutrosRecebimento;
 
         /// <summary>
         /// 051-063

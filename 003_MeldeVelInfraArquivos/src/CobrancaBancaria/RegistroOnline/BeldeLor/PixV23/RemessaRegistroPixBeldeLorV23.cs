@@ -5,6 +5,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV23.Retornos;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Enums;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Newtonsoft.Json;
@@ -153,7 +154,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
             switch (ProcessoWebService)
             {
                 case EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca:
-                    objCorpo.Add("status", EnumStatusPix.REMOVIDA_PELO_USUARIO_RECEBEDOR.ToString());
+                    objCorpo.Add("status", StatusPix.RemovidaUsuarioRecebedor);
                     break;
                 case EnumTipoProcessoWebService.AlteracaoCobrancaVencimento:
                     objCorpo.Add("calendario", new JsonObject
@@ -307,16 +308,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
         {
             switch (sucesso.status)
             {
-                case nameof(EnumStatusPix.ATIVA):
+                case StatusPix.Ativo:
                     return StatusDeBoletoEnum.Confirmado;
-                case nameof(EnumStatusPix.CONCLUIDA):
+                case StatusPix.Concluida:
                     return StatusDeBoletoEnum.Baixado;
-                case nameof(EnumStatusPix.EM_PROCESSAMENTO):
+                case StatusPix.EmProcessamento:
                     return StatusDeBoletoEnum.Confirmado;
-                case nameof(EnumStatusPix.REMOVIDA_PELO_USUARIO_RECEBEDOR):
-                case nameof(EnumStatusPix.REMOVIDA_PELO_PSP):
-                case nameof(EnumStatusPix.DEVOLVIDO):
-                case nameof(EnumStatusPix.NAO_REALIZADO):
+                case StatusPix.RemovidaUsuarioRecebedor:
+                case StatusPix.RemovidaPeloPsp:
+                case StatusPix.Devolvida:
+                case StatusPix.NaoRealizado:
                     return StatusDeBoletoEnum.Cancelado;
                 default:
                     return StatusDeBoletoEnum.NaoAlterar;

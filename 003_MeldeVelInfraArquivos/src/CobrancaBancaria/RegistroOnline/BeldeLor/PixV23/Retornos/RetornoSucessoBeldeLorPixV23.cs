@@ -1,9 +1,29 @@
 using System;
+using System.Collections.Generic;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV23.Retornos
 {
+    /// <summary>
+    /// Charge reply: status, calendar, amount, the Pix received and the copy-and-paste code.
+    /// </summary>
     public class RetornoSucessoBeldeLorPixV23
     {
+        public string txid { get; set; }
+        public string status { get; set; }
+        public CalendarioBeldeLorPixV23 calendario { get; set; }
+        public ValorBeldeLorPixV23 valor { get; set; }
+        public string pixCopiaECola { get; set; }
+        public List<PixRecebidoBeldeLorPixV23> pix { get; set; }
+    }
+
+    public class ValorBeldeLorPixV23
+    {
+        public decimal original { get; set; }
+    }
+
+    public class PixRecebidoBeldeLorPixV23
+    {
+        public DateTime horario { get; set; }
     }
 
     /// <summary>

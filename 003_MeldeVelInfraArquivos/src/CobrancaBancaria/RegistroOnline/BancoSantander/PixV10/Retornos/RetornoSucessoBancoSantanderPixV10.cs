@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander.PixV10.Retornos
-{
-    public class RetornoSucessoBancoSantanderPixV10
-    {
-    }
-}

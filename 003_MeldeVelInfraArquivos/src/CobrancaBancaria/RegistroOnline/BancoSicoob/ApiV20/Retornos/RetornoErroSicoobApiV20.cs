@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.ApiV20.Retornos
-{
-    public class RetornoErroSicoobApiV20
-    {
-    }
-}

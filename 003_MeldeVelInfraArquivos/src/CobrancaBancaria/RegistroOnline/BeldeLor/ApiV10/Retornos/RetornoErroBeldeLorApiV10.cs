@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV10.Retornos
-{
-    public class RetornoErroBeldeLorApiV10
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV10.Retornos
-{
-    public class RetornoErroBeldeLorPixV10
-    {
-    }
-}

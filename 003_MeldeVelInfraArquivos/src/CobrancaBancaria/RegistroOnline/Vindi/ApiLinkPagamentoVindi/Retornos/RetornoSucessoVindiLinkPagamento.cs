@@ -1,6 +1,0 @@
-namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkPagamentoVindi.Retornos
-{
-    public class RetornoSucessoVindiLinkPagamento
-    {
-    }
-}

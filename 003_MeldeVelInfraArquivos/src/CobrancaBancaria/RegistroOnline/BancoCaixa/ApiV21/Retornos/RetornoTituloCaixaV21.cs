@@ -25,7 +25,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoCaixa.Api
             {
                 // Situacao must be non-null here, otherwise Equals throws NullReferenceException.
                 return Situacao.Equals(TituloRegistradoComSucesso)
-                    ? StatusDeBoletoEnum.Aberto
+                    ? StatusDeBoletoEnum.Confirmado
                     : StatusDeBoletoEnum.Rejeitado;
             }
         }

@@ -61,7 +61,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
 
 		public RemessaRegistroBoletoItauBoletoPixV10()
 		{
-			ComunicadorWebService = new RegistroBoletoOnlineItauComunicadorBoletoPixV10();
+			ComunicadorWebService = new ApiV20BC.RegistroBoletoOnlineItauComunicadorV20Bc();
 			RegistroOnlineCobrancaApi =  new RegistroBoletoOnlineItauApiBoletoPixV10();
 		} 
 

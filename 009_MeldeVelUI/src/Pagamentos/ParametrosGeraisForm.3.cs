@@ -1,7 +1,5 @@
 using System.Diagnostics;
 using DevExpress.XtraEditors;
-using DevExpress.XtraPdfViewer;
-using DevExpress.XtraRichEdit;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Emails;
@@ -9,16 +7,13 @@ using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Infra.Tipos.LogsCadastro;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Manutencoes;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PagamentosManual;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PagamentosTransferencia;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Manutencoes;
-using MeldeVel.UI.Utilidades;
 using Nampula.UI;
 using Label = Nampula.UI.Label;
 using Form = Nampula.UI.Form;
 using CheckBox = Nampula.UI.CheckBox;
+using System.Windows.Forms;
 
 namespace MeldeVel.UI.Pagamentos
 {

@@ -1,4 +1,3 @@
-using CrossCutting;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario.Filtros;
@@ -60,7 +59,7 @@ namespace MeldeVel.Service.Servicos.Api
         /// </summary>
         private DateTime _ultimaExecucao;
 
-        private readonly Service _servicoDeConexao;
+        private readonly InventApp.Client.ServicesConnection.Service _servicoDeConexao;
 
         private readonly ILogger<TortaRiaWebHook> _log;
 

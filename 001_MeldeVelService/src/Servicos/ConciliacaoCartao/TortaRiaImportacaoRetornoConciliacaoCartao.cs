@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.LogsServicos;
-using MeldeVel.Infra.Arquivos.Text;
 using MeldeVel.Service.Configuration;
 using System;
 using System.ComponentModel;
@@ -184,7 +183,7 @@ namespace MeldeVel.Service.Servicos.ConciliacaoCartao
         private void AbrirNovoProcessoParaServico()
         {
             string targetExec = (Process.GetCurrentProcess().MainModule?.FileName ?? "");
-            string argument = String.Join(' ', ProcessoImportacaoRetornoConciliacaoCartao, $"{Program.ServiceIdExeArgumentName}={_servicoDeConexao.Id}");
+            string argument = String.Join(" ", ProcessoImportacaoRetornoConciliacaoCartao, $"{Program.ServiceIdExeArgumentName}={_servicoDeConexao.Id}");
 
             var processInfo = new ProcessStartInfo(targetExec, argument)
             {

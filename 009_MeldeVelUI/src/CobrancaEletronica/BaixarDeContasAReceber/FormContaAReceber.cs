@@ -32,7 +32,6 @@ using MeldeVel.UI.Pagamentos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
-using Nampula.UI.ServicesLocatoin;
 using System.Windows.Forms;
 
 
@@ -391,7 +390,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
             cboStatus.ValidValues.Clear();
             _statusDeBoleto.ForEach(e => { cboStatus.ValidValues.Add(e.ID.To<int>(), e.Description); });
             // The combo starts on Registrado, so the default search targets registered bank slips.
-            cboStatus.Select(StatusDeBoletoEnum.Registrado.To<int>(),BoSearchKey.psk_Code);
+            cboStatus.Select(StatusDeBoletoEnum.Registrado.To<int>(),BoSearchKey.psk_ByValue);
         }
         
         private void PreencherGridParcelas()

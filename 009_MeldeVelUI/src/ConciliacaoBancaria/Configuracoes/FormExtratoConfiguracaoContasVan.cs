@@ -15,7 +15,6 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
     using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis;
     using MeldeVel.Infra.Tipos.Extensoes;
     using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-    using MeldeVel.UI.Filiais;
     using MeldeVel.UI.Pagamentos.Extensoes;
     using MeldeVel.UI.Sbo;
     using Nampula.UI.Helpers.Extentions;
@@ -73,7 +72,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             _todasAsContasBancariasDaEmpresa = todasAsContasBancariasDaEmpresa;
             _servicoVanOnlineApi = servicoVanOnlineApi;
             VanApiCodigo = vanApiCodigo;
-            FormMode = Nampula.UI.BoFormMode.mode_Ok;
+            FormMode = Nampula.UI.BoFormMode.fm_OK_MODE;
             FormatarControles();
             PreencherGridParametrosApis();
             PreencherNomeDosArquivosVanSeNecessario(null);
@@ -203,7 +202,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 
         private void CriarListaDeSelecaoParaFilial()
         {
-            var listaDeSelecaoFilial = new ListaDeSelecaoParametroFiliais(nameof(Filial.Codigo));
+            var listaDeSelecaoFilial = new ListaDeSelecaoParametroFilial(nameof(Filial.Codigo));
             GridColumn colunaEmpresa = viewExtratoConfiguracaoContas.Columns[nameof(ExtratoConfiguracaoContas.CodigoDaFilial)];
 
             colunaEmpresa.CriarListaDeSelecaoPara<Filial>(viewExtratoConfiguracaoContas, this, _listaDeSelecaoFilial, listaDeSelecaoFilial, antesDeSelecionar: null, AposSelecionarFilial);
@@ -353,7 +352,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         private void AtualizarModoParaUpdate()
         {
             // Switching to update mode changes the OK button's state to signal unsaved changes.
-            UpdateFormMode(cmdOk, Nampula.UI.BoFormMode.mode_Update);
+            UpdateFormMode(cmdOk, Nampula.UI.BoFormMode.fm_UPDATE_MODE);
         }
 
         private void PreencherGridParametrosApis()

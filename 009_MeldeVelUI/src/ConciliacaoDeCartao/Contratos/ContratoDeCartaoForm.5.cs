@@ -1,6 +1,4 @@
-using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.Comum.Empresa;
@@ -24,23 +22,13 @@ using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda.TaxasDos
 using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
 using MeldeVel.Infra.Sbo.CartoesDeCredito;
 using MeldeVel.Infra.Sbo.ContasContabils;
-using Nampula.UI.Ioc;
-using MeldeVel.UI.Helpers.Mensagens;
-using MeldeVel.UI.Helpers.ModoDeTela;
-using MeldeVel.UI.Helpers.ProcessoThread;
-using MeldeVel.UI.Helpers.ValidacaoDeTela;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.UI.Pagamentos.Helpers.ConstrutorDeClassesGenericas;
 using Nampula.UI.Helpers.Extentions;
-using Nampula.UI.Helpers.MsgSistema.Interface;
 using MeldeVel.UI.Contatos.ListaDeSelecaoGenericaDoSap;
-using Nampula.UI.Helpers.Ioc;
 using System.Collections.Generic;
 using System.Linq;
 using Nampula.UI;
-using MeldeVel.UI.ConciliacaoDeCartao.Rotinas;
-using MeldeVel.UI.ConciliacaoDeCartao.Rotinas.RotinasDaGridChoose;
-using MeldeVel.UI.ConciliacaoDeCartao.Visualizacoes.PlanoDeConta;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Columns;
 
@@ -59,22 +47,22 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             ViewProdutos.DefinirColunasCom<ProdutoDoContrato>()
                 .IncluirCampo(c => c.Codigo, "Código").PermitirEdicao()
                 .IncluirCampo(c => c.Descricao, "Descrição").PermitirEdicao()
-                .IncluirCampo(c => c.ContaDeProvisao, "Conta de Provisão").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDeProvisao, "Conta de Provisão").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeProvisaoDescricao, "Descrição da Conta de Provisão").PermitirEdicao()
-                .IncluirCampo(c => c.ContaDoBanco, "Conta do Banco").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDoBanco, "Conta do Banco").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaCorrenteDescricao, "Descrição da Conta do Banco").PermitirEdicao()
-                .IncluirCampo(c => c.ContaDeComissao, "Conta para Comissão").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDeComissao, "Conta para Comissão").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeComissaoDescricao, "Descrição da Conta para Comissão").PermitirEdicao()
-                .IncluirCampo(c => c.ContaDeAntecipacao, "Conta de Antecipação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDeAntecipacao, "Conta de Antecipação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeAntecipacaoDescricao, "Descrição da Conta de Antecipação").PermitirEdicao()
-                .IncluirCampo(c => c.ContaDeCancelamento, "Conta para Cancelamento").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDeCancelamento, "Conta para Cancelamento").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeCancelamentoDescricao, "Descrição da Conta para Cancelamento").PermitirEdicao()
                 .IncluirCampo(c => c.PrazoDePagamentoEmDias, "Vencimento em Dias").PermitirEdicao()
                 .IncluirCampo(c => c.TaxaDeAdministracao, "Taxa de Admin. Rotativo").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAdministracaoDoParcelado, "Taxa de Admin Parcelado").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAntecipacao, "Taxa de Admin. Antecipação").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxasParcelamento, "Taxa Parcelamento").ComSetaLaranja(AposClicarTaxaParcelamento, false)
-                .IncluirCampo(c => c.ContaDeCompensacao, "Conta de Compensação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                .IncluirCampo(c => c.ContaDeCompensacao, "Conta de Compensação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeCompensacaoDescricao, "Descrição da Conta de Compensação").PermitirEdicao()
                 .IncluirCampo(c => c.CartaoCreditoId, "Cartão").PermitirEdicao().ComoCombo(_cartoesDeCredito, c => c.Codigo, c => c.Descricao)
                 .IncluirCampo(c => c.MetodoDePagamentoCartaoId, "Forma de Pagamento").PermitirEdicao().ComoCombo(_metodoDePagamento, s => s.Codigo, s => s.Descricao);
@@ -120,9 +108,9 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             ViewPontoDeVenda.DefinirColunasCom<PontosDeVendaDoContrato>()
                       .IncluirCampo(c => c.NumeroDoPv, "Numero do Pv").PermitirEdicao()
                       .IncluirCampo(c => c.DescricaoDoPv, "Descrição").PermitirEdicao()
-                      .IncluirCampo(c => c.ContaDoAluguel, "Conta para Aluguel").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                      .IncluirCampo(c => c.ContaDoAluguel, "Conta para Aluguel").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                       .IncluirCampo(c => c.ContaDoAluguelDescricao, "Descrição da Conta para Aluguel").PermitirEdicao()
-                      .IncluirCampo(c => c.ContaCredito, "Conta para Crédito").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_Account)
+                      .IncluirCampo(c => c.ContaCredito, "Conta para Crédito").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                       .IncluirCampo(c => c.ContaCreditoDescricao, "Descrição da Conta para Crédito").PermitirEdicao()
                       .IncluirCampo(c => c.ValorDoAluguel, "Valor do Aluguel").PermitirEdicao().ComoDecimal(2)
                       .IncluirCampo(c => c.Status, "Status").PermitirEdicao().ComoCombo(statusDontrato, c => c.Key, c => c.Value)

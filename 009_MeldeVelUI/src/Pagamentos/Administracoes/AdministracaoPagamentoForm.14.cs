@@ -33,34 +33,10 @@ using MeldeVel.Infra.Dependencia;
 using MeldeVel.InjecaoDependencia.Cadastros;
 using MeldeVel.InjecaoDependencia.Pagamentos.Administracoes.BaixasAutomaticas;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
-using MeldeVel.UI.Comum.Formularios;
-using MeldeVel.UI.Pagamentos.Administracoes.ApiDePagamentoOnline;
-using MeldeVel.UI.Pagamentos.Administracoes.AutorizacoesDePagamento;
-using MeldeVel.UI.Pagamentos.Administracoes.CancelarMotivo;
-using MeldeVel.UI.Pagamentos.Administracoes.Comum;
-using MeldeVel.UI.Pagamentos.Administracoes.DDA;
-using MeldeVel.UI.Pagamentos.Administracoes.Importacoes;
-using MeldeVel.UI.Pagamentos.Administracoes.LimiteDePagamentoDasFiliais;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.TransferenciaEntreContas;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.TransferenciaParaCliente;
-using MeldeVel.UI.Pagamentos.Administracoes.Movimentacoes;
-using MeldeVel.UI.Pagamentos.Administracoes.PagamentosEmAberto;
-using MeldeVel.UI.Pagamentos.Administracoes.PerformanceInstitucional;
-using MeldeVel.UI.Pagamentos.Administracoes.TransferenciaEntreConta;
-using MeldeVel.UI.Pagamentos.Administracoes.TransferenciasEntreConta;
-using MeldeVel.UI.Pagamentos.Administracoes.ValoresBloqueadosParaPagamentos;
-using MeldeVel.UI.Pagamentos.Comum;
 using MeldeVel.UI.Pagamentos.Contratos;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Lotes;
-using MeldeVel.UI.Pagamentos.Lotes.Helper;
-using MeldeVel.UI.Pagamentos.PrevisaoDePagamento;
 using MeldeVel.UI.Pagamentos.TransferenciasParaCliente;
-using Nampula.Dominio.DadosDaEmpresa;
-using Nampula.Dominio.UnidadeDeTrabalho;
-using Nampula.Framework.Contratos.Services;
-using Nampula.Infra.UnidadeDeTrabalho.Ddd.LinqToDB;
 using Nampula.UI.Helpers.Extentions;
 using System;
 using System.Collections.Generic;
@@ -158,7 +134,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
         }
 
@@ -244,7 +220,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
 
             finally
@@ -277,7 +253,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -331,7 +307,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -403,7 +379,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
 
             finally
@@ -430,7 +406,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {
@@ -552,7 +528,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                if (this.FormMode == Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode == Nampula.UI.BoFormMode.fm_VIEW_MODE)
                 {
                     this.ConfirmAndClose();
                 }
@@ -595,7 +571,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             {
                 // A close is confirmed only in locked mode. Declining sets e.Cancel, which keeps
                 // the form open.
-                if (this.FormMode != Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode != Nampula.UI.BoFormMode.fm_VIEW_MODE)
                     return;
 
                 if (!this.ConfirmQuertion("Deseja cancelar a edição do meio de pagamento?"))
@@ -611,7 +587,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                if (this.FormMode == Nampula.UI.BoFormMode.fmLocked)
+                if (this.FormMode == Nampula.UI.BoFormMode.fm_VIEW_MODE)
                 {
                     this.ConfirmAndClose();
                 }
@@ -665,7 +641,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.boTime5, Nampula.UI.BoStatusBarMessageType.smt_MessageType_Error);
+                this.SetTextOnStatusBar(ex.Message, Nampula.UI.BoMessageTime.bmt_Medium, Nampula.UI.BoStatusBarMessageType.smt_Error);
             }
             finally
             {

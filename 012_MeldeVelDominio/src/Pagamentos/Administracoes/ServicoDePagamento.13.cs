@@ -116,7 +116,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // The bank encoded in the QR code is compared with the batch parameter's contract, not
             // with contratoBancario, which may have been replaced by the branch default above. An
             // empty bank code counts as the same institution.
-            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.Pix : TiposDeFormaDePagamentoBancoEnum.PixMesmaInstituicao);
+            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco : TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco);
             var parcelaNfs = parcelas.FirstOrDefault(x => x.NumeroNota > 0m);
             // Note reference data is copied only when the contract generates segment F and the
             // first instalment with a note number is not a manual accounting entry.
@@ -206,8 +206,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 return string.Empty;
 
             return filialContribuinte.PessoaFisica
-                ? string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.CPF.To<int>(), filialContribuinte.Cpf.RemovaSimbolos())
-                : string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.CNPJ.To<int>(), filialContribuinte.Cnpj);
+                ? string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.Cpf.To<int>(), filialContribuinte.Cpf.RemovaSimbolos())
+                : string.Format("{0}#{1}", EnumTipoDeInscricaoGenerico.Cnpj.To<int>(), filialContribuinte.Cnpj);
         }
 
         /// <summary>
@@ -295,14 +295,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // value of the enum.
             var TIPOS_INSCRICOES_CONTRIBUINTE = new List<EnumTipoDeInscricaoGenerico>
             {
-                EnumTipoDeInscricaoGenerico.NaoDeclarado,
-                EnumTipoDeInscricaoGenerico.CPF,
-                EnumTipoDeInscricaoGenerico.CNPJ,
-                EnumTipoDeInscricaoGenerico.PIS,
-                EnumTipoDeInscricaoGenerico.CEI,
-                EnumTipoDeInscricaoGenerico.NIT,
-                EnumTipoDeInscricaoGenerico.PS,
-                EnumTipoDeInscricaoGenerico.PASEP
+                EnumTipoDeInscricaoGenerico.NaoInformado,
+                EnumTipoDeInscricaoGenerico.Cpf,
+                EnumTipoDeInscricaoGenerico.Cnpj,
+                // PIS, NIT and PASEP are one number: one entry.
+                EnumTipoDeInscricaoGenerico.PisPasep,
+                EnumTipoDeInscricaoGenerico.Cei
             };
             TIPOS_INSCRICOES_CONTRIBUINTE.ForEach(tipo =>
             {

@@ -6,30 +6,22 @@ using MeldeVel.Dominio.Licenciamentos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.CompensadorDeLancamentos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
-using MeldeVel.Dominio.Pagamentos.Validadores;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
-using MeldeVel.Dominio.Sbo.ObservacoesDiario;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
-using MeldeVel.Dominio.Sbo.Sap;
-using MeldeVel.Dominio.ViewModels;
 using MeldeVel.Infra.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Tipos.Exceptions;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Pagamentos.Administracoes.CompensadorAutomatico;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
@@ -96,8 +88,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     // CNPJ is blank or whitespace.
                     EnumTipoDeInscricaoGenerico tipoInscricao =
                         !string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj?.Trim())
-                            ? EnumTipoDeInscricaoGenerico.CNPJ
-                            : EnumTipoDeInscricaoGenerico.CPF;
+                            ? EnumTipoDeInscricaoGenerico.Cnpj
+                            : EnumTipoDeInscricaoGenerico.Cpf;
 
                     // Symbols are stripped before cleaning, so a value like "12.345.678/0001-90"
                     // is reduced to its digits and then passed to the matching cleaner.
@@ -225,8 +217,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     // no destination branch was found.
                     transferencia.FavorecidoTipoInscricao =
                         string.IsNullOrEmpty(filialDeDestino?.Cnpj?.Trim())
-                            ? (int) EnumTipoDeInscricaoGenerico.CPF
-                            : (int) EnumTipoDeInscricaoGenerico.CNPJ;
+                            ? (int) EnumTipoDeInscricaoGenerico.Cpf
+                            : (int) EnumTipoDeInscricaoGenerico.Cnpj;
                     transferencia.FavorecidoInscricao =
                         filialDeDestino?.Cnpj?.Trim() ?? filialDeDestino?.Cpf?.Trim() ?? "";
                     transferencia.FavorecidoNome = filialDeDestino?.NomeDaEmpresa ?? string.Empty;
@@ -241,6 +233,13 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 }
             }
         }
+
+        private void SalvarPagamentoSap(ContaPagar contaPagar) => _todosOsContaPagarDoSap.Incluir(contaPagar);
+
+        private void SalvarCompensacao(LancamentoContabil lancamentoContabil) => _todosOsLancamentosContabil.Incluir(lancamentoContabil);
+
+        private void SalvarLancamentosPagamento(LancamentoPagamento lancamentoPagamento) =>
+            _todosOsLancamentoPagamento.IncluirListaDeLancamento(lancamentoPagamento);
 
         public void ProcessarBoletoPagamento(ContratoBancarioDePagamento contrato, Boleto boleto, DateTime dataProcessamento,
             StatusDasTransacaosDeBaixa statusOrigem, StatusDasTransacaosDeBaixa statusDestino, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, string codigoRetorno = null, bool ehAntecipacao = false, DateTime dataRealVencimento = default)

@@ -204,9 +204,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             var ehMesmoBanco = contaBancariaFornecedor?.CodigoDoBanco == contrato.CodigoDoBanco;
 
             if (tipoMeioPagamento == TiposDeMeioPagamento.PixTransferencia)
-                return ehMesmoBanco ? TiposDeTransferenciaEnum.PixDentroDoBanco : TiposDeTransferenciaEnum.PixTransEletronicaDisponivel;
+                return ehMesmoBanco ? TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco : TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco;
 
-            return ehMesmoBanco ? TiposDeTransferenciaEnum.Transf_Bancaria_mesmo_banco : TiposDeTransferenciaEnum.ted;
+            return ehMesmoBanco ? TiposDeTransferenciaEnum.CreditoEmConta : TiposDeTransferenciaEnum.TED_CIP;
         }
 
         private MeioDePagamentoBoleto CriarMeioPagamentoBoleto(Parcela previsao, ContratoBancarioDePagamento contrato, ContaBancariaDoParceiro contaBancariaFornecedor)
@@ -243,7 +243,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
         private TiposDeMeioDePagamentoBoleto ObterTipoMeioPagamentoBoleto(Parcela previsao)
         {
-            return previsao.MeioPagamentoEnum == TiposDeMeioPagamento.Boleto ? TiposDeMeioDePagamentoBoleto.Boleto : TiposDeMeioDePagamentoBoleto.BoletoArrecadacao;
+            return previsao.MeioPagamentoEnum == TiposDeMeioPagamento.Boleto ? TiposDeMeioDePagamentoBoleto.BoletoBancario : TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 var novaContaPagar = new ContaPagar
                 {
                     TipoDeObjeto = ContaPagarTipoEnum.ContaPagarFornecedor,
-                    CodigoDoParceiro = parceiro.ParceiroCodigo,
+                    CodigoDoParceiro = parceiro.Codigo,
                     NomeDoParceiro = parceiro.RazaoSocial,
                     CodigoDaFilial = parcela.FilialId,
                     DataDeVencimento = dataVencimento,
@@ -383,7 +383,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     CodigoParcela = lancamentoContabil.TransacaoId,
                     TipoLancamento = TipoLancamentoPagamentoEnum.RiscoSacado.GetDescription(),
                     NumeroPagamento = boleto.BoeKey,
-                    NumeroParceiro = parceiro.ParceiroCodigo,
+                    NumeroParceiro = parceiro.Codigo,
                     NomeParceiro = parceiro.RazaoSocial,
                     CodigoDaFilial = parcela.FilialId,
                     Observacao = ObterHistoricoPorPagamentoParcela(parcela, contrato),

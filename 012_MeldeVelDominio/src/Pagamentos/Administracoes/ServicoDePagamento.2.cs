@@ -23,7 +23,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
-using MeldeVel.Dominio.Sbo.BaixaPorLote;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Dominio.Sbo.Documentos;
@@ -47,7 +46,6 @@ using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Arquivos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
-using MeldeVel.Infra.Conciliacao.ItauApi.Models;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
@@ -422,7 +420,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             if (IncluirPagamentoDoSap(previsaoPagamento, contaAPagarBoletoSap, contrato, pagamento, out var retorno))
                 return retorno;
 
-            retorno = IncluirPagamento(pagamento);
+            retorno = IncluirPagamento(pagamento, false);
 
             // A caller-provided positive key is kept; only a zero or negative key is replaced by
             // the key returned from storage.

@@ -1,20 +1,14 @@
-using MeldeVel.Dominio.Administracoes.ConfiguracoesDaEmpresa;
-using MeldeVel.Dominio.ArquivosBancarios.Consumidos;
-using MeldeVel.Dominio.Cnab;
-using MeldeVel.Dominio.Cores;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Licenciamentos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Bancos;
-using MeldeVel.Dominio.Pagamentos.Bancos.BancosPadroes.Arquivos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.Titulos;
 using MeldeVel.Dominio.Pagamentos.VinculosDeFormaDePgotEMeioDePgto;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
@@ -147,7 +141,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             var parceiro = _todosOsParceiros.ObterPor(pagamento.ParceiroCodigo, null) ?? throw new Exception("Parceiro não encontratado!");
 
-            if (parceiro.EstaInativo)
+            if (!parceiro.Ativo)
                 throw new Exception($"Parceiro {parceiro.Codigo} - {parceiro.NomeFantasia} está inativo!");
         }
 
@@ -192,7 +186,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 ChaveBoleto = pagamento.BoeKey,
                 DataProcesso = DateTime.Now,
                 Ocorrencia = "Alteração da Situação para [" + ((Boletos.BoletoSituacao)pagamento.SituacaoDoBoleto).ToString() + "]",
-                Origem = (int)Infra.Conciliacao.Ocorrencias.OrigemDaOcorrencia.Pagamento,
+                Origem = (int)Ocorrencias.EnumOrigemOcorrenciaDoPagamento.AlteracaoDeSituacaoDePagamento,
                 UsuarioProcesso = ObterUsuarioDoProcesso(),
             });
         }

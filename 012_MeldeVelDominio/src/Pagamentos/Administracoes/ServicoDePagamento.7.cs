@@ -2,17 +2,8 @@ using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.VencimentosEmDiaUtils;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Pagamentos.Administracoes.AdiantamentoDeFornecedores;
-using MeldeVel.Dominio.Pagamentos.Administracoes.ArquivosDeRetorno;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Canais;
-using MeldeVel.Dominio.Pagamentos.Administracoes.CodigoDeBarras;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Concessionarias;
-using MeldeVel.Dominio.Pagamentos.Administracoes.DepositosEmContaCorrente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.GareConvenio;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Pix;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Tributos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Bancos;
@@ -20,7 +11,6 @@ using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco;
 using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Dominio.Saldos;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -142,7 +132,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     DocumentoId = parcela.NumeroInterno,
                     ItemDeFormulario = parametroParaTributoSemCodigoDeBarraEmLote.ItemDeFormulario,
                     CnpjContribuinte = ObterCnpjDoContribuinte(filial),
-                    TipoIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.CnpjDoContribuinte.To<int>(),
+                    TipoIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.Cnpj.To<int>(),
                     Contrato = contratoBancario,
                     BoletoEhValido = true
                 };
@@ -209,7 +199,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                         CodigoDoBanco = boleto.CodigoBanco,
                         ItemDeFormulario = parametroParaTributoSemCodigoDeBarraEmLote.ItemDeFormulario,
                         CnpjContribuinte = boleto.CnpjContribuinte,
-                        TipoDeIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.CnpjDoContribuinte.To<int>()
+                        TipoDeIdentificacaoContribuite = EnumTipoDeInscricaoGenerico.Cnpj.To<int>()
                     };
 
                 if (_parametrosPagamento != null && _parametrosPagamento.SugerirObservacaoDoumentoNaPrevisao)
@@ -294,16 +284,16 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 {
                     var parcelasPorFornecedor = grupoFornecedor.ToList();
 
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == grupoFornecedor.Key.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == grupoFornecedor.Key.CodigoFornecedor);
 
                     // The preferred contact is the payee contact whose name matches the partner's
                     // CntctPrsn. If none matches, any payee contact of that partner is used.
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 
@@ -327,14 +317,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 {
                     var parcelasPorFornecedor = grupoFornecedor.ToList();
 
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == grupoFornecedor.Key.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == grupoFornecedor.Key.CodigoFornecedor);
 
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 
@@ -350,14 +340,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             {
                 foreach (var parcela in parcelas)
                 {
-                    var parceiro = parceiros.FirstOrDefault(p => p.ParceiroCodigo == parcela.CodigoFornecedor);
+                    var parceiro = parceiros.FirstOrDefault(p => p.Codigo == parcela.CodigoFornecedor);
 
-                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                    var parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                        x.BeneficiarioPagamento && x.Nome == parceiro?.CntctPrsn);
 
                     if (parceiroContato == null)
                     {
-                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.ParceiroCodigo &&
+                        parceiroContato = parceirosContatos.FirstOrDefault(x => x.ParceiroCodigo == parceiro?.Codigo &&
                                                           x.BeneficiarioPagamento);
                     }
 

@@ -1,10 +1,7 @@
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Clientes;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.VencimentosEmDiaUtils;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Exceptions;
-using MeldeVel.Dominio.Extensoes;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
@@ -15,7 +12,6 @@ using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.CNAB;
 using MeldeVel.Infra.Conciliacao;
 using MeldeVel.Infra.Tipos;
 using System;
@@ -116,7 +112,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     CodigoBanco = contaPadraoSelecionada?.CodigoDoBanco ?? $"{decimal.Zero}",
                     NumeroDaAgencia = !string.IsNullOrEmpty(contaPadraoSelecionada?.NumeroDaAgencia?.TrimStart('0')) ? contaPadraoSelecionada.NumeroDaAgencia : "",
                     NumeroDaConta = !string.IsNullOrEmpty(contaPadraoSelecionada?.NumeroDaConta?.TrimStart('0')) ? contaPadraoSelecionada.NumeroDaConta : "",
-                    TipoContaFornecedor = contaPadraoSelecionada?.TipoConta ?? TipoContaBancariaEnum.NaoInformarNaRemessaCnab240,
+                    TipoContaFornecedor = contaPadraoSelecionada?.TipoConta ?? TipoContaBancariaEnum.NaoDefinido,
                     BoeSum = totalDoGrupoDeParcelas,
                     TipoBoleto = Convert.ToInt32(TiposDeMeioDePagamentoBoleto.NaoDefinido).ToString(),
                     SituacaoDoBoleto = Convert.ToInt32(BoletoSituacao.Gerado),
@@ -124,7 +120,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     TipoMeioPagamento = (int)TiposDeMeioPagamento.Transferencia,
                     SegmentoDoBoleto = 0,
                     Finalidade = finalidadeDocOuTed,
-                    TipoTransfEnum = bancoDoPagamento == (contratoBancario?.CodigoDoBanco ?? "") ? TiposDeTransferenciaEnum.MesmaConta : TiposDeTransferenciaEnum.OutroBanco,
+                    TipoTransfEnum = bancoDoPagamento == (contratoBancario?.CodigoDoBanco ?? "") ? TiposDeTransferenciaEnum.CreditoEmConta : TiposDeTransferenciaEnum.TED_CIP,
                     DataVencimento = dataProximoVencimentoUtil,
                     TipoDePagamentoBanco = finalidadeDocTed?.TipoDePagamento ?? 0,
                     ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,
@@ -274,7 +270,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
         /// <summary>
         /// Converts foreign-currency instalments to the company currency only when the
-        /// document-currency parameter is Sim. BoeSum is then recalculated from the converted
+        /// document-currency parameter says to convert to the company currency. BoeSum is then recalculated from the converted
         /// amounts.
         /// </summary>
         private void ConverterValorParaMoedaCorrenteSeNecessarioTransferenciaEmLote
@@ -282,7 +278,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         {
             if (_parametrosPagamento == null)
                 return;
-            if (_parametrosPagamento.ConsiderarValorMoedaDocumento != ConsiderarValorMonetarioDocumento.Sim)
+            if (_parametrosPagamento.ConsiderarValorMoedaDocumento != (int)Parametros.ConsiderarValorMoedaDocumentoEnum.MoedaDocumentoConverterMoedaCorrente)
                 return;
 
             // Without a group, every instalment in the list is converted and totalled.

@@ -1,114 +1,16 @@
-using MeldeVel.Dominio.Enumeradores.Pagamento;
-using MeldeVel.Dominio.Enumerios.Pagamento;
-using MeldeVel.Dominio.NFe.Documentos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Barcode;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
-using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Parcelas.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.ParcelasRestringidasPorFilial.Registros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Retencoes;
-using MeldeVel.Dominio.Pagamentos.Administracoes.SegmentosRegistroFTEL;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.Profiles;
-using MeldeVel.Dominio.Pagamentos.Administracoes.ValoresAPagar;
-using MeldeVel.Dominio.Pagamentos.Administracoes.ValoresAPagar.Filtros;
-using MeldeVel.Dominio.Pagamentos.Agendamentos.Arquivos.AgendamentosCanalWeb;
-using MeldeVel.Dominio.Pagamentos.Agendamentos.Arquivos.AgendamentosCanalWeb.Filtros;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Descompactacao;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoAntigo.ImportadorDePosicaoDePagamento;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoNovo.ImportadorDePosicaoDePagamentos;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosDoProcessamentoNovo.ImportadorDePosicaoDePagamentos.Filtros;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Registros.RegistroAdmin.ArquivosRecebidosDoBeldeLor.ImportadorDePosicaoDePagamento;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.Administracoes.ImportadorArquivos;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.ProcessadorDeRetornos.PosicaoDePagamento.Filtros;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.ProcessadorDeRetornos.PosicaoDePagamento.Mensagens.Servicos;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin.Registros;
-using MeldeVel.Dominio.Pagamentos.Arquivos.RetornoItau240.RegistroAdmin.Registros.MensagemResponsavelPelaRecusa;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Administracoes.ConfiguracaoDoLayout;
-using MeldeVel.Dominio.Pagamentos.Arquivos.Remessa.Itau;
 using MeldeVel.Dominio.Pagamentos.Bancos;
-using MeldeVel.Dominio.Pagamentos.Comunicados;
-using MeldeVel.Dominio.Pagamentos.Comunicados.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.Comunicados.TelasDeComunicados;
-using MeldeVel.Dominio.Pagamentos.Conciliacoes;
-using MeldeVel.Dominio.Pagamentos.Conciliacoes.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Conciliacoes.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
-using MeldeVel.Dominio.Pagamentos.Contratos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
-using MeldeVel.Dominio.Pagamentos.Contratos.RegrasPagamentoEmSerie;
-using MeldeVel.Dominio.Pagamentos.Contratos.RegrasPagamentoEmSerie.Filtros;
-using MeldeVel.Dominio.Pagamentos.Contratos.ValoresDeMultaEJuros;
-using MeldeVel.Dominio.Pagamentos.Contratos.ValoresDeMultaEJuros.Filtros;
-using MeldeVel.Dominio.Pagamentos.Controlando.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Enums;
-using MeldeVel.Dominio.Pagamentos.EstoqueDeModelosDeEnvio.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.ExibindoOsPagamentos.Administracoes.Filtros;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
-using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento;
-using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Administracoes;
-using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Administracoes.Servicos;
-using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Builders;
-using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMenuPagamento.Filtros;
-using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento;
-using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Servicos;
-using MeldeVel.Dominio.Pagamentos.JurosEMultaDoPagamento.Servicos.Calcular;
-using MeldeVel.Dominio.Pagamentos.Leitura.Filtros;
-using MeldeVel.Dominio.Pagamentos.LeiturasDeRetornos;
-using MeldeVel.Dominio.Pagamentos.LeiturasDeRetornos.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Lms.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Lms.Administracoes.Erros.Filtros;
-using MeldeVel.Dominio.Pagamentos.Lms.Itau.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Notificacoes;
-using MeldeVel.Dominio.Pagamentos.Notificacoes.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Notificacoes.Erros;
-using MeldeVel.Dominio.Pagamentos.Notificacoes.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Dominio.Pagamentos.Parcelas.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Parcelas.Administracoes.Parcelas.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Parcelas.Coletores.Sap.Administracoes.Parcelas.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.PerMit;
-using MeldeVel.Dominio.Pagamentos.PerMit.Filtros;
-using MeldeVel.Dominio.Pagamentos.Remittances;
-using MeldeVel.Dominio.Pagamentos.Remittances.Administracoes;
-using MeldeVel.Dominio.Pagamentos.Remittances.Getters;
-using MeldeVel.Dominio.Pagamentos.Remittances.Getters.S1;
-using MeldeVel.Dominio.Pagamentos.SegmentoBoletos;
-using MeldeVel.Dominio.Pagamentos.SegmentoBoletos.Administracoes;
-using MeldeVel.Dominio.Pagamentos.SegmentoBoletos.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.Servicos.Conciliacoes;
-using MeldeVel.Dominio.Pagamentos.Servicos.Sincronizacoes;
-using MeldeVel.Dominio.Pagamentos.SincronizandoPoDict;
-using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas;
-using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Administracoes;
-using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Telegramas.Administracoes;
-using MeldeVel.Dominio.Pagamentos.TelegramaDeCobrancas.Telegramas.Administracoes.Filtros;
-using MeldeVel.Dominio.Pagamentos.Templates.Boletos.Administracoes.Arquivos;
-using MeldeVel.Dominio.Pagamentos.Templates.Boletos.Administracoes.Arquivos.Ocorrencias;
-using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao;
-using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao.Pagamentos.Administracoes;
-using MeldeVel.Dominio.Pagamentos.ValidacaoMultiaprovacao.Pagamentos.Administracoes.Filtros;
-using MeldeVel.Dominio.Parceiros.Administracoes;
 using MeldeVel.Infra.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.BoletoTemplate;
-using MeldeVel.Infra.Arquivos.Leituras;
-using MeldeVel.Infra.Dados.Client.AGlue;
-using MeldeVel.Infra.Tipos.Email;
-using MeldeVel.Infra.Tipos.Erro.DuplicidadeNoCredito;
-using MeldeVel.Infra.Tipos.Erro.DuplicidadeOrigem306;
-using MeldeVel.Infra.Tipos.Erro.DuplicidadeSMS;
-using MeldeVel.Infra.Tipos.Erro.RetornoInconsistentePar;
-using MeldeVel.Infra.Tipos.Erros;
-using MeldeVel.Infra.Tipos.Excecoes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -160,7 +62,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 					{
 						// TED and DOC within the same bank both become a credit in account. Only
 						// the inter-bank case differs, giving TED_CIP or DOC.
-						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmConta;
 						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
 						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
 					}
@@ -174,7 +76,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 				case TipoTransferenciaPadraoEnum.Doc:
 					if (bancoDoPagamento == (contratoBancario.CodigoDoBanco ?? ""))
 					{
-						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmContra;
+						previsao.TipoTransfEnum = TiposDeTransferenciaEnum.CreditoEmConta;
 						previsao.TipoContaFornecedor = contaPadraoDoParceiro?.TipoConta ?? 0;
 						previsao.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia;
 					}
@@ -291,10 +193,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 					SituacaoDoBoleto = Convert.ToInt32(BoletoSituacao.Gerado),
 					TipoMeioPagamentoEnum = TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
 					TipoMeioPagamento = (int)TiposDeMeioPagamento.OrdemDePagamentoADisposicao,
-					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.Nenhum,
+					SegmentoDoBoleto = (int)TipoSegmentoDeBoletoEnum.NaoDefinido,
 					TipoTransfEnum = TiposDeTransferenciaEnum.Nenhum,
 					DataVencimento = proximoDiaUtil,
-					TipoDePagamentoBanco = (int)TipoDePagamentoBancoEnum.Transferencia,
+					TipoDePagamentoBanco = (int)TipoDePagamentoBanco.TipoDePagamentoBancoEnum.Fornecedor,
 					ItemDeFormulario = parametroDaTransferenciaEmLote.ItemDeFormulario,
 					FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.OrdemDePagamentoADisposicao,
 					Contrato = contratoBancario,
@@ -395,7 +297,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 			// A savings account paid by transfer, while the form is still checking account, is
 			// switched to savings credit. Every other case takes the lowest-keyed form linked to
 			// the slip's meio, segment and transfer type.
-			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.Poupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.ContaCorrente)
+			if (boleto.TipoContaFornecedor == TipoContaBancariaEnum.ContaPoupanca && boleto.TipoMeioPagamentoEnum == TiposDeMeioPagamento.Transferencia && boleto.FormaDePagamentoBanco == (int)TiposDeFormaDePagamentoBancoEnum.CreditoEmContaCorrenteSalario)
 			{
 				boleto.FormaDePagamentoBanco = Convert.ToInt32(TiposDeFormaDePagamentoBancoEnum.CreditoEmContaPoupança);
 			}

@@ -1,44 +1,23 @@
 namespace MeldeVel.Dominio.Pagamentos.DDAs
 {
     using System;
-    using MeldeVel.Dominio.Extensoes;
     using MeldeVel.Dominio.Filiais;
     using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
     using MeldeVel.Dominio.Pagamentos.Parcelas;
     using MeldeVel.Dominio.Parceiros;
     using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
     using MeldeVel.Dominio.Pagamentos.Bancos;
-    using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Enumeradores;
     using MeldeVel.Dominio.Pagamentos.Contratos;
-    using MeldeVel.Dominio.Pagamentos.Caixas.FormaDeCaixa.Enumeradores;
-    using MeldeVel.Dominio.Pagamentos.Pagamentos;
-    using MeldeVel.Dominio.Pagamentos.Parcelas.Enumeradores;
-    using MeldeVel.Dominio.Pagamentos.PessoaFisicaDadoComplementar;
-    using MeldeVel.Dominio.Pagamentos.GruposEmpresas;
-    using MeldeVel.Dominio.Pagamentos.ContratosBancarios;
-    using MeldeVel.Dominio.Pagamentos.FormasDePagamento;
-    using MeldeVel.Dominio.Pagamentos.BancosEntidades;
-    using MeldeVel.Dominio.Pagamentos.Transferencias;
-    using MeldeVel.Dominio.Pagamentos.Transferencias.Novas;
     using MeldeVel.Infra.Arquivos;
-    using MeldeVel.Infra.Arquivos.Concessoes;
-    using MeldeVel.Infra.Arquivos.Pagamento.Boletos.Enumeradores;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis;
     using MeldeVel.Infra.Arquivos.Arquivos;
     using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-    using MeldeVel.Infra.Arquivos.Utilidades;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.BoletoUtilidade;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.PagamentoUtilidade;
-    using MeldeVel.Infra.Arquivos.Utilidades.ArquivosMultiCanais.PagamentoUtilidade.Enumeradores;
-    using MeldeVel.Infra.Arquivos.Utilidades.Boleto;
     using MeldeVel.Infra.Conciliacao.Arquivos;
     using MeldeVel.Infra.Conciliacao;
-    using MeldeVel.Infra.Tipos.DadosDeEspecializacao;
     using MeldeVel.Infra.Tipos.Extensoes;
     using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
-    using MeldeVel.Infra.Conciliacao.WebServices.Providers.MensageriaClient;
 
     /// <summary>
     /// TortaRia.Dominio.Pagamentos.DDAs[ServicoDeDda]
@@ -80,7 +59,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             // A discount code picks which field the bank's single Valor1Desconto lands in. The
             // first three codes store it as a percentage, the next three store it as a money
             // value, and any other code leaves both fields at their starting values.
-            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite))
             {
@@ -95,7 +74,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             }
 
             // Same routing as the first discount, applied to the second discount slot.
-            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
@@ -109,7 +88,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             }
 
             // Same routing as the first discount, applied to the third discount slot.
-            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAntesDataInformada) ||
+            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                 ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
@@ -129,18 +108,18 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                 percentualJurosDemora = Convert.ToDouble(ddaTransacao.JurosDeMora);
             }
 
-            if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorFixoPorDia))
+            if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorAoDia))
             {
                 jurosMora = Convert.ToDouble(ddaTransacao.JurosDeMora);
             }
 
             // The fine follows the same rule: the Percentual code fills PercentualMulta, the
             // ValorFixo code fills ValorDaMulta, and any other code leaves both unchanged.
-            if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.Percentual))
+            if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaPercentual))
             {
                 percentualMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
             }
-            else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.ValorFixo))
+            else if (ddaTransacao.CodigoMulta == Convert.ToInt32(EnumDdaCodigoMultaGenerico.IndicaValorFixo))
             {
                 valorMulta = Convert.ToDouble(ddaTransacao.ValorMulta);
             }

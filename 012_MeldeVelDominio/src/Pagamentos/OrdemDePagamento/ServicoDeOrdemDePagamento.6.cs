@@ -1,85 +1,15 @@
 using FluentValidation;
-
-using MeldeVel.Dominio.Administracoes.Usuarios;
-using MeldeVel.Dominio.Gestao.Boletos;
-using MeldeVel.Dominio.Gestao.Boletos.Contratos;
-using MeldeVel.Dominio.Gestao.ContratosBancariosDePagamento;
-using MeldeVel.Dominio.Gestao.ContratosBancariosDePagamento.Contratos;
-using MeldeVel.Dominio.Gestao.OrdemDePagamento.Contratos;
-using MeldeVel.Dominio.Gestao.TransferenciasEntreConta;
-using MeldeVel.Dominio.Gestao.TransferenciasParaCliente;
-using MeldeVel.Dominio.Infra.Arquivos.AbntCnab240.Retorno;
-using MeldeVel.Dominio.Infra.Arquivos.Debitos;
-using MeldeVel.Dominio.Infra.Arquivos.Inter.Retorno;
-using MeldeVel.Dominio.Infra.Arquivos.InterfacesBase;
-using MeldeVel.Dominio.Infra.Conciliacao;
-using MeldeVel.Dominio.Infra.Conciliacao.Arquivos;
-using MeldeVel.Dominio.Infra.Conciliacao.WebServices.WebService.InterfacesDeIntegracao;
-using MeldeVel.Dominio.Infra.Conciliacao.WebServices.WebService.Orquestracao;
-using MeldeVel.Dominio.Infra.Helpers;
-using MeldeVel.Dominio.Infra.ModelosGenericos;
-using MeldeVel.Dominio.Infra.ModelosGenericos.ConsultasTelasConcorrente;
-using MeldeVel.Dominio.Infra.ModelosGenericos.Modelos.Pagamentos.OrdemDePagamento;
-using MeldeVel.Dominio.Infra.ModelosGenericos.ResultadosPesquisasPaginadas;
-using MeldeVel.Dominio.Infra.Repositorios;
-using MeldeVel.Dominio.Infra.RepositoriosSql.Infra.OrdensDePagamento;
-using MeldeVel.Dominio.Infra.RepositoriosSql.Modelos.Usuarios;
-using MeldeVel.Dominio.Pagamentos.Chamados;
-using MeldeVel.Dominio.Pagamentos.ChamadosDaVota;
 using MeldeVel.Dominio.Pagamentos.Contratos;
-using MeldeVel.Dominio.Pagamentos.ContratosDaVota;
-using MeldeVel.Dominio.Pagamentos.IntegracoesBaixasComExternos;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Contratos;
-using MeldeVel.Dominio.UsuariosDoPagamento;
-using MeldeVel.Dominio.Vendas.Cobrancas.CartasCobrancas;
-using MeldeVel.Servico.Erp.Dominio.EntradasCompras.AntecipacoesDeFornecedores.SQLs;
-using MeldeVel.Servico.Erp.Dominio.EntradasCompras.NotasFiscais.SQLs;
-using MeldeVel.Servico.Erp.Dominio.EntradasCompras.NotasFiscais.SQLs.Fechamentos;
-using MeldeVel.Servico.Erp.Dominio.Financeiro.Titulos.SQLs;
-using Meldevel.Servico.Erp.Dominio.GestaoDePagamentos.ContratosBancariosPagamentos.Helpers;
-using InventApp.Dominio;
-using InventApp.Dominio.Dtos.SAP.IntegracaoB1SL;
 
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.ConsultasSQL;
-using MeldeVel.Dominio.Pagamentos.IntegracoesBaixasComExternos.Interfaces;
-using MeldeVel.Dominio.Pagamentos.IntegracoesBaixasComExternos.Models.Backoffice;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Models;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
-using Pagamentos.Dominio.Administracoes.Pix;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Modelos;
-using MeldeVel.Dominio.Pagamentos.Ordem_de_Pagamento;
-
-using Pagamentos.Dominio.Administracoes.Pix.Contratos;
-using MeldeVel.Dominio.Pagamentos.Dravinix;
-using MeldeVel.Dominio.Pagamentos.Usuarios;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using MeldeVel.Dominio.Pagamentos.DomiciliosBancarios.DomiciliosBancarios;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Models;
-using MeldeVel.Dominio.TiposHistoricos;
-using MeldeVel.Dominio.Administracoes.Parceiros;
-using MeldeVel.Dominio.Pagamentos.WebService.PIX;
-using MeldeVel.Dominio.Pagamentos.Aprovacoes;
-using MeldeVel.Dominio.Pagamentos.Aprovacoes.SituacoesAprovacoes;
-using MeldeVel.Dominio.Pagamentos.Aprovacoes.Situacoes;
-using MeldeVel.Dominio.Pagamentos.DomiciliosBancarios.AliasDaVota;
-using MeldeVel.Dominio.Pagamentos.WebService.CNAB.ArquivoRetorno;
-using MeldeVel.Dominio.Infra.RepositoriosSql.Modelos.ArquivosBase;
-using MeldeVel.Dominio.Gestao.ContratosBancariosDePagamento.ConsultasSQL;
-using MeldeVel.Dominio.Gestao.OrdemDePagamento.Models;
-using MeldeVel.Servico.Erp.Dominio.EntradasCompras.ChegadasDeNotasFiscais;
-using MeldeVel.Servico.Erp.Dominio.Financeiro.Titulos.Modelos;
-using MeldeVel.Dominio.Pagamentos.ContratosDosClientes.HistoricosRegras;
-using Meldevel.Dominio.Pagamentos.Helpers;
-using MeldeVel.Dominio.Pagamentos.IntegracoesBaixasComExternos.Models.Backoffice.Logs;
-using Ninject;
-using MeldeVel.Dominio.Pagamentos.ContratosDaVota.CSVPadración;
 
 namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 {
@@ -324,7 +254,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             {
                 TiposDeTransferenciaEnum.TED_STR,
                 TiposDeTransferenciaEnum.TED_CIP,
-                TiposDeTransferenciaEnum.CreditoEmContra,
+                TiposDeTransferenciaEnum.CreditoEmConta,
                 TiposDeTransferenciaEnum.DOC,
             };
 

@@ -2,7 +2,6 @@ using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Infra.Arquivos.Comum;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Dominio.Parceiros;
@@ -10,8 +9,6 @@ using MeldeVel.Dominio.ParametroGerais.Certificados;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Pagamentos.Contratos;
-using MeldeVel.Infra.Arquivos.Bancos.ArquivoOnlinePorApiBanco;
-using MeldeVel.Infra.Arquivos.Pagamento.Integracoes;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -189,7 +186,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
         {
             if (!string.IsNullOrEmpty(pagamento.BoletoOrigem.NumeroParcelaNotificacao))
                 return pagamento.BoletoOrigem.NumeroParcelaNotificacao.RemovaSimbolos().RemovaEspacos();
-            else if (pagamento.BoletoOrigem.TipoIdentificacaoContribuite == (int)EnumTipoIdentificacaoContribuite.CEI)
+            else if (pagamento.BoletoOrigem.TipoIdentificacaoContribuite == (int)EnumTipoDeInscricaoGenerico.Cei)
                 return contrato.CodigoCei.RemovaSimbolos().RemovaEspacos();
             else
                 return null;
@@ -379,7 +376,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             if (!string.IsNullOrEmpty(pagamento.FavorecidoInscricao))
             {
                 entidadeCedente.TipoDeInscricao = (EnumTipoDeInscricaoGenerico)pagamento.FavorecidoTipoInscricao;
-                entidadeCedente.CnpjCpf = entidadeCedente.TipoDeInscricao == EnumTipoDeInscricaoGenerico.CNPJ ?
+                entidadeCedente.CnpjCpf = entidadeCedente.TipoDeInscricao == EnumTipoDeInscricaoGenerico.Cnpj ?
                                            pagamento.FavorecidoInscricao.LimparCnpj() : pagamento.FavorecidoInscricao.LimparCpf();
             }
             else
@@ -390,12 +387,12 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                 if (string.IsNullOrEmpty(fiscal.Cnpj))
                 {
                     entidadeCedente.CnpjCpf = fiscal.Cpf?.LimparCpf();
-                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.CPF;
+                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cpf;
                 }
                 else
                 {
                     entidadeCedente.CnpjCpf = fiscal.Cnpj.LimparCnpj();
-                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.CNPJ;
+                    entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj;
                 }
 
                 // The foreigner flag is set only from partner data, never from a tax id typed on

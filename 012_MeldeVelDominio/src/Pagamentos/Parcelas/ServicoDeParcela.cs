@@ -20,7 +20,6 @@ using Parametro = MeldeVel.Dominio.Pagamentos.Parametros.Parametro;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
-using MeldeVel.Dominio.Pagamentos.Parcelas.ProdutosPagamentos.Itens;
 
 namespace MeldeVel.Dominio.Pagamentos.Parcelas
 {
@@ -1021,11 +1020,11 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
             var valor = (EnumDdaCodigoJuroMoraGenerico)codigoJurosMora;
             switch (valor)
             {
-                case EnumDdaCodigoJuroMoraGenerico.TaxaMensal:
-                case EnumDdaCodigoJuroMoraGenerico.ValorDia:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualMes:
+                case EnumDdaCodigoJuroMoraGenerico.ValorAoDia:
                     return ParcelaTipoDeJurosEnum.JurosAoDia;
                 case EnumDdaCodigoJuroMoraGenerico.Isento:
-                case EnumDdaCodigoJuroMoraGenerico.TaxaDiaria:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualAoDia:
                     return ParcelaTipoDeJurosEnum.JurosAoMes;
                 default:
                     return ParcelaTipoDeJurosEnum.JurosManual;

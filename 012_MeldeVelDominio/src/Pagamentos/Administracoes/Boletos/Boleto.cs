@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeldeVel.Dominio.Administracao.Empresas;
-using MeldeVel.Dominio.Comum.Validacao;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
@@ -371,7 +369,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         /// run. The CPF/CNPJ comes from the first installment whenever it has one. The supplier
         /// code is used only if CardCode is still empty.
         /// </summary>
-        public void IncluirParcela(Parcela[] parcela)
+        public void IncluirParcela(params Parcela[] parcela)
         {
             Parcelas.AddRange(parcela);
 

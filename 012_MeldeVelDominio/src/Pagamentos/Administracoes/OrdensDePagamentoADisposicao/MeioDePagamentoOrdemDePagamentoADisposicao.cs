@@ -5,7 +5,6 @@ using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco;
 using FluentValidation;
-using MeldeVel.Dominio.Naveg;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao
 {
@@ -96,7 +95,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposica
         }
 
         private Boolean EhValidaFormaDePagamentoBanco(TiposDeFormaDePagamentoBancoEnum formaDePagamentoBanco) =>
-            formaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoInformado;
+            formaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoConfigurada;
 
         private bool ValidouADataDePagamento(ITodosOsContratos todosOsContratos, MeioDePagamentoOrdemDePagamentoADisposicao meioDePagamentoOp)
         {

@@ -5,11 +5,7 @@ using System.Linq;
 using System.Net;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.ApiV30.Retornos;
-using MeldeVel.Infra.Arquivos.NogocioV30.DocumentoEletronico.Arquivos.Bancos;
-using MeldeVel.Infra.Arquivos.NogocioV30.Resources.Cedentes;
-using MeldeVel.Infra.Arquivos.NogocioV30.Resources.Doc.Mensagens;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Arquivos.Retornos.DocEletronico.DocumentoCobranca;
 using MeldeVel.Infra.Tipos.Extensoes;
 using RestSharp;
 using RestSharp.Deserializers;
@@ -106,7 +102,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var uriCancelar = $"/cobrancas-baixa/v1/realizarBaixaBoleto";
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, uriCancelar);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -116,7 +112,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var uriAlterar = $"/cobrancas-instrucao/v1/realizarInstrucaoBoleto";
             var response = ComunicadorWebService.ExecutarRequisicao(Method.PUT, objCorpo, uriAlterar);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -142,7 +138,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
             var response = ComunicadorWebService.ExecutarRequisicao(Method.GET, objCorpo, uriConsulta);
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaRespostaConsulta(documentoCobranca, response, objCorpo);
@@ -154,7 +150,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
             var response = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, uriRegistro);
 
 
-            var jsonReturn = response?.Content ?? string.Empty;
+            var jsonReturn = (response as IRestResponse)?.Content ?? string.Empty;
             documentoCobranca.JsonRetornoApi = jsonReturn;
 
             PreencherDadosDaResposta(documentoCobranca, response, objCorpo);
@@ -567,8 +563,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
         private string ObterTipoDeInscricao(EnumTipoDeInscricaoGenerico tipoDeInscricao)
         {
-            // Every value other than PessoaFisica is sent as "J".
-            return (tipoDeInscricao == EnumTipoDeInscricaoGenerico.PessoaFisica) ? "F" : "J";
+            // Every value other than Cpf is sent as "J".
+            return (tipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf) ? "F" : "J";
         }
 
         private static void PreencherProtesto(JsonObject objDoc, DocumentoCobranca documentoCobranca)

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Tipos.Ambiente;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.ObjetosDeValor;
 using RestSharp;
 using System.Security.Cryptography.X509Certificates;
 using MeldeVel.Infra.Tipos.TiposDeComunicacao;
@@ -111,7 +109,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoItau.Ex
         public bool HabilitaCertificado => true;
         public string LabelCertificado => "Certificado Digital";
 
-        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Post;
+        public TipoDeComunicacaoEnum TipoDeComunicacao => TipoDeComunicacaoEnum.Json;
 
         /// <summary>
         /// Placeholders are replaced by text substitution, so their spelling must match the Replace

@@ -4,12 +4,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using Microsoft.Extensions.DependencyInjection;
-using Nampula.Base.Componentes.Interfaces;
-using Nampula.Base.Componentes.Interfaces.Repositorio;
-using Nampula.Base.ModeloDaRegraNegocio.Implementacao;
-using Nampula.InjecaoDependencia;
 using Nampula.UI;
-using Nampula.UI.Adaptadores;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -175,10 +170,10 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             ItemFormularioCombo.Properties.AutoHeight = false;
             ItemFormularioCombo.Properties.Buttons.AddRange(new EditorButton[] { new EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo) });
             ItemFormularioCombo.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
-            ItemFormularioCombo.ShowTextCombo = eShowTextCombo.Default;
+            ItemFormularioCombo.ShowTextCombo = eShowTextCombo.ShowDescription;
             ItemFormularioCombo.Size = new Size(350, 20);
             ItemFormularioCombo.TabIndex = 66;
-            ItemFormularioCombo.ValueAlign = eValueAlign.Default;
+            ItemFormularioCombo.ValueAlign = eValueAlign.Left;
             // 
             // staticText1
             // 
@@ -455,7 +450,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             // 
             valorDoBoletoEdit.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             valorDoBoletoEdit.DataSourceInformation = null;
-            valorDoBoletoEdit.DataType = BoDataType.Decimal;
+            valorDoBoletoEdit.DataType = BoDataType.Valor;
             valorDoBoletoEdit.Location = new Point(779, 50);
             valorDoBoletoEdit.Margin = new Padding(3, 2, 3, 2);
             valorDoBoletoEdit.Name = "valorDoBoletoEdit";

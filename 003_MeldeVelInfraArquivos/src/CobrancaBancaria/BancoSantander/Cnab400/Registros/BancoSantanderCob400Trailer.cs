@@ -1,0 +1,39 @@
+using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
+
+namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Registros
+{
+    [FixedLengthRecord]
+    public class BancoSantanderCob400Trailer
+    {
+        /// <summary>
+        /// 001-001
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "9";
+
+        /// <summary>
+        /// 002-007
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public int QuantidadeRegistroArquivo;
+
+        /// <summary>
+        /// 008-020
+        /// </summary>
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorTotalTitulos;
+
+        /// <summary>
+        /// 021-394
+        /// </summary>
+        [FieldFixedLength(374), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos;
+
+        /// <summary>
+        /// 395-400
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string SequencialArquivo;
+    }
+}

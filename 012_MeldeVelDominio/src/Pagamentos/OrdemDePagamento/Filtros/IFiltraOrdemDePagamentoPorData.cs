@@ -1,0 +1,8 @@
+namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros
+{
+    public interface IFiltraOrdemDePagamentoPorData : IFiltraOrdemDePagamento
+    {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
+    }
+}

@@ -5,6 +5,8 @@ using FileHelpers;
 using MeldeVel.Infra.Conciliacao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
+using Enums = MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Pago.V107
 {

@@ -69,6 +69,8 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
         TransacaoId = 61,
         ValorCentavos = 62,
         Venda = 63,
-        VendaOriginal = 64
+        VendaOriginal = 64,
+        IdentificadaPeloResumo = 65,
+        IdentificadaPelaVenda = 66
     }
 }

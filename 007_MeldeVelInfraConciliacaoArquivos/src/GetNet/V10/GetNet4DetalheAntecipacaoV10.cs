@@ -1,0 +1,19 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V10
+{
+    /// <summary>
+    /// Advance detail record (4). The reader accepts it but takes no field from it, so past the record type the line
+    /// is kept whole.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class GetNet4DetalheAntecipacaoV10
+    {
+        [FieldFixedLength(1)]
+        public string TipoDeRegistro;
+
+        [FieldFixedLength(999)]
+        [FieldOptional]
+        public string Registro;
+    }
+}

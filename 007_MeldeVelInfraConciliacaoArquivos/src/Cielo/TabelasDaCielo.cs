@@ -4,7 +4,9 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo
 {
     /// <summary>
-    /// Lookup tables for operator "002" (Cielo), shared by the V15 layouts. The readers take codes and descriptions from the file itself, so only the operator is listed; every other table is empty and each call returns a new list.
+    /// Lookup tables for operator "002" (Cielo), shared by the V15 layouts. The readers take codes
+    /// and descriptions from the file itself, so only the operator is listed; every other table is
+    /// empty and each call returns a new list.
     /// </summary>
     public class TabelasDaCielo : TabelasOperadoraCartao
     {

@@ -4,7 +4,9 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15
 {
     /// <summary>
-    /// Detail record D (UR agenda): one receivable unit (UR) of the payment schedule, with the account it is paid into. Fixed width; the reader takes these fields, in this order; dates are ddMMyyyy text and amounts carry two implied decimals.
+    /// Detail record D (UR agenda): one receivable unit (UR) of the payment schedule, with the
+    /// account it is paid into. Fixed width; the reader takes these fields, in this order; dates
+    /// are ddMMyyyy text and amounts carry two implied decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class Registro1DetalheUrAgendaV15

@@ -4,7 +4,9 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15
 {
     /// <summary>
-    /// Detail record E (UR analítica): one sale or instalment inside a receivable unit (UR). Fixed width; the reader takes these fields, in this order; dates are ddMMyyyy text and amounts carry two implied decimals.
+    /// Detail record E (UR analítica): one sale or instalment inside a receivable unit (UR). Fixed
+    /// width; the reader takes these fields, in this order; dates are ddMMyyyy text and amounts
+    /// carry two implied decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class Registro2DetalheUrAnaliticaV15

@@ -4,7 +4,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.EExtrato.V64
 {
     /// <summary>
-    /// Sales summary record (3). Dates stay yyyyMMdd text, which the reader converts; amounts carry two implied decimals.
+    /// Sales summary record (3). Dates stay yyyyMMdd text, which the reader converts; amounts carry
+    /// two implied decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class EExtrato3ResumoVendaV64

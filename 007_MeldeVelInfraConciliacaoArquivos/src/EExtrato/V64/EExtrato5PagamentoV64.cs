@@ -4,7 +4,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.EExtrato.V64
 {
     /// <summary>
-    /// Payment record (5). Dates stay yyyyMMdd text, which the reader converts; amounts carry two implied decimals.
+    /// Payment record (5). Dates stay yyyyMMdd text, which the reader converts; amounts carry two
+    /// implied decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class EExtrato5PagamentoV64

@@ -5,7 +5,8 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.EExtrato.V64
 {
 	/// <summary>
-	/// Describes the Extrato Eletrônico EExtrato V6.4 as a file-based statement; lookup tables come from
+	/// Describes the Extrato Eletrônico EExtrato V6.4 as a file-based statement; lookup tables come
+	/// from
 	/// TabelasDoEExtrato.
 	/// </summary>
 	public class LayoutEExtratoV64 : ILayoutDeConciliacaoDeCartao

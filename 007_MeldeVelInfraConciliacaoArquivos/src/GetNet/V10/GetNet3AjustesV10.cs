@@ -7,7 +7,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V10
 {
     /// <summary>
-    /// Laid out as the V10.1 record (GetNet3AjustesV101), whose offsets match the ones this version's
+    /// Laid out as the V10.1 record (GetNet3AjustesV101), whose offsets match the ones this
+    /// version's
     /// reader checks; AllowVariableLength accepts the shorter lines of this version.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]

@@ -4,7 +4,10 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V101
 {
     /// <summary>
-    /// Lookup tables for operator "007" (GetNet), the base of the later versions. The readers select the resumo (1) and adjustment (3) records by the payment status, so the statuses they name are listed: AC (advance), PF and RA (paid). The other tables are empty; each call returns a new list, and every method is virtual so that a later version can add its codes.
+    /// Lookup tables for operator "007" (GetNet), the base of the later versions. The readers
+    /// select the resumo (1) and adjustment (3) records by the payment status, so the statuses they
+    /// name are listed: AC (advance), PF and RA (paid). The other tables are empty; each call
+    /// returns a new list, and every method is virtual so that a later version can add its codes.
     /// </summary>
     public class TabelasDaGetNet : TabelasOperadoraCartao
     {

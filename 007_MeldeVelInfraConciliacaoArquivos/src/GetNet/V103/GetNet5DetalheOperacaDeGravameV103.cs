@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
 {
     /// <summary>
-    /// Lien operation detail record (5). The reader accepts it but takes no field from it, so past the record type the line
+    /// Lien operation detail record (5). The reader accepts it but takes no field from it, so past
+    /// the record type the line
     /// is kept whole.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]

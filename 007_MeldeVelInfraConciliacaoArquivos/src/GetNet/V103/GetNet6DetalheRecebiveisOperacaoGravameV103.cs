@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
 {
     /// <summary>
-    /// Detail record (6) of the receivables under a lien operation. The reader accepts it but takes no field from it, so past the record type the line
+    /// Detail record (6) of the receivables under a lien operation. The reader accepts it but takes
+    /// no field from it, so past the record type the line
     /// is kept whole.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]

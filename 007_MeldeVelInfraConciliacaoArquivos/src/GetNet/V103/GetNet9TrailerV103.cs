@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
 {
     /// <summary>
-    /// Trailer record (9). The reader accepts it but takes no field from it, so past the record type the line
+    /// Trailer record (9). The reader accepts it but takes no field from it, so past the record
+    /// type the line
     /// is kept whole.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]

@@ -5,7 +5,8 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
 {
 	/// <summary>
-	/// Describes the Extrato Eletrônico GetNet V10.3 as a file-based statement; lookup tables come from
+	/// Describes the Extrato Eletrônico GetNet V10.3 as a file-based statement; lookup tables come
+	/// from
 	/// TabelasDaGetNetV103.
 	/// </summary>
 	public class LayoutGetNetV103 : ILayoutDeConciliacaoDeCartao

@@ -5,7 +5,8 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V402
 {
 	/// <summary>
-	/// Describes the Extrato Eletrônico LinxPay V4.02 as a file-based statement; lookup tables come from
+	/// Describes the Extrato Eletrônico LinxPay V4.02 as a file-based statement; lookup tables come
+	/// from
 	/// TabelasLinxPay.
 	/// </summary>
 	public class LayoutLinxPayV402 : ILayoutDeConciliacaoDeCartao

@@ -5,7 +5,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V402
 {
     /// <summary>
-    /// Adjustment record (AJ). The adjustment and transaction dates stay yyyyMMdd text, which the reader converts; amounts carry two implied decimals.
+    /// Adjustment record (AJ). The adjustment and transaction dates stay yyyyMMdd text, which the
+    /// reader converts; amounts carry two implied decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class LinxPayAjAjustesV402

@@ -5,7 +5,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V402
 {
     /// <summary>
-    /// Sale record (CV): one sale or instalment. Dates are yyyyMMdd and amounts carry two implied decimals.
+    /// Sale record (CV): one sale or instalment. Dates are yyyyMMdd and amounts carry two implied
+    /// decimals.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class LinxPayCvComprovanteVendaV402

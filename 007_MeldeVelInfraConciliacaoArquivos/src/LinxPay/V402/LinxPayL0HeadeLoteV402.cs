@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V402
 {
     /// <summary>
-    /// Batch header (L0). The reader accepts it but takes no field from it, so past the record type the line
+    /// Batch header (L0). The reader accepts it but takes no field from it, so past the record type
+    /// the line
     /// is kept whole.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]

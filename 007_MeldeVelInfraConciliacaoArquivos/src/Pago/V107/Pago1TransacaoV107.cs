@@ -5,7 +5,10 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Pago.V107
 {
     /// <summary>
-    /// Transaction record of types 1 to 4 (sale, cancellation, adjustment, payment); the record type is the transaction type the reader filters on. Dates are yyyyMMdd and amounts carry two implied decimals. The reader takes these fields; the columns up to 311 that it does not take are kept in Reservado, and columns 312 and 313 are blank.
+    /// Transaction record of types 1 to 4 (sale, cancellation, adjustment, payment); the record
+    /// type is the transaction type the reader filters on. Dates are yyyyMMdd and amounts carry two
+    /// implied decimals. The reader takes these fields; the columns up to 311 that it does not take
+    /// are kept in Reservado, and columns 312 and 313 are blank.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class Pago1TransacaoV107

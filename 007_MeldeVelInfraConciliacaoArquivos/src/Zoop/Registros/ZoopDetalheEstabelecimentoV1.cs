@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Zoop.Registros
 {
     /// <summary>
-    /// Merchant record (1): opens the group of sales and receivables of one merchant. Sequencia is not read from the file; the reader numbers the records.
+    /// Merchant record (1): opens the group of sales and receivables of one merchant. Sequencia is
+    /// not read from the file; the reader numbers the records.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class ZoopDetalheEstabelecimentoV1

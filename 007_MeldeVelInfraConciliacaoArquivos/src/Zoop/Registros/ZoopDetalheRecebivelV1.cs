@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Zoop.Registros
 {
     /// <summary>
-    /// Receivable record (3): one instalment of the sale before it. Amounts are zero-padded digit strings with four implied decimals, read by the reader; Sequencia is not read from the file.
+    /// Receivable record (3): one instalment of the sale before it. Amounts are zero-padded digit
+    /// strings with four implied decimals, read by the reader; Sequencia is not read from the file.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class ZoopDetalheRecebivelV1

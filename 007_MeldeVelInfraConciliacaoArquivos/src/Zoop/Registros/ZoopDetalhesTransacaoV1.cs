@@ -3,7 +3,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Zoop.Registros
 {
     /// <summary>
-    /// Sale record (2): one card transaction. Amounts are zero-padded digit strings with four implied decimals, read by the reader; Sequencia is not read from the file.
+    /// Sale record (2): one card transaction. Amounts are zero-padded digit strings with four
+    /// implied decimals, read by the reader; Sequencia is not read from the file.
     /// </summary>
     [FixedLengthRecord(FixedMode.AllowVariableLength)]
     public class ZoopDetalhesTransacaoV1

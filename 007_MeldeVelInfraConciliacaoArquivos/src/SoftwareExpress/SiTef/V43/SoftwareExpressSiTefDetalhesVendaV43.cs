@@ -4,7 +4,9 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.SoftwareExpress.SiTef.V43
 {
     /// <summary>
-    /// Sale record, type code 1; its columns follow the credit record's (type 10), with the transaction subtype after the sub-product. Columns map to fields in declaration order, so the field order
+    /// Sale record, type code 1; its columns follow the credit record's (type 10), with the
+    /// transaction subtype after the sub-product. Columns map to fields in declaration order, so
+    /// the field order
     /// and count must follow the file layout exactly.
     /// </summary>
     [DelimitedRecord(";")]

@@ -4,7 +4,9 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.SoftwareExpress.SiTef.V43
 {
     /// <summary>
-    /// Header record, type code 0: the file's creation date (yyyyMMdd) and its identification, a yyyyMMddHHmmss stamp. Columns map to fields in declaration order and are kept as text; the columns
+    /// Header record, type code 0: the file's creation date (yyyyMMdd) and its identification, a
+    /// yyyyMMddHHmmss stamp. Columns map to fields in declaration order and are kept as text; the
+    /// columns
     /// after the last named field are kept in Demais.
     /// </summary>
     [DelimitedRecord(";")]

@@ -4,7 +4,8 @@ using FileHelpers;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.SoftwareExpress.SiTef.V43
 {
     /// <summary>
-    /// Advanced transaction record, type code 200. Columns map to fields in declaration order and are kept as text; the columns
+    /// Advanced transaction record, type code 200. Columns map to fields in declaration order and
+    /// are kept as text; the columns
     /// after the last named field are kept in Demais.
     /// </summary>
     [DelimitedRecord(";")]

@@ -1,0 +1,18 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V704.Pagamento
+{
+    /// <summary>
+    /// File trailer (999). Values are comma-separated and kept as text, which the reader converts;
+    /// the values after the last named one are kept in Demais.
+    /// </summary>
+    [DelimitedRecord(",")]
+    [IgnoreEmptyLines]
+    public class FiservTrailerArquivoPagamentoV704
+    {
+        public string TipoDeRegistro;
+
+        [FieldOptional]
+        public string[] Demais;
+    }
+}

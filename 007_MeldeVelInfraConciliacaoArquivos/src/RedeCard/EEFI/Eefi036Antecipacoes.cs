@@ -1,0 +1,93 @@
+using FileHelpers;
+using System;
+using MeldeVel.Infra.Tipos.Extensoes;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEFI
+{
+    /// <summary>
+    /// Record 036 of the Rede EEFI file, fixed width. Dates are ddMMyyyy; amounts carry two implied
+    /// decimals.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class Eefi036Antecipacoes
+    {
+        [FieldFixedLength(3)]
+        public string TipoDeRegistro;
+
+        [FieldHidden]
+        public int Sequencia;
+
+        [FieldFixedLength(20)]
+        [FieldTrim(TrimMode.Both)]
+        public string NrParcelaDeTotal;
+
+        [FieldFixedLength(13)]
+        [FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(typeof(Convert2Decimal))]
+        public decimal TaxaDeDesconto;
+
+        [FieldFixedLength(9)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoPvOriginal;
+
+        [FieldFixedLength(9)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoPv;
+
+        [FieldFixedLength(1)]
+        [FieldTrim(TrimMode.Both)]
+        public string Bandeira;
+
+        [FieldFixedLength(9)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoRv;
+
+        [FieldFixedLength(8)]
+        [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
+        public DateTime DataDoRv;
+
+        [FieldFixedLength(5)]
+        [FieldTrim(TrimMode.Both)]
+        public string Agencia;
+
+        [FieldFixedLength(3)]
+        [FieldTrim(TrimMode.Both)]
+        public string Banco;
+
+        [FieldFixedLength(11)]
+        [FieldTrim(TrimMode.Both)]
+        public string ContaCorrente;
+
+        [FieldFixedLength(8)]
+        [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
+        public DateTime DataDoLancamento;
+
+        [FieldFixedLength(20)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoDocumento;
+
+        [FieldFixedLength(13)]
+        [FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(typeof(Convert2Decimal))]
+        public decimal ValorBruto;
+
+        [FieldFixedLength(13)]
+        [FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(typeof(Convert2Decimal))]
+        public decimal ValorDoCreditoOriginal;
+
+        [FieldFixedLength(20)]
+        [FieldTrim(TrimMode.Both)]
+        public string NaturezaDoLancamento;
+
+        [FieldFixedLength(13)]
+        [FieldAlign(AlignMode.Right, '0')]
+        [FieldConverter(typeof(Convert2Decimal))]
+        public decimal ValorDoLancamento;
+
+        [FieldFixedLength(8)]
+        [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
+        [FieldOptional]
+        public DateTime DataDoVencimentoOriginal;
+    }
+}

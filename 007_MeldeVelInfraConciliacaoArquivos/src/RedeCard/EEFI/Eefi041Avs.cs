@@ -1,0 +1,15 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEFI
+{
+    /// <summary>
+    /// Record 041 of the Rede EEFI file, fixed width. Dates are ddMMyyyy; amounts carry two implied
+    /// decimals.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class Eefi041Avs
+    {
+        [FieldFixedLength(3)]
+        public string TipoDeRegistro;
+    }
+}

@@ -1,0 +1,45 @@
+using FileHelpers;
+using System;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVC
+{
+    /// <summary>
+    /// Record 016 of the Rede EEVC file, fixed width. Dates are ddMMyyyy; amounts carry two implied
+    /// decimals.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class Eevc016ResumoDeVendaIata
+    {
+        [FieldFixedLength(3)]
+        public string TipoDeRegistro;
+
+        [FieldFixedLength(9)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoPv;
+
+        [FieldFixedLength(9)]
+        [FieldTrim(TrimMode.Both)]
+        public string NumeroDoRvRo;
+
+        [FieldFixedLength(8)]
+        [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
+        public DateTime DataDoRvRo;
+
+        [FieldFixedLength(5)]
+        [FieldTrim(TrimMode.Both)]
+        public string Agencia;
+
+        [FieldFixedLength(3)]
+        [FieldTrim(TrimMode.Both)]
+        public string Banco;
+
+        [FieldFixedLength(11)]
+        [FieldTrim(TrimMode.Both)]
+        public string ContaCorrente;
+
+        [FieldFixedLength(8)]
+        [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
+        [FieldOptional]
+        public DateTime DataDeCredito;
+    }
+}

@@ -1,0 +1,15 @@
+using FileHelpers;
+
+namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVC
+{
+    /// <summary>
+    /// Record 026 of the Rede EEVC file, fixed width. Dates are ddMMyyyy; amounts carry two implied
+    /// decimals.
+    /// </summary>
+    [FixedLengthRecord(FixedMode.AllowVariableLength)]
+    public class Eevc026TotalizadorMatriz
+    {
+        [FieldFixedLength(3)]
+        public string TipoDeRegistro;
+    }
+}

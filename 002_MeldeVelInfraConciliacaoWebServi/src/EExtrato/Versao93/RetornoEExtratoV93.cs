@@ -5,8 +5,6 @@ using System.Net;
 using FileHelpers;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Operadora.Adquirente.Sitef11;
-using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Comuns;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.EExtrato.Versao93.Retorno;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.Formatadoess;

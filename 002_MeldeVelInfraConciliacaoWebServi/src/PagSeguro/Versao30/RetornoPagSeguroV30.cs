@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Comuns;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.Versao20;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.Versao20.Retorno;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.Versao30.Retorno;
@@ -30,7 +29,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
         public RetornoPagSeguroV30()
         {
             IConversor conv = new Conversor();
-            this.ComunicadorWebService = new ComunicadorWebServicePagSeguroV30(conv);
+            this.ComunicadorWebService = new ComunicadorWebServicePagSeguroV20(conv);
             this.LayoutDeConciliacaoDeCartao = new LayoutPagSeguroV30();
         }
 

@@ -7,7 +7,6 @@ using System.Net;
 using System.Xml.Linq;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Comuns;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versao22;
 using MeldeVel.Infra.Tipos.Formatadoess;
 using RestSharp;
@@ -35,7 +34,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
         /// </summary>
         protected override IConciliacaoCartao ConverterRespostaEmTransacao(object respostaDoWebService)
         {
-            var conciliadorV2 = respostaDoWebService as Conciliation;
+            var conciliadorV2 = respostaDoWebService as ConciliationV22;
 
             if (conciliadorV2 == null)
                 throw new Exception("Não foi possivel converter a resposta do webservice");
@@ -45,7 +44,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
             return ConciliacaoDeCartao;
         }
 
-        private void ObterTransacoesDoConciliador(Conciliation conciliadorV2)
+        private void ObterTransacoesDoConciliador(ConciliationV22 conciliadorV2)
         {
             // The header goes first because it sets the layout, operator and file name that the
             // later records share; sales, payments and adjustments are then appended to one list
@@ -60,7 +59,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
         /// Each financial event becomes one payment-side adjustment record; it has no NSU, and its
         /// installment number is always "00".
         /// </summary>
-        private void ObtemTransacoesDeAjustes(Conciliation conciliadorV2)
+        private void ObtemTransacoesDeAjustes(ConciliationV22 conciliadorV2)
         {
             foreach (var transacao in conciliadorV2.FinancialEventAccounts)
             {
@@ -139,7 +138,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
         /// Builds one payment record per installment. Transactions without installments are
         /// skipped, and any cancellation marks every installment of that transaction.
         /// </summary>
-        private void ObtemTransacoesDePagamento(Conciliation conciliadorV2)
+        private void ObtemTransacoesDePagamento(ConciliationV22 conciliadorV2)
         {
             foreach (var transacao in conciliadorV2.FinancialTransactionsAccounts)
             {
@@ -252,7 +251,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
         /// <summary>
         /// Builds one sale record per transaction, with its installments nested as child parcels.
         /// </summary>
-        private void ObtemTransacaoesDeVenda(Conciliation conciliadorV2)
+        private void ObtemTransacaoesDeVenda(ConciliationV22 conciliadorV2)
         {
             foreach (var transacao in conciliadorV2.FinancialTransactions)
             {
@@ -492,7 +491,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
             }
         }
 
-        private void ObtemHeaderDaConciliacao(Conciliation conciliadorV2)
+        private void ObtemHeaderDaConciliacao(ConciliationV22 conciliadorV2)
         {
             ConciliacaoDeCartao.LayoutDeConciliacaoDeCartao = LayoutDeConciliacaoDeCartao.CodigoDoLayout;
             ConciliacaoDeCartao.Operadora = LayoutDeConciliacaoDeCartao.OperadoraCodigo;
@@ -526,7 +525,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
             PreencherJsonRetornoApi(response);
 
             if (response.StatusCode == HttpStatusCode.OK)
-                return _conversor.ConverteXmlParaObjeto<Conciliation>(response.Content);
+                return _conversor.ConverteXmlParaObjeto<ConciliationV22>(response.Content);
 
             string errorMessageTag;
 

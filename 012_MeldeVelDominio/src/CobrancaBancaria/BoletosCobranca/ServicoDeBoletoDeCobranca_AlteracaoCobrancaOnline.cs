@@ -29,7 +29,7 @@ public partial class ServicoDeBoletoDeCobranca
         ContratoBancario contrato,
         Action<int, int, string> barraProgresso,
         string processoRetorno = "Consulta",
-        EnumTipoAlteracaoCobrancaOnline tipoAlteracao = EnumTipoAlteracaoCobrancaOnline.Nenhum)
+        EnumTipoAlteracaoCobrancaOnline tipoAlteracao = EnumTipoAlteracaoCobrancaOnline.NaoInformado)
     {
         switch (documentoCobranca.StatusRegistro)
         {

@@ -15,6 +15,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.DadosFiscais
         /// The result is keyed by document type and document id, so parcels of the same document
         /// share one entry.
         /// </summary>
-        Dictionary<(string TipoDocumento, int DocId), DadosFiscaisDocumento> ObterDadosFiscaisPorDocumentos(EmpresaLocal empresaLocal, List<BoletoDeCobrancaParcela> parcelas);
+        Dictionary<(string TipoDocumento, int DocumentoId), DadosFiscaisDocumento> ObterDadosFiscaisPorDocumentos(EmpresaLocal empresaLocal, List<BoletoDeCobrancaParcela> parcelas);
     }
 }

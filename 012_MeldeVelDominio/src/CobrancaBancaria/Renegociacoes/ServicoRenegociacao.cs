@@ -11,6 +11,7 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
 using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Ocorrencias;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Parametros;
 using MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral;

@@ -1,0 +1,11 @@
+using MeldeVel.Dominio.Filtros;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros
+{
+    /// <summary>
+    /// Narrows printable documents to a period of their posting date; either bound may be left empty.
+    /// </summary>
+    public interface IFiltraDocumentoImpressaoPorDataDoLancamento : IFiltraDocumentoImpressao, IFiltroPorPeriodo
+    {
+    }
+}

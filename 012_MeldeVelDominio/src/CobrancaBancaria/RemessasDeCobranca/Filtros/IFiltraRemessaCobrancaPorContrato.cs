@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca.Filtros
+{
+    public interface IFiltraRemessaCobrancaPorContrato : IFiltraRemessaCobranca
+    {
+        int ContratoId { get; set; }
+    }
+}

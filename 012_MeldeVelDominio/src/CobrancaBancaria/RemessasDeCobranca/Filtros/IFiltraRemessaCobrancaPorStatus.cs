@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca.Filtros
+{
+    public interface IFiltraRemessaCobrancaPorStatus : IFiltraRemessaCobranca
+    {
+        List<int> StatusIds { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Filtros
+{
+    public interface IFiltraRenegociacaoPorFilialId : IFiltroRenegociacao
+    {
+        int FilialId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Filtros
+{
+    public interface IFiltraRenegociacaoPorStatus : IFiltroRenegociacao
+    {
+        int StatusId { get; set; }
+    }
+}

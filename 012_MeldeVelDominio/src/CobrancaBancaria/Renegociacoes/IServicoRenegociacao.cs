@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
+{
+    /// <summary>
+    /// Renegotiations of a partner's open installments: reading, saving, charges and proposal.
+    /// </summary>
+    public interface IServicoRenegociacao
+    {
+        bool ChamadoPeloServico { get; set; }
+        Renegociacao ObterRenegociacaoPor(int renegociacaoId, bool preencherCombos = false);
+        List<Renegociacao> ObterRenegociacaoPor(FiltroRenegociacao filtroRenegociacao);
+        void PreencherCombos(List<Renegociacao> renegociacoes, bool preencherCombos);
+        void Salvar(Renegociacao renegociacao);
+        void CalcularJurosGlobal(Renegociacao renegociacao, decimal jurosGlobal);
+        void CalcularValoresEncargos(Renegociacao renegociacao);
+        void CalcularValoresRenegociados(Renegociacao renegociacao);
+        List<RenegociacaoParcela> ObterParcelasSemDuplicar(List<RenegociacaoParcela> parcelasAdicionar, List<RenegociacaoParcela> antigasParcelas, Renegociacao renegociacao);
+        void CalcularValoresEncargosParcela(RenegociacaoParcela parcela, bool validaParcelaVencida = true);
+        void CalcularPercentuaisEncargosParcela(RenegociacaoParcela parcela);
+        void GerarPropostar(Renegociacao renegociacao);
+        void RecalcularValoresParcelas(List<RenegociacaoParcela> parcelasAtualizadas, List<RenegociacaoParcela> parcelasOriginais);
+    }
+}

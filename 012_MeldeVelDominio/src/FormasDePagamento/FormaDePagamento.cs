@@ -1,0 +1,51 @@
+using LinqToDB.Mapping;
+using MeldeVel.Dominio.Comum;
+
+namespace MeldeVel.Dominio.FormasDePagamento
+{
+    /// <summary>
+    /// A SAP payment method: Type is "I" for incoming and "O" for outgoing payments, BankTransf is
+    /// "Y" for bank transfers; the others are slips.
+    /// </summary>
+    [Table(Name = "OPYM")]
+    public class FormaDePagamento
+    {
+        [Column("PayMethCod", IsPrimaryKey = true)]
+        public string Codigo { get; set; }
+
+        [Column("Descript")]
+        public string Descricao { get; set; }
+
+        [Column("Type")]
+        public string CodigoDoTipoDePagamento { get; set; }
+
+        [Column("BankTransf")]
+        public string CodigoDoMeioDeDePagamento { get; set; }
+
+        [Column("Active")]
+        public string Ativo { get; set; }
+
+        [NotColumn]
+        public TiposDaFormaDePagamento TipoDePagamento
+        {
+            get => CodigoDoTipoDePagamento == "I" ? TiposDaFormaDePagamento.Recebimento
+                : CodigoDoTipoDePagamento == "O" ? TiposDaFormaDePagamento.Pagamento : TiposDaFormaDePagamento.Nenhum;
+            set => CodigoDoTipoDePagamento = value == TiposDaFormaDePagamento.Recebimento ? "I"
+                : value == TiposDaFormaDePagamento.Pagamento ? "O" : null;
+        }
+
+        [NotColumn]
+        public MeiosDaFormaDePagamento MeioDePagamento
+        {
+            get => CodigoDoMeioDeDePagamento == "Y" ? MeiosDaFormaDePagamento.Transferencia : MeiosDaFormaDePagamento.Boleto;
+            set => CodigoDoMeioDeDePagamento = value == MeiosDaFormaDePagamento.Transferencia ? "Y" : "N";
+        }
+
+        [NotColumn]
+        public SimNaoEnum AtivoEnum
+        {
+            get => Ativo == "Y" ? SimNaoEnum.Sim : Ativo == "N" ? SimNaoEnum.Nao : SimNaoEnum.NaoDefinida;
+            set => Ativo = value == SimNaoEnum.Sim ? "Y" : value == SimNaoEnum.Nao ? "N" : null;
+        }
+    }
+}

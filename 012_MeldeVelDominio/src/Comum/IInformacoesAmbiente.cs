@@ -1,3 +1,5 @@
+using InventApp.Client.ServicesConnection;
+
 namespace MeldeVel.Dominio.Comum
 {
     /// <summary>
@@ -6,5 +8,10 @@ namespace MeldeVel.Dominio.Comum
     public interface IInformacoesAmbiente
     {
         string NomeMaquina { get; set; }
+
+        /// <summary>
+        /// The registered service (connections, log database) the process was started for.
+        /// </summary>
+        Service ServicoDeConexao { get; set; }
     }
 }

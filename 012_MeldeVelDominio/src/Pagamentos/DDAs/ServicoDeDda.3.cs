@@ -139,7 +139,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs {
                             $"Aguarde...Fazendo a requisição no WebService [{origemImportacaoDda.BancoCodigo} - {origemImportacaoDda.BancoNome}] para o Vencimento [[{origemImportacaoDda.DataVencimentoInicial:dd/MM/yyyy} - {origemImportacaoDda.DataVencimentoFinal:dd/MM/yyyy}]]...");
 
                         //06-Envia para a API
-                        _ddaOnline.ProcessarNoWebService(new List<IDocumento>(), EnumTipoProcessoWebService.ListagemDeDda);
+                        _ddaOnline.ProcessarNoWebService(new List<IDocumento>(), EnumTipoProcessoWebService.ConsultaRastreamentoDda);
 
                         // The last record number, the token data and the third authentication key
                         // returned by the call are saved before the transactions are checked. A

@@ -9,6 +9,9 @@ namespace MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco
         Salarios = 2,
         Beneficio = 3,
         Tributo = 4,
-        Cliente = 5
+        Cliente = 5,
+        Boleto = 6,
+        Convenio = 7,
+        TributoSemCodigoDeBarra = 8
     }
 }

@@ -5,6 +5,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras
         public TiposDeFormaDePagamentoBancoEnum TiposDeFormaDePagamentoBancoEnum { get; set; }
         public int ContratoCodigo { get; set; }
         public string ContratoCombo { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento Contrato { get; set; }
         public DateTime DataDoPagamento { get; set; }
         public int ItemDeFormulario { get; set; }
         public bool PagarNoContratoPadraoDaFilial { get; set; }

@@ -8,5 +8,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Fi
         public List<int> ListaDeIds { get; set; }
         public List<int> ListaDeSituacao { get; set; }
         public List<int> ListaDeStatus { get; set; }
+        public List<string> Protocolos { get; set; }
     }
 }

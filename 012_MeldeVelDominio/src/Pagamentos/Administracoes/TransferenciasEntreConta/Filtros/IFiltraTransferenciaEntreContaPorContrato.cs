@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Fi
 {
     public interface IFiltraTransferenciaEntreContaPorContrato : IFiltraTransferenciaEntreConta
     {
+        List<int> ContratosCodigo { get; set; }
     }
 }

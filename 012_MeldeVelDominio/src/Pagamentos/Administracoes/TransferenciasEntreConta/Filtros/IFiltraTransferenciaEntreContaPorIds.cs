@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Fi
 {
     public interface IFiltraTransferenciaEntreContaPorIds : IFiltraTransferenciaEntreConta
     {
+        List<int> ListaDeIds { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Fi
 {
     public interface IFiltraTransferenciaEntreContaPorSituacao : IFiltraTransferenciaEntreConta
     {
+        List<int> ListaDeSituacao { get; set; }
     }
 }

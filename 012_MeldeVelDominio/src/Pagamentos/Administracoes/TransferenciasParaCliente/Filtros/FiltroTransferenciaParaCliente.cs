@@ -9,5 +9,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
         public DateTime? DataVencimentoDe { get; set; }
         public List<int> ListaDeSituacao { get; set; }
         public List<int> ListaDeStatus { get; set; }
+        public List<string> Protocolos { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
 {
     public interface IFiltraTransferenciaParaClientePorCodigoCliente : IFiltraTransferenciaParaCliente
     {
+        string CodigoCliente { get; set; }
     }
 }

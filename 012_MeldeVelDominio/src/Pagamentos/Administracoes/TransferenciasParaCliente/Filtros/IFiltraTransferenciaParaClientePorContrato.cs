@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
 {
     public interface IFiltraTransferenciaParaClientePorContrato : IFiltraTransferenciaParaCliente
     {
+        List<int> ContratosCodigo { get; set; }
     }
 }

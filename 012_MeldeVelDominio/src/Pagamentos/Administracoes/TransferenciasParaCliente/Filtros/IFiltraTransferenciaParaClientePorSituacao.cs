@@ -2,5 +2,6 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.F
 {
     public interface IFiltraTransferenciaParaClientePorSituacao : IFiltraTransferenciaParaCliente
     {
+        List<int> ListaDeSituacao { get; set; }
     }
 }

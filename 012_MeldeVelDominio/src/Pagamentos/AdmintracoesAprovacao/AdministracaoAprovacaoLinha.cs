@@ -4,6 +4,7 @@ namespace MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao
     {
         public List<AdministracaoAprovacaoLinhaFilial> Filiais { get; set; }
         public string Usuario { get; set; }
+        public Contratos.TiposDeAprovacoesEnum TiposDeAprovacoesEnum { get; set; }
         public decimal ValorLimiteOrdem { get; set; }
         public decimal ValorMinimoOrdem { get; set; }
     }

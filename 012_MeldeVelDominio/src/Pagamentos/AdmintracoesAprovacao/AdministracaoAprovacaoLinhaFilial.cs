@@ -8,6 +8,7 @@ namespace MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao
         public int Codigo { get; set; }
         public int AdministracaoAprovacaoLinhaId { get; set; }
         public int FilialCodigo { get; set; }
+        public decimal ValorLimiteOrdem { get; set; }
         public decimal ValorMinimoOrdem { get; set; }
         public decimal ValorMinimoAprovacao { get; set; }
     }

@@ -5,7 +5,12 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
     public interface ITodasAsAssinaturasAprovacao
     {
         List<AssinaturasAprovacao> ObterPor(string codigoDaOrdemDePagamento);
+        /// <summary>
+        /// Returns the signatures of one user on the given documents.
+        /// </summary>
+        List<AssinaturasAprovacao> ObterPor(List<string> codigosDosDocumentos, string usuario);
         void Incluir(AssinaturasAprovacao assinatura);
+        void Incluir(List<AssinaturasAprovacao> assinaturas);
         void RemoverPor(List<string> codigosDasOrdensDePagamento);
     }
 }

@@ -6,6 +6,8 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 	using MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao;
 	using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 	using MeldeVel.Dominio.Pagamentos.Contratos;
+	using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
+	using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
 	using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 	using MeldeVel.Infra.Tipos.Extensoes;
 	using System;
@@ -14,6 +16,52 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 
 	public partial class ServicoAprovacaoPagamento : IServicoAprovacaoPagamento
 	{
+		private const string MenagemModeloDeAprovao = "Nenhum modelo de aprovação configurado para o período vigente!";
+		private static readonly List<int> FiliaisInvalidas = new List<int> { -1 };
+
+		private readonly IServicoAdministracaoAprovacao _servicoAdministracaoAprovacao;
+		private readonly IServicoDeOrdemDePagamento _servicoDeOrdemDePagamento;
+		private readonly IServicoDoContrato _servicoDoContrato;
+		private readonly IServicoDeParametrosGerais _servicoDeParametrosGerais;
+		private readonly ITodasFilialUsuario _todasFilialUsuario;
+		private readonly ITodasAsOrdensDePagamento _todasAsOrdensDePagamento;
+		private readonly ITodasAsAssinaturasAprovacao _todasAsAssinaturasAprovacao;
+		private readonly ITodasOcorrenciasDoPagamento _todasOcorrenciasDoPagamento;
+		private readonly IControleDeTransacao _controleDeTransacao;
+		private readonly IFiltraContratoBancarioDePagamentoPorFilial _filtraContratoBancarioDePagamentoPorFilial;
+		private readonly IFiltraOrdemDePagamentoPorStatus _filtraOrdemDePagamentoPorStatus;
+		private readonly IFiltraOrdemDePagamentosPorCodigos _filtraOrdemDePagamentosPorCodigos;
+
+		public ServicoAprovacaoPagamento(IServicoAdministracaoAprovacao servicoAdministracaoAprovacao,
+			IServicoDeOrdemDePagamento servicoDeOrdemDePagamento, IServicoDoContrato servicoDoContrato,
+			IServicoDeParametrosGerais servicoDeParametrosGerais, ITodasFilialUsuario todasFilialUsuario,
+			ITodasAsOrdensDePagamento todasAsOrdensDePagamento, ITodasAsAssinaturasAprovacao todasAsAssinaturasAprovacao,
+			ITodasOcorrenciasDoPagamento todasOcorrenciasDoPagamento, IControleDeTransacao controleDeTransacao,
+			IFiltraContratoBancarioDePagamentoPorFilial filtraContratoBancarioDePagamentoPorFilial,
+			IFiltraOrdemDePagamentoPorStatus filtraOrdemDePagamentoPorStatus,
+			IFiltraOrdemDePagamentosPorCodigos filtraOrdemDePagamentosPorCodigos)
+		{
+			_servicoAdministracaoAprovacao = servicoAdministracaoAprovacao;
+			_servicoDeOrdemDePagamento = servicoDeOrdemDePagamento;
+			_servicoDoContrato = servicoDoContrato;
+			_servicoDeParametrosGerais = servicoDeParametrosGerais;
+			_todasFilialUsuario = todasFilialUsuario;
+			_todasAsOrdensDePagamento = todasAsOrdensDePagamento;
+			_todasAsAssinaturasAprovacao = todasAsAssinaturasAprovacao;
+			_todasOcorrenciasDoPagamento = todasOcorrenciasDoPagamento;
+			_controleDeTransacao = controleDeTransacao;
+			_filtraContratoBancarioDePagamentoPorFilial = filtraContratoBancarioDePagamentoPorFilial;
+			_filtraOrdemDePagamentoPorStatus = filtraOrdemDePagamentoPorStatus;
+			_filtraOrdemDePagamentosPorCodigos = filtraOrdemDePagamentosPorCodigos;
+		}
+
+		/// <summary>
+		/// The branches of the approver's model line that the filter's user may see, by the
+		/// general parameters.
+		/// </summary>
+		private List<int> ObterFiliais(FiltroAprovacaoPagamento filtro, AdministracaoAprovacaoLinha aprovacaoUsuario) =>
+			ObterFiliaisVinculadoAoUsuario(filtro, aprovacaoUsuario, FiliaisInvalidas, _servicoDeParametrosGerais.Obter(), _todasFilialUsuario.ObterPor(filtro.Usuario));
+
 		private static List<int> ObterFiliaisVinculadoAoUsuario(FiltroAprovacaoPagamento filtro, AdministracaoAprovacaoLinha aprovacaoUsuario, List<int> filiaisInvalidas, ParametroGeral parametro, List<FilialUsuario> filiaisUsuario)
 		{
 			// With no parameter, or with the restriction off, the user's own branches are ignored

@@ -80,7 +80,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                     var pagamento = _todosOsPagamento.ObterPor(boletoParaAtualizar.BoeKey);
 
                     // The payment record takes the situation reported by the bank.
-                    pagamento.BoletoSituacao = documentoWebHook.StatusPagamento;
+                    pagamento.BoletoSituacao = (BoletoSituacao)documentoWebHook.StatusPagamento;
 
                     PreencherStatusPagamento(pagamento);
 
@@ -116,7 +116,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
                     var pagamento = _todosOsPagamento.ObterPor(boletoParaAtualizar.BoeKey);
 
-                    pagamento.BoletoSituacao = documentoWebHook.StatusPagamento;
+                    pagamento.BoletoSituacao = (BoletoSituacao)documentoWebHook.StatusPagamento;
                     // Copies ContaPagarId from the processed slip.
                     pagamento.ContaPagarId = boletoParaAtualizar.ContaPagarId;
 

@@ -186,29 +186,29 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 		{
 			// Cancellation and release are checked before the payment type, so they apply to every
 			// payment type, including ones the switch below does not list.
-			if (processo == ProcessoCancelamento) return EnumTipoProcessoWebService.CancelarIntegracaoPagameneto;
-			if (processo == ProcessoLiberacao) return EnumTipoProcessoWebService.LiberarIntegracaoPagameneto;
+			if (processo == ProcessoCancelamento) return EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca;
+			if (processo == ProcessoLiberacao) return EnumTipoProcessoWebService.LiberarPagamento;
 			switch (pagamento.TipoPagamento)
 			{
-				case (EnumTipoPagamentoOnline.Boleto):
-				case EnumTipoPagamentoOnline.BoletoPIX:
+				case EnumTipoPagamentoOnline.PagamentoBoleto:
+				case EnumTipoPagamentoOnline.PagamentoArrecadacao:
+				case EnumTipoPagamentoOnline.PagamentoTributoSemCodigoDeBarras:
+				case EnumTipoPagamentoOnline.PagamentoTed:
+				case EnumTipoPagamentoOnline.PagamentoTransferencia:
 					// Any process other than ProcessoEnvio, cancellation or release is treated as
 					// a query.
 					return ProcessoEnvio == processo
-						? EnumTipoProcessoWebService.EnvioPagamentoBoleto
-						: EnumTipoProcessoWebService.ConsultaPagamentoBoleto;
-				case EnumTipoPagamentoOnline.Pix:
-				case EnumTipoPagamentoOnline.TransferenciaEntreContas:
-				case EnumTipoPagamentoOnline.PagamentoPorTransferencia:
-				case EnumTipoPagamentoOnline.TransferenciaPessoafisica:
-				case EnumTipoPagamentoOnline.TransferenciaPessoaJuridica:
+						? EnumTipoProcessoWebService.RegistroPagamento
+						: EnumTipoProcessoWebService.ConsultarPagamento;
+				case EnumTipoPagamentoOnline.TransferenciaPix:
+				case EnumTipoPagamentoOnline.PagamentoPixQrCode:
 					return ProcessoEnvio == processo
-						? EnumTipoProcessoWebService.EnvioPagamentoTransferencia
-						: EnumTipoProcessoWebService.ConsultaPagamentoTransferencia;
+						? EnumTipoProcessoWebService.RegistroPixPagamento
+						: EnumTipoProcessoWebService.ConsultarPixPagamento;
 			}
 
-			// Any payment type not listed above, for sending or querying, falls through to Nenhum.
-			return EnumTipoProcessoWebService.Nenhum;
+			// Any payment type not listed above, for sending or querying, falls through to NaoInformado.
+			return EnumTipoProcessoWebService.NaoInformado;
 		}
 	}
 }

@@ -59,11 +59,11 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
                         pagamentoSelecao.JsonRetornoApi = documentoPagamento.JsonRetornoApi;
-                        var listaExcessoesA = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
+                        var listaExcessoesA = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
                         return listaExcessoesA;
                     }
 
-                case B.SituacaoDaOcorrenciaEnum.PagamentoLiquidado:
+                case B.SituacaoDaOcorrenciaEnum.Liquidado:
                     {
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                             pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
@@ -99,7 +99,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         return listaExcessoesB;
                     }
 
-                case B.SituacaoDaOcorrenciaEnum.PagamentoCancelado:
+                case B.SituacaoDaOcorrenciaEnum.Cancelado:
                     {
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
@@ -132,7 +132,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         return listaExcessoesC;
                     }
 
-                case B.SituacaoDaOcorrenciaEnum.PagamentoEstorno:
+                case B.SituacaoDaOcorrenciaEnum.Estorno:
                     {
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
@@ -167,7 +167,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         return listaExcessoesD;
                     }
 
-                case B.SituacaoDaOcorrenciaEnum.PagamentoRejeitado:
+                case B.SituacaoDaOcorrenciaEnum.Rejeitado:
                     {
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
@@ -195,7 +195,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
                         pagamentoSelecao.JsonRetornoApi = documentoPagamento.JsonRetornoApi;
-                        var listaExcessoesE = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
+                        var listaExcessoesE = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
                         return listaExcessoesE;
                     }
 
@@ -275,7 +275,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         var transferenciaOrigem = _todasTransferenciaEntreConta.ObterPor(pagamentoSelecao.TransferenciaOrigem.Id);
                         // Only settled account transfers can be undone through the API. Any other
                         // state throws, and the catch turns that into a failure.
-                        if (transferenciaOrigem.Situacao != TransferenciaEntreContaSituacaoDeBaixa.Liquidado)
+                        if (transferenciaOrigem.SituacaoEnum != BoletoSituacao.Liquidado)
                             throw new Exception("Transferência com situação não permitida para cancelamento via API");
 
                         transferenciaOrigem = PreencherOcorrenciaTransferencia(transferenciaOrigem, ocorrenciaDoPagamentoOnline, pagamentoSelecao.JsonEnviadoNaApi, pagamentoSelecao.JsonRetornoApi);
@@ -294,7 +294,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
                             // The transfer is set back to Gerado before Cancelar is called, so it
                             // goes through the ordinary cancellation of a generated transfer.
-                            transferenciaOrigem.Situacao = TransferenciaEntreContaSituacaoDeBaixa.Gerado;
+                            transferenciaOrigem.SituacaoEnum = BoletoSituacao.Gerado;
 
                             _servicoDeTransferenciaEntreConta.Cancelar(new List<TransferenciaEntreConta>() { transferenciaOrigem });
 
@@ -339,7 +339,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
             var pagamento = _todosOsPagamento.ObterPor(boletoOrigem.BoeKey);
 
-            pagamento.BoletoSituacao = documentoPagamento.SituacaoPagamento;
+            pagamento.BoletoSituacao = (BoletoSituacao)documentoPagamento.SituacaoPagamento;
 
             PreencherStatusPagamento(pagamento);
 

@@ -58,7 +58,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                 _servicoDePagamento.ProcessarBoletoPagamento(contrato, boleto, dataDoPagamento, StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago, restricaoDeLancamento);
                 _servicoDePagamento.IncluirOcorreciaNoPagamento(new List<Boleto> { boleto });
 
-                pagamento.BoletoSituacao = documentoPagamento.SituacaoPagamento;
+                pagamento.BoletoSituacao = (BoletoSituacao)documentoPagamento.SituacaoPagamento;
                 pagamento.ContaPagarId = boleto.ContaPagarId;
                 PreencherStatusPagamento(pagamento);
 
@@ -100,7 +100,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             {
                 _servicoDeTransferenciaEntreConta.Baixar(new List<TransferenciaEntreConta>() { transferenciaEntreConta }, restricaoDeLancamento);
                 transferenciaEntreConta.StatusEnum = BoletoStatus.Pago;
-                transferenciaEntreConta.SituacaoEnum = documentoPagamento.SituacaoPagamento;
+                transferenciaEntreConta.SituacaoEnum = (BoletoSituacao)documentoPagamento.SituacaoPagamento;
                 if (!String.IsNullOrEmpty(documentoPagamento.ProtocoloPagamentoOnline))
                 {
                     transferenciaEntreConta.ProtocoloPagamentoOnline = documentoPagamento.ProtocoloPagamentoOnline;
@@ -134,7 +134,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             {
                 _servicoDeTransferenciaParaCliente.Baixar(new List<TransferenciaParaCliente> { transferenciaParaCliente }, restricaoDeLancamento);
                 transferenciaParaCliente.StatusEnum = BoletoStatus.Pago;
-                transferenciaParaCliente.SituacaoEnum = documentoPagamento.SituacaoPagamento;
+                transferenciaParaCliente.SituacaoEnum = (BoletoSituacao)documentoPagamento.SituacaoPagamento;
                 _todasAsTransferenciaParaCliente.Atualizar(new List<TransferenciaParaCliente> { transferenciaParaCliente });
 
                 transacao.Complete();

@@ -406,7 +406,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
         {
             // Slip payments use the partner name on the payment, and others use the payee name. If
             // that name is null, the partner's corporate name is used; an empty name is kept.
-            return (pagamento.ChaveDoBoleto > 0 ? pagamento.NomeDoParceiro : pagamento.FavorecidoNome)?.Trim() ?? parceiro?.RazaoSocial;
+            return (pagamento.ChaveDoBoleto > 0 ? pagamento.CardName : pagamento.FavorecidoNome)?.Trim() ?? parceiro?.RazaoSocial;
         }
 
         private string ObterSeuNumero(ContratoBancarioDePagamento contrato, Administracoes.PagamentoSelecao pagamentoSelecao)
@@ -424,11 +424,11 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             switch ((Administracoes.TiposDeMeioPagamento)pagamentoSelecao.TipoMeioPagamento)
             {
                 case Administracoes.TiposDeMeioPagamento.BoletoDeArrecadacao:
-                    return EnumTipoPagamentoOnline.TributoComCodigoDeBarras;
+                    return EnumTipoPagamentoOnline.PagamentoArrecadacao;
                 case Administracoes.TiposDeMeioPagamento.TributoSemCodigoDeBarras:
-                    return EnumTipoPagamentoOnline.TributoSemCodigoDeBarras;
+                    return EnumTipoPagamentoOnline.PagamentoTributoSemCodigoDeBarras;
                 case Administracoes.TiposDeMeioPagamento.Boleto:
-                    return EnumTipoPagamentoOnline.Boleto;
+                    return EnumTipoPagamentoOnline.PagamentoBoleto;
                 case Administracoes.TiposDeMeioPagamento.Transferencia:
                     // The three transfer kinds share one mapping: checking, savings and
                     // out-of-range go to TED, both PIX kinds go to PIX, and anything else goes to
@@ -438,29 +438,29 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_POUPANCA:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_CORRENTE:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PAGAMENTO_FORA_FAIXA:
-                            return EnumTipoPagamentoOnline.Ted;
+                            return EnumTipoPagamentoOnline.PagamentoTed;
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX_QRCODE:
-                            return EnumTipoPagamentoOnline.Pix;
+                            return EnumTipoPagamentoOnline.TransferenciaPix;
                         default:
-                            return EnumTipoPagamentoOnline.Doc;
+                            return EnumTipoPagamentoOnline.PagamentoTransferencia;
                     }
                 case Administracoes.TiposDeMeioPagamento.PixTransferencia:
-                    return EnumTipoPagamentoOnline.Pix;
+                    return EnumTipoPagamentoOnline.TransferenciaPix;
                 case Administracoes.TiposDeMeioPagamento.PixQrCode:
-                    return EnumTipoPagamentoOnline.PixQrCode;
+                    return EnumTipoPagamentoOnline.PagamentoPixQrCode;
                 case Administracoes.TiposDeMeioPagamento.TransferenciaEntreContas:
                     switch ((Administracoes.Transferencia.TiposDeTransferenciaEnum)pagamentoSelecao.TipoDeTransfrencia)
                     {
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_POUPANCA:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_CORRENTE:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PAGAMENTO_FORA_FAIXA:
-                            return EnumTipoPagamentoOnline.Ted;
+                            return EnumTipoPagamentoOnline.PagamentoTed;
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX_QRCODE:
-                            return EnumTipoPagamentoOnline.Pix;
+                            return EnumTipoPagamentoOnline.TransferenciaPix;
                         default:
-                            return EnumTipoPagamentoOnline.Doc;
+                            return EnumTipoPagamentoOnline.PagamentoTransferencia;
                     }
                 case Administracoes.TiposDeMeioPagamento.TransferenciaParaCliente:
                     switch ((Administracoes.Transferencia.TiposDeTransferenciaEnum)pagamentoSelecao.TipoDeTransfrencia)
@@ -468,12 +468,12 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_POUPANCA:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.CONTA_CORRENTE:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PAGAMENTO_FORA_FAIXA:
-                            return EnumTipoPagamentoOnline.Ted;
+                            return EnumTipoPagamentoOnline.PagamentoTed;
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX:
                         case Administracoes.Transferencia.TiposDeTransferenciaEnum.PIX_QRCODE:
-                            return EnumTipoPagamentoOnline.Pix;
+                            return EnumTipoPagamentoOnline.TransferenciaPix;
                         default:
-                            return EnumTipoPagamentoOnline.Doc;
+                            return EnumTipoPagamentoOnline.PagamentoTransferencia;
                     }
                 default:
                     // Any other meio de pagamento is rejected, and that payment becomes an

@@ -104,7 +104,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
         {
             // In the simulation environment, only a message is returned and the bank is never
             // called.
-            if (contrato.TipoAmbienteApi.EhSimulacao())
+            if (((EnumTipoAmbienteProcessoApi)contrato.TipoAmbienteApi).EhSimulacao())
                 return "Simulação de API: o teste de comunicação não é realizado no ambiente de simulação, nenhuma chamada é feita ao banco.";
 
             // _pagamentoOnline is shared between calls. Every connection field is overwritten here
@@ -120,7 +120,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
             _pagamentoOnline.WsUriRegistro = contrato.UrlProcessoApi;
             _pagamentoOnline.WsUriToken = contrato.UrlTokenApi;
-            _pagamentoOnline.TipoDeAmbiente = contrato.TipoAmbienteApi;
+            _pagamentoOnline.TipoDeAmbiente = (EnumTipoAmbienteProcessoApi)contrato.TipoAmbienteApi;
 
             var api = _servicoApiDePagamentoOnline.ObterPor(contrato.VersaoApi);
             // The certificate is filled after the connection fields are set and before the test
@@ -160,7 +160,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                 listaDeParametrosApi.AddRange(paramsApi);
             });
 
-            EnumTipoProcessoWebService tipoProcessoOnline = EnumTipoProcessoWebService.ConsultarWebHookPagamento;
+            EnumTipoProcessoWebService tipoProcessoOnline = EnumTipoProcessoWebService.ConsultarWebHook;
 
             List<Infra.Arquivos.ProcessamentoOnline.IDocumento> documentos = new List<Infra.Arquivos.ProcessamentoOnline.IDocumento>();
             _integracaoWebHook.CodigoApi = contrato.ApiWebHookVersao;
@@ -170,7 +170,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             // The integration object is a shared field, so documents left from an earlier call are
             // cleared. Otherwise they would be processed again.
             _integracaoWebHook.DocumentosWebHook.Clear();
-            _integracaoWebHook.TipoWebHookEnum = Infra.Arquivos.WebHook.Enums.TipoWebHookEnum.PROCESSADOS;
+            _integracaoWebHook.TipoWebHookEnum = Infra.Arquivos.WebHook.Enums.TipoWebHookEnum.Pagamento;
 
             // The list passed in is empty. The received messages come back in DocumentosWebHook.
             _integracaoWebHook.ProcessarNoWebService(documentos, tipoProcessoOnline);
@@ -217,6 +217,41 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                     , documentoWebHook, contrato, restricaoDeLancamento, logDeErroServico);
             }
 
+        }
+
+        /// <summary>
+        /// Settles a slip when the webhook reports it as settled, unless its current situation
+        /// forbids it; cancels it, or reverses it, when the webhook reports a cancellation or a
+        /// reversal, the same way the API answers are handled.
+        /// </summary>
+        private void AtualizarStatusBoletoCasoNecessario(Boleto boleto, Infra.Arquivos.WebHook.DocumentoWebHook documentoWebHook
+          , ContratoBancarioDePagamento contrato, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento
+          , Action<string, object> logDeErroServico)
+        {
+            if (boleto == null) return;
+
+            var situacaoDoBoleto = (BoletoSituacao)boleto.SituacaoDoBoleto;
+            switch (documentoWebHook.StatusPagamento)
+            {
+                case SituacaoDaOcorrenciaEnum.Liquidado:
+                    {
+                        var situacoes = new List<BoletoSituacao> { BoletoSituacao.Liquidado, BoletoSituacao.Estorno, BoletoSituacao.AguardandoAprovacao, BoletoSituacao.Cancelado };
+                        if (situacoes.Contains(situacaoDoBoleto))
+                        {
+                            logDeErroServico?.Invoke($"Erro: [Pagamento com situação {situacaoDoBoleto.GetDescription()} não pode ser Liquidado], pagamento Online procesamento WebHook.", null);
+                            return;
+                        }
+
+                        BaixarEAtualizarBoletoSeNecessario(documentoWebHook, boleto, contrato, restricaoDeLancamento, logDeErroServico);
+                        break;
+                    }
+                case SituacaoDaOcorrenciaEnum.Cancelado:
+                    CancelarOuEstornarEAtualizarBoletoSeNecessario(documentoWebHook, boleto, contrato, restricaoDeLancamento, true, logDeErroServico);
+                    break;
+                case SituacaoDaOcorrenciaEnum.Estorno:
+                    CancelarOuEstornarEAtualizarBoletoSeNecessario(documentoWebHook, boleto, contrato, restricaoDeLancamento, situacaoDoBoleto == BoletoSituacao.Agendado, logDeErroServico);
+                    break;
+            }
         }
 
         /// <summary>
@@ -276,7 +311,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                     if (documentoWebHook.DataPagmento > transferencia.DataDoPagamento)
                         transferencia.DataDoPagamento = documentoWebHook.DataPagmento ?? transferencia.DataDoPagamento;
                     transferencia.StatusEnum = BoletoStatus.Pago;
-                    transferencia.SituacaoEnum = documentoWebHook.StatusPagamento;
+                    transferencia.SituacaoEnum = (BoletoSituacao)documentoWebHook.StatusPagamento;
 
                     _servicoDeTransferenciaParaCliente.Baixar(new List<TransferenciaParaCliente>() { transferencia }, restricaoDeLancamento);
                     _todasAsTransferenciaParaCliente.Atualizar(new List<TransferenciaParaCliente>() { transferencia });
@@ -340,7 +375,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                     _servicoDeTransferenciaEntreConta.Baixar(new List<TransferenciaEntreConta>() { transferencia }, restricaoDeLancamento , false);
 
                     transferencia.StatusEnum = BoletoStatus.Pago;
-                    transferencia.SituacaoEnum = documentoWebHook.StatusPagamento;
+                    transferencia.SituacaoEnum = (BoletoSituacao)documentoWebHook.StatusPagamento;
                     _todasTransferenciaEntreConta.Atualizar(new List<TransferenciaEntreConta>() { transferencia });
 
                     transacao.Complete();

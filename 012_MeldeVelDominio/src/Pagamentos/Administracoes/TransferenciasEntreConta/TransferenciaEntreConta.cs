@@ -5,7 +5,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public int ContasAPagarCodigo { get; set; }
         public string AutenticacaoDoPagamento { get; set; }
         public string NossoNumeroBanco { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus)Status; set => Status = (int)value; }
         public DateTime DataDoPagamento { get; set; }
         public int ContratoDestino { get; set; }
         public int ContratoOrigem { get; set; }
@@ -45,7 +45,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public string SacadoBancoNome { get; set; }
         public string SacadoBancoPais { get; set; }
         public int Situacao { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao)Situacao; set => Situacao = (int)value; }
         public int Status { get; set; }
         public int TipoDeTransfrencia { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }

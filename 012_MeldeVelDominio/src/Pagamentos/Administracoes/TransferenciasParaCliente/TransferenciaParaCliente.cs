@@ -12,7 +12,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public string AutenticacaoDoPagamento { get; set; }
         public string NossoNumeroBanco { get; set; }
         public List<TransferenciaParaClienteParcela> Parcelas { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus)Status; set => Status = (int)value; }
         public DateTime DataLancamento { get; set; }
         public string CodigoCliente { get; set; }
         public int ContratoOrigem { get; set; }
@@ -47,7 +47,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public string SacadoBancoNome { get; set; }
         public string SacadoBancoPais { get; set; }
         public int Situacao { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao)Situacao; set => Situacao = (int)value; }
         public int Status { get; set; }
         public int TipoDeTransfrencia { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }

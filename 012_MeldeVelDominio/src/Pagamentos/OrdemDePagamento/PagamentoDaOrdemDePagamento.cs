@@ -83,6 +83,11 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         public string SacadoBancoCodigo { get; set; }
         public string SacadoBancoPais { get; set; }
         public int TecId { get; set; }
+        /// <summary>
+        /// The key of the forecast this payment stands for: the slip key for slips, the transfer id
+        /// for transfers.
+        /// </summary>
+        public int CodigoPagamento => TipoPagamentoDaPrevisaoEnum == StatusDaPrevisaoDeDocumentoEnum.Boleto ? ChaveBoleto : TecId;
         public MeldeVel.Infra.Arquivos.Bancos.TipoChavePixEnum TipoChavePix { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TipoDeTransferenciaEnum { get; set; }
         public int TipoInscricaoTerceiro { get; set; }

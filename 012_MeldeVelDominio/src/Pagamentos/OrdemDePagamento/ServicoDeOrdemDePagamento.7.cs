@@ -274,7 +274,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
                 // In simulation the payments are still sent, but the order stays open and is not
                 // saved, so it can be processed again.
-                if (contrato.TipoAmbienteApi.EhSimulacao())
+                if (((Infra.Arquivos.ProcessamentoOnline.EnumTipoAmbienteProcessoApi)contrato.TipoAmbienteApi).EhSimulacao())
                     return;
 
                 ordemDePagamento.Status = StatusDaOrdemDePagamentoEnum.Processado;
@@ -293,7 +293,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         {
             var codigosDeBoletos = previsoesDaOrdem
                 .Where(c => c.TipoPagamentoDaPrevisaoEnum == StatusDaPrevisaoDeDocumentoEnum.Boleto)
-                .Select(c => c.CodigoPagamento).ToList();
+                .Select(c => (long)c.CodigoPagamento).ToList();
 
             // A category with no payments passes null instead of an empty filter.
             var boleto = codigosDeBoletos.Any() ? new FiltroBoletoPagamento { ListaDeIds = codigosDeBoletos } : null;

@@ -22,13 +22,13 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public string AutenticacaoDoPagamento { get; set; }
         public int Boleto { get; set; }
         public int Codigo { get; set; }
-        public int CodigoContasAPagar { get; set; }
+        public int? CodigoContasAPagar { get; set; }
         public int CodigoDaFilial { get; set; }
         public int CodigoDoPagamento { get; set; }
         public int ContratoDestino { get; set; }
         public int ContratoOrigem { get; set; }
         public DateTime Data { get; set; }
-        public DateTime DataRealVencimento { get; set; }
+        public DateTime? DataRealVencimento { get; set; }
         public string DescricaoDaOcorrencia { get; set; }
         public string Documento { get; set; }
         public bool Identificado { get; set; }

@@ -119,7 +119,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                             todasAsOcorrenciasDoBoletoAgrupado.ForEach(boleto => { boleto.LancamentoContabilTransitoria = idLancamentoContabil; });
                             _todasAsOcorreceniasDeRetornoDePagamento.AtualizarLista(todasAsOcorrenciasDoBoletoAgrupado);
 
-                            var pagamentosDoBoletos = _todosOsPagamento.ObterPor(grupDtPagamento.Select(o => o.BoeKey).ToList());
+                            var pagamentosDoBoletos = _todosOsPagamento.ObterPor(grupDtPagamento.Select(o => (long)o.BoeKey).ToList());
                             pagamentosDoBoletos.ForEach(o => { o.IdLancamentoContabilTransferencia = idLancamentoContabil; });
                             _todosOsPagamento.Atualizar(pagamentosDoBoletos);
 
@@ -299,7 +299,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         /// <returns></returns>
         List<Pagamento> ObterPagamentosDosBoletos(List<Boleto> listaDeBoleto)
         {
-            var pagamentos = _todosOsPagamento.ObterPor(listaDeBoleto.Select(o => o.BoeKey).ToList());
+            var pagamentos = _todosOsPagamento.ObterPor(listaDeBoleto.Select(o => (long)o.BoeKey).ToList());
             var pagamentosRetorno = new List<Pagamento>();
             // Payments are collected in the order of the input slips. A slip key that appears
             // twice adds its payments twice, and slips without payments add nothing.

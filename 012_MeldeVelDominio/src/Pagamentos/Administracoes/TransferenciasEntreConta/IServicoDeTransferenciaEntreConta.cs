@@ -7,6 +7,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public interface IServicoDeTransferenciaEntreConta
     {
+        TransferenciaEntreConta ObterPor(int id);
         List<TransferenciaEntreConta> ObterPor(FiltroTransferenciaEntreConta filtro);
         void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
         void Baixar(List<TransferenciaEntreConta> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, bool validarPeriodoContabil = true);

@@ -2,7 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public class TransferenciaEntreConta
     {
-        public int ContasAPagarCodigo { get; set; }
+        public int? ContasAPagarCodigo { get; set; }
         public string AutenticacaoDoPagamento { get; set; }
         public string NossoNumeroBanco { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus StatusEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus)Status; set => Status = (int)value; }

@@ -8,7 +8,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
     public interface IServicoDeTransferenciaParaCliente
     {
         List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro);
-        List<TransferenciaParaCliente> ObterPor(List<int> ids, bool incluirParcelas);
+        List<TransferenciaParaCliente> ObterPor(List<int> ids, bool incluirParcelas = false);
         TransferenciaParaCliente ObterTransferenciaParaClientePor(int id);
         List<TransferenciaParaClienteParcela> ObterTransferenciaClienteParcelasPor(List<int> transferenciasIds);
         void Atualizar(List<TransferenciaParaCliente> transferencias);

@@ -464,7 +464,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
         /// </summary>
         private EnumCodigosDoMovimentoGenerico ObterTipoInstrucaoMovimento(ContratoBancarioDePagamento contrato, OrdemDePagamento ordemDePagamento)
         {
-            return ordemDePagamento.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ExclusaoDePagamento ? EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento : contrato.CodigoMovimentoRemessaEnum;
+            return ordemDePagamento.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ExclusaoDePagamento ? EnumCodigosDoMovimentoGenerico.ExclusaoDePagamento : (EnumCodigosDoMovimentoGenerico)contrato.CodigoMovimentoRemessa;
         }
 
         /// <summary>

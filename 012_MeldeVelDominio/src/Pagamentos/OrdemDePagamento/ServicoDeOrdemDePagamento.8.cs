@@ -174,22 +174,22 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             var filtroBoleto = new FiltroBoletoPagamento
             {
                 ContratoCodigo = contrato.Codigo,
-                StatusIds = new List<int> {(int) StatusDoPagamentoEnum.Pendente},
-                SituacaoIds = new List<int> {(int) SituacaoDoStatusEnum.Liberado}
+                StatusIds = new List<int> {(int) BoletoStatus.Gerado},
+                SituacaoIds = new List<int> {(int) BoletoSituacao.Gerado}
             };
 
             var filtroTransferenciaEntreConta = new FiltroTransferenciaEntreConta
             {
                 ContratosCodigo = new List<int> {contrato.Codigo},
-                ListaDeStatus = new List<int> {(int) StatusDoPagamentoEnum.Pendente},
-                ListaDeSituacao = new List<int> {(int) SituacaoDoStatusEnum.Liberado}
+                ListaDeStatus = new List<int> {(int) BoletoStatus.Gerado},
+                ListaDeSituacao = new List<int> {(int) BoletoSituacao.Gerado}
             };
 
             var filtroTransferenciaParaCliente = new FiltroTransferenciaParaCliente
             {
                 ContratosCodigo = new List<int> {contrato.Codigo},
-                ListaDeStatus = new List<int> {(int) StatusDoPagamentoEnum.Pendente},
-                ListaDeSituacao = new List<int> {(int) SituacaoDoStatusEnum.Liberado}
+                ListaDeStatus = new List<int> {(int) BoletoStatus.Gerado},
+                ListaDeSituacao = new List<int> {(int) BoletoSituacao.Gerado}
             };
 
             // With zero or negative days no due-date filter is applied and every pending, released

@@ -141,7 +141,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     occ.Status = boletoDoPagamento.SituacaoDoBoleto;
                     occ.Situacao = Convert.ToInt32(configuracaoDaOcorrencia.Situacao);
                     occ.DescricaoDaOcorrencia = configuracaoDaOcorrencia.Descricao;
-                    occ.Pago = occ.Situacao == (int)OcorrenciaStatus.Baixado;
+                    occ.Pago = occ.Situacao == (int)BoletoSituacao.Liquidado;
                 }
                 else
                 {
@@ -172,7 +172,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         {
             if (contrato.CodigoDoLayoutDaRemessa == _beldeLorNovaYorkLayout.CodigoDoLayout
                 || occ.ValorPago == boletoDoPagamento.BoeSum
-                || occ.Situacao != (int)OcorrenciaStatus.Baixado) return;
+                || occ.Situacao != (int)BoletoSituacao.Liquidado) return;
 
             occ.Observacao = $"Divergência de valores: valor do boleto [ R$ {boletoDoPagamento.BoeSum} ], valor pago [ R$ {occ.ValorPago} ]";
         }
@@ -330,9 +330,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             switch (boletoDoPagamento.BoeStatus)
             {
                 case "P":
-                    return (int)OcorrenciaStatus.Baixado;
+                    return (int)BoletoSituacao.Liquidado;
                 case "C":
-                    return (int)OcorrenciaStatus.Cancelado;
+                    return (int)BoletoSituacao.Cancelado;
                 case "G":
                     return boletoDoPagamento.SituacaoDoBoleto;
                 default:

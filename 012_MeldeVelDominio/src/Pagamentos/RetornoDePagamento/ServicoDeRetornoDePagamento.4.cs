@@ -26,7 +26,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             // group becomes one status transaction dated with that group's payment date.
             var transBaixas = ocorrenciasDoRetorno
                 .OrderBy(r => r.CodigoDoBanco)
-                .Where(r => r.Situacao == (int)SituacaoDaOcorrencia.BaixarConta)
+                .Where(r => r.Situacao == (int)BoletoSituacao.Liquidado)
                 .GroupBy(r => new { r.CodigoDoBanco, r.DataPagamento, r.CodigoDaFilial })
                 .ToList();
 
@@ -44,13 +44,13 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 {
                     StatusDeOrigem = StatusDasTransacaosDeBaixa.Gerado,
                     StatusDeDestino = StatusDasTransacaosDeBaixa.Pago,
-                    DataPagamento = transBaixa.Key.DataPagamento
+                    DataPagamento = transBaixa.Key.DataPagamento.Value
                 };
 
                 // Several occurrences for the same payable collapse into one entry, and the slip
                 // number of the first one is kept.
                 var contaAPagarBoletoSaps = ocorrenciasDoRetorno
-                    .Where(r => r.Situacao == (int)SituacaoDaOcorrencia.BaixarConta && 
+                    .Where(r => r.Situacao == (int)BoletoSituacao.Liquidado && 
                                 r.CodigoDoBanco == transBaixa.Key.CodigoDoBanco &&
                                 r.CodigoDaFilial == transBaixa.Key.CodigoDaFilial && 
                                 r.DataPagamento == transBaixa.Key.DataPagamento)
@@ -58,7 +58,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     .Select(o => new ContaAPagarBoletoSap
                     {
                         CodigoContasAPagar = o.Key.CodigoContasAPagar,
-                        NumeroDocumento = o.First().NumeroDoBoleto
+                        CodigoDoBoleto = o.First().NumeroDoBoleto
                     })
                     .ToList();
 
@@ -90,7 +90,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 
             // Reversals run only after every settlement group, using slips loaded once for the
             // whole batch.
-            var ocorrenciasProcessamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)SituacaoDaOcorrencia.CancelarProcessamento).ToList();
+            var ocorrenciasProcessamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)BoletoSituacao.Estorno).ToList();
             var boletoIds = ocorrenciasProcessamento.Select(r => (long)r.CodigoContasAPagar).ToList();
             var boletos2 = _servicoDePagamento.ObterPor(boletoIds, false);
             foreach (var ocorrencia in ocorrenciasProcessamento)
@@ -101,7 +101,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             }
 
             // Cancellations run last, against their own freshly loaded slips.
-            var ocorrenciasCancelamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)SituacaoDaOcorrencia.CancelarBoleto).ToList();
+            var ocorrenciasCancelamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)BoletoSituacao.Cancelado).ToList();
             boletoIds = ocorrenciasCancelamento.Select(r => (long)r.CodigoContasAPagar).ToList();
             var boletos3 = _servicoDePagamento.ObterPor(boletoIds, false);
             foreach (var ocorrencia in ocorrenciasCancelamento)
@@ -148,12 +148,12 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     {
                         switch (ocorrencia.Situacao)
                         {
-                            case (int)SituacaoDaOcorrencia.CancelarProcessamento :
+                            case (int)BoletoSituacao.Estorno :
                             {
                                 EstornoDaPrevisao(contrato, ocorrencia, boletos, restricaoDeLancamento, ocorrenciasComErrosDeProcessamento);
                                 break;
                             }
-                            case (int)SituacaoDaOcorrencia.CancelarBoleto :
+                            case (int)BoletoSituacao.Cancelado :
                             {
                                 CancelamentoDaPrevisao(contrato, ocorrencia, boletos, restricaoDeLancamento, ocorrenciasComErrosDeProcessamento);
                                 break;
@@ -163,7 +163,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                                 // The journal entry for early payment must run before the
                                 // settlement. It also fills in the payable code the settlement may
                                 // need.
-                                if (ocorrencia.Pago || ocorrencia.Situacao == (int)SituacaoDoProcessamento.PagoAntecipado)
+                                if (ocorrencia.Pago || ocorrencia.Situacao == (int)BoletoSituacao.Antecipado)
                                 {
                                     GerarLancamentoContabilPosAntecipacao(contrato, ocorrencia, boletos, ocorrenciasComErrosDeProcessamento, retorno, restricaoDeLancamento);
                                     BaixarBoletoIndividual(contrato, ocorrencia, boletos, ocorrenciasComErrosDeProcessamento, retorno, restricaoDeLancamento);
@@ -245,7 +245,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             {
                 // Only occurrences with early-paid status get this journal entry. The others
                 // return with no change.
-                if (ocorrencia.Status != (int)SituacaoDoProcessamento.PagoAntecipado)
+                if (ocorrencia.Status != (int)BoletoSituacao.Antecipado)
                     return;
 
                 var boleto = boletos.FirstOrDefault(b => b.BoeKey == ocorrencia.Boleto);

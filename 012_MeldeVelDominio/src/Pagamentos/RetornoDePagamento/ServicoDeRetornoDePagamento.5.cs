@@ -36,7 +36,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             var ctbsEmp = _todasAsContasBancariasDaEmpresa.ObterTodasPor(new List<string>() { contrato.CodigoDoBanco });
             var ctBEmpresa = ctbsEmp?.FirstOrDefault(ctw => ctw.CodigoDaFilial == contrato.CodigoDaFilial && ctw.BancoKey == contrato.CodigoDoBanco && ctw.AgenciaKey == contrato.CodigoDaAgencia && ctw.ContaKey == contrato.CodigoDaConta);
 
-            var ocorrenciasKeys = ocorrencias.Select(o => o.Boleto).ToList();
+            var ocorrenciasKeys = ocorrencias.Select(o => (long)o.Boleto).ToList();
             List<Boleto> boletos = _servicoDePagamento.ObterPor(ocorrenciasKeys, false);
             // Slips without a payment date cannot be dated in an entry, so they are left out of
             // the grouping.
@@ -303,7 +303,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             var pagamentosRetorno = new List<Pagamento>();
             // Payments are collected in the order of the input slips. A slip key that appears
             // twice adds its payments twice, and slips without payments add nothing.
-            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.ChaveDoBoleto == o.BoeKey).ToList()));
+            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.BoletoId == o.BoeKey).ToList()));
             return pagamentosRetorno;
         }
 

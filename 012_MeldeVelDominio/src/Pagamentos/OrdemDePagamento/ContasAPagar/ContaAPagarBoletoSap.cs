@@ -19,6 +19,10 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar
         public string NomeDoParceiro { get; set; }
 
         public int CodigoDoBoleto { get; set; }
+        /// <summary>
+        /// The payable (outgoing payment) that a bank return settles for this slip.
+        /// </summary>
+        public int? CodigoContasAPagar { get; set; }
 
         public string FormaDePagamentoDoBoleto { get; set; }
 

@@ -52,5 +52,12 @@ namespace MeldeVel.Infra.Tipos.Extensoes
 
         public static DateTime LastDayOfMonth(this DateTime data) =>
             new DateTime(data.Year, data.Month, DateTime.DaysInMonth(data.Year, data.Month), 0, 0, 0, data.Kind);
+
+        /// <summary>
+        /// Quarter of the year, 1 to 4, and half of the year, 1 or 2.
+        /// </summary>
+        public static int ObterTrimestre(this DateTime data) => (data.Month - 1) / 3 + 1;
+
+        public static int ObterSemestre(this DateTime data) => (data.Month - 1) / 6 + 1;
     }
 }

@@ -267,7 +267,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito
                 Usuario = _usuarioConectado.UserName,
                 DataHistorico = DateTime.Now,
                 TipoDocumentoId = b.TipoDocumentoId,
-                TipoMovimentoId = b.TipoMovimentoId ?? EnumTipoDeMovimentoGenerico.Todos.To<int>(),
+                TipoMovimentoId = b.TipoMovimentoId ?? EnumTipoDeMovimentoGenerico.NaoInformado.To<int>(),
                 CotasAReceberId = b.ContasAReceberId,
                 EmpresaId = b.EmpresaId,
                 AdminCreditoStatus = status

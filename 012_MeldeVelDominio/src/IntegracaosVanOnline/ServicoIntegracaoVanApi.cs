@@ -704,7 +704,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 LogErroServico?.Invoke("Processando arquivos no web service...", null);
                 // The service fills _integracaoVanOnline.ArquivosVan with the files it downloaded.
                 // The input list only carries the folder, account and name search settings.
-                _integracaoVanOnline.ProcessarNoWebService(listaArquivosVan, EnumTipoProcessoWebService.ProcessamentoArquivoDeRetorno);
+                _integracaoVanOnline.ProcessarNoWebService(listaArquivosVan, EnumTipoProcessoWebService.ConsultarVanOnline);
                 var arquivosVan = _integracaoVanOnline.ArquivosVan;
                 var listaDeHistoricos = new List<HistoricoIntegracaoVanApi>();
 
@@ -927,7 +927,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                 0,
                 1,
                 $"Aguarde..Fazendo a resuisição na VAN [{vanOnlineApi.DescricaoApi}] para redisponibilizar os arquivos [{string.Join(",", nomesDosArquivos.Select(x => x))}]");
-            _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.RedisponibilizarArquivoForDownloadArquivo);
+            _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.RedisponibilizarDownloadVanOnline);
         }
 
         public void ProcessarBaixaDeBackup(List<OrigemDeIntegracaoVanApi> origensIntegracaoVan, VanOnlineApi vanOnlineApi,
@@ -980,7 +980,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                  origem.DataDeOperacaoFinal);
                     barraDeProgresso?.Invoke(0, 1, $"Aguarde..Fazendo a resuisição na VAN [{vanOnlineApi.DescricaoApi}] para baixar o arquivo do backup [{string.Join(",", arquivosVan.Select(x => x))}]");
                     _integracaoVanOnline.ArquivosVan.Clear();
-                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.ConsultarArquivoDeBackup);
+                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.BaixarArquivoDoBackup);
                     var arquivosVanRetorno = _integracaoVanOnline.ArquivosVan;
                     var listaDeHistoricos = new List<HistoricoIntegracaoVanApi>();
 
@@ -1044,7 +1044,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                  origem.DataDeOperacaoFinal);
                     barraDeProgresso?.Invoke(0, 1, $"Aguarde..Fazendo a resuisição na VAN [{vanOnlineApi.DescricaoApi}] para baixar o arquivo do backup [{string.Join(",", arquivosVan.Select(x => x))}]");
                     _integracaoVanOnline.ArquivosVan.Clear();
-                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.ConsultarArquivoDeBackup);
+                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.BaixarArquivoDoBackup);
                     var arquivosVanRetorno = _integracaoVanOnline.ArquivosVan;
                     var listaDeHistoricos = new List<HistoricoIntegracaoVanApi>();
 
@@ -1111,7 +1111,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                  origem.DataDeOperacaoFinal);
                     barraDeProgresso?.Invoke(0, 1, $"Aguarde..Fazendo a resuisição na VAN [{vanOnlineApi.DescricaoApi}] para baixar o arquivo do backup [{string.Join(",", arquivosVan.Select(x => x))}]");
                     _integracaoVanOnline.ArquivosVan.Clear();
-                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.ConsultarArquivoDeBackup);
+                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.BaixarArquivoDoBackup);
                     var arquivosVanRetorno = _integracaoVanOnline.ArquivosVan;
                     var listaDeHistoricos = new List<HistoricoIntegracaoVanApi>();
 
@@ -1171,7 +1171,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                  origem.DataDeOperacaoFinal);
                     barraDeProgresso?.Invoke(0, 1, $"Aguarde..Fazendo a resuisição na VAN [{vanOnlineApi.DescricaoApi}] para baixar o arquivo do backup [{string.Join(",", arquivosVan.Select(x => x))}]");
                     _integracaoVanOnline.ArquivosVan.Clear();
-                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.ConsultarArquivoDeBackup);
+                    _integracaoVanOnline.ProcessarNoWebService(arquivosVan, EnumTipoProcessoWebService.BaixarArquivoDoBackup);
                     var arquivosVanRetorno = _integracaoVanOnline.ArquivosVan;
                     var listaDeHistoricos = new List<HistoricoIntegracaoVanApi>();
 

@@ -652,7 +652,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
             // document id, and any other value matches by the invoice serial.
             switch (convenio.Identificador)
             {
-                case (int)IdentificadorDoDocumentoEnum.DocumentoId:
+                case (int)IdentificadorDoDocumentoEnum.IdDocumento:
                     {
                         var documentosIds = remessa.Linhas.Select(b => b.DocumentoId).ToList();
                         arquivosAdminCredito = _servicoDeAdminCredito.ObterPorNumeroDoDocumento(documentosIds);
@@ -707,7 +707,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
                 case (int)EnumTipoDeMovimentoGenerico.Reciprocidade:
                     return ObterBoletosDeReciprocidade(filtroRemessa);
 
-                case (int)EnumTipoDeMovimentoGenerico.Inclusao:
+                case (int)EnumTipoDeMovimentoGenerico.PEFIN:
                     return ObterBoletosPefin(filtroRemessa);
 
                 default:
@@ -730,7 +730,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
 
             boletosElegiveis.AddRange(ObterBoletosBaixadosElegiveis(boletos, remessaBoletos));
 
-            if (tipoMovimento == (int)EnumTipoDeMovimentoGenerico.Inclusao)
+            if (tipoMovimento == (int)EnumTipoDeMovimentoGenerico.PEFIN)
                 boletosElegiveis.AddRange(ObterBoletosCanceladosElegiveis(boletos, remessaBoletos));
 
             return boletosElegiveis;
@@ -816,7 +816,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
 
             remessaPefinExclusao.AddRange(ObterBoletosComSaldoEmAberto(remessaPefinInclusao));
 
-            var boletosPefin = ObterBoletosParaRemessa(EnumTipoDeMovimentoGenerico.Inclusao.To<int>(), remessaPefinExclusao);
+            var boletosPefin = ObterBoletosParaRemessa(EnumTipoDeMovimentoGenerico.PEFIN.To<int>(), remessaPefinExclusao);
 
             return RemoverBoletosIguaisDeRemessasDiferentes(boletosPefin);
         }
@@ -1222,11 +1222,11 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
             var vencimentoFinal = ocorrenciasOrdenadas.LastOrDefault().DataVencimento;
             var dataDoPagamentoFinal = ocorrenciasOrdenadas.FirstOrDefault().ReservadoSerasa3?.ConverteStringParaData("ddMMyyyy");
 
-            var usarDocumentoId = convenio.Identificador == (int)IdentificadorDoDocumentoEnum.DocumentoId;
+            var usarDocumentoId = convenio.Identificador == (int)IdentificadorDoDocumentoEnum.IdDocumento;
 
             switch (convenio.Identificador)
             {
-                case (int)IdentificadorDoDocumentoEnum.DocumentoId:
+                case (int)IdentificadorDoDocumentoEnum.IdDocumento:
                     {
                         boletosParaRemessa = _servicoDeBoletoDeCobranca.ObterPor(new FiltroBoletoCobranca
                         {

@@ -339,7 +339,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
                 filtros.Add(_filtraAdminCreditoRetornoPorVinculoRemessa);
             }
 
-            if (filtro.TipoMovimento != EnumTipoDeMovimentoGenerico.Todos)
+            if (filtro.TipoMovimento != EnumTipoDeMovimentoGenerico.NaoInformado)
             {
                 _filtraAdminCreditoRetornoPorTipoMovimento.TipoMovimento = (int)filtro.TipoMovimento;
                 filtros.Add(_filtraAdminCreditoRetornoPorTipoMovimento);
@@ -692,7 +692,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
         private static AdminCreditoStatusEnum ObterStatusAnteriorAExclusao(List<ArquivosAdministracaoDeCreditoHistorico> historicos, int boletoId)
         {
             var historico = historicos
-                .Where(h => h.BoletoId == boletoId && h.TipoMovimento == EnumTipoDeMovimentoGenerico.Inclusao && StatusPermitidosParaExclusao.Contains(h.Status))
+                .Where(h => h.BoletoId == boletoId && h.TipoMovimento == EnumTipoDeMovimentoGenerico.PEFIN && StatusPermitidosParaExclusao.Contains(h.Status))
                 .OrderByDescending(h => h.Codigo)
                 .FirstOrDefault();
 
@@ -759,11 +759,11 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
                 // validation.
                 switch ((EnumTipoDeMovimentoGenerico)retorno.TipoMovimentoId)
                 {
-                    case EnumTipoDeMovimentoGenerico.Inclusao:
+                    case EnumTipoDeMovimentoGenerico.PEFIN:
                         ValidarReornoPefin(retorno, barraDeProgresso);
                         
                         break;
-                    case EnumTipoDeMovimentoGenerico.Baixa:
+                    case EnumTipoDeMovimentoGenerico.Conciliacao:
                         ValidarRetornoConciliacao(convenio, retorno, barraDeProgresso);
 
                     break;
@@ -809,7 +809,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
                 {
                     // The progress text shows the document id or the NF serial, depending on which
                     // one the convenio identifies documents by.
-                    var documentoId = convenio.Identificador == IdentificadorDoDocumentoEnum.DocumentoId.To<int>()
+                    var documentoId = convenio.Identificador == IdentificadorDoDocumentoEnum.IdDocumento.To<int>()
                     ? ocorrencia.DocumentoId
                     : ocorrencia.SerialDaNf;
 

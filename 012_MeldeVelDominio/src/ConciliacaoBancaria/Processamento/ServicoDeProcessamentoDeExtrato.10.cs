@@ -80,7 +80,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     {
                         mensagem = "Extrados Reconciliados {0} de {1} ";
                         barraProgresso?.Invoke(qtdProcessado, totalLinhasASeremConciliadas, mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, false));
-                        GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, barraComLog: true));
+                        GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, percentual: true));
                     }
                 }
                 else
@@ -89,7 +89,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     // shows 75%.
                     mensagem = $"Reconciliando o extrato da conta origem [{linha.ContaOrigem}], valor [{linha.ValorLancamento}] de histórico [{linha.Historico}] - [{((double)qtdProcessado / totalLinhasASeremConciliadas) * 100}%]";
                     barraProgresso?.Invoke(qtdProcessado, totalLinhasASeremConciliadas, mensagem);
-                    GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, barraComLog: true));
+                    GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, percentual: true));
                 }
 
                 // A bank statement is identified by its sequence together with the ledger account.
@@ -144,7 +144,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
                             var contaAReceber = new Dominio.Sbo.ContasRecebers.ContaReceber
                             {
-                                TipoObjeto = ContaReceberTipoEnum.ContaReceberCliente,
+                                TipoObjeto = ContaReceberTipoEnum.Cliente,
                                 ParceiroCodigo = documentoSelecionados.ParceiroCodigo,
                                 ParceiroNome = documentoSelecionados.ParceiroNome,
                                 ObservacaoDiario = linha.Historico,
@@ -307,14 +307,14 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     {
                         mensagem = "Extrados Reconciliados {0} de {1} ";
                         barraProgresso?.Invoke(qtdProcessado, totalLinhasASeremConciliadas, mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, false));
-                        GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, barraComLog: true));
+                        GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, percentual: true));
                     }
                 }
                 else
                 {
                     mensagem = $"Reconciliando o extrato da conta origem [{linha.ContaOrigem}], valor [{linha.ValorLancamento}] de histórico [{linha.Historico}] - [{((double)qtdProcessado / totalLinhasASeremConciliadas) * 100}%]";
                     barraProgresso?.Invoke(qtdProcessado, totalLinhasASeremConciliadas, mensagem);
-                    GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, barraComLog: true));
+                    GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(qtdProcessado, totalLinhasASeremConciliadas, percentual: true));
                 }
 
 

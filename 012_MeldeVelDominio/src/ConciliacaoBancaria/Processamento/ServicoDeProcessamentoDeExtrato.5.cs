@@ -422,13 +422,13 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
                 contabilidadeBancaria = usarAgencia
 
-                ? contasDasEmpresas.FirstOrDefault(cb => cb.Banco == banco.Codigo &&
+                ? contasDasEmpresas.FirstOrDefault(cb => cb.CodigoDoBanco == banco.Codigo &&
 
                                                          cb.NumeroDaConta.Contains(contaLinha) &&
 
                                                          cb.NumeroDaAgencia.TrimStart('0') == agenciaLinha)
 
-                : contasDasEmpresas.FirstOrDefault(cb => cb.Banco == banco.Codigo && cb.NumeroDaConta.Contains(contaLinha));
+                : contasDasEmpresas.FirstOrDefault(cb => cb.CodigoDoBanco == banco.Codigo && cb.NumeroDaConta.Contains(contaLinha));
 
 
 
@@ -458,13 +458,13 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
             contabilidadeBancaria = usarAgencia
 
-                ? contasDasEmpresas.FirstOrDefault(cb => cb.Banco == banco.Codigo &&
+                ? contasDasEmpresas.FirstOrDefault(cb => cb.CodigoDoBanco == banco.Codigo &&
 
                                                          cb.NumeroDaConta.Contains(contaLinhaSplit) &&
 
                                                          cb.NumeroDaAgencia.TrimStart('0') == agenciaLinha)
 
-                : contasDasEmpresas.FirstOrDefault(cb => cb.Banco == banco.Codigo && cb.NumeroDaConta.Contains(contaLinhaSplit));
+                : contasDasEmpresas.FirstOrDefault(cb => cb.CodigoDoBanco == banco.Codigo && cb.NumeroDaConta.Contains(contaLinhaSplit));
 
 
 

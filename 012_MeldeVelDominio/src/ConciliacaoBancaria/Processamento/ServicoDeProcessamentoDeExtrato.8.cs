@@ -25,7 +25,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         {
             var contaAReceber = new ContaReceber
             {
-                TipoObjeto = ContaReceberTipoEnum.ContaReceberCliente,
+                TipoObjeto = ContaReceberTipoEnum.Cliente,
                 ParceiroCodigo = parcela.ParceiroCodigo,
                 ParceiroNome = parcela.ParceiroNome,
                 ObservacaoDiario = linha.Historico,

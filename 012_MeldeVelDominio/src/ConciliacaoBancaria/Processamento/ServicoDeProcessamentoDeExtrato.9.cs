@@ -327,7 +327,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                                 CentroDeCusto4 = linha.Dimensao4,
                                 CentroDeCusto5 = linha.Dimensao5,
                                 ObservacaoDiario = linha.Historico,
-                                TipoObjeto = ContaReceberTipoEnum.ContaReceberConta,
+                                TipoObjeto = ContaReceberTipoEnum.Conta,
                                 ValorPago = linha.ValorLancamento,
                                 ValorTotal = linha.ValorLancamento
                             };

@@ -197,7 +197,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                     var dtLancamento = movimentoDeCartao.DataDebitoCredito == DateTime.MinValue ? movimentoDeCartao.DataDoProcessamento : movimentoDeCartao.DataDebitoCredito;
                                     // The fee is reversed only when the consolidator asks for it.
                                     // Without a consolidator it is not reversed.
-                                    var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, estorno: false, dtLancamento, estorsarTarifa: consolidadorDeCartao?.EstornarTarifaNoAjusteDebito ?? false);
+                                    var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, ehCancelaParcial: false, dtLancamento, estornarTarifaNoCancelamento: consolidadorDeCartao?.EstornarTarifaNoAjusteDebito ?? false);
 
                                     // When no entry number comes back, the movement keeps its
                                     // status and nothing is saved, but the transaction is still
@@ -254,7 +254,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                 var mensagem = $"Ajustes a Crédito de Cartão - Motivo [{movimentoDeCartao.MotivoAjuste?.Trim()}] ".MaxLength(maxLength);
 
 
-                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contracomputada, valor, mensagem, estorno: false, dtLancamento);
+                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contracomputada, valor, mensagem, ehCancelaParcial: false, dtLancamento);
                                 if (numberLcmGerado > 0)
                                 {
                                     progresso?.Invoke($"Processando Ajustes de Crédito do [{contratoCartao.NumeroDoContrato}], LCM gerado [{numberLcmGerado}]");
@@ -299,7 +299,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                 var valor = movimentoDeCartao.ValorDoAjuste;
                                 var dtLancamento = movimentoDeCartao.DataDebitoCredito == DateTime.MinValue ? movimentoDeCartao.DataDoProcessamento : movimentoDeCartao.DataDebitoCredito;
                                 var mensagem = $"Debito de Aluguel de máquina de cartão - {movimentoDeCartao.MotivoAjuste?.Trim()}".MaxLength(maxLength);
-                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, estorno: false, dtLancamento);
+                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, ehCancelaParcial: false, dtLancamento);
                                 
                                 if (numberLcmGerado > 0)
                                 {
@@ -341,7 +341,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                 var valor = movimentoDeCartao.ValorCancelado;
                                 var mensagem = $"NSU {movimentoDeCartao.NumeroDoComprovante} Canc venda cartão crédito".MaxLength(maxLength);
 
-                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, estorno: true, dtLancamento);
+                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, ehCancelaParcial: true, dtLancamento);
                                 if (numberLcmGerado > 0)
                                 {
                                     progresso?.Invoke($"Processando Ajustes por cancelamento parcial [{contratoCartao.NumeroDoContrato}], LCM gerado [{numberLcmGerado}]");

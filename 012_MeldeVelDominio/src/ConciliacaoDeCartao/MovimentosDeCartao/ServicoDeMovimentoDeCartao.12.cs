@@ -270,7 +270,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     DataLancamento = grupoProduto.Key.DataDaTransacao,
                     FilialCodigo = grupoProduto.Key.FilialId,
                     ContaContabil = contaCompensacao,
-                    TipoObjeto = ContaReceberTipoEnum.ContaReceberConta,
+                    TipoObjeto = ContaReceberTipoEnum.Conta,
                     Projeto = ObterProjetoEquipamento(contratoCartao, primeiroItem)
                 };
 

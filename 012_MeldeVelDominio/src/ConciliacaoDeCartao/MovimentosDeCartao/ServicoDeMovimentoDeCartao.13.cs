@@ -117,7 +117,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     DataLancamento = primeiroMovimento.DataDoProcessamento,
                     FilialCodigo = primeiroMovimento.FilialId, 
                     ContaContabil = contaCompensacao,
-                    TipoObjeto = ContaReceberTipoEnum.ContaReceberConta,
+                    TipoObjeto = ContaReceberTipoEnum.Conta,
                     Projeto = ObterProjetoEquipamento(contratoCartao, primeiroMovimento)
                 };
 

@@ -10,21 +10,8 @@ using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.T
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.ComprovantesComGrade;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Enums;
     using global::MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.ConveniosDeCartao.ConveniosWalfaBic;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.ConveniosDeCartao.Enums;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.ConveniosDeCartao.Filtro;
     using global::MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.GradeDeCancelados;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.MovimentosOperadora;
-    using global::MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao.TotaisOperadoras;
-    using global::MeldeVel.Dominio.Nucleo.Tipos;
-    using global::MeldeVel.Infra.Conciliacao.Arquivos.Dominio;
-    using global::MeldeVel.Infra.Conciliacao.WebServices.ControleDeConsumo;
-    using global::MeldeVel.Infra.Conciliacao.WebServices.ReceberRetorno;
-    using Banco = global::MeldeVel.Dominio.Nucleo.Bancos.Banco;
 
     public partial class ServicoDeMovimentoDeCartao : IServicoDeMovimentoDeCartao
     {

@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
-using static MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.InformacoesDeProdutoCartao;
 using static MeldeVel.Infra.Tipos.Extensoes.ListExtentions;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao

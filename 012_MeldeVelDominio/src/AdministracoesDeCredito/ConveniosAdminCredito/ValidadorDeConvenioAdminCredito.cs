@@ -106,7 +106,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito
 
             if (!utilizaLayoutCorrespondente) return true;
 
-            return !(convenio.Identificador == IdentificadorDoDocumentoEnum.NaoInformado.To<int>());
+            return !(convenio.Identificador == IdentificadorDoDocumentoEnum.NaoInforado.To<int>());
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito
             // A null branch list throws here; zero or one branch passes.
             if (convenio.FiliaisDoConvenio.Count <= 1) return true;
 
-            return convenio.Identificador == IdentificadorDoDocumentoEnum.EmpresaId.To<int>();
+            return convenio.Identificador == IdentificadorDoDocumentoEnum.IdDocumento.To<int>();
         }
 
         private bool TemNomeDoArquivoDeRemessa(ConvenioAdminCredito convenio)

@@ -25,6 +25,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         [Description("Gerar Contas A Receber")]
         GerarContasAReceber,
         [Description("Gerar Contas A Pagar")]
-        GerarContasAPagar
+        GerarContasAPagar,
+        [Description("Parceiro Não Identificado")]
+        NaoIdentificadoParceiro
     }
 }

@@ -427,7 +427,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         {
             var reconciliacaoExternaSap = new ReconciliacaoExternaSap
             {
-                TipoEnum = TipoReconcilicaoExternaEnum.PorContaContabil
+                TipoEnum = TipoReconcilicaoExternaEnum.ContaContabil
             };
             // Line 0 is the first line of the journal entry, which is the line that holds the bank
             // account.

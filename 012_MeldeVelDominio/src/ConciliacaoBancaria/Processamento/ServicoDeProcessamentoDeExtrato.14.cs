@@ -178,7 +178,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                                 {
                                     var reconciliacao = new ReconciliacaoExternaSap()
                                     {
-                                        TipoEnum = TipoReconcilicaoExternaEnum.PorContaContabil
+                                        TipoEnum = TipoReconcilicaoExternaEnum.ContaContabil
                                     };
 
                                     var linhaReconciliacao = new ReconciliacaoExternaLinhaSap()

@@ -191,7 +191,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                         barraProgresso?.Invoke(index, listaDeOrigemDeImportacaoDeCartaoExtratoApis.Count, mensagem);
                         GerarLogSerivoSeNecessario(mensagem);
                         _extratoBancarioOnline.ProcessarNoWebService(new List<IDocumento>(),
-                            EnumTipoProcessoWebService.CarregarTransacoes);
+                            EnumTipoProcessoWebService.ConsultarExtratoBancario);
 
                             // The tax IDs found in the returned transactions are checked against
                             // the branches before the bank code comparison.

@@ -87,8 +87,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 var linhasNaoConciliadas = linhasProcessamento.Count(c => c.CodigoDoExtratoNoSap > decimal.Zero &&
                                                               string.IsNullOrEmpty(c.LogDoErro) &&
                                                               c.ConciliacaoId <= decimal.Zero &&
-                                                              c.TipoDeLancamento != (int)ExtratoConfiguarcaoHistoricoContaTipoLancamentoEnum.Nenhum &&
-                                                              c.TipoDeLancamento != (int)ExtratoConfiguarcaoHistoricoContaTipoLancamentoEnum.NaoIdentificadoParceiro);
+                                                              c.TipoDeLancamento != (int)ExtratoTipoLancamentoEnum.Nenhum &&
+                                                              c.TipoDeLancamento != (int)ExtratoTipoLancamentoEnum.NaoIdentificadoParceiro);
 
                 var linhasNaoConciliadasComErro = linhasProcessamento.Count(c => c.ErroNaConciliacao);
 

@@ -1,9 +1,12 @@
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento;
 using LinqToDB.Mapping;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {
@@ -132,5 +135,24 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         /// Starts as an empty list, so code can add receipts without a null check.
         /// </summary>
         [NotColumn] public List<ComprovanteDeCartaoSap> ComprovantesDoResumo { get; set; } = new List<ComprovanteDeCartaoSap>();
+        [NotColumn] public decimal PercentualTaxaContratada { get; set; }
+        [NotColumn] public decimal ValorTaxaContratada { get; set; }
+        [NotColumn] public decimal DiferencaTaxaContratada { get; set; }
+
+        /// <summary>
+        /// The administration fee the contract's product sets for this movement: the instalment
+        /// rate for more than one instalment, else the single-payment rate, over the sale value;
+        /// and how much the fee the acquirer charged differs from it. For example, a sale of 100.00
+        /// at a contracted 2% charged 2.50 gives 2.00 contracted and a difference of 0.50. With no
+        /// product, nothing is contracted and the whole fee charged is the difference.
+        /// </summary>
+        public void CalcularComissaoEtarifa(List<ProdutoDoContrato> produtosDoContrato, List<TaxaParcelamento> taxasParcelamento)
+        {
+            var produto = produtosDoContrato.FirstOrDefault(p => taxasParcelamento.Count == 0 || taxasParcelamento.Any(t => t.ProdutoId == p.Id))
+                          ?? produtosDoContrato.FirstOrDefault();
+            PercentualTaxaContratada = produto == null ? 0 : NumeroDeParcelas > 1 ? produto.TaxaDeAdministracaoDoParcelado : produto.TaxaDeAdministracao;
+            ValorTaxaContratada = Math.Round(ValorDaVenda * PercentualTaxaContratada / 100, 2);
+            DiferencaTaxaContratada = TaxaDeAdministracao - ValorTaxaContratada;
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             // With no movement types requested, the filter defaults to sales, sale cancellations
             // and instalments. This changes the caller's filter object.
             if (!filtro.TipoDeMovimentos.Any())
-                filtro.TipoDeMovimentos = new List<int>(){(int)TipoMovimento.Venda, (int)TipoMovimento.CancelamentoVenda,(int)TipoMovimento.Parcela};
+                filtro.TipoDeMovimentos = new List<int>(){(int)TipoDeMovimentoCartaoEnum.VendaCredito, (int)TipoDeMovimentoCartaoEnum.Cancelamento,(int)TipoDeMovimentoCartaoEnum.LiquidacaoCredito};
 
             var filtros = ObterListaDeFiltros(filtro);
 
@@ -40,12 +40,11 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 
             foreach (var grupoMovimentoContrato in grupMovimentoContrato)
             {
-                // The match uses ContratoId and ProdutoId from the group's first movement. This
-                // assumes every movement sharing a product and contract code also shares those
-                // ids.
-                var gropProdutosContrato = produtosDosContratos.Where(p => p.ContratoId == grupoMovimentoContrato.First().ContratoId && p.ProdutoId == grupoMovimentoContrato.First().ProdutoId);
+                // The group's contract and product codes pick the contract's product; its rates are
+                // those registered for that product.
+                var gropProdutosContrato = produtosDosContratos.Where(p => p.CodigoDoContrato == grupoMovimentoContrato.Key.ContratoCodigo && p.Codigo?.Trim() == grupoMovimentoContrato.Key.Produto?.Trim());
 
-                var gropTaxasProdutosContrato = taxasDosContratos.Where(p => p.ContratoId == grupoMovimentoContrato.First().ContratoId && p.ProdutoId == grupoMovimentoContrato.First().ProdutoId);
+                var gropTaxasProdutosContrato = taxasDosContratos.Where(p => p.ContratoId == grupoMovimentoContrato.Key.ContratoCodigo && gropProdutosContrato.Any(c => c.Id == p.ProdutoId));
 
                 // CalcularComissaoEtarifa changes each movement in place with its group's products
                 // and rates.

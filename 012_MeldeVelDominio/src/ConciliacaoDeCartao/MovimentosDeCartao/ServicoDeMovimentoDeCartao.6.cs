@@ -19,7 +19,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         private void ObterMovimentosIdentificadosPorComprovante(List<MovimentoDeCartao> movimentos, List<MovimentoDeCartao> listaDeMovimentosIdentificados, int filialFiltro)
         {
             var listaDeTipoAgrupadorNaBaixaEnum = new List<TipoAgrupadorNaBaixaEnum>() { TipoAgrupadorNaBaixaEnum.Contrato, TipoAgrupadorNaBaixaEnum.Consolidador };
-            List<int> listaDeIdsContratos = movimentos.GroupBy(x => x.TsContratoParaConciliacao).Select(x => x.Key).ToList();
+            List<int> listaDeIdsContratos = movimentos.GroupBy(x => x.ContratoCodigo).Select(x => x.Key).ToList();
             List<ContratoDeCartaoDeCredito> contratoDeCartoes = _servicoDeContratoDeCartaoDeCredito.ObterPor(listaDeIdsContratos.ToArray(), false);
             List<ConsolidadorDeCartao> todosConsolidadoresDeCartao = _todosConsolidadorDeCartao.ObterTodos();
 
@@ -29,23 +29,23 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             // branch filter was given; with a filter, only that branch is searched.
             if (contratoDeCartoes.Any(x => x.ConciliacaoConsolidada) && filialFiltro == 0)
             {
-                List<int> listaDeIdsDeContratos = contratoDeCartoes.Select(x => x.Id).Distinct().ToList();
+                List<int> listaDeIdsDeContratos = contratoDeCartoes.Select(x => x.Codigo).Distinct().ToList();
                 filialDoContratos = _todasAsFilialDoContrato.ObterTodosPorContrato(listaDeIdsDeContratos);
             }
 
-            var movimentosAgrupadosPorConsolidador = movimentos.Where(x => x.TipoDaBaixa == TipoDaBaixaEnum.Comprovante).GroupBy(x => x.TsCodigoDoIdentificadorParaBase);
+            var movimentosAgrupadosPorConsolidador = movimentos.Where(x => x.AgrupadorNaBaixa == TipoAgrupadorNaBaixaEnum.Comprovante).GroupBy(x => x.ConsolidadorCodigo);
             foreach (var grupoConsolidador in movimentosAgrupadosPorConsolidador)
             {
 
                 // A missing consolidator or contract falls back to a new default instance, so the
                 // matching still runs with default settings instead of failing on null.
-                var consolidadorDoGrupo = todosConsolidadoresDeCartao.FirstOrDefault(x => x.Id == grupoConsolidador.Key) ?? new();
+                var consolidadorDoGrupo = todosConsolidadoresDeCartao.FirstOrDefault(x => x.Codigo == grupoConsolidador.Key) ?? new();
 
-                var movimentosAgrupadosPorContrato = grupoConsolidador.GroupBy(x => x.TsContratoParaConciliacao);
+                var movimentosAgrupadosPorContrato = grupoConsolidador.GroupBy(x => x.ContratoCodigo);
 
                 foreach (var grupoContrato in movimentosAgrupadosPorContrato)
                 {
-                    var contratoDoGrupo = contratoDeCartoes.FirstOrDefault(x => x.Id == grupoContrato.Key) ?? new();
+                    var contratoDoGrupo = contratoDeCartoes.FirstOrDefault(x => x.Codigo == grupoContrato.Key) ?? new();
 
                     HashSet<string> listaNrIdentificador = new HashSet<string>();
                     HashSet<string> listaNrParcelas = new HashSet<string>();
@@ -60,7 +60,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     // are searched, besides the branches of the entries themselves.
                     if (contratoDoGrupo.ConciliacaoConsolidada && filialFiltro == 0)
                     {
-                        var comprovanteFiliais = filialDoContratos.Where(x => x.ContratoTag == contratoDoGrupo.Id).ToList(); //caso seja contrato pai
+                        var comprovanteFiliais = filialDoContratos.Where(x => x.ContratoCodigo == contratoDoGrupo.Codigo).ToList(); //caso seja contrato pai
                         var idsDeFiliais = comprovanteFiliais.Select(x => x.FilialId).ToList(); //caso seja contrato pai
                         listaDeFiliais.AddRange(idsDeFiliais);
                     }
@@ -68,7 +68,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     // Selects by contract across all entries, not only this consolidator group, so
                     // entries of other consolidators or of another kind of settlement with the
                     // same contract are matched too.
-                    List<MovimentoDeCartao> movimentosDoContrato = movimentos.Where(x => x.TsContratoParaConciliacao == grupoContrato.Key).ToList();
+                    List<MovimentoDeCartao> movimentosDoContrato = movimentos.Where(x => x.ContratoCodigo == grupoContrato.Key).ToList();
                     PreencherListaDeFiltros(filialFiltro, movimentosDoContrato, contratoDoGrupo, listaNrIdentificador, listaNrParcelas, consolidadorDoGrupo, listaDeDatas, hashSetDeFiliais, ref listaDeFiliais);
 
                     var listaDeFiltros = new List<IFiltroComprovanteDeCartao>()

@@ -223,10 +223,10 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     var movimentosIdentificacao = movimentos.Where(m =>
                             m.ConsolidadorCodigo == consolidador.Codigo &&
                             m.ContratoCodigo == contrato.Codigo &&
-                            m.NumeroDocumentoNsu > 0 && string.IsNullOrWhiteSpace(m.NumeroAutorizacao) &&
-                            !string.IsNullOrWhiteSpace(m.NumeroParcela.ToStringRemoveAll()) &&
-                            (!contrato.ConciliacaoConsolidada || filiaisUsuario.Contains(m.FilialCodigo)) &&
-                            string.IsNullOrWhiteSpace(m.NumeroCartao))
+                            NormalizarNumero(m.NumeroDoComprovante, null) != string.Empty && string.IsNullOrWhiteSpace(m.NumeroDaAutorizacao) &&
+                            !string.IsNullOrWhiteSpace(m.NumeroDaParcela?.TrimStart('0')) &&
+                            (!contrato.ConciliacaoConsolidada || filiaisUsuario.Contains(m.FilialId)) &&
+                            string.IsNullOrWhiteSpace(m.NumeroDoCartao))
                         .ToList();
 
                     PreencherListaDeFiltros(filialFiltro, movimentosIdentificacao, contrato, documentosNSU, parcelasPorCartao, consolidador,

@@ -163,9 +163,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         }
         /// <summary>
         /// Returns the receipts of the movement's summary, day and installment. The write-off
-        /// status searched for is taken from baixado.
+        /// status searched for is taken from baixado; with ignorarBaixa that status is not filtered.
         /// </summary>
-        private List<ComprovanteDeCartaoSap> ObterComprovantesDoResumoParaBaixa(MovimentoDeCartao movimento, bool baixado = false)
+        private List<ComprovanteDeCartaoSap> ObterComprovantesDoResumoParaBaixa(MovimentoDeCartao movimento, bool baixado = false, bool ignorarBaixa = false)
         {
             List<IFiltroComprovanteDeCartao> filtros = new List<IFiltroComprovanteDeCartao>() {
                 _filtroComprovanteDeCartaoPorResumo,
@@ -186,6 +186,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             // With the default baixado = false and Cancelado = 0, only receipts that are neither
             // written off nor cancelled are returned.
             _filtroComprovanteDeCartaoPorStatusBaixa.Baixado = Convert.ToInt32(baixado);
+            if (ignorarBaixa) filtros.Remove(_filtroComprovanteDeCartaoPorStatusBaixa);
             var comprovantesDoResumo = _todosComprovanteDeCartaoDoSap.ObterPor(filtros.ToArray());
 
             return comprovantesDoResumo;

@@ -51,6 +51,52 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         }
 
         /// <summary>
+        /// With the contract validating values on automatic reconciliation, the movement's
+        /// observations become the divergences found against its receipt; otherwise they stay.
+        /// </summary>
+        private string PreencherObservacoesSeNecessario(ContratoDeCartaoDeCredito contrato, MovimentoDeCartao movimento,
+            ComprovanteDeCartaoSap comprovante, ConsolidadorDeCartao consolidador)
+        {
+            return contrato.ValidarValoresConciliacaoAutomatica
+                ? ValidarValoresDoMovimentoPorResumo(movimento, comprovante, consolidador)
+                : movimento.Observacoes;
+        }
+
+        /// <summary>
+        /// Rede ("001") settles a sales summary as a whole: the movement's settled value is the sum
+        /// of the instalments of all the summary's receipts, and the divergence is its gross
+        /// instalment less that sum, as PreencherDivergenciasDosConciliados works it out.
+        /// </summary>
+        private static void PreencherValoresDoResumoDaRede(MovimentoDeCartao movimento, List<ComprovanteDeCartaoSap> comprovantesDoResumo)
+        {
+            movimento.ComprovantesDoResumo = comprovantesDoResumo;
+            movimento.ValorBaixadoNoDeposito = comprovantesDoResumo.Sum(c => c.ValorDaParcela);
+            movimento.ValorDaDivergencia = movimento.ValorBrutoDaParcela - movimento.ValorBaixadoNoDeposito;
+            movimento.ConciliadoComDivergencia = movimento.ValorDaDivergencia != 0;
+        }
+
+        /// <summary>
+        /// The divergences between a movement and its receipt, one a line, or an empty text: the
+        /// gross instalment against the summary's settled value when PreencherValoresDoResumoDaRede
+        /// filled it, else against the receipt's instalment; and the dates, unless the
+        /// consolidator skips date checks.
+        /// </summary>
+        private string ValidarValoresDoMovimentoPorResumo(MovimentoDeCartao movimento, ComprovanteDeCartaoSap comprovante,
+            ConsolidadorDeCartao consolidador)
+        {
+            var divergencias = new List<string>();
+            var valorDoComprovante = movimento.ValorBaixadoNoDeposito != 0 ? movimento.ValorBaixadoNoDeposito : comprovante.ValorDaParcela;
+
+            if (movimento.ValorBrutoDaParcela != valorDoComprovante)
+                divergencias.Add($"Valores divergentes: movimento [{movimento.ValorBrutoDaParcela:N2}], comprovante [{valorDoComprovante:N2}]");
+
+            if (consolidador == null || !consolidador.NaoValidarDataNaConciliacao)
+                divergencias.Add(ValidarDatasDivergentes(movimento, comprovante, consolidador));
+
+            return string.Join(Environment.NewLine, divergencias.Where(d => !string.IsNullOrEmpty(d)));
+        }
+
+        /// <summary>
         /// Marks a movement whose processing failed: it goes back to Aberto, to be processed again,
         /// and carries the message in Observacoes for the screen. Nothing is saved here; the
         /// caller's transaction is the one that fails.

@@ -123,7 +123,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas.DadosCadastrais
             return parceirosParaRemessa.Select(c => new RemessaDadosParceirosLinha
             {
                 RemessaId = remessaDadosParceiros.Codigo,
-                ParceiroCodigo = c.ParceiroCodigo,
+                ParceiroCodigo = c.Codigo,
                 ParceiroNome = c.RazaoSocial,
                 NomeFantasia = c.NomeFantasia,
                 CpfCnpj = c.CpfCnpj,
@@ -402,7 +402,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas.DadosCadastrais
         
         private List<TransacaoAnaliseCredito> ObterTransacaoAnaliseCredito(ParametroGeral parametros, List<Parceiro> dadosParceiros)
         {
-            var listaDeParceirosCodigos = dadosParceiros.Select(c => c.ParceiroCodigo).ToList();
+            var listaDeParceirosCodigos = dadosParceiros.Select(c => c.Codigo).ToList();
             var parceirosComEnderecoPadraoPagamento = _servicoDeParceiro.ObterParceirosComEnderecoEDadosFiscais(TipoDeEnderecoEnum.Entrega, listaDeParceirosCodigos);
 
             var transacaoAnaliseCredito = new TransacaoAnaliseCredito
@@ -439,7 +439,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas.DadosCadastrais
                 }
                 var cadastroParceiro = new CadastroParceiro
                 {
-                    ParceiroCodigo = c.ParceiroCodigo,
+                    ParceiroCodigo = c.Codigo,
                     ParceiroNome = c.RazaoSocial,
                     CpfCnpj = cnpjCpf,
                     TipoDeEndereco = c.EnderecoPadraoPagamento?.TipoDeLogradouro?.RemoverAcentos() ?? "",
@@ -452,7 +452,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas.DadosCadastrais
                     Cep = c.EnderecoPadraoPagamento?.Cep?.RemoveCharacter("-.", "") ?? "",
                     EnderecoDeEmail = c.Email ?? "",
                     TipoDeInscricao = tipoDeInscricao.ToString(),
-                    InscricaoEstadual = c.Instituicao ?? "",
+                    InscricaoEstadual = c.DadosFiscais?.InscricaoEstadual ?? "",
                     
                 };
                 PreencherTelefonesDoParceiro(cadastroParceiro, parametros, c);

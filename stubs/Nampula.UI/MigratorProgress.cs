@@ -3,8 +3,9 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Nampula.UI.Helpers;
 
-namespace Nampula.UI.Helpers
+namespace Nampula.UI
 {
     /// <summary>
     /// Runs work on a background worker behind a modal progress window, and returns when it ends; an

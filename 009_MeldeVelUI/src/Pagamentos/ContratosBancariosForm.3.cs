@@ -94,7 +94,7 @@ public partial class ContratosBancariosForm : Form
         if (formaPgtoSelecionada == null)
         {
             isNew = true;
-            formaPgtoSelecionada = new FormaDePagamentoDoContratoDePagamento(EnumStateRecord.srNew);
+            formaPgtoSelecionada = new FormaDePagamentoDoContratoDePagamento(EnumStateRecord.eAdd);
         }
         // The grid column's FieldName is used as the property name. Columns must keep field names
         // equal to public properties of FormaDePagamentoDoContratoDePagamento, or the edit is
@@ -113,7 +113,7 @@ public partial class ContratosBancariosForm : Form
         if (_contratoBancarioDePagamento.FormasDePagamento.Where(
                 x => 
                     x.MeioDePagamento == formaPgtoSelecionada.MeioDePagamento &&
-                    x.StateRecord != EnumStateRecord.srDeleted).Count() > 0 &
+                    x.StateRecord != EnumStateRecord.eRemove).Count() > 0 &
             isNew)
             throw new Exception("Meio de Pagamento ja Vinculado nesse Contrato!");
         // An existing row was already changed through reflection. This branch copies its values to
@@ -125,7 +125,7 @@ public partial class ContratosBancariosForm : Form
         else
             _contratoBancarioDePagamento.FormasDePagamento.Where(
                 x => x.MeioDePagamento == formaPgtoSelecionada.MeioDePagamento &&
-                     x.StateRecord != EnumStateRecord.srDeleted
+                     x.StateRecord != EnumStateRecord.eRemove
             ).ToList().ForEach(
                 c =>
                 {
@@ -133,8 +133,8 @@ public partial class ContratosBancariosForm : Form
                     c.CodigoDoContrato = formaPgtoSelecionada.CodigoDoContrato;
                     c.MeioDePagamento = formaPgtoSelecionada.MeioDePagamento;
                     c.FormaDePagamento = formaPgtoSelecionada.FormaDePagamento;
-                    c.StateRecord = formaPgtoSelecionada.StateRecord == EnumStateRecord.srNone
-                        ? EnumStateRecord.srUpdated
+                    c.StateRecord = formaPgtoSelecionada.StateRecord == EnumStateRecord.eDatabase
+                        ? EnumStateRecord.eUpdate
                         : formaPgtoSelecionada.StateRecord;
                 });
     }

@@ -335,7 +335,7 @@ namespace MeldeVel.UI.Pagamentos
                 // Marks every copied payment method as Adicionado so it counts as new for the
                 // duplicate. Removing one from the duplicate then drops it from the list instead
                 // of marking it Removido.
-                contrato.FormasDePagamento.ForEach(x => x.StateRecord = Dominio.Comum.EnumStateRecord.Adicionado);
+                contrato.FormasDePagamento.ForEach(x => x.StateRecord = Dominio.Comum.EnumStateRecord.eAdd);
 
                 _contratoBancarioDePagamento = contrato;
 
@@ -406,11 +406,11 @@ namespace MeldeVel.UI.Pagamentos
                 // that Codigo gets the mark.
                 switch (formaSelecionada.StateRecord)
                 {
-                    case Dominio.Comum.EnumStateRecord.Adicionado:
+                    case Dominio.Comum.EnumStateRecord.eAdd:
                         _contratoBancarioDePagamento.FormasDePagamento.Remove(formaSelecionada);
                         break;
                     default:
-                        _contratoBancarioDePagamento.FormasDePagamento.Where(x => x.Codigo == formaSelecionada.Codigo).ToList().ForEach(c => c.StateRecord = Dominio.Comum.EnumStateRecord.Removido);
+                        _contratoBancarioDePagamento.FormasDePagamento.Where(x => x.Codigo == formaSelecionada.Codigo).ToList().ForEach(c => c.StateRecord = Dominio.Comum.EnumStateRecord.eRemove);
                         break;
                 }
 
@@ -427,7 +427,7 @@ namespace MeldeVel.UI.Pagamentos
             grdFormaDePagamento.DataSource = null;
             // Removido entries stay in the contract's list for saving but are hidden here. Rows
             // are shown highest Codigo first.
-            grdFormaDePagamento.DataSource = _contratoBancarioDePagamento.FormasDePagamento.Where(x => !(x.StateRecord == Dominio.Comum.EnumStateRecord.Removido)).OrderByDescending(z => z.Codigo).ToList();
+            grdFormaDePagamento.DataSource = _contratoBancarioDePagamento.FormasDePagamento.Where(x => !(x.StateRecord == Dominio.Comum.EnumStateRecord.eRemove)).OrderByDescending(z => z.Codigo).ToList();
             viewFormaDePagamento.RefreshData();
         }
 

@@ -463,6 +463,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public override void HideEditor() => _table?.CancelEdit();
 
+        /// <summary>
+        /// Shows again in the open cell editor the value the row now holds.
+        /// </summary>
+        public void RefreshEditor(bool updateEditorValue)
+        {
+            if (updateEditorValue && _table != null && _table.IsCurrentCellInEditMode) _table.RefreshEdit();
+        }
+
         public override void BestFitColumns()
         {
             _table?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);

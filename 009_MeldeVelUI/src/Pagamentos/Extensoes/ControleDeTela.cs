@@ -17,5 +17,15 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
 
         public PropertyInfo Propriedade { get; }
         public Control Controle { get; }
+
+        /// <summary>
+        /// What the control shows, computed from the object; null shows the property itself.
+        /// </summary>
+        public System.Func<T, object> ValorParaControle { get; set; }
+
+        /// <summary>
+        /// What the property takes, computed from the object; null takes the control's value.
+        /// </summary>
+        public System.Func<T, object> ValorParaClasse { get; set; }
     }
 }

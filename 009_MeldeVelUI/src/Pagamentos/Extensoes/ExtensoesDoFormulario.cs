@@ -30,6 +30,24 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
         }
 
         /// <summary>
+        /// The value that the last bound control shows, computed from the object.
+        /// </summary>
+        public static IFormulario<T> ValorParaControle<T>(this IFormulario<T> formulario, Func<T, object> valor)
+        {
+            formulario.ControleCorrente.ValorParaControle = valor;
+            return formulario;
+        }
+
+        /// <summary>
+        /// The value that the last bound control writes into its property, computed from the object.
+        /// </summary>
+        public static IFormulario<T> ValorParaClasse<T>(this IFormulario<T> formulario, Func<T, object> valor)
+        {
+            formulario.ControleCorrente.ValorParaClasse = valor;
+            return formulario;
+        }
+
+        /// <summary>
         /// Shows each bound property of the object in its control.
         /// </summary>
         public static void PreencherTela<T>(this IFormulario<T> formulario, T objeto)
@@ -40,7 +58,8 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             try
             {
                 foreach (var controle in formulario.Controles)
-                    Mostrar(controle.Controle, objeto == null ? null : controle.Propriedade.GetValue(objeto));
+                    Mostrar(controle.Controle, objeto == null ? null
+                        : controle.ValorParaControle != null ? controle.ValorParaControle(objeto) : controle.Propriedade.GetValue(objeto));
             }
             finally
             {
@@ -87,7 +106,7 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             foreach (var controle in formulario.Controles.Where(c => c.Propriedade.CanWrite))
             {
                 var tipo = controle.Propriedade.PropertyType;
-                var valor = Ler(controle.Controle);
+                var valor = controle.ValorParaClasse != null ? controle.ValorParaClasse(objeto) : Ler(controle.Controle);
                 if (valor is bool booleano && tipo == typeof(string)) valor = booleano ? "Y" : "N";
                 controle.Propriedade.SetValue(objeto, RowSource.ConvertTo(valor, tipo));
             }

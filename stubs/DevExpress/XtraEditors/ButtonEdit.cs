@@ -54,7 +54,8 @@ namespace DevExpress.XtraEditors
             {
                 var button = new Label
                 {
-                    Text = editorButton.DisplayText,
+                    Text = editorButton.Image == null ? editorButton.DisplayText : "",
+                    Image = editorButton.Image,
                     Enabled = editorButton.Enabled,
                     Width = editorButton.Width > 0 ? editorButton.Width : 24,
                     Height = Box.PreferredHeight,

@@ -5,6 +5,17 @@ namespace DevExpress.XtraEditors
 {
     public class XtraOpenFileDialog
     {
+        public XtraOpenFileDialog()
+        {
+        }
+
+        /// <summary>
+        /// The designer's form: the dialog holds nothing that the container must dispose.
+        /// </summary>
+        public XtraOpenFileDialog(System.ComponentModel.IContainer container)
+        {
+        }
+
         public string FileName { get; set; } = "";
         public string DefaultExt { get; set; } = "";
         public string Filter { get; set; } = "";

@@ -22,6 +22,13 @@ namespace DevExpress.XtraGrid
             Value1 = value1;
         }
 
+        public StyleFormatCondition(FormatConditionEnum condition, GridColumn column, object tag, object value1, object value2, bool applyToRow)
+            : this(condition, column, tag, value1)
+        {
+            Value2 = value2;
+            ApplyToRow = applyToRow;
+        }
+
         public FormatConditionEnum Condition { get; set; }
         public GridColumn Column { get; set; }
         public object Value1 { get; set; }

@@ -21,6 +21,7 @@ namespace DevExpress.XtraEditors.Controls
         public int Width { get; set; } = -1;
         public string ToolTip { get; set; } = "";
         public object Tag { get; set; }
+        public System.Drawing.Image Image { get; set; }
         public int Index { get; internal set; }
 
         /// <summary>

@@ -11,6 +11,7 @@ using MeldeVel.UI.Comum;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.ConciliacaoDeCartao.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
+using System.Drawing;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

@@ -7,6 +7,7 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.UI.CobrancaEletronica.Renegociacoes;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
@@ -202,9 +203,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         MessageBoxIcon.Question) != DialogResult.Yes) return;
 
 
-                var frmCancelamento = new MotivoDeCancelamento();
+                var frmCancelamento = new FormMotivoCancelamento();
                 if (frmCancelamento.ShowDialog(this) != DialogResult.OK) return;
-                if (string.IsNullOrEmpty(frmCancelamento.Comments))
+                if (string.IsNullOrEmpty(frmCancelamento.Motivo))
                     throw new Exception("Não foi informado o motivo do(s) cancelamento(os)!");
 
                 var listaDeBoletos = new List<Boleto>();
@@ -219,7 +220,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                     }
 
                     // The reason overwrites the slip's existing observation.
-                    boleto.Observacao = frmCancelamento.Comments;
+                    boleto.Observacao = frmCancelamento.Motivo;
 
                     // Each cancelled slip gets a history entry that records the reason, the
                     // connected user and the current time, with origin CancelamentoDaPrevisao.
@@ -296,9 +297,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         MessageBoxIcon.Question) != DialogResult.Yes) return;
 
 
-                var frmCancelamento = new MotivoDeCancelamento();
+                var frmCancelamento = new FormMotivoCancelamento();
                 if (frmCancelamento.ShowDialog(this) != DialogResult.OK) return;
-                if (string.IsNullOrEmpty(frmCancelamento.Comments))
+                if (string.IsNullOrEmpty(frmCancelamento.Motivo))
                     throw new Exception("Não foi informado o motivo dos cancelamento(os)!");
 
                 var listaDeDda = new List<Dda>();
@@ -311,7 +312,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         continue;
                     }
                     // Every selected slip gets the same reason.
-                    dda.MotivoDeCancelamento = frmCancelamento.Comments;
+                    dda.MotivoDeCancelamento = frmCancelamento.Motivo;
 
                     listaDeDda.Add(dda);
                 }

@@ -568,7 +568,7 @@ public class ServicoDeDocumentoImpressao : IServicoDeDocumentoImpressao
             filtros.Add(_filtraDocumentoImpressaoPorFormaDePagamento);
         }
         
-        if (filtro.ModeloEnum != ModeloDoDocumentoEnum.NaoDefinido)
+        if (filtro.ModeloEnum != ParametrosCobranca.ParametroModeloEnum.Vazio)
         {
             _filtraDocumentoImpressaoPorModelo.ModeloId = (int)filtro.ModeloEnum;
             filtros.Add(_filtraDocumentoImpressaoPorModelo);

@@ -103,7 +103,7 @@ namespace MeldeVel.Dominio.Filiais
 
         private void PreencherDadosDaEntidade(EntidadeBancaria entidadeBancaria, Filial filial, List<InscricaoEstadualFilial> inscricaoEstadualFiliais, bool utilizarNomeDaFilial)
         {
-            entidadeBancaria.TipoDeInscricao = filial.PessoaFisica ? EnumTipoDeInscricaoGenerico.CpfDoBeneficiario : EnumTipoDeInscricaoGenerico.CnpjDoBeneficiario;
+            entidadeBancaria.TipoDeInscricao = filial.PessoaFisica ? EnumTipoDeInscricaoGenerico.Cpf : EnumTipoDeInscricaoGenerico.Cnpj;
 
             // Null tax IDs become empty strings so file layouts always get a string.
             entidadeBancaria.CnpjCpf = !filial.PessoaFisica ? filial.Cnpj ?? "" : filial.Cpf ?? "";

@@ -104,22 +104,22 @@ namespace MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos
 
         private static bool EhTituloComEncargo(BoletoDeCobranca boleto)
         {
-            return boleto.TipoCobrancaEnum == TipoCobrancaEnum.BoletoSemRegistro
-                || boleto.TipoCobrancaEnum == TipoCobrancaEnum.PixComVencimento;
+            return boleto.TipoCobrancaEnum == TipoCobrancaEnum.Boleto
+                || boleto.TipoCobrancaEnum == TipoCobrancaEnum.Pix;
         }
 
         private static TipoDeTituloDoEncargoEnum ObterTipoDeTitulo(BoletoDeCobranca boleto)
         {
             // The charge type is checked first, so a due-date instant payment is never classified
             // by TxIdPix.
-            if (boleto.TipoCobrancaEnum == TipoCobrancaEnum.PixComVencimento)
+            if (boleto.TipoCobrancaEnum == TipoCobrancaEnum.Pix)
                 return TipoDeTituloDoEncargoEnum.PixComVencimento;
 
             // A blank or whitespace TxIdPix means a plain unregistered slip. Any other value means
             // a slip that also carries an instant-payment code.
             return string.IsNullOrWhiteSpace(boleto.TxIdPix)
-                ? TipoDeTituloDoEncargoEnum.BoletoSemRegistro
-                : TipoDeTituloDoEncargoEnum.BoletoComVencimentoPix;
+                ? TipoDeTituloDoEncargoEnum.Boleto
+                : TipoDeTituloDoEncargoEnum.BoleCode;
         }
 
         private static decimal ObterValorDeMultaEJuros(RetornoCobrancaOcorrencia ocorrencia)

@@ -36,7 +36,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             var ctbsEmp = _todasAsContasBancariasDaEmpresa.ObterTodasPor(new List<string>() { contrato.CodigoDoBanco });
             var ctBEmpresa = ctbsEmp?.FirstOrDefault(ctw => ctw.CodigoDaFilial == contrato.CodigoDaFilial && ctw.BancoKey == contrato.CodigoDoBanco && ctw.AgenciaKey == contrato.CodigoDaAgencia && ctw.ContaKey == contrato.CodigoDaConta);
 
-            var ocorrenciasKeys = ocorrencias.Select(o => o.Boleto).ToList();
+            var ocorrenciasKeys = ocorrencias.Select(o => (long)o.Boleto).ToList();
             List<Boleto> boletos = _servicoDePagamento.ObterPor(ocorrenciasKeys, false);
             // Slips without a payment date cannot be dated in an entry, so they are left out of
             // the grouping.
@@ -119,7 +119,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                             todasAsOcorrenciasDoBoletoAgrupado.ForEach(boleto => { boleto.LancamentoContabilTransitoria = idLancamentoContabil; });
                             _todasAsOcorreceniasDeRetornoDePagamento.AtualizarLista(todasAsOcorrenciasDoBoletoAgrupado);
 
-                            var pagamentosDoBoletos = _todosOsPagamento.ObterPor(grupDtPagamento.Select(o => o.BoeKey).ToList());
+                            var pagamentosDoBoletos = _todosOsPagamento.ObterPor(grupDtPagamento.Select(o => (long)o.BoeKey).ToList());
                             pagamentosDoBoletos.ForEach(o => { o.IdLancamentoContabilTransferencia = idLancamentoContabil; });
                             _todosOsPagamento.Atualizar(pagamentosDoBoletos);
 
@@ -299,11 +299,11 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         /// <returns></returns>
         List<Pagamento> ObterPagamentosDosBoletos(List<Boleto> listaDeBoleto)
         {
-            var pagamentos = _todosOsPagamento.ObterPor(listaDeBoleto.Select(o => o.BoeKey).ToList());
+            var pagamentos = _todosOsPagamento.ObterPor(listaDeBoleto.Select(o => (long)o.BoeKey).ToList());
             var pagamentosRetorno = new List<Pagamento>();
             // Payments are collected in the order of the input slips. A slip key that appears
             // twice adds its payments twice, and slips without payments add nothing.
-            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.ChaveDoBoleto == o.BoeKey).ToList()));
+            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.BoletoId == o.BoeKey).ToList()));
             return pagamentosRetorno;
         }
 

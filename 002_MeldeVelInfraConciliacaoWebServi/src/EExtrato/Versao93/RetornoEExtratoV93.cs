@@ -6,6 +6,7 @@ using FileHelpers;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.EExtrato.Versao93.Retorno;
+using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.Versao20;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.Formatadoess;
 using RestSharp;
@@ -29,7 +30,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.EExtrato.Ve
         {
             IConversor conversor = new Conversor();
 
-            ComunicadorWebService = new ComunicadorWebServiceEExtratoV93(conversor);
+            ComunicadorWebService = new ComunicadorWebServicePagSeguroV20(conversor);
             LayoutDeConciliacaoDeCartao = new LayoutEExtratoV93();
         }         
 

@@ -65,7 +65,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
         /// The reader takes its base address from ConciliacaoDeCartao.WsUrl, not from this method,
         /// and HabilitaWsBaseUrl is false.
         /// </summary>
-        public string ObterWsBaseUri() => "https://edi.api.pagbank.com.br/edi/v1/2.01/";
+        public string ObterWsBaseUri() => "https://edi.api.pagbank.com.br/edi/v1/3.00/";
 
         #endregion
 

@@ -6,7 +6,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.EExtrato.Ve
 {
     /// <summary>
     /// Settings of the statement API V9.03: the access key and the secret key that the reader sends
-    /// as headers, and the base URL, which the user enters; no user, password or file name template.
+    /// as headers, and the base URL, which the user enters; no user, password or file name
+    /// template.
     /// </summary>
     public class LayoutEExtratoV93 : ILayoutDeConciliacaoDeCartao
     {

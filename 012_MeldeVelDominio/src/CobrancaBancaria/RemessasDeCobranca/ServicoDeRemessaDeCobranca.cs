@@ -18,6 +18,7 @@ using MeldeVel.Dominio.IntegracaosVanOnline.Vans;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.Infra.Tipos.Log;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Infra.Arquivos.Arquivos;

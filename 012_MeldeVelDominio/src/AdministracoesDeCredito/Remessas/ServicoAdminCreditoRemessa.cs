@@ -952,14 +952,14 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Remessas
                 {
                     CnpjCpf = adminCreditoRemessaLinha.InscricaoSacado,
                     TipoDeInscricao = adminCreditoRemessaLinha.InscricaoSacado.RemovaSimbolos().Length == 14
-                        ? EnumTipoDeInscricaoGenerico.CNPJ
-                        : EnumTipoDeInscricaoGenerico.CPF,
+                        ? EnumTipoDeInscricaoGenerico.Cnpj
+                        : EnumTipoDeInscricaoGenerico.Cpf,
                 };
             return new EntidadeBancaria()
             {
                 CnpjCpf = !string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj?.Trim()) ? parceiro.DadosFiscais?.Cnpj?.LimparCnpj() : parceiro.DadosFiscais?.Cpf?.LimparCpf(),
-                TipoDeInscricao = !string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj?.Trim()) ? EnumTipoDeInscricaoGenerico.CNPJ : EnumTipoDeInscricaoGenerico.CPF,
-                EhEstrangeiro = parceiro.DadosFiscais?.EhEstrangeiro,
+                TipoDeInscricao = !string.IsNullOrEmpty(parceiro.DadosFiscais?.Cnpj?.Trim()) ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf,
+                EhEstrangeiro = parceiro.DadosFiscais?.EhEstrangeiro == true,
                 Nome = parceiro.RazaoSocial ?? " ",
                 TipoDeEndereco = parceiro.EnderecoPadraoPagamento?.TipoDeLogradouro?.RemoverAcentos() ?? "",
                 Endereco = parceiro.EnderecoPadraoPagamento?.Logradouro?.RemoverAcentos() ?? "",

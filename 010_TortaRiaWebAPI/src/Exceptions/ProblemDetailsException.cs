@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.Net;
-using TortaRia.Web.API.Inicializacao.Integridade.ExceptionTypes;
 using Microsoft.AspNetCore.Mvc;
 
 namespace TortaRia.Web.API.Exceptions;

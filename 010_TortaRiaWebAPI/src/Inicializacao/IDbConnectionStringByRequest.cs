@@ -1,8 +1,4 @@
-using TortaRia.Web.API.DadosControllers.Integridade;
-using MeldeVel.Cliente;
-using MeldeVel.Cliente.DbTypes;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using Log;
 
 namespace TortaRia.Web.API.Inicializacao;
 

@@ -1,3 +1,15 @@
+using TortaRia.Web.API.Controllers.Apps;
+using TortaRia.Web.API.ViewModels.Auxiliares;
+using TortaRia.Web.API.ViewModels.ContratosCobranca;
+using MeldeVel.Dominio.AutorizacoesDeUsuario;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
+using MeldeVel.Dominio.Templates;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.DependencyInjection;
+
 namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
 {
     public partial class ContratoCobrancaController : AppController

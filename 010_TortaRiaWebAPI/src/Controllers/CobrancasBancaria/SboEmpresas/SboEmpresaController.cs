@@ -4,7 +4,6 @@ using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Sbo.Empresas;
-using MeldeVel.Web.API.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

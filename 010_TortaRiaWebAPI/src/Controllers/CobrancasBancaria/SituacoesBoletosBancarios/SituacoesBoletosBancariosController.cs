@@ -4,7 +4,6 @@ using System.Linq;
 using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
-using MeldeVel.Web.API.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
@@ -45,7 +44,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SituacoesBoletosBancari
             {
                 // Any failure, including repository errors, is reported as 409 Conflict carrying
                 // only the exception message.
-                return Conflict(new MensageErroModel<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -78,11 +77,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SituacoesBoletosBancari
                     }
                 }
         
-                return Ok(new MensageErroModel<string>("Situação de boleto salva com sucesso"));
+                return Ok(new MensagemErro<string>("Situação de boleto salva com sucesso"));
             }
             catch (Exception ex)
             {
-                return Conflict(new MensageErroModel<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -104,11 +103,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SituacoesBoletosBancari
                 ITodasAsBoletoDeCobrancaSituacao repos = _service.GetService<ITodasAsBoletoDeCobrancaSituacao>();
                 repos?.Remover(boletosDeCobrancaSituacao);
 
-                return Ok(new MensageErroModel<string>("Situações de boletos removidas com sucesso"));
+                return Ok(new MensagemErro<string>("Situações de boletos removidas com sucesso"));
             }
             catch (Exception ex)
             {
-                return Conflict(new MensageErroModel<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
     }

@@ -25,10 +25,7 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 
 namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 {
-    [Route("api/[controller]")]
-    [ApiController]
-    [Authorize]
-    public class AdministracaoPagamentoController : AppController
+    public partial class AdministracaoPagamentoController : AppController
     {
         [Route("obterDadosAuxiliaresPagamentoTransferencia")]
         [HttpPost]

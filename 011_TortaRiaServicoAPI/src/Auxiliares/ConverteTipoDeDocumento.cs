@@ -13,13 +13,13 @@ namespace TortaRia.Servico.API.Auxiliares
             switch (tipoDeDocumento)
             {
                 case "notafiscal":
-                    return (int)TipoDeDocumentoDeBoletoEnum.NotaFiscal;
+                    return (int)TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida;
                 case "adiantamento":
                     {
-                        return (int)TipoDeDocumentoDeBoletoEnum.Adiantamento;
+                        return (int)TipoDeDocumentoDeBoletoEnum.AdiantamentoDeCliente;
                     }
                 case "lcm":
-                    return (int)TipoDeDocumentoDeBoletoEnum.Lcm;
+                    return (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual;
             }
             return (int)TipoDeDocumentoDeBoletoEnum.Boleto;
         }
@@ -31,13 +31,13 @@ namespace TortaRia.Servico.API.Auxiliares
         {
             switch (tipoDeDocumentoEnum)
             {
-                case TipoDeDocumentoDeBoletoEnum.NotaFiscal:
+                case TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida:
                     return "notafiscal";
 
-                case TipoDeDocumentoDeBoletoEnum.Adiantamento:
+                case TipoDeDocumentoDeBoletoEnum.AdiantamentoDeCliente:
                     return "adiantamento";
 
-                case TipoDeDocumentoDeBoletoEnum.Lcm:
+                case TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual:
                     return "lcm";
             }
             return "boleto";

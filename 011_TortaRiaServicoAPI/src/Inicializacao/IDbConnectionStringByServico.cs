@@ -1,6 +1,5 @@
 using TortaRia.Servico.API.Inicializacao.Configuracoes;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.SAP;
 
 namespace TortaRia.Servico.API.Inicializacao
 {

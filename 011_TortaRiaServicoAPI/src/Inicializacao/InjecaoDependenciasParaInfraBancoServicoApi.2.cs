@@ -46,7 +46,6 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesExternas;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
 using Microsoft.Extensions.DependencyInjection;
-using TortaRia.Dominio.Inicializacao.PucInicializacao;
 
 namespace TortaRia.Servico.API.Inicializacao;
 

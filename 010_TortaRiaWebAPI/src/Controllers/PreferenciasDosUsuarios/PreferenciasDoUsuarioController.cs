@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using MeldeVel.Dominio.BancoDeDados.Interfaces.Repositorios;
-using TortaRia.Dominio.DespesasDeViagens.Entidades;
 using MeldeVel.Dominio.Comum.Entidades;
 using MeldeVel.Dominio.PreferenciasDosUsuarios;
 

@@ -1,5 +1,4 @@
 using TortaRia.InjecaoDependencia.Licenciamentos;
-using TortaRia.InjecaoDependencia.Wrappers;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using System.Diagnostics;
 using System.Reflection;

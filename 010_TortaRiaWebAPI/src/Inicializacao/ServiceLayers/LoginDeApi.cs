@@ -1,5 +1,4 @@
 using B1SLayer;
-using TortaRia.InjecaoDependencia.Wrappers;
 using TortaRia.Web.API.Inicializacao.Integridade;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using System.Text.Json.Nodes;

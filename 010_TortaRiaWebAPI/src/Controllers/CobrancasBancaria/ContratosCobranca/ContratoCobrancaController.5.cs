@@ -1,4 +1,3 @@
-using TortaRia.InjecaoDependencia.ApiDeDominio.CobrancaBancaria;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;

@@ -1,4 +1,3 @@
-using TortaRia.Dominio.Comum;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;

@@ -1,5 +1,4 @@
 using TortaRia.InjecaoDependencia;
-using TortaRia.Web.API.Configuracoes;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;
@@ -18,7 +17,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.GeracaoBoleto;
 using MeldeVel.Infra.Arquivos.Sbo.MetadadosDeProcessamentosLog;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Web.API.ViewModels.OfflineCobrancaBancaria.GeracaoBoletosEmLote;
 using InventApp.Client;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

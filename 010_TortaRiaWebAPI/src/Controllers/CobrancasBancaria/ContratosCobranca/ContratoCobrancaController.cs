@@ -13,8 +13,6 @@ using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.IntegracaosVanOnline.Vans;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.InjecaoDependencia.CobrancaBancaria.Empresa;
-using MeldeVel.Web.API.Utilitarios;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

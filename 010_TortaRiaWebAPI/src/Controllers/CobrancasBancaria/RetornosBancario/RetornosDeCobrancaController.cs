@@ -11,7 +11,6 @@ using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.HttpResults;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.RetornosBancario;
 using Microsoft.AspNetCore.Authorization;

@@ -2,7 +2,6 @@ using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ConciliacaoBancaria.Configuracoes;
 using TortaRia.Web.API.ViewModels.RegistroOnline;
-using TortaRia.Web.API.ViewModels.RetornoGenerico;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Comum.Enumeradores;

@@ -11,7 +11,6 @@ using MeldeVel.Dominio.ConciliacaoBancaria.Processamento.Filtros;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.InjecaoDependencia.App;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

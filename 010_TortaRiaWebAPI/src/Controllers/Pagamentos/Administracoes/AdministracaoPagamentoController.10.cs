@@ -1,5 +1,4 @@
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.Start;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using FluentValidation;

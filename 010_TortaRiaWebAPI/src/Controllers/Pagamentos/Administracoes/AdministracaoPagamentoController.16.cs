@@ -1,7 +1,6 @@
 using TortaRia.InjecaoDependencia;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
-using TortaRia.Web.API.WEBResult;
 using DevExpress.Pdf;
 using InventApp.Client.Model;
 using MeldeVel.Dominio.Arquivos;

@@ -1,5 +1,4 @@
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.Filters;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;

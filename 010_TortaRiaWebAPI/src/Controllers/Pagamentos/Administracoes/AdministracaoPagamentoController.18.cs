@@ -1,6 +1,5 @@
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.Extensions;
-using TortaRia.Web.API.Helpers;
 using TortaRia.Web.API.ViewModels;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using MeldeVel.Dominio.Ajudas;
@@ -20,7 +19,6 @@ using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Tipos.Excecoes;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Validacao.Comum;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

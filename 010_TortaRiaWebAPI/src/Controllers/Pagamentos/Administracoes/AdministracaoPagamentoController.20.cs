@@ -18,8 +18,6 @@ using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.Importacao;
-using MeldeVel.Web.API.Controllers.ContextoDaAplicacao;
-using MeldeVel.Web.API.ViewModels;
 using InventApp.Client;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;

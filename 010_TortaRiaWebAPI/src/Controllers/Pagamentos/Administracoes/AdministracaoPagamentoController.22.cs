@@ -1,10 +1,6 @@
-using TortaRia.Infra.Arquivos.Excel;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
-using TortaRia.Web.API.ViewModels.Alertas;
 using TortaRia.Web.API.ViewModels.Auxiliares;
-using TortaRia.Web.API.ViewModels.Pagamentos;
-using TortaRia.Web.API.ViewModels.Tarefas;
 using MeldeVel.Dominio.AuxiliarDominio.Dominios.Grupos.Grupos;
 using MeldeVel.Dominio.AuxiliarDominio.Dominios.Sistema.Usuario;
 using MeldeVel.Dominio.Comum.Enumeradores;

@@ -1,6 +1,4 @@
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.InjecaoDependencia.Pagamentos.Administracoes;
-using TortaRia.Web.API.InjecaoDependencia.Pagamentos.Administracoes.PagamentosManual;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.AutorizacoesDeUsuario.Comum;

@@ -1,4 +1,3 @@
-using TortaRia.Web.API.Functions;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using TortaRia.Web.API.ViewModels.Auxiliares;

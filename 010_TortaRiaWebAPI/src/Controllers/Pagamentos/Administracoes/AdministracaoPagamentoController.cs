@@ -19,7 +19,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
-using TortaRia.Web.API.ViewModels.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 
 

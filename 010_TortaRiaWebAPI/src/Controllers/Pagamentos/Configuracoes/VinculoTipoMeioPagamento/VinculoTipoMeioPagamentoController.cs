@@ -10,7 +10,6 @@ using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.VinculosDeFormaDePgotEMeioDePgto;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.InjecaoDependencia;
 
 namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.VinculoTipoMeioPagamento;
 

@@ -84,7 +84,7 @@ namespace TortaRia.Web.API.Inicializacao.Configuracoes
             services.AddSingleton(ambientes);
         }
 
-        public static void ConfigureApplicationAsWindowsService(IHostBuilder host, Action<IWebHostBuilder> configureWebHostBuilderAction = null)
+        public static void ConfigureApplicationAsWindowsService(this IHostBuilder host, Action<IWebHostBuilder> configureWebHostBuilderAction = null)
         {
             host.ConfigureWebHost(webHostCtx =>
             {

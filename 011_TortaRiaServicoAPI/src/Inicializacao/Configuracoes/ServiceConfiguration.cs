@@ -131,7 +131,7 @@ public static class ServiceConfiguration
         services.AddSingleton(ambientes);
     }
 
-    public static void ConfigureApplicationAsWindowsService(IHostBuilder host, Action<IWebHostBuilder> configureWebHostBuilderAction = null)
+    public static void ConfigureApplicationAsWindowsService(this IHostBuilder host, Action<IWebHostBuilder> configureWebHostBuilderAction = null)
     {
         host.ConfigureWebHost(webHostCtx =>
             {

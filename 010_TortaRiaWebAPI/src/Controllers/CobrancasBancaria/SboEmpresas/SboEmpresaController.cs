@@ -59,21 +59,21 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SboEmpresas
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "BancoDeDados",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "NomeDaEmpresa",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "Versao",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 }

@@ -1,4 +1,3 @@
-using EntidadeBases.Bases.Variadas;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;

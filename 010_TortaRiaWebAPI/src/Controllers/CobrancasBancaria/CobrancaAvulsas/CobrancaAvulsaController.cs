@@ -5,7 +5,6 @@ using System.Linq;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.CobrancaAvulsa;
-using Comum.TratamentoDeRespostasAPI.Paginado;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;

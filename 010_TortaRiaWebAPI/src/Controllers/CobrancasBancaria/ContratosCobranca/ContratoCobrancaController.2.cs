@@ -11,7 +11,6 @@ using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.Configuracoes;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.ServicosAlteracaoCobranca;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.Help.Formatador;

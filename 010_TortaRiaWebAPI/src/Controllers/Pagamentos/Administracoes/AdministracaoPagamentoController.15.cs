@@ -16,8 +16,6 @@ using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pdf;
 using MeldeVel.Dominio.Web.Emails.Boletos;
-using MeldeVel.Infra.BancoDeDados.LinQ2db;
-using MeldeVel.Infra.Emails.Boletos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

@@ -2,7 +2,6 @@ using TortaRia.InjecaoDependencia;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using DevExpress.Pdf;
-using InventApp.Client.Model;
 using MeldeVel.Dominio.Arquivos;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Pagamentos.Administracoes;

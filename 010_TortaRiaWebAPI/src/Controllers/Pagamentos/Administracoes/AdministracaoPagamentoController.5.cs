@@ -48,7 +48,6 @@ using MeldeVel.Dominio.Sbo.ItensDeFormulario.Filtro;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Tipos;
-using MeldeVel.Infra.Util;
 using log4net;
 using log4net.Core;
 using Microsoft.AspNetCore.Authorization;

@@ -1,4 +1,3 @@
-using EntidadeBases.Bases.Variadas;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
@@ -17,10 +16,7 @@ using MeldeVel.Infra.Arquivos.Bancos;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
-using TortaRia.Web.API.Aplicativo.Servico;
-using TortaRia.Web.API.Aplicativo.ServicoRequisicaoWeb;
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.Filtros;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using System.Net.Http;

@@ -1,9 +1,7 @@
 using TortaRia.InjecaoDependencia;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
-using TortaRia.Web.API.WEBResult;
 using DevExpress.Pdf;
-using InventApp.Client.Model;
 using MeldeVel.Dominio.Arquivos;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Pagamentos.Administracoes;

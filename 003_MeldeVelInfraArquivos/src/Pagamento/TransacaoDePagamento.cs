@@ -70,6 +70,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento
         public decimal ValorDoDesconto { get; set; }
         public decimal ValorDaMora { get; set; }
         public decimal ValorDaMulta { get; set; }
+        public decimal ValorDoAcrescimo { get; set; }
         public decimal ValorOutrasEntidade { get; set; }
         public decimal ValorRealDaEfetivacaoDoPagamento { get; set; }
         public decimal TaxaAntecipacao { get; set; }

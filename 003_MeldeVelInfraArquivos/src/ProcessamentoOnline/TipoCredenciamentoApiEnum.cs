@@ -8,6 +8,10 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         Nenhum = 0,
         Interno = 1,
         Externo = 2,
-        InternoExterno = 3
+        InternoExterno = 3,
+        DdaOnlineGerouCredencamento = 4,
+        DdaOnlineGerouError = 5,
+        DominioSistemaGestao = 6,
+        PagamentoPorWebHook = 7
     }
 }

@@ -7,6 +7,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Enums
     {
         NaoConfigurada = 0,
         CreditoEmContaCorrenteSalario = 1,
+        ChequeMesmaTitularidade = 2,
         DocTed = 3,
         /// <summary>
         /// The member name contains "ç", which is valid in a C# identifier.
@@ -50,6 +51,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Enums
         TributoGrde = 92,
         TributoFgtsGfip = 93,
         MultaDeTransito = 98,
-        PagamentoConcessionaria = 99
+        PagamentoConcessionaria = 99,
+        /// <summary>
+        /// Stored on the slip and sent as PagamentoDeTitulosDeOutrosBancos.
+        /// </summary>
+        PagamentoConvencionalEntreBancos = 100,
+        Outros = 101
     }
 }

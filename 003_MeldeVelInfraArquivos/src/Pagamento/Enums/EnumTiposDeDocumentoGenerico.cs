@@ -9,6 +9,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Enums
         Fatura = 1,
         NotaFiscal = 2,
         Duplicata = 3,
-        Outros = 4
+        Outros = 4,
+        Tributos = 5
     }
 }

@@ -5,6 +5,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
     /// </summary>
     public enum EnumDdaCodigoDescontoGenerico
     {
+        SemDesconto = 0,
         ValorFixoAteData = 1,
         PercentualAteData = 2,
         /// <summary>
@@ -14,7 +15,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
         ValorPorAntecipacaoDiaUtil = 4,
         PercentualSobreValorNominalDiaCorrido = 5,
         PercentualSobreValorNominalDiaUtil = 6,
-        CancelamentoDesconto = 7
+        CancelamentoDesconto = 7,
+        PercentualComValorDataLimite = 8,
+        ValorPercentualDataLimite = 9,
+        PercentualSemValorLimite = 10
     }
 
 }

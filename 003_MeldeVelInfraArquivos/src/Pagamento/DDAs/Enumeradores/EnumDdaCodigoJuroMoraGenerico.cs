@@ -12,6 +12,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
         PercentualAoDia = 2,
         PercentualMes = 3,
         PercentualAno = 4,
-        Isento = 5
+        Isento = 5,
+        VALOR_POR_ANO = 6,
+        PorAtraso = 7,
+        PorAtrasoDispensaJuros = 8,
+        ApartirData = 9
     }
 }

@@ -7,6 +7,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
     {
         NaoVinculado = 0,
         Vinculado = 1,
-        Cancelado = 2
+        Cancelado = 2,
+        PAGO = 3,
+        Baixado = 4
     }
 }

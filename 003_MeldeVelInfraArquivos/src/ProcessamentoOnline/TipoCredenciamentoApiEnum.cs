@@ -12,6 +12,8 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         DdaOnlineGerouCredencamento = 4,
         DdaOnlineGerouError = 5,
         DominioSistemaGestao = 6,
-        PagamentoPorWebHook = 7
+        PagamentoPorWebHook = 7,
+        RetornarLinkParaRedirecionamento = 8,
+        AbrirViaBrowser = 9
     }
 }

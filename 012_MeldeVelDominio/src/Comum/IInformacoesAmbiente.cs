@@ -13,5 +13,10 @@ namespace MeldeVel.Dominio.Comum
         /// The registered service (connections, log database) the process was started for.
         /// </summary>
         Service ServicoDeConexao { get; set; }
+
+        /// <summary>
+        /// True when the API simulation is unlocked on this machine.
+        /// </summary>
+        bool SimulacaoDeApiHabilitada();
     }
 }

@@ -1,4 +1,5 @@
 using InventApp.Client.ServicesConnection;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 
 namespace MeldeVel.Dominio.Comum
 {
@@ -6,5 +7,6 @@ namespace MeldeVel.Dominio.Comum
     {
         public string NomeMaquina { get; set; }
         public Service ServicoDeConexao { get; set; }
+        public bool SimulacaoDeApiHabilitada() => TravaDeSimulacaoDeApi.Habilitada();
     }
 }

@@ -17,9 +17,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         /// <param name="boletoEImagem"></param>
         /// <param name="empresaLocal"></param>
         /// <param name="diretorioOuNomeDoArquivo"></param>
-        /// <param name="senhaDoPdf"></param>
+        /// <param name="senha"></param>
         /// <returns></returns>
-        string SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(KeyValuePair<BoletoDeCobranca, MemoryStream> boletoEImagem, EmpresaLocal empresaLocal, string diretorioOuNomeDoArquivo = null, string senhaDoPdf = null);
+        string SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(KeyValuePair<BoletoDeCobranca, MemoryStream> boletoEImagem, EmpresaLocal empresaLocal, string diretorioOuNomeDoArquivo = null, string senha = null);
 
         /// <summary>
         /// Redimenciona a página do boleto passado por parametro, 
@@ -28,10 +28,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         /// <param name="boletosImpressaoDaNota"></param>
         /// <param name="empresaLocal"></param>
         /// <param name="diretorioOuNomeDoArquivo"></param>
-        /// <param name="senhaDoPdf"></param>
+        /// <param name="senha"></param>
         /// <param name="relatoriosModelosFaturas"></param>
         /// <returns></returns>
-        string SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(List<KeyValuePair<BoletoDeCobranca, MemoryStream>> boletosImpressaoDaNota, EmpresaLocal empresaLocal, string diretorioOuNomeDoArquivo = null, string senhaDoPdf = null, List<RelatorioModeloFatura> relatoriosModelosFaturas = null);
+        string SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(List<KeyValuePair<BoletoDeCobranca, MemoryStream>> boletosImpressaoDaNota, EmpresaLocal empresaLocal, string diretorioOuNomeDoArquivo = null, string senha = null, List<RelatorioModeloFatura> relatoriosModelosFaturas = null);
 
         /// <summary>
         /// Same pattern for an invoice-model report on its own; when diretorioOuNomeDoArquivo is

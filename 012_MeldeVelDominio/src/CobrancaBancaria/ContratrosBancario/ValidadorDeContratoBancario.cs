@@ -229,7 +229,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
 
             // The message is built at validation time so it can name the conflicting modalities.
             // It replaces the validator's message only for this evaluation.
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource(mensagem);
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource(mensagem);
             return false;
         }
 
@@ -362,7 +362,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
             var status = string.Join(", ", listaStatusNaoPermitidos.Select(x => x));
             // The message is always assigned, even when the result is true. It is only shown when
             // the rule fails.
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource(
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource(
                 $"Processamento Automático não permitido para Ações da Remessa [{nomesOcorrenciasComStatusNaoPermitido}] com Status [{status}]!");
 
             // An empty set of offending actions, including a contract with no actions, passes.
@@ -386,7 +386,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
             var nomesOcorrenciasComStatusNaoPermitido = string.Join(", ", acoesComStatusPermitidos.GroupBy(x => x.OcorrrenciaNome).Select(x => x.Key?.Trim()));
             var listaStatusNaoPermitidos = acoesComStatusPermitidos.GroupBy(x => x.Status).Select(x =>((StatusDeBoletoEnum)x.Key).GetDescription()).ToList();
             var status = string.Join(", ", listaStatusNaoPermitidos.Select(x => x));
-            contexto.Rule.CurrentValidator.ErrorMessageSource = new StaticStringSource(
+            contexto.Rule.CurrentValidator.Options.ErrorMessageSource = new StaticStringSource(
                 $"Processamento Automático não permitido para Ações da Remessa [{nomesOcorrenciasComStatusNaoPermitido}] com Status [{status}]!");
 
             return !acoesComStatusPermitidos.Any();

@@ -293,7 +293,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
         {
             case TipoCobrancaEnum.Boleto:
                 return _tipoCobrancaBoleto;
-            case TipoCobrancaEnum.LinkCobranca:
+            case TipoCobrancaEnum.Link:
                 return _tipoCobrancaLink;
             case TipoCobrancaEnum.OutrosRecebiveis:
                 return _tipoCobrancaOutrosRecebiveis;
@@ -1398,7 +1398,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
                 return !ChamadoPeloServico
                     ? $"{descricaoTipoCobranca} de: [{empresaLocal.NomeDaEmpresa}] - Título : {boleto.SerialDaNf}/{boleto.ParcelaId} "
                     : $"{descricaoTipoCobranca} de: [{empresaLocal.NomeDaEmpresa}]";
-            case TipoCobrancaEnum.LinkCobranca: if(empresaLocal.AssuntoEmailLinkCustom) break;
+            case TipoCobrancaEnum.Link: if(empresaLocal.AssuntoEmailLinkCustom) break;
                 return !ChamadoPeloServico
                     ? $"{descricaoTipoCobranca} de: [{empresaLocal.NomeDaEmpresa}] - Título : {boleto.SerialDaNf}/{boleto.ParcelaId} "
                     : $"{descricaoTipoCobranca} de: [{empresaLocal.NomeDaEmpresa}]";
@@ -1414,7 +1414,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
 
         var emailCustomizado = boleto.TipoCobrancaEnum switch {
             TipoCobrancaEnum.Boleto => empresaLocal.EmailAssuntoCustomizado,
-            TipoCobrancaEnum.LinkCobranca => empresaLocal.EmailAssuntoLinkCustom,
+            TipoCobrancaEnum.Link => empresaLocal.EmailAssuntoLinkCustom,
             TipoCobrancaEnum.OutrosRecebiveis => empresaLocal.EmailAssuntoOutrosRecebiveisCustom,
             _ => empresaLocal.EmailAssuntoPixCustom
         };
@@ -1500,7 +1500,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
                 if (!empresaLocal.EmailCustomizaMensagem) break;
                 mensagemCustomizada = empresaLocal.EmailMensagemCustomizada;
                 break;
-            case TipoCobrancaEnum.LinkCobranca:
+            case TipoCobrancaEnum.Link:
                 if (!empresaLocal.MensagemEmailLinkCustom) break;
                 mensagemCustomizada = empresaLocal.EmailMensagemLinkCustom;
                 break;

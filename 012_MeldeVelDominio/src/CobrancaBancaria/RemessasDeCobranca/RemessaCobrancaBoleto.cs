@@ -51,6 +51,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
         [NotColumn] public int ModalidadeId { get; set; }
         [NotColumn] public string Uf { get; set; }
         [NotColumn] public bool ParcelasAgrupadas { get; set; }
+        [NotColumn] public string BoletoStatusDescricao { get; set; }
+        [NotColumn] public string ModalidadeDescricao { get; set; }
+        [NotColumn] public string SituacaoDescricao { get; set; }
+        [NotColumn] public bool Selecionado { get; set; }
 
         [NotColumn]
         public TipoDeDocumentoDeBoletoEnum TipoDeDocumentoEnum

@@ -26,6 +26,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [Column] public string NumeroNfse { get; set; }
         [Column] public decimal ValorDeMulta { get; set; }
 
+        [NotColumn] public TipoDeDocumentoDeBoletoEnum TipoDeDocumentoEnum { get => (TipoDeDocumentoDeBoletoEnum)TipoDocumento; set => TipoDocumento = (int)value; }
         [NotColumn] public int Status { get; set; }
         [NotColumn] public int FilialId { get; set; }
         [NotColumn] public int TipoDoObjetoDoSap { get; set; }

@@ -428,7 +428,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
 
         private bool EhValidoNossoNumero(ContratoBancario contrato)
         {
-            return contrato.BoletoIdentificadoPor == (int)TipoDeIdentificacao.NumControle && contrato.ImprimirBoletoSomenteAposConfirmado;
+            return contrato.BoletoIdentificadoPor == (int)BoletoIdentificadoPorEnum.NumeroDeControle && contrato.ImprimirBoletoSomenteAposConfirmado;
         }
 
         private bool ValidaEmpresaQuandoExisteBoletosVinculadosNoContrato(ContratoBancario contrato)

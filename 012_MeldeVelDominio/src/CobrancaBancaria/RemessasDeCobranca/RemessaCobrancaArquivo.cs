@@ -1,4 +1,5 @@
 using LinqToDB.Mapping;
+using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
 {
@@ -13,5 +14,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
         [Column("RemittanceId")] public int RemessaId { get; set; }
         [Column("ModeId")] public int ModalidadeId { get; set; }
         [Column("ArchiveId")] public int ArquivoId { get; set; }
+        [NotColumn] public ArquivoCobranca ArquivoCobranca { get; set; }
     }
 }

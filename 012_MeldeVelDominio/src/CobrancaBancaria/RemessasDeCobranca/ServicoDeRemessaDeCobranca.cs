@@ -735,7 +735,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
                 if (string.IsNullOrEmpty(remessa.Descricao)) throw new Exception("Não foi possível recuperar o nome arquivo da remessa, talvez o mesmo já foi processado!");
 
                 var contaCorrenteCobranca = _servicoDeBoletoDeCobranca.ObterContaCorrente(contratoBancario, grupoBoleto.Key,
-                    validarCadastroEmpresa: true, acaoRemessa: remessa.Ocorrencia);
+                    ehRemessa: true, acaoDaRemessa: remessa.Ocorrencia);
 
                 var arquivoParaRemessa = _servicoDeInfraArquivo.Combinar(contratoBancario.DiretorioParaRemessa, nomeDoArquivo);
                 contaCorrenteCobranca.NumeroRemessa = remessa.SequenciaRemessa;

@@ -541,7 +541,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         /// </summary>
         private static bool TemLicencaDescontada(ContratoBancario contrato)
         {
-            return contrato.Licencas.Count(l => l.ModalidadeEnum == ModalidadeDeBoletoEnum.Desconto) > 0;
+            return contrato.Licencas.Count(l => l.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado) > 0;
         }
 
         /// <summary>

@@ -105,17 +105,17 @@ namespace MeldeVel.UI.IntegracaosVanOnline
         public void FiltrarOrigensAtivas()
         {
             List<ProcessoVanEnum> enumsAtivos = new List<ProcessoVanEnum>();
-            if (chkCobranca.Checked) enumsAtivos.Add(ProcessoVanEnum.CobrancaVanApi);
-            if (chkPagamento.Checked) enumsAtivos.Add(ProcessoVanEnum.PagamentoVanApi);
+            if (chkCobranca.Checked) enumsAtivos.Add(ProcessoVanEnum.RetornoCobranca);
+            if (chkPagamento.Checked) enumsAtivos.Add(ProcessoVanEnum.RetornoPagamento);
             if (chkDda.Checked)
             {
-                enumsAtivos.Add(ProcessoVanEnum.DdaVanApi);
+                enumsAtivos.Add(ProcessoVanEnum.RetornoDda);
                 // Runs on the whole list before filtering, so every DDA source gets its contracts
                 // before the list is narrowed.
                 _servicoApiDeIntegracaoVanApi.PreencherContratosDdaParaProcessamentoVan(_origensDeIntegracaoVanApi);
             }
 
-            if (chkExtrato.Checked) enumsAtivos.Add(ProcessoVanEnum.ExtratoVanApi);
+            if (chkExtrato.Checked) enumsAtivos.Add(ProcessoVanEnum.RetornoExtrato);
 
             // ToList materializes the selection before Clear; a lazy Where over the same list
             // would yield nothing after clearing.

@@ -4,7 +4,6 @@ using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Sbo.Empresas;
-using MeldeVel.Web.API.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
@@ -60,21 +59,21 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SboEmpresas
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "BancoDeDados",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "NomeDaEmpresa",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "Versao",
-                    Operacao = CondicaoOperacaoEnum.Iguais,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
                     CriterioConsulta = CriterioConsultaEnum.IniciandoCom
                 }

@@ -1,5 +1,4 @@
 using TortaRia.Web.API.Controllers.Apps;
-using TortaRia.Web.API.Extensoes;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using MeldeVel.Dominio;
@@ -49,7 +48,6 @@ using MeldeVel.Dominio.Sbo.ItensDeFormulario.Filtro;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Tipos;
-using MeldeVel.Infra.Util;
 using log4net;
 using log4net.Core;
 using Microsoft.AspNetCore.Authorization;

@@ -1,0 +1,25 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.Filtros;
+
+public class FiltraBoletoCobrancaPorVencimento : IFiltraBoletoCobrancaPorVencimento
+{
+    public DateTime? DataDeInicio { get; set; }
+    public DateTime? DataDeTermino { get; set; }
+
+    public Expression<Func<BoletoDeCobranca, bool>> ObterExpressaoParaFiltro()
+    {
+        if (DataDeInicio == null && DataDeTermino == null)
+            return null;
+
+        if (DataDeTermino == null)
+            return e => e.DataVencimento >= DataDeInicio;
+
+        if (DataDeInicio == null)
+            return e => e.DataVencimento <= DataDeTermino;
+
+        return e => e.DataVencimento >= DataDeInicio && e.DataVencimento <= DataDeTermino;
+    }
+}

@@ -39,7 +39,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Vendor = 10,
 
         [Description("Outros Recebíveis")]
-        OutrosRecebiveis = 11
+        OutrosRecebiveis = 11,
+
+        [Description("Link de Pagamento Pix")]
+        LinkPagamentoPix = 12,
+
+        [Description("Link de Pagamento Pix QR Code")]
+        LinkPagamentoPixQrCode = 13
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -119,7 +125,22 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         /// The bank accepted a change of the due date sent through its online API.
         /// </summary>
         [Description("Vencimento Alterado")]
-        AlteracaoDeVencimento = 19
+        AlteracaoDeVencimento = 19,
+
+        [Description("Vencido")]
+        Vencido = 20,
+
+        [Description("Lançado em Cartório")]
+        LancadoCartorio = 21,
+
+        [Description("Não Remessa")]
+        NaoRemessa = 22,
+
+        [Description("Depositado")]
+        Depositado = 23,
+
+        [Description("Cedido")]
+        Cedido = 24
     }
     public enum StatusRecorrenciaEnum
     {

@@ -13,6 +13,9 @@ namespace MeldeVel.Infra.Arquivos.Bancos.Ocorrencias
         Cancelado = 6,
         Estorno = 8,
         Antecipado = 9,
-        AguardandoLiberacao = 11
+        AguardandoLiberacao = 11,
+        // 12 stays free: callers cast these values to BoletoSituacao, where 12 is Antecipado.
+        ProcessamentoBaixa = 13,
+        PagamentoPago = 14
     }
 }

@@ -36,5 +36,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
 		[Description("Campo de usuário no cabeçalho do documento / Cabeçalho do LCM")]
 		CampoDeUsuarioCabecalhoDoLcm,
 		[Description("Do valor informado no campo de usuário da parcela")] ValorDoCampoDeUsuarioDaParcela,
+		[Description("Campo de usuário da nota fiscal de saída por entrega / Linha do LCM")] NotaFiscalSaidaEntrega,
 	}
 }

@@ -23,6 +23,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
 		[Description("Utilizar Perfil Beneficiário")]
 		UtilizarPerfilBeneficiario = 4,
 
+		[Description("Operar Carteira Simples")]
+		OperarCarteiraSimples = 5,
+
+		[Description("Operar Carteira Caucionada")]
+		OperarCarteiraCaucionada = 6,
+
 		[Description("Cancelar Protesto/Negativação")]
 		CancelarProtestoNegativar = 9
 	}

@@ -1588,7 +1588,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
                    contratoBancario.BancoCorrespondenteEnum ==
-                   CorrespondenteBancarioEnum.CorrespondenteBradescoDycoval;
+                   CorrespondenteBancarioEnum.DaycovalBancoCorrespondente237;
         }
 
         public bool EhBancoDaycoval(string numeroDoBanco)
@@ -1727,31 +1727,31 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         public bool EhSifraCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoSifra;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.SifraBancoCorrespondente237;
         }
 
         public bool EhFdicCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoFcdi;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.FDicBancoCorrespondente237;
         }
 
         public bool EhLsInterBankCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoLsi;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.LsInterBankBancoCorrespondente237;
         }
 
         public bool EhAthenaBancoCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoAthena;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.AthenaBancoCorrespondente237;
         }
 
         public bool EhBancoParaSaBancoCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoBps;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.BanParaBancoCorrespondente237;
         }
 
         public bool EhBancoAbc(string numeroDoBanco)
@@ -1762,19 +1762,19 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         public bool EhBancoDaycovalCorrespondenteItau(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBancoItau(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteItauDycoval;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.DaycovalCorrespondente341;
         }
 
         public bool EhBancoPineBancoCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoPineBanco;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.BancoPineCorrespondente237;
         }
 
         public bool EhBancoRnxFdicCorrespondenteBradesco(string numeroDoBanco, ContratoBancario contrato)
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
-                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.CorrespondenteBradescoRnxFcdi;
+                   contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.BancoRnxFedicCorrespondente237;
         }
 
         public bool EhBancoSicredi(string numeroDoBanco)
@@ -1791,7 +1791,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
                    contrato.BancoCorrespondenteEnum ==
-                   CorrespondenteBancarioEnum.CorrespondenteBradescoQuataInvestimentos;
+                   CorrespondenteBancarioEnum.BancoQuataInvestimentosCorrespondente237;
         }
 
         public bool EhSantanderComLayoutVendor(string numeroDoBanco, string layout)
@@ -1877,7 +1877,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         {
             return !string.IsNullOrWhiteSpace(numeroDoBanco) && EhBradesco(numeroDoBanco) &&
                    contrato.BancoCorrespondenteEnum ==
-                   CorrespondenteBancarioEnum.CorrespondenteBradescoBancoSyverel; 
+                   CorrespondenteBancarioEnum.BancoSyverelCorrespondente237; 
         }
 
         public bool EhBancoFibra(string numeroDoBanco)

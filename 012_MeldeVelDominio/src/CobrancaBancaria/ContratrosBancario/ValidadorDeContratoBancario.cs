@@ -505,12 +505,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
                 case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega:
                     return _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "INV6", campoDeDesconto) ||
                            _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "JDT1", campoDeDesconto);
-                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaParcela:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioParcela:
                     return _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "INV6", campoDeDesconto);
-                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaCabecalho:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento:
                     return _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "OINV", campoDeDesconto) ||
                            _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "JDT1", campoDeDesconto);
-                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaAntecipada:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDoLcm:
                     return _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "OINV", campoDeDesconto) ||
                            _todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "OJDT", campoDeDesconto);
             }

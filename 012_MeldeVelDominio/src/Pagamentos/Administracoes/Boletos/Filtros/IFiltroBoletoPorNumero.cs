@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros
+{
+    public interface IFiltroBoletoPorNumero : IFiltroBoleto
+    {
+        int NumeroBoleto { get; set; }
+    }
+}

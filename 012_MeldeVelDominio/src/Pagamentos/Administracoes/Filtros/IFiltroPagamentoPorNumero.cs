@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.Filtros
+{
+    public interface IFiltroPagamentoPorNumero : IFiltroPagamento
+    {
+        int NumeroBoleto { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros
+{
+    public interface IFiltraTransferenciaEntreContaPorStatus : IFiltraTransferenciaEntreConta
+    {
+        List<int> ListaDeStatus { get; set; }
+    }
+}

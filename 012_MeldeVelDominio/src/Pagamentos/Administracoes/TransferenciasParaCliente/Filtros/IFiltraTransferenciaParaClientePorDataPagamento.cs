@@ -1,0 +1,8 @@
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros
+{
+    public interface IFiltraTransferenciaParaClientePorDataPagamento : IFiltraTransferenciaParaCliente
+    {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
+    }
+}

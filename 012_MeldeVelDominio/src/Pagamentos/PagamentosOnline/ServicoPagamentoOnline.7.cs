@@ -175,7 +175,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
       private bool ConfigurarSimulacaoDeApiSeNecessario(ContratoBancarioDePagamento contrato, List<string> retornosSimulados)
       {
-         return _pagamentoOnline.ConfigurarSimulacaoDeApi((EnumTipoAmbienteProcessoApi)contrato.TipoAmbienteApi, _informacoesAmbiente, retornosSimulados);
+         return _pagamentoOnline.ConfigurarSimulacaoDeApi((EnumTipoAmbienteProcessoApi)contrato.TipoAmbienteApi, _informacoesAmbiente, retornosSimulados, PastaDeSimulacaoDeApi.Obter(contrato.DiretorioPadraoDoDeRetorno));
       }
 
       private PagamentoSelecao PrepararPagamentoDoEnvioSimulado(DocumentoPagamento documento)

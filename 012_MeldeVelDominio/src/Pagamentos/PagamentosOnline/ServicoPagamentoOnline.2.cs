@@ -341,7 +341,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
         /// </summary>
         private static bool EhDocumentoAceitoPeloBanco(DocumentoPagamento documento)
         {
-            return documento.SituacaoPagamento == SituacaoDaOcorrenciaEnum.PagamentoEfetuado &&
+            return documento.SituacaoPagamento == SituacaoDaOcorrenciaEnum.Liquidado &&
                    !string.IsNullOrEmpty(documento.ProtocoloPagamentoOnline);
         }
 

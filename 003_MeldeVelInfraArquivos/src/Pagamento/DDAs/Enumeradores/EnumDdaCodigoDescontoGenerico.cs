@@ -18,7 +18,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
         CancelamentoDesconto = 7,
         PercentualComValorDataLimite = 8,
         ValorPercentualDataLimite = 9,
-        PercentualSemValorLimite = 10
+        PercentualSemValorLimite = 10,
+        ValorFixoDataLimite = 11
     }
 
 }

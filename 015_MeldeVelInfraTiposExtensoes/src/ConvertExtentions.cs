@@ -11,7 +11,7 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// Null, DBNull and blank text give default(T); enums convert from their name or number,
         /// nullable targets from their underlying type, and the rest through Convert.ChangeType.
         /// </summary>
-        public static T To<T>(this object value) => value is T valor ? valor : (T)(To(value, typeof(T)) ?? default(T));
+        public static T To<T>(this object value) => (T)(To(value, typeof(T)) ?? default(T));
 
         /// <summary>
         /// The same conversion to a type known only at run time (a property's type, say).

@@ -13,7 +13,7 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// True when the sequence is null or has no items; a string is empty the same way
         /// (null or "").
         /// </summary>
-        public static bool IsEmpty<T>(this IEnumerable<T> lista) => lista == null || !lista.Any();
+        public static bool IsEmpty<T>(this IEnumerable<T> lista) => lista.IsZeroOrNull();
 
         /// <summary>
         /// A new list holding only the given item.

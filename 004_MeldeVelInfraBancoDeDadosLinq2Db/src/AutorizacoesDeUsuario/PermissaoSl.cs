@@ -54,13 +54,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario
             if (permissao != null)
                 switch (permissaoRequerida)
                 {
-                    case TipoDePermissaoEnum.Alterar:
-                        temPermissao = permissao.TipoPermissaoEnum == TipoDePermissaoEnum.Alterar;
+                    case TipoDePermissaoEnum.Completa:
+                        temPermissao = permissao.TipoPermissaoEnum == TipoDePermissaoEnum.Completa;
                         break;
-                    case TipoDePermissaoEnum.AdicionarAlterarCancelar:
-                        // Any stored type other than Desativar satisfies this request, including
-                        // Alterar.
-                        temPermissao = permissao.TipoPermissaoEnum != TipoDePermissaoEnum.Desativar;
+                    case TipoDePermissaoEnum.SomenteLeitura:
+                        // Any stored type other than Nenhuma satisfies this request, including
+                        // Completa.
+                        temPermissao = permissao.TipoPermissaoEnum != TipoDePermissaoEnum.Nenhuma;
                         break;
                 }
 
@@ -76,11 +76,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario
                     if (permissaoGrupo == null) continue;
                     switch (permissaoRequerida)
                     {
-                        case TipoDePermissaoEnum.Alterar:
-                            temPermissao = permissaoGrupo.TipoPermissaoEnum == TipoDePermissaoEnum.Alterar;
+                        case TipoDePermissaoEnum.Completa:
+                            temPermissao = permissaoGrupo.TipoPermissaoEnum == TipoDePermissaoEnum.Completa;
                             break;
-                        case TipoDePermissaoEnum.AdicionarAlterarCancelar:
-                            temPermissao = permissaoGrupo.TipoPermissaoEnum != TipoDePermissaoEnum.Desativar;
+                        case TipoDePermissaoEnum.SomenteLeitura:
+                            temPermissao = permissaoGrupo.TipoPermissaoEnum != TipoDePermissaoEnum.Nenhuma;
                             break;
                     }
                 }

@@ -145,7 +145,7 @@ public partial class ContratosBancariosForm : Form
         {
             // Checked before the current contract is replaced, so a failure raised here reaches
             // the catch with the form still showing the previous contract.
-            _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.tudo, true);
+            _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.Completa, true);
 
             var novoContrato = new ContratoBancarioDePagamento()
             {

@@ -458,7 +458,7 @@ namespace MeldeVel.UI.Pagamentos
                 // The permission check comes first so that no validation dialog or service call
                 // runs for a user without access. The trailing true argument is passed as the code
                 // has it.
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.Consultar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.SomenteLeitura, true);
                 
                 var nomeDoArquivoValido = ValidarNomeArquivoVanComNomeArquivoRemessaSeNecessario();
 

@@ -190,7 +190,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                _permissao.TemPermisssao(PagamentoContratoUpdate, TipoDePermissaoEnum.Alterar, true);
+                _permissao.TemPermisssao(PagamentoContratoUpdate, TipoDePermissaoEnum.Completa, true);
                 ExibirContrato(_contratoBancarioDePagamento, BoFormMode.fm_UPDATE_MODE);
                 descricaoEdit.Focus();
             }
@@ -290,7 +290,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                _permissao.TemPermisssao(PagamentoContratoDelete, TipoDePermissaoEnum.Alterar, true);
+                _permissao.TemPermisssao(PagamentoContratoDelete, TipoDePermissaoEnum.Completa, true);
                 // Switches to the first tab before the confirmation so the contract being removed
                 // is in view.
                 tabContrato.SelectedTabPageIndex = 0;
@@ -320,7 +320,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                _permissao.TemPermisssao(PagamentoContratoAdd, TipoDePermissaoEnum.Alterar, true);
+                _permissao.TemPermisssao(PagamentoContratoAdd, TipoDePermissaoEnum.Completa, true);
 
                 VerificarContratoValidado();
 

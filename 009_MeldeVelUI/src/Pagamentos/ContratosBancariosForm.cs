@@ -338,7 +338,7 @@ namespace MeldeVel.UI.Pagamentos
             // The permission check runs before any lookup list is filled or any contract is
             // loaded, so it is applied before the screen shows data. The third argument is passed
             // as true.
-            _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Inclusao, true);
+            _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa, true);
             _servicoDoContrato = servicoDoContrato;
             _todosOsBancos = todosOsBancos;
             _todasAsFiliais = todasAsFiliais;

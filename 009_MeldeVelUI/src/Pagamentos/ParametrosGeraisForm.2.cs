@@ -241,7 +241,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             // The permission check runs before the switch, so it applies to every mode, including
             // the default branch that only resets the mode.
-            _permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.Atualizar, true);
+            _permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.Completa, true);
 
             switch (FormMode)
             {
@@ -286,7 +286,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                this._permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.Atualizar, true);
+                this._permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.Completa, true);
                 Cursor.Current = Cursors.WaitCursor;
 
                 this._formularioParametrosGerais.PreencherPropriedades(_parametro);

@@ -155,7 +155,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.Leitura);
+                _permissao.TemPermisssao(Seguranca.PagamentoParametrosAtualizar, TipoDePermissaoEnum.SomenteLeitura);
                 Cursor.Current = Cursors.WaitCursor;
 
                 // Form values are copied into the parameter and saved before the Microsoft

@@ -143,7 +143,7 @@ namespace MeldeVel.UI.Pagamentos
             // the constructor throw, so the form is never built for them.
             _permissao.TemPermisssao(
                 MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoParametros,
-                MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Escrita,
+                MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Completa,
                 lancarExcecao: true);
 
             _servicoComprovanteDePagamento = servicoComprovanteDePagamento;

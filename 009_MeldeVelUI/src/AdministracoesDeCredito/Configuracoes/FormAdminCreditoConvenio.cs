@@ -182,7 +182,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
         {
             // Runs first so that, if the permission check throws, nothing is copied into the
             // entity and nothing is saved; cmdOK_Click shows the error and the form stays open.
-            _permissao.TemPermisssao(Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Gravacao);
+            _permissao.TemPermisssao(Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Completa);
 
             _formularioContratoConvenioAdminCredito.PreencherPropriedades(_convenioAdminCredito);
             // The grids' data sources are taken as they stand, so rows edited in place and rows
@@ -236,7 +236,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
             {
                 // The removal permission is checked before asking for confirmation, so a user
                 // without the right is never prompted.
-                _permissao.TemPermisssao(Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioRemover, Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Gravacao);
+                _permissao.TemPermisssao(Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioRemover, Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Completa);
 
                 if (
                     MessageBox("Deseja remover as filiais selecionadas?", MessageBoxButtons.YesNo,

@@ -166,7 +166,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
             _servicoCertificado = servicoCertificado;
             _servicoAdminCreditoLayout = servicoAdminCreditoLayout;
 
-            _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenio, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Visualizar);
+            _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenio, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura);
 
             _entidadeCredito = _todosOsEnumeradores.ObterTodos<MeldeVel.Dominio.AdministracoesDeCredito.Enums.EntidadeAdminEnum>();
 
@@ -212,7 +212,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioNovo, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Visualizar);
+                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioNovo, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura);
 
 
                 var convenioSelecionado = _servicoConvenioAdminCredito.NovoConvenio();
@@ -244,7 +244,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Visualizar);
+                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura);
 
 
                 var convenioSelecionado = ObterConvenioSelecionado();
@@ -276,7 +276,7 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioRemover, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Visualizar);
+                _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.AdminCreditoConfiguracaoConvenioRemover, MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura);
 
 
                 var dResult = MessageBox("Deseja excluir permanentimente os Convenios selecionados?", MessageBoxButtons.YesNo,

@@ -287,7 +287,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.Gravar);
+            _permissao.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.Completa);
 
             PreencherConvenioSelecionado();
             // PreencherConvenioSelecionado reports its own errors to the status bar and does not
@@ -362,7 +362,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.Gravar);
+            _permissao.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.Completa);
 
             PreencherConvenioSelecionado();
             if (_convenioSelecionado is null || _convenioSelecionado.Codigo == 0) return;

@@ -196,7 +196,7 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
 
             // The permission check comes before any data is loaded or the screen is laid out. A
             // failure stops everything that follows it in this block.
-            _permissao.TemPermisssao(Seguranca.AdminCredito, TipoDePermissaoEnum.Editar, habilitaLog: true);
+            _permissao.TemPermisssao(Seguranca.AdminCredito, TipoDePermissaoEnum.Completa, habilitaLog: true);
 
             // This must run before PrepararTela. The combo formatters read _tipoRiscoCredito,
             // _entidadeAdmin and _convenioAdminCredito, and those are filled here.

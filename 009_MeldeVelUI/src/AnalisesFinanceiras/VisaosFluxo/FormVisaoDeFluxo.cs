@@ -227,7 +227,7 @@ public partial class FormVisaoDeFluxo : Form
         _permissao = permissao;
         // The permission check runs before anything is loaded or shown. The call passes Atualizar
         // for the view-analysis area, with a true flag as its third argument.
-        _permissao.TemPermisssao(Seguranca.AnaliseFinanceiraVisao, TipoDePermissaoEnum.Atualizar, true);
+        _permissao.TemPermisssao(Seguranca.AnaliseFinanceiraVisao, TipoDePermissaoEnum.Completa, true);
 
         // FormMode must be set before the add-mode branch below, because that branch tests
         // FormMode rather than pMode.

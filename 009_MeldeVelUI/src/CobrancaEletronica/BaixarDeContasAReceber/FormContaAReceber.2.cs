@@ -290,7 +290,7 @@ public partial class FormContaAReceber : Nampula.UI.Form
         {
             // The permission check runs first, so it applies even when the button only closes the
             // form in view mode.
-            _permissao.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Incluir);
+            _permissao.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Completa);
 
             // In view mode the button acts as a close button and posts nothing.
             if (FormMode == Nampula.UI.BoFormMode.fm_VIEW_MODE)

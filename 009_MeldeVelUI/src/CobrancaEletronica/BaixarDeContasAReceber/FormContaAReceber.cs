@@ -206,7 +206,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
             // auxiliary data is loaded. The injected IPermissao field is replaced here by the
             // instance resolved for this form.
             _permissao = InjecaoDependenciaInfraUi.Resolve<IPermissao>(this);
-            _permissao.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Pesquisar, true);
+            _permissao.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.SomenteLeitura, true);
 
             _todosOsSboItensDeFormulario = todosOsSboItensDeFormulario;
             

@@ -41,7 +41,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
 
                 // The final true argument is passed along with the permission check, and the outer
                 // catch shows whatever that check throws.
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var boletoDeCobrancas = ObterBoletosSelecionados();
                 var item = (ToolStripMenuItem)sender;
@@ -137,7 +137,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
             {
                 Cursor = Cursors.WaitCursor;
 
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var boletoDeCobrancas = ObterBoletosSelecionados();
 
@@ -208,7 +208,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var boletoDeCobrancas = ObterBoletosSelecionados();
 
@@ -243,7 +243,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var boletoDeCobrancas = ObterBoletosSelecionados();
 
@@ -323,7 +323,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
             try
             {
                 Cursor = Cursors.WaitCursor;
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var formConsultaEmLote = new FormConsultaEmLoteParametrosWebService(_listaDeSelecaoParaContratoBancario, _configuracaoGeral, _empresaLocalLogada, _servicoDeContratoBancario);
 
@@ -386,7 +386,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
             {
                 Cursor = Cursors.WaitCursor;
 
-                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.CriarEditar, true);
+                _permissao.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Completa, true);
 
                 var boletoDeCobrancas = ObterBoletosSelecionados();
 

@@ -80,7 +80,7 @@ public partial class FormContratoBancario : Form
         _todasAsTemplateDeString = Inicializacao.InjecaoDependenciaInfraUi.Resolve<ITodasAsTemplateDeString>(this);
         // The access permission is checked before any data is loaded or controls are filled.
         permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato,
-            MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Acessar, consistirPermissao: true);
+            MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura, consistirPermissao: true);
         _todasListaDeSelecaoSboContaContabil = todasListaDeSelecaoSboContaContabil;
         _contratoBancario = contratoBancario;
         _servicoDeContratoBancario = servicoDeContratoBancario;

@@ -203,7 +203,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
                 _permissao = InjecaoDependenciaInfraUi.Resolve<IPermissao>(this);
                 // Checks the user's permission for the print centre before anything else is
                 // loaded.
-                _permissao.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.Total);
+                _permissao.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.Completa);
 
                 _empresaLocalLogada = InjecaoDependenciaInfraUi.Resolve<IEmpresaLocalLogada>(this);
                 var servicoDeEmpresa = InjecaoDependenciaInfraUi.Resolve<IServicoDeEmpresaLocal>(this);
@@ -360,7 +360,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.Total);
+                _permissao.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.Completa);
 
                 Cursor = Cursors.WaitCursor;
 

@@ -78,7 +78,7 @@ public class FormTemplateEmailLista : Nampula.UI.Form
         _permissao = permissao;
         // This check runs before PreparaFormulario, so an exception it raises stops construction
         // before any template is queried or shown.
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail, TipoDePermissaoEnum.Visualizar, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail, TipoDePermissaoEnum.SomenteLeitura, true);
         PreparaFormulario();
         _bancoDeDadosAddon = bancoDeDadosAddon;
         _servicoLogCadastro = servicoLogCadastro;
@@ -147,7 +147,7 @@ public class FormTemplateEmailLista : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailNovo, TipoDePermissaoEnum.Visualizar, true);
+            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailNovo, TipoDePermissaoEnum.SomenteLeitura, true);
             // Code 0 is the "new template" value: the service is asked for the template with code
             // ValorZero, and the editor gets that object rather than one built here.
             var templateEmail = _servicoDeTemplateEmail.ObterPor(ValorZero);
@@ -192,7 +192,7 @@ public class FormTemplateEmailLista : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailAtualizar, TipoDePermissaoEnum.Visualizar, true);
+            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailAtualizar, TipoDePermissaoEnum.SomenteLeitura, true);
             var templateEmailSelecionado = ObterTemplateEmailSelecionado();
             if (templateEmailSelecionado is null)
                 throw new Exception("Nenhum Template Selecionado!");
@@ -223,7 +223,7 @@ public class FormTemplateEmailLista : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailRemover, TipoDePermissaoEnum.Visualizar, true);
+            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailRemover, TipoDePermissaoEnum.SomenteLeitura, true);
             string mensagem = "Deseja Remover o Template Selecionado?";
             // The confirmation comes before the selection check, so a user who answers Yes with no
             // focused row still gets the "Nenhum Template Selecionado!" error.

@@ -83,7 +83,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EncargosRecebidos
 
             // The query permission is checked before any lookup data is loaded, so nothing is
             // fetched for the screen until this check has run.
-            _permissao.TemPermisssao(Seguranca.MonitorEncargos, TipoDePermissaoEnum.SomenteConsultar, true);
+            _permissao.TemPermisssao(Seguranca.MonitorEncargos, TipoDePermissaoEnum.SomenteLeitura, true);
 
             _filiais = todasAsFiliais.ObterTodas();
             _contratos = servicoDeContratoBancario.ObterTodos();
@@ -404,7 +404,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EncargosRecebidos
             {
                 // Changing a status needs its own permission. It is checked on every click,
                 // separately from the query permission checked when the form opens.
-                _permissao.TemPermisssao(Seguranca.MonitorEncargosAlterarStatus, TipoDePermissaoEnum.SomenteAlterar, true);
+                _permissao.TemPermisssao(Seguranca.MonitorEncargosAlterarStatus, TipoDePermissaoEnum.Completa, true);
 
                 AlterarStatus(ObterCodigosSelecionados());
             }

@@ -32,7 +32,7 @@ public partial class FormInstrucaoDeProtesto : Nampula.UI.Form
     {
         InitializeComponent();
         _permissao = InjecaoDependenciaInfraUi.Resolve<IPermissao>(this);
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtesto, TipoDePermissaoEnum.Listar, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtesto, TipoDePermissaoEnum.SomenteLeitura, true);
         _servicoDeInstrucaoDeProtesto = InjecaoDependenciaInfraUi.Resolve<IServicoDeInstrucaoDeProtesto>(this);
         _bancoDeDadosAddon = InjecaoDependenciaInfraUi.Resolve<IBancoDeDadosAddon>(this);
         _servicoLogCadastro = InjecaoDependenciaInfraUi.Resolve<IServicoLogCadastro>(this);
@@ -141,7 +141,7 @@ public partial class FormInstrucaoDeProtesto : Nampula.UI.Form
             // Saving needs a separate permission from the Listar check made when the form opens;
             // it is checked before the OK-mode branch, so even closing with Ok requires it.
             _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoAtualizar,
-                TipoDePermissaoEnum.Listar, true);
+                TipoDePermissaoEnum.SomenteLeitura, true);
             // In OK mode nothing was edited, so Ok just closes the form without calling the
             // service.
             if (FormMode == BoFormMode.fm_OK_MODE)

@@ -274,7 +274,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.ReadAndWrite);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.Completa);
                 if (FormMode == BoFormMode.fm_OK_MODE)
                 {
                     Close();
@@ -315,7 +315,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.ReadAndWrite);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.Completa);
                 if (!this.ConfirmQuertion("Deseja remover a configuração de extrato?"))
                     return;
 
@@ -346,7 +346,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.ReadAndWrite);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.Completa);
 
                 var currentRowIndex = viewDeConfiguracao.FocusedRowHandle;
                 if (currentRowIndex < 0)
@@ -388,7 +388,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.ReadAndWrite);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaConfigExtratoUpdate, TipoDePermissaoEnum.Completa);
                 UseWaitCursor = true;
 
                 var primeiroBancoComLayout = _servicoDeExtratoBancario.ObterBancosComLayouties().FirstOrDefault();

@@ -208,7 +208,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             _permissao = permissao;
 
             _permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaConfigExtrato,
-                MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.EscreverEAtualizar, true);
+                MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Completa, true);
 
             _servicoDeExtratoConfiguracao = servicoDeExtratoConfiguracao;
             _servicoDeExtratoBancario = servicoDeExtratoBancario;

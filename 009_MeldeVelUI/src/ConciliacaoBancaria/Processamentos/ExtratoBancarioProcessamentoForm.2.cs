@@ -103,7 +103,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         {
             // The permission is checked before anything is read from the screen or any work is
             // started.
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoNovo, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoNovo, TipoDePermissaoEnum.Completa);
 
             var contratoSelecionado = ObterExtratoConfiguracaoSelecionado();
 
@@ -176,7 +176,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoNovo, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoNovo, TipoDePermissaoEnum.Completa);
 
             var openFileDialog = new OpenFileDialog();
             // Cancelling the file dialog leaves without checking the configuration or changing the
@@ -306,7 +306,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesbloquear, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesbloquear, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Desbloqueado);
             // An empty selection is reported as an error, before the confirmation question is
             // asked.
@@ -455,7 +455,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesfazer, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesfazer, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");
@@ -530,7 +530,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoAtualizar, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoAtualizar, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados =
                 ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
             if (!extratoProcessamentoSelecionados.Any())
@@ -597,7 +597,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoReconciliar, TipoDePermissaoEnum.Atualizar);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoReconciliar, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Processado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");

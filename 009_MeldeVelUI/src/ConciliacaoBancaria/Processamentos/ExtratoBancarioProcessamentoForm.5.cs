@@ -166,7 +166,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         try
         {
             // The permission check runs before anything is read from the grid.
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoRemover, TipoDePermissaoEnum.Iserir, true);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoRemover, TipoDePermissaoEnum.Completa, true);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Aberto);
             if (!extratoProcessamentoSelecionados.Any()) throw new Exception("Não há arquivo de extratos selecionados!");
             if (!this.ConfirmQuertion("Deseja remover os arquivo(s) de extrato selecionado(s)?")) return;
@@ -264,7 +264,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoProcessar, TipoDePermissaoEnum.Iserir, true);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoProcessar, TipoDePermissaoEnum.Completa, true);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Aberto);
             if (!extratoProcessamentoSelecionados.Any()) throw new Exception("Não há arquivo de extratos selecionados!");
             if (!this.ConfirmQuertion("Deseja processar os arquivos de extratos selecionados?")) return;
@@ -334,7 +334,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     {
         try
         {
-            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoCancelar, TipoDePermissaoEnum.Iserir, true);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoCancelar, TipoDePermissaoEnum.Completa, true);
             var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Processado);
             if (!extratoProcessamentoSelecionados.Any()) throw new Exception("Não há arquivo de extratos selecionados!!");
             if (!this.ConfirmQuertion("Deseja cancelar o processamento dos arquivos de extratos selecionados?\nOs arquivos selecionados voltarão para o status de aberto.")) return;

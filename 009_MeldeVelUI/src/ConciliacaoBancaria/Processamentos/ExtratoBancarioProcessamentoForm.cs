@@ -183,7 +183,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
         _permissao = permissao;
         // The Consult right is checked first, before any service is stored or data is loaded.
-        _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Consultar, true);
+        _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura, true);
         _servicoDeProcessamentoDeExtrato = servicoDeProcessamentoDeExtrato;
         _servicoDeExtratoConfiguracao = servicoDeExtratoConfiguracao;
         _servicoDeSboCentroDeCusto = servicoDeSboCentroDeCusto;
@@ -355,7 +355,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             
             // Importing needs the Include right on ConciliacaoDePagamentoNovo, not only the
             // Consult right the form checks on open. The check runs before any dialog is shown.
-            _permissao!.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Incluir, true);
+            _permissao!.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Completa, true);
 
             // Importar takes a list of origins. A single clicked origin is wrapped in a one-item
             // list.
@@ -446,7 +446,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             if (sender is not ToolStripMenuItem menuAcionado) throw new Exception("O menu que foi clicado não uma origem de importação válida");
 
             // The simulated import requires the same Include right as a real import.
-            _permissao!.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Incluir, true);
+            _permissao!.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Completa, true);
 
             var origemDaImportacao = new List<OrigemDeImportacaoDeExtratoApi>
                 {(OrigemDeImportacaoDeExtratoApi)menuAcionado.Tag};

@@ -34,7 +34,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
 
                 // This call runs before any work is queued, so a user without save permission
                 // never starts an import.
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Completa);
 
                 int codigo = consolidadorCombo.ObterCodigoGenerico<int>();
                 if (codigo == 0)
@@ -140,7 +140,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
             {
                 if (sender is not ToolStripMenuItem menu) throw new Exception("O menu que foi clicado não uma origem de importação válida");
 
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoNovo, TipoDePermissaoEnum.Completa);
 
                 // The Tag is cast without a check, so every menu item wired to this handler must
                 // carry an OrigemDeImportacaoDeCartao.

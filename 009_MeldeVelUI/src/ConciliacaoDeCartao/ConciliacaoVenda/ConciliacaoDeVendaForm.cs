@@ -261,7 +261,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             // Opening the form requires query permission on sales conciliation; TemPermisssao is
             // called for its effect, and its result is not used here, so denial must surface from
             // inside that call to stop construction.
-            _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.Consulta);
+            _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.SomenteLeitura);
 
             // Closing is wrapped so errors raised by closing handlers are shown instead of
             // escaping the click event.
@@ -337,7 +337,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoEditarExtrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoEditarExtrato, TipoDePermissaoEnum.Completa);
                 Cursor.Current = Cursors.WaitCursor;
 
                 var movimentosSelecionados = ObterExtratosDaAdquirenteSelecionados();
@@ -497,7 +497,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 
                 // The permission check comes after the confirmation, so a user without rights is
                 // asked first and then gets the error from TemPermisssao through the catch below.
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartao.CancelamentoDaAprovacao, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartao.CancelamentoDaAprovacao, TipoDePermissaoEnum.Completa);
                 GridView view = ViewArquivos;
 
                 int[] indicesSelecionados = view.GetSelectedRows();

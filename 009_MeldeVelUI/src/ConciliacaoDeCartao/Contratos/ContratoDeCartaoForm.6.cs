@@ -441,11 +441,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             switch (FormMode)
             {
                 case BoFormMode.fm_ADD_MODE:
-                    _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContratoAdd, TipoDePermissaoEnum.Inserir);
+                    _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContratoAdd, TipoDePermissaoEnum.Completa);
                     _servicoDeContratoDeCartaoDeCredito.Incluir(_contratoSelecionado);
                     break;
                 case BoFormMode.fm_UPDATE_MODE:
-                    _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContratoUpdate, TipoDePermissaoEnum.Inserir);
+                    _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContratoUpdate, TipoDePermissaoEnum.Completa);
                     _servicoDeContratoDeCartaoDeCredito.Atualizar(_contratoSelecionado);
                     break;
             }

@@ -301,7 +301,7 @@ public partial class ContratoDeCartaoForm : Nampula.UI.Form
         _servicoLogCadastro = servicoLogCadastro;
         InitializeComponent();
         _permissao = permissao;
-        _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContrato, TipoDePermissaoEnum.Alterar);
+        _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoContrato, TipoDePermissaoEnum.Completa);
         _detalheDaEmpresa = detalhesDaEmpresa.Obter();
         _servicoDeSboCentroDeCusto = servicoDeSboCentroDeCusto;
         _todasFilialUsuario = todasFilialUsuario;

@@ -130,7 +130,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             {
                 // The last argument appears to make the check throw when permission is denied, so
                 // the catch below reports it and nothing else runs.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Incluir, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Completa, true);
                 var parcelasSelecionadas = ObtemParcelasSeleciondas();
 
                 if (!parcelasSelecionadas.Any())
@@ -159,7 +159,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Incluir, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Completa, true);
 
                 var parcelasBase = ObtemParcelasSeleciondas();
 
@@ -300,7 +300,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 var menuVinculoDdaClicado = sender as ToolStripMenuItem;
                 if (menuVinculoDdaClicado is null) return;
 
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincA, TipoDePermissaoEnum.Incluir, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincA, TipoDePermissaoEnum.Completa, true);
 
                 var listaDeDda = new List<Dda>();
 

@@ -63,7 +63,7 @@ public partial class AdministracaoPagamentoForm : Nampula.UI.Form
         {
             // Runs first so that a user without full access stops before any instalment is touched
             // or any dialog opens; the outer catch shows whatever this call raises.
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, TipoDePermissaoEnum.AcessoTotal);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, TipoDePermissaoEnum.Completa);
             var parcelasInformadas = ObtemParcelasSeleciondas();
 
             var parcelas = new List<Parcela>();
@@ -202,7 +202,7 @@ public partial class AdministracaoPagamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL,
-                TipoDePermissaoEnum.AcessoTotal);
+                TipoDePermissaoEnum.Completa);
             var parcelasInformadas = ObtemParcelasSeleciondas();
 
             var parcelas = new List<Parcela>();
@@ -333,7 +333,7 @@ public partial class AdministracaoPagamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL,
-                TipoDePermissaoEnum.AcessoTotal);
+                TipoDePermissaoEnum.Completa);
             var parcelasInformadas = ObtemParcelasSeleciondas();
 
             var parcelas = new List<Parcela>();

@@ -86,7 +86,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Botao);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Completa);
 
                 // Instalments of type OutrosPagamentos are excluded from batch tax generation even
                 // when they are selected.
@@ -299,12 +299,12 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 // Other payment method types are not checked here.
                 if (itemMeioDePagmento.TipoDeMeioDePagamento == typeof(MeioDePagamentoBoleto))
                 {
-                    _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Botao);
+                    _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Completa);
                 }
 
                 if (itemMeioDePagmento.TipoDeMeioDePagamento == typeof(MeioDePagamentoTransferencia))
                 {
-                    _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Botao);
+                    _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
                 }
 
                 var parcelas = ObtemParcelasSeleciondas();

@@ -145,7 +145,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 // The permission check runs before the dialog opens, with its last argument set to
                 // true. Any exception it raises goes to the catch below and is shown on the status
                 // bar.
-                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Inclusao, true);
+                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa, true);
 
                 var contratoBancario = ObterContratoSelecionadoTransferencia();
 
@@ -418,7 +418,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoTransferenciaAltSituacao, TipoDePermissaoEnum.Inclusao, true);
+                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoTransferenciaAltSituacao, TipoDePermissaoEnum.Completa, true);
 
                 // Ids are collected before the reason is asked for. An empty selection therefore
                 // throws before any prompt appears.
@@ -453,7 +453,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoTransferenciaAltSituacao, TipoDePermissaoEnum.Inclusao, true);
+                this._permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoTransferenciaAltSituacao, TipoDePermissaoEnum.Completa, true);
 
                 // This handler mirrors the between-accounts version, but works on transfers to
                 // clients and reloads that grid instead.

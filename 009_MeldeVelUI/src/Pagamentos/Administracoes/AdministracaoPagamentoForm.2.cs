@@ -373,7 +373,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
 
                 // The include permission is checked before any dialog opens, so a user without it
                 // never reaches the import parameters.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Incluir);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Completa);
                 // The service takes a list, but this handler always imports exactly one source,
                 // the one that was clicked.
                 List<OrigemDeImportacaoDeDdaApi> origemDaImportacao = new() { ((OrigemDeImportacaoDeDdaApi)menu.Tag) };

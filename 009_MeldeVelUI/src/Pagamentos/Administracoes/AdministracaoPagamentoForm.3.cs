@@ -378,7 +378,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 // The true argument is passed so the permission check can stop the action when the
                 // user lacks query rights, before anything is loaded.
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra,
-                    TipoDePermissaoEnum.Consulta,
+                    TipoDePermissaoEnum.SomenteLeitura,
                     true);
 
                 var previsoesPagamentosSelecionados = ObterPrevisaoPagamentoSelecionada();

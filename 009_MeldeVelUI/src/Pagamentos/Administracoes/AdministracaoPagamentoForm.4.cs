@@ -36,7 +36,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
 
                 Cursor = Cursors.WaitCursor;
 
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Completa, true);
 
                 var boletosSelecionado = ObterPrevisaoPagamentoSelecionada();
 
@@ -157,7 +157,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         switch (tagPagamentoOnline)
                         {
                             case ProcessoEnvioPagamentoOnline:
-                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.Completa, true);
                                 // In these callbacks, progresso and total are the step values
                                 // passed in by the service. They are not the form and count
                                 // declared above.
@@ -165,24 +165,24 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                                 break;
 
                             case ProcessoCancelarPagamentoOnline:
-                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineCancelar, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineCancelar, TipoDePermissaoEnum.Completa, true);
                                 pagamentoExcessao = _servicoPagamentoOnline.CancelarPagamento(pagamentos, false, (progresso, total, mensagem) => backgroundProgresso.StepProgress(progresso, total, mensagem));
                                 break;
 
                             case ProcessoConsultaPagamentoOnline:
-                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.Completa, true);
                                 pagamentoExcessao = _servicoPagamentoOnline.ConsultarPagamento(pagamentos, (progresso, total, mensagem) => backgroundProgresso.StepProgress(progresso, total, mensagem));
                                 break;
 
                             // The simulated query uses the same permission as the real query,
                             // together with the returns obtained earlier.
                             case ProcessoConsultaSimuladaPagamentoOnline:
-                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.Completa, true);
                                 pagamentoExcessao = _servicoPagamentoOnline.ConsultarPagamentoComRetornoSimulado(pagamentos, retornosSimulados, (progresso, total, mensagem) => backgroundProgresso.StepProgress(progresso, total, mensagem));
                                 break;
 
                             case ProcessoLiberarPagamentoOnline:
-                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.Completa, true);
                                 pagamentoExcessao = _servicoPagamentoOnline.LiberarPagamento(pagamentos, (progresso, total, mensagem) => backgroundProgresso.StepProgress(progresso, total, mensagem));
                                 break;
 
@@ -313,7 +313,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Completa, true);
 
                 // When the flag comes back false, the user is warned that only rows with status
                 // Pago and situation Liquidado count, and may cancel. An empty list only sets a
@@ -355,7 +355,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Completa, true);
 
                 var selecionados = ObterListaPagamentosComprovantesTransCliente(out var selecionadoPagoNaoLiquidado);
 
@@ -450,7 +450,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.AlterarOuAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Completa, true);
                 
                 var listaDeTransferencia = ObterListaPagamentosComprovantesTransCliente(out var selecionadoPagoNaoLiquidado);
 

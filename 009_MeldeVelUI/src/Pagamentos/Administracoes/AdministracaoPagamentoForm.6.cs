@@ -31,7 +31,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCopiarPara, TipoDePermissaoEnum.Total, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCopiarPara, TipoDePermissaoEnum.Completa, true);
 
                 var pagamentosSelecionados =
                     gridViewDeBoletos.GetSelectedRows();
@@ -194,7 +194,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Total, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Completa, true);
                 if (gridViewDeBoletos.SelectedRowsCount <= 0)
                     throw new Exception("Não foram selecionados nenhum Pagamento para o cancelamento!");
 
@@ -287,7 +287,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaCancelar, TipoDePermissaoEnum.Total, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaCancelar, TipoDePermissaoEnum.Completa, true);
 
                 if (viewDDA.SelectedRowsCount <= 0)
                     throw new Exception("Não foram selecionados nenhum DDA para o cancelamento!");
@@ -367,7 +367,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Total, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Completa, true);
 
                 var abrirArquivoDlg = new OpenFileDialog();
 

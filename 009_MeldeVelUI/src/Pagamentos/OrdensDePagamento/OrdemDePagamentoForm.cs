@@ -422,7 +422,7 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Inserir);
+                _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Completa);
                 Cursor.Current = Cursors.WaitCursor;
 
                 // If the sender is not a menu item, the method returns silently. The finally block

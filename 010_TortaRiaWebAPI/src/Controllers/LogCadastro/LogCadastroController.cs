@@ -37,7 +37,7 @@ namespace TortaRia.Web.API.Controllers.LogCadastro
                 _permissao = _service.GetService<IPermissao>(); ;
                 // Passing true presumably makes the check throw when the right is missing; when
                 // IPermissao is not registered the null-conditional skips the check entirely.
-                _permissao?.TemPermisssao(Seguranca.CobrancaContratoRemover, TipoDePermissaoEnum.Cadastrar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContratoRemover, TipoDePermissaoEnum.Completa, true);
                 #endregion
                 // Both class and object identify the record whose change log is wanted; with
                 // either empty there is nothing to look up.

@@ -25,7 +25,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
 
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.TemPermissaoParaExecutar);
+                _permissao.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.Completa);
                 if (ViewOpen.FocusedRowHandle < 0) throw new Exception("Não há linha selecionada!");
 
                 if (MessageBox("Deseja validar o arquivo de retorno selecionado?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
@@ -130,7 +130,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
 
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.TemPermissaoParaExecutar);
+                _permissao.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.Completa);
                 Control.CheckForIllegalCrossThreadCalls = false;
                 if (ViewValidated.FocusedRowHandle < 0) throw new Exception("Não há linha selecionada!");
                 if (MessageBox("Realizar a confirmação dos processos de boletos irá atualizar todos os boletos e baixar as parcelas.Depois de realizado não poderá ser cancelado, deseja continuar ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
@@ -340,7 +340,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetDelete, TipoDePermissaoEnum.TemPermissaoParaExecutar);
+                _permissao.TemPermisssao(Seguranca.RetDelete, TipoDePermissaoEnum.Completa);
                 if (ViewOpen.FocusedRowHandle < 0) throw new Exception("Não há linha selecionada!");
                 if (MessageBox("Deseja remover permanentimente o registro selecionado?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
 
@@ -361,7 +361,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.TemPermissaoParaExecutar);
+                _permissao.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.Completa);
                 if (ViewValidated.FocusedRowHandle < 0) throw new Exception("Não há linha selecionada");
                 if (MessageBox("Deseja cancelar o arquivo de retorno selecionado?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
 

@@ -214,7 +214,7 @@ public partial class FormRetornoDeCobranca : Form
             // With true as the last argument the permission check is expected to raise on denial.
             // The catch below then reports the error on the SAP status bar, and the form is still
             // created, possibly only partly set up.
-            _permissao.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Editar, true);
+            _permissao.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Completa, true);
             var parametroGeral = todosOsParametrosGerais.Obter();
             // A missing general parameter record counts as false.
             _exibirSomenteTituloFilialUsuario = parametroGeral != null && parametroGeral.ExibirSomenteTituloFilialUsuario;
@@ -334,7 +334,7 @@ public partial class FormRetornoDeCobranca : Form
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.Editar, true);
+                _permissao.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.Completa, true);
 
                 Cursor.Current = Cursors.WaitCursor;
                 // The buttons are disabled during the import so a second import or a remove cannot
@@ -423,7 +423,7 @@ public partial class FormRetornoDeCobranca : Form
         {
             try
             {
-                _permissao.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.Editar, true);
+                _permissao.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.Completa, true);
                 // Only the single-file path checks for a selected contract before it starts.
                 if (_contratoSelecionado is null)
                     throw new Exception(@"Não há nenhum contrato selecionado!");

@@ -119,7 +119,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenioAtualizar, TipoDePermissaoEnum.Completa, true);
                 
                 // A null or empty list throws here. The catch below turns that into a 409 with
                 // this message instead of saving.
@@ -149,7 +149,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 
                 // Only the first entry is read. A null or empty list throws before any lookup, and
                 // the catch returns 409.
@@ -186,7 +186,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeConvenioAdminCredito>();
                 if (administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios == null || !administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios.Any())
                     throw new Exception("Nenhum convênio encontrado para editar!");
@@ -220,7 +220,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeConvenioAdminCredito>();
                 if (administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios == null || !administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios.Any())
                     throw new Exception("Nenhum convênio encontrado para remover!");
@@ -252,7 +252,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 // The request must hold at least one entry. Otherwise the exception ends in a 409
                 // rather than an empty ApiDto.
                 var convenio = administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios!.FirstOrDefault()!;
@@ -272,7 +272,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeConvenioAdminCredito>();
                 var administracoesCreditoConvenioSelecionado = administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios.FirstOrDefault()!;
                 var filiais = administracoesCreditoConvenioSelecionado.FiliaisDoConvenio;
@@ -294,7 +294,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<ITodasAsFiliais>();
                 // No filter is passed, and inactive branches are dropped afterwards.
                 var filiais = servico.ObterTodas(null).Where(f => f.Ativa).ToList();
@@ -316,7 +316,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servicoScore = _service.GetRequiredService<IServicoAdministracaoCreditoScore>();
                 var convenio = administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios.FirstOrDefault()!;
                 // The service's answer is passed back to the client as the message text.
@@ -336,7 +336,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Atualizar, true);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoConfiguracaoConvenio, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetRequiredService<IServicoDeConvenioAdminCredito>();
                 // This creates the user fields and takes nothing from the request body, so any
                 // body sent is unused.

@@ -37,7 +37,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Scores
                 // The permission service is resolved with GetService, so when it is not registered
                 // the call is skipped through the null-conditional operator and the request
                 // continues without a permission check.
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.SomenteLeitura);
 
                 // Forces PreencherCombos on whatever the client sent before querying.
                 filtro.PreencherCombos = true;
@@ -61,7 +61,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Scores
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (administracaoDeCreditoScoresDto.AdministracaoCreditoScores == null || !administracaoDeCreditoScoresDto.AdministracaoCreditoScores.Any()) throw new Exception("Nenhum score encontrado para obter linhas");
                 var servico = _service.GetService<IServicoAdministracaoCreditoScore>();
@@ -109,7 +109,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Scores
                 _permissao = _service.GetService<IPermissao>();
                 // Running a new query checks AdminCreditoScoreConsultar, a different permission
                 // from the listing and detail actions, which check AdminCreditoScore.
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoScoreConsultar, TipoDePermissaoEnum.SomenteLeitura);
 
                 // Convenio 0 means no agreement was chosen; it is rejected before any service is
                 // resolved.
@@ -138,7 +138,7 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Scores
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.AdminCreditoScore, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (administracaoDeCreditoScoresDto.AdministracaoCreditoScores == null || !administracaoDeCreditoScoresDto.AdministracaoCreditoScores.Any()) throw new Exception("Nenhum score selecionad para gerar relatorio");
                 // Only the first selected score is reported; the check above guarantees the list

@@ -52,7 +52,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
             {
                 _permissao = _service.GetService<IPermissao>();
                 var empresa = _service.GetService<IServicoDeAdministracaoAprovacaoCobranca>();
-                _permissao?.TemPermisssao(Seguranca.AdmAprovacaoDuplicates, TipoDePermissaoEnum.Escrita, true);
+                _permissao?.TemPermisssao(Seguranca.AdmAprovacaoDuplicates, TipoDePermissaoEnum.Completa, true);
 
                 // The body only supplies the code to copy; every other field sent by the client is
                 // replaced by the stored rule.
@@ -76,7 +76,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
             {
                 _permissao = _service.GetService<IPermissao>();
                 var administracaoAprovacaoCobranca = _service.GetService<IServicoDeAdministracaoAprovacaoCobranca>();
-                _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.Escrita, true);
+                _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.Completa, true);
                 administracaoAprovacaoCobranca.RemoverAdmAprovacaoPor(admAprovacaoId);
                 return Ok(new Objeto<bool>(true));
             }
@@ -97,9 +97,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 // A code of zero or below means a new rule and needs the add permission; a
                 // positive code needs the update permission.
                 if (administracaoAprovacaoCobranca.Codigo <= 0)
-                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.Escrita, true);
+                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.Completa, true);
                 else
-                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Escrita, true);
+                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Completa, true);
 
                 AAC.Salvar(administracaoAprovacaoCobranca);
                 return Ok(new Objeto<bool>(true));
@@ -122,9 +122,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 // Same add-or-update permission choice as Salvar, so loading the form requires the
                 // right the later save will need.
                 if (administracaoAprovacaoCobranca.Codigo <= 0)
-                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.Escrita, true);
+                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.Completa, true);
                 else
-                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Escrita, true);
+                    _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Completa, true);
 
                 // For new rules the posted object is returned as sent; only existing rules are
                 // reloaded from storage.
@@ -151,7 +151,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Escrita, true);
+                _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDeEmpresaLocal = _service.GetService<IServicoDeEmpresaLocal>();
                 var administracaoAprovacaoCobranca = _service.GetService<IServicoDeAdministracaoAprovacaoCobranca>();
@@ -182,7 +182,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Escrita, true);
+                _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Completa, true);
 
                 var dadosAuxiliares = ObterDadosAuxiliares();
                 return Ok(new Objeto<AdministracaoAprovacaoCobrancaAuxiliaresDto>(dadosAuxiliares));

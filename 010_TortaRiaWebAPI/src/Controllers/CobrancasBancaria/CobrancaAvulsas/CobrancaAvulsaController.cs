@@ -63,7 +63,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 // The permission check reports a denial by throwing, which the catch below turns
                 // into 409 Conflict. If IPermissao is not registered, the null-conditional skips
                 // the check entirely and the request proceeds.
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoEditar, TipoDePermissaoEnum.PermissaoO,true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoEditar, TipoDePermissaoEnum.Completa,true);
 
                 return Ok();
             }
@@ -80,7 +80,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoNovo, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoNovo, TipoDePermissaoEnum.Completa, true);
 
                 return Ok();
             }
@@ -97,7 +97,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoImportar, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoImportar, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 var servicoDeInfraArquivo = _service.GetService<IServicoDeInfraArquivo>();
                 var servicoDeArquivoCobrancaLocal = _service.GetRequiredService<IServicoDeArquivoCobranca>();
@@ -128,7 +128,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoImportar, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoImportar, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 var servicoDeInfraArquivo = _service.GetService<IServicoDeInfraArquivo>();
                 // Expects a data URL such as "data:text/csv;base64,AAAA": only the part after the
@@ -165,7 +165,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoProcessar, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoProcessar, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Processar(titulosParaProcessar);
                 return Ok(new Resposta<bool>(true));
@@ -183,7 +183,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Salvar(titulosParaSalva);
                 return Ok(new Resposta<bool>(true));
@@ -201,7 +201,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoRemover, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulsoRemover, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Remover(titulosParaRemover);
                 return Ok(new Resposta<bool>(true));
@@ -219,7 +219,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 var empresaLocalSelecionada = _service.GetService<IServicoDeEmpresaLocal>();
                 var empresasLocais =
@@ -262,7 +262,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.PermissaoO, true);
+                _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.Completa, true);
                 var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var baseParaEnumeradors = todosOsEnumeradores.ObterTodos<StatusBoletoAvulsoEnum>();
                 // Key is the enum member name with its first letter changed by

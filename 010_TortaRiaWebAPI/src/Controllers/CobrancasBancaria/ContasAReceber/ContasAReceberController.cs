@@ -44,7 +44,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberEnviarEmail, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberEnviarEmail, TipoDePermissaoEnum.Completa);
                 var servicoBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 var empresaLocalLogada = ObterEmpresaLocalSelecionada();
                 var servicoTemplateEmail = _service.GetRequiredService<IServicoDeTemplateEmail>();
@@ -68,7 +68,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Completa);
                 var servicoBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 var empresaLocalLogada = ObterEmpresaLocalSelecionada();
                 var lista = servicoBaixarContaAReceber.Baixar(contasAReceber, empresaLocalLogada);
@@ -88,7 +88,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceberIncluir, TipoDePermissaoEnum.Completa);
 
                 var servicoBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 contasAReceber.TipoDeBaixaContaAReceberEnum = TipoDeBaixarContaAReceberEnum.Dinheiro;
@@ -116,7 +116,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Completa);
                 var servicoBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 servicoBaixarContaAReceber.PrencherDadosChequeComCodigoDeBarra(cheque, cheque.CodigoDeBarraCheque);
                 return Ok(new { Resultado = cheque });
@@ -134,7 +134,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Completa);
                 var servicoDeBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 var baixarContaAReceberParcela = contasAReceberCalcularValoresDto.ContasAReceber.Parcelas.FirstOrDefault()!;
                 baixarContaAReceberParcela.DataDaBaixa = contasAReceberCalcularValoresDto.ContasAReceber.DataLancamento;
@@ -181,7 +181,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Completa);
                 var servicoDeBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 servicoDeBaixarContaAReceber.CalcularEncagos(contasAReceberCalcularValoresDto.ContasAReceber, contasAReceberCalcularValoresDto.NomeDaColuna);
                 if (contasAReceberCalcularValoresDto.NomeDaColuna == "DataLancamento")
@@ -205,7 +205,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Completa);
 
                 var filtro = contasAReceberFiltroDto.Filtros;
                 var contasAReceber = contasAReceberFiltroDto.ContasAReceber;
@@ -265,7 +265,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Executar);
+                _permissao?.TemPermisssao(Seguranca.BaixarContaAReceber, TipoDePermissaoEnum.Completa);
                 var enumerador = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var contasAReceberAuxiliaresFiltroDto = ObterDadosAuxiliares();
                 ConfiguracaoGeral? configuracaoGeral = ObterConfiguracaoGeral() ?? new ConfiguracaoGeral();

@@ -94,7 +94,7 @@ public partial class ContratoCobrancaController : AppController
             // The call's third argument is true, so it is expected to throw when the right is
             // missing, and the catch below turns that into a 409. If no IPermissao is registered,
             // the check is skipped.
-            _permissao?.TemPermisssao(Seguranca.CobrancaContratoRemover, TipoDePermissaoEnum.Escrita, true);
+            _permissao?.TemPermisssao(Seguranca.CobrancaContratoRemover, TipoDePermissaoEnum.Completa, true);
             // Only the first contract in the list is removed; any others sent in the same request
             // are ignored.
             if (contratoBancarioDto.ContratosBancario == null || !contratoBancarioDto.ContratosBancario.Any()) throw new Exception(@"Nenhum contrato selecionado para remover");
@@ -121,7 +121,7 @@ public partial class ContratoCobrancaController : AppController
             _permissao = _service.GetService<IPermissao>();
             // Editing uses the same Alterar write right as duplicating, with the same throwing
             // check.
-            _permissao?.TemPermisssao(Seguranca.CobrancaContratoAlterar, TipoDePermissaoEnum.Escrita, true);
+            _permissao?.TemPermisssao(Seguranca.CobrancaContratoAlterar, TipoDePermissaoEnum.Completa, true);
             if (contratoBancarioDto.ContratosBancario == null || !contratoBancarioDto.ContratosBancario.Any()) throw new Exception(@"Nenhum contrato selecionado para editar");
             // GetService returns null when a service is missing, so a missing registration shows
             // up later as a NullReferenceException, which is also reported as a Conflict.
@@ -179,7 +179,7 @@ public partial class ContratoCobrancaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaContratoAlterar, TipoDePermissaoEnum.Escrita, true);
+            _permissao?.TemPermisssao(Seguranca.CobrancaContratoAlterar, TipoDePermissaoEnum.Completa, true);
             if (contratoBancarioDto.ContratosBancario == null || !contratoBancarioDto.ContratosBancario.Any()) throw new Exception(@"Nenhum contrato selecionado para duplicar");
             var serviceDeConta = _service.GetService<IServicoDeContaCorrente>();
             var serviceDeContratoBancario = _service.GetService<IServicoDeContratoBancario>();

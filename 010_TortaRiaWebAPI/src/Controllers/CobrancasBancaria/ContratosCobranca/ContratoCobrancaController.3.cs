@@ -281,7 +281,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 // turns into a 409 reply. If no permission service is registered, the check does
                 // not run at all.
                 _permissao = (IPermissao?)_service!.GetService(typeof(IPermissao));
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
                 var servicoDeEmpresaLocal = (IServicoDeEmpresaLocal?)_service!.GetService(typeof(IServicoDeEmpresaLocal));
                 var servicoDeBoletoDeCobranca = (IServicoDeBoletoDeCobranca?)_service!.GetService(typeof(IServicoDeBoletoDeCobranca));
                 // The body must carry at least one contract in ContratosBancario. A null body
@@ -321,7 +321,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = (IPermissao?)_service!.GetService(typeof(IPermissao));
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
                 var servicoDeBoletoDeCobranca = (IServicoDeBoletoDeCobranca?)_service!.GetService(typeof(IServicoDeBoletoDeCobranca));
                 var servicoDeEmpresaLocal = (IServicoDeEmpresaLocal?)_service!.GetService(typeof(IServicoDeEmpresaLocal));
                 var templates = (ITodasAsTemplateDeString?)_service!.GetService(typeof(ITodasAsTemplateDeString));
@@ -357,7 +357,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = (IPermissao?)_service!.GetService(typeof(IPermissao));
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
                 // An empty or null pattern is rejected before the name is built. A null body would
                 // fail here as a NullReferenceException and also come back as 409.
                 if (string.IsNullOrEmpty(contratoBancarioDto!.NomeDoArquivoDeRemessa))
@@ -384,7 +384,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = (IPermissao?)_service!.GetService(typeof(IPermissao));
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
                 // Zero means no branch was chosen.
                 if (contratoBancarioDto!.CodigoFilial == 0)
                     throw new Exception("Por favor selecione a filial");

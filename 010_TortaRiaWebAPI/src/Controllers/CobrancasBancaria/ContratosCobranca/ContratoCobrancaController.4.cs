@@ -30,7 +30,7 @@ public partial class ContratoCobrancaController : AppController
       // GetService returns null when IPermissao is not registered, and the null-conditional call
       // then skips the check entirely. The returned value is not read here, so any denial has to
       // surface as an exception raised by that call.
-      _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Adicionar, true);
+      _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
 
       // An empty licence list is refused before any service is resolved, so nothing below runs
       // without at least one licence to add.
@@ -147,7 +147,7 @@ public partial class ContratoCobrancaController : AppController
     {
       _permissao = _service.GetService<IPermissao>();
       // Removal is checked against the Adicionar permission, the same one the add endpoint uses.
-      _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Adicionar, true);
+      _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa, true);
 
       if (contratoBancarioDto.Licencas == null || !contratoBancarioDto.Licencas.Any())
         throw new Exception("Nenhuma licenca selecionada para remover!");

@@ -72,7 +72,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 _permissao = _service.GetService<IPermissao>();
                 // The permission check runs only when IPermissao is registered, and a denial must
                 // surface as an exception to stop the request.
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
 
                 var servicoDeContaCorrente = _service.GetRequiredService<IServicoDeContaCorrente>();
                 // Only the first contract of the request is used, and the same applies to the
@@ -125,7 +125,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
                 // The contract is required here, and a missing one ends up as a Conflict response.
                 var contrato = contratoBancarioDto.ContratosBancario?.FirstOrDefault();
 
@@ -192,7 +192,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
 
                 var servicoDeContrato = _service.GetRequiredService<IServicoDeContratoBancario>();
                 var contrato = contratoBancarioDto.ContratosBancario?.FirstOrDefault();
@@ -215,7 +215,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
 
                 var servicoDeContrato = _service.GetRequiredService<IServicoDeContratoBancario>();
                 var contrato = contratoBancarioDto.ContratosBancario?.FirstOrDefault();
@@ -236,7 +236,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
 
                 // At least one company is required, but only the first company in the list is
                 // added or replaced.
@@ -293,7 +293,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa);
 
                 // As when adding, an empty selection is rejected, and only the first selected
                 // company is removed.

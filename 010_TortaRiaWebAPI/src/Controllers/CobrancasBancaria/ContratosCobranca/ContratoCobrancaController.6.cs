@@ -46,7 +46,7 @@ public partial class ContratoCobrancaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Inclusao
+            _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa
              , true);
 
 
@@ -150,7 +150,7 @@ public partial class ContratoCobrancaController : AppController
         try
         {            
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloVisualizar, TipoDePermissaoEnum.Inclusao
+            _permissao?.TemPermisssao(Seguranca.TituloVisualizar, TipoDePermissaoEnum.Completa
              , true);
 
             // A null ContratosBancario makes Any throw, which the catch turns into a 409 like any
@@ -206,7 +206,7 @@ public partial class ContratoCobrancaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Inclusao
+            _permissao?.TemPermisssao(Seguranca.CobrancaContrato, TipoDePermissaoEnum.Completa
                 , true);
 
 

@@ -219,7 +219,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaContratoNovo, TipoDePermissaoEnum.QuandoCriar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaContratoNovo, TipoDePermissaoEnum.Completa, true);
 
                 var contratoBancario = contratoBancarioDto.ContratosBancario;
 

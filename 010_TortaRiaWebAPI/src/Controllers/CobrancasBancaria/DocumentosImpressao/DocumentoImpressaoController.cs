@@ -58,7 +58,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!filtro.Tipos.Any())
                     return BadRequest(new MensagemDeRetorno<string>("Não foi selecionado nenhum tipo de documento!"));
@@ -114,7 +114,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoGerarBoleto, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoGerarBoleto, TipoDePermissaoEnum.SomenteLeitura);
 
                 var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 
@@ -186,7 +186,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servicoDeBoletoDeCobranca = _service.GetRequiredService<IServicoDeBoletoDeCobranca>();
                 
@@ -210,7 +210,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 var empresaLocalSelecionada = ObterEmpresaLocalSelecionada() ?? new EmpresaLocal();
 
@@ -241,7 +241,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoRegistrar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 var empresaLocalSelecionada = ObterEmpresaLocalSelecionada() ?? new EmpresaLocal();
 
@@ -274,7 +274,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoVisualizar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoVisualizar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var nomeAquivo = ObterBoletosPdfsDosDocumentos(documentos, out var dadosArquivo);
 
@@ -332,7 +332,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 if (!documentos.Any())
                     return Ok(new MensagemDeRetorno<string>(
@@ -368,7 +368,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
                 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 if (!documentos.Any())
                     return Ok(new MensagemDeRetorno<string>(
@@ -404,7 +404,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao?.TemPermisssao(Seguranca.CentroImpressaoExportar, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.CentroImpressaoExportar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var nomeAquivo = ObterBoletosPdfsDosDocumentos(documentos, out var dadosArquivo);
 

@@ -48,7 +48,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDeEmpresaLocal = _service.GetService<IServicoDeEmpresaLocal>();
                 var empresasLocal = servicoDeEmpresaLocal.ObterPor(filtro);
@@ -68,7 +68,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var todasAsFiliais = _service.GetService<ITodasAsFiliais>();
                 var filiais = todasAsFiliais.ObterTodas().Where(f => f.Ativa).ToList();
@@ -88,7 +88,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.Filiais == null || !empresaLocalDto.Filiais.Any())
                     throw new Exception("Nenhuma filial selecionada para importar");
@@ -112,7 +112,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var servicoPropriedadeEmail = new ServicoPropriedadeEmail();
                 PropriedadaEmailOAuth2 propriedadeEmailOAuth2 = servicoPropriedadeEmail.Obter((TipoEnvioEmailEnum)tipoDeEnvioEmail);
@@ -156,7 +156,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var empresaParaDeletar = empresaLocalDto?.EmpresaParaDeletar;
                 if (empresaParaDeletar == null)
@@ -182,7 +182,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa selecionada para salvar");
@@ -205,7 +205,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa encontrada para salvar");
@@ -236,7 +236,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -271,7 +271,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Por favor selecione uma empresa!");
@@ -295,7 +295,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.Certificados == null || !empresaLocalDto.Certificados.Any())
                     throw new Exception("Nenhum certificado selecionado para desvincular");
@@ -318,7 +318,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -354,7 +354,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var servicoEmpresaEmailPorProjeto = _service.GetService<IServicoEmpresaEmailPorProjeto>();
                 var todosOsSboProjetos = _service.GetService<ITodosOsSboProjeto>();
@@ -390,7 +390,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.DicionarioProjetoEmail == null || !empresaLocalDto.DicionarioProjetoEmail.Any())
                     throw new Exception("Nenhum contato foi encontrado");
@@ -417,7 +417,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -443,7 +443,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -496,7 +496,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -523,7 +523,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -550,7 +550,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -574,7 +574,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -601,7 +601,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -627,7 +627,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -700,7 +700,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -738,7 +738,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa selecionada para salvar");
@@ -826,7 +826,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -908,7 +908,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");
@@ -932,7 +932,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 if (empresaLocalDto.EmpresasLocal == null || !empresaLocalDto.EmpresasLocal.Any())
                     throw new Exception("Nenhuma empresa foi encontrada");

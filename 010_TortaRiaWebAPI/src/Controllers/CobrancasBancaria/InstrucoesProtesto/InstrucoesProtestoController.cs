@@ -47,7 +47,7 @@ public class InstrucoesProtestoController : Controller
         try
         {
 			_permissao = _service.GetRequiredService<IPermissao>();
-			_permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoAtualizar, TipoDePermissaoEnum.Negado, true);
+			_permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoAtualizar, TipoDePermissaoEnum.Nenhuma, true);
 			var instrucoesDeProtestoBancaria = _service.GetService<IServicoDeInstrucaoDeProtesto>();
 
 			instrucoesDeProtestoBancaria?.Salvar(instrucoesProtestos);

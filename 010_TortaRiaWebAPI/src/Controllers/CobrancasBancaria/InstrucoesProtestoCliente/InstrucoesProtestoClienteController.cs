@@ -169,7 +169,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoParceiroAtualizar, TipoDePermissaoEnum.Atualizar, true);
+                _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoParceiroAtualizar, TipoDePermissaoEnum.Completa, true);
                 var servicoInstrucaoDeProtesto = _service.GetService<IServicoDeInstrucaoDeProtesto>();
 
                 servicoInstrucaoDeProtesto?.SalvarInstrucaoDoParceiro(instrucaoProtestoClienteDto.InstrucaoDeProtestoDoParceiros, instrucaoProtestoClienteDto.CodigoContrato,

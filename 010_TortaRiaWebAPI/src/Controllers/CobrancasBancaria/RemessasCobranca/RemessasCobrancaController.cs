@@ -48,7 +48,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
                 _permissao = _service.GetService<IPermissao>();
                 // When no IPermissao is registered, the null-conditional call skips the check
                 // entirely.
-                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.SomenteLeitura);
 
                 filtro.PreencherCobos = true;
 
@@ -92,7 +92,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeRemessaDeCobranca>();
                 var filtro = remessaCobrancaDto.FiltroDaRemessa;
@@ -137,7 +137,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeRemessaDeCobranca>();
                 var servicoContratoBancario = _service.GetService<IServicoDeContratoBancario>();
@@ -171,7 +171,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (string.IsNullOrEmpty(remessaCobrancaDto.Ocorrencia))
                     throw new Exception("Nenhuma ocorrência selecionada");
@@ -226,7 +226,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobrancaBoleto.Any())
                     throw new Exception("Nenhum boleto selecionado para adicionar");
@@ -265,7 +265,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemDelete, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemDelete, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobranca.Any())
                     throw new Exception("Nenhuma remessa selecionada para remover");
@@ -293,7 +293,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemDelete, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemDelete, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobrancaBoleto.Any())
                     throw new Exception("Nenhum boleto selecionado para remover");
@@ -318,7 +318,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemProcess, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemProcess, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobranca.Any())
                     throw new Exception("Nenhuma remessa selecionada para processar");
@@ -346,7 +346,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemCancel, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobranca.Any())
                     throw new Exception("Nenhuma remessa selecionada para cancelar");
@@ -375,7 +375,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobranca.Any())
                     throw new Exception("Nenhuma remessa selecionada para salvar");
@@ -468,7 +468,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemCancel, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (remessaCobrancaDto.ContratoId <= 0)
                     throw new Exception("Nenhum contrato selecionado!");
@@ -520,7 +520,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.RemAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (string.IsNullOrEmpty(remessaCobrancaDto.Ocorrencia))
                     throw new Exception("Nenhuma ocorrência selecionada");
@@ -577,7 +577,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.Pesquisar);
+                _permissao?.TemPermisssao(Seguranca.Rem, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!remessaCobrancaDto.RemessasCobrancaBoleto.Any())
                     throw new Exception("Nenhum boleto para editar");

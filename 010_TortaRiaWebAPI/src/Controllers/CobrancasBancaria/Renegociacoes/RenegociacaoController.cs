@@ -281,11 +281,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
 				var statusPermitidoEditar = new List<StatusRenegociacaoEnum>() { StatusRenegociacaoEnum.Aberta, StatusRenegociacaoEnum.Recusada };
 				var renegociacaoBloqueadaEditar = renegociacao.Codigo > 0 && statusPermitidoEditar.Contains(renegociacao!.Status) == false;
-				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.Consultar, validarPermissao: true);
-				else if (!renegociacaoBloqueadaEditar) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				else if (!renegociacaoBloqueadaEditar) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				if (renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				}
 				var todasAsFormasDePagamento = _service.GetRequiredService<ITodasAsFormasDePagamento>();
 				var formasDePagamentoProposta = todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.AVista);
@@ -335,15 +335,15 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
 				var statusPermitidoEditar = new List<StatusRenegociacaoEnum>() { StatusRenegociacaoEnum.Aberta, StatusRenegociacaoEnum.Recusada };
 				var renegociacaoBloqueadaEditar = renegociacao.Codigo > 0 && statusPermitidoEditar.Contains(renegociacao!.Status) == false;
-				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				else if (!renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 					renegociacaoEditar = true;
 				}
 				if (renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				}
 
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
@@ -422,7 +422,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
@@ -448,7 +448,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
@@ -510,7 +510,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 				servicoRenegociacao.AprovarRenegociacao(empresaLocalSelecionada, renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
@@ -531,7 +531,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 				servicoRenegociacao.ReprovarRenegociacao(empresaLocalSelecionada, renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
@@ -551,7 +551,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				servicoRenegociacao.CancelarRenegociacao(renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
 				return Ok(
@@ -569,7 +569,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var parcelas = servicoRenegociacao.ObterParcelaRenegociadaPor(renegociacaoId, true);
 				var propostas = servicoRenegociacao.ObterPropostasPor(renegociacaoId, true);
@@ -596,7 +596,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				filtroRenegociacao.PreencherCombos = true;
 				var renegociacoes = servicoRenegociacao.ObterRenegociacaoPor(filtroRenegociacao);
@@ -620,7 +620,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.Consultar, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
 				var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
 				var renegociacaoAuxiliaresDto = ObterDadosAuxiliares();
 				var parametrosGerais = ObterConfiguracaoGeral() ?? new ConfiguracaoGeral();

@@ -42,7 +42,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
 
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
                 bool obterParametrosPorEmpresa = true;
@@ -72,7 +72,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
 
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação encontrado");
@@ -100,7 +100,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
 
@@ -129,7 +129,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
                 IServicoRenegociacao servicoRenegociacao = _service.GetService<IServicoRenegociacao>();
@@ -153,7 +153,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
 
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 List<DadosParaCombo> campos = dados.Select(x =>new DadosParaCombo(){ Codigo = x.Key, Descricao = x.Value.ToString()}).ToList();
@@ -172,7 +172,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 ITodasAsTemplateDeString servicoDeTemplateDeString = _service.GetService<ITodasAsTemplateDeString>();
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 string testeObservacaoDiario = servicoDeTemplateDeString.ObterTemplateDaString(dados, observacaoDiario);
@@ -206,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
 
@@ -228,7 +228,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para editar");
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
@@ -248,7 +248,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para remover");
                 
@@ -270,7 +270,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para duplicar");
 
@@ -293,7 +293,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.PodeConsultar, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
 
                 RenegociacaoParametroFiltroDto renegociacaoParametroFiltroDto = ObterDadosAuxiliaresParametro();
                 return Ok(new Retorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));

@@ -56,7 +56,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 
         // Saving is guarded by the update-specific permission. The other actions check
         // CobrancaConfiguracaoParamRetorno.
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetornoAtualizar, TipoDePermissaoEnum.Escrita, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetornoAtualizar, TipoDePermissaoEnum.Completa, true);
 
         var servico = _service.GetService<IServicoDeRetornoBancoConfiguracao>();
 
@@ -86,7 +86,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
       {
         _permissao = _service.GetService<IPermissao>();
 
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Escrita, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Completa, true);
 
         var servicoContrato = _service.GetService<IServicoDeContratoBancario>();
 
@@ -132,7 +132,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
       {
         _permissao = _service.GetService<IPermissao>();
 
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Escrita, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Completa, true);
 
         var registros = this.ObterRetornoBancoConfiguracao(bancoId);
 
@@ -152,7 +152,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
       {
         _permissao = _service.GetService<IPermissao>();
 
-        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Escrita, true);
+        _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoParamRetorno, TipoDePermissaoEnum.Completa, true);
 
         var servicoDeContrato = _service.GetService<IServicoDeContratoBancario>();
 

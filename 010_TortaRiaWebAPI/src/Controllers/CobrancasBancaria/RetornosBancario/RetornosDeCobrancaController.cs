@@ -39,7 +39,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servicoDeRetorno = _service.GetService<IServicoDeRetornoDeCobranca>();
                 filtro.PreencherCombo = true;
@@ -76,7 +76,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno informado!");
@@ -102,7 +102,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno informado!");
@@ -167,7 +167,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (string.IsNullOrEmpty(retornosDeCobrancaDto.NomeArquivo) || string.IsNullOrEmpty(retornosDeCobrancaDto.ConteudoArquivo))
                     throw new Exception("Nenhum arquivo selecionado para importar");
@@ -211,7 +211,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
                 var servicoDeRetorno = _service.GetService<IServicoDeRetornoDeCobranca>();
                 var servicoDeEmpresaLocal = _service.GetService<IServicoDeEmpresaLocal>();
                 var contrato = ObterContrato(retornosDeCobrancaDto.ContratoId);
@@ -234,7 +234,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetDelete, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetDelete, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para remover");
@@ -260,7 +260,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para validar");
@@ -302,7 +302,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para processar");
@@ -337,7 +337,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para cancelar");
@@ -418,7 +418,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para cancelar");
@@ -443,7 +443,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado");
@@ -471,7 +471,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(Seguranca.RetValidateCancel, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado");

@@ -49,7 +49,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloBan, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloBan, TipoDePermissaoEnum.SomenteLeitura);
             
             filtro.PreencherCobos = true;
             var empresaLocalLogada = _service.GetRequiredService<IEmpresaLocalLogada>();
@@ -100,7 +100,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para registro online via API");
@@ -127,7 +127,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para consulta online via API");
@@ -155,7 +155,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloRegistrar, TipoDePermissaoEnum.SomenteLeitura);
 
             var tipoDeAlteração = tituloProcessamentoDto.TipoAlteracaoCobrancaOnlineEnum;
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
@@ -184,7 +184,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloVisualizar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloVisualizar, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para visualizaçao");
@@ -211,7 +211,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloEnviar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloEnviar, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para o envio por e-mail");
@@ -246,7 +246,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloEnviar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloEnviar, TipoDePermissaoEnum.SomenteLeitura);
             if (
                 !tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para o envio por whatsApp");
@@ -365,7 +365,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloExportar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloExportar, TipoDePermissaoEnum.SomenteLeitura);
            
 
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
@@ -394,7 +394,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloExportar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloExportar, TipoDePermissaoEnum.SomenteLeitura);
            
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para exportação"); 
@@ -439,7 +439,7 @@ public class TituloBancario : Apps.AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.TituloCancelar, TipoDePermissaoEnum.Visualizar);
+            _permissao?.TemPermisssao(Seguranca.TituloCancelar, TipoDePermissaoEnum.SomenteLeitura);
             if (!tituloProcessamentoDto.BoletosDeCobranca.Any())
                 throw new Exception("Nenhuma cobrança selecionada para cancelamento");
 
@@ -484,37 +484,37 @@ public class TituloBancario : Apps.AppController
             string nomeAlteracao;
             if (tituloProcessamentoDto.AlterarModalidade)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarModalidade, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarModalidade, TipoDePermissaoEnum.SomenteLeitura);
                 nomeAlteracao = "Modalidade";
                 listaDeExcessao = AlterarModalidadeDasCobrancas(tituloProcessamentoDto);
             }
             else if (tituloProcessamentoDto.AlterarStatus)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarStatus, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarStatus, TipoDePermissaoEnum.SomenteLeitura);
                 listaDeExcessao = AlterarStatusDasCobrancas(tituloProcessamentoDto);
                 nomeAlteracao = "Status";
             }
             else if (tituloProcessamentoDto.AlterarSituacao)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarSituacao, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarSituacao, TipoDePermissaoEnum.SomenteLeitura);
                 nomeAlteracao = "Situação";
                 listaDeExcessao = AlterarSituacaoDasCobrancas(tituloProcessamentoDto);
             }
             else if (tituloProcessamentoDto.AlterarContrato)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarContrato, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarContrato, TipoDePermissaoEnum.SomenteLeitura);
                 nomeAlteracao = "Contrato";
                 listaDeExcessao = AlterarContratoDasCobrancas(tituloProcessamentoDto);
             }
             else if (tituloProcessamentoDto.AlterarVencimento)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarVencimento, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarVencimento, TipoDePermissaoEnum.SomenteLeitura);
                 nomeAlteracao = "Vencimento";
                 listaDeExcessao = AlterarVencimentoDasCobrancas(tituloProcessamentoDto);
             }
             else if (tituloProcessamentoDto.Recalcular)
             {
-                _permissao?.TemPermisssao(Seguranca.TituloAlterarRecalcular, TipoDePermissaoEnum.Visualizar);
+                _permissao?.TemPermisssao(Seguranca.TituloAlterarRecalcular, TipoDePermissaoEnum.SomenteLeitura);
                 nomeAlteracao = "Recalculo de Linha digitável";
                 listaDeExcessao = AlterarRecalcularLinhaDigitavelDasCobrancas(tituloProcessamentoDto);
             }

@@ -40,7 +40,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 IServicoDeExtratoConfiguracao servicoDeExtratoConfiguaracao = _service.GetService<IServicoDeExtratoConfiguracao>();
 
@@ -62,7 +62,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaConfigExtrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaConfigExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuração de extrato encontratda");
@@ -127,7 +127,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaConfigExtrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.ConciliacaoBancariaConfigExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato encontrada!");
@@ -157,7 +157,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato encontrada!");
@@ -216,7 +216,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato encontrada!");
@@ -246,7 +246,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato encontrada!");
@@ -272,7 +272,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato encontrada!");
@@ -319,7 +319,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.Consultar);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (extratoConfiguracaoDto.ExtratosConfiguracao == null || !extratoConfiguracaoDto.ExtratosConfiguracao.Any())
                     throw new Exception("Nenhuma configuraçao de extrato selecionada");

@@ -31,7 +31,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             IServicoDeProcessamentoDeExtrato? servicoDeExtrato = _service.GetService<IServicoDeProcessamentoDeExtrato>();
 
@@ -69,7 +69,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             servico = _service.GetService<IServicoDeProcessamentoDeExtrato>();
 
@@ -90,7 +90,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             ExtratoConfiguracao configExtrato = ObterExtratoConfiguracao(extratoProcessamentoDto.ConfiguracaoExtratoId, true);
 
@@ -129,7 +129,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
 
             IServicoDeProcessamentoDeExtrato? servicoDeExtrato = _service.GetService<IServicoDeProcessamentoDeExtrato>();
             ExtratoConfiguracao configExtrato = ObterExtratoConfiguracao(extratoProcessamentoDto.ConfiguracaoExtratoId, true);
@@ -151,7 +151,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             IFabricaDeOrigemDeImportacaoDeExtratoApi? repositorio = _service.GetService<IFabricaDeOrigemDeImportacaoDeExtratoApi>();
             if (repositorio != null)
@@ -187,7 +187,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             IFabricaDeOrigemDeImportacaoDeExtratoApi? repositorio = _service.GetService<IFabricaDeOrigemDeImportacaoDeExtratoApi>();
             if (repositorio != null)
@@ -227,7 +227,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para remover");
@@ -251,7 +251,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para processar");
@@ -275,7 +275,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para cancelar");
@@ -299,7 +299,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para reconciliar");
@@ -323,7 +323,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para desfazer reconciliação");
@@ -347,7 +347,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             if (!extratoProcessamentoDto.ExtratosProcessamento.Any())
                 throw new Exception("Nenhum extrato selecionado para atualizar reconciliação");
@@ -371,7 +371,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.Ver);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             var linhas = extratoProcessamentolinhasDto.ExtratosProcessamentoLinhas;
 

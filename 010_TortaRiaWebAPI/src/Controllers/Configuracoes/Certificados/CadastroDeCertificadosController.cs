@@ -227,7 +227,7 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Escrever, true);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDeArquivoDeCobranca = _service.GetService<ITodosOsDeArquivosCobranca>();
                 var servicoDeArquivoCertificado = _service.GetRequiredService<IServicoDeArquivoCobranca>();

@@ -221,7 +221,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.ModoVisualizacao, true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.SomenteLeitura, true);
 
             var contaService = _service.GetRequiredService<ITodasAsContasBancariasDoParceiro>();
             var meioService = _service.GetRequiredService<ITodosOsTiposDeFormasDePagamentoBanco>();

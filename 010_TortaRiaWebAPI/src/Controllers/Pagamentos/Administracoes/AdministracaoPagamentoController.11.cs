@@ -34,7 +34,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Listar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.SomenteLeitura);
 
                 var todosOsBancos = _service.GetRequiredService<ITodosOsBancos>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
@@ -208,7 +208,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // The boolean result is discarded, so the check is relied on to throw when
                 // permission is missing.
-                _ = _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Listar);
+                _ = _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.SomenteLeitura);
 
                 var todosOsContratos = _service.GetRequiredService<MeldeVel.Dominio.Pagamentos.Contratos.IServicoDoContrato>();
 
@@ -283,7 +283,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // Permission is checked against the new-account security entry at list level, and
                 // only a thrown exception blocks the request.
-                _ = _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoNovaConta, TipoDePermissaoEnum.Listar);
+                _ = _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoNovaConta, TipoDePermissaoEnum.SomenteLeitura);
 
                 var todosOsBancos = _service.GetRequiredService<ITodosOsBancos>();
 

@@ -36,7 +36,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // work is done. The last argument set to true is passed on every action here.
                 _permissao = _service.GetRequiredService<IPermissao>();
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoNovaConta
-                                        , TipoDePermissaoEnum.Insercao
+                                        , TipoDePermissaoEnum.Completa
                                         , true);
 
                 // Random PIX keys are left out of the key-type choices offered for a new supplier
@@ -95,7 +95,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans
-                                        , TipoDePermissaoEnum.Insercao
+                                        , TipoDePermissaoEnum.Completa
                                         , true);
 
                 var servicoDeParcela = _service.GetService<IServicoDeParcela>();
@@ -128,7 +128,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 _permissao = _service.GetRequiredService<IPermissao>();
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans
-                                        , TipoDePermissaoEnum.Insercao
+                                        , TipoDePermissaoEnum.Completa
                                         , true);
 
                 var todasOsTipoFormaDePagamentoBanco = _service.GetRequiredService<ITodosOsTiposDeFormasDePagamentoBanco>();

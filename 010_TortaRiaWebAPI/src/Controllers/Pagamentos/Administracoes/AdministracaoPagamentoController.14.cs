@@ -34,7 +34,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Consultar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.SomenteLeitura);
 
                 var todosOsEnum = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var todosOsBancos = _service.GetRequiredService<ITodosOsBancos>();

@@ -84,7 +84,7 @@ public partial class AdministracaoPagamentoController : AppController
             // The check is marked obligatory, so a missing permission is expected to throw before
             // any service is resolved, and it surfaces as a Conflict.
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Consulta, obrigatorio: true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, obrigatorio: true);
             var _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var _comprovantes = _service.GetRequiredService<ITodosOsComprovantes>();
             var _servicoTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
@@ -166,7 +166,7 @@ public partial class AdministracaoPagamentoController : AppController
             // This uses the same permission check as the requester endpoint, and a failure is
             // handled by the outer catch as a 409.
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Consulta, obrigatorio: true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, obrigatorio: true);
             var _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var _comprovantes = _service.GetRequiredService<ITodosOsComprovantes>();
             var _servicoTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();

@@ -38,7 +38,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // This uses the same permission key and level as the situation and contract
                 // changes below.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Buscar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 IServicoDePagamento _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 ITodosOsComprovantes _todosOsComprovantes = _service.GetRequiredService<ITodosOsComprovantes>();
@@ -188,7 +188,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Buscar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 IServicoDePagamento _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreConta, (int)TiposDeMeioPagamento.TransferenciaParaCliente };
@@ -225,7 +225,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Buscar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 IServicoDePagamento _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreConta, (int)TiposDeMeioPagamento.TransferenciaParaCliente };

@@ -27,7 +27,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // The same permission check is repeated in each action; the true argument is
                 // passed as is and its effect is decided by IPermissao.
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoTranfParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
                 var servicoTranfEntreConta = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
@@ -163,7 +163,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // Viewing installments and history requires the Alterar permission, the same level
                 // used for cancelling.
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa, true);
                 var servicoPrevisao = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
                 var ocorrenciasDoPagamento = _service.GetRequiredService<ITodasOcorrenciasDoPagamento>();
                 var servicoDeParcela = _service.GetRequiredService<IServicoDeParcela>();
@@ -222,7 +222,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
                 var servicoTransferenciaEntreConta = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();

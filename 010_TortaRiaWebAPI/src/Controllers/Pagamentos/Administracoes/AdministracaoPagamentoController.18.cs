@@ -313,7 +313,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // The permission is checked before any data is read. If it is denied, the
                 // exception is caught below and reported as a 409 response.
-                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Visualizar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servicoDeParcela = _service.GetRequiredService<IServicoDeParcela>();
                 var taxaDeCambioServico = _service.GetRequiredService<ITodasAsTaxaDeCambio>();

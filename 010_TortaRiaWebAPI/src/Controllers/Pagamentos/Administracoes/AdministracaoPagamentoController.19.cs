@@ -38,7 +38,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // The result is discarded; the final argument is assumed to make the check throw,
                 // which then ends in the Conflict response.
-                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Editar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa, true);
                 var servicoDeParcela = _service.GetRequiredService<IServicoDeParcela>();
 
                 LinhaDigitavelDoBoleto linhaDigitavelOuCodigoDeBarras = new LinhaDigitavelDoBoleto();

@@ -37,7 +37,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // touched. When it throws, the catch below turns the exception into a 409 with its
                 // message.
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Alteracao, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Completa, true);
 
                 var servicoPagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoDeTransferenciaEntreContas = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
@@ -90,7 +90,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Alteracao, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Completa, true);
 
                 var servicoPagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoDeTransferenciaEntreContas = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
@@ -118,7 +118,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Alteracao, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoCancelar, TipoDePermissaoEnum.Completa, true);
 
                 var servicoPagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoDeTransferenciaEntreContas = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
@@ -147,7 +147,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.Alteracao, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineConsultar, TipoDePermissaoEnum.Completa, true);
 
                 var servicoPagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoDeTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();

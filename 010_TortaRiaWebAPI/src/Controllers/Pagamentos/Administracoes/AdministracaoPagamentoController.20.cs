@@ -49,7 +49,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             _permissao = _service.GetRequiredService<IPermissao>();
             // The null-conditional operator has no effect here, because GetRequiredService throws
             // rather than returning null.
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Alterar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa);
             var servicoParcela = _service.GetRequiredService<IServicoDeParcela>();
             var todasTaxasDeCambio = _service.GetRequiredService<ITodasAsTaxaDeCambio>();
             var dataDoServidor = _service.GetRequiredService<IDataDoServidor>();
@@ -111,7 +111,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
         try
         {
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Alterar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.Completa);
 
             servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             dataDoServidor = _service.GetRequiredService<IDataDoServidor>();
@@ -145,7 +145,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             {
                 // This is a second, more specific permission check that applies only to barcode
                 // slips. It runs on top of the general check made above.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Alterar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Completa);
                 meioPagamentoBoletoDto = previsaoDto.MeioPagamentoBoleto ?? throw new Exception($"Meio pagamento boleto não informado");
 
                 validatorMeioDePagamentoBoleto = _service.GetRequiredService<IValidator<MeioDePagamentoBoleto>>();
@@ -236,7 +236,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             else if (previsaoDto.EhPagamentoTransferencia)
             {
                 // This is a second, more specific permission check that applies only to transfers.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Alterar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
 
                 meioPagamentoTransferenciaDto = previsaoDto.MeioPagamentoTransferencia ?? throw new Exception($"Meio pagamento transferencia não informado");
 

@@ -39,7 +39,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes {
         public IActionResult ObterDadosAuxiliaresPagamentoCodigoDeBarras([FromBody] AdministracaoPagamentoMeioPagamentoDto meioPagamentoDto) {
             try {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.Consulta);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarra, TipoDePermissaoEnum.SomenteLeitura);
 
                 var bancos = _service.GetRequiredService<ITodosOsBancos>();
                 var parametros = _service.GetRequiredService<ITodosOsParametros>();

@@ -38,7 +38,7 @@ public partial class AdministracaoPagamentoController : AppController
             _permissao = _service.GetRequiredService<IPermissao>();
             // The check is run before any service is resolved or data is read, so a missing Editar
             // permission ends the request in the outer catch with a Conflict.
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.Editar, true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoApiOnlineRegistrar, TipoDePermissaoEnum.Completa, true);
 
             var _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var _servicoDeTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
@@ -238,7 +238,7 @@ public partial class AdministracaoPagamentoController : AppController
         try
         {
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Editar, true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa, true);
             var _servicoDeTransferenciaEntreConta = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
 
             if (!string.IsNullOrEmpty(transferenciaEntreConta.FavorecidoConta))

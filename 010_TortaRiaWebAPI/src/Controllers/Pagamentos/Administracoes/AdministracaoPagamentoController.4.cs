@@ -32,7 +32,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // TemPermisssao is called before any other work, and its result is not used here.
                 // Any exception it or later steps raise returns 409 with only the message.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
 
                 var servicoDeFormaDePagtoBanco = _service.GetRequiredService<ITodosOsTiposDeFormasDePagamentoBanco>();
                 var servicoDervinculoFormaPagtoBancoComMeioDePagto = _service.GetRequiredService<ITodosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento>();
@@ -78,7 +78,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
 
                 // GetService may return null, unlike GetRequiredService. A missing registration
                 // then surfaces as a null reference inside the try block.
@@ -152,7 +152,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
 
                 var todosAsContasBancariasDaEmpresa = _service.GetRequiredService<ITodasAsContasBancariasDaEmpresa>();
                 var todasAsFinalidadesDeTedOuDoc = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
@@ -239,7 +239,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Completa);
 
                 var servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var servicoDeParcela = _service.GetService<IServicoDeParcela>();
@@ -268,7 +268,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Salvar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Completa);
 
                 var todasAsContaCorrente = _service.GetRequiredService<ITodasAsContasBancariasDaEmpresa>();
                 var contaCorrente = todasAsContaCorrente.ObterTodasPor(new List<string> { pagamentoManual.CodigoDoBancoCheque });

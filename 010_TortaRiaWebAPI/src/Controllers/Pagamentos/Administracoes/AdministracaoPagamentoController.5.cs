@@ -83,7 +83,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Gravar);
+                _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoBaixarPagamentoManual, TipoDePermissaoEnum.Completa);
 
                 ITodosOsBancos todosOsBancos = _service.GetRequiredService<ITodosOsBancos>();
                 ITodasAsContasBancariasDaEmpresa iTodasAsContasBancariasDaEmpresa = _service.GetRequiredService<ITodasAsContasBancariasDaEmpresa>();
@@ -179,7 +179,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Gravar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Completa);
 
                 var servicoDoContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var servicoDePagamento = _service.GetService<IServicoDePagamento>();
@@ -302,7 +302,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Gravar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Completa);
 
                 var servicoDoContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var servicoDeFormasDePagamentoBanco = _service.GetRequiredService<ITodosOsTiposDeFormasDePagamentoBanco>();

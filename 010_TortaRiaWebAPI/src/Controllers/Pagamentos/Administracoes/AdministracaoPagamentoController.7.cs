@@ -37,7 +37,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Adicionar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Completa);
                 var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
                 var parametro = todosOsParametros.Obter();
@@ -106,7 +106,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Adicionar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Completa);
                 var serviceDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 // Everything before the inner try, including permissions and building the slip,
                 // returns a conflict; errors inside it only mark this slip invalid.
@@ -251,7 +251,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // This endpoint checks a different permission than the other batch endpoints in
                 // this file.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Adicionar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Completa);
                 var serviceDoContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var todasAsFinalidadesDeTedOuDoc = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
@@ -323,7 +323,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Adicionar);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddBarraL, TipoDePermissaoEnum.Completa);
                 var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
                 var todosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento = _service.GetRequiredService<ITodosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento>();

@@ -49,7 +49,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // Any exception raised by this check ends in the Conflict response at the end of
                 // the method.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Incluir);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Completa);
                 var servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
                 var boletoDto = tributosEmLoteDto.BoletoDto;
                 var boleto = ConveterBoletosDtoEmBoletos(new List<AdministracaoPagamentoBoletoDto> { boletoDto }).FirstOrDefault();
@@ -170,7 +170,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Incluir);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Completa);
 
                 var servicoDeContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var todasAsFinalidadesDeTedOuDoc = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();

@@ -43,7 +43,7 @@ public partial class AdministracaoPagamentoController : AppController
             _permissao = _service.GetRequiredService<IPermissao>();
             // The permission is checked before any data is loaded. A failure here surfaces through
             // the catch as a 409 with the message.
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Incluir);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddDarfSb, TipoDePermissaoEnum.Completa);
 
             var enumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
             var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
@@ -122,7 +122,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             // Saving requires include permission on payment forecasts.
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisao, TipoDePermissaoEnum.Incluir);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisao, TipoDePermissaoEnum.Completa);
             var servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var servicoDeParcela = _service.GetRequiredService<IServicoDeParcela>();
 
@@ -176,7 +176,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             // Validating a transfer requires include permission for adding transfer forecasts.
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Incluir);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa);
 
             var servicoDeContaBancaria = _service.GetRequiredService<ITodasAsContasBancariasDoParceiro>();
             var tiposDeFormasDePagamentosBanco = _service.GetRequiredService<ITodosOsTiposDeFormasDePagamentoBanco>();

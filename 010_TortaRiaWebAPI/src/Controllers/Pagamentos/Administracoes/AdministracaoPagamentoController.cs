@@ -58,7 +58,7 @@ public partial class AdministracaoPagamentoController : AppController
             // IPermissao instance is resolved per request.
             _permissao = _service.GetRequiredService<IPermissao>();
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransCliente,
-                TipoDePermissaoEnum.Inserir);
+                TipoDePermissaoEnum.Completa);
 
             var servicoDeTransferencia = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
             var servicoDeParceDearCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
@@ -115,7 +115,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransCliente,
-                TipoDePermissaoEnum.Inserir);
+                TipoDePermissaoEnum.Completa);
             var servicoParametros = _service.GetRequiredService<ITodosOsParametros>();
             var servicoDeParceDearCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
             var parametro = servicoParametros.Obter();
@@ -224,7 +224,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransCliente,
-                TipoDePermissaoEnum.Inserir);
+                TipoDePermissaoEnum.Completa);
             var finalidadesDeTed = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
             var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
             var servicoDoContrato = _service.GetService<IServicoDoContrato>();
@@ -295,7 +295,7 @@ public partial class AdministracaoPagamentoController : AppController
         {
             _permissao = _service.GetRequiredService<IPermissao>();
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransCliente,
-                TipoDePermissaoEnum.Inserir);
+                TipoDePermissaoEnum.Completa);
             var servicoDoContrato = _service.GetRequiredService<IServicoDoContrato>();
             var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
             var finalidadesDeTed = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();

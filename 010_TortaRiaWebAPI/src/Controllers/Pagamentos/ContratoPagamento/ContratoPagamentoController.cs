@@ -108,7 +108,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
 
                 // TemPermisssao is expected to throw when access is denied. The catch then turns
                 // that into Conflict with the exception message instead of a 403.
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.Completa);
 
                 var _servicoDoContrato = _service.GetService<IServicoDoContrato>();
                 // The contract is loaded with the same true flag that the edit action uses, then
@@ -142,7 +142,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var templateService = _service.GetService<ITodasAsTemplateDeString>();
                 var todasAsTempla = string.Empty;
@@ -170,7 +170,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var templateService = _service.GetService<ITodasAsTemplateDeString>();
                 if (!string.IsNullOrEmpty(observacaoDiarioDto.TemplateObservacaoDiario))
@@ -198,7 +198,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var templateService = _service.GetService<ITodasAsTemplateDeString>();
 
@@ -226,7 +226,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var templateService = _service.GetService<ITodasAsTemplateDeString>();
 
@@ -254,7 +254,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var templateService = _service.GetService<ITodasAsTemplateDeString>();
                 if (!string.IsNullOrEmpty(observacaoDiarioDto.TemplateObservacaoDiario))
@@ -292,7 +292,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var camposDiario = ObterCamposTransferenciaEntreContas();
 
@@ -336,7 +336,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var camposDiario = ObterCamposTransferenciaParaCliente();
 
@@ -379,7 +379,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var camposDiario = ObterCamposParcelas();
 
@@ -422,7 +422,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoDelete, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoDelete, TipoDePermissaoEnum.Completa);
                 
                 var _servicoDoContrato = _service.GetService<IServicoDoContrato>();
 
@@ -444,7 +444,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.Completa);
 
                 var _servicoDoContrato = _service.GetService<IServicoDoContrato>();
 
@@ -522,7 +522,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var serviceApi = _service.GetService<IServicoPagamentoOnline>();
 
@@ -547,7 +547,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var serviceApi = _service.GetService<IServicoPagamentoOnline>();
 
@@ -570,7 +570,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var _servicoApiPagamento = _service.GetService<IServicoApiDePagamentoOnline>();
 
@@ -603,7 +603,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var proximoNomeArquivo = ObterNomeDoProximoArquivoPor(contratoBancarioDePagamento);
                 return Ok(new RetornoDadosViewModel<RetornoNomeDoArquivoViewModel>(new RetornoNomeDoArquivoViewModel(proximoNomeArquivo)));
@@ -622,7 +622,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var auxiliarBanco = ObterAuxiliaresBanco(contratoBancario);
 
@@ -816,7 +816,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoAdd, TipoDePermissaoEnum.Completa);
 
                 var novoContrato = new ContratoBancarioDePagamento
                 {
@@ -845,7 +845,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.Alteracao);
+                _permissao.TemPermisssao(Seguranca.PagamentoContratoUpdate, TipoDePermissaoEnum.Completa);
 
                 var _servicoDoContrato = _service.GetService<IServicoDoContrato>();
                 var contrato = _servicoDoContrato.ObterPor(contratoId, true);
@@ -995,7 +995,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 _permissao = _service.GetService<IPermissao>();
 
-                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Consulta);
+                _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.SomenteLeitura);
                 var servicoDoContrato = _service.GetService<IServicoDoContrato>();
 
 

@@ -47,7 +47,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             PreencherFiltroFilial(filtro);
 
@@ -85,7 +85,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             if (ddaDto == null) throw new Exception("Nenhum DDA selecionado!");
 
@@ -113,7 +113,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             if (filtro.CodigoDaFilial.FirstOrDefault() == -1)
             {
@@ -141,7 +141,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaAdd, TipoDePermissaoEnum.Completa);
 
             if (string.IsNullOrEmpty(ddaDto.NomeArquivo) || string.IsNullOrEmpty(ddaDto.ConteudoArquivo))
                 throw new Exception("Nenhum arquivo selecionado para importar");
@@ -194,7 +194,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaCancelar, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaCancelar, TipoDePermissaoEnum.Completa);
 
             if (!ddaDto.Ddas.Any()) throw new Exception("Nenhum DDA selecionado para cancelar!");
 
@@ -216,7 +216,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincM, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincM, TipoDePermissaoEnum.Completa);
 
             if (!ddaDto.Ddas.Any()) throw new Exception("Nenhum registro selecionado para vincular");
 
@@ -272,7 +272,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             if (ddaDto.ParceiroContato == null || string.IsNullOrEmpty(ddaDto.ParceiroContato.PrimeiroNome) ||
                 string.IsNullOrEmpty(ddaDto.ParceiroContato.CnpjCpfAutorizado))
@@ -303,7 +303,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincM, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDdaVincM, TipoDePermissaoEnum.Completa);
 
             if (!ddaDto.Ddas.Any()) throw new Exception("Nenhum DDA disponivel para realizar o vinculo");
 
@@ -325,7 +325,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             if (!ddaDto.Ddas.Any()) throw new Exception("Nenhum DDA selecionado para desfazer vinculo!");
 
@@ -347,7 +347,7 @@ public class DdaController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Modificar);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmPagamentoDda, TipoDePermissaoEnum.Completa);
 
             if (!ddaDto.Parcelas.Any()) throw new Exception("Nenhuma Parcela disponivel para alterar!");
 

@@ -50,7 +50,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura);
                 filtro.PreencherCombo = true;
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 var list = servico.ObterPor(filtro).OrderByDescending(x => x.Codigo).ToList() ?? new List<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento>();
@@ -78,7 +78,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 #endregion
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 var ordemSelecionada = ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault();
@@ -112,7 +112,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 #endregion :: Validações ::
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 var servicoDePagamento = _service.GetService<IServicoDePagamento>();
@@ -178,7 +178,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
 
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoRemove, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoRemove, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 servico.Remover(ordemDePagamentoDto.OrdensDePagamento);
@@ -206,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
 
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoAprovacaoPagamento>();
                 var usuarioConectado = _service.GetService<IUsuarioConectado>();
@@ -236,7 +236,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
 
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoAprovacaoPagamento>();
                 var usuarioConectado = _service.GetService<IUsuarioConectado>();
@@ -265,7 +265,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 #endregion
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 var ordensDePagamentoOffLine = ordemDePagamentoDto.OrdensDePagamento.Where(c => c.TipoDePagamentoEnum != TipoDaOrdemDePagamentoEnum.ProcessadaOnline).ToList();
@@ -300,7 +300,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 #endregion
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 servico.Cancelar(ordemDePagamentoDto.OrdensDePagamento);
@@ -322,7 +322,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
             {
                 #region ::Validações::
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!ordemDePagamentoDto.OrdensDePagamento.Any())
                     throw new Exception("Nenhuma ordem de pagamento selecionada para salvar");
@@ -383,7 +383,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDePagamento>();
                 filtroPagamentoSelecao.PreencherCombo = true;
@@ -415,7 +415,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 #endregion :: Validações ::
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoRemove, TipoDePermissaoEnum.Consulta);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoRemove, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
                 servico.RemoverPagamentos(ordemDePagamentoDto.PagamentoDaOrdemDePagamento, ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault());

@@ -41,7 +41,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                 _permissao = _service.GetService<IPermissao>();
                 // The permission service is optional: if it is not registered, the check is
                 // skipped and the request proceeds.
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 // Forces the combo data to be filled whatever the client sent in the filter.
                 filtro.PreencherCombo = true;
@@ -70,7 +70,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhum retorno de pagamento Selecionado");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamento, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 // Only the first selected return is used; any further selections are ignored.
@@ -95,7 +95,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhuma ocorrencia do retorno de pagamento selecionada");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamento, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 // As with returns, only the first selected occurrence is looked up, by its boleto
@@ -123,7 +123,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                 _permissao = _service.GetService<IPermissao>();
                 // Importing requires the add permission, checked with the query permission type,
                 // as the other actions do with their own permission.
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 var servicoArquivo = _service.GetService<IServicoDeInfraArquivo>();
@@ -167,7 +167,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 var contrato = ObterContrato(retornoDePagamentoDto.ContratoId);
@@ -201,7 +201,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhum retorno de pagamento selecionado para remover");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoRemove, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoRemove, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 // Every selected return is passed to the service; the check above ensures at least
@@ -225,7 +225,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhum retorno de pagamento selecionado para validar");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoValidar, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoValidar, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 servico.Validar(retornoDePagamentoDto.RetornosDePagamento);
@@ -247,7 +247,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhum retorno de pagamento selecionado para cancelar");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoCancelar, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoCancelar, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 servico.Cancelar(retornoDePagamentoDto.RetornosDePagamento);
@@ -269,7 +269,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                     throw new Exception("Nenhum retorno de pagamento selecionado para processar");
 
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoProcessar, TipoDePermissaoEnum.Consulta, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoProcessar, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 var servico = _service.GetService<IServicoDeRetornoDePagamento>();
                 servico.Processar(retornoDePagamentoDto.RetornosDePagamento);

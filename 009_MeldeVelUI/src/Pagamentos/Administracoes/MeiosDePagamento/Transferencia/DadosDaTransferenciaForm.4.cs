@@ -98,7 +98,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             try
             {
                 // The permission is checked before the new-account dialog opens.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoNovaConta, TipoDePermissaoEnum.Insercao);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoNovaConta, TipoDePermissaoEnum.Completa);
                 CriacaoDeContaBancariaDoFornecedorForm criacaoDeContaBancariaDoFornecedorForm = new CriacaoDeContaBancariaDoFornecedorForm(_todasAsContasBancariasDoParceiro, _validadorDeContrato, _todosOsEnumeradores);
                 criacaoDeContaBancariaDoFornecedorForm.ContaBancariaDoParceiro = new ContaBancariaDoParceiro { CodigoDoParceiro = Pagamento.CardCode };
                 criacaoDeContaBancariaDoFornecedorForm.InicieComportamento();

@@ -30,7 +30,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>()!;
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.SomenteLeitura);
 
             var serviceAdministracao = _service.GetService<IServicoAdministracaoAprovacao>()!;
 
@@ -55,7 +55,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.SomenteLeitura);
 
             if (administracaoAprovacaoDto == null || !administracaoAprovacaoDto.AdministracoesAprovacao.Any())
                 throw new Exception("Nenhuma administração de aprovação selecionada para editar");
@@ -84,7 +84,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>()!;
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.SomenteLeitura);
 
             ITodasAsFiliais serviceFiliais = _service.GetService<ITodasAsFiliais>()!;
 
@@ -108,7 +108,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.SomenteLeitura);
 
             if (administracaoAprovacaoDto.Filiais == null || !administracaoAprovacaoDto.Filiais.Any())
                 throw new Exception("Nenhuma filial selecionada para importar");
@@ -146,7 +146,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>()!;
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoAdd, TipoDePermissaoEnum.SomenteLeitura);
 
             if (administracaoAprovacaoDto.AdministracoesAprovacao == null || !administracaoAprovacaoDto.AdministracoesAprovacao.Any())
                 throw new Exception("Nenhuma Administracao de Aprovação encontrada para salvar");
@@ -174,7 +174,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.SomenteLeitura);
 
             if (administracaoAprovacaoDto.AdministracoesAprovacao == null || !administracaoAprovacaoDto.AdministracoesAprovacao.Any())
                 throw new Exception("Nenhuma Administracao de Aprovação foi selecionada para remover");
@@ -203,7 +203,7 @@ public class AdministracaoAprovacaoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.Consultar);
+            _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.SomenteLeitura);
 
             if (administracaoAprovacaoDto.AdministracoesAprovacao == null || !administracaoAprovacaoDto.AdministracoesAprovacao.Any())
                 throw new Exception("Nenhuma Administracao de Aprovação foi selecionada para duplicar");

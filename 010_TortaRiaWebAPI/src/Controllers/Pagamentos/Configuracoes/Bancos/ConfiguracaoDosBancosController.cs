@@ -42,7 +42,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 // Every guarded endpoint checks the Salvar permission, even the read-only ones.
                 // The check is skipped entirely when no IPermissao is registered, because of the
                 // null-conditional call.
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 var servico = _service.GetService<ServicoDeConfiguracaoDosBancos>();
                 var configurados = true;
@@ -66,7 +66,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 // The body must hold at least one configuration, otherwise the request fails with
                 // a message; only the first entry is used for the lookup.
@@ -90,7 +90,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 if (configuracaoDeBancoDto.ConfiguracaoDeBancos == null || !configuracaoDeBancoDto.ConfiguracaoDeBancos.Any()) throw new Exception("Nenhum Banco encontrado");
 
@@ -112,7 +112,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 if (configuracaoDeBancoDto.ConfiguracaoDeBancos == null || !configuracaoDeBancoDto.ConfiguracaoDeBancos.Any()) throw new Exception("Nenhum Banco encontrado para salvar");
 
@@ -140,7 +140,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDeConfiguracaoDosBancos = _service.GetService<ServicoDeConfiguracaoDosBancos>();
                 var servicoDoContrato = _service.GetService<IServicoDoContrato>();
@@ -173,7 +173,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Salvar, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoConfigBanco, TipoDePermissaoEnum.Completa, true);
 
                 var banco = configuracaoDeBancoDto.ConfiguracaoDeBancos?.FirstOrDefault();
                 // A missing list and an empty list both end here, because of the null-conditional

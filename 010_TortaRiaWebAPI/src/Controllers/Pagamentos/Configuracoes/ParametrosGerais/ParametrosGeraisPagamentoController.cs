@@ -87,7 +87,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                 // The third argument is passed as true, which presumably makes a missing
                 // permission throw and end here with 409. When IPermissao is not registered, no
                 // check runs.
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Completa, true);
 
                 var comprovanteService = _service.GetService< IServicoComprovanteDePagamento>();
                 var servico = _service.GetService<IServicoDeParametro>();
@@ -112,7 +112,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Completa, true);
 
                 var comprovanteService = _service.GetService<IServicoComprovanteDePagamento>();
                 
@@ -141,7 +141,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Completa, true);
 
                 var servico = _service.GetService<IServicoDeParametro>();
 
@@ -206,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                 _permissao = _service.GetService<IPermissao>();
               
                 // This checks a different permission from the other write actions here.
-                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Alterar, true);
+                _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa, true);
 
                 var servico = new ServicoPropriedadeEmail();
                 // The route integer is cast without a range check, so a number outside the enum

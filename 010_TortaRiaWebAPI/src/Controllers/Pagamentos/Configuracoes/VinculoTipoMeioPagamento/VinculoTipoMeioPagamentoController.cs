@@ -135,7 +135,7 @@ public class VinculoTipoMeioPagamentoController : Controller
             _permissao  = _service.GetService<IPermissao>();
             // The result of this call is not examined here, so the save proceeds unless the call
             // itself throws; that exception is returned as a 409 by the catch below.
-            _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Alterar);
+            _permissao?.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.Completa);
             var service = _service.GetService<ServicoDeVinculoDeFormaPgtoEMeioPgto>();
             var valido = vinculoTipoMeioPagamentoDto.VinculoDeFormaDePgtoEMeioDePgtos.Where(s => s.TipoDoMeioPagamento != TiposDeMeioPagamento.Todos)
                                                .GroupBy(s => s.TipoDoMeioPagamento)

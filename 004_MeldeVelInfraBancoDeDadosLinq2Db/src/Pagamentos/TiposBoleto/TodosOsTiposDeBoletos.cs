@@ -1,0 +1,17 @@
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Infra.Tipos.Extensoes;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.TiposBoleto;
+
+/// <summary>
+/// The slip kinds: the values of TiposDeMeioDePagamentoBoleto, the codes stored in the payment's
+/// TipoBoleto.
+/// </summary>
+public class TodosOsTiposDeBoletos : ITodosOsTiposDeBoleto
+{
+    public List<KeyValuePair<int, string>> ObterTodos() =>
+        Enum.GetValues(typeof(TiposDeMeioDePagamentoBoleto))
+            .Cast<TiposDeMeioDePagamentoBoleto>()
+            .Select(t => new KeyValuePair<int, string>((int)t, t.GetDescription()))
+            .ToList();
+}

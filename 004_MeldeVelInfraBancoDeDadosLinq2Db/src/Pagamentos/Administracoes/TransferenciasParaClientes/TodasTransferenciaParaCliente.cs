@@ -1,0 +1,79 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using LinqToDB;
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.TransferenciasParaClientes;
+
+/// <summary>
+/// The transfers to customers (IV_IB_TransferenciaParaCliente); their installments are in TodasAsTransferenciaParaClienteParcela.
+/// </summary>
+public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaCliente>, ITodasAsTransferenciaParaCliente
+{
+    private readonly IEmpresaLogada _empresaLogada;
+
+    public TodasTransferenciaParaCliente(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada,
+        MapeamentoCache mapeamentoCache)
+        : base(controleDeTransacao, mapeamentoCache)
+    {
+        _empresaLogada = empresaLogada;
+    }
+
+    protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
+    {
+        fluentMappingBuilder.Entity<TransferenciaParaCliente>()
+            .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TransferenciaParaCliente"))
+            .Property(t => t.Id).IsPrimaryKey().IsIdentity()
+            .Property(t => t.StatusEnum).IsNotColumn()
+            .Property(t => t.Ocorrencias).IsNotColumn()
+            .Property(t => t.Parcelas).IsNotColumn()
+            .Property(t => t.SituacaoEnum).IsNotColumn();
+    }
+
+    public TransferenciaParaCliente ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);
+
+    /// <summary>
+    /// Every non-null filter expression joined with AND; no usable filter gives every transfer.
+    /// </summary>
+    public List<TransferenciaParaCliente> ObterPor(params IFiltraTransferenciaParaCliente[] filtros)
+    {
+        Expression<Func<TransferenciaParaCliente, bool>> expressao = null;
+        foreach (var filtro in filtros)
+        {
+            var expressaoDoFiltro = filtro.ObterExpressaoLambdaParaFiltro();
+            if (expressaoDoFiltro != null)
+                expressao = expressao == null ? expressaoDoFiltro : expressao.CombinarComAClausulaAnd(expressaoDoFiltro);
+        }
+
+        return ObterPor(_empresaLogada.CompanyDb, expressao);
+    }
+
+    public int Incluir(TransferenciaParaCliente transferenciaParaCliente)
+    {
+        transferenciaParaCliente.Id = Convert.ToInt32(IncluirComIdentity(_empresaLogada.CompanyDb, transferenciaParaCliente));
+        return transferenciaParaCliente.Id;
+    }
+
+    public void Atualizar(List<TransferenciaParaCliente> transferenciasParaCliente) =>
+        Atualizar(_empresaLogada.CompanyDb, transferenciasParaCliente.ToArray());
+
+    public void AtualizarSituacao(List<int> ids, BoletoSituacao situacao)
+    {
+        var codigoDaSituacao = (int)situacao;
+        ExecutarComTabela(_empresaLogada.CompanyDb, tabela => tabela
+            .Where(t => ids.Contains(t.Id))
+            .Set(t => t.Situacao, codigoDaSituacao)
+            .Update());
+    }
+
+    public void AtualizarSituacaoDeProcessamento(int id, int idDaSituacao) =>
+        ExecutarComTabela(_empresaLogada.CompanyDb, tabela => tabela
+            .Where(t => t.Id == id)
+            .Set(t => t.Situacao, idDaSituacao)
+            .Update());
+}

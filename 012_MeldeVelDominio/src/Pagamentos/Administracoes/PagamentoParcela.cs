@@ -2,6 +2,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     public class PagamentoParcela
     {
+        public int Codigo { get; set; }
+        public long PagamentoCodigo { get; set; }
         public string ChaveDeAcesso { get; set; }
         public string CodigoDeBarras { get; set; }
         public string CondicaoPagamento { get; set; }

@@ -2,6 +2,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 {
     public class LancamentoPagamento
     {
+        public int Codigo { get; set; }
         public string FilialDescricao { get; set; }
         public int Status { get; set; }
         public string TipoLancamento { get; set; }

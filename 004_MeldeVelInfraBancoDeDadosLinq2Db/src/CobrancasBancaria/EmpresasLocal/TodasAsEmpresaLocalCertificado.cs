@@ -1,0 +1,59 @@
+using System.Security.Cryptography.X509Certificates;
+using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.EmpresasLocal;
+
+/// <summary>
+/// The digital certificates of each local company (IV_IB_EmpresaLocalCertificado), whose files are
+/// kept in the billing archive; the stored password may be encrypted.
+/// </summary>
+public class TodasAsEmpresaLocalCertificado : Repositorio<EmpresaLocalCertificado>, ITodasAsEmpresaLocalCertificado
+{
+    private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
+    private readonly ITodosOsDeArquivosCobranca _todosOsDeArquivosCobranca;
+
+    public TodasAsEmpresaLocalCertificado(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon,
+        ITodosOsDeArquivosCobranca todosOsDeArquivosCobranca, MapeamentoCache mapeamentoCache)
+        : base(controleDeTransacao, mapeamentoCache)
+    {
+        _bancoDeDadosAddon = bancoDeDadosAddon;
+        _todosOsDeArquivosCobranca = todosOsDeArquivosCobranca;
+    }
+
+    protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
+    {
+    }
+
+    private string Banco => _bancoDeDadosAddon.BancoDeDados;
+
+    public EmpresaLocalCertificado ObterPor(int codigo) => ObterSimplesPor(Banco, c => c.Codigo == codigo);
+
+    public List<EmpresaLocalCertificado> ObterTodosPor(int empresaCodigo) => ObterPor(Banco, c => c.EmpresaCodigo == empresaCodigo);
+
+    public void Incluir(EmpresaLocalCertificado empresaCertificado) =>
+        empresaCertificado.Codigo = Convert.ToInt32(IncluirComIdentity(Banco, empresaCertificado));
+
+    public void Atualizar(EmpresaLocalCertificado empresaCertificado) => Atualizar(Banco, empresaCertificado);
+
+    public void Remover(List<EmpresaLocalCertificado> empresaCertificados)
+    {
+        var codigos = empresaCertificados.Select(c => c.Codigo).ToList();
+        Remover(Banco, c => codigos.Contains(c.Codigo));
+    }
+
+    /// <summary>
+    /// Loads the certificate from its stored file (the one in memory when the entity carries it).
+    /// </summary>
+    public object CarregarX509Certificado(EmpresaLocalCertificado empresaCertificado)
+    {
+        var arquivo = empresaCertificado.ArquivoCobranca ?? _todosOsDeArquivosCobranca.ObterPor(empresaCertificado.ArquivoId)
+                      ?? throw new InvalidOperationException($"Arquivo do certificado {empresaCertificado.NomeDoArquivo} não encontrado.");
+        return new X509Certificate2(arquivo.Conteudo, CryptoHelper.DecryptStringAndNotError(empresaCertificado.SenhaCertificado),
+            X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
+    }
+}

@@ -23,14 +23,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ProcessosDeMigra
                 // Ids that map to no listed case are skipped silently.
                 switch ((StatusDeBoletoEnum)statusId)
                 {
-                    case StatusDeBoletoEnum.GeradoParaImprimir:
+                    case StatusDeBoletoEnum.Gerado:
                         // The first matching status starts the expression and each later one is
                         // OR-combined onto it, so the order of StatusIds does not change which
                         // rows match.
                         expressao = expressao == null ? (s) => s.Gerado == "Y" && s.Enviado == "N" && s.Confirmado == "N" && s.Cancelado == "N" && s.Rejeitado == "N" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N" :
                                                         expressao.CombinarComAClausulaOr(s =>  s.Gerado == "Y" && s.Enviado == "N" && s.Confirmado == "N" && s.Cancelado == "N" && s.Rejeitado == "N" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N");
                         break;
-                    case StatusDeBoletoEnum.Enviado:
+                    case StatusDeBoletoEnum.Remessa:
                         expressao = expressao == null ? (s) => s.Gerado == "Y" && s.Enviado == "Y" && s.Confirmado == "N" && s.Cancelado == "N" && s.Rejeitado == "N" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N" :
                                                         expressao.CombinarComAClausulaOr(s =>  s.Gerado == "Y" && s.Enviado == "Y" && s.Confirmado == "N" && s.Cancelado == "N" && s.Rejeitado == "N" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N");
                         break;
@@ -57,13 +57,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ProcessosDeMigra
                         expressao = expressao == null ? s => s.Cancelado == "Y":
                                                         expressao.CombinarComAClausulaOr(s => s.Cancelado == "Y");
                         break;
-                    case StatusDeBoletoEnum.Protestado:
+                    case StatusDeBoletoEnum.Descontado:
                         // Confirmed slips with Descontado = "Y" land here, and the Confirmado case
                         // leaves them out.
                         expressao = expressao == null ? (s) => s.Gerado == "Y" && s.Enviado == "Y" && s.Confirmado == "Y" && s.Descontado == "Y" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N" :
                                                         expressao.CombinarComAClausulaOr(s => s.Gerado == "Y" && s.Enviado == "Y" && s.Confirmado == "Y" && s.Descontado == "Y" && s.Liquidado == "N" && s.LiquidacaoCartorio == "N" && s.BaixaManual == "N");
                         break;
-                    case StatusDeBoletoEnum.ProtestadoP:
+                    case StatusDeBoletoEnum.Cedido:
                         // Unlike Protestado, this case does not look at Descontado and needs
                         // LiquidacaoCartorio = "Y".
                         expressao = expressao == null ? (s) => s.Gerado == "Y" && s.Enviado == "Y" && s.Confirmado == "Y" && s.LiquidacaoCartorio == "Y" && s.Liquidado == "N" && s.BaixaManual == "N" :

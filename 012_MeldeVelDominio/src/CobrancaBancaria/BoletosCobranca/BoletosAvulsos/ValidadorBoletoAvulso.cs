@@ -32,7 +32,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.BoletosAvulsos
         /// </summary>
         private bool ValidaEmpresaDoContrato(BoletoAvulso boletoAvulso)
         {
-            var contratoBancario = _servicoDeContratoBancario.ObterPor(boletoAvulso.ContratoId, exibirExcluidos: true, preencherDados:false);
+            var contratoBancario = _servicoDeContratoBancario.ObterPor(boletoAvulso.ContratoId, comLinhas: true, preencherCombos: false);
             return contratoBancario.EmpresaId == boletoAvulso.EmpresaId ||
                    contratoBancario.Empresas.Exists(c => c.EmpresaCodigo == boletoAvulso.EmpresaId);
         }

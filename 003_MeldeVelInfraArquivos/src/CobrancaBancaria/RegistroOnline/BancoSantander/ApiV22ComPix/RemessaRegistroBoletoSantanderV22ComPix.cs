@@ -462,13 +462,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
         private void RegistrarBoleto(object objCorpo, DocumentoCobranca documentoCobranca, XDocument xmlAnexaNoHistorico)
         {
             // The "1" is passed only for registration; the query passes null.
-            object resposta = ComunicadorWebService.ExecutarRequisicao(Method.Post, objCorpo, "1");
+            object resposta = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, "1");
             PreencherDadosDaResposta(documentoCobranca, resposta, xmlAnexaNoHistorico);
         }
 
         private void ConsultarBoleto(object objCorpo, DocumentoCobranca documentoCobranca, XDocument xmlAnexaNoHistorico)
         {
-            object resposta = ComunicadorWebService.ExecutarRequisicao(Method.Post, objCorpo, null);
+            object resposta = ComunicadorWebService.ExecutarRequisicao(Method.POST, objCorpo, null);
             PreencherDadosDaResposta(documentoCobranca, resposta, xmlAnexaNoHistorico);
         }
 

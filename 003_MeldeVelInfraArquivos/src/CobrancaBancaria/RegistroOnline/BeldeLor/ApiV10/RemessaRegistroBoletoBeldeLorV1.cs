@@ -231,6 +231,25 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV1
             }
         }
 
+        /// <summary>
+        /// The title's state code read the way the batch query of the next version reads it: 6
+        /// (paid) is Baixado, 7 (written off) is Cancelado, any other state leaves the slip as it
+        /// is. The code goes into status, the text the cancelled slip reports.
+        /// </summary>
+        private StatusDeBoletoEnum ObterStatusRetornoBoleto(RetornoConsultaSucessoBeldeLorApiV10 sucesso)
+        {
+            sucesso.status = sucesso.codigoEstadoTituloCobranca.ToString("00");
+            switch (sucesso.codigoEstadoTituloCobranca)
+            {
+                case 6:
+                    return StatusDeBoletoEnum.Baixado;
+                case 7:
+                    return StatusDeBoletoEnum.Cancelado;
+                default:
+                    return StatusDeBoletoEnum.NaoAlterar;
+            }
+        }
+
         protected override object TestarComunicacaoComunicacao()
         {
             // Clearing both token and validity forces ObterEPreencherTokenSeNecessario to request
@@ -498,7 +517,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV1
         private int ObterTipoDeInscricao(EnumTipoDeInscricaoGenerico tipoDeInscricao)
         {
             // The bank code is 1 for CPF. Any other inscription type is sent as 2.
-            return tipoDeInscricao == EnumTipoDeInscricaoGenerico.CPF ? 1 : 2;
+            return tipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? 1 : 2;
         }
 
         private int ObterModalidadeDeCobranca()

@@ -884,7 +884,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
         private static int ObterTipoDeInscricao(EnumTipoDeInscricaoGenerico tipoDeInscricao)
         {
             // Any inscription type other than Pessoa_Fisica is sent as 2.
-            return tipoDeInscricao == EnumTipoDeInscricaoGenerico.Pessoa_Fisica ? 1 : 2;
+            return tipoDeInscricao == EnumTipoDeInscricaoGenerico.Cpf ? 1 : 2;
         }
 
         private int ObterModalidadeDeCobranca()

@@ -449,7 +449,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV1
         {
             // The key name depends on the payer type: individuals send "cpf", all other types send
             // "cnpj".
-            var cpfCnpj = documentoCobranca.Sacado.TipoDeInscricao == EnumTipoInscricao.Fisica ? "cpf" : "cnpj";
+            var cpfCnpj = documentoCobranca.Sacado.TipoDeInscricao == Bancos.EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
             var pagador = new JsonObject
             {
                 { cpfCnpj??"" , ObterInscricaoPagador(documentoCobranca)},

@@ -136,7 +136,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Justa.ApiLinkP
             var txId = documentoCobranca.TxIdPix;
             var caminhoDaApi = "api/checkout/" + txId;
 
-            var resposta = ComunicadorWebService.ExecutarRequisicao(Method.GET, new object(), caminhoDaApi);
+            dynamic resposta = ComunicadorWebService.ExecutarRequisicao(Method.GET, new object(), caminhoDaApi);
 
             var content = resposta?.Content ?? string.Empty;
 
@@ -556,7 +556,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Justa.ApiLinkP
 
         private dynamic ObterJsonCorpoApi(DocumentoCobranca documentoCobranca)
         {
-            var dataVencimento = documentoCobranca.DataVencimento.ConverteDataParaString(formatoData: "yyyy-MM-dd");
+            var dataVencimento = documentoCobranca.DataVencimento.ConverteDataParaString("yyyy-MM-dd");
             // The link amount is sent in cents: a document of 123.45 becomes 12345 once converted
             // to an integer below.
             var valorDocumento = documentoCobranca.ValorDocumento * NumeroCem;

@@ -128,6 +128,24 @@ namespace MeldeVel.Infra.Arquivos.Bancos
         PixAutomatico = 4,
 
         [Description("Outros Recebíveis")]
-        OutrosRecebiveis = 5
+        OutrosRecebiveis = 5,
+
+        [Description("Cartão de Crédito")]
+        CartaoDeCredito = 6,
+
+        [Description("Recorrente no Cartão")]
+        RecorrenteCartao = 7,
+
+        [Description("Cobrança Direta")]
+        CobrancaDireta = 8,
+
+        [Description("Gestão de Comissão a Pagar")]
+        GestaoDeComissaoAPagar = 9,
+
+        [Description("Gestão de Comissão a Receber")]
+        GestaoDeComissaoAReceber = 10,
+
+        [Description("Híbrida")]
+        Hibrida = 11
     }
 }

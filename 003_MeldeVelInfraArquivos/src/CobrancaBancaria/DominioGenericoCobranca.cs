@@ -45,7 +45,49 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         LinkPagamentoPix = 12,
 
         [Description("Link de Pagamento Pix QR Code")]
-        LinkPagamentoPixQrCode = 13
+        LinkPagamentoPixQrCode = 13,
+
+        [Description("Escritural")]
+        Escritural = 14,
+
+        [Description("BeldeLor CSV 210")]
+        BeldeLorCsv210 = 15,
+
+        [Description("Boleto Avulso")]
+        BoletoAvulso = 16,
+
+        [Description("Boleto com PIX Vencido")]
+        BoletoComPixVencido = 17,
+
+        [Description("Boleto Eletrônico Individualizado Várias Carteiras")]
+        BoletoEletronicoIndividualizadoVariasCarteira = 18,
+
+        [Description("Caju Trust PIX")]
+        CajuTrustPix = 19,
+
+        [Description("Gestão de Comissão a Pagar")]
+        GestaoDeComissaoAPagar = 20,
+
+        [Description("Gestão de Comissão a Receber")]
+        GestaoDeComissaoAReceber = 21,
+
+        [Description("Redesconto Eletrônico")]
+        RedescontoEletronico = 22,
+
+        [Description("Simples 001 Caucionada")]
+        Simples001CaucionadaFormaCadastras = 23,
+
+        [Description("Simples 002 com Valor Mínimo")]
+        Simples002ComValorMinimo = 24,
+
+        [Description("Simples 002 sem Valor Mínimo")]
+        Simples002SemValorMinimo = 25,
+
+        [Description("Sispag")]
+        Sispag = 26,
+
+        [Description("Sispag Puro")]
+        SispagPuro = 27
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -140,7 +182,154 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Depositado = 23,
 
         [Description("Cedido")]
-        Cedido = 24
+        Cedido = 24,
+
+        [Description("Impresso")]
+        Impresso = 25,
+
+        [Description("Retorno")]
+        Retorno = 26,
+
+        [Description("Não Processar")]
+        NaoProcessar = 27,
+
+        [Description("Divergência sem Ação")]
+        StatusDivergenciaSemAcao = 28,
+
+        [Description("Rejeitado no SAP")]
+        RejeitadoSap = 29,
+
+        [Description("Aguardando Aprovação")]
+        AguardandoAprovacao = 30,
+
+        [Description("Transferência de Carteira")]
+        Transferencia_Carteira = 31,
+
+        [Description("Não Processar / Efetuar Liquidação do Título")]
+        NaoProcessarEfetuarLiquidacaoTitulo = 32,
+
+        [Description("Pagamento Registrado")]
+        PagamentoRegistrado = 33,
+
+        [Description("Motivo de Protocolo de Retorno Inválido")]
+        MotivoDeProtocoloDeRetornoInvalido = 34,
+
+        [Description("Entrar como Duplicata de Desconto Bancário")]
+        EntrarComoDuplicataDeDescontoBancario = 35,
+
+        [Description("Gerar Duplicata Descontada")]
+        GerarDuplicataDescontada = 36,
+
+        [Description("Capa de Lote Inválida")]
+        StatusDeCapaDeLoteInvalido = 37,
+
+        [Description("Pago On-line")]
+        PagoOnLine = 38,
+
+        [Description("Carteira")]
+        Carteira = 39,
+
+        [Description("Pago Parcialmente")]
+        PagoParcialmente = 40,
+
+        [Description("Protestar")]
+        StatusProtestar = 41,
+
+        [Description("Pagamento Pix")]
+        StatusPagamentoPix = 42,
+
+        [Description("Cheques Devolvidos")]
+        StatusChequesDevolvidos = 43,
+
+        [Description("A Liberar")]
+        ALiberar = 44,
+
+        [Description("Aguardando Confirmação")]
+        AguardandoConfirmacao = 45,
+
+        [Description("Aguardando Geração de Remessa")]
+        AguardandoGeracaoDeRemessa = 46,
+
+        [Description("Aguardando Geração de Remessa de Registro")]
+        AguardandoGeracaoDeRemessaRegistro = 47,
+
+        [Description("Aguardando Notificação de Baixa")]
+        AguardandoNotificacaoBaixa = 48,
+
+        [Description("Aguardando Processamento do Banco")]
+        AguardandoProcessamentoBanco = 49,
+
+        [Description("Vencimento Alterado por Edição Manual")]
+        AlteracaoVencimentoEdicaoManual = 50,
+
+        [Description("Alteração de Vencimento Rejeitada")]
+        AlteracaoVencimentoRejeitada = 51,
+
+        [Description("Cancelado por Baixa Manual")]
+        CanceladoBaixaManual = 52,
+
+        [Description("Compensado")]
+        Compensado = 53,
+
+        [Description("Conciliação Pendente")]
+        ConciliacaoPendente = 54,
+
+        [Description("Descartado")]
+        Descartado = 55,
+
+        [Description("Em Negociação")]
+        EmNegociacao = 56,
+
+        [Description("Entrada Confirmada com Sucesso")]
+        EntradaConfirmadaComSucesso = 57,
+
+        [Description("Enviado para o Jurídico")]
+        EnviadoParaJuridico = 58,
+
+        [Description("Enviado para Negativação")]
+        EnviadoParaNegativacao = 59,
+
+        [Description("Excluído no Serviço")]
+        ExcluidoNoServico = 60,
+
+        [Description("Liquidado Apenas no Sistema")]
+        LiquidadoApenasNoSistema = 61,
+
+        [Description("Liquidado em Cheque")]
+        LiquidadoPagamentoEmCheque = 62,
+
+        [Description("Não Reconhecido pelo Banco")]
+        NaoReconhecidoPeloBanco = 63,
+
+        [Description("Pagamento Pendente")]
+        PagamentoPendente = 64,
+
+        [Description("Permite Emissão")]
+        PermiteEmissao = 65,
+
+        [Description("Pré-Geração")]
+        PreGeracao = 66,
+
+        [Description("Processado")]
+        Processado = 67,
+
+        [Description("Reagendado no Serviço")]
+        ReagendadoNoServico = 68,
+
+        [Description("Reapresentar")]
+        Reapresentar = 69,
+
+        [Description("Registrado mas Não Impresso")]
+        RegistradoMasNaoImpresso = 70,
+
+        [Description("Sispag Gerado")]
+        SispagGerado = 71,
+
+        [Description("Liquidado na Compe")]
+        LiquidadoCompe = 72,
+
+        [Description("Pronto para Envio")]
+        ProntoEnvio = 73
     }
     public enum StatusRecorrenciaEnum
     {
@@ -157,7 +346,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Rejeitada = 3,
 
         [Description("Cancelada")]
-        Cancelada = 4
+        Cancelada = 4,
+
+        [Description("Histórico Excluído")]
+        HistoricoExcluido = 5
     }
     public enum DestinoMensagenEnum
     {

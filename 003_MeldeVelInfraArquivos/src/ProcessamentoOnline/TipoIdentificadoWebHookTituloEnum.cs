@@ -19,5 +19,14 @@ namespace MeldeVel.Infra.Arquivos.ProcessamentoOnline
         IdentificadorRecorrencia = 4,
         [Description("Recorrencia com Número de Controle")]
         RecorrenciaComNumeroDeControle = 5,
+
+        [Description("Seu Número")]
+        SeuNumero = 6,
+
+        [Description("Identificador da Recorrência PIX")]
+        RecorrenciaPixId = 7,
+
+        [Description("Dados Simulados")]
+        DadosSimulados = 8
     }
 }

@@ -26,9 +26,11 @@ namespace MeldeVel.Infra.Arquivos.WebHook
         public string TxidPix { get; set; }
 
         /// <summary>
-        /// Pix Automático recurrence the notice is about, and the status it reports for it.
+        /// Pix Automático recurrence the notice is about, the payer's id at the bank for it, and the
+        /// status it reports for it.
         /// </summary>
         public string RecorrenciaId { get; set; }
+        public string ClienteRecorrenciaId { get; set; }
         public StatusRecorrenciaEnum StatusRecorrencia { get; set; }
 
         /// <summary>

@@ -25,6 +25,20 @@ namespace MeldeVel.Dominio.FormasDePagamento
         [Column("Active")]
         public string Ativo { get; set; }
 
+        /// <summary>
+        /// User field of the payment method: Sim when a slip for it needs the partner's collection
+        /// authorization (Parceiro.AutorizacaoDeCobraca), stored as the SimNaoEnum value like the partner's.
+        /// </summary>
+        [Column("U_VerificarAutorizacaoCobranca")]
+        public int VerificarAutorizacaoDeCobranca { get; set; }
+
+        [NotColumn]
+        public SimNaoEnum VerificarAutorizacaoDeCobrancaEnum
+        {
+            get => (SimNaoEnum)VerificarAutorizacaoDeCobranca;
+            set => VerificarAutorizacaoDeCobranca = (int)value;
+        }
+
         [NotColumn]
         public TiposDaFormaDePagamento TipoDePagamento
         {

@@ -114,6 +114,10 @@ namespace MeldeVel.Dominio.Parceiros
         public string IdentificacaoFiscalPadrao { get; set; }
         [Column("Free_Text")]
         public string Observacoes { get; set; }
+        [Column("Discount")]
+        public decimal PercentualDeDesconto { get; set; }
+        [Column("IntrstRate")]
+        public decimal PercentualDeJuros { get; set; }
         [Column("U_ImprimirBoleto")]
         public string ImprimirBoleto { get; set; }
         [Column("U_IdentificadorExtrato")]

@@ -30,6 +30,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
 		OperarCarteiraCaucionada = 6,
 
 		[Description("Cancelar Protesto/Negativação")]
-		CancelarProtestoNegativar = 9
+		CancelarProtestoNegativar = 9,
+
+		[Description("Protestar e Negativar")]
+		ProtestarENegativar = 10
 	}
 }

@@ -12,6 +12,9 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Enums
         [Description("Cobrança")]
         Cobranca = 1,
         [Description("Pagamento")]
-        Pagamento = 2
+        Pagamento = 2,
+
+        [Description("Inbound")]
+        Inbound = 3
     }
 }

@@ -93,7 +93,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [Column] public string BeneficiarioFinalCodigo { get; set; }
         [Column] public string BeneficiarioFinalNome { get; set; }
         [Column] public int ParcelamentoCartao { get; set; }
-        [Column] public DateTime DataEnvioRecorrente { get; set; }
+        [Column] public DateTime? DataEnvioRecorrente { get; set; }
         [Column] public string InformacaoCobranca { get; set; }
         [Column] public string InscricaoParceiro { get; set; }
         [Column] public decimal TaxaMoeda { get; set; }
@@ -131,7 +131,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [NotColumn] public string SituacaoNome { get; set; }
         [NotColumn] public string StatusNome { get; set; }
         [NotColumn] public string UfCobrancaNome { get; set; }
+        [NotColumn] public string MunicipioCobranca { get; set; }
         [NotColumn] public DocumentoDoSap DocumentoSap { get; set; }
+        [NotColumn] public string ObservacaoAbertura { get; set; }
+        [NotColumn] public string ObservacaoEncerramento { get; set; }
         [NotColumn] public List<BoletoDeCobrancaParcela> Parcelas { get; set; }
 
         /// <summary>

@@ -104,7 +104,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // A missing general configuration does not block the override. Only an explicit false
             // forces the contract flag.
             if (_configuracaoGeral != null && _configuracaoGeral.PermiteConfigurarParceiroComBoletoGeradoPor == false)
-                return contrato.BancoEmiteBoleto ? BoletoGeradoPorEnum.Banco : BoletoGeradoPorEnum.Tortaria;
+                return contrato.BancoEmiteBoleto ? BoletoGeradoPorEnum.Banco : BoletoGeradoPorEnum.Empresa;
             
             const string campoBoletoGeradoPor = "U_IB_BoletoGeradoPor";
             
@@ -115,7 +115,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             
             // 0 means the partner does not choose, so the contract flag decides.
             if (quemEmite == 0)
-                return contrato.BancoEmiteBoleto ? BoletoGeradoPorEnum.Banco : BoletoGeradoPorEnum.Tortaria;
+                return contrato.BancoEmiteBoleto ? BoletoGeradoPorEnum.Banco : BoletoGeradoPorEnum.Empresa;
             
             // Any other number is cast directly to the enum. Values with no defined member pass
             // through unchanged.
@@ -132,13 +132,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             if (!contrato.HabilitarDescontoAvancado)
                 return;
             
-            if (contrato.DescontoAvancado1Enum != TipoDeDescontoAvancadoEnum.NaoInformado)
+            if (contrato.DescontoAvancado1Enum != TipoDeDescontoAvancadoEnum.NaoDefinido)
                 VerificaDescontoAvancado1(contrato, boletoDeCobranca, documentoDeCobranca, empresaLocal);
             
-            if (contrato.DescontoAvancado2Enum != TipoDeDescontoAvancadoEnum.NaoInformado)
+            if (contrato.DescontoAvancado2Enum != TipoDeDescontoAvancadoEnum.NaoDefinido)
                 VerificaDescontoAvancado2(contrato, boletoDeCobranca, documentoDeCobranca, empresaLocal);
             
-            if (contrato.DescontoAvancado3Enum != TipoDeDescontoAvancadoEnum.NaoInformado)
+            if (contrato.DescontoAvancado3Enum != TipoDeDescontoAvancadoEnum.NaoDefinido)
                 VerificaDescontoAvancado3(contrato, boletoDeCobranca, documentoDeCobranca, empresaLocal);
         }
 
@@ -151,7 +151,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             switch (contrato.DescontoAvancado3Enum)
             {
-                case TipoDeDescontoAvancadoEnum.DescontoPorCondicional:
+                case TipoDeDescontoAvancadoEnum.PercentualFixo:
                     // Outside generation, when amounts are kept on the slip, the amount stored on
                     // the slip at generation is reused as a fixed value instead of recomputing it
                     // from the contract percentage.
@@ -163,39 +163,39 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         Desconto3(boletoDeCobranca, documentoDeCobranca, contrato.DescontoAvancado3Percentual, contrato.DescontoAvancado3DiasVencimento, contrato);
                     break;
                     
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuario:
+                case TipoDeDescontoAvancadoEnum.ValorDoCampoDeUsuarioDaParcela:
                     var descontoPorCampoDeUsuario = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto3", false);
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuario, contrato.DescontoAvancado3DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNoParceiro:
+                case TipoDeDescontoAvancadoEnum.PercentualNoParceiro:
                     var descontoPorPercentual = ObterDescontoPorPercentualNoParceiro(boletoDeCobranca, empresaLocal, "Desconto3");
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorPercentual, contrato.DescontoAvancado3DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNaCondicaoDePagamento:
+                case TipoDeDescontoAvancadoEnum.PercentualCondicaoPagamento:
                     var descontoPorPercentualCondicaoPagamento = ObterDescontoPorPercentualNaCondicaoDePagamento(boletoDeCobranca, empresaLocal);
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorPercentualCondicaoPagamento, contrato.DescontoAvancado3DiasVencimento, contrato);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento:
                     // Document-level sources use the field name "Desconto" for every discount
                     // slot, unlike the installment sources, which use the slot's own name.
-                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento);
+                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento);
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuarioDocumento, contrato.DescontoAvancado3DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento:
-                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento);
+                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega:
+                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega);
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemDocumento, contrato.DescontoAvancado3DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioParcela:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioParcela:
                     var descontoPorUDFItemParcela = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado3CampoDeUsuario, empresaLocal, "Desconto3", true);
                     Desconto3(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemParcela, contrato.DescontoAvancado3DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.NaoInformado:
+                case TipoDeDescontoAvancadoEnum.NaoDefinido:
                     break;
 
                 // Any enum value without a case here stops the slip with an error instead of
@@ -223,8 +223,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 Codigo = 3,
                 Ordem = 3,
-                CodigoInstrucao = TipoDescontoGenericoEnum.DescontoAntecipacaoDevidoAData.To<int>().ToString(),
-                DestinoEnum = DestinoMensagenEnum.InstrucaoDoRegistro,
+                CodigoInstrucao = TipoDescontoGenericoEnum.DescontoValor.To<int>().ToString(),
+                DestinoEnum = DestinoMensagenEnum.Remessa,
                 TipoEnum = TipoMensagemEnum.Desconto,
                 Data = dataDesconto,
                 DiasAplicar = diasVencimento,
@@ -281,7 +281,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             switch (contrato.DescontoAvancado2Enum)
             {
-                case TipoDeDescontoAvancadoEnum.DescontoPorCondicional:
+                case TipoDeDescontoAvancadoEnum.PercentualFixo:
                     if (!EhGeracao && _configuracaoGeral.GravarValorDoDescontoCondicionalNoBoleto)
                     {
                         Desconto2(boletoDeCobranca, documentoDeCobranca, boletoDeCobranca.Desconto2, contrato.DescontoAvancado2DiasVencimento, contrato, true);
@@ -290,37 +290,37 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         Desconto2(boletoDeCobranca, documentoDeCobranca, contrato.DescontoAvancado2Percentual, contrato.DescontoAvancado2DiasVencimento, contrato);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuario:
+                case TipoDeDescontoAvancadoEnum.ValorDoCampoDeUsuarioDaParcela:
                     var descontoPorCampoDeUsuario = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto2", false);
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuario, contrato.DescontoAvancado2DiasVencimento, contrato, true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNoParceiro:
+                case TipoDeDescontoAvancadoEnum.PercentualNoParceiro:
                     var descontoPorPercentual = ObterDescontoPorPercentualNoParceiro(boletoDeCobranca, empresaLocal, "Desconto2");
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorPercentual, contrato.DescontoAvancado2DiasVencimento, contrato, true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNaCondicaoDePagamento:
+                case TipoDeDescontoAvancadoEnum.PercentualCondicaoPagamento:
                     var descontoPorPercentualCondicaoPagamento = ObterDescontoPorPercentualNaCondicaoDePagamento(boletoDeCobranca, empresaLocal);
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorPercentualCondicaoPagamento, contrato.DescontoAvancado2DiasVencimento, contrato);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento:
-                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento);
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento:
+                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento);
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuarioDocumento, contrato.DescontoAvancado2DiasVencimento, contrato, true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento:
-                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento);
+                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega:
+                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega);
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemDocumento, contrato.DescontoAvancado2DiasVencimento, contrato, true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioParcela:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioParcela:
                     var descontoPorUDFItemParcela = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado2CampoDeUsuario, empresaLocal, "Desconto2", true);
                     Desconto2(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemParcela, contrato.DescontoAvancado2DiasVencimento, contrato, true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.NaoInformado:
+                case TipoDeDescontoAvancadoEnum.NaoDefinido:
                     break;
 
                 default:
@@ -338,7 +338,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 return;
 
             var descontoPorDia = contrato.DescontoPorDiaDeAntecipacao;
-            var codigoDescontoPorDia = descontoPorDia ? TipoDescontoGenericoEnum.DESCONTO_POR_DIA.To<int>().ToString() : TipoDescontoGenericoEnum.DescontoAntecipacaoDevidoAData.To<int>().ToString();
+            var codigoDescontoPorDia = descontoPorDia ? TipoDescontoGenericoEnum.DescontoValorPorDiaCorrido.To<int>().ToString() : TipoDescontoGenericoEnum.DescontoValor.To<int>().ToString();
             // A percentage is converted to an amount over the document value before the per-day
             // split.
             var valorDesconto = descontoEmValor ? descontoPorcento : Math.Round(((descontoPorcento * boletoDeCobranca.ValorDocumento) / 100M), 6);
@@ -349,7 +349,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 Codigo = 2,
                 Ordem = 2,
                 CodigoInstrucao = codigoDescontoPorDia,
-                DestinoEnum = DestinoMensagenEnum.InstrucaoDoRegistro,
+                DestinoEnum = DestinoMensagenEnum.Remessa,
                 TipoEnum = TipoMensagemEnum.Desconto,
                 Data = dataDesconto,
                 DiasAplicar = diasVencimento,
@@ -404,7 +404,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             switch (contrato.DescontoAvancado1Enum)
             {
-                case TipoDeDescontoAvancadoEnum.DescontoPorCondicional:
+                case TipoDeDescontoAvancadoEnum.PercentualFixo:
                     if (!EhGeracao && _configuracaoGeral.GravarValorDoDescontoCondicionalNoBoleto)
                     {
                         Desconto1(boletoDeCobranca, documentoDeCobranca, boletoDeCobranca.Desconto, contrato.DescontoAvancado1DiasVencimento, contrato, true);
@@ -413,37 +413,37 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         Desconto1(boletoDeCobranca, documentoDeCobranca, contrato.DescontoAvancado1Percentual, contrato.DescontoAvancado1DiasVencimento, contrato);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuario:
+                case TipoDeDescontoAvancadoEnum.ValorDoCampoDeUsuarioDaParcela:
                     var descontoPorCampoDeUsuario = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", false);
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuario, contrato.DescontoAvancado1DiasVencimento, contrato,true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNoParceiro:
+                case TipoDeDescontoAvancadoEnum.PercentualNoParceiro:
                     var descontoPorPercentual = ObterDescontoPorPercentualNoParceiro(boletoDeCobranca, empresaLocal, "Desconto");
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorPercentual, contrato.DescontoAvancado1DiasVencimento, contrato,true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorPercentualNaCondicaoDePagamento:
+                case TipoDeDescontoAvancadoEnum.PercentualCondicaoPagamento:
                     var descontoPorPercentualCondicaoPagamento = ObterDescontoPorPercentualNaCondicaoDePagamento(boletoDeCobranca, empresaLocal);
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorPercentualCondicaoPagamento, contrato.DescontoAvancado1DiasVencimento, contrato);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento:
-                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioDocumento);
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento:
+                    var descontoPorCampoDeUsuarioDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDocumento);
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorCampoDeUsuarioDocumento, contrato.DescontoAvancado1DiasVencimento, contrato,true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento:
-                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.DescontoPorUDFItemDocumento);
+                case TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega:
+                    var descontoPorUDFItemDocumento = ObterDescontoPorCampoUsuarioDocumento(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", TipoDeDescontoAvancadoEnum.NotaFiscalSaidaEntrega);
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemDocumento, contrato.DescontoAvancado1DiasVencimento, contrato,true);
                     break;
                 
-                case TipoDeDescontoAvancadoEnum.DescontoPorCampoUsuarioParcela:
+                case TipoDeDescontoAvancadoEnum.CampoDeUsuarioParcela:
                     var descontoPorUDFItemParcela = ObterDescontoPorCampoUsuarioParcela(boletoDeCobranca, contrato.DescontoAvancado1CampoDeUsuario, empresaLocal, "Desconto", true);
                     Desconto1(boletoDeCobranca, documentoDeCobranca, descontoPorUDFItemParcela, contrato.DescontoAvancado1DiasVencimento, contrato,true);
                     break;
 
-                case TipoDeDescontoAvancadoEnum.NaoInformado:
+                case TipoDeDescontoAvancadoEnum.NaoDefinido:
                     break;
 
                 default:

@@ -41,7 +41,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             boletoCobrancaTeste.ContratoId = contratoBancario.Codigo;
             boletoCobrancaTeste.EmpresaId = empresaLocal.Codigo;
             // With no license on the contract, the test slip falls back to simple collection.
-            boletoCobrancaTeste.ModalidadeId = contratoBancarioLicenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.CobrancaSimples.To<int>();
+            boletoCobrancaTeste.ModalidadeId = contratoBancarioLicenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.Normal.To<int>();
             // The test slip is sent with an empty NossoNumero, so it carries no real bank number.
             boletoCobrancaTeste.NossoNumero = "";
 
@@ -182,10 +182,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             var statusPermitirAguardarCancelamento = new List<StatusDeBoletoEnum>
             {
-                StatusDeBoletoEnum.Aceito,
-                StatusDeBoletoEnum.AguardandoBaixa,
-                StatusDeBoletoEnum.Pago3,
-                StatusDeBoletoEnum.Registrado,
+                StatusDeBoletoEnum.Confirmado,
+                StatusDeBoletoEnum.AguardandoCancelamento,
+                StatusDeBoletoEnum.Liquidado,
+                StatusDeBoletoEnum.Confirmado,
             };
 
             // If no slip is in a status that can wait for cancellation, no transaction is opened
@@ -323,9 +323,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 b.Status = statusDeBoleto.To<int>();
                 // The reason and payment date come from the caller's instances, matched by code. A
-                // slip code absent from the input would get nulls.
+                // slip code absent from the input would get no reason and an empty date.
                 b.MotivoAlteracao = boletosDeCobranca.FirstOrDefault(x => x.Codigo == b.Codigo)?.MotivoAlteracao;
-                b.DataDoPagamento = boletosDeCobranca.FirstOrDefault(x => x.Codigo == b.Codigo)?.DataDoPagamento;
+                b.DataDoPagamento = boletosDeCobranca.FirstOrDefault(x => x.Codigo == b.Codigo)?.DataDoPagamento ?? default;
             });
 
             boletosDeCobranca.Clear();

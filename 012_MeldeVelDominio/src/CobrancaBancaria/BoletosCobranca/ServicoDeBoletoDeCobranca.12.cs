@@ -162,11 +162,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 case StatusDeBoletoEnum.Vencido:
                 case StatusDeBoletoEnum.Baixado:
-                case StatusDeBoletoEnum.EnviadoParaCartorio:
+                case StatusDeBoletoEnum.LancadoCartorio:
                 case StatusDeBoletoEnum.EnviadoParaNegativacao:
                 case StatusDeBoletoEnum.EnviadoParaJuridico:
-                case StatusDeBoletoEnum.Pago:
-                case StatusDeBoletoEnum.AguardandoRetornoDaRemessa:
+                case StatusDeBoletoEnum.Liquidado:
+                case StatusDeBoletoEnum.Remessa:
                 case StatusDeBoletoEnum.AguardandoGeracaoDeRemessa:
                 case StatusDeBoletoEnum.AguardandoGeracaoDeRemessaRegistro:
 

@@ -17,7 +17,6 @@ using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.BoletoApi;
 using MeldeVel.Infra.Tipos.Extensoes;
-using TipoDocumento = MeldeVel.Infra.Arquivos.CobrancaBancaria.TipoDocumento;
 using MeldeVel.Infra.Conciliacao.Arquivos;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
@@ -219,7 +218,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                         }
                     }
-                    if (documentoDeCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.BoletoVinculado)
+                    if (documentoDeCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Vinculado)
                         documentoDeCobranca.ContaVinculadaRetorno = boletoDeCobranca.ContaVinculadaRetorno;
 
                     if (!ehGeracao)
@@ -324,21 +323,21 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         // NumeroPadrao.
                         switch (tipoDeEmissao)
                         {
-                            case BoletoGeradoPorEnum.EmpresaECliente:
+                            case BoletoGeradoPorEnum.Banco:
                                 {
                                     if (documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum ==
-                                        TipoEmissaoDistribuicaoTituloGenericoEnum.Cliente)
+                                        TipoEmissaoDistribuicaoTituloGenericoEnum.BancoEmiteEnviaEmail)
                                     {
                                         documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum =
-                                            TipoEmissaoDistribuicaoTituloGenericoEnum.Cliente;
+                                            TipoEmissaoDistribuicaoTituloGenericoEnum.BancoEmiteEnviaEmail;
                                         tipoDeEmissaoMantido = true;
                                         break;
                                     }
                                     if (documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum ==
-                                        TipoEmissaoDistribuicaoTituloGenericoEnum.Banco)
+                                        TipoEmissaoDistribuicaoTituloGenericoEnum.BancoEmiteEnvia)
                                     {
                                         documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum =
-                                            TipoEmissaoDistribuicaoTituloGenericoEnum.Banco;
+                                            TipoEmissaoDistribuicaoTituloGenericoEnum.BancoEmiteEnvia;
                                         tipoDeEmissaoMantido = true;
                                         break;
                                     }
@@ -347,18 +346,18 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                             case BoletoGeradoPorEnum.Empresa:
                                 {
                                     if (documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum ==
-                                        TipoEmissaoDistribuicaoTituloGenericoEnum.Empresa)
+                                        TipoEmissaoDistribuicaoTituloGenericoEnum.EmpresaEmiteEnvia)
                                     {
                                         documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum =
-                                            TipoEmissaoDistribuicaoTituloGenericoEnum.Empresa;
+                                            TipoEmissaoDistribuicaoTituloGenericoEnum.EmpresaEmiteEnvia;
                                         tipoDeEmissaoMantido = true;
                                         break;
                                     }
                                     if (documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum ==
-                                        TipoEmissaoDistribuicaoTituloGenericoEnum.BancoDifCliente)
+                                        TipoEmissaoDistribuicaoTituloGenericoEnum.EmpresaEmiteBancoEnvia)
                                     {
                                         documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum =
-                                            TipoEmissaoDistribuicaoTituloGenericoEnum.BancoDifCliente;
+                                            TipoEmissaoDistribuicaoTituloGenericoEnum.EmpresaEmiteBancoEnvia;
                                         tipoDeEmissaoMantido = true;
                                         break;
                                     }
@@ -367,7 +366,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         }
 
                         if (!tipoDeEmissaoMantido)
-                            documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum = TipoEmissaoDistribuicaoTituloGenericoEnum.NumeroPadrao;
+                            documentoDeCobranca.TipoEmissaoDistribuicaoTituloEnum = TipoEmissaoDistribuicaoTituloGenericoEnum.EmpresaEmiteEnvia;
                         if (documentoDeCobranca.BancoEnviaBoletoPorEmail && documentoDeCobranca.EmailCliente == null) AtribuirEmailDoParceiroAoDocumento(documentoDeCobranca, parceiro);
                         VerificaBoletosAgrupados(boletoDeCobranca, todasAsMultas);
                         VerificaSeEhBancoDaycovalOuSicoOb(contrato, contaCorrente, documentoDeCobranca, ehRemessa);
@@ -425,7 +424,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     DescontoAntecipadoAtivo(contrato, boletoDeCobranca, documentoDeCobranca, empresaLocal);
                     // Slips issued by the bank can be printed or emailed only once they are
                     // registered. Test prints are exempt.
-                    if (documentoDeCobranca.BancoEmiteBoleto & ehImpressao && boletoDeCobranca.StatusEnum != StatusDeBoletoEnum.Registrado && !ehTeste)
+                    if (documentoDeCobranca.BancoEmiteBoleto & ehImpressao && boletoDeCobranca.StatusEnum != StatusDeBoletoEnum.Confirmado && !ehTeste)
                     {
                         throw new Exception(string.Format("Boleto [{0}] do contrato Nº [{1}],a visualização/impressão/Envio por email, somente pode ser realizada pelo banco.", boletoDeCobranca.NossoNumero, boletoDeCobranca.ContratoId));
                     }

@@ -395,13 +395,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             var listaDeTipoDeMensagem = new List<TipoMensagemEnum>
                                         {
-                                            TipoMensagemEnum.MensagemDesconto
+                                            TipoMensagemEnum.Desconto
                                         };
 
             var listaDeDestinoDeMensagem = new List<DestinoMensagenEnum>
                                             {
-                                                DestinoMensagenEnum.TodoBoleto,
-                                                DestinoMensagenEnum.Instrucoes
+                                                DestinoMensagenEnum.Boleto,
+                                                DestinoMensagenEnum.Remessa
                                             };
             var mensagens = documento.Mensagens
                                      .Where(c => listaDeDestinoDeMensagem.Contains(c.DestinoEnum) &&

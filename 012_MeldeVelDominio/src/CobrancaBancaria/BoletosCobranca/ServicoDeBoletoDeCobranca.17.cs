@@ -12,12 +12,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {
     public partial class ServicoDeBoletoDeCobranca : IServicoDeBoletoDeCobranca
     {
-        private readonly IServicoDeEmpresaLocal _servicoDeEmpresaLocal;
-        private readonly IServicoDeContratoBancario _servicoDeContratoBancario;
-        private readonly ITodosOsParceiros _todosOsParceiros;
-        private ConfiguracaoGeral _configuracaoGeral;
-
-        public bool EhRemessa { get; set; }
 
         private void AtribuirIstrucaoParaBoleto(IContaCorrenteCobranca contaCorrente, ContratoBancario contrato, DocumentoCobranca documentoDeCobranca, bool ehImpressao, BoletoDeCobranca boletoDeCobranca, EmpresaLocal empresaLocal)
         {
@@ -48,8 +42,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 {
                     Ordem = documentoDeCobranca.Mensagens.Count + 1,
                     Descricao = internalMsg.RemoverAcentos(),
-                    TipoEnum = TipoMensagemEnum.Msg03,
-                    DestinoEnum = DestinoMensagenEnum.Recibo,
+                    TipoEnum = TipoMensagemEnum.Outras,
+                    DestinoEnum = DestinoMensagenEnum.Boleto,
                     GerarMensagem = contrato.BancoEmiteBoleto
                 };
                 // Accents are always removed from the message text, but symbols are removed only
@@ -63,7 +57,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             // Returns only when the bank is not Bradesco and the correspondent is Outro. Bradesco
             // contracts, or any contract with another correspondent, get the invoice data.
-            if (!_servicoDeContratoBancario.EhBradesco(contrato.BancoNumero) && contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.Outro)
+            if (!_servicoDeContratoBancario.EhBradesco(contrato.BancoNumero) && contrato.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.OutrosBancoCorrespondente237)
                 return;
 
             PreencherDadosNfeSeNecessario(boletoDeCobranca, empresaLocal, documentoDeCobranca);

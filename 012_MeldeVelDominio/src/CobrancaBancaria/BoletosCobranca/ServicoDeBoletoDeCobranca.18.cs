@@ -11,17 +11,11 @@ using MeldeVel.Dominio.Sbo.CondicoesDePagamento;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Sbo.Documentos;
-using static MeldeVel.Dominio.CobrancaBancaria.Baixa.Utils.EnumExtensions;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {
     public partial class ServicoDeBoletoDeCobranca : IServicoDeBoletoDeCobranca
     {
-        private readonly ITodosOsBoletoDeCobrancaParcela _todosOsBoletoDeCobrancaParcela;
-        private readonly ITodosOsDadosFiscaisDoParceiro _todosOsDadosFiscaisDoParceiro;
-        private readonly ITodosOsEnderecosDoParceiro _todosOsEnderecosDoParceiro;
-        private readonly ITodosOsDocumentoDoSapEnderecoPagamento _todosOsDocumentoDoSapEnderecoPagamento;
-        private MeldeVel.Dominio.CobrancaBancaria.ConfiguracoesGeral.ConfiguracaoGeral _configuracaoGeral;
         
         /// <summary>
         /// Builds the payer for each slip and stores it in dicParceiros under the slip code.
@@ -60,7 +54,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                 // This runs on the shared partner list before any per-slip copy is taken, so every
                 // copy starts from partners that already went through this step.
-                PreencherContasBancariasDosParceirosSeNecessario(contrato, codigosParceiros, empresaLocal, parceiros, tipoRelacao: null);
+                PreencherContasBancariasDosParceirosSeNecessario(contrato, codigosParceiros, empresaLocal, parceiros, contasDosParceiros: null);
 
                 // These two types have no source sales document. They are left out of the document
                 // path and handled after it, from the partner's own records.

@@ -207,8 +207,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         Codigo = -1, 
         Ordem = -1,
         Descricao = textoNotaFiscal, 
-        DestinoEnum = DestinoMensagenEnum.Todos,
-        TipoEnum = TipoMensagemEnum.Observacao,
+        DestinoEnum = DestinoMensagenEnum.BoletoERemessa,
+        TipoEnum = TipoMensagemEnum.Outras,
         GerarMensagem = contrato.BancoEmiteBoleto
       };
 
@@ -371,13 +371,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
       var msg = new Mensagem
       {
-        DestinoEnum = DestinoMensagenEnum.SoCorpo,
+        DestinoEnum = DestinoMensagenEnum.Boleto,
         TipoEnum = TipoMensagemEnum.Juros
       };
 
       var msg2 = new Mensagem
       {
-        DestinoEnum = DestinoMensagenEnum.SoCorpo,
+        DestinoEnum = DestinoMensagenEnum.Boleto,
         TipoEnum = TipoMensagemEnum.Multa
       };
 
@@ -419,8 +419,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
         msg.Descricao = formatarTextoJuros;
         msg.CodigoInstrucao = contrato.UsarTaxaJurosMensal
-          ? TipoJurosPorAtrasoEnum.Diario.To<int>().ToString()
-          : TipoJurosPorAtrasoEnum.Mensal.To<int>().ToString();
+          ? TipoJurosPorAtrasoEnum.ValorPorDia.To<int>().ToString()
+          : TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString();
         msg.Data = dataApartirJuros;
         msg.Percentual = documentoDeCobranca.PercentualJurosDiaAtraso;
         msg.Valor = calculoJuros;
@@ -433,7 +433,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         documentoDeCobranca.Mensagens.Add(msg);
 
         msg2.Descricao = formatarTextoMulta;
-        msg2.CodigoInstrucao = TipoMultaEnum.Valor.To<int>().ToString();
+        msg2.CodigoInstrucao = TipoMultaEnum.ValorFixo.To<int>().ToString();
         msg2.Data = dataApartirMulta;
         msg2.Percentual = documentoDeCobranca.PercentualMultaAtraso;
         msg2.Valor = calculoMulta;
@@ -449,7 +449,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         documentoDeCobranca.NaoGerarMensagemMulta = true;
 
         msg2.Descricao = formatarTextoMulta;
-        msg2.CodigoInstrucao = TipoMultaEnum.Valor.To<int>().ToString();
+        msg2.CodigoInstrucao = TipoMultaEnum.ValorFixo.To<int>().ToString();
         msg2.Percentual = documentoDeCobranca.PercentualMultaAtraso;
         msg2.Valor = calculoMulta;
         msg2.Codigo = documentoDeCobranca.Mensagens.Count + 1;
@@ -469,8 +469,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
         msg.Descricao = formatarTextoJuros;
         msg.CodigoInstrucao = contrato.UsarTaxaJurosMensal
-          ? TipoJurosPorAtrasoEnum.Diario.To<int>().ToString()
-          : TipoJurosPorAtrasoEnum.Mensal.To<int>().ToString();
+          ? TipoJurosPorAtrasoEnum.ValorPorDia.To<int>().ToString()
+          : TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString();
         msg.Data = dataApartirJuros;
         msg.Percentual = documentoDeCobranca.PercentualJurosDiaAtraso;
         msg.Valor = calculoJuros;

@@ -57,8 +57,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var tipoJuros = contrato.UsarTaxaJurosMensal ? " ao mês" : " ao dia";
             // Bradesco prints "Mora" where the other banks print "Juros".
             var tipoJurosOuMora = ehBradesco ? "Mora" : "Juros";
-            var mensagemJuros = new Mensagem() { DestinoEnum = DestinoMensagenEnum.Todos, TipoEnum = TipoMensagemEnum.JurosMensagem };
-            var mensagemMulta = new Mensagem() { DestinoEnum = DestinoMensagenEnum.Todos, TipoEnum = TipoMensagemEnum.MultaMensagem };
+            var mensagemJuros = new Mensagem() { DestinoEnum = DestinoMensagenEnum.BoletoERemessa, TipoEnum = TipoMensagemEnum.Juros };
+            var mensagemMulta = new Mensagem() { DestinoEnum = DestinoMensagenEnum.BoletoERemessa, TipoEnum = TipoMensagemEnum.Multa };
             // A zero or negative percentage suppresses the message even when the contract asks for
             // it.
             if (documentoDeCobranca.PercentualMultaAtraso <= 0) documentoDeCobranca.NaoGerarMensagemMulta = true;
@@ -97,7 +97,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 mensagemJuros.Descricao = mensagemRemessaJuros;
                 mensagemJuros.Percentual = documentoDeCobranca.PercentualJurosDiaAtraso;
                 mensagemJuros.Valor = juros;
-                mensagemJuros.CodigoInstrucao = contrato.UsarTaxaJurosMensal ? TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString() : TipoJurosPorAtrasoEnum.TaxaDiaria.To<int>().ToString();
+                mensagemJuros.CodigoInstrucao = contrato.UsarTaxaJurosMensal ? TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString() : TipoJurosPorAtrasoEnum.ValorPorDia.To<int>().ToString();
                 mensagemJuros.Data = dataInicioJuros;
                 mensagemJuros.Codigo = documentoDeCobranca.Mensagens.Count + 1;
                 mensagemJuros.Ordem = documentoDeCobranca.Mensagens.Count + 1;
@@ -147,7 +147,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                 documentoDeCobranca.NaoGerarMensagemJuros = true;
                 mensagemJuros.Descricao = mensagemRemessaJuros;
-                mensagemJuros.CodigoInstrucao = contrato.UsarTaxaJurosMensal ? TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString() : TipoJurosPorAtrasoEnum.TaxaDiaria.To<int>().ToString();
+                mensagemJuros.CodigoInstrucao = contrato.UsarTaxaJurosMensal ? TipoJurosPorAtrasoEnum.TaxaMensal.To<int>().ToString() : TipoJurosPorAtrasoEnum.ValorPorDia.To<int>().ToString();
                 mensagemJuros.Data = dataInicioJuros;
                 mensagemJuros.Percentual = documentoDeCobranca.PercentualJurosDiaAtraso;
                 mensagemJuros.Valor = juros;
@@ -202,14 +202,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var mensagem = new Mensagem
             {
                 CodigoInstrucao = documentoDeCobranca.ProtestoDiasUteis ?
-                TipoInstrucaoProtestoEnum.DiasUteis.To<int>().ToString() :
-                TipoInstrucaoProtestoEnum.DiasCorridos.To<int>().ToString(),
+                TipoInstrucaoProtestoEnum.ProtestarDiasUteis.To<int>().ToString() :
+                TipoInstrucaoProtestoEnum.ProtestarDiasCorridos.To<int>().ToString(),
                 Codigo = documentoDeCobranca.Mensagens.Count + 1,
                 Ordem = documentoDeCobranca.Mensagens.Count + 1,
-                TipoEnum = TipoMensagemEnum.InstrucaoProtesto,
+                TipoEnum = TipoMensagemEnum.Protesto,
                 DiasAplicar = documentoDeCobranca.DiasProtesto,
                 Descricao = $"Protestar {documentoDeCobranca.DiasProtesto} {validarSeEsNoIdStr} após o vencimento",
-                DestinoEnum = DestinoMensagenEnum.Todos,
+                DestinoEnum = DestinoMensagenEnum.BoletoERemessa,
                 GerarMensagem = documentoDeCobranca.MensagemDeProtesto
             };
 
@@ -270,8 +270,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // protest.
             if (instrucoesDeProtestoDoParceiro.IsEmpty())
             {
-                var ehNegativacao = contrato.TipoProtestoNegativacaoEnum == TipoProtestoNegativacaoEnum.Negativacao ||
-                                   contrato.TipoProtestoNegativacaoEnum == TipoProtestoNegativacaoEnum.ProtestoENegativacao;
+                var ehNegativacao = contrato.TipoProtestoNegativacaoEnum == TipoProtestoNegativacaoEnum.Negativar ||
+                                   contrato.TipoProtestoNegativacaoEnum == TipoProtestoNegativacaoEnum.ProtestarENegativar;
 
                 return new InstrucoesDeProtesto.InstrucaoDeProtesto
                 {

@@ -136,7 +136,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var ehLancamentoContabil = boletoDeCobranca.TipoDeDocumentoEnum == TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual;
             // The header option only matters for manual journal entries. For any other document
             // type this flag is false even when the advanced type asks for the header.
-            var percentualDoDescontoNoCabecalho = tipoDeDescontoAvancadoEnum == TipoDeDescontoAvancadoEnum.PorPercentualNoCabecalhoLcm && ehLancamentoContabil;
+            var percentualDoDescontoNoCabecalho = tipoDeDescontoAvancadoEnum == TipoDeDescontoAvancadoEnum.CampoDeUsuarioCabecalhoDoLcm && ehLancamentoContabil;
 
             if (ehLancamentoContabil)
             {
@@ -242,7 +242,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // run.
             if (!_todosOsCamposDeUsuariosDoSap.ExisteCampo(_empresaLogada, "JDT1", campoDeUsuario)) return 0;
 
-            var lcm = _todosOsLancamentoContabilLinhaDoSap.ObterComCampoDeUsuario(empresaLocal, documentoId, parcelaId, campoDeUsuario);
+            var lcm = _todosOsLancamentoContabilLinhaDoSap.ObterComCampoDeUsuario(empresaLocal, documentoId, parcelaId, new[] { campoDeUsuario });
             var valor = lcm?.CamposDeUsuario[campoDeUsuario];
 
             // Non-empty values go through Convert.ToDecimal, so text that is not numeric throws
@@ -256,7 +256,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         /// </summary>
         private decimal BuscaValorDoDescontoPorCabecalhoDoLcm(int documentoId, Empresa.EmpresaLocal empresaLocal, string campoDeUsuario)
         {
-            var lcm = _todosOsLancamentoContabilDoSap.ObterPorComCampoDeUsuario(new List<int> { documentoId }, campoDeUsuario, empresaLocal);
+            var lcm = _todosOsLancamentoContabilDoSap.ObterPorComCampoDeUsuario(new List<int> { documentoId }, new[] { campoDeUsuario }, empresaLocal);
             var valor = lcm?.FirstOrDefault()?.CamposDeUsuario[campoDeUsuario];
             return string.IsNullOrEmpty(valor?.ToString()) ? 0 : Convert.ToDecimal(valor);
         }
@@ -316,7 +316,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 Codigo = 1,
                 Ordem = 1,
                 CodigoInstrucao = ((TipoDescontoGenericoEnum)1).To<int>().ToString(),
-                DestinoEnum = DestinoMensagenEnum.Instrucao,
+                DestinoEnum = DestinoMensagenEnum.Remessa,
                 TipoEnum = TipoMensagemEnum.Desconto,
                 Data = dataDesconto,
                 DiasAplicar = diasVencimento,
@@ -420,7 +420,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             if ((int)contrato.CodigoDeBaixaERetornoEnum != 0)
                 documentoDeCobranca.CodigoBaixaDevolucao = contrato.CodigoDeBaixaERetorno;
 
-            if (contrato.CodigoDeBaixaERetornoEnum == CodigoDeBaixaNoRetornoEnum.DevolverAposOVencimento)
+            if (contrato.CodigoDeBaixaERetornoEnum == CodigoDeBaixaNoRetornoEnum.BaixarDevolver)
             {
                 documentoDeCobranca.DiasParaBaixaDevolucao = contrato.DiasParaBaixaOuDevolucao;
                 // Santander takes the number of days in the first instruction value. Other banks

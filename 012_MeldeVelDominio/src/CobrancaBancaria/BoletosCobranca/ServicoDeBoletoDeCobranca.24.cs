@@ -111,8 +111,8 @@ using MeldeVel.Infra.Tipos.Extensoes;
             if (contrato.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.NaoDefinido) return (EnumTipoDeInscricaoGenerico) (-1);
 
             return contrato.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.Cpf
-                ? EnumTipoDeInscricaoGenerico.CPF
-                : EnumTipoDeInscricaoGenerico.CNPJ;
+                ? EnumTipoDeInscricaoGenerico.Cpf
+                : EnumTipoDeInscricaoGenerico.Cnpj;
         }
 
         private void RemoverUsoDoBancoParaBradescoBeldeLorBanrisul(ContratoBancario contrato,

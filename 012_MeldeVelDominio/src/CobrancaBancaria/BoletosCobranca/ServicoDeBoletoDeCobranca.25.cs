@@ -344,7 +344,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             // Slips with status cancelled or remittance-sent are both treated as not blocking a
             // new slip.
-            var listaStatusCancelado = new List<int> { StatusDeBoletoEnum.BoletoCancelado.To<int>(), StatusDeBoletoEnum.RemessaEnviada.To<int>() };
+            var listaStatusCancelado = new List<int> { StatusDeBoletoEnum.Cancelado.To<int>(), StatusDeBoletoEnum.Remessa.To<int>() };
 
             return (boletosDasParcelas.Count(t => empresDoDocumento.Codigo == t.EmpresaId
                                                && t.DocumentoId == parcelaDoDocumentoDoSap.DocEntry

@@ -16,12 +16,7 @@ using MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa.Filtro;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using static MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.SalvarBoletos;
-using TipoDeMulta = MeldeVel.Infra.Arquivos.CobrancaBancaria.TipoDeMulta;
-using TipoDeDocumento = MeldeVel.Infra.Arquivos.CobrancaBancaria.TipoDeDocumento;
 using System.Security.Cryptography;
-using MeldeVel.Dominio.CobrancaBancaria.RelatoriosModeloDeFatura.Impressao;
-using ExtensoesMemoryStream = MeldeVel.Infra.Tipos.Extensoes.ExtensoesMemorystream;
 using System.Globalization;
 using System.IO;
 
@@ -406,7 +401,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             boletoParaTeste.ContratoId = contratoBancario.Codigo;
             boletoParaTeste.EmpresaId = contratoBancario.EmpresaId;
             boletoParaTeste.NossoNumero = "";
-            boletoParaTeste.ModalidadeId = licenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.RegistrarEImprimir.To<int>();
+            boletoParaTeste.ModalidadeId = licenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.Normal.To<int>();
             var listaDeRelatoriosModeloDeFatura = new List<RelatorioModeloFatura>();
 
             var imagensParaImpressao = ObterBoletosParaImpressao(new List<BoletoDeCobranca> { boletoParaTeste }, listaDeRelatoriosModeloDeFatura, true);

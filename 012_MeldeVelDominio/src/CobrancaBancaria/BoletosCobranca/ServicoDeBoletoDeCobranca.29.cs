@@ -135,7 +135,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca {
 
                         var boletosDaModalidade = modalidade.ToList();
                         var documentos = ObterDocumentosDeCobranca(contrato, contaCorrente, boletosDaModalidade, empresaLocal,
-                            hostFixoTeste: ehTeste);
+                            ehTeste: ehTeste);
 
                         // Documents are ordered by control number so the rendered output follows
                         // that order regardless of database order.
@@ -235,7 +235,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca {
             // remaining statuses are found.
             var statusNaoPermitidos = new List<StatusDeBoletoEnum>
             {
-                StatusDeBoletoEnum.Registrado,
+                StatusDeBoletoEnum.Confirmado,
                 StatusDeBoletoEnum.Impresso
             };
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Excecoes;
 using MeldeVel.Dominio.CobrancaBancaria.Servicos;
@@ -291,7 +292,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 listaIFiltroBoletoCobranca.Add(_filtraBoletoCobrancaPorNumerosNfse);
             }
                 
-            if (filtro.TipoOrdenacao != TipoDeOrdenacaoEnum.NaoInformado)
+            if (filtro.TipoOrdenacao != TipoOrdenacaoEnum.Nenhum)
             {
                 _filtraBoletoCobrancaPorOrder.TipoOrdenacao = filtro.TipoOrdenacao;
                 listaIFiltroBoletoCobranca.Add(_filtraBoletoCobrancaPorOrder);

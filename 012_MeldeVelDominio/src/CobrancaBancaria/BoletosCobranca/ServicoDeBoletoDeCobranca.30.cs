@@ -35,7 +35,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var empresasIds = empresasComContratos.Select(x => x.Key.EmpresaId).ToList();
             var empresasLocais = _servicoDeEmpresaLocal.ObterPor(empresasIds);
             var contratosIds = empresasComContratos.Select(x => x.Key.ContratoId).ToList();
-            var contratos = _servicoDeContratoBancario.ObterPor(contratosIds, incluirContaCaixa: false, incluirCNABDasCarteiras: true);
+            var contratos = _servicoDeContratoBancario.ObterPor(contratosIds, comBanco: false, comLinhas: true);
             // A caller that already has the customer identifications can pass them in. Otherwise
             // they are loaded for every contract in this batch.
             if (identificacaoDosClientes == null)
@@ -51,7 +51,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                 // A missing contract falls back to Indefinido, which gives the generic "Boleto"
                 // wording in the messages.
-                var descricaoBoletoPixLink = ObterDescricaoBoletoPixLink(contrato?.ModalidadeEnum ?? ModalidadeDeBoletoEnum.Indefinido);
+                var descricaoBoletoPixLink = ObterDescricaoBoletoPixLink(contrato?.ModalidadeEnum ?? ModalidadeDeBoletoEnum.NaoDefinido);
 
                 // A missing contract, or one without online API registration, rejects its whole
                 // group. Processing then moves on to the next company and contract.
@@ -77,12 +77,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 {
                     // Pix charges use the Pix entry action; every other modality, links included,
                     // uses the regular remittance entry.
-                    var acaoRemessa = boletoDeCobrancasPorModalidades.Key == ModalidadeDeBoletoEnum.PixCobranca
+                    var acaoRemessa = boletoDeCobrancasPorModalidades.Key == ModalidadeDeBoletoEnum.Pix
                                                               ? AcaoEntradaPix
                                                               : AcaoRemessaEntrada;
                     var boletoParaGeracao = boletoDeCobrancasPorModalidades.ToList();
                     var banco = _servicoDeContaCorrente.ObterContaCorrente(contrato, boletoDeCobrancasPorModalidades.Key.To<int>(), true, acaoRemessa);
-                    var documentos = ObterDocumentosDeCobranca(contrato, banco, boletoParaGeracao, empresaLocal, agregarBoleto: true, trocarInstrucao: false, agregarMultipas: false, trocarVencimento: false, agregarInstrucoes: false, identificacaoDoCliente);
+                    var documentos = ObterDocumentosDeCobranca(contrato, banco, boletoParaGeracao, empresaLocal, true, false, false, false, false, identificacaoDoCliente);
                     // The bank object computes the charge data on the documents before they are
                     // handed to the online registration.
                     banco.CalcularBoleto(documentos);
@@ -102,10 +102,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             switch (modalidade)
             {
-                case ModalidadeDeBoletoEnum.PixCobranca:
+                case ModalidadeDeBoletoEnum.Pix:
                 case ModalidadeDeBoletoEnum.Sispag:
                 case ModalidadeDeBoletoEnum.SispagPuro:
-                case ModalidadeDeBoletoEnum.LinkCobranca:
+                case ModalidadeDeBoletoEnum.Link:
                     return modalidade.GetDescription();
                 default:
                     return "Boleto";
@@ -141,7 +141,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var empresasLocais = _servicoDeEmpresaLocal.ObterPor(empresasIds);
             // Fixed status set for the consult, given as integer values to compare with each
             // charge's Status.
-            var statusActions = new List<int>() { StatusDeBoletoEnum.CobrancaConfirmada.To<int>(), StatusDeBoletoEnum.SispagGerado.To<int>(), StatusDeBoletoEnum.CobrancaEnviada.To<int>() };
+            var statusActions = new List<int>() { StatusDeBoletoEnum.Confirmado.To<int>(), StatusDeBoletoEnum.SispagGerado.To<int>(), StatusDeBoletoEnum.Remessa.To<int>() };
 
             var contratosIds = empresasComContratos.Select(x => x.Key.ContratoId).ToList();
             var contratos = _servicoDeContratoBancario.ObterPor(contratosIds, false, true);
@@ -172,12 +172,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 {
                     // Same action choice as in registration: Pix entry for Pix charges, regular
                     // entry for the rest.
-                    var acaoRemessa = boletoDeCobrancasPorModalidades.Key == ModalidadeDeBoletoEnum.PixCobranca
+                    var acaoRemessa = boletoDeCobrancasPorModalidades.Key == ModalidadeDeBoletoEnum.Pix
                                                               ? AcaoEntradaPix
                                                               : AcaoRemessaEntrada;
                     var boletoParaGeracao = boletoDeCobrancasPorModalidades.ToList();
                     var banco = _servicoDeContaCorrente.ObterContaCorrente(contrato, boletoDeCobrancasPorModalidades.Key.To<int>(), true, acaoRemessa);
-                    var documentos = ObterDocumentosDeCobranca(contrato, banco, boletoParaGeracao, empresaLocal, agregarBoleto: true, trocarInstrucao: false, agregarMultipas: false, trocarVencimento: false, agregarInstrucoes: false, identificacaoDoCliente);
+                    var documentos = ObterDocumentosDeCobranca(contrato, banco, boletoParaGeracao, empresaLocal, true, false, false, false, false, identificacaoDoCliente);
                     banco.CalcularBoleto(documentos);
                     ExecutarConsultaCobrancaOnline(servicoRetorno, boletoExcecao, banco, documentos, contrato, boletoDeCobrancasPorModalidades, retornosSimulados, barraProgresso);
                 }
@@ -209,7 +209,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             // Link modality contracts are refused for batch queries, with the same "not
             // configured" message used elsewhere.
-            if (contrato.ModalidadeEnum == ModalidadeDeBoletoEnum.LinkCobranca)
+            if (contrato.ModalidadeEnum == ModalidadeDeBoletoEnum.Link)
                 throw new Exception($"Contrato [{contrato.Codigo} - {contrato.Descricao}] não configurado para registro online de {ObterDescricaoBoletoPixLink(contrato.ModalidadeEnum)}");
 
             // The parameters are appended to the contract's own list. Each call adds another set

@@ -52,7 +52,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // The same query result feeds both passes: boletos already processed in a remittance
             // go to due-date change, cancelled ones go to write-off. Other statuses in the result
             // are ignored.
-            var boletosAlteracaoCobrancaOnline = boletosDeCobranca.Where(c => c.StatusEnum == StatusDeBoletoEnum.ProcessadoRemessa).ToList();
+            var boletosAlteracaoCobrancaOnline = boletosDeCobranca.Where(c => c.StatusEnum == StatusDeBoletoEnum.Remessa).ToList();
 
             // Due-date changes are sent before write-offs; each pass catches its own exceptions,
             // so a failure in the first does not stop the second.
@@ -70,7 +70,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             try
             {
-                var tipoDeAlteracao = EnumTipoAlteracaoCobrancaOnline.Baixa;
+                var tipoDeAlteracao = EnumTipoAlteracaoCobrancaOnline.PedidoDeBaixa;
                 if (!boletosParaCancelamento.Any())
                 {
                     LogDeErroServico?.Invoke($"Nenhum boleto disponivel para {tipoDeAlteracao.GetDescription()} para o contrato [{contrato.Codigo} - {contrato.Descricao}]!", null);
@@ -97,7 +97,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             try
             {
-                var tipoDeAlteracao = EnumTipoAlteracaoCobrancaOnline.Alteracao;
+                var tipoDeAlteracao = EnumTipoAlteracaoCobrancaOnline.AlteracaoVencimento;
                 if (!boletosDeAlteracaoVencimento.Any())
                 {
                     LogDeErroServico?.Invoke($"Nenhum boleto disponivel para {tipoDeAlteracao.GetDescription()} para o contrato [{contrato.Codigo} - {contrato.Descricao}]!", null);
@@ -174,7 +174,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var contrato = _servicoDeContratoBancario.ObterPor(contratoBancario.Codigo, true, false);
             contrato.ParametrosApi.ForEach(p => listaDeParametrosApi.AddRange(new List<IParametroApi> { new ParametroApi { Nome = p.Nome, Valor = p.Valor } }));
             var boletoPixLink = ObterDescricaoBoletoPixLink(contrato.ModalidadeEnum);
-            var tipoProcessoWebService = EnumTipoProcessoWebService.WebHook;
+            var tipoProcessoWebService = EnumTipoProcessoWebService.ConsultarWebHook;
             var documentos = new List<IDocumento>();
             // The webhook integration object is shared state; its settings and the message list
             // are reset on every call before processing, so leftovers from a previous contract are
@@ -219,7 +219,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var listaDeIdentificacoesParaRecorrencias = new List<TipoIdentificadoWebHookTituloEnum>()
             {
                 TipoIdentificadoWebHookTituloEnum.RecorrenciaPixId,
-                TipoIdentificadoWebHookTituloEnum.RecorrenciaId
+                TipoIdentificadoWebHookTituloEnum.IdentificadorRecorrencia
             };
 
             // Only the two recurrence identifier types lead to any recurrence work; any other type
@@ -235,7 +235,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 case TipoIdentificadoWebHookTituloEnum.RecorrenciaPixId:
                     AtualizarClientePixRecorrenteSeNecessario(contrato, clientesParaAtualizar, listaDeIdentificacoesParaRecorrenciasExistentes);
                     break;
-                case TipoIdentificadoWebHookTituloEnum.RecorrenciaId:
+                case TipoIdentificadoWebHookTituloEnum.IdentificadorRecorrencia:
                     CriarRecorrenciaClienteSeNecessario(contrato, listaDeIdentificacoesParaRecorrenciasExistentes, boletosIdentificados);
                     break;
             }

@@ -22,7 +22,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
     {
         /// <summary>
         /// Copies the recurring instant-payment status from each webhook document whose Id equals a
-        /// client's CodigoRecorrenciaPix into that client. Afterwards, the whole list, including
+        /// client's RecorrenciaId into that client. Afterwards, the whole list, including
         /// any clients the caller had already put in it, is saved with one Atualizar call.
         /// </summary>
         private void AtualizarClientePixRecorrenteSeNecessario(ContratoBancario contrato,
@@ -31,11 +31,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             // This query is lazy, so it is evaluated again for every webhook document checked in
             // the Where below.
-            var idRecorrenciasPixParaAtualizar = clientesParaRecorrencias.Select(c => c.CodigoRecorrenciaPix);
+            var idRecorrenciasPixParaAtualizar = clientesParaRecorrencias.Select(c => c.RecorrenciaId);
             foreach (var documentoWebHook in _integracaoWebHook.DocumentosWebHook.Where(d => idRecorrenciasPixParaAtualizar.Contains(d.Id)))
             {
                 // When several clients share the same code, only the first one is updated.
-                var cliente = clientesParaRecorrencias.FirstOrDefault(c => c.CodigoRecorrenciaPix == documentoWebHook.Id);
+                var cliente = clientesParaRecorrencias.FirstOrDefault(c => c.RecorrenciaId == documentoWebHook.Id);
                 // Because the Where above already keeps only Ids present among the clients, a null
                 // here is not expected. It is logged and skipped as a guard.
                 if (cliente == null)
@@ -68,7 +68,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var listaDeStatusParaExcluirRecorrencia = new List<StatusRecorrenciaEnum>()
             {
                 StatusRecorrenciaEnum.HistoricoExcluido,
-                StatusRecorrenciaEnum.RecorrenciaExcluida,
+                StatusRecorrenciaEnum.Cancelada,
             };
 
             cliente.RecorrenciaStatus = documentoWebHook.StatusRecorrencia.To<int>();
@@ -154,7 +154,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             // The certificate is filled in only for real calls. When the API is simulated, it is
             // not set.
-            var simularApi = ConfigurarSimulacaoDeApiSeNecessario(contrato, SimulacaoDeApiPosicao.SemRetornosSimulados);
+            var simularApi = ConfigurarSimulacaoDeApiSeNecessario(contrato, ExtensoesDeSimulacaoDeApi.SemRetornosSimulados());
             if (!simularApi) PreencherCertificadoSeNecessario(contrato, servicoApi, _registroOnlineCobranca);
 
             #endregion Instanciando serviço para registro (Api)
@@ -162,7 +162,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             #region Fazendo operação de consulta (Api)
 
             var textoIdentificacaoDeBoleto = ObterDescricaoBoletoPixLink(contrato.ModalidadeEnum);
-            var tipoProcessoWebService = EnumTipoProcessoWebService.ConsultaLoteTitulos;
+            var tipoProcessoWebService = EnumTipoProcessoWebService.ConsultarBoletoEmLote;
 
             var documentos = new List<IDocumento>();
             // An empty list is sent because this is a batch query: the documents come back in
@@ -225,7 +225,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         contrato,
                         barraProgresso,
                         tipoProcessoWebService.GetDescription(),
-                        EnumTipoAlteracaoCobrancaOnline.AlterarDataDeVencimento
+                        EnumTipoAlteracaoCobrancaOnline.AlteracaoVencimento
                         );
                 }
             }
@@ -252,7 +252,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     }));
                     break;
 
-                case TipoIdentificadoWebHookTituloEnum.NumeroControle:
+                case TipoIdentificadoWebHookTituloEnum.NumeroDeControle:
                 case TipoIdentificadoWebHookTituloEnum.SeuNumero:
                     boletosIdentificados.AddRange(ObterPor(new FiltroBoletoCobranca()
                     {
@@ -261,7 +261,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     }));
                     break;
 
-                case TipoIdentificadoWebHookTituloEnum.TxId:
+                case TipoIdentificadoWebHookTituloEnum.IdentificadorTxId:
                     boletosIdentificados.AddRange(ObterPor(new FiltroBoletoCobranca()
                     {
                         ContratoId = contratoBancario.Codigo,
@@ -289,7 +289,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         return boletoIdentificados.FirstOrDefault(x => x.NossoNumero == documentoNossoNumeroCobranca.NossoNumero);
                     break;
 
-                case TipoIdentificadoWebHookTituloEnum.NumeroControle:
+                case TipoIdentificadoWebHookTituloEnum.NumeroDeControle:
                     // NumeroControle matches the stored SeuNumero. A webhook document compares its
                     // SeuNumero, and an API document compares its NumeroControle.
                     if (documentoWebHook is DocumentoWebHook documentoNumeroControleSeuNumero)
@@ -303,7 +303,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         return boletoIdentificados.FirstOrDefault(x => x.SeuNumero == documentoSeuNumero.SeuNumero);
                     break;
 
-                case TipoIdentificadoWebHookTituloEnum.TxId:
+                case TipoIdentificadoWebHookTituloEnum.IdentificadorTxId:
                     if (documentoWebHook is DocumentoWebHook documentoTxId)
                         return boletoIdentificados.FirstOrDefault(x => x.TxidPixDb == documentoTxId.TxidPix);
                     break;

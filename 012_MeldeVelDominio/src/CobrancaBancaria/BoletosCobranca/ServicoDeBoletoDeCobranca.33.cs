@@ -33,13 +33,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
 			switch (documentoWebHook.StatusRegistro)
 			{
-				case StatusDeBoletoEnum.Registrado:
+				case StatusDeBoletoEnum.Confirmado:
 					{
 						#region Registrado
 						// A bill with no status yet takes every field from the notice as is,
 						// including empty observations or link. AtualizarStatusBoleto then
 						// persists the status.
-						if (boleto.StatusEnum == StatusDeBoletoEnum.NaoDefinido)
+						if (boleto.StatusEnum == StatusDeBoletoEnum.NaoInformado)
 						{
 							boleto.StatusEnum = documentoWebHook.StatusRegistro;
 							boleto.Observacoes = documentoWebHook.Observacoes;
@@ -56,7 +56,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 						// For a bill that is already registered, only non-empty incoming values
 						// replace stored ones. Atualizar runs only when something changed, but the
 						// log and history entries are always written.
-						if (boleto.StatusEnum == StatusDeBoletoEnum.Registrado)
+						if (boleto.StatusEnum == StatusDeBoletoEnum.Confirmado)
 						{
 							bool atualizar = false;
 
@@ -119,9 +119,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 							StatusDeBoletoEnum.Liquidado,
 							StatusDeBoletoEnum.LiquidadoPagamentoEmCheque,
 							StatusDeBoletoEnum.LiquidadoApenasNoSistema,
-							StatusDeBoletoEnum.LiquidadoEmCartorio,
+							StatusDeBoletoEnum.BaixaEmCartorio,
 							StatusDeBoletoEnum.Cancelado,
-							StatusDeBoletoEnum.LiquidadoPagamentoEmCartao
+							StatusDeBoletoEnum.BaixaNoCartao
 						}.Contains(boleto.StatusEnum))
 						{
 							var erroLiquidacao = ("Erro: [" + boletoOuPixOuLink + " com status " + boleto.StatusEnum.GetDescription() + " não pode ser Liquidado] na consulta online do " + boletoOuPixOuLink).MaxLength(400);
@@ -196,7 +196,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 						#endregion
 						return;
 					}
-				case StatusDeBoletoEnum.LiquidadoPagamentoEmCartao:
+				case StatusDeBoletoEnum.BaixaNoCartao:
 					{
 						#region LiquidadoPagamentoEmCartao
 						// Same guard as for a plain settlement. The list includes
@@ -206,9 +206,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 							StatusDeBoletoEnum.Liquidado,
 							StatusDeBoletoEnum.LiquidadoPagamentoEmCheque,
 							StatusDeBoletoEnum.LiquidadoApenasNoSistema,
-							StatusDeBoletoEnum.LiquidadoEmCartorio,
+							StatusDeBoletoEnum.BaixaEmCartorio,
 							StatusDeBoletoEnum.Cancelado,
-							StatusDeBoletoEnum.LiquidadoPagamentoEmCartao
+							StatusDeBoletoEnum.BaixaNoCartao
 						}.Contains(boleto.StatusEnum))
 						{
 							var erroLiquidacao = ("Erro: [" + boletoOuPixOuLink + " com status " + boleto.StatusEnum.GetDescription() + " não pode ser Liquidado] na consulta online do " + boletoOuPixOuLink).MaxLength(400);
@@ -282,9 +282,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 							StatusDeBoletoEnum.Liquidado,
 							StatusDeBoletoEnum.LiquidadoPagamentoEmCheque,
 							StatusDeBoletoEnum.LiquidadoApenasNoSistema,
-							StatusDeBoletoEnum.LiquidadoEmCartorio,
+							StatusDeBoletoEnum.BaixaEmCartorio,
 							StatusDeBoletoEnum.Cancelado,
-							StatusDeBoletoEnum.LiquidadoPagamentoEmCartao
+							StatusDeBoletoEnum.BaixaNoCartao
 						}.Contains(boleto.StatusEnum))
 						{
 							var erroLiquidacao = ("Erro: [" + boletoOuPixOuLink + " com status " + boleto.StatusEnum.GetDescription() + " não pode ser cancelado] na consulta online do " + boletoOuPixOuLink).MaxLength(400);
@@ -411,10 +411,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 			switch (boleto.StatusEnum)
 			{
 				case StatusDeBoletoEnum.Processado:
-					return EnumTipoProcessoWebService.ConsultarPix;
+					return EnumTipoProcessoWebService.ConsultarPixCobranca;
 				case StatusDeBoletoEnum.Cancelado:
 				case StatusDeBoletoEnum.Descartado:
-					return EnumTipoProcessoWebService.ConsultarCobranca;
+					return EnumTipoProcessoWebService.ConsultarBoleto;
 			}
 
 			return ObterProcessoDeRegistro(boleto.ModalidadeEnum);
@@ -425,14 +425,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 			switch (modalidade)
 			{
 				case ModalidadeDeBoletoEnum.Pix:
-					return EnumTipoProcessoWebService.RegistrarPix;
+					return EnumTipoProcessoWebService.RegistroPixCobranca;
 				case ModalidadeDeBoletoEnum.Link:
-					return EnumTipoProcessoWebService.GerarLink;
+					return EnumTipoProcessoWebService.RegistroLink;
 			}
 
 			// Any modality other than Pix or Link, including new ones, is treated as a bill
 			// registration.
-			return EnumTipoProcessoWebService.RegistrarCobranca;
+			return EnumTipoProcessoWebService.RegistroBoleto;
 		}
 
 		private IContaCorrenteCobranca ObterContaCorrenteParaVisualizacaoDeJson(ContratoBancario contrato, BoletoDeCobranca boleto, EnumTipoProcessoWebService processo)
@@ -441,7 +441,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
 			// Consultations look up the account with no remittance action. Registrations pass the
 			// Pix entry action or the bill entry action, depending on the modality.
-			if (processo == EnumTipoProcessoWebService.ConsultarPix || processo == EnumTipoProcessoWebService.ConsultarCobranca)
+			if (processo == EnumTipoProcessoWebService.ConsultarPixCobranca || processo == EnumTipoProcessoWebService.ConsultarBoleto)
 				return _servicoDeContaCorrente.ObterContaCorrente(contrato, codigoDaModalidade, true, null);
 
 			String acaoDeRemessa = boleto.ModalidadeEnum == ModalidadeDeBoletoEnum.Pix ? AcaoEntradaPix : AcaoRemessaEntrada;
@@ -456,7 +456,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
 			// Values are calculated for every process except ConsultarCobranca. A Pix consultation
 			// is therefore still calculated.
-			if (processo != EnumTipoProcessoWebService.ConsultarCobranca)
+			if (processo != EnumTipoProcessoWebService.ConsultarBoleto)
 				contaCorrente.CalcularBoleto(documentosDeCobranca);
 
 			// Throws when no document could be built for the bill, for example when

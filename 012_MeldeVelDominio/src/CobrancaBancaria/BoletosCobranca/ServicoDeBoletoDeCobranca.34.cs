@@ -44,7 +44,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
         private bool ConfigurarSimulacaoDeApiSeNecessario(ContratoBancario contrato, List<string> retornosSimulados)
         {
-            return ExtensoesDeSimulacaoDeApi.ConfigurarSimulacaoDeApi(_registroOnlineCobranca, contrato.TipoAmbienteApiEnum, _informacoesAmbiente, retornosSimulados);
+            return ExtensoesDeSimulacaoDeApi.ConfigurarSimulacaoDeApi(_registroOnlineCobranca, contrato.TipoAmbienteApiEnum, _informacoesAmbiente, retornosSimulados, PastaDeSimulacaoDeApi.Obter(contrato.DiretorioParaRetorno));
         }
 
         private BoletoDeCobranca PrepararBoletoDoEnvioSimulado(BoletoDeCobranca boleto, DocumentoCobranca documentoCobranca)
@@ -133,7 +133,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 _progressoContador++;
                 // This is the label used in progress and history messages; the process type sent
                 // to the web service is chosen separately below from the same modality.
-                var tipoDeProcessoAtual = documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.PIX ? AcaoEntradaPix : documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.SOMENTE_LINK ? "Link" : "Boleto";
+                var tipoDeProcessoAtual = documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Pix ? AcaoEntradaPix : documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Link ? "Link" : "Boleto";
 
                 // The progress total is the number of slips in the modality, not the number of
                 // documents, so the counter can pass or fall short of it.
@@ -145,7 +145,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 if (boleto == null) continue;
 
                 boleto.TipoDeAmbiente = _registroOnlineCobranca.TipoDeAmbiente;
-                var tipoDeProcesso = documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.PIX ? EnumTipoProcessoWebService.BOLETO_QRCODE_REGISTRO_ONLINE : documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.SOMENTE_LINK ? EnumTipoProcessoWebService.LINK_QRCODE_REGISTRO_ONLINE : EnumTipoProcessoWebService.REGISTRO_BOLETO_COBRANCA_ONLINE;
+                var tipoDeProcesso = documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Pix ? EnumTipoProcessoWebService.RegistroPixCobranca : documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Link ? EnumTipoProcessoWebService.RegistroLink : EnumTipoProcessoWebService.RegistroBoleto;
 
                 // The clear must come before the send; otherwise [0] below would read the previous
                 // document's result and apply it to the wrong slip.
@@ -164,7 +164,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 var itemRegistroOnline = _registroOnlineCobranca.DocumentosDeCobranca[0];
                 switch (itemRegistroOnline.StatusRegistro)
                 {
-                    case StatusDeBoletoEnum.EMITIDO:
+                    case StatusDeBoletoEnum.Confirmado:
                         boleto.DataVencimento = documentoCobranca.DataVencimento;
                         boleto.StatusEnum = itemRegistroOnline.StatusRegistro;
                         boleto.NossoNumero = itemRegistroOnline.NossoNumero;
@@ -202,7 +202,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                     // ERRO updates the slip status and adds it to the exception list, but unlike
                     // EMITIDO the slip itself is not saved through Atualizar.
-                    case StatusDeBoletoEnum.ERRO:
+                    case StatusDeBoletoEnum.Rejeitado:
                         boleto.StatusEnum = itemRegistroOnline.StatusRegistro;
                         boleto.JsonEnviadoNaApi = documentoCobranca.JsonEnviadoNaApi;
                         boleto.JsonRetornoApi = documentoCobranca.JsonRetornoApi;
@@ -258,7 +258,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
         private void PreencherDadosDeRecorrencia(ContratoBancario contrato, DocumentoCobranca documentoCobranca, BoletoDeCobranca boleto, List<ContratoBancarioIdentificacaoClienteNoBanco> clientesDoContrato)
         {
-            List<TipoCobrancaEnum> tipos = new List<TipoCobrancaEnum> { TipoCobrancaEnum.CARTAO_DE_CREDITO, TipoCobrancaEnum.RECORRENTE_CARTAO };
+            List<TipoCobrancaEnum> tipos = new List<TipoCobrancaEnum> { TipoCobrancaEnum.CartaoDeCredito, TipoCobrancaEnum.RecorrenteCartao };
 
             // Recurring data is kept only for credit card and recurring card charges that came
             // back with a recurrence id.
@@ -291,10 +291,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 Uf = documentoCobranca.Sacado.Uf,
                 RecorrenciaId = documentoCobranca.RecorrenciaId,
                 RecorrenciaStatus = 1,
-                RecorrenciaStatusEnum = StatusRecorrenciaEnum.RECORRENCIA_EMITIDA
+                RecorrenciaStatusEnum = StatusRecorrenciaEnum.Criada
             };
 
-            _todosOsContratoBancarioIdentificacaoClienteNoBanco.Incluir(clienteSemIdentificacao);
+            _todosOsContratoBancarioIdentificacaoClienteNoBanco.Incluir(new[] { clienteSemIdentificacao });
         }
 
         private void PreencherDadosRecorrenciaParaClienteJaCadastrado(ContratoBancarioIdentificacaoClienteNoBanco clienteRecorrencia, DocumentoCobranca documentoCobranca)

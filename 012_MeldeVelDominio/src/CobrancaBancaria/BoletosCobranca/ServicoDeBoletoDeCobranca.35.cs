@@ -17,11 +17,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {
     public partial class ServicoDeBoletoDeCobranca : IServicoDeBoletoDeCobranca
     {
-        private int _progressoContador;
-        private readonly IContratoBancario _servicoDeContratoBancario;
-        private readonly IServicoApiDeRegistroDeBoletoOnline _servicoApiDeRegistroDeBoletoOnline;
-        private readonly IRegistroOnlineCobranca _registroOnlineCobranca;
-        private const string AcaoEntradaPix = "PIX";
 
         /// <summary>
         /// Queries each payment document of one modality against the contract's bank API, one
@@ -80,10 +75,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // document list is cleared before each call to send exactly one document.
                 _registroOnlineCobranca.DocumentosDeCobranca.Clear();
                 var tipoProcessoWebService = documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Pix
-                    ? EnumTipoProcessoWebService.Pix
+                    ? EnumTipoProcessoWebService.ConsultarPixCobranca
                     : documentoCobranca.ModalidadeDeBoleto == ModalidadeDeBoletoEnum.Link
-                        ? EnumTipoProcessoWebService.Link
-                        : EnumTipoProcessoWebService.Boleto;
+                        ? EnumTipoProcessoWebService.ConsultarLink
+                        : EnumTipoProcessoWebService.ConsultarBoleto;
                 _registroOnlineCobranca.ProcessarNoWebService(new List<IDocumento>() { documentoCobranca }, tipoProcessoWebService);
 
                 ProcessarRetornoConsultaOuAlteracaoCobrancaOnlineApi(servicoRetorno, boletosComExcessao, documentoCobranca, boleto, apiCobranca, acaoDePix, contaCorrente, contrato, barraProgresso, "Consulta", EnumTipoAlteracaoCobrancaOnline.Consulta);
@@ -121,7 +116,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // These statuses already mean the payment was seen, so a scheduled-settlement response
             // must not move them back to PagamentoAgendado.
             var listaStatusPagosOuPago = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Compensado, StatusDeBoletoEnum.ConciliacaoPendente, StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
-                                                                              StatusDeBoletoEnum.LiquidadoParcialmente, StatusDeBoletoEnum.PagamentoPendente, StatusDeBoletoEnum.Pago };
+                                                                              StatusDeBoletoEnum.PagoParcialmente, StatusDeBoletoEnum.PagamentoPendente, StatusDeBoletoEnum.Liquidado };
             var boletosDoHistorico = new List<BoletoDeCobranca>() { boleto };
 
             // Runs before the status check so any filled slip data is in place when the history
@@ -135,7 +130,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // Clears a previous online processing error, since a scheduled payment confirms
                 // the slip was found at the bank.
                 boleto.ErroProcessamentoOnLine = string.Empty;
-                boleto.StatusEnum = StatusDeBoletoEnum.PagamentoAgendado;
+                boleto.StatusEnum = StatusDeBoletoEnum.LiquidacaoAgendada;
                 GerarHistoricoBoleto(boletosDoHistorico, false, $"{boletoOuPix} pago no banco com liquidação agendada pela {processoRetorno} Online da API", null);
                 // Only this branch saves the slip, because only here is its status changed.
                 Atualizar(boletosDoHistorico);

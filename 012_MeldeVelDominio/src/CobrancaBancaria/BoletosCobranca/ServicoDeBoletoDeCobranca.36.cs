@@ -165,7 +165,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 var boletos = ObterBoletosParaGeracaoAgrupada(documentos, empresaLocal, chamadoPeloServico, contrato);
 
-                var (boletosAgrupados, _) = GerarBoletoAgrupado(boletos, empresaLocal, chamadoPeloServico: chamadoPeloServico);
+                var (boletosAgrupados, _) = GerarBoletoAgrupado(boletos, empresaLocal, geradoPeloServico: chamadoPeloServico);
 
                 var boletosAgrupadosValidos = ObterBoletosAgrupadosValidos(boletosAgrupados, configuracaoGeral);
 

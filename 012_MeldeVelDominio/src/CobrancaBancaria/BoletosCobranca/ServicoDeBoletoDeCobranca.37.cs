@@ -314,7 +314,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             var boletosDoBanco = this.ObterPor(boletosDeCobrancas.Select(x => x.Codigo).ToList());
             var boletosPermitidos = ObterBoletosPermitidosAlteracaoVencimento(boletosDeCobrancas, boletosDoBanco);
-            var statusParaAguardandoAlteracaoVencimento = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.BoletoRegistradoNoBanco, StatusDeBoletoEnum.AguardandoProcessamentoBanco, StatusDeBoletoEnum.AlteracaoVencimentoRejeitada };
+            var statusParaAguardandoAlteracaoVencimento = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Confirmado, StatusDeBoletoEnum.AguardandoProcessamentoBanco, StatusDeBoletoEnum.AlteracaoVencimentoRejeitada };
             // Registered, awaiting-bank and rejected-change slips move to manual due-date edit;
             // others keep their status.
             boletosPermitidos.Where(x => statusParaAguardandoAlteracaoVencimento.Contains(x.StatusEnum)).ToList().ForEach(b =>
@@ -339,8 +339,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         /// </summary>
         private static List<BoletoDeCobranca> ObterBoletosPermitidosAlteracaoVencimento(List<BoletoDeCobranca> boletosDeCobrancas, List<BoletoDeCobranca> boletosDeCobrancaDoBanco)
         {
-            var statusNaoPermitidosAlteracaoVencimento = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.BoletoPago, StatusDeBoletoEnum.AguardandoBaixa, StatusDeBoletoEnum.AguardandoNotificacaoBaixa
-                                                                                         , StatusDeBoletoEnum.BoletoCancelado, StatusDeBoletoEnum.Vencido, StatusDeBoletoEnum.Protestado, StatusDeBoletoEnum.Cancelado
+            var statusNaoPermitidosAlteracaoVencimento = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.AguardandoCancelamento, StatusDeBoletoEnum.AguardandoNotificacaoBaixa
+                                                                                         , StatusDeBoletoEnum.Cancelado, StatusDeBoletoEnum.Vencido, StatusDeBoletoEnum.LancadoCartorio, StatusDeBoletoEnum.Cancelado
                                                                                          , StatusDeBoletoEnum.CanceladoBaixaManual };
 
             var boletosDeCobrancasComDataAlterada = boletosDeCobrancas.Where(c => boletosDeCobrancaDoBanco.Exists(b => b.Codigo == c.Codigo && c.DataVencimento != b.DataVencimento)

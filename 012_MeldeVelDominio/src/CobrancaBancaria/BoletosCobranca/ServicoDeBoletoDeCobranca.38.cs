@@ -68,7 +68,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             // Cancellation only accepts slips already marked as deleted in the service; any other
             // change type only accepts slips marked as rescheduled.
-            var statusActions = tipoAlteracao == EnumTipoAlteracaoCobrancaOnline.Solicitado
+            var statusActions = tipoAlteracao == EnumTipoAlteracaoCobrancaOnline.PedidoDeBaixa
                 ? new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.ExcluidoNoServico }
                 : new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.ReagendadoNoServico };
 
@@ -120,11 +120,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                     var contaCorrente = _servicoDeContaCorrente.ObterContaCorrente(contrato, boletosDaModalidade.Key.To<int>());
 
-                    var documentosDeCobranca = ObterDocumentosDeCobranca(contrato, contaCorrente, boletos, empresa, validaCampos: true, consultrarStatus: false, isApiOnline: false, validaDados: false, false, contratoBancarioIdentificacaoClienteNoBanco);
+                    var documentosDeCobranca = ObterDocumentosDeCobranca(contrato, contaCorrente, boletos, empresa, true, false, false, false, false, contratoBancarioIdentificacaoClienteNoBanco);
 
                     // Documents are recalculated before sending for every change type except an
                     // altered change.
-                    if (tipoAlteracao != EnumTipoAlteracaoCobrancaOnline.Alterado)
+                    if (tipoAlteracao != EnumTipoAlteracaoCobrancaOnline.AlteracaoVencimento)
                         contaCorrente.CalcularBoleto(documentosDeCobranca);
 
                     ExecutarAlteracaoCobrancaOnline(servicoRetorno, boletosComExcessao, contaCorrente, documentosDeCobranca, contrato, boletosDaModalidade, barraProgresso,
@@ -223,9 +223,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
                 // Cancellation sends a delete request; any other change type sends an alter
                 // request.
-                var tipoDePesquisa = tipoAlteracao == EnumTipoAlteracaoCobrancaOnline.Solicitado
-                    ? EnumTipoProcessoWebService.ExcluirBoletoOnline
-                    : EnumTipoProcessoWebService.AlterarBoletoOnline;
+                var tipoDePesquisa = tipoAlteracao == EnumTipoAlteracaoCobrancaOnline.PedidoDeBaixa
+                    ? EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca
+                    : EnumTipoProcessoWebService.AlteracaoCobrancaVencimento;
 
                 LogDeErroServico?.Invoke($"Enviado {tipoAlteracao.GetDescription()} para título [{documentoCobranca.NossoNumero}] para contrato [{contrato.Codigo} - {contrato.Descricao}], na empresa [{contrato.EmpresaLocal?.Codigo} - {contrato.EmpresaLocal?.NomeDaEmpresa}]!", null);
 
@@ -295,7 +295,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             boletoDeCobranca.ContratoId = contrato.Codigo;
             boletoDeCobranca.EmpresaId = empresaLocal.Codigo;
             // Without a licence on the contract, the test slip falls back to the CNR modality.
-            boletoDeCobranca.ModalidadeId = licenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.Cnr.To<int>();
+            boletoDeCobranca.ModalidadeId = licenca?.ModalidadeId ?? ModalidadeDeBoletoEnum.Normal.To<int>();
             // The test slip is sent with an empty bank number, since it was never registered.
             boletoDeCobranca.NossoNumero = "";
 
@@ -322,8 +322,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
             // Single and grouped slips are sent by separate calls that share the same exception
             // list, which is what is returned; their own return values are not used.
-            var boletosComExcessaoUnicos = EnviarBoletosNaoAgrupados(boletosDeCobrancaBase, empresaLocal, parametroCobranca, null, boletosComExcessao, progressoArgs, templateEmail, visualizarPDF: true, eventoWhatsApp: eventoWhatsApp);
-            var boletosComExcessaoAgrupados = EnviarBoletosAgrupados(boletosDeCobrancaBase, empresaLocal, parametroCobranca, null, boletosComExcessao, progressoArgs, templateEmail, visualizarPDF: true, eventoWhatsApp: eventoWhatsApp);
+            var boletosComExcessaoUnicos = EnviarBoletosNaoAgrupados(boletosDeCobrancaBase, empresaLocal, parametroCobranca, null, boletosComExcessao, progressoArgs, templateEmail, enviarPorWhatsApp: true, eventoWhatsApp: eventoWhatsApp);
+            var boletosComExcessaoAgrupados = EnviarBoletosAgrupados(boletosDeCobrancaBase, empresaLocal, parametroCobranca, null, boletosComExcessao, progressoArgs, templateEmail, enviarPorWhatsApp: true, eventoWhatsApp: eventoWhatsApp);
 
             _progressoContador = 0;
             return boletosComExcessao;

@@ -177,7 +177,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     var statusParaIginorar = new List<StatusDeBoletoEnum>
                     {
                         StatusDeBoletoEnum.Cancelado,
-                        StatusDeBoletoEnum.Nenhum
+                        StatusDeBoletoEnum.NaoInformado
                     };
 
                     boletosRetorno.AddRange(boletos
@@ -219,7 +219,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                             StatusDeBoletoEnum.PermiteEmissao,
                             StatusDeBoletoEnum.AguardandoConfirmacao,
                             StatusDeBoletoEnum.Confirmado,
-                            StatusDeBoletoEnum.ErroConfirmacao,
+                            StatusDeBoletoEnum.Rejeitado,
                             StatusDeBoletoEnum.NaoReconhecidoPeloBanco
                         }
                         : new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.Confirmado };

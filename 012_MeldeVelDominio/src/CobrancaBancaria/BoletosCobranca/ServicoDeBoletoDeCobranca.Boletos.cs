@@ -11,7 +11,6 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Conciliacao;
 using MeldeVel.Infra.Tipos;
-using parceiroReadOnly = MeldeVel.Dominio.Parceiros.ReadOnly;
 using Parceiro = MeldeVel.Dominio.Parceiros.Parceiro;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
@@ -35,9 +34,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // its printed values.
             var listDosStatus = new List<StatusDeBoletoEnum>
             {
-                StatusDeBoletoEnum.EmAberto,
-                StatusDeBoletoEnum.ErroAoIncluir,
-                StatusDeBoletoEnum.EnviadoParaBanco,
+                StatusDeBoletoEnum.Aberto,
+                StatusDeBoletoEnum.Rejeitado,
+                StatusDeBoletoEnum.Remessa,
                 StatusDeBoletoEnum.EmNegociacao
             };
 
@@ -69,7 +68,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             }
 
 
-            var mensagemJuros = documentoDeCobranca.Mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.MoraJuros);
+            var mensagemJuros = documentoDeCobranca.Mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Juros);
 
             var dataDeVencimentoUtilJuros = _servicoVencimentoDiaUtil.ObterProximoVencimentoDiaUtil(dataJuros);
             //Caso exista na lista de documentos mensagens com tipo de MoraJuros
@@ -91,7 +90,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // fixed value, Valor is charged per day unless UsarTaxaJurosMensal is set. In that
                 // case Valor is a monthly amount, so 60.00 over 10 days gives 60 / 30 * 10 =
                 // 20.00.
-                var calculoJuros = mensagemJuros.CodigoInstrucao.To<int>() == TipoJurosPorAtrasoEnum.Percentual.To<int>()
+                var calculoJuros = mensagemJuros.CodigoInstrucao.To<int>() == TipoJurosPorAtrasoEnum.TaxaMensal.To<int>()
                     ? ((((mensagemJuros.Percentual / diasPorMes)) / 100) * documentoDeCobranca.ValorDocumento) * diasAtraso //Se for do tipo percentual, calcular em cima do valor e o percentual informado total de dias do mês
                     : !contrato.UsarTaxaJurosMensal
                         ? mensagemJuros.Valor * diasAtraso //Se não for do tipo percentual, calcular o Valor da mensagem * pelos dias do Atraso
@@ -336,7 +335,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 Codigo = documentoDeCobranca.Mensagens.Count + 1,
                 Ordem = documentoDeCobranca.Mensagens.Count + 1,
-                DestinoEnum = DestinoMensagenEnum.QualificadoMensagemEmbaixo,
+                DestinoEnum = DestinoMensagenEnum.Boleto,
                 Valor = documentoDeCobranca.ValorAbatimento,
                 Descricao = $"<b>Conceder abatimento de {documentoDeCobranca.ValorAbatimento:n2}</b>",
                 TipoEnum = TipoMensagemEnum.Abatimento,

@@ -16,7 +16,6 @@ using MeldeVel.Infra.Tipos;
 using MeldeVel.Dominio.CobrancaBancaria.Excecoes;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using System.Security.Cryptography;
-using Boleto = MeldeVel.Infra.Arquivos.CobrancaBancaria.Boleto;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {
@@ -325,7 +324,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 controleTransacao.Complete();
             }
 
-            GerarHistoricoBoleto(new List<BoletoDeCobranca> { boletoDeCobranca }, descricao: "Geração do título Outros Recebíveis");
+            GerarHistoricoBoleto(new List<BoletoDeCobranca> { boletoDeCobranca }, mensagem: "Geração do título Outros Recebíveis");
             AtualizarDocumentoComoBoletoGeradoPeloServico(empresaLocal, boletoDeCobranca);
 
 			LogDeErroServico?.Invoke($"Título Outros Recebíveis do documento DocEntry[{boletoDeCobranca.DocumentoId}], Parcela [{boletoDeCobranca.ParcelaId}] - Empresa [{empresaLocal.NomeDaEmpresa}], Parceiro [{boletoDeCobranca.ParceiroCodigo} - {boletoDeCobranca.ParceiroNome}], gerado com sucesso ...", null);
@@ -344,7 +343,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 	        switch (modalidadeEnum)
 	        {
 		        case ModalidadeDeBoletoEnum.Pix:
-			        return TipoCobrancaEnum.BoletoCobrancaBancariaPix;
+			        return TipoCobrancaEnum.Pix;
 		        case ModalidadeDeBoletoEnum.GestaoDeComissaoAPagar:
 			        return TipoCobrancaEnum.GestaoDeComissaoAPagar;
 		        case ModalidadeDeBoletoEnum.GestaoDeComissaoAReceber:
@@ -352,7 +351,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 		        case ModalidadeDeBoletoEnum.OutrosRecebiveis:
 					return TipoCobrancaEnum.OutrosRecebiveis;
 		        default:
-			        return TipoCobrancaEnum.CobrancaBancaria;
+			        return TipoCobrancaEnum.Boleto;
 	        }
         }
 

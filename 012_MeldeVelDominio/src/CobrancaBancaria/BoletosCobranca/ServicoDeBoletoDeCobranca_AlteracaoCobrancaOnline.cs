@@ -36,9 +36,9 @@ public partial class ServicoDeBoletoDeCobranca
             // Cancelled by the bank while still only awaiting approval or ready to send: every
             // returned field is overwritten, including an empty NossoNumero or Pix data. This
             // differs from PreencherDadosBoletoCasoNecessario, which keeps non-empty local values.
-            case StatusDeBoletoEnum.StatusBoletoBaixado
-                when boleto.StatusEnum == StatusDeBoletoEnum.StatusAguardandoAprovacao ||
-                     boleto.StatusEnum == StatusDeBoletoEnum.StatusProntoEnvio:
+            case StatusDeBoletoEnum.Baixado
+                when boleto.StatusEnum == StatusDeBoletoEnum.AguardandoAprovacao ||
+                     boleto.StatusEnum == StatusDeBoletoEnum.ProntoEnvio:
             {
                 boleto.DataVencimento = documentoCobranca.DataVencimento;
                 boleto.StatusEnum = documentoCobranca.StatusRegistro;
@@ -65,9 +65,9 @@ public partial class ServicoDeBoletoDeCobranca
             }
             // The slip is already cancelled or settled at a notary locally. It is saved only if
             // some returned field actually differs; history is always written.
-            case StatusDeBoletoEnum.StatusBoletoBaixado
-                when boleto.StatusEnum == StatusDeBoletoEnum.StatusBoletoBaixado ||
-                     boleto.StatusEnum == StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio:
+            case StatusDeBoletoEnum.Baixado
+                when boleto.StatusEnum == StatusDeBoletoEnum.Baixado ||
+                     boleto.StatusEnum == StatusDeBoletoEnum.BaixaEmCartorio:
             {
                 var x = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
 
@@ -80,9 +80,9 @@ public partial class ServicoDeBoletoDeCobranca
 
                 break;
             }
-            case StatusDeBoletoEnum.StatusBoletoBaixado
-                when boleto.StatusEnum == StatusDeBoletoEnum.StatusErroProcessamento ||
-                     boleto.StatusEnum == StatusDeBoletoEnum.StatusBoletoAguardandoAlteracaoOnline:
+            case StatusDeBoletoEnum.Baixado
+                when boleto.StatusEnum == StatusDeBoletoEnum.Rejeitado ||
+                     boleto.StatusEnum == StatusDeBoletoEnum.AguardandoAlteracaoVencimento:
             {
                 // The status before the change must be kept, because
                 // AtualizarDocumentoDeOrigemSeNecessario skips ERP updates for slips coming from
@@ -106,24 +106,24 @@ public partial class ServicoDeBoletoDeCobranca
 
                 break;
             }
-            case StatusDeBoletoEnum.StatusBoletoBaixadoAgendado:
+            case StatusDeBoletoEnum.LiquidacaoAgendada:
             {
                 ProcessarRetornoLiquidacaoAgendada(documentoCobranca, boleto, apiCobranca, boletoOuPix, processoRetorno);
                 break;
             }
-            case StatusDeBoletoEnum.StatusBoletoLiquidado:
+            case StatusDeBoletoEnum.Liquidado:
             {
                 // These are final states. A slip already in any of them is not settled again; the
                 // attempt becomes an exception entry. The same list is repeated in the notary and
                 // card cases.
                 var validaStatusBoletoLiquidado = new List<StatusDeBoletoEnum>()
                 {
-                    StatusDeBoletoEnum.StatusBoletoLiquidado,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCompe,
-                    StatusDeBoletoEnum.StatusBoletoEmCartorio,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio,
-                    StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine,
-                    StatusDeBoletoEnum.StatusBoletoCancelado
+                    StatusDeBoletoEnum.Liquidado,
+                    StatusDeBoletoEnum.LiquidadoCompe,
+                    StatusDeBoletoEnum.LancadoCartorio,
+                    StatusDeBoletoEnum.BaixaEmCartorio,
+                    StatusDeBoletoEnum.BaixaNoCartao,
+                    StatusDeBoletoEnum.Cancelado
                 };
 
                 if (validaStatusBoletoLiquidado.Contains(boleto.StatusEnum))
@@ -164,14 +164,14 @@ public partial class ServicoDeBoletoDeCobranca
 
 
                         servicoRetorno.ProcessarBaixaBoleto(
-                            contaCorrente: contaCorrente,
-                            boletos: boletos,
+                            conta: contaCorrente,
+                            boletoDeCobrancas: boletos,
                             ocorrenciaCobranca: documentoCobranca.OcorrenciaCobranca,
-                            contrato: contrato,
-                            barraProgresso: barraProgresso);
+                            contratoBancario: contrato,
+                            barraDeProgresso: barraProgresso);
 
                         //se processados ok atualiza o status do boleto
-                        boleto.StatusEnum = StatusDeBoletoEnum.StatusBoletoLiquidado;
+                        boleto.StatusEnum = StatusDeBoletoEnum.Liquidado;
 
                         GerarHistoricoBoleto(boletos, false,
                             $"Liquidação de {boletoOuPix} pela {processoRetorno} Online da API");
@@ -197,16 +197,16 @@ public partial class ServicoDeBoletoDeCobranca
                     break;
                 }
             }
-            case StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio:
+            case StatusDeBoletoEnum.BaixaEmCartorio:
             {
                 var validaStatusBoletoLiquidado = new List<StatusDeBoletoEnum>()
                 {
-                    StatusDeBoletoEnum.StatusBoletoLiquidado,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCompe,
-                    StatusDeBoletoEnum.StatusBoletoEmCartorio,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio,
-                    StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine,
-                    StatusDeBoletoEnum.StatusBoletoCancelado
+                    StatusDeBoletoEnum.Liquidado,
+                    StatusDeBoletoEnum.LiquidadoCompe,
+                    StatusDeBoletoEnum.LancadoCartorio,
+                    StatusDeBoletoEnum.BaixaEmCartorio,
+                    StatusDeBoletoEnum.BaixaNoCartao,
+                    StatusDeBoletoEnum.Cancelado
                 };
 
                 if (validaStatusBoletoLiquidado.Contains(boleto.StatusEnum))
@@ -231,14 +231,14 @@ public partial class ServicoDeBoletoDeCobranca
                         PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
 
                         servicoRetorno.ProcessarBaixaBoleto(
-                            contaCorrente: contaCorrente,
-                            boletos: boletos,
+                            conta: contaCorrente,
+                            boletoDeCobrancas: boletos,
                             ocorrenciaCobranca: documentoCobranca.OcorrenciaCobranca,
-                            contrato: contrato,
-                            barraProgresso: barraProgresso);
+                            contratoBancario: contrato,
+                            barraDeProgresso: barraProgresso);
 
                         //se processados ok atualiza o status do boleto
-                        boleto.StatusEnum = StatusDeBoletoEnum.StatusBoletoLiquidado;
+                        boleto.StatusEnum = StatusDeBoletoEnum.Liquidado;
 
                         GerarHistoricoBoleto(boletos, false,
                             $"Liquidação de {boletoOuPix} pela {processoRetorno} Online da API");
@@ -264,16 +264,16 @@ public partial class ServicoDeBoletoDeCobranca
                     break;
                 }
             }
-            case StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine:
+            case StatusDeBoletoEnum.BaixaNoCartao:
             {
                 var validaStatusBoletoLiquidado = new List<StatusDeBoletoEnum>()
                 {
-                    StatusDeBoletoEnum.StatusBoletoLiquidado,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCompe,
-                    StatusDeBoletoEnum.StatusBoletoEmCartorio,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio,
-                    StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine,
-                    StatusDeBoletoEnum.StatusBoletoCancelado
+                    StatusDeBoletoEnum.Liquidado,
+                    StatusDeBoletoEnum.LiquidadoCompe,
+                    StatusDeBoletoEnum.LancadoCartorio,
+                    StatusDeBoletoEnum.BaixaEmCartorio,
+                    StatusDeBoletoEnum.BaixaNoCartao,
+                    StatusDeBoletoEnum.Cancelado
                 };
 
                 if (validaStatusBoletoLiquidado.Contains(boleto.StatusEnum))
@@ -313,14 +313,14 @@ public partial class ServicoDeBoletoDeCobranca
 
 
                         servicoRetorno.ProcessarBaixaBoleto(
-                            contaCorrente: contaCorrente,
-                            boletos: boletos,
+                            conta: contaCorrente,
+                            boletoDeCobrancas: boletos,
                             ocorrenciaCobranca: documentoCobranca.OcorrenciaCobranca,
-                            contrato: contrato,
-                            barraProgresso: barraProgresso);
+                            contratoBancario: contrato,
+                            barraDeProgresso: barraProgresso);
 
                         //se processados ok atualiza o status do boleto
-                        boleto.StatusEnum = StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine;
+                        boleto.StatusEnum = StatusDeBoletoEnum.BaixaNoCartao;
 
                         GerarHistoricoBoleto(boletos, false,
                             $"Liquidação de {boletoOuPix} pela {processoRetorno} Online da API");
@@ -347,16 +347,16 @@ public partial class ServicoDeBoletoDeCobranca
                 }
             }
             // Método Cancelar
-            case StatusDeBoletoEnum.StatusBoletoCancelado:
+            case StatusDeBoletoEnum.Cancelado:
             {
                 var validaCancelamento = new List<StatusDeBoletoEnum>()
                 {
-                    StatusDeBoletoEnum.StatusBoletoLiquidado,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCompe,
-                    StatusDeBoletoEnum.StatusBoletoEmCartorio,
-                    StatusDeBoletoEnum.StatusBoletoLiquidadoCartorio,
-                    StatusDeBoletoEnum.StatusBoletoDebitadoCartaoOnLine,
-                    StatusDeBoletoEnum.StatusBoletoCancelado
+                    StatusDeBoletoEnum.Liquidado,
+                    StatusDeBoletoEnum.LiquidadoCompe,
+                    StatusDeBoletoEnum.LancadoCartorio,
+                    StatusDeBoletoEnum.BaixaEmCartorio,
+                    StatusDeBoletoEnum.BaixaNoCartao,
+                    StatusDeBoletoEnum.Cancelado
                 };
 
                 // The sent JSON is copied even when the cancellation is refused below. It is
@@ -380,7 +380,7 @@ public partial class ServicoDeBoletoDeCobranca
                     // aligned to match.
                     _todosOsBoletosDeCobranca.Cancelar([boleto.Codigo], documentoCobranca.ErrosRegistro.FirstOrDefault());
 
-                    boleto.StatusEnum = StatusDeBoletoEnum.StatusBoletoCancelado;
+                    boleto.StatusEnum = StatusDeBoletoEnum.Cancelado;
 
                     GerarHistoricoBoleto([boleto], false, documentoCobranca.ErrosRegistro.FirstOrDefault());
                 }
@@ -388,7 +388,7 @@ public partial class ServicoDeBoletoDeCobranca
                 break;
             }
 
-            case StatusDeBoletoEnum.StatusErroProcessamento:
+            case StatusDeBoletoEnum.Rejeitado:
             {
                 // The slip takes the error status, and both JSON fields are overwritten even when
                 // the bank sent them empty.
@@ -416,7 +416,7 @@ public partial class ServicoDeBoletoDeCobranca
 
             // Validated: the returned fields are merged, and errors, if any, become an exception
             // while history is still written. The slip is saved only when some field changed.
-            case StatusDeBoletoEnum.StatusBoletoValidado:
+            case StatusDeBoletoEnum.Confirmado:
             {
                 var atualizedoSucesso = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
 
@@ -542,15 +542,15 @@ public partial class ServicoDeBoletoDeCobranca
 
         // A slip coming from a processing error never had the change applied by the bank, so the
         // ERP dates are left alone.
-        if (boletoStatusOrigem == StatusDeBoletoEnum.StatusErroProcessamento)
+        if (boletoStatusOrigem == StatusDeBoletoEnum.Rejeitado)
             return;
 
-        if (tipoAlteracao != EnumTipoAlteracaoCobrancaOnline.AlterarVencimento)
+        if (tipoAlteracao != EnumTipoAlteracaoCobrancaOnline.AlteracaoVencimento)
             return;
 
         var contratoPermiteAlteracaoParaPendente =
                      contrato.AcoesDaRemessa.Any(x =>
-                         x.Status == (int)StatusDeBoletoEnum.StatusBoletoAguardandoAlteracaoOnline
+                         x.Status == (int)StatusDeBoletoEnum.AguardandoAlteracaoVencimento
                          && x.AlteraCampo);
 
         if (!contratoPermiteAlteracaoParaPendente)

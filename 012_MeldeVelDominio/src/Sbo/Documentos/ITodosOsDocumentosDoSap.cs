@@ -8,6 +8,7 @@ namespace MeldeVel.Dominio.Sbo.Documentos
     public interface ITodosOsDocumentosDoSap
     {
         List<DocumentoDoSap> ObterPor(EmpresaLocal empresaLocal, params IdDoDocumento[] idsDosDocumentos);
+        DocumentoDoSap ObterPor(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento);
         List<DocumentoDoSap> ObterPor(EmpresaLocal empresaLocal, params IFiltroDocumentoSap[] filtros);
         DocumentoDoSap ObterComCampoDeUsuario(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento, params string[] camposDeUsuario);
         List<DocumentoDoSap> ObterComCampoDeUsuario(EmpresaLocal empresaLocal, List<IdDoDocumento> idsDosDocumentos, params string[] camposDeUsuario);

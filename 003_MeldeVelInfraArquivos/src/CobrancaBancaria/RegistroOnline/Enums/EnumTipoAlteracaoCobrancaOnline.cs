@@ -14,6 +14,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Enums
         AlteracaoVencimento = 1,
 
         [Description("Pedido de Baixa / Cancelamento")]
-        PedidoDeBaixa = 2
+        PedidoDeBaixa = 2,
+
+        [Description("Consulta")]
+        Consulta = 3
     }
 }

@@ -45,7 +45,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         LinkPagamentoPix = 12,
 
         [Description("Link de Pagamento Pix QR Code")]
-        LinkPagamentoPixQrCode = 13
+        LinkPagamentoPixQrCode = 13,
+
+        [Description("Escritural")]
+        Escritural = 14
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -140,7 +143,64 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Depositado = 23,
 
         [Description("Cedido")]
-        Cedido = 24
+        Cedido = 24,
+
+        [Description("Impresso")]
+        Impresso = 25,
+
+        [Description("Retorno")]
+        Retorno = 26,
+
+        [Description("Não Processar")]
+        NaoProcessar = 27,
+
+        [Description("Divergência sem Ação")]
+        StatusDivergenciaSemAcao = 28,
+
+        [Description("Rejeitado no SAP")]
+        RejeitadoSap = 29,
+
+        [Description("Aguardando Aprovação")]
+        AguardandoAprovacao = 30,
+
+        [Description("Transferência de Carteira")]
+        Transferencia_Carteira = 31,
+
+        [Description("Não Processar / Efetuar Liquidação do Título")]
+        NaoProcessarEfetuarLiquidacaoTitulo = 32,
+
+        [Description("Pagamento Registrado")]
+        PagamentoRegistrado = 33,
+
+        [Description("Motivo de Protocolo de Retorno Inválido")]
+        MotivoDeProtocoloDeRetornoInvalido = 34,
+
+        [Description("Entrar como Duplicata de Desconto Bancário")]
+        EntrarComoDuplicataDeDescontoBancario = 35,
+
+        [Description("Gerar Duplicata Descontada")]
+        GerarDuplicataDescontada = 36,
+
+        [Description("Capa de Lote Inválida")]
+        StatusDeCapaDeLoteInvalido = 37,
+
+        [Description("Pago On-line")]
+        PagoOnLine = 38,
+
+        [Description("Carteira")]
+        Carteira = 39,
+
+        [Description("Pago Parcialmente")]
+        PagoParcialmente = 40,
+
+        [Description("Protestar")]
+        StatusProtestar = 41,
+
+        [Description("Pagamento Pix")]
+        StatusPagamentoPix = 42,
+
+        [Description("Cheques Devolvidos")]
+        StatusChequesDevolvidos = 43
     }
     public enum StatusRecorrenciaEnum
     {

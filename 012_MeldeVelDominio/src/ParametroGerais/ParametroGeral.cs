@@ -1,5 +1,6 @@
 using MeldeVel.Dominio.Filiais;
 using LinqToDB.Mapping;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 
 namespace MeldeVel.Dominio.ParametroGerais
 {
@@ -25,12 +26,21 @@ namespace MeldeVel.Dominio.ParametroGerais
         public int NrTentativaProcessamentoRetorno { get; set; }
         [Column("OrigemNomeFilial")]
         public int OrigemNomeFilial { get; set; }
+        [Column("ConfigTelefoneNoParceiro")]
+        public int ConfigTelefoneNoParceiro { get; set; }
 
         [NotColumn]
         public OrigemNomeFilialEnum OrigemNomeFilialEnum
         {
             get => (OrigemNomeFilialEnum)OrigemNomeFilial;
             set => OrigemNomeFilial = (int)value;
+        }
+
+        [NotColumn]
+        public ConfiguracaoDeTelefoneNoParceiroEnum ConfigTelefoneNoParceiroEnum
+        {
+            get => (ConfiguracaoDeTelefoneNoParceiroEnum)ConfigTelefoneNoParceiro;
+            set => ConfigTelefoneNoParceiro = (int)value;
         }
     }
 }

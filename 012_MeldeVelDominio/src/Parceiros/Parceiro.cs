@@ -85,6 +85,9 @@ namespace MeldeVel.Dominio.Parceiros
         [Column("frozenFor")]
         public string Inativo { get; set; }
 
+        [Column("CreateDate")]
+        public DateTime? DataInicio { get; set; }
+
         [NotColumn]
         public bool Ativo => Inativo != SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim);
 

@@ -16,6 +16,8 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
         Conciliacao = 2,
         [Description("Reciprocidade")]
         Reciprocidade = 3,
+        [Description("Cancelamento")]
+        Cancelamento = 4,
         [Description("Dados Cadastrais")]
         DadosCadastrais = 99
     }

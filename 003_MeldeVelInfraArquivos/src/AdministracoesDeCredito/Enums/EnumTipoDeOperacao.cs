@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
 {
     /// <summary>
-    /// 0 means not informed. Only 1 and 2 are real operations.
+    /// 0 means not informed.
     /// </summary>
     public enum EnumTipoDeOperacao
     {
@@ -12,6 +12,8 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
         [Description("Inclusão")]
         Inclusao = 1,
         [Description("Exclusão")]
-        Exclusao = 2
+        Exclusao = 2,
+        [Description("Valor")]
+        Valor = 3
     }
 }

@@ -12,6 +12,10 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums
         [Description("Não Vinculado")]
         NaoVinculado = 0,
         [Description("Vinculado")]
-        Vinculado = 1
+        Vinculado = 1,
+        [Description("Retorno sem Remessa")]
+        RetornoSemRemessa = 2,
+        [Description("Remessa Recíproca")]
+        RemessaReciproca = 3
     }
 }

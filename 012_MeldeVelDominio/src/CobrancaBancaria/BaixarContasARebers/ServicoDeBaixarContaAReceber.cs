@@ -315,7 +315,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
 
     private void AtualizarStatusDeBoletosEmRemessaOuConfirmado(List<BoletoDeCobranca> boletoParaAtualizarStatus, bool alterarStatusBoletosParaLiquidado, string mensagemHistorico)
     {
-        var statusParaAtualizar = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Remessa, StatusDeBoletoEnum.Confirmado, StatusDeBoletoEnum.Registrado };
+        var statusParaAtualizar = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Remessa, StatusDeBoletoEnum.Confirmado, StatusDeBoletoEnum.Aberto };
         var boletos = boletoParaAtualizarStatus.Where(c => statusParaAtualizar.Contains(c.StatusEnum)).ToList();
         var novoStatus = alterarStatusBoletosParaLiquidado ? StatusDeBoletoEnum.Liquidado : StatusDeBoletoEnum.Retorno;
         AtualizarStatusBoleto(novoStatus, mensagemHistorico, boletos);
@@ -387,7 +387,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
             ParceiroCodigo = parcelaParceiro.CodigoParceiro,
             ParceiroNome = parcelaParceiro.NomeParceiro,
             Moeda = baixarContasAReceber.MoedaCodigo,
-            TipoObjeto = ContaReceberTipoEnum.ContaReceberCliente,
+            TipoObjeto = ContaReceberTipoEnum.Cliente,
             ValorPago = decimal.Round(totalDoPagamento, _detalhesDaEmpresa.CasasDecimaisDeValores),
             ValorTotal = decimal.Round(totalDoPagamento, _detalhesDaEmpresa.CasasDecimaisDeValores),
             FilialCodigo = parcelaParceiro.FilialId,
@@ -1655,7 +1655,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
         var statusDeBoleto = _todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>();
 
         var situacoesBoleto = _todasAsBoletoDeCobrancaSituacao.ObterTodos();
-        situacoesBoleto.Add(new BoletoDeCobrancaSituacao() { Id = StatusDeBoletoEnum.Nenhuma.To<int>(), Descricao = "Não Informado" });
+        situacoesBoleto.Add(new BoletoDeCobrancaSituacao() { Id = StatusDeBoletoEnum.NaoInformado.To<int>(), Descricao = "Não Informado" });
 
         var listaDeFiliais = _todasAsFiliais.ObterTodas();
         var projetosDaEmpresa = _todosOsSboProjeto.ObterTodosPor();

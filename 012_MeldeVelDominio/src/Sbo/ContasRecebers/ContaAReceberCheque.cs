@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.Sbo.ContasRecebers
 {
     public class ContaAReceberCheque
@@ -11,5 +13,8 @@ namespace MeldeVel.Dominio.Sbo.ContasRecebers
         public int NumeroCheque { get; set; }
         public string PaisDoBanco { get; set; }
         public decimal Valor { get; set; }
+        public string Observacao { get; set; }
+        public string CodigoEndosso { get; set; }
+        public Dictionary<string, object> CamposDeUsuario { get; set; } = new Dictionary<string, object>();
     }
 }

@@ -9,7 +9,7 @@ namespace MeldeVel.Dominio.Sbo.Projetos
     public interface ITodosOsSboProjeto
     {
         SboProjeto? ObterPor(string? bancoDeDados, string codigo);
-        List<SboProjeto> ObterTodosPor(string? bancoDeDados);
+        List<SboProjeto> ObterTodosPor(string? bancoDeDados = null);
         List<SboProjeto> ObterPor(string campoDePesquisa, string valorParaPesquisa, List<MeldeVel.Dominio.Comum.ListaDeSelecao.CondicaoListaDeSelecao>? condicaoLista = null, string? bancoDeDados = null);
     }
 }

@@ -7,6 +7,6 @@ namespace MeldeVel.Dominio.Sbo.Vendedores
     {
         VendedorSap ObterPor(int codigo, EmpresaLocal empresaLocal);
         List<VendedorSap> ObterPor(List<int> codigos, EmpresaLocal empresaLocal);
-        List<VendedorSap> ObterTodos(EmpresaLocal empresaLocal);
+        List<VendedorSap> ObterTodos(EmpresaLocal empresaLocal = null);
     }
 }

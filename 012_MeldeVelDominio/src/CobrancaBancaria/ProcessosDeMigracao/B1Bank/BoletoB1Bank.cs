@@ -75,13 +75,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank
                 if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Enviado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && Confirmado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && Liquidado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && BaixaManual == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && LiquidacaoCartorio == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao))
                     return StatusDeBoletoEnum.Gerado;
                 else if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Enviado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Confirmado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && Liquidado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && BaixaManual == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && LiquidacaoCartorio == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao))  
-                    return StatusDeBoletoEnum.Enviado;
+                    return StatusDeBoletoEnum.Remessa;
                 else if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Confirmado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Liquidado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && BaixaManual == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && LiquidacaoCartorio == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && Descontado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao))
                     return StatusDeBoletoEnum.Confirmado;
                 else if (Liquidado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) || BaixaManual == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim))
                     return StatusDeBoletoEnum.Liquidado;
                 else if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Enviado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Confirmado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Descontado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Liquidado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && BaixaManual == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao) && LiquidacaoCartorio == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Nao))
-                    return StatusDeBoletoEnum.DescontadoBordero;
+                    return StatusDeBoletoEnum.Descontado;
                 else if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Enviado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Confirmado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && LiquidacaoCartorio == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim))
                     return StatusDeBoletoEnum.Cedido;
                 else if (Gerado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Enviado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim) && Rejeitado == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim))
@@ -91,7 +91,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank
 
                 // Returned when the flags fit no rule, for example when Gerado is no and nothing
                 // is cancelled or settled.
-                return StatusDeBoletoEnum.Nenhum;
+                return StatusDeBoletoEnum.NaoInformado;
             }
         }
 

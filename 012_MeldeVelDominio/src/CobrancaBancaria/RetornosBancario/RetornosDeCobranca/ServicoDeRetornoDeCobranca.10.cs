@@ -180,7 +180,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         }
 
         private List<DocumentoDoSap> ObterDocumentosDosBoletos(List<BoletoDeCobranca> boletos, List<BoletoDeCobrancaParcela> listaBoletoParcela,
-                                                                IEmpresaLocal empresaLocal)
+                                                                EmpresaLocal empresaLocal)
         {
             var retorno = new List<DocumentoDoSap>();
             if (!boletos.Any())

@@ -23,7 +23,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         {
             // Exchange rates are read for the credit date. When there is no credit date, the
             // current date is used.
-            var taxasCambios = _todasAsTaxaDeCambio.ObterPor(ocorrencia.DataCredito?.Date ?? DateTime.Now);
+            var taxasCambios = _todasAsTaxaDeCambio.ObterPor((ocorrencia.DataCredito == DateTime.MinValue ? DateTime.Now : ocorrencia.DataCredito.Date));
             var parceiroSbo = _todosOsParceiros.ObterPor(boletoDeCobranca.ParceiroCodigo);
             var taxaMoeda = boletoDeCobranca.TaxaMoeda;
             var numeroDoDocumentoGerado = 0;
@@ -170,12 +170,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 {
                     ParceiroCodigo = ocorrencia.ParceiroCodigo,
                     ParceiroNome = ocorrencia.ParceiroNome ?? string.Empty,
-                    TipoObjeto = ContaReceberTipoEnum.ContaReceberCliente,
+                    TipoObjeto = ContaReceberTipoEnum.Cliente,
                 };
 
                 if (tiposDeDocumentoDoSap.Contains(boletoDeCobranca.TipoDeDocumento) && parceiroDoBoleto != null && parceiroDoBoleto.TipoDeParceiro == TipoDeParceiro.Fornecedor)
                 {
-                    contaReceberAsSerCriada.TipoObjeto = ContaReceberTipoEnum.ContaReceberFornecedor;
+                    contaReceberAsSerCriada.TipoObjeto = ContaReceberTipoEnum.Fornecedor;
                 }
 
                 if (string.IsNullOrEmpty(ocorrencia.ParceiroNome))

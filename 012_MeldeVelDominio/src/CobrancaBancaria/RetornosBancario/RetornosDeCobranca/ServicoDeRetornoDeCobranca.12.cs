@@ -22,7 +22,6 @@ using MeldeVel.Dominio.Sbo.TaxOne;
 using MeldeVel.Dominio.Templates;
 using static MeldeVel.Dominio.CobrancaBancaria.Empresa.EmpresaLocal;
 using System.Data;
-using static MeldeVel.Dominio.Comum.Constantes.ConstantesGlobais;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 {
@@ -125,12 +124,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 case TipoDataBaixaRetornoEnum.DataDaOcorrencia:
                     return ocorrencia.DataOcorrencia;
                 case TipoDataBaixaRetornoEnum.DataDoCredito:
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoDoBoleto:
+                case TipoDataBaixaRetornoEnum.DataCreditoEDataVencimento:
                     // A credit date equal to DateTime.MinValue is treated as absent, so the
                     // posting falls back to the occurrence date. Example: with no credit date in
                     // the file, an occurrence on 10/03 is posted on 10/03.
                     return ocorrencia.DataCredito == DateTime.MinValue ? ocorrencia.DataOcorrencia : ocorrencia.DataCredito.To<DateTime>();
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoOriginal:
+                case TipoDataBaixaRetornoEnum.DataOcorrenciaEDataCredito:
                     return ocorrencia.DataOcorrencia;
                 default:
                     return ocorrencia.DataOcorrencia;
@@ -145,9 +144,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 case TipoDataBaixaRetornoEnum.DataDaOcorrencia:
                     return ocorrencia.DataOcorrencia;
                 case TipoDataBaixaRetornoEnum.DataDoCredito:
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoDoBoleto:
+                case TipoDataBaixaRetornoEnum.DataCreditoEDataVencimento:
                     return ocorrencia.DataCredito == DateTime.MinValue ? ocorrencia.DataOcorrencia : ocorrencia.DataCredito.To<DateTime>();
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoOriginal:
+                case TipoDataBaixaRetornoEnum.DataOcorrenciaEDataCredito:
                     // Unlike the posting date, the document date for the original-due-date mode
                     // still prefers the credit date, so the two dates can differ for the same
                     // occurrence.
@@ -166,12 +165,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     return ocorrencia.DataOcorrencia;
                 case TipoDataBaixaRetornoEnum.DataDoCredito:
                     return ocorrencia.DataCredito == DateTime.MinValue ? ocorrencia.DataOcorrencia : ocorrencia.DataCredito.To<DateTime>();
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoOriginal:
+                case TipoDataBaixaRetornoEnum.DataOcorrenciaEDataCredito:
                     return ocorrencia.DataOcorrencia;
                 // Only the due date follows the slip's own due date; the posting and document
                 // dates for this mode use the credit date, or the occurrence date when there is
                 // none.
-                case TipoDataBaixaRetornoEnum.DataDoVencimentoDoBoleto:
+                case TipoDataBaixaRetornoEnum.DataCreditoEDataVencimento:
                     return boletoDeCobranca.DataVencimento;
                 default:
                     return ocorrencia.DataOcorrencia;
@@ -376,7 +375,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         // bad id does not stop the batch.
                         if (boleto == null)
                         {
-                            ocorrencia.StatusEnum = StatusDeBoletoEnum.Divergente;
+                            ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                             ocorrencia.Divergencia = $"Boleto de Código [{ocorrencia.BoletoId}] do parceiro [{ocorrencia.ParceiroCodigo} - {ocorrencia.ParceiroNome}] não foi encontrado!";
                             ocorrencia.Processado = true;
                             ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;
@@ -409,10 +408,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                             }
 
                             // A divergent occurrence leaves the slip's current status unchanged.
-                            if (ocorrencia.StatusEnum != StatusDeBoletoEnum.Divergente)
+                            if (ocorrencia.StatusEnum != StatusDeBoletoEnum.NaoAlterar)
                                 boleto.Status = ocorrencia.Status;
 
-                            if (ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.VendorDireto)
+                            if (ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.NaoAlterar)
                                 boleto.ModalidadeEnum = ocorrencia.ModalidadeEnum;
 
                             // The "do not change" situation and a situation set by hand both keep
@@ -425,8 +424,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                             // bank numbers, typeable line, Pix data, due date and notary data.
                             if (!contratoBancario.LayoutDeRetorno.ToUpper().Contains(SufixoLayoutDebito) && 
                                 ocorrencia.StatusEnum != StatusDeBoletoEnum.Cancelado && 
-                                ocorrencia.StatusEnum != StatusDeBoletoEnum.Pago && 
-                                ocorrencia.StatusEnum != StatusDeBoletoEnum.Divergente)
+                                ocorrencia.StatusEnum != StatusDeBoletoEnum.Liquidado && 
+                                ocorrencia.StatusEnum != StatusDeBoletoEnum.Baixado)
                             {
                                 AtualizaNossoNumeroNoBoletoSeNecessario(contratoBancario, ocorrencia, boleto);
                                 AtualizaNossoNumeroCorrespondenteNoBoletoSeNecessario(ocorrencia, boleto);
@@ -438,7 +437,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                                 AtualizaBaixaEmCartorioNoBoletoSeNecessario(ocorrencia, boleto);
                             } 
                                 
-                            if (ocorrencia.StatusEnum == StatusDeBoletoEnum.DespesaDeCartorio)
+                            if (ocorrencia.StatusEnum == StatusDeBoletoEnum.DespesaCartorio)
                             {
                                 var empresaLocal = _empresasLocal.FirstOrDefault(f => f.Codigo == boleto.EmpresaId);
                                 descricao = $"Retorno Bancário {retornoCobranca.Codigo} - Despesas com Cartório";

@@ -130,7 +130,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         {
             // These statuses are kept out of the first group unless the occurrence carries a
             // Divergencia text. When it does, the occurrence is processed with the rest.
-            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.StatusProtestar, StatusDeBoletoEnum.StatusPagamentoPix, StatusDeBoletoEnum.StatusPagamentoCartao };
+            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.StatusProtestar, StatusDeBoletoEnum.StatusPagamentoPix, StatusDeBoletoEnum.BaixaNoCartao };
 
             var listaDePgtoEOutras = retornoCobranca.Ocorrencias.Where(p => (!listaDeStatusDeBaixa.Contains(p.StatusEnum) ||!String.IsNullOrEmpty(p.Divergencia)) && !p.Processado && !p.GeraAdiantamentoParaCliente && p.StatusEnum != StatusDeBoletoEnum.StatusChequesDevolvidos)
                                                                                   .OrderBy(x => x.ModalidadeId)
@@ -194,9 +194,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             if (!ocorrencias.Any())
                 return;
 
-            // Only the NaoFazerNada behaviour blocks closed instalments. Other behaviours, or a
+            // Only the NaoPermitirProsseguir behaviour blocks closed instalments. Other behaviours, or a
             // null contract, let them pass.
-            if (contratoBancario.ComportamentoDaParcelaFechadaEnum == ComportamentoDaParcelaFechadaEnum.NaoFazerNada &&
+            if (contratoBancario.ComportamentoDaParcelaFechadaEnum == ComportamentoDaParcelaFechadaEnum.NaoPermitirProsseguir &&
                 ocorrencias.Any(c => c.ParcelaFechada))
                 throw new Exception("Algumas ocorrências possuem parcelas fechadas, as linhas em vermelho indicam isso.");
         }

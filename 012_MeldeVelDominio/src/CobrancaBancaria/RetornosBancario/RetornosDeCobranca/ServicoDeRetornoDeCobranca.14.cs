@@ -18,7 +18,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Dominio.Integridade;
-using InventApp.Client.Dominio.iplug;
 using MeldeVel.Dominio.CobrancaBancaria.BancoCamposDaOcorrencia;
 using MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos;
 
@@ -42,7 +41,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 ContratoId = contratoBancario.Codigo,
                 StatusIds   = new List<int>
                 {
-                    (int)StatusDoRetorno.Recebido
+                    (int)RetornoCobrancaStatusEnum.EmAberto
                 }
             };
             List<RetornoCobranca> listaDeRetornos = ObterPor(filtroRetornos);
@@ -88,7 +87,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 // This runs before StatuIds is copied, because it may replace or extend
                 // filtro.StatusIds.
                 PreencherFiltroEmProcessamentoCasoNecessario(filtro);
-                // Distinct removes the duplicate ProcessadoNoSap that the step above adds when the
+                // Distinct removes the duplicate EmProcessamento that the step above adds when the
                 // caller already listed it.
                 _filtraRetornoCobrancaPorStatus.StatuIds = filtro.StatusIds.Distinct().ToList();
                 filtros.Add(_filtraRetornoCobrancaPorStatus);
@@ -112,18 +111,18 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
             //O status em processamento serve apenas para validar se o retorno foi processado pelo serviço, mas em consultas manuais, o filtro em processamento deve ser removido!
             //Isso porque a qualquer momento o usuário pode abrir a tela de consultas e o retorno pode ser que ele esteja em processamento naquele momento e o usuário não veria o retorno!
-            if (!filtro.StatusIds.Contains((int)StatusDoRetorno.Processado))
+            if (!filtro.StatusIds.Contains((int)RetornoCobrancaStatusEnum.Processado))
             {
-                // Outside the service, ProcessadoNoSap is hidden unless Processado is requested.
-                // When Processado is requested, ProcessadoNoSap is added so the user still sees
-                // returns the service has moved into that status. For example, [Recebido,
-                // ProcessadoNoSap] becomes [Recebido], while [Processado] becomes [Processado,
-                // ProcessadoNoSap].
-                filtro.StatusIds = filtro.StatusIds.Where(status => status != (int)StatusDoRetorno.ProcessadoNoSap).ToList();
+                // Outside the service, EmProcessamento is hidden unless Processado is requested.
+                // When Processado is requested, EmProcessamento is added so the user still sees
+                // returns the service has moved into that status. For example, [EmAberto,
+                // EmProcessamento] becomes [EmAberto], while [Processado] becomes [Processado,
+                // EmProcessamento].
+                filtro.StatusIds = filtro.StatusIds.Where(status => status != (int)RetornoCobrancaStatusEnum.EmProcessamento).ToList();
                 return;
             }
 
-            filtro.StatusIds.Add((int)StatusDoRetorno.ProcessadoNoSap);
+            filtro.StatusIds.Add((int)RetornoCobrancaStatusEnum.EmProcessamento);
         }
 
         public void ProcessarBaixaBoleto(IContaCorrenteCobranca conta, List<BoletoDeCobranca> boletoDeCobrancas, OcorrenciaCobranca ocorrenciaCobranca, ContratoBancario contratoBancario, Action<int, int, string> barraDeProgresso = null)
@@ -209,7 +208,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     // the charges can refer to it.
                     boleto.CodigoDoContasReceber = codigoDoContasReceber;
                     List<EncargoRecebido> encargosRecebidos = ObterEncargosRecebidos(boleto, parcelasDosBoletosAgrupados, ocorrencia, 
-                    documentosDoSap, documentosLcmLinha, filiais, OrigemDoRetornoEnum.Api, filialSboId: filialSbo);
+                    documentosDoSap, documentosLcmLinha, filiais, OrigemDoRetornoEnum.Api, null, filialSbo);
                     _servicoDeEncargoRecebido.Incluir(encargosRecebidos);
                     controleDeTransacao.Complete();
                 }
@@ -247,7 +246,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     FilialCodigo = filialSbo,
                     Projeto = contrato.Projeto,
                     ContaContabil = contrato.ContaContabil,
-                    TipoObjeto = ContaReceberTipoEnum.ContaReceberCliente,
+                    TipoObjeto = ContaReceberTipoEnum.Cliente,
                     ParceiroCodigo = boleto.ParceiroCodigo,
                     ParceiroNome = boleto.ParceiroNome,
                     BoletoNumero = boleto.NumeroDeControle.To<int>(),
@@ -275,7 +274,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                 // Journal-entry documents get no invoice line. The card payment is posted without
                 // linking a note.
-                if (boleto.TipoDeDocumento != (int)TipoDeDocumento.LancamentoContabil)
+                if (boleto.TipoDeDocumento != (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual)
                 {
                     var notas = new ContaReceberNota
                     {

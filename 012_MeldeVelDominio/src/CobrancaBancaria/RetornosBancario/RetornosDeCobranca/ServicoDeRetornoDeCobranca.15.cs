@@ -18,10 +18,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         private void PreencherDescricoes(RetornoCobrancaOcorrencia ocorrencia)
         {
 
-            var modalidades = ModalidadesCobranca();
-            var tiposDeBoleto = TiposDeBoleto();
-            var statusBoleto = StatusDeBoleto();
-            var situacoes = _situacoesDoCobranca;
+            var modalidades = _todosOsEnumeradores.ObterTodos<ModalidadeDeBoletoEnum>();
+            var tiposDeBoleto = _todosOsEnumeradores.ObterTodos<TipoDeDocumentoDeBoletoEnum>();
+            var statusBoleto = _todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>();
+            var situacoes = _todasAsBoletoDeCobrancaSituacao.ObterTodos();
 
             var modalidade = modalidades.FirstOrDefault(x => x.ID.To<int>() == ocorrencia.ModalidadeId);
             var modalidadeAnterior = modalidades.FirstOrDefault(x => x.ID.To<int>() == ocorrencia.ModalidadeAnterior);

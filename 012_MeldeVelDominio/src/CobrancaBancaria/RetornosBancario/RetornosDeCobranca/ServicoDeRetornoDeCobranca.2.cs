@@ -118,7 +118,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // A due date that does not parse leaves the field unset rather than failing.
             var converteuDataVencimento = DateTime.TryParse(ocorrencia.DataVencimentoTitulo, out var dataVencimentoDateTime);
             if(converteuDataVencimento) novaOcorrencia.DataVencimentoTitulo = dataVencimentoDateTime;
-            novaOcorrencia.UsarDataCreditoParaBaixa = contratoBancario.TipoDataBaixaRetornoEnum == TipoDataBaixaRetornoEnum.DataCredito;
+            novaOcorrencia.UsarDataCreditoParaBaixa = contratoBancario.TipoDataBaixaRetornoEnum == TipoDataBaixaRetornoEnum.DataDoCredito;
             novaOcorrencia.Pago = ocorrencia.Pagamento;
             novaOcorrencia.Processado = false;
             novaOcorrencia.Banco = ocorrencia.Banco;
@@ -189,9 +189,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // Itaú CNAB 400 occurrence "47" is treated as discounted only when no modality was
             // found from the collection type.
             var ocorrenciaDescontada = _servicoDeContratoBancario.EhCnab400(contratoBancario.LayoutDeRetorno) && _servicoDeContratoBancario.EhBancoItau(novaOcorrencia.Banco) && novaOcorrencia.OcorrenciaCodigo == "47";
-            if (novaOcorrencia.ModalidadeEnum == ModalidadeDeBoletoEnum.Invalido && ocorrenciaDescontada)
+            if (novaOcorrencia.ModalidadeEnum == ModalidadeDeBoletoEnum.NaoDefinido && ocorrenciaDescontada)
             {
-                novaOcorrencia.ModalidadeEnum = ModalidadeDeBoletoEnum.Descontada;
+                novaOcorrencia.ModalidadeEnum = ModalidadeDeBoletoEnum.Descontado;
             }
 
             // A non-zero previous collection type must match a bank modality; an unmatched type
@@ -260,21 +260,21 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
             var configuracoesDescontada = new List<RetornoBancoConfiguracao>();
 
-            if (novaOcorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Vinculada)
+            if (novaOcorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Vinculado)
             {
                 // Layouts carrying the debit suffix look up automatic-cancellation configurations
                 // instead of discounted ones.
-                var modalidadeDescontada = contratoBancario.LayoutDeRetorno.ToUpper().Contains(SufixoLayoutDebito) ? ModalidadeDeBoletoEnum.CancelamentoBaixaAutomatica : ModalidadeDeBoletoEnum.Descontada;
+                var modalidadeDescontada = contratoBancario.LayoutDeRetorno.ToUpper().Contains(SufixoLayoutDebito) ? ModalidadeDeBoletoEnum.DebitoAutomatico : ModalidadeDeBoletoEnum.Descontado;
                 configuracoesDescontada = configuracaoRetornoBanco.Where(x => x.OcorrenciaCodigo == novaOcorrencia.OcorrenciaCodigo && x.ModalidadeEnum == modalidadeDescontada).ToList();
             }
 
             var configuracaoDescontada = configuracoesDescontada.FirstOrDefault();
-            var motivoUsadoEmDescontada = configuracaoDescontada?.Motivos?.FirstOrDefault(x => x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontada && x.BoletoStatusEnum == StatusDeBoletoEnum.Paga);
+            var motivoUsadoEmDescontada = configuracaoDescontada?.Motivos?.FirstOrDefault(x => x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado && x.BoletoStatusEnum == StatusDeBoletoEnum.Liquidado);
             // For BeldeLor on the CBR643 layout, the paid-discounted branch is skipped and
             // only occurrence 72 can be marked discounted in the else branch.
             var layoutCbr643PagamentoCasasLoteriasBb = contratoBancario.LayoutDeRetorno.Trim().Equals(LayoutCbr643) && _servicoDeContratoBancario.EhBeldeLor(novaOcorrencia.Banco);
 
-            if ((motivoUsadoEmDescontada != null || configuracaoDescontada?.BoletoStatusEnum == StatusDeBoletoEnum.Paga) && !layoutCbr643PagamentoCasasLoteriasBb)
+            if ((motivoUsadoEmDescontada != null || configuracaoDescontada?.BoletoStatusEnum == StatusDeBoletoEnum.Liquidado) && !layoutCbr643PagamentoCasasLoteriasBb)
             {
                 // An entry value that is already set leaves the occurrence unchanged. A missing
                 // bill does the same.
@@ -286,7 +286,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 // Every occurrence code except "2" flips the modality against the bill's: a
                 // discounted bill becomes simple, any other bill becomes discounted.
                 if (!novaOcorrencia.OcorrenciaCodigo.Equals("2"))
-                    novaOcorrencia.ModalidadeEnum = boleto.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontada ? ModalidadeDeBoletoEnum.Simples : ModalidadeDeBoletoEnum.Descontada;
+                    novaOcorrencia.ModalidadeEnum = boleto.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado ? ModalidadeDeBoletoEnum.Normal : ModalidadeDeBoletoEnum.Descontado;
                 if (ocorrencia.ValoresDescontoDuplicataVemDoLayout)
                 {
                     // Credit plus fee is the entry value unless the amount paid is at least as
@@ -315,13 +315,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                 // Only occurrences still without a modality, and matching one of the three bank
                 // rules, are reclassified as discounted here.
-                if (novaOcorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Invalido ||
+                if (novaOcorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.NaoDefinido ||
                     (!desconto2ParaSicredi && !desconto2ParaBradesco && !desconto2ParaBrasil)) return novaOcorrencia;
 
                 var boleto = ObterBoletoPelaOcorrencia(contratoBancario, novaOcorrencia);
                 if (boleto == null) return novaOcorrencia;
 
-                novaOcorrencia.ModalidadeEnum = ModalidadeDeBoletoEnum.Descontada;
+                novaOcorrencia.ModalidadeEnum = ModalidadeDeBoletoEnum.Descontado;
                
                 if (ocorrencia.ValoresDescontoDuplicataVemDoLayout)
                 {

@@ -53,7 +53,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     ? dataCredito
                     : DateTime.Now;
         }
-        private DateTime? ObterDataDeCredito(OcorrenciaCobranca occr)
+        private DateTime ObterDataDeCredito(OcorrenciaCobranca occr)
         {
             try
             {
@@ -222,7 +222,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     {
                         ocorrencia.Identificado = false;
                         ocorrencia.Situacao = 0;
-                        ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoDefinido;
+                        ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoInformado;
                     }
                     else
                     {
@@ -271,15 +271,15 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         VerificaSeAhOcorrenciaFoiEncontrada(configuracao, ocorrencia, banco);
                         ocorrencia.ModalidadeEnum = configuracao.ModalidadeEnum;
                         ocorrencia.OcorrenciaNome = configuracao.OcorrenciaNome;
-                        if ((configuracao.BoletoStatusEnum == StatusDeBoletoEnum.LiquidadoDuplicata ||
-                             configuracao.BoletoStatusEnum == StatusDeBoletoEnum.CanceladoDuplicata) &&
-                            ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Desconto)
+                        if ((configuracao.BoletoStatusEnum == StatusDeBoletoEnum.BaixaDescontado ||
+                             configuracao.BoletoStatusEnum == StatusDeBoletoEnum.DebitoDescontado) &&
+                            ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Descontado)
                                 throw new Exception(string.Format("Os status relacionados a desconto de duplicata, somente podem ser aplicados a modalidade de desconto. Nosso Número [{0}]", ocorrencia.NossoNumero));
 
                         ocorrencia.Situacao = configuracao.Situacao;
                         ocorrencia.StatusEnum = configuracao.BoletoStatusEnum;
 
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixadoQuitado)
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaEmCartorio)
                         {
                             ocorrencia.BaixaEmCartorio = ObterBaixaEmCartorio(ocorrencia, boleto, contrato);
                             debitoDoBanco += ObterValorPago(ocorrencia, boleto, contrato);
@@ -299,12 +299,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                                 VerificaSeEhPagamento(boleto, ocorrencia, contrato.NaoProcessarOcorrenciaDeBaixaSemPagamento);
                                 VerificaSeOValorDoBoletoEhDiferenteDoValorDoRetorno(contrato, ocorrencia, boleto);
 
-                                if (ocorrencia.StatusEnum != StatusDeBoletoEnum.BaixadoQuitado)
+                                if (ocorrencia.StatusEnum != StatusDeBoletoEnum.BaixaEmCartorio)
                                     debitoDoBanco += ObterValorPago(ocorrencia, boleto, contrato);
                             }
                         }
 
-                        var statusQuePodemTerDataDeCredito = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.BaixadoQuitado };
+                        var statusQuePodemTerDataDeCredito = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.BaixaEmCartorio };
                         if (dataDeCredito.HasValue && contrato.PermitirDefinirDataCreditoNoRetorno && statusQuePodemTerDataDeCredito.Contains(ocorrencia.StatusEnum))
                             ocorrencia.DataCredito = dataDeCredito.Value;
 

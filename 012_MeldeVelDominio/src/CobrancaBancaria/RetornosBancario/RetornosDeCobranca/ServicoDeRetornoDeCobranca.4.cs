@@ -34,14 +34,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
             var packageIsValid = parceiro.Ativo;
             var invalid = parceiro.Inativo == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim);
-            var estaAtivo = parceiro.EstaAtivo;
-            var estaInativo = parceiro.EstaInativo;
+            var estaAtivo = parceiro.Ativo;
+            var estaInativo = !parceiro.Ativo;
             var packagingIsValid = packageIsValid && !estaAtivo || invalid && estaInativo;
 
             if (!packagingIsValid)
                 return;
 
-            ocorrencia.Divergencia = $"O Parceiro {parceiro.ParceiroCodigo} - {parceiro.RazaoSocial} está inativo";
+            ocorrencia.Divergencia = $"O Parceiro {parceiro.Codigo} - {parceiro.RazaoSocial} está inativo";
             ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;
             ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
         }
@@ -70,7 +70,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
             switch (contratoBancario.BoletoIdentificadoPorEnum)
             {
-                case BoletoIdentificadoPorEnum.ControleConpanyDeCobranca:
+                case BoletoIdentificadoPorEnum.NumeroDeControle:
 
                     var numeroDeControles = retornoCobranca.Ocorrencias.Select(o => o.NumeroControle).ToList();
 
@@ -103,7 +103,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                     break;
 
-                case BoletoIdentificadoPorEnum.NossoNumeroCedente:
+                case BoletoIdentificadoPorEnum.NossoNumero:
 
                     var nossoNumeros = retornoCobranca.Ocorrencias.Select(o => o.NossoNumero).ToList();
                     // Nosso número lookups use batches of 2000 instead of 5000.
@@ -250,9 +250,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     $"Nosso Número: [{boleto.NossoNumero}]\n" +
                     $"Boleto [{boleto.Codigo}]");
 
-            ocorrencia.StatusEnum = StatusDeBoletoEnum.Pago;
+            ocorrencia.StatusEnum = StatusDeBoletoEnum.Liquidado;
             // The credit date falls back to the occurrence date only when the file gave none.
-            ocorrencia.DataCredito ??= ocorrencia.DataOcorrencia;
+            if (ocorrencia.DataCredito == DateTime.MinValue) ocorrencia.DataCredito = ocorrencia.DataOcorrencia;
             // The paid amount becomes the full document value, not a value from the file.
             ocorrencia.ValorPago = boleto.ValorDocumento;
             ocorrencia.Pago = true;
@@ -380,7 +380,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 TipoDoDocumento = tipoDeDocumento.To<int>()
             };
 
-            var estaFechado = _todosOsDocumentosDoSap.EhDocumentoFechado(empresaLocal, idDocumento);
+            var estaFechado = _todosOsDocumentosDoSap.EhDocumentoFechado((EmpresaLocal)empresaLocal, idDocumento);
 
             return estaFechado;
         }

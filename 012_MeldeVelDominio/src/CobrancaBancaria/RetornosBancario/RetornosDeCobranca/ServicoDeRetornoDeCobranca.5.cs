@@ -28,7 +28,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // match the entry's own modality. Codes are compared with leading zeros removed, so
             // "06" and "6" are equal.
             var configuracaoOcorrencia = contratoBancario.LayoutDeRetorno.ToUpper().Equals(SufixoLayoutDebito)
-                ? ocorrenciasBanco.FirstOrDefault(c => c.OcorrenciaCodigo?.TrimStart('0') == ocorrencia.OcorrenciaCodigo?.TrimStart('0') && c.ModalidadeEnum.Equals(ModalidadeDeBoletoEnum.EletronicoMensal03Debito))
+                ? ocorrenciasBanco.FirstOrDefault(c => c.OcorrenciaCodigo?.TrimStart('0') == ocorrencia.OcorrenciaCodigo?.TrimStart('0') && c.ModalidadeEnum.Equals(ModalidadeDeBoletoEnum.DebitoAutomatico))
                 : ocorrenciasBanco.FirstOrDefault(c => c.OcorrenciaCodigo?.TrimStart('0') == ocorrencia.OcorrenciaCodigo?.TrimStart('0') && c.ModalidadeEnum == ocorrencia.ModalidadeEnum);
             if (configuracaoOcorrencia == null) return null;
 
@@ -177,7 +177,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     retornoCobranca.Ocorrencias.ForEach(o =>
                     {
                         if (!o.ParcelaFechada) return;
-                        o.StatusEnum = StatusDeBoletoEnum.Inválido;
+                        o.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                         o.Divergencia = "Parcela baixada ou cancelada!";
                     });
                 }
@@ -318,7 +318,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     // invalid and is not counted as a failed entry.
                     if (boleto == null)
                     {
-                        ocorrencia.StatusEnum = StatusDeBoletoEnum.Inválido;
+                        ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                         ocorrencia.Divergencia = $"Boleto de Código [{ocorrencia.BoletoId}] do parceiro [{ocorrencia.ParceiroCodigo} - {ocorrencia.ParceiroNome}] não foi encontrado!";
                         ocorrencia.Processado = true;
                         ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;

@@ -10,9 +10,6 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetrucaoDeTitulos.GeradorDeMovimentoParaRetornoBancario;
-using static MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetrucaoDeTitulos.ServicoDeRetornoDeTitulos;
-using static MeldeVel.Dominio.ControleAdiantamentosCobrancaBancaria.GeradorDeLancamentoContabilAdiantamentoCobranca;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 {
@@ -37,7 +34,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             bool todasJaonfirmadas = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.StatusDeCapaDeLoteInvalido )== decimal.Zero;
             // True when at least one unprocessed occurrence is still open. Either flag is enough
             // to proceed; with neither, the method returns 0 without booking anything.
-            bool temOcorrenciasConfirmacoes = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum == StatusDeBoletoEnum.EmAberto) != decimal.Zero;
+            bool temOcorrenciasConfirmacoes = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum == StatusDeBoletoEnum.Aberto) != decimal.Zero;
 
             if (todasJaonfirmadas || temOcorrenciasConfirmacoes)
             {
@@ -95,7 +92,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     {
 
                         List<RetornoCobrancaOcorrencia> confirmados = ocoorenciasParaLancamentoContabil
-                                                                                                   .Where(x => x.StatusEnum == StatusDeBoletoEnum.LiquidadoDesconto)
+                                                                                                   .Where(x => x.StatusEnum == StatusDeBoletoEnum.BaixaDescontado)
                                                                                                    .ToList();
 
                         rateios = ObterOcorrenciaRateioCredito(confirmados);
@@ -157,7 +154,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         // whose confirmations are booked separately by the vendor methods below.
                         // It also needs the receivable on the slip to match the occurrence, and
                         // either a positive receivable code or a customer advance.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.LiquidadoDesconto &&
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaDescontado &&
                             !ehBancoBb &&
                              boleto.CodigoDoContasReceber == ocorrencia.CodigoContaReceber &&
                             (ocorrencia.CodigoContaReceber > decimal.Zero || ocorrencia.GeraAdiantamentoParaCliente))
@@ -266,7 +263,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         // Protested slips book notary costs and any credit received. They need the
                         // same receivable match and a positive receivable code as settlements.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.Protestado &&
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.LancadoCartorio &&
                             boleto.CodigoDoContasReceber == ocorrencia.CodigoContaReceber &&
                             ocorrencia.CodigoContaReceber > decimal.Zero)
                         {
@@ -507,11 +504,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             if (!_servicoDeContratoBancario.EhLayoutVendor(contrato.BancoNumero, contrato.LayoutDeRemessa))
                 return;
 
-            var codigosBoletosCancelados = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.EmAberto)
+            var codigosBoletosCancelados = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Aberto)
                                                       .Select(ocorrencia => ocorrencia.BoletoId)
                                                       .ToList();
 
-            var boletosCancelados = boletos.Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Recebido &&
+            var boletosCancelados = boletos.Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Confirmado &&
                                                             codigosBoletosCancelados.Contains(boleto.Codigo)).ToList();
 
             _servicoDeBoletoDeCobranca.CancelarTitulos(boletosCancelados, $"Cancelamento via retorno bancário {retornoCobranca.Codigo}");
@@ -527,7 +524,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             if (!_servicoDeContratoBancario.EhLayoutVendor(contrato.BancoNumero, contrato.LayoutDeRemessa))
                 return new List<LancamentoContabilLinha>();
 
-            List<RetornoCobrancaOcorrencia> confirmacoesSucesso = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Recebido)
+            List<RetornoCobrancaOcorrencia> confirmacoesSucesso = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Confirmado)
                                                                              .ToList();
 
             if (!confirmacoesSucesso.Any())

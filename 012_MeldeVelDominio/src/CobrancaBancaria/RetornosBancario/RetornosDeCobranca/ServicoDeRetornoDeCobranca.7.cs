@@ -32,12 +32,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // Only slips currently in Registrado status are reversed, so a cancellation for a slip
             // that was never confirmed produces no entry.
             var codigosBoletosConfirmados = boletos
-                .Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Registrado)
+                .Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Aberto)
                 .Select(boleto => boleto.Codigo)
                 .ToList();
 
             var ocorrenciasCanceladas = ocorrencias
-                .Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaPorCancelamento
+                .Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Cancelado
                                      && codigosBoletosConfirmados.Contains(ocorrencia.BoletoId))
                 .ToList();
 
@@ -204,7 +204,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         // When fees are not to be posted, only notary settlements are still
                         // processed. The counter is not advanced for the skipped ones, so progress
                         // may stop short of the total.
-                        if (contratoBancario.NaoContabilizarTarifaBancaria && (ocorrencia.StatusEnum != StatusDeBoletoEnum.BaixaPorCartorio)) continue;
+                        if (contratoBancario.NaoContabilizarTarifaBancaria && (ocorrencia.StatusEnum != StatusDeBoletoEnum.BaixaEmCartorio)) continue;
 
                         contadorDeLcm++;
                         var novasLinhasDeLancamentoContabilPagar = new List<LancamentoContabilLinha>();
@@ -263,7 +263,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         #region Lançamento Contábil Ocorrencia de Baixa
                         // The notary entry requires the occurrence's receivable to match the
                         // slip's and to be positive.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaPorCartorio
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaEmCartorio
                             && boleto.CodigoDoContasReceber == ocorrencia.CodigoContaReceber
                             && ocorrencia.CodigoContaReceber > decimal.Zero)
                         {
@@ -357,7 +357,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         {
             // The layout of the discount license is used, falling back to the contract's return
             // layout when there is none.
-            var layoutRemessa = contratoBancario.Licencas.FirstOrDefault(x => x.ModalidadeEnum == ModalidadeDeBoletoEnum.Desconto)?.LayoutRemessa ?? contratoBancario.LayoutDeRetorno;
+            var layoutRemessa = contratoBancario.Licencas.FirstOrDefault(x => x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado)?.LayoutRemessa ?? contratoBancario.LayoutDeRetorno;
             var valorParaCalculoDoCredito = ocorrencia.ValorDeLancamento;
 
             if (_servicoDeContratoBancario.EhBeldeLor(ocorrencia.Banco))

@@ -196,12 +196,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 {
                     if (contratoBancario.AtualizaLancamentoContabilDoTipoDespesa && contaDoSap.Tipo == "E")
                     {
-                        this.PreencherCentroDeCustoLancamentoLinha(retornoCobranca, linha, ref centroDeCusto);
+                        PreencherCentroDeCustoLancamentoLinha(retornoCobranca, linha, ref centroDeCusto);
                     }
 
                     if (contratoBancario.AtualizaLancamentoContabilDoTipoReceira && contaDoSap.Tipo == "I")
                     {
-                        this.PreencherCentroDeCustoLancamentoLinha(retornoCobranca, linha, ref centroDeCusto);
+                        PreencherCentroDeCustoLancamentoLinha(retornoCobranca, linha, ref centroDeCusto);
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         private DateTime ObterDataLancamentoContabil(RetornoCobrancaOcorrencia ocorrencia)
         {
             // The credit date wins when present; otherwise the occurrence date is used.
-            return ocorrencia.DataCredito?.To<DateTime>() ?? ocorrencia.DataOcorrencia;
+            return ocorrencia.DataCredito == DateTime.MinValue ? ocorrencia.DataOcorrencia : ocorrencia.DataCredito;
         }
 
         private static void PreencherProjetoEData(string projetoCodigo, DateTime dataLancamento, int filialCodigo, params List<LancamentoContabilLinha>[] listaDeLinhas)
@@ -240,9 +240,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // Reloads the return so the status is computed from stored data; the caller's instance
             // is not updated.
             retornoCobranca = this.ObterPor(retornoCobranca.Codigo);
-            this.ValidaProcessamentoRetorno(retornoCobranca);
+            ValidaProcessamentoRetorno(retornoCobranca);
             // Occurrences whose slip is already settled count as done even if not processed.
-            var todosProcessadosComSucesso = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.BoletoBaixado) == 0;
+            var todosProcessadosComSucesso = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.Baixado) == 0;
             // Errors take precedence. An in-progress return falls back to Validado, so it can be
             // processed again, and the attempt counter still increases.
             if (errosNoProcessameto > 0)

@@ -26,9 +26,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
     using Dominio.Sbo.LancamentosContabil;
     using MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos;
     using MeldeVel.Dominio.Filiais;
-    using InventApp.Client.CobrancaBancaria;
-    using InventApp.Client.ExtratoContas;
-    using InventApp.Client.Pix;
 
     public partial class ServicoDeRetornoDeCobranca : IServicoDeRetornoDeCobranca
     {
@@ -49,7 +46,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
             var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum>
             {
-                StatusDeBoletoEnum.Liquidados,
+                StatusDeBoletoEnum.Liquidado,
                 StatusDeBoletoEnum.BaixaEmCartorio,
                 StatusDeBoletoEnum.AguardandoAprovacao
             };
@@ -84,13 +81,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // slips.
             var documentosIds =
                 parcelasDosBoletosAgrupados
-                 .Where(b => b.TipoDocumento == (int)TipoDoDocumentoSapEnum.LancamentoContabil)
+                 .Where(b => b.TipoDocumento == (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual)
                  .Select(b => b.DocumentoId)
                  .ToList();
 
             documentosIds.AddRange(
                 boletos
-                 .Where(b => b.TipoDeDocumento == (int)TipoDoDocumentoSapEnum.LancamentoContabil
+                 .Where(b => b.TipoDeDocumento == (int)TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual
                           && !b.ParcelasAgrupadas)
                  .Select(b => b.DocumentoId)
                  .ToList()
@@ -153,7 +150,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 // processed, so it is not selected again.
                 if (boleto is null)
                 {
-                    ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitados;
+                    ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                     ocorrencia.Divergencia = $"Boleto de Código [{ocorrencia.BoletoId}] do parceiro [{ocorrencia.ParceiroCodigo} - {ocorrencia.ParceiroNome}] não foi encontrado!";
                     ocorrencia.Processado = true;
                     ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;
@@ -166,7 +163,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 // per-item transaction.
                 if (_servicoDeContratoBancario.EhSantanderComLayoutVendor(contratoBancario.BancoNumero, contratoBancario.LayoutDeRemessa))
                 {
-                    boleto.StatusEnum = StatusDeBoletoEnum.Liquidados;
+                    boleto.StatusEnum = StatusDeBoletoEnum.Liquidado;
                     ocorrencia.Processado = true;
                     GravarHistoricoDoBoletoEAtualizarBoleto(boleto, $"Boleto Liquidado pelo retorno Bancario [{retornoCobranca.Codigo}]", ObterDescricaoDaOcorrencia(ocorrencia));
                     AtualizarOcorrencias([ocorrencia]);
@@ -200,7 +197,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         if (boleto is null)
                         {
-                            ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitados;
+                            ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                             ocorrencia.Divergencia = $"Boleto de Código [{ocorrencia.BoletoId}] do parceiro [{ocorrencia.ParceiroCodigo} - {ocorrencia.ParceiroNome}] não foi encontrado!";
                             ocorrencia.Processado = true;
                             ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;
@@ -211,10 +208,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         switch (ocorrencia.StatusEnum)
                         {
-                            case StatusDeBoletoEnum.Liquidados:
+                            case StatusDeBoletoEnum.Liquidado:
                                 // A slip that is already paid creates no second receivable. The
                                 // status, history and charges updates below still run.
-                                if (boleto.StatusEnum == StatusDeBoletoEnum.Liquidados)
+                                if (boleto.StatusEnum == StatusDeBoletoEnum.Liquidado)
                                 {
                                     break;
                                 }
@@ -381,9 +378,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         // A rejected status or modality from the return never overwrites the
                         // slip's own values.
-                        if (ocorrencia.StatusEnum != StatusDeBoletoEnum.Rejeitados)
+                        if (ocorrencia.StatusEnum != StatusDeBoletoEnum.NaoAlterar)
                             boleto.Status = ocorrencia.Status;
-                        if (ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.Rejeitado)
+                        if (ocorrencia.ModalidadeEnum != ModalidadeDeBoletoEnum.NaoAlterar)
                             boleto.ModalidadeEnum = ocorrencia.ModalidadeEnum;
 
                         // The situation is copied only when it is not the "do not change" default
@@ -502,7 +499,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         /// </summary>
         private static int ObterFilialDoRecebimento(BoletoDeCobranca boleto, DocumentoDoSap documentoDoSap, List<LancamentoContabilLinha> documentosDoSapLcmLinha, int filialId)
         {
-            var tiposComFilialNoDocumentosDoSap = new List<int> { (int)TipoDoDocumentoSapEnum.AdiantamentoDeCliente, (int)TipoDoDocumentoSapEnum.NotaFiscalDeSaida };
+            var tiposComFilialNoDocumentosDoSap = new List<int> { (int)TipoDeDocumentoDeBoletoEnum.AdiantamentoDeCliente, (int)TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida };
 
             var filialDoRecebimento = tiposComFilialNoDocumentosDoSap.Contains(boleto.TipoDoObjetoDoSap)
                   ? documentoDoSap?.FilialId

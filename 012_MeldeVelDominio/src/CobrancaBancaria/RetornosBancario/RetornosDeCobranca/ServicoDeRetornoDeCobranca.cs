@@ -320,19 +320,17 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                 ocorrencias.ForEach(ocorrencia =>
                 {
-                    // ModalidadeId and TipoDocumentoId must match a known enumerator entry, since
-                    // Descricao is read without a null check.
-                    ocorrencia.Modalidade = modalidades.FirstOrDefault(x => x.Codigo == ocorrencia.ModalidadeId)
-                        .Descricao;
-                    ocorrencia.TipoDocumento = tiposDeBoleto.FirstOrDefault(x => x.Codigo == ocorrencia.TipoDocumentoId)
-                        .Descricao;
+                    // ModalidadeId and TipoDeDocumento must match a known enumerator entry, since
+                    // Description is read without a null check.
+                    ocorrencia.ModalidadeDescricao = modalidades.FirstOrDefault(x => x.ID.To<int>() == ocorrencia.ModalidadeId)
+                        .Description;
+                    ocorrencia.TipoDeDocumentoDescricao = tiposDeBoleto.FirstOrDefault(x => x.ID.To<int>() == ocorrencia.TipoDeDocumento)
+                        .Description;
                     // Situation and status may be unmatched and then leave their description null.
-                    ocorrencia.BoletoCobrancaSituacao =
-                        situacoes.FirstOrDefault(x => x.Codigo == ocorrencia.SituacaoId)?.Nome;
+                    ocorrencia.SituacaoDescricao =
+                        situacoes.FirstOrDefault(x => x.Id == ocorrencia.Situacao)?.Descricao;
 
-                    // StatusId is nullable, and BoletoStatus is filled only when it has a value.
-                    if (ocorrencia.StatusId != null)
-                        ocorrencia.BoletoStatus = statusBoleto.FirstOrDefault(x => x.Codigo == ocorrencia.StatusId.Value)?.Descricao;
+                    ocorrencia.StatusDescricao = statusBoleto.FirstOrDefault(x => x.ID.To<int>() == ocorrencia.Status)?.Description;
                 });
             }
         }
@@ -453,7 +451,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                                 retornoCobrancaOcorrencia.ModalidadeEnum = modalidade;
                             break;
 
-                        case ModalidadeDeBoletoEnum.Hibrido:
+                        case ModalidadeDeBoletoEnum.Pix:
 
                             if (_servicoDeContratoBancario.EhBancoItau(banco.Codigo) && EhOcorrenciaDeBaixaOuConfirmacaoItauOuDescontado(retornoCobrancaOcorrencia.OcorrenciaCodigo))
                                 retornoCobrancaOcorrencia.ModalidadeEnum = modalidade;

@@ -182,6 +182,27 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
             CalcularPercentuaisEncargosParcela(parcelaAdionar);
         }
 
+        /// <summary>
+        /// Works out every instalment's charges again from the renegotiation's percentages.
+        /// </summary>
+        private void CalcularValorEncargos(Renegociacao renegociacao)
+        {
+            renegociacao.ParcelaRenegociadas.ForEach(parcela => CalcularEncargoParcela(parcela, renegociacao));
+        }
+
+        /// <summary>
+        /// Charges of the part of an instalment that one proposal takes: the instalment's
+        /// percentages applied to that part, and the withheld tax in proportion to it. The
+        /// instalment itself was checked when its charges were set, so no overdue check here.
+        /// </summary>
+        private void CalcularValoresEncargosParcelaDistribuicao(RenegociacaoParcela parcela)
+        {
+            parcela.ValorImpostoRetidoParcial = parcela.ValorTotalParcela > 0
+                ? decimal.Round(parcela.ValorImpostoRetido * parcela.ValorParcela / parcela.ValorTotalParcela, 2)
+                : parcela.ValorImpostoRetido;
+            CalcularValoresEncargosParcela(parcela, false);
+        }
+
         private void CalcularValoresParcela(RenegociacaoParcela parcelaAdionar)
         {
             parcelaAdionar.ValorTotal =

@@ -91,5 +91,17 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 			aplicarValor(valorNovo);
 			CalcularValoresParcela(parcelaDestino, recalcularPorPercentual);
 		}
+
+		/// <summary>
+		/// After a percentage changed the values follow it; after a value changed the percentages
+		/// follow it. Both end with the instalment's total.
+		/// </summary>
+		private void CalcularValoresParcela(RenegociacaoParcela parcela, bool recalcularPorPercentual)
+		{
+			if (recalcularPorPercentual)
+				CalcularValoresEncargosParcela(parcela);
+			else
+				CalcularPercentuaisEncargosParcela(parcela);
+		}
 	}
 }

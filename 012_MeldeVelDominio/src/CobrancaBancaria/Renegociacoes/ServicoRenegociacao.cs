@@ -405,5 +405,132 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
                 .Select(empresaLocal => new EmpresaLicenciamento {BancoDeDados = empresaLocal.BancoDeDados, CodigoDaFilial = empresaLocal.CodigoDaFilial})
                 .ToList();
         }
+
+        /// <summary>
+        /// The proposals with their shares of the original instalments; the labels are filled only
+        /// when preencherCombos is set.
+        /// </summary>
+        private List<RenegociacaoProposta> ObterPropostasPor(int renegociacaoId, bool preencherCombos)
+        {
+            var propostas = _todasAsRenegociacaoProposta.ObterPor(renegociacaoId);
+            var rateios = _todasAsRenegociacaoParcelaRateio.ObterPor(new List<int> { renegociacaoId });
+            propostas.ForEach(proposta => proposta.ParcelasRateio = rateios.Where(r => r.PropostaId == proposta.Codigo).ToList());
+
+            if (!preencherCombos || !propostas.Any())
+                return propostas;
+
+            var formasDePagamento = _todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
+            propostas.ForEach(proposta =>
+            {
+                var formaDePagamento = formasDePagamento.FirstOrDefault(f => f.Codigo == proposta.CodigoFormaDePgto);
+                proposta.GerarBoletoCombo = (proposta.GerarBoleto == true.To<int>() ? SimNaoEnum.Sim : SimNaoEnum.Nao).GetDescription();
+                proposta.FormaDePgtoCombo = formaDePagamento != null ? $"{formaDePagamento.Codigo} - {formaDePagamento.Descricao}" : string.Empty;
+            });
+            return propostas;
+        }
+
+        /// <summary>
+        /// The renegotiated instalments; with preencherCombos each gets "code - name" labels, left
+        /// empty when the code is not found.
+        /// </summary>
+        private List<RenegociacaoParcela> ObterParcelaRenegociadaPor(int renegociacaoId, bool preencherCombos)
+        {
+            var parcelas = _todasAsParcelaRenegociada.ObterPor(renegociacaoId);
+            if (!preencherCombos || !parcelas.Any())
+                return parcelas;
+
+            var formasDePagamento = _todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
+            var tiposDeDocumento = _todosOsEnumeradores.ObterTodos<TipoDeDocumentoDeBoletoEnum>();
+            var contratos = _todosOsContratoBancario.ObterTodos();
+            var vendedoresPorEmpresa = parcelas.Select(p => p.EmpresaId).Distinct()
+                .ToDictionary(empresaId => empresaId, empresaId => _todosOsVendedoresSap.ObterTodos(_empresasLocals.FirstOrDefault(e => e.Codigo == empresaId)));
+
+            parcelas.ForEach(parcela =>
+            {
+                var empresa = _empresasLocals.FirstOrDefault(e => e.Codigo == parcela.EmpresaId);
+                var filial = _listaDeFilial.FirstOrDefault(f => f.Codigo == parcela.FilialId);
+                var formaDePagamento = formasDePagamento.FirstOrDefault(f => f.Codigo == parcela.FormaDePagamento);
+                var tipoDeDocumento = tiposDeDocumento.FirstOrDefault(t => t.ID.To<int>() == parcela.TipoDocumento);
+                var contrato = contratos.FirstOrDefault(c => c.Codigo == parcela.ContratoId);
+                var vendedor = vendedoresPorEmpresa[parcela.EmpresaId].FirstOrDefault(v => v.Codigo == parcela.CodigoVendedor);
+
+                parcela.EmpresaCombo = empresa != null ? $"{empresa.Codigo} - {empresa.NomeDaEmpresa}" : string.Empty;
+                parcela.FilialCombo = filial != null ? $"{filial.Codigo} - {filial.NomeDaEmpresa}" : string.Empty;
+                parcela.FormaDePagamentoCombo = formaDePagamento != null ? $"{formaDePagamento.Codigo} - {formaDePagamento.Descricao}" : string.Empty;
+                parcela.TipoDocumentoCombo = tipoDeDocumento != null ? $"{parcela.TipoDocumento} - {tipoDeDocumento.Description}" : string.Empty;
+                parcela.ContratoCombo = contrato != null ? $"{contrato.Codigo} - {contrato.Descricao}" : string.Empty;
+                parcela.VendedorCombo = vendedor != null ? $"{vendedor.Codigo} - {vendedor.Nome}" : string.Empty;
+            });
+            return parcelas;
+        }
+
+        /// <summary>
+        /// The control account of the renegotiation: the one of the original documents when the
+        /// company's settings ask for it, or when it has none (the validator then requires a single
+        /// account); otherwise the renegotiation account of the settings.
+        /// </summary>
+        private void PreencherContaControle(Renegociacao renegociacao)
+        {
+            var parametro = _servicoDeRenegociacaoParametro.ObterPor(renegociacao.EmpresaId);
+            if (parametro == null || parametro.UsarContaControleDocumentoOrigem)
+            {
+                var parcela = renegociacao.ParcelaRenegociadas.FirstOrDefault();
+                renegociacao.ContaControle = parcela?.ContaControle;
+                renegociacao.ContaControleNome = parcela?.ContaControleNome;
+                return;
+            }
+
+            renegociacao.ContaControle = parametro.ContaControleRenegociacao;
+            renegociacao.ContaControleNome = parametro.ContaControleRenegociacaoNome;
+        }
+
+        /// <summary>
+        /// Stores a new renegotiation, open, with its instalments, proposals and their shares in
+        /// one transaction.
+        /// </summary>
+        private void AdicionarRenegociacao(Renegociacao renegociacao)
+        {
+            using (var controleDeTransacao = _controleDeTransacao.Crie())
+            {
+                if (renegociacao.Status == StatusRenegociacaoEnum.NaoDefinido)
+                    renegociacao.Status = StatusRenegociacaoEnum.Aberta;
+
+                renegociacao.Codigo = _todasAsRenegociacao.Adicionar(renegociacao);
+                AdicionarParcelasEPropostas(renegociacao);
+                controleDeTransacao.Complete();
+            }
+        }
+
+        /// <summary>
+        /// Updates the renegotiation and replaces its instalments, proposals and shares with the
+        /// ones it holds now.
+        /// </summary>
+        private void AtualizarRenegociacao(Renegociacao renegociacao)
+        {
+            using (var controleDeTransacao = _controleDeTransacao.Crie())
+            {
+                _todasAsRenegociacao.Atualizar(renegociacao);
+                _todasAsRenegociacaoParcelaRateio.RemoverPor(new List<int> { renegociacao.Codigo });
+                _todasAsRenegociacaoProposta.RemoverPor(renegociacao.Codigo);
+                _todasAsParcelaRenegociada.RemoverPor(renegociacao.Codigo);
+                AdicionarParcelasEPropostas(renegociacao);
+                controleDeTransacao.Complete();
+            }
+        }
+
+        private void AdicionarParcelasEPropostas(Renegociacao renegociacao)
+        {
+            renegociacao.ParcelaRenegociadas.ForEach(parcela => parcela.RenegociacaoId = renegociacao.Codigo);
+            _todasAsParcelaRenegociada.Adicionar(renegociacao.ParcelaRenegociadas);
+
+            foreach (var proposta in renegociacao.Propostas)
+            {
+                proposta.RenegociacaoId = renegociacao.Codigo;
+                proposta.Codigo = _todasAsRenegociacaoProposta.Adiconar(proposta);
+                proposta.ParcelasRateio.ForEach(rateio => rateio.PropostaId = proposta.Codigo);
+                if (proposta.ParcelasRateio.Any())
+                    _todasAsRenegociacaoParcelaRateio.Adicionar(proposta.ParcelasRateio);
+            }
+        }
     }
 }

@@ -61,7 +61,34 @@ namespace B1SLayer
                     if (erro.StatusCode == 401)
                         _conexao.DescartarSessao();
                 }
+                catch (FlurlHttpException erro)
+                {
+                    throw await CriarSLExceptionAsync(erro).ConfigureAwait(false);
+                }
             }
+        }
+
+        /// <summary>
+        /// Reads the Service Layer error body; an answer without one keeps the HTTP error's message.
+        /// </summary>
+        private static async Task<Exception> CriarSLExceptionAsync(FlurlHttpException erro)
+        {
+            var detalhes = new SLErrorDetails { Message = erro.Message };
+            try
+            {
+                var corpo = await erro.GetResponseStringAsync().ConfigureAwait(false);
+                using var documento = JsonDocument.Parse(corpo);
+                var erroDoServidor = documento.RootElement.GetProperty("error");
+                detalhes.Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null;
+                var mensagem = erroDoServidor.GetProperty("message");
+                detalhes.Message = mensagem.ValueKind == JsonValueKind.Object ? mensagem.GetProperty("value").GetString() : mensagem.GetString();
+            }
+            catch (Exception)
+            {
+                // The body was not a Service Layer error: the HTTP error's message stands.
+            }
+
+            return new SLException(detalhes.Message, detalhes, erro);
         }
 
         private static HttpContent CriarConteudo(object data)

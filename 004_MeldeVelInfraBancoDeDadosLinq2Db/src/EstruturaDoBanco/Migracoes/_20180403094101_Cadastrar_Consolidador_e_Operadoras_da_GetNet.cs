@@ -73,7 +73,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 						  TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 						  TemLayoutProprio = _temLayoutProprio,
 						  TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
-						  FormaDeAutenticacao = _tipoDeAutenticacaoNenhuma,
+						  TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma,
 					  });
 			}
 
@@ -109,7 +109,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 						  TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 						  TemLayoutProprio = _temLayoutProprio,
 						  TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
-						  FormaDeAutenticacao = _tipoDeAutenticacaoNenhuma,
+						  TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma,
 					  });
 			}
 

@@ -57,7 +57,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 						  TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 						  TemLayoutProprio = _temLayoutProprio,
 						  TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
-						  FormaDeAutenticacao = _tipoDeAutenticacaoNenhuma,
+						  TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma,
 					  });
 			}
 
@@ -92,7 +92,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 						  TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 						  TemLayoutProprio = _temLayoutProprio,
 						  TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
-						  FormaDeAutenticacao = _tipoDeAutenticacaoNenhuma,
+						  TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma,
 					  });
 			}
 

@@ -51,7 +51,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 				{
 					Codigo = consolidadorAmex.Key,
 					Nome = consolidadorAmex.Value,
-					Tipo = _tipoDeConsolidadorAdquirente,
+					TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 					TemLayoutProprio = _temLayoutProprio,
 					TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
 					TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma
@@ -87,7 +87,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 				{
 					Codigo = consolidadorAmex.Key,
 					Nome = consolidadorAmex.Value,
-					Tipo = _tipoDeConsolidadorAdquirente,
+					TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
 					TemLayoutProprio = _temLayoutProprio,
 					TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
 					TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma

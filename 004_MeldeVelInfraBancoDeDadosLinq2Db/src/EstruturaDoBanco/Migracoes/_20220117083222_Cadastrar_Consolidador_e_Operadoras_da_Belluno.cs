@@ -59,7 +59,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                     {
                         Codigo = consolidador.Key,
                         Nome = consolidador.Value,
-                        Tipo = _tipoDeConsolidadorAdquirente,
+                        TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
                         TemLayoutProprio = _temLayoutProprio,
                         TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
                         TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma
@@ -94,7 +94,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                 {
                     Codigo = consolidador.Key,
                     Nome = consolidador.Value,
-                    Tipo = _tipoDeConsolidadorAdquirente,
+                    TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
                     TemLayoutProprio = _temLayoutProprio,
                     TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
                     TipoDeAutenticacao = _tipoDeAutenticacaoNenhuma

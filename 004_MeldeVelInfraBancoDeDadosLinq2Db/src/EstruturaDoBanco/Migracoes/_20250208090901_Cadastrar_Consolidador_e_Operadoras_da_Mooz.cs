@@ -1,6 +1,6 @@
 using FluentMigrator;
-using MeldeVel.Dominio.Pagamentos.ConsolidadorDeCartao;
-using MeldeVel.Dominio.Pagamentos.OperadoraDeCartao;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.Tipos.Extensoes;
 
@@ -23,8 +23,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                 (
                     new
                     {
-                        CodigoDoBanco = consolidador.Key,
-                        NomeDoConsolidador = consolidador.Value,
+                        Codigo = consolidador.Key,
+                        Nome = consolidador.Value,
                         TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
                         TemLayoutProprio = _temLayoutProprio,
                         TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
@@ -64,8 +64,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                 (
                     new
                     {
-                        CodigoDoBanco = consolidador.Key,
-                        NomeDoConsolidador = consolidador.Value,
+                        Codigo = consolidador.Key,
+                        Nome = consolidador.Value,
                         TipoDeConsolidador = _tipoDeConsolidadorAdquirente,
                         TemLayoutProprio = _temLayoutProprio,
                         TipoDeComunicacao = _tipoDeComunicacaArquivoTexto,
@@ -93,13 +93,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
         private readonly string _nomeDaTabelaOperadoraDeCartao = "OperadorasDeCartao".PrefixoDeTabela();
         private readonly string _nomeDaTabelaConsolidadorDeCartao = "ConsolidadorDeCartao".PrefixoDeTabela();
-        private readonly Int32 _tipoDeComunicacaArquivoTexto = (Int32)TipoDeComunicacao.ArquivoTexto;
-        private readonly Int32 _tipoDeAutenticacaoNenhuma = (Int32)TipoDeAutenticacaoEnum.Nenhuma;
+        private readonly Int32 _tipoDeComunicacaArquivoTexto = (Int32)TipoDeComunicacaoGenerico.ArquivoTexto;
+        private readonly Int32 _tipoDeAutenticacaoNenhuma = (Int32)TipoDeAutenticacaoGenerico.Nenhuma;
         /// <summary>
         /// Convert.ToInt32(true) yields 1, stored as the integer flag for an own layout.
         /// </summary>
         private readonly Int32 _temLayoutProprio = Convert.ToInt32(true);
-        private readonly Int32 _tipoDeConsolidadorAdquirente = (Int32)TiposDeConsolidadorDeCartao.Adquirente;
+        private readonly Int32 _tipoDeConsolidadorAdquirente = (Int32)TipoDeConsolidadorEnum.Adquirente;
 
         private readonly Dictionary<string, string> _listaDeConsolidadores = new()
         {

@@ -43,8 +43,17 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
             _dadosDaEmpresa = detalhesDaEmpresa.Obter();
         }
 
+        /// <summary>
+        /// Payments live in the add-on's payment table; the instalments and the status text are
+        /// filled by the services, not stored on this row.
+        /// </summary>
         protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
         {
+            fluentMappingBuilder.Entity<Pagamento>()
+                .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("Pagamento"))
+                .Property(p => p.Codigo).IsPrimaryKey().IsIdentity()
+                .Ignore(p => p.Parcelas)
+                .Ignore(p => p.StatusStr);
         }
 
         public void Atualizar(List<Pagamento> boletosComplemento)

@@ -502,9 +502,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
         {
             switch (xCardType)
             {
-                case TipoRecebimentoCartaoEnum.Tradicional: return "cr_Regular";
-                case TipoRecebimentoCartaoEnum.PorTelefone: return "cr_Telephone";
-                case TipoRecebimentoCartaoEnum.Internet: return "cr_InternetTransaction";
+                case TipoRecebimentoCartaoEnum.Regular: return "cr_Regular";
+                case TipoRecebimentoCartaoEnum.ChipAndPin: return "cr_Telephone";
+                case TipoRecebimentoCartaoEnum.Digitado: return "cr_InternetTransaction";
                 default:
                     // An unknown capture mode sends an empty credit type.
                     return string.Empty;

@@ -89,7 +89,7 @@ public static class ExtensaoJson
         if (valorDaMemoria != valorDoBanco) json[nome] = valorDaMemoria;
     }
 
-    public static void AddNew(this JsonObject json, string nome, object valorDaMemoria, object valorDoBanco)
+    public static void AddNew(this JsonObject json, string nome, object valorDaMemoria, object valorDoBanco = null)
     {
         if (Equals(valorDaMemoria, valorDoBanco)) return;
         json[nome] = valorDaMemoria is double numero ? numero.ToString(CultureInfo.InvariantCulture) : valorDaMemoria;

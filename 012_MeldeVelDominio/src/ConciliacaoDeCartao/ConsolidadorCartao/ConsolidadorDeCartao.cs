@@ -12,9 +12,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao
     [Table(Name = "IV_IB_ConsolidadorDeCartao")]
     public class ConsolidadorDeCartao
     {
-        [Column(Name = "CodigoDoBanco", IsPrimaryKey = true)]
+        [Column(Name = "Codigo", IsPrimaryKey = true)]
         public string Codigo { get; set; }
-        [Column(Name = "NomeDoConsolidador")]
+        [Column(Name = "Nome")]
         public string Nome { get; set; }
         [Column(Name = "TipoDeConsolidador")]
         public int Tipo { get; set; }

@@ -34,8 +34,8 @@ public class _20260115152006_Criacao_da_Tabela_RemittanceStatus : Migration
         // existing table adds no duplicate IDs.
         Insert.IntoTable(_nomeDaTabela).Row(new { ID = 0, Description = "Não Informado" });
         Insert.IntoTable(_nomeDaTabela).Row(new { ID = 1, Description = "Em Aberto" });
-        Insert.IntoTable(_nomeDaTabela).Row(new { ID = 2, Description = "Cancelada" });
-        Insert.IntoTable(_nomeDaTabela).Row(new { ID = 3, Description = "Processada" });
+        Insert.IntoTable(_nomeDaTabela).Row(new { ID = 2, Description = "Processada" });
+        Insert.IntoTable(_nomeDaTabela).Row(new { ID = 3, Description = "Cancelada" });
     }
 
     /// <summary>

@@ -3,6 +3,8 @@ namespace SAPbobsCOM
 {
     public interface BillOfExchangeTransaction_Lines
     {
+        int BillOfExchangeNo { get; set; }
+
         void Add();
     }
 }

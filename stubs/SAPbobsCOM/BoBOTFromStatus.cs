@@ -4,5 +4,6 @@ namespace SAPbobsCOM
     public enum BoBOTFromStatus
     {
         btfs_Generated,
+        btfs_Deposit,
     }
 }

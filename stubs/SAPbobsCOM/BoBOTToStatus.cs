@@ -6,5 +6,6 @@ namespace SAPbobsCOM
         btts_Canceled,
         btts_Deposit,
         btts_Paid,
+        btts_Generated,
     }
 }

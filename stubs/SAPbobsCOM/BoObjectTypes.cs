@@ -11,6 +11,7 @@ namespace SAPbobsCOM
         oCreditCards = 36,
         oVendorPayments = 46,
         oDrafts = 112,
+        oBillOfExchangeTransactions = 182,
         oDownPayments = 203,
         BoRecordset = 300,
         oUserFields = 301,

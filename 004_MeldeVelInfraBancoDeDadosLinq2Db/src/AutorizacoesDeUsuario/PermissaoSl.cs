@@ -164,9 +164,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario
         {
             switch (opcao)
             {
-                case TipoDeOpcaoEnum.None:
+                case TipoDeOpcaoEnum.FullNone:
                     return "bou_FullNone";
-                case TipoDeOpcaoEnum.Read:
+                case TipoDeOpcaoEnum.FullReadNone:
                     return "bou_FullReadNone";
             }
             return string.Empty;

@@ -7,7 +7,13 @@ namespace SAPbobsCOM
 
         ContactEmployees ContactEmployees { get; }
 
+        DataBrowser Browser { get; }
+
         bool GetByKey(string cardCode);
+
+        int Add();
+
+        int Remove();
 
         int Update();
     }

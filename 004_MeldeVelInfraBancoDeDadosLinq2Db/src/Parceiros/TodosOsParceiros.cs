@@ -4,9 +4,9 @@ using System.Linq;
 using System.Linq.Expressions;
 using FluentValidation;
 using MeldeVel.Dominio;
-using MeldeVel.Dominio.Comum.Aplicativos;
+
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
-using MeldeVel.Dominio.DDA.Imortsacao;
+
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -105,7 +105,7 @@ public partial class TodosOsParceiros : Repositorio<Parceiro>, ITodosOsParceiros
                 // Only entries longer than 11 characters are cut to their first 8, so individual
                 // numbers are kept whole. The HashSet drops duplicates within a batch but not
                 // across batches.
-                var inscricoes = docsProcessar.Select(x => { return (usarCnpjRaizNoDda && x.Length > 11) && x.Length >= 8 ? x.Substring(0, 8) : x; } ).ToHashSet();
+                var inscricoes = new HashSet<string>(docsProcessar.Select(x => { return (usarCnpjRaizNoDda && x.Length > 11) && x.Length >= 8 ? x.Substring(0, 8) : x; } ));
 
                 bool temdocumentos = inscricoes.Any();
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MeldeVel.Dominio.Comum;
+using MeldeVel.Dominio.Sbo.CamposDeUsuario;
 using LinqToDB;
 using LinqToDB.Mapping;
 
@@ -12,7 +13,7 @@ namespace MeldeVel.Dominio.Parceiros
     /// not columns: the repositories and services fill them.
     /// </summary>
     [Table("OCRD")]
-    public class Parceiro
+    public class Parceiro : IComCampoDeUsuario
     {
         private const string CodigoCliente = "C";
         private const string CodigoFornecedor = "S";
@@ -144,5 +145,11 @@ namespace MeldeVel.Dominio.Parceiros
         public Parceiro ParceiroVinculado { get; set; }
         [NotColumn]
         public Dictionary<string, object> CamposDeUsuario { get; set; }
+
+        /// <summary>
+        /// Financial category of the partner (user field U_IB_Categ_Fin); the repository maps it only
+        /// where the company has that field.
+        /// </summary>
+        public string CategoriaCodigo { get; set; }
     }
 }

@@ -67,7 +67,7 @@ public partial class TodosOsParceiros
 
     public Parceiro ObterPor(string codigoDoParceiro, TipoDeParceiro tipoDeEndereco, string bancoDeDados = null)
     {
-        var codigoDoTipo = CodigoDoTipo(tipoDeEndereco);
+        var codigoDoTipo = ConsultaDeParceiros.CodigoDoTipo(tipoDeEndereco);
         return ObterCompletos((q, _) => q.Where(p => p.Codigo == codigoDoParceiro && p.CodigoDoTipoDeParceiro == codigoDoTipo), bancoDeDados).FirstOrDefault();
     }
 
@@ -83,25 +83,25 @@ public partial class TodosOsParceiros
     /// </summary>
     public List<Parceiro> ObterListaPorCnpj(List<string> cnpjsCpfSemFormato, string bancoDeDados = null, bool usarCnpjRaizNoDda = false, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.NaoDefinido)
     {
-        var documentos = DocumentosSemSimbolos(cnpjsCpfSemFormato);
+        var documentos = ConsultaDeParceiros.DocumentosSemSimbolos(cnpjsCpfSemFormato);
         if (!documentos.Any()) return new List<Parceiro>();
 
-        var codigoDoTipo = CodigoDoTipo(tipoDeParceiro);
+        var codigoDoTipo = ConsultaDeParceiros.CodigoDoTipo(tipoDeParceiro);
         return Obter(documentos, usarCnpjRaizNoDda ? 8 : 14, tipoDeParceiro,
             codigoDoTipo is null ? null : p => p.CodigoDoTipoDeParceiro == codigoDoTipo, usarCnpjRaizNoDda);
     }
 
     public List<Parceiro> ObterSimplesPorCnpj(List<string> cnpjsCpfSemFormato, string bancoDeDados = null, bool usarCnpjRaizNoDda = false, TipoDeParceiro tipoDeParceiro = TipoDeParceiro.NaoDefinido)
     {
-        var documentos = DocumentosSemSimbolos(cnpjsCpfSemFormato);
+        var documentos = ConsultaDeParceiros.DocumentosSemSimbolos(cnpjsCpfSemFormato);
         return documentos.Any()
-            ? ObterPorInscricao(documentos, CodigoDoTipo(tipoDeParceiro), usarCnpjRaizNoDda)
+            ? ObterPorInscricao(documentos, ConsultaDeParceiros.CodigoDoTipo(tipoDeParceiro), usarCnpjRaizNoDda)
             : new List<Parceiro>();
     }
 
     public List<Parceiro> ObterPorTipo(TipoDeParceiro tipoDeParceiro, string bancoDeDados = null)
     {
-        var codigoDoTipo = CodigoDoTipo(tipoDeParceiro);
+        var codigoDoTipo = ConsultaDeParceiros.CodigoDoTipo(tipoDeParceiro);
         return ObterCompletos((q, _) => q.Where(p => p.CodigoDoTipoDeParceiro == codigoDoTipo), bancoDeDados);
     }
 
@@ -167,15 +167,14 @@ public partial class TodosOsParceiros
     /// Filters are ANDed; the row-limit and paging filters carry no expression and cut the result.
     /// </summary>
     public List<Parceiro> ObterPor(params IFiltroParceiro[] filtros) =>
-        ObterCompletos((q, _) => AplicarFiltros(q, filtros), null);
+        ObterCompletos((q, _) => ConsultaDeParceiros.AplicarFiltros(q, filtros), null);
 
     List<Parceiro> ITodasListaDeSelecao<Parceiro>.ObterPor(string campoDePesquisa, string valorParaPesquisa, List<CondicaoListaDeSelecao> condicaoLista, string bancoDeDados)
     {
         var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista);
-        var filtros = (condicaoLista ?? new List<CondicaoListaDeSelecao>())
-            .SelectMany(c => c.Filtros ?? Enumerable.Empty<object>()).OfType<IFiltroParceiro>().ToArray();
+        var filtros = ConsultaDeParceiros.FiltrosDasCondicoes(condicaoLista);
 
-        return ObterCompletos((q, _) => AplicarFiltros(expressao is null ? q : q.Where(expressao), filtros), bancoDeDados);
+        return ObterCompletos((q, _) => ConsultaDeParceiros.AplicarFiltros(expressao is null ? q : q.Where(expressao), filtros), bancoDeDados);
     }
 
     public void Incluir(Parceiro parceiro)
@@ -251,92 +250,12 @@ public partial class TodosOsParceiros
 
     private IQueryable<Parceiro> ObterQueryCodigoParceiros(DataConnection db) => ObterQueryParceiros(db, true);
 
-    /// <summary>
-    /// The simple form keeps the identifying members only, with the document in digits.
-    /// </summary>
-    private IQueryable<Parceiro> ObterQueryParceiros(DataConnection db, bool simples)
-    {
-        var dadosFiscais = ObterTabela<DadosFiscaisDoParceiro>(db)
-            .Where(d => d.CodigoDoEndereco == null || d.CodigoDoEndereco == string.Empty);
-
-        var query =
-            from p in ObterTabela(db)
-            from f in dadosFiscais.Where(d => d.CodigoDoParceiro == p.Codigo).DefaultIfEmpty()
-            select new
-            {
-                p,
-                Documento = f.Cnpj != null && f.Cnpj != string.Empty ? f.Cnpj
-                    : f.Cpf != null && f.Cpf != string.Empty ? f.Cpf : p.CpfCnpj,
-                PessoaFisica = (f.Cnpj == null || f.Cnpj == string.Empty) && f.Cpf != null && f.Cpf != string.Empty
-            };
-
-        if (simples)
-            return query.Select(x => new Parceiro
-            {
-                Codigo = x.p.Codigo,
-                Nome = x.p.Nome,
-                RazaoSocial = x.p.RazaoSocial,
-                NomeFantasia = x.p.NomeFantasia,
-                CodigoDoTipoDeParceiro = x.p.CodigoDoTipoDeParceiro,
-                CpfCnpj = x.Documento.Replace(".", "").Replace("-", "").Replace("/", ""),
-                PessoaFisica = x.PessoaFisica,
-                Inativo = x.p.Inativo
-            });
-
-        return query.Select(x => new Parceiro
-        {
-            Codigo = x.p.Codigo,
-            Nome = x.p.Nome,
-            RazaoSocial = x.p.RazaoSocial,
-            NomeFantasia = x.p.NomeFantasia,
-            Apelido = x.p.Apelido,
-            CodigoDoTipoDeParceiro = x.p.CodigoDoTipoDeParceiro,
-            CpfCnpj = x.Documento,
-            PessoaFisica = x.PessoaFisica,
-            Inativo = x.p.Inativo,
-            Telefone1 = x.p.Telefone1,
-            Telefone2 = x.p.Telefone2,
-            Celular = x.p.Celular,
-            Email = x.p.Email,
-            CntctPrsn = x.p.CntctPrsn,
-            Moeda = x.p.Moeda,
-            BancoPadrao = x.p.BancoPadrao,
-            AgenciaPadrao = x.p.AgenciaPadrao,
-            ContaCorrentePadrao = x.p.ContaCorrentePadrao,
-            CodigoDoEnderecoPadraoDePagamento = x.p.CodigoDoEnderecoPadraoDePagamento,
-            EstadoUf = x.p.EstadoUf,
-            IdentificacaoFiscalPadrao = x.p.IdentificacaoFiscalPadrao,
-            Observacoes = x.p.Observacoes,
-            ImprimirBoleto = x.p.ImprimirBoleto,
-            IdentifiacdorExtrato = x.p.IdentifiacdorExtrato,
-            AutorizacaoDeCobraca = x.p.AutorizacaoDeCobraca
-        });
-    }
-
-    private static IQueryable<Parceiro> AplicarFiltros(IQueryable<Parceiro> query, IFiltroParceiro[] filtros)
-    {
-        foreach (var expressao in filtros.Select(f => f.ObterExpressaoLambdaParaFiltro()).Where(e => e != null))
-            query = query.Where(expressao);
-
-        var paginados = filtros.OfType<IFiltroParceiroPorTotalPaginados>().FirstOrDefault()?.RegistrosPaginados ?? 0;
-        var limite = filtros.OfType<IFiltroParceiroPorLimitarLinha>().FirstOrDefault()?.LimiteRegistro ?? 0;
-
-        if (paginados > 0) query = query.OrderBy(p => p.Codigo).Skip(paginados);
-        return limite > 0 ? query.Take(limite) : query;
-    }
+    private IQueryable<Parceiro> ObterQueryParceiros(DataConnection db, bool simples) =>
+        ConsultaDeParceiros.ComDocumento(ObterTabela(db), ObterTabela<DadosFiscaisDoParceiro>(db), simples);
 
     private void GarantirCampoDaCategoria()
     {
         if (!_colunaCategociaExiste)
             throw new Exception($"O campo de usuário [{CampoDaCategoriaFinanceira}] não existe na tabela [{TabelaDeParceiros}] da empresa.");
     }
-
-    private static List<string> DocumentosSemSimbolos(IEnumerable<string> documentos) =>
-        (documentos ?? Enumerable.Empty<string>()).Select(d => d.RemovaSimbolos()).Where(d => !string.IsNullOrEmpty(d)).Distinct().ToList();
-
-    /// <summary>
-    /// The partner-type code stored in CardType; none for NaoDefinido.
-    /// </summary>
-    private static string CodigoDoTipo(TipoDeParceiro tipoDeParceiro) =>
-        new Parceiro { TipoDeParceiro = tipoDeParceiro }.CodigoDoTipoDeParceiro;
 }

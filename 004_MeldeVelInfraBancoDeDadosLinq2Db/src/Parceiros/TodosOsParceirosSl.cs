@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
-using MeldeVel.Infra.Tipos.ClientApis.SL;
 using MeldeVel.Infra.Tipos.Extensoes.Strings;
 
 using LinqToDB;
@@ -126,9 +125,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros
                     // Only values longer than 11 characters are cut to 8 when the root flag is on,
                     // so personal documents keep their full length; the length >= 8 test always
                     // holds once length > 11.
-                    var inscricoes = documentosPaginados
-                        .Select(x => usarCnpjRaizNoDda && x.Length > 11 && x.Length >= 8 ? x.Substring(0, 8) : x)
-                        .ToHashSet();
+                    var inscricoes = new HashSet<string>(documentosPaginados
+                        .Select(x => usarCnpjRaizNoDda && x.Length > 11 && x.Length >= 8 ? x.Substring(0, 8) : x));
 
                     // Filtra e executa no banco
                     bool existeInscricoes = inscricoes.Any();

@@ -26,6 +26,8 @@ namespace B1SLayer
 
         public Task PatchAsync(object data) => EnviarAsync(new HttpMethod("PATCH"), data);
 
+        public Task DeleteAsync() => EnviarAsync(HttpMethod.Delete, null);
+
         /// <summary>
         /// With unwrapCollection, an answer of the form { "value": [...] } gives the collection.
         /// </summary>

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao
+{
+    public class ServicoDeMigracaoDeDados : IServicoDeMigracaoDeDados
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.LayoutRelatorios
+{
+    public class ServicoRenegociacaoLayoutRelatorio : IServicoRenegociacaoLayoutRelatorio
+    {
+    }
+}

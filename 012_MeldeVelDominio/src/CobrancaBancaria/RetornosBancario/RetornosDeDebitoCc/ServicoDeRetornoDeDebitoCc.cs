@@ -1,0 +1,6 @@
+namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc
+{
+    public class ServicoDeRetornoDeDebitoCc : IServicoDeRetornoDeDebitoCc
+    {
+    }
+}

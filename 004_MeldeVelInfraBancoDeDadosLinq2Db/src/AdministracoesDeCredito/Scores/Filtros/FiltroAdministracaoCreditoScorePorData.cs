@@ -1,0 +1,25 @@
+using System.Linq.Expressions;
+using MeldeVel.Dominio.AdministracoesDeCredito.Scores;
+using MeldeVel.Dominio.AdministracoesDeCredito.Scores.Filtros;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.Scores.Filtros;
+
+public class FiltroAdministracaoCreditoScorePorData : IFiltroAdministracaoCreditoScorePorData
+{
+    public DateTime? DataDeInicio { get; set; }
+    public DateTime? DataDeTermino { get; set; }
+
+    public Expression<Func<AdministracaoCreditoScore, bool>> ObterExpressaoParaFiltro()
+    {
+        if (DataDeInicio == null && DataDeTermino == null)
+            return null;
+
+        if (DataDeTermino == null)
+            return c => c.DataConsulta >= DataDeInicio;
+
+        if (DataDeInicio == null)
+            return c => c.DataConsulta <= DataDeTermino;
+
+        return c => c.DataConsulta >= DataDeInicio && c.DataConsulta <= DataDeTermino;
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using MeldeVel.Dominio.AdministracoesDeCredito.Scores;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.Scores
+{
+    /// <summary>
+    /// The payment history rows of the credit consultations, on the add-on database.
+    /// </summary>
+    public class TodosOsAdministracaoCreditoScoreHistoricoPagamento : Repositorio<AdministracaoCreditoScoreHistoricoDePagamento>, ITodosOsAdministracaoCreditoScoreHistoricoPagamento
+    {
+        private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
+
+        public TodosOsAdministracaoCreditoScoreHistoricoPagamento(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon, MapeamentoCache mapeamentoCache)
+            : base(controleDeTransacao, mapeamentoCache)
+            => _bancoDeDadosAddon = bancoDeDadosAddon;
+
+        protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
+        {
+        }
+
+        public List<AdministracaoCreditoScoreHistoricoDePagamento> ObterPor(int scoreCodigo) =>
+            ObterPor(_bancoDeDadosAddon.BancoDeDados, c => c.ScoreCodigo == scoreCodigo);
+
+        public List<AdministracaoCreditoScoreHistoricoDePagamento> ObterPor(int identificador, int scoreCodigo) =>
+            ObterPor(_bancoDeDadosAddon.BancoDeDados, c => c.Identificador == identificador && c.ScoreCodigo == scoreCodigo);
+
+        public void Incluir(List<AdministracaoCreditoScoreHistoricoDePagamento> itens) =>
+            Incluir(_bancoDeDadosAddon.BancoDeDados, itens.ToArray());
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using MeldeVel.Dominio.AdministracoesDeCredito.Scores;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using LinqToDB.Mapping;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.Scores
+{
+    /// <summary>
+    /// The holdings of the credit consultations, on the add-on database.
+    /// </summary>
+    public class TodosOsAdministracaoCreditoScoreParticipacoes : Repositorio<AdministracaoCreditoScoreParticipacoes>, ITodosOsAdministracaoCreditoScoreParticipacoes
+    {
+        private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
+
+        public TodosOsAdministracaoCreditoScoreParticipacoes(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon, MapeamentoCache mapeamentoCache)
+            : base(controleDeTransacao, mapeamentoCache)
+            => _bancoDeDadosAddon = bancoDeDadosAddon;
+
+        protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
+        {
+        }
+
+        public List<AdministracaoCreditoScoreParticipacoes> ObterPor(int scoreCodigo) =>
+            ObterPor(_bancoDeDadosAddon.BancoDeDados, c => c.ScoreCodigo == scoreCodigo);
+
+        public void Incluir(List<AdministracaoCreditoScoreParticipacoes> itens) =>
+            Incluir(_bancoDeDadosAddon.BancoDeDados, itens.ToArray());
+    }
+}

@@ -10,5 +10,7 @@ namespace SAPbobsCOM
         bool GetByKey(string cardCode);
 
         int Update();
+
+        UserFields UserFields { get; }
     }
 }

@@ -5,7 +5,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.InstrucoesDeProtesto
     /// <summary>
     /// Repository for protest instructions.
     /// </summary>
-    public interface ITodasAsInstrucaoDeProtesto
+    public interface ITodasAsInstrucaoDeProtesto : MeldeVel.Dominio.Comum.ListaDeSelecao.ITodasListaDeSelecao<InstrucaoDeProtesto>
     {
         List<InstrucaoDeProtesto> ObterTodas();
         void Incluir(List<InstrucaoDeProtesto> instrucoes);

@@ -1,8 +1,6 @@
 using System.Data;
 using FluentMigrator.Runner;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.Cobrancas;
-using MeldeVel.Dominio.CondicoesDaEmpresa;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;

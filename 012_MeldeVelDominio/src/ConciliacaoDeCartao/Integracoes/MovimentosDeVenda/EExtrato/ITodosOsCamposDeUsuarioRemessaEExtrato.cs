@@ -1,7 +1,7 @@
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato
 {
     /// <summary>
-    /// Creates the SAP user table the card contract screen needs for the E-Extrato sales.
+    /// Creates the tables of the E-Extrato sales integration (remittances and their lines) that the card contract screen asks for.
     /// </summary>
     public interface ITodosOsCamposDeUsuarioRemessaEExtrato
     {

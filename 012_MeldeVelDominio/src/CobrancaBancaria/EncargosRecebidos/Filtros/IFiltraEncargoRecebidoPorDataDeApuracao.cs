@@ -3,7 +3,7 @@ using System;
 namespace MeldeVel.Dominio.CobrancaBancaria.EncargosRecebidos.Filtros
 {
     /// <summary>
-    /// Filters the received charges by their assessment date; each bound is optional.
+    /// Received charge filter on the assessment date; either bound may be left empty.
     /// </summary>
     public interface IFiltraEncargoRecebidoPorDataDeApuracao : IFiltraEncargoRecebido
     {

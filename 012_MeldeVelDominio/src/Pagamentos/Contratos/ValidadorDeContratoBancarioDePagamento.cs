@@ -11,7 +11,6 @@ namespace MeldeVel.Dominio.Pagamentos.Contratos
         {
             RuleFor(c => c.Descricao).NotEmpty().WithMessage("Descrição do contrato não informada.");
             RuleFor(c => c.CodigoDoBanco).NotEmpty().WithMessage("Banco do contrato não informado.");
-            RuleFor(c => c.ContaBancariaId).NotEmpty().WithMessage("Conta bancária do contrato não informada.");
         }
     }
 }

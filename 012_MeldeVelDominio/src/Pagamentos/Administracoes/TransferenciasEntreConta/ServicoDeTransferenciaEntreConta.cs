@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Sbo.ContasPagar;
+using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
+{
+    /// <summary>
+    /// Transfers between two accounts of the company. Settling one posts in SAP a payment to
+    /// account: out of the origin contract's bank account into the destination contract's bank
+    /// account, on the payment date; the payment's number is kept on the transfer.
+    /// </summary>
+    public class ServicoDeTransferenciaEntreConta : IServicoDeTransferenciaEntreConta
+    {
+        private readonly ITodasTransferenciaEntreConta _todasTransferenciaEntreConta;
+        private readonly ITodosOsContratos _todosOsContratos;
+        private readonly ITodasAsContasBancariasDaEmpresa _todasAsContasBancariasDaEmpresa;
+        private readonly ITodosOsContaPagarDoSap _todosOsContaPagarDoSap;
+        private readonly IServicoDeAutorizacaoDePeriodoContabil _servicoDeAutorizacaoDePeriodoContabil;
+        private readonly IFiltraTransferenciaEntreContaPorIds _filtroPorIds;
+        private readonly IFiltraTransferenciaEntreContaPorContrato _filtroPorContrato;
+        private readonly IFiltraTransferenciaEntreContaPorVencimento _filtroPorVencimento;
+        private readonly IFiltraTransferenciaEntreContaPorSituacao _filtroPorSituacao;
+        private readonly IFiltraTransferenciaEntreContaPorStatus _filtroPorStatus;
+        private readonly IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline _filtroPorProtocolo;
+
+        public ServicoDeTransferenciaEntreConta(ITodasTransferenciaEntreConta todasTransferenciaEntreConta,
+            ITodosOsContratos todosOsContratos,
+            ITodasAsContasBancariasDaEmpresa todasAsContasBancariasDaEmpresa,
+            ITodosOsContaPagarDoSap todosOsContaPagarDoSap,
+            IServicoDeAutorizacaoDePeriodoContabil servicoDeAutorizacaoDePeriodoContabil,
+            IFiltraTransferenciaEntreContaPorIds filtroPorIds,
+            IFiltraTransferenciaEntreContaPorContrato filtroPorContrato,
+            IFiltraTransferenciaEntreContaPorVencimento filtroPorVencimento,
+            IFiltraTransferenciaEntreContaPorSituacao filtroPorSituacao,
+            IFiltraTransferenciaEntreContaPorStatus filtroPorStatus,
+            IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline filtroPorProtocolo)
+        {
+            _todasTransferenciaEntreConta = todasTransferenciaEntreConta;
+            _todosOsContratos = todosOsContratos;
+            _todasAsContasBancariasDaEmpresa = todasAsContasBancariasDaEmpresa;
+            _todosOsContaPagarDoSap = todosOsContaPagarDoSap;
+            _servicoDeAutorizacaoDePeriodoContabil = servicoDeAutorizacaoDePeriodoContabil;
+            _filtroPorIds = filtroPorIds;
+            _filtroPorContrato = filtroPorContrato;
+            _filtroPorVencimento = filtroPorVencimento;
+            _filtroPorSituacao = filtroPorSituacao;
+            _filtroPorStatus = filtroPorStatus;
+            _filtroPorProtocolo = filtroPorProtocolo;
+        }
+
+        public TransferenciaEntreConta ObterPor(int id) => _todasTransferenciaEntreConta.ObterPor(id);
+
+        public List<TransferenciaEntreConta> ObterPor(FiltroTransferenciaEntreConta filtro) =>
+            _todasTransferenciaEntreConta.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaEntreConta()).ToArray());
+
+        public void AtualizarSituacao(List<int> ids, BoletoSituacao situacao) =>
+            _todasTransferenciaEntreConta.AtualizarSituacao(ids, situacao);
+
+        public void Baixar(List<TransferenciaEntreConta> transferencias, bool validarPeriodoContabil) =>
+            Baixar(transferencias, _servicoDeAutorizacaoDePeriodoContabil.ObterRestricaoDeLancamento(), validarPeriodoContabil);
+
+        /// <summary>
+        /// The payment dates are checked against the closing-period restriction before anything is
+        /// posted, so a closed period stops the whole batch.
+        /// </summary>
+        public void Baixar(List<TransferenciaEntreConta> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, bool validarPeriodoContabil = true)
+        {
+            if (validarPeriodoContabil)
+                _servicoDeAutorizacaoDePeriodoContabil.ValidarLancamentoNasDatas(restricaoDeLancamento, transferencias.Select(t => t.DataDoPagamento).ToList());
+
+            foreach (var transferencia in transferencias)
+            {
+                var contratoOrigem = ObterContrato(transferencia.ContratoOrigem);
+                var contratoDestino = ObterContrato(transferencia.ContratoDestino);
+                var contaOrigem = ObterContaBancariaDaEmpresa(contratoOrigem);
+                var contaDestino = ObterContaBancariaDaEmpresa(contratoDestino);
+
+                var contaPagar = new ContaPagar
+                {
+                    TipoDeObjeto = ContaPagarTipoEnum.ContaPagarConta,
+                    CodigoDaFilial = transferencia.FilialDestinoCodigo > 0 ? transferencia.FilialDestinoCodigo : contratoOrigem.CodigoDaFilial,
+                    DataDeLancamento = transferencia.DataDoPagamento,
+                    DataDoDocumento = transferencia.DataDoPagamento,
+                    DataDeVencimento = transferencia.DataDoPagamento,
+                    ContaContabil = contaDestino.ContaContabil,
+                    Projeto = transferencia.ProjetoDestino,
+                    ObervacoesDoDiario = string.IsNullOrEmpty(transferencia.Observacao)
+                        ? $"Transferência {transferencia.Id} - {contratoOrigem.Descricao} para {contratoDestino.Descricao}"
+                        : transferencia.Observacao,
+                    ValorTotal = transferencia.ValorDaTransferencia,
+                    Transferencia = new ContaPagarTransferencia
+                    {
+                        ContaContabil = contaOrigem.ContaContabil,
+                        DataTransferencia = transferencia.DataDoPagamento,
+                        Referencia = transferencia.NrTransferencia,
+                        ValorTotal = transferencia.ValorDaTransferencia
+                    }
+                };
+
+                _todosOsContaPagarDoSap.Incluir(contaPagar);
+
+                transferencia.ContasAPagarCodigo = contaPagar.NumeroInterno;
+                transferencia.StatusEnum = BoletoStatus.Pago;
+            }
+
+            _todasTransferenciaEntreConta.Atualizar(transferencias);
+        }
+
+        /// <summary>
+        /// A settled transfer has its SAP payment cancelled too; every transfer ends Cancelado.
+        /// </summary>
+        public void Cancelar(List<TransferenciaEntreConta> transferencias)
+        {
+            foreach (var transferencia in transferencias)
+            {
+                if (transferencia.ContasAPagarCodigo.GetValueOrDefault() > 0)
+                {
+                    var contaPagar = _todosOsContaPagarDoSap.ObterPor(transferencia.ContasAPagarCodigo.Value);
+                    if (contaPagar != null)
+                        _todosOsContaPagarDoSap.Cancelar(contaPagar);
+                }
+
+                transferencia.StatusEnum = BoletoStatus.Cancelado;
+            }
+
+            _todasTransferenciaEntreConta.Atualizar(transferencias);
+        }
+
+        private ContratoBancarioDePagamento ObterContrato(int codigo) =>
+            _todosOsContratos.ObterPor(codigo) ?? throw new Exception($"Contrato [{codigo}] da transferência não encontrado.");
+
+        /// <summary>
+        /// The contract's account id wins; without one the account is matched by branch and
+        /// number, leading zeros and check digit aside.
+        /// </summary>
+        private ContaBancariaDaEmpresa ObterContaBancariaDaEmpresa(ContratoBancarioDePagamento contrato)
+        {
+            var contas = _todasAsContasBancariasDaEmpresa.ObterTodasPor(new List<string> { contrato.CodigoDoBanco });
+            var conta = !string.IsNullOrEmpty(contrato.ContaBancariaId)
+                ? contas.FirstOrDefault(c => c.ContaBancariaId == contrato.ContaBancariaId)
+                : contas.FirstOrDefault(c => SemZerosEDigito(c.NumeroDaConta) == SemZerosEDigito(contrato.ContaCorrente)
+                                             && SemZerosEDigito(c.NumeroDaAgencia) == SemZerosEDigito(contrato.Agencia));
+
+            return conta ?? throw new Exception($"Conta bancária do contrato [{contrato.Codigo} - {contrato.Descricao}] não encontrada.");
+        }
+
+        private static string SemZerosEDigito(string numero) => numero?.Trim().TrimStart('0').Split('-')[0];
+
+        private List<IFiltraTransferenciaEntreConta> ObterFiltros(FiltroTransferenciaEntreConta filtro)
+        {
+            var filtros = new List<IFiltraTransferenciaEntreConta>();
+
+            if (filtro.ListaDeIds != null && filtro.ListaDeIds.Any())
+            {
+                _filtroPorIds.ListaDeIds = filtro.ListaDeIds;
+                filtros.Add(_filtroPorIds);
+            }
+
+            if (filtro.ContratosCodigo != null && filtro.ContratosCodigo.Any())
+            {
+                _filtroPorContrato.ContratosCodigo = filtro.ContratosCodigo;
+                filtros.Add(_filtroPorContrato);
+            }
+
+            if (filtro.DataVencimentoDe.HasValue || filtro.DataVencimentoAte.HasValue)
+            {
+                _filtroPorVencimento.DataDeInicio = filtro.DataVencimentoDe;
+                _filtroPorVencimento.DataDeTermino = filtro.DataVencimentoAte;
+                filtros.Add(_filtroPorVencimento);
+            }
+
+            if (filtro.ListaDeSituacao != null && filtro.ListaDeSituacao.Any())
+            {
+                _filtroPorSituacao.ListaDeSituacao = filtro.ListaDeSituacao;
+                filtros.Add(_filtroPorSituacao);
+            }
+
+            if (filtro.ListaDeStatus != null && filtro.ListaDeStatus.Any())
+            {
+                _filtroPorStatus.ListaDeStatus = filtro.ListaDeStatus;
+                filtros.Add(_filtroPorStatus);
+            }
+
+            if (filtro.Protocolos != null && filtro.Protocolos.Any())
+            {
+                _filtroPorProtocolo.Protocolos = filtro.Protocolos;
+                filtros.Add(_filtroPorProtocolo);
+            }
+
+            return filtros;
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Sbo.ContasPagar;
+using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+
+namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
+{
+    /// <summary>
+    /// Transfers that pay a customer back for installments in their favour. Settling one posts in
+    /// SAP a payment to the customer over those installments, out of the origin contract's bank
+    /// account; the payment's number is kept on the transfer.
+    /// </summary>
+    public class ServicoDeTransferenciaParaCliente : IServicoDeTransferenciaParaCliente
+    {
+        private readonly ITodasAsTransferenciaParaCliente _todasAsTransferenciaParaCliente;
+        private readonly ITodasAsTransferenciaParaClienteParcela _todasAsTransferenciaParaClienteParcela;
+        private readonly ITodosOsContratos _todosOsContratos;
+        private readonly ITodasAsContasBancariasDaEmpresa _todasAsContasBancariasDaEmpresa;
+        private readonly ITodosOsContaPagarDoSap _todosOsContaPagarDoSap;
+        private readonly IServicoDeAutorizacaoDePeriodoContabil _servicoDeAutorizacaoDePeriodoContabil;
+        private readonly IFiltraTransferenciaParaClientePorIds _filtroPorIds;
+        private readonly IFiltraTransferenciaParaClientePorCodigoCliente _filtroPorCliente;
+        private readonly IFiltraTransferenciaParaClientePorContrato _filtroPorContrato;
+        private readonly IFiltraTransferenciaParaClientePorVencimento _filtroPorVencimento;
+        private readonly IFiltraTransferenciaParaClientePorSituacao _filtroPorSituacao;
+        private readonly IFiltraTransferenciaParaClientePorStatus _filtroPorStatus;
+        private readonly IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline _filtroPorProtocolo;
+
+        public ServicoDeTransferenciaParaCliente(ITodasAsTransferenciaParaCliente todasAsTransferenciaParaCliente,
+            ITodasAsTransferenciaParaClienteParcela todasAsTransferenciaParaClienteParcela,
+            ITodosOsContratos todosOsContratos,
+            ITodasAsContasBancariasDaEmpresa todasAsContasBancariasDaEmpresa,
+            ITodosOsContaPagarDoSap todosOsContaPagarDoSap,
+            IServicoDeAutorizacaoDePeriodoContabil servicoDeAutorizacaoDePeriodoContabil,
+            IFiltraTransferenciaParaClientePorIds filtroPorIds,
+            IFiltraTransferenciaParaClientePorCodigoCliente filtroPorCliente,
+            IFiltraTransferenciaParaClientePorContrato filtroPorContrato,
+            IFiltraTransferenciaParaClientePorVencimento filtroPorVencimento,
+            IFiltraTransferenciaParaClientePorSituacao filtroPorSituacao,
+            IFiltraTransferenciaParaClientePorStatus filtroPorStatus,
+            IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline filtroPorProtocolo)
+        {
+            _todasAsTransferenciaParaCliente = todasAsTransferenciaParaCliente;
+            _todasAsTransferenciaParaClienteParcela = todasAsTransferenciaParaClienteParcela;
+            _todosOsContratos = todosOsContratos;
+            _todasAsContasBancariasDaEmpresa = todasAsContasBancariasDaEmpresa;
+            _todosOsContaPagarDoSap = todosOsContaPagarDoSap;
+            _servicoDeAutorizacaoDePeriodoContabil = servicoDeAutorizacaoDePeriodoContabil;
+            _filtroPorIds = filtroPorIds;
+            _filtroPorCliente = filtroPorCliente;
+            _filtroPorContrato = filtroPorContrato;
+            _filtroPorVencimento = filtroPorVencimento;
+            _filtroPorSituacao = filtroPorSituacao;
+            _filtroPorStatus = filtroPorStatus;
+            _filtroPorProtocolo = filtroPorProtocolo;
+        }
+
+        public List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro) =>
+            _todasAsTransferenciaParaCliente.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaParaCliente()).ToArray());
+
+        public List<TransferenciaParaCliente> ObterPor(List<int> ids, bool incluirParcelas = false)
+        {
+            if (ids == null || !ids.Any())
+                return new List<TransferenciaParaCliente>();
+
+            _filtroPorIds.ListaDeIds = ids;
+            var transferencias = _todasAsTransferenciaParaCliente.ObterPor(_filtroPorIds);
+
+            if (incluirParcelas)
+            {
+                var parcelas = _todasAsTransferenciaParaClienteParcela.ObterParcelaVinculadaATransfClientePor(ids);
+                transferencias.ForEach(t => t.Parcelas = parcelas.Where(p => p.TransferenciaId == t.Id).ToList());
+            }
+
+            return transferencias;
+        }
+
+        public TransferenciaParaCliente ObterTransferenciaParaClientePor(int id)
+        {
+            var transferencia = _todasAsTransferenciaParaCliente.ObterPor(id);
+            if (transferencia != null)
+                transferencia.Parcelas = _todasAsTransferenciaParaClienteParcela.ObterPor(id);
+
+            return transferencia;
+        }
+
+        public List<TransferenciaParaClienteParcela> ObterTransferenciaClienteParcelasPor(List<int> transferenciasIds) =>
+            _todasAsTransferenciaParaClienteParcela.ObterParcelaVinculadaATransfClientePor(transferenciasIds);
+
+        public void Atualizar(List<TransferenciaParaCliente> transferencias) =>
+            _todasAsTransferenciaParaCliente.Atualizar(transferencias);
+
+        public void AtualizarSituacao(List<int> ids, BoletoSituacao situacao) =>
+            _todasAsTransferenciaParaCliente.AtualizarSituacao(ids, situacao);
+
+        /// <summary>
+        /// The payment dates are checked against the closing-period restriction before anything is
+        /// posted. A transfer without its installments loaded has them read first.
+        /// </summary>
+        public void Baixar(List<TransferenciaParaCliente> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento)
+        {
+            _servicoDeAutorizacaoDePeriodoContabil.ValidarLancamentoNasDatas(restricaoDeLancamento, transferencias.Select(DataDoPagamento).ToList());
+
+            foreach (var transferencia in transferencias)
+            {
+                if (transferencia.Parcelas == null || !transferencia.Parcelas.Any())
+                    transferencia.Parcelas = _todasAsTransferenciaParaClienteParcela.ObterPor(transferencia.Id);
+
+                var contrato = _todosOsContratos.ObterPor(transferencia.ContratoOrigem)
+                               ?? throw new Exception($"Contrato [{transferencia.ContratoOrigem}] da transferência não encontrado.");
+                var contaOrigem = ObterContaBancariaDaEmpresa(contrato);
+                var dataDoPagamento = DataDoPagamento(transferencia);
+                var filialDasParcelas = transferencia.Parcelas.Select(p => p.CodigoDaFilial).FirstOrDefault(f => f > 0);
+
+                var contaPagar = new ContaPagar
+                {
+                    TipoDeObjeto = ContaPagarTipoEnum.ContaPagarCliente,
+                    CodigoDoParceiro = transferencia.CodigoCliente,
+                    NomeDoParceiro = transferencia.NomeCliente,
+                    CodigoDaFilial = filialDasParcelas > 0 ? filialDasParcelas : contrato.CodigoDaFilial,
+                    DataDeLancamento = dataDoPagamento,
+                    DataDoDocumento = dataDoPagamento,
+                    DataDeVencimento = dataDoPagamento,
+                    ItemDeFormulario = transferencia.ItemDeFormulario.GetValueOrDefault(),
+                    ObervacoesDoDiario = string.IsNullOrEmpty(transferencia.Observacao)
+                        ? $"Transferência {transferencia.Id} - {transferencia.NomeCliente}"
+                        : transferencia.Observacao,
+                    ValorTotal = transferencia.ValorDaTransferencia,
+                    Parcelas = transferencia.Parcelas.Select(p => new ContaPagarParcela
+                    {
+                        DocumentoId = p.NumeroInterno,
+                        TipoDocumentoId = p.CodigoDoTipoDeDocumento,
+                        ParcelaId = p.NumeroDaParcela,
+                        ValorTotalDocumento = p.TotalAPagar,
+                        ValorTotalPagamento = p.TotalAPagar
+                    }).ToList(),
+                    Transferencia = new ContaPagarTransferencia
+                    {
+                        ContaContabil = contaOrigem.ContaContabil,
+                        DataTransferencia = dataDoPagamento,
+                        Referencia = transferencia.NrTransferencia,
+                        ValorTotal = transferencia.ValorDaTransferencia
+                    }
+                };
+
+                _todosOsContaPagarDoSap.Incluir(contaPagar);
+
+                transferencia.CodigoTransferenciaSap = contaPagar.NumeroInterno;
+                transferencia.StatusEnum = BoletoStatus.Pago;
+            }
+
+            _todasAsTransferenciaParaCliente.Atualizar(transferencias);
+        }
+
+        private static DateTime DataDoPagamento(TransferenciaParaCliente transferencia) =>
+            transferencia.DataDoPagamento ?? transferencia.DataTransferencia;
+
+        /// <summary>
+        /// The contract's account id wins; without one the account is matched by branch and
+        /// number, leading zeros and check digit aside.
+        /// </summary>
+        private ContaBancariaDaEmpresa ObterContaBancariaDaEmpresa(ContratoBancarioDePagamento contrato)
+        {
+            var contas = _todasAsContasBancariasDaEmpresa.ObterTodasPor(new List<string> { contrato.CodigoDoBanco });
+            var conta = !string.IsNullOrEmpty(contrato.ContaBancariaId)
+                ? contas.FirstOrDefault(c => c.ContaBancariaId == contrato.ContaBancariaId)
+                : contas.FirstOrDefault(c => SemZerosEDigito(c.NumeroDaConta) == SemZerosEDigito(contrato.ContaCorrente)
+                                             && SemZerosEDigito(c.NumeroDaAgencia) == SemZerosEDigito(contrato.Agencia));
+
+            return conta ?? throw new Exception($"Conta bancária do contrato [{contrato.Codigo} - {contrato.Descricao}] não encontrada.");
+        }
+
+        private static string SemZerosEDigito(string numero) => numero?.Trim().TrimStart('0').Split('-')[0];
+
+        private List<IFiltraTransferenciaParaCliente> ObterFiltros(FiltroTransferenciaParaCliente filtro)
+        {
+            var filtros = new List<IFiltraTransferenciaParaCliente>();
+
+            if (filtro.ListaDeIds != null && filtro.ListaDeIds.Any())
+            {
+                _filtroPorIds.ListaDeIds = filtro.ListaDeIds;
+                filtros.Add(_filtroPorIds);
+            }
+
+            if (!string.IsNullOrEmpty(filtro.CodigoCliente))
+            {
+                _filtroPorCliente.CodigoCliente = filtro.CodigoCliente;
+                filtros.Add(_filtroPorCliente);
+            }
+
+            if (filtro.ContratosCodigo != null && filtro.ContratosCodigo.Any())
+            {
+                _filtroPorContrato.ContratosCodigo = filtro.ContratosCodigo;
+                filtros.Add(_filtroPorContrato);
+            }
+
+            if (filtro.DataVencimentoDe.HasValue || filtro.DataVencimentoAte.HasValue)
+            {
+                _filtroPorVencimento.DataDeInicio = filtro.DataVencimentoDe;
+                _filtroPorVencimento.DataDeTermino = filtro.DataVencimentoAte;
+                filtros.Add(_filtroPorVencimento);
+            }
+
+            if (filtro.ListaDeSituacao != null && filtro.ListaDeSituacao.Any())
+            {
+                _filtroPorSituacao.ListaDeSituacao = filtro.ListaDeSituacao;
+                filtros.Add(_filtroPorSituacao);
+            }
+
+            if (filtro.ListaDeStatus != null && filtro.ListaDeStatus.Any())
+            {
+                _filtroPorStatus.ListaDeStatus = filtro.ListaDeStatus;
+                filtros.Add(_filtroPorStatus);
+            }
+
+            if (filtro.Protocolos != null && filtro.Protocolos.Any())
+            {
+                _filtroPorProtocolo.Protocolos = filtro.Protocolos;
+                filtros.Add(_filtroPorProtocolo);
+            }
+
+            return filtros;
+        }
+    }
+}

@@ -25,5 +25,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi
         RetornoDda = 7,
         [Description("Arquivo Baixado do Backup")]
         ArquivoDoBackup = 8,
+        [Description("Obter Crédito")]
+        ObterCredito = 9,
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Tipos.Extensoes;
-using RestSharp;
+using Newtonsoft.Json;
 
 namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendimento.V10
 {
@@ -270,8 +270,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendim
             ComunicadorWebService.WsParams.Add("chave", ConciliacaoDeCartao.WsChaveDeAutorizacao);
             
             var resposta = ComunicadorWebService.ObtenhaResposta();
-            // Stores the raw response body, or an empty string when the response is null, before
-            // the conversion step can throw.
+            // Stores the service's answer as JSON (a failure is its text), or an empty string when
+            // there is none, before the conversion step can throw.
             PreencherJsonRetornoApi(resposta);
             return resposta;
         }
@@ -285,7 +285,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendim
         
         private void PreencherJsonRetornoApi(object retorno)
         {
-            ConciliacaoDeCartao.JsonRetornoApi.Add(((IRestResponse)retorno)?.Content ?? string.Empty);
+            ConciliacaoDeCartao.JsonRetornoApi.Add(retorno == null ? string.Empty : JsonConvert.SerializeObject(retorno));
         }
         
         

@@ -24,7 +24,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stone.Versa
         public RetornoStoneV2()
         {
             _conversor = new Conversor();
-            ComunicadorWebService = new ComunicadorWebServiceStone(_conversor);
+            ComunicadorWebService = new ComunicadorWebServiceStoneV22(_conversor);
             LayoutDeConciliacaoDeCartao = new LayoutStoneV2();
         }
 

@@ -6,7 +6,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.ImportacoesBoletos
 {
     /// <summary>
     /// Reads the slip import CSV into the layout's slips; a first line that names the columns
-    /// (it starts with NossoNumero) is skipped.
+    /// (it starts with NossoNumero) is read as the header and left out of the slips.
     /// </summary>
     public class LeitorDeArquivosBoletoImportacaoCsv : BaseLeitorDeArquivosBoletoImportacao
     {
@@ -14,8 +14,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.ImportacoesBoletos
         {
             return new MultiRecordEngine(
                 (engine, linha) => linha.StartsWith(nameof(BoletoCobracaImportacao.NossoNumero), StringComparison.OrdinalIgnoreCase)
-                    ? null
+                    ? typeof(RegistroBoletoImportacaoCsvCabecalho)
                     : typeof(RegistroBoletoImportacaoCsv),
+                typeof(RegistroBoletoImportacaoCsvCabecalho),
                 typeof(RegistroBoletoImportacaoCsv));
         }
 

@@ -13,5 +13,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         void Baixar(List<TransferenciaEntreConta> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento, bool validarPeriodoContabil = true);
         void Baixar(List<TransferenciaEntreConta> transferencias, bool validarPeriodoContabil);
         void Cancelar(List<TransferenciaEntreConta> transferencias);
+        void Salvar(TransferenciaEntreConta transferencia);
+        /// <summary>
+        /// The fields a journal remark template may name, with this transfer's values.
+        /// </summary>
+        Dictionary<string, object> ObterCamposDaTransferenciaEntreContaEValor(TransferenciaEntreConta transferencia);
     }
 }

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FluentValidation;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Sbo.ContasPagar;
+using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+using MeldeVel.Dominio.Templates;
+using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
@@ -17,6 +21,16 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
     /// </summary>
     public class ServicoDeTransferenciaEntreConta : IServicoDeTransferenciaEntreConta
     {
+        private const int MaximoHistSap09 = 49;
+        private const int MaximoHistSap10 = 249;
+
+        /// <summary>
+        /// The fields a journal remark template of a transfer between accounts may name.
+        /// </summary>
+        private static readonly string[] CamposDoTemplate =
+            { nameof(TransferenciaEntreConta.Id), nameof(TransferenciaEntreConta.Status), nameof(TransferenciaEntreConta.Observacao),
+              nameof(TransferenciaEntreConta.ProjetoDestino), nameof(TransferenciaEntreConta.DataDoPagamento) };
+
         private readonly ITodasTransferenciaEntreConta _todasTransferenciaEntreConta;
         private readonly ITodosOsContratos _todosOsContratos;
         private readonly ITodasAsContasBancariasDaEmpresa _todasAsContasBancariasDaEmpresa;
@@ -28,6 +42,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         private readonly IFiltraTransferenciaEntreContaPorSituacao _filtroPorSituacao;
         private readonly IFiltraTransferenciaEntreContaPorStatus _filtroPorStatus;
         private readonly IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline _filtroPorProtocolo;
+        private readonly IValidator<TransferenciaEntreConta> _validadorDeTransferencia;
+        private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
+        private readonly ITodosSboVersion _todosSboVersion;
 
         public ServicoDeTransferenciaEntreConta(ITodasTransferenciaEntreConta todasTransferenciaEntreConta,
             ITodosOsContratos todosOsContratos,
@@ -39,7 +56,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             IFiltraTransferenciaEntreContaPorVencimento filtroPorVencimento,
             IFiltraTransferenciaEntreContaPorSituacao filtroPorSituacao,
             IFiltraTransferenciaEntreContaPorStatus filtroPorStatus,
-            IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline filtroPorProtocolo)
+            IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline filtroPorProtocolo,
+            IValidator<TransferenciaEntreConta> validadorDeTransferencia,
+            ITodasAsTemplateDeString todasAsTemplateDeString,
+            ITodosSboVersion todosSboVersion)
         {
             _todasTransferenciaEntreConta = todasTransferenciaEntreConta;
             _todosOsContratos = todosOsContratos;
@@ -52,6 +72,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             _filtroPorSituacao = filtroPorSituacao;
             _filtroPorStatus = filtroPorStatus;
             _filtroPorProtocolo = filtroPorProtocolo;
+            _validadorDeTransferencia = validadorDeTransferencia;
+            _todasAsTemplateDeString = todasAsTemplateDeString;
+            _todosSboVersion = todosSboVersion;
         }
 
         public TransferenciaEntreConta ObterPor(int id) => _todasTransferenciaEntreConta.ObterPor(id);
@@ -90,9 +113,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
                     DataDeVencimento = transferencia.DataDoPagamento,
                     ContaContabil = contaDestino.ContaContabil,
                     Projeto = transferencia.ProjetoDestino,
-                    ObervacoesDoDiario = string.IsNullOrEmpty(transferencia.Observacao)
-                        ? $"Transferência {transferencia.Id} - {contratoOrigem.Descricao} para {contratoDestino.Descricao}"
-                        : transferencia.Observacao,
+                    ObervacoesDoDiario = ObterObservacaoDoDiario(transferencia, contratoOrigem, contratoDestino),
                     ValorTotal = transferencia.ValorDaTransferencia,
                     Transferencia = new ContaPagarTransferencia
                     {
@@ -130,6 +151,51 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             }
 
             _todasTransferenciaEntreConta.Atualizar(transferencias);
+        }
+
+        /// <summary>
+        /// A new transfer (id 0) is inserted as generated; an existing one is updated.
+        /// </summary>
+        public void Salvar(TransferenciaEntreConta transferencia)
+        {
+            _validadorDeTransferencia.ValidateAndThrow(transferencia);
+
+            if (transferencia.Id == 0)
+            {
+                if (transferencia.Status == 0)
+                    transferencia.StatusEnum = BoletoStatus.Gerado;
+                transferencia.Id = _todasTransferenciaEntreConta.Incluir(transferencia);
+            }
+            else
+            {
+                _todasTransferenciaEntreConta.Atualizar(new List<TransferenciaEntreConta> { transferencia });
+            }
+        }
+
+        public Dictionary<string, object> ObterCamposDaTransferenciaEntreContaEValor(TransferenciaEntreConta transferencia)
+        {
+            transferencia = transferencia ?? new TransferenciaEntreConta();
+            return CamposDoTemplate.ToDictionary(campo => campo, campo => typeof(TransferenciaEntreConta).GetProperty(campo).GetValue(transferencia));
+        }
+
+        /// <summary>
+        /// The origin contract's template filled with the transfer's fields; without a template
+        /// (or with an empty result) the transfer's own remark, or a default text. The remark is
+        /// cut to what the SAP version stores.
+        /// </summary>
+        private string ObterObservacaoDoDiario(TransferenciaEntreConta transferencia, ContratoBancarioDePagamento contratoOrigem, ContratoBancarioDePagamento contratoDestino)
+        {
+            var template = contratoOrigem.TemplateTransferenciaEntreContasObservacaoDiario?.Trim();
+            var observacao = string.IsNullOrEmpty(template)
+                ? null
+                : _todasAsTemplateDeString.ObterTemplateDaString(ObterCamposDaTransferenciaEntreContaEValor(transferencia), template)?.Trim();
+
+            if (string.IsNullOrEmpty(observacao))
+                observacao = string.IsNullOrEmpty(transferencia.Observacao)
+                    ? $"Transferência {transferencia.Id} - {contratoOrigem.Descricao} para {contratoDestino.Descricao}"
+                    : transferencia.Observacao;
+
+            return observacao.MaxLength(_todosSboVersion.EhSap10OuSuperior() ? MaximoHistSap10 : MaximoHistSap09);
         }
 
         private ContratoBancarioDePagamento ObterContrato(int codigo) =>

@@ -14,5 +14,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         void Atualizar(List<TransferenciaParaCliente> transferencias);
         void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
         void Baixar(List<TransferenciaParaCliente> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento);
+        /// <summary>
+        /// The fields a journal remark template may name, with this transfer's values.
+        /// </summary>
+        Dictionary<string, object> ObterCamposDaTransferenciaParaClienteEValor(TransferenciaParaCliente transferencia);
     }
 }

@@ -6,7 +6,10 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Sbo.ContasPagar;
+using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+using MeldeVel.Dominio.Templates;
+using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
 {
@@ -17,6 +20,16 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
     /// </summary>
     public class ServicoDeTransferenciaParaCliente : IServicoDeTransferenciaParaCliente
     {
+        private const int MaximoHistSap09 = 49;
+        private const int MaximoHistSap10 = 249;
+
+        /// <summary>
+        /// The fields a journal remark template of a transfer to a customer may name.
+        /// </summary>
+        private static readonly string[] CamposDoTemplate =
+            { nameof(TransferenciaParaCliente.Id), nameof(TransferenciaParaCliente.CodigoCliente), nameof(TransferenciaParaCliente.NomeCliente),
+              nameof(TransferenciaParaCliente.Observacao), nameof(TransferenciaParaCliente.FavorecidoConta), nameof(TransferenciaParaCliente.DataDoPagamento) };
+
         private readonly ITodasAsTransferenciaParaCliente _todasAsTransferenciaParaCliente;
         private readonly ITodasAsTransferenciaParaClienteParcela _todasAsTransferenciaParaClienteParcela;
         private readonly ITodosOsContratos _todosOsContratos;
@@ -30,6 +43,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         private readonly IFiltraTransferenciaParaClientePorSituacao _filtroPorSituacao;
         private readonly IFiltraTransferenciaParaClientePorStatus _filtroPorStatus;
         private readonly IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline _filtroPorProtocolo;
+        private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
+        private readonly ITodosSboVersion _todosSboVersion;
 
         public ServicoDeTransferenciaParaCliente(ITodasAsTransferenciaParaCliente todasAsTransferenciaParaCliente,
             ITodasAsTransferenciaParaClienteParcela todasAsTransferenciaParaClienteParcela,
@@ -43,7 +58,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             IFiltraTransferenciaParaClientePorVencimento filtroPorVencimento,
             IFiltraTransferenciaParaClientePorSituacao filtroPorSituacao,
             IFiltraTransferenciaParaClientePorStatus filtroPorStatus,
-            IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline filtroPorProtocolo)
+            IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline filtroPorProtocolo,
+            ITodasAsTemplateDeString todasAsTemplateDeString,
+            ITodosSboVersion todosSboVersion)
         {
             _todasAsTransferenciaParaCliente = todasAsTransferenciaParaCliente;
             _todasAsTransferenciaParaClienteParcela = todasAsTransferenciaParaClienteParcela;
@@ -58,6 +75,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             _filtroPorSituacao = filtroPorSituacao;
             _filtroPorStatus = filtroPorStatus;
             _filtroPorProtocolo = filtroPorProtocolo;
+            _todasAsTemplateDeString = todasAsTemplateDeString;
+            _todosSboVersion = todosSboVersion;
         }
 
         public List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro) =>
@@ -127,9 +146,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
                     DataDoDocumento = dataDoPagamento,
                     DataDeVencimento = dataDoPagamento,
                     ItemDeFormulario = transferencia.ItemDeFormulario.GetValueOrDefault(),
-                    ObervacoesDoDiario = string.IsNullOrEmpty(transferencia.Observacao)
-                        ? $"Transferência {transferencia.Id} - {transferencia.NomeCliente}"
-                        : transferencia.Observacao,
+                    ObervacoesDoDiario = ObterObservacaoDoDiario(transferencia, contrato),
                     ValorTotal = transferencia.ValorDaTransferencia,
                     Parcelas = transferencia.Parcelas.Select(p => new ContaPagarParcela
                     {
@@ -155,6 +172,32 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             }
 
             _todasAsTransferenciaParaCliente.Atualizar(transferencias);
+        }
+
+        public Dictionary<string, object> ObterCamposDaTransferenciaParaClienteEValor(TransferenciaParaCliente transferencia)
+        {
+            transferencia = transferencia ?? new TransferenciaParaCliente();
+            return CamposDoTemplate.ToDictionary(campo => campo, campo => typeof(TransferenciaParaCliente).GetProperty(campo).GetValue(transferencia));
+        }
+
+        /// <summary>
+        /// The origin contract's template filled with the transfer's fields; without a template
+        /// (or with an empty result) the transfer's own remark, or a default text. The remark is
+        /// cut to what the SAP version stores.
+        /// </summary>
+        private string ObterObservacaoDoDiario(TransferenciaParaCliente transferencia, ContratoBancarioDePagamento contrato)
+        {
+            var template = contrato.TemplateTransferenciaParaClienteObservacaoDiario?.Trim();
+            var observacao = string.IsNullOrEmpty(template)
+                ? null
+                : _todasAsTemplateDeString.ObterTemplateDaString(ObterCamposDaTransferenciaParaClienteEValor(transferencia), template)?.Trim();
+
+            if (string.IsNullOrEmpty(observacao))
+                observacao = string.IsNullOrEmpty(transferencia.Observacao)
+                    ? $"Transferência {transferencia.Id} - {transferencia.NomeCliente}"
+                    : transferencia.Observacao;
+
+            return observacao.MaxLength(_todosSboVersion.EhSap10OuSuperior() ? MaximoHistSap10 : MaximoHistSap09);
         }
 
         private static DateTime DataDoPagamento(TransferenciaParaCliente transferencia) =>

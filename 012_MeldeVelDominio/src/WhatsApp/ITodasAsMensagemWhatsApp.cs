@@ -1,8 +1,7 @@
 namespace MeldeVel.Dominio.WhatsApp
 {
     /// <summary>
-    /// Sending of WhatsApp messages through the messaging API, registered in the container; nothing
-    /// calls a member yet.
+    /// Sender of WhatsApp messages through the messaging API (registered; no caller asks it for a member yet).
     /// </summary>
     public interface ITodasAsMensagemWhatsApp
     {

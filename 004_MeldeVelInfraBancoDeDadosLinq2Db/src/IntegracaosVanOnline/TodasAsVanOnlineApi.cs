@@ -7,7 +7,7 @@ using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB.Mapping;
 
-namespace MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline.Vans;
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline;
 
 /// <summary>
 /// The VAN APIs (IV_IB_VanOnlineApi) in the logged-in company database.

@@ -7,8 +7,16 @@ namespace SAPbobsCOM
 
         ContactEmployees ContactEmployees { get; }
 
+        DataBrowser Browser { get; }
+
         bool GetByKey(string cardCode);
 
+        int Add();
+
+        int Remove();
+
         int Update();
+
+        UserFields UserFields { get; }
     }
 }

@@ -49,7 +49,7 @@ public class TodosOsExtratoConfiguracao : Repositorio<ExtratoConfiguracao>, ITod
     public void Remover(ExtratoConfiguracao[] extratoConfiguracao) => Remover(_empresaLogada.CompanyDb, extratoConfiguracao);
 
     /// <summary>
-    /// Writes only the API token, its validity and the third key the bank handed back.
+    /// Writes only the API token and its validity.
     /// </summary>
     public void AtualizarDadosApi(ExtratoConfiguracao extrato)
     {
@@ -57,7 +57,6 @@ public class TodosOsExtratoConfiguracao : Repositorio<ExtratoConfiguracao>, ITod
             .Where(c => c.Id == extrato.Id)
             .Set(c => c.TokenApi, extrato.TokenApi)
             .Set(c => c.ValidadeTokenApi, extrato.ValidadeTokenApi)
-            .Set(c => c.ChaveAutenticacao3Api, extrato.ChaveAutenticacao3Api)
             .Update());
     }
 

@@ -1,4 +1,5 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.Cheques;
 using MeldeVel.Dominio.Templates;
@@ -9,16 +10,19 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Cheques;
 
 /// <summary>
-/// The cheques of the SAP incoming payments (RCT1) with the user fields asked for, in the given
-/// company's database.
+/// The cheques of the SAP incoming payments (RCT1) with the user fields asked for, in the database of
+/// the local company when it has one, else in the logged-in company's.
 /// </summary>
 public class TodosOsSboCheque : Repositorio<SboCheque>, ITodosOsSboCheque
 {
+    private readonly IEmpresaLogada _empresaLogada;
     private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
 
-    public TodosOsSboCheque(IControleDeTransacao controleDeTransacao, ITodasAsTemplateDeString todasAsTemplateDeString, MapeamentoCache mapeamentoCache)
+    public TodosOsSboCheque(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada,
+        ITodasAsTemplateDeString todasAsTemplateDeString, MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
+        _empresaLogada = empresaLogada;
         _todasAsTemplateDeString = todasAsTemplateDeString;
     }
 
@@ -26,12 +30,13 @@ public class TodosOsSboCheque : Repositorio<SboCheque>, ITodosOsSboCheque
     {
     }
 
-    public SboCheque ObterComCampoDeUsuario(IEmpresaLocal empresaDoSap, int codigoCheque, params string[] camposDeUsuario) =>
-        ObterComCampoDeUsuario(empresaDoSap, new List<int> { codigoCheque }, camposDeUsuario).FirstOrDefault();
+    public SboCheque ObterComCampoDeUsuario(IEmpresaLocal empresaLocal, int codigoCheque, params string[] camposDeUsuario) =>
+        ObterComCampoDeUsuario(empresaLocal, new List<int> { codigoCheque }, camposDeUsuario).FirstOrDefault();
 
-    public List<SboCheque> ObterComCampoDeUsuario(IEmpresaLocal empresaDoSap, List<int> codigosCheque, params string[] camposDeUsuario)
+    public List<SboCheque> ObterComCampoDeUsuario(IEmpresaLocal empresaLocal, List<int> codigosCheque, params string[] camposDeUsuario)
     {
-        return Executar(empresaDoSap.BancoDeDados, db =>
+        var bancoDeDados = string.IsNullOrEmpty(empresaLocal?.BancoDeDados) ? _empresaLogada.CompanyDb : empresaLocal.BancoDeDados;
+        return Executar(bancoDeDados, db =>
             ObterTabela(db).Where(c => codigosCheque.Contains(c.Codigo)).ToList()
                 .ComCamposDeUsuarios(db, new[] { "CheckAbs" }, camposDeUsuario, _todasAsTemplateDeString));
     }

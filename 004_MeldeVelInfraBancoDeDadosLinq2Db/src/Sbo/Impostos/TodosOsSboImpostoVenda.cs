@@ -8,7 +8,8 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Impostos;
 
 /// <summary>
-/// Pick list of the sales tax codes of SAP (OSTC), in the logged-in company database unless another is given.
+/// The sales tax codes of SAP (OSTC), as a list and as a selection list, in the logged-in company
+/// database unless another is given.
 /// </summary>
 public class TodosOsSboImpostoVenda : Repositorio<SboImpostoVenda>, ITodosOsSboImpostoVenda, ITodasListaDeSelecao<SboImpostoVenda>
 {
@@ -30,4 +31,11 @@ public class TodosOsSboImpostoVenda : Repositorio<SboImpostoVenda>, ITodosOsSboI
         return base.ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb,
             ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
     }
+
+    public List<SboImpostoVenda> ObterTodos() => ObterTodos(_empresaLogada.CompanyDb);
+
+    /// <summary>
+    /// The tax code of the given code; null when there is none.
+    /// </summary>
+    public SboImpostoVenda ObterPor(string codigo) => ObterSimplesPor(_empresaLogada.CompanyDb, i => i.Codigo == codigo);
 }

@@ -7,6 +7,6 @@ namespace MeldeVel.Dominio.Sbo.Adiantamentos
         /// <summary>
         /// Open supplier advances for the given partners.
         /// </summary>
-        List<AdiantamentoFornecedor> ObterAbertoPor(List<string> parceirosCodigos);
+        List<AdiantamentoFornecedor> ObterAbertoPor(List<string> code);
     }
 }

@@ -8,7 +8,7 @@ namespace MeldeVel.Dominio.Sbo.Cheques
         /// <summary>
         /// Loads a cheque together with the named user-defined fields for the given company.
         /// </summary>
-        SboCheque ObterComCampoDeUsuario(IEmpresaLocal empresaDoSap, int codigoCheque, params string[] camposDeUsuario);
-        List<SboCheque> ObterComCampoDeUsuario(IEmpresaLocal empresaDoSap, List<int> codigosCheque, params string[] camposDeUsuario);
+        SboCheque ObterComCampoDeUsuario(IEmpresaLocal empresaLocal, int codigoCheque, params string[] camposDeUsuario);
+        List<SboCheque> ObterComCampoDeUsuario(IEmpresaLocal empresaLocal, List<int> codigosCheque, params string[] camposDeUsuario);
     }
 }

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc.Filtros
 {
     /// <summary>
-    /// Filter of the account-debit retornos by contract, registered for the programs; nothing calls
-    /// it yet, so it has no members.
+    /// Account-debit retornos by contract.
     /// </summary>
-    public interface IFiltroRetornoDeDebitoCcPorContrato
+    public interface IFiltroRetornoDeDebitoCcPorContrato : IFiltroRetornoDebitoCc
     {
+        List<int> ContratoIds { get; set; }
     }
 }

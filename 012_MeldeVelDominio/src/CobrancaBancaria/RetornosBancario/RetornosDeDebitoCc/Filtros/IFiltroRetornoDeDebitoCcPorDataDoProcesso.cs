@@ -1,10 +1,13 @@
+using System;
+
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc.Filtros
 {
     /// <summary>
-    /// Filter of the account-debit retornos by processing date, registered for the programs; nothing calls
-    /// it yet, so it has no members.
+    /// Account-debit retornos by processing date.
     /// </summary>
-    public interface IFiltroRetornoDeDebitoCcPorDataDoProcesso
+    public interface IFiltroRetornoDeDebitoCcPorDataDoProcesso : IFiltroRetornoDebitoCc
     {
+        DateTime? DataDeInicio { get; set; }
+        DateTime? DataDeTermino { get; set; }
     }
 }

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc.Filtros
 {
     /// <summary>
-    /// Filter of the account-debit retornos by status, registered for the programs; nothing calls
-    /// it yet, so it has no members.
+    /// Account-debit retornos by status.
     /// </summary>
-    public interface IFiltroRetornoDeDebitoCcPorStatus
+    public interface IFiltroRetornoDeDebitoCcPorStatus : IFiltroRetornoDebitoCc
     {
+        List<int> StatusIds { get; set; }
     }
 }

@@ -25,7 +25,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.FiltrosDinamicos
         /// <summary>
         /// Returns the user's own filters on the screen plus the filters any author has shared.
         /// </summary>
-        public List<FiltroDinamico> ObterVisiveisPara(string tela, string usuario) => ObterPor(_empresaLogada.CompanyDb, f => f.Tela == tela && (f.Compartilhamento == EnumCompartilhamento.Compartilhado || f.Autor == usuario));
+        public List<FiltroDinamico> ObterVisiveisPara(string tela, string usuario) => ObterPor(_empresaLogada.CompanyDb, f => f.Tela == tela && (f.Compartilhamento == CompartilhamentoDoFiltroDinamicoEnum.Publico || f.Autor == usuario));
 
         public FiltroDinamico ObterPorCodigo(int codigo) => ObterSimplesPor(_empresaLogada.CompanyDb, f => f.Codigo == codigo);
 

@@ -224,7 +224,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
             {
                 var campos = _todosOsBoletosDeCobranca.ObterCamposDoBoletoEValor(boletoEImagem.Key, empresaLocal, false);
 
-                string boletoOuFatura = boletoEImagem.Key.TipoCobrancaEnum == MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Fatura ? "Fatura" : "Boleto";
+                string boletoOuFatura = boletoEImagem.Key.TipoCobrancaEnum == MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.OutrosRecebiveis ? "Fatura" : "Boleto";
                 string template = string.IsNullOrEmpty(empresaLocal.NomeDoPdfDoBoleto) ? $"{boletoOuFatura}{boletoEImagem.Key.NumeroDeControle}.pdf" : empresaLocal.NomeDoPdfDoBoleto;
                 List<string> camposDoBoleto = _todasAsTemplateDeString.ObterParametrosDaString(template);
                 string templateConvertido = _todasAsTemplateDeString.ObterConversaoDeTemplateDeCamposAntigos(template, camposDoBoleto);

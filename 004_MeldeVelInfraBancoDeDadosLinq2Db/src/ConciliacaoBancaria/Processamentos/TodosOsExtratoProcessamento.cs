@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
-using MeldeVel.Dominio.ConciliacaoBancaria.Pagamento;
 using MeldeVel.Dominio.ConciliacaoBancaria.Processamento.Filtros;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;

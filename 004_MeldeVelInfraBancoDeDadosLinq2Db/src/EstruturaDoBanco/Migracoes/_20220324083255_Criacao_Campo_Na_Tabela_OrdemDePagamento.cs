@@ -6,7 +6,7 @@ using FluentMigrator;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 {
     /// <summary>
-    /// Existing payment orders get the value of PagamentoPadraoParaFormaPagamento as their type,
+    /// Existing payment orders get the standard payment inclusion (InclusaoDePagamento) as their type,
     /// and the column is not nullable.
     /// </summary>
     [Migration(20220324083255, "Criação de campo [TipoDePagamentoId] na Tabela OrdemDePagamento")]
@@ -18,7 +18,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
             => Create.Column("TipoDePagamentoId")
                 .OnTable(_nomeDaTabela)
                 .AsInt32()
-                    .WithDefaultValue(OrdemDePagamento.TipoDaOrdemDePagamentoEnum.PagamentoPadraoParaFormaPagamento.To<int>());
+                    .WithDefaultValue(Dominio.Pagamentos.OrdemDePagamento.TipoDaOrdemDePagamentoEnum.InclusaoDePagamento.To<int>());
 
         public override void Down() => Delete.Column("TipoDePagamentoId").FromTable(_nomeDaTabela);
     }

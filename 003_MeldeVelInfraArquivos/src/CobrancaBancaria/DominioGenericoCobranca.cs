@@ -140,7 +140,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Depositado = 23,
 
         [Description("Cedido")]
-        Cedido = 24
+        Cedido = 24,
+        [Description("Substituído")]
+        Substituido = 25
     }
     public enum StatusRecorrenciaEnum
     {

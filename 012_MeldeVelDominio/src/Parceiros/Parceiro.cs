@@ -39,6 +39,8 @@ namespace MeldeVel.Dominio.Parceiros
         public string Apelido { get; set; }
         [Column("CardType")]
         public string CodigoDoTipoDeParceiro { get; set; }
+        [Column("GroupCode")]
+        public string Grupo { get; set; }
 
         /// <summary>
         /// Read from and written to CodigoDoTipoDeParceiro: "C" customer, "S" supplier, "L" lead;

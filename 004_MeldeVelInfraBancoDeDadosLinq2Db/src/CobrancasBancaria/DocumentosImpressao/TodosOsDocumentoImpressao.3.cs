@@ -21,7 +21,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
     {
         // Cancelled and replaced slips are left out of both slip sources. They add nothing to the
         // counters, and an entry whose slips are all cancelled is flagged again as needing one.
-        var listaStatusCancelado = new List<int> { (int)BoletoCobrancaStatus.Cancelado, (int)BoletoCobrancaStatus.Substituido };
+        var listaStatusCancelado = new List<int> { (int)MeldeVel.Infra.Arquivos.CobrancaBancaria.StatusDeBoletoEnum.Cancelado, (int)MeldeVel.Infra.Arquivos.CobrancaBancaria.StatusDeBoletoEnum.Substituido };
 
         IQueryable<BoletoDeCobranca> queryBoe = ObterTabela<BoletoDeCobranca>(db, _bancoDeDadosAddon!.BancoDeDados)
             .Where(x => !listaStatusCancelado.Contains(x.Status));

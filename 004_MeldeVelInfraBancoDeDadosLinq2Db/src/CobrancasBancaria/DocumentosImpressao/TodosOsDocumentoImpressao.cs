@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;

@@ -16,5 +16,7 @@ namespace SAPbobsCOM
         int Remove();
 
         int Update();
+
+        UserFields UserFields { get; }
     }
 }

@@ -88,6 +88,9 @@ namespace MeldeVel.Dominio.Parceiros
         [Column("frozenFor")]
         public string Inativo { get; set; }
 
+        [Column("CreateDate")]
+        public DateTime? DataInicio { get; set; }
+
         [NotColumn]
         public bool Ativo => Inativo != SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim);
 
@@ -117,6 +120,10 @@ namespace MeldeVel.Dominio.Parceiros
         public string IdentificacaoFiscalPadrao { get; set; }
         [Column("Free_Text")]
         public string Observacoes { get; set; }
+        [Column("Discount")]
+        public decimal PercentualDeDesconto { get; set; }
+        [Column("IntrstRate")]
+        public decimal PercentualDeJuros { get; set; }
         [Column("U_ImprimirBoleto")]
         public string ImprimirBoleto { get; set; }
         [Column("U_IdentificadorExtrato")]

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace MeldeVel.Dominio.Sbo.ContasRecebers
 {
     public class ContaAReceberCheque

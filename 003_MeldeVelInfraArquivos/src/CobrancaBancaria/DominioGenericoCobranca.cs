@@ -329,7 +329,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         LiquidadoCompe = 72,
 
         [Description("Pronto para Envio")]
-        ProntoEnvio = 73
+        ProntoEnvio = 73,
+
+        [Description("Substituído")]
+        Substituido = 74
     }
     public enum StatusRecorrenciaEnum
     {

@@ -244,92 +244,77 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         [Description("A Liberar")]
         ALiberar = 44,
 
-        [Description("Aguardando Confirmação")]
-        AguardandoConfirmacao = 45,
-
         [Description("Aguardando Geração de Remessa")]
-        AguardandoGeracaoDeRemessa = 46,
+        AguardandoGeracaoDeRemessa = 45,
 
         [Description("Aguardando Geração de Remessa de Registro")]
-        AguardandoGeracaoDeRemessaRegistro = 47,
+        AguardandoGeracaoDeRemessaRegistro = 46,
 
         [Description("Aguardando Notificação de Baixa")]
-        AguardandoNotificacaoBaixa = 48,
+        AguardandoNotificacaoBaixa = 47,
 
         [Description("Aguardando Processamento do Banco")]
-        AguardandoProcessamentoBanco = 49,
-
-        [Description("Vencimento Alterado por Edição Manual")]
-        AlteracaoVencimentoEdicaoManual = 50,
+        AguardandoProcessamentoBanco = 48,
 
         [Description("Alteração de Vencimento Rejeitada")]
-        AlteracaoVencimentoRejeitada = 51,
+        AlteracaoVencimentoRejeitada = 49,
 
         [Description("Cancelado por Baixa Manual")]
-        CanceladoBaixaManual = 52,
+        CanceladoBaixaManual = 50,
 
         [Description("Compensado")]
-        Compensado = 53,
+        Compensado = 51,
 
         [Description("Conciliação Pendente")]
-        ConciliacaoPendente = 54,
+        ConciliacaoPendente = 52,
 
         [Description("Descartado")]
-        Descartado = 55,
+        Descartado = 53,
 
         [Description("Em Negociação")]
-        EmNegociacao = 56,
+        EmNegociacao = 54,
 
         [Description("Entrada Confirmada com Sucesso")]
-        EntradaConfirmadaComSucesso = 57,
+        EntradaConfirmadaComSucesso = 55,
 
         [Description("Enviado para o Jurídico")]
-        EnviadoParaJuridico = 58,
+        EnviadoParaJuridico = 56,
 
         [Description("Enviado para Negativação")]
-        EnviadoParaNegativacao = 59,
-
-        [Description("Excluído no Serviço")]
-        ExcluidoNoServico = 60,
+        EnviadoParaNegativacao = 57,
 
         [Description("Liquidado Apenas no Sistema")]
-        LiquidadoApenasNoSistema = 61,
+        LiquidadoApenasNoSistema = 58,
 
         [Description("Liquidado em Cheque")]
-        LiquidadoPagamentoEmCheque = 62,
+        LiquidadoPagamentoEmCheque = 59,
 
         [Description("Não Reconhecido pelo Banco")]
-        NaoReconhecidoPeloBanco = 63,
+        NaoReconhecidoPeloBanco = 60,
 
         [Description("Pagamento Pendente")]
-        PagamentoPendente = 64,
-
-        [Description("Permite Emissão")]
-        PermiteEmissao = 65,
+        PagamentoPendente = 61,
 
         [Description("Pré-Geração")]
-        PreGeracao = 66,
+        PreGeracao = 62,
 
         [Description("Processado")]
-        Processado = 67,
-
-        [Description("Reagendado no Serviço")]
-        ReagendadoNoServico = 68,
+        Processado = 63,
 
         [Description("Reapresentar")]
-        Reapresentar = 69,
+        Reapresentar = 64,
 
         [Description("Registrado mas Não Impresso")]
-        RegistradoMasNaoImpresso = 70,
+        RegistradoMasNaoImpresso = 65,
 
         [Description("Sispag Gerado")]
-        SispagGerado = 71,
+        SispagGerado = 66,
 
         [Description("Liquidado na Compe")]
-        LiquidadoCompe = 72,
+        LiquidadoCompe = 67,
 
         [Description("Pronto para Envio")]
-        ProntoEnvio = 73
+        ProntoEnvio = 68
     }
     public enum StatusRecorrenciaEnum
     {

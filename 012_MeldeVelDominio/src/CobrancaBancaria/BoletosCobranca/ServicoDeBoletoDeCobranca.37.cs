@@ -319,7 +319,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // others keep their status.
             boletosPermitidos.Where(x => statusParaAguardandoAlteracaoVencimento.Contains(x.StatusEnum)).ToList().ForEach(b =>
             {
-                b.StatusEnum = StatusDeBoletoEnum.AlteracaoVencimentoEdicaoManual;
+                b.StatusEnum = StatusDeBoletoEnum.AguardandoAlteracaoVencimento;
             });
             var mensagemHistorico = !string.IsNullOrEmpty(mensagem) ? mensagem : "Atualização manual do vencimento";
 

@@ -69,8 +69,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // Cancellation only accepts slips already marked as deleted in the service; any other
             // change type only accepts slips marked as rescheduled.
             var statusActions = tipoAlteracao == EnumTipoAlteracaoCobrancaOnline.PedidoDeBaixa
-                ? new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.ExcluidoNoServico }
-                : new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.ReagendadoNoServico };
+                ? new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.AguardandoCancelamento }
+                : new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.AguardandoAlteracaoVencimento };
 
             #region contrato
             var idsUniqueContrato = uniqueEmpresaContratos.Select(x => x.Key.ContratoId).ToList();

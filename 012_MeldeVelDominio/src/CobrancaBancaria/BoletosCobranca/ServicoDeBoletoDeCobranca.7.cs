@@ -216,8 +216,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     var listaDeStatus = !contrato.ImprimirBoletoSomenteAposConfirmado || exportacao
                         ? new List<StatusDeBoletoEnum>
                         {
-                            StatusDeBoletoEnum.PermiteEmissao,
-                            StatusDeBoletoEnum.AguardandoConfirmacao,
+                            StatusDeBoletoEnum.Gerado,
+                            StatusDeBoletoEnum.Remessa,
                             StatusDeBoletoEnum.Confirmado,
                             StatusDeBoletoEnum.Rejeitado,
                             StatusDeBoletoEnum.NaoReconhecidoPeloBanco
@@ -230,8 +230,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     {
                         var statusNaoConfirmado = new List<StatusDeBoletoEnum>
                         {
-                            StatusDeBoletoEnum.PermiteEmissao,
-                            StatusDeBoletoEnum.AguardandoConfirmacao
+                            StatusDeBoletoEnum.Gerado,
+                            StatusDeBoletoEnum.Remessa
                         };
 
                         var boletosNaoConfirmados = boletos

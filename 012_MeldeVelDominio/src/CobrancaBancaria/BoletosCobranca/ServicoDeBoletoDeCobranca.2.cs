@@ -38,6 +38,7 @@ using MeldeVel.Dominio.Sbo.TaxOne;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline;
+using MeldeVel.Dominio.CobrancaBancaria.RegistrosOnline;
 using MeldeVel.Infra.Arquivos.WebHook;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca

@@ -20,6 +20,7 @@ using MeldeVel.Dominio.Localizacoes;
 using System;
 using static System.FormattableString;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline;
+using MeldeVel.Dominio.CobrancaBancaria.RegistrosOnline;
 using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail;

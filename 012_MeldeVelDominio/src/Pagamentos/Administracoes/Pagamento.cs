@@ -47,6 +47,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string InscricaoTerceiro { get; set; }
         public int ItemDeFormulario { get; set; }
         public int LancamentoAgrupadoId { get; set; }
+        public int IdLancamentoContabilTransferencia { get; set; }
         public string LinhaDigitavel { get; set; }
         public string LinkComprovante { get; set; }
         public string LinkUrlPix { get; set; }

@@ -126,7 +126,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                                                         (boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Remessa ||
                                                          boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Agendado ||
                                                          boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Liquidado ||
-                                                         occ.Situacao == (int)OcorrenciaStatus.BaixadoDevidoAArquivosEmDuplicidade);
+                                                         occ.Situacao == (int)BoletoSituacao.BaixadoDevidoAArquivosEmDuplicidade);
 
                 // Reversing a Pago slip is allowed only when the slip is already in Estorno and
                 // the occurrence is situation 8.

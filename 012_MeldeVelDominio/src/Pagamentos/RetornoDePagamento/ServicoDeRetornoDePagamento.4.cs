@@ -123,6 +123,24 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     BancoDeDados = _empresaDoSapConectada.CompanyDb
                 }).ToList();
 
+        /// <summary>
+        /// Completes an occurrence from its slip: a slip whose payable SAP already holds (titles
+        /// sent in a batch) hands its payable code to the occurrence that lacks one, and a slip's
+        /// situation fills an occurrence that has none. Without the loaded slips the slip is read
+        /// by its key; an unknown slip leaves the occurrence as it is.
+        /// </summary>
+        private void ObterSituacaoDoBoletoTrataTitulosEnviadosEmBatchSap(OcorrenciaDoRetornoDeOrdemDePagamento ocorrencia, List<Boleto> boletos)
+        {
+            var boleto = boletos != null ? boletos.FirstOrDefault(b => b.BoeKey == ocorrencia.Boleto) : _servicoDePagamento.ObterPor(ocorrencia.Boleto);
+            if (boleto == null) return;
+
+            if (ocorrencia.Situacao == 0)
+                ocorrencia.Situacao = boleto.SituacaoDoBoleto;
+
+            if (ocorrencia.CodigoContasAPagar.To<int>() <= 0 && boleto.ContaPagarId > 0)
+                ocorrencia.CodigoContasAPagar = boleto.ContaPagarId;
+        }
+
         private void ProcessarBaixasIndividualBoletos(List<OcorrenciaDoRetornoDeOrdemDePagamento> ocorrenciasDoRetorno, ContratoBancarioDePagamento contrato, Action<string, object> logDeErro, RetornoDeOrdemDePagamento retorno, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento)
         {
             // Only occurrences with a zero code are processed here.

@@ -31,10 +31,11 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             /// ----------------------------------------------------------------
             if (!contrato.AgrupaBaixaTipoPag) return;
 
-            // The company bank account is matched on branch, bank, agency and account of the
-            // contract. Its ledger account receives the credit line of every group.
+            // The company bank account is matched on bank, agency and account of the contract,
+            // compared without leading zeros and check digits. Its ledger account receives the
+            // credit line of every group.
             var ctbsEmp = _todasAsContasBancariasDaEmpresa.ObterTodasPor(new List<string>() { contrato.CodigoDoBanco });
-            var ctBEmpresa = ctbsEmp?.FirstOrDefault(ctw => ctw.CodigoDaFilial == contrato.CodigoDaFilial && ctw.BancoKey == contrato.CodigoDoBanco && ctw.AgenciaKey == contrato.CodigoDaAgencia && ctw.ContaKey == contrato.CodigoDaConta);
+            var ctBEmpresa = ctbsEmp?.FirstOrDefault(ctw => ctw.CodigoDoBanco == contrato.CodigoDoBanco && ctw.NumeroDaAgencia?.Trim().TrimStart('0').Split('-')[0] == contrato.Agencia?.Trim().TrimStart('0').Split('-')[0] && ctw.NumeroDaConta?.Trim().TrimStart('0').Split('-')[0] == contrato.ContaCorrente?.Trim().TrimStart('0').Split('-')[0]);
 
             var ocorrenciasKeys = ocorrencias.Select(o => (long)o.Boleto).ToList();
             List<Boleto> boletos = _servicoDePagamento.ObterPor(ocorrenciasKeys, false);
@@ -75,7 +76,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                         // of 100 in branch 1 and 50 in branch 2 give debits of 100 and 50 and a
                         // credit of 150, so every group balances on its own and the whole entry
                         // balances.
-                        foreach (var boletoTipoPagamento in grupDtPagamento.ToList().GroupBy(t => new { t.TipoDePagamento.TipoMeioPagamentoEnum }))
+                        foreach (var boletoTipoPagamento in grupDtPagamento.ToList().GroupBy(t => new { t.TipoMeioPagamentoEnum }))
                         {
                             string msg = string.Format("Retorno bancário de pagamento [{0}] ID [{1}]", boletoTipoPagamento.Key.TipoMeioPagamentoEnum.GetDescription(), idRetornoPagto);
 
@@ -90,7 +91,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                                 {
                                     FilialId = contrato.CodigoDaFilial,
                                     ContaContabil = fili.ContaTransitoria,
-                                    ValorDebito = boletoGrupFilial.Sum(b => b.ValorPagoBoleto),
+                                    ValorDebito = boletoGrupFilial.Sum(b => b.BoeSum),
                                     Historico = msg
                                 });
                             }
@@ -98,7 +99,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                             {
                                 FilialId = contrato.CodigoDaFilial,
                                 ContaContabil = ctBEmpresa.ContaContabil,
-                                ValorCredito = boletoTipoPagamento.Sum(b => b.ValorPagoBoleto),
+                                ValorCredito = boletoTipoPagamento.Sum(b => b.BoeSum),
                                 Historico = msg
                             });
                         }
@@ -152,7 +153,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             var enviarComprovante = contrato?.EnviarComprovanteProcessamentoRetorno ?? false;
             _servicoComprovanteDePagamento.ChamadoPeloServico = ChamadoPeloServico;
             if (enviarComprovante)
-                _servicoComprovanteDePagamento.EnviarEmailComprovante(new List<Boleto> { boletoCompleto }, isForcarEnvioSincrono: false);
+                _servicoComprovanteDePagamento.EnviarEmailComprovante(new List<Boleto> { boletoCompleto });
 
             //anexa os pagamentos atualizados no banco e enviados ao envio de email, pois caso o envio de email esteja desligado, o pagamento ainda será anexado
             //anexa os pagamentos atualizados no banco pois o retorno de pagamento foi alterado
@@ -221,7 +222,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             {
                 var boleto = boletos.FirstOrDefault(b => b.BoeKey == ocorrencia.Boleto);
                 // A missing real due date is passed as DateTime.MinValue.
-                _servicoDePagamento.ProcessarBoletoPagamento(contrato, boleto, ocorrencia.Data, statusDeOrigem, statusDeDestino, restricaoDeLancamento, idDoRetornoDeRemessa: null, atualizarSituacao: false, ocorrencia.DataRealVencimento ?? DateTime.MinValue);
+                _servicoDePagamento.ProcessarBoletoPagamento(contrato, boleto, ocorrencia.Data, statusDeOrigem, statusDeDestino, restricaoDeLancamento, codigoRetorno: null, ehAntecipacao: false, ocorrencia.DataRealVencimento ?? DateTime.MinValue);
                 var boletoComOcorrencia = ObterBoletoComOcorrencia(ocorrencia);
                 AtualizarSituacaoBoleto(new List<Boleto>() { boletoComOcorrencia });
             }

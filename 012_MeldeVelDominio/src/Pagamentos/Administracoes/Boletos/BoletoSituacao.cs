@@ -33,6 +33,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Aguardando Liberação")]
         AguardandoLiberacao = 11,
         [Description("Antecipado")]
-        Antecipado = 12
+        Antecipado = 12,
+        [Description("Baixado Devido a Arquivos em Duplicidade")]
+        BaixadoDevidoAArquivosEmDuplicidade = 13
     }
 }

@@ -45,6 +45,11 @@ public class TodasAsRenegociacaoParcela : Repositorio<RenegociacaoParcela>, ITod
     /// </summary>
     public List<RenegociacaoParcela> Obter(int serialDocumento) => ObterPor(Banco, p => p.SerialDaNf == serialDocumento);
 
+    /// <summary>
+    /// The installments that one renegotiation takes in.
+    /// </summary>
+    public List<RenegociacaoParcela> ObterPor(int renegociacaoId) => ObterPor(Banco, p => p.RenegociacaoId == renegociacaoId);
+
     public void Adicionar(List<RenegociacaoParcela> parcelas) => Incluir(Banco, parcelas.ToArray());
 
     public void Atualizar(List<RenegociacaoParcela> parcelas) => Atualizar(Banco, parcelas.ToArray());

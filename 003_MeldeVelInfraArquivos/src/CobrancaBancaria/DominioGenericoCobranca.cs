@@ -223,20 +223,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         [Description("Capa de Lote Inválida")]
         StatusDeCapaDeLoteInvalido = 37,
 
-        [Description("Pago On-line")]
-        PagoOnLine = 38,
-
-        [Description("Carteira")]
-        Carteira = 39,
-
         [Description("Pago Parcialmente")]
         PagoParcialmente = 40,
-
-        [Description("Protestar")]
-        StatusProtestar = 41,
-
-        [Description("Pagamento Pix")]
-        StatusPagamentoPix = 42,
 
         [Description("Cheques Devolvidos")]
         StatusChequesDevolvidos = 43,

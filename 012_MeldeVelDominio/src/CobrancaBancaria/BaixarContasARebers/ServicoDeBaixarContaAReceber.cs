@@ -306,7 +306,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
 
     private void AtualizarStatusDeBoletosGerados(List<BoletoDeCobranca> boletoParaAtualizarStatus, bool alterarStatusBoletosParaLiquidado, string mensagemHistorico)
     {
-        // Gerado boletos go to Liquidado or Baixado. Remessa, Confirmado and Registrado boletos go
+        // Gerado boletos go to Liquidado or Baixado. Remessa, Confirmado and Aberto boletos go
         // to Liquidado or Retorno. A boleto with any other status stays as it is.
         var boletos = boletoParaAtualizarStatus.Where(c => c.StatusEnum == StatusDeBoletoEnum.Gerado).ToList();
         var novoStatus = alterarStatusBoletosParaLiquidado ? StatusDeBoletoEnum.Liquidado : StatusDeBoletoEnum.Baixado;

@@ -130,7 +130,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         {
             // These statuses are kept out of the first group unless the occurrence carries a
             // Divergencia text. When it does, the occurrence is processed with the rest.
-            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.StatusProtestar, StatusDeBoletoEnum.StatusPagamentoPix, StatusDeBoletoEnum.BaixaNoCartao };
+            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.BaixaEmCartorio, StatusDeBoletoEnum.BaixaDescontado };
 
             var listaDePgtoEOutras = retornoCobranca.Ocorrencias.Where(p => (!listaDeStatusDeBaixa.Contains(p.StatusEnum) ||!String.IsNullOrEmpty(p.Divergencia)) && !p.Processado && !p.GeraAdiantamentoParaCliente && p.StatusEnum != StatusDeBoletoEnum.StatusChequesDevolvidos)
                                                                                   .OrderBy(x => x.ModalidadeId)

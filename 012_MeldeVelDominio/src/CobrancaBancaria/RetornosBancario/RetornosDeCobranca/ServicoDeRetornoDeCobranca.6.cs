@@ -32,9 +32,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             // True when no unprocessed occurrence remains apart from those with an invalid batch
             // header status. An empty occurrence list also makes this true.
             bool todasJaonfirmadas = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.StatusDeCapaDeLoteInvalido )== decimal.Zero;
-            // True when at least one unprocessed occurrence is still open. Either flag is enough
+            // True when at least one unprocessed occurrence is a confirmation. Either flag is enough
             // to proceed; with neither, the method returns 0 without booking anything.
-            bool temOcorrenciasConfirmacoes = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum == StatusDeBoletoEnum.Aberto) != decimal.Zero;
+            bool temOcorrenciasConfirmacoes = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum == StatusDeBoletoEnum.Confirmado) != decimal.Zero;
 
             if (todasJaonfirmadas || temOcorrenciasConfirmacoes)
             {
@@ -261,9 +261,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                             });
                         }
 
-                        // Protested slips book notary costs and any credit received. They need the
-                        // same receivable match and a positive receivable code as settlements.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.LancadoCartorio &&
+                        // Notary settlements book notary costs and any credit received. They need
+                        // the same receivable match and a positive receivable code as settlements.
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.BaixaEmCartorio &&
                             boleto.CodigoDoContasReceber == ocorrencia.CodigoContaReceber &&
                             ocorrencia.CodigoContaReceber > decimal.Zero)
                         {
@@ -496,15 +496,15 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         }
 
         /// <summary>
-        /// Only vendor layouts cancel slips. A slip is cancelled when its occurrence came back open
-        /// while the slip is already marked received.
+        /// Only vendor layouts cancel slips. A slip is cancelled when its occurrence came back
+        /// cancelled while the slip is already marked confirmed.
         /// </summary>
         private void CancelarBoletosConfirmacoesVendor(List<BoletoDeCobranca> boletos, ContratoBancario contrato, List<RetornoCobrancaOcorrencia> ocorrencias, RetornoCobranca retornoCobranca)
         {
             if (!_servicoDeContratoBancario.EhLayoutVendor(contrato.BancoNumero, contrato.LayoutDeRemessa))
                 return;
 
-            var codigosBoletosCancelados = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Aberto)
+            var codigosBoletosCancelados = ocorrencias.Where(ocorrencia => ocorrencia.StatusEnum == StatusDeBoletoEnum.Cancelado)
                                                       .Select(ocorrencia => ocorrencia.BoletoId)
                                                       .ToList();
 
@@ -515,7 +515,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         }
 
         /// <summary>
-        /// Builds the vendor confirmation lines from occurrences with received status. Non-vendor
+        /// Builds the vendor confirmation lines from occurrences with confirmed status. Non-vendor
         /// layouts, or no confirmations, give an empty list rather than null, so callers can merge
         /// it without checks.
         /// </summary>

@@ -29,10 +29,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             if (!_servicoDeContratoBancario.EhLayoutVendor(contrato.BancoNumero, contrato.LayoutDeRemessa))
                 return new List<LancamentoContabilLinha>();
 
-            // Only slips currently in Registrado status are reversed, so a cancellation for a slip
+            // Only slips currently in Confirmado status are reversed, so a cancellation for a slip
             // that was never confirmed produces no entry.
             var codigosBoletosConfirmados = boletos
-                .Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Aberto)
+                .Where(boleto => boleto.StatusEnum == StatusDeBoletoEnum.Confirmado)
                 .Select(boleto => boleto.Codigo)
                 .ToList();
 

@@ -48,7 +48,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             {
                 StatusDeBoletoEnum.Liquidado,
                 StatusDeBoletoEnum.BaixaEmCartorio,
-                StatusDeBoletoEnum.AguardandoAprovacao
+                StatusDeBoletoEnum.BaixaDescontado
             };
             // Only identified occurrences with no divergence, no receivable yet, a status of paid,
             // notary-settled or discounted bill, not yet processed and not producing a customer
@@ -313,7 +313,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                                 ocorrencia.LogDoProcessamento = ocorrenciaCartorioParaProcessar.LogDoProcessamento;
 
                                 break;
-                            case StatusDeBoletoEnum.AguardandoAprovacao:
+                            case StatusDeBoletoEnum.BaixaDescontado:
                                 var boletoDocDeSaidaParaBaixa = boleto.Copy2();
                                 var ocorrenciaDocDeSaidaParaProcessar = ocorrencia.Copy2();
 

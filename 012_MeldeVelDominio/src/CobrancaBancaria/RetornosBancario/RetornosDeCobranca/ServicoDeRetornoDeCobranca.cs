@@ -255,11 +255,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
         public bool EhStatusDoTipoPagamento(StatusDeBoletoEnum statusEnum)
         {
-            // Online payment, carteira and partial payment count as payment statuses. Every other
-            // status returns false.
-            return statusEnum == StatusDeBoletoEnum.PagoOnLine ||
-                   statusEnum == StatusDeBoletoEnum.Carteira ||
-                   statusEnum == StatusDeBoletoEnum.PagoParcialmente;
+            // Settled, settled at the notary and settled discounted count as payment statuses.
+            // Every other status returns false.
+            return statusEnum == StatusDeBoletoEnum.Liquidado ||
+                   statusEnum == StatusDeBoletoEnum.BaixaEmCartorio ||
+                   statusEnum == StatusDeBoletoEnum.BaixaDescontado;
         }
 
         public List<RetornoCobrancaLancamento> ObterLancamentoContabil(int retornoId)

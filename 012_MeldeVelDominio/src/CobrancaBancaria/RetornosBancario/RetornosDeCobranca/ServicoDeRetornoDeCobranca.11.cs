@@ -368,7 +368,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     if (!String.IsNullOrEmpty(contaReceber.MensagemExcessao) &&
                         _todosOsContasAReceberDoSap.ValidaMensagemOrcamento(contaReceber.MensagemExcessao))
                     {
-                        ocorrencia.StatusEnum = StatusDeBoletoEnum.RejeitadoSap;
+                        ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                         ocorrencia.Divergencia = contaReceber.MensagemExcessao.Replace("\n", " ");
                         ocorrencia.LogDoProcessamento = contaReceber.MensagemExcessao.Replace("\n", " ");
                         // A budget message rejects the occurrence and stops here. Branches not yet
@@ -443,7 +443,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     if (contaReceber.CodigoDoErro != -10) throw;
                     if (contaReceber.CodigoDoErro == -10 && contratoBancario.ComportamentoDaParcelaFechadaEnum != ComportamentoDaParcelaFechadaEnum.NaoGerarCreditoParaOCliente) throw;
 
-                    ocorrencia.StatusEnum = StatusDeBoletoEnum.RejeitadoSap;
+                    ocorrencia.StatusEnum = StatusDeBoletoEnum.Rejeitado;
                     ocorrencia.Divergencia = "Parcela baixada ou cancelada!";
                     ocorrencia.LogDoProcessamento = contaReceber.MensagemExcessao.Replace("\n", " ");
                 }

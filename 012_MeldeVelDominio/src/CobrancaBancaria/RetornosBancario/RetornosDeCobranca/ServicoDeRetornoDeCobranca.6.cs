@@ -29,9 +29,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             ValidaProcessamentoRetorno(retornoCobranca);
 
             var ocorrenciasComErro = 0;
-            // True when no unprocessed occurrence remains apart from those with an invalid batch
-            // header status. An empty occurrence list also makes this true.
-            bool todasJaonfirmadas = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.StatusDeCapaDeLoteInvalido )== decimal.Zero;
+            // True when no unprocessed occurrence remains apart from confirmations. An empty
+            // occurrence list also makes this true.
+            bool todasJaonfirmadas = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum != StatusDeBoletoEnum.Confirmado )== decimal.Zero;
             // True when at least one unprocessed occurrence is a confirmation. Either flag is enough
             // to proceed; with neither, the method returns 0 without booking anything.
             bool temOcorrenciasConfirmacoes = retornoCobranca.Ocorrencias.Count(x => !x.Processado && x.StatusEnum == StatusDeBoletoEnum.Confirmado) != decimal.Zero;
@@ -345,7 +345,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         // Receivables entering discount: the bank, interest and IOF are debited,
                         // and the discount account is credited. Balancing depends on the two
                         // Obter... helpers, which are not visible here.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.EntrarComoDuplicataDeDescontoBancario)
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.Descontado)
                         {
                             var valorDebBancos = ObterValorDebitoNaContaBancoDescontoDuplicata(contratoBancario, ocorrencia);
 
@@ -377,7 +377,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         // Discounted receivables: the discount, IOF and interest are debited, and
                         // the bank is credited with their sum. Example: 900 + 10 + 40 = a credit
                         // of 950.
-                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.GerarDuplicataDescontada)
+                        if (ocorrencia.StatusEnum == StatusDeBoletoEnum.DebitoDescontado)
                         {
                             lancamentosContabilLinhasCreditoDuplicatasDescontadas.Add(new LancamentoContabilLinha()
                             {

@@ -130,7 +130,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         {
             // These statuses are kept out of the first group unless the occurrence carries a
             // Divergencia text. When it does, the occurrence is processed with the rest.
-            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.StatusProtestar, StatusDeBoletoEnum.StatusPagamentoPix, StatusDeBoletoEnum.BaixaNoCartao };
+            var listaDeStatusDeBaixa = new List<StatusDeBoletoEnum> { StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.BaixaEmCartorio, StatusDeBoletoEnum.BaixaDescontado };
 
             var listaDePgtoEOutras = retornoCobranca.Ocorrencias.Where(p => (!listaDeStatusDeBaixa.Contains(p.StatusEnum) ||!String.IsNullOrEmpty(p.Divergencia)) && !p.Processado && !p.GeraAdiantamentoParaCliente && p.StatusEnum != StatusDeBoletoEnum.StatusChequesDevolvidos)
                                                                                   .OrderBy(x => x.ModalidadeId)
@@ -170,8 +170,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 return;
 
             // A closed instalment may go through only if it is marked for credit or advance, or
-            // has status StatusDivergenciaSemAcao.
-            if (ocorrencias.Any(c => c.ParcelaFechada && !c.GeraCreditoParaCliente && !c.GeraAdiantamentoParaCliente && c.StatusEnum != StatusDeBoletoEnum.StatusDivergenciaSemAcao))
+            // has status NaoAlterar (no action).
+            if (ocorrencias.Any(c => c.ParcelaFechada && !c.GeraCreditoParaCliente && !c.GeraAdiantamentoParaCliente && c.StatusEnum != StatusDeBoletoEnum.NaoAlterar))
                 throw new Exception("Boletos com parcelas fechadas não podem ser processados, verifique a necessidade de geração de crédito para o cliente está habilitado.");
         }
 
@@ -304,11 +304,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 if (ocorrenciasNaoSelecionadas.IsEmpty())
                     return;
 
-                // Unselected closed instalments become StatusDivergenciaSemAcao. That status lets
+                // Unselected closed instalments become NaoAlterar (no action). That status lets
                 // them through GerarExcessaoParaParcelasFechadasQueNaoGeraCreditoParaCliente.
                 foreach (var o in ocorrenciasNaoSelecionadas.Where(c => c.ParcelaFechada))
                 {
-                    o.StatusEnum = StatusDeBoletoEnum.StatusDivergenciaSemAcao;
+                    o.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
 
                     documentos.Add(o);
                 }
@@ -355,7 +355,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
             {
                 foreach (var ocorrencia in ocorrencias.Where(c => c.ParcelaFechada))
                 {
-                    ocorrencia.StatusEnum = StatusDeBoletoEnum.StatusDivergenciaSemAcao;
+                    ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                     ocorrenciasParaAtualizar.Add(ocorrencia);
                 }
             }

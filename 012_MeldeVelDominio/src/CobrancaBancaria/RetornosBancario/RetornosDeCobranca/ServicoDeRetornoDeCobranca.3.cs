@@ -245,7 +245,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         if (boleto.DataLancamento > ocorrencia.DataOcorrencia)
                         {
-                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoProcessar;
+                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                             ocorrencia.Divergencia = "Data de documento posterior à data de lançamento";
                             ocorrencia.LogDoProcessamento = ocorrencia.Divergencia;
                         }
@@ -254,11 +254,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         {
                             case StatusDeBoletoEnum.Cancelado:
                                 ocorrencia.Divergencia = "Boleto com status Cancelado não pode ser processado";
-                                ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoProcessar;
+                                ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                                 break;
                             case StatusDeBoletoEnum.Liquidado:
                                 ocorrencia.Divergencia = "Boleto com status Liquidado não pode ser processado";
-                                ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoProcessar;
+                                ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                                 break;
                         }
 
@@ -287,7 +287,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                         if (contrato.NaoProcessarOcorrenciaDeBaixaSemPagamento && ocorrencia.StatusEnum == StatusDeBoletoEnum.Liquidado && !ocorrencia.Pago)
                         {
-                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoProcessar;
+                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                             ocorrencia.NaoProcessarOcorrenciaSemPagamento = contrato.NaoProcessarOcorrenciaDeBaixaSemPagamento;
                         }
 
@@ -313,10 +313,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                             ocorrencia.Divergencia = "Parcelas Agrupadas com divergência de valor não será processado!";
                         }
 
-                        if (boleto.StatusEnum == StatusDeBoletoEnum.Transferencia_Carteira && ocorrencia.StatusEnum != StatusDeBoletoEnum.Cancelado)
+                        if (boleto.StatusEnum == StatusDeBoletoEnum.Cedido && ocorrencia.StatusEnum != StatusDeBoletoEnum.Cancelado)
                         {
                             ocorrencia.Divergencia = "Boleto com status " + boleto.StatusNome + " não pode ser processado para um status diferente de cancelado";
-                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoProcessar;
+                            ocorrencia.StatusEnum = StatusDeBoletoEnum.NaoAlterar;
                         }
 
                         if (!contrato.UtilizarRateioCreditoEntreFilial)

@@ -46,11 +46,7 @@ public class TodasAsRenegociacaoParcela : Repositorio<RenegociacaoParcela>, ITod
     public List<RenegociacaoParcela> Obter(int serialDocumento) => ObterPor(Banco, p => p.SerialDaNf == serialDocumento);
 
     /// <summary>
-<<<<<<< HEAD
-    /// The installments that one renegotiation takes in.
-=======
     /// The installments that this renegotiation takes in.
->>>>>>> main
     /// </summary>
     public List<RenegociacaoParcela> ObterPor(int renegociacaoId) => ObterPor(Banco, p => p.RenegociacaoId == renegociacaoId);
 

@@ -365,7 +365,7 @@ public class CobrancasController : AppController
         List<RelatorioModeloFatura> relatoriosModeloFatura) =>
         _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(
             pdfBoleto.ToList(), empresaLocal,
-            relatoriosModeloFatura: relatoriosModeloFatura);
+            relatoriosModelosFaturas: relatoriosModeloFatura);
 
     private void AtualizarDadosDoBoleto(BoletoAtualizarDto dadosAtualizar, BoletoDeCobranca cobrancaParaAtualizar)
     {
@@ -411,7 +411,7 @@ public class CobrancasController : AppController
     /// </summary>
     private static readonly HashSet<int> TiposDeDocumentoPermitidos =
     [
-        (int) TipoDeDocumentoDeBoletoEnum.FaturaDeSaida,
-        (int) TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaidaService
+        (int) TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
+        (int) TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida
     ];
 }

@@ -299,7 +299,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         ProntoEnvio = 73,
 
         [Description("Substituído")]
-        Substituido = 74
+        Substituido = 74,
+
+        [Description("Retornado do Cartório")]
+        RetornadoDoCartorio = 75,
+
+        [Description("Todos")]
+        Todos = -1
     }
     public enum StatusRecorrenciaEnum
     {

@@ -9,6 +9,9 @@ namespace MeldeVel.Dominio.Comum
         Crescente,
         Decrescente,
         CrescenteDaDataDoDocumento,
-        DecrescenteDaDataDoDocumento
+        DecrescenteDaDataDoDocumento,
+        Cedentes,
+        Documento,
+        VencimentoDoDocumento
     }
 }

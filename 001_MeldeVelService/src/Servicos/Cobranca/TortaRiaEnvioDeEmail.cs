@@ -331,7 +331,7 @@ namespace MeldeVel.Service.Servicos.Cobranca
                 _log.LogInformation($"Iniciando o envio dos DANFEs por email, da empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}]");
                 servicoDeBoletoDeCobranca.ChamadoPeloServicoDeEnvioDeEmail = true;
                 servicoDeBoletoDeCobranca.LogDeErroServico = ExibirEGravarLogDoServico;
-                servicoDeEnvioDeEmail.EnviarEmailsDanfeXml(empresaLocal, documentos, atualizarEnvioBanco: true);
+                servicoDeEnvioDeEmail.EnviarEmailsDanfeXml(empresaLocal, documentos, chamadoPeloServico: true);
                 _log.LogInformation($"Fim do envio dos DANFEs por email, da empresa [{empresaLocal.Codigo} - {empresaLocal.NomeDaEmpresa}]");
             }
         }

@@ -223,7 +223,7 @@ internal class TortaRiaImpressaoDeBoleto : ServiceBase
                     // so each company gets the same error callback.
                     servicoDeCobrancaBoleto.ChamadoPeloServico = true;
                     servicoDeCobrancaBoleto.LogDeErroServico = ExibirEGravarLogDoServico;
-                    servicoDeCobrancaBoleto.ImprimirBoletos(boletos, null, empresa, imprimirEmCarne: empresa.ImprimirBoletoEmCarne);
+                    servicoDeCobrancaBoleto.ImprimirBoletos(boletos, null, empresa, ehCarne: empresa.ImprimirBoletoEmCarne);
 
                     _log.LogInformation($"Impressão de boletos realizado com sucesso, da empresa [{empresa.Codigo} - {empresa.NomeDaEmpresa}]");
                 }

@@ -15,6 +15,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
     /// </summary>
     public interface IServicoDeRemessaDeCobranca
     {
+        bool ChamadoPeloServico { get; set; }
         string ObterNomeDoArquivo(string formatoDoArquivo, int sequenciaDoArquivo, int sequenciaDaRemessa);
         RemessaCobranca ObterPor(int remessaId, bool comLinhas = false);
         List<RemessaCobranca> ObterPor(int contratoId, RemessaCobrancaStatusEnum statusEnum, bool preencherCombos = false);

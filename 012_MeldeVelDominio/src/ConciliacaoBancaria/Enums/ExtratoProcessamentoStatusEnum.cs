@@ -30,5 +30,6 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         /// </summary>
         [Description("Cancelado")]
         Cancelado,
+        Importando
     }
 }

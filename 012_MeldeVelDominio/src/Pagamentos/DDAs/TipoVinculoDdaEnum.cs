@@ -8,6 +8,8 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
         VinculoAutomaticoPorIdentificacaoFiscal,
         VinculoAutomaticoPorDocumento,
         VinculoManual,
-        VinculoAutomaticoPorNumeroFatura
+        VinculoAutomaticoPorNumeroFatura,
+        ValorVencimentoTotalPagoigual,
+        CNPJCodigoBarrasContratoOperacaoISPBComValor
     }
 }

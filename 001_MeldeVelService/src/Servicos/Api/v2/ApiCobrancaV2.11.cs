@@ -54,7 +54,7 @@ public partial class ApiCobrancaV2 : NancyModule
                     TipoOrdenacaoEnum ordemDataEnum = 0;
                     if (!string.IsNullOrEmpty(ordem))
                     {
-                        ordemDataEnum = ordem.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Descendente : TipoOrdenacaoEnum.Ascendente;
+                        ordemDataEnum = ordem.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Decrescente : TipoOrdenacaoEnum.Crescente;
                     }
              
                     var tipo =  ConverteTipoDeDocumento.ConverterEmTipoDeDocumentoDoSap(tipoDoc);
@@ -66,7 +66,7 @@ public partial class ApiCobrancaV2 : NancyModule
                     }
 
                     List<int> statusIds = todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>()
-                        .Where(x => x.ID != StatusDeBoletoEnum.Desconhecido)
+                        .Where(x => x.ID != StatusDeBoletoEnum.NaoInformado)
                         .ToList()
                         .Select(x => x.ID.To<int>()).ToList();
                     var isStatus = emaberto.ToUpper().Equals("S");
@@ -76,7 +76,7 @@ public partial class ApiCobrancaV2 : NancyModule
                             {
                                 StatusDeBoletoEnum.Aberto,
                                 StatusDeBoletoEnum.Vencido,
-                                StatusDeBoletoEnum.Processando
+                                StatusDeBoletoEnum.AguardandoProcessamentoBanco
                             }
                             .Select(x => x.To<int>())
                             .ToList();

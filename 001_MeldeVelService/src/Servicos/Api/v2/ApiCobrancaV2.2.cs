@@ -62,8 +62,8 @@ namespace MeldeVel.Service.Servicos.Api.v2
 
                     var tiposDoSAp = new List<int>
                         { TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>(),
-                          TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>(),
-                          TipoDeDocumentoDeBoletoEnum.NotaFiscalSaidaLcm.To<int>() };
+                          TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>(),
+                          TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida.To<int>() };
 
                     // Collects the document types of requests whose object type is outside the
                     // three accepted types. Any such request rejects the whole batch before
@@ -82,7 +82,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     // journal entries and exit-note journal entries. These are looked up by note
                     // number, while the entry-note journal type is looked up by document number
                     // below.
-                    var tiposNotasSemLcm = tiposDoSAp.Where(x => x != TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>()).ToList();
+                    var tiposNotasSemLcm = tiposDoSAp.Where(x => x != TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>()).ToList();
 
                     // Grouping by number removes duplicates, so a note requested for several
                     // installments is fetched once. The installment itself is picked later by the
@@ -91,7 +91,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                                                  GroupBy(x => new { x.NumeroDaNota }).Select(s => s.Key.NumeroDaNota).
                                                  ToList();
 
-                    var numerosDoDocumento = boletoRequests.Where(x => x.TipoDeObjeto == TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>()).
+                    var numerosDoDocumento = boletoRequests.Where(x => x.TipoDeObjeto == TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>()).
                                                  GroupBy(x => new { x.NumeroDoDocumento }).Select(s => s.Key.NumeroDoDocumento).
                                                  ToList();
 
@@ -107,7 +107,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         var filtros = new FiltroDocumentoImpressao
                         {
                             DocumentoIds = numerosDoDocumento,
-                            Tipos = new List<int>(){ TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>() },
+                            Tipos = new List<int>(){ TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>() },
                             EmpresaLocal = empresaLocal,
                             ExibirParcelas = true,
                             EhLancamentoLcm = true
@@ -134,8 +134,8 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     // Every other type must match both the object type and the note number. For
                     // example, a request for note 10, installment 2, keeps only installment 2 of
                     // note 10, not its other installments.
-                    var documentos = documentoImpressaos.Where(x => boletoRequests.Any(d => d.NumeroDaParcela == x.ParcelaId && ((d.TipoDeObjeto == x.TipoDoObjetoDoSap && d.TipoDeObjeto != TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>() && d.NumeroDaNota == x.DocumentoId) ||
-                                                                                                                                  (x.TipoDoObjetoDoSap == TipoDeDocumentoDeBoletoEnum.NotaFiscalEntradaLcm.To<int>() &&  d.NumeroDoDocumento == x.DocumentoId)))).ToList();
+                    var documentos = documentoImpressaos.Where(x => boletoRequests.Any(d => d.NumeroDaParcela == x.ParcelaId && ((d.TipoDeObjeto == x.TipoDoObjetoDoSap && d.TipoDeObjeto != TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>() && d.NumeroDaNota == x.DocumentoId) ||
+                                                                                                                                  (x.TipoDoObjetoDoSap == TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual.To<int>() &&  d.NumeroDoDocumento == x.DocumentoId)))).ToList();
 
                     var documentoParcelas = servicoDeDocumentoImpressao.ObterDocumentosOuParcela(empresaLocal, documentos, true);
 

@@ -43,12 +43,12 @@ namespace MeldeVel.Service.Servicos.Api.v2
           var ordem = (string)Request.Query["ordem"];
 
           ordem = ordem?.Trim() ?? "";
-          var tipoOrdenacao = TipoOrdenacaoEnum.SEM_ORDENACAO;
+          var tipoOrdenacao = TipoOrdenacaoEnum.Nenhum;
           if (!string.IsNullOrEmpty(ordem))
           {
             // Only "D", in any case, gives descending order. Any other non-blank value gives
             // ascending order, and a blank value leaves the order unset.
-            tipoOrdenacao = ordem.ToUpper().Equals("D") ? TipoOrdenacaoEnum.DECRESCENTE : TipoOrdenacaoEnum.CRESCENTE;
+            tipoOrdenacao = ordem.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Decrescente : TipoOrdenacaoEnum.Crescente;
           }
 
           // Strips the punctuation from a formatted CNPJ or CPF, so "12.345.678/0001-90" becomes
@@ -72,9 +72,9 @@ namespace MeldeVel.Service.Servicos.Api.v2
           {
             var filtroLista = new List<StatusDeBoletoEnum>
             {
-              StatusDeBoletoEnum.A_VENCER,
-              StatusDeBoletoEnum.VENCIDO,
-              StatusDeBoletoEnum.BAIXA_POR_PAGAMENTO
+              StatusDeBoletoEnum.Aberto,
+              StatusDeBoletoEnum.Vencido,
+              StatusDeBoletoEnum.Baixado
             };
             var statusIds = filtroLista.Select(x => x.To<int>()).ToList();
             filtro.StatusIds = statusIds;

@@ -63,7 +63,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
 
                         StatusDeBoletoEnum statusBoleto = (StatusDeBoletoEnum)(int)parameters.status;
 
-                        var tudo = (from boleto in servicoDoBleto.ObterPor(empresaLogada.CompanyDb, statusBoleto).Select(x => new Boleto
+                        var tudo = (from boleto in servicoDoBleto.ObterPor(new MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros.FiltroBoletoCobranca { BancoDeDadosEmpresa = empresaLogada.CompanyDb, StatusIds = new List<int> { (int)statusBoleto } }).Select(x => new Boleto
                         {
                             Id = x.Codigo,
                             DataDoVencimento = x.DataVencimento,

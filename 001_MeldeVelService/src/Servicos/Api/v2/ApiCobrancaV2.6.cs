@@ -50,13 +50,13 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     {
                         // Only "D" (any case) gives descending order; every other non-empty value
                         // gives ascending.
-                        ordem = ordernarDados.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Descrecente : TipoOrdenacaoEnum.Crescente;
+                        ordem = ordernarDados.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Decrescente : TipoOrdenacaoEnum.Crescente;
                     }
                     
                     var retornarStatusCanceladoTambem = emAberto.ToUpper().Equals("S");
                     var statusIds = todosOsEnumeradores
                        .ObterTodos<StatusDeBoletoEnum>()
-                       .Where(x => x.ID != StatusDeBoletoEnum.Processando)
+                       .Where(x => x.ID != StatusDeBoletoEnum.AguardandoProcessamentoBanco)
                        .Select(x => x.ID.To<int>())
                        .ToList();
 
@@ -67,9 +67,9 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     {
                         statusIds = new List<StatusDeBoletoEnum>
                         {
-                            StatusDeBoletoEnum.BoletoAguardandoPagamento,
-                            StatusDeBoletoEnum.BoletoPago,
-                            StatusDeBoletoEnum.BoletoVencido,
+                            StatusDeBoletoEnum.Aberto,
+                            StatusDeBoletoEnum.Baixado,
+                            StatusDeBoletoEnum.Vencido,
                         }
                        .Select(x => x.To<int>())
                        .ToList();

@@ -72,8 +72,8 @@ namespace MeldeVel.Service.Servicos.Api.v2
                             // three statuses, so slips in any other status are left out.
                             statusIds = new List<StatusDeBoletoEnum>
                             {
-                                StatusDeBoletoEnum.AguardandoProcessamento,
-                                StatusDeBoletoEnum.EnviadoAoCartorio,
+                                StatusDeBoletoEnum.AguardandoProcessamentoBanco,
+                                StatusDeBoletoEnum.LancadoCartorio,
                                 StatusDeBoletoEnum.RetornadoDoCartorio
                             }
                             .Select(x => x.To<int>())

@@ -39,17 +39,17 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         string ordenacao = (string)Request.Query["ordem"];
                         ordenacao = ordenacao?.Trim() ?? "";
 
-                        TipoOrdenacaoEnum tipoOrdenacao = TipoOrdenacaoEnum.NENHUM;
+                        TipoOrdenacaoEnum tipoOrdenacao = TipoOrdenacaoEnum.Nenhum;
                         if (!string.IsNullOrEmpty(ordenacao))
                         {
                             // Only "D" (any case) means descending; any other non-empty value,
                             // such as "A" or "X", gives ascending order.
-                            tipoOrdenacao = ordenacao.ToUpper().Equals("D") ? TipoOrdenacaoEnum.DECRESCENTE : TipoOrdenacaoEnum.CRESCENTE;
+                            tipoOrdenacao = ordenacao.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Decrescente : TipoOrdenacaoEnum.Crescente;
                         }
 
                         // The filter takes every known slip status except cancelled instalments,
                         // so cancelled slips never appear in the answer.
-                        var statusDoBoleto = todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>().Where(x => x.ID != StatusDeBoletoEnum.CancelamentoDaParcela).Select(s => (int)s.ID).ToList();
+                        var statusDoBoleto = todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>().Where(x => x.ID != StatusDeBoletoEnum.Cancelado).Select(s => (int)s.ID).ToList();
 
                         var filtro = new FiltroBoletoCobranca
                         {

@@ -160,7 +160,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
             List<StatusDeBoletoEnum> statusNaoAutorizado = new() 
                                                                  { StatusDeBoletoEnum.Cancelado, 
                                                                    StatusDeBoletoEnum.Baixado, 
-                                                                   StatusDeBoletoEnum.Alterado };
+                                                                   StatusDeBoletoEnum.AlteracaoDeVencimento };
 
             var statusDesconsiderados = todosOsEnumeradores.ObterTodos<StatusDeBoletoEnum>()
                                                            .Where(s => !statusNaoAutorizado.Contains(s.ID));
@@ -197,7 +197,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
             // Both save flags are off, so collecting slips for printing does not write the slip or
             // its extras to disk here.
             var boletosParaImpressoes = servicoDeBoletoDeCobranca
-                .ObterBoletosParaImpressao(boletos, relatorioModeFatura, salvaDiretorioBoleto: false, salvarAdicional: false);
+                .ObterBoletosParaImpressao(boletos, relatorioModeFatura);
 
             // The joined slip codes are used only in the error message below. Empty input gives an
             // empty list inside the brackets.
@@ -218,7 +218,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
                 empresa.SalvarBoleto = false;
                 empresa.DiretorioParaBoleto = string.Empty;
                 empresa.NomeDoPdfDoBoleto = string.Empty;
-                var pdfPath = todasAsExportacoesDeBoletoDeCobranca.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletosParaImpressoes.ToList(), empresa, modelo: relatorioModeFatura);
+                var pdfPath = todasAsExportacoesDeBoletoDeCobranca.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletosParaImpressoes.ToList(), empresa, relatoriosModelosFaturas: relatorioModeFatura);
                 var arquivo = servicoDeArquivoCobranca.LerArquivo(pdfPath);
 
                 return new GenericFileResponse(pdfPath, Context)

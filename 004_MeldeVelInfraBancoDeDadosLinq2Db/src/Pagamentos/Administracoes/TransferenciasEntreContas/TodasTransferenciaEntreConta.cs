@@ -30,8 +30,27 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TransferenciaEntreConta"))
             .Property(t => t.Id).IsPrimaryKey().IsIdentity()
             .Property(t => t.StatusEnum).IsNotColumn()
+            .Property(t => t.FavorecidoContaNome).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoBairro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoCep).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoComplemento).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoLogradouro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoMunicipio).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoNumero).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoTipoLogradouro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoUf).IsNotColumn()
+            .Property(t => t.FavorecidoInscricao).IsNotColumn()
+            .Property(t => t.FavorecidoNome).IsNotColumn()
+            .Property(t => t.FavorecidoTipoInscricao).IsNotColumn()
+            .Property(t => t.NrTransferencia).IsNotColumn()
             .Property(t => t.Ocorrencias).IsNotColumn()
-            .Property(t => t.SituacaoEnum).IsNotColumn();
+            .Property(t => t.SacadoBancoAgencia).IsNotColumn()
+            .Property(t => t.SacadoBancoCodigo).IsNotColumn()
+            .Property(t => t.SacadoBancoConta).IsNotColumn()
+            .Property(t => t.SacadoBancoNome).IsNotColumn()
+            .Property(t => t.SacadoBancoPais).IsNotColumn()
+            .Property(t => t.SituacaoEnum).IsNotColumn()
+            .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn();
     }
 
     public TransferenciaEntreConta ObterPor(long id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

@@ -29,10 +29,30 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
         fluentMappingBuilder.Entity<TransferenciaParaCliente>()
             .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TransferenciaParaCliente"))
             .Property(t => t.Id).IsPrimaryKey().IsIdentity()
-            .Property(t => t.StatusEnum).IsNotColumn()
-            .Property(t => t.Ocorrencias).IsNotColumn()
+            .Property(t => t.TipoConta).IsNotColumn()
+            .Property(t => t.TipoContaFornecedor).IsNotColumn()
             .Property(t => t.Parcelas).IsNotColumn()
-            .Property(t => t.SituacaoEnum).IsNotColumn();
+            .Property(t => t.StatusEnum).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoBairro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoCep).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoComplemento).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoLogradouro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoMunicipio).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoNumero).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoTipoLogradouro).IsNotColumn()
+            .Property(t => t.FavorecidoEnderecoUf).IsNotColumn()
+            .Property(t => t.FavorecidoInscricao).IsNotColumn()
+            .Property(t => t.FavorecidoNome).IsNotColumn()
+            .Property(t => t.FavorecidoTipoInscricao).IsNotColumn()
+            .Property(t => t.NrTransferencia).IsNotColumn()
+            .Property(t => t.Ocorrencias).IsNotColumn()
+            .Property(t => t.SacadoBancoAgencia).IsNotColumn()
+            .Property(t => t.SacadoBancoCodigo).IsNotColumn()
+            .Property(t => t.SacadoBancoConta).IsNotColumn()
+            .Property(t => t.SacadoBancoNome).IsNotColumn()
+            .Property(t => t.SacadoBancoPais).IsNotColumn()
+            .Property(t => t.SituacaoEnum).IsNotColumn()
+            .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn();
     }
 
     public TransferenciaParaCliente ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

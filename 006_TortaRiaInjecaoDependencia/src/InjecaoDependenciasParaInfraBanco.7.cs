@@ -106,6 +106,7 @@ public static partial class InjecaoDependenciasParaInfraBanco
         serviceCollection.AddScoped<ITodasAsFormasDePagamento, TodasAsFormasDePagamento>();
 
         serviceCollection.AddScoped<ITodosOsCodigoTransacaoDoSap, TodosOsCodigoTransacaoDoSap>();
+        serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.ContasPagar.ITodosOsContaPagarDoSap, TodosOsContaPagarDoSap>();
 
         serviceCollection.AddScoped<ITodosOsTiposDeMeioDePgto, TodosOsTiposDeMeioDePgto>();
         serviceCollection.AddScoped<ITodosOsVinculosDeFormaDePgtoETipoDeMeioDePgto, TodosOsVinculosDeFormaDePgtoETipoDeMeioDePgto>();

@@ -31,7 +31,8 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.Id).IsPrimaryKey().IsIdentity()
             .Property(t => t.StatusEnum).IsNotColumn()
             .Property(t => t.Ocorrencias).IsNotColumn()
-            .Property(t => t.SituacaoEnum).IsNotColumn();
+            .Property(t => t.SituacaoEnum).IsNotColumn()
+            .Property(t => t.LogValidacao).IsNotColumn();
     }
 
     public TransferenciaEntreConta ObterPor(long id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);
@@ -69,6 +70,8 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Set(t => t.Situacao, codigoDaSituacao)
             .Update());
     }
+
+    public void Remover(List<int> ids) => Remover(_empresaLogada.CompanyDb, t => ids.Contains(t.Id));
 
     public void AtualizarSituacaoDeProcessamento(int id, int idDaSituacao) =>
         ExecutarComTabela(_empresaLogada.CompanyDb, tabela => tabela

@@ -15,6 +15,15 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         void Cancelar(List<TransferenciaEntreConta> transferencias);
         void Salvar(TransferenciaEntreConta transferencia);
         /// <summary>
+        /// Undoes the settlement of each paid transfer (its SAP payment is cancelled and it is
+        /// open again); returns those that could not be reversed, each with its LogValidacao.
+        /// </summary>
+        List<TransferenciaEntreConta> Estornar(List<TransferenciaEntreConta> transferencias, System.Action<int, int, string> progresso = null);
+        /// <summary>
+        /// Deletes transfers that are not paid.
+        /// </summary>
+        void Remover(List<TransferenciaEntreConta> transferencias);
+        /// <summary>
         /// The fields a journal remark template may name, with this transfer's values.
         /// </summary>
         Dictionary<string, object> ObterCamposDaTransferenciaEntreContaEValor(TransferenciaEntreConta transferencia);

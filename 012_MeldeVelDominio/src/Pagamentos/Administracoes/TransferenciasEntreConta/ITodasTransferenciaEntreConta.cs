@@ -11,6 +11,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         int Incluir(TransferenciaEntreConta transferenciaEntreConta);
         void Atualizar(List<TransferenciaEntreConta> transferenciasEntreConta);
         void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
+        void Remover(List<int> ids);
         void AtualizarSituacaoDeProcessamento(int id, int idDaSituacao);
     }
 }

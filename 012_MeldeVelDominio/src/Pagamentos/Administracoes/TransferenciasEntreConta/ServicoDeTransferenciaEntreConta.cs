@@ -153,6 +153,52 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             _todasTransferenciaEntreConta.Atualizar(transferencias);
         }
 
+        public List<TransferenciaEntreConta> Estornar(List<TransferenciaEntreConta> transferencias, Action<int, int, string> progresso = null)
+        {
+            var comErros = new List<TransferenciaEntreConta>();
+            var contador = 0;
+            foreach (var transferencia in transferencias)
+            {
+                progresso?.Invoke(++contador, transferencias.Count, $"[TortaRia] Estornando a transferência [{transferencia.Id}]...");
+                try
+                {
+                    if (transferencia.StatusEnum != BoletoStatus.Pago)
+                        throw new Exception($"Transferência [{transferencia.Id}] não está paga para ser estornada.");
+
+                    var contaPagar = transferencia.ContasAPagarCodigo.GetValueOrDefault() > 0
+                        ? _todosOsContaPagarDoSap.ObterPor(transferencia.ContasAPagarCodigo.Value)
+                        : null;
+                    if (contaPagar == null)
+                        throw new Exception($"Pagamento [{transferencia.ContasAPagarCodigo}] da transferência [{transferencia.Id}] não encontrado no SAP.");
+                    _todosOsContaPagarDoSap.Cancelar(contaPagar);
+
+                    transferencia.ContasAPagarCodigo = null;
+                    transferencia.StatusEnum = BoletoStatus.Gerado;
+                    transferencia.LogValidacao = null;
+                    _todasTransferenciaEntreConta.Atualizar(new List<TransferenciaEntreConta> { transferencia });
+                }
+                catch (Exception e)
+                {
+                    transferencia.LogValidacao = e.Message;
+                    comErros.Add(transferencia);
+                }
+            }
+
+            return comErros;
+        }
+
+        /// <summary>
+        /// A paid transfer has a payment in SAP, so it is reversed before it can go.
+        /// </summary>
+        public void Remover(List<TransferenciaEntreConta> transferencias)
+        {
+            var paga = transferencias.FirstOrDefault(t => t.StatusEnum == BoletoStatus.Pago);
+            if (paga != null)
+                throw new Exception($"Transferência [{paga.Id}] está paga: estorne antes de remover.");
+
+            _todasTransferenciaEntreConta.Remover(transferencias.Select(t => t.Id).ToList());
+        }
+
         /// <summary>
         /// A new transfer (id 0) is inserted as generated; an existing one is updated.
         /// </summary>

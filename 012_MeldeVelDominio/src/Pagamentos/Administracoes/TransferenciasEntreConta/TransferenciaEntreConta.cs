@@ -51,6 +51,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }
         public string Usuario { get; set; }
         public decimal ValorDaTransferencia { get; set; }
+        /// <summary>
+        /// Why the last reversal of this transfer failed; not stored.
+        /// </summary>
+        public string LogValidacao { get; set; }
         public string ValorPorExtenso { get; set; }
     }
 }

@@ -32,7 +32,12 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
             .Property(t => t.StatusEnum).IsNotColumn()
             .Property(t => t.Ocorrencias).IsNotColumn()
             .Property(t => t.Parcelas).IsNotColumn()
-            .Property(t => t.SituacaoEnum).IsNotColumn();
+            .Property(t => t.SituacaoEnum).IsNotColumn()
+            .Property(t => t.ContratoOrigemCombo).IsNotColumn()
+            .Property(t => t.TipoDePagamentoBancoCombo).IsNotColumn()
+            .Property(t => t.SituacaoCombo).IsNotColumn()
+            .Property(t => t.StatusCombo).IsNotColumn()
+            .Property(t => t.TipoDeTransfrenciaCombo).IsNotColumn();
     }
 
     public TransferenciaParaCliente ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

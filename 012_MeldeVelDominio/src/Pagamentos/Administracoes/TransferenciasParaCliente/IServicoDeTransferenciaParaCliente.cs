@@ -12,6 +12,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         TransferenciaParaCliente ObterTransferenciaParaClientePor(int id);
         List<TransferenciaParaClienteParcela> ObterTransferenciaClienteParcelasPor(List<int> transferenciasIds);
         void Atualizar(List<TransferenciaParaCliente> transferencias);
+        /// <summary>
+        /// Fills the captions the screens show (contract, bank payment form, situation, status, transfer type).
+        /// </summary>
+        void PreencherCombos(List<TransferenciaParaCliente> transferencias);
         void AtualizarSituacao(List<int> ids, BoletoSituacao situacao);
         void Baixar(List<TransferenciaParaCliente> transferencias, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento);
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Sbo.ContasPagar;
@@ -45,6 +46,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         private readonly IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline _filtroPorProtocolo;
         private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
         private readonly ITodosSboVersion _todosSboVersion;
+        private readonly ITodosOsTiposDeFormasDePagamentoBanco _todosOsTiposDeFormasDePagamentoBanco;
+        private readonly ITodosTipoDeTransferencia _todosTipoDeTransferencia;
 
         public ServicoDeTransferenciaParaCliente(ITodasAsTransferenciaParaCliente todasAsTransferenciaParaCliente,
             ITodasAsTransferenciaParaClienteParcela todasAsTransferenciaParaClienteParcela,
@@ -60,8 +63,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             IFiltraTransferenciaParaClientePorStatus filtroPorStatus,
             IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline filtroPorProtocolo,
             ITodasAsTemplateDeString todasAsTemplateDeString,
-            ITodosSboVersion todosSboVersion)
+            ITodosSboVersion todosSboVersion,
+            ITodosOsTiposDeFormasDePagamentoBanco todosOsTiposDeFormasDePagamentoBanco,
+            ITodosTipoDeTransferencia todosTipoDeTransferencia)
         {
+            _todosOsTiposDeFormasDePagamentoBanco = todosOsTiposDeFormasDePagamentoBanco;
+            _todosTipoDeTransferencia = todosTipoDeTransferencia;
             _todasAsTransferenciaParaCliente = todasAsTransferenciaParaCliente;
             _todasAsTransferenciaParaClienteParcela = todasAsTransferenciaParaClienteParcela;
             _todosOsContratos = todosOsContratos;
@@ -172,6 +179,30 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             }
 
             _todasAsTransferenciaParaCliente.Atualizar(transferencias);
+        }
+
+        /// <summary>
+        /// The lookups are read once for the whole list; a code that matches nothing gives an
+        /// empty caption.
+        /// </summary>
+        public void PreencherCombos(List<TransferenciaParaCliente> transferencias)
+        {
+            if (transferencias == null || !transferencias.Any()) return;
+
+            var contratos = transferencias.Select(t => t.ContratoOrigem).Distinct()
+                .Select(c => _todosOsContratos.ObterPor(c)).Where(c => c != null).ToList();
+            var formasDePagamentoBanco = _todosOsTiposDeFormasDePagamentoBanco.ObterTodos();
+            var tiposDeTransferencia = _todosTipoDeTransferencia.ObterTodos();
+
+            transferencias.ForEach(t =>
+            {
+                var contrato = contratos.FirstOrDefault(c => c.Codigo == t.ContratoOrigem);
+                t.ContratoOrigemCombo = contrato != null ? $"{contrato.Codigo} - {contrato.Descricao}" : string.Empty;
+                t.TipoDePagamentoBancoCombo = formasDePagamentoBanco.FirstOrDefault(f => f.Key == t.FormaDePagamentoBanco).Value ?? string.Empty;
+                t.SituacaoCombo = t.SituacaoEnum.GetDescription() ?? string.Empty;
+                t.StatusCombo = t.StatusEnum.GetDescription() ?? string.Empty;
+                t.TipoDeTransfrenciaCombo = tiposDeTransferencia.FirstOrDefault(c => c.Codigo == t.TipoDeTransfrencia)?.Descricao ?? string.Empty;
+            });
         }
 
         public Dictionary<string, object> ObterCamposDaTransferenciaParaClienteEValor(TransferenciaParaCliente transferencia)

@@ -53,6 +53,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }
         public string Usuario { get; set; }
         public decimal ValorDaTransferencia { get; set; }
+        // Captions for the screens, filled by PreencherCombos; not stored.
+        public string ContratoOrigemCombo { get; set; }
+        public string TipoDePagamentoBancoCombo { get; set; }
+        public string SituacaoCombo { get; set; }
+        public string StatusCombo { get; set; }
+        public string TipoDeTransfrenciaCombo { get; set; }
         public string ValorPorExtenso { get; set; }
     }
 }

@@ -52,7 +52,12 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
             .Property(t => t.SacadoBancoNome).IsNotColumn()
             .Property(t => t.SacadoBancoPais).IsNotColumn()
             .Property(t => t.SituacaoEnum).IsNotColumn()
-            .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn();
+            .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn()
+            .Property(t => t.ContratoOrigemCombo).IsNotColumn()
+            .Property(t => t.TipoDePagamentoBancoCombo).IsNotColumn()
+            .Property(t => t.SituacaoCombo).IsNotColumn()
+            .Property(t => t.StatusCombo).IsNotColumn()
+            .Property(t => t.TipoDeTransfrenciaCombo).IsNotColumn();
     }
 
     public TransferenciaParaCliente ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

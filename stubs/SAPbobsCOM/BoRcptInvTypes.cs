@@ -3,7 +3,8 @@ namespace SAPbobsCOM
 {
     public enum BoRcptInvTypes
     {
-        it_DownPayment,
-        it_JournalEntry,
+        // The host's document type codes, so that a document code cast to this type meets them.
+        it_DownPayment = 203,
+        it_JournalEntry = 30,
     }
 }

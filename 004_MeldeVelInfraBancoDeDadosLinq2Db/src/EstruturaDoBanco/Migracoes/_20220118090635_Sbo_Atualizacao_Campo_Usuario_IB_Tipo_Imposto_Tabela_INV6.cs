@@ -82,14 +82,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
             // The filters are passed together to ObterPor, which restricts the search to Boleto
             // CNAB links in segment J52.
-            filtroPorMeioDePagamento.MeioDePagamento = TiposDeMeioPagamento.BoletoCnab;
+            filtroPorMeioDePagamento.MeioDePagamento = TiposDeMeioPagamento.Boleto;
 
             listaFiltros.Add(filtroPorMeioDePagamento);
 
             var filtroPorSilmentoDoBoleto = PadraoParaInjecaoDependeciaDb
                 .ResolveParaDb<IFiltroFormaDePagamentoBancoComMeioDePagamentoPorSegmentoDoBoleto>(this);
 
-            filtroPorSilmentoDoBoleto.SegmentoDoBoleto = Dominio.Pagamentos.Administracoes.Boletos.TipoSegmentoDeBoletoEnum.SegmentooJ52;
+            filtroPorSilmentoDoBoleto.SegmentoDoBoleto = Dominio.Pagamentos.Administracoes.Boletos.TipoSegmentoDeBoletoEnum.SegmentoJ52;
 
             listaFiltros.Add(filtroPorSilmentoDoBoleto);
 

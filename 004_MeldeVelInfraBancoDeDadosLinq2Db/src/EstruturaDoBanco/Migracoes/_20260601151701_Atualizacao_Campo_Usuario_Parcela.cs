@@ -30,7 +30,7 @@ public class _20260601151701_Atualizacao_Campo_Usuario_Parcela : MigrationSbo
             FieldDescription = "Meio de Pagamento",
             ValidValues = new()
             {
-                { $"{TiposDeMeioPagamento.Pix.To<int>()}", TiposDeMeioPagamento.Pix.GetDescription() },
+                { $"{TiposDeMeioPagamento.PixTransferencia.To<int>()}", TiposDeMeioPagamento.PixTransferencia.GetDescription() },
                 { $"{TiposDeMeioPagamento.Boleto.To<int>()}", TiposDeMeioPagamento.Boleto.GetDescription() },
                 { $"{TiposDeMeioPagamento.Van.To<int>()}", TiposDeMeioPagamento.Van.GetDescription() },
                 { $"{TiposDeMeioPagamento.Ted.To<int>()}", TiposDeMeioPagamento.Ted.GetDescription() },

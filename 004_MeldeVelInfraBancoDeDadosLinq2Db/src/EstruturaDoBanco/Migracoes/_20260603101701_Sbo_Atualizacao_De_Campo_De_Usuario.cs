@@ -37,7 +37,7 @@ public class _20260603101701_Sbo_Atualizacao_De_Campo_De_Usuario : MigrationSbo
            FieldDescription = "Meio de Pagamento",
            ValidValues = new()
            {
-                { $"{TiposDeMeioPagamento.Pix.To<int>()}", TiposDeMeioPagamento.Pix.GetDescription() },
+                { $"{TiposDeMeioPagamento.PixTransferencia.To<int>()}", TiposDeMeioPagamento.PixTransferencia.GetDescription() },
                 { $"{TiposDeMeioPagamento.Boleto.To<int>()}", TiposDeMeioPagamento.Boleto.GetDescription() },
                 { $"{TiposDeMeioPagamento.Van.To<int>()}", TiposDeMeioPagamento.Van.GetDescription() },
                 { $"{TiposDeMeioPagamento.Ted.To<int>()}", TiposDeMeioPagamento.Ted.GetDescription() },

@@ -264,7 +264,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_MeioPagto", Descr = "Meio de Pagamento",
                         EditSize = 2, Type = TiposDeCamposDoSap.db_Alpha, SubType = SubTiposDeCamposDoSap.st_None,
-                        ValoresValidos = ObterValoresValidosMeioPagamento(), ValorPadrao = ((int)TiposDeMeioPagamento.TransfElect).ToString()},
+                        ValoresValidos = ObterValoresValidosMeioPagamento(), ValorPadrao = ((int)TiposDeMeioPagamento.Transferencia).ToString()},
                     new CampoDeUsuarioDoSap
                     { TableID = TabelaNomePch6, AliasID = "IV_ContratoID", Descr = "Contrato",
                         EditSize = 11, Type = TiposDeCamposDoSap.db_Numeric, SubType = SubTiposDeCamposDoSap.st_None},
@@ -311,12 +311,12 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
             var valoresValidos = new Dictionary<string, string>
             {
                 {
-                    $"{TiposDeMeioPagamento.TransfElect.To<int>()}",
-                    TiposDeMeioPagamento.TransfElect.GetDescription()
+                    $"{TiposDeMeioPagamento.Transferencia.To<int>()}",
+                    TiposDeMeioPagamento.Transferencia.GetDescription()
                 },
                 {
-                    $"{TiposDeMeioPagamento.TED.To<int>()}",
-                    TiposDeMeioPagamento.TED.GetDescription()
+                    $"{TiposDeMeioPagamento.Ted.To<int>()}",
+                    TiposDeMeioPagamento.Ted.GetDescription()
                 },
                 {
                     $"{TiposDeMeioPagamento.Boleto.To<int>()}",
@@ -331,8 +331,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                     TiposDeMeioPagamento.GPS.GetDescription()
                 },
                 {
-                    $"{TiposDeMeioPagamento.PIX.To<int>()}",
-                    TiposDeMeioPagamento.PIX.GetDescription()
+                    $"{TiposDeMeioPagamento.PixTransferencia.To<int>()}",
+                    TiposDeMeioPagamento.PixTransferencia.GetDescription()
                 },
             };
             return valoresValidos;

@@ -12,7 +12,6 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Dominio.Pagamentos.Parcelas.Boletos;
 using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
 using MeldeVel.Dominio.Sbo.CamposDeUsuario;
 using MeldeVel.Infra.Arquivos.Bancos;
@@ -531,7 +530,7 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
         var varCampoJurosMora = string.Empty;
         // The document's penalty and interest fields are read only when both settings ask for the
         // user field. Otherwise ValorMulta and ValorDoJurosMora are not selected by this query.
-        if(parametroPagamento != null && parametroPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto && parametroPagamento.TipoDeJurosPadrao == (int)ParametroTipoDeJurosPadrao.UsarDoCampoDoUsuario)
+        if(parametroPagamento != null && parametroPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto && parametroPagamento.TipoDeJurosPadrao == (int)ParcelaTipoDeJurosEnum.JurosManual)
         {
             varCampoMulta = ", T6V.\"U_IV_Multa\"";
             varCampoJurosMora = ", T6V.\"U_IV_Juros\"";
@@ -1055,7 +1054,7 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
         var campoJurosMora = string.Empty;
         var varCampoMulta = string.Empty;
         var varCampoJurosMora = string.Empty;
-        if (parametroPagamento != null && parametroPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto && parametroPagamento.TipoDeJurosPadrao == (int)ParametroTipoDeJurosPadrao.UsarDoCampoDoUsuario)
+        if (parametroPagamento != null && parametroPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto && parametroPagamento.TipoDeJurosPadrao == (int)ParcelaTipoDeJurosEnum.JurosManual)
         {
             varCampoMulta = ", T6V.\"U_IV_Multa\"";
             varCampoJurosMora = ", T6V.\"U_IV_Juros\"";
@@ -1465,7 +1464,7 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
         // local balance, and one with a currency on its foreign balance. For other types the
         // company currency also counts as local, so an installment in the company currency is
         // checked on SaldoParcela.
-        if (_parametroPagamento != null && _parametroPagamento.ConsiderarValorMoedaDocumento != (int)AConsiderarparaOProcessamentoDaParcela.ConsiderarApenasValorMoedaDeSistema)
+        if (_parametroPagamento != null && _parametroPagamento.ConsiderarValorMoedaDocumento != (int)ConsiderarValorMoedaDocumentoEnum.MoedaCorrente)
         {
             complementoQuery +=
             string.IsNullOrEmpty(complementoQuery.Trim())
@@ -2020,5 +2019,22 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
     private sealed partial class StatusUpdateContext
     {
         public Parcela? parcela;
+
+        /// <summary>
+        /// Saves the automatic-payment status, error log and attempt count on the instalment's
+        /// PCH6 row (the document is NumeroInterno, the instalment NumeroDaParcela).
+        /// </summary>
+        public bool AtualizarStatusProcessamento(DataConnection db)
+        {
+            var p = db.DataProvider.Name.Contains("SapHana") ? ":" : "@";
+            return db.Execute(
+                $@"UPDATE ""PCH6"" SET ""U_IV_StatusProcesso"" = {p}status, ""U_IV_LogErro"" = {p}logErro,
+                    ""U_IV_NrTentaGerarPagamento"" = {p}tentativas WHERE ""DocEntry"" = {p}documento AND ""InstlmntID"" = {p}parcela",
+                new DataParameter("status", parcela!.StatusProcessamento.ToString(), LinqToDB.DataType.NVarChar),
+                new DataParameter("logErro", (parcela.LogErro ?? string.Empty).MaxLength(100), LinqToDB.DataType.NVarChar),
+                new DataParameter("tentativas", parcela.NrTentativasGerarPagamento, LinqToDB.DataType.Int32),
+                new DataParameter("documento", parcela.NumeroInterno, LinqToDB.DataType.Int32),
+                new DataParameter("parcela", parcela.NumeroDaParcela, LinqToDB.DataType.Int32)) > 0;
+        }
     }
 }

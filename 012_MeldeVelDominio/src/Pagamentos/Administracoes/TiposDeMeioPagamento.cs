@@ -26,6 +26,18 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         [Description("Pix Transferência")]
         PixTransferencia = 8,
         [Description("Pix QR Code")]
-        PixQrCode = 9
+        PixQrCode = 9,
+        [Description("TED")]
+        Ted = 10,
+        [Description("VAN")]
+        Van = 11,
+        [Description("Cartão")]
+        Cartao = 12,
+        [Description("DDA")]
+        Dda = 13,
+        [Description("DARF")]
+        DARF = 14,
+        [Description("GPS")]
+        GPS = 15
     }
 }

@@ -10,5 +10,9 @@ public enum ParcelaTipoDeJurosEnum
     [Description("Juros ao Dia")]
     JurosAoDia,
     [Description("Juros ao Mês")]
-    JurosAoMes
+    JurosAoMes,
+    [Description("Juros Pré/Pós")]
+    JurosPrePos,
+    [Description("Sem Juros")]
+    SemJuros
 }

@@ -14,5 +14,6 @@ public enum TiposDeDocumentosDaParcelaEnum
     AdiantamentoDeFornecedor       = 204,
     LancamentoContabilManualDePagamento =    0x1E,
     NotaFiscalDeSaidaDev =14,
+    TaxPayment,
 
 }

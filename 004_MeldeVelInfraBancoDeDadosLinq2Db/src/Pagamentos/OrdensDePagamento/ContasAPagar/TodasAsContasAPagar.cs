@@ -1,7 +1,6 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Geral.Fornecedores;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
@@ -11,17 +10,11 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TributosSemCodigoDeBarras;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Contratos;
-using MeldeVel.Dominio.Pagamentos.MeiosDePagamentos;
-using MeldeVel.Dominio.Pagamentos.MeiosDePagamentos.OpenFinance;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Infra.Arquivos.Sap;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Configuracoes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.POCOs.Parceiros;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.POCOs.Payments;
 using MeldeVel.Infra.Tipos.Extensoes;
 using SAPbobsCOM;
 
@@ -87,7 +80,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
             // instalment on. The current line is always the last one.
             payments.Invoices.SetCurrentLine(payments.Invoices.Count - 1);
             payments.Invoices.DocEntry = parcela.NumeroInterno;
-            payments.Invoices.InvoiceType = parcela.TipoDeDocumento;
+            payments.Invoices.InvoiceType = (BoRcptInvTypes)parcela.TipoDeDocumento;
 
             // Journal-entry instalments are identified by line number, and invoice-type documents
             // by instalment id.
@@ -119,7 +112,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
             // For journal entries the discount is not sent as a percentage or amount. It is added
             // to SumApplied further down.
             if (parcela.ValorDoDesconto != 0 && parcela.TipoDeDocumento !=
-                TiposDeDocumentosDaParcelaEnum.JournalEntry)
+                TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento)
             {
                 payments.Invoices.DiscountPercent = Math.Round(parcela.PercentualDescontoMoedaEstrangeira, 6).To<double>();
                 payments.Invoices.TotalDiscount = parcela.ValorDescontoMoedaEstrangeira.To<double>();
@@ -140,7 +133,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
 
             // Journal entry with a discount: applied = total + discount in foreign currency.
             // Example: 1000 + 50 = 1050.
-            if (parcela.ValorDoDesconto > 0 && parcela.TipoDeDocumento == TiposDeDocumentosDaParcelaEnum.JournalEntry)
+            if (parcela.ValorDoDesconto > 0 && parcela.TipoDeDocumento == TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento)
             {
                 payments.Invoices.SumApplied = payments.Invoices.AppliedFC =
                     valorADescontar + parcela.ValorDescontoMoedaEstrangeira.To<double>();
@@ -394,8 +387,8 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
 
         switch (contaAPagarBoletoSap.Pagamento.MeioDePagamento.TipoDePagamento)
         {
-            case TiposDeMeioPagamento.TED_DOC:
-            case TiposDeMeioPagamento.Pix:
+            case TiposDeMeioPagamento.Transferencia:
+            case TiposDeMeioPagamento.PixTransferencia:
                 if (contaAPagarBoletoSap.Pagamento.MeioDePagamento is not MeioDePagamentoTransferencia m)
                     return;
 
@@ -411,7 +404,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
                     payments.ProjectCode = parcela.Projeto;
                 break;
             case TiposDeMeioPagamento.Boleto:
-            case TiposDeMeioPagamento.Concessionaria:
+            case TiposDeMeioPagamento.BoletoDeArrecadacao:
 
                 if (contaAPagarBoletoSap.Pagamento.MeioDePagamento is not MeioDePagamentoBoleto b)
                     return;
@@ -427,7 +420,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
 
                 payments.BillOfExchange.BillOfExchangeDueDate = b.DataDePagamento;
                 break;
-            case TiposDeMeioPagamento.Qrcode:
+            case TiposDeMeioPagamento.PixQrCode:
 
                 if (contaAPagarBoletoSap.Pagamento.MeioDePagamento is not MeioDePagamentoPixQrCode p)
                     return;
@@ -442,7 +435,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
 
                 payments.BillOfExchange.BillOfExchangeDueDate = p.DataDePagamento;
                 break;
-            case TiposDeMeioPagamento.Impostos:
+            case TiposDeMeioPagamento.TributoSemCodigoDeBarras:
 
                 if (contaAPagarBoletoSap.Pagamento.MeioDePagamento is not MeioDePagamentoTributoSemCodigoDeBarra i)
                     return;

@@ -25,6 +25,13 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Multas de Trânsito")]
         MultasDeTransito = 7,
         [Description("Uso Exclusivo do Banco")]
-        UsoExclusivoDoBanco = 9
+        UsoExclusivoDoBanco = 9,
+        // The CNAB payment segments that the tax-type fields filter on; not barcode segments.
+        [Description("Tributo")]
+        Tributo = 10,
+        [Description("Segmento J")]
+        SegmentoJ = 11,
+        [Description("Segmento J52")]
+        SegmentoJ52 = 12
     }
 }

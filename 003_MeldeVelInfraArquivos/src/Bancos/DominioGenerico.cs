@@ -146,6 +146,9 @@ namespace MeldeVel.Infra.Arquivos.Bancos
         GestaoDeComissaoAReceber = 10,
 
         [Description("Híbrida")]
-        Hibrida = 11
+        Hibrida = 11,
+
+        [Description("Agregado")]
+        Agregado = 12
     }
 }

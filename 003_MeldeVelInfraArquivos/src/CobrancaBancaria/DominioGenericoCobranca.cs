@@ -87,7 +87,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Sispag = 26,
 
         [Description("Sispag Puro")]
-        SispagPuro = 27
+        SispagPuro = 27,
+
+        [Description("Serviço")]
+        Servico = 28
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -383,7 +386,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
         Banco = 1,
 
         [Description("Empresa")]
-        Empresa = 2
+        Empresa = 2,
+
+        [Description("Serviço")]
+        Servico = 3
     }
     public enum BoletoIdentificadoPorEnum
     {

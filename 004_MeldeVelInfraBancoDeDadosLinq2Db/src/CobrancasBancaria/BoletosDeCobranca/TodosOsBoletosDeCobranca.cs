@@ -102,7 +102,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                             : query.Where(expressao).Skip(linhasPaginadas).ToList();
 
                     // Any TipoOrdenacao other than Asc sorts descending by due date.
-                    if (filtroPorOrdenacao.TipoOrdenacao == TipoOrdenacaoEnum.Asc)
+                    if (filtroPorOrdenacao.TipoOrdenacao == TipoOrdenacaoEnum.Crescente)
                         return limiteDeLinhas > 0
                             ? query.Where(expressao).OrderBy(x => x.DataVencimento).Skip(linhasPaginadas)
                                 .Take(limiteDeLinhas).ToList()
@@ -120,7 +120,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                         ? query.Skip(linhasPaginadas).Take(limiteDeLinhas).ToList()
                         : query.Skip(linhasPaginadas).ToList();
 
-                if (filtroPorOrdenacao.TipoOrdenacao == TipoOrdenacaoEnum.Asc)
+                if (filtroPorOrdenacao.TipoOrdenacao == TipoOrdenacaoEnum.Crescente)
                     return limiteDeLinhas > 0
                         ? query.OrderBy(x => x.DataVencimento).Skip(linhasPaginadas).Take(limiteDeLinhas).ToList()
                         : query.OrderBy(x => x.DataVencimento).Skip(linhasPaginadas).ToList();
@@ -269,7 +269,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 LinhaDigitavel = "03399918129910000000100115501017974850000050000",
                 SerialDaNf = "777777",
                 NumeroDeControle = "1000009",
-                TipoDeDocumentoEnum = TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaidaNfse,
+                TipoDeDocumentoEnum = TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
                 ModalidadeEnum = ModalidadeDeBoletoEnum.Servico,
                 Observacoes = "Observações",
                 CodigoDoContasReceber = 32,
@@ -281,7 +281,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 MoedaEstrangeira = false,
                 ParceiroNomeFantasia = "Parceiro fantasia",
                 ParceiroNome = "Parceiro Nome",
-                TipoDeDocumento = (int)TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaidaNfse,
+                TipoDeDocumento = (int)TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
                 BoletoGeradoPor = (int)BoletoGeradoPorEnum.Servico,
                 BoletoSalvoPeloServico = false,
                 DataGeracaoBoleto = new DateTime(dataAtual.Year, dataAtual.Month, dataAtual.Day, 00, 00, 00),
@@ -291,7 +291,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 MeioDePagamento = "C_ITAU",
                 Uf = "EX",
                 Projeto = "",
-                StatusEnum = StatusDeBoletoEnum.BoletoGeradoComSucesso,
+                StatusEnum = StatusDeBoletoEnum.Gerado,
                 ModalidadeId = 1,
                 NrBoletoEnviado = 0,
                 NrDanfeEnviado = 0,
@@ -302,7 +302,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                     NumeroRefCliente = "IMPORTAÇÂO DE NFE - 22222",
                 },
                 ErroAoEnviarEmail = false,
-                TipoCobrancaEnum = TipoCobrancaEnum.AGREGADO,
+                TipoCobrancaEnum = TipoCobrancaEnum.Agregado,
                 InformacoesParcelas = "Parcela 1 Valor R$ 10000,00",
                 TxIdPix = "9999",
                 LinkUrlPix = "www.linkpagamento.com.br",
@@ -335,7 +335,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 ValorTotalFc = 10M,
                 EstadoUf = "GO",
                 SerialDaNota = "777777",
-                TipoDeDocumentoEnum = TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaidaNfse,
+                TipoDeDocumentoEnum = TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
                 ModeloDaNota = "NFS-e",
                 Observacao = "Observações",
                 FilialId = empresaLocal.CodigoDaFilial,

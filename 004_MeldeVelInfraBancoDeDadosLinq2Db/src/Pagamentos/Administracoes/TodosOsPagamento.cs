@@ -51,9 +51,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
         {
             fluentMappingBuilder.Entity<Pagamento>()
                 .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("Pagamento"))
-                .Property(p => p.Codigo).IsPrimaryKey().IsIdentity()
                 .Ignore(p => p.Parcelas)
-                .Ignore(p => p.StatusStr);
+                .Ignore(p => p.StatusStr)
+                .Property(p => p.Codigo).IsPrimaryKey().IsIdentity();
         }
 
         public void Atualizar(List<Pagamento> boletosComplemento)
@@ -375,7 +375,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
 
         public void AtualizarSituacao(List<Pagamento> boletosComplemento)
         {
-            ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
+            ExecutarComBancoETabela<object?>(_empresaLogada.CompanyDb, (sap, table) =>
             {
                 // Runs one UPDATE for each distinct pair of situation and status instead of one
                 // per payment.
@@ -397,7 +397,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
 
         public void AtualizarSituacaoEAssinaturas(List<Pagamento> boletosComplemento)
         {
-            ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
+            ExecutarComBancoETabela<object?>(_empresaLogada.CompanyDb, (sap, table) =>
             {
                 // Runs one UPDATE for each distinct combination of situation, status and signature
                 // count.
@@ -422,13 +422,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
         {
             return ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
             {
-                return table.Count(x => x.CodigoBarras == codigoBarras && x.BoletoSituacao != BoletoSituacao.Cancelada) > 0;
+                return table.Count(x => x.CodigoBarras == codigoBarras && x.BoletoSituacao != BoletoSituacao.Cancelado) > 0;
             });
         }
 
         public void AtualizacaoSituacaoEAutorizacaoPagamento(List<Pagamento> boletosComplemento)
         {
-            ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
+            ExecutarComBancoETabela<object?>(_empresaLogada.CompanyDb, (sap, table) =>
             {
                 foreach (var boletoComplemento in boletosComplemento)
                 {
@@ -475,7 +475,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
             {
                 // Only the first 1000 characters of the stored QR code are compared, so a longer
                 // argument never matches.
-                return table.Count(x => x.QrCodePix.Substring(0, 1000) == qrCodePix && x.BoletoSituacao != BoletoSituacao.Cancelada) > 0;
+                return table.Count(x => x.QrCodePix.Substring(0, 1000) == qrCodePix && x.BoletoSituacao != BoletoSituacao.Cancelado) > 0;
             });
         }
 
@@ -485,7 +485,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
             {
                 // An empty txId matches on the link alone. Cancelled payments never count in any
                 // of these checks.
-                return table.Count(x => (x.LinkUrlPix == linkUrlPix && (string.IsNullOrEmpty(txId) || x.TxIdPix == txId)) && x.BoletoSituacao != BoletoSituacao.Cancelada) > 0;
+                return table.Count(x => (x.LinkUrlPix == linkUrlPix && (string.IsNullOrEmpty(txId) || x.TxIdPix == txId)) && x.BoletoSituacao != BoletoSituacao.Cancelado) > 0;
             });
         }
 
@@ -493,8 +493,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
         {
             var situacaoNaoPermitida = new List<BoletoSituacao>
             {
-                BoletoSituacao.Cancelada,
-                BoletoSituacao.Processada
+                BoletoSituacao.Cancelado,
+                BoletoSituacao.Liquidado
             };
 
             return ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
@@ -508,7 +508,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
 
         public void AtualizarSituacaoDeProcessamento(int id, int idDaSituacao)
         {
-            ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
+            ExecutarComBancoETabela<object?>(_empresaLogada.CompanyDb, (sap, table) =>
             {
                 // The integer is cast to BoletoSituacao without a range check.
                 BoletoSituacao novoId = (BoletoSituacao)idDaSituacao;
@@ -524,7 +524,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
         /// </summary>
         public void RemoverIndicesBoletoId()
         {
-            ExecutarComBancoETabela(_empresaLogada.CompanyDb, (sap, table) =>
+            ExecutarComBancoETabela<object?>(_empresaLogada.CompanyDb, (sap, table) =>
             {
                 DeletarIndexDoHanaSeNecessario(sap);
                 DeletarIndexDoSqlSeNecessario(sap);

@@ -8,7 +8,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string AutenticacaoPagamento { get; set; }
         public string Banco { get; set; }
         public int BeneficPag { get; set; }
-        public int BoletoId { get; set; }
+        public long BoletoId { get; set; }
         public bool BoletoMultaJuros { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao BoletoSituacao { get; set; }
         public string CentrosDeCusto { get; set; }

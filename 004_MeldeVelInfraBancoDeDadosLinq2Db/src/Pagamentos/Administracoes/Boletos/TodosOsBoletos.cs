@@ -9,6 +9,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
 using LinqToDB.Mapping;
 using System.Linq.Expressions;
+using System.Reflection;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
 {
@@ -46,6 +47,56 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
 
                                 return boletos;
                             });
+        }
+
+        /// <summary>
+        /// The SAP slips (OBOE), each with the add-on's payment row of that slip (Pagamento.BoletoId
+        /// = BoeKey) when there is one: the slip's own columns come from OBOE, the payment data
+        /// (bar code, beneficiary, situation, branch, due date, ...) from the payment row, by
+        /// name.
+        /// </summary>
+        private IQueryable<Boleto> ObterQueryBoleto(DataConnection db)
+        {
+            var pagamentos = ObterTabela<Pagamento>(db).TableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("Pagamento"));
+
+            return ObterTabela<Boleto>(db).SelectMany(
+                boe => pagamentos.Where(p => p.BoletoId == boe.BoeKey).DefaultIfEmpty(), ProjecaoDoBoleto.Value);
+        }
+
+        private static readonly Lazy<Expression<Func<Boleto, Pagamento?, Boleto>>> ProjecaoDoBoleto = new(CriarProjecaoDoBoleto);
+
+        /// <summary>
+        /// (boe, pagamento) => new Boleto { the OBOE columns of boe; SituacaoDoBoleto, CodigoDaFilial
+        /// and DataVencimento from the payment's BoletoSituacao, FilialId and Vencimento; every other
+        /// property that the payment holds under the same name and type, from the payment }.
+        /// </summary>
+        private static Expression<Func<Boleto, Pagamento?, Boleto>> CriarProjecaoDoBoleto()
+        {
+            var boe = Expression.Parameter(typeof(Boleto), "boe");
+            var pagamento = Expression.Parameter(typeof(Pagamento), "pagamento");
+            var doPagamento = new Dictionary<string, Expression>
+            {
+                [nameof(Boleto.SituacaoDoBoleto)] = Expression.Convert(Expression.Property(pagamento, nameof(Pagamento.BoletoSituacao)), typeof(int)),
+                [nameof(Boleto.CodigoDaFilial)] = Expression.Property(pagamento, nameof(Pagamento.FilialId)),
+                [nameof(Boleto.DataVencimento)] = Expression.Property(pagamento, nameof(Pagamento.Vencimento)),
+            };
+
+            var atribuicoes = new List<MemberBinding>();
+            foreach (var propriedade in typeof(Boleto).GetProperties().Where(p => p.CanWrite && p.GetSetMethod() != null))
+            {
+                if (propriedade.GetCustomAttribute<ColumnAttribute>() != null)
+                    atribuicoes.Add(Expression.Bind(propriedade, Expression.Property(boe, propriedade)));
+                else if (doPagamento.TryGetValue(propriedade.Name, out var valor))
+                    atribuicoes.Add(Expression.Bind(propriedade, valor));
+                else if (typeof(Pagamento).GetProperty(propriedade.Name) is { } daPagamento
+                         && daPagamento.PropertyType == propriedade.PropertyType
+                         && (propriedade.PropertyType == typeof(string)
+                             || !typeof(System.Collections.IEnumerable).IsAssignableFrom(propriedade.PropertyType)))
+                    atribuicoes.Add(Expression.Bind(propriedade, Expression.Property(pagamento, propriedade.Name)));
+            }
+
+            return Expression.Lambda<Func<Boleto, Pagamento?, Boleto>>(
+                Expression.MemberInit(Expression.New(typeof(Boleto)), atribuicoes), boe, pagamento);
         }
 
         private void PreencherDataDePagamento(DataConnection db, List<Boleto> boletos)
@@ -269,11 +320,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
 
         /// <summary>
         /// True when at least one slip with BoeStatus "P" is joined to a payment whose situation is
-        /// neither Excluído nor Rateio. Slips without a matching Pagamento row are never counted.
+        /// neither cancelled nor apportioned (Rateio). Slips without a matching Pagamento row are never counted.
         /// </summary>
         public bool ExisteBoletosEmAberto()
         {   
-            var situacaoNaoPermitida = new List<BoletoSituacao> { BoletoSituacao.Excluído, BoletoSituacao.Rateio };
+            var situacaoNaoPermitida = new List<BoletoSituacao> { BoletoSituacao.Cancelado, BoletoSituacao.Rateio };
 
             return Executar(_empresaLogada.CompanyDb, db =>
             {

@@ -35,6 +35,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Antecipado")]
         Antecipado = 12,
         [Description("Baixado Devido a Arquivos em Duplicidade")]
-        BaixadoDevidoAArquivosEmDuplicidade = 13
+        BaixadoDevidoAArquivosEmDuplicidade = 13,
+        [Description("Rateio")]
+        Rateio = 14
     }
 }

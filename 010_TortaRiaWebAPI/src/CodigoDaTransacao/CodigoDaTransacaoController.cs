@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Sbo.CodigosTransacao;
 using Microsoft.AspNetCore.Authorization;
@@ -30,11 +31,11 @@ public class CodigoDaTransacaoController : AppController
             var condicoesDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
 
             var data = buscados.ObterPor(null, null, condicoesDeSelecao, null);
-            return Ok(new Retorno<List<CodigoTransacao>>(data));
+            return Ok(new TodasMensagensRetorno<List<CodigoTransacao>>(data));
         }
         catch (Exception e)
         {
-            return Conflict(new Erro<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

@@ -48,7 +48,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.ConveniosAdmin
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.RemessasAdminCredito;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.RetornosAdminCredito;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.Scores;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.AdministracoesDeCredito.Scores.RelatoriosScore;
+using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.RelatoriosScore;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesAprovacaoCobranca;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.Arquivos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BancoCamposDaOcorrencia;

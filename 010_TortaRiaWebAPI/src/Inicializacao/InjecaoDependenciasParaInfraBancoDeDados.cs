@@ -33,6 +33,16 @@ namespace TortaRia.Web.API.Inicializacao
             AdicionarScopedParaInfraBancoFiltros(serviceCollection);
         }
 
+        private static void AdicionarScopedParaInfraBancoIntegridade(IServiceCollection serviceCollection)
+        {
+            serviceCollection.AdicionarBindingsScopedParaInfraWeb();
+        }
+
+        private static void AdicionarScopedParaInfraBancoRepositorios(IServiceCollection serviceCollection)
+        {
+            AdicionarScopedDosRepositoriosDoModuloCobrancabancaria(serviceCollection);
+        }
+
         /// <summary>
         /// The order of these module calls does not matter for resolution, because every interface
         /// is registered once. If two calls ever register the same interface, a single-instance

@@ -62,7 +62,7 @@ public class Startup
 
         InjecaoDependenciasParaDominio.CarregarInjecaoDependenciaDominio(services);
 
-        InjecaoDependenciasParaInfraBanco.CarregarInjecaoDependenciaParaInfra(services);
+        TortaRia.InjecaoDependencia.InjecaoDependenciasParaInfraBanco.CarregarInjecaoDependenciaParaInfra(services);
 
         // Web bindings come last so they take precedence over the shared infra bindings for the
         // same interfaces.

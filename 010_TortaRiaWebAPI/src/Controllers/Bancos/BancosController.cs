@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using AutoMapper;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
@@ -32,11 +33,11 @@ namespace TortaRia.Web.API.Controllers.Bancos
                 // Empty strings and null leave the other selection arguments unset, so only the
                 // conditions built here narrow the result.
                 var bancos = listaSelecao.ObterPor(string.Empty, string.Empty, condicoesSelecao, null);
-                return this.Ok(new TortaRia.Web.API.ViewModels.Auxiliares.Objeto<List<Banco>>(bancos));
+                return this.Ok(new TodasMensagensRetorno<List<Banco>>(bancos));
             }
             catch (Exception e)
             {
-                return this.Conflict(new TortaRia.Web.API.ViewModels.Auxiliares.ErroRetorno<string>(e.Message));
+                return this.Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -49,11 +50,11 @@ namespace TortaRia.Web.API.Controllers.Bancos
                 var listaSelecao = _service.GetRequiredService<ITodasListaDeSelecao<Banco>>();
                 var condicoesSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 var bancos = listaSelecao.ObterPor(string.Empty, string.Empty, condicoesSelecao, null);
-                return this.Ok(new TortaRia.Web.API.ViewModels.Auxiliares.Objeto<List<Banco>>(bancos));
+                return this.Ok(new TodasMensagensRetorno<List<Banco>>(bancos));
             }
             catch (Exception e)
             {
-                return this.Conflict(new TortaRia.Web.API.ViewModels.Auxiliares.ErroRetorno<string>(e.Message));
+                return this.Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -69,16 +70,16 @@ namespace TortaRia.Web.API.Controllers.Bancos
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "Codigo",
-                    Operacao = CondicaoOperacaoEnum.Like,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.Ou
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "Nome",
-                    Operacao = CondicaoOperacaoEnum.Like,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.Ou
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
 
             };

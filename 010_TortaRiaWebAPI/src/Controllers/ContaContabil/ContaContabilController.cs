@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
@@ -58,11 +59,11 @@ public class ContaContabilController : AppController
             // Active status is filtered in memory after the query returns, so inactive rows are
             // still loaded before being dropped.
             var contaContabilDominio = todasContasContabil.ObterPor(null, null, condicao).Where(x=>x.ContaAtiva).ToList();
-            return Ok(new ObjetoRetornoApplication<List<ContaContabilDoSap>>(contaContabilDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaContabilDoSap>>(contaContabilDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -77,11 +78,11 @@ public class ContaContabilController : AppController
             // Unlike obterPorPesquisaCondicao, this returns every match with no control, title or
             // active filter.
             var contaContabilDominio = todasContasContabil.ObterPor(null, null, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaContabilDoSap>>(contaContabilDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaContabilDoSap>>(contaContabilDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -95,40 +96,40 @@ public class ContaContabilController : AppController
         {
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.Codigo), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.Codigo), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.Nome), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.Nome), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.IdDaContaNoSap), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.IdDaContaNoSap), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.Nivel), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.Nivel), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.Tipo), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.Tipo), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.Saldo), Operacao = CondicaoOperacaoEnum.CampoLike, ValorDaPropriedade = dadosPesquisa,CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.Saldo), Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa,CriterioConsulta = CriterioConsultaEnum.Or
             },        
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.CodigoFilial), Operacao = CondicaoOperacaoEnum.CampoLike, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.CodigoFilial), Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaContabilDoSap.CnpjFilial), Operacao = CondicaoOperacaoEnum.CampoLike, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaContabilDoSap.CnpjFilial), Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             }
         };
         return condicao;

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
@@ -36,11 +37,11 @@ public class ContasBancariaEmpresaController : Controller
             var todosOsContasBancariaEmpresa = _service.GetRequiredService<ITodasListaDeSelecao<ContaBancariaDaEmpresa>>();
             var condicao = ObterCondicaoSelecao(dadosPesquisa);
             var contasBancariaEmpresaDominio = todosOsContasBancariaEmpresa.ObterPor(string.Empty, string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -53,11 +54,11 @@ public class ContasBancariaEmpresaController : Controller
             var contasBancariaEmpresa = _service.GetRequiredService<ITodasListaDeSelecao<ContaBancariaDaEmpresa>>();
             var condicao = ObterCondicaoSelecao(dadosPesquisa);
             var contasBancariaEmpresaDominio = contasBancariaEmpresa.ObterPor(string.Empty, string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -82,11 +83,11 @@ public class ContasBancariaEmpresaController : Controller
                 ValorDaPropriedade = contaBancariaDaEmpresaDto.CodigoDoBanco
             });
             var contasBancariaEmpresaDominio = contasBancariaEmpresa.ObterPor(string.Empty, string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDaEmpresa>>(contasBancariaEmpresaDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -100,34 +101,34 @@ public class ContasBancariaEmpresaController : Controller
         {
             new()
             {
-                Propriedade = nameof(ContaBancariaDaEmpresa.CodigoDoBanco), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDaEmpresa.CodigoDoBanco), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = nameof(ContaBancariaDaEmpresa.NumeroDaAgencia),
-                Operacao = CondicaoOperacaoEnum.CampoLike, ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa,
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDaEmpresa.NumeroDaConta), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDaEmpresa.NumeroDaConta), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDaEmpresa.NomeDaConta), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDaEmpresa.NomeDaConta), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDaEmpresa.ContaContabil), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDaEmpresa.ContaContabil), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDaEmpresa.CodigoDoPais), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDaEmpresa.CodigoDoPais), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             
         };

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Parceiros;
@@ -39,13 +40,13 @@ public class ContasBancariaParceiroController : Controller
             // Both leading arguments are passed as empty strings; all filtering comes from the
             // condition list.
             var contasBancariaParceirosDominio = todosOsContasBancariaParceiros.ObterPor(string.Empty,string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDoParceiro>>(contasBancariaParceirosDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDoParceiro>>(contasBancariaParceirosDominio));
         }
         catch (Exception e)
         {
             // Any exception, including a missing service registration, becomes 409 with the
             // message text rather than a 500.
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -58,11 +59,11 @@ public class ContasBancariaParceiroController : Controller
             var contasBancariaParceiro = _service.GetRequiredService<ITodasListaDeSelecao<ContaBancariaDoParceiro>>();
             var condicao = ObterCondicaoSelecao(dadosPesquisa);
             var contasBancariaParceiroDominio = contasBancariaParceiro.ObterPor(string.Empty,string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDoParceiro>>(contasBancariaParceiroDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDoParceiro>>(contasBancariaParceiroDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -95,11 +96,11 @@ public class ContasBancariaParceiroController : Controller
                 ValorDaPropriedade = parceiroContaBancariaParceiroDominio.CodigoDoParceiro
             });
             var contasBancariaParceiroDominio = todasContaBancariaDoParceiro.ObterPor(string.Empty,string.Empty, condicao);
-            return Ok(new ObjetoRetornoApplication<List<ContaBancariaDoParceiro>>(contasBancariaParceiroDominio));
+            return Ok(new TodasMensagensRetorno<List<ContaBancariaDoParceiro>>(contasBancariaParceiroDominio));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -114,24 +115,24 @@ public class ContasBancariaParceiroController : Controller
         {
             new()
             {
-                Propriedade = nameof(ContaBancariaDoParceiro.CodigoDoBanco), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDoParceiro.CodigoDoBanco), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = nameof(ContaBancariaDoParceiro.NumeroDaAgencia),
-                Operacao = CondicaoOperacaoEnum.CampoLike, ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa,
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDoParceiro.NumeroDaConta), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDoParceiro.NumeroDaConta), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
-                Propriedade = nameof(ContaBancariaDoParceiro.NomeDaConta), Operacao = CondicaoOperacaoEnum.CampoLike,
-                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Primeiro
+                Propriedade = nameof(ContaBancariaDoParceiro.NomeDaConta), Operacao = CondicaoOperacaoEnum.Contem,
+                ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or
             }
         };
         return condicao;

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
@@ -31,13 +32,13 @@ namespace TortaRia.Web.API.Controllers.Dashboards
             {
                 // Each request runs two slip queries: open slips, then slips paid this month.
                 var datarecebimento = ObterDashBoard();
-                return Ok(new RetornoOData<DashboardDto>(datarecebimento));
+                return Ok(new TodasMensagensRetorno<DashboardDto>(datarecebimento));
             }
             catch (Exception e)
             {
                 // Any failure is returned as HTTP 409 carrying the exception message, not as a
                 // 500.
-                return Conflict(new Retorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 

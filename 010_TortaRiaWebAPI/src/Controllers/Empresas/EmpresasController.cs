@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
@@ -38,12 +39,12 @@ namespace TortaRia.Web.API.Controllers.Empresas
                 var listaCondicaoFilial = ObterCondicaoSelecao(dadosPesquisa);
                 var empresas = listaDeSelecao.ObterPor(null, null, listaCondicaoFilial, null);
 
-                return Ok(new AppResponse<List<EmpresaLocal>>(empresas));
+                return Ok(new TodasMensagensRetorno<List<EmpresaLocal>>(empresas));
             }
             catch (Exception ex)
             {
                 // Any exception, including a bad body, turns into 409 with its message.
-                return Conflict(new AppResponseErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -60,32 +61,32 @@ namespace TortaRia.Web.API.Controllers.Empresas
                 // Field names are plain strings, so renaming an entity property silently breaks
                 // this match.
                 Propriedade = "Codigo",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
 
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "BancoDeDados",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
 
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "NomeDaEmpresa",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa ,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "CodigoDaFilial",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
             }
         };
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Filiais;
@@ -38,12 +39,12 @@ namespace TortaRia.Web.API.Controllers.Filiais
                 // sibling controllers.
                 var empresas = listaDeSelecao.ObterPor(null, null, listaCondicaoFilial, null);
 
-                return Ok(new AppResponse<List<Filial>>(empresas));
+                return Ok(new TodasMensagensRetorno<List<Filial>>(empresas));
             }
             catch (Exception ex)
             {
                 // Errors come back as 409 with only the message text, never the stack.
-                return Conflict(new AppResponseErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -59,39 +60,39 @@ namespace TortaRia.Web.API.Controllers.Filiais
                 // Every condition is marked independent, so they are not all required together; a
                 // row matching any field can be returned.
                 Propriedade = "Codigo",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
 
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "NomeDaFilial",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
 
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "AliasName",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa ,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "Cnpj",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new CondicaoListaDeSelecao
             {
                 Propriedade = "Cpf",
-                Operacao = CondicaoOperacaoEnum.Contendo,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Independente
+                CriterioConsulta = CriterioConsultaEnum.Or
             }
         };
 

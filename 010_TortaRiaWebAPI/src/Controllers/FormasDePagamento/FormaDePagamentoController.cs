@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
@@ -43,12 +44,12 @@ namespace TortaRia.Web.API.Controllers.FormasDePagamento
                 var empresas = listaDeSelecao.ObterPor(null, null, listaCondicaoFilial, null);
 
                 // Success wraps the list in the standard response wrapper with status 200.
-                return Ok(new AppResponse<List<FormaDePagamento>>(empresas));
+                return Ok(new TodasMensagensRetorno<List<FormaDePagamento>>(empresas));
             }
             catch (Exception ex)
             {
                 // Any failure becomes a 409 with only the exception message in the error wrapper.
-                return Conflict(new AppResponseErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 

@@ -47,40 +47,40 @@ namespace TortaRia.Web.API.Controllers.Municipios
                         // columns contains the term; adding an And condition here would change
                         // that for all of them.
                         Propriedade = nameof(Municipio.Codigo),
-                        Operacao = CondicaoOperacaoEnum.Or,
-                        CriterioConsulta = CriterioConsultaEnum.Like,
+                        Operacao = CondicaoOperacaoEnum.Contem,
+                        CriterioConsulta = CriterioConsultaEnum.Or,
                         ValorDaPropriedade = pesquisa
 
                     },
                     new CondicaoListaDeSelecao
                     {
                         Propriedade = nameof(Municipio.Nome),
-                        Operacao = CondicaoOperacaoEnum.Or,
-                        CriterioConsulta = CriterioConsultaEnum.Like,
+                        Operacao = CondicaoOperacaoEnum.Contem,
+                        CriterioConsulta = CriterioConsultaEnum.Or,
                         ValorDaPropriedade = pesquisa
 
                     },
                     new CondicaoListaDeSelecao
                     {
                         Propriedade = nameof(Municipio.Pais),
-                        Operacao = CondicaoOperacaoEnum.Or,
-                        CriterioConsulta = CriterioConsultaEnum.Like,
+                        Operacao = CondicaoOperacaoEnum.Contem,
+                        CriterioConsulta = CriterioConsultaEnum.Or,
                         ValorDaPropriedade = pesquisa
 
                     },
                     new CondicaoListaDeSelecao
                     {
                         Propriedade = nameof(Municipio.Estado),
-                        Operacao = CondicaoOperacaoEnum.Or,
-                        CriterioConsulta = CriterioConsultaEnum.Like,
+                        Operacao = CondicaoOperacaoEnum.Contem,
+                        CriterioConsulta = CriterioConsultaEnum.Or,
                         ValorDaPropriedade = pesquisa
 
                     },
                     new CondicaoListaDeSelecao
                     {
                         Propriedade = nameof(Municipio.CodigoIbge),
-                        Operacao = CondicaoOperacaoEnum.Or,
-                        CriterioConsulta = CriterioConsultaEnum.Like,
+                        Operacao = CondicaoOperacaoEnum.Contem,
+                        CriterioConsulta = CriterioConsultaEnum.Or,
                         ValorDaPropriedade = pesquisa
 
                     },

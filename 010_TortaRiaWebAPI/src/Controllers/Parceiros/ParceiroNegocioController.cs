@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,11 +33,11 @@ namespace TortaRia.Web.API.Controllers.Parceiros
                 var condicaoListaDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 var lista = servico.ObterPor(string.Empty, string.Empty, condicaoListaDeSelecao);
 
-                return Ok(new JsonRetorno<List<Parceiro>>(lista));
+                return Ok(new TodasMensagensRetorno<List<Parceiro>>(lista));
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }
@@ -51,11 +52,11 @@ namespace TortaRia.Web.API.Controllers.Parceiros
                 var condicaoListaDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 var lista = servico.ObterPor(string.Empty, string.Empty, condicaoListaDeSelecao).Where(p => p.TipoDeParceiro == TipoDeParceiro.Fornecedor);
 
-                return Ok(new JsonRetorno<IEnumerable<Parceiro>>(lista));
+                return Ok(new TodasMensagensRetorno<IEnumerable<Parceiro>>(lista));
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }
@@ -70,11 +71,11 @@ namespace TortaRia.Web.API.Controllers.Parceiros
                 var condicaoListaDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 var lista = servico.ObterPor(string.Empty, string.Empty, condicaoListaDeSelecao).Where(p => p.TipoDeParceiro == TipoDeParceiro.Cliente);
 
-                return Ok(new JsonRetorno<IEnumerable<Parceiro>>(lista));
+                return Ok(new TodasMensagensRetorno<IEnumerable<Parceiro>>(lista));
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }

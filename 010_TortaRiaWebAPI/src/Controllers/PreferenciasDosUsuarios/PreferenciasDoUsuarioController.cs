@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using System;
 using TortaRia.Web.API.Controllers.Apps;
 using Microsoft.AspNetCore.Authorization;
@@ -34,11 +35,11 @@ namespace TortaRia.Web.API.Controllers.PreferenciasDosUsuarios
                 var servico = _service.GetRequiredService<IServicoDePreferenciasDoUsuario>();
                 var preferenciasDoUsuario = servico.ObterPreferencia(nomeDoUsuario) ?? new PreferenciasDoUsuario();
 
-                return Ok(new JsonRetorno<PreferenciasDoUsuario>(preferenciasDoUsuario));
+                return Ok(new TodasMensagensRetorno<PreferenciasDoUsuario>(preferenciasDoUsuario));
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }
@@ -73,7 +74,7 @@ namespace TortaRia.Web.API.Controllers.PreferenciasDosUsuarios
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using System;
 using TortaRia.Web.API.Controllers.Apps;
 using Microsoft.AspNetCore.Authorization;
@@ -32,11 +33,11 @@ namespace TortaRia.Web.API.Controllers.Projetos
                 var condicaoListaDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 var lista = servico.ObterPor(null, null, condicaoListaDeSelecao);
 
-                return Ok(new JsonRetorno<List<SboProjeto>>(lista));
+                return Ok(new TodasMensagensRetorno<List<SboProjeto>>(lista));
             }
             catch (Exception e)
             {
-                var resultado = new JsonRetornoErro<string>(e.Message);
+                var resultado = new MensagemErro<string>(e.Message);
                 return Conflict(resultado);
             }
         }

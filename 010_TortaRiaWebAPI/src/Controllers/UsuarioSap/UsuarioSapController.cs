@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
@@ -31,11 +32,11 @@ public class UsuarioSapController : AppController
             var condicoesDeSelecao = ObterCondicaoSelecao(dadosPesquisa);
 
             var data = buscados.ObterPor(null, null, condicoesDeSelecao, null);
-            return Ok(new Retorno<List<UsuarioSbo>>(data));
+            return Ok(new TodasMensagensRetorno<List<UsuarioSbo>>(data));
         }
         catch (Exception e)
         {
-            return Conflict(new Erro<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using AutoMapper;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
@@ -60,11 +61,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 // Zero marks the copy as new, which makes Salvar apply the add permission rather
                 // than the update one.
                 administracaoAprovacaoCobranca.Codigo = 0;
-                return Ok(new Objeto<AdministracaoAprovacaoCobranca>(administracaoAprovacaoCobranca));
+                return Ok(new TodasMensagensRetorno<AdministracaoAprovacaoCobranca>(administracaoAprovacaoCobranca));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -78,11 +79,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 var administracaoAprovacaoCobranca = _service.GetService<IServicoDeAdministracaoAprovacaoCobranca>();
                 _permissao?.TemPermisssao(Seguranca.AdmAprovacaoRemove, TipoDePermissaoEnum.Completa, true);
                 administracaoAprovacaoCobranca.RemoverAdmAprovacaoPor(admAprovacaoId);
-                return Ok(new Objeto<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -102,11 +103,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                     _permissao?.TemPermisssao(Seguranca.AdmAprovacaoUpdate, TipoDePermissaoEnum.Completa, true);
 
                 AAC.Salvar(administracaoAprovacaoCobranca);
-                return Ok(new Objeto<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
 
             }
         }
@@ -135,11 +136,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 if (administracaoAprovacaoCobranca.DataVigencia == DateTime.MinValue)
                     administracaoAprovacaoCobranca.DataVigencia = DateTime.Today;
 
-                return Ok(new Objeto<AdministracaoAprovacaoCobranca>(administracaoAprovacaoCobranca));
+                return Ok(new TodasMensagensRetorno<AdministracaoAprovacaoCobranca>(administracaoAprovacaoCobranca));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
 
             }
         }
@@ -168,11 +169,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                     .ToList();
 
                 var lista = administracaoAprovacaoCobranca.ObterTodasPor(empresaIds, true);
-                return Ok(new Objeto<List<AdministracaoAprovacaoCobranca>>(lista));
+                return Ok(new TodasMensagensRetorno<List<AdministracaoAprovacaoCobranca>>(lista));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
         [Route("obterParametrosEDadosAuxiliares")]
@@ -185,11 +186,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.AdministracoesDeAprovac
                 _permissao?.TemPermisssao(Seguranca.AdmAprovacao, TipoDePermissaoEnum.Completa, true);
 
                 var dadosAuxiliares = ObterDadosAuxiliares();
-                return Ok(new Objeto<AdministracaoAprovacaoCobrancaAuxiliaresDto>(dadosAuxiliares));
+                return Ok(new TodasMensagensRetorno<AdministracaoAprovacaoCobrancaAuxiliaresDto>(dadosAuxiliares));
             }
             catch (Exception e)
             {
-                return Conflict(new ErroRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System.Collections.Generic;
@@ -69,7 +70,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -86,7 +87,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -117,7 +118,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -150,11 +151,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 // Removal runs only when the import succeeds. If ImportarBoletoAvulsoArquivoCsv
                 // throws, the temporary file stays on disk.
                 servicoDeInfraArquivo.Remover(caminhoEscrito);
-                return Ok(new Resposta<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         
@@ -168,11 +169,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 _permissao?.TemPermisssao(Seguranca.BoletoAvulsoProcessar, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Processar(titulosParaProcessar);
-                return Ok(new Resposta<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -186,11 +187,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 _permissao?.TemPermisssao(Seguranca.BoletoAvulso, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Salvar(titulosParaSalva);
-                return Ok(new Resposta<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -204,11 +205,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 _permissao?.TemPermisssao(Seguranca.BoletoAvulsoRemover, TipoDePermissaoEnum.Completa, true);
                 var servico = _service.GetService<IServicoDeBoletoAvulso>();
                 servico.Remover(titulosParaRemover);
-                return Ok(new Resposta<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -247,11 +248,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                     StatusIds = new List<int> { cobrancaAvulsaFiltroDto.StatusId },
                     PreencherCombos = true
                 });
-                return Ok(new Paginado<List<BoletoAvulso>>(dados));
+                return Ok(new TodasMensagensRetorno<List<BoletoAvulso>>(dados));
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -275,7 +276,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
             }
             catch (Exception ex)
             {
-                return Conflict(new RespostaDeErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             } 
         }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using DevExpress.Pdf.Native;
 using InventApp.Client;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -65,7 +66,7 @@ public partial class ContratoCobrancaController : AppController
         {
             // Every exception, including one raised by the permission check, becomes a 409 that
             // carries only the message text.
-            return Conflict(new Erro<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -169,7 +170,7 @@ public partial class ContratoCobrancaController : AppController
         }
         catch (Exception e)
         {
-            return Conflict(new Erro<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -217,7 +218,7 @@ public partial class ContratoCobrancaController : AppController
         }
         catch (Exception e)
         {
-            return Conflict(new Erro<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

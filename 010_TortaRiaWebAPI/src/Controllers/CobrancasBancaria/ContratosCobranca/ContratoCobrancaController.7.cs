@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;
@@ -79,13 +80,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 var _condicao = ObterCondicaoSelecaoAdiantamento(dadosPesquisa);
                 // Only the condition list is given; the other arguments are passed as null.
                 var _adiantamentos = _servico.ObterPor(null, null, _condicao, null);
-                return Ok(new RetornoPesquisaDto<List<SboItem>>(_adiantamentos));
+                return Ok(new TodasMensagensRetorno<List<SboItem>>(_adiantamentos));
             }
             catch (Exception e)
             {
                 // Any exception becomes HTTP 409 with only its message in the body; the same
                 // pattern is used by every endpoint here.
-                return Conflict(new RetornoErroDto<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -98,17 +99,17 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                     // The same search text is compared for equality against Codigo, Nome and
                     // GrupoCodigo, each condition marked with the E criterion.
                     Propriedade = "Codigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 },
                  new ()
                 {
                     Propriedade = "Nome", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 },
                   new ()
                 {
                     Propriedade = "GrupoCodigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 }
             };
             return _listaCodigo;
@@ -121,11 +122,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 var _dados = ObterDadosAuxiliaresFiltro();
-                return Ok(new RetornoDto<ContratoBancarioFiltroDto>(_dados));
+                return Ok(new TodasMensagensRetorno<ContratoBancarioFiltroDto>(_dados));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoErroDto<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -151,11 +152,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             try
             {
                 var _dados = ObterDadosAuxiliaresLicenca();
-                return Ok(new RetornoDto<ContratoBancarioFiltroDto>(_dados));
+                return Ok(new TodasMensagensRetorno<ContratoBancarioFiltroDto>(_dados));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoErroDto<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -205,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoErroDto<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
     }

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;
@@ -71,11 +72,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                     })
                     .ToList();
 
-                return Ok(new RetornoApi<List<ContratoBancarioDto>>(contratoBancarioDtos));
+                return Ok(new TodasMensagensRetorno<List<ContratoBancarioDto>>(contratoBancarioDtos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoApi<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -115,11 +116,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                     })
                     .ToList();
 
-                return Ok(new RetornoApi<List<ContratoBancarioDto>>(contratosDtos));
+                return Ok(new TodasMensagensRetorno<List<ContratoBancarioDto>>(contratosDtos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoApi<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -139,35 +140,35 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                     Propriedade = nameof(ContratoBancario.Codigo),
                     Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.FiltroOuConsulta
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = nameof(ContratoBancario.Descricao),
-                    Operacao = CondicaoOperacaoEnum.Contendo,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.FiltroOuConsulta
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = nameof(ContratoBancario.FormaDePagamento),
-                    Operacao = CondicaoOperacaoEnum.Contendo,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.FiltroOuConsulta
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = nameof(ContratoBancario.Agencia),
-                    Operacao = CondicaoOperacaoEnum.Contendo,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.FiltroOuConsulta
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = nameof(ContratoBancario.Conta),
-                    Operacao = CondicaoOperacaoEnum.Contendo,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.FiltroOuConsulta
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
             };
 
@@ -204,11 +205,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                     })
                     .ToList();
 
-                return Ok(new RetornoApi<List<ContratoBancarioDto>>(contratoBancarioDtos));
+                return Ok(new TodasMensagensRetorno<List<ContratoBancarioDto>>(contratoBancarioDtos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoApi<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -238,11 +239,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 PreencherAcoesDaRemessaDoContrato(contrato, contratoBancarioDto.ContratoBancarioComandoDaRemessa);
 
                 servioDeContratoBancario.Salvar(contrato);                
-                return Ok(new RetornoApi<string>("Contrato salvo com sucesso!"));
+                return Ok(new MensagemErro<string>("Contrato salvo com sucesso!"));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoApi<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 

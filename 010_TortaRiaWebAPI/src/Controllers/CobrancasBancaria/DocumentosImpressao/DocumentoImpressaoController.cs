@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.DocumentosImpressao;
@@ -61,7 +62,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 _permissao?.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.SomenteLeitura);
 
                 if (!filtro.Tipos.Any())
-                    return BadRequest(new MensagemDeRetorno<string>("Não foi selecionado nenhum tipo de documento!"));
+                    return BadRequest(new MensagemErro<string>("Não foi selecionado nenhum tipo de documento!"));
 
                 var detalheEmpresa = _service.GetRequiredService<IDetalhesDaEmpresa>().Obter();
 
@@ -89,7 +90,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 }
 
                 if (!filtro.Tipos.Contains(30))
-                    return Ok(new DadosDeRetorno<List<DocumentoImpressao>>(documentos));
+                    return Ok(new TodasMensagensRetorno<List<DocumentoImpressao>>(documentos));
 
                 var filtroCopy2 = filtro.Copy2();
                 filtroCopy2.Tipos = filtro.Tipos.Where(x => x.Equals(30)).ToList();
@@ -99,11 +100,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 
                 documentos.AddRange(documentosLcm);
             
-                return Ok(new DadosDeRetorno<List<DocumentoImpressao>>(documentos));
+                return Ok(new TodasMensagensRetorno<List<DocumentoImpressao>>(documentos));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -140,7 +141,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                         geracaoBoletoDto.ContratoId.GetValueOrDefault());
 
                     if (dadosGerar.Item1.Any())
-                        return Ok(new DadosDeRetorno<List<BoletoDeCobranca>>(dadosGerar.Item1));
+                        return Ok(new TodasMensagensRetorno<List<BoletoDeCobranca>>(dadosGerar.Item1));
                 }
                 else
                 {
@@ -153,13 +154,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 }
 
                 if (!dadosGerar.Item2.Any())
-                    return Ok(new MensagemDeRetorno<string>("Cobranças geradas com sucesso!"));
+                    return Ok(new MensagemErro<string>("Cobranças geradas com sucesso!"));
 
-                return Ok(new DadosDeRetorno<List<DocumentoExcessao>>(dadosGerar.Item2));
+                return Ok(new TodasMensagensRetorno<List<DocumentoExcessao>>(dadosGerar.Item2));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
         
@@ -195,11 +196,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
 
                 servicoDeBoletoDeCobranca.SalvarBoletoAgrupado(geracaoBoletoDto.BoletosDeCobranca);
 
-                return Ok(new MensagemDeRetorno<string>("Cobranças geradas com sucesso!"));
+                return Ok(new MensagemErro<string>("Cobranças geradas com sucesso!"));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -224,13 +225,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 var excecoes = servicoDeBoletoDeCobranca.RegistrarCobrancaOnline(documentosOuParcela);
 
                 if (!excecoes.Any())
-                    return Ok(new MensagemDeRetorno<string>("Cobranças registrada online com sucesso!"));
+                    return Ok(new MensagemErro<string>("Cobranças registrada online com sucesso!"));
 
-                return Ok(new DadosDeRetorno<List<BoletoExcecao>>(excecoes));
+                return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(excecoes));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -257,13 +258,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 var exceptions = servicoDeBoletoDeCobranca.ConsultarCobrancaOnline(servicoDeRetornoDeCobranca, documentosOuParcela);
 
                 if (!exceptions.Any())
-                    return Ok(new MensagemDeRetorno<string>("Consulta de cobrança online executada com sucesso"));
+                    return Ok(new MensagemErro<string>("Consulta de cobrança online executada com sucesso"));
 
-                return Ok(new DadosDeRetorno<List<BoletoExcecao>>(exceptions));
+                return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(exceptions));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -289,7 +290,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -335,7 +336,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 if (!documentos.Any())
-                    return Ok(new MensagemDeRetorno<string>(
+                    return Ok(new TodasMensagensRetorno<string>(
                         "Nenhum documento selecionado para enviar as cobranças por e-mail"));
 
                 var empresaLocalSelecionada = ObterEmpresaLocalSelecionada() ?? new EmpresaLocal();
@@ -351,13 +352,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                     documentosOuParcela);
 
                 if (!exceptions.Any())
-                    return Ok(new MensagemDeRetorno<string>("Cobranças enviados por e-mail"));
+                    return Ok(new MensagemErro<string>("Cobranças enviados por e-mail"));
 
-                return Ok(new DadosDeRetorno<List<BoletoExcecao>>(exceptions));
+                return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(exceptions));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -371,7 +372,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 _permissao?.TemPermisssao(Seguranca.CentroImpressaoEnviar, TipoDePermissaoEnum.SomenteLeitura);
                 
                 if (!documentos.Any())
-                    return Ok(new MensagemDeRetorno<string>(
+                    return Ok(new TodasMensagensRetorno<string>(
                         "Nenhum documento selecionado para enviar as cobranças pelo WhatsApp"));
 
                 var empresaLocalSelecionada = ObterEmpresaLocalSelecionada() ?? new EmpresaLocal();
@@ -387,13 +388,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                     documentosOuParcela);
 
                 if (!exceptions.Any())
-                    return Ok(new MensagemDeRetorno<string>("Cobranças enviados por WhatsApp"));
+                    return Ok(new MensagemErro<string>("Cobranças enviados por WhatsApp"));
 
-                return Ok(new DadosDeRetorno<List<BoletoExcecao>>(exceptions));
+                return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(exceptions));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -419,7 +420,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -463,7 +464,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -488,7 +489,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -526,11 +527,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
 
                 servicoDeParametroDeCobranca.Salvar(parametroCobranca);
 
-                return Ok(new MensagemDeRetorno<string>("Parâmetros gravados com sucesso"));
+                return Ok(new MensagemErro<string>("Parâmetros gravados com sucesso"));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -563,11 +564,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 
                 parametro.Tipos = parametro.Objetos?.Select(x => x.ObjetoCodigo).ToList();
                 
-                return Ok(new DadosDeRetorno<ParametroCobranca>(parametro));
+                return Ok(new TodasMensagensRetorno<ParametroCobranca>(parametro));
             }
             catch (Exception e)
             {
-                return Conflict(new MensagemDeRetorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.InstrucoesDeProtesto;
@@ -32,11 +33,11 @@ public class InstrucoesProtestoController : Controller
 			var instrucoesDeProtestoBancaria = _service.GetService<IServicoDeInstrucaoDeProtesto>();
 			var instrucoesDeProtesto = instrucoesDeProtestoBancaria?.ObterTodas();
 
-			return Ok(new Resultado<List<InstrucaoDeProtesto>>(instrucoesDeProtesto));
+			return Ok(new TodasMensagensRetorno<List<InstrucaoDeProtesto>>(instrucoesDeProtesto));
         }
         catch (Exception e)
         {
-            return Conflict(new Resultado<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -52,11 +53,11 @@ public class InstrucoesProtestoController : Controller
 
 			instrucoesDeProtestoBancaria?.Salvar(instrucoesProtestos);
 
-			return Ok(new Resultado<string>("Instruções de protesto salvas com sucesso!"));
+			return Ok(new MensagemErro<string>("Instruções de protesto salvas com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resultado<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 }

@@ -282,16 +282,16 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = "Descricao",
-                    Operacao = CondicaoOperacaoEnum.Contenha,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = "Dias",
-                    Operacao = CondicaoOperacaoEnum.Contenha,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 }
             };
 

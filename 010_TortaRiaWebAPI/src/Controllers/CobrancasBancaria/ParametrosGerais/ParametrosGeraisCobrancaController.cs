@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ParametrosGeraisCobranca;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -36,7 +37,7 @@ public class ParametrosGeraisCobrancaController : Controller
         }
         catch (Exception e)
         {
-            return Conflict(new Resultado<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -48,11 +49,11 @@ public class ParametrosGeraisCobrancaController : Controller
         {
             var dadosAuxiliaresCobrancas = ObterDadosAuxiliaresParaCombo();
 
-            return Ok(new Resultado<object>(dadosAuxiliaresCobrancas));
+            return Ok(new TodasMensagensRetorno<object>(dadosAuxiliaresCobrancas));
         }
         catch (Exception e)
         {
-            return Conflict(new Resultado<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -66,11 +67,11 @@ public class ParametrosGeraisCobrancaController : Controller
 
             todasConfiguracoesGerais?.Atualizar(parametrosGeraisCobrancaDto.Configuracao);
 
-            return Ok(new Resultado<string>("Parâmetros salvos com sucesso!"));
+            return Ok(new MensagemErro<string>("Parâmetros salvos com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resultado<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa.Filtro;
@@ -61,7 +62,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		[Route("calcularValoresParcela")]
@@ -102,7 +103,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		private static void AtualizarParcelaNaRenegociacao(Renegociacao renegociacao, RenegociacaoParcela parcelaAtualizada)
@@ -141,7 +142,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -164,7 +165,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -200,7 +201,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -236,7 +237,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -263,7 +264,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -316,7 +317,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		
@@ -394,7 +395,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		private void PreencherDadosPadrao(
@@ -437,7 +438,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -468,7 +469,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -519,7 +520,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -540,7 +541,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -559,7 +560,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		[Route("obterParcelasPropostasEHistoriocosRenegociacao")]
@@ -586,7 +587,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 		[Route("obterPorFiltro")]
@@ -609,7 +610,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 
@@ -645,7 +646,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			}
 			catch (Exception ex)
 			{
-				return Conflict(new Erro<string>(ex.Message));
+				return Conflict(new MensagemErro<string>(ex.Message));
 			}
 		}
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
@@ -56,12 +57,12 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 {
                     parametros = servicoDeRenegociacaoParametro.ObterTodos(obterParametrosPorEmpresa);
                 }
-                Retorno<List<RenegociacaoParametro>> retorno = new Retorno<List<RenegociacaoParametro>>(parametros);
+                Retorno<List<RenegociacaoParametro>> retorno = new TodasMensagensRetorno<List<RenegociacaoParametro>>(parametros);
                 return Ok(retorno);
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -84,13 +85,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 EmpresaLocal empresasLocal = servicoDeEmpresaLocal.ObterPor(parametro.EmpresaId);
                 var sequenciaNotaFiscals = servicoDeSequenciaDocumento.ObterTodasPor("0", "Renego").Where(c => c.FilialId == empresasLocal?.CodigoDaFilial || c.FilialId == 0);
                 var notaFiscals = sequenciaNotaFiscals.Select(x => new DadosParaCombo() { Codigo = x.Codigo.ToString(), Descricao = x.Nome}).ToList();
-                Retorno<List<DadosParaCombo>> retorno = new Retorno<List<DadosParaCombo>>(notaFiscals);
+                Retorno<List<DadosParaCombo>> retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(notaFiscals);
                 return Ok(retorno);
 
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         [Route("obterListaDeCampos")]
@@ -112,13 +113,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 Renegociacao renegociacao = servicoRenegociacao.ObterRenegociacaoParaTeste(empresasLocal);
                 Dictionary<string, object> displayCampos = servicoRenegociacao.ObterCamposDaRenegociacaoEValor(renegociacao, empresasLocal, false);
                 List<string> envelope = servicoDeRetornoDeTemplateDinamico.ObterTemplateDoCampos(displayCampos);
-                Retorno<List<string>> retorno = new Retorno<List<string>>(envelope);
+                Retorno<List<string>> retorno = new TodasMensagensRetorno<List<string>>(envelope);
                 return Ok(retorno);
 
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -138,12 +139,12 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 EmpresaLocal empresasLocal = servicoDeEmpresaLocal.ObterPor(parametro.EmpresaId);
                 Renegociacao renegociacao = servicoRenegociacao.ObterRenegociacaoParaTeste(empresasLocal);
                 string textoAssunto = servicoRenegociacao.ObterAssunto(empresasLocal, renegociacao, parametro.EmailAssuntoCustomizado, apenasMostrarNaTela: true);
-                Retorno<string> retorno = new Retorno<string>(textoAssunto);
+                Retorno<string> retorno = new TodasMensagensRetorno<string>(textoAssunto);
                 return Ok(retorno);
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         [Route("obterListaDeCampoRenegociacao")]
@@ -157,12 +158,12 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 List<DadosParaCombo> campos = dados.Select(x =>new DadosParaCombo(){ Codigo = x.Key, Descricao = x.Value.ToString()}).ToList();
-                Retorno<List<DadosParaCombo>> retorno = new Retorno<List<DadosParaCombo>>(campos);
+                Retorno<List<DadosParaCombo>> retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(campos);
                 return Ok(retorno);
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         [Route("testarObservacaoDiarioRenegociacao")]
@@ -176,12 +177,12 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 ITodasAsTemplateDeString servicoDeTemplateDeString = _service.GetService<ITodasAsTemplateDeString>();
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 string testeObservacaoDiario = servicoDeTemplateDeString.ObterTemplateDaString(dados, observacaoDiario);
-                Retorno<string> retorno = new Retorno<string>(testeObservacaoDiario);
+                Retorno<string> retorno = new TodasMensagensRetorno<string>(testeObservacaoDiario);
                 return Ok(retorno);
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         private Dictionary<string, object> ObterCamposRenegociacaoParaDiario()
@@ -213,11 +214,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
                 RenegociacaoParametro parametro = renegociacaoParametroDto.RenegociacoesParametro.FirstOrDefault();
                 servicoDeRenegociacaoParametro.Salvar(parametro);
-                return Ok(new Retorno<string>("Parametro de renegociação salvo com sucesso!"));
+                return Ok(new MensagemErro<string>("Parametro de renegociação salvo com sucesso!"));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -233,11 +234,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                     throw new Exception("Nenhum parametro de renegociação selecionado para editar");
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
                 RenegociacaoParametro parametro = servicoDeRenegociacaoParametro.ObterPor(renegociacaoParametroDto.RenegociacoesParametro.FirstOrDefault().EmpresaId, false);
-                return Ok(new Retorno<RenegociacaoParametro>(parametro));
+                return Ok(new TodasMensagensRetorno<RenegociacaoParametro>(parametro));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -255,11 +256,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
                 RenegociacaoParametro parametro = renegociacaoParametroDto.RenegociacoesParametro.FirstOrDefault();
                 servicoDeRenegociacaoParametro.RemoverPor(parametro.Codigo);
-                return Ok(new Retorno<string>("Parametro de renegociação removido com sucesso"));
+                return Ok(new MensagemErro<string>("Parametro de renegociação removido com sucesso"));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -278,11 +279,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 RenegociacaoParametro parametro = servicoDeRenegociacaoParametro.ObterPor(renegociacaoParametroDto.RenegociacoesParametro.FirstOrDefault().EmpresaId, false);
                 parametro.Codigo = 0;
                 parametro.EmpresaId = 0;
-                return Ok(new Retorno<RenegociacaoParametro>(parametro));
+                return Ok(new TodasMensagensRetorno<RenegociacaoParametro>(parametro));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -296,11 +297,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
 
                 RenegociacaoParametroFiltroDto renegociacaoParametroFiltroDto = ObterDadosAuxiliaresParametro();
-                return Ok(new Retorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));
+                return Ok(new TodasMensagensRetorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -334,11 +335,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 RenegociacaoParametroFiltroDto renegociacaoParametroFiltroDto = ObterDadosAuxiliaresFiltro();
-                return Ok(new Retorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));
+                return Ok(new TodasMensagensRetorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));
             }
             catch (Exception ex)
             {
-                return Conflict(new Retorno<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
         private RenegociacaoParametroFiltroDto ObterDadosAuxiliaresFiltro()
@@ -361,12 +362,12 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 ITodasListaDeSelecao<SboImpostoVenda> listaDeSelecao = _service.GetRequiredService<ITodasListaDeSelecao<SboImpostoVenda>>();             
                 List<CondicaoListaDeSelecao> condicaoSelecao = ObterCondicaoSelecao(dadosPesquisa);
                 List<SboImpostoVenda> retorno = listaDeSelecao.ObterPor(null, null, condicaoSelecao);
-                return Ok(new Retorno<List<SboImpostoVenda>>(retorno));
+                return Ok(new TodasMensagensRetorno<List<SboImpostoVenda>>(retorno));
 
             }
             catch (Exception e)
             {
-                return Conflict(new Retorno<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -379,21 +380,21 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                     Propriedade = nameof(SboImpostoVenda.Codigo),
                     Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E,
+                    CriterioConsulta = CriterioConsultaEnum.And,
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = nameof(SboImpostoVenda.Nome),
                     Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E,
+                    CriterioConsulta = CriterioConsultaEnum.And,
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = nameof(SboImpostoVenda.Taxa),
                     Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.E
+                    CriterioConsulta = CriterioConsultaEnum.And
                 }
             };
             return condicaoSelecao;

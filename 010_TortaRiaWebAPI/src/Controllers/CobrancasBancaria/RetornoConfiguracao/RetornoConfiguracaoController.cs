@@ -68,13 +68,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
         // echoed request list.
         registros = servico.ObterPor(retornoConfiguracaoSalvarDto.BancoId);
 
-        return Ok(new DataResult<List<RetornoBancoConfiguracao>>(registros));
+        return Ok(new TodasMensagensRetorno<List<RetornoBancoConfiguracao>>(registros));
       }
       catch (Exception ex)
       {
         // Every failure, including a failed permission check, returns 409 Conflict with only the
         // exception message.
-        return Conflict(new ErrorResult<string>(ex.Message));
+        return Conflict(new MensagemErro<string>(ex.Message));
       }
     }
 
@@ -116,11 +116,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 
         var doBanco = servico.ObterDoLayoutDoBanco(contratoBanco);
 
-        return Ok(new DataResult<List<RetornoBancoConfiguracao>>(doBanco));
+        return Ok(new TodasMensagensRetorno<List<RetornoBancoConfiguracao>>(doBanco));
       }
       catch (Exception ex)
       {
-        return Conflict(new ErrorResult<string>(ex.Message));
+        return Conflict(new MensagemErro<string>(ex.Message));
       }
     }
 
@@ -136,11 +136,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 
         var registros = this.ObterRetornoBancoConfiguracao(bancoId);
 
-        return Ok(new DataResult<List<RetornoBancoConfiguracao>>(registros));
+        return Ok(new TodasMensagensRetorno<List<RetornoBancoConfiguracao>>(registros));
       }
       catch (Exception ex)
       {
-        return Conflict(new ErrorResult<string>(ex.Message));
+        return Conflict(new MensagemErro<string>(ex.Message));
       }
     }
 
@@ -172,7 +172,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
       }
       catch (Exception ex)
       {
-        return Conflict(new ErrorResult<string>(ex.Message));
+        return Conflict(new MensagemErro<string>(ex.Message));
       }
     }
 

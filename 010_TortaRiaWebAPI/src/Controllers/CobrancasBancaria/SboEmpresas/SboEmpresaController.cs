@@ -61,21 +61,21 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SboEmpresas
                     Propriedade = "BancoDeDados",
                     Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.IniciandoCom
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "NomeDaEmpresa",
                     Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.IniciandoCom
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao
                 {
                     Propriedade = "Versao",
                     Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.IniciandoCom
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
             ];
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using System.Data;
 using System.Reflection;
 using TortaRia.Web.API.Controllers.Apps;
@@ -53,11 +54,11 @@ public class TemplateEmailController : AppController
 
             var lista = servico!.ObterPor(filtro);
 
-            return Ok(new RespostaCom<List<TemplateEmail>>(lista));
+            return Ok(new TodasMensagensRetorno<List<TemplateEmail>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -80,11 +81,11 @@ public class TemplateEmailController : AppController
             var lista = servico.ObterTodosVinculoEmpresa(filiais?.Select(x => x.Codigo).ToList(), TemplateEmailTipoEnum.Boleto)
                 .Where(x => x.TipoEnum == TemplateEmailTipoEnum.Boleto).ToList();
 
-            return Ok(new RespostaDinamica<List<TemplateEmail>>(lista));
+            return Ok(new TodasMensagensRetorno<List<TemplateEmail>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -112,11 +113,11 @@ public class TemplateEmailController : AppController
 
             var lista = servico.ObterTodosAtivos();
 
-            return Ok(new RespostaDinamica<List<TemplateEmail>>(lista));
+            return Ok(new TodasMensagensRetorno<List<TemplateEmail>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -139,11 +140,11 @@ public class TemplateEmailController : AppController
             var empresaLocal = templateEmailDto.EmpresasLocal.FirstOrDefault()!;
             var lista = servico!.ObterTemplateEmailPor(empresaLocal.Codigo);
 
-            return Ok(new RespostaCom<List<TemplateEmail>>(lista));
+            return Ok(new TodasMensagensRetorno<List<TemplateEmail>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -171,11 +172,11 @@ public class TemplateEmailController : AppController
 
             servico!.RemoverTemplateVinculoEmprasaPor(templatetemplateEmailDto.Codigo, empresatemplateEmailDto.Codigo);
 
-            return Ok(new Resposta<string>("Template removida com sucesso!"));
+            return Ok(new MensagemErro<string>("Template removida com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -205,11 +206,11 @@ public class TemplateEmailController : AppController
 
             servico!.SalvarTemplateEmailVinculoEmpresa(templateVinculo);
 
-            return Ok(new Resposta<string>("Template adicionada com sucesso!"));
+            return Ok(new MensagemErro<string>("Template adicionada com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -249,11 +250,11 @@ public class TemplateEmailController : AppController
 
             servico!.Salvar(template);
 
-            return Ok(new Resposta<string>("Template salva com sucesso!"));
+            return Ok(new MensagemErro<string>("Template salva com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -278,11 +279,11 @@ public class TemplateEmailController : AppController
 
             var registro = servico!.ObterPor(templatetemplateEmailDto!.Codigo);
 
-            return Ok(new RespostaComRegistro<TemplateEmail>(registro));
+            return Ok(new TodasMensagensRetorno<TemplateEmail>(registro));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -310,11 +311,11 @@ public class TemplateEmailController : AppController
             registro.Codigo = 0;
             registro.Descricao = string.Empty;
 
-            return Ok(new RespostaComRegistro<TemplateEmail>(registro));
+            return Ok(new TodasMensagensRetorno<TemplateEmail>(registro));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -337,11 +338,11 @@ public class TemplateEmailController : AppController
             var register = templateEmailDto.TemplatesEmail.FirstOrDefault();
             servico!.Remover(register!);
 
-            return Ok(new Resposta<string>("Template removida com sucesso!"));
+            return Ok(new MensagemErro<string>("Template removida com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -377,11 +378,11 @@ public class TemplateEmailController : AppController
                 ? servicoContaAReceber?.ObterAssunto(parcela!, empresaLocal)
                 : servicoDeEnvioDeEmail?.ObterAssunto(empresaLocal, boletoDeCobranca);
 
-            return Ok(new Resposta<string>(res));
+            return Ok(new TodasMensagensRetorno<string>(res));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -427,11 +428,11 @@ public class TemplateEmailController : AppController
 
             var lista = templates.ObterTemplateDoCampos(campos);
 
-            return Ok(new RespostaComCampos<List<string>>(lista));
+            return Ok(new TodasMensagensRetorno<List<string>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -464,7 +465,7 @@ public class TemplateEmailController : AppController
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -527,7 +528,7 @@ public class TemplateEmailController : AppController
 
             var ret = new List<DadosParaCombo>();
             var dataTable = ObterParametrosDaQuery(templateEmailDto.TemplatesEmail.FirstOrDefault()!);
-            if (dataTable == null) return Ok(new RespostaComParametros<List<DadosParaCombo>>(ret));
+            if (dataTable == null) return Ok(new TodasMensagensRetorno<List<DadosParaCombo>>(ret));
 
             var valoresDeRetorno = templateEmailDto.CamposDaQuery.Select(x => x.Descricao).ToList();
 
@@ -547,11 +548,11 @@ public class TemplateEmailController : AppController
                 i++;
             }
 
-            return Ok(new RespostaComParametros<List<DadosParaCombo>>(ret));
+            return Ok(new TodasMensagensRetorno<List<DadosParaCombo>>(ret));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -580,11 +581,11 @@ public class TemplateEmailController : AppController
             var retornoValicaoDaQuery = ObterValidacaoDaQuery(paramentrosDoUsuarioDataTable, campos, query!);
             if (retornoValicaoDaQuery == null) throw new Exception("Query Invalida! Impossivel atualizar a empresa!");
             var lista = MontarResultadoDaQuery(retornoValicaoDaQuery);
-            return Ok(new RespostaComResultado<List<DadosParaCombo>>(lista));
+            return Ok(new TodasMensagensRetorno<List<DadosParaCombo>>(lista));
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -675,7 +676,7 @@ public class TemplateEmailController : AppController
         }
         catch (Exception e)
         {
-            return Conflict(new Resposta<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
@@ -63,11 +64,11 @@ public class TituloBancario : Apps.AppController
 
             var servicoDeBoletoDeCobranca = _service.GetRequiredService<IServicoDeBoletoDeCobranca>();
             var boletosDeCobranca = servicoDeBoletoDeCobranca.ObterPor(filtro);
-            return Ok(new AuxSucess<List<BoletoDeCobranca>>(boletosDeCobranca));
+            return Ok(new TodasMensagensRetorno<List<BoletoDeCobranca>>(boletosDeCobranca));
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -110,13 +111,13 @@ public class TituloBancario : Apps.AppController
                 servicoDeBoletoDeCobranca.RegistrarCobrancaOnline(tituloProcessamentoDto.BoletosDeCobranca);
             
             if (!listaDeExcessao.Any())
-                return Ok(new AuxSucess<string>("Cobranças registrada online com sucesso!"));
-            return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao));
+                return Ok(new MensagemErro<string>("Cobranças registrada online com sucesso!"));
+            return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao));
 
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -138,13 +139,13 @@ public class TituloBancario : Apps.AppController
                 tituloProcessamentoDto.BoletosDeCobranca);
             
             if (!listaDeExcessao.Any())
-                return Ok(new AuxSucess<string>("Consulta de cobrança online executada com sucesso"));
-            return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao));
+                return Ok(new MensagemErro<string>("Consulta de cobrança online executada com sucesso"));
+            return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao));
 
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -167,13 +168,13 @@ public class TituloBancario : Apps.AppController
                 tituloProcessamentoDto.BoletosDeCobranca, tipoDeAlteração);
             
             if (!listaDeExcessao.Any())
-                return Ok(new AuxSucess<string>($"{tipoDeAlteração.GetDescription()} de cobrança online executada com sucesso"));
-            return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao));
+                return Ok(new TodasMensagensRetorno<string>($"{tipoDeAlteração.GetDescription()} de cobrança online executada com sucesso"));
+            return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao));
 
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -200,7 +201,7 @@ public class TituloBancario : Apps.AppController
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -229,13 +230,13 @@ public class TituloBancario : Apps.AppController
                 tituloProcessamentoDto.BoletosDeCobranca, empresaLocal, null, null, false, null, templateEmail);
             
             if (!listaDeExcessao.Any())
-                return Ok(new AuxSucess<string>($"Cobranças enviados por e-mail"));
-            return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao));
+                return Ok(new TodasMensagensRetorno<string>($"Cobranças enviados por e-mail"));
+            return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao));
 
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -265,13 +266,13 @@ public class TituloBancario : Apps.AppController
             
             
             if (!listaDeExcessao.Any())
-                return Ok(new AuxSucess<string>("Cobranças enviados por whatsApp"));
-            return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao));
+                return Ok(new MensagemErro<string>("Cobranças enviados por whatsApp"));
+            return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao));
 
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -313,11 +314,11 @@ public class TituloBancario : Apps.AppController
             {
                 throw new Exception($"Nenhum cobrança encontrada de acordo com o template de e-mail [{templateEmail.Codigo} - {templateEmail.Descricao}] para o envio de cobrança por e-mail");
             }
-            return Ok(new AuxSucess<List<BoletoDeCobranca>>(boletosDeCobranca));
+            return Ok(new TodasMensagensRetorno<List<BoletoDeCobranca>>(boletosDeCobranca));
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -335,11 +336,11 @@ public class TituloBancario : Apps.AppController
             var boletosHistorico = servicoBoletoDeCobrancaHistorico.ObterTodosPor(boletoDeCobranca.Codigo);
             if (boletosHistorico.Any())
                 PreencherSituacao(boletosHistorico);
-            return Ok(new AuxSucess<List<BoletoDeCobrancaHistorico>>(boletosHistorico));
+            return Ok(new TodasMensagensRetorno<List<BoletoDeCobrancaHistorico>>(boletosHistorico));
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 
@@ -382,7 +383,7 @@ public class TituloBancario : Apps.AppController
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     
@@ -401,7 +402,7 @@ public class TituloBancario : Apps.AppController
             var listaDeExcessoes =
                 ObterCobrancaXmlsDosDocumentos(tituloProcessamentoDto.BoletosDeCobranca, caminhoDosArquivos);
             if (!caminhoDosArquivos.Any()) 
-                return Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessoes));
+                return Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessoes));
             
             var nomeDoArquivoGerado =
                 CriarArquivoZip(caminhoDosArquivos, out var dadosArquivo);
@@ -415,7 +416,7 @@ public class TituloBancario : Apps.AppController
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
         finally
         {
@@ -461,12 +462,12 @@ public class TituloBancario : Apps.AppController
             });
            
             return listaBoletosExcessao.Any() 
-                ? Ok(new AuxSucess<List<BoletoExcecao>>(listaBoletosExcessao)) 
-                : Ok(new AuxSucess<string>("Cobranças canceladas com sucesso!"));
+                ? Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaBoletosExcessao)) 
+                : Ok(new MensagemErro<string>("Cobranças canceladas com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
   
@@ -521,13 +522,13 @@ public class TituloBancario : Apps.AppController
             else
                 throw new Exception("Nenhum alteração solicitada");
 
-            return listaDeExcessao.Any() ? Ok(new AuxSucess<List<BoletoExcecao>>(listaDeExcessao)) : Ok(new AuxSucess<string>($"Alteraçao de [{nomeAlteracao}] das cobranças realizadas com sucesso!"));
+            return listaDeExcessao.Any() ? Ok(new TodasMensagensRetorno<List<BoletoExcecao>>(listaDeExcessao)) : Ok(new TodasMensagensRetorno<string>($"Alteraçao de [{nomeAlteracao}] das cobranças realizadas com sucesso!"));
             
            
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
     #region Métodos Auxiliares alterarCobranca
@@ -872,11 +873,11 @@ public class TituloBancario : Apps.AppController
         try
         {
             var tituloBancarioFiltroDto = ObterDadosAuxiliaresFiltro();
-            return Ok(new AuxSucess<TituloBancarioFiltroDto>(tituloBancarioFiltroDto));
+            return Ok(new TodasMensagensRetorno<TituloBancarioFiltroDto>(tituloBancarioFiltroDto));
         }
         catch (Exception e)
         {
-            return Conflict(new AuxErrors<string>(e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 

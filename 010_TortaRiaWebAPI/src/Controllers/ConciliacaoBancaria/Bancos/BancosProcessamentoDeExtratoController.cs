@@ -81,7 +81,7 @@ public class BancosProcessamentoDeExtratoController(IServiceProvider service) : 
     private static List<CondicaoListaDeSelecao> ObterCondicaoSelecao(string dadosPesquisa)
     {
         // The same search text is tested with Contem against code, name and layout, each joined by
-        // CriterioConsultaEnum.Ainda. The property names are strings and must match the
+        // CriterioConsultaEnum.Or. The property names are strings and must match the
         // ExtratoConfiguracao members exactly.
         var listaDeSelecao = new List<CondicaoListaDeSelecao>
         {
@@ -90,21 +90,21 @@ public class BancosProcessamentoDeExtratoController(IServiceProvider service) : 
                 Propriedade = "BancoCodigo",
                 Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ainda
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = "BancoNome",
                 Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ainda
+                CriterioConsulta = CriterioConsultaEnum.Or
             },
             new()
             {
                 Propriedade = "Layout",
                 Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = dadosPesquisa,
-                CriterioConsulta = CriterioConsultaEnum.Ainda
+                CriterioConsulta = CriterioConsultaEnum.Or
             }
         };
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ConciliacaoBancaria.Configuracoes;
@@ -47,11 +48,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
                 string bancoCodigo = filtroDto?.BancosNumeros?.FirstOrDefault();
                 List<ExtratoConfiguracao> extratoConfiguracoes = servicoDeExtratoConfiguaracao.ObterTodos(true, false, true, bancoCodigo).ToList();
 
-                return Ok(new RetornoGenericoAppDeMVC<List<ExtratoConfiguracao>>(extratoConfiguracoes));
+                return Ok(new TodasMensagensRetorno<List<ExtratoConfiguracao>>(extratoConfiguracoes));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -116,7 +117,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -142,11 +143,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
 
                 servicoDeExtratoConfiguaracao.PreencherCategoriasComAsCategoriasDoLayout(extratoConfiguracao);
 
-                return Ok(new RetornoGenericoAppDeMVC<ExtratoConfiguracao>(extratoConfiguracao));
+                return Ok(new TodasMensagensRetorno<ExtratoConfiguracao>(extratoConfiguracao));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -166,11 +167,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
 
                 ApiDto apiDto = ObterApiDto(extratoConfiguracao.VersaoApi, extratoConfiguracao.TipoAmbienteApi);
 
-                return Ok(new RetornoGenericoAppDeMVC<ApiDto>(apiDto));
+                return Ok(new TodasMensagensRetorno<ApiDto>(apiDto));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -231,11 +232,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
                     ? mensagemDeRetorno.Substring(0, 44)
                     : mensagemDeRetorno;
 
-                return Ok(new RetornoGenericoAppDeMVC<string>(mensagemDeRetornoFiltrada));
+                return Ok(new TodasMensagensRetorno<string>(mensagemDeRetornoFiltrada));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -257,11 +258,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
 
                 string mensagemDeRetorno = servicoDeExtratoBancario.CredenciarOnlineApi(extratoConfiguracao);
 
-                return Ok(new RetornoGenericoAppDeMVC<string>(mensagemDeRetorno));
+                return Ok(new TodasMensagensRetorno<string>(mensagemDeRetorno));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -304,11 +305,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
 
                 servicoDeExtratoConfiguracao.Salvar(extratosConfiguracao);
 
-                return Ok(new RetornoGenericoAppDeMVC<string>("Extrato salvo com sucesso!"));
+                return Ok(new MensagemErro<string>("Extrato salvo com sucesso!"));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -342,7 +343,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -354,11 +355,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             {
                 var dadosAuxiliaresParaTela = ObterDadosAuxiliaresFiltro();
 
-                return Ok(new RetornoGenericoAppDeMVC<ExtratoConfiguracaoFiltroDto>(dadosAuxiliaresParaTela));
+                return Ok(new TodasMensagensRetorno<ExtratoConfiguracaoFiltroDto>(dadosAuxiliaresParaTela));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -389,11 +390,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
             {
                 var dadosAuxiliaresParaTela = ObterDadosAuxiliaresExtrato(extratoConfiguracaoDto);
 
-                return Ok(new RetornoGenericoAppDeMVC<ExtratoConfiguracaoFiltroDto>(dadosAuxiliaresParaTela));
+                return Ok(new TodasMensagensRetorno<ExtratoConfiguracaoFiltroDto>(dadosAuxiliaresParaTela));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
 
@@ -567,11 +568,11 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
                     CentrosDeCusto4 = dimensaos.FirstOrDefault(c => c.Codigo == servicoDeCentroDeCustos.DimensaoId4),
                     CentrosDeCusto5 = dimensaos.FirstOrDefault(c => c.Codigo == servicoDeCentroDeCustos.DimensaoId5),
                 };
-                return Ok(new RetornoGenericoAppDeMVC<ExtratoConfiguracaoFiltroDto>(extratoConfiguracaoFiltroDto));
+                return Ok(new TodasMensagensRetorno<ExtratoConfiguracaoFiltroDto>(extratoConfiguracaoFiltroDto));
             }
             catch (Exception exception)
             {
-                return Conflict(new RetornoGenericoAppDeMVC<string>(exception.Message));
+                return Conflict(new MensagemErro<string>(exception.Message));
             }
         }
     }

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.CadastroDeCertificados;
 using FluentValidation;
@@ -39,11 +40,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 var servicoCertificado = _service.GetService<IServicoCertificado>();
                 var certificados = servicoCertificado?.ObterTodos(carregarArquivoPdf);
 
-                return Ok(new Sucesso<List<Certificado>?>(certificados));
+                return Ok(new TodasMensagensRetorno<List<Certificado>?>(certificados));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
         }
 
@@ -59,11 +60,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 var certificadosFiltrado = certificados?.Where(c => c.FilialCodigo == filtro.CodigoFilial);
                 var certificadosPorFiltro = filtro.CodigoFilial == 0 ? certificados : certificadosFiltrado;
 
-                return Ok(new Sucesso<IEnumerable<Certificado>>(certificadosPorFiltro));
+                return Ok(new TodasMensagensRetorno<IEnumerable<Certificado>>(certificadosPorFiltro));
             }
             catch (Exception e)
             {
-                return Conflict(new Erro<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -86,11 +87,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 };
                 payload.ListaDeFiliais.Insert(0, new DadosParaCombo { Codigo = "0", Descricao = "Todas as Filiais" });
 
-                return Ok(new Resultado<CertificadoFiltroDto?>(payload));
+                return Ok(new TodasMensagensRetorno<CertificadoFiltroDto?>(payload));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
         }
 
@@ -112,11 +113,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                     }).ToList()
                 };
 
-                return Ok(new Resultado<CertificadoFiltroDto?>(payload));
+                return Ok(new TodasMensagensRetorno<CertificadoFiltroDto?>(payload));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
         }
 
@@ -159,11 +160,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 novoCertificado.FilialCodigo = certificadoDto.FilialCodigo;
                 novoCertificado.Arquivo = null;
 
-                return Ok(new Retorno<Certificado?>(novoCertificado));
+                return Ok(new TodasMensagensRetorno<Certificado?>(novoCertificado));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
             finally
             {
@@ -207,11 +208,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 
                 servicoCertificado!.Salvar(certificado);
 
-                return Ok(new Erro<string>("Certificado adicionado com sucesso!"));
+                return Ok(new MensagemErro<string>("Certificado adicionado com sucesso!"));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
             finally
             {
@@ -257,7 +258,7 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
             }
             catch (Exception e)
             {
-                return Conflict(new Erro<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
             finally
             {
@@ -274,11 +275,11 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 var servicoCertificado = _service.GetService<IServicoCertificado?>();
                 servicoCertificado?.RemoverPor(certificadoDto.Certificados);
 
-                return Ok(new Erro<string>("Certificado excluído com sucesso!"));
+                return Ok(new MensagemErro<string>("Certificado excluído com sucesso!"));
             }
             catch (Exception e)
             {
-                return Conflict( new Erro<string>(e.Message));
+                return Conflict( new MensagemErro<string>(e.Message));
             }
         }
 

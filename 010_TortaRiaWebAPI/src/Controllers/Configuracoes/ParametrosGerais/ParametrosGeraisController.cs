@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.ParametroGerais;
@@ -49,7 +50,7 @@ public class ParametrosGeraisController : Controller
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string> (e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
         
     }
@@ -65,11 +66,11 @@ public class ParametrosGeraisController : Controller
             // still returned.
             servicoDeParametrosGerais?.Salvar(parametrosGeraisDTO.ParametroGeral);
 
-            return Ok(new ObjetoRetornoApplication<string> ("Parâmetros salvos com sucesso!"));
+            return Ok(new MensagemErro<string>("Parâmetros salvos com sucesso!"));
         }
         catch (Exception e)
         {
-            return Conflict(new ObjetoRetornoApplication<string> (e.Message));
+            return Conflict(new MensagemErro<string>(e.Message));
         }
     }
 }

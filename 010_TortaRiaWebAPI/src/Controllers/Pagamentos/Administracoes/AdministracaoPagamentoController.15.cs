@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -137,7 +138,7 @@ public partial class AdministracaoPagamentoController : AppController
         }
         catch (Exception exception)
         {
-            return Conflict(new RespostaErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
     /// <summary>
@@ -269,7 +270,7 @@ public partial class AdministracaoPagamentoController : AppController
         }
         catch (Exception exception)
         {
-            return Conflict(new RespostaErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 }

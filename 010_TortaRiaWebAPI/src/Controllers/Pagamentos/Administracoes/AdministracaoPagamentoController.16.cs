@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.InjecaoDependencia;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
@@ -134,7 +135,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             {
                 // Any failure, including a denied permission when the third argument asks the
                 // check to throw, is returned as 409 with the exception message.
-                return Conflict(new Falha<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -214,7 +215,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                return Conflict(new Falha<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -267,7 +268,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                return Conflict(new Falha<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
     }

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using B1SLayer;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using FluentValidation;
@@ -71,13 +72,13 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             parcelaAtualizada.PorcentagemJurosMora = Math.Round(parcelaAtualizada.PorcentagemJurosMora, 2);
             parcelaAtualizada.PorcentagemDesconto = Math.Round(parcelaAtualizada.PorcentagemDesconto, 2);
             parcelaAtualizada.PorcentagemMulta = Math.Round(parcelaAtualizada.PorcentagemMulta, 2);
-            return Ok(new Dados<Parcela>(parcelaAtualizada));
+            return Ok(new TodasMensagensRetorno<Parcela>(parcelaAtualizada));
         }
         catch (Exception erro)
         {
             // Any failure, including a permission refusal raised as an exception, is returned as
             // 409 with only the message text.
-            return Conflict(new MensagemDeErro<string>(erro.Message));
+            return Conflict(new MensagemErro<string>(erro.Message));
         }
     }
 
@@ -363,7 +364,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
         }
         catch (Exception erro)
         {
-            return Conflict(new MensagemDeErro<string>(erro.Message));
+            return Conflict(new MensagemErro<string>(erro.Message));
         }
     }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
 using TortaRia.Web.API.ViewModels.Auxiliares;
@@ -153,13 +154,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     }
                 }
 
-                return Ok(new RetornoWeb<Boleto>(boleto));
+                return Ok(new TodasMensagensRetorno<Boleto>(boleto));
             }
             catch (Exception ex)
             {
                 // Any failure, including the permission check, comes back as 409 Conflict carrying
                 // only the exception message.
-                return Conflict(new RetornoErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -329,7 +330,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             }
             catch (Exception ex)
             {
-                return Conflict(new RetornoErro<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
     }

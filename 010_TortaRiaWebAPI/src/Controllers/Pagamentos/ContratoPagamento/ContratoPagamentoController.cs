@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,7 +131,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -153,12 +154,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     todasAsTempla = templateService.ObterTemplateDaString(_camposDiarioValores, template);
                 }
 
-                return Ok(new RetornoDadosViewModel<string>(todasAsTempla));
+                return Ok(new TodasMensagensRetorno<string>(todasAsTempla));
 
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -181,12 +182,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     observacaoDiarioDto.ObservacaoDiarioTeste = templateService.ObterTemplateDaString(camposDiario, observacaoDiarioDto.TemplateObservacaoDiario);
                 }
 
-                return Ok(new RetornoDadosViewModel<ObservacaoDiarioDto>(observacaoDiarioDto));
+                return Ok(new TodasMensagensRetorno<ObservacaoDiarioDto>(observacaoDiarioDto));
 
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -209,12 +210,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     observacaoDiarioDto.TransferenciaEntreContasObservacaoDiarioTeste = templateService.ObterTemplateDaString(camposDiario, observacaoDiarioDto.TemplateTransferenciaEntreContasObservacaoDiario);
                 }
 
-                return Ok(new RetornoDadosViewModel<ObservacaoDiarioDto>(observacaoDiarioDto));
+                return Ok(new TodasMensagensRetorno<ObservacaoDiarioDto>(observacaoDiarioDto));
 
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -237,12 +238,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     observacaoDiarioDto.TransferenciaParaClienteObservacaoDiarioTeste = templateService.ObterTemplateDaString(camposDiario, observacaoDiarioDto.TemplateTransferenciaParaClienteObservacaoDiario);
                 }
 
-                return Ok(new RetornoDadosViewModel<ObservacaoDiarioDto>(observacaoDiarioDto));
+                return Ok(new TodasMensagensRetorno<ObservacaoDiarioDto>(observacaoDiarioDto));
 
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -275,11 +276,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     observacaoDiarioDto.TransferenciaParaClienteObservacaoDiarioTeste = templateService.ObterTemplateDaString(camposDiario, observacaoDiarioDto.TemplateTransferenciaParaClienteObservacaoDiario);
                 }
 
-                return Ok(new RetornoDadosViewModel<ObservacaoDiarioDto>(observacaoDiarioDto));
+                return Ok(new TodasMensagensRetorno<ObservacaoDiarioDto>(observacaoDiarioDto));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -297,12 +298,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 var camposDiario = ObterCamposTransferenciaEntreContas();
 
 
-                return Ok(new RetornoComboDadosViewModel<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
+                return Ok(new TodasMensagensRetorno<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
 
             }
             catch (Exception e)
             {
-                resultado = Conflict(new RetornoDadosViewModel<string>(e.Message));
+                resultado = Conflict(new MensagemErro<string>(e.Message));
             }
 
             return resultado;
@@ -341,12 +342,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 var camposDiario = ObterCamposTransferenciaParaCliente();
 
 
-                return Ok(new RetornoComboDadosViewModel<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
+                return Ok(new TodasMensagensRetorno<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
 
             }
             catch (Exception e)
             {
-                resultado = Conflict(new RetornoDadosViewModel<string>(e.Message));
+                resultado = Conflict(new MensagemErro<string>(e.Message));
             }
 
             return resultado;
@@ -384,12 +385,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 var camposDiario = ObterCamposParcelas();
 
 
-                return Ok(new RetornoComboDadosViewModel<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
+                return Ok(new TodasMensagensRetorno<IEnumerable<DadosParaCombo>>(camposDiario.Select(c => new DadosParaCombo { Codigo = c.Key, Descricao = c.Value.ToString() })));
 
             }
             catch (Exception e)
             {
-                resultado = Conflict(new RetornoDadosViewModel<string>(e.Message));
+                resultado = Conflict(new MensagemErro<string>(e.Message));
             }
 
             return resultado;
@@ -428,11 +429,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
 
                 _servicoDoContrato.Remover(contratoBancarioDePagamento.Codigo);
 
-                return Ok(new RetornoDadosViewModel<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -476,11 +477,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     _servicoDoContrato.Atualizar(contratoBancarioDePagamento);
                 }
 
-                return Ok(new RetornoDadosViewModel<bool>(true));
+                return Ok(new TodasMensagensRetorno<bool>(true));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -535,7 +536,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -558,7 +559,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -591,7 +592,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception ex)
             {
-                return Conflict(new RetornoDadosViewModel<string>(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -606,11 +607,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var proximoNomeArquivo = ObterNomeDoProximoArquivoPor(contratoBancarioDePagamento);
-                return Ok(new RetornoDadosViewModel<RetornoNomeDoArquivoViewModel>(new RetornoNomeDoArquivoViewModel(proximoNomeArquivo)));
+                return Ok(new TodasMensagensRetorno<RetornoNomeDoArquivoViewModel>(new RetornoNomeDoArquivoViewModel(proximoNomeArquivo)));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -630,7 +631,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -833,7 +834,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -857,7 +858,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1003,11 +1004,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 contratoFiltro.PreencheCombos = true;
                 var resultadoPor = servicoDoContrato.ObterPor(contratoFiltro);
 
-                return Ok(new RetornoDadosViewModel<List<ContratoBancarioDePagamento>>(resultadoPor));
+                return Ok(new TodasMensagensRetorno<List<ContratoBancarioDePagamento>>(resultadoPor));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1019,11 +1020,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             {
                 var auxiliar = ObterDadosAuxiliaresFiltros();
 
-                return Ok(new RetornoDadosViewModel<ContratoDadosAuxiliaresFiltrosDto>(auxiliar));
+                return Ok(new TodasMensagensRetorno<ContratoDadosAuxiliaresFiltrosDto>(auxiliar));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1077,11 +1078,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 })
                 .ToList<dynamic>();
 
-                return Ok(new RetornoDadosViewModel<List<dynamic>>(todos));
+                return Ok(new TodasMensagensRetorno<List<dynamic>>(todos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1117,11 +1118,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     x.ContaCorrente
                 })
                 .ToList<dynamic>();
-                return Ok(new RetornoDadosViewModel<List<dynamic>>(todos));
+                return Ok(new TodasMensagensRetorno<List<dynamic>>(todos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1184,11 +1185,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                         x.ContaCorrente
                     })
                     .ToList<dynamic>();
-                return Ok(new RetornoDadosViewModel<List<dynamic>>(todos));
+                return Ok(new TodasMensagensRetorno<List<dynamic>>(todos));
             }
             catch (Exception e)
             {
-                return Conflict(new RetornoDadosViewModel<string>(e.Message));
+                return Conflict(new MensagemErro<string>(e.Message));
             }
         }
 
@@ -1202,11 +1203,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             var condicoes = new List<CondicaoListaDeSelecao>
             {
                 new CondicaoListaDeSelecao {Filtros = new List<object> { filtraContratoPagamentoPorFilial } },
-                new CondicaoListaDeSelecao { Propriedade = "Codigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.InicioDaPalavra },
-                new CondicaoListaDeSelecao { Propriedade = "DescricaoComContaEBanco", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.InicioDaPalavra },
-                new CondicaoListaDeSelecao { Propriedade = "CodigoDoBanco", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa , CriterioConsulta = CriterioConsultaEnum.InicioDaPalavra},
-                new CondicaoListaDeSelecao { Propriedade = "Agencia", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.InicioDaPalavra },
-                new CondicaoListaDeSelecao { Propriedade = "ContaCorrente", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.InicioDaPalavra }
+                new CondicaoListaDeSelecao { Propriedade = "Codigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or },
+                new CondicaoListaDeSelecao { Propriedade = "DescricaoComContaEBanco", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or },
+                new CondicaoListaDeSelecao { Propriedade = "CodigoDoBanco", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa , CriterioConsulta = CriterioConsultaEnum.Or},
+                new CondicaoListaDeSelecao { Propriedade = "Agencia", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or },
+                new CondicaoListaDeSelecao { Propriedade = "ContaCorrente", Operacao = CondicaoOperacaoEnum.Contem, ValorDaPropriedade = dadosPesquisa, CriterioConsulta = CriterioConsultaEnum.Or }
             };
             return condicoes;
         }

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.DDAs;
@@ -55,11 +56,11 @@ public class DdaController : AppController
             var servicoDeDda = _service.GetService<IServicoDeDda>();
             var listaDda = servicoDeDda.ObterPor(filtro) ?? new List<Dda>();
 
-            return Ok(new ResultadoOk<List<Dda>>(listaDda));
+            return Ok(new TodasMensagensRetorno<List<Dda>>(listaDda));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -98,11 +99,11 @@ public class DdaController : AppController
             var servicoDeParcela = _service.GetService<IServicoDeParcela>();
             var listaParcela = servicoDeParcela.ObtemParcelaVinculadaAoBoletoPor(codigoDoBoleto);
 
-            return Ok(new ResultadoOk<List<Parcela>>(listaParcela));
+            return Ok(new TodasMensagensRetorno<List<Parcela>>(listaParcela));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -125,11 +126,11 @@ public class DdaController : AppController
             var servicoParcela = _service.GetService<IServicoDeParcela>();
             var listaParcela = servicoParcela.ObterPor(filtro);
 
-            return Ok(new ResultadoOk<List<Parcela>>(listaParcela));
+            return Ok(new TodasMensagensRetorno<List<Parcela>>(listaParcela));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -161,11 +162,11 @@ public class DdaController : AppController
             servicoDda.ImportarDda(contrato, nomeNovoArquivo);
             servicoDeInfraArquivo.Remover(nomeNovoArquivo);
 
-            return Ok(new ResultadoOk<string>("Arquivo(s) importado(s) com sucesso!"));
+            return Ok(new MensagemErro<string>("Arquivo(s) importado(s) com sucesso!"));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
         finally
         {
@@ -201,11 +202,11 @@ public class DdaController : AppController
             var servicoDeDda = _service.GetService<IServicoDeDda>();
             ddaDto.Ddas.ForEach(dda => { dda.MotivoDeCancelamento = ddaDto.MotivoDeCancelamento; });
             servicoDeDda.CancelarDda(ddaDto.Ddas);
-            return Ok(new ResultadoOk<string>("DDA(s) cancelado(s) com sucesso!"));
+            return Ok(new MensagemErro<string>("DDA(s) cancelado(s) com sucesso!"));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -231,7 +232,7 @@ public class DdaController : AppController
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -292,7 +293,7 @@ public class DdaController : AppController
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -310,11 +311,11 @@ public class DdaController : AppController
             var servicoDeDda = _service.GetService<IServicoDeDda>();
             var listaDda = servicoDeDda.MontarListaDeDdaEmAberto(ddaDto.Ddas, ddaDto.TipoDeVinculo);
 
-            return Ok(new ResultadoOk<List<Dda>>(listaDda));
+            return Ok(new TodasMensagensRetorno<List<Dda>>(listaDda));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -332,11 +333,11 @@ public class DdaController : AppController
             var servicoDeDda = _service.GetService<IServicoDeDda>();
             var pagamentos = servicoDeDda.DesfazerVinculo(ddaDto.Ddas);
 
-            return Ok(new ResultadoOk<string>(pagamentos));
+            return Ok(new TodasMensagensRetorno<string>(pagamentos));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -359,11 +360,11 @@ public class DdaController : AppController
             var novaParcela = servicoDeParcela.ObtemNovaParcelaPeloCampo(ddaDto.Parcelas.FirstOrDefault(),
                 ddaDto.Campo, listaTaxas, false, 0);
 
-            return Ok(new ResultadoOk<Parcela>(novaParcela));
+            return Ok(new TodasMensagensRetorno<Parcela>(novaParcela));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -379,7 +380,7 @@ public class DdaController : AppController
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 
@@ -489,11 +490,11 @@ public class DdaController : AppController
                 Descricao = s.Descricao
             }).ToList();
 
-            return Ok(new ResultadoOk<DdaFiltroDto>(auxiliar));
+            return Ok(new TodasMensagensRetorno<DdaFiltroDto>(auxiliar));
         }
         catch (Exception exception)
         {
-            return Conflict(new ResultadoComErro<string>(exception.Message));
+            return Conflict(new MensagemErro<string>(exception.Message));
         }
     }
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.Bancos;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -49,7 +50,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 // An empty or null bank code returns every configured bank; otherwise a
                 // single-item list is returned, so the response shape is a list in both cases.
                 var configuracaoDosBancos = string.IsNullOrEmpty(banco) ? servico.ObterConfigurados(configurados) : new List<ConfiguracaoDeBanco> { servico.ObterPor(banco, configurados) };
-                return Ok(new Sucesso<List<ConfiguracaoDeBanco>>(configuracaoDosBancos));
+                return Ok(new TodasMensagensRetorno<List<ConfiguracaoDeBanco>>(configuracaoDosBancos));
             }
             catch (Exception ex)
             {
@@ -75,7 +76,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 var servico = _service.GetService<ServicoDeConfiguracaoDosBancos>();
                 var banco = configuracaoDeBancoDto.ConfiguracaoDeBancos.FirstOrDefault();
                 var finalidadesDoBanco = servico.ObterFinalidesDoBanco(banco.CodigoDoBanco);
-                return Ok(new Sucesso<List<FinalidadeDocOuTed>>(finalidadesDoBanco));
+                return Ok(new TodasMensagensRetorno<List<FinalidadeDocOuTed>>(finalidadesDoBanco));
             }
             catch (Exception ex)
             {
@@ -97,7 +98,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 var servico = _service.GetService<ServicoDeConfiguracaoDosBancos>();
                 var banco = configuracaoDeBancoDto.ConfiguracaoDeBancos.FirstOrDefault();
                 var ocorrenciasDoBanco = servico.ObterOcorrenciasDoBanco(banco.CodigoDoBanco);
-                return Ok(new Sucesso<List<OcorrenciaDeRetorno>>(ocorrenciasDoBanco));
+                return Ok(new TodasMensagensRetorno<List<OcorrenciaDeRetorno>>(ocorrenciasDoBanco));
             }
             catch (Exception ex)
             {
@@ -158,7 +159,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 // The "0" entry is inserted after the bank lookup so it always sits first, even
                 // when no bank is left to configure.
                 bancos.Insert(0, new DadosParaCombo { Codigo = "0", Descricao = "Não Informado" });
-                return Ok(new Sucesso<List<DadosParaCombo>>(bancos));
+                return Ok(new TodasMensagensRetorno<List<DadosParaCombo>>(bancos));
             }
             catch (Exception ex)
             {
@@ -233,7 +234,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             try
             {
                 var configuracaoDosBancosFiltroDto = ObterDadosAuxiliaresFiltro();
-                return Ok(new Sucesso<ConfiguracaoDosBancosFiltroDto>(configuracaoDosBancosFiltroDto));
+                return Ok(new TodasMensagensRetorno<ConfiguracaoDosBancosFiltroDto>(configuracaoDosBancosFiltroDto));
             }
             catch (Exception ex)
             {

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels;
 using TortaRia.Web.API.ViewModels.ParametrosGeraisPagamento;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -72,7 +73,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
             catch (Exception erro)
             {
                 // Every failure is reported as 409 with the exception message rather than 500.
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 
@@ -97,11 +98,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                 
                 comprovanteService?.EnviarEmailComprovanteTeste();
 
-                return Ok(new ErrorResponse<string>("E-mail enviado com sucesso!"));
+                return Ok(new MensagemErro<string>("E-mail enviado com sucesso!"));
             }
             catch (Exception erro)
             {
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 
@@ -126,11 +127,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                     comprovanteService?.ObterAssunto(comprovanteExemplo?.ComprovantePagamento, template: assunto,
                         true);
                 
-                return Ok(new ErrorResponse<string>(assuntoParaExibir));
+                return Ok(new TodasMensagensRetorno<string>(assuntoParaExibir));
             }
             catch (Exception erro)
             {
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 
@@ -165,11 +166,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
 
                 servico?.Salvar(parametrosGeraisPagamentoDto.Parametro);
 
-                return Ok(new ErrorResponse<string>("Parâmetros salvos com sucesso!"));
+                return Ok(new MensagemErro<string>("Parâmetros salvos com sucesso!"));
             }
             catch (Exception erro)
             {
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 
@@ -189,11 +190,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                     Descricao = x.Value?.ToString()
                 }).ToList();
 
-                return Ok(new RetornoToken<List<DadosParaCombo>>(listaCampos));
+                return Ok(new TodasMensagensRetorno<List<DadosParaCombo>>(listaCampos));
             }
             catch (Exception erro)
             {
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 
@@ -213,11 +214,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                 // still reaches Obter as an undefined value.
                 var prop = servico.Obter((TipoEnvioEmailEnum)tipoDeEnvioEmail);
                 
-                return Ok(new RetornoDados<PropriedadaEmailOAuth2>(prop));
+                return Ok(new TodasMensagensRetorno<PropriedadaEmailOAuth2>(prop));
             }
             catch (Exception erro)
             {
-                return Conflict(new ErrorResponse<string>(erro.Message));
+                return Conflict(new MensagemErro<string>(erro.Message));
             }
         }
 

@@ -90,7 +90,7 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
         /// </summary>
         private const int TabPageDeTransacoesAbertas = 0;
         private const int TabPageDeTransacoesProcessados = 1;
-        private List<TiposDeTransferencia> _tiposDeTransferencias;
+        private List<TipoDeTransferencia> _tiposDeTransferencias;
         private List<KeyValuePair<int, string>> _todosSegmentosDoBoleto;
         private List<KeyValuePair<int, string>> _todasFormasDePagamentoBanco;
         private List<KeyValuePair<int, string?>> _todosOsContratos;

@@ -1,6 +1,6 @@
 using Nampula.UI;
 
-namespace MeldeVel.UI.CobrancaEletronica.DocumentosSap;
+namespace MeldeVel.UI.Infra;
 
 /// <summary>
 /// The client's A/R reserve invoice (Nota Fiscal de Entrega Futura) form, watched through FormSystemManager once the menus are built.

@@ -17,6 +17,7 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
+using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.UI.Sbo;
 using Nampula.UI;
 using Application = Nampula.UI.Application;
@@ -117,7 +118,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EncargosRecebidos
             {
                 new CondicaoListaDeSelecao
                 {
-                    Operacao = CondicaoOperacaoEnum.WhereEqual,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     Propriedade = nameof(Parceiro.CodigoDoTipoDeParceiro),
                     ValorDaPropriedade = parceiro.CodigoDoTipoDeParceiro
                 }
@@ -180,6 +181,38 @@ namespace MeldeVel.UI.CobrancaEletronica.EncargosRecebidos
             txtParceiro.Text = string.Empty;
             cboModelo.Select(Todos, BoSearchKey.psk_Index);
             cboBanco.Select(string.Empty, BoSearchKey.psk_Index);
+        }
+
+        /// <summary>
+        /// The charges' columns; the orange arrows open the source document and the debit note.
+        /// </summary>
+        private void FormatarGridDeEncargos()
+        {
+            viewEncargos
+                .DefinirColunasCom<EncargoRecebido>()
+                .IncluirCampo(e => e.Codigo, "Código")
+                .IncluirCampo(e => e.CnpjDaFilial, "CNPJ da Filial")
+                .IncluirCampo(e => e.ParceiroCodigo, "Parceiro")
+                .IncluirCampo(e => e.ParceiroNome, "Nome do Parceiro")
+                .IncluirCampo(e => e.NumeroDoDocumento, "Documento")
+                .ComSetaLaranja(SetaLaranjaParaDocumentoDeOrigem)
+                .IncluirCampo(e => e.Parcela, "Parcela")
+                .IncluirCampo(e => e.TipoDeTituloEnum, "Tipo de Título")
+                .IncluirCampo(e => e.NossoNumero, "Nosso Número")
+                .IncluirCampo(e => e.Banco, "Banco")
+                .IncluirCampo(e => e.OrigemDoRetornoEnum, "Origem do Retorno")
+                .IncluirCampo(e => e.DataDoPagamento, "Data do Pagamento").ComoData()
+                .IncluirCampo(e => e.DataDoCredito, "Data do Crédito").ComoData()
+                .IncluirCampo(e => e.DataDeApuracao, "Data de Apuração").ComoData()
+                .IncluirCampo(e => e.ValorOriginalDoTitulo, "Valor Original").ComoDecimal()
+                .IncluirCampo(e => e.ValorPagoDoTitulo, "Valor Pago").ComoDecimal()
+                .IncluirCampo(e => e.ValorDeMultaEJurosRateado, "Multa e Juros Rateado").ComoDecimal()
+                .IncluirCampo(e => e.StatusEnum, "Status")
+                .IncluirCampo(e => e.MotivoDoStatus, "Motivo do Status")
+                .IncluirCampo(e => e.NotaDeDebitoId, "Nota de Débito")
+                .ComSetaLaranja(SetaLaranjaParaNotaDeDebito);
+
+            HabilitarSetasLaranja();
         }
 
         private void HabilitarSetasLaranja()

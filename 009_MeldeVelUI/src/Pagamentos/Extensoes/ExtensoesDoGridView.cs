@@ -228,7 +228,7 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
                 editor = new RepositoryItemButtonEdit();
                 column.ColumnEdit = editor;
             }
-            editor.Buttons.Add(new EditorButton(ButtonPredefines.Glyph) { Caption = "->" });
+            editor.Buttons.Add(new EditorButton(ButtonPredefines.Glyph) { Caption = "->", Tag = "LinkedButton" });
             column.View?.LayoutChanged();
             return editor;
         }

@@ -9,6 +9,7 @@ using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.UI.LogsCadastro;
+using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System.Windows.Forms;
 
@@ -102,6 +103,18 @@ public class FormTemplateEmailLista : Nampula.UI.Form
     private void FormatarControles()
     {
         FormataGridView();
+    }
+
+    private void FormataGridView()
+    {
+        viewTemplateEmail
+            .DefinirColunasCom<TemplateEmail>()
+            .IncluirCampo(t => t.Codigo, "Código")
+            .IncluirCampo(t => t.Descricao, "Descrição")
+            .IncluirCampo(t => t.TipoEnum, "Tipo")
+            .IncluirCampo(t => t.TipoDeEnvioEnum, "Tipo de Envio")
+            .IncluirCampo(t => t.DataCadastro, "Data de Cadastro").ComoData()
+            .IncluirCampo(t => t.Inativo, "Inativo").ComoBooleano();
     }
 
     private void PreencherGridTemplate()

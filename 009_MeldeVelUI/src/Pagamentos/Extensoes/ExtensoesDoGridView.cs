@@ -197,6 +197,18 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
         }
 
         /// <summary>
+        /// A choose button (...) in the column's cells, with the handler that fills the cell.
+        /// </summary>
+        public static IColumnOrColumns<TSource> ComChoose<TSource>(this IColumnOrColumns<TSource> columns, EventHandler aoEscolher)
+        {
+            var editor = new RepositoryItemButtonEdit();
+            editor.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
+            editor.ButtonClick += (sender, e) => aoEscolher(sender, e);
+            columns.GridColumn.ColumnEdit = editor;
+            return columns;
+        }
+
+        /// <summary>
         /// The orange arrow, with the handler that opens what it points at.
         /// </summary>
         public static IColumnOrColumns<TSource> ComSetaLaranja<TSource>(this IColumnOrColumns<TSource> columns, ButtonPressedEventHandler aoClicar)

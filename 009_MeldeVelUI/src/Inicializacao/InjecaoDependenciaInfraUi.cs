@@ -242,7 +242,7 @@ namespace MeldeVel.UI.Inicializacao
             serviceCollection.AddScoped<NLog.ILogger>(context => LogManager.GetCurrentClassLogger());
 
             serviceCollection.AddScoped<ICriacaoMenuXml, CriacaoMenuXml>();
-            serviceCollection.AddScoped<ICriadorDeMenus, CriadorDeMenus>();
+            serviceCollection.AddScoped<ICriadorDeMenus, CriacaoMenuXml>();
             serviceCollection.AddScoped<Utilitarios.IMsgException, UI.Utilitarios.MsgException>();
             serviceCollection.AddScoped<IServiceProvider, Microsoft.Extensions.DependencyInjection.ServiceProvider>();
             // This is a singleton, so one ISboCompany instance is shared by every scope and every

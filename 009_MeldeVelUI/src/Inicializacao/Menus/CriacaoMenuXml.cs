@@ -58,7 +58,7 @@ namespace MeldeVel.UI.Inicializacao.Menus
     /// Builds the whole menu tree, loads it into the SAP client in one batch and dispatches menu
     /// clicks to the actions collected while writing the XML.
     /// </summary>
-    public class CriacaoMenuXml : ICriacaoMenuXml
+    public class CriacaoMenuXml : ICriacaoMenuXml, ICriadorDeMenus
     {
         public static string MenuAddOn = "BPMm01";
 
@@ -113,6 +113,8 @@ namespace MeldeVel.UI.Inicializacao.Menus
                     .SetStatusBarMessage(ex.Message, SAPbouiCOM.BoMessageTime.bmt_Medium);
             }
         }
+
+        void ICriadorDeMenus.CreateMenus() => CriarMenus();
 
         /// <summary>
         /// Registers the invoice, reserve invoice and down payment screens with FormSystemManager;

@@ -14,9 +14,17 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Comprovantes
         public string MeioDePagamento { get; set; }
 
         /// <summary>
-        /// How the payment was made, as the e-mail text names it: the payment means.
+        /// The bank payment form of a tax payment; the payment means when none is set (as the
+        /// e-mail text names it).
         /// </summary>
-        public string FormaDePagamentoBanco => MeioDePagamento;
+        public string FormaDePagamentoBanco { get => _formaDePagamentoBanco ?? MeioDePagamento; set => _formaDePagamentoBanco = value; }
+        private string _formaDePagamentoBanco;
+
+        /// <summary>
+        /// Revenue code and reference month ("MM/yyyy") of a tax payment.
+        /// </summary>
+        public string CodigoDaReceita { get; set; }
+        public string MesAnoReferencia { get; set; }
 
         public string NomePagador { get; set; }
         public string CpfcnpjPagador { get; set; }

@@ -8,6 +8,7 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.ParametroGerais;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Comprovante;
@@ -256,7 +257,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         DataVencimento = DateTime.Today.AddDays(1),
         DueDate = DateTime.Today.AddDays(1),
         CreateDate = DateTime.Today,
-        TipoMeioPagamentoEnum = TiposDeMeioPagamento.CreditoEmConta,
+        TipoMeioPagamentoEnum = TiposDeMeioPagamento.Transferencia,
         AutenticacaoPagamento = "XXX999ZZZZAAA8888PPPP",
         CardCode = "C2",
         CardName = "Parceiro Padrão para Teste",
@@ -271,7 +272,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         Observacao = "Observações",
         DataReferencia = DateTime.Today,
         CodigoDaReceita = "000000",
-        BoeStatusEnum = BoletoStatus.Bloqueado
+        BoeStatusEnum = BoletoStatus.Pago
       };
       return boleto;
     }
@@ -351,7 +352,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
             // Journal-entry instalments are linked through VincularAnexoLcm and receivable,
             // received and invoice instalments through VincularAnexoNota. Other instalment types
             // are not linked.
-            var parcelasLcm = boe.Parcelas.Where(c => c.TipoDeDocumento == TiposDeDocumentosDaParcelaEnum.Lcm).ToList();
+            var parcelasLcm = boe.Parcelas.Where(c => c.TipoDeDocumento == TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento).ToList();
             if (parcelasLcm.Any())
             {
               var codigoStattusDocumento = parcelasLcm.Select(lcm => new IdDoDocumento()
@@ -362,7 +363,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
               _todosOsAnexosSbo.VincularAnexoLcm(codigoStattusDocumento, anexoSbo);
             }
 
-            var documentoParaAtualizar = new List<TiposDeDocumentosDaParcelaEnum>() { TiposDeDocumentosDaParcelaEnum.ContaAReceber, TiposDeDocumentosDaParcelaEnum.ContaRecebido, TiposDeDocumentosDaParcelaEnum.Nfe };
+            var documentoParaAtualizar = new List<TiposDeDocumentosDaParcelaEnum>() { TiposDeDocumentosDaParcelaEnum.ContaAReceber, TiposDeDocumentosDaParcelaEnum.ContaRecebido, TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada };
             var contaRecebidaNotas = boe.Parcelas.Where(c => documentoParaAtualizar.Contains(c.TipoDeDocumento)).ToList();
             if (contaRecebidaNotas.Any())
             {
@@ -413,7 +414,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
           // The account may be missing here; its bank code is passed on as null.
           var bancoDoParceiro = _todosOsBancos.ObterPor(contaDoParceiro?.CodigoDoBanco);
           var bancoPadraoDoContrato = _todosOsBancos.ObterPor(contrato?.CodigoDoBanco);
-          transferencia.Parcelas = _servicoDeTransferenciaParaCliente.ObterTransferenciaClienteParcelasPor(transferencia.Id);
+          transferencia.Parcelas = _servicoDeTransferenciaParaCliente.ObterTransferenciaClienteParcelasPor(new List<int> { transferencia.Id });
           // The contract's bank must exist, because its name and code are read without a check.
           transferencia.SacadoBancoNome = bancoPadraoDoContrato.Nome;
           transferencia.SacadoBancoCodigo = bancoPadraoDoContrato.Codigo;
@@ -543,11 +544,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
     {
       // Slips and agreement payments (Boleto, Convenio) carry no favoured-party bank data. Every
       // other payment type fills agency, account and bank on the receipt.
-      var gerarComPagamentoImediatoDoFornecedor = boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.Boleto && boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.Convenio;
+      var gerarComPagamentoImediatoDoFornecedor = boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.Boleto && boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.BoletoDeArrecadacao;
       ParceiroContato terceiro = null;
       if (boe.BeneficiarioDePagamento > 0)
       {
-        terceiro = _todosOsParceiroContato.ObterPor(boe.BeneficiarioDePagamento);
+        terceiro = _todosOsParceiroContato.ObterPor(boe.BeneficiarioDePagamento, _empresaLogada.CompanyDb);
         // ObterPor's result is used without a null check, so a BeneficiarioDePagamento greater
         // than zero must point to an existing contact.
         if (!string.IsNullOrEmpty(terceiro.CnpjCpfAutorizado))
@@ -593,7 +594,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
       if (!string.IsNullOrEmpty(cnpjCpfTerceiro?.RemovaSimbolos()?.Trim('0'))) comprovante.CpfCnpjFavorecido = cnpjCpfTerceiro.LimparCpfOuCnpj();
       // Only tax payments (Tributo) get the bank payment form, revenue code and reference month.
       // Every other type returns here.
-      if (boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.Tributo) return comprovante;
+      if (boe.TipoMeioPagamentoEnum != TiposDeMeioPagamento.TributoSemCodigoDeBarras) return comprovante;
       // If the slip's payment-form key is not in the list loaded at construction, FirstOrDefault
       // returns a default pair and Value is null.
       comprovante.FormaDePagamentoBanco = _formasPagamentoBanco.FirstOrDefault(c => c.Key == boe.FormaDePagamentoBanco).Value;
@@ -923,7 +924,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
       {
         CodigoBanco = transferenciaEntreConta.SacadoBancoCodigo,
         NomeDoBanco = transferenciaEntreConta.SacadoBancoNome,
-        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.TransferenciaEletronica)?.Description,
+        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.Transferencia)?.Description,
         NomePagador = pagador.NomeDaFilial,
         CpfcnpjPagador = pagadorCpf + " " + pagadorCnpj,
         BancoPagador = transferenciaEntreConta.SacadoBancoCodigo + " - " + transferenciaEntreConta.SacadoBancoNome,
@@ -936,7 +937,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         BancoFavorecido = transferenciaEntreConta.FavorecidoBanco + " - " + transferenciaEntreConta.FavorecidoNomeBanco,
         DataVencimento = transferenciaEntreConta.DataTransferencia.ToShortDateString(),
         Observacao = transferenciaEntreConta.Observacao,
-        DataPagamento = transferenciaEntreConta.DataDoPagamento?.ToShortDateString() ?? transferenciaEntreConta.DataTransferencia.ToShortDateString(),
+        DataPagamento = (transferenciaEntreConta.DataDoPagamento == default ? transferenciaEntreConta.DataTransferencia : transferenciaEntreConta.DataDoPagamento).ToShortDateString(),
         ValorTitulo = transferenciaEntreConta.ValorDaTransferencia,
         ValorPagamento = transferenciaEntreConta.ValorDaTransferencia,
         CodigoParceiro = transferenciaEntreConta.FilialDestinoCodigo.ToString(),
@@ -958,7 +959,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
       {
         CodigoBanco = transferenciaCliente.SacadoBancoCodigo,
         NomeDoBanco = transferenciaCliente.SacadoBancoNome,
-        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.DocTed)?.Description,
+        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.Transferencia)?.Description,
         NomePagador = pagador.NomeDaFilial,
         BancoPagador = $"{transferenciaCliente.SacadoBancoCodigo} - {transferenciaCliente.SacadoBancoNome}",
         AgenciaPagador = $"{dadosDoPagador.Agencia} - {dadosDoPagador.AgenciaDigito}",
@@ -978,7 +979,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         NumeroBoleto = transferenciaCliente.Id,
         Autenticacao = transferenciaCliente.AutenticacaoDoPagamento,
         AjustarDpiNoPdf = _parametroGerais.AjustarDpiNoPdf,
-        PagamentoComChavePix = !string.IsNullOrEmpty(transferenciaCliente.ChavePix) && (transferenciaCliente.TipoDeTransfrencia == (int)TiposDeTransferenciaEntreBancoParceiroEnum.ChavePix || transferenciaCliente.TipoDeTransfrencia == (int)TiposDeTransferenciaEntreBancoParceiroEnum.QrCodePix)
+        PagamentoComChavePix = !string.IsNullOrEmpty(transferenciaCliente.ChavePix) && (transferenciaCliente.TipoDeTransfrencia == (int)TiposDeTransferenciaEnum.PIX || transferenciaCliente.TipoDeTransfrencia == (int)TiposDeTransferenciaEnum.PIX_QRCODE)
       };
       comprovante.AgenciaContaOuChavePix = ObterFormaDePagamento(comprovante.PagamentoComChavePix, transferenciaCliente.ChavePix, comprovante.AgenciaFavorecido, comprovante.ContaFavorecido);
       return comprovante;
@@ -1030,7 +1031,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         ValorPagamento = boe.BoeSum,
         CodigoParceiro = boe.CardCode,
         AjustarDpiNoPdf = _parametroGerais.AjustarDpiNoPdf,
-        PagamentoComChavePix = !string.IsNullOrEmpty(boe.ChavePix) && boe.TipoMeioPagamento == (int)TiposDeMeioPagamento.TransferenciaPix
+        PagamentoComChavePix = !string.IsNullOrEmpty(boe.ChavePix) && boe.TipoMeioPagamento == (int)TiposDeMeioPagamento.PixTransferencia
       };
       // This runs after the initialiser because it reads the agency, account and Pix flag that
       // were just set on the receipt.

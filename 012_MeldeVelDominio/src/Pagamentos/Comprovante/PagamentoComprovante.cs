@@ -11,5 +11,6 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
         public ComprovantePagamento ComprovantePagamento { get; set; }
         public Parceiro Parceiro { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.TransferenciaParaCliente TransferenciaParaCliente { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.TransferenciaEntreConta TransferenciaEntreContas { get; set; }
     }
 }

@@ -15,5 +15,7 @@ public enum TiposDeDocumentosDaParcelaEnum
     LancamentoContabilManualDePagamento =    0x1E,
     NotaFiscalDeSaidaDev =14,
     TaxPayment,
+    ContaAReceber,
+    ContaRecebido,
 
 }

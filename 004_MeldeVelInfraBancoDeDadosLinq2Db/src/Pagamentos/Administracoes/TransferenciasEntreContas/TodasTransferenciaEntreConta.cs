@@ -31,7 +31,8 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.Id).IsPrimaryKey().IsIdentity()
             .Property(t => t.StatusEnum).IsNotColumn()
             .Property(t => t.Ocorrencias).IsNotColumn()
-            .Property(t => t.SituacaoEnum).IsNotColumn();
+            .Property(t => t.SituacaoEnum).IsNotColumn()
+            .Property(t => t.FavorecidoNomeBanco).IsNotColumn();
     }
 
     public TransferenciaEntreConta ObterPor(long id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

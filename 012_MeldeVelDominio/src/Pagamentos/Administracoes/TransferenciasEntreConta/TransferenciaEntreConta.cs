@@ -26,6 +26,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public string FavorecidoEnderecoUf { get; set; }
         public string FavorecidoInscricao { get; set; }
         public string FavorecidoNome { get; set; }
+        public string FavorecidoNomeBanco { get; set; }
         public string FavorecidoPaisBanco { get; set; }
         public int FavorecidoTipoInscricao { get; set; }
         public int FilialDestinoCodigo { get; set; }

@@ -51,7 +51,8 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.SacadoBancoPais).IsNotColumn()
             .Property(t => t.SituacaoEnum).IsNotColumn()
             .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn()
-            .Property(t => t.LogValidacao).IsNotColumn();
+                        .Property(t => t.LogValidacao).IsNotColumn()
+            .Property(t => t.FavorecidoNomeBanco).IsNotColumn();
     }
 
     public TransferenciaEntreConta ObterPor(long id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);

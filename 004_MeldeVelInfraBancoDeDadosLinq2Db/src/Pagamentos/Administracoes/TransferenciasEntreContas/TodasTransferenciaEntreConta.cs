@@ -51,7 +51,7 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.SacadoBancoPais).IsNotColumn()
             .Property(t => t.SituacaoEnum).IsNotColumn()
             .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn()
-                        .Property(t => t.LogValidacao).IsNotColumn()
+            .Property(t => t.LogValidacao).IsNotColumn()
             .Property(t => t.FavorecidoNomeBanco).IsNotColumn();
     }
 

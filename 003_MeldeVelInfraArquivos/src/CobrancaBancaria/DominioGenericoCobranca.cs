@@ -87,7 +87,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Sispag = 26,
 
         [Description("Sispag Puro")]
-        SispagPuro = 27
+        SispagPuro = 27,
+
+        [Description("Serviço")]
+        Servico = 28
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -299,7 +302,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         ProntoEnvio = 73,
 
         [Description("Substituído")]
-        Substituido = 74
+        Substituido = 74,
+
+        [Description("Retornado do Cartório")]
+        RetornadoDoCartorio = 75,
+
+        [Description("Todos")]
+        Todos = -1
     }
     public enum StatusRecorrenciaEnum
     {
@@ -383,7 +392,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
         Banco = 1,
 
         [Description("Empresa")]
-        Empresa = 2
+        Empresa = 2,
+
+        [Description("Serviço")]
+        Servico = 3
     }
     public enum BoletoIdentificadoPorEnum
     {

@@ -15,6 +15,7 @@ public class TodosOsTiposDeMeioDePgto : ITodosOsTiposDeMeioDePgto
     public List<TipoDeMeioDePagamento> Todos() =>
         Enum.GetValues(typeof(TiposDeMeioPagamento))
             .Cast<TiposDeMeioPagamento>()
+            .Where(t => t != TiposDeMeioPagamento.Todos)
             .Select(t => new TipoDeMeioDePagamento { Codigo = (int)t, Descricao = t.GetDescription() })
             .ToList();
 

@@ -26,6 +26,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         [Description("Pix Transferência")]
         PixTransferencia = 8,
         [Description("Pix QR Code")]
-        PixQrCode = 9
+        PixQrCode = 9,
+        /// <summary>
+        /// Any payment means: a request that narrows to none. No payment means is stored as this.
+        /// </summary>
+        [Description("Todos")]
+        Todos = -1
     }
 }

@@ -9,7 +9,16 @@ namespace MeldeVel.Dominio.Sbo.CamposDeUsuario
         db_Memo = 1,
         db_Numeric = 2,
         db_Date = 3,
-        db_Float = 4
+        db_Float = 4,
+        // Other names the callers give these types.
+        Alfa = db_Alpha,
+        Alfanumerico = db_Alpha,
+        Alphanumeric = db_Alpha,
+        Numerico = db_Numeric,
+        /// <summary>
+        /// A small whole number: SAP stores it as a numeric field (with a small size).
+        /// </summary>
+        Smallint = db_Numeric
     }
 
     /// <summary>
@@ -28,6 +37,9 @@ namespace MeldeVel.Dominio.Sbo.CamposDeUsuario
         st_Quantity = 81,
         st_Rate = 82,
         st_Sum = 83,
-        st_Time = 84
+        st_Time = 84,
+        // Other names the callers give these subtypes.
+        Nenhum = st_None,
+        Percentagem = st_Percentage
     }
 }

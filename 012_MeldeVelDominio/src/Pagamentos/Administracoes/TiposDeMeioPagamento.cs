@@ -38,6 +38,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         [Description("DARF")]
         DARF = 14,
         [Description("GPS")]
-        GPS = 15
+        GPS = 15,
+        /// <summary>
+        /// Any payment means: a request that narrows to none. No payment means is stored as this.
+        /// </summary>
+        [Description("Todos")]
+        Todos = -1
     }
 }

@@ -2,5 +2,7 @@ namespace MeldeVel.Dominio.Sbo.ReconciliacoesInterna
 {
     public enum TipoReconcilicaoInternaEnum
     {
+        PorConta = 0,
+        PorParceiro = 1
     }
 }

@@ -1,7 +1,4 @@
-using TortaRia.Dominio.Conciliacao.Arquivos.ExtratoBancarioCsv;
-using TortaRia.Infra.Conciliacao.Arquivos.ExtratoBancarioCsv;
 using MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo.Filtros;
-using MeldeVel.Dominio.CobrancaBancaria.CodigoDeBarraBoletos;
 using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank.Filtros;
 using MeldeVel.Dominio.IntegracaosVanOnline.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AnalisesFinanceiras.AnalisesDeFluxo.Filtros;

@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.Integridade;
@@ -9,7 +10,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.FormasDePagamento;
 /// <summary>
 /// The SAP payment methods (OPYM), in the logged company's database unless another is named.
 /// </summary>
-public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsFormasDePagamento
+public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsFormasDePagamento, ITodasListaDeSelecao<FormaDePagamento>
 {
     private readonly IEmpresaLogada _empresaLogada;
 
@@ -55,5 +56,16 @@ public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsF
         return meios.Any()
             ? ObterPor(Banco(bancoDeDados), f => f.CodigoDoTipoDePagamento == tipo && meios.Contains(f.CodigoDoMeioDeDePagamento))
             : ObterPor(Banco(bancoDeDados), f => f.CodigoDoTipoDePagamento == tipo);
+    }
+
+    /// <summary>
+    /// The selection list: the rows whose field holds the value, under the list's plain conditions.
+    /// </summary>
+    public List<FormaDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
+        List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
+    {
+        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
+        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes);
+        return ExecutarComTabela(Banco(bancoDeDados), tabela => (expressao == null ? tabela : tabela.Where(expressao)).ToList());
     }
 }

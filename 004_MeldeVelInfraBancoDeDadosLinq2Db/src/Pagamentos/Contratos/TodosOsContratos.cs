@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using System.Linq.Expressions;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
@@ -12,7 +13,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Contratos;
 /// <summary>
 /// Bank contracts of the payments (IV_IB_ContratoDePagamento), in the company database.
 /// </summary>
-public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodosOsContratos
+public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodosOsContratos, ITodasListaDeSelecao<ContratoBancarioDePagamento>
 {
     private readonly IEmpresaLogada _empresaLogada;
 
@@ -123,5 +124,16 @@ public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodos
             .Set(c => c.DdaNrUltimoRegistroApi, contrato.DdaNrUltimoRegistroApi)
             .Set(c => c.DdaChaveAutenticacao3Api, contrato.DdaChaveAutenticacao3Api)
             .Update());
+    }
+
+    /// <summary>
+    /// The selection list: the rows whose field holds the value, under the list's plain conditions.
+    /// </summary>
+    public List<ContratoBancarioDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
+        List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
+    {
+        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
+        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes);
+        return ExecutarComTabela(bancoDeDados ?? _empresaLogada.CompanyDb, tabela => (expressao == null ? tabela : tabela.Where(expressao)).ToList());
     }
 }

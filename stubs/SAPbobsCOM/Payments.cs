@@ -27,6 +27,8 @@ namespace SAPbobsCOM
 
         string CashAccount { get; set; }
 
+        double CashSum { get; set; }
+
         int BPLID { get; set; }
 
         BoRcptTypes DocType { get; set; }

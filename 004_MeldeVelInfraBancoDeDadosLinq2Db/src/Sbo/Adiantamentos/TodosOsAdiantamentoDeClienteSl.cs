@@ -27,8 +27,9 @@ public class TodosOsAdiantamentoDeClienteSl : ITodosOsAdiantamentoDeCliente
         var adiantamentoSl = new Dictionary<string, object>
         {
             ["CardCode"] = adiantamentoCliente.ParceiroCodigo,
-            ["DocDate"] = adiantamentoCliente.DataLancamento.ToString("yyyy-MM-dd"),
-            ["TaxDate"] = adiantamentoCliente.DataDocumento.ToString("yyyy-MM-dd"),
+            ["CardName"] = adiantamentoCliente.ParceiroNome,
+            ["DocDate"] = adiantamentoCliente.DataDocumento.ToString("yyyy-MM-dd"),
+            ["TaxDate"] = adiantamentoCliente.DataLancamento.ToString("yyyy-MM-dd"),
             ["DocDueDate"] = adiantamentoCliente.DataVencimento.ToString("yyyy-MM-dd"),
             ["DownPaymentType"] = "dptInvoice",
             ["BPL_IDAssignedToInvoice"] = adiantamentoCliente.FilialId,
@@ -40,7 +41,7 @@ public class TodosOsAdiantamentoDeClienteSl : ITodosOsAdiantamentoDeCliente
                 {
                     ItemCode = adiantamentoCliente.ItemCodigo,
                     Quantity = 1,
-                    UnitPrice = adiantamentoCliente.ValorPago,
+                    LineTotal = adiantamentoCliente.ValorPago,
                     AccountCode = adiantamentoCliente.ContaContabil
                 }
             }

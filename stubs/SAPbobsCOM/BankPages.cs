@@ -5,6 +5,30 @@ namespace SAPbobsCOM
     {
         int BankMatch { get; }
 
+        string AccountCode { get; set; }
+
+        int Sequence { get; }
+
+        string Reference { get; set; }
+
+        string Memo { get; set; }
+
+        string ExternalCode { get; set; }
+
+        System.DateTime DueDate { get; set; }
+
+        int StatementNumber { get; set; }
+
+        string InvoiceNumberEx { get; set; }
+
+        double DebitAmount { get; set; }
+
+        double CreditAmount { get; set; }
+
+        int Add();
+
+        int Remove();
+
         bool GetByKey(string accountCode, int sequence);
     }
 }

@@ -3,6 +3,14 @@ namespace SAPbobsCOM
 {
     public interface FormattedSearches
     {
+        string FormID { get; set; }
+
+        string ItemID { get; set; }
+
+        string ColumnID { get; set; }
+
+        BoFormattedSearchActionEnum Action { get; set; }
+
         int QueryID { get; set; }
 
         int Add();

@@ -3,6 +3,8 @@ namespace SAPbobsCOM
 {
     public interface QueryCategories
     {
+        string Name { get; set; }
+
         int Add();
     }
 }

@@ -3,6 +3,12 @@ namespace SAPbobsCOM
 {
     public interface UserQueries
     {
+        int QueryCategory { get; set; }
+
+        string QueryDescription { get; set; }
+
+        string Query { get; set; }
+
         int Add();
     }
 }

@@ -21,18 +21,13 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Adiantamentos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.AnexosDocumentos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.BoletosSap;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.CamposDeUsuario;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ConsultasFormatada;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasPagar;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Depositos;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.DepositosCheque;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ExtratosBancarios;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.NotasFiscal;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesExternas;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
 using MeldeVel.Service.Servicos.Licenciamento;
 
 namespace TortaRia.Web.API.Inicializacao;

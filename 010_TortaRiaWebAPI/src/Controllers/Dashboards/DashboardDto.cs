@@ -1,4 +1,3 @@
-using MeldeVel.Dominio.Cobrancas.Extratos;
 
 namespace TortaRia.Web.API.Controllers.Dashboards;
 

@@ -2,7 +2,6 @@ using TortaRia.Web.API.Models;
 using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.UsuariosDaApp;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

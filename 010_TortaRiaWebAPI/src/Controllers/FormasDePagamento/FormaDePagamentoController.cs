@@ -3,7 +3,6 @@ using TortaRia.Web.API.Controllers.Apps;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.FormasDePagamento;
-using MeldeVel.Dominio.UsuariosDaApp;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;

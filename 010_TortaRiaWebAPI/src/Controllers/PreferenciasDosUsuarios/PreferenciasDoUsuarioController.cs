@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using MeldeVel.Dominio.BancoDeDados.Interfaces.Repositorios;
-using MeldeVel.Dominio.Comum.Entidades;
 using MeldeVel.Dominio.PreferenciasDosUsuarios;
 
 namespace TortaRia.Web.API.Controllers.PreferenciasDosUsuarios

@@ -16,7 +16,6 @@ using MeldeVel.Dominio.Sbo.NumeracaoDosDocumentos;
 using MeldeVel.Dominio.WebHook;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis;
 using MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Enums;
-using MeldeVel.Infra.Arquivos.ConveniosAdministracoesDeCredito;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Arquivos.WebHook.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;

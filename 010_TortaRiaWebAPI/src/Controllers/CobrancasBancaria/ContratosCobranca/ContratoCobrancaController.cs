@@ -8,7 +8,6 @@ using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa.Filtro;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
-using MeldeVel.Dominio.Comum.DevExpress.FuncoesDeProcura;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Filiais;

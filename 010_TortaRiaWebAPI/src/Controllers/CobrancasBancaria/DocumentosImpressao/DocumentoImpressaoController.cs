@@ -30,7 +30,6 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.Municipios;
 using MeldeVel.Dominio.Sbo.Projetos;
-using MeldeVel.Infra.Arquivos.Imagens;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;

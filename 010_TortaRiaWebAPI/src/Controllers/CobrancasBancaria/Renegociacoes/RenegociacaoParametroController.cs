@@ -9,7 +9,6 @@ using MeldeVel.Dominio.Sbo.SequenciaDocumento;
 using MeldeVel.Dominio.Sbo.Utilizacoes;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.NovoRetorno;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System;

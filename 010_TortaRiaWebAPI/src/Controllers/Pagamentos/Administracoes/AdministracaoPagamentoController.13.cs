@@ -1,7 +1,7 @@
 using System.Data;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca;
+using static MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;

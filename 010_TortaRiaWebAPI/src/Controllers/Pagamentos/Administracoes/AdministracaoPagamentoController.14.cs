@@ -15,9 +15,7 @@ using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtro
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Parceiros;
 using Microsoft.Extensions.DependencyInjection;
-using MeldeVel.Dominio.Parceiros.Repositorio.Comum;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Bancos.ConfiguracoesBancarias;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;

@@ -2,7 +2,6 @@ using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.Extensions;
 using TortaRia.Web.API.ViewModels;
 using TortaRia.Web.API.ViewModels.AdministracoesPagamento;
-using MeldeVel.Dominio.Ajudas;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
@@ -17,7 +16,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtr
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Infra.Tipos.Excecoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

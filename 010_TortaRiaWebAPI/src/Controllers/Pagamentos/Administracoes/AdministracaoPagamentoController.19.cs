@@ -4,15 +4,12 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Pagamentos.Arquivos;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Seguranca;
 using System;
 using System.Collections.Generic;
-using MeldeVel.Infra.Arquivos.Miscelanea;
 using System.Linq;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Contratos;
@@ -22,7 +19,6 @@ using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Dominio.Pagamentos.Fgts;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes

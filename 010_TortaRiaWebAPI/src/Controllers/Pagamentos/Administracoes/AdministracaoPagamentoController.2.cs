@@ -1,5 +1,4 @@
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.AutorizacoesDeUsuario.Filtros;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;

@@ -8,7 +8,6 @@ using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
-using MeldeVel.Dominio.Pagamentos.Administracoes.PagamentoImpostos;
 using MeldeVel.Dominio.Pagamentos.Bancos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;

@@ -1,17 +1,12 @@
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Filiais.Filtro;
 using MeldeVel.Dominio.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.AutorizacoesDaPrevisoes;
-using MeldeVel.Dominio.Pagamentos.Administracoes.AutorizacoesDoModulo;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Bancos;
-using MeldeVel.Dominio.Pagamentos.Bancos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.Parcelas.ParametrosDePagamentos;
 using MeldeVel.Dominio.Pagamentos.ParcelaClientes;
 using MeldeVel.Dominio.Pagamentos.ParcelaClientes.Filtros;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;

@@ -3,7 +3,6 @@ using TortaRia.Web.API.ViewModels.AprovacaoPagamento;
 using FluentValidation;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Excecoes;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Pagamentos.AprovacoesPagamento;
 using Microsoft.AspNetCore.Authorization;

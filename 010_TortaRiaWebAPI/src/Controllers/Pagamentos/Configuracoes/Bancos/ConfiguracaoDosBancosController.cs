@@ -2,7 +2,6 @@ using TortaRia.Web.API.Models;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.Bancos;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.AutorizacoesDeUsuario.Usuario;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Bancos;

@@ -26,6 +26,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public string FavorecidoEnderecoUf { get; set; }
         public string FavorecidoInscricao { get; set; }
         public string FavorecidoNome { get; set; }
+        public string FavorecidoNomeBanco { get; set; }
         public string FavorecidoPaisBanco { get; set; }
         public int FavorecidoTipoInscricao { get; set; }
         public int FilialDestinoCodigo { get; set; }
@@ -51,6 +52,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }
         public string Usuario { get; set; }
         public decimal ValorDaTransferencia { get; set; }
+        /// <summary>
+        /// Why the last reversal of this transfer failed; not stored.
+        /// </summary>
+        public string LogValidacao { get; set; }
         public string ValorPorExtenso { get; set; }
     }
 }

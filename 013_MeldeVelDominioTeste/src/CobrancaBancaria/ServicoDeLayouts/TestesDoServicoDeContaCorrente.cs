@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
+using MeldeVel.Dominio.Filiais;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
+
+/// <summary>
+/// The licence of a billing contract stays in force: a licence that does not come from the bank is
+/// read from a licence file, and a licence that cannot be read allows nothing.
+/// </summary>
+public class TestesDoServicoDeContaCorrente
+{
+    private readonly ServicoDeContaCorrente _servico =
+        new(new Mock<ITodasAsImagensCobranca>().Object, new Mock<IServicoDeFilial>().Object);
+
+    private static ContratoBancario ContratoComLicencaDeArquivo() => new()
+    {
+        Codigo = 7,
+        Descricao = "Contrato de teste",
+        ModalidadeId = 1,
+        BancoNumero = "001",
+        Licencas = new List<ContratoBancarioLicenca> { new() { ModalidadeId = 1, OrigemBanco = false } }
+    };
+
+    [Fact]
+    public void Conta_corrente_de_contrato_com_licenca_de_arquivo_e_recusada()
+    {
+        var erro = Assert.Throws<Exception>(() => _servico.ObterContaCorrente(ContratoComLicencaDeArquivo(), 1, ehRemessa: true));
+
+        Assert.Contains("sem licença válida", erro.Message);
+    }
+
+    [Fact]
+    public void Licenca_de_arquivo_nao_da_propriedades_ao_contrato()
+    {
+        var propriedade = _servico.ObterPropriedadeDaLicenca(ContratoComLicencaDeArquivo());
+
+        Assert.Null(propriedade.AgenciaLabel);
+        Assert.Null(propriedade.NomeDoCedente);
+    }
+}

@@ -4,5 +4,7 @@ namespace SAPbobsCOM
     public interface ExternalReconciliation
     {
         ReconciliationAccountTypeEnum ReconciliationAccountType { get; set; }
+        ReconciliationBankStatementLines ReconciliationBankStatementLines { get; }
+        ReconciliationJournalEntryLines ReconciliationJournalEntryLines { get; }
     }
 }

@@ -5,6 +5,7 @@ namespace SAPbobsCOM
     {
         object GetDataInterface(ExternalReconciliationsServiceDataInterfaces dataInterface);
 
+        ExternalReconciliationParams Reconcile(ExternalReconciliation externalReconciliation);
         void CancelReconciliation(ExternalReconciliationParams reconciliationParams);
     }
 }

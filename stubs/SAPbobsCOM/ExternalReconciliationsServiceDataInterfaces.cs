@@ -4,5 +4,6 @@ namespace SAPbobsCOM
     public enum ExternalReconciliationsServiceDataInterfaces
     {
         erdiExternalReconciliationParams,
+        erdiExternalReconciliation,
     }
 }

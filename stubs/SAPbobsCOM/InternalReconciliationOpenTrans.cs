@@ -3,5 +3,6 @@ namespace SAPbobsCOM
 {
     public interface InternalReconciliationOpenTrans
     {
+        InternalReconciliationOpenTransRows InternalReconciliationOpenTransRows { get; }
     }
 }

@@ -10,5 +10,6 @@ namespace SAPbobsCOM
         string AccountNo { get; set; }
 
         CardOrAccountEnum CardOrAccount { get; set; }
+        InternalReconciliationBPs InternalReconciliationBPs { get; }
     }
 }

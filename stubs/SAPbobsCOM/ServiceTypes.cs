@@ -4,5 +4,7 @@ namespace SAPbobsCOM
     public enum ServiceTypes
     {
         DepositsService,
+        InternalReconciliationsService,
+        ExternalReconciliationsService,
     }
 }

@@ -1,0 +1,9 @@
+// Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
+namespace SAPbobsCOM
+{
+    public interface InternalReconciliationOpenTransRows
+    {
+        int Count { get; }
+        InternalReconciliationOpenTransRow Item(object index);
+    }
+}

@@ -41,7 +41,7 @@ public class TodasAsReconciliacaoExternaSap : Repositorio<ReconciliacaoExternaSa
     /// <summary>
     /// Reconciles the statement line with the journal-entry line and returns the reconciliation
     /// number (0 when there is no line). Where SAP gives no number back, the number is the
-    /// BankMatch of the statement line. A reconciliation by business partner names the statement
+    /// BankMatch of the statement line (0 when the line is not found). A reconciliation by business partner names the statement
     /// by the partner's code, any other by the account.
     /// </summary>
     public int Incluir(ReconciliacaoExternaSap reconciliacaoExternaSap)
@@ -73,8 +73,7 @@ public class TodasAsReconciliacaoExternaSap : Repositorio<ReconciliacaoExternaSa
         {
             if (company.GetBusinessObject(BoObjectTypes.oBankPages) is not BankPages extrato)
                 throw new Exception("Não foi possivel criar uma instancia do extrato bancário do SAP");
-            extrato.GetByKey(contaDoExtrato, linha.SequenciaExtrato);
-            numero = extrato.BankMatch;
+            numero = extrato.GetByKey(contaDoExtrato, linha.SequenciaExtrato) ? extrato.BankMatch : 0;
         }
 
         transacao.Complete();

@@ -5,5 +5,6 @@ namespace SAPbobsCOM
     {
         btfs_Generated,
         btfs_Deposit,
+        btfs_Paid,
     }
 }

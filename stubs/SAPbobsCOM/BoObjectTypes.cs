@@ -10,6 +10,7 @@ namespace SAPbobsCOM
         oUserQueries = 160,
         oFormattedSearches = 170,
         oIncomingPayments = 24,
+        oJournalVouchers = 28,
         oJournalEntries = 30,
         oCreditCards = 36,
         oVendorPayments = 46,

@@ -122,7 +122,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
             }
         }
 
-        public Dominio.Sbo.LancamentosContabil.LancamentoContabil ObterPor(int transacaoId, bool comLinhas = true, EmpresaLocal empresaLocal = null)
+        public virtual Dominio.Sbo.LancamentosContabil.LancamentoContabil ObterPor(int transacaoId, bool comLinhas = true, EmpresaLocal empresaLocal = null)
         {
             Dominio.Sbo.LancamentosContabil.LancamentoContabil retorno;
             using (var controleDeTransacao = _controleDeTransacao.Crie())
@@ -251,7 +251,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
         /// Creates an entry from its XML form and returns the new TransId. The transaction is
         /// completed only after Add succeeds.
         /// </summary>
-        public int Incluir(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, EmpresaLocal empresaLocal = null)
+        public virtual int Incluir(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, EmpresaLocal empresaLocal = null)
         {
             using (var controleDeTransacao = _controleDeTransacao.Crie())
             {
@@ -285,7 +285,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
 
         }
 
-        public void Atualizar(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamentoDoBanco, EmpresaLocal empresaLocal = null)
+        public virtual void Atualizar(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamentoDoBanco, EmpresaLocal empresaLocal = null)
         {
             using (var controleDeTransacao = _controleDeTransacao.Crie())
             {
@@ -315,7 +315,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
             }
         }
 
-        public void Cancelar(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, EmpresaLocal empresaLocal = null)
+        public virtual void Cancelar(Dominio.Sbo.LancamentosContabil.LancamentoContabil lancamento, EmpresaLocal empresaLocal = null)
         {
             using (var controleDeTransacao = _controleDeTransacao.Crie())
             {

@@ -92,7 +92,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.BoletosSap
         /// Pays the slip: a generated one is deposited first (in the bank account on the slip), then
         /// paid. Returns the key of the last transaction added.
         /// </summary>
-        public int Baixar(BoletoDoSap boletoDoSap)
+        public virtual int Baixar(BoletoDoSap boletoDoSap)
         {
             using var transacao = _controleDeTransacao.Crie();
             var company = transacao.Company<ICompany>(_empresaDoSapConectada, _usuarioConectado);
@@ -114,7 +114,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.BoletosSap
         /// <summary>
         /// Cancels the slip; a deposited one is first moved back to generated.
         /// </summary>
-        public void Cancelar(BoletoDoSap boletoDoSap)
+        public virtual void Cancelar(BoletoDoSap boletoDoSap)
         {
             using var transacao = _controleDeTransacao.Crie();
             var company = transacao.Company<ICompany>(_empresaDoSapConectada, _usuarioConectado);

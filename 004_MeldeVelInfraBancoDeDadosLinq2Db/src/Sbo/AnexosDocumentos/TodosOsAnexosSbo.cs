@@ -62,7 +62,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 	/// empty diretorio resolves to the current directory. A separator is appended first so that a
 	/// base of "C:\anexos" does not match "C:\anexos2\x". The comparison ignores case.
 	/// </summary>
-	private static bool EstaDentroDoDiretorio(string? diretorio, string caminho)
+	protected static bool EstaDentroDoDiretorio(string? diretorio, string caminho)
 	{
 		var diretorioBase = Path.GetFullPath(string.IsNullOrEmpty(diretorio) ? "." : diretorio);
 		if (!diretorioBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
@@ -76,7 +76,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 	public AnexoSbo? ObterPor(string nomeArquivo)
 		=> Executar(_empresaDoSapConectada.CompanyDb, db => ObterTabela(db).FirstOrDefault(c => c.NomeArquivo == nomeArquivo));
 
-	public void Adicionar(List<AnexoSbo> anexos)
+	public virtual void Adicionar(List<AnexoSbo> anexos)
 	{
 		// With an empty list, a blank AnexoSbo is used instead, and its null NomeArquivo then
 		// fails at Path.Combine.
@@ -114,7 +114,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		controle.Complete();
 	}
 
-	public void VincularAnexoLcm(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
+	public virtual void VincularAnexoLcm(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
 	{
 		// Linking is skipped entirely below SAP 10, with no error.
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
@@ -173,7 +173,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		}
 	}
 
-	public void VincularAnexoContaAPagar(List<IdDoDocumento> idDoDocumentos,AnexoSbo anexoSbo)
+	public virtual void VincularAnexoContaAPagar(List<IdDoDocumento> idDoDocumentos,AnexoSbo anexoSbo)
 	{
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
 		
@@ -250,7 +250,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		}
 	}
 
-	public void VincularAnexoNota(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
+	public virtual void VincularAnexoNota(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
 	{
 		// Only these document types go through the Documents object. Any other type in the list is
 		// ignored.

@@ -33,6 +33,8 @@ namespace SAPbobsCOM
 
         Document_Lines Lines { get; }
 
+        Document_Installments Installments { get; }
+
         UserFields UserFields { get; }
 
         DataBrowser Browser { get; }

@@ -96,7 +96,7 @@ public class TodasAsParcelasDosDocumentosDoSap : Repositorio<ParcelaDoDocumentoD
     /// of the DI API). A document missing in SAP is thrown; a refused update is thrown too, or,
     /// when desconsiderarBoletosInconsistentes, written in the installments' LogErros and handed back.
     /// </summary>
-    public List<DocumentoOuParcela> AtualizarVencimentoDasParcelas(EmpresaLocal empresaLocal, List<DocumentoOuParcela> parcelasDosDocumentos, bool desconsiderarBoletosInconsistentes)
+    public virtual List<DocumentoOuParcela> AtualizarVencimentoDasParcelas(EmpresaLocal empresaLocal, List<DocumentoOuParcela> parcelasDosDocumentos, bool desconsiderarBoletosInconsistentes)
     {
         var parcelasComErro = new List<DocumentoOuParcela>();
         using (var transacao = _controleDeTransacao.Crie())

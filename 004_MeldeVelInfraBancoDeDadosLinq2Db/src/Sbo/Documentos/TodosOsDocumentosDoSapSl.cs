@@ -12,7 +12,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
 /// </summary>
 public class TodosOsDocumentosDoSapSl : TodosOsDocumentosDoSap
 {
-    private static readonly Dictionary<int, string> RecursosDaServiceLayer = new()
+    internal static readonly Dictionary<int, string> RecursosDaServiceLayer = new()
     {
         [(int)ObjetoDeDocumentoEnum.NotaFiscalDeSaida] = "Invoices",
         [(int)ObjetoDeDocumentoEnum.NotaDeCreditoDaSaida] = "CreditNotes",

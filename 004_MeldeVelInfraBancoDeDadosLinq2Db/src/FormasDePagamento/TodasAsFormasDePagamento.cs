@@ -59,13 +59,11 @@ public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsF
     }
 
     /// <summary>
-    /// The selection list: the rows whose field holds the value, under the list's plain conditions.
+    /// The selection list: the rows whose field holds the value, under the list's conditions.
     /// </summary>
     public List<FormaDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
-        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes);
-        return ExecutarComTabela(Banco(bancoDeDados), tabela => (expressao == null ? tabela : tabela.Where(expressao)).ToList());
+        return base.ObterPor(Banco(bancoDeDados), ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
     }
 }

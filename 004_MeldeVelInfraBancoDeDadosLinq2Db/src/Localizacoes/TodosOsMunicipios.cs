@@ -43,8 +43,7 @@ public class TodosOsMunicipios : Repositorio<Municipio>, ITodosOsMunicipios, ITo
     public List<Municipio> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
-        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes);
+        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista);
         return ExecutarComTabela(Banco(bancoDeDados), tabela => (expressao == null ? tabela : tabela.Where(expressao))
             .OrderBy(m => m.Nome)
             .ToList());

@@ -85,8 +85,7 @@ public class TodasAsContasBancariasDoParceiro : Repositorio<ContaBancariaDoParce
     public List<ContaBancariaDoParceiro> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
-        return ObterComPadrao(bancoDeDados, ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes));
+        return ObterComPadrao(bancoDeDados, ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
     }
 
     private List<ContaBancariaDoParceiro> ObterComPadrao(string bancoDeDados,

@@ -127,13 +127,11 @@ public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodos
     }
 
     /// <summary>
-    /// The selection list: the rows whose field holds the value, under the list's plain conditions.
+    /// The selection list: the rows whose field holds the value, under the list's conditions.
     /// </summary>
     public List<ContratoBancarioDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        var condicoes = condicaoLista?.Where(c => !c.Filtros.Any()).ToList();
-        var expressao = ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes);
-        return ExecutarComTabela(bancoDeDados ?? _empresaLogada.CompanyDb, tabela => (expressao == null ? tabela : tabela.Where(expressao)).ToList());
+        return base.ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
     }
 }

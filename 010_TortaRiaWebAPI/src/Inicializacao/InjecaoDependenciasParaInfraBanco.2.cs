@@ -11,6 +11,7 @@ using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
 using MeldeVel.Dominio.Pagamentos.RetornoDePagamento.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ParcelaClientes.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parcelas.Filtros;

@@ -54,6 +54,7 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.Arquivos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BancoCamposDaOcorrencia;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.BoletosAvulsos;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.NumeroDeDocumentoCustomizados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ConfiguracoesGerais;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ContratrosBancario;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.CustodiaDeCheques;
@@ -180,7 +181,7 @@ namespace TortaRia.Web.API.Inicializacao
             serviceCollection.AddScoped<ITodosOsTempleteEmailStatusBoleto, TodosOsTempleteEmailStatusBoleto>();
             serviceCollection.AddScoped<ITodaValidacaoRemessaCobranca, TodaValidacaoRemessaCobranca>();
             serviceCollection.AddScoped<ITodosOsBoletoAvulso, TodosOsBoletoAvulso>();
-            serviceCollection.AddScoped<ITodosOsContratoBancarioParametrosAPI, TodosOsContratoBancarioParametrosAPI>();
+            serviceCollection.AddScoped<ITodosOsContratoBancarioParametrosApi, TodosOsContratoBancarioParametrosApi>();
             serviceCollection.AddScoped<ITodosOsCertificado, TodosOsCertificado>();
             serviceCollection.AddScoped<ITodosOsContratoBancarioParametroCustodiaDeCheque, TodosOsContratoBancarioParametroCustodiaDeCheque>();
             serviceCollection.AddScoped<ITodosAsCustodiaDeCheque, TodosAsCustodiaDeCheque>();

@@ -272,7 +272,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 var enumeradores = baseParaEnumeradors.Select(t => 
                         new KeyValuePair<string, int>(t.ID.ToString().PrimeiraLetraMiuscula() ?? "", t.ID.To<int>())).ToDictionary(t => t.Key, t => t.Value);
                 var dadosAuxiliares = ObterDadosAuxiliares();
-                return Ok(new Paginado<Dictionary<string, int>, CobrancaAvulsaAuxiliaresFiltroDto>(enumeradores, dadosAuxiliares));
+                return Ok(new RetornoDadosViewModel<Dictionary<string, int>, CobrancaAvulsaAuxiliaresFiltroDto>(enumeradores, dadosAuxiliares));
             }
             catch (Exception ex)
             {

@@ -10,7 +10,6 @@ using Microsoft.Net.Http.Headers;
 using Microsoft.OData.Edm.Csdl;
 using TortaRia.Web.API.Controllers.Apps;
 using TortaRia.Web.API.ViewModels.ContratosCobranca;
-using static TortaRia.Web.API.ViewModels.Auxiliares.Retorno;
 using TortaRia.Web.API.ViewModels.Auxiliares;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
 using System;
@@ -44,7 +43,7 @@ public partial class ContratoCobrancaController : AppController
             var contratosBancario = ObterCentroDeCustos(contratoBancario);
             // The first contract's Data is echoed back with the result so the client can pair the
             // response with its request.
-            return Ok(new Resultado<ContratoBancarioFiltroDto, DateTime>(contratosBancario, contratoBancario.Data));
+            return Ok(new RetornoDadosViewModel<ContratoBancarioFiltroDto, DateTime>(contratosBancario, contratoBancario.Data));
         }
         catch (Exception e)
         {
@@ -198,7 +197,7 @@ public partial class ContratoCobrancaController : AppController
             var contratoFiltroDto = ObterDadosAuxiliaresDaModalidade(contratoBancarioDto);
             // The chain is null-safe end to end, so a missing or empty contract list sends a null
             // date instead of failing.
-            return Ok(new Resultado<object, DateTime?>(contratoFiltroDto, contratoBancarioDto.ContratosBancario?.FirstOrDefault()?.Data));
+            return Ok(new RetornoDadosViewModel<object, DateTime?>(contratoFiltroDto, contratoBancarioDto.ContratosBancario?.FirstOrDefault()?.Data));
         }
         catch (Exception e)
         {

@@ -202,7 +202,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 // The sample fills a fixed template: CB, today's date as ddMMyy, then the file and
                 // remittance sequences with the value 1, ending in .TST.
                 var _exemplo = ObterExemploDeNomeDeArquivoDeRemessa("CB{Date:ddMMyy}{SeqFile:N0}{SeqRem:N0}.TST", 1);
-                return Ok(new RetornoDto<ContratoBancarioFiltroDto, DateTime, string>(_contratos, _data, _exemplo));
+                return Ok(new RetornoDadosViewModel<ContratoBancarioFiltroDto, DateTime, string>(_contratos, _data, _exemplo));
             }
             catch (Exception e)
             {

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 {
   using System;
@@ -168,7 +169,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 
         var registros = this.ObterRetornoBancoConfiguracao(bancoId.GetValueOrDefault());
 
-        return Ok(new MultiObjectsResult<RetornoConfiguracaoAuxiliaresFiltroDto, List<RetornoBancoConfiguracao>, int?>(dados, registros, bancoId));
+        return Ok(new RetornoDadosViewModel<RetornoConfiguracaoAuxiliaresFiltroDto, List<RetornoBancoConfiguracao>, int?>(dados, registros, bancoId));
       }
       catch (Exception ex)
       {

@@ -461,7 +461,7 @@ public class TemplateEmailController : AppController
             var camposDaQuery = ObterParametrosDaQuery(templateEmailDto.TemplatesEmail.FirstOrDefault()!);
             var ret = ObterListaDeParametrosDaQuery(campos, camposDaQuery!);
 
-            return Ok(new RespostabimaComTres<List<DadosParaCombo>, List<DadosParaCombo>>(data, ret));
+            return Ok(new RetornoDadosViewModel<List<DadosParaCombo>, List<DadosParaCombo>>(data, ret));
         }
         catch (Exception e)
         {

@@ -412,7 +412,7 @@ public class TituloBancario : Apps.AppController
             Response.StatusCode = (int)HttpStatusCode.OK;
             RemoverArquivo(caminhoDosArquivos);
             var fileResult = File(dadosArquivo.Conteudo, "application/zip", nomeDoArquivoGerado);
-            return Ok(new AuxSucess<FileContentResult?, List<BoletoExcecao>>(fileResult, listaDeExcessoes));
+            return Ok(new RetornoDadosViewModel<FileContentResult?, List<BoletoExcecao>>(fileResult, listaDeExcessoes));
         }
         catch (Exception e)
         {

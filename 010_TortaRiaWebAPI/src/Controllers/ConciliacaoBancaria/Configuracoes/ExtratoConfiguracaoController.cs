@@ -113,7 +113,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
                     })
                     .ToList();
 
-                return Ok(new RetornoGenericoAppDeMVC<List<DadosParaCombo>, List<DadosParaCombo>, List<DadosParaCombo>>(layouts, onlineApis, tiposAmbientesApi));
+                return Ok(new RetornoDadosViewModel<List<DadosParaCombo>, List<DadosParaCombo>, List<DadosParaCombo>>(layouts, onlineApis, tiposAmbientesApi));
             }
             catch (Exception exception)
             {

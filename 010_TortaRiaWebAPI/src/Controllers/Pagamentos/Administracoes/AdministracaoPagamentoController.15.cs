@@ -131,7 +131,7 @@ public partial class AdministracaoPagamentoController : AppController
 
             // The boolean is true only when no item was collected into the responses, so a request
             // where nothing got a status reports true with an empty list.
-            return Ok(new RespostaApi<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!_respostas.Any(), _respostas));
+            return Ok(new RetornoDadosViewModel<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!_respostas.Any(), _respostas));
         }
         catch (Exception exception)
         {
@@ -263,7 +263,7 @@ public partial class AdministracaoPagamentoController : AppController
                 }
             }
 
-            return Ok(new RespostaApi<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!_respostas.Any(), _respostas));
+            return Ok(new RetornoDadosViewModel<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!_respostas.Any(), _respostas));
         }
         catch (Exception exception)
         {

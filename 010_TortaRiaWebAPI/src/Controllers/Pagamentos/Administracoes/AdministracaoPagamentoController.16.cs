@@ -211,7 +211,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _servicoDePagamento.AlterarSituacaoPrevisaoPagamento(boletos, boletoSituacao);
                 // The boolean is true only when no item was rejected. Items skipped because they
                 // already had the target situation are not reported.
-                return Ok(new SucessoComRetorno<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!retorno.Any(), retorno));
+                return Ok(new RetornoDadosViewModel<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!retorno.Any(), retorno));
             }
             catch (Exception ex)
             {
@@ -264,7 +264,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     retorno.Add(previsaoComErro);
                 }
 
-                return Ok(new SucessoComRetorno<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!retorno.Any(), retorno));
+                return Ok(new RetornoDadosViewModel<bool, List<AdministracaoPagamentoPrevisaoSelecaoDto>>(!retorno.Any(), retorno));
             }
             catch (Exception ex)
             {

@@ -357,7 +357,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             VinculaOcorrenciaDeInclusaoDePagamento(previsao, user.UserName);
             servicoDePagamento.Incluir(previsao);
 
-            return Ok(new MensagemDeRetorno<bool, string>(true, $"Previsão gerada com Sucesso!"));
+            return Ok(new RetornoDadosViewModel<bool, string>(true, $"Previsão gerada com Sucesso!"));
         }
         catch (Exception erro)
         {

@@ -297,7 +297,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     boletoEdit.TipoIdentificacaoContribuite = todasAsInscricaoContribuinte.FirstOrDefault().Key;
                 }
 
-                return Ok(new RetornoWeb<List<Boleto>, Boleto, dynamic, dynamic, AdministracaoPagamentoAuxiliaresMeioPagamento>(
+                return Ok(new RetornoDadosViewModel<List<Boleto>, Boleto, dynamic, dynamic, AdministracaoPagamentoAuxiliaresMeioPagamento>(
                     boletos,
                     boletoEdit,
                     new

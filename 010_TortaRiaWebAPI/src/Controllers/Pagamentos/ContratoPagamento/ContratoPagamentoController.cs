@@ -127,7 +127,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 // The trigger flags are the suggested next remittance file name, whether the bank
                 // code is exactly "341", and the payment parameter's DefinirItemDeFormulario. A
                 // null bank code or null parameter yields false.
-                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, ContratoDadosAuxiliaresBancoDto, RetornoComTriggerViewModel<string, bool, bool>>(contrato, auxiliarFormulario, auxiliarBanco, new(ObterNomeDoProximoArquivoPor(contrato), contrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
+                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, ContratoDadosAuxiliaresBancoDto, RetornoDadosViewModel<string, bool, bool>>(contrato, auxiliarFormulario, auxiliarBanco, new(ObterNomeDoProximoArquivoPor(contrato), contrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
             }
             catch (Exception e)
             {
@@ -627,7 +627,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
 
                 var auxiliarBanco = ObterAuxiliaresBanco(contratoBancario);
 
-                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresBancoDto, RetornoComTriggerViewModel<bool>>(contratoBancario, auxiliarBanco, new(contratoBancario?.CodigoDoBanco?.Equals("341") ?? false)));
+                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresBancoDto, TodasMensagensRetorno<bool>>(contratoBancario, auxiliarBanco, new(contratoBancario?.CodigoDoBanco?.Equals("341") ?? false)));
             }
             catch (Exception e)
             {
@@ -830,7 +830,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 };
                 var auxiliarFormulario = ObterAuxiliaresConctrato(novoContrato);
 
-                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, RetornoComTriggerViewModel<string, bool, bool>>(novoContrato, auxiliarFormulario, new(ObterNomeDoProximoArquivoPor(novoContrato), novoContrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
+                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, RetornoDadosViewModel<string, bool, bool>>(novoContrato, auxiliarFormulario, new(ObterNomeDoProximoArquivoPor(novoContrato), novoContrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
             }
             catch (Exception e)
             {
@@ -854,7 +854,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 var auxiliarFormulario = ObterAuxiliaresConctrato(contrato);
                 var auxiliarBanco = ObterAuxiliaresBanco(contrato);
 
-                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, ContratoDadosAuxiliaresBancoDto, RetornoComTriggerViewModel<string, bool, bool>>(contrato, auxiliarFormulario, auxiliarBanco, new(ObterNomeDoProximoArquivoPor(contrato), contrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
+                return Ok(new RetornoDadosViewModel<ContratoBancarioDePagamento, ContratoDadosAuxiliaresDto, ContratoDadosAuxiliaresBancoDto, RetornoDadosViewModel<string, bool, bool>>(contrato, auxiliarFormulario, auxiliarBanco, new(ObterNomeDoProximoArquivoPor(contrato), contrato.CodigoDoBanco?.Equals("341") ?? false, auxiliarFormulario.ParametroPagamento?.DefinirItemDeFormulario ?? false)));
             }
             catch (Exception e)
             {

@@ -228,7 +228,7 @@ public class DdaController : AppController
 
             RealizarVinculoAutomatico(servicoDeDda, ddaDto, listaDdaErro);
 
-            return Ok(new ResultadoOk<string, List<Dda>>("Registro(s) vinculado(s) com sucesso!", listaDdaErro));
+            return Ok(new RetornoDadosViewModel<string, List<Dda>>("Registro(s) vinculado(s) com sucesso!", listaDdaErro));
         }
         catch (Exception exception)
         {
@@ -288,7 +288,7 @@ public class DdaController : AppController
                 .ToList();
             beneficiarios.Insert(0, new DadosParaCombo { Codigo = "0", Descricao = "Padrão" });
 
-            return Ok(new ResultadoOk<string, int, List<DadosParaCombo>>("Beneficiário incluido com sucesso!",
+            return Ok(new RetornoDadosViewModel<string, int, List<DadosParaCombo>>("Beneficiário incluido com sucesso!",
                 chavePrimaria, beneficiarios));
         }
         catch (Exception exception)
@@ -376,7 +376,7 @@ public class DdaController : AppController
         {
             var filtro = ObterDadosAuxiliaresFiltro();
             var contrato = ObterContratoPadrao();
-            return Ok(new ResultadoOk<DdaFiltroDto, ContratoBancarioDePagamento>(filtro, contrato));
+            return Ok(new RetornoDadosViewModel<DdaFiltroDto, ContratoBancarioDePagamento>(filtro, contrato));
         }
         catch (Exception exception)
         {

@@ -183,7 +183,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 var configuracaoDosBancos = ObterDadosAuxiliaresDoBanco(banco);
                 // The bank itself is returned alongside the lists because
                 // ObterDadosAuxiliaresDoBanco may have filled its Finalidades and Ocorrencias.
-                return Ok(new Sucesso<ConfiguracaoDosBancosFiltroDto, ConfiguracaoDeBanco>(configuracaoDosBancos, banco));
+                return Ok(new RetornoDadosViewModel<ConfiguracaoDosBancosFiltroDto, ConfiguracaoDeBanco>(configuracaoDosBancos, banco));
             }
             catch (Exception ex)
             {

@@ -68,7 +68,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                     EmailTipoEnvio = tipoEnvioEmail.Select(x => new DadosParaCombo { Codigo = x.ID.To<int>().ToString(), Descricao = x.Description }).ToList()
                 };
 
-                return Ok(new RetornoToken<ParametrosGeraisPagamentoDto, Parametro>(viewModel, modelo));
+                return Ok(new RetornoDadosViewModel<ParametrosGeraisPagamentoDto, Parametro>(viewModel, modelo));
             }
             catch (Exception erro)
             {

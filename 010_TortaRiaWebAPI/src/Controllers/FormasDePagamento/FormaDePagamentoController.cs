@@ -59,8 +59,8 @@ namespace TortaRia.Web.API.Controllers.FormasDePagamento
             // and active, so the codes come from its properties.
             FormaDePagamento formaDePagamento = new FormaDePagamento
             {
-                MeioDePagamento = MeiosDaFormaDePagamento.Todos,
-                TipoDePagamento = TiposDaFormaDePagamento.Todos,
+                MeioDePagamento = MeiosDaFormaDePagamento.Nenhum,
+                TipoDePagamento = TiposDaFormaDePagamento.Nenhum,
                 AtivoEnum = SimNaoEnum.Sim
             };
 

@@ -192,9 +192,6 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
                 // Only the first entry's Codigo is used. The rest of the record is reloaded from
                 // the service, so edited values in the request are ignored here.
                 var convenio = servico?.ObterPor(administracoesDeCreditoConvenioDto.AdministracoesDeCreditoConvenios.FirstOrDefault()!.Codigo);
-                // The file is cleared on the loaded object before it is serialized, so it is left
-                // out of the response.
-                convenio!.ArquivoAdminCredito = null;
                 var dadosApi = ObterDadosApi(convenio);
                 // The API settings come from the stored record's version, environment and entity,
                 // not from the request.
@@ -443,10 +440,10 @@ namespace TortaRia.Web.API.Controllers.AdministracoesDeCredito.Configuracoes
             // Same placeholder rule for certificates. Code "0" stands for no certificate chosen.
             certificadoApi.Insert(0, new DadosParaCombo() { Codigo = "0", Descricao = "Não Informado" });
             
-            // Webhook versions are looked up by the convenio code as text and only for the Boleto
+            // Webhook versions are looked up by the convenio code as text and only for the Cobranca
             // type. A new convenio therefore gets just the placeholder if none exist under its
             // code.
-            var versoesWebHook = servicoDeWebHook.ObterTodosPor(convenio.Codigo.ToString(), TipoWebHookEnum.Boleto);
+            var versoesWebHook = servicoDeWebHook.ObterTodosPor(convenio.Codigo.ToString(), TipoWebHookEnum.Cobranca);
             
             var versaoWebHook = versoesWebHook.Select(x => new DadosParaCombo()
             {

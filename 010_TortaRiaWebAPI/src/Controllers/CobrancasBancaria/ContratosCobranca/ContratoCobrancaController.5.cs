@@ -33,9 +33,8 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             var comandoDaRemessaStatusLista = new List<ContratoBancarioComandoDaRemessaStatus>();
             var statusDoBoletoEnum = _service.GetService<ITodosOsEnumeradores>().ObterTodos<StatusDeBoletoEnum>();
 
-            // The Aberto and DocumentoNaoEncontradoNaBase statuses are never offered as options
-            // for a remittance command.
-            foreach (var item in statusDoBoletoEnum.Where(x => x.ID != StatusDeBoletoEnum.Aberto && x.ID != StatusDeBoletoEnum.DocumentoNaoEncontradoNaBase))
+            // The Aberto status is never offered as an option for a remittance command.
+            foreach (var item in statusDoBoletoEnum.Where(x => x.ID != StatusDeBoletoEnum.Aberto))
             {
                 // A status is marked selected when the remittance actions registered under this
                 // command code include at least one with that status.

@@ -56,8 +56,8 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
             // certificate unset.
             _certificadoApis.Insert(0, new() { Codigo = "0", Descricao = "Não Informado" });
 
-            // Only webhooks of the Processamento kind are offered for this bank.
-            var apisWebhook = _webhook.ObterTodosPor(licencaDaModalidade?.BancoCodigo, TipoWebHookEnum.Processamento);
+            // Only webhooks of the Cobranca kind are offered for this bank.
+            var apisWebhook = _webhook.ObterTodosPor(licencaDaModalidade?.BancoCodigo, TipoWebHookEnum.Cobranca);
 
             var _versaoWebhook = apisWebhook.Select(x => new DadosParaCombo { Codigo = x.CodigoApi.ToString(), Descricao = x.DescricaoApi }).ToList();
             _versaoWebhook.Insert(0, new() { Codigo = "0", Descricao = "Não Informado" });

@@ -99,9 +99,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 var filtroContratoBancario = _service.GetRequiredService<IFiltroContratoBancarioPorEmpresaIds>();
                 filtroContratoBancario.EmpresaIds = empresaLocal.Select(x => x.Codigo).ToList();
                 var condicaoSelecao = ObterCondicaoSelecao(dadosPesquisa, filtroContratoBancario);
-                var contratos = listaDeSelecao.ObterPor(
+                var contratos = listaDeSelecao.ObterPor(null, null,
                     bancoDeDados: empresaSelecionada?.BancoDeDados,
-                    condicaoLogicaCondicoes: condicaoSelecao 
+                    condicaoLista: condicaoSelecao 
                 );
                 var contratosDtos = contratos
                     .Select(x => new ContratoBancarioDto()

@@ -478,7 +478,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
 
                 var configuracaoGeral = ObterConfiguracaoGeral();
 
-                return Ok(new DadosDeRetorno<DocumentoImpressaoFiltroDto, ParametroCobranca, ConfiguracaoGeral>
+                return Ok(new RetornoDadosViewModel<DocumentoImpressaoFiltroDto, ParametroCobranca, ConfiguracaoGeral>
                     (
                         dadosAuxiliares,
                         parametroCobranca,

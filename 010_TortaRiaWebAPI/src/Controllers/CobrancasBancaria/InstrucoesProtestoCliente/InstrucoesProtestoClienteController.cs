@@ -35,7 +35,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
                 var servicoContratoBancario = _service.GetService<IServicoDeContratoBancario>();
                 var servicoParceiros = _service.GetService<IServicoDeParceiro>();
 
-                var contratoBancario = servicoContratoBancario?.ObterPor(instrucaoProtestoClienteDto.CodigoContrato, todasFiliaisBancaria: true);
+                var contratoBancario = servicoContratoBancario?.ObterPor(instrucaoProtestoClienteDto.CodigoContrato, comLinhas: true);
 
                 if (contratoBancario is null) throw new Exception("Não ha contrato bancário selecionado");
 
@@ -91,7 +91,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
                 var servicoEmpresaLocal = _service.GetRequiredService<IServicoDeEmpresaLocal>()!;
                 var servicoContratosBancario = _service.GetService<IServicoDeContratoBancario>();
 
-                var contratoBancario = servicoContratosBancario?.ObterPor(instrucaoProtestoClienteDto.CodigoContrato, todasFiliaisBancaria: true)!;
+                var contratoBancario = servicoContratosBancario?.ObterPor(instrucaoProtestoClienteDto.CodigoContrato, comLinhas: true)!;
                 var empresaLocal = servicoEmpresaLocal.ObterPor(contratoBancario.EmpresaId);
 
                 var instrucoesDoParceiro = servicoInstrucaoDeProtesto?.ObterInstrucaoDoParceiroPor(instrucaoProtestoClienteDto.CodigoContrato, instrucaoProtestoClienteDto.CodigoProtesto);
@@ -196,7 +196,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
             var servicoParceiros = _service.GetService<IServicoDeParceiro>();
             var servicoContratosBancario = _service.GetService<IServicoDeContratoBancario>();
 
-            var contratoBancario = servicoContratosBancario?.ObterPor(codigoContrato, todasFiliaisBancaria: true)!;
+            var contratoBancario = servicoContratosBancario?.ObterPor(codigoContrato, comLinhas: true)!;
             var empresaLocal = servicoEmpresaLocal.ObterPor(contratoBancario.EmpresaId);
 
             var listaDeParceiros = servicoParceiros?.ObterPorTipo(TipoDeParceiro.Cliente, empresaLocal.BancoDeDados);
@@ -219,7 +219,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
             var servicoContratoBancario = _service.GetService<IServicoDeContratoBancario>()!;
 
             var instrucoesDoParceiro = servicoInstrucaoDeProtesto?.ObterInstrucaoDoParceiroPor(codigoContrato, codigoProtesto);
-            var contratoBancario = servicoContratoBancario.ObterPor(codigoContrato, todasFiliaisBancaria: true)!;
+            var contratoBancario = servicoContratoBancario.ObterPor(codigoContrato, comLinhas: true)!;
 
             if (parceirosSelecionados.IsEmpty()) throw new Exception("Selecione uma linha em Clientes Disponíveis.");
 

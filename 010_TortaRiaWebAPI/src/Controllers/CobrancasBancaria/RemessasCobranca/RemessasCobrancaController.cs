@@ -77,9 +77,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             switch (status)
             {
                 case 1:
-                    return RemessaCobrancaStatusEnum.Aberta;
+                    return RemessaCobrancaStatusEnum.EmAberto;
                 case 2:
-                    return RemessaCobrancaStatusEnum.Confirmada;
+                    return RemessaCobrancaStatusEnum.Processada;
                 default:
                     return RemessaCobrancaStatusEnum.Todos;
             }
@@ -183,11 +183,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
 
                 // Each value starts at its neutral default and is only replaced when the request
                 // sends something other than that default. The service therefore receives
-                // MinValue, 0, VT, SemProtesto and 0 for anything left unset.
+                // MinValue, 0, EmPercentual, NaoProtestar and 0 for anything left unset.
                 DateTime dataVencimento = DateTime.MinValue;
                 decimal desconto = 0;
-                DescontoAbatimentoEnum tipoDeDesconto = DescontoAbatimentoEnum.VT;
-                TipoProtestoNegativacaoEnum tipoProtestoNegativacao = TipoProtestoNegativacaoEnum.SemProtesto;
+                DescontoAbatimentoEnum tipoDeDesconto = DescontoAbatimentoEnum.EmPercentual;
+                TipoProtestoNegativacaoEnum tipoProtestoNegativacao = TipoProtestoNegativacaoEnum.NaoProtestar;
                 int diasProtestoNegativacao = 0;
                 
                 if (remessaCobrancaDto.DataVencimento != DateTime.MinValue)
@@ -197,19 +197,19 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
                 if (remessaCobrancaDto.Desconto > 0)
                     desconto = remessaCobrancaDto.Desconto;
 
-                if (remessaCobrancaDto.TipoDesconto != DescontoAbatimentoEnum.VT)
+                if (remessaCobrancaDto.TipoDesconto != DescontoAbatimentoEnum.EmPercentual)
                     tipoDeDesconto = remessaCobrancaDto.TipoDesconto;
 
-                if (remessaCobrancaDto.TipoProtestoNegativacao != TipoProtestoNegativacaoEnum.SemProtesto)
+                if (remessaCobrancaDto.TipoProtestoNegativacao != TipoProtestoNegativacaoEnum.NaoProtestar)
                     tipoProtestoNegativacao = remessaCobrancaDto.TipoProtestoNegativacao;
 
                 if (remessaCobrancaDto.DiasProtestoNegativacao != 0)
                     diasProtestoNegativacao = remessaCobrancaDto.DiasProtestoNegativacao;
 
                 // The occurrence is left-padded to two digits, so "2" becomes "02", which matches
-                // the contract's two-character codes. Only the Valor discount type is passed on as
-                // true, and every other type, including VT, is passed as false.
-                servico.AdicionarRemessa(remessaCobrancaDto.Ocorrencia.PadLeft(2, '0'), contrato, dataVencimento, desconto, tipoProtestoNegativacao, diasProtestoNegativacao, remessaCobrancaDto.DadosRemessaVendor, tipoDeDesconto == DescontoAbatimentoEnum.Valor);
+                // the contract's two-character codes. Only the EmValor discount type is passed on as
+                // true, and every other type, including EmPercentual, is passed as false.
+                servico.AdicionarRemessa(remessaCobrancaDto.Ocorrencia.PadLeft(2, '0'), contrato, dataVencimento, desconto, tipoProtestoNegativacao, diasProtestoNegativacao, remessaCobrancaDto.DadosRemessaVendor, tipoDeDesconto == DescontoAbatimentoEnum.EmValor);
 
                 return Ok(new { Message = "Remessa adicionada com sucesso" });
             }
@@ -591,7 +591,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
                     // The amount fed to the calculation follows the requested discount type. For
                     // Valor it is the slip's commissioned discount amount, and for any other type
                     // it is the slip's percentage.
-                    var valor = remessaCobrancaDto.TipoDesconto == DescontoAbatimentoEnum.Valor ? remessaCobrancaBoleto.DescontoComissionadoValor : remessaCobrancaBoleto.DescontoComissionadoPercentual;
+                    var valor = remessaCobrancaDto.TipoDesconto == DescontoAbatimentoEnum.EmValor ? remessaCobrancaBoleto.DescontoComissionadoValor : remessaCobrancaBoleto.DescontoComissionadoPercentual;
 
                     servicoDeRemessaCobranca.CalcularValoresEPercentualDescontoAbatimentoPara(new() { remessaCobrancaBoleto }, valor, remessaCobrancaDto.TipoDesconto);
                 }

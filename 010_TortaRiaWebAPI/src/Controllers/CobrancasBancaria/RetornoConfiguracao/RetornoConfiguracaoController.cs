@@ -106,7 +106,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
         // Only a contract for this bank whose licence origin is Banco can supply the bank layout.
         // When several match, the first one is used.
         var contratoBanco = contratosLocais.FirstOrDefault(x =>
-          x.BancoId == bancoId && x.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.Banco);
+          x.BancoId == bancoId && x.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco);
 
         if (contratoBanco == null)
         {

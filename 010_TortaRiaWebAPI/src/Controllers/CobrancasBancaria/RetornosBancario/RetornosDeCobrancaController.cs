@@ -109,7 +109,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
 
                 var servicoDeRetorno = _service.GetService<IServicoDeRetornoDeCobranca>();
                 var retornoSelecionado = retornosDeCobrancaDto.RetornosCobranca.FirstOrDefault();
-                var lancamentosContabeis = servicoDeRetorno.ObterLancamentoContabil(retornoSelecionado.Codigo).OrderByDescending(x => x.Codigo);
+                var lancamentosContabeis = servicoDeRetorno.ObterLancamentoContabil(retornoSelecionado.Codigo).OrderByDescending(x => x.Id);
                 return Ok(new
                 {
                    lancamentosContabeis
@@ -352,13 +352,13 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
                 {
                     var ocorrencias = servicoDeRetorno.ObterOcorrencias(retorno.Codigo);
 
-                    switch (contrato.ComportamentoDaParcelaFechada)
+                    switch (contrato.ComportamentoDaParcelaFechadaEnum)
                     {
-                        case ComportamentoDaParcelaFechadaEnum.CreditarNaParcela:
+                        case ComportamentoDaParcelaFechadaEnum.GerarAdiantamentoParaOCliente:
                             ocorrenciaComParcelaFechadaParaAdiantamento.AddRange(ObterOcorrenciaComParcelaFechada(ocorrencias));
                             break;
 
-                        case ComportamentoDaParcelaFechadaEnum.CarregarComoDivergencia:
+                        case ComportamentoDaParcelaFechadaEnum.DeterminarNoRetorno:
                             ocorrenciaComParcelaFechada.AddRange(ObterOcorrenciaComParcelaFechada(ocorrencias));
                             break;
 

@@ -58,7 +58,7 @@ public class BancosProcessamentoDeExtratoController(IServiceProvider service) : 
             // The first argument of ObterPor is passed as null, so the three conditions below are
             // the whole filter. Results are copied into fresh ExtratoConfiguracao instances
             // carrying only the six listed fields.
-            var lista = servico?.ObterPor(null, listaDeSelecao: listaDeSelecao)?
+            var lista = servico?.ObterPor(null, null, condicaoLista: listaDeSelecao)?
                 .Select(x => new ExtratoConfiguracao
                 {
                     BancoCodigo = x.BancoCodigo,

@@ -184,7 +184,7 @@ namespace TortaRia.Web.API.Controllers.ConciliacaoBancaria.Configuracoes
 
             IExtratoBancarioOnlineApi apiSelecionada = extratoBancarioOnlineApiServico.ObterPor(versaoApi);
 
-            bool tipoAmbienteEhTeste = tipoAmbienteApi == (int)EnumTipoAmbienteProcessoApi.TESTES_E_HOMOLOGACAO;
+            bool tipoAmbienteEhTeste = tipoAmbienteApi == (int)EnumTipoAmbienteProcessoApi.Teste;
 
             return new ApiDto
             {

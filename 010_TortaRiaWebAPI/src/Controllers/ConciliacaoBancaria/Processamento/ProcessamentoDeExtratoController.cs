@@ -39,7 +39,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
             List<ExtratoProcessamento>? extratos = servicoDeExtrato.ObterPor(filtro);
             if (extratos == null) extratos = [];
 
-            List<ExtratoProcessamento>? extratosGridDisponivel = extratos.Where(d => d.StatusEnum == ExtratoProcessamentoStatusEnum.Disponivel).OrderByDescending(p => p.Id).ToList();
+            List<ExtratoProcessamento>? extratosGridDisponivel = extratos.Where(d => d.StatusEnum == ExtratoProcessamentoStatusEnum.Aberto).OrderByDescending(p => p.Id).ToList();
             List<ExtratoProcessamento>? extratosGridProcessados = extratos.Where(d => d.StatusEnum == ExtratoProcessamentoStatusEnum.Processado).OrderByDescending(p => p.Id).ToList();
             List<ExtratoProcessamento>? extratsoGridCancelados = extratos.Where(d => d.StatusEnum == ExtratoProcessamentoStatusEnum.Cancelado).OrderByDescending(p => p.Id).ToList();
             var configuracaoExtrato = ObterExtratoConfiguracao(filtro.ConfiguracaoExtratoId);
@@ -234,7 +234,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
 
             IServicoDeProcessamentoDeExtrato? servicoDeExtrato = _service.GetService<IServicoDeProcessamentoDeExtrato>();
 
-            servicoDeExtrato.Remover(extratoProcessamentoDto.ExtratosProcessamento);
+            servicoDeExtrato.Remover(extratoProcessamentoDto.ExtratosProcessamento, null);
 
             return Ok(new { message = $"Extrato(s) removido(s) com sucesso!" });
         }

@@ -243,7 +243,7 @@ namespace TortaRia.Web.API.Controllers.Configuracoes.Certificados
                 var nomeCaminhoArquivoTemporario =Path.Combine(caminhoTempPath, nomeDoArquivo);
                 nomeNovoArquivo = nomeCaminhoArquivoTemporario;
 
-                servicoDeArquivoCertificado.Exportar(arquivoCobranca, caminhoTempPath, exportarPara: true);
+                servicoDeArquivoCertificado.Exportar(arquivoCobranca, caminhoTempPath, usarIdAoCriar: false);
 
                 var x = servicoDeArquivoCertificado.LerArquivo(nomeCaminhoArquivoTemporario);
 

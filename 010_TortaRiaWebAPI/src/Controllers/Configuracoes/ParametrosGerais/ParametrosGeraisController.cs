@@ -45,7 +45,7 @@ public class ParametrosGeraisController : Controller
             };
             // Returns the combo options together with the current saved parameters in one
             // response.
-            return Ok(new ObjetoRetornoApplication<ParametrosGeraisDTO, ParametroGeral>
+            return Ok(new RetornoDadosViewModel<ParametrosGeraisDTO, ParametroGeral>
                 (parametrosGeraisDto, parametroGeral));
         }
         catch (Exception e)

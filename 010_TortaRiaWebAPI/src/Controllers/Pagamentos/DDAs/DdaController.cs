@@ -238,7 +238,7 @@ public class DdaController : AppController
 
     private static void RealizarVinculoManual(IServicoDeDda servicoDeDda, DdaDto ddaDto, List<Dda> listaDdaErro)
     {
-        if (ddaDto.TipoDeVinculo != TipoVinculoDdaEnum.Manual) return;
+        if (ddaDto.TipoDeVinculo != TipoVinculoDdaEnum.VinculoManual) return;
 
         if (!ddaDto.Parcelas.Any())
             throw new Exception("Nenhuma parcela selecionada para vinculo manual");
@@ -260,7 +260,7 @@ public class DdaController : AppController
 
     private static void RealizarVinculoAutomatico(IServicoDeDda servicoDeDda, DdaDto ddaDto, List<Dda> listaDdaErro)
     {
-        if (ddaDto.TipoDeVinculo == TipoVinculoDdaEnum.Manual) return;
+        if (ddaDto.TipoDeVinculo == TipoVinculoDdaEnum.VinculoManual) return;
         ddaDto.Ddas.ForEach(dda => { dda.ContratoVinculo = ddaDto.CodigoDoContratoVinculo; });
         var listaDda = servicoDeDda.VinculaPagamentoNoDda(ddaDto.Ddas);
         listaDdaErro.AddRange(listaDda);
@@ -358,7 +358,7 @@ public class DdaController : AppController
             var listaTaxas = todasAsTaxaDeCambio.ObterPor(servicoDeData.DataAgora().Date);
 
             var novaParcela = servicoDeParcela.ObtemNovaParcelaPeloCampo(ddaDto.Parcelas.FirstOrDefault(),
-                ddaDto.Campo, listaTaxas, false, 0);
+                ddaDto.Campo, listaTaxas, 0, false);
 
             return Ok(new TodasMensagensRetorno<Parcela>(novaParcela));
         }

@@ -268,8 +268,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.SomenteLeitura);
 
                 var servico = _service.GetService<IServicoDeOrdemDePagamento>();
-                var ordensDePagamentoOffLine = ordemDePagamentoDto.OrdensDePagamento.Where(c => c.TipoDePagamentoEnum != TipoDaOrdemDePagamentoEnum.ProcessadaOnline).ToList();
-                var ordensDePagamentoOnLine = ordemDePagamentoDto.OrdensDePagamento.Where(c => c.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ProcessadaOnline).ToList();
+                var ordensDePagamentoOffLine = ordemDePagamentoDto.OrdensDePagamento.Where(c => c.TipoDePagamentoEnum != TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline).ToList();
+                var ordensDePagamentoOnLine = ordemDePagamentoDto.OrdensDePagamento.Where(c => c.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline).ToList();
 
                 if( ordensDePagamentoOffLine.Any() )
                     servico.Processar(ordensDePagamentoOffLine);
@@ -329,8 +329,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
 
                 #endregion
                 var servicoDeAracivoInfra = _service.GetService<IServicoDeInfraArquivo>();
-                var ordem = ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault(c => c.TipoDePagamentoEnum != TipoDaOrdemDePagamentoEnum.ProcessadaOnline);
-                var ordemOnLine = ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault(c => c.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.ProcessadaOnline);
+                var ordem = ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault(c => c.TipoDePagamentoEnum != TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline);
+                var ordemOnLine = ordemDePagamentoDto.OrdensDePagamento.FirstOrDefault(c => c.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline);
 
                 if (ordemOnLine != null)
                     throw new Exception($"Ordens [{string.Join(",", ordemOnLine.Codigo)}] não permite salvar arquivos");
@@ -491,7 +491,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 Descricao = s.Value
             }).ToList();
 
-            var situcaoPagamentoDto = tipoDaOrdemDePagamentoEnum == (int)TipoDaOrdemDePagamentoEnum.Pagamentos 
+            var situcaoPagamentoDto = tipoDaOrdemDePagamentoEnum == (int)TipoDaOrdemDePagamentoEnum.InclusaoDePagamento 
                 ? situacoes.Where(x => x.Key == 3).Select(s => new DadosParaCombo
                 {
                     Codigo = s.Key.ToString(),

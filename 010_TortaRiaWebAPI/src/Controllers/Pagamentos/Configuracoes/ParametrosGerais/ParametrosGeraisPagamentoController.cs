@@ -50,13 +50,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.ParametrosGerais
                 var enumeradores = _service.GetService<ITodosOsEnumeradores>();
                 var tiporJuros = enumeradores?.ObterTodos<ParcelaTipoDeJurosEnum>();
                 var validarCampoMoeda = enumeradores?.ObterTodos<ConsiderarValorMoedaDocumentoEnum>();
-                // DesabilitarTransferencia is left out so it is not offered as a choice in the
+                // NaoConfigurado is left out so it is not offered as a choice in the
                 // list.
                 var tipoTransferencia = enumeradores?.ObterTodos<TipoTransferenciaPadraoEnum>()
-                    .Where(c => c.ID != TipoTransferenciaPadraoEnum.DesabilitarTransferencia);
+                    .Where(c => c.ID != TipoTransferenciaPadraoEnum.NaoConfigurado);
 
-                // CodigoInvalido is internal and is never shown as a selectable send type.
-                var tipoEnvioEmail = enumeradores?.ObterTodos<TipoEnvioEmailEnum>().Where(x => x.ID != TipoEnvioEmailEnum.CodigoInvalido);
+                var tipoEnvioEmail = enumeradores?.ObterTodos<TipoEnvioEmailEnum>();
 
                 // Each combo entry carries the enum's integer value as text, for example "2", so
                 // the client posts back a value that maps to the enum.

@@ -42,7 +42,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
                 bool obterParametrosPorEmpresa = true;
@@ -56,7 +56,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 {
                     parametros = servicoDeRenegociacaoParametro.ObterTodos(obterParametrosPorEmpresa);
                 }
-                Retorno<List<RenegociacaoParametro>> retorno = new TodasMensagensRetorno<List<RenegociacaoParametro>>(parametros);
+                var retorno = new TodasMensagensRetorno<List<RenegociacaoParametro>>(parametros);
                 return Ok(retorno);
             }
             catch (Exception ex)
@@ -72,7 +72,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação encontrado");
@@ -84,7 +84,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 EmpresaLocal empresasLocal = servicoDeEmpresaLocal.ObterPor(parametro.EmpresaId);
                 var sequenciaNotaFiscals = servicoDeSequenciaDocumento.ObterTodasPor("0", "Renego").Where(c => c.FilialId == empresasLocal?.CodigoDaFilial || c.FilialId == 0);
                 var notaFiscals = sequenciaNotaFiscals.Select(x => new DadosParaCombo() { Codigo = x.Codigo.ToString(), Descricao = x.Nome}).ToList();
-                Retorno<List<DadosParaCombo>> retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(notaFiscals);
+                var retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(notaFiscals);
                 return Ok(retorno);
 
             }
@@ -100,7 +100,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
 
@@ -112,7 +112,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 Renegociacao renegociacao = servicoRenegociacao.ObterRenegociacaoParaTeste(empresasLocal);
                 Dictionary<string, object> displayCampos = servicoRenegociacao.ObterCamposDaRenegociacaoEValor(renegociacao, empresasLocal, false);
                 List<string> envelope = servicoDeRetornoDeTemplateDinamico.ObterTemplateDoCampos(displayCampos);
-                Retorno<List<string>> retorno = new TodasMensagensRetorno<List<string>>(envelope);
+                var retorno = new TodasMensagensRetorno<List<string>>(envelope);
                 return Ok(retorno);
 
             }
@@ -129,7 +129,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
                 IServicoRenegociacao servicoRenegociacao = _service.GetService<IServicoRenegociacao>();
@@ -138,7 +138,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 EmpresaLocal empresasLocal = servicoDeEmpresaLocal.ObterPor(parametro.EmpresaId);
                 Renegociacao renegociacao = servicoRenegociacao.ObterRenegociacaoParaTeste(empresasLocal);
                 string textoAssunto = servicoRenegociacao.ObterAssunto(empresasLocal, renegociacao, parametro.EmailAssuntoCustomizado, apenasMostrarNaTela: true);
-                Retorno<string> retorno = new TodasMensagensRetorno<string>(textoAssunto);
+                var retorno = new TodasMensagensRetorno<string>(textoAssunto);
                 return Ok(retorno);
             }
             catch (Exception ex)
@@ -153,11 +153,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 List<DadosParaCombo> campos = dados.Select(x =>new DadosParaCombo(){ Codigo = x.Key, Descricao = x.Value.ToString()}).ToList();
-                Retorno<List<DadosParaCombo>> retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(campos);
+                var retorno = new TodasMensagensRetorno<List<DadosParaCombo>>(campos);
                 return Ok(retorno);
             }
             catch (Exception ex)
@@ -172,11 +172,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 ITodasAsTemplateDeString servicoDeTemplateDeString = _service.GetService<ITodasAsTemplateDeString>();
                 Dictionary<string, object> dados = ObterCamposRenegociacaoParaDiario();
                 string testeObservacaoDiario = servicoDeTemplateDeString.ObterTemplateDaString(dados, observacaoDiario);
-                Retorno<string> retorno = new TodasMensagensRetorno<string>(testeObservacaoDiario);
+                var retorno = new TodasMensagensRetorno<string>(testeObservacaoDiario);
                 return Ok(retorno);
             }
             catch (Exception ex)
@@ -206,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
 
@@ -228,7 +228,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para editar");
                 IServicoDeRenegociacaoParametro servicoDeRenegociacaoParametro = _service.GetService<IServicoDeRenegociacaoParametro>();
@@ -248,7 +248,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para remover");
                 
@@ -270,7 +270,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para duplicar");
 
@@ -293,7 +293,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, isPrincipal: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 
                 RenegociacaoParametroFiltroDto renegociacaoParametroFiltroDto = ObterDadosAuxiliaresParametro();
                 return Ok(new TodasMensagensRetorno<RenegociacaoParametroFiltroDto>(renegociacaoParametroFiltroDto));

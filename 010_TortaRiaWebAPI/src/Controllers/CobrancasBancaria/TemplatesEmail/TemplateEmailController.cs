@@ -48,7 +48,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail, TipoDePermissaoEnum.SomenteLeitura);
 
             var servico = _service.GetService<IServicoDeTemplateEmail>();
 
@@ -131,7 +131,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.EmpresasLocal == null || templateEmailDto.EmpresasLocal.Any() == false)
                 throw new Exception("Nenhuma empresa foi encontrada");
@@ -158,7 +158,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Nenhuma template foi selecionada para remover");
@@ -190,7 +190,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Nenhuma template foi selecionada para adicionar");
@@ -240,7 +240,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmail, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template para salvar");
@@ -268,7 +268,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailAtualizar);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailAtualizar, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Nenhuma template foi selecionada para editar");
@@ -297,7 +297,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailNovo);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailNovo, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Nenhuma template foi selecionada para duplicar");
@@ -329,7 +329,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailRemover);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailRemover, TipoDePermissaoEnum.Completa);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Nenhuma template foi selecionada para remover");
@@ -356,7 +356,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template de email");
@@ -375,8 +375,8 @@ public class TemplateEmailController : AppController
             var parcela = servicoContaAReceber?.ObterParcelaParaTeste(empresaLocal);
 
             var res = templatetemplateEmailDto != null && templatetemplateEmailDto.TipoEnum == TemplateEmailTipoEnum.ContaAReceber
-                ? servicoContaAReceber?.ObterAssunto(parcela!, empresaLocal)
-                : servicoDeEnvioDeEmail?.ObterAssunto(empresaLocal, boletoDeCobranca);
+                ? servicoContaAReceber?.ObterAssunto(parcela!, empresaLocal, true)
+                : servicoDeEnvioDeEmail?.ObterAssunto(empresaLocal, boletoDeCobranca, true);
 
             return Ok(new TodasMensagensRetorno<string>(res));
         }
@@ -396,7 +396,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template de email");
@@ -446,7 +446,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template de email");
@@ -521,7 +521,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template de email");
@@ -566,7 +566,7 @@ public class TemplateEmailController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa);
+            _permissao?.TemPermisssao(Seguranca.CobrancaConfiguracaoEmpresa, TipoDePermissaoEnum.SomenteLeitura);
 
             if (templateEmailDto.TemplatesEmail == null || templateEmailDto.TemplatesEmail.Any() == false)
                 throw new Exception("Não foi encontrada nenhuma template de email");
@@ -670,7 +670,7 @@ public class TemplateEmailController : AppController
             var template = servico!.ObterPor(ValorZero);
 
             return Ok(
-                new RespostaTres<TemplateEmailFiltroDto, List<TemplateEmailStatusBoleto>,
+                new RetornoDadosViewModel<TemplateEmailFiltroDto, List<TemplateEmailStatusBoleto>,
                     List<TemplateEmailTipoCobranca>>(
                     filtro, template!.StatusBoletos, template.TipoCobrancas));
         }

@@ -52,7 +52,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
 
 
                 var lista = servicoBaixarContaAReceber.EnviarEmail(contasAReceberEnvioEmailDto.ParcelasParaEnviarEmail, templateEmail, empresaLocalLogada);
-                servicoBaixarContaAReceber.PreencherCombos(lista);
+                servicoBaixarContaAReceber.PreencherCombos(lista, true);
                 return Ok(new { Resultado = lista, Transmitido = (!lista.Any()) });
             }
             catch (Exception ex)
@@ -72,7 +72,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
                 var servicoBaixarContaAReceber = _service.GetRequiredService<IServicoDeBaixarContaAReceber>();
                 var empresaLocalLogada = ObterEmpresaLocalSelecionada();
                 var lista = servicoBaixarContaAReceber.Baixar(contasAReceber, empresaLocalLogada);
-                servicoBaixarContaAReceber.PreencherCombos(lista);
+                servicoBaixarContaAReceber.PreencherCombos(lista, true);
                 return Ok(new { Resultado = lista, Transmitido = (!lista.Any()) });
             }
             catch (Exception ex)
@@ -232,8 +232,8 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             {
                 filtro.Tipos = new()
                 {
-                    Convert.ToInt32(ObjetoDeDocumentoEnum.NotaDeDebito),
-                    Convert.ToInt32(ObjetoDeDocumentoEnum.ReservaDeFaturamento)
+                    Convert.ToInt32(ObjetoDeDocumentoEnum.NotaFiscalDeSaida),
+                    Convert.ToInt32(ObjetoDeDocumentoEnum.NotaFiscalDeEntregaFutura)
                 };
             }
 
@@ -338,7 +338,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
             var empresasLocais = servicoDeEmpresaLocal?.ObterPor(empresaLocalLogada?.BancoDeDados);
             var filiaisUsuario = ObterFiliaisUsuario(empresaLocalLogada?.BancoDeDados ?? "");
             var tiposObjetos = ObterTiposObjetos(enumerador!);
-            var formasPagamento = servicoDeFormaPagamento!.ObterPorTipo(TiposDaFormaDePagamento.Receber, MeiosDaFormaDePagamento.Pagamento, empresaLocalLogada?.BancoDeDados);
+            var formasPagamento = servicoDeFormaPagamento!.ObterPorTipo(TiposDaFormaDePagamento.Recebimento, MeiosDaFormaDePagamento.Nenhum, empresaLocalLogada?.BancoDeDados);
             var modelosDocumento = servicoModeloDocumento!.ObterTodosPor(empresaLocalLogada?.BancoDeDados);
             var estados = servicoDeEstado!.ObterTodosPor(empresaLocalLogada?.BancoDeDados);
             var projetos = servicoDeProjeto!.ObterTodosPor(empresaLocalLogada?.BancoDeDados);
@@ -409,7 +409,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContasAReceber
         {
 
             var tiposObjetosDisponiveis = new List<TipoDeDocumentoDeBoletoEnum>
-                {TipoDeDocumentoDeBoletoEnum.ReservaDeFaturamento, TipoDeDocumentoDeBoletoEnum.NotaDeDebito, TipoDeDocumentoDeBoletoEnum.LancamentoContabil};
+                {TipoDeDocumentoDeBoletoEnum.NotaDeEntregaFutura, TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida, TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual};
 
             var listaDeObjetos = new List<ObjetoDeDocumento>();
             var objetos = todosOsEnumeradores.ObterTodos<TipoDeDocumentoDeBoletoEnum>().Where(x => tiposObjetosDisponiveis.Contains(x.ID)).ToList();

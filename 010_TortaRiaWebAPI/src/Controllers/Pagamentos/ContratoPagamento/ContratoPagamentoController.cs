@@ -89,7 +89,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             { "NomeFornecedor", "Nome do Fornecedor" },
             { "NumeroNota", 123444 },
             { "NumeroManual", 1234 },
-            { "TipoDeDocumento", TiposDeDocumentosDaParcelaEnum.RelatorioDeCustoAntecipado },
+            { "TipoDeDocumento", TiposDeDocumentosDaParcelaEnum.AdiantamentoDeFornecedor },
             { "CodigoDaFilial", 1 },
             { "Projeto", "Projeto 1" }
         };
@@ -406,7 +406,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 NomeFornecedor = "Nome do Fornecedor",
                 NumeroNota = 123444,
                 NumeroManual = 1234,
-                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.RelatorioDeCustoAntecipado,
+                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.AdiantamentoDeFornecedor,
                 CodigoDaFilial = 1,
                 Projeto = "Projeto 1"
             };
@@ -465,7 +465,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 // with.
                 if (contratoBancarioDePagamento.Codigo <= 0)
                 {
-                    contratoBancarioDePagamento.FormasDePagamento.ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.Insert);
+                    contratoBancarioDePagamento.FormasDePagamento.ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.eAdd);
                     _servicoDoContrato.Incluir(contratoBancarioDePagamento);
                 }
                 else
@@ -500,9 +500,9 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             var formasDePagamentoCodigosBanco = contratoBanco.FormasDePagamento.Select(f => f.Codigo);
             var formasDePagamentoCodigos = contrato.FormasDePagamento.Select(f => f.Codigo);
             //Novas - insert
-            contrato.FormasDePagamento.Where(c => c.Codigo <= 0).ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.Insert);
+            contrato.FormasDePagamento.Where(c => c.Codigo <= 0).ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.eAdd);
             //Antigas
-            contrato.FormasDePagamento.Where(c => formasDePagamentoCodigosBanco.Contains(c.Codigo)).ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.Update);
+            contrato.FormasDePagamento.Where(c => formasDePagamentoCodigosBanco.Contains(c.Codigo)).ToList().ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.eUpdate);
 
             //Deletadas
             var deletandoFormas = contratoBanco.FormasDePagamento.Where(f => !formasDePagamentoCodigos.Contains(f.Codigo)).ToList();
@@ -510,7 +510,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             // it directly.
             if (deletandoFormas.Any())
             {
-                deletandoFormas.ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.Delete);
+                deletandoFormas.ForEach(f => f.StateRecord = MeldeVel.Dominio.Comum.EnumStateRecord.eRemove);
                 contrato.FormasDePagamento.AddRange(deletandoFormas);
             }
         }
@@ -607,7 +607,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 _permissao.TemPermisssao(Seguranca.PagamentoContrato, TipoDePermissaoEnum.Completa);
 
                 var proximoNomeArquivo = ObterNomeDoProximoArquivoPor(contratoBancarioDePagamento);
-                return Ok(new TodasMensagensRetorno<RetornoNomeDoArquivoViewModel>(new RetornoNomeDoArquivoViewModel(proximoNomeArquivo)));
+                return Ok(new TodasMensagensRetorno<string>(proximoNomeArquivo));
             }
             catch (Exception e)
             {
@@ -654,7 +654,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             // CodigoDoBanco is read with ?. here, but the next lines dereference contratoBancario
             // directly. A null contract therefore throws, which ends as Conflict in the calling
             // action.
-            var versoesWebHook = _serviceApiWebHook.ObterTodosPor(contratoBancario?.CodigoDoBanco, TipoWebHookEnum.AlteracaoDeStatus);
+            var versoesWebHook = _serviceApiWebHook.ObterTodosPor(contratoBancario?.CodigoDoBanco, TipoWebHookEnum.Pagamento);
             // An empty or blank webhook version becomes "0", which matches the "Nao informado"
             // entry inserted at index 0 below.
             contratoBancario.ApiWebHookVersao = !string.IsNullOrEmpty(contratoBancario?.ApiWebHookVersao?.Trim()) ? contratoBancario?.ApiWebHookVersao : apiPadrao;
@@ -790,7 +790,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
         /// </summary>
         private Dictionary<object, string> ObterLayoutDda(string banco = null, IServicoDoContrato servicoDoContrato = null)
         {
-            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.Dda.To<int>() };
+            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.LayoutDda.To<int>() };
             return banco == null ? servicoDoContrato.ObterLayouties(layoutsPesquisar) : servicoDoContrato.ObterLayouties(layoutsPesquisar, banco);
         }
 
@@ -798,13 +798,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
         {
             // Return layouts include the combined remittance-and-return type, and the remittance
             // layouts below include it too, so one layout can show in both combos.
-            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.Retorno.To<int>(), EnumTipoLayoutGenerico.RemessaERetorno.To<int>() };
+            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.LayoutRetorno.To<int>(), EnumTipoLayoutGenerico.LayoutRemessaERetorno.To<int>() };
             return banco == null ? servicoDoContrato.ObterLayouties(layoutsPesquisar) : servicoDoContrato.ObterLayouties(layoutsPesquisar, banco);
         }
 
         private Dictionary<object, string> ObterLayoutsRemessa(string banco = null, IServicoDoContrato servicoDoContrato = null)
         {
-            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.Remessa.To<int>(), EnumTipoLayoutGenerico.RemessaERetorno.To<int>() };
+            List<int> layoutsPesquisar = new() { EnumTipoLayoutGenerico.LayoutRemessa.To<int>(), EnumTipoLayoutGenerico.LayoutRemessaERetorno.To<int>() };
             return banco == null ? servicoDoContrato.ObterLayouties(layoutsPesquisar) : servicoDoContrato.ObterLayouties(layoutsPesquisar, banco);
         }
 
@@ -874,7 +874,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 SequenciaDaRemessa = novoContrato.SequencialDaProximaRemessa,
                 SequenciaDoArquivo = 1,
                 TeamplateDoArquivo = novoContrato.TemplateDoNomeDoArquivoDeRemessa,
-                TipoDaRemessa = TipoDaOrdemDePagamentoEnum.Unificada
+                TipoDaRemessa = TipoDaOrdemDePagamentoEnum.InclusaoDePagamento
             };
 
             var proximoNomeArquivo = nomeArquivoRemessa.ObternhaUmNomeValido();
@@ -925,7 +925,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
             // When the parameter disables the SAP boleto feature, external methods with both bank
             // transfer and duplicate payment are listed. Otherwise only external bank transfer is
             // listed, and a null parameter also takes this path.
-            var formasDePagamento = parametrosGerais?.NaoUtilizarFuncionalidadeBoletosSap == true ? _servicoFormasDePagamentoPagamento.ObterPor(TiposDaFormaDePagamento.Externo, new List<MeiosDaFormaDePagamento> { MeiosDaFormaDePagamento.TransferenciaBancaria, MeiosDaFormaDePagamento.PagamentoDuplicata }) : _servicoFormasDePagamentoPagamento.ObterPorTipo(TiposDaFormaDePagamento.Externo, MeiosDaFormaDePagamento.TransferenciaBancaria);
+            var formasDePagamento = parametrosGerais?.NaoUtilizarFuncionalidadeBoletosSap == true ? _servicoFormasDePagamentoPagamento.ObterPor(TiposDaFormaDePagamento.Pagamento, new List<MeiosDaFormaDePagamento> { MeiosDaFormaDePagamento.Transferencia, MeiosDaFormaDePagamento.Boleto }) : _servicoFormasDePagamentoPagamento.ObterPorTipo(TiposDaFormaDePagamento.Pagamento, MeiosDaFormaDePagamento.Transferencia);
             var meiosDePagamento = _todosOsEnums.ObterTodos<TiposDeMeioPagamento>();
             return new ContratoDadosAuxiliaresDto
             {
@@ -1104,7 +1104,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
 
                 var listaDeCondicoes = ObterCondicaoSelecao(dadosPesquisa, filtroFilialUsuario);
 
-                var campos = servico?.ObterPor(consultasCustomizadas: listaDeCondicoes) ?? new List<ContratoBancarioDePagamento>();
+                var campos = servico?.ObterPor(null, null, listaDeCondicoes) ?? new List<ContratoBancarioDePagamento>();
 
 
                 var todos = campos.Select(x =>
@@ -1172,7 +1172,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 {
                     listaDeCondicoes.Add(new CondicaoListaDeSelecao { Operacao = CondicaoOperacaoEnum.Igual, Propriedade = "CodigoDaFilial", ValorDaPropriedade = filtroContrato.CodigoDaFilial });
                 }
-                var campos = empresa?.ObterPor(consultasCustomizadas: listaDeCondicoes) ?? new List<ContratoBancarioDePagamento>();
+                var campos = empresa?.ObterPor(null, null, listaDeCondicoes) ?? new List<ContratoBancarioDePagamento>();
 
                 var todos = campos.Select(x =>
                     new

@@ -308,7 +308,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             var servicoDeArquivoCobranca = _service.GetRequiredService<IServicoDeArquivoCobranca>();
 
             var relatoriosModeloFatura = new List<RelatorioModeloFatura>();
-            var dadosBoletosStreams = servicoDeBoletoDeCobranca.ObterBoletosParaImpressao(documentosOuParcela, relatoriosModeloFatura);
+            var dadosBoletosStreams = servicoDeBoletoDeCobranca.ObterBoletosParaImpressao(documentosOuParcela, relatoriosModeloFatura, false);
 
             if (!dadosBoletosStreams.Any())
                 throw new Exception("Nenhuma cobrança encontrada disponível para impressão");
@@ -319,7 +319,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             var diretorio = Path.Combine(Path.GetTempPath(), nomeAquivo);
 
             var arquivoPdf =
-                filtroExportacaoBoletoCobranca.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(dadosBoletosStreams.ToList(), empresaLocalSelecionada, diretorio, relatorios: relatoriosModeloFatura);
+                filtroExportacaoBoletoCobranca.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(dadosBoletosStreams.ToList(), empresaLocalSelecionada, diretorio, relatoriosModelosFaturas: relatoriosModeloFatura);
 
             dadosArquivo = servicoDeArquivoCobranca.LerArquivo(arquivoPdf);
             return nomeAquivo;
@@ -599,7 +599,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
                 EmpresaId = empresaLocalSelecionada?.Codigo ?? 0,
                 Computador = informacoesAmbiente.NomeMaquina,
                 Usuario = usuario.UserName,
-                Tipos = new List<int>() { TipoDeDocumentoDeBoletoEnum.NotaFiscalSaida.To<int>() }
+                Tipos = new List<int>() { TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida.To<int>() }
             };
 
             parametroCobranca.Objetos = todosOsParametroCobrancaObjeto.ObterPor(parametroCobranca.Id);
@@ -635,7 +635,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             var filiaisUsuario = ObterFiliaisUsuario(empresaLocalSelecionada?.BancoDeDados ?? string.Empty);
 
             var tiposObjetos = ObterTiposObjetos(todosOsEnumeradores);
-            var formasPagamento = todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Interna, MeiosDaFormaDePagamento.Recebimento, empresaLocalSelecionada?.BancoDeDados);
+            var formasPagamento = todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento, MeiosDaFormaDePagamento.Boleto, empresaLocalSelecionada?.BancoDeDados);
             var modelos = todosOsModeloDeDocumentoDoSap.ObterTodosPor(empresaLocalSelecionada?.BancoDeDados);
             var ufs = todosOsSboEstado.ObterTodosPor(empresaLocalSelecionada?.BancoDeDados);
             var projetos = todosOsSboProjeto.ObterTodosPor(empresaLocalSelecionada?.BancoDeDados);
@@ -773,9 +773,8 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
         {
             var tiposObjetosDisponiveis = new List<TipoDeDocumentoDeBoletoEnum>()
             {
-                TipoDeDocumentoDeBoletoEnum.NotaFiscalSaida,
-                TipoDeDocumentoDeBoletoEnum.OrdemDeVenda,
-                TipoDeDocumentoDeBoletoEnum.Lcm
+                TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
+                TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual
             };
 
             var listaDeObjetos = new List<ObjetoDeDocumento>();

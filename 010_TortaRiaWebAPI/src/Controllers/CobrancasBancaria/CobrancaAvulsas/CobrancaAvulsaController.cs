@@ -367,16 +367,15 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
         }
         
         /// <summary>
-        /// Limits the document types to invoices, debit notes and others, keeping the order
-        /// returned by ObterTodos.
+        /// Limits the document types to invoices (debit notes are outgoing invoices too) and others
+        /// (standalone slips), keeping the order returned by ObterTodos.
         /// </summary>
         private static List<ObjetoDeDocumento> ObterTiposObjetos(ITodosOsEnumeradores todosOsEnumeradores)
         {
             List<TipoDeDocumentoDeBoletoEnum> tiposObjetosDisponiveis = new List<TipoDeDocumentoDeBoletoEnum>()
             {
-                TipoDeDocumentoDeBoletoEnum.NotasFiscais, 
-                TipoDeDocumentoDeBoletoEnum.NotaDebito,
-                TipoDeDocumentoDeBoletoEnum.Outros
+                TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
+                TipoDeDocumentoDeBoletoEnum.BoletoAvulso
             };
 
             List<ObjetoDeDocumento> listaDeObjetos = new List<ObjetoDeDocumento>();

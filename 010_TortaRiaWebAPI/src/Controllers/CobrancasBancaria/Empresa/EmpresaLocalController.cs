@@ -473,16 +473,16 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             switch (tipoDeCobranca)
             {
                 case 1:
-                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Cobranca;
+                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Boleto;
                     break;
                 case 2:
-                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Entrada;
+                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Pix;
                     break;
                 case 3:
-                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Distrato;
+                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.Link;
                     break;
                 default:
-                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.DanfeNfe;
+                    boleto.TipoCobrancaEnum = MeldeVel.Infra.Arquivos.Bancos.TipoCobrancaEnum.OutrosRecebiveis;
                     break;
             }
 
@@ -855,7 +855,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             List<DadosParaCombo> impressoras = impressorasDaEmpresa.Select(x => new DadosParaCombo() { Codigo = x, Descricao = x }).ToList();
             impressoras.Insert(0, new DadosParaCombo() { Codigo = string.Empty, Descricao = "Não informada" });
 
-            var formasDePagamentoDaEmpresa = servicoDeFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Receita
+            var formasDePagamentoDaEmpresa = servicoDeFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento
                 , MeiosDaFormaDePagamento.Boleto, empresaLocal.BancoDeDados);
             List<DadosParaCombo> formasDePagamento = formasDePagamentoDaEmpresa.Select(x => new DadosParaCombo()
             { Codigo = x.Codigo.ToString(), Descricao = x.Descricao }).ToList();
@@ -870,7 +870,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Empresa
             { Codigo = x.ID.To<int>().ToString(), Descricao = x.Description }).ToList();
 
             IEnumerable<BaseParaEnumerador<TipoEnvioEmailEnum>> tiposDeEnvioEmail = servicoDeEnumeradores.ObterTodos<TipoEnvioEmailEnum>().
-                Where(x => x.ID != TipoEnvioEmailEnum.Microsof);
+                Where(x => x.ID != TipoEnvioEmailEnum.MicrosoftOAuth2);
             List<DadosParaCombo> emailTipoEnvio = tiposDeEnvioEmail.Select(x => new DadosParaCombo()
             { Codigo = x.ID.To<int>().ToString(), Descricao = x.Description }).ToList();
 

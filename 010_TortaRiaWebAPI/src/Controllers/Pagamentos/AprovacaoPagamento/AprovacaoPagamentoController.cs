@@ -42,7 +42,7 @@ public class AprovacaoPagamentoController : AppController
             _permissao = _service.GetService<IPermissao>();
             // The permission check runs before anything is read. Its outcome is not used here, so
             // any refusal has to surface as an exception, which the catch below returns as 409.
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmAprovacaoPrevisao, visualizar: true);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmAprovacaoPrevisao, TipoDePermissaoEnum.SomenteLeitura);
 
             var empresa = _service.GetService<IEmpresaDoSapConectada>();
 
@@ -133,7 +133,7 @@ public class AprovacaoPagamentoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmAprovarPrevisao, visualizar: true);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmAprovarPrevisao, TipoDePermissaoEnum.SomenteLeitura);
 
             // An empty selection is refused before the service is called. A null list throws here
             // as well and also ends as 409.
@@ -161,7 +161,7 @@ public class AprovacaoPagamentoController : AppController
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoAdmReprovarPrevisao, visualizar: true);
+            _permissao?.TemPermisssao(Seguranca.PagamentoAdmReprovarPrevisao, TipoDePermissaoEnum.SomenteLeitura);
 
             // The reason travels with the documents in one DTO and is passed through unchanged to
             // the rejection.

@@ -4,11 +4,11 @@ using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Infra.BancoDeDados.Linq2Db;
-using MeldeVel.Linq2Db.BancoDeDados;
-using MeldeVel.Linq2Db.EstruturaDoBanco.Cobranca;
-using MeldeVel.Linq2Db.EstruturaDoBanco.Migracoes;
-using MeldeVel.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
-using MeldeVel.Linq2Db.Integridade;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Integridade;
 using Microsoft.Extensions.DependencyInjection;
 using Moq;
 using SAPbobsCOM;
@@ -23,10 +23,10 @@ namespace TortaRia.Infra.Bd.Teste.InjecaoDependencia;
 /// <summary>
 /// Builds the service collection the way the Windows service does at start-up (the context values
 /// of SetStartup, the shared registrations and the SAP repositories without Service Layer of
-/// InjecaoDependenciaInfraServico, then 006's domain and database registrations) and resolves every
-/// registered service. Repositories open their connection only when a query runs, so nothing here
-/// reaches a database. The service's own net48 classes (its API module and its licence wrapper)
-/// are left out.
+/// InjecaoDependenciaInfraServico, then 006's domain and database registrations) and has the
+/// container check, without creating them, that every registered service can be built from what is
+/// registered (several repositories read the company database in their constructors, which is not
+/// here). The service's own net48 classes (its API module and its licence wrapper) are left out.
 /// </summary>
 public class ResolucaoDasDependenciasDoServicoTeste
 {
@@ -39,25 +39,9 @@ public class ResolucaoDasDependenciasDoServicoTeste
         InjecaoDependenciasParaDominio.CarregarInjecaoDependenciaDominio(servicos);
         InjecaoDependenciasParaInfraBanco.CarregarInjecaoDependenciaParaInfra(servicos);
 
-        using var provedor = servicos.BuildServiceProvider();
-        PadraoParaInjecaoDependeciaDb.ServiceProvider = provedor;
-        PadraoParaInjecaoDependeciaDb.ServiceCollection = servicos;
-        using var escopo = provedor.CreateScope();
+        var falha = Record.Exception(() => servicos.BuildServiceProvider(new ServiceProviderOptions { ValidateOnBuild = true }).Dispose());
 
-        var falhas = new List<string>();
-        foreach (var tipo in servicos.Select(d => d.ServiceType).Where(t => !t.IsGenericTypeDefinition).Distinct())
-        {
-            try
-            {
-                escopo.ServiceProvider.GetRequiredService(tipo);
-            }
-            catch (Exception e)
-            {
-                falhas.Add($"{tipo.FullName}: {e.Message}");
-            }
-        }
-
-        Assert.True(falhas.Count == 0, string.Join(Environment.NewLine, falhas));
+        Assert.True(falha == null, falha?.Message);
     }
 
     private static void RegistrarContextoComoOServico(IServiceCollection servicos)
@@ -124,5 +108,7 @@ public class ResolucaoDasDependenciasDoServicoTeste
         servicos.AddSingleton<IVersionRepositorySbo, VersionRepositorySbo>();
         servicos.AddScoped<IValidadorDeLicenciamento, MeldeVel.Service.Servicos.Licenciamento.ValidadorDeLicenciamento>();
         servicos.AddScoped<IServicoDeExtracaoDeDados, ServicoDeExtracaoDeDados>();
+        // The service's licence wrapper (net48) checks the licence at every job; here only its place is taken.
+        servicos.AddScoped(_ => new Mock<DominioMeldeVel.Licenciamentos.IValidadorDeLicenca>().Object);
     }
 }

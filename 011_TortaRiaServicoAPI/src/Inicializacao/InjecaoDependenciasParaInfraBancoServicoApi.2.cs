@@ -49,7 +49,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.Servico.API.Inicializacao;
 
-public static class InjecaoDependenciasParaInfraBancoServicoApi
+public static partial class InjecaoDependenciasParaInfraBancoServicoApi
 {
     /// <summary>
     /// The receiver is ignored, and resolution always goes through the static provider. Calling

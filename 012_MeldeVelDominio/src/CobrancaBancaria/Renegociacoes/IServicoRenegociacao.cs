@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 {
@@ -20,5 +21,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         void CalcularPercentuaisEncargosParcela(RenegociacaoParcela parcela);
         void GerarPropostar(Renegociacao renegociacao);
         void RecalcularValoresParcelas(List<RenegociacaoParcela> parcelasAtualizadas, List<RenegociacaoParcela> parcelasOriginais);
+        List<RenegociacaoParcela> ObterParcelaParaRenegociarPor(EmpresaLocal empresaLocal, FiltroRenegociacaoParcela filtro);
+        List<RenegociacaoParcela> AtualizarDadosParcelas(List<RenegociacaoParcela> parcelas, List<RenegociacaoParcela> parcelasEmAberto);
+        void AtualizarDadosPropostaCasoNecessario(List<RenegociacaoProposta> propostasEnviadas, Renegociacao renegociacao);
+        void AprovarRenegociacao(EmpresaLocal empresaLocal, List<Renegociacao> renegociacoes, string motivo);
+        void ReprovarRenegociacao(EmpresaLocal empresaLocal, List<Renegociacao> renegociacoes, string motivo);
+        void CancelarRenegociacao(List<Renegociacao> renegociacoes, string motivo);
+        void RemoverPor(Renegociacao renegociacao);
     }
 }

@@ -45,6 +45,21 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 		}
 
 		/// <summary>
+		/// Each installment takes the current data of its open installment; one that is no longer
+		/// open keeps what it holds.
+		/// </summary>
+		public List<RenegociacaoParcela> AtualizarDadosParcelas(List<RenegociacaoParcela> parcelas, List<RenegociacaoParcela> parcelasEmAberto)
+		{
+			foreach (var parcela in parcelas)
+			{
+				var parcelaEmAberto = parcelasEmAberto.FirstOrDefault(p => MesmaParcela(parcela, p));
+				if (parcelaEmAberto != null)
+					PreencherDadosParcela(parcelaEmAberto, parcela);
+			}
+			return parcelas;
+		}
+
+		/// <summary>
 		/// Updated installments with no original match are skipped and keep their values; when
 		/// several originals match, only the first is used.
 		/// </summary>

@@ -7,7 +7,9 @@ using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
 using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
@@ -532,5 +534,217 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
                     _todasAsRenegociacaoParcelaRateio.Adicionar(proposta.ParcelasRateio);
             }
         }
+
+        /// <summary>
+        /// The partner's installments with an open balance, journal entries through their own
+        /// query, each as an installment of a renegotiation of the company.
+        /// </summary>
+        public List<RenegociacaoParcela> ObterParcelaParaRenegociarPor(EmpresaLocal empresaLocal, FiltroRenegociacaoParcela filtro)
+        {
+            var tipoLancamento = (int)ObjetoDeDocumentoEnum.LancamentoContabil;
+            var tipos = filtro.TiposDocumento ?? new List<int>();
+            var documentos = new List<DocumentoImpressao>();
+
+            var tiposDeDocumento = tipos.Where(t => t != tipoLancamento).ToList();
+            if (!tipos.Any() || tiposDeDocumento.Any())
+                documentos.AddRange(_servicoDeDocumentoImpressao.ObterPor(empresaLocal, ObterFiltroDocumento(empresaLocal, filtro, tiposDeDocumento)));
+            if (tipos.Contains(tipoLancamento))
+                documentos.AddRange(_servicoDeDocumentoImpressao.ObterPorLcmEmAberto(empresaLocal, ObterFiltroDocumento(empresaLocal, filtro, new List<int> { tipoLancamento })));
+
+            return documentos.Select(documento => new RenegociacaoParcela
+            {
+                FilialId = documento.FilialCodigo,
+                CodigoParceiro = documento.ParceiroCodigo,
+                NomeParceiro = documento.ParceiroNome,
+                TipoDocumento = documento.DocumentoTipo,
+                DocumentoId = documento.DocumentoId,
+                SerialDaNf = documento.NumeroSerial,
+                ParcelaId = documento.ParcelaId,
+                ValorParcela = documento.SaldoDaParcela,
+                ValorTotal = documento.SaldoDaParcela,
+                ValorTotalParcela = documento.TotalDaParcela,
+                ValorImpostoRetido = documento.ImpostoRetidoNoPagamento,
+                DataDocumento = documento.DataDoDocumento,
+                DataVencimento = documento.DataVencimento,
+                QuantidadeDiasAtraso = Math.Max(ValorZero, (int)(DateTime.Today - documento.DataVencimento.Date).TotalDays),
+                FormaDePagamento = string.IsNullOrEmpty(documento.FormaDePagamentoDaParcela) ? documento.FormaDePagamento : documento.FormaDePagamentoDaParcela,
+                EmpresaId = empresaLocal.Codigo,
+                ContratoId = documento.ContratoId,
+                CodigoVendedor = documento.CodigoVendedor,
+                MoedaCodigo = documento.MoedaCodigo,
+                ContaControle = documento.ContaControle,
+                BeneficiarioFinalNome = documento.BeneficiarioFinalNome
+            }).ToList();
+        }
+
+        private FiltroDocumentoImpressao ObterFiltroDocumento(EmpresaLocal empresaLocal, FiltroRenegociacaoParcela filtro, List<int> tipos)
+        {
+            var filtroDocumento = new FiltroDocumentoImpressao
+            {
+                EmpresaLocal = empresaLocal,
+                ParceiroCodigo = filtro.CodigoCliente,
+                DataVencimentoInicial = filtro.DataVencientoDe,
+                DataVencimentoFinal = filtro.DataVencimentoAte,
+                Tipos = tipos,
+                ExibirParcelas = true,
+                ComSaldoDaParcela = ComSaldoDaParcelaEnum.MaiorQueZero,
+                PreencherCombos = filtro.PrenecherCombos,
+                ChamadoPeloServico = ChamadoPeloServico
+            };
+            if (filtro.FilialId > ValorZero)
+                filtroDocumento.CodigosFilial = new List<int> { filtro.FilialId };
+            return filtroDocumento;
+        }
+
+        /// <summary>
+        /// The proposals just worked out keep the due date, payment form and slip flag that the
+        /// caller sent for the same installment number.
+        /// </summary>
+        public void AtualizarDadosPropostaCasoNecessario(List<RenegociacaoProposta> propostasEnviadas, Renegociacao renegociacao)
+        {
+            if (propostasEnviadas == null || !propostasEnviadas.Any())
+                return;
+
+            renegociacao.Propostas.ForEach(proposta =>
+            {
+                var propostaEnviada = propostasEnviadas.FirstOrDefault(p => p.ParcelaId == proposta.ParcelaId);
+                if (propostaEnviada == null)
+                    return;
+
+                if (propostaEnviada.DataVencimento != DateTime.MinValue)
+                    proposta.DataVencimento = propostaEnviada.DataVencimento;
+                if (!string.IsNullOrEmpty(propostaEnviada.CodigoFormaDePgto))
+                    proposta.CodigoFormaDePgto = propostaEnviada.CodigoFormaDePgto;
+                proposta.GerarBoleto = propostaEnviada.GerarBoleto;
+            });
+        }
+
+        /// <summary>
+        /// The connected user signs the open renegotiations within the limit of his line of the
+        /// company's approval rule in force; those that reach the rule's number of signatures are
+        /// approved, the others stay in progress.
+        /// </summary>
+        public void AprovarRenegociacao(EmpresaLocal empresaLocal, List<Renegociacao> renegociacoes, string motivo)
+        {
+            var (admAprovacao, admAprovacaoLinha) = ObterAprovacaoDoUsuario(empresaLocal);
+            var renegociacoesAbertas = ObterRenegociacoesAbertas(renegociacoes);
+
+            var renegociacoesForaDoLimite = renegociacoesAbertas.Where(r => r.ValorTotalRenegociado > admAprovacaoLinha.ValorLimite).ToList();
+            if (renegociacoesForaDoLimite.Any())
+                throw new Exception($"Erro: As renegociações [{string.Join(",", renegociacoesForaDoLimite.Select(r => r.Codigo))}] estão acima do valor limite do usuário [{admAprovacaoLinha.Usuario}]!");
+
+            var codigos = renegociacoesAbertas.Select(r => r.Codigo.ToString()).ToList();
+            var jaAssinadas = _todasAsAssinaturasAprovacaoCobranca.ObterPor(codigos, admAprovacaoLinha.Usuario).Select(a => a.DocumentoId).ToList();
+            var paraAssinar = renegociacoesAbertas.Where(r => !jaAssinadas.Contains(r.Codigo.ToString())).ToList();
+            var aprovadas = ObterRenegociacaoAssinaturas(paraAssinar, admAprovacao, admAprovacaoLinha).Select(r => r.Codigo).ToList();
+
+            var agora = DateTime.Now;
+            var assinaturas = paraAssinar.Select(r => new AssinaturasAprovacaoCobranca { Usuario = admAprovacaoLinha.Usuario, DataAssinatura = agora, DocumentoId = r.Codigo.ToString() }).ToList();
+            paraAssinar.ForEach(r => r.Status = aprovadas.Contains(r.Codigo) ? StatusRenegociacaoEnum.Aprovada : StatusRenegociacaoEnum.EmAndamento);
+
+            using (var transacao = _controleDeTransacao.Crie())
+            {
+                _todasAsRenegociacao.Atualizar(paraAssinar);
+                _todasAsAssinaturasAprovacaoCobranca.Adicionar(assinaturas);
+                _todasAsRenegociacaoHistorico.Incluir(ObterHistoricos(paraAssinar, RenegociacaoOrigemOcorrenciaEnum.Aprovacao, motivo));
+                transacao.Complete();
+            }
+        }
+
+        /// <summary>
+        /// An approver of the company's rule in force refuses the open renegotiations; their
+        /// signatures count starts again.
+        /// </summary>
+        public void ReprovarRenegociacao(EmpresaLocal empresaLocal, List<Renegociacao> renegociacoes, string motivo)
+        {
+            ObterAprovacaoDoUsuario(empresaLocal);
+            var renegociacoesAbertas = ObterRenegociacoesAbertas(renegociacoes);
+            renegociacoesAbertas.ForEach(r =>
+            {
+                r.Status = StatusRenegociacaoEnum.Recusada;
+                r.QuantidadeAssinaturas = ValorZero;
+            });
+
+            using (var transacao = _controleDeTransacao.Crie())
+            {
+                _todasAsRenegociacao.Atualizar(renegociacoesAbertas);
+                _todasAsRenegociacaoHistorico.Incluir(ObterHistoricos(renegociacoesAbertas, RenegociacaoOrigemOcorrenciaEnum.Reprovacao, motivo));
+                transacao.Complete();
+            }
+        }
+
+        /// <summary>
+        /// Refuses the renegotiations as read now; the receivable an approved one produced in the
+        /// ERP is cancelled there first.
+        /// </summary>
+        public void CancelarRenegociacao(List<Renegociacao> renegociacoes, string motivo)
+        {
+            var renegociacoesAtuais = renegociacoes.Select(r => _todasAsRenegociacao.ObterPor(r.Codigo)).Where(r => r != null).ToList();
+
+            renegociacoesAtuais.Where(r => r.CodigoContaAReceber > ValorZero).ToList().ForEach(r =>
+            {
+                var empresaLocal = _empresasLocals.FirstOrDefault(e => e.Codigo == r.EmpresaId);
+                var contaAReceber = _todosOsContasAReceberDoSap.ObterPor(r.CodigoContaAReceber, empresaLocal);
+                if (contaAReceber != null)
+                    _todosOsContasAReceberDoSap.Cancelar(contaAReceber, empresaLocal);
+            });
+
+            renegociacoesAtuais.ForEach(r => r.Status = StatusRenegociacaoEnum.Recusada);
+
+            using (var transacao = _controleDeTransacao.Crie())
+            {
+                _todasAsRenegociacao.Atualizar(renegociacoesAtuais);
+                _todasAsRenegociacaoHistorico.Incluir(ObterHistoricos(renegociacoesAtuais, RenegociacaoOrigemOcorrenciaEnum.Cancelamento, motivo));
+                transacao.Complete();
+            }
+        }
+
+        /// <summary>
+        /// Removes the renegotiation with its shares, proposals, installments and history.
+        /// </summary>
+        public void RemoverPor(Renegociacao renegociacao)
+        {
+            using (var transacao = _controleDeTransacao.Crie())
+            {
+                _todasAsRenegociacaoParcelaRateio.RemoverPor(new List<int> { renegociacao.Codigo });
+                _todasAsRenegociacaoProposta.RemoverPor(renegociacao.Codigo);
+                _todasAsParcelaRenegociada.RemoverPor(renegociacao.Codigo);
+                _todasAsRenegociacaoHistorico.RemoverPor(renegociacao.Codigo);
+                _todasAsRenegociacao.RemoverPor(renegociacao);
+                transacao.Complete();
+            }
+        }
+
+        private (AdministracaoAprovacaoCobranca, AdministracaoAprovacaoCobrancaLinha) ObterAprovacaoDoUsuario(EmpresaLocal empresaLocal)
+        {
+            var admAprovacao = _servicoDeAdministracaoAprovacaoCobranca.ObterAdmAprovacaoDataVigenciaAtual(empresaLocal)
+                               ?? throw new Exception(string.Format(MenagemModeloDeAprovao, "renegociação"));
+            var admAprovacaoLinha = admAprovacao.Linhas?.FirstOrDefault(l => l.Usuario == _usuarioConectado.UserName)
+                                    ?? throw new Exception($"Erro: Usuário [{_usuarioConectado.UserName}] não tem permissão para aprovar ou reprovar renegociações!");
+            return (admAprovacao, admAprovacaoLinha);
+        }
+
+        /// <summary>
+        /// The renegotiations as stored now, of those only the ones still open or in progress.
+        /// </summary>
+        private List<Renegociacao> ObterRenegociacoesAbertas(List<Renegociacao> renegociacoes)
+        {
+            var codigos = renegociacoes.Select(r => r.Codigo).ToList();
+            var abertas = _todasAsRenegociacao.ObterPor(codigos, StatusRenegociacaoEnum.Aberta);
+            abertas.AddRange(_todasAsRenegociacao.ObterPor(codigos, StatusRenegociacaoEnum.EmAndamento));
+            if (!abertas.Any())
+                throw new Exception("Erro: Nenhuma renegociação selecionada está aberta ou em andamento!");
+            return abertas;
+        }
+
+        private List<RenegociacaoHistorico> ObterHistoricos(List<Renegociacao> renegociacoes, RenegociacaoOrigemOcorrenciaEnum origem, string motivo) =>
+            renegociacoes.Select(r => new RenegociacaoHistorico
+            {
+                RenegociacaoId = r.Codigo,
+                OrigemOcorrenciaEnum = origem,
+                Ocorrencia = $"{origem.GetDescription()} da renegociação [{r.Codigo}] - Status [{r.Status.GetDescription()}]{(string.IsNullOrEmpty(motivo) ? string.Empty : $" Motivo: {motivo}")}",
+                UsuarioProcesso = _usuarioConectado.UserName,
+                DataProcesso = DateTime.Now
+            }).ToList();
     }
 }

@@ -636,6 +636,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
             var codigos = renegociacoesAbertas.Select(r => r.Codigo.ToString()).ToList();
             var jaAssinadas = _todasAsAssinaturasAprovacaoCobranca.ObterPor(codigos, admAprovacaoLinha.Usuario).Select(a => a.DocumentoId).ToList();
             var paraAssinar = renegociacoesAbertas.Where(r => !jaAssinadas.Contains(r.Codigo.ToString())).ToList();
+            if (!paraAssinar.Any())
+                throw new Exception($"Erro: As renegociações selecionadas já foram assinadas pelo usuário [{admAprovacaoLinha.Usuario}]!");
             var aprovadas = ObterRenegociacaoAssinaturas(paraAssinar, admAprovacao, admAprovacaoLinha).Select(r => r.Codigo).ToList();
 
             var agora = DateTime.Now;

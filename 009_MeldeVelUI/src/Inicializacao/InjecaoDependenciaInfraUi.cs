@@ -49,13 +49,11 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ExtratosBancarios;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.NotasFiscal;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Parceiros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesExternas;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Depositos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario;
-using MeldeVel.InjecaoDependencia;
 using MeldeVel.Service.Servicos.Licenciamento;
 using MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber;
 using MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
@@ -89,35 +87,20 @@ using MeldeVel.UI.Licenciamento;
 using MeldeVel.UI.LogsServicos;
 using MeldeVel.UI.Pagamentos.Bancos;
 using System;
-using MeldeVel.Core.Comum;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Comuns;
-using MeldeVel.Infra.Comum.Mapeadores;
-using MeldeVel.Infra.Comum.Serializadores;
 using MeldeVel.UI.AdministracoesDeCredito.Scores;
 using MeldeVel.UI.AdministracoesDeCredito.HistoricosDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.RemessasDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.RetornosDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.Configuracoes;
 using TortaRia.InjecaoDependencia;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Geral.Namespaces;
-using MeldeVel.UI.CobrancaEletronica.ContratosBancarios.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Geral.Namespaces.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.BoletosBancarios.DadosBoletos;
 using MeldeVel.UI.Pagamentos;
 using MeldeVel.UI.CobrancaEletronica.EncargosRecebidos;
-using MeldeVel.UI.UserControls;
 using MeldeVel.UI.LogsServicos;
-using MeldeVel.UI.UserControls.UserControl;
 using MeldeVel.UI.Pagamentos.Administracoes;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos;
 using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
-using MeldeVel.UI.LogsServicos.Configuracoes;
 using MeldeVel.UI.Pagamentos.OrdensDePagamento;
-using MeldeVel.UI.Pagamentos.ContasAReceber;
-using MeldeVel.UI.Pagamentos.Administracoes.Boletos;
-using MeldeVel.UI.AdministracoesDeCredito;
 using MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.UI.ConciliacaoBancaria.Processamentos;
 using MeldeVel.UI.ConciliacaoDeCartao.Contratos;
@@ -126,8 +109,9 @@ using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda;
 using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento;
 using MeldeVel.UI.ConciliacaoDeCartao.AnaliseComissaoTarifas;
 using MeldeVel.UI.ConciliacaoDeCartao.Equipamentos;
-using MeldeVel.UI.AnalisesFinanceiras;
 using MeldeVel.UI.IntegracaosVanOnline;
+using MeldeVel.UI.IntegracaosVanOnline.Configurações;
+using MeldeVel.UI.Pagamentos.AdministracoesAprovacao;
 using MeldeVel.UI.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato;
 using MeldeVel.UI.Inicializacao.Menus.Linkes.Invent;
 
@@ -198,7 +182,7 @@ namespace MeldeVel.UI.Inicializacao
         /// </summary>
         private static void AdicionarScopedParaLicenciamento(IServiceCollection servicesCollection)
         {
-            servicesCollection.AddScoped<IServicoDeExtracaoDeDados, ServicoDeExtracaoDeDados>();
+            servicesCollection.AddScoped<IServicoDeExtracaoDeDados, Licenciamento.ServicoDeExtracaoDeDados>();
             servicesCollection.AddScoped<IValidadorDeLicenciamento, ValidadorDeLicenciamento>();
         }
 
@@ -279,7 +263,7 @@ namespace MeldeVel.UI.Inicializacao
             serviceCollection.AddScoped<ITodasAsReconciliacaoExternaSap, TodasAsReconciliacaoExternaSap>();
             // The implementation is fully qualified because a type with the same short name is
             // also in scope through the imported namespaces.
-            serviceCollection.AddScoped<ITodosOsPreLancamentoContabilSap, Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil.TodosOsPreLancamentoContabilSap>();
+            serviceCollection.AddScoped<ITodosOsPreLancamentoContabilSap, MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil.TodosOsPreLancamentoContabilSap>();
             serviceCollection.AddScoped<ITodasAsConsultaFormatadaDoSap, TodasAsConsultaFormatadaDoSap>();
             serviceCollection.AddScoped<ITodosOsDepositoChequeSap, TodosOsDepositoChequeSap>();
             serviceCollection.AddScoped<ITodosOsAnexosSbo, TodosOsAnexosSbo>();

@@ -37,6 +37,7 @@ using MeldeVel.UI.ConciliacaoDeCartao.Contratos;
 using MeldeVel.UI.ConciliacaoDeCartao.Equipamentos;
 using MeldeVel.UI.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato;
 using MeldeVel.UI.Infra;
+using MeldeVel.UI.Inicializacao.Menus.Linkes.Invent;
 using MeldeVel.UI.IntegracaosVanOnline;
 using MeldeVel.UI.IntegracaosVanOnline.Configurações;
 using MeldeVel.UI.LogsServicos;

@@ -14,7 +14,6 @@ using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
-using MeldeVel.Dominio.Exceptions;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.FormasDePagamento;
 using MeldeVel.Dominio.Parceiros;
@@ -148,7 +147,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
         private StaticText staticText11;
         private Nampula.UI.ComboBox cboBoeStatus;
         private StaticText lblBoeStatus;
-        private Label lblPDocuments;
+        private System.Windows.Forms.Label lblPDocuments;
         private Nampula.UI.DataGrid grdObjType;
         private GridView ViewObjType;
         private GridView gridView2;

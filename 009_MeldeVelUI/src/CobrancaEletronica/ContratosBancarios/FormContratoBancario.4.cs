@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using Nampula.UI;
 using System.Windows.Forms;
-using MeldeVel.Dominio.CobrancaBancaria.BancaEletronica;
 using MeldeVel.UI.Pagamentos.Extensoes;
 
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios

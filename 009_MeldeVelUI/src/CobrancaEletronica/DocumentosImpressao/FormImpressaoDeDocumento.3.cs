@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using TortaRia.InjecaoDependencia.ServiceLocator;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -13,18 +12,13 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
 using MeldeVel.Dominio.Comum;
-using MeldeVel.Dominio.EnderecoBrasil;
-using MeldeVel.Dominio.EnderecoBrasil.Filtros;
 using MeldeVel.Dominio.FormasDePagamento;
-using MeldeVel.Dominio.Organizacoes.GruposPN.Filtros;
-using MeldeVel.Dominio.Organizacoes.SociosNegocio.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Infra.Tipos.Extensoes;
 using Nampula.UI;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
-using MeldeVel.UI.Conciliacao.ExportacaoSisbr;
 
 
 namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;

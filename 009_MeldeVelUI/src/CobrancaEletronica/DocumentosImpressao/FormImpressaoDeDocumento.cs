@@ -5,10 +5,8 @@ using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail;
-using MeldeVel.Dominio.Clientes;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
-using MeldeVel.Dominio.ConfiguracoesParaModelos;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.FormasDePagamento;
@@ -30,15 +28,11 @@ using System.Windows.Forms;
 using MeldeVel.Dominio.CobrancaBancaria.WhatsApps;
 using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
-using MeldeVel.Dominio.ContextoDeAplicacao;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.UI.Filiais;
-using MeldeVel.Dominio.ModelosDocumentos;
-using static MeldeVel.Dominio.LancamentosManuais.LancamentoContabil;
 using DataTable = System.Data.DataTable;
 using Ext = MeldeVel.Infra.Tipos.Extensoes.ConvertExtentions;
 using Form = Nampula.UI.Form;
-using StatusBarEventArgs = Nampula.UI.StatusBarEventArgs;
 
 namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
 {

@@ -1,11 +1,4 @@
-using TortaRia.Dominio.Mensagens;
-using TortaRia.Infra.Arquivos;
-using TortaRia.Infra.BancoDeDados;
-using TortaRia.Infra.Formatados;
-using TortaRia.Infra.Tipos.Extensions;
-using TortaRia.Infra.Tipos.View;
 using TortaRia.InjecaoDependencia;
-using TortaRia.UI.Forms.Mensagens;
 using DevExpress.XtraEditors;
 using Nampula.DI;
 using Nampula.UI;
@@ -13,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using View.Helper;
 
 namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
 {

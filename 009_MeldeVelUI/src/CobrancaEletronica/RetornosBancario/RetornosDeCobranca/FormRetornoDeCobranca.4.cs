@@ -8,7 +8,6 @@ using Nampula.UI;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using System.Threading.Tasks;
-using MeldeVel.Dominio.CobrancaBancaria.BoletosBancario;
 using MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
 
 namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca

@@ -55,14 +55,12 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Depositos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario;
 using MeldeVel.Service.Servicos.Licenciamento;
-using MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber;
 using MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
 using MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques.Remessas;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques.Retornos;
-using MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;
 using MeldeVel.UI.CobrancaEletronica.Emails;
 using MeldeVel.UI.CobrancaEletronica.EmpresasLocal;
 using MeldeVel.UI.CobrancaEletronica.EncargosRecebidos;
@@ -97,16 +95,12 @@ using MeldeVel.UI.Pagamentos;
 using MeldeVel.UI.CobrancaEletronica.EncargosRecebidos;
 using MeldeVel.UI.LogsServicos;
 using MeldeVel.UI.Pagamentos.Administracoes;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.UI.Pagamentos.OrdensDePagamento;
 using MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.UI.ConciliacaoBancaria.Processamentos;
 using MeldeVel.UI.ConciliacaoDeCartao.Contratos;
 using MeldeVel.UI.ConciliacaoDeCartao;
-using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda;
-using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento;
 using MeldeVel.UI.ConciliacaoDeCartao.AnaliseComissaoTarifas;
 using MeldeVel.UI.ConciliacaoDeCartao.Equipamentos;
 using MeldeVel.UI.IntegracaosVanOnline;
@@ -122,7 +116,7 @@ namespace MeldeVel.UI.Inicializacao
     /// and builds it, and GetProvider and Resolve expose the result to code that is not itself
     /// created by the container.
     /// </summary>
-    public static class InjecaoDependenciaInfraUi
+    public static partial class InjecaoDependenciaInfraUi
     {
         private static IServiceProvider ServiceProvider { get; set; }
 
@@ -225,8 +219,6 @@ namespace MeldeVel.UI.Inicializacao
             // name, whatever its own class.
             serviceCollection.AddScoped<NLog.ILogger>(context => LogManager.GetCurrentClassLogger());
 
-            serviceCollection.AddScoped<ICriacaoMenuXml, CriacaoMenuXml>();
-            serviceCollection.AddScoped<ICriadorDeMenus, CriacaoMenuXml>();
             serviceCollection.AddScoped<Utilitarios.IMsgException, UI.Utilitarios.MsgException>();
             serviceCollection.AddScoped<IServiceProvider, Microsoft.Extensions.DependencyInjection.ServiceProvider>();
             // This is a singleton, so one ISboCompany instance is shared by every scope and every
@@ -290,75 +282,7 @@ namespace MeldeVel.UI.Inicializacao
         /// class itself. Its constructor dependencies are then taken from the lifetimes registered
         /// above.
         /// </summary>
-        private static void AdicionarScopedParaForms(IServiceCollection serviceCollection)
-        {
-            // Forms are transient, so each resolve opens a new instance. Transient disposables
-            // resolved from the root provider are kept by that provider until it is disposed. A
-            // closed form is therefore not released by the container while the provider lives.
-            serviceCollection.AddTransient<FormImpressaoDeDocumento>();
-            serviceCollection.AddTransient<LogsServicosForm>();
-            serviceCollection.AddTransient<ConfiguracaoGeralParametroForm>();
-            serviceCollection.AddTransient<ListaCertificadosForm>();
-            serviceCollection.AddTransient<FormLinksInvent>();
-            serviceCollection.AddTransient<FormHistoricoIntegracaoVanApi>();
-            serviceCollection.AddTransient<FormVanOnlineApiLista>();
-            serviceCollection.AddTransient<FormVisaoDeFluxoLista>();
-            serviceCollection.AddTransient<FormParametroAnaliseFinanceira>();
-            serviceCollection.AddTransient<FormVinculoCategoriaParceiros>();
-            serviceCollection.AddTransient<ExtratoBancarioProcessamentoForm>();
-            serviceCollection.AddTransient<ExtratoConfiguracaoForm>();
-            serviceCollection.AddTransient<ConciliacaoDeVendaForm>();
-            serviceCollection.AddTransient<ConciliacaoDePagamentoForm>();
-            serviceCollection.AddTransient<AnaliseComissaoTarifaForm>();
-            serviceCollection.AddTransient<ContratoDeCartaoFormList>();
-            serviceCollection.AddTransient<EquipamentoDeCartaoFormList>();
-            serviceCollection.AddTransient<FormRemessaDeVendaEExtrato>();
-            serviceCollection.AddTransient<AdministracaoPagamentoForm>();
-            serviceCollection.AddTransient<AprovacaoDePrevisoesPagamentosForm>();
-            serviceCollection.AddTransient<OrdemDePagamentoForm>();
-            serviceCollection.AddTransient<RetornoOrdemDePagamentoForm>();
-            serviceCollection.AddTransient<ConfiguracaoBancariaForm>();
-            serviceCollection.AddTransient<ContratosBancariosForm>();
-            serviceCollection.AddTransient<ParametrosGeraisForm>();
-
-            serviceCollection.AddTransient<VinculosMeiosPagamentoForm>();
-            serviceCollection.AddTransient<Pagamentos.AdministracoesAprovacao.AdministracaoDeAprovacaoListaForm>();
-
-            serviceCollection.AddTransient<FormManutencaoBoleto>();
-            serviceCollection.AddTransient<FormMonitorDeEncargosRecebidos>();
-            serviceCollection.AddTransient<FormContaAReceber>();
-            serviceCollection.AddTransient<FormRenegociacao>();
-            serviceCollection.AddTransient<FormBoletoAvulsoAdministracao>();
-            serviceCollection.AddTransient<FormRemessaCobranca>();
-            serviceCollection.AddTransient<FormRetornoDeCobranca>();
-            serviceCollection.AddTransient<RetornoDeDebitoCcForm>();
-            serviceCollection.AddTransient<FormImportacaoBoletosOutroSoftware>();
-            serviceCollection.AddTransient<FormProcessoDeMigracao>();
-            serviceCollection.AddTransient<FormEmpresaLocalLista>();
-            serviceCollection.AddTransient<FormContratoBancarioLista>();
-            serviceCollection.AddTransient<FormSituacaoDeBoletoLista>();
-            serviceCollection.AddTransient<FormRetornoConfiguracao>();
-            serviceCollection.AddTransient<FormConfiguracaoGeral>();
-            serviceCollection.AddTransient<FormRenegociacaoParametroLista>();
-
-            serviceCollection.AddTransient<FormAdministracaoDeAprovacaoCobrancaListar>();
-            serviceCollection.AddTransient<FormInstrucaoDeProtesto>();
-            serviceCollection.AddTransient<FormInstrucaoDeProtestoPorParceiro>();
-            serviceCollection.AddTransient<FormTemplateEmailLista>();
-            serviceCollection.AddTransient<FormAdministracaoCustodiaDeCheque>();
-            serviceCollection.AddTransient<FormRemessaCustodiaCheque>();
-            serviceCollection.AddTransient<FormRetornoCustodiaCheque>();
-
-            serviceCollection.AddTransient<FormAdministracaoDeCreditoScores>();
-            serviceCollection.AddTransient<FormArquivosAdministracaoDeCredito>();
-            serviceCollection.AddTransient<FormRemessaAdminCredito>();
-            serviceCollection.AddTransient<FormRetornoAdminCredito>();
-            serviceCollection.AddTransient<FormRemessaDadosCadastrais>();
-            serviceCollection.AddTransient<FormAdminCreditoConvenioLista>();
-
-            serviceCollection.AddTransient<DadosBoletoForm>();
-            serviceCollection.AddTransient<DadosDaTransferenciaForm>();
-        }
+        static partial void AdicionarScopedParaForms(IServiceCollection serviceCollection);
     }
 
 

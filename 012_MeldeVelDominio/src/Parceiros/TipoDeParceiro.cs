@@ -9,5 +9,6 @@ namespace MeldeVel.Dominio.Parceiros
         Cliente = 1,
         Fornecedor = 2,
         Lead = 3,
+        Ambos = 4,
     }
 }

@@ -446,7 +446,7 @@ public partial class FormContratoBancario : Form
         }
     }
 
-    private void MostrarEsconderDiasParaProtestoNegativacao(Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum tipoProtesto)
+    private void MostrarEsconderDiasParaProtestoNegativacao(MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum tipoProtesto)
     {
         // Protest days apply only to types not in this list. No protest, stay (Sustacao) and
         // negative listing (Negativacao) hide the field.

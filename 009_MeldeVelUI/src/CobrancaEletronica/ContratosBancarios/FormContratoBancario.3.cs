@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using static Nampula.UI.TypApplication;
 using Form = Nampula.UI.Form;
 using CheckBox = Nampula.UI.CheckBox;
 using ComboBox = Nampula.UI.ComboBox;

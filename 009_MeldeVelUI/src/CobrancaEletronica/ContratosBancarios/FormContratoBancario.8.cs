@@ -17,7 +17,7 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
-using ServicoDeContaCorrente = MeldeVel.Infra.Arquivos.CobrancaBancaria.ContasCorrentes.ServicoDeContaCorrente;
+using ServicoDeContaCorrente = MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts.ServicoDeContaCorrente;
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
 
 public partial class FormContratoBancario : Nampula.UI.Form

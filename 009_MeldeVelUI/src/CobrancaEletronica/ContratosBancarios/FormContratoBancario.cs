@@ -31,9 +31,7 @@ using Newtonsoft.Json;
 using SAPbobsCOM;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static MeldeVel.Infra.Transversais.Diretorios.RemoverDiretoriosArquivos;
 using DevExpress.XtraGrid;
-using static MeldeVel.Dominio.Notificacoes.NotificacoesPorEmailServico;
 
 namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 {

@@ -16,11 +16,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using static MeldeVel.UI.CobrancaEletronica.EmpresasLocal.FormEmpresaLocalConfigOfx;
 using Button = Nampula.UI.Button;
 using CheckBox = Nampula.UI.CheckBox;
 using EditText = Nampula.UI.EditText;
-using EditValue = Nampula.UI.EditValue;
 using StaticText = Nampula.UI.StaticText;
 
 namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal

@@ -20,7 +20,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using static MeldeVel.UI.Pagamentos.Extensoes.ExtensoesDoFormulario;
-using static MeldeVel.UI.Pagamentos.Extensoes.ModelExtensions;
 
 namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 {

@@ -11,17 +11,10 @@ namespace MeldeVel.UI.Pagamentos
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Grid;
 
-    using MeldeVel.Dominio.Comum.Bancos;
     using MeldeVel.Dominio.Comum.Enumeradores;
-    using MeldeVel.Dominio.Comum.Interfaces.ServicosDominios;
-    using MeldeVel.Dominio.Empresas;
     using MeldeVel.Dominio.LogsCadastro;
     using MeldeVel.Dominio.Pagamentos.Contratos;
     using MeldeVel.Dominio.ParametroGerais.Certificados;
-    using MeldeVel.Dominio.TabelaMestra.Contadores;
-    using MeldeVel.Infra.Arquivos.Centralizador.Negocios.TransferenciaOnline.Enumerators;
-    using MeldeVel.Infra.Arquivos.Exportacao.Pagamentos.DDAs;
-    using MeldeVel.Infra.Arquivos.Exportacao.Pagamentos.Enumeradores;
     using MeldeVel.Infra.Arquivos.Pagamento;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs;
     using MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis;
@@ -34,7 +27,6 @@ namespace MeldeVel.UI.Pagamentos
     using Nampula.DI;
     using Nampula.UI;
 
-    using Constants = MeldeVel.UI.Tools.Constants;
 
     public partial class ContratosBancariosForm : Nampula.UI.Form
     {

@@ -1,6 +1,5 @@
 using Nampula.UI;
 using MeldeVel.UI.Inicializacao;
-using MeldeVel.UI.Pagamentos.Contratos.Api;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Bancos;
@@ -22,7 +21,6 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Contratos.FiliaisDoContratoDePagamento;
-using MeldeVel.Dominio.Pagamentos.Contratos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
 using MeldeVel.Dominio.Pagamentos.Parametros;
@@ -30,10 +28,7 @@ using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.WebHook;
-using MeldeVel.Dominio.WebHook.Entidades;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Comum.Extensoes;
-using MeldeVel.UI.Comum.Mensagens.Alertas;
 using System;
 using System.Windows.Forms;
 

@@ -2,25 +2,12 @@ using DevExpress.XtraEditors;
 using FluentMigrator.Runner.Processors;
 using FluentValidation;
 using MeldeVel.Dominio;
-using MeldeVel.Dominio.AutenticacaoBackDoor;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.AutorizacoesDeUsuario.Configuracoes;
-using MeldeVel.Dominio.Classes.Extensions;
-using MeldeVel.Dominio.Constantes;
-using MeldeVel.Dominio.Cotacao;
-using MeldeVel.Dominio.Empresas;
 using MeldeVel.Dominio.Emails;
 using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Pagamentos;
 using MeldeVel.Dominio.Pagamentos.Comprovante;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.RemessaRetornoParametros;
-using MeldeVel.Dominio.Pagamentos.Repositorios;
-using MeldeVel.Dominio.Pagamentos.Servicos;
-using MeldeVel.Dominio.Planilhas;
-using MeldeVel.Dominio.Propriedades;
-using MeldeVel.Infra.Cobranca.Antigo.Italo_Brasileiro;
-using MeldeVel.Servicos;
 using MeldeVel.UI.LogsCadastro;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using log4net;
@@ -152,7 +139,7 @@ namespace MeldeVel.UI.Pagamentos
 
             // The Microsoft sign-in button depends only on the send type, not on the properties
             // returned by the service.
-            cmdAutenticarMicrosoft.Visible = tipoEnvioEmailEnum == TipoEnvioEmailEnum.Microsoft;
+            cmdAutenticarMicrosoft.Visible = tipoEnvioEmailEnum == TipoEnvioEmailEnum.MicrosoftOAuth2;
         }
 
         private void chkDefinirItemDeFormulario_CheckedChanged(object sender, EventArgs e)

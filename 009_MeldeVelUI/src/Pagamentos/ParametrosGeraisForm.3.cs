@@ -7,7 +7,6 @@ using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Infra.Tipos.LogsCadastro;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PagamentosManual;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using Label = Nampula.UI.Label;

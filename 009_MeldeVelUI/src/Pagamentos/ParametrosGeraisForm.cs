@@ -144,7 +144,7 @@ namespace MeldeVel.UI.Pagamentos
             _permissao.TemPermisssao(
                 MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.PagamentoParametros,
                 MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.Completa,
-                lancarExcecao: true);
+                geraExcessao: true);
 
             _servicoComprovanteDePagamento = servicoComprovanteDePagamento;
             _empresaLogada = empresaLogada;

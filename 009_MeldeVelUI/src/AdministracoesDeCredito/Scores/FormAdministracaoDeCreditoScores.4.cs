@@ -112,7 +112,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
             {
                 new CondicaoListaDeSelecao
                 {
-                    Operacao = CondicaoOperacaoEnum.IGUAL,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     Propriedade = nameof(Parceiro.CodigoDoTipoDeParceiro),
                     ValorDaPropriedade = filtrarParceiro.CodigoDoTipoDeParceiro,
                 },

@@ -3,8 +3,6 @@ using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
 using Nampula.UI;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using MeldeVel.Dominio.AdministracoesDeCredito.ConsultasAdminCredito;
-using MeldeVel.InjecaoDependencia;
 
 namespace MeldeVel.UI.AdministracoesDeCredito.Scores;
 

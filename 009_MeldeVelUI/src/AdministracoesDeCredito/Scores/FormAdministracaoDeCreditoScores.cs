@@ -10,20 +10,16 @@ using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.AdministracoesDeCredito.ConveniosAdminCredito;
 using MeldeVel.Dominio.AdministracoesDeCredito.Enums;
 using MeldeVel.Dominio.AdministracoesDeCredito.Remessas;
-using MeldeVel.Dominio.AdministracoesDeCredito.Retornos.DTOArquivoRetorno;
-using MeldeVel.Dominio.AdministracoesDeCredito.RetornosAPI.DTOsArquivoRetorno;
 using MeldeVel.Dominio.AdministracoesDeCredito.Scores;
 using MeldeVel.Dominio.AdministracoesDeCredito.Scores.RelatoriosScore;
 using MeldeVel.Dominio.AdministracoesDeCredito.ServicosLayouts;
 using MeldeVel.Dominio.Comum.Enumeradores;
-using MeldeVel.Dominio.Comum.ExtensoesDeClasse;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.FormasDePagamento;
-using MeldeVel.Dominio.FormasDePagamento.RelatorioPorForma;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Parceiros.Filtros;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
@@ -39,11 +35,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using MeldeVel.Dominio.AdministracoesDeCredito.ServicosLayouts.DTOs;
-using MeldeVel.Dominio.CobrancaBancaria.Efi.Vencimentos.DadosContatoCorrentista;
 using System.Linq;
-using MeldeVel.Dominio.CobrancaBancaria.FaturasCobranca.VariaveisExtratoCliente;
-using MeldeVel.Dominio.CobrancaBancaria.FaturasCobranca.VariaveisExtratoCliente._DTO;
 
 namespace MeldeVel.UI.AdministracoesDeCredito.Scores;
 
@@ -196,7 +188,7 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
 
             // The permission check comes before any data is loaded or the screen is laid out. A
             // failure stops everything that follows it in this block.
-            _permissao.TemPermisssao(Seguranca.AdminCredito, TipoDePermissaoEnum.Completa, habilitaLog: true);
+            _permissao.TemPermisssao(Seguranca.AdminCredito, TipoDePermissaoEnum.Completa, geraExcessao: true);
 
             // This must run before PrepararTela. The combo formatters read _tipoRiscoCredito,
             // _entidadeAdmin and _convenioAdminCredito, and those are filled here.
@@ -287,7 +279,7 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
         _entidadeAdmin = _todosOsEnumeradores.ObterTodos<EntidadeAdminEnum>();
         _tiposDeDocumento = _todosOsEnumeradores.ObterTodos<TipoDeDocumentoDeBoletoEnum>();
         _todosOsContratos = _todosOsContratoBancario.ObterTodos();
-        _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.BoletoBancario);
+        _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
         _listaDeFiliais = _todasAsFiliais.ObterTodas();
         _filtroParceiroPorLimitarLinha = InjecaoDependenciaInfraUi.Resolve<IFiltroParceiroPorLimitarLinha>(this);
 
@@ -335,8 +327,8 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
             cboEntidade.ValidValues.Add(e.ID.To<int>(), e.Description);
         });
 
-        // Scpc is the entity selected by default.
-        cboEntidade.Select(EntidadeAdminEnum.Scpc.To<int>());
+        // SPC Brasil is the entity selected by default.
+        cboEntidade.Select(EntidadeAdminEnum.SpcBrasil.To<int>());
     }
     private void FormatarComboConvenio()
     {
@@ -507,5 +499,75 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
         }
     }
 
+    /// <summary>
+    /// The scores grid: one row per lookup; the focused row fills the detail grids and the
+    /// partner's document shows with its CPF/CNPJ mask.
+    /// </summary>
+    private void FormatarGridScores()
+    {
+        try
+        {
+            viewAdministracoesScore.DefinirColunasCom<AdministracaoCreditoScore>()
+                .IncluirCampo(p => p.Codigo, "Código")
+                .IncluirCampo(p => p.DataConsulta, "Data da Consulta")
+                .ComoDataHora()
+                .IncluirCampo(p => p.ParceiroCodigo, "Parceiro")
+                .IncluirCampo(p => p.ParceiroNome, "Nome")
+                .IncluirCampo(p => p.ParceiroDocumento, "CPF / CNPJ")
+                .IncluirCampo(p => p.ScorePontos, "Score")
+                .IncluirCampo(p => p.Classe, "Classe")
+                .IncluirCampo(p => p.RiscoCreditoDescricao, "Risco")
+                .IncluirCampo(p => p.ScoreLimiteDeCredito, "Limite de Crédito")
+                .ComoDecimal(2)
+                .IncluirCampo(p => p.MensagemLimiteDeCredito, "Mensagem do Limite")
+                .IncluirCampo(p => p.Protocolo, "Protocolo")
+                .IncluirCampo(p => p.Usuario, "Usuário");
 
+            viewAdministracoesScore.CustomColumnDisplayText += viewAdministracoesScore_CustomColumnDisplayText;
+            viewAdministracoesScore.FocusedRowChanged += ViewAdministracoesScoreOnFocusedRowChanged;
+
+            PreencherMenuDeImportacao(viewAdministracoesScore);
+        }
+        catch (Exception e)
+        {
+            ApplicationSAP.GetInstance().StatusBar(e.Message);
+        }
+    }
+
+    /// <summary>
+    /// The open charges of the partner; the arrow on the document opens it in SAP.
+    /// </summary>
+    private void FormatarGridCobEmAberto()
+    {
+        try
+        {
+            viewCobEmAberto.DefinirColunasCom<AdministracaoCreditoScoreCobrancaEmAberto>()
+                .IncluirCampo(p => p.FilialDescricao, "Filial")
+                .IncluirCampo(p => p.TipoDocumentoDescricao, "Tipo do Documento")
+                .IncluirCampo(p => p.DocumentoId, "Documento")
+                .ComSetaLaranja(new ButtonPressedEventHandler(CriarSetaLaranjaParaDocumento))
+                .IncluirCampo(p => p.ParcelaId, "Parcela")
+                .IncluirCampo(p => p.DataDocumento, "Data do Documento")
+                .ComoData()
+                .IncluirCampo(p => p.DataVencimento, "Data do Vencimento")
+                .ComoData()
+                .IncluirCampo(p => p.DiasAtraso, "Dias em Atraso")
+                .IncluirCampo(p => p.FormaPagamentoDescricao, "Forma de Pagamento")
+                .IncluirCampo(p => p.ContratoDescricao, "Contrato")
+                .IncluirCampo(p => p.NossoNumero, "Nosso Número")
+                .IncluirCampo(p => p.SaldoParcela, "Saldo")
+                .ComoDecimal(2)
+                .ExibirRodape()
+                .SomarNoRodape();
+
+            viewCobEmAberto.OptionsView.ShowFooter = true;
+            AddCountSummary(viewCobEmAberto, "FilialDescricao");
+
+            PreencherMenuDeImportacao(viewCobEmAberto);
+        }
+        catch (Exception e)
+        {
+            ApplicationSAP.GetInstance().StatusBar(e.Message);
+        }
+    }
 }

@@ -1,10 +1,7 @@
 using MeldeVel.Dominio;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
-using MeldeVel.Dominio.ParametroGerais.Diretorios;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Contextos.MeldeVel.BD;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.InjecaoDependencia;
 using MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.Framework;
@@ -100,6 +97,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
                 var extratoConfiguracaoParametrosApiForm = new ExtratoConfiguracaoParametrosApiForm(_configuracaoDeExtratoCorrente, _servicoApiDeExtratoBancarioOnline);
                 if (extratoConfiguracaoParametrosApiForm.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
                     return;
+                _configuracaoDeExtratoCorrente.FoiEditado = true;
             }
             catch (Exception ex)
             {

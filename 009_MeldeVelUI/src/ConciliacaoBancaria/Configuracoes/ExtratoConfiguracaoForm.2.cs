@@ -1,12 +1,11 @@
+using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
+using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ConciliacaoBancaria;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using MeldeVel.Dominio.Sbo.ContasContabils;
-using MeldeVel.Dominio.Sbo.ContasContabils.Servicos;
-using MeldeVel.Dominio.Sbo.Empresas.Servicos;
-using MeldeVel.Dominio.Sbo.Estados.Ufs;
-using MeldeVel.Dominio.Sbo.Estados.Ufs.Servicos.Intefaces;
 using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
@@ -25,6 +24,47 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
     public partial class ExtratoConfiguracaoForm : Form
     {
         private readonly IServicoDeSboCentroDeCusto _servicoDeSboCentroDeCusto;
+
+        /// <summary>
+        /// Sets up the category grid of a configuration: the kinds are combos over their
+        /// enumerators, the accounts, project and dimensions get their pick lists, and moving to
+        /// another category keeps the edits of the one left and shows the accounts of the new one.
+        /// </summary>
+        private void FormataGridCategorias()
+        {
+            viewDeCategorias.DefinirColunasCom<ExtratoConfiguracaoCategoria>()
+                .IncluirCampo(c => c.CategoriaCodigo, "Categoria").PermitirEdicao()
+                .IncluirCampo(c => c.CategoriaDescricao, "Descrição").PermitirEdicao()
+                .IncluirCampo(c => c.TipoOperacao, "Tipo de Operação").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoTipoOperacaoEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.TipoLancamento, "Tipo de Lançamento").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoTipoLancamentoEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.OrigemContaContabil, "Origem da Conta Contábil").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoOrigemDaContaContabilEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.ContaContabil, "Conta Contábil").PermitirEdicao()
+                .IncluirCampo(c => c.ContaContabilDescricao, "Descrição da Conta").PermitirEdicao()
+                .IncluirCampo(c => c.ContaTransitoria, "Conta Transitória").PermitirEdicao()
+                .IncluirCampo(c => c.ContaTransitoriaDescricao, "Descrição da Conta Transitória").PermitirEdicao()
+                .IncluirCampo(c => c.CriterioDeConcilicao, "Critério de Conciliação").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoCriterioConciliacaoEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.TransacaoIdentificada, "Transação Identificada").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoTransacaoIdentificadaEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.TipoGerarCreditoRegistroNaoIdentificado, "Crédito Não Identificado").PermitirEdicao()
+                    .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoGerarCreditoRegistroNaoIdentificadoEnum>(), e => e.ID.To<int>(), e => e.Description)
+                .IncluirCampo(c => c.CodigoTransacao, "Código de Transação").PermitirEdicao()
+                .IncluirCampo(c => c.Projeto, "Projeto").PermitirEdicao()
+                .IncluirCampo(c => c.Dimensao1, "Dimensão 1").PermitirEdicao()
+                .IncluirCampo(c => c.Dimensao2, "Dimensão 2").PermitirEdicao()
+                .IncluirCampo(c => c.Dimensao3, "Dimensão 3").PermitirEdicao()
+                .IncluirCampo(c => c.Dimensao4, "Dimensão 4").PermitirEdicao()
+                .IncluirCampo(c => c.Dimensao5, "Dimensão 5").PermitirEdicao();
+
+            viewDeCategorias.CreateMenuExport();
+            // Deleting a row switches the form to update mode so the removal is saved.
+            viewDeCategorias.IncluirMenuDeExclusao((s, e) => AtualizarModoParaUpdate());
+            viewDeCategorias.FocusedRowChanged += ViewDeCategoria_FocusedRowChanged;
+            CriarListaDeSelecaoParaCategoria();
+        }
 
         /// <summary>
         /// Sets up the bank-account grid of a category: bank agency and account link to the bank

@@ -6,7 +6,6 @@ using MeldeVel.Dominio;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
-using MeldeVel.Dominio.Comum.Strings.Extensoes;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
@@ -487,7 +486,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 				// The homologation environment chooses the test URIs. Every other environment uses
 				// the production URIs.
 				var tipoAmbiente = (EnumTipoAmbienteProcessoApi)(cbTipoAmbienteApi.Selected?.Value ?? 0).To<int>();
-				var ambienteDeHomologacao = tipoAmbiente == EnumTipoAmbienteProcessoApi.Homologacao;
+				var ambienteDeHomologacao = tipoAmbiente == EnumTipoAmbienteProcessoApi.Teste;
 
 				lbChaveAutenticacao1Api.Text = apiSelecionada.LabelChaveAutenticacao1;
 				// Each key field is shown and enabled only when the API uses it. Its label follows

@@ -163,7 +163,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             // The service answer may carry several comma-separated parts; only parts that parse as
             // absolute http or https URLs are opened, so plain messages mixed into the answer are
             // skipped.
-            var urls = urlCredenciamento.Split(",", StringSplitOptions.None).Where(url => ehUmaUrlValida(url)).ToList();
+            var urls = urlCredenciamento.Split(',').Where(url => ehUmaUrlValida(url)).ToList();
             if (!urls.Any()) return;
 
             ShowSucessfullMessage("Você será redirecionado para da permissão ao Banplus no seu Banco!");
@@ -235,7 +235,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             // Keeps only the text before the first "-" and trims it, so a combo entry shaped like
             // "code - description" stores just the code; an entry without "-" is stored whole
             // after trimming.
-            _configuracaoDeExtratoCorrente.Layout = layoutSelecionado.Split("-")[0].Trim();
+            _configuracaoDeExtratoCorrente.Layout = layoutSelecionado.Split('-')[0].Trim();
             gridDeConfiguracao.RefreshDataSource();
         }
 

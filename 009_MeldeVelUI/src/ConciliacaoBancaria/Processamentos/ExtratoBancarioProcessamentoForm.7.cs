@@ -1,19 +1,9 @@
-using TortaRia.UI.ConciliacaoBancaria.Configuracao;
-using TortaRia.Dominio.Cadastros;
 using DevExpress.XtraGrid.Views.Grid;
-using MeldeVel.Dominio.Cadastros;
-using MeldeVel.Dominio.Compartilhado;
-using MeldeVel.Dominio.ConciliacaoBancaria.Processamentos;
-using MeldeVel.Dominio.ConciliacaoBancaria.Relatorios;
 using Nampula.UI;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using static TortaRia.Dominio.Comum.Lkps;
-using TortaRia.Dominio.Comum;
-using TortaRia.Dominio.Cadastros.Licencas;
-using TortaRia.Infra.Arquivos.Arquivos.Importacao;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
 {

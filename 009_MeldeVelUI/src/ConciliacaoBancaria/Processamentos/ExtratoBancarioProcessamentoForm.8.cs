@@ -1,15 +1,6 @@
-using TortaRia.InjecaoDependencia.Injecao;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.ConciliacaoBancaria.Arquivos;
-using MeldeVel.Dominio.ConciliacaoBancaria.Planilhas;
-using MeldeVel.Dominio.ConciliacaoBancaria.Planilhas.Exportacao;
-using MeldeVel.Dominio.ConciliacaoBancaria.Planilhas.Processadores;
-using MeldeVel.Dominio.ConciliacaoBancaria.Planilhas.Processadores.Layouts;
 using MeldeVel.Dominio.ConciliacaoBancaria.Processamento;
-using MeldeVel.Dominio.ConciliacaoBancaria.Processamento.Linha;
-using MeldeVel.Dominio.ConciliacaoBancaria.Processamento.Linha.Filtro;
-using MeldeVel.Dominio.Financeiro;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Comum.ListaDeSelecao;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;

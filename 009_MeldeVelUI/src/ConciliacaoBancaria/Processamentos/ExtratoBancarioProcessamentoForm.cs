@@ -20,8 +20,6 @@ using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.Dominio.Sbo.Usuarios;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
-using MeldeVel.Infra.Sbo;
-using MeldeVel.Infra.Sbo.Antigo;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.Tipos.TiposDeComunicacao;

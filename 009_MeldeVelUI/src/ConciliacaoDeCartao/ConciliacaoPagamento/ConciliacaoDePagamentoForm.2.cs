@@ -6,8 +6,6 @@ using DevExpress.XtraGrid;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao;
-using MeldeVel.Dominio.ContasBancarias;
-using MeldeVel.Dominio.DocumentosDeEntrada;
 using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda;
 using Nampula.UI;
 using System.Windows.Forms;

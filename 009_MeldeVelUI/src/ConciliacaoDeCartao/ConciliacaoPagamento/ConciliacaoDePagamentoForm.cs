@@ -1,10 +1,8 @@
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Arquivos.Comprovante;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
-using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentoConciliado;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Filiais;

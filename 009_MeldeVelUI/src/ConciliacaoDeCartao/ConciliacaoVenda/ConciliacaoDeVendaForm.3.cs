@@ -9,14 +9,12 @@ using MeldeVel.Dominio.ConciliacaoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.FiliaisDoContrato;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.Faturas;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.TabelasReceitas;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MovimentoCartaoEnums = MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 

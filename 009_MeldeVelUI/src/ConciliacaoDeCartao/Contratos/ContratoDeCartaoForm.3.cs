@@ -1,19 +1,12 @@
 using DevExpress.XtraEditors;
 using FastReport;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Adquirentes.Arquivo;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ConfiguracoesDeStoneCode.Repositorios;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
-using MeldeVel.Infra.Arquivos.OFX;
-using MeldeVel.Infra.Cobranca.Antigo.TipoDeServico;
-using MeldeVel.Infra.Conta.Configuracoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Helpers;
 using log4net.Repository.Hierarchy;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using static MeldeVel.Infra.Cobranca.Antigo.TipoDeServico.TipoDeServicoBoleto;
 
 namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos;
 public partial class ContratoDeCartaoForm : Nampula.UI.Form

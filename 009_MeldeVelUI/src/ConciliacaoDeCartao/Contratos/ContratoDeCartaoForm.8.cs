@@ -5,16 +5,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using TortaRia.Dominio;
-using TortaRia.Dominio.Integracao;
 using Nampula.Framework;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using TortaRia.Dominio.Integracao.ConciliacaoDeCartao;
 using SAPbobsCOM;
 using Microsoft.VisualBasic;
-using TortaRia.Infra.BancoDeDados.Linq2Db;
 using System.Reflection.Emit;
 
 namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos

@@ -12,7 +12,6 @@ using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Properties;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.PagamentosManual;
 using Nampula.UI.Helpers;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes

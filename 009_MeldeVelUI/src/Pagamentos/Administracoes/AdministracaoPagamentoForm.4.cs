@@ -3,7 +3,6 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
-using MeldeVel.UI.Pagamentos.Contratos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System;

@@ -1,20 +1,6 @@
-using MeldeVel.Dominio.ApresentandoNaTela;
-using MeldeVel.Dominio.Conciliacoes;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Pagamentos.Administracoes.RegraParaBuscarFatura;
-using MeldeVel.Dominio.Pagamentos.Administracoes.RegraParaBuscarParceirosDeNegocio;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciaParaOutraCarteira.RegraParaTransferenciaParaOutraCarteira;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaFornecedor.RegraTransferenciasParaFornecedor;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaFornecedor.TransferenciasParaFornecedor;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaFornecedor.TransferenciasParaFornecedor.Parcela;
-using MeldeVel.Infra.ArquivosAvulsos;
-using MeldeVel.Infra.Cobranca;
-using MeldeVel.Infra.Conciliacoes;
-using MeldeVel.Infra.Conciliacoes.UI;
-using MeldeVel.Infra.Pagamentos.TransferenciaParaOutraCarteira;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.TransferenciasParaCliente;
 using Nampula.UI;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes;

@@ -120,10 +120,10 @@ namespace MeldeVel.UI.Pagamentos.DDAs
             _todasListaDeSelecaoParceiro = todasListaDeSelecaoParceiro;
             _filtroParceiroPorLimitarLinha = filtroParceiroPorLimitarLinha;
             _dda = dda;
-            // Asks for an empty object when no contract matches, so the reads of Codigo and
+            // Falls back to an empty object when no contract matches, so the reads of Codigo and
             // Descricao in PreencherControles and the call that focuses the contract do not meet a
             // null when the bill's contract code is unknown.
-            _contratoSelecionadoDda = servicoDoContrato.ObterPor(dda.CodigoDoContrato, retornarObjetoVazio: true);
+            _contratoSelecionadoDda = servicoDoContrato.ObterPor(dda.CodigoDoContrato) ?? new ContratoBancarioDePagamento();
             // The contract must be resolved before this point, since PreencherControles reads it,
             // and the columns are defined before the data source is set.
             PrepararTabelaDeOcorrencias();

@@ -23,5 +23,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
         [Column] public string TokenApi { get; set; }
         [Column] public DateTime ValidadeTokenApi { get; set; }
         [Column] public int CertificadoApi { get; set; }
+        /// <summary>
+        /// The statement file name that the VAN API expects for this account; shown only, not stored.
+        /// </summary>
+        [NotColumn] public string NomeArquivosVan { get; set; }
     }
 }

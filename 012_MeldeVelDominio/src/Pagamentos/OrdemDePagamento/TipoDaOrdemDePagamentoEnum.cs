@@ -17,5 +17,8 @@ public enum TipoDaOrdemDePagamentoEnum
     ExclusaoDePagamento = 2,
 
     [Description("Inclusão Pagamento Online")]
-    InclusaoDePagamentoOnline = 3
+    InclusaoDePagamentoOnline = 3,
+
+    [Description("Extratos Bancários")]
+    ExtratosBancarios = 4
 }

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.FiltrosAtivo;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;

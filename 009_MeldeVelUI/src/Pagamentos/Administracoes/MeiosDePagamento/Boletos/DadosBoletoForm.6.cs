@@ -1,7 +1,6 @@
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Infra.Pagamentos.Parcelas.Validadores.LiberacaoValidadores;
 using MeldeVel.Infra.Tipos;
 using MeldeVel.Infra.Tipos.Extensoes;
 using log4net;

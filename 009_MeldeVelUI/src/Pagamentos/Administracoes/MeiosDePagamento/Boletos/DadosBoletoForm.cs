@@ -1,31 +1,24 @@
 using DevExpress.XtraEditors;
-using MeldeVel.Dominio.Excecoes;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.ParametroGerais;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Agendamentos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
-using MeldeVel.Dominio.Pagamentos.GrupoDeFornecedor.Filtros;
 using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.ParcelaTipoPagamento;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-using MeldeVel.UI.Extensoes;
-using MeldeVel.UI.Pagamentos.Contratos;
 using Nampula.UI.Helpers.Extentions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using static MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos.LinhaDigitavelDoBoleto;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
 {

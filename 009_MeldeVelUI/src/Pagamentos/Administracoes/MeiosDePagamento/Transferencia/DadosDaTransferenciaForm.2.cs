@@ -6,7 +6,6 @@ using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
-using MeldeVel.Dominio.Pagamentos.Anexos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;

@@ -1,14 +1,11 @@
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Cobranca;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
-using MeldeVel.Dominio.Pagamentos.Administracoes.Transacoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Dominio.Validacoes;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.Framework;
@@ -19,7 +16,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using static MeldeVel.Infra.Tipos.Extensoes.ConvertExtentions;
-using static MeldeVel.UI.Pagamentos.Contratos.ExtensoesDeContratos;
 
 namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
 {

@@ -1,6 +1,3 @@
-using TortaRia.Servicos.Pagamentos.MeiosDePagamento;
-using TortaRia.Servicos.Pagamentos.ParcelasDaVenda;
-using TortaRia.Third.LicenseControl.Entities;
 using DevExpress.Utils;
 using LicenseControlLib;
 using log4net;

@@ -23,7 +23,6 @@ using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.UI.Pagamentos.Contratos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using log4net;
 using Nampula.UI;

@@ -295,7 +295,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesbloquear, TipoDePermissaoEnum.Completa);
-            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Desbloqueado);
+            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Aberto);
             // An empty selection is reported as an error, before the confirmation question is
             // asked.
             if (!extratoProcessamentoSelecionados.Any())
@@ -305,7 +305,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 
@@ -444,7 +444,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesfazer, TipoDePermissaoEnum.Completa);
-            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
+            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Conciliado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");
 
@@ -454,7 +454,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             var mensagem = string.Empty; 
             // The service fills the text of mensagem when pre-entries exist. That text becomes a
             // second question, and answering no aborts the action.
-            if (_servicoDeProcessamentoDeExtrato.ExistemPreLancamentoParaDesfazer(extratoProcessamentoSelecionados, ref mensagem))
+            if (_servicoDeProcessamentoDeExtrato.ExistemPreLancamentoParaDesfazer(extratoProcessamentoSelecionados, out mensagem))
             {
                 if (!this.ConfirmQuertion(mensagem))
                     return;
@@ -462,7 +462,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 
@@ -520,7 +520,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoAtualizar, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados =
-                ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
+                ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Conciliado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");
 
@@ -529,7 +529,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
             var formProgressoDoRetorno =
-                new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+                new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
                         
@@ -599,7 +599,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 

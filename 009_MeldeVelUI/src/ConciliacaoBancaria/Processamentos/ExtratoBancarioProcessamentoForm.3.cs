@@ -54,7 +54,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
                 ViewAbertas
                 , extratoProcessamentos
                 , ExtratoProcessamentoStatusEnum.Aberto
-                , ExtratoProcessamentoStatusEnum.ErroParaProcessar);
+                , ExtratoProcessamentoStatusEnum.EmProcessamento);
 
             AtualizaGridComExtratoProcessamentos(
                 ViewProcessadas
@@ -158,7 +158,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
         // The unlock button is shown only when at least one run has the error-to-process status.
         var existeAlgumRetornoComFalhaParaDesbloquear =
-            extratoProcessamentos.Count(x => x.StatusEnum == ExtratoProcessamentoStatusEnum.ErroParaProcessar) >
+            extratoProcessamentos.Count(x => x.StatusEnum == ExtratoProcessamentoStatusEnum.EmProcessamento) >
             decimal.Zero;
 
         VisualizarEsconderBotaoDesbloquear(existeAlgumRetornoComFalhaParaDesbloquear);
@@ -167,7 +167,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             ViewAbertas,
             extratoProcessamentos,
             ExtratoProcessamentoStatusEnum.Aberto,
-            ExtratoProcessamentoStatusEnum.ErroParaProcessar);
+            ExtratoProcessamentoStatusEnum.EmProcessamento);
 
         AtualizaGridComExtratoProcessamentos(
             ViewProcessadas,
@@ -181,13 +181,13 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
         // Error-to-process runs are shown in the open grid, so the status is remapped before it is
         // turned into a tab index.
-        if (statusSelecionadoNoCombo == (int)ExtratoProcessamentoStatusEnum.ErroParaProcessar)
+        if (statusSelecionadoNoCombo == (int)ExtratoProcessamentoStatusEnum.EmProcessamento)
         {
             statusSelecionadoNoCombo = (int)ExtratoProcessamentoStatusEnum.Aberto;
         }
 
         // Tab index is the combo code minus one, so tab order must match the status codes: Aberto
-        // is code 1 and tab 0. ErroParaProcessar was mapped to Aberto just above because its lines
+        // is code 1 and tab 0. EmProcessamento was mapped to Aberto just above because its lines
         // sit in the open tab. A code of 0 ("all") keeps the current tab.
         tbcRetornoBancario.SelectedTabPageIndex =
             statusSelecionadoNoCombo == 0 ? tbcRetornoBancario.SelectedTabPageIndex : statusSelecionadoNoCombo - 1;

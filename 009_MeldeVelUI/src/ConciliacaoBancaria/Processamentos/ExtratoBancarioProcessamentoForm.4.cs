@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using DevExpress.XtraEditors;
@@ -101,9 +102,9 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
 				return false;
 
 			// A line with a zero amount still qualifies if its operation type was identified. It
-			// fails only when the amount is zero and the type is NaoIdentificado.
+			// fails only when the amount is zero and the type is Nenhuma (not identified).
 			return linha.ValorLancamento != 0 ||
-				   linha.TipoDeOperacaoEnum != TipoDeOperacao.NaoIdentificado;
+				   linha.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Nenhuma;
 		}
 
 		private string ObterIdDaContaNoSap(string codigoDaContaContabil)

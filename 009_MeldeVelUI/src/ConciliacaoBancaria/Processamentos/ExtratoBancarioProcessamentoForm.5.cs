@@ -1,3 +1,5 @@
+using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
+using MeldeVel.UI.Sbo;
 using FastReport.Utils;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
@@ -35,7 +37,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             .IncluirCampo<ExtratoProcessamento, string>(c => c.BancoCodigo, "Banco")
             .ComoCombo<ExtratoProcessamento, ExtratoConfiguracao>(
                 _todoExtratoConfiguracao,
-                c => c.BancoCodigo, c => $"{c.BancoCodigo} - {c.BancoNome}", null)
+                c => c.BancoCodigo, c => $"{c.BancoCodigo} - {c.BancoNome}")
             .IncluirCampo<ExtratoProcessamento, string>(c => c.Descricao, "Descrição")
             .IncluirCampo<ExtratoProcessamento, DateTime>(c => c.DataExtrato, "Data do Extrato")
             .ComoData<ExtratoProcessamento>()
@@ -74,6 +76,70 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         };
 
         viewProcessamento.CreateMenuExport();
+    }
+
+    /// <summary>
+    /// The columns of a statement file's lines, the same in the three tabs; every column starts
+    /// read-only and PreencheGridExtratoProcessamentoLinha unlocks the ones that the configuration
+    /// lets the user change.
+    /// </summary>
+    private void FormataGridExtratoProcessamentoLinhas(GridView viewLinhas)
+    {
+        viewLinhas.DefinirColunasCom<ExtratoProcessamentoLinha>()
+            .IncluirCampo(c => c.Id, "Nº")
+            .IncluirCampo(c => c.DataLancamento, "Data do Lançamento").ComoData()
+            .IncluirCampo(c => c.Documento, "Documento")
+            .IncluirCampo(c => c.NumeroLancamento, "Nº do Lançamento")
+            .IncluirCampo(c => c.Categoria, "Categoria")
+            .IncluirCampo(c => c.Historico, "Histórico")
+            .IncluirCampo(c => c.ValorLancamento, "Valor").ComoDecimal(2).ExibirRodape().SomarNoRodape()
+            .IncluirCampo(c => c.TipoDeOperacao, "Tipo de Operação")
+                .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoTipoOperacaoEnum>(), e => e.ID.To<int>(), e => e.Description)
+            .IncluirCampo(c => c.TipoDeLancamento, "Tipo de Lançamento")
+                .ComoCombo(_todosOsEnumeradores.ObterTodos<ExtratoTipoLancamentoEnum>(), e => e.ID.To<int>(), e => e.Description)
+            .IncluirCampo(c => c.ContaContabil, "Conta Contábil")
+            .IncluirCampo(c => c.ContaContabilContraPartida, "Conta Contrapartida")
+            .IncluirCampo(c => c.DescricaoContraPartida, "Descrição da Contrapartida")
+            .IncluirCampo(c => c.Projeto, "Projeto")
+            .IncluirCampo(c => c.Dimensao1, "Dimensão 1")
+            .IncluirCampo(c => c.Dimensao2, "Dimensão 2")
+            .IncluirCampo(c => c.Dimensao3, "Dimensão 3")
+            .IncluirCampo(c => c.Dimensao4, "Dimensão 4")
+            .IncluirCampo(c => c.Dimensao5, "Dimensão 5")
+            .IncluirCampo(c => c.ErroNaConciliacao, "Erro na Conciliação").ComoBooleano()
+            .IncluirCampo(c => c.LogDoErro, "Log do Erro");
+
+        viewLinhas.OptionsView.ShowFooter = true;
+        viewLinhas.CreateMenuExport();
+    }
+
+    private void FormataGridExtratoProcesssamentoLinhasAbertas(GridView viewLinhas)
+    {
+        FormataGridExtratoProcessamentoLinhas(viewLinhas);
+        viewLinhas.CellValueChanged += viewLinhasAbertas_CellValueChanged;
+    }
+
+    /// <summary>
+    /// Processed lines may get their offset account, project and dimensions from the pick lists
+    /// before they are reconciled.
+    /// </summary>
+    private void FormataGridExtratoProcesssamentoLinhasProcessadas(GridView viewLinhas)
+    {
+        FormataGridExtratoProcessamentoLinhas(viewLinhas);
+        viewLinhas.CellValueChanged += viewLinhasProcessadas_CellValueChanged;
+        viewLinhas.CustomDrawCell += viewLinhasProcessadas_CustomDrawCell;
+        viewLinhas.FocusedRowChanged += ViewLinhasProcessadas_FocusedRowChanged;
+
+        var parametroContaContabil = new ListaDeSelecaoParametroSboContaContabil("Codigo");
+        viewLinhas.Columns["ContaContabilContraPartida"].CriarListaDeSelecaoPara(viewLinhas, this,
+            _listaDeSelecaoSboContaContabil, parametroContaContabil, null, AposSelecionarContaContabil);
+        CriarListaDeSelecaoParaCategorias(viewLinhas);
+    }
+
+    private void FormataGridExtratoProcesssamentoLinhasConciliadas(GridView viewLinhas)
+    {
+        FormataGridExtratoProcessamentoLinhas(viewLinhas);
+        viewLinhas.CustomDrawCell += ViewLinhasConciliadas_CustomDrawCell;
     }
 
     private void ViewProcessamento_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
@@ -234,7 +300,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             case ExtratoProcessamentoStatusEnum.Processado:
                 gridParaASelecao = this.ViewProcessadas;
                 break;
-            case ExtratoProcessamentoStatusEnum.Concluido:
+            case ExtratoProcessamentoStatusEnum.Conciliado:
                 gridParaASelecao = this.ViewConciliadas;
                 break;
             default:

@@ -28,7 +28,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
                         _contratoSelecionado.DataInicio = DateTime.Today;
                         _contratoSelecionado.DataCadastro = DateTime.Today;
 
-                        if (_consolidadorDeCartao.TipoDeComunicacaoEnum != Dominio.ConciliacaoDeCartao.Enums.TipoDeComunicacaoEnum.Padrao)
+                        if (_consolidadorDeCartao.TipoDeComunicacaoEnum != MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto)
                         {
                             var layoutDaOperadora = _servicoDeLayoutDeConciliacaoDeCartao.ObterLayoutsPorOperadora(_consolidadorDeCartao.Codigo);
                             var layoutPadrao = layoutDaOperadora.FirstOrDefault();
@@ -67,8 +67,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         private void ExibirControlesDoWebService()
         {
             // Index 1 is the web-service tab, so the tab order must not change.
-            tblContract.TabPages[1].PageVisible = _consolidadorDeCartao.TipoDeComunicacaoEnum != Dominio.ConciliacaoDeCartao.Enums.TipoDeComunicacaoEnum.Padrao;
-            gbWebService.Visible = _consolidadorDeCartao.TipoDeComunicacaoEnum != Dominio.ConciliacaoDeCartao.Enums.TipoDeComunicacaoEnum.Padrao;
+            tblContract.TabPages[1].PageVisible = _consolidadorDeCartao.TipoDeComunicacaoEnum != MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto;
+            gbWebService.Visible = _consolidadorDeCartao.TipoDeComunicacaoEnum != MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto;
             ExibirOcutarControles(false);
             ExibirEscolderChaveDeAutorizacao(_contratoSelecionado.WsCodigoDoLayout);
         }
@@ -77,17 +77,17 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         {
             foreach (var control in _contratoDeCartaoForm.Controles.ToList())
             {
-                if (control.ControleDaTela is EditText)
-                    ((EditText)control.ControleDaTela).EditValueChanged += Binds_Controls_EditValueChanged;
+                if (control.Controle is EditText)
+                    ((EditText)control.Controle).EditValueChanged += Binds_Controls_EditValueChanged;
 
-                if (control.ControleDaTela is DevExpress.XtraEditors.ComboBoxEdit)
-                    ((DevExpress.XtraEditors.ComboBoxEdit)control.ControleDaTela).EditValueChanged += Binds_Controls_EditValueChanged;
+                if (control.Controle is DevExpress.XtraEditors.ComboBoxEdit)
+                    ((DevExpress.XtraEditors.ComboBoxEdit)control.Controle).EditValueChanged += Binds_Controls_EditValueChanged;
 
-                if (control.ControleDaTela is EditMemo)
-                    ((EditMemo)control.ControleDaTela).EditValueChanged += Binds_Controls_EditValueChanged;
+                if (control.Controle is EditMemo)
+                    ((EditMemo)control.Controle).EditValueChanged += Binds_Controls_EditValueChanged;
 
-                if (control.ControleDaTela is CheckBox)
-                    ((CheckBox)control.ControleDaTela).CheckedChanged += Binds_Controls_EditValueChanged;
+                if (control.Controle is CheckBox)
+                    ((CheckBox)control.Controle).CheckedChanged += Binds_Controls_EditValueChanged;
             }
         }
 

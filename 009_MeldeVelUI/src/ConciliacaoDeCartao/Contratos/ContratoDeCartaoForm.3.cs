@@ -103,7 +103,7 @@ public partial class ContratoDeCartaoForm : Nampula.UI.Form
         // With no authentication type, the combo keeps only the placeholder and the method returns
         // before the change handler is attached. Picking a value then never toggles the
         // authorisation key field.
-        if (_consolidadorDeCartao.TipoDeAutenticacaoEnum == MeldeVel.Dominio.ConciliacaoDeCartao.TiposDeAutenticacao.TipoDeAutenticacaoEnum.Nenhum) return;
+        if (_consolidadorDeCartao.TipoDeAutenticacaoEnum == MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeAutenticacaoGenerico.Nenhuma) return;
 
         _layoutsCartao = _servicoDeLayoutDeConciliacaoDeCartao.ObterLayoutsPorOperadora(_consolidadorDeCartao.Codigo);
         cboLayoutWebService.PreencherComboCom(_layoutsCartao, cartao => cartao.CodigoDoLayout, cartao => cartao.DescricaoDoLayout);

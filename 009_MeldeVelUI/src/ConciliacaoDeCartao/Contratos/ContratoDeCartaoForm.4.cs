@@ -1,3 +1,4 @@
+using MeldeVel.Infra.Tipos.Extensoes;
 using System.ComponentModel.DataAnnotations;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -9,7 +10,6 @@ using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using DevExpress.XtraGrid.Columns;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
-using MeldeVel.Infra.Tipos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Microsoft.Extensions.DependencyInjection;
 using Nampula.DI;
@@ -24,7 +24,7 @@ public partial class ContratoDeCartaoForm : Form
     {
         // With no communication type the method returns before touching any control, so credential
         // fields keep whatever visibility, labels and masking they already had.
-        if (_consolidadorDeCartao.TipoDeComunicacaoEnum == TiposDeComunicacao.TipoDeComunicacaoEnum.Nenhuma) return;
+        if (_consolidadorDeCartao.TipoDeComunicacaoEnum == MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto) return;
 
         // A null layout list or an unknown code both give a null layout. Every flag below then
         // becomes false: all credential fields hidden, labels empty, masking off, URL disabled.

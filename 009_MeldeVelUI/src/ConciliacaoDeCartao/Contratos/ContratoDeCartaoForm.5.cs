@@ -46,7 +46,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
                 .IncluirCampo(c => c.TaxaDeAdministracao, "Taxa de Admin. Rotativo").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAdministracaoDoParcelado, "Taxa de Admin Parcelado").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAntecipacao, "Taxa de Admin. Antecipação").PermitirEdicao().ComoDecimal(2)
-                .IncluirCampo(c => c.TaxasParcelamento, "Taxa Parcelamento").ComSetaLaranja(AposClicarTaxaParcelamento, false)
+                .IncluirCampo(c => c.TaxasParcelamento, "Taxa Parcelamento").ComSetaLaranja(AposClicarTaxaParcelamento)
                 .IncluirCampo(c => c.ContaDeCompensacao, "Conta de Compensação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeCompensacaoDescricao, "Descrição da Conta de Compensação").PermitirEdicao()
                 .IncluirCampo(c => c.CartaoCreditoId, "Cartão").PermitirEdicao().ComoCombo(_cartoesDeCredito, c => c.Codigo, c => c.Descricao)
@@ -135,7 +135,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             ViewPontoDeVenda.RowCountChanged += ViewPontoDeVenda_RowCountChanged;
             //-----------------------------------------------------------------------------------------------
 
-            List<ContaContabilDoSap> contasContaveis = _listaDeSelecaoSboContaContabil.ObterPor(empresa: _empresaLogada.CompanyDb);
+            List<ContaContabilDoSap> contasContaveis = _listaDeSelecaoSboContaContabil.ObterPor(null, null, bancoDeDados: _empresaLogada.CompanyDb);
 
             // The account list is fetched once for the logged-in company and reused for all nine
             // lookups below. A null account code on the contract is compared as an empty string.

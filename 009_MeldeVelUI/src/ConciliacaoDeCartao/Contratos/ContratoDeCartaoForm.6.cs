@@ -233,7 +233,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 
             operadoraCombo.PreencherComboCom(adquirentesVans,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.Nome}");
 
         }
 
@@ -248,11 +248,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             filialCombo.PreencherComboCom(
                 _filiais,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.NomeDaEmpresa}");
             matrizCombo.PreencherComboCom(
                 _filiais,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.NomeDaEmpresa}");
         }
 
         private void FormataListaDeSelecaoContaContabil()

@@ -38,7 +38,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         {
             try
             {
-                if (!UtilityUiExtentions.ConfirmQuertion(this, $"Deseja carregar os Tipos de Extrato da Operadora, Os Tipos de Extrato que já foram configurados serão substituidos.\nContinuar?"))
+                if (!ConfirmQuertion($"Deseja carregar os Tipos de Extrato da Operadora, Os Tipos de Extrato que já foram configurados serão substituidos.\nContinuar?"))
                     return;
 
                 var operadora = operadoraCombo.ObterSelecionadoGenerico<OperadoraDeCartao>();

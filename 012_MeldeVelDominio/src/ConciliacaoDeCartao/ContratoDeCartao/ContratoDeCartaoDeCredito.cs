@@ -72,6 +72,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao
         [Column] public bool ContasReceberAgrupado { get; set; }
         [Column] public bool GerarComprovanteCartao { get; set; }
         [Column] public bool GerarLcmAgrupadoComprovanteCartao { get; set; }
+        [Column] public bool DepositoNaContaInformadaNoArquivo { get; set; }
         [Column] public bool GravarNrComprovanteLcmDeposito { get; set; }
         [Column] public bool UsarDataTransacaoCartao { get; set; }
         [Column] public bool UsarProjetoDoEquipamento { get; set; }

@@ -85,6 +85,13 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             return columns;
         }
 
+        public static GridColumn NaoPermitirEdicao(this GridColumn column)
+        {
+            column.OptionsColumn.AllowEdit = false;
+            column.OptionsColumn.ReadOnly = true;
+            return column;
+        }
+
         /// <summary>
         /// The cell can be selected and copied, not changed.
         /// </summary>

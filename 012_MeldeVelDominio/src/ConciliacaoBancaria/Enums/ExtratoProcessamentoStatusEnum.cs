@@ -30,6 +30,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         /// </summary>
         [Description("Cancelado")]
         Cancelado,
-        Importando
+        Importando,
+        [Description("Conciliado Parcial")]
+        ConciliadosParcial
     }
 }

@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using DevExpress.XtraEditors;
@@ -6,20 +7,13 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
-using MeldeVel.Dominio.Arquivos.ArquivoRetornoCnab;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ConciliacaoBancaria.Processamento;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using MeldeVel.Dominio.Sbo.ContasContabils;
-using MeldeVel.Dominio.Sbo.Contatos;
-using MeldeVel.Dominio.Sbo.ContasBancarias;
-using MeldeVel.Dominio.Sbo.IncoTerms;
 using MeldeVel.Dominio.Sbo.Projetos;
-using MeldeVel.Dominio.Sbo.TributosRetencoes;
-using MeldeVel.Dominio.Sistema.Excecoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Sbo;
-using MeldeVel.UI.Contatos.ConsultasEPesquisas.Extensoes;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -30,9 +24,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using DataTable = System.Data.DataTable;
-using MeldeVel.Dominio.ConciliacaoBancaria.Reconciliacao;
-using MeldeVel.Dominio.ConciliacaoBancaria.Reconciliacao.Validacoes;
-using MeldeVel.Dominio.B1.Transacoes;
 using SAPUI = Nampula.UI;
 
 namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
@@ -111,9 +102,9 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
 				return false;
 
 			// A line with a zero amount still qualifies if its operation type was identified. It
-			// fails only when the amount is zero and the type is NaoIdentificado.
+			// fails only when the amount is zero and the type is Nenhuma (not identified).
 			return linha.ValorLancamento != 0 ||
-				   linha.TipoDeOperacaoEnum != TipoDeOperacao.NaoIdentificado;
+				   linha.TipoDeOperacaoEnum != ExtratoTipoOperacaoEnum.Nenhuma;
 		}
 
 		private string ObterIdDaContaNoSap(string codigoDaContaContabil)

@@ -15,7 +15,6 @@ using MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail;
 using MeldeVel.Dominio.Sbo.TaxOne.NfeTerceiro.NfesSkil;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaTributos;
 using MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao;
 using MeldeVel.Dominio.Pagamentos.AprovacoesPagamento;
 using MeldeVel.Dominio.Pagamentos.Bancos;

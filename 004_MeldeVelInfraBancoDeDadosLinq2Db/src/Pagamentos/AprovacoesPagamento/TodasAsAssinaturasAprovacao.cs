@@ -27,6 +27,8 @@ public class TodasAsAssinaturasAprovacao : Repositorio<AssinaturasAprovacao>, IT
             .Property(a => a.Codigo).IsPrimaryKey().IsIdentity();
     }
 
+    public List<AssinaturasAprovacao> ObterTodos() => ObterTodos(_empresaLogada.CompanyDb);
+
     public List<AssinaturasAprovacao> ObterPor(string codigoDaOrdemDePagamento) =>
         ObterPor(_empresaLogada.CompanyDb, a => a.CodigoDocumento == codigoDaOrdemDePagamento);
 

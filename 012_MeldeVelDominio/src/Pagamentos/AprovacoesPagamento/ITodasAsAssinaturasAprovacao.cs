@@ -4,6 +4,7 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 {
     public interface ITodasAsAssinaturasAprovacao
     {
+        List<AssinaturasAprovacao> ObterTodos();
         List<AssinaturasAprovacao> ObterPor(string codigoDaOrdemDePagamento);
         /// <summary>
         /// Returns the signatures of one user on the given documents.

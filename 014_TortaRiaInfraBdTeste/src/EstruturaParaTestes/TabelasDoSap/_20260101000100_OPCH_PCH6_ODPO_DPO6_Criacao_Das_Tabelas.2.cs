@@ -118,4 +118,64 @@ public partial class _20260101000100_OPCH_PCH6_ODPO_DPO6_Criacao_Das_Tabelas : M
             .AddColumn("U_IB_Agreement").AsString(25).Nullable()
             .AddColumn("U_TX_DctfReceita").AsString(7).Nullable();
     }
+
+    /// <summary>
+    /// Creates the header table "O" + pchOuDpoOuTpc and its installment table pchOuDpoOuTpc + "6"
+    /// with the columns that the queries read, ObjType defaulting to the document's object code,
+    /// then adds the optional header columns.
+    /// </summary>
+    private void CriarTabelaDocumentoEParcela(string pchOuDpoOuTpc, string objType)
+    {
+        if (!Schema.Table("O" + pchOuDpoOuTpc).Exists())
+        {
+            Create.Table("O" + pchOuDpoOuTpc)
+                .WithColumn("DocEntry").AsInt32().PrimaryKey()
+                .WithColumn("DocNum").AsInt32().Nullable()
+                .WithColumn("ObjType").AsString(20).WithDefaultValue(objType)
+                .WithColumn("Serial").AsInt32().Nullable()
+                .WithColumn("SeriesStr").AsString(3).Nullable()
+                .WithColumn("Series").AsInt32().Nullable()
+                .WithColumn("CardCode").AsString(15).Nullable()
+                .WithColumn("CardName").AsString(100).Nullable()
+                .WithColumn("DocDate").AsDateTime().Nullable()
+                .WithColumn("DocDueDate").AsDateTime().Nullable()
+                .WithColumn("TaxDate").AsDateTime().Nullable()
+                .WithColumn("DocStatus").AsString(1).Nullable()
+                .WithColumn("CANCELED").AsString(1).Nullable()
+                .WithColumn("DocCur").AsString(3).Nullable()
+                .WithColumn("DocRate").AsDouble().Nullable()
+                .WithColumn("DocTotal").AsDouble().Nullable()
+                .WithColumn("DocTotalFC").AsDouble().Nullable()
+                .WithColumn("PaidToDate").AsDouble().Nullable()
+                .WithColumn("VatSum").AsDouble().Nullable()
+                .WithColumn("Comments").AsString(254).Nullable()
+                .WithColumn("PeyMethod").AsString(15).Nullable()
+                .WithColumn("NumAtCard").AsString(100).Nullable()
+                .WithColumn("GroupNum").AsInt32().Nullable()
+                .WithColumn("PayBlock").AsString(1).Nullable()
+                .WithColumn("OwnerCode").AsInt32().Nullable()
+                .WithColumn("UserSign").AsInt32().Nullable()
+                .WithColumn("BPLId").AsInt32().Nullable()
+                .WithColumn("BPLName").AsString(100).Nullable()
+                .WithColumn("Project").AsString(20).Nullable();
+
+            AlterarTabelaParaAdicionarMaisColunas(pchOuDpoOuTpc);
+        }
+
+        if (Schema.Table(pchOuDpoOuTpc + "6").Exists())
+            return;
+
+        Create.Table(pchOuDpoOuTpc + "6")
+            .WithColumn("DocEntry").AsInt32().PrimaryKey()
+            .WithColumn("InstlmntID").AsInt32().PrimaryKey()
+            .WithColumn("ObjType").AsString(20).WithDefaultValue(objType)
+            .WithColumn("DueDate").AsDateTime().Nullable()
+            .WithColumn("InstPrcnt").AsDouble().Nullable()
+            .WithColumn("InsTotal").AsDouble().Nullable()
+            .WithColumn("InsTotalFC").AsDouble().Nullable()
+            .WithColumn("PaidToDate").AsDouble().Nullable()
+            .WithColumn("PaidFC").AsDouble().Nullable()
+            .WithColumn("Status").AsString(1).Nullable()
+            .WithColumn("U_CodigoDeBarras").AsString(254).Nullable();
+    }
 }

@@ -2,7 +2,6 @@ using FluentMigrator;
 
 namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap;
 
-[Migration(20260101001800, TransactionBehavior.Default)]
 public partial class _20260101001800_OADM_ADM1_Criacao_De_Tabela : Migration
 {
     /// <summary>

@@ -55,6 +55,8 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.FavorecidoNomeBanco).IsNotColumn();
     }
 
+    public List<TransferenciaEntreConta> ObterTodas() => ObterTodos(_empresaLogada.CompanyDb);
+
     public TransferenciaEntreConta ObterPor(long id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);
 
     /// <summary>

@@ -6,6 +6,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 {
     public interface ITodasTransferenciaEntreConta
     {
+        List<TransferenciaEntreConta> ObterTodas();
         TransferenciaEntreConta ObterPor(long id);
         List<TransferenciaEntreConta> ObterPor(params IFiltraTransferenciaEntreConta[] filtros);
         int Incluir(TransferenciaEntreConta transferenciaEntreConta);

@@ -90,7 +90,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         SispagPuro = 27,
 
         [Description("Serviço")]
-        Servico = 28
+        Servico = 28,
+
+        [Description("Comunicação")]
+        Comunicacao = 29
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of

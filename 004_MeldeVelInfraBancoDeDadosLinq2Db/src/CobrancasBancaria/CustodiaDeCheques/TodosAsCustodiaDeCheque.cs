@@ -51,7 +51,7 @@ public class TodosAsCustodiaDeCheque : Repositorio<CustodiaDeCheque>, ITodosAsCu
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every row.
     /// </summary>
-    public List<CustodiaDeCheque> ObterPor(IFiltraCustodiaDeCheque[] filtros)
+    public List<CustodiaDeCheque> ObterPor(params IFiltraCustodiaDeCheque[] filtros)
     {
         Expression<Func<CustodiaDeCheque, bool>> expressao = null;
 

@@ -13,7 +13,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
 {
 	public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>, ITodosOsDocumentoImpressao
 	{
-		public List<DocumentoImpressao> ObterPor(IEmpresaLocal empresaLocal, IFiltraDocumentoImpressao[] filtros)
+		public List<DocumentoImpressao> ObterPor(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros)
 		{
 			return Executar(empresaLocal.BancoDeDados, db =>
 			{
@@ -77,7 +77,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
 		/// Journal-entry lookup: the filters, repository and company are packed into a scope object
 		/// whose method runs inside Executar.
 		/// </summary>
-		public List<DocumentoImpressao> ObterPorLcm(IEmpresaLocal empresaLocal, IFiltraDocumentoImpressao[] filtros)
+		public List<DocumentoImpressao> ObterPorLcm(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros)
 		{
 			var escopo = new EscopoFiltrosDocumento();
 			escopo.filtros = filtros;

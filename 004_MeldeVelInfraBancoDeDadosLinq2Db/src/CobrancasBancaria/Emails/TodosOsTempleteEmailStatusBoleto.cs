@@ -29,6 +29,8 @@ public class TodosOsTempleteEmailStatusBoleto : Repositorio<TemplateEmailStatusB
 
     public List<TemplateEmailStatusBoleto> ObterTodosPor(int templateId) => ObterPor(_bancoDeDadosAddon.BancoDeDados, s => s.TemplateId == templateId);
 
+    public List<TemplateEmailStatusBoleto> ObterTodosPor(List<int> templateIds) => ObterPor(_bancoDeDadosAddon.BancoDeDados, s => templateIds.Contains(s.TemplateId));
+
     public void Adicionar(List<TemplateEmailStatusBoleto> statusBoletos) => Incluir(_bancoDeDadosAddon.BancoDeDados, statusBoletos.ToArray());
 
     public void RemoverPor(int templateId) => Remover(_bancoDeDadosAddon.BancoDeDados, s => s.TemplateId == templateId);

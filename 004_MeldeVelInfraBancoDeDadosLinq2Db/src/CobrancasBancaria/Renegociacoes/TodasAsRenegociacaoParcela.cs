@@ -50,6 +50,8 @@ public class TodasAsRenegociacaoParcela : Repositorio<RenegociacaoParcela>, ITod
     /// </summary>
     public List<RenegociacaoParcela> ObterPor(int renegociacaoId) => ObterPor(Banco, p => p.RenegociacaoId == renegociacaoId);
 
+    public List<RenegociacaoParcela> ObterPor(List<int> renegociacaoIds) => ObterPor(Banco, p => renegociacaoIds.Contains(p.RenegociacaoId));
+
     public void Adicionar(List<RenegociacaoParcela> parcelas) => Incluir(Banco, parcelas.ToArray());
 
     public void Atualizar(List<RenegociacaoParcela> parcelas) => Atualizar(Banco, parcelas.ToArray());

@@ -42,4 +42,6 @@ public class TodasAsConfiguracaoesDeBancos : Repositorio<ConfiguracaoDeBanco>, I
     public void Incluir(ConfiguracaoDeBanco configuracaoDeBanco) => Incluir(_empresaLogada.CompanyDb, configuracaoDeBanco);
 
     public void Atualizar(ConfiguracaoDeBanco configuracaoDeBanco) => Atualizar(_empresaLogada.CompanyDb, configuracaoDeBanco);
+
+    public void Remover(ConfiguracaoDeBanco configuracaoDeBanco) => Remover(_empresaLogada.CompanyDb, configuracaoDeBanco);
 }

@@ -1,5 +1,6 @@
 using System;
 using LinqToDB.Mapping;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
@@ -15,6 +16,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         public int Id { get; set; }
         [Column("BillOfExchange")] public int BoletoId { get; set; }
         [Column("Status")] public int Status { get; set; }
+        [NotColumn] public StatusDeBoletoEnum StatusEnum { get => (StatusDeBoletoEnum)Status; set => Status = (int)value; }
         [Column("Situation")] public int Situacao { get; set; }
         [Column("AutoComments")] public string Mensagem { get; set; }
         [Column("Comments")] public string Obervacao { get; set; }

@@ -16,7 +16,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques
         /// whole record.
         /// </summary>
         void AtualizarCamposRetornoCustodiaCheque(CustodiaDeCheque custodiaDeCheques);
-        List<CustodiaDeCheque> ObterPor(IFiltraCustodiaDeCheque[] filtros);
+        List<CustodiaDeCheque> ObterPor(params IFiltraCustodiaDeCheque[] filtros);
         List<CustodiaDeCheque> ObterPor(List<int> codigos);
         CustodiaDeCheque ObterPor(int codigo);
         List<CustodiaDeCheque> ObterTodosPor(int remessaId, CustodiaDeChequeStatusEnum statusEnum);

@@ -14,10 +14,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao
     {
         DocumentoImpressao ObterPor(IEmpresaLocal empresaLocal, int documentoId, int documentoTipo, int parcelaId = 0);
 
-        List<DocumentoImpressao> ObterPor(IEmpresaLocal empresaLocal, IFiltraDocumentoImpressao[] filtros);
+        List<DocumentoImpressao> ObterPor(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros);
 
-        List<DocumentoImpressao> ObterPorLcm(IEmpresaLocal empresaLocal, IFiltraDocumentoImpressao[] filtros);
+        List<DocumentoImpressao> ObterPorLcm(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros);
 
-        List<DocumentoImpressao> ObterPorLcmEmAberto(IEmpresaLocal empresaLocal, IFiltraDocumentoImpressao[] filtros);
+        List<DocumentoImpressao> ObterPorLcmEmAberto(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros);
     }
 }

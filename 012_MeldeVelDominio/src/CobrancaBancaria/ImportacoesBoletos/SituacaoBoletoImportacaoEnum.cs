@@ -15,5 +15,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
         NaoValidado = 2,
         [Description("Validado")]
         Validado = 3,
+        [Description("Processada")]
+        Processada = 4,
+        [Description("Charged Back Avulso")]
+        ChargedBackAvulso = 5,
     }
 }

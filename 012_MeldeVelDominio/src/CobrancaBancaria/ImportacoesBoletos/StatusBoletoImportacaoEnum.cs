@@ -14,6 +14,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
         EmAberto = 1,
 
         [Description("Processado")]
-        Processado = 2
+        Processado = 2,
+
+        [Description("Erro")]
+        Erro = 3
     }
 }

@@ -10,6 +10,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
     {
         List<RenegociacaoParcela> Obter(int serialDocumento);
         List<RenegociacaoParcela> ObterPor(int renegociacaoId);
+        List<RenegociacaoParcela> ObterPor(List<int> renegociacaoIds);
         void Adicionar(List<RenegociacaoParcela> parcelas);
         void Atualizar(List<RenegociacaoParcela> parcelas);
         void RemoverPor(int renegociacaoId);

@@ -6,6 +6,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
     {
         TemplateEmailStatusBoleto ObterPor(int codigo);
         List<TemplateEmailStatusBoleto> ObterTodosPor(int templateId);
+        List<TemplateEmailStatusBoleto> ObterTodosPor(List<int> templateIds);
         void Adicionar(List<TemplateEmailStatusBoleto> statusBoletos);
         /// <summary>
         /// Removes every status of the template.

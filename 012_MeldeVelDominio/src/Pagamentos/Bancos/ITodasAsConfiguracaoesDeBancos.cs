@@ -9,5 +9,6 @@ namespace MeldeVel.Dominio.Pagamentos.Bancos
         List<ConfiguracaoDeBanco> ObterTodosPorBancos(List<string> codigosDosBancos);
         void Incluir(ConfiguracaoDeBanco configuracaoDeBanco);
         void Atualizar(ConfiguracaoDeBanco configuracaoDeBanco);
+        void Remover(ConfiguracaoDeBanco configuracaoDeBanco);
     }
 }

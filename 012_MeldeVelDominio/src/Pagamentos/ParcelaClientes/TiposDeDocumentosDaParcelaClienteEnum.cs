@@ -10,5 +10,6 @@ public enum TiposDeDocumentosDaParcelaClienteEnum
     NotaFiscalDeSaidaDev = 14,
     LancamentoContabilManualDePagamento = 30,
     RecebimentoPorConta = 24,
-    AdiantamentoDeCliente = 203
+    AdiantamentoDeCliente = 203,
+    Outros = -1
 }

@@ -17,5 +17,7 @@ public enum TiposDeDocumentosDaParcelaEnum
     TaxPayment,
     ContaAReceber,
     ContaRecebido,
+    PrestacaoDeContas = -3,
+    NaoIdenticado = -1,
 
 }

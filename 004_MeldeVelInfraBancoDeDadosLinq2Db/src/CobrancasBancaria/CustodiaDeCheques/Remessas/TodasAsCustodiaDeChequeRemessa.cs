@@ -38,7 +38,7 @@ public class TodasAsCustodiaDeChequeRemessa : Repositorio<CustodiaDeChequeRemess
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every row.
     /// </summary>
-    public List<CustodiaDeChequeRemessa> ObterPor(IFiltraCustodiaDeChequeRemessa[] filtros)
+    public List<CustodiaDeChequeRemessa> ObterPor(params IFiltraCustodiaDeChequeRemessa[] filtros)
     {
         Expression<Func<CustodiaDeChequeRemessa, bool>> expressao = null;
 

@@ -38,7 +38,7 @@ public class TodasAsCustodiaDeChequeRetorno : Repositorio<CustodiaDeChequeRetorn
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every row.
     /// </summary>
-    public List<CustodiaDeChequeRetorno> ObterPor(IFiltraCustodiaDeChequeRetorno[] filtros)
+    public List<CustodiaDeChequeRetorno> ObterPor(params IFiltraCustodiaDeChequeRetorno[] filtros)
     {
         Expression<Func<CustodiaDeChequeRetorno, bool>> expressao = null;
 

@@ -17,6 +17,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Remessas
         Processada = 2,
         
         [Description("Cancelada")]
-        Cancelada = 3
+        Cancelada = 3,
+
+        [Description("Arquivo Gerado")]
+        Arquivo_Gerado = 4
     }
 }

@@ -15,7 +15,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Remessas
         /// Adds a date to the contract and status lookup.
         /// </summary>
         List<CustodiaDeChequeRemessa> ObterPor(int contratoId, CustodiaDeChequeRemessaStatusEnum statusId, DateTime data);
-        List<CustodiaDeChequeRemessa> ObterPor(IFiltraCustodiaDeChequeRemessa[] filtros);
+        List<CustodiaDeChequeRemessa> ObterPor(params IFiltraCustodiaDeChequeRemessa[] filtros);
         /// <summary>
         /// Tells whether the contract has any remittance.
         /// </summary>

@@ -12,7 +12,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Retornos
         /// </summary>
         List<CustodiaDeChequeRetorno> ObterPor(string nomeDoArquivo, DateTime dataDoArquivo);
         List<CustodiaDeChequeRetorno> ObterPor(int contratoId, CustodiaDeChequeRetornoStatusEnum statusEnum);
-        List<CustodiaDeChequeRetorno> ObterPor(IFiltraCustodiaDeChequeRetorno[] filtros);
+        List<CustodiaDeChequeRetorno> ObterPor(params IFiltraCustodiaDeChequeRetorno[] filtros);
         bool ExisteRetornoComContrato(int contratoId);
         int Incluir(CustodiaDeChequeRetorno retorno);
         void Atualizar(CustodiaDeChequeRetorno retorno);

@@ -37,6 +37,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Baixado Devido a Arquivos em Duplicidade")]
         BaixadoDevidoAArquivosEmDuplicidade = 13,
         [Description("Rateio")]
-        Rateio = 14
+        Rateio = 14,
+        [Description("Não Foi Lido pelo Contas a Pagar")]
+        NaoFoiLidoPeloContasAPagar = 15
     }
 }

@@ -12,6 +12,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Pago")]
         Pago = 2,
         [Description("Cancelado")]
-        Cancelado = 3
+        Cancelado = 3,
+        [Description("Não Autorizado")]
+        NaoAutorizado = 4
     }
 }

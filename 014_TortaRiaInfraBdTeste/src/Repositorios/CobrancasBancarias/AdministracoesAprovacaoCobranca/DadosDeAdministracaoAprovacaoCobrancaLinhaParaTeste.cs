@@ -1,5 +1,5 @@
 using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesDeAprovacao;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesAprovacaoCobranca;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.AdministracoesAprovacaoCobranca;
 
@@ -36,9 +36,9 @@ public static class DadosDeAdministracaoAprovacaoCobrancaLinhaParaTeste
     var linha = ObterLinha(admAprovacaoCobrancaId, usuario, valorLimite);
     return new()
     {
-      [nameof(AdministracaoAprovacaoCobrancaLinhaMap.AdmAprovacaoCobrancaId)] = linha.AdmAprovacaoCobrancaId,
-      [nameof(AdministracaoAprovacaoCobrancaLinhaMap.Usuario)] = linha.Usuario,
-      [nameof(AdministracaoAprovacaoCobrancaLinhaMap.ValorLimite)] = linha.ValorLimite
+      [nameof(AdministracaoAprovacaoCobrancaLinha.AdmAprovacaoCobrancaId)] = linha.AdmAprovacaoCobrancaId,
+      [nameof(AdministracaoAprovacaoCobrancaLinha.Usuario)] = linha.Usuario,
+      [nameof(AdministracaoAprovacaoCobrancaLinha.ValorLimite)] = linha.ValorLimite
     };
   }
 }

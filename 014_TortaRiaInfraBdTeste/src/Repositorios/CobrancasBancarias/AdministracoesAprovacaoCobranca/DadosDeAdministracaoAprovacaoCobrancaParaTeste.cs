@@ -1,5 +1,5 @@
 using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesDeAprovacao;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesAprovacaoCobranca;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.AdministracoesAprovacaoCobranca;
 
@@ -40,9 +40,9 @@ public static class DadosDeAdministracaoAprovacaoCobrancaParaTeste
 
     return new()
     {
-      [nameof(AdministracaoAprovacaoCobrancaMap.EmpresaId)] = administracaoAprovacaoCobranca.EmpresaId,
-      [nameof(AdministracaoAprovacaoCobrancaMap.DataVigencia)] = administracaoAprovacaoCobranca.DataVigencia,
-      [nameof(AdministracaoAprovacaoCobrancaMap.QuantidadeAssinaturas)] =
+      [nameof(AdministracaoAprovacaoCobranca.EmpresaId)] = administracaoAprovacaoCobranca.EmpresaId,
+      [nameof(AdministracaoAprovacaoCobranca.DataVigencia)] = administracaoAprovacaoCobranca.DataVigencia,
+      [nameof(AdministracaoAprovacaoCobranca.QuantidadeAssinaturas)] =
         administracaoAprovacaoCobranca.QuantidadeAssinaturas
     };
   }

@@ -1,5 +1,5 @@
 using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesDeAprovacao;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.AdministracoesAprovacaoCobranca;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.AdministracoesAprovacaoCobranca;
 
@@ -34,9 +34,9 @@ public static class DadosDeAssinaturasAprovacaoCobrancaParaTeste
     var assinatura = ObterAssinatura(usuario, documentoId, dataAssinatura);
     return new()
     {
-      [nameof(AssinaturasAprovacaoCobrancaMap.Usuario)] = assinatura.Usuario,
-      [nameof(AssinaturasAprovacaoCobrancaMap.DocumentoId)] = assinatura.DocumentoId,
-      [nameof(AssinaturasAprovacaoCobrancaMap.DataAssinatura)] = assinatura.DataAssinatura
+      [nameof(AssinaturasAprovacaoCobranca.Usuario)] = assinatura.Usuario,
+      [nameof(AssinaturasAprovacaoCobranca.DocumentoId)] = assinatura.DocumentoId,
+      [nameof(AssinaturasAprovacaoCobranca.DataAssinatura)] = assinatura.DataAssinatura
     };
   }
 }

@@ -30,7 +30,7 @@ public static class DadosDeBoletosDeCobrancaParaTeste
         DateTime? dataDocumento = null, DateTime? dataVencimento = null, DateTime? dataDoPagamento = null,
         DateTime? dataGeracaoBoleto = null, string? observacoes = null, bool parcelasAgrupadas = false,
         List<BoletoDeCobrancaParcela>? parcelas = null, string? informacoesParcelas = null,
-        decimal valorDaParcela = 0m, decimal impostoRetinoNoPagamento = 0m) => new BoletoDeCobranca
+        decimal valorDaParcela = 0m, decimal impostoRetinoNoPagamento = 0m, decimal valorBrutoParcelas = 0m) => new BoletoDeCobranca
     {
         Codigo = codigo,
         EmpresaId = empresaId,
@@ -55,14 +55,15 @@ public static class DadosDeBoletosDeCobrancaParaTeste
         DataLancamento = dataLancamento ?? default,
         DataDocumento = dataDocumento ?? default,
         DataVencimento = dataVencimento ?? default,
-        DataDoPagamento = dataDoPagamento,
+        DataDoPagamento = dataDoPagamento ?? default,
         DataGeracaoBoleto = dataGeracaoBoleto ?? default,
         Observacoes = observacoes,
         ParcelasAgrupadas = parcelasAgrupadas,
         Parcelas = parcelas ?? new List<BoletoDeCobrancaParcela>(),
         InformacoesParcelas = informacoesParcelas,
         ValorDaParcela = valorDaParcela,
-        ImpostoRetinoNoPagamento = impostoRetinoNoPagamento
+        ImpostoRetinoNoPagamento = impostoRetinoNoPagamento,
+        ValorBrutoParcelas = valorBrutoParcelas
     };
 
     /// <summary>

@@ -85,7 +85,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.BoletosDeCobra
             Assert.Equal(new DateTime(2026, 08, 12), boleto.Data);
             Assert.Equal(1, boleto.StatusId);
             Assert.Equal(
-                StatusBoletoAvulsoEnum.EmAberto,
+                StatusBoletoAvulsoEnum.Aberto,
                 boleto.Status);
 
             Assert.Equal(ParceiroCodigoFiltro, boleto.ParceiroCodigo);

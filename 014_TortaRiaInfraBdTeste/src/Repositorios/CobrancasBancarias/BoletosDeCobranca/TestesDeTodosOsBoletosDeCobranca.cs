@@ -223,7 +223,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             parcelaId: 1,
             status: 0,
             situacao: 0,
-            tipoDeCobranca: 0,
+            tipoCobranca: 0,
             nossoNumero: NossoNumeroNovoBoleto,
             dataGeracaoBoleto: new DateTime(2026, 11, 10),
             dataLancamento: new DateTime(2026, 11, 10),
@@ -615,7 +615,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             parcelaId: 1,
             status: 0,
             situacao: 0,
-            tipoDeCobranca: 0,
+            tipoCobranca: 0,
             nossoNumero: NossoNumeroNovoBoleto,
             numeroDeControle: "CONTROLE-ORIGINAL",
             dataGeracaoBoleto: new DateTime(2026, 11, 10),
@@ -719,7 +719,7 @@ public class TestesDeTodosOsBoletosDeCobranca
         var boleto = DadosDeBoletosDeCobrancaParaTeste.ObterBoletoDeCobranca(serialDaNf: "NF-10", parcelasAgrupadas: false);
 
         // A null company is accepted when only the boleto's fields are asked for (true).
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         Assert.Equal("NF-10", valores["SerialDaNf"]);
         }
@@ -729,12 +729,12 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var parcelas = new List<BoletoDeCobrancaParcela>
             {
-            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(serialDaNf: SerialDaNfFiltro),
-            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(serialDaNf: "NF-21")
+            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(serialNota: SerialDaNfFiltro),
+            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(serialNota: "NF-21")
             };
         var boleto = DadosDeBoletosDeCobrancaParaTeste.ObterBoletoDeCobranca(parcelasAgrupadas: true, parcelas: parcelas);
 
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         // For grouped installments, SerialDaNf is rebuilt by joining the serials of the loaded
         // installments with ", ", whatever value the boleto carried.
@@ -752,7 +752,7 @@ public class TestesDeTodosOsBoletosDeCobranca
         // repository look up the installments in the database.
         boleto.ParcelasAgrupadas = true;
 
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         Assert.Equal("NF-10, NF-11", valores["SerialDaNf"]);
         }
@@ -764,7 +764,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             informacoesParcelas: "Mensagem existente",
             parcelasAgrupadas: false);
 
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         // An InformacoesParcelas that is already filled in is kept and not rebuilt.
         Assert.Equal("Mensagem existente", valores["InformacoesParcelas"]);
@@ -779,7 +779,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             valorDaParcela: 150,
             parcelasAgrupadas: false);
 
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         // A boleto that is not grouped builds a single line in the form "NF {serial} Parcela {id},
         // Valor: {value}<br>", with the value not formatted as currency.
@@ -799,12 +799,12 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var parcelas = new List<BoletoDeCobrancaParcela>
             {
-            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(2, documentoId: DocumentoIdBoleto2, serialDaNf: SerialDaNfFiltro, valorDaParcela: 200),
-            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(1, documentoId: CodigoBoletoFiltro, serialDaNf: "NF-10", valorDaParcela: 100)
+            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(2, documentoId: DocumentoIdBoleto2, serialNota: SerialDaNfFiltro, valorDaParcela: 200),
+            DadosDeBoletosDeCobrancaParaTeste.ObterParcela(1, documentoId: CodigoBoletoFiltro, serialNota: "NF-10", valorDaParcela: 100)
             };
         var boleto = DadosDeBoletosDeCobrancaParaTeste.ObterBoletoDeCobranca(parcelasAgrupadas: true, parcelas: parcelas, valorDaParcela: 300, valorBrutoParcelas: 15);
 
-        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresa: null, true);
+        var valores = _repositorio.ObterCamposDoBoletoEValor(boleto, empresaLocal: null, true);
 
         // Grouped installments are ordered by installment number, with the value in Brazilian
         // currency format ("R$ 100,00"). ValorBrutoParcelas is added to the installment total on
@@ -1204,7 +1204,7 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var filtro = new FiltraBoletoCobrancaPorProcesso
             {
-            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.EnvioDeEmailParaPessoaFiltrada
+            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.EnviarEmail
             };
 
         Assert.True(AtendeAoFiltro(filtro));
@@ -1215,7 +1215,7 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var filtro = new FiltraBoletoCobrancaPorProcesso
             {
-            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.ImprimirBoletoEmissaoManual
+            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.ImprimirBoleto
             };
 
         Assert.True(AtendeAoFiltro(filtro));
@@ -1226,7 +1226,7 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var filtro = new FiltraBoletoCobrancaPorProcesso
             {
-            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.EnviarPorEmailAutomaticamenteTemplateBoleto
+            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.EnviarEmail
             };
 
         Assert.True(AtendeAoFiltro(filtro));
@@ -1237,10 +1237,10 @@ public class TestesDeTodosOsBoletosDeCobranca
         {
         var filtro = new FiltraBoletoCobrancaPorProcesso
             {
-            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.Nenhum
+            ProcessoDoServico = MeldeVel.Dominio.CobrancaBancaria.Servicos.ProcessoDoServicoEnum.NaoInformado
             };
 
-        // The Nenhum process has no criterion, and the filter returns null instead of an
+        // The NaoInformado process has no criterion, and the filter returns null instead of an
         // expression.
         var expressao = filtro.ObterExpressaoParaFiltro();
 
@@ -1447,7 +1447,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             parcelaId: ParcelaIdFiltro,
             status: StatusFiltro,
             situacao: SituacaoFiltro,
-            tipoDeCobranca: TipoCobrancaFiltro,
+            tipoCobranca: TipoCobrancaFiltro,
             nossoNumero: NossoNumeroFiltro,
             numeroDeControle: NumeroDeControleFiltro,
             parceiroCodigo: ParceiroCodigoFiltro,
@@ -1456,7 +1456,7 @@ public class TestesDeTodosOsBoletosDeCobranca
             serialDaNf: SerialDaNfFiltro,
             numeroNfse: NumeroNfseFiltro,
             txIdPix: TxIdPixFiltro,
-            uf: UfCobrancaFiltro,
+            ufCobranca: UfCobrancaFiltro,
             codigoMunicipioCobranca: CodigoMunicipioCobrancaFiltro,
             inscricaoParceiro: InscricaoParceiroFiltro,
             dataLancamento: DataLancamentoFiltro,

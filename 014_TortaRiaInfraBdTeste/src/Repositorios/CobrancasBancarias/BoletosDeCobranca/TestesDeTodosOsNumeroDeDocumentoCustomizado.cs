@@ -68,7 +68,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.BoletosDeCobra
         {
             // The mapping method is non-public, so it is reached by reflection; renaming it makes
             // GetMethod return null and this test fail.
-            var metodo = typeof(MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.TodosOsNumeroDeDocumentoCustomizado)
+            var metodo = typeof(MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.NumeroDeDocumentoCustomizados.TodosOsNumeroDeDocumentoCustomizado)
                 .GetMethod("DefinirExtrutura", BindingFlags.Instance | BindingFlags.NonPublic);
             var mapeamento = new FluentMappingBuilder(new MappingSchema());
 

@@ -316,7 +316,7 @@ public class TestesDeTodosOsContratoBancario
             new()
             {
                 Propriedade = "FormaDePagamento",
-                Operacao = CondicaoOperacaoEnum.IgualA,
+                Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = "BOL"
             }
         };
@@ -443,7 +443,7 @@ public class TestesDeTodosOsContratoBancario
             new()
             {
                 Propriedade = "FormaDePagamento",
-                Operacao = CondicaoOperacaoEnum.IgualA,
+                Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = "BOL"
             }
         };

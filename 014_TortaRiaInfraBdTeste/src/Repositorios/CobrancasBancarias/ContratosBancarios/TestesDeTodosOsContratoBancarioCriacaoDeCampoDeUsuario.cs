@@ -1,14 +1,11 @@
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using FluentValidation;
-using MeldeVel.Apoio.ExtensoesDotnetes;
-using MeldeVel.Dependencias;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Sbo.CamposDeUsuario;
 using Moq;
 using SAPbobsCOM;
-using System.Linq.Expressions;
-using IBancoDeDadosSbo = MeldeVel.Dominio.Sbo.IBancoDeDadosSbo;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ContratrosBancario;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.ContratosBancarios;
 
@@ -72,26 +69,15 @@ public class TestesDeTodosOsContratoBancarioCriacaoDeCampoDeUsuario
     private static (ITodosOsContratoBancarioCriacaoDeCampoDeUsuario Repositorio, List<CampoDeUsuarioDoSap> CamposIncluidos) CriarRepositorio()
     {
         var campos = new List<CampoDeUsuarioDoSap>();
-        var criadorDeCamposDoSbo = new Mock<ICriadorDeCamposDoSbo>();
+        var criadorDeCamposDoSbo = new Mock<ITodosOsCamposDeUsuariosDoSap>();
 
-        // Every call to Criar appends its fields to one list, so fields created across several
+        // Every call to Incluir appends its fields to one list, so fields created across several
         // calls are all checked together.
         criadorDeCamposDoSbo
-            .Setup(x => x.Criar(It.IsAny<EmpresaLocal?>(), It.IsAny<CampoDeUsuarioDoSap[]>()))
+            .Setup(x => x.Incluir(It.IsAny<EmpresaLocal?>(), It.IsAny<CampoDeUsuarioDoSap[]>()))
             .Callback<EmpresaLocal?, CampoDeUsuarioDoSap[]>((_, camposIncluidos) => campos.AddRange(camposIncluidos));
 
-        // Only a base address is required here; no test calls the local server.
-        var servicosServidor = new MeldeVel.Dominio.Micro.ServicosDoSistema.SevidoresMeldevel.MeldeVel(new Uri("http://localhost:12345"));
-
-        // Dependencies other than the field creator are empty mocks, since these tests only look
-        // at which fields are requested.
-        var repositorio = new ContratoBancarioCriacaoDeCampoDeUsuarioRepositorio(
-            Mock.Of<IBancoDeDadosSbo>(),
-            Mock.Of<ISaoPermitidosSituacoesDoContratoBancario>(),
-            Mock.Of<IValidator<ContratoDeCampoDeUsuario>>(),
-            criadorDeCamposDoSbo.Object,
-            Mock.Of<ITodosOsCampoTodosOsContratosBancario>(),
-            servicosServidor);
+        var repositorio = new TodosOsContratoBancarioCriacaoDeCampoDeUsuario(criadorDeCamposDoSbo.Object);
 
         return (repositorio, campos);
     }

@@ -110,7 +110,7 @@ public class TestesDeTodosOsContratoBancarioIdentificacaoClienteNoBanco
 
         var identificacoes = _repositorio.ObterPorContratoRecorrencia(
             contratoId: 10,
-            recorrenciasId: ["REC-2"]);
+            recorrenciasIds: ["REC-2"]);
 
         var cliente = Assert.Single(identificacoes);
         Assert.Equal("REC-2", cliente.RecorrenciaId);

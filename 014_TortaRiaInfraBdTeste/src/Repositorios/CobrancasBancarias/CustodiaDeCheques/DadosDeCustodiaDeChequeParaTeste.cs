@@ -131,7 +131,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
     /// <summary>
     /// Three outgoing batch rows. Contract 10 has sequences 1 and 2 and contract 20 restarts at 1,
     /// so the same SequenciaRemessa value occurs under two contracts. The first row is
-    /// Arquivo_Gerado and the other two are Finalizado.
+    /// Arquivo_Gerado and the other two are Processada.
     /// </summary>
     public static List<Dictionary<string, object?>> ObterRemessas()
     {
@@ -153,7 +153,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
                 ["Descricao"] = "custodia-002.rem",
                 ["Data"] = new DateTime(2026, 8, 11, 14, 0, 0),
                 ["ContratoId"] = 10,
-                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.Finalizado,
+                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.Processada,
                 ["Usuario"] = "manager",
                 ["SequenciaRemessa"] = 2,
                 ["AgenciaEntrega"] = "1234"
@@ -163,7 +163,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
                 ["Descricao"] = "custodia-003.rem",
                 ["Data"] = new DateTime(2026, 8, 12, 9, 0, 0),
                 ["ContratoId"] = 20,
-                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.Finalizado,
+                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.Processada,
                 ["Usuario"] = "manager",
                 ["SequenciaRemessa"] = 1,
                 ["AgenciaEntrega"] = "5678"
@@ -197,8 +197,8 @@ public static class DadosDeCustodiaDeChequeParaTeste
     }
 
     /// <summary>
-    /// Three return-file rows, one for each status: Recebido, Processado_Parcial and
-    /// Processado_Completo. The first two belong to contract 10 and the third to contract 20.
+    /// Three return-file rows, one for each status: EmAberto, Validado and
+    /// Processado. The first two belong to contract 10 and the third to contract 20.
     /// ErroProcessamento is false in all of them.
     /// </summary>
     public static List<Dictionary<string, object?>> ObterRetornos()
@@ -207,7 +207,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
         {
             new()
             {
-                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.Recebido,
+                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.EmAberto,
                 ["ContratoId"] = 10,
                 ["Descricao"] = "custodia-001.ret",
                 ["DataArquivo"] = new DateTime(2026, 8, 10),
@@ -217,7 +217,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
             },
             new()
             {
-                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.Processado_Parcial,
+                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.Validado,
                 ["ContratoId"] = 10,
                 ["Descricao"] = "custodia-002.ret",
                 ["DataArquivo"] = new DateTime(2026, 8, 11),
@@ -227,7 +227,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
             },
             new()
             {
-                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.Processado_Completo,
+                ["Status"] = (int)CustodiaDeChequeRetornoStatusEnum.Processado,
                 ["ContratoId"] = 20,
                 ["Descricao"] = "custodia-003.ret",
                 ["DataArquivo"] = new DateTime(2026, 8, 12),
@@ -447,7 +447,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
     /// ErroProcessamento is not set, so the entity keeps its own default.
     /// </summary>
     public static CustodiaDeChequeRetorno ObterRetorno(
-        CustodiaDeChequeRetornoStatusEnum status = CustodiaDeChequeRetornoStatusEnum.Recebido,
+        CustodiaDeChequeRetornoStatusEnum status = CustodiaDeChequeRetornoStatusEnum.EmAberto,
         int contratoId = 30,
         string descricao = "novo.ret",
         DateTime? dataArquivo = null,

@@ -109,7 +109,7 @@ public class TestesDoRepositorioCustodiaDeCheque
 		// The table is cleared first, so looking up by NumeroCheque 2000 below can only find the
 		// row inserted here.
 		var custodia = DadosDeCustodiaDeChequeParaTeste.ObterCustodia(200, 2000, "BR", "001", "1234", "12345-6", "1.1.1",
-			CustodiaDeChequeStatusEnum.Custodia, 30, null, "Nova", "C0030", "Parceiro", 200, 250m, "R$", 1, null,
+			CustodiaDeChequeStatusEnum.Custodiado, 30, null, "Nova", "C0030", "Parceiro", 200, 250m, "R$", 1, null,
 			"1234", "CB2000", "1234", "99999-9");
 
 		_repositorio.Incluir(new List<CustodiaDeCheque>(1) { custodia });
@@ -125,7 +125,7 @@ public class TestesDoRepositorioCustodiaDeCheque
 	{
 		Limpar();
 		var custodiaParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterCustodia(200, 2000, "BR", "001", "1234", "12345-6", "1.1.1",
-			CustodiaDeChequeStatusEnum.Custodia, 30, null, "Nova", "C0030", "Parceiro", 200, 250m, "R$", 1, null,
+			CustodiaDeChequeStatusEnum.Custodiado, 30, null, "Nova", "C0030", "Parceiro", 200, 250m, "R$", 1, null,
 			"1234", "CB2000", "1234", "99999-9");
 		// The row is inserted directly through the test database, bypassing the repository, so
 		// only Atualizar is under test here.
@@ -345,7 +345,7 @@ public class TestesDoRepositorioCustodiaDeCheque
 		Assert.Equal("12345-6", custodia.Conta);
 		Assert.Equal("1.1.1", custodia.ContaContabil);
 		Assert.Equal(1, custodia.StatusId);
-		Assert.Equal(CustodiaDeChequeStatusEnum.Custodia, custodia.Status);
+		Assert.Equal(CustodiaDeChequeStatusEnum.Custodiado, custodia.Status);
 		Assert.Equal(ContratoIdParaFiltro, custodia.ContratoId);
 		Assert.Equal(new DateTime(2026, 8, 10), custodia.DataCheque);
 		Assert.Equal(new DateTime(2026, 8, 11), custodia.DataCredito);

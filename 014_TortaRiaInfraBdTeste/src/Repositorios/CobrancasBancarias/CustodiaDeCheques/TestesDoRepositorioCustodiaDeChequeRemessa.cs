@@ -41,7 +41,7 @@ public class TestesDoRepositorioCustodiaDeChequeRemessa
         Preparar();
         // Among the seeded remessas only custodia-002.rem has contract 10 and status Processado,
         // so a single match is expected.
-        var remessas = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRemessaStatusEnum.Processado);
+        var remessas = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRemessaStatusEnum.Processada);
         var remessa = Assert.Single(remessas);
 
         Assert.Equal(DescricaoRemessaProcessada, remessa.Descricao);
@@ -66,7 +66,7 @@ public class TestesDoRepositorioCustodiaDeChequeRemessa
         // filter to compare the day, not the exact time.
         var remessas = _repositorio.ObterPor(
             ContratoIdParaFiltro,
-            CustodiaDeChequeRemessaStatusEnum.Processado,
+            CustodiaDeChequeRemessaStatusEnum.Processada,
             new DateTime(2026, 8, 11));
 
         Assert.Single(remessas);
@@ -79,7 +79,7 @@ public class TestesDoRepositorioCustodiaDeChequeRemessa
         var filtroPorContrato = new Mock<IFiltraCustodiaDeChequeRemessa>();
         filtroPorContrato.Setup(x => x.ObterExpressaoParaFiltro()).Returns(x => x.ContratoId == ContratoIdParaFiltro);
         var filtroPorStatus = new Mock<IFiltraCustodiaDeChequeRemessa>();
-        filtroPorStatus.Setup(x => x.ObterExpressaoParaFiltro()).Returns(x => x.Status == (int)CustodiaDeChequeRemessaStatusEnum.Processado);
+        filtroPorStatus.Setup(x => x.ObterExpressaoParaFiltro()).Returns(x => x.Status == (int)CustodiaDeChequeRemessaStatusEnum.Processada);
         // Left with no Setup, the mock's ObterExpressaoParaFiltro returns null. The repository has
         // to skip that filter, not fail, and still apply the other two.
         var filtroVazio = new Mock<IFiltraCustodiaDeChequeRemessa>();
@@ -227,7 +227,7 @@ public class TestesDoRepositorioCustodiaDeChequeRemessa
     {
         ContratoId = ContratoIdParaFiltro,
         Data = new DateTime(2026, 8, 10),
-        Status = (int)CustodiaDeChequeRemessaStatusEnum.Processado
+        Status = (int)CustodiaDeChequeRemessaStatusEnum.Processada
     };
 
     /// <summary>
@@ -266,9 +266,9 @@ public class TestesDoRepositorioCustodiaDeChequeRemessa
         // date.
         Assert.Equal(new DateTime(2026, 8, 11, 14, 0, 0), remessa.Data);
         Assert.Equal(ContratoIdParaFiltro, remessa.ContratoId);
-        Assert.Equal((int)CustodiaDeChequeRemessaStatusEnum.Processado, remessa.Status);
+        Assert.Equal((int)CustodiaDeChequeRemessaStatusEnum.Processada, remessa.Status);
         // Checks both the raw int Status and StatusEnum so the mapping between them is covered.
-        Assert.Equal(CustodiaDeChequeRemessaStatusEnum.Processado, remessa.StatusEnum);
+        Assert.Equal(CustodiaDeChequeRemessaStatusEnum.Processada, remessa.StatusEnum);
         Assert.Equal("manager", remessa.Usuario);
         Assert.Equal(2, remessa.SequenciaRemessa);
         Assert.Equal("1234", remessa.AgenciaEntrega);

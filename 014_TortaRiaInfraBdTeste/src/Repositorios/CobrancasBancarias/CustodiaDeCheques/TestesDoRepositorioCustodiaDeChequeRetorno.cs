@@ -41,7 +41,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
 
         // Only one seeded row has contract 10 and ArquivoProcessado status, and its file name is
         // custodia-002.ret.
-        var listaDeRetornos = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado);
+        var listaDeRetornos = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRetornoStatusEnum.Processado);
         var retorno = Assert.Single(listaDeRetornos);
 
         Assert.Equal(DescricaoRetornoValidado, retorno.Descricao);
@@ -87,7 +87,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         var filtroDeStatus = new Mock<IFiltraCustodiaDeChequeRetorno>();
         filtroDeStatus
             .Setup(x => x.ObterExpressaoParaFiltro())
-            .Returns(x => x.Status == (int) CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado);
+            .Returns(x => x.Status == (int) CustodiaDeChequeRetornoStatusEnum.Processado);
 
         // The filters are combined so that a row must match both contract and status; only one
         // seeded row does, hence Assert.Single.
@@ -122,7 +122,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         // Only clears the table, so the saved row is found by the code Incluir returns and nothing
         // else can match.
         Limpar();
-        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.RegistradoNoSistema);
+        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.EmAberto);
         var codigo = _repositorio.Incluir(retornoParaTeste);
         var retornoSalvo = _banco.ObterPor<CustodiaDeChequeRetorno>(x => x.Codigo == codigo, _bancoDoAddon);
         Assert.Equal(retornoParaTeste.Descricao, retornoSalvo.Descricao);
@@ -135,7 +135,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
     {
         Limpar();
 
-        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.RegistradoNoSistema);
+        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.EmAberto);
         // Inserted directly rather than through the repository, so Atualizar and Remover are
         // tested against a row they did not create.
         _banco.Inserir(Tabela, ObterDicionarioDoRetorno(retornoParaTeste), _bancoDoAddon);
@@ -153,7 +153,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
     {
         Limpar();
 
-        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.RegistradoNoSistema);
+        var retornoParaTeste = DadosDeCustodiaDeChequeParaTeste.ObterRetorno(CustodiaDeChequeRetornoStatusEnum.EmAberto);
         _banco.Inserir(Tabela, ObterDicionarioDoRetorno(retornoParaTeste), _bancoDoAddon);
         var salvo = _banco.ObterPor<CustodiaDeChequeRetorno>(x => x.Descricao == retornoParaTeste.Descricao, _bancoDoAddon);
 
@@ -173,8 +173,8 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         {
             StatuIds =
             [
-                (int) CustodiaDeChequeRetornoStatusEnum.RegistradoNoSistema,
-                (int) CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado
+                (int) CustodiaDeChequeRetornoStatusEnum.EmAberto,
+                (int) CustodiaDeChequeRetornoStatusEnum.Processado
             ]
         };
 
@@ -259,7 +259,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         {
             ContratoId = ContratoIdParaFiltro,
             DataArquivo = new DateTime(2026, 8, 10),
-            Status = (int) CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado
+            Status = (int) CustodiaDeChequeRetornoStatusEnum.Processado
         };
     }
 
@@ -303,8 +303,8 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
     private static void ValidarCamposDoRetorno(CustodiaDeChequeRetorno retorno, int codigoEsperado)
     {
         Assert.Equal(codigoEsperado, retorno.Codigo);
-        Assert.Equal((int) CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado, retorno.Status);
-        Assert.Equal(CustodiaDeChequeRetornoStatusEnum.ArquivoProcessado, retorno.StatusEnum);
+        Assert.Equal((int) CustodiaDeChequeRetornoStatusEnum.Processado, retorno.Status);
+        Assert.Equal(CustodiaDeChequeRetornoStatusEnum.Processado, retorno.StatusEnum);
         Assert.Equal(ContratoIdParaFiltro, retorno.ContratoId);
         Assert.Equal(DescricaoRetornoValidado, retorno.Descricao);
         // This row's date is 2026-08-11, one day after custodia-001.ret, which keeps the

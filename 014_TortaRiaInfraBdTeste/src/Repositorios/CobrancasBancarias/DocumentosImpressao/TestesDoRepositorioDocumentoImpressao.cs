@@ -359,7 +359,7 @@ public class TestesDoRepositorioDocumentoImpressao
 			new FiltraDocumentoImpressaoPorDocumentoIds { DocumentoIds = [_documentoId] },
 			new FiltraDocumentoImpressaoComSaldoDaParcela
 			{
-				ComSaldoDaParcela = MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers.ComSaldoDaParcelaEnum.MaioQueZero
+				ComSaldoDaParcela = MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers.ComSaldoDaParcelaEnum.MaiorQueZero
 			});
 
 		Assert.Single(documentos);

@@ -65,7 +65,7 @@ public class TestesDeTodosOsTemplateEmail
 
         List<TemplateEmail> todos = _repositorio.ObterTodos();
         // An empty filter list applies no condition and returns all three seeded rows.
-        List<TemplateEmail> semFiltros = _repositorio.ObterPor([]);
+        List<TemplateEmail> semFiltros = _repositorio.ObterPor();
 
         // ObterTodos must return rows sorted ascending by code.
         Assert.Equal(ids.Values.OrderBy(x => x), todos.Select(x => x.Codigo));
@@ -155,7 +155,7 @@ public class TestesDeTodosOsTemplateEmail
                 // descriptions and both are active, so both remain. "Contas a receber" is excluded
                 // by the text search alone.
                 Propriedade = "Inativo",
-                Operacao = CondicaoOperacaoEnum.IgualA,
+                Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = false
             }
         };

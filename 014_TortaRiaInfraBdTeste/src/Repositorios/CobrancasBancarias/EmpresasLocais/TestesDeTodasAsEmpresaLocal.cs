@@ -173,7 +173,7 @@ public class TestesDeTodasAsEmpresaLocal
         var listaDeSelecao = (MeldeVel.Dominio.Comum.ListaDeSelecao.ITodasListaDeSelecao<EmpresaLocal>)_repositorio;
 
         // With no search field and no text, the selection list returns every row.
-        var empresasDoRepositorio = listaDeSelecao.ObterPor();
+        var empresasDoRepositorio = listaDeSelecao.ObterPor(null, null);
 
         Assert.Equal(QuantidadeDeEmpresasParaTeste, empresasDoRepositorio.Count);
     }

@@ -18,14 +18,14 @@ public static class DadosDeBoletosImportacaoParaTeste
         DateTime? dataImportacao = null,
         string nomeArquivo = "boletos-01.csv",
         string nomeUsuario = "usuario-01",
-        StatusBoletoImportacaoEnum status = StatusBoletoImportacaoEnum.Pendente)
+        StatusBoletoImportacaoEnum status = StatusBoletoImportacaoEnum.EmAberto)
     {
         return new BoletosImportacao
         {
             DataImportacao = dataImportacao ?? new DateTime(2026, 8, 10),
             NomeArquivo = nomeArquivo,
             NomeUsuario = nomeUsuario,
-            Status = status
+            StatusEnum = status
         };
     }
 
@@ -43,7 +43,7 @@ public static class DadosDeBoletosImportacaoParaTeste
                 ["DataImportacao"] = new DateTime(2026, 8, 10),
                 ["NomeArquivo"] = "boletos-01.csv",
                 ["NomeUsuario"] = "usuario-01",
-                ["CodigoStatus"] = (int)StatusBoletoImportacaoEnum.Pendente
+                ["CodigoStatus"] = (int)StatusBoletoImportacaoEnum.EmAberto
             },
             new()
             {
@@ -57,7 +57,7 @@ public static class DadosDeBoletosImportacaoParaTeste
                 ["DataImportacao"] = new DateTime(2026, 8, 11),
                 ["NomeArquivo"] = "boletos-03.csv",
                 ["NomeUsuario"] = "usuario-03",
-                ["CodigoStatus"] = (int)StatusBoletoImportacaoEnum.Pendente
+                ["CodigoStatus"] = (int)StatusBoletoImportacaoEnum.EmAberto
             }
         ];
     }

@@ -92,7 +92,7 @@ public class TestesDeTodosOsBoletosImportacao
         Preparar();
 
         // Pendente rows are boletos-01 and boletos-03; boletos-02 is Erro.
-        var lista = _repositorio.ObterPor(StatusBoletoImportacaoEnum.Pendente);
+        var lista = _repositorio.ObterPor(StatusBoletoImportacaoEnum.EmAberto);
 
         Assert.Equal(2, lista.Count);
     }
@@ -104,7 +104,7 @@ public class TestesDeTodosOsBoletosImportacao
         var primeira = _banco.ObterPor<BoletosImportacao>(x => x.NomeArquivo == "boletos-01.csv", _bancoDoAddon);
         var terceira = _banco.ObterPor<BoletosImportacao>(x => x.NomeArquivo == "boletos-03.csv", _bancoDoAddon);
 
-        var lista = _repositorio.ObterPor([primeira.Codigo, terceira.Codigo], StatusBoletoImportacaoEnum.Pendente);
+        var lista = _repositorio.ObterPor([primeira.Codigo, terceira.Codigo], StatusBoletoImportacaoEnum.EmAberto);
 
         Assert.Equal(2, lista.Count);
         Assert.Contains(lista, x => x.Codigo == primeira.Codigo);
@@ -118,7 +118,7 @@ public class TestesDeTodosOsBoletosImportacao
 
         // An empty code list acts as no code filter rather than matching nothing, so the result is
         // every Pendente row.
-        var lista = _repositorio.ObterPor([], StatusBoletoImportacaoEnum.Pendente);
+        var lista = _repositorio.ObterPor([], StatusBoletoImportacaoEnum.EmAberto);
 
         Assert.Equal(2, lista.Count);
     }
@@ -201,7 +201,7 @@ public class TestesDeTodosOsBoletosImportacao
         Assert.Equal(esperada.CodigoStatus, doBanco.CodigoStatus);
         // Checks both CodigoStatus and Status, so the int column and the enum must map to each
         // other in both directions.
-        Assert.Equal(esperada.Status, doBanco.Status);
+        Assert.Equal(esperada.StatusEnum, doBanco.StatusEnum);
     }
 
     /// <summary>

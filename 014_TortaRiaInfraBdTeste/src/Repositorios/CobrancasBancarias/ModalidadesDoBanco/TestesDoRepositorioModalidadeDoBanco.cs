@@ -101,12 +101,12 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.ModalidadesDoB
             Assert.Single(
                 modalidades,
                 x => x.BancoCodigo == CodigoDoBeldeLor &&
-                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculada
+                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculado
             );
 
             var modalidadeVinculada = modalidades.First(x =>
                 x.BancoCodigo == CodigoDoBeldeLor &&
-                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculada
+                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculado
             );
             // The 2 and 4 here are the default collection types, the same number as the enum value
             // (checked in ValidarCamposDaModalidadePadrao).
@@ -115,25 +115,25 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.ModalidadesDoB
                 CodigoDoBeldeLor,
                 2,
                 "Vinculada",
-                ModalidadeDeBoletoEnum.Vinculada
+                ModalidadeDeBoletoEnum.Vinculado
             );
 
             Assert.Single(
                 modalidades,
                 x => x.BancoCodigo == CodigoDoBancoBradesco &&
-                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontada
+                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado
             );
 
             var modalidadeDescontada = modalidades.First(x =>
                 x.BancoCodigo == CodigoDoBancoBradesco &&
-                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontada
+                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Descontado
             );
             ValidarCamposDaModalidadePadrao(
                 modalidadeDescontada,
                 CodigoDoBancoBradesco,
                 4,
                 "Descontada",
-                ModalidadeDeBoletoEnum.Descontada
+                ModalidadeDeBoletoEnum.Descontado
             );
         }
 
@@ -168,19 +168,19 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.ModalidadesDoB
             Assert.Single(
                 modalidades,
                 x => x.BancoCodigo == CodigoDoBeldeLor &&
-                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculada
+                     x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculado
             );
 
             var modalidadeVinculada = modalidades.First(x =>
                 x.BancoCodigo == CodigoDoBeldeLor &&
-                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculada
+                x.ModalidadeEnum == ModalidadeDeBoletoEnum.Vinculado
             );
             ValidarCamposDaModalidadePadrao(
                 modalidadeVinculada,
                 CodigoDoBeldeLor,
                 2,
                 "Vinculada",
-                ModalidadeDeBoletoEnum.Vinculada
+                ModalidadeDeBoletoEnum.Vinculado
             );
         }
 

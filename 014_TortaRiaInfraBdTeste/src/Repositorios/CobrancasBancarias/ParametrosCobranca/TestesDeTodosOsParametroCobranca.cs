@@ -14,7 +14,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.ParametrosCobr
 /// xUnit does not run tests in one collection in parallel, so the table clears here do not
 /// interfere with each other.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TestesDeTodosOsParametroCobranca
 {
     private const string Tabela = "IV_IB_Parameter";

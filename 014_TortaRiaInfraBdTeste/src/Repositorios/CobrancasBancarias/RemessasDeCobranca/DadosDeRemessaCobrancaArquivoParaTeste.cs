@@ -45,7 +45,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.RemessasDeCobr
         {
             return new MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca.RemessaCobrancaArquivo
             {
-                Id = id,
+                Codigo = id,
                 RemessaId = remessaId,
                 ArquivoId = arquivoId,
                 ModalidadeId = modalidadeId

@@ -40,7 +40,7 @@ public class TesteDoRepositorioRemessaCobrancaArquivo
         var arquivos = _repositorio.ObterPor(RemessaId);
         var arquivo = Assert.Single(arquivos);
 
-        Assert.True(arquivo.Id > 0);
+        Assert.True(arquivo.Codigo > 0);
         Assert.Equal(RemessaId, arquivo.RemessaId);
         Assert.Equal(ArquivoId, arquivo.ArquivoId);
         Assert.Equal(ModalidadeId, arquivo.ModalidadeId);

@@ -10,7 +10,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.Renegociacoes;
 /// Shares the collection with the migration and repository tests so xUnit runs them one after
 /// another, never in parallel, since they all clear and refill the same tables.
 /// </summary>
-[Collection($"{nameof(TestesMigracoesERepositorios)}")]
+[Collection("TestesMigracoesERepositorios")]
 public class TestesDeTodasAsRenegociacaoParametro
 {
     private const string Tabela = "IV_IB_RenegociacaoParametro";

@@ -10,7 +10,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.Renegociacoes;
 /// Same collection as the parameter tests, so the renegotiation tables are never touched by two
 /// tests at once.
 /// </summary>
-[Collection($"{nameof(TestesMigracoesERepositorios)}")]
+[Collection("TestesMigracoesERepositorios")]
 public class TestesDeTodasAsRenegociacaoParcela
 {
     private const string Tabela = "IV_IB_RenegociacaoParcela";

@@ -1,7 +1,7 @@
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using Microsoft.Extensions.DependencyInjection;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.Retornos;
+using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.RetornosBancarios;

@@ -49,7 +49,7 @@ public static class DadosDePagamentoParaTeste
         string? txIdPix = null,
         int statusId = 1)
     {
-        // Only BoletoSituacao has a fallback here; a null boletoSituacao becomes SemSaldo, while
+        // Only BoletoSituacao has a fallback here; a null boletoSituacao becomes Rejeitado, while
         // null Pix fields and a null usuario pass through unchanged onto the object.
         return new Pagamento
         {
@@ -58,7 +58,7 @@ public static class DadosDePagamentoParaTeste
             Vencimento = DateTime.Today.AddDays(5),
             ValorDoBoleto = 500m,
             Status = (BoletoStatus)statusId,
-            BoletoSituacao = boletoSituacao ?? BoletoSituacao.SemSaldo,
+            BoletoSituacao = boletoSituacao ?? BoletoSituacao.Rejeitado,
             QuantidadeAssinaturas = quantidadeAssinaturas,
             QrCodePix = qrCodePix,
             LinkUrlPix = linkUrlPix,
@@ -77,7 +77,7 @@ public static class DadosDePagamentoParaTeste
         long boletoId = 9001,
         string? codigoBarras = "00190000090123456789012345678901234567890123",
         string? usuario = "usuario.incluido",
-        BoletoSituacao boletoSituacao = BoletoSituacao.SemSaldo,
+        BoletoSituacao boletoSituacao = BoletoSituacao.Rejeitado,
         int quantidadeAssinaturas = 0,
         string? qrCodePix = "",
         string? linkUrlPix = "",

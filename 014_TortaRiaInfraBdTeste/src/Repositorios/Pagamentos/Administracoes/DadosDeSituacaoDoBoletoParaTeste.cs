@@ -1,4 +1,4 @@
-using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes;
 
@@ -13,16 +13,16 @@ public static class DadosDeSituacaoDoBoletoParaTeste
     {
         return
         [
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Aguardando, "Aguardando Aprovação"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Gerado, "Gerado"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Remessa, "Remessa"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Agendado, "Agendado"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Rejeitado, "Rejeitado"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Liquidado, "Liquidado"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Cancelado, "Cancelado"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.VinculadoOp, "Vinculado OP"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Estorno, "Estorno"),
-            new KeyValuePair<int, string>((int)TodasAsSituacoesDoBoleto.EnumSituacoesDoBoleto.Antecipado, "Antecipado")
+            new KeyValuePair<int, string>((int)BoletoSituacao.AguardandoAprovacao, "Aguardando Aprovação"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Gerado, "Gerado"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Remessa, "Remessa"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Agendado, "Agendado"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Rejeitado, "Rejeitado"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Liquidado, "Liquidado"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Cancelado, "Cancelado"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.VinculadoOp, "Vinculado OP"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Estorno, "Estorno"),
+            new KeyValuePair<int, string>((int)BoletoSituacao.Antecipado, "Antecipado")
         ];
     }
 }

@@ -12,11 +12,11 @@ public static class DadosDeStatusDePagamentoParaTeste
     {
         return
         [
-            new KeyValuePair<short, string>((short)TodosOsStatusDePagamento.EnumStatusDePagamento.NaoAlterar, "Não Alterar"),
-            new KeyValuePair<short, string>((short)TodosOsStatusDePagamento.EnumStatusDePagamento.Previsao, "Previsão"),
-            new KeyValuePair<short, string>((short)TodosOsStatusDePagamento.EnumStatusDePagamento.Gerado, "Gerado"),
-            new KeyValuePair<short, string>((short)TodosOsStatusDePagamento.EnumStatusDePagamento.Cancelado, "Cancelado"),
-            new KeyValuePair<short, string>((short)TodosOsStatusDePagamento.EnumStatusDePagamento.Pago, "Pago")
+            new KeyValuePair<short, string>((short)StatusDoPagamentoEnum.NaoAlterar, "Não Alterar"),
+            new KeyValuePair<short, string>((short)StatusDoPagamentoEnum.Previsao, "Previsão"),
+            new KeyValuePair<short, string>((short)StatusDoPagamentoEnum.Gerado, "Gerado"),
+            new KeyValuePair<short, string>((short)StatusDoPagamentoEnum.Cancelado, "Cancelado"),
+            new KeyValuePair<short, string>((short)StatusDoPagamentoEnum.Pago, "Pago")
         ];
     }
 }

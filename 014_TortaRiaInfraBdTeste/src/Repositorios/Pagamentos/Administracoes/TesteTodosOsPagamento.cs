@@ -469,7 +469,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes
                 usuario: "usuario.incluido");
 
             // Act
-            long codigoIncluido = _todosOsPagamento.Incluir(pagamentoParaTeste);
+            long codigoIncluido = _todosOsPagamento.Incluir(pagamentoParaTeste, true);
             var pagamentoRecuperado = _banco.ObterPor<Pagamento>(x => x.BoletoId == pagamentoParaTeste.BoletoId);
             // Codigo is copied onto the expected object only after reading back, because the
             // object was built before the database assigned it.

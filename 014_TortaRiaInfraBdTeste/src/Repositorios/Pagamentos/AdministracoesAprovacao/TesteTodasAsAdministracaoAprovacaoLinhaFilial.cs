@@ -196,16 +196,16 @@ public class TesteTodasAsAdministracaoAprovacaoLinhaFilial
             .ObterTodos<AdministracaoAprovacaoLinhaFilial>()
             .First();
 
-        var id = primeiraFilialDoBanco.Id;
+        var id = primeiraFilialDoBanco.Codigo;
 
         // Single assumes the seed data has no two branches with the same FilialCodigo.
         var filialEsperada = dadosDasFiliais
             .Single(f => (int)f["FilialCodigo"] == primeiraFilialDoBanco.FilialCodigo);
 
-        var filialDoBanco = _banco.ObterPor<AdministracaoAprovacaoLinhaFilial>(x => x.Id == id);
+        var filialDoBanco = _banco.ObterPor<AdministracaoAprovacaoLinhaFilial>(x => x.Codigo == id);
 
         Assert.NotNull(filialDoBanco);
-        Assert.Equal(id, filialDoBanco.Id);
+        Assert.Equal(id, filialDoBanco.Codigo);
         ValidarAdministracaoAprovacaoLinhaFilial(filialEsperada, filialDoBanco);
     }
 

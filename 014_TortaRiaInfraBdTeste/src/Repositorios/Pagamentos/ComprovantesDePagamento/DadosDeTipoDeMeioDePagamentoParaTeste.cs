@@ -9,7 +9,7 @@ public static class DadosDeTipoDeMeioDePagamentoParaTeste
     /// code these records carry.
     /// </summary>
     public static TipoDeMeioDePagamento ObterTipoDeMeioDePagamento(
-        TiposDeMeioPagamento codigo = TiposDeMeioPagamento.TED,
+        TiposDeMeioPagamento codigo = TiposDeMeioPagamento.Ted,
         string descricao = "Transferência")
     {
         var tipo = new TipoDeMeioDePagamento()

@@ -233,7 +233,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ComprovantesDePagament
 
             var tiposDeMeioDePgto = new Mock<ITodosOsTiposDeMeioDePgto>();
             tiposDeMeioDePgto.Setup(x => x.ObterPeloCodigo(It.IsAny<int>()))
-                .Returns(DadosDeTipoDeMeioDePagamentoParaTeste.ObterTipoDeMeioDePagamento(TiposDeMeioPagamento.TransferenciaDOC, "Transferência"));
+                .Returns(DadosDeTipoDeMeioDePagamentoParaTeste.ObterTipoDeMeioDePagamento(TiposDeMeioPagamento.Transferencia, "Transferência"));
 
             var contratos = new Mock<ITodosOsContratos>();
 
@@ -280,7 +280,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ComprovantesDePagament
                 .Returns((AnexoSbo?)null);
 
             var servicoDeTransferenciaParaCliente = new Mock<IServicoDeTransferenciaParaCliente>();
-            servicoDeTransferenciaParaCliente.Setup(x => x.ObterTransferenciaClienteParcelasPor(It.IsAny<int>()))
+            servicoDeTransferenciaParaCliente.Setup(x => x.ObterTransferenciaClienteParcelasPor(It.IsAny<List<int>>()))
                 .Returns(new List<TransferenciaParaClienteParcela>());
 
             var parceiroContato = new Mock<ITodosOsParceiroContato>();
@@ -498,7 +498,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ComprovantesDePagament
             // The 9001 passed here has to match the TransId of the inserted rows. A different
             // value would leave the lookup without a matching row.
             var transferencia = DadosDeTransferenciaParaClienteParaTeste.ObterTransferenciaParaCliente(
-                BoletoStatus.Gerado, BoletoSituacao.Pago, true, 9001,
+                BoletoStatus.Gerado, BoletoSituacao.Liquidado, true, 9001,
                 "Rua", "Rua das Flores", "Sala 10", "100", "Centro", "01000000", "Sao Paulo", "SP");
 
             var comprovantes = contexto.Servico.GerarComprovantes(new List<TransferenciaParaCliente> { transferencia });

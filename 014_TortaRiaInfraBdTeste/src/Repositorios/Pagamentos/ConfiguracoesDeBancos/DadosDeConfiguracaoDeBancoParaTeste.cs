@@ -15,7 +15,7 @@ public static class DadosDeConfiguracaoDeBancoParaTeste
             ValorMinimoDoTed = 100m,
             ValorMaximoDoDoc = 5000m,
             FinalidadeDocOuTed = "01",
-            MultiplasOcorrencias = TiposDeMultiplasOcorrencias.UsarPrimeiraOcorrencia
+            MultiplasOcorrencias = TiposDeMultiplasOcorrencias.UsarAPrimeiraOcorrencia
         };
     }
 

@@ -14,7 +14,7 @@ public static class DadosDeMultiplaOcorrenciaParaTeste
         return new List<KeyValuePair<short, string>>
         {
             new((short)TiposDeMultiplasOcorrencias.NaoSelecionado, "Não Selecionado"),
-            new((short)TiposDeMultiplasOcorrencias.UsarPrimeiraOcorrencia, "Usar primeira ocorrência"),
+            new((short)TiposDeMultiplasOcorrencias.UsarAPrimeiraOcorrencia, "Usar primeira ocorrência"),
             new((short)TiposDeMultiplasOcorrencias.UsarUltimaOcorrencia, "Usar última ocorrência"),
             new((short)TiposDeMultiplasOcorrencias.EscolherNoRetorno, "Escolher no retorno")
         };

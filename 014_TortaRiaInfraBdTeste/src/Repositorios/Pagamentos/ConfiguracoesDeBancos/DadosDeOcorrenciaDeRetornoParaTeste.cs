@@ -16,8 +16,8 @@ public static class DadosDeOcorrenciaDeRetornoParaTeste
             CodigoDoBanco = codigoDoBanco,
             Codigo = codigo,
             Descricao = "Pagamento efetuado",
-            Status = StatusDoPagamentoEnum.PagamentoRealizado,
-            Situacao = BoletoSituacao.Paga,
+            Status = StatusDoPagamentoEnum.Pago,
+            Situacao = BoletoSituacao.Liquidado,
             Layout = "CNAB240"
         };
     }
@@ -35,8 +35,8 @@ public static class DadosDeOcorrenciaDeRetornoParaTeste
             { nameof(OcorrenciaDeRetorno.CodigoDoBanco), codigoDoBanco },
             { nameof(OcorrenciaDeRetorno.Codigo), codigo },
             { nameof(OcorrenciaDeRetorno.Descricao), "Pagamento efetuado" },
-            { "CodigoDoStatus", (short)StatusDoPagamentoEnum.PagamentoRealizado },
-            { "SituacaoDoBoleto", (int)BoletoSituacao.Paga },
+            { "CodigoDoStatus", (short)StatusDoPagamentoEnum.Pago },
+            { "SituacaoDoBoleto", (int)BoletoSituacao.Liquidado },
             { nameof(OcorrenciaDeRetorno.Layout), "CNAB240" },
 
         };

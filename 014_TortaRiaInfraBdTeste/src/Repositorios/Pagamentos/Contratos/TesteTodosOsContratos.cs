@@ -226,7 +226,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Contratos
 			var contratoEsperado = DadosDeContratoBancarioDePagamentoParaTeste.ObterContrato(codigo: 0, descricao: "Contrato Teste", codigoDoBanco: "001", paisDoBanco: "BRA", codigoDaFilial: 7);
             _todosOsContratos.Incluir(contratoEsperado);
 
-            var contratoObtido = _todosOsContratos.ObterPorFilial(codigoDaFilial: 7);
+            var contratoObtido = _todosOsContratos.ObterPorFilial(filialSelecionada: 7);
 
             Assert.Single(contratoObtido);
             ValidarContrato(contratoEsperado, contratoObtido.First());
@@ -240,7 +240,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Contratos
             
             // No contract was created for branch 999, so the lookup must come back empty even
             // though another contract exists.
-            var contratoObtido = _todosOsContratos.ObterPorFilial(codigoDaFilial: 999);
+            var contratoObtido = _todosOsContratos.ObterPorFilial(filialSelecionada: 999);
 
             Assert.Empty(contratoObtido);
         }
@@ -252,7 +252,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Contratos
             LimparTabelas();
 			// The DDA return flag is set on its own, separate from the general return flag, and
 			// this query must read the DDA one.
-			var contratoEsperado = DadosDeContratoBancarioDePagamentoParaTeste.ObterContrato(codigo: 0, descricao: "Contrato Teste", codigoDoBanco: "001", paisDoBanco: "BRA", codigoDaFilial: 1, processaRetornoDdaPeloServico: true);
+			var contratoEsperado = DadosDeContratoBancarioDePagamentoParaTeste.ObterContrato(codigo: 0, descricao: "Contrato Teste", codigoDoBanco: "001", paisDoBanco: "BRA", codigoDaFilial: 1, utilizarServicoAutomatizacaoDda: true);
             _todosOsContratos.Incluir(contratoEsperado);
 
             var contratoObtido = _todosOsContratos.ObterTodosQueProcessaRetornoDdaPeloServico();
@@ -546,7 +546,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Contratos
             
             // The branch row is linked through the generated contract code, so it can only be
             // inserted after Incluir has returned that code.
-            _banco.Inserir(TabelaFilialDoContrato, DadosDeFilialDoContratoDePagamentoParaTeste.ObterFilialDoContratoDados(contratoCodigo, codigoDaFilial: 42, "Filial Teste", false));
+            _banco.Inserir(TabelaFilialDoContrato, DadosDeFilialDoContratoDePagamentoParaTeste.ObterFilialDoContratoDados(contratoCodigo, filialId: 42, "Filial Teste", false));
 
             var filtroFilial = new FiltraContratoBancarioDePagamentoPorFilial { CodigoFilial = new List<int> { 42 } };
             var filtroBanco = new FiltraContratoBancarioDePagamentoPorCodigosBancos { CodigosBancos = new List<string> { "001" } };

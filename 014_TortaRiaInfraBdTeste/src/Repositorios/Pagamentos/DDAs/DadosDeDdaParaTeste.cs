@@ -16,7 +16,8 @@ public static class DadosDeDdaParaTeste
         string codigoDoBanco = "001",
         string codigoParceiro = "F0001",
         int companyId = 1,
-        DateTime? vencimentoTitulo = null)
+        DateTime? vencimentoTitulo = null,
+        int codFilial = 0)
     {
         // The same codigoDoBanco fills both EmpresaCodigoBanco and CobrancaBancoCodigo, so the
         // company and collection banks always match.
@@ -55,6 +56,7 @@ public static class DadosDeDdaParaTeste
             UsuarioDoProcesso = "manager",
             DataDoProcesso = DateTime.Today,
             CompanyId = companyId,
+            CodFilial = codFilial,
             VinculoAutomaticoServico = false,
             ErroVinculoAutomatico = false,
             LogVinculo = null

@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Dominio.Pagamentos.DDAs.Filtros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.DDAs.Filtros;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -12,7 +13,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.DDAs;
 /// does not run tests within a collection in parallel, and each test empties IV_IB_DDA first so
 /// that counts like Assert.Single stay deterministic.
 /// </summary>
-[Collection(nameof(Fixtures.TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosDda
 {
     private readonly ITodosDda _todosDda;
@@ -77,7 +78,7 @@ public class TesteTodosDda
     public void Deve_ser_possivel_obter_ddas_pelo_status()
     {
         _banco.LimparTabela(TabelaDda);
-        var dda = DadosDeDdaParaTeste.ObterDda(StatusId: 1);
+        var dda = DadosDeDdaParaTeste.ObterDda(statusId: 1);
         _todosDda.Incluir([dda]);
 
         // This overload takes an int status, unlike the filter-list overload used further down.
@@ -155,7 +156,7 @@ public class TesteTodosDda
     public void Deve_ser_possivel_obter_ddas_por_filtro_de_fornecedor()
     {
         _banco.LimparTabela(TabelaDda);
-        var dda = DadosDeDdaParaTeste.ObterDda(cardCode: "F9999");
+        var dda = DadosDeDdaParaTeste.ObterDda(codigoParceiro: "F9999");
         _todosDda.Incluir([dda]);
         var filtroPorFornecedor = new FiltroDdaPorFornecedor {CardCode = "F9999"};
 
@@ -173,7 +174,7 @@ public class TesteTodosDda
         _todosDda.Incluir([dda]);
         // Expects the record from ObterDda() with no arguments to count as Habilitado, so it
         // relies on the default value of VinculoAutomaticoServico in the test data.
-        var filtroPorServicoVinculoAutomatico = new FiltroDdaPorServicoVinculoAutomatico {ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.Habilitado};
+        var filtroPorServicoVinculoAutomatico = new FiltroDdaPorServicoVinculoAutomatico {ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.ServicoVinculo};
        
         var listaDeDda = _todosDda.ObterPor([filtroPorServicoVinculoAutomatico]);
 
@@ -190,7 +191,7 @@ public class TesteTodosDda
         // NaoSelecionado must act as "no filter": the record from default test data is still
         // returned. If the repository turned it into an equality test on VinculoAutomaticoServico,
         // this would fail unless the default data happened to match.
-        var filtroPorServicoVinculoAutomatico = new FiltroDdaPorServicoVinculoAutomatico {ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.NaoSelecionado};
+        var filtroPorServicoVinculoAutomatico = new FiltroDdaPorServicoVinculoAutomatico {ProcessoDdaServicoEnum = ProcessoDdaServicoEnum.NaoInformado};
        
         var listaDeDda = _todosDda.ObterPor([filtroPorServicoVinculoAutomatico]);
 
@@ -202,7 +203,7 @@ public class TesteTodosDda
     public void Deve_ser_possivel_obter_ddas_por_filtro_de_status()
     {
         _banco.LimparTabela(TabelaDda);
-        var dda = DadosDeDdaParaTeste.ObterDda(StatusId: 1);
+        var dda = DadosDeDdaParaTeste.ObterDda(statusId: 1);
         _todosDda.Incluir([dda]);
         var filtroPorStatus = new FiltroDdaPorStatus {StatusDda = 1};
 
@@ -293,9 +294,9 @@ public class TesteTodosDda
         // Both records share contract 14 and differ only in status (1 versus 0). A single result
         // shows the filters are combined with AND: with OR, or with the status filter dropped,
         // both rows would come back.
-        var ddaAberto = DadosDeDdaParaTeste.ObterDda(StatusId: 1, codigoDoContrato: 14);
+        var ddaAberto = DadosDeDdaParaTeste.ObterDda(statusId: 1, codigoDoContrato: 14);
         _todosDda.Incluir([ddaAberto]);
-        var ddaBaixado = DadosDeDdaParaTeste.ObterDda(StatusId: 0, codigoDoContrato: 14);
+        var ddaBaixado = DadosDeDdaParaTeste.ObterDda(statusId: 0, codigoDoContrato: 14);
         _todosDda.Incluir([ddaBaixado]);
         
         var filtroPorContrato = new FiltroDdaPorContrato {CodigoDoContrato = 14};

@@ -1,6 +1,6 @@
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
-using MeldeVel.Dominio.Pagamentos.FormasDePagamento;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;

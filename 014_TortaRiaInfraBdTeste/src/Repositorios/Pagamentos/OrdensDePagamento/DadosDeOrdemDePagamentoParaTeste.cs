@@ -12,13 +12,13 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento
         // Constantes para evitar "Magic Numbers"
         private const string ContratoDescricaoPadrao = "Contrato de teste";
         /// <summary>
-        /// Description text paired with StatusDaOrdemDePagamentoEnum.Aberta, the default status in
+        /// Description text paired with StatusDaOrdemDePagamentoEnum.Aberto, the default status in
         /// ObterOrdem. Tests that override the status may also need to pass a matching description,
         /// because the two are set independently.
         /// </summary>
         private const string StatusDescricaoPadrao = "Aberto";
         /// <summary>
-        /// Description text paired with TipoDaOrdemDePagamentoEnum.InclusaoPagamento. ObterOrdem
+        /// Description text paired with TipoDaOrdemDePagamentoEnum.InclusaoDePagamento. ObterOrdem
         /// writes its own literal with the same text as its default, so editing this value alone
         /// does not change the order it builds.
         /// </summary>
@@ -32,7 +32,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento
         /// is below the order total (1000.50).
         /// </summary>
         private static readonly decimal ValorTotalPagamentosPadrao = 500.25m;
-        private const TipoDaOrdemDePagamentoEnum TipoDePagamentoEnumPadrao = TipoDaOrdemDePagamentoEnum.InclusaoPagamento;
+        private const TipoDaOrdemDePagamentoEnum TipoDePagamentoEnumPadrao = TipoDaOrdemDePagamentoEnum.InclusaoDePagamento;
         /// <summary>
         /// This count is not derived from the totals. ObterOrdem uses the literal 2 as its default,
         /// so the two values must be kept equal by hand.
@@ -45,12 +45,12 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento
         public static OrdemDePagamento ObterOrdem(
             int codigoDoContratoBancario = 1,
             string nomeDoArquivo = "remessa.txt",
-            StatusDaOrdemDePagamentoEnum status = StatusDaOrdemDePagamentoEnum.Aberta,
+            StatusDaOrdemDePagamentoEnum status = StatusDaOrdemDePagamentoEnum.Aberto,
             string contratoDescricao = ContratoDescricaoPadrao,
             string statusDescricao = StatusDescricaoPadrao,
             decimal valorTotal = 1000.50m,
             string tipoDePagamentoDescricao = "Inclusão Pagamento",
-            TipoDaOrdemDePagamentoEnum tipoDePagamentoEnum = TipoDaOrdemDePagamentoEnum.InclusaoPagamento,
+            TipoDaOrdemDePagamentoEnum tipoDePagamentoEnum = TipoDaOrdemDePagamentoEnum.InclusaoDePagamento,
             int quantidadeDeTitulos = 2,
             decimal valorTotalPagamentos = 500.25m) =>
             new()
@@ -86,7 +86,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento
         public static Dictionary<string, object> ObterOrdemParaTeste(
             int codigoDoContratoBancario = 1,
             string nomeDoArquivo = "remessa.txt",
-            StatusDaOrdemDePagamentoEnum status = StatusDaOrdemDePagamentoEnum.Aberta) =>
+            StatusDaOrdemDePagamentoEnum status = StatusDaOrdemDePagamentoEnum.Aberto) =>
             new()
             {
                 ["CodigoDoContratoBancario"] = codigoDoContratoBancario,

@@ -63,7 +63,7 @@ public class TesteTodasAsOrdensDePagamento
             "Aberto",
             1000.50m,
             "Inclusão Pagamento",
-            TipoDaOrdemDePagamentoEnum.Pix,
+            TipoDaOrdemDePagamentoEnum.InclusaoDePagamento,
             2,
             500.25m);
         var resultado = _todasAsOrdensDePagamento.Incluir(ordemDePagamento);
@@ -113,8 +113,8 @@ public class TesteTodasAsOrdensDePagamento
     {
         LimparOrdensDePagamento();
 
-        var ordemInserida = IncluirOrdem(status: StatusDaOrdemDePagamentoEnum.Arquivo_Gerado);
-        var lista = _todasAsOrdensDePagamento.ObterTodasPorStatus(StatusDaOrdemDePagamentoEnum.Arquivo_Gerado);
+        var ordemInserida = IncluirOrdem(status: StatusDaOrdemDePagamentoEnum.Processado);
+        var lista = _todasAsOrdensDePagamento.ObterTodasPorStatus(StatusDaOrdemDePagamentoEnum.Processado);
 
         Assert.Single(lista);
         ValidarOrdemDePagamento(ordemInserida, lista.First());

@@ -9,7 +9,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento;
 /// The shared collection runs these tests one after another with the other migration and repository
 /// tests, so clearing and reading the same table does not race.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsArquivosDeOrdensDePagamento
 {
     private readonly ITodosOsArquivosDeOrdensDePagamento _todosOsArquivosDeOrdensDePagamento;

@@ -15,7 +15,7 @@ public static class DadosDeParametroParaTeste
     /// These defaults are shared by both builders below; changing one here changes the object and
     /// the row together, keeping them comparable.
     /// </summary>
-    private const TipoEnvioEmailEnum EmailTipoEnvioEnumPadrao = TipoEnvioEmailEnum.ParametrosEmail;
+    private const TipoEnvioEmailEnum EmailTipoEnvioEnumPadrao = TipoEnvioEmailEnum.SmtpNativo;
     private const string EmailAuth2Comunicacao1Padrao = "auth2.comunicacao1@teste.com";
     private const string EmailAuth2Comunicacao2Padrao = "auth2.comunicacao2@teste.com";
     private const string EmailAuth2Comunicacao3Padrao = "auth2.comunicacao3@teste.com";

@@ -24,7 +24,7 @@ public static class DadosParcelaClienteParaTeste
         DateTime? dataVencimento = null,
         int codigoDaFilial = 1,
         decimal saldoParcela = 0,
-        TiposDeDocumentosDaParcelaClienteEnum tipoDeDocumento = TiposDeDocumentosDaParcelaClienteEnum.Outros) =>
+        TiposDeDocumentosDaParcelaClienteEnum codigoDoTipoDeDocumento = TiposDeDocumentosDaParcelaClienteEnum.Outros) =>
         new()
         {
             NumeroInterno = numeroInterno,
@@ -35,7 +35,7 @@ public static class DadosParcelaClienteParaTeste
             DataVencimento = dataVencimento ?? DateTime.Today,
             CodigoDaFilial = codigoDaFilial,
             SaldoParcela = saldoParcela,
-            TipoDeDocumento = tipoDeDocumento,
+            CodigoDoTipoDeDocumento = (int)codigoDoTipoDeDocumento,
         };
 
     /// <summary>

@@ -179,8 +179,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // depend only on the payment block code.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "Y", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "Y", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             // When the flag is off, the filter still returns an expression. That expression keeps
@@ -223,8 +223,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // nothing depends on the seeded data.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, "C0001", "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, "C0002", "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, "C0001", "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, "C0002", "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorCodigoCliente { CodigoParceiro = "C0001" };
@@ -247,8 +247,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataForaDoIntervalo = DateTime.Today.AddDays(-30);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataComAtraso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataForaDoIntervalo, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataComAtraso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataForaDoIntervalo, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataDocumento
@@ -286,8 +286,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(5);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataDocumento { DataDeTermino = DateTime.Today };
@@ -306,8 +306,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(-30);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataDocumento { DataDeInicio = DateTime.Today };
@@ -334,8 +334,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataEmLancamento = DateTime.Today.AddDays(-60);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataEmUso, dataEmLancamento, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataEmLancamento, dataEmUso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataEmUso, dataEmLancamento, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataEmLancamento, dataEmUso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataLancamento
@@ -368,8 +368,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(5);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataLancamento { DataDeTermino = DateTime.Today };
@@ -388,8 +388,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(-30);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataLancamento { DataDeInicio = DateTime.Today };
@@ -411,8 +411,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataForaDoIntervalo = DateTime.Today.AddDays(-30);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataComAtraso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataForaDoIntervalo, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataComAtraso, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataForaDoIntervalo, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataVencimento
@@ -448,8 +448,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(5);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataVencimento { DataDeTermino = DateTime.Today };
@@ -467,8 +467,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             var dataQueNaoDevePassar = DateTime.Today.AddDays(-30);
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataParaFiltrar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", dataVencimento: dataQueNaoDevePassar, codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             var filtro = new FiltroParcelasClientePorDataVencimento { DataDeInicio = DateTime.Today };
@@ -489,8 +489,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // two items differ only in branch.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber, codigoDaFilial: 1),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber, codigoDaFilial: 2)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida, codigoDaFilial: 1),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida, codigoDaFilial: 2)
             };
 
             // The branch filter matches by membership in a list. Branch 2 is not in { 1 }, so only
@@ -514,8 +514,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // items differ only in that value.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(1, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(2, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(1, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(2, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             // The single-number filter compares against the internal number (the first helper
@@ -539,8 +539,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // can be compared side by side.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(1, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(2, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(1, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(2, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida)
             };
 
             // This is the list form of the number filter. Each internal number is checked for
@@ -564,8 +564,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // 100m balance remains.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber, saldoParcela: 100m),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber, saldoParcela: 0m)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida, saldoParcela: 100m),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida, saldoParcela: 0m)
             };
 
             var filtro = new FiltroParcelasClientePorSaldoPositivo { FiltrasSaldoPositivo = true };
@@ -601,15 +601,15 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             // invoice type, so the received-payment item is dropped.
             var parcelas = new List<ParcelaCliente>
             {
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber),
-                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.PagamentoRecebido)
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida),
+                DadosParcelaClienteParaTeste.ObterParcelaCliente(DocumentoId, CodigoCliente, "N", codigoDoTipoDeDocumento: TiposDeDocumentosDaParcelaClienteEnum.RecebimentoPorConta)
             };
 
             var filtro = new FiltroParcelasClientePorTipoDeDocumento
             {
                 TiposDeDocumentosDaParcelas = new List<TiposDeDocumentosDaParcelaClienteEnum>
                 {
-                    TiposDeDocumentosDaParcelaClienteEnum.FaturaDeContasAReceber
+                    TiposDeDocumentosDaParcelaClienteEnum.NotaFiscalDeSaida
                 }
             };
 
@@ -653,7 +653,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.ParcelaClientes
             Assert.Equal(objetoEsperado.TaxaMoeda, objetoDoBanco.TaxaMoeda);
             Assert.Equal(objetoEsperado.Moeda, objetoDoBanco.Moeda);
             Assert.Equal(objetoEsperado.CodigoBloqueioPagamento, objetoDoBanco.CodigoBloqueioPagamento);
-            Assert.Equal(objetoEsperado.TrasancaoId, objetoDoBanco.TrasancaoId);
+            Assert.Equal(objetoEsperado.TransacaoId, objetoDoBanco.TransacaoId);
             Assert.Equal(objetoEsperado.FilialCombo, objetoDoBanco.FilialCombo);
         }
 

@@ -198,8 +198,8 @@ public static class DadosDeParcelaParaTeste
     {
         List<Parcela> parcelas =
         [
-            new Parcela { Status = StatusDaParcela.Aberta },
-            new Parcela { Status = StatusDaParcela.Baixada },
+            new Parcela { Status = StatusDaParcela.Aberto },
+            new Parcela { Status = StatusDaParcela.Fechado },
         ];
         return parcelas;
     }
@@ -332,7 +332,7 @@ public static class DadosDeParcelaParaTeste
             NumeroDaParcela = 1,
             TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada,
             NrTentativasGerarPagamento = 1,
-            StatusProcessamentoEnum = StatusProcessamentoEnum.ErroAoProcessar,
+            StatusProcessamentoEnum = StatusProcessamentoEnum.Erro,
             LogErro = "erro-teste"
         };
 }

@@ -1703,7 +1703,7 @@ public class TesteTodasAsParcelas
         var parcelas = DadosDeParcelaParaTeste.ObterParcelasParaFiltroPorStatusProcessamento();
         // Only instalments whose status is in the list pass. The list here holds JaProcessado, and
         // only the first instalment matches.
-        var filtro = new FiltroPorStatusProcessamento { StatusProcessamento = [StatusProcessamentoEnum.JaProcessado] };
+        var filtro = new FiltroPorStatusProcessamento { StatusProcessamento = [StatusProcessamentoEnum.Processado] };
 
         // Act
         var resultado = parcelas.Where(filtro.ObterExpressaoLambdaParaFiltro().Compile()).ToList();

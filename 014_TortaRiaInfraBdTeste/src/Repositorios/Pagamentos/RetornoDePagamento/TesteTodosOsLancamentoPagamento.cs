@@ -186,7 +186,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.RetornoDePagamento
             LancamentoPagamento lancamento = DadosDeLancamentoPagamentoParaTeste.ObterLancamento(codigoRetorno: 7, numeroPagamento: 700);
             _banco.Inserir(TabelaLancamento, DadosDeLancamentoPagamentoParaTeste.ObterLancamentoParaTeste(codigoRetorno: 7, numeroPagamento: 700));
 
-            var lancamentos = _todosOsLancamentoPagamento.ObterTodosNumeroPagamentoECodigoRetorno(numeroPagamento: 700, codigoRetorno: 7);
+            var lancamentos = _todosOsLancamentoPagamento.ObterTodosNumeroPagamentoECodigoRetorno(numeroPagamento: 700, codigoDoRetorno: 7);
 
             Assert.Single(lancamentos);
 

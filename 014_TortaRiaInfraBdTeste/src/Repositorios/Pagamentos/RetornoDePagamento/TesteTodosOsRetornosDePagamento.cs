@@ -14,7 +14,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.RetornoDePagamento;
 /// every test clears and refills the same table, and a test running alongside could wipe its rows
 /// or add to its count.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsRetornosDePagamento
 {
     /// <summary>

@@ -8,7 +8,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.TipoPagamentoBanco;
 /// Joins the shared xUnit collection so these tests use the one fixture and never run in parallel
 /// with the other migration and repository tests.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsTipoDePagamentoBanco
 {
     private readonly ITodosOsTipoDePagamentoBanco _todosOsTipoDePagamentoBanco;

@@ -109,7 +109,7 @@ public class TesteTodosOsBoletos
 
 		// The number passed here matches the pmntNum given to the sample slip, and the expected
 		// key is that slip's boeKey.
-		var chave = _todosOsBoletos.ObterChaveBoleto(numero: 3001);
+		var chave = _todosOsBoletos.ObterChaveBoleto(numeroBoleto: 3001);
 
 		Assert.Equal(5001, chave);
 	}
@@ -120,7 +120,7 @@ public class TesteTodosOsBoletos
 		LimparTabelasDoCenario();
 		MontarBoletoCompleto();
 
-		var numero = _todosOsBoletos.ObterNumeroBoleto(boeKey: 5001);
+		var numero = _todosOsBoletos.ObterNumeroBoleto(chaveBoleto: 5001);
 
 		// The 100 comes from the sample slip data, not from pmntNum 3001. So the number returned
 		// by key is a different column from the one used for lookup in ObterChaveBoleto.
@@ -490,8 +490,8 @@ public class TesteTodosOsBoletos
 		// The transaction header and its line are linked by transacaoId 1, and the line points at
 		// boeKey 5001. Both rows are needed for the payment date to reach the slip. Yesterday's
 		// date is used so the asserted value can only come from this transaction.
-		_banco.Inserir(TabelaTransacaoBoleto, DadosDeBoletoParaTeste.ObterTransacaoBoletoOBOT(boletoId: 1, dataPagamento: dataPagamentoEsperada));
-		_banco.Inserir(TabelaTransacaoBoletoLinha, DadosDeBoletoParaTeste.ObterTransacaoBoletoLinhaBOT1(transacaoId: 1, baseEntryInvoice: 1, boeKey: 5001));
+		_banco.Inserir(TabelaTransacaoBoleto, DadosDeBoletoParaTeste.ObterTransacaoBoletoOBOT(transacaoId: 1, dataLancamento: dataPagamentoEsperada));
+		_banco.Inserir(TabelaTransacaoBoletoLinha, DadosDeBoletoParaTeste.ObterTransacaoBoletoLinhaBOT1(numeroBoleto: 1, transacaoId: 1, boletoId: 5001));
 
 		var boleto = _todosOsBoletos.ObterPor(boeKey: 5001);
 

@@ -14,13 +14,13 @@ public static class DadosDeTipoDeTransferenciaParaTeste
 	{
 		return
 		[
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.NAODEFINIDO, "Não Definido"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.TedCip,       "TED CIP"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.TedStr,       "TED STR"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.DocCompe,     "DOC COMPE"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.CreditoEmConta,     "Credito em Conta"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.PixTransfProprioBanco, "PIX Transf. Próprio Banco"),
-			new KeyValuePair<short, string>((short)TiposDeTransferencia.PixTransfOutroBanco,     "PIX Transf. Outro Banco")
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.Nenhum, "Não Definido"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.TED_CIP,       "TED CIP"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.TED_STR,       "TED STR"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.DOC,     "DOC COMPE"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.CreditoEmConta,     "Credito em Conta"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco, "PIX Transf. Próprio Banco"),
+			new KeyValuePair<short, string>((short)TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco,     "PIX Transf. Outro Banco")
 		];
 	}
 }

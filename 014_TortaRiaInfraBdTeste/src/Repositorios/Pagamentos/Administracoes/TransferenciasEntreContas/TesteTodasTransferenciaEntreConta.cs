@@ -32,7 +32,7 @@ public class TesteTodasTransferenciaEntreConta
     /// with its database id filled in. Tests compare reads from the repository against this object,
     /// so it must not go through the repository under test.
     /// </summary>
-    private TransferenciaEntreConta IncluirTransferenciaEntreConta(BoletoStatus status = BoletoStatus.Pendente, BoletoSituacao situacao = BoletoSituacao.Entrante)
+    private TransferenciaEntreConta IncluirTransferenciaEntreConta(BoletoStatus status = BoletoStatus.Gerado, BoletoSituacao situacao = BoletoSituacao.Gerado)
     {
         // The row written to the table and the object returned for comparison come from two
         // separate builders. Both receive the same status and situation, so they only stay equal
@@ -143,11 +143,11 @@ public class TesteTodasTransferenciaEntreConta
         var transferenciaEntreConta     = IncluirTransferenciaEntreConta();
         // AtualizarSituacao receives only ids and a new situation, so the other fields are not
         // sent.
-        _todasTransferenciaEntreConta.AtualizarSituacao([transferenciaEntreConta.Id], BoletoSituacao.Erro);
+        _todasTransferenciaEntreConta.AtualizarSituacao([transferenciaEntreConta.Id], BoletoSituacao.Rejeitado);
 
         var situacao = _banco.ExecutarEscalar<int>($"SELECT \"Situacao\" FROM \"{TabelaTransferenciaEntreConta}\" WHERE \"Id\" = {transferenciaEntreConta.Id}");
             
-        Assert.Equal((int)BoletoSituacao.Erro, situacao);
+        Assert.Equal((int)BoletoSituacao.Rejeitado, situacao);
     }
 
     [Fact]
@@ -158,10 +158,10 @@ public class TesteTodasTransferenciaEntreConta
         var transferenciaEntreConta = IncluirTransferenciaEntreConta();               
         // This overload takes the situation as a plain int. The test checks that it is written to
         // the same Situacao column that the enum-based update uses.
-        _todasTransferenciaEntreConta.AtualizarSituacaoDeProcessamento(transferenciaEntreConta.Id, (int)BoletoSituacao.SaidoParaOBanco );
+        _todasTransferenciaEntreConta.AtualizarSituacaoDeProcessamento(transferenciaEntreConta.Id, (int)BoletoSituacao.Remessa );
         var situacao = _banco.ExecutarEscalar<int>($"SELECT \"Situacao\" FROM \"{TabelaTransferenciaEntreConta}\" WHERE \"Id\" = {transferenciaEntreConta.Id}");
             
-        Assert.Equal((int)BoletoSituacao.SaidoParaOBanco, situacao);
+        Assert.Equal((int)BoletoSituacao.Remessa, situacao);
     }
 
     [Fact]

@@ -64,7 +64,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
 
         public const int QuantidadeAssinaturasPadrao = 2;
 
-        public const TipoChavePixEnum TipoChavePixPadrao = TipoChavePixEnum.Cnpj;
+        public const TipoChavePixEnum TipoChavePixPadrao = TipoChavePixEnum.ChaveCpfCnpj;
 
         /// <summary>
         /// The Pix key is the payee's registration number, which matches TipoChavePixPadrao being
@@ -83,8 +83,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
         /// defaults.
         /// </summary>
         public static TransferenciaParaCliente ObterTransferenciaParaCliente(
-            BoletoStatus status = BoletoStatus.Aberto,
-            BoletoSituacao situacao = BoletoSituacao.Aberto,
+            BoletoStatus status = BoletoStatus.Gerado,
+            BoletoSituacao situacao = BoletoSituacao.Gerado,
             bool comDataDoPagamento = true,
             int? codigoTransferenciaSap = 500,
             string favorecidoEnderecoTipoLogradouro = FavorecidoEnderecoTipoLogradouroPadrao,
@@ -105,7 +105,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
                 NomeCliente = "Cliente Teste",
                 ContratoOrigem = ContratoOrigem,
                 ValorDaTransferencia = 500m,
-                TiposDeTransferenciaEnum = TiposDeTransferenciaEnum.TED,
+                TiposDeTransferenciaEnum = TiposDeTransferenciaEnum.TED_STR,
                 FormaDePagamentoBanco = TipoDePagamentoBanco,
                 StatusEnum = status,
                 SituacaoEnum = situacao,
@@ -154,8 +154,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
         /// row.
         /// </summary>
         public static Dictionary<string, object> ObterTransferenciaParaClienteParaTeste(
-            BoletoStatus status = BoletoStatus.Aberto,
-            BoletoSituacao situacao = BoletoSituacao.Aberto,
+            BoletoStatus status = BoletoStatus.Gerado,
+            BoletoSituacao situacao = BoletoSituacao.Gerado,
             bool comDataDoPagamento = true,
             int? codigoTransferenciaSap = 500)
         {
@@ -167,7 +167,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
                 ["NomeCliente"] = "Cliente Teste",
                 ["ContratoOrigem"] = ContratoOrigem,
                 ["ValorDaTransferencia"] = 500m,
-                ["TipoDeTransfrencia"] = (int)TiposDeTransferenciaEnum.TED,
+                ["TipoDeTransfrencia"] = (int)TiposDeTransferenciaEnum.TED_STR,
                 ["FormaDePagamentoBanco"] = TipoDePagamentoBanco,
                 ["Status"] = (int)status,
                 ["Situacao"] = (int)situacao,

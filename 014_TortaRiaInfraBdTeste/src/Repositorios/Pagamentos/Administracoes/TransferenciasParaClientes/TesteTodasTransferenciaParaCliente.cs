@@ -36,11 +36,11 @@ public class TesteTodasTransferenciaParaCliente
 
     /// <summary>
     /// Seeds one row through the raw helper, not the repository, so repository reads are checked
-    /// against data the repository did not write. The defaults give a Normal status and NORMAL
+    /// against data the repository did not write. The defaults give a Gerado status and Gerado
     /// situation row, which the filter tests below rely on.
     /// </summary>
     private TransferenciaParaCliente IncluirTransferenciaParaCliente(
-        BoletoStatus status = BoletoStatus.Normal, BoletoSituacao situacao = BoletoSituacao.NORMAL)
+        BoletoStatus status = BoletoStatus.Gerado, BoletoSituacao situacao = BoletoSituacao.Gerado)
     {
         var dictTransferenciaParaCliente = DadosDeTransferenciaParaClienteParaTeste.ObterTransferenciaParaClienteParaTeste(status, situacao);
         _banco.Inserir(TabelaTransferenciaParaCliente, dictTransferenciaParaCliente);
@@ -159,11 +159,11 @@ public class TesteTodasTransferenciaParaCliente
         {
             _banco.LimparTabela(TabelaTransferenciaParaCliente);
             var transferencia = IncluirTransferenciaParaCliente();
-            _todasAsTransferenciaParaCliente.AtualizarSituacao([transferencia.Id], BoletoSituacao.REMARCADO);
+            _todasAsTransferenciaParaCliente.AtualizarSituacao([transferencia.Id], BoletoSituacao.Agendado);
             var transfRemovida = _banco.ObterPor<TransferenciaParaCliente>(x => x.Id == transferencia.Id);
             // Mirrors the expected change on the local object, because AtualizarSituacao takes
             // only ids and the local object is not touched.
-            transferencia.SituacaoEnum = BoletoSituacao.REMARCADO;
+            transferencia.SituacaoEnum = BoletoSituacao.Agendado;
             ValidarTransferenciaParaCliente(transferencia, transfRemovida);
         }
 
@@ -174,9 +174,9 @@ public class TesteTodasTransferenciaParaCliente
             var transferencia = IncluirTransferenciaParaCliente();
             // This method takes the situation as an int, so the enum is cast to its underlying
             // value. The expected object below is set through SituacaoEnum to the same member.
-            _todasAsTransferenciaParaCliente.AtualizarSituacaoDeProcessamento(transferencia.Id, (int)BoletoSituacao.AGE_GERACAO_ARQUIVO);
+            _todasAsTransferenciaParaCliente.AtualizarSituacaoDeProcessamento(transferencia.Id, (int)BoletoSituacao.EmProcessamento);
             var transfRemovida = _banco.ObterPor<TransferenciaParaCliente>(x => x.Id == transferencia.Id);
-            transferencia.SituacaoEnum = BoletoSituacao.AGE_GERACAO_ARQUIVO;
+            transferencia.SituacaoEnum = BoletoSituacao.EmProcessamento;
             ValidarTransferenciaParaCliente(transferencia, transfRemovida);
         }
 
@@ -298,8 +298,8 @@ public class TesteTodasTransferenciaParaCliente
             _banco.LimparTabela(TabelaTransferenciaParaCliente);
             var transferencia = IncluirTransferenciaParaCliente();
 
-            // Situation 1 and status 1 (below) must equal the values stored for the default NORMAL
-            // situation and Normal status seeded by IncluirTransferenciaParaCliente.
+            // Situation 1 and status 1 (below) must equal the values stored for the default Gerado
+            // situation and Gerado status seeded by IncluirTransferenciaParaCliente.
             var filtro = new FiltraTransferenciaParaClientePorSituacao()
             {
                 ListaDeSituacao = [1]

@@ -40,7 +40,7 @@ public static class DadosDeContaAPagarBoletoSapParaTeste
         // Moq returns an object whose TipoDePagamento is NaoImplementado and whose other members
         // hold Moq defaults, for tests of the path with no real payment method.
         return Mock.Of<MeldeVel.Dominio.Pagamentos.Administracoes.IMeioDePagamento>(x =>
-            x.TipoDePagamento == MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento.NaoImplementado);
+            x.TipoDePagamento == MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento.NaoConfigurado);
     }
 
     public static MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.MeioDePagamentoTransferencia ObterMeioDePagamentoTransferencia(
@@ -59,7 +59,7 @@ public static class DadosDeContaAPagarBoletoSapParaTeste
     public static MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.MeioDePagamentoBoleto ObterMeioDePagamentoBoleto(
         bool restrigirProjeto = false, string? projeto = null)
     {
-        return new MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.MeioDePagamentoBoleto
+        return new MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.MeioDePagamentoBoleto(Mock.Of<FluentValidation.IValidator<MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.MeioDePagamentoBoleto>>())
         {
             DataDePagamento = DateTime.Today.AddDays(3),
             RestrigirProjeto = restrigirProjeto,
@@ -70,7 +70,7 @@ public static class DadosDeContaAPagarBoletoSapParaTeste
     public static MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.MeioDePagamentoPixQrCode ObterMeioDePagamentoPixQrCode(
         bool restrigirProjeto = false, string? projeto = null)
     {
-        return new MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.MeioDePagamentoPixQrCode
+        return new MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.MeioDePagamentoPixQrCode(Mock.Of<FluentValidation.IValidator<MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes.MeioDePagamentoPixQrCode>>())
         {
             TipoDePagamento = MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento.PixQrCode,
             DataDePagamento = DateTime.Today.AddDays(3),
@@ -108,7 +108,7 @@ public static class DadosDeContaAPagarBoletoSapParaTeste
     public static Parcela ObterParcela(
         int numeroInterno = 1,
         short numeroDaParcela = 1,
-        TiposDeDocumentosDaParcelaEnum tipoDeDocumento = TiposDeDocumentosDaParcelaEnum.TituloAReceber,
+        TiposDeDocumentosDaParcelaEnum tipoDeDocumento = TiposDeDocumentosDaParcelaEnum.ContaAReceber,
         decimal totalAPagar = 500m,
         decimal valorDoDesconto = 0m,
         decimal totalMoedaEstrangeira = 500m,

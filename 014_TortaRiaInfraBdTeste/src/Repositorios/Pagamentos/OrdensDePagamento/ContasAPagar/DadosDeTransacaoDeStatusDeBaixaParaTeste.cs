@@ -24,7 +24,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
         return new TransacaoDeStatusDeBaixa
         {
             StatusDeOrigem = StatusDasTransacaosDeBaixa.Gerado,
-            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelada,
+            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelado,
             DataPagamento = new DateTime(2026, 1, 10),
             ContasAPagas =
             [
@@ -160,7 +160,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
         return new TransacaoDeStatusDeBaixa
         {
             StatusDeOrigem = StatusDasTransacaosDeBaixa.Gerado,
-            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelada,
+            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelado,
             DataPagamento = new DateTime(2026, 1, 14),
             ContasAPagas =
             [
@@ -218,19 +218,19 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
                                 // One installment of each document type, with NumeroNota 700, 701
                                 // and 702 and NumeroInterno 1 to 3. A test can map each result
                                 // back to its type.
-                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalEntrada,
+                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada,
                                 NumeroNota = 700,
                                 NumeroInterno = 1
                             },
                             new Parcela
                             {
-                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.Titulo,
+                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.ContaAReceber,
                                 NumeroNota = 701,
                                 NumeroInterno = 2
                             },
                             new Parcela
                             {
-                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LCM,
+                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento,
                                 NumeroNota = 702,
                                 NumeroInterno = 3
                             }
@@ -274,7 +274,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
                             {
                                 // Continues the installment numbering from the three-installment
                                 // fixture: NumeroNota 703 and NumeroInterno 4 follow 702 and 3.
-                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LCM,
+                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento,
                                 NumeroNota = 703,
                                 NumeroInterno = 4
                             }
@@ -335,7 +335,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
         [
             new Parcela
             {
-                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LCM,
+                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento,
                 NumeroNota = 900,
                 NumeroInterno = 9
             }
@@ -422,7 +422,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
                         [
                             new Parcela
                             {
-                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalEntrada,
+                                TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada,
                                 NumeroNota = 900,
                                 NumeroInterno = 1
                             }
@@ -448,7 +448,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
         return new TransacaoDeStatusDeBaixa
         {
             StatusDeOrigem = StatusDasTransacaosDeBaixa.Pago,
-            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelada,
+            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelado,
             DataPagamento = new DateTime(2026, 1, 20),
             ContasAPagas =
             [
@@ -477,7 +477,7 @@ public static class DadosDeTransacaoDeStatusDeBaixaParaTeste
         return new TransacaoDeStatusDeBaixa
         {
             StatusDeOrigem = (StatusDasTransacaosDeBaixa)99,
-            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelada,
+            StatusDeDestino = StatusDasTransacaosDeBaixa.Cancelado,
             DataPagamento = new DateTime(2026, 1, 21),
             ContasAPagas =
             [

@@ -6,7 +6,6 @@ using B1SLayer;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Integridade;
-using MeldeVel.Dominio.Parametros.ConexaoBd;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
@@ -17,7 +16,6 @@ using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
-using MeldeVel.Dominio.Permissoes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.OrdensDePagamento.ContasAPagar;
 using Moq;
 using Xunit;
@@ -984,7 +982,7 @@ public class TesteTodasAsContasAPagarSl
     /// the same successful path with no special handling.
     /// </summary>
     [Theory]
-    [InlineData(TiposDeDocumentosDaParcelaEnum.NotaFiscal)]
+    [InlineData(TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada)]
     [InlineData(TiposDeDocumentosDaParcelaEnum.PrestacaoDeContas)]
     [InlineData(TiposDeDocumentosDaParcelaEnum.NaoIdenticado)]
     public void Incluir_deve_incluir_pagamento_para_outros_tipos_de_documento_da_parcela(TiposDeDocumentosDaParcelaEnum tipoDeDocumento)

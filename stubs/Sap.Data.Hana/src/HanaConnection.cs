@@ -1,6 +1,10 @@
-// Stand-in for the SAP HANA ADO.NET client (Sap.Data.Hana): no HANA server can be reached from
-// this machine, so a connection keeps its connection string and fails to open.
+// Stand-in for the SAP HANA ADO.NET client (Sap.Data.Hana): no HANA server can be had, so on .NET a
+// connection hands on to PostgreSQL through Npgsql. The HANA connection string keeps its form:
+// SERVERNODE (or Server) is host:port, UID/PWD the role, DATABASENAME the database (the role's
+// name when absent), CURRENTSCHEMA the schema searched first; each HANA schema is a schema of that
+// one database. The netstandard2.0 build (the net48 programs) has no server to reach.
 using System;
+using System.Collections.Concurrent;
 using System.Data;
 using System.Data.Common;
 
@@ -8,12 +12,25 @@ namespace Sap.Data.Hana
 {
     public sealed class HanaConnection : DbConnection
     {
+        private static readonly ConcurrentDictionary<string, bool> BancosPreparados = new ConcurrentDictionary<string, bool>();
         private readonly DbConnectionStringBuilder _partes = new DbConnectionStringBuilder();
+
+        static HanaConnection()
+        {
+            // HANA's TIMESTAMP has no time zone: DateTime values of any Kind are written as they are.
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        }
+
+        public HanaConnection()
+        {
+        }
 
         public HanaConnection(string connectionString)
         {
             ConnectionString = connectionString;
         }
+
+        internal DbConnection Interna { get; private set; }
 
         public override string ConnectionString
         {
@@ -21,27 +38,95 @@ namespace Sap.Data.Hana
             set => _partes.ConnectionString = value ?? string.Empty;
         }
 
-        public override string Database => Parte("CURRENTSCHEMA");
+        public override string Database => Parte("CURRENTSCHEMA").Trim('"');
 
-        public override string DataSource => Parte("serverNode");
+        public override string DataSource => Parte("SERVERNODE", "Server");
 
-        public override string ServerVersion => string.Empty;
+        public override string ServerVersion => Interna?.ServerVersion ?? string.Empty;
 
-        public override ConnectionState State => ConnectionState.Closed;
+        public override ConnectionState State => Interna?.State ?? ConnectionState.Closed;
 
-        public override void Open() =>
-            throw new InvalidOperationException($"Nenhum servidor HANA está disponível em [{DataSource}].");
-
-        public override void Close()
+        public override void Open()
         {
+            if (State == ConnectionState.Open)
+                return;
+
+            Interna ??= CriarConexaoInterna();
+            Interna.Open();
+
+            // The HANA objects that PostgreSQL lacks are created once per database.
+            if (BancosPreparados.TryAdd(Interna.DataSource + "/" + Interna.Database, true))
+                ObjetosDoHana.Criar(Interna);
         }
 
-        public override void ChangeDatabase(string databaseName) => _partes["CURRENTSCHEMA"] = databaseName;
+        public override void Close() => Interna?.Close();
 
-        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => throw new InvalidOperationException("A conexão HANA não está aberta.");
+        public override void ChangeDatabase(string databaseName)
+        {
+            _partes["CURRENTSCHEMA"] = databaseName;
+            if (State != ConnectionState.Open)
+                return;
 
-        protected override DbCommand CreateDbCommand() => throw new InvalidOperationException("A conexão HANA não está aberta.");
+            using var comando = Interna.CreateCommand();
+            comando.CommandText = "SET search_path TO " + CaminhoDeBusca();
+            comando.ExecuteNonQuery();
+        }
 
-        private string Parte(string nome) => _partes.TryGetValue(nome, out var valor) ? valor?.ToString() : string.Empty;
+        public new HanaTransaction BeginTransaction() => (HanaTransaction)BeginDbTransaction(IsolationLevel.Unspecified);
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) =>
+            new HanaTransaction(this, Interna.BeginTransaction(isolationLevel));
+
+        public new HanaCommand CreateCommand() => new HanaCommand { Connection = this };
+
+        protected override DbCommand CreateDbCommand() => CreateCommand();
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Interna?.Dispose();
+            base.Dispose(disposing);
+        }
+
+        // CURRENTSCHEMA first, then public, where the HANA objects live.
+        private string CaminhoDeBusca()
+        {
+            var esquema = Database;
+            return string.IsNullOrEmpty(esquema) ? "public" : "\"" + esquema.Replace("\"", "\"\"") + "\", public";
+        }
+
+        private DbConnection CriarConexaoInterna()
+        {
+#if NET
+            var servidor = DataSource.Split(',')[0];
+            var separador = servidor.LastIndexOf(':');
+            var npgsql = new Npgsql.NpgsqlConnectionStringBuilder
+            {
+                Host = separador < 0 ? servidor : servidor.Substring(0, separador),
+                Username = Parte("UID", "User Id", "UserName"),
+                Password = Parte("PWD", "Password"),
+                SearchPath = CaminhoDeBusca(),
+                Enlist = false,
+            };
+            if (separador >= 0)
+                npgsql.Port = int.Parse(servidor.Substring(separador + 1));
+            var banco = Parte("DATABASENAME");
+            if (!string.IsNullOrEmpty(banco))
+                npgsql.Database = banco;
+            if (int.TryParse(Parte("Max Pool Size"), out var maximo))
+                npgsql.MaxPoolSize = maximo;
+            return new Npgsql.NpgsqlConnection(npgsql.ConnectionString);
+#else
+            throw new InvalidOperationException($"Nenhum servidor HANA está disponível em [{DataSource}].");
+#endif
+        }
+
+        private string Parte(params string[] nomes)
+        {
+            foreach (var nome in nomes)
+                if (_partes.TryGetValue(nome, out var valor) && valor != null)
+                    return valor.ToString();
+            return string.Empty;
+        }
     }
 }

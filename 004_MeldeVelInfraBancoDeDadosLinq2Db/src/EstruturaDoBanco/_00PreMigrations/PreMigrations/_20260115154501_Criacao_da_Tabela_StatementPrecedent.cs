@@ -8,7 +8,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.
 /// Migration step that creates the StatementPrecedent lookup table, or completes its columns if the
 /// table is already there. The version number sets its run order among the other pre-migrations.
 /// </summary>
-[Migration(20260115154501, "Criação da tabela IV_IB_StatementPrecedent")]
+[Migration(20260115154513, "Criação da tabela IV_IB_StatementPrecedent")]
 public class _20260115154501_Criacao_da_Tabela_StatementPrecedent : Migration
 {
     /// <summary>

@@ -6,7 +6,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.
 /// The number follows the previous migration by one, so this table is created right after
 /// AdvancementDiscountBoe.
 /// </summary>
-[Migration(20260115154502, "Criação da tabela IV_IB_DiscountBoeMode")]
+[Migration(20260115154514, "Criação da tabela IV_IB_DiscountBoeMode")]
 public class _20260115154502_Criacao_da_Tabela_DiscountBoeMode : Migration
 {
     private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("DiscountBoeMode");

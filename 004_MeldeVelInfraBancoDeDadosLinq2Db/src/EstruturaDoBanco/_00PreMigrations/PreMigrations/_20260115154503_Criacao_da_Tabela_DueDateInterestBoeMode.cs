@@ -2,7 +2,7 @@ using FluentMigrator;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations;
 
-[Migration(20260115154503, "Criação da tabela IV_IB_DueDateInterestBoeMode")]
+[Migration(20260115154515, "Criação da tabela IV_IB_DueDateInterestBoeMode")]
 public class _20260115154503_Criacao_da_Tabela_DueDateInterestBoeMode : Migration
 {
     private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("DueDateInterestBoeMode");

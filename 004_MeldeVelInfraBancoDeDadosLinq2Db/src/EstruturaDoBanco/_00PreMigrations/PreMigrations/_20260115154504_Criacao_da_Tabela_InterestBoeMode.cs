@@ -2,7 +2,7 @@ using FluentMigrator;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations;
 
-[Migration(20260115154504, "Criação da tabela IV_IB_InterestBoeMode")]
+[Migration(20260115154516, "Criação da tabela IV_IB_InterestBoeMode")]
 public class _20260115154504_Criacao_da_Tabela_InterestBoeMode : Migration
 {
     private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("InterestBoeMode");

@@ -8,7 +8,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.
 /// Migration step that creates the TicketStatusMask lookup table, or adds missing columns to an
 /// existing one.
 /// </summary>
-[Migration(20260115154505, "Criação da tabela IV_IB_TicketStatusMask")]
+[Migration(20260115154517, "Criação da tabela IV_IB_TicketStatusMask")]
 public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
 {
     private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TicketStatusMask");

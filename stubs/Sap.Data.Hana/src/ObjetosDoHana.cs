@@ -1,0 +1,39 @@
+// Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
+// FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
+// CURRENTSCHEMA) and in sys: the DUMMY table, IFNULL and CURRENT_IDENTITY_VALUE(), and the catalog
+// views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS, PROCEDURES.
+using System.Data.Common;
+
+namespace Sap.Data.Hana
+{
+    internal static class ObjetosDoHana
+    {
+        private static readonly string[] Catalogo =
+        {
+            "schemas AS SELECT nspname::varchar AS schema_name FROM pg_namespace",
+            "tables AS SELECT table_schema::varchar AS schema_name, table_name::varchar AS table_name FROM information_schema.tables WHERE table_type = 'BASE TABLE'",
+            "m_tables AS SELECT schema_name, table_name FROM public.tables",
+            "table_columns AS SELECT table_schema::varchar AS schema_name, table_name::varchar AS table_name, column_name::varchar AS column_name, upper(data_type)::varchar AS data_type_name, character_maximum_length AS length, numeric_scale AS scale, is_nullable::varchar AS is_nullable, ordinal_position AS position, column_default::varchar AS default_value FROM information_schema.columns",
+            "views AS SELECT table_schema::varchar AS schema_name, table_name::varchar AS view_name FROM information_schema.views",
+            "sequences AS SELECT sequence_schema::varchar AS schema_name, sequence_name::varchar AS sequence_name FROM information_schema.sequences",
+            "indexes AS SELECT schemaname::varchar AS schema_name, tablename::varchar AS table_name, indexname::varchar AS index_name FROM pg_indexes",
+            "constraints AS SELECT c.constraint_schema::varchar AS schema_name, c.table_name::varchar AS table_name, k.column_name::varchar AS column_name, c.constraint_name::varchar AS constraint_name, c.constraint_type = 'PRIMARY KEY' AS is_primary_key, c.constraint_type IN ('PRIMARY KEY', 'UNIQUE') AS is_unique_key FROM information_schema.table_constraints c LEFT JOIN information_schema.key_column_usage k USING (constraint_schema, constraint_name, table_name)",
+            "procedures AS SELECT routine_schema::varchar AS schema_name, routine_name::varchar AS procedure_name FROM information_schema.routines",
+        };
+
+        public static void Criar(DbConnection conexao)
+        {
+            var sql = "BEGIN; SELECT pg_advisory_xact_lock(7001); CREATE SCHEMA IF NOT EXISTS sys; " +
+                      "CREATE OR REPLACE VIEW public.dummy AS SELECT 'X'::varchar(1) AS dummy; " +
+                      "CREATE OR REPLACE FUNCTION public.ifnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
+                      "CREATE OR REPLACE FUNCTION public.current_identity_value() RETURNS bigint LANGUAGE sql AS 'SELECT lastval()'; ";
+            foreach (var visao in Catalogo)
+                sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
+            sql += "CREATE OR REPLACE VIEW sys.dummy AS SELECT * FROM public.dummy; COMMIT;";
+
+            using var comando = conexao.CreateCommand();
+            comando.CommandText = sql;
+            comando.ExecuteNonQuery();
+        }
+    }
+}

@@ -1,0 +1,193 @@
+// Part of the Sap.Data.Hana stand-in: rewrites the HANA SQL that the project, linq2db's SapHana
+// provider and FluentMigrator's Hana generator send into PostgreSQL's, outside string literals,
+// quoted names and comments. Only these forms are rewritten:
+// - parameters: "?" (in order), ":name", ":"name"" and "@name" (when the command has that name);
+// - CREATE COLUMN|ROW TABLE -> CREATE TABLE;
+// - types: NVARCHAR(MAX)/NTEXT/NCLOB/CLOB -> TEXT, NVARCHAR/ALPHANUM/SHORTTEXT -> VARCHAR,
+//   NCHAR -> CHAR, BLOB/VARBINARY(n) -> BYTEA, TINYINT -> SMALLINT, DOUBLE -> DOUBLE PRECISION,
+//   DATETIME/SECONDDATE -> TIMESTAMP, MONEY -> DECIMAL(19,4), UNIQUEIDENTIFIER -> VARCHAR(36);
+// - CURRENT_UTCTIMESTAMP -> the UTC time;
+// - ALTER TABLE t ADD (c, ...) / ALTER (c type [NOT] NULL [DEFAULT v], ...) / DROP (c, ...) -> one
+//   ADD COLUMN / ALTER COLUMN ... TYPE ... USING, SET|DROP NOT NULL, SET DEFAULT / DROP COLUMN each;
+// - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
+// DUMMY, IFNULL, CURRENT_IDENTITY_VALUE() and the catalog views are objects (ObjetosDoHana).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Sap.Data.Hana
+{
+    internal static class TradutorDeSql
+    {
+        private const char Abre = '\u0001';
+        private const char Fecha = '\u0002';
+        private const string Token = "(?:\u0001\\d+\u0002|\\w+)";
+        private const string Nome = Token + "(?:\\s*\\.\\s*" + Token + ")?";
+        private const RegexOptions Opcoes = RegexOptions.IgnoreCase | RegexOptions.CultureInvariant;
+
+        private static readonly (Regex De, string Para)[] Trocas =
+        {
+            (new Regex(@"\bCREATE\s+(?:COLUMN|ROW)\s+TABLE\b", Opcoes), "CREATE TABLE"),
+            (new Regex(@"\bNVARCHAR\s*\(\s*MAX\s*\)|\b(?:NTEXT|NCLOB|CLOB)\b", Opcoes), "TEXT"),
+            (new Regex(@"\b(?:NVARCHAR|ALPHANUM|SHORTTEXT)\b", Opcoes), "VARCHAR"),
+            (new Regex(@"\bNCHAR\b", Opcoes), "CHAR"),
+            (new Regex(@"\bVARBINARY\s*\(\s*\d+\s*\)|\bBLOB\b", Opcoes), "BYTEA"),
+            (new Regex(@"\bTINYINT\b", Opcoes), "SMALLINT"),
+            (new Regex(@"\bDOUBLE\b(?!\s+PRECISION)", Opcoes), "DOUBLE PRECISION"),
+            (new Regex(@"\b(?:DATETIME|SECONDDATE)\b", Opcoes), "TIMESTAMP"),
+            (new Regex(@"\bMONEY\b", Opcoes), "DECIMAL(19,4)"),
+            (new Regex(@"\bUNIQUEIDENTIFIER\b", Opcoes), "VARCHAR(36)"),
+            (new Regex(@"\bCURRENT_UTCTIMESTAMP\b", Opcoes), "(now() AT TIME ZONE 'UTC')"),
+            (new Regex(@"\bRENAME\s+COLUMN\s+((?:" + Token + @"\s*\.\s*)?" + Token + @")\s*\.\s*(" + Token + @")\s+TO\b", Opcoes), "ALTER TABLE $1 RENAME COLUMN $2 TO"),
+            (new Regex(@"\bRENAME\s+TABLE\s+(" + Nome + @")\s+TO\b", Opcoes), "ALTER TABLE $1 RENAME TO"),
+        };
+
+        private static readonly Regex AlterarComLista = new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+(ADD|ALTER|DROP)\s*\(", Opcoes);
+        private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
+        private static readonly Regex PadraoDaColuna = new Regex(@"\s+DEFAULT\s+(.+)$", Opcoes | RegexOptions.Singleline);
+
+        /// <summary>The PostgreSQL text of a HANA command, and the parameter of each @pN it holds.</summary>
+        public static string Traduzir(string sql, HanaParameterCollection parametros, List<HanaParameter> usados)
+        {
+            var guardados = new List<string>();
+            var texto = new StringBuilder();
+            var posicional = 0;
+            for (var i = 0; i < sql.Length; i++)
+            {
+                var c = sql[i];
+                if (c == '\'' || c == '"')
+                {
+                    var fim = FimDoTrecho(sql, i, c);
+                    Guardar(texto, guardados, sql.Substring(i, fim - i));
+                    i = fim - 1;
+                }
+                else if (c == '-' && Proximo(sql, i) == '-' || c == '/' && Proximo(sql, i) == '*')
+                {
+                    var fim = c == '-' ? sql.IndexOf('\n', i) : sql.IndexOf("*/", i + 2, StringComparison.Ordinal) + 2;
+                    fim = fim <= 1 ? sql.Length : fim;
+                    Guardar(texto, guardados, sql.Substring(i, fim - i));
+                    i = fim - 1;
+                }
+                else if (c == '?' && posicional < parametros.Count)
+                {
+                    texto.Append(Marcador(parametros.Itens[posicional++], usados));
+                }
+                else if ((c == ':' || c == '@') && Proximo(sql, i) != ':' && (i == 0 || sql[i - 1] != ':')
+                         && LerNome(sql, i + 1, out var nome, out var fimDoNome) && parametros.Obter(nome) is HanaParameter parametro)
+                {
+                    texto.Append(Marcador(parametro, usados));
+                    i = fimDoNome - 1;
+                }
+                else
+                {
+                    texto.Append(c);
+                }
+            }
+
+            var resultado = texto.ToString();
+            foreach (var (de, para) in Trocas)
+                resultado = de.Replace(resultado, para);
+            resultado = AlterarListas(resultado);
+
+            return Regex.Replace(resultado, Abre + @"(\d+)" + Fecha, m => guardados[int.Parse(m.Groups[1].Value)]);
+        }
+
+        private static string Marcador(HanaParameter parametro, List<HanaParameter> usados)
+        {
+            usados.Add(parametro);
+            return "@p" + (usados.Count - 1);
+        }
+
+        private static void Guardar(StringBuilder texto, List<string> guardados, string trecho)
+        {
+            texto.Append(Abre).Append(guardados.Count).Append(Fecha);
+            guardados.Add(trecho);
+        }
+
+        private static char Proximo(string sql, int i) => i + 1 < sql.Length ? sql[i + 1] : '\0';
+
+        // The end of a literal or quoted name; a doubled delimiter stands for itself.
+        private static int FimDoTrecho(string sql, int inicio, char delimitador)
+        {
+            var i = inicio + 1;
+            while (i < sql.Length)
+            {
+                if (sql[i] == delimitador)
+                {
+                    if (Proximo(sql, i) != delimitador)
+                        return i + 1;
+                    i++;
+                }
+                i++;
+            }
+            return sql.Length;
+        }
+
+        private static bool LerNome(string sql, int inicio, out string nome, out int fim)
+        {
+            if (inicio < sql.Length && sql[inicio] == '"')
+            {
+                fim = FimDoTrecho(sql, inicio, '"');
+                nome = sql.Substring(inicio + 1, Math.Max(0, fim - inicio - 2));
+                return true;
+            }
+            fim = inicio;
+            while (fim < sql.Length && (char.IsLetterOrDigit(sql[fim]) || sql[fim] == '_'))
+                fim++;
+            nome = sql.Substring(inicio, fim - inicio);
+            return nome.Length > 0 && !char.IsDigit(nome[0]);
+        }
+
+        // ALTER TABLE t ADD|ALTER|DROP ( ... ): one clause per column of the list.
+        private static string AlterarListas(string sql)
+        {
+            Match m;
+            while ((m = AlterarComLista.Match(sql)).Success)
+            {
+                var abre = m.Index + m.Length;
+                var nivel = 1;
+                var fecha = abre;
+                var partes = new List<string>();
+                var inicioDaParte = abre;
+                for (; fecha < sql.Length && nivel > 0; fecha++)
+                {
+                    if (sql[fecha] == '(') nivel++;
+                    else if (sql[fecha] == ')') nivel--;
+                    if (nivel == 0 || nivel == 1 && sql[fecha] == ',')
+                    {
+                        partes.Add(sql.Substring(inicioDaParte, fecha - inicioDaParte).Trim());
+                        inicioDaParte = fecha + 1;
+                    }
+                }
+
+                var acao = m.Groups[2].Value.ToUpperInvariant();
+                var clausulas = partes.Where(p => p.Length > 0).Select(p =>
+                    acao == "ADD" ? "ADD COLUMN " + p :
+                    acao == "DROP" ? "DROP COLUMN " + p :
+                    AlterarColuna(p));
+                sql = sql.Substring(0, m.Index) + "ALTER TABLE " + m.Groups[1].Value + " " + string.Join(", ", clausulas) + sql.Substring(fecha);
+            }
+            return sql;
+        }
+
+        // "c type [DEFAULT v] [NOT] NULL" -> ALTER COLUMN c TYPE type USING c::type, SET|DROP NOT NULL, SET DEFAULT v.
+        private static string AlterarColuna(string definicao)
+        {
+            var espaco = definicao.IndexOfAny(new[] { ' ', '\t', '\r', '\n' });
+            var coluna = definicao.Substring(0, espaco);
+            var resto = definicao.Substring(espaco).Trim();
+            var nulidade = Nulidade.Match(" " + resto);
+            var padrao = PadraoDaColuna.Match(" " + Nulidade.Replace(" " + resto, string.Empty));
+            var tipo = PadraoDaColuna.Replace(Nulidade.Replace(" " + resto, string.Empty), string.Empty).Trim();
+
+            var clausulas = new List<string> { $"ALTER COLUMN {coluna} TYPE {tipo} USING {coluna}::{tipo}" };
+            if (nulidade.Success)
+                clausulas.Add($"ALTER COLUMN {coluna} " + (nulidade.Groups[1].Success ? "SET NOT NULL" : "DROP NOT NULL"));
+            if (padrao.Success)
+                clausulas.Add($"ALTER COLUMN {coluna} SET DEFAULT {padrao.Groups[1].Value.Trim()}");
+            return string.Join(", ", clausulas);
+        }
+    }
+}

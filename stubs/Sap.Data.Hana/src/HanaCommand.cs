@@ -104,12 +104,14 @@ namespace Sap.Data.Hana
             return comando;
         }
 
-        // Values that PostgreSQL keeps in another type than HANA: a Guid or a char is text there.
+        // Values that PostgreSQL keeps in another type than HANA: a Guid or a char is text there, a
+        // BOOLEAN column is a SMALLINT (TradutorDeSql).
         private static object Valor(object valor) => valor switch
         {
             null => DBNull.Value,
             Guid guid => guid.ToString(),
             char caractere => caractere.ToString(),
+            bool logico => (short)(logico ? 1 : 0),
             sbyte numero => (short)numero,
             ushort numero => (int)numero,
             uint numero => (long)numero,

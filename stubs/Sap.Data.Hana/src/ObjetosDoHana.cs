@@ -1,7 +1,8 @@
 // Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
-// CURRENTSCHEMA) and in sys: the DUMMY table, IFNULL and CURRENT_IDENTITY_VALUE(), and the catalog
+// CURRENTSCHEMA), in sys and, with upper-case names, in "SYS": the DUMMY table, IFNULL and CURRENT_IDENTITY_VALUE(), and the catalog
 // views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS, PROCEDURES.
+using System;
 using System.Data.Common;
 
 namespace Sap.Data.Hana
@@ -29,7 +30,11 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.current_identity_value() RETURNS bigint LANGUAGE sql AS 'SELECT lastval()'; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
-            sql += "CREATE OR REPLACE VIEW sys.dummy AS SELECT * FROM public.dummy; COMMIT;";
+            // "SYS"."VIEWS" and the like, quoted as HANA names them, with their columns in upper case.
+            sql += "CREATE OR REPLACE VIEW sys.dummy AS SELECT * FROM public.dummy; CREATE SCHEMA IF NOT EXISTS \"SYS\"; " +
+                   "DO $$ DECLARE v text; BEGIN FOREACH v IN ARRAY ARRAY['dummy', " + string.Join(", ", Array.ConvertAll(Catalogo, c => "'" + c.Substring(0, c.IndexOf(' ')) + "'")) + "] LOOP " +
+                   "EXECUTE format('CREATE OR REPLACE VIEW \"SYS\".%I AS SELECT %s FROM public.%I', upper(v), (SELECT string_agg(format('%I AS %I', column_name, upper(column_name)), ', ' ORDER BY ordinal_position) " +
+                   "FROM information_schema.columns WHERE table_schema = 'public' AND table_name = v), v); END LOOP; END $$; COMMIT;";
 
             using var comando = conexao.CreateCommand();
             comando.CommandText = sql;

@@ -5,10 +5,13 @@
 // - CREATE COLUMN|ROW TABLE -> CREATE TABLE;
 // - types: NVARCHAR(MAX)/NTEXT/NCLOB/CLOB -> TEXT, NVARCHAR/ALPHANUM/SHORTTEXT -> VARCHAR,
 //   NCHAR -> CHAR, BLOB/VARBINARY(n) -> BYTEA, TINYINT -> SMALLINT, DOUBLE -> DOUBLE PRECISION,
-//   DATETIME/SECONDDATE -> TIMESTAMP, MONEY -> DECIMAL(19,4), UNIQUEIDENTIFIER -> VARCHAR(36);
+//   BOOLEAN -> SMALLINT (HANA takes 1/0 for it), DATETIME/SECONDDATE -> TIMESTAMP, MONEY -> DECIMAL(19,4), UNIQUEIDENTIFIER -> VARCHAR(36);
+// - TRUE/FALSE -> 1/0 (BOOLEAN is SMALLINT); "NULL GENERATED ... AS IDENTITY" -> "GENERATED ...";
 // - CURRENT_UTCTIMESTAMP -> the UTC time;
 // - ALTER TABLE t ADD (c, ...) / ALTER (c type [NOT] NULL [DEFAULT v], ...) / DROP (c, ...) -> one
 //   ADD COLUMN / ALTER COLUMN ... TYPE ... USING, SET|DROP NOT NULL, SET DEFAULT / DROP COLUMN each;
+// - ALTER TABLE t DROP PRIMARY KEY -> drops the table's primary key constraint by its name;
+// - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v", EXEC -> EXECUTE);
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
 // DUMMY, IFNULL, CURRENT_IDENTITY_VALUE() and the catalog views are objects (ObjetosDoHana).
 using System;
@@ -34,17 +37,23 @@ namespace Sap.Data.Hana
             (new Regex(@"\b(?:NVARCHAR|ALPHANUM|SHORTTEXT)\b", Opcoes), "VARCHAR"),
             (new Regex(@"\bNCHAR\b", Opcoes), "CHAR"),
             (new Regex(@"\bVARBINARY\s*\(\s*\d+\s*\)|\bBLOB\b", Opcoes), "BYTEA"),
-            (new Regex(@"\bTINYINT\b", Opcoes), "SMALLINT"),
+            (new Regex(@"\b(?:TINYINT|BOOLEAN)\b", Opcoes), "SMALLINT"),
             (new Regex(@"\bDOUBLE\b(?!\s+PRECISION)", Opcoes), "DOUBLE PRECISION"),
             (new Regex(@"\b(?:DATETIME|SECONDDATE)\b", Opcoes), "TIMESTAMP"),
             (new Regex(@"\bMONEY\b", Opcoes), "DECIMAL(19,4)"),
             (new Regex(@"\bUNIQUEIDENTIFIER\b", Opcoes), "VARCHAR(36)"),
+            (new Regex(@"\bTRUE\b", Opcoes), "1"),
+            (new Regex(@"\bFALSE\b", Opcoes), "0"),
+            (new Regex(@"(?<!\bNOT\s+)\bNULL\s+(?=GENERATED\s)", Opcoes), ""),
             (new Regex(@"\bCURRENT_UTCTIMESTAMP\b", Opcoes), "(now() AT TIME ZONE 'UTC')"),
             (new Regex(@"\bRENAME\s+COLUMN\s+((?:" + Token + @"\s*\.\s*)?" + Token + @")\s*\.\s*(" + Token + @")\s+TO\b", Opcoes), "ALTER TABLE $1 RENAME COLUMN $2 TO"),
+            (new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+DROP\s+PRIMARY\s+KEY\b", Opcoes), "DO $$$$ BEGIN EXECUTE (SELECT 'ALTER TABLE ' || conrelid::regclass || ' DROP CONSTRAINT ' || quote_ident(conname) FROM pg_constraint WHERE contype = 'p' AND conrelid = to_regclass('$1')); END $$$$"),
             (new Regex(@"\bRENAME\s+TABLE\s+(" + Nome + @")\s+TO\b", Opcoes), "ALTER TABLE $1 RENAME TO"),
         };
 
         private static readonly Regex AlterarComLista = new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+(ADD|ALTER|DROP)\s*\(", Opcoes);
+        private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
+        private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
         private static readonly Regex PadraoDaColuna = new Regex(@"\s+DEFAULT\s+(.+)$", Opcoes | RegexOptions.Singleline);
 
@@ -90,6 +99,7 @@ namespace Sap.Data.Hana
             foreach (var (de, para) in Trocas)
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
+            resultado = BlocoAnonimo(resultado);
 
             return Regex.Replace(resultado, Abre + @"(\d+)" + Fecha, m => guardados[int.Parse(m.Groups[1].Value)]);
         }
@@ -138,6 +148,20 @@ namespace Sap.Data.Hana
                 fim++;
             nome = sql.Substring(inicio, fim - inicio);
             return nome.Length > 0 && !char.IsDigit(nome[0]);
+        }
+
+        // DO BEGIN DECLARE n INT; ... :n ... EXEC '...'; END -> DO $$ DECLARE n INT; BEGIN ... n ... EXECUTE '...'; END $$
+        private static string BlocoAnonimo(string sql)
+        {
+            var m = InicioDoBloco.Match(sql);
+            if (!m.Success)
+                return sql;
+            var corpo = sql.Substring(m.Index + m.Length);
+            var declaracoes = Declaracao.Match(corpo);
+            corpo = corpo.Substring(declaracoes.Length);
+            corpo = Regex.Replace(corpo, @":(\w+)", "$1");
+            corpo = Regex.Replace(corpo, @"\bEXEC\b", "EXECUTE", Opcoes);
+            return sql.Substring(0, m.Index) + "DO $$ " + declaracoes.Value + "BEGIN " + Regex.Replace(corpo, @"\bEND\s*;?\s*$", "END $$$$", Opcoes);
         }
 
         // ALTER TABLE t ADD|ALTER|DROP ( ... ): one clause per column of the list.

@@ -19,7 +19,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
         public override void Up()
         {   
             // A NULL bill field is written as 0, so these columns never receive NULL from this
-            // copy. Closed orders keep their values.
+            // copy. Closed orders keep their values. A fresh database gets the columns later, with
+            // no rows to copy.
+            if (!Schema.Table("IV_IB_PagamentosDaOrdemDePagamento").Column("TipoDeBoleto").Exists())
+                return;
+
             Execute.Sql(
                 $@"Update Pag SET
                     PAG.""TipoDeBoleto"" = case  when BOL.""U_TipoBoleto"" is null then 0 else BOL.""U_TipoBoleto"" end,

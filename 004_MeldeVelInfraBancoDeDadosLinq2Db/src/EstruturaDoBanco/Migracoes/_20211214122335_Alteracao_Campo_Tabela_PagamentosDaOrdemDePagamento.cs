@@ -13,8 +13,10 @@ public class _20211214122335_Alteracao_Campo_Tabela_PagamentosDaOrdemDePagamento
 
     public override void Up()
     {
-        // The column keeps allowing nulls while its length is raised to 500.
-        Alter.Column("Observacoes").OnTable(_nomeDaTabela).AsString(500).Nullable();
+        // The column keeps allowing nulls while its length is raised to 500. A fresh database
+        // creates it later, already at 500 (_20261213180001).
+        if (Schema.Table(_nomeDaTabela).Column("Observacoes").Exists())
+            Alter.Column("Observacoes").OnTable(_nomeDaTabela).AsString(500).Nullable();
     }
 
     public override void Down()

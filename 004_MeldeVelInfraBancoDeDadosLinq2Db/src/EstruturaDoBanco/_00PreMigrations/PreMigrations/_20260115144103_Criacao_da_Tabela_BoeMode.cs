@@ -20,13 +20,13 @@ public class _20260115144103_Criacao_da_Tabela_BoeMode : Migration
             
             // When the call returns null, the rest of the chain is skipped and that column is left
             // untouched.
-            this.CriarCampoSeNaoExiste(_nomeDaTabela, "ID")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
+            this.CriarCampoSeNaoExiste(_nomeDaTabela, "Id")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
             this.CriarCampoSeNaoExiste(_nomeDaTabela, "Description")?.AsString(100).Nullable();
         }
         else
         {
             this.Create.Table(_nomeDaTabela)
-                .WithColumn("ID").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
+                .WithColumn("Id").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
                 .WithColumn("Description").AsString(100).Nullable();
             
             // Seed rows are written only when the table is created here, so a rerun cannot insert

@@ -17,13 +17,13 @@ public class _20260115144104_Criacao_da_Tabela_BoeOrigin : Migration
         if (this.Schema.Table(_nomeDaTabela).Exists())
         {
             
-            this.CriarCampoSeNaoExiste(_nomeDaTabela, "ID")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
+            this.CriarCampoSeNaoExiste(_nomeDaTabela, "Id")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
             this.CriarCampoSeNaoExiste(_nomeDaTabela, "Description")?.AsString(100).Nullable();
         }
         else
         {
             this.Create.Table(_nomeDaTabela)
-                .WithColumn("ID").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
+                .WithColumn("Id").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
                 .WithColumn("Description").AsString(100).Nullable();
 
             // Key 0 stands for an unspecified origin. The three rows go in only when the table is

@@ -16,7 +16,7 @@ public class _20260115144105_Criacao_da_Tabela_BoeStatus : Migration
             
             // A null result skips the rest of the chain, so an existing ID column keeps its
             // current definition.
-            this.CriarCampoSeNaoExiste(_nomeDaTabela, "ID")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
+            this.CriarCampoSeNaoExiste(_nomeDaTabela, "Id")?.AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable();
             this.CriarCampoSeNaoExiste(_nomeDaTabela, "Description")?.AsString(100).Nullable();
         }
         else
@@ -24,7 +24,7 @@ public class _20260115144105_Criacao_da_Tabela_BoeStatus : Migration
             // The table, its primary key and the seed rows are created together, so a new table
             // always starts with keys 0 to 15.
             this.Create.Table(_nomeDaTabela)
-                .WithColumn("ID").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
+                .WithColumn("Id").AsInt32().PrimaryKey($"PK_{_nomeDaTabela}_ID").NotNullable()
                 .WithColumn("Description").AsString(100).Nullable();
             
             // Keys run from 0 to 15 with no gaps. Code that maps these statuses by number depends

@@ -19,9 +19,9 @@ public class _20260115154502_Criacao_da_Tabela_CustomFieldV2Dependent : Migratio
 
         if (existeTabela)
         {
-            // The key column is spelled "ID" here, unlike "Id" in StatementPrecedent. The
+            // The key column is spelled "Id", as the rows below insert it. The
             // null-conditional chain skips typing and keying when the helper returns null.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -35,7 +35,7 @@ public class _20260115154502_Criacao_da_Tabela_CustomFieldV2Dependent : Migratio
         else
         {
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

@@ -21,7 +21,7 @@ public class _20260115154503_Criacao_da_Tabela_DeductiblePenaltyDays : Migration
         {
             // On an existing table the key is defined only if the helper returns a column builder.
             // Otherwise the chain does nothing.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -34,7 +34,7 @@ public class _20260115154503_Criacao_da_Tabela_DeductiblePenaltyDays : Migration
         {
             // A new table gets only an ID key and an optional Description of up to 100 characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

@@ -27,7 +27,7 @@ public class _20260115154504_Criacao_da_Tabela_ExtractedTypeCnabCode : Migration
         {
             // The null-conditional chain keys the ID column only when the helper returns a
             // builder. A null result leaves the column untouched.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -43,7 +43,7 @@ public class _20260115154504_Criacao_da_Tabela_ExtractedTypeCnabCode : Migration
             // A fresh table gets an ID primary key and an optional Description of up to 100
             // characters. The seed rows below depend on this shape.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

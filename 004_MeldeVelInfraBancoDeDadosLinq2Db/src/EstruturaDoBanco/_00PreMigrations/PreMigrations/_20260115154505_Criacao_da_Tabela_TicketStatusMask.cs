@@ -21,7 +21,7 @@ public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
         {
             // The ID key and its not-null rule apply only when the helper returns a builder. The
             // null-conditional stops the chain otherwise.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -35,7 +35,7 @@ public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
             // A new table gets an ID primary key and an optional Description of up to 100
             // characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

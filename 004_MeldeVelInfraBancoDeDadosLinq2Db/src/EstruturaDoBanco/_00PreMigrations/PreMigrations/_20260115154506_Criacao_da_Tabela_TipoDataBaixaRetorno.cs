@@ -21,7 +21,7 @@ public class _20260115154506_Criacao_da_Tabela_TipoDataBaixaRetorno : Migration
         {
             // The key is typed and keyed only when the helper returns a builder. A null result
             // skips it.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -36,7 +36,7 @@ public class _20260115154506_Criacao_da_Tabela_TipoDataBaixaRetorno : Migration
             // On a new table Description is declared with length 150, which is enough for the
             // longest seed text, id 2.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

@@ -21,7 +21,7 @@ public class _20260115154508_Criacao_da_Tabela_IdentifyBoeBy : Migration
         {
             // The key is configured only when the helper returns a builder. The null-conditional
             // skips it otherwise.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -35,7 +35,7 @@ public class _20260115154508_Criacao_da_Tabela_IdentifyBoeBy : Migration
             // A new table gets an ID primary key and an optional Description of up to 100
             // characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

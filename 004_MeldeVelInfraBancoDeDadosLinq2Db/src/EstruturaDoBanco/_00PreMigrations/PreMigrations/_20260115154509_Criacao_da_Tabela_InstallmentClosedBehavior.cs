@@ -21,7 +21,7 @@ public class _20260115154509_Criacao_da_Tabela_InstallmentClosedBehavior : Migra
         {
             // The ID key is set only when the helper returns a builder. A null result leaves the
             // existing column as it is.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -35,7 +35,7 @@ public class _20260115154509_Criacao_da_Tabela_InstallmentClosedBehavior : Migra
             // A new table gets an ID primary key and an optional Description of up to 100
             // characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

@@ -20,7 +20,7 @@ public class _20260115154511_Criacao_da_Tabela_LowReturnCode : Migration
         if (existeTabela)
         {
             // The ID key and its not-null rule apply only when the helper returns a builder.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -34,7 +34,7 @@ public class _20260115154511_Criacao_da_Tabela_LowReturnCode : Migration
             // A new table gets an ID primary key and an optional Description of up to 100
             // characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

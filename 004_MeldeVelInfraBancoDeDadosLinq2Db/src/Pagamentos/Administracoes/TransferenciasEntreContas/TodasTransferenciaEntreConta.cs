@@ -52,7 +52,17 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .Property(t => t.SituacaoEnum).IsNotColumn()
             .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn()
             .Property(t => t.LogValidacao).IsNotColumn()
-            .Property(t => t.FavorecidoNomeBanco).IsNotColumn();
+            .Property(t => t.FavorecidoNomeBanco).IsNotColumn()
+            .Property(t => t.MeioDePagamentoEnum).IsNotColumn()
+            .Property(t => t.TipoDePagamentoBanco).IsNotColumn()
+            .Property(t => t.FavorecidoContaDigito).IsNotColumn()
+            .Property(t => t.ContratoOrigemCombo).IsNotColumn()
+            .Property(t => t.ContratoDestinoCombo).IsNotColumn()
+            .Property(t => t.StatusCombo).IsNotColumn()
+            .Property(t => t.SituacaoCombo).IsNotColumn()
+            .Property(t => t.TipoDeTransfrenciaCombo).IsNotColumn()
+            .Property(t => t.FilialDestinoCombo).IsNotColumn()
+            .Property(t => t.FormaDePagamentoBancoCombo).IsNotColumn();
     }
 
     public List<TransferenciaEntreConta> ObterTodas() => ObterTodos(_empresaLogada.CompanyDb);

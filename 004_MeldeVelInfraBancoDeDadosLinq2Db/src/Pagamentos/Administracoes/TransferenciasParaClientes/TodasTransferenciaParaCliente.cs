@@ -54,6 +54,7 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
             .Property(t => t.SituacaoEnum).IsNotColumn()
             .Property(t => t.TiposDeTransferenciaEnum).IsNotColumn()
             .Property(t => t.ContratoOrigemCombo).IsNotColumn()
+            .Property(t => t.TipoDePagamentoBanco).IsNotColumn()
             .Property(t => t.TipoDePagamentoBancoCombo).IsNotColumn()
             .Property(t => t.SituacaoCombo).IsNotColumn()
             .Property(t => t.StatusCombo).IsNotColumn()

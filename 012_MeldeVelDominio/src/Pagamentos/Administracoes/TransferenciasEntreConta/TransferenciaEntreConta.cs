@@ -34,8 +34,22 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public int FormaDePagamentoBanco { get; set; }
         public int Id { get; set; }
         public int MeioDePagamento { get; set; }
+        public TiposDeMeioPagamento MeioDePagamentoEnum { get => (TiposDeMeioPagamento)MeioDePagamento; set => MeioDePagamento = (int)value; }
+        public int TipoDePagamentoBanco { get => FormaDePagamentoBanco; set => FormaDePagamentoBanco = value; }
+        public string FavorecidoContaDigito { get; set; }
+        public bool UtilizarContaContabilProvisoria { get; set; }
+        public int? LcmDestino { get; set; }
+        public bool MultiplasContasOrigem { get; set; }
+        public string ContratoOrigemCombo { get; set; }
+        public string ContratoDestinoCombo { get; set; }
+        public string StatusCombo { get; set; }
+        public string SituacaoCombo { get; set; }
+        public string TipoDeTransfrenciaCombo { get; set; }
+        public string FilialDestinoCombo { get; set; }
+        public string FormaDePagamentoBancoCombo { get; set; }
         public string NrTransferencia { get; set; }
         public string Observacao { get; set; }
+        public int QuantidadeAssinaturas { get; set; }
         public List<MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias.OcorrenciasDoPagamento> Ocorrencias { get; set; }
         public string Operacao { get; set; }
         public string ProjetoDestino { get; set; }

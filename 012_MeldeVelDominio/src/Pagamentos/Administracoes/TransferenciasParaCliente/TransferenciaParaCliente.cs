@@ -35,10 +35,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public int FavorecidoTipoInscricao { get; set; }
         public string Finalidade { get; set; }
         public int FormaDePagamentoBanco { get; set; }
+        public int TipoDePagamentoBanco { get => FormaDePagamentoBanco; set => FormaDePagamentoBanco = value; }
         public int Id { get; set; }
         public string NomeCliente { get; set; }
         public string NrTransferencia { get; set; }
         public string Observacao { get; set; }
+        public int QuantidadeAssinaturas { get; set; }
         public List<MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias.OcorrenciasDoPagamento> Ocorrencias { get; set; }
         public string ProtocoloPagamentoOnline { get; set; }
         public string SacadoBancoAgencia { get; set; }

@@ -77,7 +77,7 @@ public class TesteTodasTransferenciaEntreConta
         _banco.LimparTabela(TabelaTransferenciaEntreConta);
 
         var transferenciaEntreConta = IncluirTransferenciaEntreConta();
-        var transferenciaBanco      = _todasTransferenciaEntreConta.ObterPor(transferenciaEntreConta.NrTransferencia);
+        var transferenciaBanco      = _todasTransferenciaEntreConta.ObterPor(transferenciaEntreConta.Id);
 
         Assert.NotNull(transferenciaBanco);
         ValidarTransferenciaEntreConta(transferenciaEntreConta, transferenciaBanco);
@@ -127,7 +127,7 @@ public class TesteTodasTransferenciaEntreConta
 
         var transferenciaEntreConta = IncluirTransferenciaEntreConta();
 
-        _todasTransferenciaEntreConta.Remover([transferenciaEntreConta]);
+        _todasTransferenciaEntreConta.Remover([transferenciaEntreConta.Id]);
 
         // The count must drop to zero for this id. The test uses Remover's list form with a single
         // element.

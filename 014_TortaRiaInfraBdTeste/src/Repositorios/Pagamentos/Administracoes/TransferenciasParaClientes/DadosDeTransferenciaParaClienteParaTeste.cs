@@ -143,7 +143,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes.Transfe
                 TipoChavePix = TipoChavePixPadrao,
                 ChavePix = ChavePixPadrao,
                 TxIdPix = TxIdPixPadrao,
-                ItemDeFormulario = ItemDeFormularioPadrao
+                ItemDeFormulario = int.Parse(ItemDeFormularioPadrao)
             };
         }
 

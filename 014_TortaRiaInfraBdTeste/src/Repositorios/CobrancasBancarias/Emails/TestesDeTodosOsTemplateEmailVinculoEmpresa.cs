@@ -222,7 +222,9 @@ public class TestesDeTodosOsTemplateEmailVinculoEmpresa
         var mappingSchema = new MappingSchema();
         var builder = new FluentMappingBuilder(mappingSchema);
 
-        ((TodosOsTemplateEmailVinculoEmpresa)_repositorio).MapiarEstrutura(builder);
+        typeof(TodosOsTemplateEmailVinculoEmpresa)
+            .GetMethod("DefinirExtrutura", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+            .Invoke(_repositorio, [builder]);
         builder.Build();
 
         var descritor = mappingSchema.GetEntityDescriptor(typeof(TemplateEmailVinculoEmpresa));

@@ -1,0 +1,32 @@
+// Creates the LiteDB registry entry that TortaRia.Web.API reads with --registered_service_id <id>,
+// through the program's own registry types (stubs/InventApp.Client). The web host listens where the
+// entry says (Schema, Host, Port), so the entry names this machine and the port given here:
+//   INVENTAPP_DATA=/tmp/inventapp dotnet run 010_TortaRiaWebAPI/tools/CriarRegistroDoServico.cs -- 5710
+// It prints the id of the new entry. The SAP connection points at this machine too.
+#:project ../../stubs/InventApp.Client/InventApp.Client.csproj
+using InventApp.Client.InfrasLiteDb;
+using InventApp.Client.ServicesConnection;
+
+var servico = new Service
+{
+    Name = "TortaRiaWebAPI",
+    AppName = "TortaRia.Web.API",
+    AppVersion = "1.0.0",
+    Schema = "http",
+    Host = "127.0.0.1",
+    Port = int.Parse(args.Length > 0 ? args[0] : "5710"),
+    Connection = new ServiceConnection
+    {
+        Id = 1,
+        Name = "localhost",
+        ServerName = "127.0.0.1",
+        DBProvider = (int)SapDBProvider.SQL2014,
+        DBName = "SBODEMOBR",
+        DBUser = "sa",
+        SAPUserName = "manager",
+        SAPHost = "127.0.0.1",
+        ServiceLayer = "https://127.0.0.1:50000/b1s/v1"
+    }
+};
+servico.ServiceConnectionId = servico.Connection.Id;
+System.Console.WriteLine(new ServiceLiteDbRepositorio().Inserir(servico).AsInt32);

@@ -49,22 +49,18 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ExtratosBancarios;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.NotasFiscal;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Parceiros;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesExternas;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ReconciliacoesInterna;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Depositos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.AutorizacoesDeUsuario;
-using MeldeVel.InjecaoDependencia;
 using MeldeVel.Service.Servicos.Licenciamento;
-using MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber;
 using MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
 using MeldeVel.UI.CobrancaEletronica.Configuracoes;
 using MeldeVel.UI.CobrancaEletronica.ContratosBancarios;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques.Remessas;
 using MeldeVel.UI.CobrancaEletronica.CustodiaDeCheques.Retornos;
-using MeldeVel.UI.CobrancaEletronica.DocumentosImpressao;
 using MeldeVel.UI.CobrancaEletronica.Emails;
 using MeldeVel.UI.CobrancaEletronica.EmpresasLocal;
 using MeldeVel.UI.CobrancaEletronica.EncargosRecebidos;
@@ -89,45 +85,27 @@ using MeldeVel.UI.Licenciamento;
 using MeldeVel.UI.LogsServicos;
 using MeldeVel.UI.Pagamentos.Bancos;
 using System;
-using MeldeVel.Core.Comum;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Comuns;
-using MeldeVel.Infra.Comum.Mapeadores;
-using MeldeVel.Infra.Comum.Serializadores;
 using MeldeVel.UI.AdministracoesDeCredito.Scores;
 using MeldeVel.UI.AdministracoesDeCredito.HistoricosDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.RemessasDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.RetornosDeAdminCredito;
 using MeldeVel.UI.AdministracoesDeCredito.Configuracoes;
 using TortaRia.InjecaoDependencia;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Geral.Namespaces;
-using MeldeVel.UI.CobrancaEletronica.ContratosBancarios.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.Configuracoes.Geral.Namespaces.Validacoes;
-using MeldeVel.UI.CobrancaEletronica.BoletosBancarios.DadosBoletos;
 using MeldeVel.UI.Pagamentos;
 using MeldeVel.UI.CobrancaEletronica.EncargosRecebidos;
-using MeldeVel.UI.UserControls;
 using MeldeVel.UI.LogsServicos;
-using MeldeVel.UI.UserControls.UserControl;
 using MeldeVel.UI.Pagamentos.Administracoes;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos;
-using MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
-using MeldeVel.UI.LogsServicos.Configuracoes;
 using MeldeVel.UI.Pagamentos.OrdensDePagamento;
-using MeldeVel.UI.Pagamentos.ContasAReceber;
-using MeldeVel.UI.Pagamentos.Administracoes.Boletos;
-using MeldeVel.UI.AdministracoesDeCredito;
 using MeldeVel.UI.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.UI.ConciliacaoBancaria.Processamentos;
 using MeldeVel.UI.ConciliacaoDeCartao.Contratos;
 using MeldeVel.UI.ConciliacaoDeCartao;
-using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda;
-using MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento;
 using MeldeVel.UI.ConciliacaoDeCartao.AnaliseComissaoTarifas;
 using MeldeVel.UI.ConciliacaoDeCartao.Equipamentos;
-using MeldeVel.UI.AnalisesFinanceiras;
 using MeldeVel.UI.IntegracaosVanOnline;
+using MeldeVel.UI.IntegracaosVanOnline.Configurações;
+using MeldeVel.UI.Pagamentos.AdministracoesAprovacao;
 using MeldeVel.UI.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato;
 using MeldeVel.UI.Inicializacao.Menus.Linkes.Invent;
 
@@ -138,7 +116,7 @@ namespace MeldeVel.UI.Inicializacao
     /// and builds it, and GetProvider and Resolve expose the result to code that is not itself
     /// created by the container.
     /// </summary>
-    public static class InjecaoDependenciaInfraUi
+    public static partial class InjecaoDependenciaInfraUi
     {
         private static IServiceProvider ServiceProvider { get; set; }
 
@@ -198,7 +176,7 @@ namespace MeldeVel.UI.Inicializacao
         /// </summary>
         private static void AdicionarScopedParaLicenciamento(IServiceCollection servicesCollection)
         {
-            servicesCollection.AddScoped<IServicoDeExtracaoDeDados, ServicoDeExtracaoDeDados>();
+            servicesCollection.AddScoped<IServicoDeExtracaoDeDados, Licenciamento.ServicoDeExtracaoDeDados>();
             servicesCollection.AddScoped<IValidadorDeLicenciamento, ValidadorDeLicenciamento>();
         }
 
@@ -241,8 +219,6 @@ namespace MeldeVel.UI.Inicializacao
             // name, whatever its own class.
             serviceCollection.AddScoped<NLog.ILogger>(context => LogManager.GetCurrentClassLogger());
 
-            serviceCollection.AddScoped<ICriacaoMenuXml, CriacaoMenuXml>();
-            serviceCollection.AddScoped<ICriadorDeMenus, CriacaoMenuXml>();
             serviceCollection.AddScoped<Utilitarios.IMsgException, UI.Utilitarios.MsgException>();
             serviceCollection.AddScoped<IServiceProvider, Microsoft.Extensions.DependencyInjection.ServiceProvider>();
             // This is a singleton, so one ISboCompany instance is shared by every scope and every
@@ -279,7 +255,7 @@ namespace MeldeVel.UI.Inicializacao
             serviceCollection.AddScoped<ITodasAsReconciliacaoExternaSap, TodasAsReconciliacaoExternaSap>();
             // The implementation is fully qualified because a type with the same short name is
             // also in scope through the imported namespaces.
-            serviceCollection.AddScoped<ITodosOsPreLancamentoContabilSap, Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil.TodosOsPreLancamentoContabilSap>();
+            serviceCollection.AddScoped<ITodosOsPreLancamentoContabilSap, MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil.TodosOsPreLancamentoContabilSap>();
             serviceCollection.AddScoped<ITodasAsConsultaFormatadaDoSap, TodasAsConsultaFormatadaDoSap>();
             serviceCollection.AddScoped<ITodosOsDepositoChequeSap, TodosOsDepositoChequeSap>();
             serviceCollection.AddScoped<ITodosOsAnexosSbo, TodosOsAnexosSbo>();
@@ -306,75 +282,7 @@ namespace MeldeVel.UI.Inicializacao
         /// class itself. Its constructor dependencies are then taken from the lifetimes registered
         /// above.
         /// </summary>
-        private static void AdicionarScopedParaForms(IServiceCollection serviceCollection)
-        {
-            // Forms are transient, so each resolve opens a new instance. Transient disposables
-            // resolved from the root provider are kept by that provider until it is disposed. A
-            // closed form is therefore not released by the container while the provider lives.
-            serviceCollection.AddTransient<FormImpressaoDeDocumento>();
-            serviceCollection.AddTransient<LogsServicosForm>();
-            serviceCollection.AddTransient<ConfiguracaoGeralParametroForm>();
-            serviceCollection.AddTransient<ListaCertificadosForm>();
-            serviceCollection.AddTransient<FormLinksInvent>();
-            serviceCollection.AddTransient<FormHistoricoIntegracaoVanApi>();
-            serviceCollection.AddTransient<FormVanOnlineApiLista>();
-            serviceCollection.AddTransient<FormVisaoDeFluxoLista>();
-            serviceCollection.AddTransient<FormParametroAnaliseFinanceira>();
-            serviceCollection.AddTransient<FormVinculoCategoriaParceiros>();
-            serviceCollection.AddTransient<ExtratoBancarioProcessamentoForm>();
-            serviceCollection.AddTransient<ExtratoConfiguracaoForm>();
-            serviceCollection.AddTransient<ConciliacaoDeVendaForm>();
-            serviceCollection.AddTransient<ConciliacaoDePagamentoForm>();
-            serviceCollection.AddTransient<AnaliseComissaoTarifaForm>();
-            serviceCollection.AddTransient<ContratoDeCartaoFormList>();
-            serviceCollection.AddTransient<EquipamentoDeCartaoFormList>();
-            serviceCollection.AddTransient<FormRemessaDeVendaEExtrato>();
-            serviceCollection.AddTransient<AdministracaoPagamentoForm>();
-            serviceCollection.AddTransient<AprovacaoDePrevisoesPagamentosForm>();
-            serviceCollection.AddTransient<OrdemDePagamentoForm>();
-            serviceCollection.AddTransient<RetornoOrdemDePagamentoForm>();
-            serviceCollection.AddTransient<ConfiguracaoBancariaForm>();
-            serviceCollection.AddTransient<ContratosBancariosForm>();
-            serviceCollection.AddTransient<ParametrosGeraisForm>();
-
-            serviceCollection.AddTransient<VinculosMeiosPagamentoForm>();
-            serviceCollection.AddTransient<Pagamentos.AdministracoesAprovacao.AdministracaoDeAprovacaoListaForm>();
-
-            serviceCollection.AddTransient<FormManutencaoBoleto>();
-            serviceCollection.AddTransient<FormMonitorDeEncargosRecebidos>();
-            serviceCollection.AddTransient<FormContaAReceber>();
-            serviceCollection.AddTransient<FormRenegociacao>();
-            serviceCollection.AddTransient<FormBoletoAvulsoAdministracao>();
-            serviceCollection.AddTransient<FormRemessaCobranca>();
-            serviceCollection.AddTransient<FormRetornoDeCobranca>();
-            serviceCollection.AddTransient<RetornoDeDebitoCcForm>();
-            serviceCollection.AddTransient<FormImportacaoBoletosOutroSoftware>();
-            serviceCollection.AddTransient<FormProcessoDeMigracao>();
-            serviceCollection.AddTransient<FormEmpresaLocalLista>();
-            serviceCollection.AddTransient<FormContratoBancarioLista>();
-            serviceCollection.AddTransient<FormSituacaoDeBoletoLista>();
-            serviceCollection.AddTransient<FormRetornoConfiguracao>();
-            serviceCollection.AddTransient<FormConfiguracaoGeral>();
-            serviceCollection.AddTransient<FormRenegociacaoParametroLista>();
-
-            serviceCollection.AddTransient<FormAdministracaoDeAprovacaoCobrancaListar>();
-            serviceCollection.AddTransient<FormInstrucaoDeProtesto>();
-            serviceCollection.AddTransient<FormInstrucaoDeProtestoPorParceiro>();
-            serviceCollection.AddTransient<FormTemplateEmailLista>();
-            serviceCollection.AddTransient<FormAdministracaoCustodiaDeCheque>();
-            serviceCollection.AddTransient<FormRemessaCustodiaCheque>();
-            serviceCollection.AddTransient<FormRetornoCustodiaCheque>();
-
-            serviceCollection.AddTransient<FormAdministracaoDeCreditoScores>();
-            serviceCollection.AddTransient<FormArquivosAdministracaoDeCredito>();
-            serviceCollection.AddTransient<FormRemessaAdminCredito>();
-            serviceCollection.AddTransient<FormRetornoAdminCredito>();
-            serviceCollection.AddTransient<FormRemessaDadosCadastrais>();
-            serviceCollection.AddTransient<FormAdminCreditoConvenioLista>();
-
-            serviceCollection.AddTransient<DadosBoletoForm>();
-            serviceCollection.AddTransient<DadosDaTransferenciaForm>();
-        }
+        static partial void AdicionarScopedParaForms(IServiceCollection serviceCollection);
     }
 
 

@@ -3,9 +3,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using MeldeVel.Dominio;
 using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Comum.ExtensoesDeDominio;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
-using MeldeVel.Dominio.Comum.Utils;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques;
@@ -19,10 +17,7 @@ using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Dominio.Sbo.Projetos;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Dominio.WebHook;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Repositorios.CobrancaBancaria.Dao.Import.Jobs;
 using MeldeVel.Infra.Tipos.Extensoes;
-using MeldeVel.Infra.Tipos.Resultados.Generico;
-using MeldeVel.Infra.Tipos.Resultados.InfraTipos;
 using Microsoft.VisualBasic;
 using Nampula.UI;
 using SAPbobsCOM;
@@ -451,7 +446,7 @@ public partial class FormContratoBancario : Form
         }
     }
 
-    private void MostrarEsconderDiasParaProtestoNegativacao(Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum tipoProtesto)
+    private void MostrarEsconderDiasParaProtestoNegativacao(MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum tipoProtesto)
     {
         // Protest days apply only to types not in this list. No protest, stay (Sustacao) and
         // negative listing (Negativacao) hide the field.

@@ -4,26 +4,21 @@ using DevExpress.XtraGrid.Columns;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
-using MeldeVel.Dominio.CobrancaBancaria.MovimentacoesBanco.FormasPagamentoPadrao;
 using MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail;
 using MeldeVel.Dominio.CobrancaBancaria.WhatsApps;
 using MeldeVel.Dominio.Emails;
-using MeldeVel.Dominio.FornecendoDependencia;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.UI.CobrancaEletronica.Emails;
 using Microsoft.VisualBasic;
-using Obberel.Framework.Dados;
 using Nampula.UI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
-using static MeldeVel.UI.CobrancaEletronica.EmpresasLocal.FormEmpresaLocalConfigOfx;
 using Button = Nampula.UI.Button;
 using CheckBox = Nampula.UI.CheckBox;
 using EditText = Nampula.UI.EditText;
-using EditValue = Nampula.UI.EditValue;
 using StaticText = Nampula.UI.StaticText;
 
 namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal

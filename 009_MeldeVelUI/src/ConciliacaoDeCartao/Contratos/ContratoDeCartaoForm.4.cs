@@ -1,46 +1,20 @@
+using MeldeVel.Infra.Tipos.Extensoes;
 using System.ComponentModel.DataAnnotations;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using FluentValidation.Results;
-using MeldeVel.Dominio.Administracao.Notificacoes.CasesDeUsos;
-using MeldeVel.Dominio.CobrancaBancaria.BancoBase;
-using MeldeVel.Dominio.CobrancaBancaria.ConfiguracaoEmpresa.BaseBolecode;
-using MeldeVel.Dominio.CobrancaBancaria.ConfiguracaoEmpresa.Eventos;
-using MeldeVel.Dominio.CobrancaBancaria.ConfiguracaoEmpresa.ListaDeMensagens;
-using MeldeVel.Dominio.CobrancaBancaria.ConfiguracaoEmpresa.Seguranca.CentralErros.CasesDeUsos;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao.Integracoes;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Exceptions;
 using MeldeVel.Dominio.Sbo.CartoesDeCredito;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
-using MeldeVel.Infra.Tipos.Comum.Arquivo;
 using DevExpress.XtraGrid.Columns;
-using MeldeVel.Dominio.Conciliacao.CasesDeUsos.Regras;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.CasesDeUsos.ListaDeLinhasDaConciliacao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.Importador;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
-using MeldeVel.Infra.Banco.Linq2Db.ConciliacaoDeCartao.ContratoDeCartao.Integracoes;
-using MeldeVel.Infra.Cobranca.Antigo.NFe;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
-using MeldeVel.Infra.Tipos;
-using MeldeVel.Infra.Tipos.ArquivoNegocio;
-using MeldeVel.Infra.Tipos.Extensoes.SAP.Recordsets;
-using MeldeVel.UI.Comum.Extensoes;
-using MeldeVel.UI.Conciliacao.Boleto.Contratos;
-using MeldeVel.UI.Pagamentos.Contratos;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Microsoft.Extensions.DependencyInjection;
 using Nampula.DI;
 using Nampula.UI;
 using static MeldeVel.Dominio.Comum.Enumeradores.ITodosOsEnumeradores;
-using static MeldeVel.Infra.Tipos.TipoDeJanelaEnum;
-using static MeldeVel.UI.Comum.Dialog.Utils.Metodos.MetodosDialogUtils;
-using static MeldeVel.UI.Comum.ListaDeMensagens.ServicoModalSimples;
-using static MeldeVel.UI.Comum.ListaDeMensagens.Widgets.MensagemFormatter;
-using static MeldeVel.UI.Comum.Mensagens.ObterMensagemDeInformacao;
-using static MeldeVel.UI.ConciliacaoDeCartao.IntegracaoComplementar.Contrato.MetodosIntegracaoComplementar;
-using static MeldeVel.UI.Funcoes;
 
 namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos;
 
@@ -50,7 +24,7 @@ public partial class ContratoDeCartaoForm : Form
     {
         // With no communication type the method returns before touching any control, so credential
         // fields keep whatever visibility, labels and masking they already had.
-        if (_consolidadorDeCartao.TipoDeComunicacaoEnum == TiposDeComunicacao.TipoDeComunicacaoEnum.Nenhuma) return;
+        if (_consolidadorDeCartao.TipoDeComunicacaoEnum == MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto) return;
 
         // A null layout list or an unknown code both give a null layout. Every flag below then
         // becomes false: all credential fields hidden, labels empty, masking off, URL disabled.

@@ -1,31 +1,16 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
-using MeldeVel.Dominio.Comum.Empresa;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda.ContasReceitasPontosDeVenda;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
 using MeldeVel.Dominio.Sbo.CartoesDeCredito;
 using MeldeVel.Dominio.Sbo.ContasContabils;
-using MeldeVel.Infra.NaoConformidade;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.ContasDaReceita;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato.TaxasParcelamento;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda.ContasReceitasPontosDeVenda;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.PontosDeVenda.TaxasDosPontosDeVenda;
-using MeldeVel.Infra.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
-using MeldeVel.Infra.Sbo.CartoesDeCredito;
-using MeldeVel.Infra.Sbo.ContasContabils;
 using MeldeVel.UI.Pagamentos.Extensoes;
-using MeldeVel.UI.Pagamentos.Helpers.ConstrutorDeClassesGenericas;
 using Nampula.UI.Helpers.Extentions;
-using MeldeVel.UI.Contatos.ListaDeSelecaoGenericaDoSap;
 using System.Collections.Generic;
 using System.Linq;
 using Nampula.UI;
@@ -61,7 +46,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
                 .IncluirCampo(c => c.TaxaDeAdministracao, "Taxa de Admin. Rotativo").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAdministracaoDoParcelado, "Taxa de Admin Parcelado").PermitirEdicao().ComoDecimal(2)
                 .IncluirCampo(c => c.TaxaDeAntecipacao, "Taxa de Admin. Antecipação").PermitirEdicao().ComoDecimal(2)
-                .IncluirCampo(c => c.TaxasParcelamento, "Taxa Parcelamento").ComSetaLaranja(AposClicarTaxaParcelamento, false)
+                .IncluirCampo(c => c.TaxasParcelamento, "Taxa Parcelamento").ComSetaLaranja(AposClicarTaxaParcelamento)
                 .IncluirCampo(c => c.ContaDeCompensacao, "Conta de Compensação").PermitirEdicao().ComSetaLaranja(BoLinkedObject.lf_GLAccounts)
                 .IncluirCampo(c => c.ContaDeCompensacaoDescricao, "Descrição da Conta de Compensação").PermitirEdicao()
                 .IncluirCampo(c => c.CartaoCreditoId, "Cartão").PermitirEdicao().ComoCombo(_cartoesDeCredito, c => c.Codigo, c => c.Descricao)
@@ -150,7 +135,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             ViewPontoDeVenda.RowCountChanged += ViewPontoDeVenda_RowCountChanged;
             //-----------------------------------------------------------------------------------------------
 
-            List<ContaContabilDoSap> contasContaveis = _listaDeSelecaoSboContaContabil.ObterPor(empresa: _empresaLogada.CompanyDb);
+            List<ContaContabilDoSap> contasContaveis = _listaDeSelecaoSboContaContabil.ObterPor(null, null, bancoDeDados: _empresaLogada.CompanyDb);
 
             // The account list is fetched once for the logged-in company and reused for all nine
             // lookups below. A null account code on the contract is compared as an empty string.

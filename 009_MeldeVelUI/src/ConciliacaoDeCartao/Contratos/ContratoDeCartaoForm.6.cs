@@ -12,21 +12,13 @@ using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.AntecipacaoDoContratoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
-using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato.TipoDeJuros;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
-using MeldeVel.Dominio.Conciliacoes.ConciliacaoDeCartao.ContratoDeCartao.EscalonamentoDeContrato;
 using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Selenium.Emissores.Emissor;
-using MeldeVel.Dominio.Sbo.BanksCodes;
-using MeldeVel.Dominio.Sbo.CartaoDeCredito.MetodosDePagamento;
-using MeldeVel.Dominio.Sbo.ChaveDeConsulta;
 using MeldeVel.Dominio.Sbo.ContasContabils;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
-using MeldeVel.UI.ConciliacaoDeCartao.Contratos.TaxaProdutos;
 using MeldeVel.UI.ConciliacaoDeCartao.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using MeldeVel.UI.Sbo;
@@ -241,7 +233,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
 
             operadoraCombo.PreencherComboCom(adquirentesVans,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.Nome}");
 
         }
 
@@ -256,11 +248,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
             filialCombo.PreencherComboCom(
                 _filiais,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.NomeDaEmpresa}");
             matrizCombo.PreencherComboCom(
                 _filiais,
                 c => c.Codigo,
-                c => c.CodigoDescricao);
+                c => $"{c.Codigo} - {c.NomeDaEmpresa}");
         }
 
         private void FormataListaDeSelecaoContaContabil()

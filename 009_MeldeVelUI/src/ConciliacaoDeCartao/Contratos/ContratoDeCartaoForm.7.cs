@@ -1,28 +1,18 @@
 using System.Data;
 using DevExpress.XtraGrid.Views.Base;
-using MeldeVel.Dominio.Acessor;
-using MeldeVel.Dominio.Autenticacao.Usuarios;
-using MeldeVel.Dominio.Cobranca.Banco;
-using MeldeVel.Dominio.ComponentesCompartilhados.Sbo;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.ProdutosDoContrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao.TiposDeExtrato;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Integracoes.Remessas.Sicredi;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts.LayoutGlobalpay.TipoDeExtratos;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
-using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras.ContasMovimentacoes;
-using MeldeVel.Dominio.ConciliacaoDeCartao.PontoDeVenda;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.LogsCadastro;
 using MeldeVel.Dominio.Sbo.CartoesDeCredito;
 using MeldeVel.Dominio.Sbo.CentrosDeCusto;
-using MeldeVel.Dominio.Sbo.ContasContabeis;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
-using MeldeVel.UI.ConciliacaoDeCartao.Contratos.TaxaProdutos;
 using MeldeVel.UI.ConciliacaoDeCartao.Extensoes;
 using MeldeVel.UI.LogsCadastro;
 using Nampula.UI;
@@ -48,7 +38,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         {
             try
             {
-                if (!UtilityUiExtentions.ConfirmQuertion(this, $"Deseja carregar os Tipos de Extrato da Operadora, Os Tipos de Extrato que já foram configurados serão substituidos.\nContinuar?"))
+                if (!ConfirmQuertion($"Deseja carregar os Tipos de Extrato da Operadora, Os Tipos de Extrato que já foram configurados serão substituidos.\nContinuar?"))
                     return;
 
                 var operadora = operadoraCombo.ObterSelecionadoGenerico<OperadoraDeCartao>();

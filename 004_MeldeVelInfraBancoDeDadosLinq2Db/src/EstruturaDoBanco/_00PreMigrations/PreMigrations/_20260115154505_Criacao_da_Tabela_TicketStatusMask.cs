@@ -8,7 +8,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.
 /// Migration step that creates the TicketStatusMask lookup table, or adds missing columns to an
 /// existing one.
 /// </summary>
-[Migration(20260115154505, "Criação da tabela IV_IB_TicketStatusMask")]
+[Migration(20260115154517, "Criação da tabela IV_IB_TicketStatusMask")]
 public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
 {
     private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TicketStatusMask");
@@ -21,7 +21,7 @@ public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
         {
             // The ID key and its not-null rule apply only when the helper returns a builder. The
             // null-conditional stops the chain otherwise.
-            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "ID")?
+            ExtencoesParaMigration.CriarCampoSeNaoExiste(this, _nomeDaTabela, "Id")?
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable(); // ← ALTER para NOT NULL
@@ -35,7 +35,7 @@ public class _20260115154505_Criacao_da_Tabela_TicketStatusMask : Migration
             // A new table gets an ID primary key and an optional Description of up to 100
             // characters.
             Create.Table(_nomeDaTabela)
-                .WithColumn("ID")
+                .WithColumn("Id")
                 .AsInt32()
                 .PrimaryKey("PK_" + _nomeDaTabela + "_ID")
                 .NotNullable()

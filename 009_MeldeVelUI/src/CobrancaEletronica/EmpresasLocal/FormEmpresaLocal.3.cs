@@ -122,7 +122,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             // the file button.
             comunicacaoJsonMm.ReadOnly = !propriedades.HabilitaRefreshToken;
             cmdJson.Visible = propriedades.HabilitaJsonCredencial;
-            cmdAutenticarMicrosoft.Visible = tipoEnvioEmailEnum == TipoEnvioEmailEnum.Microsoft365OAuth2;
+            cmdAutenticarMicrosoft.Visible = tipoEnvioEmailEnum == TipoEnvioEmailEnum.MicrosoftOAuth2;
         }
 
         private void CmdAssuntoEmailPixTeste_Click(object sender, EventArgs e)
@@ -153,7 +153,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                 PreencherClasse();
                 Cursor.Current = Cursors.WaitCursor;
                 BoletoDeCobranca boleto = _servicoDeBoletoDeCobranca.ObterBoletoParaTeste(_empresaLocal);
-                boleto.TipoCobrancaEnum = TipoCobrancaEnum.LinkCobranca;
+                boleto.TipoCobrancaEnum = TipoCobrancaEnum.Link;
                 var assunto = _servicoDeEnvioDeEmail.ObterAssunto(_empresaLocal, boleto, true);
                 MessageBox(assunto, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

@@ -21,7 +21,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
             // kept in _formularioEmpresaLocal, which the change-tracking call below uses. A
             // property missing from this chain has no bound editor on the form, so add new
             // settings here as a Para call.
-            _formularioEmpresaLocal = DefinirControlesPara<EmpresaLocal>(this)
+            _formularioEmpresaLocal = this.DefinirControlesPara<EmpresaLocal>()
             .Para(p => p.NomeDaEmpresa, txtCompany)
             .Para(p => p.EnviarEmail, chkSendEmailAutomatic)
             .Para(p => p.EnviarEmailContato, chkSendEmailToContact)

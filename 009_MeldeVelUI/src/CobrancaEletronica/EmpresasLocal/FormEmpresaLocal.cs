@@ -547,7 +547,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
 
             // Only entry-type payment methods with the note medium, from the company's own
             // database, are offered.
-            var formasDePagamento = _todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Entrada, MeiosDaFormaDePagamento.Nota, _empresaLocal.BancoDeDados);
+            var formasDePagamento = _todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento, MeiosDaFormaDePagamento.Boleto, _empresaLocal.BancoDeDados);
 
             cboPaymentMean.ValidValues.Clear();
 

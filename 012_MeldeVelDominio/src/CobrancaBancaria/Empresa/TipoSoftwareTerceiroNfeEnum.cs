@@ -14,6 +14,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
         [Description("ObtaVan NFe e NFSe")]
         SoftwareTerceiroObtaVanNFeNfse = 2,
         [Description("ObtaVan NFe ")]
-        SoftwareTerceiroObtaVanNFe = 3
+        SoftwareTerceiroObtaVanNFe = 3,
+        [Description("TechMaster")]
+        TechMaster = 4,
+        [Description("TOTVS RM")]
+        TOTVS_RM = 5,
+        [Description("GAssets")]
+        GAssets = 6
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
+using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
 using MeldeVel.Dominio.Comum;
@@ -198,7 +199,7 @@ public partial class FormContaAReceber : Nampula.UI.Form
         // types read from the enumerator.
         _tiposDeDocumento.Add(new KeyValuePair<int, string>(Convert.ToInt32(ObjetoDeDocumentoEnum.CreditNote), TipoDeObjetosDoSapExtencao.ObterNome(ObjetoDeDocumentoEnum.CreditNote)));
 
-        _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.FormaRecebimento);
+        _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
         _modelosDeDocumento = _todosOsModeloDeDocumentoDoSap.ObterTodosPor(_empresaLocalSelecionada.BancoDeDados);
         _vendedoresLista = _todosOsVendedoresSap.ObterTodos(_empresaLocalSelecionada);
         _baixarContaAReceber = new();
@@ -431,11 +432,11 @@ public partial class FormContaAReceber : Nampula.UI.Form
         {
             cboBoeStatus.ValidValues.Clear();
 
-            cboBoeStatus.ValidValues.Add(SimNaoEnum.Nenhum.To<int>(), "Não Definido");
+            cboBoeStatus.ValidValues.Add(SimNaoEnum.NaoDefinida.To<int>(), "Não Definido");
             cboBoeStatus.ValidValues.Add(SimNaoEnum.Sim.To<int>(), "Gerados");
             cboBoeStatus.ValidValues.Add(SimNaoEnum.Nao.To<int>(), "Não Gerados");
 
-            cboBoeStatus.Select(SimNaoEnum.Nenhum.To<int>(), Nampula.UI.BoSearchKey.psk_ByValue);
+            cboBoeStatus.Select(SimNaoEnum.NaoDefinida.To<int>(), Nampula.UI.BoSearchKey.psk_ByValue);
         }
         catch (Exception ex)
         {
@@ -489,6 +490,124 @@ public partial class FormContaAReceber : Nampula.UI.Form
         // removed.
         txtDataVencimentoDe.EditValue = agora.AddDays(-30);
         txtDataVencimentoAte.EditValue = agora;
+    }
+
+    /// <summary>
+    /// Binds the charges' editors, lays out the grids and fills the filters' lists; the due-date
+    /// range starts on the last 30 days.
+    /// </summary>
+    private void PrepararTela()
+    {
+        FormatarControles();
+        FormatarComboStatus();
+        FormatarComboBoeStatus();
+        FormatarGridTipoDeObjeto();
+        PreencherCombos();
+        PreencherFormasDePagamento();
+        PreencherDataDeVencimento();
+    }
+
+    private void PreencherCombos()
+    {
+        cboModel.ValidValues.Clear();
+        _todosOsEnumeradores.ObterTodos<ParametroModeloEnum>().ForEach(m => cboModel.ValidValues.Add(m.ID.To<int>(), m.Description));
+        cboModel.Select(ParametroModeloEnum.Documento.To<int>(), Nampula.UI.BoSearchKey.psk_ByValue);
+
+        // With titles restricted to the user's branches, only those branches are offered.
+        cboBplId.ValidValues.Clear();
+        cboBplId.ValidValues.Add(string.Empty, "Todas");
+        _listaDeFiliais.Where(f => !_exibirSomenteTituloFilialUsuario || _filiaisUsuario.Any(u => u.FilialCodigo == f.Codigo)).ToList()
+            .ForEach(f => cboBplId.ValidValues.Add(f.Codigo.ToString(), f.NomeDaFilial));
+        cboBplId.Select(string.Empty, Nampula.UI.BoSearchKey.psk_ByValue);
+
+        cboUf.ValidValues.Clear();
+        cboUf.ValidValues.Add(string.Empty, "Não Definido");
+        _listaEstadosSbo.ForEach(e => cboUf.ValidValues.Add(e.Codigo, e.Nome));
+        cboUf.Select(string.Empty, Nampula.UI.BoSearchKey.psk_ByValue);
+        PreencherComboMunicipios(string.Empty);
+
+        cboVendedor.ValidValues.Clear();
+        cboVendedor.ValidValues.Add(VendedorPadrao, "Todos");
+        _vendedoresLista.ForEach(v => cboVendedor.ValidValues.Add(v.Codigo, v.Nome));
+        cboVendedor.Select(VendedorPadrao, Nampula.UI.BoSearchKey.psk_ByValue);
+    }
+
+    /// <summary>
+    /// The search as the filters stand; a branch chosen narrows it to that branch, otherwise a user
+    /// restricted to their branches sees only those.
+    /// </summary>
+    private FiltroParcelaParaBaixa ObterFitros()
+    {
+        var filtro = new FiltroParcelaParaBaixa
+        {
+            EmpresaLocal = _empresaLocalSelecionada,
+            ParceiroCodigo = txtCardCode.Text,
+            DataDocumentoInicial = txtDocDateStart.EditValue as DateTime?,
+            DataDocumentoFinal = txtDocDateEnd.EditValue as DateTime?,
+            DataVencimentoInicial = txtDataVencimentoDe.EditValue as DateTime?,
+            DataVencimentoFinal = txtDataVencimentoAte.EditValue as DateTime?,
+            CodEstadoEnderecoCobranca = cboUf.Selected?.Value?.ToString(),
+            CodMunicipioEnderecoCobranca = cboMunicipio.Selected?.Value?.ToString(),
+            ModeloEnum = (ParametroModeloEnum)(cboModel.Selected?.Value).To<int>(),
+            FormaDePagamento = cboPayCode.Selected?.Value?.ToString(),
+            Projeto = txtProjeto.Text,
+            CodigoVendedor = (cboVendedor.Selected?.Value).To<int>(),
+            NumeroNfeNfse = txtNumeroNfeNfse.Text,
+            StatusBoletoId = (cboStatus.Selected?.Value).To<int>(),
+            BoletoCriado = (SimNaoEnum)(cboBoeStatus.Selected?.Value).To<int>()
+        };
+
+        var filial = cboBplId.Selected?.Value?.ToString();
+        if (!string.IsNullOrEmpty(filial))
+            filtro.CodigosFilial.Add(filial.To<int>());
+        else if (_exibirSomenteTituloFilialUsuario)
+            filtro.CodigosFilial.AddRange(_filiaisUsuario.Select(f => f.FilialCodigo));
+
+        filtro.NumerosSerial.AddRange(_numerosNotas.Select(n => n.Numero));
+        filtro.Tipos.AddRange(ObterTiposSelecionados().Select(t => t.Codigo));
+        return filtro;
+    }
+
+    /// <summary>
+    /// The installments' columns; the charges follow DesativaControlesCasoNecessario, the amount to
+    /// pay is edited and reapplies the header rates, and the document opens in SAP.
+    /// </summary>
+    private void FormataGridParcela()
+    {
+        viewParcelas.DefinirColunasCom<BaixarContaAReceberParcela>()
+            .IncluirCampo(c => c.DocumentoId, "Nº Documento").ComSetaLaranja(ViewDocumentoIdLinkedClick)
+            .IncluirCampo(c => c.ParcelaId, "Parcela")
+            .IncluirCampo(c => c.CodigoParceiro, "Parceiro")
+            .IncluirCampo(c => c.NomeParceiro, "Nome do Parceiro")
+            .IncluirCampo(c => c.DataDocumento, "Data do Documento").ComoData()
+            .IncluirCampo(c => c.DataVencimento, "Vencimento").ComoData()
+            .IncluirCampo(c => c.DiasAtraso, "Dias em Atraso")
+            .IncluirCampo(c => c.ValorParcela, "Valor da Parcela").ComoDecimal()
+            .IncluirCampo(c => c.PercentualDesconto, "% Desconto").ComoDecimal()
+            .IncluirCampo(c => c.ValorDesconto, "Desconto").ComoDecimal()
+            .IncluirCampo(c => c.PercentualJuroAoMes, "% Juros ao Mês").ComoDecimal()
+            .IncluirCampo(c => c.TotalJuros, "Juros").ComoDecimal()
+            .IncluirCampo(c => c.PercentualMulta, "% Multa").ComoDecimal()
+            .IncluirCampo(c => c.ValorMulta, "Multa").ComoDecimal()
+            .IncluirCampo(c => c.TotalAPagar, "Total a Pagar", false).ComoDecimal()
+            .IncluirCampo(c => c.TotalDoPagamento, "Total do Pagamento").ComoDecimal().SomarNoRodape()
+            .MultiSelecaoComCheckBox();
+
+        viewParcelas.CellValueChanged += (sender, e) =>
+        {
+            if (viewParcelas.GetRow(e.RowHandle) is not BaixarContaAReceberParcela parcela) return;
+            CalcularValoresParcelaCasoNecessario(parcela, e.Column.FieldName);
+            viewParcelas.RefreshData();
+        };
+    }
+
+    /// <summary>
+    /// Empties the grid only; the installments of the last search stay in _baixarContaAReceber.
+    /// </summary>
+    private void LimparGridParcela()
+    {
+        gridParcelas.DataSource = null;
+        lblSumDocTotal.Visible = false;
     }
 
     protected override void Dispose(bool disposing)

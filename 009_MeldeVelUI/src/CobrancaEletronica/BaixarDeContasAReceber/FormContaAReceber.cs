@@ -389,7 +389,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
             cboStatus.ValidValues.Clear();
             _statusDeBoleto.ForEach(e => { cboStatus.ValidValues.Add(e.ID.To<int>(), e.Description); });
             // The combo starts on Registrado, so the default search targets registered bank slips.
-            cboStatus.Select(StatusDeBoletoEnum.Registrado.To<int>(),BoSearchKey.psk_ByValue);
+            cboStatus.Select(StatusDeBoletoEnum.Confirmado.To<int>(),BoSearchKey.psk_ByValue);
         }
         
         private void PreencherGridParcelas()

@@ -139,7 +139,7 @@ namespace MeldeVel.UI.Pagamentos
       // "0" is always the first entry, so a contract with no version still has a value to select.
       cbVersaoWebHook.ValidValues.Add("0", "Nao informado");
 
-      var webHooks = _servicoWebHook.ObterTodosPor(_contratoBancarioDePagamento?.CodigoDoBanco, TipoWebHookEnum.PagomentoApi);
+      var webHooks = _servicoWebHook.ObterTodosPor(_contratoBancarioDePagamento?.CodigoDoBanco, TipoWebHookEnum.Pagamento);
 
       if (webHooks.Any())
       {
@@ -319,7 +319,7 @@ namespace MeldeVel.UI.Pagamentos
         SequenciaDaRemessa = Convert.ToInt32(sequencialDaRemessaEdit.EditValue ?? 1),
         SequenciaDoArquivo = 1,
         TeamplateDoArquivo = sugestaoNomeArquivo,
-        TipoDaRemessa = TipoDaOrdemDePagamentoEnum.PagamentoNormal
+        TipoDaRemessa = TipoDaOrdemDePagamentoEnum.InclusaoDePagamento
       };
 
       return nomeDeArquivoDeRemessa;

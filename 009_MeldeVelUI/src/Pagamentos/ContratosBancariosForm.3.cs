@@ -6,6 +6,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
+using MeldeVel.Dominio.FormasDePagamento;
+using Nampula.UI.Helpers.Extentions;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -36,6 +38,21 @@ public partial class ContratosBancariosForm : Form
 
         itemDeAprovacaoPagamentoCombo.PreencherComboCom(itensDeAprovacao,
             i => i.ID.To<int>(), j => j.Description);
+    }
+
+    /// <summary>
+    /// The contract's payment forms: each row pairs a means of payment with one of the company's
+    /// payment forms; editing either cell goes through FormaDePagamentoEMeioDePagamento_EditValueChanged.
+    /// </summary>
+    private void FormatarFormaDePagamento()
+    {
+        viewFormaDePagamento.DefinirColunasCom<FormaDePagamentoDoContratoDePagamento>()
+            .IncluirCampo(f => f.MeioDePagamento, "Meio de Pagamento", false)
+            .ComoCombo(_todosOsEnumeradores.ObterTodos<TiposDeMeioPagamento>(), e => e.ID.To<int>(), e => e.Description)
+            .IncluirCampo(f => f.FormaDePagamento, "Forma de Pagamento", false)
+            .ComoCombo(_todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Pagamento), f => f.Codigo, f => f.Descricao);
+        viewFormaDePagamento.IncluirMenuDeExclusao();
+        SetEventColumnChange();
     }
 
     private void SetEventColumnChange()
@@ -143,7 +160,7 @@ public partial class ContratosBancariosForm : Form
                 RestringirProjeto = false,
                 SequencialDaProximaRemessa = _numeroInicialSequencialRemessa,
                 FiltroParaArquivoDeRetorno = _filtroPadraoParaArquivoDeRetorno,
-                CodigoMovimentoRemessaEnum = CodigoMovimentoRemessaEnum.NaoExiste
+                CodigoMovimentoRemessaEnum = CodigoMovimentoRemessaEnum.InclusaoDePagamento
             };
 
             // Must be set before refreshing the payment-form grid, which reads the current

@@ -179,7 +179,7 @@ namespace MeldeVel.UI.Pagamentos
                 if (combo == null)
                     return;
                 
-                var itemSelecionado = combo.SelectedItem as ItemComboBox;
+                var itemSelecionado = combo.SelectedItem as ItemDoCombo;
 
                 // A combo with no selection passes null, which makes the layout queries return
                 // layouts for every bank instead of filtering by one.
@@ -200,9 +200,9 @@ namespace MeldeVel.UI.Pagamentos
                 
                 PreencherComboVersaoApiSeNecessario();
 
-                layoutDaRemessaCombo.PreencherComboCom(layoutsRemessa);
-                layoutRetornoCombo.PreencherComboCom(layoutsRetorno);
-                layoutDdaCombo.PreencherComboCom(layoutsDda);
+                layoutDaRemessaCombo.PreencherComboCom(layoutsRemessa, l => l.Key, l => l.Value);
+                layoutRetornoCombo.PreencherComboCom(layoutsRetorno, l => l.Key, l => l.Value);
+                layoutDdaCombo.PreencherComboCom(layoutsDda, l => l.Key, l => l.Value);
 
                 // In view mode the saved layouts stay as they are. Otherwise the first layout of
                 // each combo is preselected.
@@ -224,7 +224,7 @@ namespace MeldeVel.UI.Pagamentos
             // DDA files use only the Dda layout type.
             var tiposLayoutRemessa = new List<int>
             {
-                ((int)EnumTipoLayoutGenerico.Dda).To<int>()
+                ((int)EnumTipoLayoutGenerico.LayoutDda).To<int>()
             };
 
             if (banco == null)
@@ -238,8 +238,8 @@ namespace MeldeVel.UI.Pagamentos
             // Return files accept both return layouts and return-generator-system layouts.
             var tiposLayoutRemessa = new List<int>
             {
-                ((int)EnumTipoLayoutGenerico.Retorno).To<int>(),
-                ((int)EnumTipoLayoutGenerico.SistemaGeradorDeRetorno).To<int>()
+                ((int)EnumTipoLayoutGenerico.LayoutRetorno).To<int>(),
+                ((int)EnumTipoLayoutGenerico.LayoutRemessaERetorno).To<int>()
             };
 
             if (banco == null)
@@ -253,8 +253,8 @@ namespace MeldeVel.UI.Pagamentos
             // Remittance files accept both payment layouts and return-generator-system layouts.
             var tiposLayoutRemessa = new List<int>
             {
-                ((int) EnumTipoLayoutGenerico.Pagamento).To<int>(),
-                ((int) EnumTipoLayoutGenerico.SistemaGeradorDeRetorno).To<int>()
+                ((int) EnumTipoLayoutGenerico.LayoutRemessa).To<int>(),
+                ((int) EnumTipoLayoutGenerico.LayoutRemessaERetorno).To<int>()
             };
 
             if (banco == null)
@@ -374,7 +374,7 @@ namespace MeldeVel.UI.Pagamentos
         {
             try
             {
-                if (this.bancoCombo.SelectedItem == null || !(this.bancoCombo.SelectedItem is ItemComboBox))
+                if (this.bancoCombo.SelectedItem == null || !(this.bancoCombo.SelectedItem is ItemDoCombo))
                 {
                     e.Cancel = true;
                     SetTextOnStatusBar("Selecione um banco", Nampula.UI.BoMessageTime.bmt_Short, Nampula.UI.BoStatusBarMessageType.smt_Error);
@@ -395,7 +395,7 @@ namespace MeldeVel.UI.Pagamentos
             if(contrato.PagamentoOnlineApi != true)
             {
                 contrato.PagamentoOnlineApi = false;
-                contrato.TipoAmbienteApi = EnumTipoAmbienteProcessoApi.Homologacao.To<int>();
+                contrato.TipoAmbienteApi = EnumTipoAmbienteProcessoApi.Teste.To<int>();
                 contrato.VersaoApi = string.Empty;
                 contrato.CertificadoApi = 0;
             }

@@ -375,7 +375,7 @@ namespace MeldeVel.UI.Pagamentos
                 SequenciaDaRemessa = Convert.ToInt32(sequencialDaRemessaEdit.EditValue ?? 1),
                 SequenciaDoArquivo = 1,
                 TeamplateDoArquivo = nomeDoArquivoEdit.Text,
-                TipoDaRemessa = TipoDaOrdemDePagamentoEnum.Cnab240
+                TipoDaRemessa = TipoDaOrdemDePagamentoEnum.InclusaoDePagamento
             };
 
             nomeDoProximoArquivoEdit.Text = nomeDoArquivoDeRemessa.ObternhaUmNomeValido();

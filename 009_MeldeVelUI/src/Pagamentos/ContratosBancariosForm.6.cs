@@ -59,7 +59,7 @@ namespace MeldeVel.UI.Pagamentos
                 // production, so the production URLs are loaded.
                 var ambienteSelecionado = (EnumTipoAmbienteProcessoApi)(cbDdaTipoAmbienteApi.Selected?.Value ?? 0).To<int>();
 
-                var ehHomologacao = ambienteSelecionado == EnumTipoAmbienteProcessoApi.AmbienteDeHomologacao;
+                var ehHomologacao = ambienteSelecionado == EnumTipoAmbienteProcessoApi.Teste;
 
                 lbDdaChaveAutenticacao1Api.Text = apiSelecionada.LabelChaveAutenticacao1;
                 // Label visibility, editor visibility and editor enabled state all follow the same
@@ -324,7 +324,7 @@ namespace MeldeVel.UI.Pagamentos
             {
                 // Same fallback as for DDA: no environment selected means production URLs.
                 var ambienteSelecionado = (EnumTipoAmbienteProcessoApi)(cbTipoAmbienteApi.Selected?.Value ?? 0).To<int>();
-                var ehHomologacao = ambienteSelecionado == EnumTipoAmbienteProcessoApi.AmbienteDeHomologacao;
+                var ehHomologacao = ambienteSelecionado == EnumTipoAmbienteProcessoApi.Teste;
 
                 this.lbChaveAutenticacao1Api.Text = apiSelecionada.LabelChaveAutenticacao1;
                 (this.edChaveAutenticacao1Api.Visible, this.lbChaveAutenticacao1Api.Visible, this.edChaveAutenticacao1Api.Enabled) = (

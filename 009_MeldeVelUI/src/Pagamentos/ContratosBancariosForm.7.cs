@@ -27,7 +27,7 @@ namespace MeldeVel.UI.Pagamentos
             // method runs on every toggle of the online payment check box, so clearing both keeps
             // repeated calls from piling up entries.
             cbTipoAmbienteApi.ValidValues.Clear();
-            ((CollectionBase)cbTipoAmbienteApi.Properties.Items).Clear();
+            cbTipoAmbienteApi.Properties.Items.Clear();
 
 
             foreach (var item in listaTipoDeAmbienteApiEnumerador)
@@ -42,7 +42,7 @@ namespace MeldeVel.UI.Pagamentos
                 return;
 
             cbVersaoApi.ValidValues.Clear();
-            ((CollectionBase)cbVersaoApi.Properties.Items).Clear();
+            cbVersaoApi.Properties.Items.Clear();
 
             // "0" is the entry meaning no version. The contract's version falls back to it below
             // when blank.
@@ -145,7 +145,7 @@ namespace MeldeVel.UI.Pagamentos
                     NomeFornecedor = "Nome do Fornecedor",
                     NumeroNota = 123444,
                     NumeroManual = 1234,
-                    TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.BoletoBancario,
+                    TipoDeDocumento = TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada,
                     CodigoDaFilial = 1,
                     NumeroDasNotas = "111-1, 2222-1",
                     Projeto = "Projeto 1"

@@ -396,7 +396,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
                     SequenciaDoArquivo = 1,
                     TeamplateDoArquivo = templateFormatado,
                     TipoDaRemessa =
-                        Dominio.Pagamentos.OrdemDePagamento.TipoDaOrdemDePagamentoEnum.ExtratosBancarios
+                        Dominio.Pagamentos.OrdemDePagamento.TipoDaOrdemDePagamentoEnum.InclusaoDePagamento
                 }
                 .ObternhaUmNomeValido();
         }

@@ -1,3 +1,7 @@
+using Nampula.UI.Helpers.Extentions;
+using MeldeVel.UI.Pagamentos.Extensoes;
+using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Filtros;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
@@ -246,7 +250,7 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             // The permission check runs right after InitializeComponent and before any service is
             // stored or any data is loaded. If it throws, the constructor fails and the screen
             // never opens.
-            _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamento);
+            _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura);
 
             _todosOsBancos = todosOsBancos;
             _todasAsFiliais = todasAsFiliais;
@@ -438,11 +442,11 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
                 // raises an error that is shown to the user.
                 switch (tipoOrdemPagamento)
                 {
-                    case TipoDaOrdemDePagamentoEnum.ParaFornecedor:
-                    case TipoDaOrdemDePagamentoEnum.Setrans:
+                    case TipoDaOrdemDePagamentoEnum.InclusaoDePagamento:
+                    case TipoDaOrdemDePagamentoEnum.ExclusaoDePagamento:
                         InclusaoDePagamentosNaOrdemDePagamento(false, tipoOrdemPagamento);
                         break;
-                    case TipoDaOrdemDePagamentoEnum.ParaGcb:
+                    case TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline:
                         InclusaoDePagamentosNaOrdemDePagamento(false, tipoOrdemPagamento);
                         break;
                     default:
@@ -470,5 +474,239 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Back)
                 ((EditDateTime)sender).EditValue = null;
         }
+
+        #region Filtros e grids
+
+        /// <summary>
+        /// The orders grid (one of the two tabs): checkbox selection, and the focused order's
+        /// payments shown in the grid below it.
+        /// </summary>
+        private void FormataGridOrdemDePagamento(GridView viewOrdens, GridView viewPagamentos)
+        {
+            viewOrdens.DefinirColunasCom<OrdemDePagamento>()
+                .IncluirCampo(o => o.Codigo, "Nº")
+                .IncluirCampo(o => o.ContratoDescricao, "Contrato")
+                .IncluirCampo(o => o.TipoDePagamentoDescricao, "Tipo")
+                .IncluirCampo(o => o.DataDeCriacao, "Data de Criação").ComoData()
+                .IncluirCampo(o => o.StatusDescricao, "Status")
+                .IncluirCampo(o => o.QuantidadeDeTitulos, "Títulos")
+                .IncluirCampo(o => o.ValorTotal, "Valor Total").ComoDecimal(2).ExibirRodape().SomarNoRodape()
+                .IncluirCampo(o => o.Aprovado, "Aprovado").ComoBooleano()
+                .IncluirCampo(o => o.NomeDoArquivo, "Arquivo")
+                .IncluirCampo(o => o.UsuarioDescricao, "Usuário");
+            viewOrdens.OptionsView.ShowFooter = true;
+            viewOrdens.MultiSelecaoComCheckoBox();
+            viewOrdens.CreateMenuExport();
+            viewOrdens.FocusedRowChanged += (s, e) =>
+            {
+                try
+                {
+                    var ordem = viewOrdens.GetFocusedRow() as OrdemDePagamento;
+                    viewPagamentos.GridControl.DataSource = ordem == null
+                        ? new List<PagamentoDaOrdemDePagamento>()
+                        : _servicoDeOrdemDePagamento.ObterPagamentosPor(new List<int> { ordem.Codigo }, true);
+                }
+                catch (Exception ex)
+                {
+                    ShowMessageError(ex);
+                }
+            };
+        }
+
+        /// <summary>
+        /// The payments of an order: whom, how and how much.
+        /// </summary>
+        private static void FormataGridTransferencia(GridView viewPagamentos)
+        {
+            viewPagamentos.DefinirColunasCom<PagamentoDaOrdemDePagamento>()
+                .IncluirCampo(p => p.CodigoDoParceiro, "Parceiro")
+                .IncluirCampo(p => p.NomeDoParceiro, "Nome")
+                .IncluirCampo(p => p.NumeroDaNota, "Nota")
+                .IncluirCampo(p => p.NumeroDoDocumento, "Documento")
+                .IncluirCampo(p => p.TipoMeioPagamentoDescricao, "Meio de Pagamento")
+                .IncluirCampo(p => p.FormaDePagamentoBancoDescricao, "Forma de Pagamento")
+                .IncluirCampo(p => p.DataDeVencimento, "Vencimento").ComoData()
+                .IncluirCampo(p => p.DataDePagamento, "Pagamento").ComoData()
+                .IncluirCampo(p => p.FavorecidoNome, "Favorecido")
+                .IncluirCampo(p => p.FavorecidoNomeBanco, "Banco")
+                .IncluirCampo(p => p.FavorecidoAgencia, "Agência")
+                .IncluirCampo(p => p.FavorecidoConta, "Conta")
+                .IncluirCampo(p => p.CodigoDeBarras, "Código de Barras")
+                .IncluirCampo(p => p.TotalDoPagamento, "Total").ComoDecimal(2).ExibirRodape().SomarNoRodape();
+            viewPagamentos.OptionsView.ShowFooter = true;
+            viewPagamentos.CreateMenuExport();
+        }
+
+        private void PrepararListaDeSelecaoDeContrato()
+        {
+            codigoDoContratoEdit.CriarListaDeSelecaoPara(this, _listaDeSelecaoParaContratoDePagamento,
+                new ListaDeSelecaoParametroContratoDePagamento("Codigo"), null, AposSelecionarContrato);
+            nomeDoContratoEdit.CriarListaDeSelecaoPara(this, _listaDeSelecaoParaContratoDePagamento,
+                new ListaDeSelecaoParametroContratoDePagamento("Descricao"), null, AposSelecionarContrato);
+        }
+
+        private void AposSelecionarContrato(object campo, ListaDeSelecaoEventArg<ContratoBancarioDePagamento> contratoArg)
+        {
+            _contratoSelecionado = contratoArg.ObjetoSelecionado;
+            codigoDoContratoEdit.EditValue = _contratoSelecionado?.Codigo.ToString();
+            nomeDoContratoEdit.EditValue = _contratoSelecionado?.Descricao;
+        }
+
+        private void PreencherComboDeStatus()
+        {
+            statusDaOrdemCbo.PreencherComboCom(_todosOsEnumeradores.ObterTodos<StatusDaOrdemDePagamentoEnum>(),
+                e => e.ID.To<int>(), e => e.Description);
+        }
+
+        /// <summary>
+        /// The screen opens on the open orders of the last thirty days.
+        /// </summary>
+        private void CarregarFiltrosIniciais()
+        {
+            _contratoSelecionado = null;
+            codigoDoContratoEdit.EditValue = null;
+            nomeDoContratoEdit.EditValue = null;
+            dataDaOrdemDeEdit.EditValue = DateTime.Today.AddDays(-30);
+            dataDaOrdemAte.EditValue = DateTime.Today;
+            statusDaOrdemCbo.AtribuirElementoPorCodigo((int)StatusDaOrdemDePagamentoEnum.Aberto);
+        }
+
+        private void OrdemDePagamentoForm_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == (char)Keys.Enter) ButtonListar_Click(sender, e);
+        }
+
+        private void ButtonLimparFiltro_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                CarregarFiltrosIniciais();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
+        private void ButtonListar_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Cursor.Current = Cursors.WaitCursor;
+                ListarOrdens();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Lists the orders of the filter: open and awaiting approval ones in the first tab, the
+        /// others in the second.
+        /// </summary>
+        private void ListarOrdens()
+        {
+            var status = statusDaOrdemCbo.ObterCodigo<int>();
+            var filtro = new FiltroOrdemDePagamento
+            {
+                ContratoId = _contratoSelecionado?.Codigo ?? 0,
+                dataDaOrdemIni = (dataDaOrdemDeEdit.EditValue as DateTime?)?.Date,
+                dataDaOrdemFim = (dataDaOrdemAte.EditValue as DateTime?)?.Date,
+                StatusIds = status == 0 ? new List<int>() : new List<int> { status },
+                PreencherCombo = true
+            };
+            var ordens = _servicoDeOrdemDePagamento.ObterPor(filtro).OrderByDescending(o => o.Codigo).ToList();
+            var emAberto = new[] { StatusDaOrdemDePagamentoEnum.Aberto, StatusDaOrdemDePagamentoEnum.AguardandoAprovacao };
+
+            gridOrdemPagamentoAbertas.DataSource = ordens.Where(o => emAberto.Contains(o.Status)).ToList();
+            gridOrdemDePagamentoProcesssadas.DataSource = ordens.Where(o => !emAberto.Contains(o.Status)).ToList();
+            gridTransacoesAbertas.DataSource = new List<PagamentoDaOrdemDePagamento>();
+            grdTransacoesProcessadas.DataSource = new List<PagamentoDaOrdemDePagamento>();
+            viewOrdemDePagamentoAbertas.BestFitColumns();
+            viewOrdemDePagamentoProcessadas.BestFitColumns();
+        }
+
+        /// <summary>
+        /// Offers the contract's payments that may go into an order of the kind chosen; the ones
+        /// the user selects go into a new order, or into the focused open order when
+        /// <paramref name="somenteItens"/> is set.
+        /// </summary>
+        private void InclusaoDePagamentosNaOrdemDePagamento(bool somenteItens, TipoDaOrdemDePagamentoEnum tipoDaOrdem)
+        {
+            if (_contratoSelecionado == null)
+                throw new Exception("Selecione um contrato para incluir os pagamentos!");
+
+            var ordemSelecionada = viewOrdemDePagamentoAbertas.GetFocusedRow() as OrdemDePagamento;
+            if (somenteItens && ordemSelecionada == null)
+                throw new Exception("Nenhuma ordem de pagamento disponível para inclusão de pagamentos");
+
+            var candidatos = _servicoDePagamento.ObterPagamentosParaOrdemDePagamentoPor(new FiltroPagamentoSelecao
+            {
+                ContratoCodigo = _contratoSelecionado.Codigo,
+                TipoDaOrdemDePagamento = (int)tipoDaOrdem,
+                PreencherCombo = true
+            });
+            var selecionados = SelecionarPagamentos(candidatos);
+            if (!selecionados.Any()) return;
+
+            var transferenciasEntreContas = _servicoDePagamento.ConvertPagamentoSelecaoEmTransferenciaEntreContas(
+                selecionados.Where(p => p.NrTransferencia?.StartsWith("TEC") == true).ToList());
+            var transferenciasParaClientes = _servicoDePagamento.ConvertPagamentoSelecaoEmTransferenciaParaClientes(
+                selecionados.Where(p => p.NrTransferencia?.StartsWith("TPC") == true).ToList());
+            var boletos = _servicoDePagamento.ConvertPagamentoSelecaoEmBoleto(selecionados.Where(p => p.ChaveDoBoleto > 0).ToList());
+
+            var boletosValidos = _servicoDeOrdemDePagamento.ValidaEnderecosDeParceirosParaGeracaoDeOrdemDePagamento(boletos, out _, out var mensagemParceiro);
+            if (!string.IsNullOrEmpty(mensagemParceiro))
+                throw new Exception(mensagemParceiro);
+
+            var mensagem = string.Empty;
+            _servicoDeOrdemDePagamento.GeraOrdemDePagamentosOuIncluiPagamentosNaOrdemSelecionada(somenteItens, boletosValidos ?? new List<Boleto>(),
+                transferenciasEntreContas, transferenciasParaClientes, somenteItens ? ordemSelecionada : null, ref mensagem, tipoDaOrdem);
+            ShowSucessfullMessage(string.IsNullOrEmpty(mensagem) ? "Operação realizada com sucesso." : mensagem);
+            ListarOrdens();
+        }
+
+        /// <summary>
+        /// The candidates in a checkbox grid; OK returns the rows checked.
+        /// </summary>
+        private List<PagamentoSelecao> SelecionarPagamentos(List<PagamentoSelecao> candidatos)
+        {
+            using (var janela = new Nampula.UI.Form { Text = "Seleção de Pagamentos", ClientSize = new System.Drawing.Size(900, 460) })
+            {
+                var grid = new Nampula.UI.DataGrid();
+                var view = new GridView { GridControl = grid };
+                grid.MainView = view;
+                grid.SetBounds(8, 8, 884, 410);
+                janela.Controls.Add(grid);
+                view.DefinirColunasCom<PagamentoSelecao>()
+                    .IncluirCampo(p => p.CardCode, "Parceiro")
+                    .IncluirCampo(p => p.CardName, "Nome")
+                    .IncluirCampo(p => p.NumeroDaNota, "Nota")
+                    .IncluirCampo(p => p.NrTransferencia, "Transferência")
+                    .IncluirCampo(p => p.TipoMeioPagamentoDescricao, "Meio de Pagamento")
+                    .IncluirCampo(p => p.DataVencimento, "Vencimento").ComoData()
+                    .IncluirCampo(p => p.TotalPagamento, "Total").ComoDecimal(2);
+                view.MultiSelecaoComCheckoBox();
+                grid.DataSource = candidatos;
+
+                var ok = new Nampula.UI.Button { Text = "OK", DialogResult = DialogResult.OK };
+                ok.SetBounds(8, 426, 86, 24);
+                var cancelar = new Nampula.UI.Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
+                cancelar.SetBounds(100, 426, 86, 24);
+                janela.Controls.Add(ok);
+                janela.Controls.Add(cancelar);
+
+                return janela.ShowDialog(this) == DialogResult.OK
+                    ? view.GetSelectedRows().Select(view.GetRow).OfType<PagamentoSelecao>().ToList()
+                    : new List<PagamentoSelecao>();
+            }
+        }
+
+        #endregion
     }
 }

@@ -17,8 +17,5 @@ public enum TipoDaOrdemDePagamentoEnum
     ExclusaoDePagamento = 2,
 
     [Description("Inclusão Pagamento Online")]
-    InclusaoDePagamentoOnline = 3,
-
-    [Description("Extratos Bancários")]
-    ExtratosBancarios = 4
+    InclusaoDePagamentoOnline = 3
 }

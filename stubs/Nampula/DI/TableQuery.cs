@@ -17,9 +17,14 @@ namespace Nampula.DI
 
         public List<QueryParam> Where { get; } = new List<QueryParam>();
 
+        /// <summary>
+        /// The database the query reads; the table adapter's own when none is set.
+        /// </summary>
+        public string DbName { get; set; }
+
         internal SqlStatement CreateStatement()
         {
-            var statement = new SqlStatement("SELECT * FROM " + TableAdapter.FullTableName);
+            var statement = new SqlStatement("SELECT * FROM " + (DbName == null ? TableAdapter.FullTableName : SqlStatement.TableName(DbName, TableAdapter.TableName)));
             for (var i = 0; i < Where.Count; i++)
             {
                 statement.Append(i == 0 ? " WHERE " : " AND ").Append(SqlStatement.Quote(Where[i].Field.Name));

@@ -272,7 +272,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
                 var enumeradores = baseParaEnumeradors.Select(t => 
                         new KeyValuePair<string, int>(t.ID.ToString().PrimeiraLetraMiuscula() ?? "", t.ID.To<int>())).ToDictionary(t => t.Key, t => t.Value);
                 var dadosAuxiliares = ObterDadosAuxiliares();
-                return Ok(new Paginado<Dictionary<string, int>, CobrancaAvulsaAuxiliaresFiltroDto>(enumeradores, dadosAuxiliares));
+                return Ok(new RetornoDadosViewModel<Dictionary<string, int>, CobrancaAvulsaAuxiliaresFiltroDto>(enumeradores, dadosAuxiliares));
             }
             catch (Exception ex)
             {
@@ -367,16 +367,15 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.CobrancaAvulsas
         }
         
         /// <summary>
-        /// Limits the document types to invoices, debit notes and others, keeping the order
-        /// returned by ObterTodos.
+        /// Limits the document types to invoices (debit notes are outgoing invoices too) and others
+        /// (standalone slips), keeping the order returned by ObterTodos.
         /// </summary>
         private static List<ObjetoDeDocumento> ObterTiposObjetos(ITodosOsEnumeradores todosOsEnumeradores)
         {
             List<TipoDeDocumentoDeBoletoEnum> tiposObjetosDisponiveis = new List<TipoDeDocumentoDeBoletoEnum>()
             {
-                TipoDeDocumentoDeBoletoEnum.NotasFiscais, 
-                TipoDeDocumentoDeBoletoEnum.NotaDebito,
-                TipoDeDocumentoDeBoletoEnum.Outros
+                TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
+                TipoDeDocumentoDeBoletoEnum.BoletoAvulso
             };
 
             List<ObjetoDeDocumento> listaDeObjetos = new List<ObjetoDeDocumento>();

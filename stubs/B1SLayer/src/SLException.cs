@@ -6,7 +6,7 @@ namespace B1SLayer
 {
     public class SLException : Exception
     {
-        public SLException(string message, SLErrorDetails errorDetails, Exception innerException)
+        internal SLException(string message, SLErrorDetails errorDetails, Exception innerException)
             : base(message, innerException)
         {
             ErrorDetails = errorDetails;
@@ -21,6 +21,17 @@ namespace B1SLayer
     public class SLErrorDetails
     {
         public string Code { get; set; }
-        public string Message { get; set; }
+        public SLErrorMessage Message { get; set; }
+    }
+
+    /// <summary>
+    /// The "message" object of a Service Layer error: its language and its text.
+    /// </summary>
+    public class SLErrorMessage
+    {
+        public string Lang { get; set; }
+        public string Value { get; set; }
+
+        public override string ToString() => Value;
     }
 }

@@ -75,7 +75,7 @@ namespace B1SLayer
         /// </summary>
         private static async Task<Exception> CriarSLExceptionAsync(FlurlHttpException erro)
         {
-            var detalhes = new SLErrorDetails { Message = erro.Message };
+            var detalhes = new SLErrorDetails { Message = new SLErrorMessage { Value = erro.Message } };
             try
             {
                 var corpo = await erro.GetResponseStringAsync().ConfigureAwait(false);
@@ -83,14 +83,16 @@ namespace B1SLayer
                 var erroDoServidor = documento.RootElement.GetProperty("error");
                 detalhes.Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null;
                 var mensagem = erroDoServidor.GetProperty("message");
-                detalhes.Message = mensagem.ValueKind == JsonValueKind.Object ? mensagem.GetProperty("value").GetString() : mensagem.GetString();
+                detalhes.Message = mensagem.ValueKind == JsonValueKind.Object
+                    ? new SLErrorMessage { Lang = mensagem.TryGetProperty("lang", out var idioma) ? idioma.GetString() : null, Value = mensagem.GetProperty("value").GetString() }
+                    : new SLErrorMessage { Value = mensagem.GetString() };
             }
             catch (Exception)
             {
                 // The body was not a Service Layer error: the HTTP error's message stands.
             }
 
-            return new SLException(detalhes.Message, detalhes, erro);
+            return new SLException(detalhes.Message.Value, detalhes, erro);
         }
 
         private static HttpContent CriarConteudo(object data)

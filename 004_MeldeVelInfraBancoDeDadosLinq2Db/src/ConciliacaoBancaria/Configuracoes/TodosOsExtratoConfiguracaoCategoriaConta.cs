@@ -23,18 +23,18 @@ public class TodosOsExtratoConfiguracaoCategoriaConta : Repositorio<ExtratoConfi
     {
     }
 
-    public List<ExtratoConfiguracaoCategoriaConta> ObterTodosPor(int[] categoriasIds) => ObterPor(_empresaLogada.CompanyDb, c => categoriasIds.Contains(c.CategoriaId));
+    public List<ExtratoConfiguracaoCategoriaConta> ObterTodosPor(params int[] categoriasIds) => ObterPor(_empresaLogada.CompanyDb, c => categoriasIds.Contains(c.CategoriaId));
 
     /// <summary>
     /// Inserts the accounts one by one and sets the new id of each, which their histories then take.
     /// </summary>
-    public void Incluir(ExtratoConfiguracaoCategoriaConta[] contas)
+    public void Incluir(params ExtratoConfiguracaoCategoriaConta[] contas)
     {
         foreach (var conta in contas)
             conta.Id = Convert.ToInt32(IncluirComIdentity(_empresaLogada.CompanyDb, conta));
     }
 
-    public void Atualizar(ExtratoConfiguracaoCategoriaConta[] contas) => Atualizar(_empresaLogada.CompanyDb, contas);
+    public void Atualizar(params ExtratoConfiguracaoCategoriaConta[] contas) => Atualizar(_empresaLogada.CompanyDb, contas);
 
-    public void Remover(ExtratoConfiguracaoCategoriaConta[] contas) => Remover(_empresaLogada.CompanyDb, contas);
+    public void Remover(params ExtratoConfiguracaoCategoriaConta[] contas) => Remover(_empresaLogada.CompanyDb, contas);
 }

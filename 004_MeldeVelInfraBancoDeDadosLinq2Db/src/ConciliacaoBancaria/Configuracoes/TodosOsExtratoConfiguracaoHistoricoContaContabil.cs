@@ -31,9 +31,9 @@ public class TodosOsExtratoConfiguracaoHistoricoContaContabil : Repositorio<Extr
 
     public List<ExtratoConfiguracaoHistoricoContaContabil> ObterTodosPorContasIds(int[] contasIds) => ObterPor(_empresaLogada.CompanyDb, h => contasIds.Contains(h.ContaId));
 
-    public void Incluir(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Incluir(_empresaLogada.CompanyDb, historicoContaContabil);
+    public void Incluir(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Incluir(_empresaLogada.CompanyDb, historicoContaContabil);
 
-    public void Atualizar(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Atualizar(_empresaLogada.CompanyDb, historicoContaContabil);
+    public void Atualizar(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Atualizar(_empresaLogada.CompanyDb, historicoContaContabil);
 
-    public void Remover(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Remover(_empresaLogada.CompanyDb, historicoContaContabil);
+    public void Remover(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil) => Remover(_empresaLogada.CompanyDb, historicoContaContabil);
 }

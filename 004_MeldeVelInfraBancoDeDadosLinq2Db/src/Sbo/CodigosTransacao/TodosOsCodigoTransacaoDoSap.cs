@@ -26,5 +26,9 @@ public class TodosOsCodigoTransacaoDoSap : Repositorio<CodigoTransacao>, ITodosO
 
     public CodigoTransacao ObterPor(string bancoDeDados, string codigo) => ObterSimplesPor(bancoDeDados, c => c.Codigo == codigo);
 
+    public CodigoTransacao ObterPor(string trnsCode) => ObterPor(_empresaLogada.CompanyDb, trnsCode);
+
     public List<CodigoTransacao> ObterTodosPor(string bancoDeDados) => ObterTodos(bancoDeDados);
+
+    public List<CodigoTransacao> ObterTodosPor() => ObterTodosPor(_empresaLogada.CompanyDb);
 }

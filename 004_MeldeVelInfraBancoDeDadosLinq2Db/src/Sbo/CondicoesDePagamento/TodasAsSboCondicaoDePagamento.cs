@@ -33,7 +33,7 @@ public class TodasAsSboCondicaoDePagamento : Repositorio<SboCondicaoDePagamento>
 
     public List<SboCondicaoDePagamento> ObterTodas() => ObterTodas(_empresaLogada.CompanyDb);
 
-    public List<SboCondicaoDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
+    public List<SboCondicaoDePagamento> ObterPor(string campoDePesquisa = null, string valorParaPesquisa = null,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
         return base.ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb,

@@ -115,7 +115,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasPagar
                 case AggregateException ae:
                     return ae.InnerExceptions.FirstOrDefault()?.Message;
                 case SLException sl:
-                    return sl.ErrorDetails?.Message;
+                    return sl.ErrorDetails?.Message?.Value;
                 default:
                     return ex.Message;
             }

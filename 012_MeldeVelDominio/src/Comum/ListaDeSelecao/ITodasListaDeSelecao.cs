@@ -8,9 +8,9 @@ namespace MeldeVel.Dominio.Comum.ListaDeSelecao
     public interface ITodasListaDeSelecao<T>
     {
         /// <summary>
-        /// Searches one field for a value; condition list and database name are optional and may be
-        /// left null.
+        /// Searches one field for a value; every argument may be left null (no field: the whole
+        /// list).
         /// </summary>
-        List<T> ObterPor(string campoDePesquisa, string valorParaPesquisa, List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null);
+        List<T> ObterPor(string campoDePesquisa = null, string valorParaPesquisa = null, List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null);
     }
 }

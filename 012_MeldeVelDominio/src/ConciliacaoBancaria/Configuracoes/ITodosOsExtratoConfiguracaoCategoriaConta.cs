@@ -11,12 +11,12 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
         /// <summary>
         /// Filtered by category ids, not by configuration ids.
         /// </summary>
-        List<ExtratoConfiguracaoCategoriaConta> ObterTodosPor(int[] categoriasIds);
+        List<ExtratoConfiguracaoCategoriaConta> ObterTodosPor(params int[] categoriasIds);
 
-        void Incluir(ExtratoConfiguracaoCategoriaConta[] contas);
+        void Incluir(params ExtratoConfiguracaoCategoriaConta[] contas);
 
-        void Atualizar(ExtratoConfiguracaoCategoriaConta[] contas);
+        void Atualizar(params ExtratoConfiguracaoCategoriaConta[] contas);
 
-        void Remover(ExtratoConfiguracaoCategoriaConta[] contas);
+        void Remover(params ExtratoConfiguracaoCategoriaConta[] contas);
     }
 }

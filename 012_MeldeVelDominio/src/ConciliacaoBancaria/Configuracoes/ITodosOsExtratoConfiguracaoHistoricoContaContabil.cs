@@ -22,11 +22,11 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
         /// </summary>
         List<ExtratoConfiguracaoHistoricoContaContabil> ObterTodosPorContasIds(int[] contasIds);
 
-        void Incluir(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
+        void Incluir(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
 
-        void Atualizar(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
+        void Atualizar(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
 
-        void Remover(ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
+        void Remover(params ExtratoConfiguracaoHistoricoContaContabil[] historicoContaContabil);
     }
 
 }

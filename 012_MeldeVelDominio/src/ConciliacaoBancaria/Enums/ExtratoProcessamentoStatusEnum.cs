@@ -32,6 +32,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         Cancelado,
         Importando,
         [Description("Conciliado Parcial")]
-        ConciliadosParcial
+        ConciliadosParcial,
+        [Description("Erro para Processar")]
+        ErroParaProcessar
     }
 }

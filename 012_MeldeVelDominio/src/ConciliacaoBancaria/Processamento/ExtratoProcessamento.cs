@@ -1,4 +1,5 @@
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
+using MeldeVel.Infra.Tipos.Extensoes;
 using LinqToDB.Mapping;
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             get { return (ExtratoProcessamentoStatusEnum)Status; }
             set { Status = (int)value; }
         }
+        [NotColumn] public string StatusNome => StatusEnum.GetDescription();
         [Column] public string HashArquivo { get; set; }
         [Column] public decimal SaldoInicial { get; set; }
         [Column] public bool ErroDeProcessamento { get; set; }

@@ -8,6 +8,8 @@ namespace MeldeVel.Dominio.Sbo.CodigosTransacao
         /// Transaction code in the given database.
         /// </summary>
         CodigoTransacao ObterPor(string bancoDeDados, string codigo);
+        CodigoTransacao ObterPor(string trnsCode);
         List<CodigoTransacao> ObterTodosPor(string bancoDeDados);
+        List<CodigoTransacao> ObterTodosPor();
     }
 }

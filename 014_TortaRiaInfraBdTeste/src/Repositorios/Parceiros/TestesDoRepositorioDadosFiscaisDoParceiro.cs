@@ -1,5 +1,6 @@
 using System.Reflection;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
+using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Parceiros;
@@ -96,7 +97,7 @@ public class TestesDoRepositorioDadosFiscaisDoParceiro
 
         // Returns one default row per partner for the given address type, so two partners give two
         // rows.
-        var dados = _repositorio.ObterTodosPor(["F000001", "F000002"], TiposDeEndereco.TipoDeEnderecoEnum.Entrega);
+        var dados = _repositorio.ObterTodosPor(["F000001", "F000002"], TipoDeEnderecoEnum.Entrega);
 
         Assert.Equal(2, dados.Count);
     }
@@ -106,7 +107,7 @@ public class TestesDoRepositorioDadosFiscaisDoParceiro
     {
         Preparar();
 
-        Assert.NotNull(_repositorio.ObterPor("F000002", TiposDeEndereco.TipoDeEnderecoEnum.Entrega));
+        Assert.NotNull(_repositorio.ObterPor("F000002", TipoDeEnderecoEnum.Entrega));
     }
 
     /// <summary>

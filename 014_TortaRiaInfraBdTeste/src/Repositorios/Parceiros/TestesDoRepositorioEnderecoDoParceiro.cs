@@ -1,5 +1,6 @@
 using System.Reflection;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
+using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Parceiros;
@@ -47,7 +48,7 @@ public class TestesDoRepositorioEnderecoDoParceiro
     {
         Preparar();
 
-        var enderecos = _repositorio.ObterPor("F000001", TiposDeEndereco.TipoDeEnderecoEnum.Entrega, _empresa.CompanyDb);
+        var enderecos = _repositorio.ObterPor("F000001", TipoDeEnderecoEnum.Entrega, _empresa.CompanyDb);
 
         Assert.Single(enderecos);
         Assert.Equal("ENTREGA", enderecos[0].CodigoDoEndereco);
@@ -60,7 +61,7 @@ public class TestesDoRepositorioEnderecoDoParceiro
 
         // The full key is partner, address code and address type; a match on code alone with
         // another type returns null.
-        var endereco = _repositorio.ObterPor("F000001", "COBRANCA", TiposDeEndereco.TipoDeEnderecoEnum.Cobranca);
+        var endereco = _repositorio.ObterPor("F000001", "COBRANCA", TipoDeEnderecoEnum.Cobranca);
 
         Assert.NotNull(endereco);
         Assert.Equal("Rua Dois", endereco.Logradouro);
@@ -71,7 +72,7 @@ public class TestesDoRepositorioEnderecoDoParceiro
     {
         Preparar();
 
-        Assert.Null(_repositorio.ObterPor("F000001", "NAO_EXISTE", TiposDeEndereco.TipoDeEnderecoEnum.Entrega));
+        Assert.Null(_repositorio.ObterPor("F000001", "NAO_EXISTE", TipoDeEnderecoEnum.Entrega));
     }
 
     [Fact]
@@ -87,7 +88,7 @@ public class TestesDoRepositorioEnderecoDoParceiro
     {
         Preparar();
 
-        var enderecos = _repositorio.ObterTodosPor(["F000001", "F000002"], TiposDeEndereco.TipoDeEnderecoEnum.Entrega);
+        var enderecos = _repositorio.ObterTodosPor(["F000001", "F000002"], TipoDeEnderecoEnum.Entrega);
 
         Assert.Equal(2, enderecos.Count);
     }

@@ -223,7 +223,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Parceiros
             // company document, so it finds F000001 (12.345.678/0001-90) and not the individual
             // document.
             var parceirosObtidos = _todosOsParceiros
-                .ObterListaPorCnpj(["12345678"], null, consultarPorRaizCnpj: true, TipoDeParceiro.Fornecedor);
+                .ObterListaPorCnpj(["12345678"], null, usarCnpjRaizNoDda: true, TipoDeParceiro.Fornecedor);
 
             var parceiroObtido = Assert.Single(parceirosObtidos);
             Assert.Equal("F000001", parceiroObtido.Codigo);
@@ -235,7 +235,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Parceiros
             InserirParceirosComDadosFiscais();
 
             var parceirosObtidos = _todosOsParceiros.ObterSimplesPorCnpj(
-                ["12345678"], null, consultarPorRaizCnpj: true, TipoDeParceiro.Fornecedor);
+                ["12345678"], null, usarCnpjRaizNoDda: true, TipoDeParceiro.Fornecedor);
 
             var parceiroObtido = Assert.Single(parceirosObtidos);
             Assert.Equal("F000001", parceiroObtido.Codigo);
@@ -364,15 +364,15 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Parceiros
                 new()
                 {
                     Propriedade = nameof(Parceiro.Codigo),
-                    Operacao = CondicaoOperacaoEnum.igual,
+                    Operacao = CondicaoOperacaoEnum.Igual,
                     ValorDaPropriedade = "F000001"
                 },
                 new()
                 {
                     Propriedade = nameof(Parceiro.RazaoSocial),
-                    Operacao = CondicaoOperacaoEnum.ou,
+                    Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = "Empresa Teste",
-                    CriterioConsulta = CriterioConsultaEnum.contenha
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
             };
 

@@ -15,8 +15,8 @@ public static class DadosDeCondicaoListaDeSelecaoParaTeste
     public static CondicaoListaDeSelecao ObterCondicao(
         string propriedade,
         object valorDaPropriedade,
-        CondicaoOperacaoEnum operacao = CondicaoOperacaoEnum.And,
-        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.Igual)
+        CondicaoOperacaoEnum operacao = CondicaoOperacaoEnum.Igual,
+        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
     {
         return new CondicaoListaDeSelecao
         {

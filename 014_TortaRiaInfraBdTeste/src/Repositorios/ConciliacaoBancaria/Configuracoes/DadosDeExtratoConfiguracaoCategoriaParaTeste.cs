@@ -24,15 +24,15 @@ public static class DadosDeExtratoConfiguracaoCategoriaParaTeste
     private const ExtratoOrigemDaContaContabilEnum OrigemDaContaContabil = ExtratoOrigemDaContaContabilEnum.ExtratoContaContabilDefinidaNaCategoria;
     private const string ContaContabil = "4.1.01.001";
     private const string ContaContabilDescricao = "Despesas com Tarifas Bancarias";
-    private const ExtratoTipoLancamentoEnum TipoLancamento = ExtratoTipoLancamentoEnum.Lancamento;
-    private const ExtratoCriterioConciliacaoEnum CriterioConciliacao = ExtratoCriterioConciliacaoEnum.Categoria;
+    private const ExtratoTipoLancamentoEnum TipoLancamento = ExtratoTipoLancamentoEnum.LancamentoContabil;
+    private const ExtratoCriterioConciliacaoEnum CriterioConciliacao = ExtratoCriterioConciliacaoEnum.DataEValor;
     private const string Projeto = "PRJ-FIN";
     private const string Dimensao1 = "DIM1-ADM";
     private const string Dimensao2 = "DIM2-SP";
     private const string Dimensao3 = "DIM3-MATRIZ";
     private const string Dimensao4 = "DIM4-FIN";
     private const string Dimensao5 = "DIM5-TES";
-    private const ExtratoTransacaoIdentificadaEnum TransacaoIdentificada = ExtratoTransacaoIdentificadaEnum.Todas;
+    private const ExtratoTransacaoIdentificadaEnum TransacaoIdentificada = ExtratoTransacaoIdentificadaEnum.ContaDaEmpresaOuContaDoParceiro;
     private const string ContaTransitoria = "1.1.09.001";
     private const string ContaTransitoriaDescricao = "Conta Transitoria de Extrato";
     /// <summary>

@@ -126,7 +126,7 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
             .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.QtAPartirDoInicio);
 
         //Act
-        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicoes: [condicao]);
+        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicaoLista: [condicao]);
 
         //Assert
         Assert.Single(resultado);
@@ -163,7 +163,7 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
             .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.QtCompleta);
 
         //Act
-        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicoes: [primeiraCondicao, segundaCondicao]);
+        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicaoLista: [primeiraCondicao, segundaCondicao]);
 
         //Assert
         Assert.Equal(2, resultado.Count);
@@ -226,7 +226,7 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
              .ObterCondicaoComFiltroNaoSuportado(CampoBancoCodigo, CodigoDoItau);
 
         //Act
-        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicoes:[condicao]);
+        var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicaoLista:[condicao]);
 
         //Assert
         Assert.Equal(2, resultado.Count);

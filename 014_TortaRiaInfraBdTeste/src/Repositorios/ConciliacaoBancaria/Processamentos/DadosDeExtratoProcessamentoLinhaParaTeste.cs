@@ -117,16 +117,16 @@ public static class DadosDeExtratoProcessamentoLinhaParaTeste
     /// </summary>
     public const ExtratoTipoDeInscricaoEnum TipoDeInscricao = ExtratoTipoDeInscricaoEnum.Cnpj;
 
-    public const ExtratoTipoLancamentoEnum TipoDeLancamento = ExtratoTipoLancamentoEnum.PreLancamento;
+    public const ExtratoTipoLancamentoEnum TipoDeLancamento = ExtratoTipoLancamentoEnum.PreLancamentoContabil;
 
     public const ExtratoOrigemDaContaContabilEnum OrigemDaContraPartida = ExtratoOrigemDaContaContabilEnum.MovimentoCreditoBancoPre;
 
-    public const ExtratoCriterioConciliacaoEnum CriterioDaConciliacao = ExtratoCriterioConciliacaoEnum.ValorExatoEMesmaDataValorExato;
+    public const ExtratoCriterioConciliacaoEnum CriterioDaConciliacao = ExtratoCriterioConciliacaoEnum.DataEValor;
 
-    public const ExtratoTransacaoIdentificadaEnum TransacaoIdentificada = ExtratoTransacaoIdentificadaEnum.Identificada;
+    public const ExtratoTransacaoIdentificadaEnum TransacaoIdentificada = ExtratoTransacaoIdentificadaEnum.ContaDaEmpresaOuContaDoParceiro;
 
     public const ExtratoGerarCreditoRegistroNaoIdentificadoEnum TipoGerarCreditoRegistroNaoIdentificado =
-        ExtratoGerarCreditoRegistroNaoIdentificadoEnum.ContaEntradaTransferencia;
+        ExtratoGerarCreditoRegistroNaoIdentificadoEnum.Sim;
 
     public const int CodigoDaFilialAtualizada = 2;
 
@@ -386,19 +386,19 @@ public static class DadosDeExtratoProcessamentoLinhaParaTeste
             AgenciaOrigem = AgenciaDeOrigemAtualizada,
             ContaOrigem = ContaDeOrigemAtualizada,
             TipoDeOperacaoEnum = ExtratoTipoOperacaoEnum.Debito,
-            TipoDeLancamentoEnum = ExtratoTipoLancamentoEnum.PreLancamentoCredito,
+            TipoDeLancamentoEnum = ExtratoTipoLancamentoEnum.PreLancamentoManual,
             ContaContabil = ContaContabilAtualizada,
             OrigemDaContraPartidaEnum = ExtratoOrigemDaContaContabilEnum.Tcc,
             ContaContabilContraPartida = ContaContabilContraPartidaAtualizada,
             DescricaoContraPartida = DescricaoContraPartidaAtualizada,
-            CriterioDaConciliacaoEnum = ExtratoCriterioConciliacaoEnum.ValorExatoEMesmaDataValorIgual,
+            CriterioDaConciliacaoEnum = ExtratoCriterioConciliacaoEnum.DataEValor,
             CodigoDoExtratoNoSap = CodigoDoExtratoNoSapAtualizado,
             Conciliado = false,
             TransacaoId = TransacaoIdAtualizada,
             LinhaId = LinhaIdAtualizada,
             PreLancamento = PreLancamentoAtualizado,
             ConciliacaoId = ConciliacaoIdAtualizada,
-            TransacaoIdentificadaEnum = ExtratoTransacaoIdentificadaEnum.NaoIdentificada,
+            TransacaoIdentificadaEnum = ExtratoTransacaoIdentificadaEnum.Nao,
             CnpjFilial = CnpjFilialAtualizado,
             Projeto = ProjetoAtualizado,
             Dimensao1 = Dimensao1Atualizada,
@@ -413,7 +413,7 @@ public static class DadosDeExtratoProcessamentoLinhaParaTeste
             ItemFormularioPadrao = ItemFormularioPadraoAtualizado,
             CodigoContaAPagar = CodigoContaAPagarAtualizado,
             SaldoInicial = SaldoInicialAtualizado,
-            TipoGerarCreditoRegistroNaoIdentificadoEnum = ExtratoGerarCreditoRegistroNaoIdentificadoEnum.ContaDespesa,
+            TipoGerarCreditoRegistroNaoIdentificadoEnum = ExtratoGerarCreditoRegistroNaoIdentificadoEnum.Sim,
             CodigoIdentificadorExtrato = CodigoIdentificadorExtratoAtualizado,
             NaoIdentificadoParceiro = true,
             TextoInformacaoComplementar = TextoInformacaoComplementarAtualizado

@@ -34,7 +34,7 @@ public static class DadosDeExtratoProcessamentoParaTeste
 
     public const int ConfiguracaoExtratoIdPadrao = 1;
 
-    public const ExtratoProcessamentoStatusEnum StatusPadrao = ExtratoProcessamentoStatusEnum.Conciliando;
+    public const ExtratoProcessamentoStatusEnum StatusPadrao = ExtratoProcessamentoStatusEnum.EmProcessamento;
 
     public const decimal SaldoInicialPadrao = 15230.75m;
 

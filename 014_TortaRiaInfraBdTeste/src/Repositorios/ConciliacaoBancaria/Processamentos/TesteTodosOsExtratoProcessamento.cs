@@ -170,18 +170,18 @@ public class TesteTodosOsExtratoProcessamento
             ),
             ObterExtratoProcessamentoParaTeste(
                 "extrato-beldelor-20260916.ret", "001", "manager",
-                status: ExtratoProcessamentoStatusEnum.ERRO
+                status: ExtratoProcessamentoStatusEnum.ErroParaProcessar
             ),
             ObterExtratoProcessamentoParaTeste(
                 "extrato-itau-20260915.ret", "341", "manager",
-                status: ExtratoProcessamentoStatusEnum.ERRO
+                status: ExtratoProcessamentoStatusEnum.ErroParaProcessar
             )
         );
 
         var esperado = ComIdPersistido(
             ObterExtratoProcessamento(
                 "extrato-beldelor-20260916.ret", "001", "manager",
-                status: ExtratoProcessamentoStatusEnum.ERRO
+                status: ExtratoProcessamentoStatusEnum.ErroParaProcessar
             )
         );
 
@@ -193,7 +193,7 @@ public class TesteTodosOsExtratoProcessamento
         {
             StatusIds =
             [
-                (int)ExtratoProcessamentoStatusEnum.ERRO
+                (int)ExtratoProcessamentoStatusEnum.ErroParaProcessar
             ]
         };
 
@@ -295,14 +295,14 @@ public class TesteTodosOsExtratoProcessamento
             ),
             ObterExtratoProcessamentoParaTeste(
                 "extrato-itau-20260915.ret", "001", "manager",
-                status: ExtratoProcessamentoStatusEnum.ERRO
+                status: ExtratoProcessamentoStatusEnum.ErroParaProcessar
             )
         );
 
         var esperado = ComIdPersistido(
             ObterExtratoProcessamento(
                 "extrato-itau-20260915.ret", "001", "manager",
-                status: ExtratoProcessamentoStatusEnum.ERRO
+                status: ExtratoProcessamentoStatusEnum.ErroParaProcessar
             )
         );
 
@@ -310,7 +310,7 @@ public class TesteTodosOsExtratoProcessamento
         {
             StatusIds =
             [
-                (int)ExtratoProcessamentoStatusEnum.ERRO
+                (int)ExtratoProcessamentoStatusEnum.ErroParaProcessar
             ]
         };
 
@@ -360,13 +360,13 @@ public class TesteTodosOsExtratoProcessamento
 
         var esperado1 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-beldelor-20260915.ret", "001", "manager", data: PrimeiraData
+                "extrato-beldelor-20260915.ret", "001", "manager", dataDeCriacao: PrimeiraData
             )
         );
 
         var esperado2 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-itau-20260915.ret", "001", "manager", data: SegundaData
+                "extrato-itau-20260915.ret", "001", "manager", dataDeCriacao: SegundaData
             )
         );
 
@@ -400,13 +400,13 @@ public class TesteTodosOsExtratoProcessamento
 
         var esperado2 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-itau-20260915.ret", "001", "manager", data: SegundaData
+                "extrato-itau-20260915.ret", "001", "manager", dataDeCriacao: SegundaData
             )
         );
 
         var esperado3 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-bradesco-20260915.ret", "001", "manager", data: TerceiraData
+                "extrato-bradesco-20260915.ret", "001", "manager", dataDeCriacao: TerceiraData
             )
         );
 
@@ -438,13 +438,13 @@ public class TesteTodosOsExtratoProcessamento
 
         var esperado1 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-beldelor-20260915.ret", "001", "manager", data: PrimeiraData
+                "extrato-beldelor-20260915.ret", "001", "manager", dataDeCriacao: PrimeiraData
             )
         );
 
         var esperado2 = ComIdPersistido(
             ObterExtratoProcessamento(
-                "extrato-itau-20260915.ret", "001", "manager", data: SegundaData
+                "extrato-itau-20260915.ret", "001", "manager", dataDeCriacao: SegundaData
             )
         );
 
@@ -684,7 +684,7 @@ public class TesteTodosOsExtratoProcessamento
             ObterExtratoProcessamento(
                 "extrato-beldelor-20260915.ret", "001", "manager",
                 hashArquivo: "2c26b46b68ffc68ff99b453c1d30413413422d706483bfa0f98a5e886266e7ae",
-                status: ExtratoProcessamentoStatusEnum.PROCESSADO,
+                status: ExtratoProcessamentoStatusEnum.Processado,
                 saldoInicial: 18900.40M
             )
         );
@@ -871,7 +871,7 @@ public class TesteTodosOsExtratoProcessamento
         // defaults that the row was inserted with.
         var transacaoOnlineEsperada = ObterExtratoProcessamento(
             "extrato-beldelor-20260915.ret", "001", UsuarioFiltrado,
-            status: ExtratoProcessamentoStatusEnum.PROCESSANDO
+            status: ExtratoProcessamentoStatusEnum.EmProcessamento
         );
 
         // The update is expected to stamp DataDeCriacao with the current local time, because the
@@ -881,7 +881,7 @@ public class TesteTodosOsExtratoProcessamento
         
         _todosOsExtratoProcessamento.AtualizarStatusEUsuario(
             idEsperado,
-            ExtratoProcessamentoStatusEnum.PROCESSANDO,
+            ExtratoProcessamentoStatusEnum.EmProcessamento,
             UsuarioFiltrado
       );
 
@@ -918,13 +918,13 @@ public class TesteTodosOsExtratoProcessamento
     private void InserirProcessamentosCriadosEmDatasDiferentes()
     {
         var primeiroProcessamento = ObterExtratoProcessamentoParaTeste(
-            "extrato-beldelor-20260915.ret", "001", "manager", data: PrimeiraData
+            "extrato-beldelor-20260915.ret", "001", "manager", dataDeCriacao: PrimeiraData
         );
         var segundoProcessamento = ObterExtratoProcessamentoParaTeste(
-            "extrato-itau-20260915.ret", "001", "manager", data: SegundaData
+            "extrato-itau-20260915.ret", "001", "manager", dataDeCriacao: SegundaData
         );
         var terceiroProcessamento = ObterExtratoProcessamentoParaTeste(
-            "extrato-bradesco-20260915.ret", "001", "manager", data: TerceiraData
+            "extrato-bradesco-20260915.ret", "001", "manager", dataDeCriacao: TerceiraData
         );
 
         InserirProcessamentos(primeiroProcessamento, segundoProcessamento, terceiroProcessamento);
@@ -975,11 +975,11 @@ public class TesteTodosOsExtratoProcessamento
             TabelaExtratoProcessamentoLinha,
             [
                 DadosDeExtratoProcessamentoLinhaParaTeste.ObterExtratoProcessamentoLinhaParaTeste(
-                    processamentoIdParaTeste: esperado.Id,
+                    processamentoId: esperado.Id,
                     contaBancariaParaTeste: "12345-6"
                 ),
                 DadosDeExtratoProcessamentoLinhaParaTeste.ObterExtratoProcessamentoLinhaParaTeste(
-                    processamentoIdParaTeste: idDoItau,
+                    processamentoId: idDoItau,
                     contaBancariaParaTeste: "98765-4"
                 )
             ]

@@ -11,7 +11,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.ConciliacaoBancaria.Processamento
     /// Tests in this collection share one database, so xUnit runs them one after another rather
     /// than in parallel. This matters because every test wipes and reseeds the same table.
     /// </summary>
-    [Collection(nameof(TestesMigracoesERepositorios))]
+    [Collection("TestesMigracoesERepositorios")]
     public class TesteTodosOsExtratoProcessamentoHistorico
     {
         private readonly ITodosOsProcessamentoExtratoHistorico _todosOsExtratoProcessamentoHistorico;

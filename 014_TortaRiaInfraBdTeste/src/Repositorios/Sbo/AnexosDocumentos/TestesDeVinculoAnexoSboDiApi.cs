@@ -5,8 +5,6 @@ using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.AnexosDocumentos;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Tabelas;
-using MeldeVel.Infra.BancoDeDados.Linq2db.MapeamentoDeEntidades;
 using Moq;
 using SAPbobsCOM;
 

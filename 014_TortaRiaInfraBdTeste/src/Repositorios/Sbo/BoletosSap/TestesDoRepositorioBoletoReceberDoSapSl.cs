@@ -16,7 +16,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.BoletosSap;
 /// Tests in one xUnit collection share the fixture and never run in parallel. They all write to the
 /// same database tables, so each test clears the tables it reads before seeding its own rows.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TestesDoRepositorioBoletoReceberDoSapSl
 {
     private readonly ITodosOsBoletoReceberDoSap _todosOsBoletoReceberDoSapSl;

@@ -4,7 +4,6 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Templates;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.CamposDeUsuario;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Parceiros;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using LinqToDB;
 using LinqToDB.Data;

@@ -1,3 +1,5 @@
+using Moq;
+
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.CamposDeUsuario;
 
 /// <summary>
@@ -5,7 +7,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.CamposDeUsuario;
 /// OUTB, or swap the shared transaction control's company, cannot interleave with other tests in
 /// that collection.
 /// </summary>
-[Collection($"{nameof(TestesMigracoesERepositorios)}")]
+[Collection("TestesMigracoesERepositorios")]
 public class TestesDosCamposDeUsuariosDoSap
 {
     private const string TabelaCufd = "CUFD";

@@ -294,7 +294,7 @@ public class TestesTodosOsSboCentroDeCusto
                 // The property name is the domain name DimensaoId, not the column name DimCode, so
                 // the selection list must translate it.
                 Propriedade = "DimensaoId",
-                Operacao = CondicaoOperacaoEnum.IgualA,
+                Operacao = CondicaoOperacaoEnum.Igual,
                 ValorDaPropriedade = 2
             }
         };

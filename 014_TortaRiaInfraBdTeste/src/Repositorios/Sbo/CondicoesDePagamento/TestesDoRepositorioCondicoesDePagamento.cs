@@ -156,7 +156,7 @@ public class TestesDoRepositorioCondicoesDePagamento
         // PymntGroup.
         List<SboCondicaoDePagamento> condicoesEncontradas = repositorio.ObterPor(
             campoDePesquisa: "Descricao",
-            valorDePesquisa: condicaoParaTeste[CondicaoDePagamentoDescricao].ToString()!
+            valorParaPesquisa: condicaoParaTeste[CondicaoDePagamentoDescricao].ToString()!
         );
 
         // Assert
@@ -173,7 +173,7 @@ public class TestesDoRepositorioCondicoesDePagamento
         // anything out.
         var condicoes = Repositorio.ObterPor(
             campoDePesquisa: string.Empty,
-            valorDePesquisa: ValorDePesquisaIrrelevante);
+            valorParaPesquisa: ValorDePesquisaIrrelevante);
 
         Assert.Equal(dados.Count, condicoes.Count);
     }
@@ -185,7 +185,7 @@ public class TestesDoRepositorioCondicoesDePagamento
 
         var condicoes = Repositorio.ObterPor(
             campoDePesquisa: "Descricao",
-            valorDePesquisa: string.Empty);
+            valorParaPesquisa: string.Empty);
 
         Assert.Equal(dados.Count, condicoes.Count);
     }
@@ -197,7 +197,7 @@ public class TestesDoRepositorioCondicoesDePagamento
 
         // An empty condition list plus no search field means no filter at all.
         var condicoes = Repositorio.ObterPor(
-            listaDeCondicao: new List<CondicaoListaDeSelecao>());
+            condicaoLista: new List<CondicaoListaDeSelecao>());
 
         Assert.Equal(dados.Count, condicoes.Count);
     }
@@ -214,7 +214,7 @@ public class TestesDoRepositorioCondicoesDePagamento
             ValorDaPropriedade = CodigoTrintaSessentaNoventaDias
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
+        var resultado = Repositorio.ObterPor(condicaoLista: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
 
         var condicaoEncontrada = Assert.Single(resultado);
         // The literal 2 is CodigoTrintaSessentaNoventaDias.
@@ -229,11 +229,11 @@ public class TestesDoRepositorioCondicoesDePagamento
         var condicaoDeBusca = new CondicaoListaDeSelecao
         {
             Propriedade = "Descricao",
-            Operacao = CondicaoOperacaoEnum.ConterTexto,
+            Operacao = CondicaoOperacaoEnum.Contem,
             ValorDaPropriedade = SubstringDias
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
+        var resultado = Repositorio.ObterPor(condicaoLista: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
 
         // Exactly two seed descriptions contain "Dias"; changing the seed data changes this count.
         Assert.Equal(2, resultado.Count);
@@ -253,7 +253,7 @@ public class TestesDoRepositorioCondicoesDePagamento
             Filtros = { FiltroQueDesativaACondicao }
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoComFiltrosPreenchidos });
+        var resultado = Repositorio.ObterPor(condicaoLista: new List<CondicaoListaDeSelecao> { condicaoComFiltrosPreenchidos });
 
         // A condition with Filtros set is dropped entirely, so every row comes back even though
         // the condition alone would match only code 2.
@@ -278,13 +278,13 @@ public class TestesDoRepositorioCondicoesDePagamento
             new CondicaoListaDeSelecao
             {
                 Propriedade = "Descricao",
-                Operacao = CondicaoOperacaoEnum.ConterTexto,
+                Operacao = CondicaoOperacaoEnum.Contem,
                 ValorDaPropriedade = SubstringDias,
                 CriterioConsulta = CriterioConsultaEnum.And
             }
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: condicoes);
+        var resultado = Repositorio.ObterPor(condicaoLista: condicoes);
 
         var condicaoEncontrada = Assert.Single(resultado);
         Assert.Equal(2, condicaoEncontrada.Codigo);
@@ -314,7 +314,7 @@ public class TestesDoRepositorioCondicoesDePagamento
             }
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: condicoes);
+        var resultado = Repositorio.ObterPor(condicaoLista: condicoes);
 
         Assert.Equal(2, resultado.Count);
         Assert.Contains(resultado, c => c.Codigo == CodigoAVista);
@@ -338,7 +338,7 @@ public class TestesDoRepositorioCondicoesDePagamento
         // a single instalment together leave only code 3.
         var resultado = Repositorio.ObterPor(
             campoDePesquisa: "Descricao",
-            valorDePesquisa: SubstringSessenta,
+            valorParaPesquisa: SubstringSessenta,
             listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
 
         var condicaoEncontrada = Assert.Single(resultado);
@@ -357,7 +357,7 @@ public class TestesDoRepositorioCondicoesDePagamento
             ValorDaPropriedade = CodigoInexistente
         };
 
-        var resultado = Repositorio.ObterPor(listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoQueNaoCasaComNada });
+        var resultado = Repositorio.ObterPor(condicaoLista: new List<CondicaoListaDeSelecao> { condicaoQueNaoCasaComNada });
 
         Assert.Empty(resultado);
     }

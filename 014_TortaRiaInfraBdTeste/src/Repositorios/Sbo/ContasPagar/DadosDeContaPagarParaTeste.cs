@@ -17,7 +17,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasPagar
             int numeroInterno = 0,
             int numeroDocumento = 0,
             string? tipoDocumento = null,
-            ContaPagarTipoEnum tipoDeObjeto = ContaPagarTipoEnum.Fornecedor,
+            ContaPagarTipoEnum tipoDeObjeto = ContaPagarTipoEnum.ContaPagarFornecedor,
             string? codigoDoParceiro = "F0001",
             string? nomeDoParceiro = "Fornecedor Um",
             int codigoDaFilial = 1,

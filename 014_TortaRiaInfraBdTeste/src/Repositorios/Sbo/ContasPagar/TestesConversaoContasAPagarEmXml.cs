@@ -20,7 +20,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_deve_gerar_a_estrutura_base_do_bom()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         // A null second argument means there is no stored payment to compare against, so every
         // populated field is expected to be written.
@@ -37,8 +37,8 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_deve_preencher_cardCode_quando_diferente_do_banco()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0002", tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
-        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0002", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, contaPagarNoBanco);
 
@@ -50,8 +50,8 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_nao_deve_preencher_cardCode_quando_igual_ao_banco()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
-        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, contaPagarNoBanco);
 
@@ -61,9 +61,9 @@ public class TestesConversaoContasAPagarEmXml
     }
 
     [Theory]
-    [InlineData(ContaPagarTipoEnum.Cliente, "rCustomer")]
-    [InlineData(ContaPagarTipoEnum.Conta, "rAccount")]
-    [InlineData(ContaPagarTipoEnum.Fornecedor, "rSupplier")]
+    [InlineData(ContaPagarTipoEnum.ContaPagarCliente, "rCustomer")]
+    [InlineData(ContaPagarTipoEnum.ContaPagarConta, "rAccount")]
+    [InlineData(ContaPagarTipoEnum.ContaPagarFornecedor, "rSupplier")]
     public void ObterXml_deve_definir_o_docType_conforme_o_tipo_de_objeto(ContaPagarTipoEnum tipoDeObjeto,
         string docTypeEsperado)
     {
@@ -331,7 +331,7 @@ public class TestesConversaoContasAPagarEmXml
     public void ObterXml_deve_preencher_payments_accounts_quando_tipo_de_objeto_e_conta()
     {
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            tipoDeObjeto: ContaPagarTipoEnum.Conta, codigoDaContaContabil: "110000");
+            tipoDeObjeto: ContaPagarTipoEnum.ContaPagarConta, codigoDaContaContabil: "110000");
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -344,7 +344,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_nao_deve_preencher_payments_accounts_quando_tipo_de_objeto_diferente_de_conta()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(tipoDeObjeto: ContaPagarTipoEnum.Fornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 

@@ -635,7 +635,7 @@ public class TestesTodosOsContaPagarDoSapSl : IDisposable
         // With the Conta object type, the cash amount is sent as PaymentAccounts lines, using the
         // cash account given here, instead of as a supplier payment.
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            tipoDeObjeto: ContaPagarTipoEnum.Conta, dataDocumento: dataDocumento, valorDinheiro: 500.00m, contaDeCaixa: "110000");
+            tipoDeObjeto: ContaPagarTipoEnum.ContaPagarConta, dataDocumento: dataDocumento, valorDinheiro: 500.00m, contaDeCaixa: "110000");
 
         _todosOsContaPagarDoSapSl.Incluir(contaPagar);
 
@@ -832,7 +832,7 @@ public class TestesTodosOsContaPagarDoSapSl : IDisposable
         // The final argument 5 sets a form item greater than zero on the payment, which is what
         // makes the inclusion go on to fetch the journal entry by the document's TransId after the
         // POST succeeds.
-        var contaAPagar = DadosDeContaPagarParaTeste.ObterContaPagar(0, 0, null, ContaPagarTipoEnum.Fornecedor,
+        var contaAPagar = DadosDeContaPagarParaTeste.ObterContaPagar(0, 0, null, ContaPagarTipoEnum.ContaPagarFornecedor,
             "F0001", "Fornecedor Um", 1, null, dataDocumento, null, null, null, 0m, 0m, null, 0, 5);
 
         var exception = Record.Exception(() => _todosOsContaPagarDoSapSl.Incluir(contaAPagar));
@@ -1089,7 +1089,7 @@ public class TestesTodosOsContaPagarDoSapSl : IDisposable
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
         var metodoObterTipoDocumento = typeof(TodosOsContaPagarDoSapSl).GetMethod("ObterTipoDocumento", flags);
 
-        var resultado = (string) metodoObterTipoDocumento!.Invoke(_todosOsContaPagarDoSapSl, new object[] { ContaPagarTipoEnum.Cliente })!;
+        var resultado = (string) metodoObterTipoDocumento!.Invoke(_todosOsContaPagarDoSapSl, new object[] { ContaPagarTipoEnum.ContaPagarCliente })!;
 
         Assert.Equal("rCustomer", resultado);
     }

@@ -163,7 +163,7 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
 
     public static ContaReceberCartao ObterCartao(
         int codigoDoCartao,
-        TipoRecebimentoCartaoEnum meioDeCaptura = TipoRecebimentoCartaoEnum.Incluir,
+        TipoRecebimentoCartaoEnum meioDeCaptura = TipoRecebimentoCartaoEnum.Regular,
         bool gerarComprovantes = true)
     {
         // The card is built with id 1, then CartaoId is overwritten. Tests can then point it at a
@@ -177,21 +177,21 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
 
     public static ContaReceber ObterContaComChequesNulos()
     {
-        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
+        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
         conta.Cheques = null;
         return conta;
     }
 
     public static ContaReceber ObterContaComNotasNulas()
     {
-        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
+        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
         conta.Notas = null;
         return conta;
     }
 
     public static ContaReceber ObterContaSemCamposOpcionais()
     {
-        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, null, 0m, null, 0m, null, null, null,
+        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, null, 0m, null, 0m, null, null, null,
             [DadosDeContaReceberParaTeste.ObterNota(ObjetoDeDocumentoEnum.NotaFiscalDeSaida, 500, 2, null)]);
 
         conta.Projeto = null;
@@ -215,13 +215,13 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
     public static TheoryData<ContaReceber> ObterContasSemCheques() =>
     [
         ObterContaComChequesNulos(),
-        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
+        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
     ];
 
     public static TheoryData<ContaReceber> ObterContasSemNotas() =>
     [
         ObterContaComNotasNulas(),
-        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
+        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
     ];
 
     /// <summary>
@@ -231,14 +231,14 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
     [
         null,
         ObterContaComChequesNulos(),
-        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
+        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
     ];
 
     public static TheoryData<ContaReceber?> ObterContasNulasOuSemNotas() =>
     [
         null,
         ObterContaComNotasNulas(),
-        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
+        DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null)
     ];
 
     /// <summary>
@@ -254,14 +254,14 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
     public static ArgumentOutOfRangeException ObterExcecaoDeTipoNaoSuportado(ContaReceberTipoEnum tipo) => new("contaReceberTipoEnum", tipo, null);
     public static NullReferenceException ObterExcecaoDeReferenciaNula() => new();
 
-    public static ContaReceber ObterContaSemFormasDePagamento(ContaReceberTipoEnum tipo = ContaReceberTipoEnum.Recebimento) =>
+    public static ContaReceber ObterContaSemFormasDePagamento(ContaReceberTipoEnum tipo = ContaReceberTipoEnum.Cliente) =>
         DadosDeContaReceberParaTeste.ObterContaReceber(tipo, null, 0m, null, 0m, null, null, null, null);
 
     public static ContaReceber ObterContaIgualAoBanco()
     {
-        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m,
+        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m,
             DadosDeContaReceberParaTeste.ObterTransferencia(150.5m),
-            [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Incluir, true, "COMP001")],
+            [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true, "COMP001")],
             [DadosDeContaReceberParaTeste.ObterCheque(true, 200.5m, "Cheque de teste", "001", "12345", "0001", "1.01.01.03", null)],
             [DadosDeContaReceberParaTeste.ObterNota(ObjetoDeDocumentoEnum.NotaFiscalDeSaida, 500, 2, null)]);
 
@@ -363,7 +363,7 @@ public static class DadosDeContaReceberDaServiceLayerParaTeste
 
     public static ContaReceber ObterContaComItemDeFormulario(int itemDeFormulario = ItemDeFormulario)
     {
-        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Recebimento, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
+        var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", 150.75m, null, 0m, null, null, null, null);
         conta.ItemDeFormulario = itemDeFormulario;
         conta.TransacaoId = TransacaoDoLancamento;
         return conta;

@@ -213,7 +213,7 @@ public static class DadosDeContaReceberParaTeste
     /// constants.
     /// </summary>
     public static ContaReceberNota ObterNota(
-        ObjetoDeDocumentoEnum tipoDoDocumento = ObjetoDeDocumentoEnum.Guia,
+        ObjetoDeDocumentoEnum tipoDoDocumento = ObjetoDeDocumentoEnum.NotaFiscalDeSaida,
         int documento = CodigoDoDocumento,
         int parcela = CodigoDaParcela,
         Dictionary<string, object>? camposDeUsuario = null)

@@ -160,8 +160,8 @@ public class TesteConversaoDeContasAReceberEmXml
     {
         var cartoes = new List<ContaReceberCartao>
         {
-            DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.PassaCard, TotalizadorPosCredito: true),
-            DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.PassaCard, TotalizadorPosCredito: true)
+            DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true),
+            DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true)
         };
 
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
@@ -365,8 +365,8 @@ public class TesteConversaoDeContasAReceberEmXml
     {
         // The first argument is the card's line. The variable names follow insertion order, while
         // the output is expected sorted by line, so the card with line 1 comes out first.
-        var primeiroCartao = DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.VposPayPass);
-        var segundoCartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.PassaCard, TotalizadorPosCredito: true);
+        var primeiroCartao = DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.ChipAndPin);
+        var segundoCartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
@@ -390,7 +390,7 @@ public class TesteConversaoDeContasAReceberEmXml
     }
 
     [Theory]
-    [InlineData(TipoRecebimentoCartaoEnum.Ecommerce, "cr_InternetTransaction")]
+    [InlineData(TipoRecebimentoCartaoEnum.Digitado, "cr_InternetTransaction")]
     [InlineData(MeioDeCapturaInexistente, TipoDeCartaoNaoIdentificado)]
     public void Deve_gerar_o_tipo_do_cartao_conforme_o_meio_de_captura(TipoRecebimentoCartaoEnum meioDeCaptura, string tipoDoCartaoEsperado)
     {
@@ -415,7 +415,7 @@ public class TesteConversaoDeContasAReceberEmXml
     {
         // When a card matches its stored copy, only the fields that are always required are sent,
         // with the same card type mapping.
-        var cartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.PassaCard, true);
+        var cartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
@@ -425,7 +425,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.PassaCard, true)]);
+            Cartoes: [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true)]);
 
         var xml = _conversao.ObterXml(conta, contaDoBanco);
         var linhasDeCartaoDeCredito = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeCartoesDeCredito);
@@ -635,7 +635,7 @@ public class TesteConversaoDeContasAReceberEmXml
     [MemberData(nameof(DadosDeContaReceberParaTeste.ObterCartoesDoBancoComUmaChaveDiferente), MemberType = typeof(DadosDeContaReceberParaTeste))]
     public void Deve_enviar_todos_os_campos_do_cartao_quando_a_linha_ou_o_comprovante_difere_do_banco(ContaReceberCartao cartaoDoBanco)
     {
-        var cartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.PassaCard, true);
+        var cartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",

@@ -403,8 +403,8 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Deve_enviar_os_cartoes_com_a_conta_contabil_do_cartao_no_sap()
     {
         using var serviceLayer = IniciarServiceLayerComInclusaoBemSucedida();
-        var cartaoDaContaAReceber1 = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
-        var cartaoDaContaAReceber2 = ObterCartao(5, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber1 = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
+        var cartaoDaContaAReceber2 = ObterCartao(5, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, null, new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber1, cartaoDaContaAReceber2], null, null);
         var tipoDoCartao = ObterCampoDoTipoDoCartao("cr_Regular");
         var camposEsperados = ObterCamposIniciais(conta, "rCustomer").Append(ObterCampoDosCartoes(
@@ -425,8 +425,8 @@ public class TesteTodosOsContasAReceberDoSapSl
         using var serviceLayer = IniciarServiceLayerComInclusaoBemSucedida();
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null,
         [
-            ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true),
-            ObterCartao(5, TipoRecebimentoCartaoEnum.CardPresent, true)
+            ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true),
+            ObterCartao(5, TipoRecebimentoCartaoEnum.Regular, true)
         ], null, null);
 
         _repositorio.Incluir(conta, null);
@@ -458,9 +458,9 @@ public class TesteTodosOsContasAReceberDoSapSl
     }
 
     [Theory]
-    [InlineData(TipoRecebimentoCartaoEnum.CardPresent, "cr_Regular")]
-    [InlineData(TipoRecebimentoCartaoEnum.Moto, "cr_Telephone")]
-    [InlineData(TipoRecebimentoCartaoEnum.Web, "cr_InternetTransaction")]
+    [InlineData(TipoRecebimentoCartaoEnum.Regular, "cr_Regular")]
+    [InlineData(TipoRecebimentoCartaoEnum.ChipAndPin, "cr_Telephone")]
+    [InlineData(TipoRecebimentoCartaoEnum.Digitado, "cr_InternetTransaction")]
     public void Deve_enviar_o_tipo_do_cartao_conforme_o_meio_de_captura(
         TipoRecebimentoCartaoEnum meioDeCaptura,
         string tipoDoCartao)
@@ -506,7 +506,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Nao_deve_enviar_a_divisao_de_pagamentos_quando_o_cartao_nao_gera_comprovantes()
     {
         using var serviceLayer = IniciarServiceLayerComInclusaoBemSucedida();
-        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, NaoGeraComprovantes);
+        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, NaoGeraComprovantes);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, null, new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
         var camposEsperados = ObterCamposIniciais(conta, "rCustomer").Append(ObterCampoDosCartoes(
         [
@@ -523,7 +523,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Deve_lancar_excecao_quando_o_cartao_nao_existe_no_sap()
     {
         var codigoDoCartao = 77;
-        var cartaoDaContaAReceber = ObterCartao(codigoDoCartao, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber = ObterCartao(codigoDoCartao, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
         // The message is prefixed with the default error code.
         var mensagemEsperada = ObterMensagemComCodigoDoErro(CodigoDoErroPadrao, ObterMensagemDeCartaoNaoEncontrado(codigoDoCartao));
@@ -654,8 +654,8 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Deve_enviar_o_pagamento_por_conta_com_a_soma_dos_valores_dos_cartoes()
     {
         using var serviceLayer = IniciarServiceLayerComInclusaoBemSucedida();
-        var cartaoDaContaAReceber1 = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
-        var cartaoDaContaAReceber2 = ObterCartao(5, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber1 = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
+        var cartaoDaContaAReceber2 = ObterCartao(5, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Conta, "1.01.01.01", ValorZerado, null, ValorZerado, null, [cartaoDaContaAReceber1, cartaoDaContaAReceber2], null, null);
         var tipoDoCartao = ObterCampoDoTipoDoCartao("cr_Regular");
         var camposEsperados = ObterCamposIniciais(conta, "rAccount")
@@ -824,7 +824,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Deve_lancar_excecao_de_orcamento_quando_o_parametro_nao_permite()
     {
         _cartoesDeCredito.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Throws(DadosDeContaReceberDaServiceLayerParaTeste.ObterExcecaoDeOrcamento());
-        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
         var mensagemEsperada = ObterMensagemComCodigoDoErro(-10, "O valor excede o orçamento anual para a conta");
 
@@ -838,7 +838,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     {
         var repositorio = CriarRepositorio(null);
         _cartoesDeCredito.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Throws(DadosDeContaReceberDaServiceLayerParaTeste.ObterExcecaoDeOrcamento());
-        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
         var mensagemEsperada = ObterMensagemComCodigoDoErro(-10, "O valor excede o orçamento anual para a conta");
 
@@ -852,7 +852,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     {
         var repositorio = CriarRepositorio(ObterParametroGeral(IgnoraAvisoDeOrcamento));
         _cartoesDeCredito.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Throws(DadosDeContaReceberDaServiceLayerParaTeste.ObterExcecaoDaServiceLayerDeOrcamento());
-        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
         var mensagemEsperada = ObterMensagemComCodigoDoErro(-10, typeof(SLErrorMessage).FullName!);
 
@@ -867,7 +867,7 @@ public class TesteTodosOsContasAReceberDoSapSl
         // An AggregateException with no inner exception causes ArgumentNullException. Nothing is
         // recorded on the account in that case.
         _cartoesDeCredito.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Throws(ObterExcecaoAgregadaSemExcecaoInterna());
-        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.CardPresent, true);
+        var cartaoDaContaAReceber = ObterCartao(4, TipoRecebimentoCartaoEnum.Regular, true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDaContaAReceber], null, null);
 
         var excecao = Record.Exception(() => _repositorio.Incluir(conta, null));
@@ -1011,7 +1011,7 @@ public class TesteTodosOsContasAReceberDoSapSl
     public void Deve_enviar_todos_os_campos_do_cartao_quando_a_chave_difere_da_do_banco(ContaReceberCartao cartaoDoBanco)
     {
         var conta1Numero = 1;
-        var cartao = DadosDeContaReceberParaTeste.ObterCartao(conta1Numero, TipoRecebimentoCartaoEnum.CardPresent, true, "COMP001");
+        var cartao = DadosDeContaReceberParaTeste.ObterCartao(conta1Numero, TipoRecebimentoCartaoEnum.Regular, true, "COMP001");
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartao], null, null);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(ContaReceberTipoEnum.Cliente, "1.01.01.01", new decimal(150.75), null, ValorZerado, null, [cartaoDoBanco], null, null);
         var camposEsperados = new List<(string, object)>

@@ -14,7 +14,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.DepositosCheque;
 /// Shares a collection with the migration tests so they do not run in parallel against the same
 /// database tables.
 /// </summary>
-[Collection(ColecaoDeTestes.TestesMigracoesERepositorios)]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsDepositoChequeSap
 {
     private const string TabelaDepositoCheque = "OCHH";

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Descontos;
 
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsSboDesconto
 {
     /// <summary>

@@ -12,7 +12,7 @@ public static class DadosDeDocumentoOuParcelaParaTeste
 {
     private static readonly DateTime VencimentoPadraoDaParcela = new DateTime(2026, 12, 31);
 
-    public static DocumentoOuParcela ObterDocumentoOuParcela(int tipoDeDocumento, int documentoId, StatusDoServicoEnum statusDoBoleto = StatusDoServicoEnum.Todos, StatusDoServicoEnum statusDaDanfe = StatusDoServicoEnum.Todos, StatusDoServicoEnum statusDoXml = StatusDoServicoEnum.Todos)
+    public static DocumentoOuParcela ObterDocumentoOuParcela(int tipoDeDocumento, int documentoId, StatusDoServicoEnum statusDoBoleto = StatusDoServicoEnum.NaoInformado, StatusDoServicoEnum statusDaDanfe = StatusDoServicoEnum.NaoInformado, StatusDoServicoEnum statusDoXml = StatusDoServicoEnum.NaoInformado)
     {
         return new DocumentoOuParcela
         {

@@ -62,7 +62,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterColunasDaLinha(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             LinhaIdDoServico,
             StatusAberto,
             ItemCodigoDoServico,
@@ -77,7 +77,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterColunasDaLinha(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             LinhaIdDoMaterial,
             StatusAberto,
             ItemCodigoDoMaterial,
@@ -96,7 +96,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterColunasDaLinha(
             DocumentoIdDaOutraNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             LinhaIdDoServico,
             StatusFechado,
             ItemCodigoDoMaterialForaDoFiltro,
@@ -115,7 +115,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterColunasDaLinha(
             DocumentoIdDaNotaDeCreditoDeCompra,
-            (int)TipoDoDocumentoNoSap.NotaDeCreditoDeCompra,
+            (int)ObjetoDeDocumentoEnum.NotaDeCreditoDeCompra,
             LinhaIdDoServico,
             StatusAberto,
             ItemCodigoDaDevolucao,
@@ -130,7 +130,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterLinha(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             LinhaIdDoServico,
             StatusAberto,
             ItemCodigoDoServico,
@@ -145,7 +145,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterLinha(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             LinhaIdDoMaterial,
             StatusAberto,
             ItemCodigoDoMaterial,
@@ -160,7 +160,7 @@ public static class DadosDeLinhaDocumentoDoSapParaTeste
     {
         return ObterLinha(
             DocumentoIdDaNotaDeCreditoDeCompra,
-            (int)TipoDoDocumentoNoSap.NotaDeCreditoDeCompra,
+            (int)ObjetoDeDocumentoEnum.NotaDeCreditoDeCompra,
             LinhaIdDoServico,
             StatusAberto,
             ItemCodigoDaDevolucao,

@@ -86,7 +86,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterColunasDaParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdEmAberto,
             StatusAberto,
             VencimentoDaParcelaEmAberto,
@@ -107,7 +107,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdEmAberto,
             StatusAberto,
             VencimentoDaParcelaEmAberto,
@@ -132,7 +132,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterColunasDaParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdTotalmentePaga,
             StatusAberto,
             VencimentoDaParcelaTotalmentePaga,
@@ -153,7 +153,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdTotalmentePaga,
             StatusAberto,
             VencimentoDaParcelaTotalmentePaga,
@@ -178,7 +178,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterColunasDaParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdFechada,
             StatusFechado,
             VencimentoDaParcelaFechada,
@@ -199,7 +199,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterParcela(
             DocumentoIdDaNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdFechada,
             StatusFechado,
             VencimentoDaParcelaFechada,
@@ -224,7 +224,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterColunasDaParcela(
             DocumentoIdDaOutraNotaFiscalDeEntrada,
-            (int)TipoDoDocumentoNoSap.NotaFiscalDeEntrada,
+            (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntrada,
             ParcelaIdEmAberto,
             StatusAberto,
             VencimentoDaParcelaDeOutroDocumento,
@@ -249,7 +249,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterColunasDaParcela(
             DocumentoIdDaNotaDeCreditoDeCompra,
-            (int)TipoDoDocumentoNoSap.NotaDeCreditoDeCompra,
+            (int)ObjetoDeDocumentoEnum.NotaDeCreditoDeCompra,
             ParcelaIdEmAberto,
             StatusAberto,
             VencimentoDaParcelaDaNotaDeCreditoDeCompra,
@@ -270,7 +270,7 @@ public static class DadosDeParcelaDoDocumentoDoSapParaTeste
     {
         return ObterParcela(
             DocumentoIdDaNotaDeCreditoDeCompra,
-            (int)TipoDoDocumentoNoSap.NotaDeCreditoDeCompra,
+            (int)ObjetoDeDocumentoEnum.NotaDeCreditoDeCompra,
             ParcelaIdEmAberto,
             StatusAberto,
             VencimentoDaParcelaDaNotaDeCreditoDeCompra,

@@ -1,4 +1,3 @@
-using TortaRia.Infra.Bd.Teste.DadosParaTeste;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
@@ -117,7 +116,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             ParcelaDoDocumentoDoSap parcelaFechadaEsperada = DadosDeParcelaDoDocumentoDoSapParaTeste.ObterParcelaFechadaEsperada();
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500);
+            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500);
 
             //Executar
             List<ParcelaDoDocumentoDoSap> resultado = _todasAsParcelasDosDocumentosDoSap.ObterTodasPor(empresaLocal, [idDoDocumento]);
@@ -176,7 +175,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             ParcelaDoDocumentoDoSap parcelaEsperada = DadosDeParcelaDoDocumentoDoSapParaTeste.ObterParcelaTotalmentePagaEsperada();
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento[] idsDosDocumentos = [DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500)];
+            IdDoDocumento[] idsDosDocumentos = [DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500)];
 
             //Executar
             ParcelaDoDocumentoDoSap? resultado = _todasAsParcelasDosDocumentosDoSap.ObterPor(empresaLocal, idsDosDocumentos, 2);
@@ -192,7 +191,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             //Preparar
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento[] idsDosDocumentos = [DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500)];
+            IdDoDocumento[] idsDosDocumentos = [DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500)];
 
             //Executar
             ParcelaDoDocumentoDoSap? resultado = _todasAsParcelasDosDocumentosDoSap.ObterPor(empresaLocal, idsDosDocumentos, 9);
@@ -208,7 +207,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             ParcelaDoDocumentoDoSap parcelaEsperada = DadosDeParcelaDoDocumentoDoSapParaTeste.ObterParcelaEmAbertoEsperada();
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500);
+            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500);
 
             //Executar
             var resultado = _todasAsParcelasDosDocumentosDoSap.ObterComCampoDeUsuario(
@@ -231,7 +230,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             //Preparar
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500);
+            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500);
 
             //Executar
             bool estaFechada = _todasAsParcelasDosDocumentosDoSap.EhParcelaPagaOuFechada(empresaLocal, idDoDocumento, 2);
@@ -246,7 +245,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             //Preparar
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500);
+            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500);
 
             //Executar
             bool estaFechada = _todasAsParcelasDosDocumentosDoSap.EhParcelaPagaOuFechada(empresaLocal, idDoDocumento, 3);
@@ -261,7 +260,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             //Preparar
             EmpresaLocal empresaLocal = DadosDeEmpresaLocalParaTeste.ObterEmpresaLocal(_bancoDeDadosDaEmpresa);
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500);
+            IdDoDocumento idDoDocumento = DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500);
 
             //Executar
             bool estaFechada = _todasAsParcelasDosDocumentosDoSap.EhParcelaPagaOuFechada(empresaLocal, idDoDocumento, 1);
@@ -334,7 +333,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             //Preparar
             ParcelaDoDocumentoDoSap parcelaEsperada = DadosDeParcelaDoDocumentoDoSapParaTeste.ObterParcelaEmAbertoEsperada();
             SemearAsParcelasDaNotaFiscalDeEntrada();
-            List<IdDoDocumento> idsDosDocumentos = new List<IdDoDocumento> { DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500) };
+            List<IdDoDocumento> idsDosDocumentos = new List<IdDoDocumento> { DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500) };
             List<int> instlmntIDs = new List<int> { 1 };
 
             //Executar
@@ -435,7 +434,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
         private List<DocumentoOuParcela> ObterParcelasParaAtualizarVencimento() => new List<DocumentoOuParcela>
         {
             DadosDeDocumentoOuParcelaParaTeste.ObterParcelaParaAtualizarVencimento(
-                (int)TipoDocumentoEnum.NotaFiscalDeEntrada,
+                (int)DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada,
                 500,
                 1)
         };
@@ -449,8 +448,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
         /// </summary>
         private IdDoDocumento[] ObterIdsDosDoisTiposDeDocumento() =>
         [
-            DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaFiscalDeEntrada, 500),
-            DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(TipoDocumentoEnum.NotaDeCreditoDeCompra, 502)
+            DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada, 500),
+            DadosDeIdDoDocumentoParaTeste.ObterIdDoDocumento(DadosDeIdDoDocumentoParaTeste.TipoDaNotaDeCreditoDeCompra, 502)
         ];
 
         /// <summary>
@@ -467,8 +466,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
 
             // Document 500 is the one every test asks for; the other rows exist only to prove the
             // filter excludes them.
-            _banco.Inserir(TabelaDaNotaFiscalDeEntrada, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(500, (int)TipoDocumentoEnum.NotaFiscalDeEntrada));
-            _banco.Inserir(TabelaDaNotaFiscalDeEntrada, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(501, (int)TipoDocumentoEnum.NotaFiscalDeEntrada)); // Não deve retornar esse documento
+            _banco.Inserir(TabelaDaNotaFiscalDeEntrada, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(500, (int)DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada));
+            _banco.Inserir(TabelaDaNotaFiscalDeEntrada, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(501, (int)DadosDeIdDoDocumentoParaTeste.TipoDaNotaFiscalDeEntrada)); // Não deve retornar esse documento
 
             _banco.Inserir(TabelaDeParcelaDaNotaFiscalDeEntrada, DadosDeParcelaDoDocumentoDoSapParaTeste.ObterColunasDaParcelaEmAberto());
             _banco.Inserir(TabelaDeParcelaDaNotaFiscalDeEntrada, DadosDeParcelaDoDocumentoDoSapParaTeste.ObterColunasDaParcelaTotalmentePaga());
@@ -486,7 +485,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos
             _banco.LimparTabelaComDelete(TabelaDeParcelaDaNotaDeCreditoDeCompra);
             _banco.LimparTabelaComDelete(TabelaDaNotaDeCreditoDeCompra);
 
-            _banco.Inserir(TabelaDaNotaDeCreditoDeCompra, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(502, (int)TipoDocumentoEnum.NotaDeCreditoDeCompra));
+            _banco.Inserir(TabelaDaNotaDeCreditoDeCompra, DadosDeDocumentoDoSapParaTeste.ObterColunasDoDocumentoDaParcela(502, (int)DadosDeIdDoDocumentoParaTeste.TipoDaNotaDeCreditoDeCompra));
 
             _banco.Inserir(TabelaDeParcelaDaNotaDeCreditoDeCompra, DadosDeParcelaDoDocumentoDoSapParaTeste.ObterColunasDaParcelaDaNotaDeCreditoDeCompra());
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
-using TortaRia.Infra.Bd.Teste.GeradorDeComandosDeBancoDeDados;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Servicos;

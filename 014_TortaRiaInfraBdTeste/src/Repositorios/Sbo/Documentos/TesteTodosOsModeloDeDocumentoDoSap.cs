@@ -9,7 +9,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos;
 /// Classes in this collection share one database, so xUnit runs them one after another; running
 /// them in parallel would let one test clear a table another is reading.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsModeloDeDocumentoDoSap
 {
     private readonly ITodosOsModeloDeDocumentoDoSap _todosOsModeloDeDocumentoDoSap;

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Documentos;
 
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsTipoDeTransporteSap
 {
     private readonly ITodosOsTipoDeTransporteSap _todosOsTipoDeTransporteSap;

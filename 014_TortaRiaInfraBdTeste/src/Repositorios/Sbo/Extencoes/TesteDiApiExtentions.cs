@@ -1,4 +1,3 @@
-using TortaRia.Infra.Bd.Teste.Dados.Sbo;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Extencoes;
 using Moq;
 using SAPbobsCOM;

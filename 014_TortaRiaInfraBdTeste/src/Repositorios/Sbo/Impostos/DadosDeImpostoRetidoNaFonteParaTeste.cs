@@ -67,7 +67,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Impostos
             string codigoImposto = CodigoDoImpostoDeIrrf,
             decimal aliquota = AliquotaDoIrrf,
             decimal valorRetido = ValorRetidoPadrao,
-            CategoriaDocumentoEnum categoria = CategoriaDocumentoEnum.Purchasing)
+            CategoriaDocumentoEnum categoria = CategoriaDocumentoEnum.Pagamento)
         {
             return new SboImpostoRetidoNaFonte()
             {

@@ -242,7 +242,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Impostos
 
             var objetosDoBanco = todosOsSboImpostoRetidoNaFonte.ObterPor(DadosDeImpostoRetidoNaFonteParaTeste.ObterEmpresaLocal(bancoDeDadosDaEmpresa),
                 DadosDeImpostoRetidoNaFonteParaTeste.ObterIdDoDocumento(),
-                CategoriaDocumentoEnum.Invoice);
+                CategoriaDocumentoEnum.NotaFiscal);
 
             Xunit.Assert.Empty(objetosDoBanco);
         }

@@ -158,7 +158,7 @@ public class TesteTodosOsSboItem
             DadosDeSboItemParaTeste.ObterCondicaoPorCodigo(DadosDeSboItemParaTeste.CodigoDoItemDeServico, CondicaoOperacaoEnum.Igual)
         };
 
-        var resultado = _listaDeSelecaoDeItens.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeItens.ObterPor(condicaoLista: condicoes);
 
         Assert.Single(resultado);
 
@@ -178,7 +178,7 @@ public class TesteTodosOsSboItem
             DadosDeSboItemParaTeste.ObterCondicaoPorCodigo(DadosDeSboItemParaTeste.PrefixoDosCodigosDeAdiantamento, CondicaoOperacaoEnum.Contem)
         };
 
-        var resultado = _listaDeSelecaoDeItens.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeItens.ObterPor(condicaoLista: condicoes);
 
         Assert.Equal(QuantidadeDeItensDeAdiantamento, resultado.Count);
 
@@ -208,7 +208,7 @@ public class TesteTodosOsSboItem
             )
         };
 
-        var resultado = _listaDeSelecaoDeItens.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeItens.ObterPor(condicaoLista: condicoes);
 
         Assert.Equal(QuantidadeDeItensDaConsultaPorDuasCondicoesComOr, resultado.Count);
 
@@ -237,7 +237,7 @@ public class TesteTodosOsSboItem
             )
         };
 
-        var resultado = _listaDeSelecaoDeItens.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeItens.ObterPor(condicaoLista: condicoes);
 
         // Group 100 holds both adiantamento-group items, but only one name contains Adiantamento,
         // so AND narrows it to one.
@@ -258,7 +258,7 @@ public class TesteTodosOsSboItem
             DadosDeSboItemParaTeste.ObterCondicaoIgnoradaPorPossuirFiltros()
         };
 
-        var resultado = _listaDeSelecaoDeItens.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeItens.ObterPor(condicaoLista: condicoes);
 
         Assert.Equal(QuantidadeDeItensSemeados, resultado.Count);
 
@@ -307,7 +307,7 @@ public class TesteTodosOsSboItem
         Exception excecao = Assert.ThrowsAny<Exception>(() => _listaDeSelecaoDeItens.ObterPor(
             nameof(SboItem.Codigo),
             DadosDeSboItemParaTeste.CodigoDoItemDeAdiantamento,
-            banco: _bancoDeDadosSemAsTabelasDoSap
+            bancoDeDados: _bancoDeDadosSemAsTabelasDoSap
         ));
 
         Assert.Contains(TabelaDeItem, excecao.Message);

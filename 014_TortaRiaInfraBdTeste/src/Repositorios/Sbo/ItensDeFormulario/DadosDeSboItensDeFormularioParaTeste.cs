@@ -121,7 +121,7 @@ public static class DadosDeSboItensDeFormularioParaTeste
 		var condicao = new CondicaoListaDeSelecao
 		{
 			Propriedade = nameof(SboItensDeFormulario.Descricao),
-			Operacao = CondicaoOperacaoEnum.QueContenha,
+			Operacao = CondicaoOperacaoEnum.Contem,
 			ValorDaPropriedade = trechoDaDescricao,
 			CriterioConsulta = criterioConsulta
 		};
@@ -134,7 +134,7 @@ public static class DadosDeSboItensDeFormularioParaTeste
 		var condicao = new CondicaoListaDeSelecao
 		{
 			Propriedade = nameof(SboItensDeFormulario.Descricao),
-			Operacao = CondicaoOperacaoEnum.IgualA,
+			Operacao = CondicaoOperacaoEnum.Igual,
 			ValorDaPropriedade = descricao
 		};
 

@@ -151,7 +151,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
         .ObterItemDeFormularioDeRecebimento();
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
-        campo: nameof(SboItensDeFormulario.Descricao),
+        campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
         pesquisa: "Recebimento");
 
       Assert.Single(itensDeFormularioDoBanco);
@@ -166,7 +166,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       const string pesquisaInexistente = "Nenhuma Descricao Com Este Texto";
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
-        campo: nameof(SboItensDeFormulario.Descricao),
+        campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
         pesquisa: pesquisaInexistente);
 
       Assert.Empty(itensDeFormularioDoBanco);
@@ -186,7 +186,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
           .ObterCondicaoDeDescricaoIgualA("Pagamento a Fornecedores")
       };
 
-      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicoes: condicoes);
+      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
 
       Assert.Single(itensDeFormularioDoBanco);
       ValidarSboItensDeFormulario(itemDePagamentoEsperado, itensDeFormularioDoBanco.First());
@@ -212,7 +212,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
           .ObterCondicaoDeDescricaoQueContenha(trechoComum, CriterioConsultaEnum.Interno)
       };
 
-      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicoes: condicoes);
+      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
 
       Assert.Equal(QuantidadeDeItensComOTrechoComumNaDescricao, itensDeFormularioDoBanco.Count);
 
@@ -237,7 +237,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
           .ObterCondicaoDeDescricaoQueContenha("Movimenta", CriterioConsultaEnum.Inicio)
       };
 
-      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicoes: condicoes);
+      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
 
       Assert.Equal(QuantidadeDeItensAtendidosPelasCondicoesComOr, itensDeFormularioDoBanco.Count);
 
@@ -265,7 +265,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
           .ObterCondicaoDeDescricaoQueContenha("Fornecedores", CriterioConsultaEnum.Interno)
       };
 
-      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicoes: condicoes);
+      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
 
       Assert.Single(itensDeFormularioDoBanco);
       ValidarSboItensDeFormulario(itemDePagamentoEsperado, itensDeFormularioDoBanco.First());
@@ -284,7 +284,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
           .ObterCondicaoComFiltroPreenchido(pesquisaInexistente)
       };
 
-      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicoes: condicoes);
+      var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
 
       Assert.Equal(QuantidadeTotalDeItensSemeados, itensDeFormularioDoBanco.Count);
     }
@@ -306,7 +306,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       // The search text "mento" matches two rows, and the equality condition narrows them to one,
       // so search and conditions must be applied together.
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
-        campo: nameof(SboItensDeFormulario.Descricao),
+        campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
         pesquisa: "mento",
         condicoes: condicoes);
 

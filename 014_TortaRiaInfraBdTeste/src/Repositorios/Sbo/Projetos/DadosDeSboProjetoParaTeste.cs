@@ -133,12 +133,12 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
         /// <summary>
         /// With the default criterion, the condition applies to the PrjCode column only.
         /// </summary>
-        public static CondicaoListaDeSelecao ObterCondicaoPorCodigo(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.PorPropriedadesEspecificas)
+        public static CondicaoListaDeSelecao ObterCondicaoPorCodigo(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
         {
             return ObterCondicao(ColunaCodigo, valorDaPropriedade, operacao, criterioConsulta);
         }
 
-        public static CondicaoListaDeSelecao ObterCondicaoPorNome(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.PorPropriedadesEspecificas)
+        public static CondicaoListaDeSelecao ObterCondicaoPorNome(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
         {
             return ObterCondicao(ColunaNome, valorDaPropriedade, operacao, criterioConsulta);
         }
@@ -147,7 +147,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
         /// The value is compared against the Active column, which holds "Y", "N" or null in the
         /// rows. It does not hold the "Sim"/"Não" form.
         /// </summary>
-        public static CondicaoListaDeSelecao ObterCondicaoPorSituacao(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.PorPropriedadesEspecificas)
+        public static CondicaoListaDeSelecao ObterCondicaoPorSituacao(string valorDaPropriedade, CondicaoOperacaoEnum operacao, CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
         {
             return ObterCondicao(ColunaAtivo, valorDaPropriedade, operacao, criterioConsulta);
         }
@@ -159,7 +159,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
         public static CondicaoListaDeSelecao ObterCondicaoIgnoradaPorPossuirFiltros()
         {
             // QueContenha with "ZZZ99" matches no code in the sample rows.
-            CondicaoListaDeSelecao condicao = ObterCondicao(ColunaCodigo, CodigoDeProjetoInexistente, CondicaoOperacaoEnum.QueContenha, CriterioConsultaEnum.PorPropriedadesEspecificas);
+            CondicaoListaDeSelecao condicao = ObterCondicao(ColunaCodigo, CodigoDeProjetoInexistente, CondicaoOperacaoEnum.Contem, CriterioConsultaEnum.And);
             // The filter repeats the nonexistent code from the condition. If the condition were
             // applied instead of ignored, no project would match and the result would be empty.
             condicao.Filtros.Add(CodigoDeProjetoInexistente);

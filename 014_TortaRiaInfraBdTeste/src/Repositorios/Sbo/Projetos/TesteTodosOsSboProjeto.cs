@@ -238,7 +238,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             var projetoEsperado = DadosDeSboProjetoParaTeste.ObterProjetoSemSituacao();
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("OBRA-01", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("OBRA-01", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And),
             };
 
             //Act
@@ -265,7 +265,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             };
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorNome("Sistema", CondicaoOperacaoEnum.QueContenha, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorNome("Sistema", CondicaoOperacaoEnum.Contem, CriterioConsultaEnum.And),
             };
 
             //Act
@@ -291,8 +291,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             };
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("OBRA-01", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.OR),
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorNome("Implantacao", CondicaoOperacaoEnum.QueContenha, CriterioConsultaEnum.OR),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("OBRA-01", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Or),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorNome("Implantacao", CondicaoOperacaoEnum.Contem, CriterioConsultaEnum.Or),
             };
 
             //Act
@@ -314,8 +314,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             var projetoEsperado = DadosDeSboProjetoParaTeste.ObterProjetoDeImplantacao();
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("PRJ", CondicaoOperacaoEnum.QueContenha, CriterioConsultaEnum.Primeiro),
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorCodigo("PRJ", CondicaoOperacaoEnum.Contem, CriterioConsultaEnum.And),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And),
             };
 
             //Act
@@ -334,7 +334,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             var projetoEsperado = DadosDeSboProjetoParaTeste.ObterProjetoDeImplantacao();
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And),
             };
 
             //Act
@@ -356,7 +356,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             SemearProjetos();
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Y", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Y", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And),
             };
 
             //Act
@@ -400,7 +400,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Projetos
             var projetoEsperado = DadosDeSboProjetoParaTeste.ObterProjetoDeImplantacao();
             var condicoes = new List<CondicaoListaDeSelecao>
             {
-                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Primeiro),
+                DadosDeSboProjetoParaTeste.ObterCondicaoPorSituacao("Sim", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And),
             };
 
             //Act

@@ -274,9 +274,9 @@ public class TestesDoRepositorioPropriedadeDadoUsuario
 
         _banco.Inserir("HEM10", new List<Dictionary<string, object?>>
         {
-            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(teamId: 1, empId: 100),
-            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(teamId: 1, empId: 200),
-            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(teamId: 2, empId: 300)
+            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(bplId: 1, empId: 100),
+            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(bplId: 1, empId: 200),
+            DadosDePropriedadeDadoUsuarioParaTeste.ObterFilial(bplId: 2, empId: 300)
         });
 
         _banco.Inserir("HEM5", DadosDePropriedadeDadoUsuarioParaTeste.ObterAutorizacao(100, "N", "N", "N", "N", "N", "Y"));

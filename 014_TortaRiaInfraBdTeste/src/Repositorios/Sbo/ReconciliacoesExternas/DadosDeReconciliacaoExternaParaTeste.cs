@@ -25,7 +25,7 @@ public static class DadosDeReconciliacaoExternaParaTeste
     }
 
     public static ReconciliacaoExternaSap ObterReconciliacaoExternaSap(
-        TipoReconcilicaoExternaEnum tipo = TipoReconcilicaoExternaEnum.ReconciliacaoExternaPorEntradaDiario,
+        TipoReconcilicaoExternaEnum tipo = TipoReconcilicaoExternaEnum.ContaContabil,
         int reconciliacaoId = 0,
         string contaContabil = ContaContabilPadrao,
         string parceiroCodigo = ParceiroCodigoPadrao,

@@ -37,7 +37,7 @@ public static class DadosDeReconciliacaoInternaSapParaTeste
     /// the rest keep their fixed values.
     /// </summary>
     public static ReconciliacaoInternaSap ObterReconciliacaoParaIncluir(
-        TipoReconcilicaoInternaEnum tipo = TipoReconcilicaoInternaEnum.Mercadorias,
+        TipoReconcilicaoInternaEnum tipo = TipoReconcilicaoInternaEnum.PorConta,
         int filialId = FilialInformada,
         List<ReconciliacaoInternaSapLinha>? linhas = null,
         string contaRazao = ContaRazaoDaReconciliacao)

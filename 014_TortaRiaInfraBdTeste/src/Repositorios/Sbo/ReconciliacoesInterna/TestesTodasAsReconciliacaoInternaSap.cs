@@ -56,7 +56,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -77,8 +77,8 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     /// coaAccount, so swapping these cases would break both rows.
     /// </summary>
     [Theory]
-    [InlineData(TipoReconcilicaoInternaEnum.Controle, CardOrAccountEnum.coaCard)]
-    [InlineData(TipoReconcilicaoInternaEnum.Parceiro, CardOrAccountEnum.coaAccount)]
+    [InlineData(TipoReconcilicaoInternaEnum.PorParceiro, CardOrAccountEnum.coaCard)]
+    [InlineData(TipoReconcilicaoInternaEnum.PorConta, CardOrAccountEnum.coaAccount)]
     public void Deve_converter_o_tipo_da_reconciliacao_para_o_tipo_do_sap(
         TipoReconcilicaoInternaEnum tipoDaReconciliacao,
         CardOrAccountEnum tipoEsperadoNoSap
@@ -103,7 +103,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 0,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -122,7 +122,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -140,7 +140,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -167,7 +167,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -202,7 +202,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: new List<ReconciliacaoInternaSapLinha>(),
             contaRazao: "1.01.01.02.01"
@@ -223,7 +223,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -246,7 +246,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
@@ -268,7 +268,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
     {
         var repositorio = CriarRepositorioComFalhaAoCriarTransacao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
-            TipoReconcilicaoInternaEnum.Parceiro,
+            TipoReconcilicaoInternaEnum.PorConta,
             filial: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"

@@ -127,7 +127,7 @@ public static class DadosDeUsuarioSboParaTeste
     public static CondicaoListaDeSelecao ObterCondicaoPorUsuarioCodigo(
         string valorDaPropriedade,
         CondicaoOperacaoEnum operacao,
-        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.ETodasAsCondicoes)
+        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
     {
         return ObterCondicao(nameof(UsuarioSbo.UsuarioCodigo), valorDaPropriedade, operacao, criterioConsulta);
     }
@@ -135,7 +135,7 @@ public static class DadosDeUsuarioSboParaTeste
     public static CondicaoListaDeSelecao ObterCondicaoPorNome(
         string valorDaPropriedade,
         CondicaoOperacaoEnum operacao,
-        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.ETodasAsCondicoes)
+        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
     {
         return ObterCondicao(nameof(UsuarioSbo.Nome), valorDaPropriedade, operacao, criterioConsulta);
     }
@@ -143,7 +143,7 @@ public static class DadosDeUsuarioSboParaTeste
     public static CondicaoListaDeSelecao ObterCondicaoPorSuperUsuario(
         string valorDaPropriedade,
         CondicaoOperacaoEnum operacao,
-        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.ETodasAsCondicoes)
+        CriterioConsultaEnum criterioConsulta = CriterioConsultaEnum.And)
     {
         return ObterCondicao(nameof(UsuarioSbo.SuperUsuario), valorDaPropriedade, operacao, criterioConsulta);
     }
@@ -157,8 +157,8 @@ public static class DadosDeUsuarioSboParaTeste
         var condicao = ObterCondicao(
             nameof(UsuarioSbo.UsuarioCodigo),
             UsuarioCodigoInexistente,
-            CondicaoOperacaoEnum.OIgual,
-            CriterioConsultaEnum.ETodasAsCondicoes);
+            CondicaoOperacaoEnum.Igual,
+            CriterioConsultaEnum.And);
 
         condicao.Filtros.Add(UsuarioCodigoInexistente);
 

@@ -16,7 +16,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Usuarios;
 /// Shares one fixture and database with the other migration and repository tests; xUnit runs a
 /// collection serially, which keeps the table clears and seeding from racing.
 /// </summary>
-[Collection(nameof(TestesMigracoesERepositorios))]
+[Collection("TestesMigracoesERepositorios")]
 public class TesteTodosOsUsuariosSbo
 {
     private const string TabelaDeUsuario = "OUSR";
@@ -57,9 +57,9 @@ public class TesteTodosOsUsuariosSbo
     public void Deve_ser_possivel_obter_todos_os_usuarios()
     {
         SemearUsuarios();
-        var administradorEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioAdministrador(codigo: 10);
-        var financeiroEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiro(codigo: 12);
-        var comercialEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioComercial(codigo: 14);
+        var administradorEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioAdministrador(tamanhoDaFonte: 10);
+        var financeiroEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiro(tamanhoDaFonte: 12);
+        var comercialEsperado = DadosDeUsuarioSboParaTeste.ObterUsuarioComercial(tamanhoDaFonte: 14);
 
         var resultado = _todosOsUsuariosSbo.ObterTodos();
 
@@ -84,9 +84,9 @@ public class TesteTodosOsUsuariosSbo
     public void Deve_ser_possivel_obter_o_usuario_pelo_nome()
     {
         SemearUsuarios();
-        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiro(codigo: 12);
+        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiro(tamanhoDaFonte: 12);
 
-        var resultado = _todosOsUsuariosSbo.ObterPor(nomeUsuario: "Analista Financeiro");
+        var resultado = _todosOsUsuariosSbo.ObterPor(valorDaPropriedade: "Analista Financeiro");
 
         ValidarUsuarioSbo(esperado, resultado);
     }
@@ -96,7 +96,7 @@ public class TesteTodosOsUsuariosSbo
     {
         SemearUsuarios();
 
-        var resultado = _todosOsUsuariosSbo.ObterPor(nomeUsuario: "Usuario Inexistente");
+        var resultado = _todosOsUsuariosSbo.ObterPor(valorDaPropriedade: "Usuario Inexistente");
 
         Assert.Null(resultado);
     }
@@ -105,7 +105,7 @@ public class TesteTodosOsUsuariosSbo
     public void Deve_ser_possivel_obter_o_usuario_pelo_codigo_numerico()
     {
         SemearUsuarios();
-        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioAdministrador(codigo: 10);
+        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioAdministrador(tamanhoDaFonte: 10);
 
         // Numeric code 1 is expected to return the administrator seeded with codigo 10, so
         // ObterPor(codigo) looks up a different field than the Codigo property.
@@ -128,9 +128,9 @@ public class TesteTodosOsUsuariosSbo
     public void Deve_ser_possivel_obter_o_usuario_pelo_codigo_de_usuario()
     {
         SemearUsuarios();
-        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioComercial(codigo: 14);
+        var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioComercial(tamanhoDaFonte: 14);
 
-        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(codigoUsuario: "comercial");
+        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(valorDaPropriedade: "comercial");
 
         ValidarUsuarioSbo(esperado, resultado);
     }
@@ -140,7 +140,7 @@ public class TesteTodosOsUsuariosSbo
     {
         SemearUsuarios();
 
-        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(codigoUsuario: "inexistente");
+        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(valorDaPropriedade: "inexistente");
 
         Assert.Null(resultado);
     }
@@ -152,7 +152,7 @@ public class TesteTodosOsUsuariosSbo
         var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiroDaListaDeSelecao();
         var esperadoOutro = DadosDeUsuarioSboParaTeste.ObterUsuarioComercialDaListaDeSelecao();
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "Nome", valorDePesquisa: "Analista");
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "Nome", valorParaPesquisa: "Analista");
         // A plain search field with a value acts as a contains filter, giving two of the three
         // seeded users.
         Assert.Equal(QuantidadeDeUsuariosAnalistas, resultado.Count);
@@ -185,12 +185,12 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorUsuarioCodigo(
-                codigoUsuario: "manager",
+                valorDaPropriedade: "manager",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.E)
+                criterioConsulta: CriterioConsultaEnum.And)
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         Assert.Single(resultado);
         ValidarUsuarioSbo(administradorEsperado, resultado.First());
@@ -205,12 +205,12 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorNome(
-                nomeUsuario: "Analista",
-                operacao: CondicaoOperacaoEnum.Contendo,
-                criterio: CriterioConsultaEnum.E)
+                valorDaPropriedade: "Analista",
+                operacao: CondicaoOperacaoEnum.Contem,
+                criterioConsulta: CriterioConsultaEnum.And)
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         Assert.Equal(QuantidadeDeUsuariosAnalistas, resultado.Count);
         ValidarUsuarioSbo(financeiroEsperado, ObterUsuarioDoResultado(resultado, financeiroEsperado));
@@ -226,16 +226,16 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorUsuarioCodigo(
-                codigoUsuario: "manager",
+                valorDaPropriedade: "manager",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.Ou),
+                criterioConsulta: CriterioConsultaEnum.Or),
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorUsuarioCodigo(
-                codigoUsuario: "comercial",
+                valorDaPropriedade: "comercial",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.Ou)
+                criterioConsulta: CriterioConsultaEnum.Or)
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         // With OR, each condition adds its own match: "manager" plus "comercial" gives two users
         // even though each condition alone yields one.
@@ -252,16 +252,16 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorNome(
-                nomeUsuario: "Analista",
-                operacao: CondicaoOperacaoEnum.Contendo,
-                criterio: CriterioConsultaEnum.E),
+                valorDaPropriedade: "Analista",
+                operacao: CondicaoOperacaoEnum.Contem,
+                criterioConsulta: CriterioConsultaEnum.And),
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorUsuarioCodigo(
-                codigoUsuario: "financeiro",
+                valorDaPropriedade: "financeiro",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.E)
+                criterioConsulta: CriterioConsultaEnum.And)
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         // With AND, "Analista" matches two users and the login code "financeiro" keeps only one of
         // them.
@@ -279,7 +279,7 @@ public class TesteTodosOsUsuariosSbo
             DadosDeUsuarioSboParaTeste.ObterCondicaoIgnoradaPorPossuirFiltros()
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         // A condition carrying filters is dropped entirely, so the result equals the unfiltered
         // list of all three seeded users.
@@ -295,14 +295,14 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorUsuarioCodigo(
-                codigoUsuario: "comercial",
+                valorDaPropriedade: "comercial",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.E)
+                criterioConsulta: CriterioConsultaEnum.And)
         };
 
         // The search field and the condition are combined with AND: "Analista" matches two users
         // and the login code "comercial" narrows them to one.
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "Nome", valorDePesquisa: "Analista", condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "Nome", valorParaPesquisa: "Analista", condicaoLista: condicoes);
 
         Assert.Single(resultado);
         ValidarUsuarioSbo(comercialEsperado, resultado.First());
@@ -318,12 +318,12 @@ public class TesteTodosOsUsuariosSbo
         var condicoes = new List<CondicaoListaDeSelecao>()
         {
             DadosDeUsuarioSboParaTeste.ObterCondicaoPorSuperUsuario(
-                valor: "Y",
+                valorDaPropriedade: "Y",
                 operacao: CondicaoOperacaoEnum.Igual,
-                criterio: CriterioConsultaEnum.E)
+                criterioConsulta: CriterioConsultaEnum.And)
         };
 
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicoes: condicoes);
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(condicaoLista: condicoes);
 
         Assert.Single(resultado);
         ValidarUsuarioSbo(administradorEsperado, resultado.First());
@@ -335,7 +335,7 @@ public class TesteTodosOsUsuariosSbo
         SemearUsuarios();
 
         // An unknown value gives an empty list rather than null.
-        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "UsuarioCodigo", valorDePesquisa: "inexistente");
+        var resultado = _listaDeSelecaoDeUsuarios.ObterPor(campoDePesquisa: "UsuarioCodigo", valorParaPesquisa: "inexistente");
 
         Assert.Empty(resultado);
     }
@@ -348,7 +348,7 @@ public class TesteTodosOsUsuariosSbo
         var excecao = Assert.ThrowsAny<Exception>(() =>
             _listaDeSelecaoDeUsuarios.ObterPor(
                 campoDePesquisa: "UsuarioCodigo",
-                valorDePesquisa: "manager",
+                valorParaPesquisa: "manager",
                 bancoDeDados: _bancoDeDadosSemAsTabelasDoSap));
 
         Assert.Contains(TabelaDeUsuario, excecao.Message);

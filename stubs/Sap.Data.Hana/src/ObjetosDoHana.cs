@@ -1,7 +1,8 @@
 // Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
-// CURRENTSCHEMA), in sys and, with upper-case names, in "SYS": the DUMMY table, IFNULL and CURRENT_IDENTITY_VALUE(), and the catalog
-// views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS, PROCEDURES.
+// CURRENTSCHEMA), in sys and, with upper-case names, in "SYS": the DUMMY table; IFNULL,
+// CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY and BINTOSTR; the catalog views SCHEMAS,
+// TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES.
 using System;
 using System.Data.Common;
 
@@ -27,7 +28,11 @@ namespace Sap.Data.Hana
             var sql = "BEGIN; SELECT pg_advisory_xact_lock(7001); CREATE SCHEMA IF NOT EXISTS sys; " +
                       "CREATE OR REPLACE VIEW public.dummy AS SELECT 'X'::varchar(1) AS dummy; " +
                       "CREATE OR REPLACE FUNCTION public.ifnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
-                      "CREATE OR REPLACE FUNCTION public.current_identity_value() RETURNS bigint LANGUAGE sql AS 'SELECT lastval()'; ";
+                      "CREATE OR REPLACE FUNCTION public.current_identity_value() RETURNS bigint LANGUAGE sql AS 'SELECT lastval()'; " +
+                      "CREATE OR REPLACE FUNCTION public.to_nvarchar(text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1'; " +
+                      "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +
+                      "CREATE OR REPLACE FUNCTION public.to_binary(text) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'SELECT convert_to($1, ''UTF8'')'; " +
+                      "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
             // "SYS"."VIEWS" and the like, quoted as HANA names them, with their columns in upper case.

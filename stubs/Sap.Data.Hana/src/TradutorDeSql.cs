@@ -12,6 +12,8 @@
 //   ADD COLUMN / ALTER COLUMN ... TYPE ... USING, SET|DROP NOT NULL, SET DEFAULT / DROP COLUMN each;
 // - ALTER TABLE t DROP PRIMARY KEY -> drops the table's primary key constraint by its name;
 // - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v", EXEC -> EXECUTE);
+// - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
+//   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
 // DUMMY, IFNULL, CURRENT_IDENTITY_VALUE() and the catalog views are objects (ObjetosDoHana).
 using System;
@@ -52,6 +54,7 @@ namespace Sap.Data.Hana
         };
 
         private static readonly Regex AlterarComLista = new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+(ADD|ALTER|DROP)\s*\(", Opcoes);
+        private static readonly Regex ProcedimentoSqlScript = new Regex(@"^[\s\u0001\u0002\d]*CREATE\s+PROCEDURE\s+(" + Nome + @")[\s\S]*?\bLANGUAGE\s+SQLSCRIPT\b[\s\S]*$", Opcoes);
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
@@ -100,6 +103,7 @@ namespace Sap.Data.Hana
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
             resultado = BlocoAnonimo(resultado);
+            resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
 
             return Regex.Replace(resultado, Abre + @"(\d+)" + Fecha, m => guardados[int.Parse(m.Groups[1].Value)]);
         }

@@ -14,14 +14,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoe
 
         public override void Up()
         {
-
+            // A fresh database has no procedure to drop yet, so each drop runs only where it exists.
             IfDatabase(ConstantesDoBancoDados.SqlServerForMigration)
               .Execute
-              .Sql($@"DROP PROCEDURE {_procedureNome}");
+              .Sql($@"IF OBJECT_ID('{_procedureNome}', 'P') IS NOT NULL DROP PROCEDURE {_procedureNome}");
 
             IfDatabase(ConstantesDoBancoDados.HanaForMigration)
                 .Execute
-                .Sql($@"DROP PROCEDURE {'"' + _procedureNome + '"'}");
+                .Sql($@"DO BEGIN DECLARE n INT; SELECT COUNT(*) INTO n FROM ""SYS"".""PROCEDURES"" WHERE ""SCHEMA_NAME"" = CURRENT_SCHEMA AND ""PROCEDURE_NAME"" = '{_procedureNome}'; IF :n > 0 THEN EXEC 'DROP PROCEDURE ""{_procedureNome}""'; END IF; END");
 
             string queryHana = ObterQueryHana();
             string querySql = ObterQuerySql();

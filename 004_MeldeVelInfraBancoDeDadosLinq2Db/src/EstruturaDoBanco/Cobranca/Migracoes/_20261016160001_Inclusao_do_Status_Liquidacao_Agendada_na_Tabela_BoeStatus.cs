@@ -17,7 +17,7 @@ public class _20261016160001_Inclusao_do_Status_Liquidacao_Agendada_Na_Tabela_Bo
             .Row(new { Id = IdLiquidacaoAgendada });
 
         Insert.IntoTable(_nomeDaTabela)
-            .Row(new { Id = IdLiquidacaoAgendada, Descricao = DescricaoLiquidacaoAgendada });
+            .Row(new { Id = IdLiquidacaoAgendada, Description = DescricaoLiquidacaoAgendada });
     }
 
     public override void Down()

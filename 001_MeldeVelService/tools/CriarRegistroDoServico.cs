@@ -3,7 +3,9 @@
 // the assemblies that the net48 build copies beside the program (LiteDB needs System.Buffers):
 //   B=001_MeldeVelService/bin/Debug/net48
 //   INVENTAPP_DATA=/tmp/inventapp csharp -r:$B/System.Buffers.dll -r:$B/LiteDB.dll -r:$B/InventApp.Client.dll 001_MeldeVelService/tools/CriarRegistroDoServico.cs
-// It prints the id of the new entry. The connection points at this machine.
+// It prints the id of the new entry. The connection points at this machine: SQL Server's form, or,
+// when CONEXAO_HANA holds a HANA connection string (the database stand-in: CONEXAO_HANA="$(bash .ci/pg-start)"),
+// HANA's form with that string's SERVERNODE, UID, PWD and CURRENTSCHEMA (the company database).
 using InventApp.Client.InfrasLiteDb;
 using InventApp.Client.ServicesConnection;
 
@@ -26,5 +28,16 @@ var servico = new Service
         SAPHost = "localhost"
     }
 };
+var hana = System.Environment.GetEnvironmentVariable("CONEXAO_HANA");
+if (!string.IsNullOrEmpty(hana))
+{
+    var partes = hana.Split(';').Select(parte => parte.Split(new[] { '=' }, 2)).Where(parte => parte.Length == 2)
+        .ToDictionary(parte => parte[0].Trim().ToUpperInvariant(), parte => parte[1].Trim());
+    servico.Connection.DBProvider = (int)SapDBProvider.HANA;
+    servico.Connection.ServerName = partes["SERVERNODE"];
+    servico.Connection.DBUser = partes["UID"];
+    servico.Connection.DBPassword = partes["PWD"];
+    servico.Connection.DBName = partes["CURRENTSCHEMA"];
+}
 servico.ServiceConnectionId = servico.Connection.Id;
 System.Console.WriteLine(new ServiceLiteDbRepositorio().Inserir(servico).AsInt32);

@@ -1,0 +1,59 @@
+// Creates the company database and the add-on's database (IntegrationBank) as HANA schemas where
+// CONEXAO_HANA points (the database stand-in: CONEXAO_HANA="$(bash .ci/pg-start)", CURRENTSCHEMA the
+// company) and runs 004's migration runners on them, set up by the service's own registrations
+// (InjecaoDependenciaInfraServico, SetStartup), as the service does before its licence check.
+// Run with Mono's C# shell beside the net48 build:
+//   B=001_MeldeVelService/bin/Debug/net48; R=""
+//   for a in System.Buffers Sap.Data.Hana.v4.5 MeldeVel.Infra.BancoDeDados.Linq2Db MeldeVel.Dominio FluentMigrator.Runner.Core \
+//     Microsoft.Extensions.DependencyInjection.Abstractions Microsoft.Extensions.DependencyInjection; do R="$R -r:$B/$a.dll"; done
+//   CONEXAO_HANA="$(bash .ci/pg-start)" csharp -r:System.Data -r:$B/MeldeVel.Service.exe $R 001_MeldeVelService/tools/MigrarBancoDaEmpresa.cs
+using MeldeVel.Dominio.CobrancaBancaria.TipoDeAmbiente;
+using MeldeVel.Infra.BancoDeDados.Linq2Db;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
+using MeldeVel.Service.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Sap.Data.Hana;
+
+var partes = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = System.Environment.GetEnvironmentVariable("CONEXAO_HANA") };
+var conexao = new DbConnectionString
+{
+    IsHana = true,
+    Server = (string)partes["SERVERNODE"],
+    DbUser = (string)partes["UID"],
+    DbPassword = (string)partes["PWD"],
+    CompanyDb = (string)partes["CURRENTSCHEMA"],
+    UserName = "manager",
+    BancoDoAddon = "IntegrationBank"
+};
+using (var banco = new HanaConnection(conexao.ConnectionStringSemBanco))
+{
+    banco.Open();
+    foreach (var esquema in new[] { conexao.CompanyDb, conexao.BancoDoAddon })
+    {
+        var consulta = banco.CreateCommand();
+        consulta.CommandText = "SELECT COUNT(*) FROM SYS.SCHEMAS WHERE SCHEMA_NAME = :nome";
+        consulta.Parameters.Add(new HanaParameter("nome", esquema));
+        if (System.Convert.ToInt32(consulta.ExecuteScalar()) > 0)
+            continue;
+        var criacao = banco.CreateCommand();
+        criacao.CommandText = "CREATE SCHEMA \"" + esquema + "\"";
+        criacao.ExecuteNonQuery();
+    }
+}
+var services = new ServiceCollection();
+services.CarregarInjecaoDependencia();
+var startup = new SetStartup();
+startup.AtribuirConnectString(conexao, services);
+startup.AtribuirBancoDeDadosAddOn(conexao.CompanyDb, conexao.BancoDoAddon, false, services);
+startup.AtribuirEmpresaLogada(conexao.CompanyDb, false, true, services);
+startup.AtribuirUsuarioConectado(1, conexao.UserName, null, services);
+startup.AtribuirSboCompany(services);
+startup.AtribuirEmpresaLocalLogada(conexao.CompanyDb, services);
+services.AtualizarProvider();
+var provedor = PadraoParaInjecaoDependeciaDb.ServiceProvider = InjecaoDependenciaInfraServico.ServiceProvider;
+new TortaRiaCobrancaPreMigrationRunner(conexao, provedor.GetRequiredService<ITipoDeAmbiente>()).GetMigrationRunner().MigrateUp();
+provedor.GetRequiredService<IMeldeVelMigrationRunner>().GetMigrationRunner().MigrateUp();
+provedor.GetRequiredService<IMeldeVelCobrancaMigrationRunner>().GetMigrationRunner().MigrateUp();

@@ -8,26 +8,14 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
-using MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca;
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
-using MeldeVel.Dominio.Comum.Tipos;
-using MeldeVel.Dominio.Comum.Tipos.Valores;
 using MeldeVel.Dominio.Comum.Validacoes;
-using MeldeVel.Dominio.CobrancaEletronica.Retornos;
-using MeldeVel.Dominio.CobrancaEletronica.RetornosBancarios.RetornosDeCobrancas;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.ConciliacaoBancaria.Enums;
-using MeldeVel.Dominio.ConciliacaoBancaria.Extratos;
 using MeldeVel.Dominio.ConciliacaoBancaria.ExtratosOnline;
 using MeldeVel.Dominio.ConciliacaoBancaria.Processamento;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Sbo.Usuarios;
-using MeldeVel.Infra.Arquivos.Dbisam.B1.Interno.Desvinculado.DadosDaEmpresa;
-using MeldeVel.Infra.Arquivos.Dbisam.B1.Interno.Desvinculado.Extrato;
-using MeldeVel.Infra.Arquivos.Rdama.B1.Interno.Desvinculado.ArquivosNativosDeRetornosBancario;
-using MeldeVel.Infra.Arquivos.Rdama.B1.Interno.Desvinculado.ArquivosNativosParaRetornosDeCobrancasBancario;
-using MeldeVel.Infra.Arquivos.Rdama.B1.Interno.Restrito.InterfaceDeUsuario.Telas.CobrancaEletronica.RetornosBancario.RetornosDeCobranca;
-using MeldeVel.Infra.BancoDeDados.Linq2Db.B1.Interno.Desvinculado.RetornosDeCobrancas;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Comum.BarrasDeProgesso;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
@@ -307,7 +295,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesbloquear, TipoDePermissaoEnum.Completa);
-            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Desbloqueado);
+            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Aberto);
             // An empty selection is reported as an error, before the confirmation question is
             // asked.
             if (!extratoProcessamentoSelecionados.Any())
@@ -317,7 +305,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 
@@ -456,7 +444,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         try
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoDesfazer, TipoDePermissaoEnum.Completa);
-            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
+            var extratoProcessamentoSelecionados = ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Conciliado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");
 
@@ -466,7 +454,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             var mensagem = string.Empty; 
             // The service fills the text of mensagem when pre-entries exist. That text becomes a
             // second question, and answering no aborts the action.
-            if (_servicoDeProcessamentoDeExtrato.ExistemPreLancamentoParaDesfazer(extratoProcessamentoSelecionados, ref mensagem))
+            if (_servicoDeProcessamentoDeExtrato.ExistemPreLancamentoParaDesfazer(extratoProcessamentoSelecionados, out mensagem))
             {
                 if (!this.ConfirmQuertion(mensagem))
                     return;
@@ -474,7 +462,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 
@@ -532,7 +520,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoBancariaExtratoAtualizar, TipoDePermissaoEnum.Completa);
             var extratoProcessamentoSelecionados =
-                ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Reconciliado);
+                ObterExtratoProcessamentoSelecionados(ExtratoProcessamentoStatusEnum.Conciliado);
             if (!extratoProcessamentoSelecionados.Any())
                 throw new Exception($"Não há arquivo de extratos selecionados!");
 
@@ -541,7 +529,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
             var formProgressoDoRetorno =
-                new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+                new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
                         
@@ -611,7 +599,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, value: decimal.Zero.To<int>());
+            var formProgressoDoRetorno = new FormProgressoDoRetorno(processReturnBackGround, decimal.Zero.To<int>());
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;
 

@@ -1,3 +1,4 @@
+using TortaRia.Web.API.Models;
 namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 {
   using System;
@@ -105,7 +106,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
         // Only a contract for this bank whose licence origin is Banco can supply the bank layout.
         // When several match, the first one is used.
         var contratoBanco = contratosLocais.FirstOrDefault(x =>
-          x.BancoId == bancoId && x.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.Banco);
+          x.BancoId == bancoId && x.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco);
 
         if (contratoBanco == null)
         {
@@ -168,7 +169,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornoConfiguracao
 
         var registros = this.ObterRetornoBancoConfiguracao(bancoId.GetValueOrDefault());
 
-        return Ok(new MultiObjectsResult<RetornoConfiguracaoAuxiliaresFiltroDto, List<RetornoBancoConfiguracao>, int?>(dados, registros, bancoId));
+        return Ok(new RetornoDadosViewModel<RetornoConfiguracaoAuxiliaresFiltroDto, List<RetornoBancoConfiguracao>, int?>(dados, registros, bancoId));
       }
       catch (Exception ex)
       {

@@ -228,7 +228,7 @@ public class DdaController : AppController
 
             RealizarVinculoAutomatico(servicoDeDda, ddaDto, listaDdaErro);
 
-            return Ok(new ResultadoOk<string, List<Dda>>("Registro(s) vinculado(s) com sucesso!", listaDdaErro));
+            return Ok(new RetornoDadosViewModel<string, List<Dda>>("Registro(s) vinculado(s) com sucesso!", listaDdaErro));
         }
         catch (Exception exception)
         {
@@ -238,7 +238,7 @@ public class DdaController : AppController
 
     private static void RealizarVinculoManual(IServicoDeDda servicoDeDda, DdaDto ddaDto, List<Dda> listaDdaErro)
     {
-        if (ddaDto.TipoDeVinculo != TipoVinculoDdaEnum.Manual) return;
+        if (ddaDto.TipoDeVinculo != TipoVinculoDdaEnum.VinculoManual) return;
 
         if (!ddaDto.Parcelas.Any())
             throw new Exception("Nenhuma parcela selecionada para vinculo manual");
@@ -260,7 +260,7 @@ public class DdaController : AppController
 
     private static void RealizarVinculoAutomatico(IServicoDeDda servicoDeDda, DdaDto ddaDto, List<Dda> listaDdaErro)
     {
-        if (ddaDto.TipoDeVinculo == TipoVinculoDdaEnum.Manual) return;
+        if (ddaDto.TipoDeVinculo == TipoVinculoDdaEnum.VinculoManual) return;
         ddaDto.Ddas.ForEach(dda => { dda.ContratoVinculo = ddaDto.CodigoDoContratoVinculo; });
         var listaDda = servicoDeDda.VinculaPagamentoNoDda(ddaDto.Ddas);
         listaDdaErro.AddRange(listaDda);
@@ -288,7 +288,7 @@ public class DdaController : AppController
                 .ToList();
             beneficiarios.Insert(0, new DadosParaCombo { Codigo = "0", Descricao = "Padrão" });
 
-            return Ok(new ResultadoOk<string, int, List<DadosParaCombo>>("Beneficiário incluido com sucesso!",
+            return Ok(new RetornoDadosViewModel<string, int, List<DadosParaCombo>>("Beneficiário incluido com sucesso!",
                 chavePrimaria, beneficiarios));
         }
         catch (Exception exception)
@@ -358,7 +358,7 @@ public class DdaController : AppController
             var listaTaxas = todasAsTaxaDeCambio.ObterPor(servicoDeData.DataAgora().Date);
 
             var novaParcela = servicoDeParcela.ObtemNovaParcelaPeloCampo(ddaDto.Parcelas.FirstOrDefault(),
-                ddaDto.Campo, listaTaxas, false, 0);
+                ddaDto.Campo, listaTaxas, 0, false);
 
             return Ok(new TodasMensagensRetorno<Parcela>(novaParcela));
         }
@@ -376,7 +376,7 @@ public class DdaController : AppController
         {
             var filtro = ObterDadosAuxiliaresFiltro();
             var contrato = ObterContratoPadrao();
-            return Ok(new ResultadoOk<DdaFiltroDto, ContratoBancarioDePagamento>(filtro, contrato));
+            return Ok(new RetornoDadosViewModel<DdaFiltroDto, ContratoBancarioDePagamento>(filtro, contrato));
         }
         catch (Exception exception)
         {

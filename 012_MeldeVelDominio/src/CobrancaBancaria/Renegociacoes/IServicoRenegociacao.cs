@@ -28,5 +28,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         void ReprovarRenegociacao(EmpresaLocal empresaLocal, List<Renegociacao> renegociacoes, string motivo);
         void CancelarRenegociacao(List<Renegociacao> renegociacoes, string motivo);
         void RemoverPor(Renegociacao renegociacao);
+        Renegociacao ObterRenegociacaoParaTeste(EmpresaLocal empresaLocal);
+        Dictionary<string, object> ObterCamposDaRenegociacaoEValor(Renegociacao renegociacao, EmpresaLocal empresaLocal, bool somenteRenegociacao = false);
+        string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado);
     }
 }

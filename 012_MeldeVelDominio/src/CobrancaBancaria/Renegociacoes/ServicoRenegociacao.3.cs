@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum;
 using System;
 using System.Collections.Generic;
@@ -117,6 +118,45 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 				CalcularValoresEncargosParcela(parcela);
 			else
 				CalcularPercentuaisEncargosParcela(parcela);
+		}
+
+		/// <summary>
+		/// A fixed sample of the given company, never saved: it only feeds the field list and the
+		/// subject preview of the renegotiation e-mail settings.
+		/// </summary>
+		public Renegociacao ObterRenegociacaoParaTeste(EmpresaLocal empresaLocal)
+		{
+			return new Renegociacao
+			{
+				Codigo = 1,
+				EmpresaId = empresaLocal.Codigo,
+				FilialId = empresaLocal.CodigoDaFilial,
+				CodigoParceiro = "C1",
+				NomeParceiro = "Nome do Cliente",
+				Data = DateTime.Today,
+				DataVencimentoProposta = DateTime.Today.AddDays(30),
+				QuantidadeParcela = 1,
+				ValorTotalParcelas = 1000M,
+				ValorTotalRenegociado = 1000M
+			};
+		}
+
+		public Dictionary<string, object> ObterCamposDaRenegociacaoEValor(Renegociacao renegociacao, EmpresaLocal empresaLocal, bool somenteRenegociacao = false)
+		{
+			return _todasAsRenegociacao.ObterCamposDaRenegociacaoEValor(renegociacao, empresaLocal, somenteRenegociacao);
+		}
+
+		/// <summary>
+		/// The subject of the renegotiation e-mail: the custom subject with the renegotiation's and
+		/// the company's fields filled in, or the standard subject when there is none.
+		/// </summary>
+		public string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado)
+		{
+			if (string.IsNullOrEmpty(assuntoCustomizado))
+				return "Proposta de renegociação " + empresaLocal.NomeDaEmpresa;
+
+			var variaveis = ObterCamposDaRenegociacaoEValor(renegociacao, empresaLocal);
+			return _todasAsTemplateDeString.ObterTemplateDaString(variaveis, assuntoCustomizado);
 		}
 	}
 }

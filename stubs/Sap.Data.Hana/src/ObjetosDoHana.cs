@@ -1,7 +1,7 @@
 // Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
-// CURRENTSCHEMA), in sys and, with upper-case names, in "SYS": the DUMMY table; IFNULL,
-// CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY and BINTOSTR; the catalog views SCHEMAS,
+// CURRENTSCHEMA), in sys and, with upper-case names (and columns in both cases), in "SYS" and public: the DUMMY table; IFNULL,
+// CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and LOCATE; the catalog views SCHEMAS,
 // TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES.
 using System;
 using System.Data.Common;
@@ -32,14 +32,16 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1'; " +
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +
                       "CREATE OR REPLACE FUNCTION public.to_binary(text) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'SELECT convert_to($1, ''UTF8'')'; " +
+                      "CREATE OR REPLACE FUNCTION public.locate(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos($1, $2)'; " +
                       "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
             // "SYS"."VIEWS" and the like, quoted as HANA names them, with their columns in upper case.
             sql += "CREATE OR REPLACE VIEW sys.dummy AS SELECT * FROM public.dummy; CREATE SCHEMA IF NOT EXISTS \"SYS\"; " +
                    "DO $$ DECLARE v text; BEGIN FOREACH v IN ARRAY ARRAY['dummy', " + string.Join(", ", Array.ConvertAll(Catalogo, c => "'" + c.Substring(0, c.IndexOf(' ')) + "'")) + "] LOOP " +
-                   "EXECUTE format('CREATE OR REPLACE VIEW \"SYS\".%I AS SELECT %s FROM public.%I', upper(v), (SELECT string_agg(format('%I AS %I', column_name, upper(column_name)), ', ' ORDER BY ordinal_position) " +
-                   "FROM information_schema.columns WHERE table_schema = 'public' AND table_name = v), v); END LOOP; END $$; COMMIT;";
+                   "EXECUTE format('CREATE OR REPLACE VIEW \"SYS\".%I AS SELECT %s FROM public.%I', upper(v), (SELECT string_agg(format('%I, %I AS %I', column_name, column_name, upper(column_name)), ', ' ORDER BY ordinal_position) " +
+                   "FROM information_schema.columns WHERE table_schema = 'public' AND table_name = v), v); " +
+                   "EXECUTE format('CREATE OR REPLACE VIEW public.%I AS SELECT * FROM \"SYS\".%I', upper(v), upper(v)); END LOOP; END $$; COMMIT;";
 
             using var comando = conexao.CreateCommand();
             comando.CommandText = sql;

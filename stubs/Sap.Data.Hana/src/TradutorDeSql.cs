@@ -12,6 +12,8 @@
 //   ADD COLUMN / ALTER COLUMN ... TYPE ... USING, SET|DROP NOT NULL, SET DEFAULT / DROP COLUMN each;
 // - ALTER TABLE t DROP PRIMARY KEY -> drops the table's primary key constraint by its name;
 // - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v", EXEC -> EXECUTE);
+// - an unquoted table name after FROM, JOIN, UPDATE or INSERT INTO (SYS.name too) -> quoted in upper
+//   case, as HANA folds it (PostgreSQL would fold it to lower case);
 // - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
@@ -55,6 +57,7 @@ namespace Sap.Data.Hana
 
         private static readonly Regex AlterarComLista = new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+(ADD|ALTER|DROP)\s*\(", Opcoes);
         private static readonly Regex ProcedimentoSqlScript = new Regex(@"^[\s\u0001\u0002\d]*CREATE\s+PROCEDURE\s+(" + Nome + @")[\s\S]*?\bLANGUAGE\s+SQLSCRIPT\b[\s\S]*$", Opcoes);
+        private static readonly Regex TabelaSemAspas = new Regex(@"(\b(?:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+)(?:(SYS|INFORMATION_SCHEMA)\s*\.\s*)?(?!(?:SELECT|LATERAL|ONLY|SET|OF|NOWAIT|SKIP)\b)([A-Za-z_][A-Za-z0-9_]*)\b(?!\s*[.(])", Opcoes);
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
@@ -99,6 +102,8 @@ namespace Sap.Data.Hana
             }
 
             var resultado = texto.ToString();
+            resultado = TabelaSemAspas.Replace(resultado, m => m.Groups[2].Value.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) ? m.Value
+                : m.Groups[1].Value + (m.Groups[2].Success ? "\"" + m.Groups[2].Value.ToUpperInvariant() + "\"." : "") + "\"" + m.Groups[3].Value.ToUpperInvariant() + "\"");
             foreach (var (de, para) in Trocas)
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);

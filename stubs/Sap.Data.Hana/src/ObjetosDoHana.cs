@@ -1,8 +1,9 @@
 // Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
-// CURRENTSCHEMA), in sys and, with upper-case names (and columns in both cases), in "SYS" and public: the DUMMY table; IFNULL,
-// CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and LOCATE; the catalog views SCHEMAS,
-// TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES.
+// CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
+// public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
+// LOCATE; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
+// CONSTRAINTS and PROCEDURES.
 using System;
 using System.Data.Common;
 

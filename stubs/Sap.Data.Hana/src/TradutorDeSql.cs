@@ -5,19 +5,21 @@
 // - CREATE COLUMN|ROW TABLE -> CREATE TABLE;
 // - types: NVARCHAR(MAX)/NTEXT/NCLOB/CLOB -> TEXT, NVARCHAR/ALPHANUM/SHORTTEXT -> VARCHAR,
 //   NCHAR -> CHAR, BLOB/VARBINARY(n) -> BYTEA, TINYINT -> SMALLINT, DOUBLE -> DOUBLE PRECISION,
-//   BOOLEAN -> SMALLINT (HANA takes 1/0 for it), DATETIME/SECONDDATE -> TIMESTAMP, MONEY -> DECIMAL(19,4), UNIQUEIDENTIFIER -> VARCHAR(36);
+//   BOOLEAN -> SMALLINT (HANA takes 1/0 for it), DATETIME/SECONDDATE -> TIMESTAMP,
+//   MONEY -> DECIMAL(19,4), UNIQUEIDENTIFIER -> VARCHAR(36);
 // - TRUE/FALSE -> 1/0 (BOOLEAN is SMALLINT); "NULL GENERATED ... AS IDENTITY" -> "GENERATED ...";
 // - CURRENT_UTCTIMESTAMP -> the UTC time;
 // - ALTER TABLE t ADD (c, ...) / ALTER (c type [NOT] NULL [DEFAULT v], ...) / DROP (c, ...) -> one
 //   ADD COLUMN / ALTER COLUMN ... TYPE ... USING, SET|DROP NOT NULL, SET DEFAULT / DROP COLUMN each;
 // - ALTER TABLE t DROP PRIMARY KEY -> drops the table's primary key constraint by its name;
-// - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v", EXEC -> EXECUTE);
+// - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v",
+//   EXEC -> EXECUTE);
 // - an unquoted table name after FROM, JOIN, UPDATE or INSERT INTO (SYS.name too) -> quoted in upper
 //   case, as HANA folds it (PostgreSQL would fold it to lower case);
 // - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
-// DUMMY, IFNULL, CURRENT_IDENTITY_VALUE() and the catalog views are objects (ObjetosDoHana).
+// DUMMY, the HANA functions and the catalog views are objects instead (ObjetosDoHana).
 using System;
 using System.Collections.Generic;
 using System.Linq;

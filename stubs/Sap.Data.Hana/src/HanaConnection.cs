@@ -2,7 +2,8 @@
 // connection hands on to PostgreSQL through Npgsql. The HANA connection string keeps its form:
 // SERVERNODE (or Server) is host:port, UID/PWD the role, DATABASENAME the database (the role's
 // name when absent), CURRENTSCHEMA the schema searched first; each HANA schema is a schema of that
-// one database. The netstandard2.0 build (the net48 programs) has no server to reach.
+// one database. The netstandard2.0 build (the net48 programs under Mono) uses Npgsql 8, the last
+// one built for netstandard2.0.
 using System;
 using System.Collections.Concurrent;
 using System.Data;
@@ -97,7 +98,6 @@ namespace Sap.Data.Hana
 
         private DbConnection CriarConexaoInterna()
         {
-#if NET
             var servidor = DataSource.Split(',')[0];
             var separador = servidor.LastIndexOf(':');
             var npgsql = new Npgsql.NpgsqlConnectionStringBuilder
@@ -116,9 +116,6 @@ namespace Sap.Data.Hana
             if (int.TryParse(Parte("Max Pool Size"), out var maximo))
                 npgsql.MaxPoolSize = maximo;
             return new Npgsql.NpgsqlConnection(npgsql.ConnectionString);
-#else
-            throw new InvalidOperationException($"Nenhum servidor HANA está disponível em [{DataSource}].");
-#endif
         }
 
         private string Parte(params string[] nomes)

@@ -61,7 +61,7 @@ public class TestesDoRepositorioEnderecoDoParceiro
 
         // The full key is partner, address code and address type; a match on code alone with
         // another type returns null.
-        var endereco = _repositorio.ObterPor("F000001", "COBRANCA", TipoDeEnderecoEnum.Cobranca);
+        var endereco = _repositorio.ObterPor("F000001", "COBRANCA", TipoDeEnderecoEnum.Pagamento);
 
         Assert.NotNull(endereco);
         Assert.Equal("Rua Dois", endereco.Logradouro);

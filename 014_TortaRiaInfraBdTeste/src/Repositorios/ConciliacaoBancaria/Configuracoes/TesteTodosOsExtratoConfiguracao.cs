@@ -47,7 +47,7 @@ public class TesteTodosOsExtratoConfiguracao
 		// ObterExtratoConfiguracao builds the domain object passed to the repository, while
 		// ObterExtratoConfiguracaoParaTeste in the other tests builds the row inserted straight
 		// into the table.
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 
 		//Act
 		int idSalvo = _todosOsExtratoConfiguracao.Incluir(configuracaoEsperada);
@@ -69,14 +69,14 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		// A second row with another bank code makes sure the lookup by id returns the matching row
 		// and not just the only row present.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		// The id is read back from the table because the inserted row gets its id from the
 		// database and the test cannot know it in advance.
 		ExtratoConfiguracao configuracaoSalva = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada.Id = configuracaoSalva.Id;
 
 		//Act
@@ -91,7 +91,7 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		ExtratoConfiguracao? configuracaoObtida = _todosOsExtratoConfiguracao.ObterPor(-1);
@@ -105,12 +105,12 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		// Both rows share name, certificate and token and differ only in bank code, so a match on
 		// any other column would return the wrong row.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoSalva = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == CodigoDoItau)!;
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada.Id = configuracaoSalva.Id;
 
 		//Act
@@ -127,7 +127,7 @@ public class TesteTodosOsExtratoConfiguracao
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// Only a row with a different bank code exists, so ObterPor must return null instead of
 		// any row.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		ExtratoConfiguracao? configuracaoObtida = _todosOsExtratoConfiguracao.ObterPor(CodigoDoItau);
@@ -141,13 +141,13 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoSalva1 = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
 		ExtratoConfiguracao configuracaoSalva2 = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == CodigoDoItau)!;
-		ExtratoConfiguracao configuracaoEsperada1 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada1 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada1.Id = configuracaoSalva1.Id;
-		ExtratoConfiguracao configuracaoEsperada2 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada2 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada2.Id = configuracaoSalva2.Id;
 
 		//Act
@@ -165,12 +165,12 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal"));
 		// The second row carries the other certificate, so Single proves the filter excludes it.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: CertificadoApiDeOutraConfiguracao, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: CertificadoApiDeOutraConfiguracao, tokenApi: "TokenApiOriginal"));
 		// The row is looked up by certificate here, since that is the column under test.
 		ExtratoConfiguracao configuracaoSalva = _banco.ObterPor<ExtratoConfiguracao>(x => x.CertificadoApi == CertificadoApiFiltrado)!;
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada.Id = configuracaoSalva.Id;
 
 		//Act
@@ -188,10 +188,10 @@ public class TesteTodosOsExtratoConfiguracao
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// Both bank codes are present so Single shows ObterTodosPor filters by code rather than
 		// returning the whole table.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoSalva = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada.Id = configuracaoSalva.Id;
 
 		//Act
@@ -209,7 +209,7 @@ public class TesteTodosOsExtratoConfiguracao
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// The table is not empty, so the empty result comes from the filter and not from a missing
 		// row.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		List<ExtratoConfiguracao> configuracoes = _todosOsExtratoConfiguracao.ObterTodosPor(CodigoDoItau);
@@ -223,10 +223,10 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoSalva = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == CodigoDoItau)!;
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada.Id = configuracaoSalva.Id;
 
 		//Act
@@ -244,7 +244,7 @@ public class TesteTodosOsExtratoConfiguracao
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// A row exists, so the empty result shows an empty id list matches nothing instead of
 		// meaning no filter.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		List<ExtratoConfiguracao> configuracoes = _todosOsExtratoConfiguracao.ObterTodasPorIds(new List<int>());
@@ -259,7 +259,7 @@ public class TesteTodosOsExtratoConfiguracao
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// A single row holding the filtered certificate is enough for the check to return true.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: CertificadoApiFiltrado, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		bool possuiConfiguracoes = _todosOsExtratoConfiguracao.ExistemContratosComCertificado(CertificadoApiFiltrado);
@@ -275,7 +275,7 @@ public class TesteTodosOsExtratoConfiguracao
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
 		// The only row holds the other certificate, so the check must return false even though the
 		// table is not empty.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: CertificadoApiDeOutraConfiguracao, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: CertificadoApiDeOutraConfiguracao, tokenApi: "TokenApiOriginal"));
 
 		//Act
 		bool possuiConfiguracoes = _todosOsExtratoConfiguracao.ExistemContratosComCertificado(CertificadoApiFiltrado);
@@ -293,12 +293,12 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracao = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
 		// The row read from the table is changed in memory and then passed to Atualizar; the
 		// expected object below carries the same new name.
 		configuracao.BancoNome = "BeldeLor S.A.";
-		ExtratoConfiguracao configuracaoAtualizada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor S.A.", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoAtualizada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor S.A.", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoAtualizada.Id = configuracao.Id;
 
 		//Act
@@ -316,12 +316,12 @@ public class TesteTodosOsExtratoConfiguracao
 	{
 		//Arrange
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		// Two rows are inserted so that removing one must leave exactly the other.
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoDoBanco1 = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
 		ExtratoConfiguracao configuracaoDoBanco2 = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == CodigoDoItau)!;
-		ExtratoConfiguracao configuracaoEsperada2 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
+		ExtratoConfiguracao configuracaoEsperada2 = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: CodigoDoItau, bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal");
 		configuracaoEsperada2.Id = configuracaoDoBanco2.Id;
 
 		//Act
@@ -343,17 +343,17 @@ public class TesteTodosOsExtratoConfiguracao
 		//Arrange
 		DateTime validadeEsperada = DadosDeExtratoConfiguracaoParaTeste.ValidadeTokenApiPadrao.AddHours(1);
 		_banco.LimparTabela(TabelaExtratoConfiguracao);
-		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
+		_banco.Inserir(TabelaExtratoConfiguracao, DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracaoParaTeste(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiOriginal"));
 		ExtratoConfiguracao configuracaoInserida = _banco.ObterPor<ExtratoConfiguracao>(x => x.BancoCodigo == "001")!;
 		// The name passed here differs from the stored one on purpose: if AtualizarDadosApi wrote
 		// anything besides the token and its expiry, the stored name would change and the
 		// comparison against configuracaoEsperada would fail.
-		ExtratoConfiguracao configuracaoAtualizada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "Nome ignorado pela atualizacao da API", certificadoApi: 7, tokenApi: "TokenApiRenovado", validadeTokenApi: validadeEsperada);
+		ExtratoConfiguracao configuracaoAtualizada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "Nome ignorado pela atualizacao da API", certificadoApi: 7, tokenApi: "TokenApiRenovado", validadeTokenApi: validadeEsperada);
 		configuracaoAtualizada.Id = configuracaoInserida.Id;
 		// The expected row keeps the originally inserted name but carries the renewed token and
 		// the new expiry, so this single object checks both that the API fields were written and
 		// that the rest stayed untouched.
-		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", nomeBanco: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiRenovado", validadeTokenApi: validadeEsperada);
+		ExtratoConfiguracao configuracaoEsperada = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(bancoCodigo: "001", bancoNome: "BeldeLor", certificadoApi: 7, tokenApi: "TokenApiRenovado", validadeTokenApi: validadeEsperada);
 		configuracaoEsperada.Id = configuracaoInserida.Id;
 
 		//Act

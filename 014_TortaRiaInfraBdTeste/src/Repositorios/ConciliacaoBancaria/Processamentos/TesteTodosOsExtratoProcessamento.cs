@@ -976,11 +976,11 @@ public class TesteTodosOsExtratoProcessamento
             [
                 DadosDeExtratoProcessamentoLinhaParaTeste.ObterExtratoProcessamentoLinhaParaTeste(
                     processamentoId: esperado.Id,
-                    contaBancariaParaTeste: "12345-6"
+                    conta: "12345-6"
                 ),
                 DadosDeExtratoProcessamentoLinhaParaTeste.ObterExtratoProcessamentoLinhaParaTeste(
                     processamentoId: idDoItau,
-                    contaBancariaParaTeste: "98765-4"
+                    conta: "98765-4"
                 )
             ]
         );

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using Moq;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.CamposDeUsuario;
@@ -473,12 +474,12 @@ public class TestesDosCamposDeUsuariosDoSap
             Assert.Equal(campo.TableID, campoDoSapMock.Object.TableName);
             Assert.Equal(campo.AliasID, campoDoSapMock.Object.Name);
             Assert.Equal(campo.Descr, campoDoSapMock.Object.Description);
-            Assert.Equal(campo.Type, campoDoSapMock.Object.Type);
+            Assert.Equal((SAPbobsCOM.BoFieldTypes)campo.Type, campoDoSapMock.Object.Type);
             // Mandatory is always set to tNO, whatever the field carries.
             Assert.Equal(SAPbobsCOM.BoYesNoEnum.tNO, campoDoSapMock.Object.Mandatory);
             Assert.Equal(campo.LinkedTo, campoDoSapMock.Object.LinkedTable);
             Assert.Equal(campo.ValorPadrao, campoDoSapMock.Object.DefaultValue);
-            Assert.Equal(campo.SubType, campoDoSapMock.Object.SubType);
+            Assert.Equal((SAPbobsCOM.BoFldSubTypes)campo.SubType, campoDoSapMock.Object.SubType);
             // EditSize is nullable on the field; its value is copied into the SAP object.
             Assert.Equal(campo.EditSize.Value, campoDoSapMock.Object.EditSize);
             // The field holds LinkedSystemObject as a number (2 here), which is cast to SAP's enum
@@ -607,7 +608,7 @@ public class TestesDosCamposDeUsuariosDoSap
             Assert.Equal(campo.TableID, campoDoSapMock.Object.TableName);
             Assert.Equal(campo.AliasID, campoDoSapMock.Object.Name);
             Assert.Equal(campo.Descr, campoDoSapMock.Object.Description);
-            Assert.Equal(campo.Type, campoDoSapMock.Object.Type);
+            Assert.Equal((SAPbobsCOM.BoFieldTypes)campo.Type, campoDoSapMock.Object.Type);
             Assert.Equal(SAPbobsCOM.BoYesNoEnum.tNO, campoDoSapMock.Object.Mandatory);
             campoDoSapMock.VerifySet(x => x.LinkedTable = It.IsAny<string>(), Times.Never);
             campoDoSapMock.VerifySet(x => x.DefaultValue = It.IsAny<string>(), Times.Never);

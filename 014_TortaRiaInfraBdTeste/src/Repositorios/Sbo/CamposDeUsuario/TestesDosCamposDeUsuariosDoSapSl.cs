@@ -139,7 +139,7 @@ public class TestesDosCamposDeUsuariosDoSapSl
     _banco.LimparTabela(TabelaCufd);
     _banco.Inserir(
       TabelaCufd,
-      DadosDeCampoDeUsuarioDoSapParaTeste.ObterLinhaCufd("@TABTESTE", idCampo: 1, aliasId: "CampoTeste"));
+      DadosDeCampoDeUsuarioDoSapParaTeste.ObterLinhaCufd("@TABTESTE", campoId: 1, alias: "CampoTeste"));
 
     CampoDeUsuarioDoSap referencia = new()
     {

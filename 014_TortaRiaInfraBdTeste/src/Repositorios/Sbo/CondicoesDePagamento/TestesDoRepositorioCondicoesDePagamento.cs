@@ -339,7 +339,7 @@ public class TestesDoRepositorioCondicoesDePagamento
         var resultado = Repositorio.ObterPor(
             campoDePesquisa: "Descricao",
             valorParaPesquisa: SubstringSessenta,
-            listaDeCondicao: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
+            condicaoLista: new List<CondicaoListaDeSelecao> { condicaoDeBusca });
 
         var condicaoEncontrada = Assert.Single(resultado);
         Assert.Equal(CodigoSessentaDias, condicaoEncontrada.Codigo);

@@ -152,11 +152,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPost, RecursoConsultas, StatusCriado, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_NOVA",
-				categoriaCodigo: "CAT_NOVA",
-				fieldId: "U_Campo1",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: new List<string> { "139" });
+				nome: "QRY_NOVA",
+				categoria: "CAT_NOVA",
+				nomeDoCampo: "U_Campo1",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: new List<string> { "139" });
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -179,11 +179,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPost, RecursoConsultas, StatusCriado, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_EXISTENTE",
-				categoriaCodigo: "CAT_EXISTENTE",
-				fieldId: "U_Campo2",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: new List<string> { "139" });
+				nome: "QRY_EXISTENTE",
+				categoria: "CAT_EXISTENTE",
+				nomeDoCampo: "U_Campo2",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: new List<string> { "139" });
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -211,11 +211,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPatch, caminhoDoPatch, StatusSemConteudo, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_EXISTENTE",
-				categoriaCodigo: "CAT_EXISTENTE",
-				fieldId: "U_Campo2",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: new List<string> { "139" });
+				nome: "QRY_EXISTENTE",
+				categoria: "CAT_EXISTENTE",
+				nomeDoCampo: "U_Campo2",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: new List<string> { "139" });
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -237,11 +237,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 
 			var formIds = new List<string> { "139", "140" };
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_EXISTENTE",
-				categoriaCodigo: "CAT_EXISTENTE",
-				fieldId: "U_Campo3",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: formIds);
+				nome: "QRY_EXISTENTE",
+				categoria: "CAT_EXISTENTE",
+				nomeDoCampo: "U_Campo3",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: formIds);
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -261,11 +261,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPost, RecursoConsultas, StatusCriado, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_NOVA",
-				categoriaCodigo: "CAT_EXISTENTE",
-				fieldId: "U_Campo4",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: null);
+				nome: "QRY_NOVA",
+				categoria: "CAT_EXISTENTE",
+				nomeDoCampo: "U_Campo4",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: null);
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -293,11 +293,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPost, RecursoConsultas, StatusCriado, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_NOVA",
-				categoriaCodigo: "CAT_EXISTENTE",
-				fieldId: "U_Campo5",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: null);
+				nome: "QRY_NOVA",
+				categoria: "CAT_EXISTENTE",
+				nomeDoCampo: "U_Campo5",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: null);
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 
@@ -324,11 +324,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ConsultasFormatada
 			ambiente.MockServer.ConfigurarResposta(MetodoPost, RecursoConsultas, StatusCriado, null);
 
 			var consultaFormatadaSap = DadosDeConsultaFormatadaParaTeste.ObterConsultaFormatadaSap(
-				queryCodigo: "QRY_NOVA",
-				categoriaCodigo: "CAT_NOVA",
-				fieldId: "U_Campo6",
-				consulta: "SELECT \"CardCode\" FROM OCRD",
-				formId: null);
+				nome: "QRY_NOVA",
+				categoria: "CAT_NOVA",
+				nomeDoCampo: "U_Campo6",
+				querySql: "SELECT \"CardCode\" FROM OCRD",
+				formularioIds: null);
 
 			var exception = Record.Exception(() => ambiente.Servico.Incluir(consultaFormatadaSap));
 

@@ -116,7 +116,7 @@ public class TestesTodosOsDepositoSapSl
     {
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 
@@ -148,7 +148,7 @@ public class TestesTodosOsDepositoSapSl
 
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
 
@@ -169,7 +169,7 @@ public class TestesTodosOsDepositoSapSl
 
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
 
@@ -186,7 +186,7 @@ public class TestesTodosOsDepositoSapSl
     {
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: "Deposito de cartao do dia");
 
@@ -202,7 +202,7 @@ public class TestesTodosOsDepositoSapSl
     {
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 
@@ -218,7 +218,7 @@ public class TestesTodosOsDepositoSapSl
     {
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialNaoInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialNaoInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 
@@ -235,7 +235,7 @@ public class TestesTodosOsDepositoSapSl
     {
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 
@@ -275,7 +275,7 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
 
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 
@@ -292,7 +292,7 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
 
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
-             filial: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
+             filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
              depositoSemComprovante: false,
              observacaoPersonalizada: null);
 

@@ -77,7 +77,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             ConfigurarRecordsetDoLancamento(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: false, ehHana: false);
 
-            LancamentoContabil? objeto = repositorio.ObterPor(9001, ehParaCarregarSubClasses: true);
+            LancamentoContabil? objeto = repositorio.ObterPor(9001, comLinhas: true);
 
             Assert.NotNull(objeto);
             ValidarLancamentoContabil(lancamentoEsperado, objeto);
@@ -93,7 +93,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             ConfigurarRecordsetDoLancamento(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: false, ehHana: false);
 
-            LancamentoContabil? objeto = repositorio.ObterPor(9001, ehParaCarregarSubClasses: false);
+            LancamentoContabil? objeto = repositorio.ObterPor(9001, comLinhas: false);
 
             Assert.NotNull(objeto);
             ValidarLancamentoContabil(lancamentoEsperado, objeto);
@@ -111,7 +111,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
 
             // With an empty recordset any transaction number, here -1, must give null rather than
             // an exception.
-            LancamentoContabil? objeto = repositorio.ObterPor(-1, ehParaCarregarSubClasses: true);
+            LancamentoContabil? objeto = repositorio.ObterPor(-1, comLinhas: true);
 
             Assert.Null(objeto);
         }
@@ -123,7 +123,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             StringBuilder consultaExecutada = ConfigurarRecordsetVazio(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: false, ehHana: false);
 
-            repositorio.ObterPor(9001, ehParaCarregarSubClasses: true);
+            repositorio.ObterPor(9001, comLinhas: true);
 
             Assert.Contains(TrechoDeLeituraSemBloqueio, consultaExecutada.ToString());
             // On SQL Server the query is expected to qualify tables as the quoted company database
@@ -138,7 +138,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             StringBuilder consultaExecutada = ConfigurarRecordsetVazio(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: false, ehHana: true);
 
-            repositorio.ObterPor(9001, ehParaCarregarSubClasses: true);
+            repositorio.ObterPor(9001, comLinhas: true);
 
             Assert.DoesNotContain(TrechoDeLeituraSemBloqueio, consultaExecutada.ToString());
             // HANA uses neither the nolock hint nor the two-dot qualifier, so both must be absent
@@ -153,7 +153,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             StringBuilder consultaExecutada = ConfigurarRecordsetVazio(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: true, ehHana: false);
 
-            repositorio.ObterPor(9001, ehParaCarregarSubClasses: true);
+            repositorio.ObterPor(9001, comLinhas: true);
 
             // The attachment column only exists from SAP 10 on. A query that names it on an older
             // version would fail in the database.
@@ -167,7 +167,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             StringBuilder consultaExecutada = ConfigurarRecordsetVazio(company);
             TodosOsLancamentoContabilDoSap repositorio = MontarRepositorioComDiApi(company, ehSap10OuSuperior: false, ehHana: false);
 
-            repositorio.ObterPor(9001, ehParaCarregarSubClasses: true);
+            repositorio.ObterPor(9001, comLinhas: true);
 
             Assert.DoesNotContain(ColunaDoAnexoDoLancamento, consultaExecutada.ToString());
         }

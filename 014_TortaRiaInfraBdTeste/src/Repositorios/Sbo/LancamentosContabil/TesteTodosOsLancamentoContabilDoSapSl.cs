@@ -85,7 +85,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             var lancamentoDoBanco = _todosOsLancamentoContabilDoSapSl
                 .ObterPor(
                     9001,
-                    devolverTambemAsLinhas: true,
+                    comLinhas: true,
                     empresaLocal: null);
 
             Assert.NotNull(lancamentoDoBanco);
@@ -103,7 +103,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             var lancamentoDoBanco = _todosOsLancamentoContabilDoSapSl
                 .ObterPor(
                     9001,
-                    devolverTambemAsLinhas: false,
+                    comLinhas: false,
                     empresaLocal: null);
 
             Assert.NotNull(lancamentoDoBanco);
@@ -119,7 +119,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             var lancamentoDoBanco = _todosOsLancamentoContabilDoSapSl
                 .ObterPor(
                     transacaoId: -1,
-                    devolverTambemAsLinhas: true,
+                    comLinhas: true,
                     empresaLocal: null);
 
             Assert.Null(lancamentoDoBanco);
@@ -136,7 +136,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.LancamentosContabil
             var lancamentoDoBanco = _todosOsLancamentoContabilDoSapSl
                 .ObterPor(
                     9001,
-                    devolverTambemAsLinhas: true,
+                    comLinhas: true,
                     empresaLocal: empresaLocal);
 
             Assert.NotNull(lancamentoDoBanco);

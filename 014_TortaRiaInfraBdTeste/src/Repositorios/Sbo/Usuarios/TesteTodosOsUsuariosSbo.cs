@@ -86,7 +86,7 @@ public class TesteTodosOsUsuariosSbo
         SemearUsuarios();
         var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioFinanceiro(tamanhoDaFonte: 12);
 
-        var resultado = _todosOsUsuariosSbo.ObterPor(valorDaPropriedade: "Analista Financeiro");
+        var resultado = _todosOsUsuariosSbo.ObterPor(nomeUsuario: "Analista Financeiro");
 
         ValidarUsuarioSbo(esperado, resultado);
     }
@@ -96,7 +96,7 @@ public class TesteTodosOsUsuariosSbo
     {
         SemearUsuarios();
 
-        var resultado = _todosOsUsuariosSbo.ObterPor(valorDaPropriedade: "Usuario Inexistente");
+        var resultado = _todosOsUsuariosSbo.ObterPor(nomeUsuario: "Usuario Inexistente");
 
         Assert.Null(resultado);
     }
@@ -130,7 +130,7 @@ public class TesteTodosOsUsuariosSbo
         SemearUsuarios();
         var esperado = DadosDeUsuarioSboParaTeste.ObterUsuarioComercial(tamanhoDaFonte: 14);
 
-        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(valorDaPropriedade: "comercial");
+        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(codigoUsuario: "comercial");
 
         ValidarUsuarioSbo(esperado, resultado);
     }
@@ -140,7 +140,7 @@ public class TesteTodosOsUsuariosSbo
     {
         SemearUsuarios();
 
-        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(valorDaPropriedade: "inexistente");
+        var resultado = _todosOsUsuariosSbo.ObterPorCodigo(codigoUsuario: "inexistente");
 
         Assert.Null(resultado);
     }

@@ -157,7 +157,14 @@ public partial class _20260101000100_OPCH_PCH6_ODPO_DPO6_Criacao_Das_Tabelas : M
                 .WithColumn("UserSign").AsInt32().Nullable()
                 .WithColumn("BPLId").AsInt32().Nullable()
                 .WithColumn("BPLName").AsString(100).Nullable()
-                .WithColumn("Project").AsString(20).Nullable();
+                .WithColumn("Project").AsString(20).Nullable()
+                .WithColumn("DocType").AsString(1).Nullable()
+                .WithColumn("SlpCode").AsInt32().Nullable()
+                .WithColumn("ShipToCode").AsString(50).Nullable()
+                .WithColumn("TrnspCode").AsInt32().Nullable()
+                .WithColumn("WTSum").AsDouble().Nullable()
+                .WithColumn("Header").AsString(254).Nullable()
+                .WithColumn("Footer").AsString(254).Nullable();
 
             AlterarTabelaParaAdicionarMaisColunas(pchOuDpoOuTpc);
         }
@@ -176,6 +183,7 @@ public partial class _20260101000100_OPCH_PCH6_ODPO_DPO6_Criacao_Das_Tabelas : M
             .WithColumn("PaidToDate").AsDouble().Nullable()
             .WithColumn("PaidFC").AsDouble().Nullable()
             .WithColumn("Status").AsString(1).Nullable()
+            .WithColumn("WTSum").AsDouble().Nullable()
             .WithColumn("U_CodigoDeBarras").AsString(254).Nullable();
     }
 }

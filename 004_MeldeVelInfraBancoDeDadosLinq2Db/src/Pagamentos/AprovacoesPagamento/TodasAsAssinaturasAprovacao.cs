@@ -39,6 +39,14 @@ public class TodasAsAssinaturasAprovacao : Repositorio<AssinaturasAprovacao>, IT
 
     public void Incluir(List<AssinaturasAprovacao> assinaturas) => Incluir(_empresaLogada.CompanyDb, assinaturas.ToArray());
 
+    public void Atualizar(AssinaturasAprovacao assinatura) => Atualizar(_empresaLogada.CompanyDb, assinatura);
+
     public void RemoverPor(List<string> codigosDasOrdensDePagamento) =>
         Remover(_empresaLogada.CompanyDb, a => codigosDasOrdensDePagamento.Contains(a.CodigoDocumento));
+
+    public void RemoverPor(AssinaturasAprovacao assinatura) => Remover(_empresaLogada.CompanyDb, assinatura);
+
+    public void RemoverPor(int codigo) => Remover(_empresaLogada.CompanyDb, a => a.Codigo == codigo);
+
+    public void RemoverPor(string nomeUsuario) => Remover(_empresaLogada.CompanyDb, a => a.NomeUsuario == nomeUsuario);
 }

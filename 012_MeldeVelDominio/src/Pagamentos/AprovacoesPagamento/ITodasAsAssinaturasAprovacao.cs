@@ -12,6 +12,13 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
         List<AssinaturasAprovacao> ObterPor(List<string> codigosDosDocumentos, string usuario);
         void Incluir(AssinaturasAprovacao assinatura);
         void Incluir(List<AssinaturasAprovacao> assinaturas);
+        void Atualizar(AssinaturasAprovacao assinatura);
         void RemoverPor(List<string> codigosDasOrdensDePagamento);
+        void RemoverPor(AssinaturasAprovacao assinatura);
+        void RemoverPor(int codigo);
+        /// <summary>
+        /// Removes every signature of the user.
+        /// </summary>
+        void RemoverPor(string nomeUsuario);
     }
 }

@@ -95,7 +95,7 @@ public class TesteTodasAsAssinaturasAprovacao
 
         // Filter sets only the document code, so a match proves filtering by document alone.
         AssinaturasAprovacao filtro = DadosDeAssinaturasAprovacaoParaTeste.ObterAssinaturaAprovacaoParaFiltro("DOC-100");
-        List<AssinaturasAprovacao> registros = _todasAsAssinaturasAprovacao.ObterPor(filtro);
+        List<AssinaturasAprovacao> registros = _todasAsAssinaturasAprovacao.ObterPor(filtro.CodigoDocumento);
         
         Assert.Single(registros);
         ValidarAssinaturaAprovacao(assinaturaIncluida, registros.First());

@@ -1,6 +1,6 @@
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovacao
 {
-    using static MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.ExtencoesParaObjetosDoBancoDeDados;
+    using static MeldeVel.Infra.BancoDeDados.Linq2Db.ExtencoesParaNomesDeObjetosDoBancoDeDados;
     using static TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovacao.DadosDeAdministracaoAprovacaoParaTeste;
     using System;
     using System.Collections.Generic;
@@ -42,8 +42,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
 
             // Clearing first makes the repository count equal the inserted list count; leftover
             // rows from earlier tests would make the equality fail.
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, bancoDeDados: null);
 
             var administracoesAprovacaoDoRepositorio = _todasAsAdministracaoAprovacao.ObterTodos();
             
@@ -58,8 +58,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
             // ObterPorDataAtual is expected to find the single inserted row, so the first test
             // entry must have a DataVigencia that counts as current for the repository's date
             // rule.
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, bancoDeDados: null);
 
             var administracaoAprovacaoDoRepositorio = _todasAsAdministracaoAprovacao.ObterPorDataAtual();
 
@@ -70,8 +70,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         public void Deve_ser_possivel_obter_administracao_aprovacao_pelo_codigo()
         {
             var administracaoAprovacao = ObterAdministracoesAprovacaoParaTeste().First();
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, bancoDeDados: null);
 
             // Codigo is read back from the table because the inserted dictionary does not carry
             // the generated key.
@@ -89,8 +89,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         public void Deve_ser_possivel_obter_a_ultima_administracao_aprovacao()
         {
             var administracoesAprovacao = ObterAdministracoesAprovacaoParaTeste();
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, bancoDeDados: null);
             var codigo = _banco.ObterTodos<Dominio.AdministracaoAprovacao>().Max(x => x.Codigo);
 
             var administracaoAprovacao = _todasAsAdministracaoAprovacao.ObterUltima();
@@ -108,14 +108,14 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         [Fact]
         public void Deve_ser_possivel_incluir_uma_administracao_aprovacao()
         {
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
 
             // ObterAdministracaoAprovacao builds a domain object for the repository's Incluir,
             // while ObterAdministracaoAprovacaoParaTeste in the other tests builds row data for
             // direct insertion.
             var administracaoAprovacao = ObterAdministracaoAprovacao(
-                qtdAssinaturaPrevisao: 1,
-                qtdAssinaturaOrdem: 1,
+                quantidadeAssinaturaPrevisao: 1,
+                quantidadeAssinaturaOrdem: 1,
                 dataVigencia: default,
                 descricao: "Administracao Aprovacao Incluida no Teste"
             );
@@ -133,14 +133,14 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         [Fact]
         public void Deve_ser_possivel_atualizar_uma_administracao_aprovacao()
         {
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
             var administracaoAprovacao = ObterAdministracaoAprovacaoParaTeste(
-                qtdAssinaturaPrevisao: 1,
-                qtdAssinaturaOrdem: 1,
+                quantidadeAssinaturaPrevisao: 1,
+                quantidadeAssinaturaOrdem: 1,
                 dataVigencia: default,
                 descricao: "Administracao Aprovacao Antes Da Atualizacao"
             );
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, nomeColunaParametrosSql: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, bancoDeDados: null);
             // Single holds because the table was cleared just before, so exactly one row exists; a
             // second row would throw here.
             var administracaoAprovacaoIncluida = _banco.ObterTodos<Dominio.AdministracaoAprovacao>().Single();
@@ -158,16 +158,16 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         [Fact]
         public void Deve_ser_possivel_remover_uma_administracao_aprovacao_pelo_codigo()
         {
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
 
             var administracaoAprovacao = ObterAdministracaoAprovacaoParaTeste(
-                qtdAssinaturaPrevisao: 1,
-                qtdAssinaturaOrdem: 1,
+                quantidadeAssinaturaPrevisao: 1,
+                quantidadeAssinaturaOrdem: 1,
                 dataVigencia: default,
                 descricao: "Administracao Aprovacao Para Remover"
             );
 
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, nomeColunaParametrosSql: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, bancoDeDados: null);
             // Single holds because the table was emptied first and exactly one row was inserted.
             var codigo = _banco.ObterTodos<Dominio.AdministracaoAprovacao>().Single().Codigo;
 
@@ -183,8 +183,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         {
             var administracoesAprovacao = ObterAdministracoesAprovacaoParaTeste().First();
 
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracoesAprovacao, bancoDeDados: null);
 
             var administracoesAprovacaoDoBanco = _banco.ObterTodos<Dominio.AdministracaoAprovacao>();
 
@@ -196,8 +196,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.AdministracoesAprovaca
         public void Deve_ser_possivel_obter_administracao_aprovacao_do_banco_por_id()
         {
             var administracaoAprovacao = ObterAdministracoesAprovacaoParaTeste().First();
-            _banco.LimparTabela(TabelaAdministracaoAprovacao, nomeColuna: null);
-            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, nomeColunaParametrosSql: null);
+            _banco.LimparTabela(TabelaAdministracaoAprovacao, bancoDeDados: null);
+            _banco.Inserir(TabelaAdministracaoAprovacao, administracaoAprovacao, bancoDeDados: null);
             var codigo = _banco.ObterTodos<Dominio.AdministracaoAprovacao>().First().Codigo;
 
             var administracaoAprovacaoDoBanco = _banco.ObterPor<Dominio.AdministracaoAprovacao>(x => x.Codigo == codigo);

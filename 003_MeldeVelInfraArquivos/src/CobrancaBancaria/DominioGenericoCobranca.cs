@@ -93,7 +93,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         Servico = 28,
 
         [Description("Comunicação")]
-        Comunicacao = 29
+        Comunicacao = 29,
+
+        [Description("Direta Especial PIX")]
+        DiretaEspecialPix = 30,
+
+        [Description("Avonline")]
+        Avonline = 31
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of
@@ -309,6 +315,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
 
         [Description("Retornado do Cartório")]
         RetornadoDoCartorio = 75,
+
+        [Description("Devolução")]
+        Devolucao = 76,
+
+        [Description("Automático")]
+        Automatico = 77,
+
+        [Description("Cobrança Simples")]
+        CobrancaSimples = 78,
+
+        [Description("Liquidado Após Baixado")]
+        LiquidadoAposBaixado = 79,
+
+        [Description("Liquidação IntraC")]
+        LiquidacaoIntraC = 80,
 
         [Description("Todos")]
         Todos = -1

@@ -70,7 +70,7 @@ namespace TortaRia.Web.API.Controllers.Dashboards
             // list.
             var banco = servicoDeEmpresaLocal.ObterPor(FiltroDaEmpresa);
 
-            List<StatusDeBoletoEnum> listaDeStatus = [StatusDeBoletoEnum.EmAberto, StatusDeBoletoEnum.Alterado, StatusDeBoletoEnum.EmAaberto, StatusDeBoletoEnum.CobrancaSimples, StatusDeBoletoEnum.RegistradoAguardado];
+            List<StatusDeBoletoEnum> listaDeStatus = [StatusDeBoletoEnum.Aberto, StatusDeBoletoEnum.AlteracaoDeVencimento, StatusDeBoletoEnum.Aberto, StatusDeBoletoEnum.CobrancaSimples, StatusDeBoletoEnum.Aberto];
             var filtroEmAberto = new FiltroBoletoCobranca()
             {
                 EmpresaIds = banco.Select(x => x.Codigo).ToList(),
@@ -88,7 +88,7 @@ namespace TortaRia.Web.API.Controllers.Dashboards
 
             // RegistradoAguardado is also in the open status list, so a slip with that status and
             // a payment date this month is counted in both queries.
-            List<StatusDeBoletoEnum> listaDeStatusLiquidados = [StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.BaixadoPorPagamento, StatusDeBoletoEnum.LiquidadoAposBaixado, StatusDeBoletoEnum.LiquidacaoIntraC , StatusDeBoletoEnum.RegistradoAguardado];
+            List<StatusDeBoletoEnum> listaDeStatusLiquidados = [StatusDeBoletoEnum.Liquidado, StatusDeBoletoEnum.Baixado, StatusDeBoletoEnum.LiquidadoAposBaixado, StatusDeBoletoEnum.LiquidacaoIntraC , StatusDeBoletoEnum.Aberto];
             // The filter object from the open query is reused on purpose, so EmpresaIds and
             // PreencherCobos carry over. Only the statuses and the payment-date window change.
             filtroEmAberto.StatusIds = listaDeStatusLiquidados.Select(x => (int)x).ToList();

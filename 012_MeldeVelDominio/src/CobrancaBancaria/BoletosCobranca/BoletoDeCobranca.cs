@@ -6,6 +6,7 @@ using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 {
@@ -168,6 +169,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         /// The Pix transaction id as stored for the slip.
         /// </summary>
         [NotColumn] public string TxidPixDb => TxIdPix;
+
+        /// <summary>
+        /// Days past the due date as of today; zero or less while the slip is not yet overdue.
+        /// </summary>
+        [NotColumn] public int DiasDeAtraso => DateTime.Today.Subtract(DataVencimento.Date).Days;
+
+        [NotColumn] public string ModalidadeNome => ModalidadeEnum.GetDescription();
 
         // Typed views over the stored integers; setting one writes the stored value.
         [NotColumn] public StatusDeBoletoEnum StatusEnum { get => (StatusDeBoletoEnum)Status; set => Status = (int)value; }

@@ -33,6 +33,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [Column] public string JsonEnviadoNaApi { get; set; }
         [Column] public string JsonRetornoApi { get; set; }
 
+        [NotColumn] public string SituacaoDescricao { get; set; }
+        [NotColumn] public string EmpresaDescricao { get; set; }
+
         [NotColumn]
         public EnumTipoAmbienteProcessoApi TipoDeAmbienteEnum
         {

@@ -38,6 +38,54 @@ namespace MeldeVel.Dominio.Pagamentos.Bancos
             return configuracoes;
         }
 
+        /// <summary>
+        /// The stored settings of every bank; with configurados, each with its occurrences and
+        /// purposes.
+        /// </summary>
+        public List<ConfiguracaoDeBanco> ObterConfigurados(bool configurados)
+        {
+            var configuracoes = _todasAsConfiguracaoesDeBancos.ObterTodos();
+            return configurados ? ObterPor(configuracoes.Select(c => c.CodigoDoBanco).ToList()) : configuracoes;
+        }
+
+        /// <summary>
+        /// The stored settings of one bank (null when it has none); with configurados, with its
+        /// occurrences and purposes.
+        /// </summary>
+        public ConfiguracaoDeBanco ObterPor(string codigoDoBanco, bool configurados)
+        {
+            return configurados ? ObterPor(new List<string> { codigoDoBanco }).FirstOrDefault() : _todasAsConfiguracaoesDeBancos.ObterPor(codigoDoBanco);
+        }
+
+        /// <summary>
+        /// Saves the edited settings (FoiEditado): adds or updates each bank's row and replaces its
+        /// occurrences and purposes with the ones it carries.
+        /// </summary>
+        public void Salvar(List<ConfiguracaoDeBanco> configuracoesDeBancos)
+        {
+            foreach (var configuracao in configuracoesDeBancos.Where(c => c.FoiEditado))
+            {
+                if (_todasAsConfiguracaoesDeBancos.ObterPor(configuracao.CodigoDoBanco) == null)
+                    _todasAsConfiguracaoesDeBancos.Incluir(configuracao);
+                else
+                    _todasAsConfiguracaoesDeBancos.Atualizar(configuracao);
+
+                if (configuracao.Ocorrencias != null)
+                {
+                    _todasAsOcorrenciasDeRetorno.RemoverPor(configuracao.CodigoDoBanco);
+                    configuracao.Ocorrencias.ForEach(o => o.CodigoDoBanco = configuracao.CodigoDoBanco);
+                    _todasAsOcorrenciasDeRetorno.Incluir(configuracao.Ocorrencias);
+                }
+
+                if (configuracao.Finalidades != null)
+                {
+                    _todasAsFinalidadesDeTedOuDoc.RemoverPor(configuracao.CodigoDoBanco);
+                    configuracao.Finalidades.ForEach(f => f.CodigoDoBanco = configuracao.CodigoDoBanco);
+                    _todasAsFinalidadesDeTedOuDoc.Incluir(configuracao.Finalidades);
+                }
+            }
+        }
+
         public List<FinalidadeDocOuTed> ObterFinalidesDoBanco(string codigoDoBanco) => _todasAsFinalidadesDeTedOuDoc.ObterPor(codigoDoBanco);
 
         public List<OcorrenciaDeRetorno> ObterOcorrenciasDoBanco(string codigoDoBanco) => _todasAsOcorrenciasDeRetorno.ObterPor(codigoDoBanco);

@@ -21,6 +21,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Net.Http.Headers;
+using System.IO.Compression;
 using System.Net;
 using IPermissao = MeldeVel.Dominio.AutorizacoesDeUsuario.IPermissao;
 using TortaRia.Web.API.ViewModels.Auxiliares;
@@ -536,18 +537,18 @@ public class TituloBancario : Apps.AppController
     private List<BoletoExcecao> AlterarModalidadeDasCobrancas(TituloBancarioProcessamentoDto tituloProcessamentoDto)
     {
         var modalidadeEnum = (ModalidadeDeBoletoEnum)tituloProcessamentoDto.Modalidade.To<int>();
-        if (modalidadeEnum == ModalidadeDeBoletoEnum.NaoInformada)
+        if (modalidadeEnum == ModalidadeDeBoletoEnum.NaoDefinido)
         {
             throw new Exception("Nenhuma modalidade foi informada para alteração nas cobranças");
         }
         var boletosExcessao = new List<BoletoExcecao>();
         var listaStatusNaoPermitidos = new List<StatusDeBoletoEnum>()
         {
-            StatusDeBoletoEnum.SucessoRegistro,
+            StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
             StatusDeBoletoEnum.Descontado,
             StatusDeBoletoEnum.Cancelado,
             StatusDeBoletoEnum.Devolucao,
-            StatusDeBoletoEnum.Pago,
+            StatusDeBoletoEnum.Baixado,
             StatusDeBoletoEnum.Liquidado,
         };
 
@@ -562,7 +563,7 @@ public class TituloBancario : Apps.AppController
 
         var modalidadesNaoPermitidas = new List<ModalidadeDeBoletoEnum>
         {
-            ModalidadeDeBoletoEnum.Garantida,
+            ModalidadeDeBoletoEnum.Garantia,
             ModalidadeDeBoletoEnum.DiretaEspecialPix
         };
 
@@ -662,11 +663,11 @@ public class TituloBancario : Apps.AppController
         var boletosExcessao = new List<BoletoExcecao>();
         var listaStatusNaoPermitidos = new List<StatusDeBoletoEnum>()
         {
-            StatusDeBoletoEnum.SucessoRegistro,
+            StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
             StatusDeBoletoEnum.Descontado,
             StatusDeBoletoEnum.Cancelado,
             StatusDeBoletoEnum.Devolucao,
-            StatusDeBoletoEnum.Pago,
+            StatusDeBoletoEnum.Baixado,
             StatusDeBoletoEnum.Liquidado,
         };
 
@@ -682,7 +683,7 @@ public class TituloBancario : Apps.AppController
         
         var modalidadesNaoPermitidas = new List<ModalidadeDeBoletoEnum>
         {
-            ModalidadeDeBoletoEnum.Garantida,
+            ModalidadeDeBoletoEnum.Garantia,
             ModalidadeDeBoletoEnum.DiretaEspecialPix
         };
         
@@ -722,11 +723,11 @@ public class TituloBancario : Apps.AppController
         var boletosExcessao = new List<BoletoExcecao>();
         var listaStatusNaoPermitidos = new List<StatusDeBoletoEnum>()
         {
-            StatusDeBoletoEnum.SucessoRegistro,
+            StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
             StatusDeBoletoEnum.Descontado,
             StatusDeBoletoEnum.Cancelado,
             StatusDeBoletoEnum.Devolucao,
-            StatusDeBoletoEnum.Pago,
+            StatusDeBoletoEnum.Baixado,
             StatusDeBoletoEnum.Liquidado,
         };
 
@@ -767,11 +768,11 @@ public class TituloBancario : Apps.AppController
         var boletosExcessao = new List<BoletoExcecao>();
         var listaStatusNaoPermitidos = new List<StatusDeBoletoEnum>()
         {
-            StatusDeBoletoEnum.SucessoRegistro,
+            StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
             StatusDeBoletoEnum.Descontado,
             StatusDeBoletoEnum.Cancelado,
             StatusDeBoletoEnum.Devolucao,
-            StatusDeBoletoEnum.Pago,
+            StatusDeBoletoEnum.Baixado,
             StatusDeBoletoEnum.Liquidado,
         };
 
@@ -787,7 +788,7 @@ public class TituloBancario : Apps.AppController
         
         var modalidadesNaoPermitidas = new List<ModalidadeDeBoletoEnum>
         {
-            ModalidadeDeBoletoEnum.Garantida,
+            ModalidadeDeBoletoEnum.Garantia,
             ModalidadeDeBoletoEnum.DiretaEspecialPix
         };
         
@@ -826,9 +827,9 @@ public class TituloBancario : Apps.AppController
             StatusDeBoletoEnum.Descontado,
             StatusDeBoletoEnum.Devolucao,
             StatusDeBoletoEnum.Liquidado,
-            StatusDeBoletoEnum.Pago,
+            StatusDeBoletoEnum.Baixado,
             StatusDeBoletoEnum.Rejeitado,
-            StatusDeBoletoEnum.SucessoRegistro
+            StatusDeBoletoEnum.EntradaConfirmadaComSucesso
         };
         var boletosStatusNaoPermitidos = tituloProcessamentoDto.BoletosDeCobranca
             .Where(x => statusNaoCancelar.Contains(x.StatusEnum)).ToList();
@@ -904,7 +905,7 @@ public class TituloBancario : Apps.AppController
         var naoMostrarModalidades = new List<ModalidadeDeBoletoEnum>()
         {
             ModalidadeDeBoletoEnum.Avonline,
-            ModalidadeDeBoletoEnum.Garantida,
+            ModalidadeDeBoletoEnum.Garantia,
             ModalidadeDeBoletoEnum.DiretaEspecialPix ,
         };
         var modalidadeCobranca = servicoDeEnumerador.ObterTodos<ModalidadeDeBoletoEnum>()

@@ -55,7 +55,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             {
                 // Any failure, including a denied permission or a validation message, becomes a
                 // 409 carrying only the exception message.
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -79,7 +79,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -101,7 +101,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -125,11 +125,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
                 servico.Salvar(new List<ConfiguracaoDeBanco> { banco });
                 // Success is also reported through an Erro payload carrying the message, so
                 // clients read the text rather than the type.
-                return Ok(new Erro("Configuração salva com sucesso!"));
+                return Ok(new MensagemErro<string>("Configuração salva com sucesso!"));
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -162,7 +162,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -187,7 +187,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 
@@ -203,7 +203,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             var todasAsLinhas = _service.GetService<ITodosOsBancos>();
 
             // Only Cobranca and Padrao layouts are offered for editing.
-            var layouties = new List<int>() { EnumTipoLayoutGenerico.Cobranca.To<int>(), EnumTipoLayoutGenerico.Padrao.To<int>() };
+            var layouties = new List<int>() { EnumTipoLayoutGenerico.LayoutCobrancaRemessaERetorno.To<int>(), EnumTipoLayoutGenerico.LayoutRemessaERetorno.To<int>() };
             var todosOsLayoutes = servicoDoContrato.ObterLayouties(layouties, configuracaoDeBanco.CodigoDoBanco);
             var layoutEdicao = todosOsLayoutes.Select(x => new DadosParaCombo { Codigo = x.Key.ToString(), Descricao = x.Value }).ToList();
             // Values the client already sent are kept; only null is replaced, first from the
@@ -237,7 +237,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Configuracoes.Bancos
             }
             catch (Exception ex)
             {
-                return Conflict(new Erro(ex.Message));
+                return Conflict(new MensagemErro<string>(ex.Message));
             }
         }
 

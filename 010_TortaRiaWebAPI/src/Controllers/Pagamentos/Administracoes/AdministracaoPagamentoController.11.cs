@@ -160,7 +160,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
         }
 
 
-        private List<TiposDeTransferencia> ObterTiposDeTransferencia(ContaBancariaDoParceiro contaPadraoDoParceiro, MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento contratoPadrao)
+        private List<TipoDeTransferencia> ObterTiposDeTransferencia(ContaBancariaDoParceiro contaPadraoDoParceiro, MeldeVel.Dominio.Pagamentos.Contratos.ContratoBancarioDePagamento contratoPadrao)
         {
             // Without a partner account, no transfer type is offered.
             if (contaPadraoDoParceiro == null) return [];

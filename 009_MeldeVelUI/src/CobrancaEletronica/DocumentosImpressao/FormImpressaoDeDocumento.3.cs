@@ -124,7 +124,7 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
         }
         else if (_exibirSomenteTituloFilialUsuario)
         {
-            filtro.CodigosFilial = _filiaisUsuario.Select(filialUsuario => filialUsuario.Codigo).ToList();
+            filtro.CodigosFilial = _filiaisUsuario.Select(filialUsuario => filialUsuario.FilialCodigo).ToList();
         }
 
         var documentoImpressoes = _servicoDeDocumentoImpressao.ObterPor(_empresaLocalSelecionada, filtro);
@@ -159,7 +159,7 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
 
         PreencherDocumentos();
 
-        linhasSelecionadas.ForEach(linha => docView.SelectRow(linha));
+        linhasSelecionadas.ToList().ForEach(linha => docView.SelectRow(linha));
     }
 
     private List<ObjetoDeDocumento> ObterTiposSelecionados()
@@ -181,11 +181,11 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
         try
         {
             cboBoeStatus.ValidValues.Clear();
-            cboBoeStatus.ValidValues.Add(SimNaoEnum.N.To<int>(), "Não Definido");
-            cboBoeStatus.ValidValues.Add(SimNaoEnum.Y.To<int>(), "Gerados");
-            cboBoeStatus.ValidValues.Add(SimNaoEnum.R.To<int>(), "Não Gerados");
+            cboBoeStatus.ValidValues.Add(SimNaoEnum.NaoDefinida.To<int>(), "Não Definido");
+            cboBoeStatus.ValidValues.Add(SimNaoEnum.Sim.To<int>(), "Gerados");
+            cboBoeStatus.ValidValues.Add(SimNaoEnum.Nao.To<int>(), "Não Gerados");
 
-            cboBoeStatus.Select(SimNaoEnum.N.To<int>(), BoSearchKey.psk_ByValue);
+            cboBoeStatus.Select(SimNaoEnum.NaoDefinida.To<int>(), BoSearchKey.psk_ByValue);
         }
         catch (Exception ex)
         {
@@ -198,11 +198,11 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
         try
         {
             cboBoeStatusLc.ValidValues.Clear();
-            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.N.To<int>(), "Não Definido");
-            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.Y.To<int>(), "Gerados");
-            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.R.To<int>(), "Não Gerados");
+            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.NaoDefinida.To<int>(), "Não Definido");
+            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.Sim.To<int>(), "Gerados");
+            cboBoeStatusLc.ValidValues.Add(SimNaoEnum.Nao.To<int>(), "Não Gerados");
 
-            cboBoeStatusLc.Select(SimNaoEnum.N.To<int>(), BoSearchKey.psk_ByValue);
+            cboBoeStatusLc.Select(SimNaoEnum.NaoDefinida.To<int>(), BoSearchKey.psk_ByValue);
         }
         catch (Exception ex)
         {
@@ -344,7 +344,7 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
     /// The view's selected rows are read once per iteration; Distinct removes a document selected
     /// twice before it is sent to the service.
     /// </summary>
-    private List<DocumentoOuParcela> ObterDocumentoOuLancamentoContabilSelecionados(GridView view, bool exibirParcela)
+    private List<DocumentoOuParcela> ObterDocumentoOuLancamentoContabilSelecionados(GridView view, bool exibirParcela = false)
     {
         var documentoImpressoes = new List<DocumentoImpressao>();
 

@@ -14,6 +14,7 @@ using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.Framework;
 using Nampula.UI;
 using Nampula.UI.Helpers.Extentions;
+using System.Drawing;
 
 namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca;
 

@@ -64,7 +64,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
 
                     // Progress is created on the UI thread, so Report calls made from the worker
                     // thread run StepProgress back on the UI thread.
-                    var progress = new Progress<(int Pos, int Total, string Msg)>(p => formProgresso.StepProgress(p.Pos, p.Total, p.Msg));
+                    IProgress<(int Pos, int Total, string Msg)> progress = new Progress<(int Pos, int Total, string Msg)>(p => formProgresso.StepProgress(p.Pos, p.Total, p.Msg));
 
                     try
                     {
@@ -166,7 +166,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
                     formProgresso.SetCancelVisible(true);
                     formProgresso.Show(this);
 
-                    var progress = new Progress<(int Pos, int Total, string Msg)>(p => formProgresso.StepProgress(p.Pos, p.Total, p.Msg));
+                    IProgress<(int Pos, int Total, string Msg)> progress = new Progress<(int Pos, int Total, string Msg)>(p => formProgresso.StepProgress(p.Pos, p.Total, p.Msg));
 
                     try
                     {
@@ -226,7 +226,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
         {
             switch (_contratoSelecionado.ComportamentoDaParcelaFechadaEnum)
             {
-                case ComportamentoDaParcelaFechadaEnum.GeraAdiantamento:
+                case ComportamentoDaParcelaFechadaEnum.GerarAdiantamentoParaOCliente:
                     var ocorrenciasComParcelasFechadas = ObterOcorrenciasComParcelasFechadas();
                     if (ocorrenciasComParcelasFechadas.Any())
                     {
@@ -246,7 +246,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
                     }
                     break;
 
-                case ComportamentoDaParcelaFechadaEnum.GeraCredito:
+                case ComportamentoDaParcelaFechadaEnum.GerarCreditoParaOCliente:
                     var ocorrenciasComParcelasFechadas2 = ObterOcorrenciasComParcelasFechadas();
                     if (ocorrenciasComParcelasFechadas2.Any())
                     {

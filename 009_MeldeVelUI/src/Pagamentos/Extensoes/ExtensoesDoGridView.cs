@@ -166,6 +166,15 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             return columns;
         }
 
+        /// <summary>
+        /// A combo on a column already made, over any list whose rows hold the value and the text.
+        /// </summary>
+        public static GridColumn ComoCombo(this GridColumn column, string valueMember, string displayMember, object dataSource)
+        {
+            column.ColumnEdit = new RepositoryItemLookUpEdit { DataSource = dataSource, ValueMember = valueMember, DisplayMember = displayMember };
+            return column;
+        }
+
         public static IColumnOrColumns<TSource> SomarNoRodape<TSource>(this IColumnOrColumns<TSource> columns, string formato = "{0:N2}") =>
             Rodape(columns, SummaryItemType.Sum, formato);
 

@@ -167,7 +167,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
             // Only the journal entry number is editable, which lets its orange arrow button fire.
             // Debit and credit show two decimals.
             ViewAccounting.DefinirColunasCom<RetornoCobrancaLancamento>()
-                .IncluirCampo(r => r.Codigo, "Código")
+                .IncluirCampo(r => r.Id, "Código")
                     .NaoPermitirEdicao()
                 .IncluirCampo(r => r.RetornoId, "Retorno Nº")
                     .NaoPermitirEdicao()
@@ -246,7 +246,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
             // A null combo value becomes contract id 0.
             var contratoBancarioId = (validValue.Value ?? decimal.Zero).To<int>();
 
-            _contratoSelecionado = _servicoDeContratoBancario.ObterPor(contratoBancarioId, incluirLicencas: true);
+            _contratoSelecionado = _servicoDeContratoBancario.ObterPor(contratoBancarioId, comLinhas: true);
             FormatarComboModalidade();
         }
         

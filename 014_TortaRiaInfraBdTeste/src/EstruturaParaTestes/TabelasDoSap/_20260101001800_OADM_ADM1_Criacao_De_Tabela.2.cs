@@ -884,6 +884,11 @@ public partial class _20260101001800_OADM_ADM1_Criacao_De_Tabela : Migration
             .Nullable()
             .WithColumn("BuisnesDsc")
             .AsString(50)
-            .Nullable();
+            .Nullable()
+            .WithColumn("LicTradNum").AsString(32).Nullable()
+            .WithColumn("SolVersio").AsString(1).Nullable()
+            .WithColumn("HldList").AsString(20).Nullable()
+            .WithColumn("MinPrcMrgn").AsDouble().Nullable()
+            .WithColumn("TlrPrcMrg").AsDouble().Nullable();
     }
 }

@@ -117,7 +117,8 @@ namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap
                 .WithColumn("EnbInItIQI").AsString(1).Nullable()
                 .WithColumn("EnbInItINC").AsString(1).Nullable()
                 .WithColumn("ExtRevAct").AsString(1).Nullable()
-                .WithColumn("IsStartup").AsString(1).Nullable();
+                .WithColumn("IsStartup").AsString(1).Nullable()
+                .WithColumn("U_IB_CEP").AsString(20).Nullable();
         }
     }
 }

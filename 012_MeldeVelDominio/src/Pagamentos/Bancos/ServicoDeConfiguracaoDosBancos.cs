@@ -27,7 +27,11 @@ namespace MeldeVel.Dominio.Pagamentos.Bancos
         /// </summary>
         public List<ConfiguracaoDeBanco> ObterPor(List<string> codigosDosBancos)
         {
-            var configuracoes = _todasAsConfiguracaoesDeBancos.ObterTodosPorBancos(codigosDosBancos);
+            return ComOcorrenciasEFinalidades(_todasAsConfiguracaoesDeBancos.ObterTodosPorBancos(codigosDosBancos), codigosDosBancos);
+        }
+
+        private List<ConfiguracaoDeBanco> ComOcorrenciasEFinalidades(List<ConfiguracaoDeBanco> configuracoes, List<string> codigosDosBancos)
+        {
             var ocorrencias = _todasAsOcorrenciasDeRetorno.ObterPor(codigosDosBancos);
             var finalidades = _todasAsFinalidadesDeTedOuDoc.ObterPor(codigosDosBancos);
             configuracoes.ForEach(c =>
@@ -45,7 +49,7 @@ namespace MeldeVel.Dominio.Pagamentos.Bancos
         public List<ConfiguracaoDeBanco> ObterConfigurados(bool configurados)
         {
             var configuracoes = _todasAsConfiguracaoesDeBancos.ObterTodos();
-            return configurados ? ObterPor(configuracoes.Select(c => c.CodigoDoBanco).ToList()) : configuracoes;
+            return configurados ? ComOcorrenciasEFinalidades(configuracoes, configuracoes.Select(c => c.CodigoDoBanco).ToList()) : configuracoes;
         }
 
         /// <summary>

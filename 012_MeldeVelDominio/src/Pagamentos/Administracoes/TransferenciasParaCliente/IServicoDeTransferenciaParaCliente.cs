@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
+using MeldeVel.Dominio.Pagamentos.ParcelaClientes;
 using MeldeVel.Dominio.Sbo.PeriodosContabeis;
 
 namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
@@ -22,5 +23,14 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         /// The fields a journal remark template may name, with this transfer's values.
         /// </summary>
         Dictionary<string, object> ObterCamposDaTransferenciaParaClienteEValor(TransferenciaParaCliente transferencia);
+        /// <summary>
+        /// The transfers that the customers' instalments give under the parameters: Item1 those
+        /// that can be generated, Item2 those that cannot, with the reason in Observacao.
+        /// </summary>
+        Tuple<List<TransferenciaParaCliente>, List<TransferenciaParaCliente>> ObterTransferenciaParaClienteDe(List<ParcelaCliente> parcelas, ParametrosTransferenciaParaCliente parametros);
+        /// <summary>
+        /// Stores each transfer with its instalments.
+        /// </summary>
+        void GerarTransferenciaParaClientes(List<TransferenciaParaCliente> transferencias);
     }
 }

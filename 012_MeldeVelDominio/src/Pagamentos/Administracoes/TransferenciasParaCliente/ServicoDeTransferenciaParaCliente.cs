@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MeldeVel.Dominio.Comum;
+using MeldeVel.Dominio.Comum.VencimentosEmDiaUtils;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Dominio.Pagamentos.Bancos;
+using MeldeVel.Dominio.Pagamentos.ParcelaClientes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente.Filtros;
@@ -48,6 +53,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         private readonly ITodosSboVersion _todosSboVersion;
         private readonly ITodosOsTiposDeFormasDePagamentoBanco _todosOsTiposDeFormasDePagamentoBanco;
         private readonly ITodosTipoDeTransferencia _todosTipoDeTransferencia;
+        private readonly ITodasAsContasBancariasDoParceiro _todasAsContasBancariasDoParceiro;
+        private readonly ITodasAsFinalidadesDeTedOuDoc _todasAsFinalidadesDeTedOuDoc;
+        private readonly ITodasAsConfiguracaoesDeBancos _todasAsConfiguracaoesDeBancos;
+        private readonly IServicoVencimentoDiaUtil _servicoVencimentoDiaUtil;
+        private readonly IDataDoServidor _dataDoServidor;
 
         public ServicoDeTransferenciaParaCliente(ITodasAsTransferenciaParaCliente todasAsTransferenciaParaCliente,
             ITodasAsTransferenciaParaClienteParcela todasAsTransferenciaParaClienteParcela,
@@ -65,8 +75,18 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             ITodasAsTemplateDeString todasAsTemplateDeString,
             ITodosSboVersion todosSboVersion,
             ITodosOsTiposDeFormasDePagamentoBanco todosOsTiposDeFormasDePagamentoBanco,
-            ITodosTipoDeTransferencia todosTipoDeTransferencia)
+            ITodosTipoDeTransferencia todosTipoDeTransferencia,
+            ITodasAsContasBancariasDoParceiro todasAsContasBancariasDoParceiro,
+            ITodasAsFinalidadesDeTedOuDoc todasAsFinalidadesDeTedOuDoc,
+            ITodasAsConfiguracaoesDeBancos todasAsConfiguracaoesDeBancos,
+            IServicoVencimentoDiaUtil servicoVencimentoDiaUtil,
+            IDataDoServidor dataDoServidor)
         {
+            _todasAsContasBancariasDoParceiro = todasAsContasBancariasDoParceiro;
+            _todasAsFinalidadesDeTedOuDoc = todasAsFinalidadesDeTedOuDoc;
+            _todasAsConfiguracaoesDeBancos = todasAsConfiguracaoesDeBancos;
+            _servicoVencimentoDiaUtil = servicoVencimentoDiaUtil;
+            _dataDoServidor = dataDoServidor;
             _todosOsTiposDeFormasDePagamentoBanco = todosOsTiposDeFormasDePagamentoBanco;
             _todosTipoDeTransferencia = todosTipoDeTransferencia;
             _todasAsTransferenciaParaCliente = todasAsTransferenciaParaCliente;
@@ -248,6 +268,124 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
 
             return conta ?? throw new Exception($"Conta bancária do contrato [{contrato.Codigo} - {contrato.Descricao}] não encontrada.");
         }
+
+        /// <summary>
+        /// One transfer per customer and branch (and per due date when paying on the instalments'
+        /// due dates), paid into the customer's default bank account out of the chosen contract,
+        /// or the branch's default contract. A customer without a bank account, or a branch
+        /// without a default contract, leaves its transfer in Item2 with the reason in Observacao.
+        /// </summary>
+        public Tuple<List<TransferenciaParaCliente>, List<TransferenciaParaCliente>> ObterTransferenciaParaClienteDe(List<ParcelaCliente> parcelas, ParametrosTransferenciaParaCliente parametros)
+        {
+            var transferencias = new List<TransferenciaParaCliente>();
+            var naoProcessadas = new List<TransferenciaParaCliente>();
+            var contasDosClientes = _todasAsContasBancariasDoParceiro.ObterPor(parcelas.Select(p => p.CodigoCliente).Distinct().ToList(), (string)null);
+            var grupos = parcelas.GroupBy(p => new
+            {
+                p.CodigoCliente,
+                p.CodigoDaFilial,
+                Vencimento = parametros.PagarNaDataDeVencimentoDaParcela ? p.DataVencimento : DateTime.MinValue
+            });
+
+            foreach (var grupo in grupos)
+            {
+                var contrato = parametros.Contrato;
+                var finalidade = parametros.FinalidadeDocOuTed?.Codigo ?? parametros.CodigoFinalidadeDocOuTed;
+                var tipoDePagamento = parametros.FinalidadeDocOuTed?.TipoDePagamento ?? 0;
+                if (parametros.PagarNoContratoPadraoDaFilial)
+                {
+                    contrato = _todosOsContratos.ObterPorFilial(grupo.Key.CodigoDaFilial).FirstOrDefault(c => c.ContratoPadraoDaFilial);
+                    var finalidadeDoBanco = contrato == null ? null : _todasAsFinalidadesDeTedOuDoc.ObterPor(contrato.CodigoDoBanco,
+                        _todasAsConfiguracaoesDeBancos.ObterPor(contrato.CodigoDoBanco)?.FinalidadeDocOuTed ?? string.Empty);
+                    finalidade = finalidadeDoBanco?.Codigo ?? string.Empty;
+                    tipoDePagamento = finalidadeDoBanco?.TipoDePagamento ?? 0;
+                }
+
+                var conta = contasDosClientes.Where(c => c.CodigoDoParceiro == grupo.Key.CodigoCliente)
+                    .OrderByDescending(c => c.ContaPadrao).FirstOrDefault();
+                var primeiraParcela = grupo.First();
+                var transferencia = new TransferenciaParaCliente
+                {
+                    CodigoCliente = grupo.Key.CodigoCliente,
+                    NomeCliente = primeiraParcela.NomeCliente,
+                    ContratoOrigem = contrato?.Codigo ?? 0,
+                    DataTransferencia = parametros.PagarNaDataDeVencimentoDaParcela
+                        ? _servicoVencimentoDiaUtil.ObterProximoVencimentoDiaUtil(grupo.Key.Vencimento)
+                        : parametros.DataDaTransferencia,
+                    ItemDeFormulario = parametros.ItemDeFormulario,
+                    Finalidade = finalidade,
+                    FormaDePagamentoBanco = tipoDePagamento,
+                    FavorecidoNome = primeiraParcela.NomeCliente,
+                    FavorecidoBanco = conta?.CodigoDoBanco,
+                    FavorecidoAgencia = conta?.NumeroDaAgencia,
+                    FavorecidoConta = conta?.NumeroDaConta,
+                    TipoContaFornecedor = conta?.TipoConta ?? default,
+                    ChavePix = conta?.ChavePix,
+                    TipoChavePix = conta?.TipoChavePix ?? default,
+                    ValorDaTransferencia = grupo.Sum(p => p.TotalAPagar),
+                    StatusEnum = BoletoStatus.Gerado,
+                    SituacaoEnum = BoletoSituacao.Gerado,
+                    Parcelas = grupo.Select(ConverterEmParcelaDaTransferencia).ToList()
+                };
+                transferencia.TiposDeTransferenciaEnum = conta?.CodigoDoBanco == contrato?.CodigoDoBanco
+                    ? TiposDeTransferenciaEnum.CreditoEmConta
+                    : TiposDeTransferenciaEnum.TED_CIP;
+                transferencia.TipoDeTransfrencia = (int)transferencia.TiposDeTransferenciaEnum;
+
+                transferencia.Observacao = (contrato?.Codigo ?? 0) == 0
+                    ? parametros.PagarNoContratoPadraoDaFilial ? $"Filial [{grupo.Key.CodigoDaFilial}] sem contrato padrão de pagamento." : "Contrato de pagamento não encontrado."
+                    : conta == null ? $"Cliente [{grupo.Key.CodigoCliente}] sem conta bancária cadastrada."
+                    : null;
+                (transferencia.Observacao == null ? transferencias : naoProcessadas).Add(transferencia);
+            }
+
+            return new Tuple<List<TransferenciaParaCliente>, List<TransferenciaParaCliente>>(transferencias, naoProcessadas);
+        }
+
+        /// <summary>
+        /// Each transfer is stored as generated on the server's date, then its instalments under its id.
+        /// </summary>
+        public void GerarTransferenciaParaClientes(List<TransferenciaParaCliente> transferencias)
+        {
+            foreach (var transferencia in transferencias)
+            {
+                transferencia.DataLancamento = _dataDoServidor.DataAgora().Date;
+                transferencia.DataCriacaoPagamento = _dataDoServidor.DataAgora();
+                var id = _todasAsTransferenciaParaCliente.Incluir(transferencia);
+                transferencia.Parcelas.ForEach(p => p.TransferenciaId = id);
+                _todasAsTransferenciaParaClienteParcela.Incluir(transferencia.Parcelas);
+            }
+        }
+
+        private static TransferenciaParaClienteParcela ConverterEmParcelaDaTransferencia(ParcelaCliente parcela) =>
+            new TransferenciaParaClienteParcela
+            {
+                NumeroInterno = parcela.NumeroInterno,
+                NumeroManual = parcela.NumeroManual,
+                NumeroDocumento = parcela.NumeroDocumento,
+                NumeroNota = parcela.NumeroNota,
+                CodigoDoTipoDeDocumento = parcela.CodigoDoTipoDeDocumento,
+                DescricaoTipoDeDocumento = parcela.DescricaoTipoDeDocumento,
+                CodigoCliente = parcela.CodigoCliente,
+                NomeCliente = parcela.NomeCliente,
+                DataLancamento = parcela.DataLancamento,
+                DataVencimento = parcela.DataVencimento,
+                DataDocumento = parcela.DataDocumento,
+                TotalNota = parcela.TotalNota,
+                NumeroDaParcela = parcela.NumeroDaParcela,
+                ValorParcela = parcela.ValorParcela,
+                SaldoParcela = parcela.SaldoParcela,
+                TotalAPagar = parcela.TotalAPagar,
+                CodigoDaFilial = parcela.CodigoDaFilial,
+                FilialDescricao = parcela.FilialDescricao,
+                CodigoDoStatusDaParcela = parcela.CodigoDoStatusDaParcela,
+                Observacao = parcela.Observacao,
+                Projeto = parcela.Projeto,
+                TaxaMoeda = parcela.TaxaMoeda,
+                Moeda = parcela.Moeda,
+                TransacaoId = parcela.TransacaoId,
+                ChaveDeAcesso = parcela.ChaveDeAcesso
+            };
 
         private static string SemZerosEDigito(string numero) => numero?.Trim().TrimStart('0').Split('-')[0];
 

@@ -60,6 +60,10 @@ public class AdministracaoPagamentoPrevisaoSelecaoDto
     }
 
     public int NumeroInterno { get; set; }
+    public int SituacaoId { get; set; }
+    public int ContratoId { get; set; }
+    public bool ExComCodigoDoCedente { get; set; }
+    public string StatusComprovanteTexto { get; set; }
     public string NumeroPagamento { get; set; }
     public string ContratoPagamentoCombo { get; set; }
     public string Usuario { get; set; }

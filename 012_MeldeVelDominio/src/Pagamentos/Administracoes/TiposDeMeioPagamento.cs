@@ -43,6 +43,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         /// Any payment means: a request that narrows to none. No payment means is stored as this.
         /// </summary>
         [Description("Todos")]
-        Todos = -1
+        Todos = -1,
+        [Description("Investimento")]
+        Investimento = 16,
+        [Description("Salário")]
+        Salario = 17,
+        [Description("Autorização de Pagamento")]
+        AutorizacaoDePagamento = 18
     }
 }

@@ -19,5 +19,6 @@ public enum TiposDeDocumentosDaParcelaEnum
     ContaRecebido,
     PrestacaoDeContas = -3,
     NaoIdenticado = -1,
+    Pedido = 22,
 
 }

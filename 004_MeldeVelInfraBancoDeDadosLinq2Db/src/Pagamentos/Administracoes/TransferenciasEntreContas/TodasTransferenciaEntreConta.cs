@@ -30,6 +30,7 @@ public class TodasTransferenciaEntreConta : Repositorio<TransferenciaEntreConta>
             .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TransferenciaEntreConta"))
             .Property(t => t.Id).IsPrimaryKey().IsIdentity()
             .Property(t => t.StatusEnum).IsNotColumn()
+            .Property(t => t.MultiplasContas).IsNotColumn()
             .Property(t => t.FavorecidoContaNome).IsNotColumn()
             .Property(t => t.FavorecidoEnderecoBairro).IsNotColumn()
             .Property(t => t.FavorecidoEnderecoCep).IsNotColumn()

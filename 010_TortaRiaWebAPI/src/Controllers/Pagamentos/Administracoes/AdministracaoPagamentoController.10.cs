@@ -28,13 +28,13 @@ public partial class AdministracaoPagamentoController : AppController
         var contratoService = _service.GetRequiredService<IServicoDoContrato>();
 
         var contrato = (boletoDto.Contrato?.Codigo ?? 0) <= 0
-            ? contratoService.ObterPorCodigo(boletoDto.CodigoDoContrato, criarContratoComConfigPadrao: true)
+            ? contratoService.ObterPorCodigo(boletoDto.CodigoDoContrato, comLayout: true)
             : boletoDto.Contrato; //eutilizo o contrato q veio do front
 
         switch (boletoDto.TipoMeioPagamento)
         {
-            case (int)TiposDeMeioPagamento.TED:
-            case (int)TiposDeMeioPagamento.DOC:
+            case (int)TiposDeMeioPagamento.Transferencia:
+            case (int)TiposDeMeioPagamento.PixTransferencia:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoTransferencia>>();
                 var mioDoPg = new MeioDePagamentoTransferencia(validator)
@@ -103,8 +103,8 @@ public partial class AdministracaoPagamentoController : AppController
                 };
                 return mioDoPg;
             }
-            case (int)TiposDeMeioPagamento.BoletoCobrancaNacional:
-            case (int)TiposDeMeioPagamento.Concessionaria:
+            case (int)TiposDeMeioPagamento.Boleto:
+            case (int)TiposDeMeioPagamento.BoletoDeArrecadacao:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoBoleto>>();
 
@@ -145,7 +145,7 @@ public partial class AdministracaoPagamentoController : AppController
                 };
                 return mioDoPg;
             }
-            case (int)TiposDeMeioPagamento.PagamentoDeTributosSemCodigoDeBarras:
+            case (int)TiposDeMeioPagamento.TributoSemCodigoDeBarras:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoTributoSemCodigoDeBarra>>();
 
@@ -227,7 +227,7 @@ public partial class AdministracaoPagamentoController : AppController
             var contratoService = _service.GetRequiredService<IServicoDoContrato>();
 
             var apagarContaCliDoForn = contaService.ObterPor(previsao.CodigoContaDoForn); // banco do fornecedor
-            var apagarContrato = contratoService.ObterPor(previsao.CodigoDoContrato, criarContratoComConfigPadrao: true);
+            var apagarContrato = contratoService.ObterPor(previsao.CodigoDoContrato, comLinha: true);
 
             var tiposDeTransferencias = ObterTiposDeTransferencia(apagarContaCliDoForn, apagarContrato);
             var primeiroTipoDeTransferencia = tiposDeTransferencias.FirstOrDefault()?.Codigo ?? 0;
@@ -243,9 +243,9 @@ public partial class AdministracaoPagamentoController : AppController
             var codTipoDeTransferenciasPixTed = new List<int>() { codTransfPixTed, codTransfPixDoc };
             //verifica se o tipo de transferência pertence ao PixTed/ou PixDoc para continuar o calculo do meio de pagamento
             if (codTipoDeTransferenciasPixTed.Contains(previsao.TipoTransf) && previsao.TipoTransf != 4)
-                previsao.TipoMeioPagamento = TiposDeMeioPagamento.DOC.To<int>();
+                previsao.TipoMeioPagamento = TiposDeMeioPagamento.PixTransferencia.To<int>();
             else
-                previsao.TipoMeioPagamento = TiposDeMeioPagamento.TED.To<int>();
+                previsao.TipoMeioPagamento = TiposDeMeioPagamento.Transferencia.To<int>();
 
             //lista de filtros a serem passados para filtrar os campos de lançamentos
             var filtros = ContruaListaDeFiltro((TiposDeMeioPagamento)previsao.TipoMeioPagamento, 0, (TiposDeTransferenciaEnum)previsao.TipoTransf);

@@ -116,7 +116,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 if (contaPadraoDoParceiro != null)
                     contasDoParceiro.Insert(0, contaPadraoDoParceiro);
 
-                var filtros = ContruaListaDeFiltro((TiposDeMeioPagamento)previsao.TipoMeioPagamento, TipoSegmentoDeBoletoEnum.CodBarrasSegmento0, (TiposDeTransferenciaEnum)previsao.TipoTransf);
+                var filtros = ContruaListaDeFiltro((TiposDeMeioPagamento)previsao.TipoMeioPagamento, TipoSegmentoDeBoletoEnum.NaoDefinido, (TiposDeTransferenciaEnum)previsao.TipoTransf);
 
                 // With no account, the lookup is skipped and the dictionary stays empty.
                 // ToDictionary throws when two links share the same FormaDePagamentoBanco, and
@@ -169,8 +169,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
             var listaDeTiposDeTransf = new List<TiposDeTransferenciaEnum>
                 {
-                    TiposDeTransferenciaEnum.Ted,
-                    TiposDeTransferenciaEnum.Doc
+                    TiposDeTransferenciaEnum.TED_CIP,
+                    TiposDeTransferenciaEnum.DOC
                 };
 
             // Ted and Doc are offered only when the account's bank equals the contract's bank. For
@@ -180,11 +180,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             {
                 listaDeTiposDeTransf.Clear();
 
-                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.TransferenciaEntreContas);
+                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.CreditoEmConta);
 
-                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.TedEPix);
+                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.TED_CIP);
 
-                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.Pix);
+                listaDeTiposDeTransf.Add(TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
             }
 
             // Only the transfer types in the repository are returned, filtered by the allowed enum

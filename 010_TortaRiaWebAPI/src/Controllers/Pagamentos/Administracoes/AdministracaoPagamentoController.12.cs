@@ -39,7 +39,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // Random PIX keys are left out of the key-type choices offered for a new supplier
                 // account.
-                List<BaseParaEnumerador<TipoChavePixEnum>> tiposChavePix = _service.GetService<ITodosOsEnumeradores>().ObterTodos<TipoChavePixEnum>().Where(x => x.ID != TipoChavePixEnum.Aleatoria).ToList();
+                List<BaseParaEnumerador<TipoChavePixEnum>> tiposChavePix = _service.GetService<ITodosOsEnumeradores>().ObterTodos<TipoChavePixEnum>().Where(x => x.ID != TipoChavePixEnum.ChaveAleatoria).ToList();
 
                 // The supplier shown is taken from the first instalment only. An empty list makes
                 // FirstOrDefault return null, and the dereference throws and is answered with
@@ -154,9 +154,9 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // Either kind of PIX, same bank or another bank, moves the filter to the PIX
                 // transfer payment means; every other flag combination stays on plain transfer.
                 if (meioPagamentoTransferencia.EhPixOutroBanco || meioPagamentoTransferencia.EhPix)
-                    tipoDeMeioPagamento = TiposDeMeioPagamento.Transferencia_PIX;
+                    tipoDeMeioPagamento = TiposDeMeioPagamento.PixTransferencia;
 
-                IFiltroFormaDePagamentoBancoComMeioDePagamento[] listaFiltro = ContruaListaDeFiltro(tipoDeMeioPagamento, TipoSegmentoDeBoletoEnum.Nenhum, tipoDeTransferencia);
+                IFiltroFormaDePagamentoBancoComMeioDePagamento[] listaFiltro = ContruaListaDeFiltro(tipoDeMeioPagamento, TipoSegmentoDeBoletoEnum.NaoDefinido, tipoDeTransferencia);
 
                 // ToDictionary throws if two links share the same bank payment form, and that
                 // duplicate surfaces as a Conflict with the dictionary's message.

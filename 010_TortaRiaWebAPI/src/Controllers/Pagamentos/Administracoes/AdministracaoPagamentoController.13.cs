@@ -57,14 +57,14 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                                                     ?? finalidadesParaCombo?.FirstOrDefault()?.Codigo;
 
                 var tipoDeTransacoesDisponiveis = ObterTiposTransacoesDisponiveis(contratoBancarioDePagamento, contaBancariaDoParceiro);
-                var telaTed = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.Ted);
-                var ehTed = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.Ted);
-                var telaDoc = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.Doc);
+                var telaTed = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.TED_CIP);
+                var ehTed = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED_CIP);
+                var telaDoc = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.DOC);
                 var telaCreditoEmConta = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
                 var ehCreditoEmConta = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
-                var telaPix = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.Pix);
+                var telaPix = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
                 var ehPix = false;
-                var telaPixOutroBanco = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.PixOutroBanco);
+                var telaPixOutroBanco = tipoDeTransacoesDisponiveis.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
                 var ehPixOutroBanco = false;
 
                 // A Pix key on the partner account switches the default away from TED: Pix or Pix
@@ -72,17 +72,17 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // when it is available.
                 if (!string.IsNullOrEmpty(contaBancariaDoParceiro?.ChavePix))
                 {
-                    ehPix = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.Pix);
-                    ehPixOutroBanco = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.PixOutroBanco);
+                    ehPix = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
+                    ehPixOutroBanco = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
                     ehTed = false;
                 }
                 else
                 {
                     ehCreditoEmConta = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.CreditoEmConta);
-                    ehTed = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.Ted);
+                    ehTed = tipoDeTransacoesDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED_CIP);
                 }
 
-                var tipoMeioPagamento = TiposDeMeioPagamento.OutroBanco;
+                var tipoMeioPagamento = TiposDeMeioPagamento.Transferencia;
 
                 var ehDoc = false;
 
@@ -94,9 +94,9 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // Pix takes precedence in ObterTipoDeTransferencia as well, so the payment means
                 // and the transfer type used in the filter agree.
                 if (ehPixOutroBanco || ehPix)
-                    tipoMeioPagamento = TiposDeMeioPagamento.Pix;
+                    tipoMeioPagamento = TiposDeMeioPagamento.PixTransferencia;
 
-                var filtros = ContruaListaDeFiltro(tipoMeioPagamento, TipoSegmentoDeBoletoEnum.Outros, tipoTransferencia);
+                var filtros = ContruaListaDeFiltro(tipoMeioPagamento, TipoSegmentoDeBoletoEnum.NaoDefinido, tipoTransferencia);
 
                 // Without a partner account no links are looked up, and the payment-form list
                 // comes back empty.
@@ -115,7 +115,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // The batch default only overrides the flags when it is not "Outro" and account
                 // credit was not selected. An account-credit choice is never overridden here.
-                if (parametros.MeioPagamentoPadraoTransferenciaEmLote != TipoTransferenciaPadraoEnum.Outro.To<int>() && !ehCreditoEmConta)
+                if (parametros.MeioPagamentoPadraoTransferenciaEmLote != TipoTransferenciaPadraoEnum.NaoConfigurado.To<int>() && !ehCreditoEmConta)
                 {
                     switch (parametros.MeioPagamentoPadraoTransferenciaEmLote)
                     {
@@ -206,16 +206,16 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
         private TiposDeTransferenciaEnum ObterTipoDeTransferencia(bool ehCreditoEmConta, bool ehDoc, bool ehTed, bool ehPix, bool ehPixOutroBanco)
         {
             if ((ehPix || ehPixOutroBanco))
-                return ehPixOutroBanco ? TiposDeTransferenciaEnum.PixOutroBanco : TiposDeTransferenciaEnum.Pix;
+                return ehPixOutroBanco ? TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco : TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco;
 
             if (ehCreditoEmConta)
                 return TiposDeTransferenciaEnum.CreditoEmConta;
             else if (ehDoc)
-                return TiposDeTransferenciaEnum.Doc;
+                return TiposDeTransferenciaEnum.DOC;
             else if (ehTed)
-                return TiposDeTransferenciaEnum.Ted;
+                return TiposDeTransferenciaEnum.TED_CIP;
             else
-                return TiposDeTransferenciaEnum.Outro;
+                return TiposDeTransferenciaEnum.Nenhum;
         }
     }
 }

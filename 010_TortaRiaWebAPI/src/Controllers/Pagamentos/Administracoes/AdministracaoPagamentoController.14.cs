@@ -130,14 +130,14 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // The *Disponivel flags and pix/boleto report what the contract and account allow
                 // and are never changed later. ted, produtoQualquer, chavePix and chaveDict are
                 // the preselected options and may be changed further down.
-                var tedDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.TED);
-                var ted = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED);
+                var tedDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.TED_CIP);
+                var ted = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED_CIP);
                 var boleto = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.Boleto);
-                var produtoQualquerDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.ProdutoQualquer);
-                var produtoQualquer = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.ProdutoQualquer);
+                var produtoQualquerDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
+                var produtoQualquer = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
                 var pix = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.PIX);
                 var chavePix = false;
-                var chaveDictDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.ChavePix);
+                var chaveDictDisponivel = tipoDeTransferenciaDisponiveis.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
                 var chaveDict = false;
 
                 // With a Pix key on the account, the Pix options are preselected and
@@ -146,12 +146,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 if (!string.IsNullOrEmpty(conta?.ChavePix))
                 {
                     chavePix = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.PIX);
-                    chaveDict = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.ChavePix);
+                    chaveDict = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
                 }
                 else
                 {
-                    produtoQualquer = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.ProdutoQualquer);
-                    ted = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED);
+                    produtoQualquer = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.CreditoEmConta);
+                    ted = tipoDeTransferenciaDisponiveis.Any(x => x == TiposDeTransferenciaEnum.TED_CIP);
                 }
 
                 var tipoMeioPagamento = TiposDeMeioPagamento.Transferencia;
@@ -164,11 +164,11 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 if(chaveDict || chavePix)
                 {
-                    tipoMeioPagamento = TiposDeMeioPagamento.ChavePix;
+                    tipoMeioPagamento = TiposDeMeioPagamento.PixTransferencia;
                 }
 
 
-                var filtros = ContruaListaDeFiltro(tipoMeioPagamento, TipoSegmentoDeBoletoEnum.Desconhecido, tipoDeTransferencia);
+                var filtros = ContruaListaDeFiltro(tipoMeioPagamento, TipoSegmentoDeBoletoEnum.NaoDefinido, tipoDeTransferencia);
 
                 // With no account the dictionary stays empty, so formasDePagamentos is empty and
                 // formaPagamentoBanco becomes the default Key of the pair type.
@@ -189,10 +189,10 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // Nenhuma and anything below it are dropped from the combo; if nothing remains,
                 // TransferenciaDoMesmoBanco is the default.
                 tiposTransferenciaPadraoEnum =
-                    tiposTransferenciaPadraoEnum.Where(c => c.ID > TipoTransferenciaPadraoEnum.Nenhuma).ToList();
+                    tiposTransferenciaPadraoEnum.Where(c => c.ID > TipoTransferenciaPadraoEnum.NaoConfigurado).ToList();
                 
                 var tipoTransferenciaPadraoEnum = tiposTransferenciaPadraoEnum.FirstOrDefault()?.ID 
-                                                  ?? TipoTransferenciaPadraoEnum.TransferenciaDoMesmoBanco;
+                                                  ?? TipoTransferenciaPadraoEnum.Ted;
                 var tipoTransferenciaSelecionado = meioPagamentoDto.Parcelas.FirstOrDefault()!.TipoTransfRealizar;
                 
                 // A transfer type already set on the first parcela may replace the default; zero
@@ -206,13 +206,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // checks tolerate null; a null value throws and becomes a 409. The lot default is
                 // skipped entirely when ProdutoQualquer is preselected.
                 if (
-                        (parametro!.MeioPagamentoPadraoTransferenciaEmLote != TipoTransferenciaPadraoEnum.Nenhuma.To<int>())
+                        (parametro!.MeioPagamentoPadraoTransferenciaEmLote != TipoTransferenciaPadraoEnum.NaoConfigurado.To<int>())
                         && (!produtoQualquer)
                     )
                 {
                     switch (parametro.MeioPagamentoPadraoTransferenciaEmLote)
                     {
-                        case (int)TipoTransferenciaPadraoEnum.TransferenciaDoMesmoBanco:
+                        case (int)TipoTransferenciaPadraoEnum.Ted:
                             // Same-bank rule: TED is preselected only when the supplier account's
                             // bank differs from the contract's bank, and TED then clears both Pix
                             // options.
@@ -224,7 +224,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                                 chaveDict = false;
                             }
                             break;
-                        case (int)TipoTransferenciaPadraoEnum.TedOuDocOuBoleto:
+                        case (int)TipoTransferenciaPadraoEnum.Pix:
                             ted = false;
 
                             // Different banks preselect the DICT key, same bank the plain Pix key;
@@ -236,7 +236,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                             else
                                 chavePix = true;
                             break;
-                        case (int)TipoTransferenciaPadraoEnum.TedOuDocOuPix:
+                        case (int)TipoTransferenciaPadraoEnum.Doc:
                             // Different banks preselect DOC and clear TED and both Pix options;
                             // with the same bank the flags stay as computed above.
                             doc = conta?.CodigoDoBanco != contratoPadrao?.CodigoDoBanco;

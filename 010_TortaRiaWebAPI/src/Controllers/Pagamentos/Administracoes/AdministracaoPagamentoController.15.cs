@@ -49,12 +49,12 @@ public partial class AdministracaoPagamentoController : AppController
         if (contratoSelecionado?.CodigoDoBanco == contasBancariasDoParceiro?.CodigoDoBanco)
             return
                 [
-                    TiposDeTransferenciaEnum.TransferenciaDeuPix, TiposDeTransferenciaEnum.TransferenciaEntreContas
+                    TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco, TiposDeTransferenciaEnum.CreditoEmConta
                 ];
         return
         [
-            TiposDeTransferenciaEnum.TransferenciaPix,TiposDeTransferenciaEnum.TransferenciaDoc,TiposDeTransferenciaEnum.TransferenciaTed,
-              TiposDeTransferenciaEnum.PixCopiaECola
+            TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco,TiposDeTransferenciaEnum.DOC,TiposDeTransferenciaEnum.TED_CIP,
+              TiposDeTransferenciaEnum.PIX_QRCODE
         ];
     }
 
@@ -75,14 +75,14 @@ public partial class AdministracaoPagamentoController : AppController
         {
             var tiposMeioPagamentoNaoPermitidos = new List<int>
             {
-                TiposDeMeioPagamento.TransferenciaCliente.To<int>(),
-                TiposDeMeioPagamento.PagamentoImposto.To<int>()
+                TiposDeMeioPagamento.TransferenciaParaCliente.To<int>(),
+                TiposDeMeioPagamento.TributoSemCodigoDeBarras.To<int>()
             };
 
             // The check is marked obligatory, so a missing permission is expected to throw before
             // any service is resolved, and it surfaces as a Conflict.
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, obrigatorio: true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
             var _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var _comprovantes = _service.GetRequiredService<ITodosOsComprovantes>();
             var _servicoTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
@@ -92,21 +92,21 @@ public partial class AdministracaoPagamentoController : AppController
             // Only selected items whose type is TransferenciaCliente or PagamentoImposto take part
             // in this endpoint; any other items in the body are ignored and never appear in the
             // response.
-            var previsoesEnvioEmailSolicitante = previsaoSelecaoDto.Where(p => tiposMeioPagamentoNaoPermitidos.Contains(p.TipoDePrevisaoId)).ToList();
+            var previsoesEnvioEmailSolicitante = previsaoSelecaoDto.Where(p => tiposMeioPagamentoNaoPermitidos.Contains(p.TipoMeioDePagamento)).ToList();
 
             List<AdministracaoPagamentoPrevisaoSelecaoDto> _respostas = new List<AdministracaoPagamentoPrevisaoSelecaoDto>();
 
 
             List<Boleto> boletosParaEnviar = _servicoDePagamento.ObterPor(new FiltroBoletoPagamento
             {
-                ListaDeIds = previsoesEnvioEmailSolicitante.Select(p => p.Id).ToList(),
+                ListaDeIds = previsoesEnvioEmailSolicitante.Select(p => (long)p.NumeroInterno).ToList(),
                 StatusIds = ObterStatusPermitidoComprovante(),
                 SituacaoIds = ObterSitiacoesPermitidaComprovante()
             });
 
             if (!boletosParaEnviar.Any())
             {
-                var idsPrevisoesNaoEnviadas = string.Join(',', previsoesEnvioEmailSolicitante.Select(p => p.PrevisaoFormatada));
+                var idsPrevisoesNaoEnviadas = string.Join(',', previsoesEnvioEmailSolicitante.Select(p => p.NumeroPagamento));
                 // When none of the selected ids is an open boleto ready to send, the whole request
                 // fails. The message lists every formatted forecast, including ones that were
                 // never looked up, and the outer catch turns it into 409 Conflict.
@@ -115,15 +115,15 @@ public partial class AdministracaoPagamentoController : AppController
             // Every fetched boleto is reclassified as a customer invoice in memory before sending,
             // so the receipt service treats it that way for the requester email.
             boletosParaEnviar.ForEach(b => b.ClassificacaoId = ClassificacaoBoleto.FaturaCliente.To<int>());
-            var respostasEnvio = _servicoComprovantePagamento.EnviarEmailComprovante(boletosParaEnviar, isComprovanteParaSolicitante: true);
+            var respostasEnvio = _servicoComprovantePagamento.EnviarEmailComprovante(boletosParaEnviar, usarEmailSolicitante: true);
 
             foreach (var comprovanteExcecao in respostasEnvio)
             {
                 // The service result is matched back to the request by Boleto_Bordero equal to the
                 // selection Id; a selection with no matching result is left out of the response.
-                var statusAposEnvio = previsoesEnvioEmailSolicitante.Where(p => p.Id == comprovanteExcecao.Boleto_Bordero).ToList();
-                statusAposEnvio.ForEach(p => p.StatusComprovanteTexto = comprovanteExcecao.Excecao != null
-                            ? $"Erro: {comprovanteExcecao.Excecao.Message}"
+                var statusAposEnvio = previsoesEnvioEmailSolicitante.Where(p => p.NumeroInterno == comprovanteExcecao.Codigo).ToList();
+                statusAposEnvio.ForEach(p => p.StatusComprovanteTexto = comprovanteExcecao.LogProcesso != null
+                            ? $"Erro: {comprovanteExcecao.LogProcesso}"
                             : "Enviado");
 
                 _respostas.AddRange(statusAposEnvio);
@@ -144,7 +144,7 @@ public partial class AdministracaoPagamentoController : AppController
     /// </summary>
     private List<int> ObterStatusPermitidoComprovante()
     {
-        return [BoletoStatus.Aberto.To<int>()];
+        return [BoletoStatus.Gerado.To<int>()];
     }
     
     /// <summary>
@@ -164,7 +164,7 @@ public partial class AdministracaoPagamentoController : AppController
             // This uses the same permission check as the requester endpoint, and a failure is
             // handled by the outer catch as a 409.
             _permissao = _service.GetRequiredService<IPermissao>();
-            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, obrigatorio: true);
+            _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
             var _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var _comprovantes = _service.GetRequiredService<ITodosOsComprovantes>();
             var _servicoTransferenciaParaCliente = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
@@ -173,9 +173,9 @@ public partial class AdministracaoPagamentoController : AppController
 
             // Only customer-transfer selections go on to the grouping below, so each request
             // yields at most one group.
-            var previsaoSelecaoDto2 = previsaoSelecaoDto.Where(c => c.TipoDePrevisaoId == TiposDeMeioPagamento.TransferenciaCliente.To<int>());
+            var previsaoSelecaoDto2 = previsaoSelecaoDto.Where(c => c.TipoMeioDePagamento == TiposDeMeioPagamento.TransferenciaParaCliente.To<int>());
             IEnumerable<IGrouping<int, AdministracaoPagamentoPrevisaoSelecaoDto>> CategoryGroups =
-                previsaoSelecaoDto2.GroupBy(p => p.TipoDePrevisaoId);
+                previsaoSelecaoDto2.GroupBy(p => p.TipoMeioDePagamento);
             List<AdministracaoPagamentoPrevisaoSelecaoDto> _respostas = new();
             foreach (var categoryGroup in CategoryGroups)
             {
@@ -186,10 +186,10 @@ public partial class AdministracaoPagamentoController : AppController
                     var PrevisaoTipo = (TiposDeMeioPagamento)categoryGroup.Key;
                     switch (PrevisaoTipo)
                     {
-                        case TiposDeMeioPagamento.TransferenciaCliente:
+                        case TiposDeMeioPagamento.TransferenciaParaCliente:
                             List<TransferenciaParaCliente> transferenciaParaClientes = _servicoTransferenciaParaCliente.ObterPor(new FiltroTransferenciaParaCliente()
                             {
-                                ListaDeIds = categoryGroup.Select(p => p.Id).ToList(),
+                                ListaDeIds = categoryGroup.Select(p => p.NumeroInterno).ToList(),
                                 ListaDeStatus = ObterStatusPermitidoComprovante(),
                                 ListaDeSituacao = ObterSitiacoesPermitidaComprovante()
                             });
@@ -200,7 +200,7 @@ public partial class AdministracaoPagamentoController : AppController
                             {
                                 // Raised inside the group try, so this becomes a per-item error
                                 // status rather than a 409.
-                                var idsPrevisoesNaoEnviadas = string.Join(',', categoryGroup.Select(p => p.PrevisaoFormatada));
+                                var idsPrevisoesNaoEnviadas = string.Join(',', categoryGroup.Select(p => p.NumeroPagamento));
                                 throw new Exception(_mensagemPrevisoesNaoPermitidasEnvio.Replace("{0}", idsPrevisoesNaoEnviadas));
 
                             }
@@ -213,12 +213,12 @@ public partial class AdministracaoPagamentoController : AppController
                                 // TransferenciaNumTransf with the selection Id converted to text,
                                 // so both must use the same numeric formatting.
                                 var numerosTransfenciaNaoEnvidas = transferenciaParaClientes
-                                    .Where(p => p.Parceiros_Id == parceiro.Id)
-                                    .Select(p => p.TransferenciaNumTransf).ToList();
+                                    .Where(p => p.CodigoCliente == parceiro.Codigo)
+                                    .Select(p => p.Id.ToString()).ToList();
 
                                 _respostas.AddRange(categoryGroup
                                     .ToList()
-                                    .Where(p => numerosTransfenciaNaoEnvidas.Contains(p.Id.ToString())));
+                                    .Where(p => numerosTransfenciaNaoEnvidas.Contains(p.NumeroInterno.ToString())));
                                 _respostas.ForEach(p => p.StatusComprovanteTexto = "Enviado");
                             }
                             break;
@@ -226,14 +226,14 @@ public partial class AdministracaoPagamentoController : AppController
 
                             List<Boleto> boletosParaEnviar = _servicoDePagamento.ObterPor(new FiltroBoletoPagamento
                             {
-                                ListaDeIds = categoryGroup.Select(p => p.Id).ToList(),
+                                ListaDeIds = categoryGroup.Select(p => (long)p.NumeroInterno).ToList(),
                                 StatusIds = ObterStatusPermitidoComprovante(),
                                 SituacaoIds = ObterSitiacoesPermitidaComprovante()
                             });
 
                             if (!boletosParaEnviar.Any())
                             {
-                                var idsPrevisoesNaoEnviadas = string.Join(',', categoryGroup.Select(p => p.PrevisaoFormatada));
+                                var idsPrevisoesNaoEnviadas = string.Join(',', categoryGroup.Select(p => p.NumeroPagamento));
                                 throw new Exception(_mensagemPrevisoesNaoPermitidasEnvio.Replace("{0}", idsPrevisoesNaoEnviadas));
                             }
 
@@ -243,9 +243,9 @@ public partial class AdministracaoPagamentoController : AppController
                                 // As in the requester endpoint, a selection is matched to the
                                 // service result by Boleto_Bordero, and selections with no result
                                 // are omitted.
-                                var statusAposEnvio = categoryGroup.ToList().Where(p => p.Id == comprovanteExcecao.Boleto_Bordero).ToList();
-                                statusAposEnvio.ForEach(p => p.StatusComprovanteTexto = comprovanteExcecao.Excecao != null
-                                            ? $"Erro: {comprovanteExcecao.Excecao.Message}"
+                                var statusAposEnvio = categoryGroup.ToList().Where(p => p.NumeroInterno == comprovanteExcecao.Codigo).ToList();
+                                statusAposEnvio.ForEach(p => p.StatusComprovanteTexto = comprovanteExcecao.LogProcesso != null
+                                            ? $"Erro: {comprovanteExcecao.LogProcesso}"
                                             : "Enviado");
 
                                 _respostas.AddRange(statusAposEnvio);

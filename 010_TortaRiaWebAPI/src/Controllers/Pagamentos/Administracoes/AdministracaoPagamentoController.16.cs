@@ -49,7 +49,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // Each payment type is fetched through its own service and filter, so the
                 // selection is split by type first. Any type other than the two transfer kinds is
                 // treated as a bill payment.
-                var transferenciasAgrupada = previsaoSelecaoDto.GroupBy(p => p.TipoDePagamentoId);
+                var transferenciasAgrupada = previsaoSelecaoDto.GroupBy(p => p.TipoMeioDePagamento);
                 var comprovantesGerados = new List<PagamentoComprovante>();
                 foreach (var transferenciaAgrupada in transferenciasAgrupada)
                 {
@@ -61,7 +61,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                         // printed yet, so a group can come back smaller than the selection.
                         var transferenciaParaClientes = _servicoDeTransferenciaParaCliente.ObterPor(new FiltroTransferenciaParaCliente()
                         {
-                            ListaDeIds = transferenciaAgrupada.Select(ta => ta.Id).ToList(),
+                            ListaDeIds = transferenciaAgrupada.Select(ta => ta.NumeroInterno).ToList(),
                             ListaDeStatus = ObterStatusPermitidoComprovante(),
                             ListaDeSituacao = ObterSitiacoesPermitidaComprovante()
                         });
@@ -71,23 +71,23 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                         // still prints the ones that passed.
                         if (!transferenciaParaClientes.Any())
                         {
-                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroIdentificacao));
+                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroPagamento));
                             throw new Exception(_mensagemPrevisoesNaoPermitidasImprimir.Replace("{0}", previsoesPagamentoNaoGeraramComprovante));
                         }
 
                         comprovantesGerados.AddRange(_todosOsComprovantes.GerarComprovantes(transferenciaParaClientes));
                     }
-                    else if (tipoDePagamento == TiposDeMeioPagamento.TransferenciaEntreConta)
+                    else if (tipoDePagamento == TiposDeMeioPagamento.TransferenciaEntreContas)
                     {
                         var transferenciaEntreContas = _servicoDeTransferenciaEntreConta.ObterPor(new FiltroTransferenciaEntreConta()
                         {
-                            ListaDeIds = transferenciaAgrupada.Select(ta => ta.Id).ToList(),
+                            ListaDeIds = transferenciaAgrupada.Select(ta => ta.NumeroInterno).ToList(),
                             ListaDeStatus = ObterStatusPermitidoComprovante(),
                             ListaDeSituacao = ObterSitiacoesPermitidaComprovante()
                         });
                         if (!transferenciaEntreContas.Any())
                         {
-                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroIdentificacao));
+                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroPagamento));
                             throw new Exception(_mensagemPrevisoesNaoPermitidasImprimir.Replace("{0}", previsoesPagamentoNaoGeraramComprovante));
                         }
 
@@ -97,13 +97,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     {
                         var boletos = _servicoDePagamento.ObterPor(new FiltroBoletoPagamento()
                         {
-                            ListaDeIds = transferenciaAgrupada.Select(ta => ta.Id).ToList(),
+                            ListaDeIds = transferenciaAgrupada.Select(ta => (long)ta.NumeroInterno).ToList(),
                             StatusIds = ObterStatusPermitidoComprovante(),
                             SituacaoIds = ObterSitiacoesPermitidaComprovante()
                         });
                         if (!boletos.Any())
                         {
-                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroIdentificacao));
+                            var previsoesPagamentoNaoGeraramComprovante = string.Join(',', transferenciaAgrupada.Select(p => p.NumeroPagamento));
                             throw new Exception(_mensagemPrevisoesNaoPermitidasImprimir.Replace("{0}", previsoesPagamentoNaoGeraramComprovante));
                         }
 
@@ -116,7 +116,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // an error instead of an empty PDF.
                 if (!comprovantesGerados.Any())
                 {
-                    throw new Exception("Erro na geração do(s) coprovante(s) [" + string.Join(",", previsaoSelecaoDto.Select(p => p.NumeroIdentificacao)) + "]!");
+                    throw new Exception("Erro na geração do(s) coprovante(s) [" + string.Join(",", previsaoSelecaoDto.Select(p => p.NumeroPagamento)) + "]!");
                 }
 
                 var pdfComprovantes = obterPdfComprovantes(comprovantesGerados);
@@ -192,22 +192,22 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 IServicoDePagamento _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
-                var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreConta, (int)TiposDeMeioPagamento.TransferenciaParaCliente };
+                var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreContas, (int)TiposDeMeioPagamento.TransferenciaParaCliente };
 
                 List<AdministracaoPagamentoPrevisaoSelecaoDto> retorno = new List<AdministracaoPagamentoPrevisaoSelecaoDto>();
                 // Items already in the requested situation are skipped without an error. Transfers
                 // are never changed here; they are returned with an error message instead.
-                var previsaoSelecaoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.SituacaoId != previsaoAlteracaoDto.NovaSituacaoId && !listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoDePagamentoId));
+                var previsaoSelecaoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.SituacaoId != previsaoAlteracaoDto.NovaSituacaoId && !listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoMeioDePagamento));
                 // This list is materialized so that the LogErro values set below stay on the same
                 // objects that are returned.
-                var previsaoSelecaoFazerPagamentoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.SituacaoId != previsaoAlteracaoDto.NovaSituacaoId && listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoDePagamentoId)).ToList();
+                var previsaoSelecaoFazerPagamentoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.SituacaoId != previsaoAlteracaoDto.NovaSituacaoId && listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoMeioDePagamento)).ToList();
                 previsaoSelecaoFazerPagamentoDto.ForEach(p => p.LogErro = "Tipo de pagamento não pode ser alterado pord esta funcionalidade!");
 
                 retorno.AddRange(previsaoSelecaoFazerPagamentoDto);
 
                 // The new situation id is cast straight to BoletoSituacao with no range check.
                 var boletoSituacao = (BoletoSituacao)previsaoAlteracaoDto.NovaSituacaoId;
-                var boletos = _servicoDePagamento.ObterPor(previsaoSelecaoDto.Select(p => p.Id).ToList());
+                var boletos = _servicoDePagamento.ObterPor(previsaoSelecaoDto.Select(p => (long)p.NumeroInterno).ToList());
                 _servicoDePagamento.AlterarSituacaoPrevisaoPagamento(boletos, boletoSituacao);
                 // The boolean is true only when no item was rejected. Items skipped because they
                 // already had the target situation are not reported.
@@ -229,12 +229,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 IServicoDePagamento _servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
-                var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreConta, (int)TiposDeMeioPagamento.TransferenciaParaCliente };
+                var listaDeTipoDePagamentoNaoPermitido = new List<int> { (int)TiposDeMeioPagamento.TransferenciaEntreContas, (int)TiposDeMeioPagamento.TransferenciaParaCliente };
 
                 // This query stays deferred and is enumerated again in the error loop. Setting
                 // LogErro there works only while the request list holds the same DTO instances.
-                var previsaoSelecaoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.ContratoId != previsaoAlteracaoDto.NovoContatoId && !listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoDePagamentoId));
-                var previsaoSelecaoFazerPagamentoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.ContratoId != previsaoAlteracaoDto.NovoContatoId && listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoDePagamentoId)).ToList();
+                var previsaoSelecaoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.ContratoId != previsaoAlteracaoDto.NovoContatoId && !listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoMeioDePagamento));
+                var previsaoSelecaoFazerPagamentoDto = previsaoAlteracaoDto.PrevisaoSelecao.Where(p => p.ContratoId != previsaoAlteracaoDto.NovoContatoId && listaDeTipoDePagamentoNaoPermitido.Contains(p.TipoMeioDePagamento)).ToList();
                 List<AdministracaoPagamentoPrevisaoSelecaoDto> retorno = new List<AdministracaoPagamentoPrevisaoSelecaoDto>();
                 previsaoSelecaoFazerPagamentoDto.ForEach(p => p.LogErro = "Tipo de pagamento não pode ser alterado pord esta funcionalidade!");
                 retorno.AddRange(previsaoSelecaoFazerPagamentoDto);
@@ -243,7 +243,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // A null NovoContatoId becomes 0 through GetValueOrDefault before the contract
                 // lookup.
                 ContratoBancarioDePagamento novoContrato = _servicoDeContrato.ObterPor(previsaoAlteracaoDto.NovoContatoId.GetValueOrDefault(), true);
-                var boletos = _servicoDePagamento.ObterPor(previsaoSelecaoDto.Select(p => p.Id).ToList());
+                var boletos = _servicoDePagamento.ObterPor(previsaoSelecaoDto.Select(p => (long)p.NumeroInterno).ToList());
                 // The transfer returns per-item errors instead of throwing, so some items can move
                 // while others fail.
                 var logErroProcessoPagamentos = _servicoDePagamento.TransferirPagamentoDeContrato(boletos, novoContrato);
@@ -253,9 +253,9 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     // Errors are matched back to the request by identification number. Errors with
                     // no matching item, or whose item is already reported, are ignored so each
                     // item appears at most once.
-                    var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(p => p.NumeroIdentificacao == logErroProcessoPagamento.ObterIdentificacao());
+                    var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(p => p.NumeroPagamento == logErroProcessoPagamento.CodigoDocumento);
 
-                    if (previsaoComErro == null || retorno.Exists(p => p.NumeroIdentificacao == logErroProcessoPagamento.ObterIdentificacao()))
+                    if (previsaoComErro == null || retorno.Exists(p => p.NumeroPagamento == logErroProcessoPagamento.CodigoDocumento))
                     {
                         continue;
                     }

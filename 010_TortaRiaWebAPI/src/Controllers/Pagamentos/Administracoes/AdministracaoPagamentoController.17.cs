@@ -113,7 +113,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                                 foreach (var boleto1 in boleto)
                                 {
                                     var administracaoPagamentoPrevisaoSelecaoDto =
-                                        grupo.FirstOrDefault(f => f.NumeroInterno == boleto1.Id);
+                                        grupo.FirstOrDefault(f => f.NumeroInterno == boleto1.BoeKey);
                                     if (string.IsNullOrEmpty(administracaoPagamentoPrevisaoSelecaoDto?.Observacao))
                                         continue;
 
@@ -176,7 +176,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     case TiposDeMeioPagamento.TransferenciaEntreContas:
                         // Account transfers return only event history; Parcelas stays as the
                         // caller sent it.
-                        previsaoSelecaoDto.Ocorrencias = ocorrenciasDoPagamento.ObterPorTransferencia(previsaoSelecaoDto.NumeroInterno);
+                        previsaoSelecaoDto.Ocorrencias = ocorrenciasDoPagamento.ObterPorTransferencia(previsaoSelecaoDto.NumeroInterno).ToList();
                         // PreencherCombo fills display fields on the events in place, so it must
                         // run after Ocorrencias is assigned.
                         servicoOcorrenciaPagamento.PreencherCombo(previsaoSelecaoDto.Ocorrencias, true);
@@ -185,7 +185,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     case TiposDeMeioPagamento.TransferenciaParaCliente:
                         // Customer transfer installments are mapped to Parcela so the response has
                         // the same shape as for slips.
-                        previsaoSelecaoDto.Parcelas = ConverteParcelasClienteEmParcelas(servicoPrevisao.ObterTransferenciaClienteParcelasPor(previsaoSelecaoDto.NumeroInterno));
+                        previsaoSelecaoDto.Parcelas = ConverteParcelasClienteEmParcelas(servicoPrevisao.ObterTransferenciaClienteParcelasPor(new List<int> { previsaoSelecaoDto.NumeroInterno }));
                         servicoDeParcela.PreencherComboParcela(previsaoSelecaoDto.Parcelas, true);
                         previsaoSelecaoDto.Ocorrencias = ocorrenciasDoPagamento.ObterPorTransferenciaCliente(previsaoSelecaoDto.NumeroInterno);
                         servicoOcorrenciaPagamento.PreencherCombo(previsaoSelecaoDto.Ocorrencias, true);
@@ -316,7 +316,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 CodigoDoTipoDeDocumento = parcelaCliente.CodigoDoTipoDeDocumento,
                 DescricaoTipoDeDocumento = parcelaCliente.DescricaoTipoDeDocumento,
                 NumeroDaParcela = parcelaCliente.NumeroDaParcela.To<short>(),
-                CodigoDoStatusDaParcela = parcelaCliente.CodigoDoStatusDaParcela,
+                CodigoDoStatusDaParcela = (int)(parcelaCliente.Status == MeldeVel.Dominio.Pagamentos.ParcelaClientes.StatusDaParcelaCliente.Fechado ? StatusDaParcela.Fechado : StatusDaParcela.Aberto),
                 ValorParcela = parcelaCliente.ValorParcela,
                 SaldoParcela = parcelaCliente.SaldoParcela,
                 TotalAPagar = parcelaCliente.TotalAPagar,

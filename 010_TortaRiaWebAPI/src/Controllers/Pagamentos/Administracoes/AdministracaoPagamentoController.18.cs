@@ -108,6 +108,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 QuantidadeAssinaturas = b.QuantidadeAssinaturas,
                 SegmentoDoBoletoCombo = b.SegmentosDeBoletoCombo,
                 SituacaoCombo = b.SituacaoCombo,
+                SituacaoId = b.SituacaoDoBoleto,
+                ContratoId = b.CodigoDoContrato,
                 StatusCombo = b.StatusCombo,
                 TipoChavePixCombo = b.TipoChavePixCombo,
                 TipoContaFornecedorCombo = b.TipoContaFornecedorCombo,
@@ -143,8 +145,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // only for those types, nothing is left and slips are skipped.
                 var tiposParaRemoverDaLista = new List<int>
                 {
-                    TiposDeMeioPagamento.BaixaPagamento.To<int>(),
-                    TiposDeMeioPagamento.BaixaReemvolso.To<int>(),
+                    TiposDeMeioPagamento.TransferenciaEntreContas.To<int>(),
+                    TiposDeMeioPagamento.TransferenciaParaCliente.To<int>(),
                     TiposDeMeioPagamento.AutorizacaoDePagamento.To<int>(),
                 };
 
@@ -212,7 +214,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // The requested types arrive as strings, so the enum is turned into its integer
                 // and then into text before the comparison. For example, a code of 5 is matched
                 // against "5".
-                if (!filtroPrevisaoDto.TiposDePagamento.Contains(TiposDeMeioPagamento.BaixaPagamento.To<int>().ToString())) return null;
+                if (!filtroPrevisaoDto.TiposDePagamento.Contains(TiposDeMeioPagamento.TransferenciaEntreContas.To<int>().ToString())) return null;
             }
 
             var filtro = new FiltroTransferenciaEntreConta
@@ -263,7 +265,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             if (filtroPrevisaoDto.TiposDePagamento?.Any() ?? false)
             {
                 // The comparison is string-based, the same as for account transfers.
-                if (!filtroPrevisaoDto.TiposDePagamento.Contains(TiposDeMeioPagamento.BaixaReemvolso.To<int>().ToString())) return null;
+                if (!filtroPrevisaoDto.TiposDePagamento.Contains(TiposDeMeioPagamento.TransferenciaParaCliente.To<int>().ToString())) return null;
             }
 
             var filtro = new FiltroTransferenciaParaCliente

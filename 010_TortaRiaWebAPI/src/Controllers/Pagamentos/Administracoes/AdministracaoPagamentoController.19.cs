@@ -59,13 +59,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 }
 
-                var tipoSegmentoDeBoleto = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Convenio
+                var tipoSegmentoDeBoleto = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao
                     ? linhaDigitavelOuCodigoDeBarras.SegmentoDoBoleto
-                    : TipoSegmentoDeBoletoEnum.NaoIdentificado;
+                    : TipoSegmentoDeBoletoEnum.NaoDefinido;
 
                 var tipoMeioPagamento =
-                    linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Convenio
-                        ? TiposDeMeioPagamento.ConvenioCobranca
+                    linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao
+                        ? TiposDeMeioPagamento.BoletoDeArrecadacao
                         : TiposDeMeioPagamento.Boleto;
 
                 var listaSegmentoDeBoleto = ObterSegmentoDoBoleto(tipoSegmentoDeBoleto);
@@ -78,7 +78,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 var formasDePagamentoBancos = todosOsTiposDeFormasDePagamentoBanco.ObterTodos().Where(c => vinculoFormaPagtoBancoMeioPagto.Keys.Contains(c.Key)).ToList();
 
-                var segmentosNaoPermitidoForaDaForma = new List<TipoSegmentoDeBoletoEnum> { TipoSegmentoDeBoletoEnum.Segmento3, TipoSegmentoDeBoletoEnum.Segmento2, TipoSegmentoDeBoletoEnum.Segmento4 };
+                var segmentosNaoPermitidoForaDaForma = new List<TipoSegmentoDeBoletoEnum> { TipoSegmentoDeBoletoEnum.EnergiaEletricaEGas, TipoSegmentoDeBoletoEnum.Saneamento, TipoSegmentoDeBoletoEnum.Telecomunicacoes };
                 // Segments 2, 3 and 4 must map to a configured form, so the "not configured"
                 // option is offered only for the other segments.
                 if (!segmentosNaoPermitidoForaDaForma.Contains(linhaDigitavelOuCodigoDeBarras.SegmentoDoBoleto))
@@ -92,14 +92,14 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // bank and a line with no bank code still yields MesmaInstituicao.
                 if (contratoMeioPagamento.CodigoDoBanco == linhaDigitavelOuCodigoDeBarras.CodigoDoBanco)
                 {
-                    formaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.MesmaInstituicao.To<int>();
+                    formaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.LiquidacaoTitulosDoProprioBanco.To<int>();
                 }
                 // OutraInstituicao is chosen only when the line carries a bank code; with an empty
                 // code the default form or the MesmaInstituicao choice stays.
                 if (contratoMeioPagamento.CodigoDoBanco != linhaDigitavelOuCodigoDeBarras.CodigoDoBanco &&
                     !string.IsNullOrEmpty(linhaDigitavelOuCodigoDeBarras.CodigoDoBanco))
                 {
-                    formaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.OutraInstituicao.To<int>();
+                    formaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.PagamentoDeTitulosDeOutrosBancos.To<int>();
                 }
 
                 DateTime? dataVencimento;
@@ -173,8 +173,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 return Ok(new
                 {
                     Linha = linhaDigitavelOuCodigoDeBarras,
-                    PermiteBoletoVencido = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Generico,
-                    PermiteBoletoSemValor = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Convenio,
+                    PermiteBoletoVencido = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoBancario,
+                    PermiteBoletoSemValor = linhaDigitavelOuCodigoDeBarras.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao,
                     DataDeVencimentoDoTributo = dataVencimento,
                     FormaDePagamentoBancoId = formaDePagamentoBanco,
                     DataDeVencimento = vencimento,
@@ -230,7 +230,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
         {
             // Tax forms and their dates apply only to Convenio bills; for any other bill 0 is
             // returned, which the caller reads as "no override".
-            if (linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.Convenio)
+            if (linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
             {
                 dataVencimento = null;
                 return 0;

@@ -173,7 +173,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                             case TiposDeMeioPagamento.TransferenciaParaCliente:
                                 // Transfers to a client are looked up by Identificador. Transfers
                                 // between accounts and boletos use NumeroInterno instead.
-                                var transferenciasParaCliente = servicoDeTransferenciaParaCliente.ObterPor(new FiltroTransferenciaParaCliente { ListaDeIds = agrupamentoPrevisao.Select(c => c.Identificador).ToList() });
+                                var transferenciasParaCliente = servicoDeTransferenciaParaCliente.ObterPor(new FiltroTransferenciaParaCliente { ListaDeIds = agrupamentoPrevisao.Select(c => c.NumeroInterno).ToList() });
                                 pagamentosSelecao.AddRange(servicoPagamento.ObterPagamentosParaProcessamentoOnline(transferenciasParaCliente));
                                 break;
 
@@ -223,8 +223,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                     if (!string.IsNullOrEmpty(pagamentoExcessao.NrTransferencia))
                     {
-                        var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(p => p.NrTransferencia == pagamentoExcessao.NrTransferencia);
-                        if (previsaoComErro != null && !elementosComErro.Exists(p => p.NrTransferencia == pagamentoExcessao.NrTransferencia))
+                        var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(p => p.NumeroPagamento == pagamentoExcessao.NrTransferencia);
+                        if (previsaoComErro != null && !elementosComErro.Exists(p => p.NumeroPagamento == pagamentoExcessao.NrTransferencia))
                         {
                             previsaoComErro.LogErro = pagamentoExcessao.MensagemErro;
                             elementosComErro.Add(previsaoComErro);

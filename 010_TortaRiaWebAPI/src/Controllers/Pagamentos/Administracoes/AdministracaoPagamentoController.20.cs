@@ -62,7 +62,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
             // This recalculates the instalment from the field named in NomeDaColuna. The Parcela
             // from the request is accessed without a null check here, even though the line above
             // tolerates a null.
-            var parcelaAtualizada = servicoParcela.ObtemNovaParcelaPeloCampo(calcularParcelaDto.Parcela, calcularParcelaDto.NomeDaColuna, taxasFiltradas, false, 0, false);
+            var parcelaAtualizada = servicoParcela.ObtemNovaParcelaPeloCampo(calcularParcelaDto.Parcela, calcularParcelaDto.NomeDaColuna, taxasFiltradas, 0, false);
 
             // Only the three percentages are rounded to 2 decimals. For example, 1.23456 becomes
             // 1.23. Other values are returned exactly as the service produced them.
@@ -175,14 +175,14 @@ public partial class AdministracaoPagamentoController : Apps.AppController
 
                 codigoDoBancoNoMeioPagamento = meioDePagamentoBoletoDto.CodigoDoBanco;
 
-                contratoPagamentoBoleto = servicoDoContrato.ObterPorCodigo(meioDePagamentoBoletoDto.CodigoDoContrato, buscaEhDoBanco: true);
+                contratoPagamentoBoleto = servicoDoContrato.ObterPorCodigo(meioDePagamentoBoletoDto.CodigoDoContrato, comLayout: true);
                 codigoBancoDoContrato = servicoDoContrato.ObterPorCodigo(contratoPagamentoBoleto.Codigo)?.CodigoDoBanco;
                 meioDePagamentoBoletoDto.Contrato = contratoPagamentoBoleto;
                 // When the slip is paid through the Inter type and its bank code differs from the
                 // contract's bank, the bank payment form is forced to TED. Otherwise the value
                 // chosen in the request is kept. The bank code is compared as a string, so a null
                 // contract bank code also counts as a difference.
-                meioDePagamentoBoletoDto.FormaDePagamentoBanco = codigoDoBancoNoMeioPagamento != codigoBancoDoContrato && meioDePagamentoBoletoDto.TiposDeMeioDePagamentoBoleto == TiposDeMeioDePagamentoBoleto.Inter ? TiposDeFormaDePagamentoBancoEnum.Ted : meioDePagamentoBoletoDto.FormaDePagamentoBanco;
+                meioDePagamentoBoletoDto.FormaDePagamentoBanco = codigoDoBancoNoMeioPagamento != codigoBancoDoContrato && meioDePagamentoBoletoDto.TiposDeMeioDePagamentoBoleto == TiposDeMeioDePagamentoBoleto.BoletoBancario ? TiposDeFormaDePagamentoBancoEnum.TedOutraTitularidade : meioDePagamentoBoletoDto.FormaDePagamentoBanco;
                 
                 // This check runs only after the contract has already been looked up and attached
                 // by its code. A zero or negative code therefore reaches ObterPorCodigo before
@@ -225,9 +225,9 @@ public partial class AdministracaoPagamentoController : Apps.AppController
                 // A bank slip changes the payment type from Boleto to Previo. This happens only
                 // after the value and credit validations, so those validations always see the type
                 // set just above as Boleto.
-                if(meioDePagamentoBoletoDto.TipoDoBoleto == (int)TiposDeMeioDePagamentoBoleto.Bancario)
+                if(meioDePagamentoBoletoDto.TipoDoBoleto == (int)TiposDeMeioDePagamentoBoleto.BoletoBancario)
                 {
-                    meioDePagamentoBoletoDto.TipoDePagamento = TiposDeMeioPagamento.Previo;                  
+                    meioDePagamentoBoletoDto.TipoDePagamento = TiposDeMeioPagamento.Boleto;                  
                 }
                 previsao.VinculeMeioDePagamento(meioDePagamentoBoletoDto);
             }
@@ -256,9 +256,9 @@ public partial class AdministracaoPagamentoController : Apps.AppController
                             meioPagamentoTransferenciaDto.EhPix,
                             meioPagamentoTransferenciaDto.EhPixOutroBanco
                         ),
-                    TipoDoBoleto = TiposDeMeioDePagamentoBoleto.Nenhum.To<int>(),
-                    SegmentoDoBoleto = TipoSegmentoDeBoletoEnum.O,
-                    FormaDePagamentoBanco = (meioPagamentoTransferenciaDto.FormaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoDefinido) ? meioPagamentoTransferenciaDto.FormaDePagamentoBanco : TiposDeFormaDePagamentoBancoEnum.NaoDefinido,
+                    TipoDoBoleto = TiposDeMeioDePagamentoBoleto.NaoDefinido.To<int>(),
+                    SegmentoDoBoleto = TipoSegmentoDeBoletoEnum.NaoDefinido,
+                    FormaDePagamentoBanco = ((TiposDeFormaDePagamentoBancoEnum)meioPagamentoTransferenciaDto.FormaDePagamentoBanco != TiposDeFormaDePagamentoBancoEnum.NaoConfigurada) ? (TiposDeFormaDePagamentoBancoEnum)meioPagamentoTransferenciaDto.FormaDePagamentoBanco : TiposDeFormaDePagamentoBancoEnum.NaoConfigurada,
                     BeneficiarioDePagamento = meioPagamentoTransferenciaDto.BeneficiarioDePagamento,
                     ItemDeFormulario = meioPagamentoTransferenciaDto.ItemDeFormulario,
                     Observacoes = meioPagamentoTransferenciaDto.Observacao,
@@ -279,7 +279,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
                     TipoContaFornecedor = contaBancariaDoParceiro.TipoConta // Gravação do tipo de conta do fornecedor no ato da transferência.
                 };
 
-                contratoPagamentoTransferencia = servicoDoContrato.ObterPorCodigo(meioDePagamentoTransferenciaDto.CodigoDoContrato, buscaEhDoBanco: true);
+                contratoPagamentoTransferencia = servicoDoContrato.ObterPorCodigo(meioDePagamentoTransferenciaDto.CodigoDoContrato, comLayout: true);
                 codigoBancoDoContratoTransferencia = servicoDoContrato.ObterPorCodigo(contratoPagamentoTransferencia.Codigo)?.CodigoDoBanco;
                 meioDePagamentoTransferenciaDto.Contrato = contratoPagamentoTransferencia;
 
@@ -295,7 +295,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
 
                 var tiposDeTransferenciaComCreditoEmContaOuPixOutroBanco =
                     new List<TiposDeTransferenciaEnum>()
-                        {TiposDeTransferenciaEnum.CreditoEmConta, TiposDeTransferenciaEnum.PixOutroBanco};
+                        {TiposDeTransferenciaEnum.CreditoEmConta, TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco};
 
                 // Crédito em conta pode ser feito tanto no mesmo banco quanto em outro banco, porém ambos são a mesma transferência para o sap, portanto deve-se verificar isso.
                 // Mesma coisa para PIX dentro do mesmo banco e PIX em outros bancos.
@@ -304,7 +304,7 @@ public partial class AdministracaoPagamentoController : Apps.AppController
                     // Account credit and PIX to another bank are switched to a transfer forecast.
                     // This must happen before the supplier credit check below, which receives the
                     // updated payment method.
-                    meioDePagamentoTransferenciaDto.AtualizarMeioDePagamento(TiposDeMeioPagamento.PrevioTransferencia);
+                    meioDePagamentoTransferenciaDto.AtualizarMeioDePagamento(TiposDeMeioPagamento.Transferencia);
                 }
 
                 // Valida crédito do fornecedor em outro MP

@@ -274,7 +274,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes {
             if (contratoPadraoDaPrevisao != null) {
                 // Reloaded by code with buscarInformacoesAdicionais so DescricaoComContaEBanco is
                 // filled for the response text.
-                contratoPadraoDaPrevisao = todosOsContratosBancarios.ObterPorCodigo(contratoPadraoDaPrevisao.Codigo, buscarInformacoesAdicionais: true);
+                contratoPadraoDaPrevisao = todosOsContratosBancarios.ObterPorCodigo(contratoPadraoDaPrevisao.Codigo, comLayout: true);
             }
 
             return contratoPadraoDaPrevisao;

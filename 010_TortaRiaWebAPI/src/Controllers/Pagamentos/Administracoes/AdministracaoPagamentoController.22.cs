@@ -34,7 +34,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             var filiaisUsuario = ObterFilialUsuario();
 
             //Regra de negocio junto as forma de pagamento
-            var formasDePagamento = _service.GetRequiredService<ITodasAsFormasDePagamento>().ObterPorTipo(TiposDaFormaDePagamento.PagamentoFornecedor).Where(c => !string.IsNullOrEmpty(c.Descricao)).ToList();
+            var formasDePagamento = _service.GetRequiredService<ITodasAsFormasDePagamento>().ObterPorTipo(TiposDaFormaDePagamento.Pagamento).Where(c => !string.IsNullOrEmpty(c.Descricao)).ToList();
             var servicoDePagamento = _service.GetRequiredService<IServicoDePagamento>();
             var servicoEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
             var tiposDeJurosParcela = servicoEnumeradores.ObterTodos<ParcelaTipoDeJurosEnum>();
@@ -108,7 +108,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             var parametroPagamento = _service.GetRequiredService<ITodosOsParametros>().Obter();
             // The "Nenhum" payment means is excluded so it never appears as a selectable payment
             // type.
-            var todosTiposDeMeioDePgto = _service.GetRequiredService<ITodosOsTiposDeMeioDePgto>().Todos().Where(c => c.Codigo != (int)TiposDeMeioPagamento.Nenhum).ToList();
+            var todosTiposDeMeioDePgto = _service.GetRequiredService<ITodosOsTiposDeMeioDePgto>().Todos().Where(c => c.Codigo != (int)TiposDeMeioPagamento.NaoConfigurado).ToList();
             // The range is sent as one "dd/MM/yyyy - dd/MM/yyyy" string, so any parsing on the
             // receiving side depends on this exact format and separator.
             var dataVencimentos = primeiroDiaDoMes.ToString("dd/MM/yyyy") + " - " + ultimoDiaDoMes.ToString("dd/MM/yyyy");
@@ -117,7 +117,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
             var dadosAuxiliaresFiltro = new AdministracaoPagamentoAuxiliaresFiltroDto
             {
-                TipoTransferenciaEntreContas = TiposDeMeioPagamento.TransferenciaContaBancaria,
+                TipoTransferenciaEntreContas = TiposDeMeioPagamento.TransferenciaEntreContas,
                 EhParaExibirPagamentoOnline = servicoDePagamento.EhParaExibirPagamentoOnline(),
                 Filiais = filiaisUsuario.Select(f => new DadosParaCombo { Codigo = f.Codigo.ToString(), Descricao = f.NomeDaEmpresa }).ToList(),
                 FormasPagamento = formasDePagamento.Select(p => new DadosParaCombo { Codigo = p.Codigo, Descricao = p.Descricao }).ToList(),

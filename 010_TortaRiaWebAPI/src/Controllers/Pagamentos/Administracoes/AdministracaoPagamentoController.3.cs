@@ -48,7 +48,7 @@ public partial class AdministracaoPagamentoController : AppController
             // Each payment type is loaded through its own service, so selections are grouped by
             // TipoDoMeioDoPagamento and each group is read in one query by its list of Codigo
             // values.
-            var grouped = previsaoSelecaoDto.GroupBy(p => p.TipoDoMeioDoPagamento);
+            var grouped = previsaoSelecaoDto.GroupBy(p => p.TipoMeioDePagamento);
 
             var previsaoComProblemasParaEnviar = new List<AdministracaoPagamentoPrevisaoSelecaoDto>();
             var pagamentosSelecao = new List<PagamentoSelecao>();
@@ -62,23 +62,23 @@ public partial class AdministracaoPagamentoController : AppController
 
                     switch (tipoMeioPagamento)
                     {
-                        case TiposDeMeioPagamento.TransferenciaInterna:
+                        case TiposDeMeioPagamento.TransferenciaParaCliente:
                             var transParaClientes = _servicoDeTransferenciaParaCliente.ObterPor(new FiltroTransferenciaParaCliente
                             {
-                                ListaDeIds = previsoesGrupo.Select(x => x.Codigo).ToList()
+                                ListaDeIds = previsoesGrupo.Select(x => x.NumeroInterno).ToList()
                             });
                             pagamentosSelecao.AddRange(_servicoDePagamento.ObterPagamentosParaProcessamentoOnline(transParaClientes));
                             break;
                         case TiposDeMeioPagamento.TransferenciaEntreContas:
                             var trans = _servicoDeTransferenciaEntreConta.ObterPor(new FiltroTransferenciaEntreConta
                             {
-                                ListaDeIds = previsoesGrupo.Select(x => x.Codigo).ToList()
+                                ListaDeIds = previsoesGrupo.Select(x => x.NumeroInterno).ToList()
                             });
 
                             pagamentosSelecao.AddRange(_servicoDePagamento.ObterPagamentosParaProcessamentoOnline(trans));
                             break;
                         default:
-                            var boletos = _servicoDePagamento.ObterPor(previsoesGrupo.Select(x => x.Codigo).ToList(), false);
+                            var boletos = _servicoDePagamento.ObterPor(previsoesGrupo.Select(x => (long)x.NumeroInterno).ToList(), false);
                             pagamentosSelecao.AddRange(_servicoDePagamento.ObterPagamentosParaProcessamentoOnline(boletos));
                             break;
                     }
@@ -108,11 +108,11 @@ public partial class AdministracaoPagamentoController : AppController
                     // conversion for those rows, an int cast for the rest, so large keys only
                     // match rows with that flag set.
                     var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(x => x.ExComCodigoDoCedente
-                                                                                 ? x.Codigo == Convert.ToInt64(erro.ChaveDoBoleto)
-                                                                                 : x.Codigo == (int)erro.ChaveDoBoleto);
+                                                                                 ? x.NumeroInterno == Convert.ToInt64(erro.ChaveDoBoleto)
+                                                                                 : x.NumeroInterno == (int)erro.ChaveDoBoleto);
                     // A selection already reported from the loading step keeps its first message
                     // and is not added a second time.
-                    if (previsaoComErro is not null && !previsaoComProblemasParaEnviar.Exists(x => x.Codigo == previsaoComErro.Codigo))
+                    if (previsaoComErro is not null && !previsaoComProblemasParaEnviar.Exists(x => x.NumeroInterno == previsaoComErro.NumeroInterno))
                     {
                         previsaoComErro.LogErro = erro.MensagemErro;
                         previsaoComProblemasParaEnviar.Add(previsaoComErro);
@@ -123,8 +123,8 @@ public partial class AdministracaoPagamentoController : AppController
                 {
                     // Transfers are matched by their transfer number, not by Codigo; only the
                     // first selection with that number gets the error.
-                    var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(x => x.ComNroTransferencia == erro.NrTransferencia);
-                    if (previsaoComErro is not null && !previsaoComProblemasParaEnviar.Exists(x => x.Codigo == previsaoComErro.Codigo))
+                    var previsaoComErro = previsaoSelecaoDto.FirstOrDefault(x => x.NumeroPagamento == erro.NrTransferencia);
+                    if (previsaoComErro is not null && !previsaoComProblemasParaEnviar.Exists(x => x.NumeroInterno == previsaoComErro.NumeroInterno))
                     {
                         previsaoComErro.LogErro = erro.MensagemErro;
                         previsaoComProblemasParaEnviar.Add(previsaoComErro);

@@ -44,7 +44,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 if (tipoTransferenciasProprias.Contains(transferenciaEntreConta.TiposDeTransferenciaEnum))
                     tipoMeioDePagamento = TiposDeMeioPagamento.Investimento;
 
-                var filtros = ContruaListaDeFiltro(tipoMeioDePagamento, TipoSegmentoDeBoletoEnum.TransferenciaEntreContas, transferenciaEntreConta.TiposDeTransferenciaEnum);
+                var filtros = ContruaListaDeFiltro(tipoMeioDePagamento, TipoSegmentoDeBoletoEnum.NaoDefinido, transferenciaEntreConta.TiposDeTransferenciaEnum);
                 // Keys are the payment method as int so they can be matched against the keys from
                 // ObterTodos. A duplicate payment method among the links makes ToDictionary throw.
                 var vinculoFormaPagtoBancoMeioPagto = servicoDervinculoFormaPagtoBancoComMeioDePagto.ObterPor(filtros).ToDictionary(c => ((int)c.FormaDePagamentoBanco), c => c.Codigo);
@@ -127,12 +127,12 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                         comboDeFilial,
                         comboTipoTransferencia = new
                         {
-                            TiposDeTransferenciaEnum.BancoParaBanco,
-                            TiposDeTransferenciaEnum.Tev,
-                            TiposDeTransferenciaEnum.PixBrasil,
+                            TiposDeTransferenciaEnum.CONTA_CORRENTE,
+                            TiposDeTransferenciaEnum.CreditoEmConta,
+                            TiposDeTransferenciaEnum.PIX,
                             TiposDeTransferenciaEnum.InvestimentoParaBanco,
                             TiposDeTransferenciaEnum.BancoParaInvestimento,
-                            TiposDeTransferenciaEnum.Ted
+                            TiposDeTransferenciaEnum.TED_CIP
                         },
                     },
                     transferenciaEntreConta,
@@ -187,8 +187,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // Every transfer prepared here is reset to pending, open and transfer-type
                 // payment, regardless of what the client sent.
-                transferenciaEntreConta.SituacaoEnum = BoletoSituacao.Pendente;
-                transferenciaEntreConta.StatusEnum = BoletoStatus.Aberto;
+                transferenciaEntreConta.SituacaoEnum = BoletoSituacao.Gerado;
+                transferenciaEntreConta.StatusEnum = BoletoStatus.Gerado;
                 transferenciaEntreConta.MeioDePagamentoEnum = TiposDeMeioPagamento.Transferencia;
 
                 // The amount in words is only filled for positive values. For zero or negative

@@ -338,19 +338,19 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 previsao.MeioDePagamento = ObterMeioPagamentoDe(new AdministracaoPagamentoBoletoDto().CopyPropertiesFrom(previsao));
 
                 //Forma de Pagamento Banco
-                previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DOC;
+                previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DocTed;
                 // Pix QR code is the default on the payment method. A bank different from the
                 // contract's bank switches it to DOC.
-                previsao.MeioDePagamento.FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.PIXQRCode;
+                previsao.MeioDePagamento.FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco;
 
                 if (pixQrCode.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco)
                 {
-                    previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DOC;
-                    previsao.MeioDePagamento.FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.DOC;
+                    previsao.FormaDePagamentoBanco = (int)TiposDeFormaDePagamentoBancoEnum.DocTed;
+                    previsao.MeioDePagamento.FormaDePagamentoBanco = TiposDeFormaDePagamentoBancoEnum.DocTed;
                 }
 
                 //Lista de Combo de Forma de Pagamento Banco
-                var filtros = ContruaListaDeFiltro(TiposDeMeioPagamento.PixQrCode, TipoSegmentoDeBoletoEnum.NAO_INFORMADO, TiposDeTransferenciaEnum.NAO_INFORMADO);
+                var filtros = ContruaListaDeFiltro(TiposDeMeioPagamento.PixQrCode, TipoSegmentoDeBoletoEnum.NaoDefinido, TiposDeTransferenciaEnum.Nenhum);
                 // One entry per bank payment form linked to the Pix QR code payment method, keyed
                 // by the form's int value. A repeated form would make ToDictionary throw.
                 var vinculoFormaPagtoBancoMeioPagto = todosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento.ObterPor(filtros)?.ToDictionary(v => v.FormaDePagamentoBanco.To<int>(), c => c.Codigo);
@@ -360,7 +360,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 bool valorPagamentoSelecionar = true;
                 if (previsao != null && previsao.BPBankCod == (pixQrCode?.CodigoDoBanco ?? previsao.BPBankCod))
                 {
-                    previsao.FormaDePagamentoBanco = ((int)TiposDeFormaDePagamentoBancoEnum.PIXQRCode).To<int>();
+                    previsao.FormaDePagamentoBanco = ((int)TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco).To<int>();
                 }
 
                 // When the QR code names a bank other than the forecast's bank, DOC is chosen. In
@@ -368,7 +368,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // form in the combo is used.
                 if (previsao != null && (!string.IsNullOrEmpty(pixQrCode?.CodigoDoBanco) && previsao.BPBankCod != pixQrCode.CodigoDoBanco))
                 {
-                    previsao.FormaDePagamentoBanco = ((int)TiposDeFormaDePagamentoBancoEnum.DOC).To<int>();
+                    previsao.FormaDePagamentoBanco = ((int)TiposDeFormaDePagamentoBancoEnum.DocTed).To<int>();
                 }
                 else
                 {

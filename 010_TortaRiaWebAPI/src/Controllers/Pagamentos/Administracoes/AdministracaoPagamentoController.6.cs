@@ -33,7 +33,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, ePodeAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDoContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var todasAsFinalidadesDeTedOuDoc = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
@@ -94,7 +94,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // Combos are filled after the first boleto's form item has been set. The first
                 // boleto is the same instance inside the list, so it is filled too.
-                servicoDePagamento.PreencherCombosPrevisoes(boletosPreenchidos, chamadaPorCodigoDeBarras: true);
+                servicoDePagamento.PreencherCombosPrevisoes(boletosPreenchidos, true);
 
                 return Ok(new
                 {
@@ -144,7 +144,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, ePodeAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransL, TipoDePermissaoEnum.Completa, true);
 
                 var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();
@@ -213,7 +213,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try 
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, ePodeAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, TipoDePermissaoEnum.Completa, true);
 
                 var contasBancariasDoParceiro = _service.GetRequiredService<ITodasAsContasBancariasDoParceiro>();
                 var servicoDePagamento = _service.GetService<IServicoDePagamento>();
@@ -272,7 +272,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 _permissao = _service.GetRequiredService<IPermissao>();
                 // This batch uses a different permission than the single payment order endpoints,
                 // which use PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, ePodeAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTrans, TipoDePermissaoEnum.Completa, true);
 
                 var servicoDoContrato = _service.GetRequiredService<IServicoDoContrato>();
                 var todasAsFinalidadesDeTedOuDoc = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
@@ -293,7 +293,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // Combos are filled in place, so the first boleto returned below is already
                 // populated.
-                servicoDePagamento.PreencherCombosPrevisoes(boletosPreenchidos, chamadaPorCodigoDeBarras: true);
+                servicoDePagamento.PreencherCombosPrevisoes(boletosPreenchidos, true);
 
                 return Ok(new
                 {
@@ -315,7 +315,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             try
             {
                 _permissao = _service.GetRequiredService<IPermissao>();
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, ePodeAdicionar, true);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddOrdemPagDisp, TipoDePermissaoEnum.Completa, true);
 
                 var todosOsBancos = _service.GetRequiredService<ITodosOsBancos>();
                 var todosOsParametros = _service.GetRequiredService<ITodosOsParametros>();

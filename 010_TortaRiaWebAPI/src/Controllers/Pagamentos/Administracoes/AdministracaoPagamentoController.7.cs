@@ -152,15 +152,15 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     // Any segment other than Normal is paid as indirect collection. Both the
                     // payment method and the slip are updated so the type sent back matches the
                     // one that was validated.
-                    if (meioPagamentoBoleto.SegmentoDoBoleto != TipoSegmentoDeBoletoEnum.Normal)
+                    if (meioPagamentoBoleto.SegmentoDoBoleto != TipoSegmentoDeBoletoEnum.NaoDefinido)
                     {
-                        meioPagamentoBoleto.TipoDePagamento = TiposDeMeioPagamento.ArrecadacaoIndireta;
-                        boleto.TipoMeioPagamentoEnum = TiposDeMeioPagamento.ArrecadacaoIndireta;
+                        meioPagamentoBoleto.TipoDePagamento = TiposDeMeioPagamento.BoletoDeArrecadacao;
+                        boleto.TipoMeioPagamentoEnum = TiposDeMeioPagamento.BoletoDeArrecadacao;
                     }
                     else
                     {
-                        meioPagamentoBoleto.TipoDePagamento = TiposDeMeioPagamento.BoletoNormal;
-                        boleto.TipoMeioPagamentoEnum = TiposDeMeioPagamento.BoletoNormal;
+                        meioPagamentoBoleto.TipoDePagamento = TiposDeMeioPagamento.Boleto;
+                        boleto.TipoMeioPagamentoEnum = TiposDeMeioPagamento.Boleto;
                     }
 
                     // Installment amounts are checked against the payment total before the
@@ -222,7 +222,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     boleto
                 };
 
-                serviceDePagamento.PreencherCombosPrevisoes(listaDeBoletos);
+                serviceDePagamento.PreencherCombosPrevisoes(listaDeBoletos, true);
 
                 return Ok(new
                 {
@@ -276,7 +276,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 parametroParaBoletoEmLoteServiceManual.Contrato = contratoPadrao;
                 var listaDeBoletos = serviceDePagamento.ObterListaDePrevisaoPorBoletoEmLote(previsaoLoteDto.Parcelas, parametroParaBoletoEmLoteServiceManual);
 
-                serviceDePagamento.PreencherCombosPrevisoes(listaDeBoletos);
+                serviceDePagamento.PreencherCombosPrevisoes(listaDeBoletos, true);
 
                 // The first forecast is also returned on its own as a template; an empty list
                 // makes this null, and the copy below then depends on how Copy handles null.

@@ -208,8 +208,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 var finalidadeDocVinculoDeFormaDePagamentoBancoComMeioDePagamento = todosOsVinculosDeFormaDePagamentoBancoComMeiosDePagamentos
                     .ObterPor(
                         ContruaListaDeFiltro(
-                            TiposDeMeioPagamento.TributoSemCodigoDeBarra,
-                            TipoSegmentoDeBoletoEnum.NaoSeAplica,
+                            TiposDeMeioPagamento.TributoSemCodigoDeBarras,
+                            TipoSegmentoDeBoletoEnum.NaoDefinido,
                             TiposDeTransferenciaEnum.Nenhum
                         )
                     )
@@ -229,22 +229,22 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // while the destination types switch to "GARE".
                 switch (parametroTributoEmLote.TiposDeFormaDePagamentoBancoEnum)
                 {
-                    case TiposDeFormaDePagamentoBancoEnum.GPS:
+                    case TiposDeFormaDePagamentoBancoEnum.TributoGps:
                         {
                             tipoGPS = true;
                             nomeAbaForm = "GPS";
                             break;
                         }
 
-                    case TiposDeFormaDePagamentoBancoEnum.GARE_ICMS:
+                    case TiposDeFormaDePagamentoBancoEnum.TributoDareSpIcms:
                         {
                             tipoGARE = true;
                             break;
                         }
 
-                    case TiposDeFormaDePagamentoBancoEnum.IPTU_Prefeituras:
-                    case TiposDeFormaDePagamentoBancoEnum.DAR:
-                    case TiposDeFormaDePagamentoBancoEnum.GARE_DTE_SEFAZ:
+                    case TiposDeFormaDePagamentoBancoEnum.TributoIptUPrefeituras:
+                    case TiposDeFormaDePagamentoBancoEnum.TributoDarj:
+                    case TiposDeFormaDePagamentoBancoEnum.TributoDareSpDr:
                         {
                             destino = true;
                             nomeAbaForm = "GARE";

@@ -154,7 +154,7 @@ public partial class AdministracaoPagamentoController : AppController
 
             // The launched installments are enriched for display, including the discount and
             // surcharge template check.
-            servicoDeParcela.PreencherComboParcela(parcelasLancadas, validaDescontoAcrescimoTemplate: true);
+            servicoDeParcela.PreencherComboParcela(parcelasLancadas, true);
 
             // The response always carries the launched installments as filled in by
             // PreencherComboParcela, so the client can show them whatever the flag says.
@@ -188,8 +188,8 @@ public partial class AdministracaoPagamentoController : AppController
             boletoSelecionado.CodigoBanco = contaDoFornecedor.CodigoDoBanco;
             boletoSelecionado.NumeroDaAgencia = contaDoFornecedor.NumeroDaAgencia;
             boletoSelecionado.NumeroDaConta = contaDoFornecedor.NumeroDaConta;
-            boletoSelecionado.TipoConta = (contaDoFornecedor?.TipoConta ?? TipoContaBancariaEnum.Nenhum).To<int>();
-            boletoSelecionado.TipoChavePixId = (contaDoFornecedor?.TipoChavePix ?? TipoChavePixEnum.Nenhum).To<int>();
+            boletoSelecionado.TipoConta = (contaDoFornecedor?.TipoConta ?? TipoContaBancariaEnum.NaoDefinido).To<int>();
+            boletoSelecionado.TipoChavePixId = (contaDoFornecedor?.TipoChavePix ?? TipoChavePixEnum.NaoDefinido).To<int>();
             boletoSelecionado.ChavePix = contaDoFornecedor.ChavePix;
 
             var validator = _service.GetRequiredService<IValidator<MeioDePagamentoTransferencia>>();
@@ -224,7 +224,7 @@ public partial class AdministracaoPagamentoController : AppController
             // Salary and title transfers are switched to the salary payment method, and every
             // other transfer type uses the plain transfer method. The DTO is updated too, so the
             // converted Boleto below carries the same method.
-            if (validacao.TipoDeTransferencia == TiposDeTransferenciaEnum.Salario || validacao.TipoDeTransferencia == TiposDeTransferenciaEnum.Titulos)
+            if (validacao.TipoDeTransferencia == TiposDeTransferenciaEnum.Salario || validacao.TipoDeTransferencia == TiposDeTransferenciaEnum.Boleto)
             {
                 validacao.AtualizarMeioDePagamento(TiposDeMeioPagamento.Salario);
                 boletoSelecionado.TipoMeioPagamento = TiposDeMeioPagamento.Salario.To<int>();
@@ -271,7 +271,7 @@ public partial class AdministracaoPagamentoController : AppController
             // Boleto reflects the outcome. Its payment method is then replaced by the instance
             // that was actually validated.
             var boletoGerado = ConveterBoletosDtoEmBoletos(new List<AdministracaoPagamentoBoletoDto>() { boletoSelecionado });
-            servicoDePagamento.PreencherCombosPrevisoes(boletoGerado, validaDescontoAcrescimoTemplate: true);
+            servicoDePagamento.PreencherCombosPrevisoes(boletoGerado, true);
             var boleto = boletoGerado.FirstOrDefault();
             boleto.MeioDePagamento = validacao;
 

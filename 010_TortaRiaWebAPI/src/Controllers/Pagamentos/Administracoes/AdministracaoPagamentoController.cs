@@ -65,7 +65,7 @@ public partial class AdministracaoPagamentoController : AppController
             parametrosDaTrasnferencia.Contrato =
                 servicoDeContrato.ObterPor(parametrosDaTrasnferencia.ContratoCodigo, true) ?? new ContratoBancarioDePagamento();
 
-            servicoDeParceDearCliente.PreencherCombos(pagamentoTansferenciaParaClienteDto.Parcelas);
+            servicoDeParceDearCliente.PreencherCombos(pagamentoTansferenciaParaClienteDto.Parcelas, true);
             // The purpose object is looked up again only when its code differs from the selected
             // code, including when the object is null. This keeps the two values consistent before
             // the transfer is built.
@@ -118,7 +118,7 @@ public partial class AdministracaoPagamentoController : AppController
             // them.
             var filtros = ConstruaAListaDeFiltrosTransferenciaCliente(filtroParcelasTransferenciaParaClienteDto,parametro);
             var parcelas = servicoDeParceDearCliente.ObterParcelasComSaldoPositivoParaCliente(filtros);
-            servicoDeParceDearCliente.PreencherCombos(parcelas);
+            servicoDeParceDearCliente.PreencherCombos(parcelas, true);
 
             return Ok(new
             {

@@ -38,6 +38,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
 
         [Column(Name = "BoeKey", IsPrimaryKey = true)]
         public int BoeKey { get; set; }
+        /// <summary>
+        /// ClassificacaoBoleto of the forecast while its receipt is sent; not stored.
+        /// </summary>
+        [NotColumn]
+        public int ClassificacaoId { get; set; }
         [Column(Name = "BoeNum")]
         public int BoeNum { get; set; }
 

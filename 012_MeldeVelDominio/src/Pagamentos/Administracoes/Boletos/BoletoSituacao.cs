@@ -39,6 +39,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Rateio")]
         Rateio = 14,
         [Description("Não Foi Lido pelo Contas a Pagar")]
-        NaoFoiLidoPeloContasAPagar = 15
+        NaoFoiLidoPeloContasAPagar = 15,
+        [Description("Pronto para Enviar")]
+        ProntoParaEnviar = 16
     }
 }

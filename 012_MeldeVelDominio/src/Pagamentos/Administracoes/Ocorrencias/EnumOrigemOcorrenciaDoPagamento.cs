@@ -27,6 +27,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Ocorrencias
         [Description("Comprovante de Pagamento")]
         Comprovante = 13,
         [Description("Aprovação de Ordem de Pagamento")]
-        AprovacaoOrdemPagamento = 14
+        AprovacaoOrdemPagamento = 14,
+        [Description("Previsão do Portal")]
+        PrevisaoPortalDeApp = 15
     }
 }

@@ -9,6 +9,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.PagamentosManual
         [Description("Transferência")]
         Transferencia = 2,
         [Description("Cheque")]
-        Cheque = 3
+        Cheque = 3,
+        [Description("Efetuar Pagamento")]
+        EfetuarPagamento = 4,
+        [Description("Estornar Pagamento")]
+        EstornarPagamento = 5,
+        [Description("Cancelar Pagamento")]
+        CancelarPagamento = 6
     }
 }

@@ -38,6 +38,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
 
         public int BeneficiarioDePagamento { get; set; }
         public string ChavePix { get; set; }
+        public decimal TotalDescontos { get; set; }
         public int CodigoDaContaDoFornecedor { get; set; }
         public string CodigoDoBanco { get; set; }
         public int CodigoDoContrato { get; set; }

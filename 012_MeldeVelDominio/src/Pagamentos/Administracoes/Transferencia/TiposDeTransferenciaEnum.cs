@@ -32,6 +32,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
         [Description("Pix Transferência para Outro Banco")]
         PIXTransferenciaOutroBanco = 11,
         [Description("Boleto")]
-        Boleto = 12
+        Boleto = 12,
+        [Description("Investimento para Banco")]
+        InvestimentoParaBanco = 13,
+        [Description("Banco para Investimento")]
+        BancoParaInvestimento = 14,
+        [Description("Salário")]
+        Salario = 15
     }
 }

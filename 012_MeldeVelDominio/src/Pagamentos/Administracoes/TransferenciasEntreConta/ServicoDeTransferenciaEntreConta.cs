@@ -42,6 +42,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         private readonly IFiltraTransferenciaEntreContaPorSituacao _filtroPorSituacao;
         private readonly IFiltraTransferenciaEntreContaPorStatus _filtroPorStatus;
         private readonly IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline _filtroPorProtocolo;
+        private readonly IFiltraTransferenciaEntreContaPorLancamento _filtroPorLancamento;
         private readonly IValidator<TransferenciaEntreConta> _validadorDeTransferencia;
         private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
         private readonly ITodosSboVersion _todosSboVersion;
@@ -57,6 +58,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             IFiltraTransferenciaEntreContaPorSituacao filtroPorSituacao,
             IFiltraTransferenciaEntreContaPorStatus filtroPorStatus,
             IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline filtroPorProtocolo,
+            IFiltraTransferenciaEntreContaPorLancamento filtroPorLancamento,
             IValidator<TransferenciaEntreConta> validadorDeTransferencia,
             ITodasAsTemplateDeString todasAsTemplateDeString,
             ITodosSboVersion todosSboVersion)
@@ -72,6 +74,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             _filtroPorSituacao = filtroPorSituacao;
             _filtroPorStatus = filtroPorStatus;
             _filtroPorProtocolo = filtroPorProtocolo;
+            _filtroPorLancamento = filtroPorLancamento;
             _validadorDeTransferencia = validadorDeTransferencia;
             _todasAsTemplateDeString = todasAsTemplateDeString;
             _todosSboVersion = todosSboVersion;
@@ -278,6 +281,13 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             {
                 _filtroPorContrato.ContratosCodigo = filtro.ContratosCodigo;
                 filtros.Add(_filtroPorContrato);
+            }
+
+            if (filtro.DataLancamentoDe.HasValue || filtro.DataLancamentoAte.HasValue)
+            {
+                _filtroPorLancamento.DataDeInicio = filtro.DataLancamentoDe;
+                _filtroPorLancamento.DataDeTermino = filtro.DataLancamentoAte;
+                filtros.Add(_filtroPorLancamento);
             }
 
             if (filtro.DataVencimentoDe.HasValue || filtro.DataVencimentoAte.HasValue)

@@ -40,6 +40,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         public bool UtilizarContaContabilProvisoria { get; set; }
         public int? LcmDestino { get; set; }
         public bool MultiplasContasOrigem { get; set; }
+        // The origin accounts when MultiplasContasOrigem is set; not stored.
+        public List<TransferenciaEntreContaMultiplasContas> MultiplasContas { get; set; }
         public string ContratoOrigemCombo { get; set; }
         public string ContratoDestinoCombo { get; set; }
         public string StatusCombo { get; set; }

@@ -32,5 +32,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         /// Stores each transfer with its instalments.
         /// </summary>
         void GerarTransferenciaParaClientes(List<TransferenciaParaCliente> transferencias);
+        /// <summary>
+        /// Cancels the transfers (and their SAP payments); those that fail come back with the reason in Observacao.
+        /// </summary>
+        List<TransferenciaParaCliente> Cancelar(List<TransferenciaParaCliente> transferencias);
     }
 }

@@ -49,6 +49,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         private readonly IFiltraTransferenciaParaClientePorSituacao _filtroPorSituacao;
         private readonly IFiltraTransferenciaParaClientePorStatus _filtroPorStatus;
         private readonly IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline _filtroPorProtocolo;
+        private readonly IFiltraTransferenciaParaClientePorDataDeLancamento _filtroPorLancamento;
         private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
         private readonly ITodosSboVersion _todosSboVersion;
         private readonly ITodosOsTiposDeFormasDePagamentoBanco _todosOsTiposDeFormasDePagamentoBanco;
@@ -72,6 +73,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             IFiltraTransferenciaParaClientePorSituacao filtroPorSituacao,
             IFiltraTransferenciaParaClientePorStatus filtroPorStatus,
             IFiltraTransferenciaParaClientePorProtocoloPagamentoOnline filtroPorProtocolo,
+            IFiltraTransferenciaParaClientePorDataDeLancamento filtroPorLancamento,
             ITodasAsTemplateDeString todasAsTemplateDeString,
             ITodosSboVersion todosSboVersion,
             ITodosOsTiposDeFormasDePagamentoBanco todosOsTiposDeFormasDePagamentoBanco,
@@ -102,12 +104,49 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             _filtroPorSituacao = filtroPorSituacao;
             _filtroPorStatus = filtroPorStatus;
             _filtroPorProtocolo = filtroPorProtocolo;
+            _filtroPorLancamento = filtroPorLancamento;
             _todasAsTemplateDeString = todasAsTemplateDeString;
             _todosSboVersion = todosSboVersion;
         }
 
-        public List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro) =>
-            _todasAsTransferenciaParaCliente.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaParaCliente()).ToArray());
+        public List<TransferenciaParaCliente> ObterPor(FiltroTransferenciaParaCliente filtro)
+        {
+            var transferencias = _todasAsTransferenciaParaCliente.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaParaCliente()).ToArray());
+            if (filtro?.PreencherCombos ?? false)
+                PreencherCombos(transferencias);
+            return transferencias;
+        }
+
+        /// <summary>
+        /// Each transfer's SAP payment, when there is one, is cancelled before the transfer is
+        /// stored as cancelled; a transfer that fails comes back with the reason in Observacao.
+        /// </summary>
+        public List<TransferenciaParaCliente> Cancelar(List<TransferenciaParaCliente> transferencias)
+        {
+            var comErros = new List<TransferenciaParaCliente>();
+            foreach (var transferencia in transferencias)
+            {
+                try
+                {
+                    if (transferencia.CodigoTransferenciaSap.GetValueOrDefault() > 0)
+                    {
+                        var contaPagar = _todosOsContaPagarDoSap.ObterPor(transferencia.CodigoTransferenciaSap.Value);
+                        if (contaPagar != null)
+                            _todosOsContaPagarDoSap.Cancelar(contaPagar);
+                    }
+
+                    transferencia.StatusEnum = BoletoStatus.Cancelado;
+                }
+                catch (Exception ex)
+                {
+                    transferencia.Observacao = ex.Message;
+                    comErros.Add(transferencia);
+                }
+            }
+
+            _todasAsTransferenciaParaCliente.Atualizar(transferencias.Except(comErros).ToList());
+            return comErros;
+        }
 
         public List<TransferenciaParaCliente> ObterPor(List<int> ids, bool incluirParcelas = false)
         {
@@ -409,6 +448,13 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
             {
                 _filtroPorContrato.ContratosCodigo = filtro.ContratosCodigo;
                 filtros.Add(_filtroPorContrato);
+            }
+
+            if (filtro.DataLancamentoDe.HasValue || filtro.DataLancamentoAte.HasValue)
+            {
+                _filtroPorLancamento.DataDeInicio = filtro.DataLancamentoDe;
+                _filtroPorLancamento.DataDeTermino = filtro.DataLancamentoAte;
+                filtros.Add(_filtroPorLancamento);
             }
 
             if (filtro.DataVencimentoDe.HasValue || filtro.DataVencimentoAte.HasValue)

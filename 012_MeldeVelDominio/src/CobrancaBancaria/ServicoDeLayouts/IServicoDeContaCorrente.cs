@@ -25,5 +25,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts
         /// </summary>
         ContratoBancarioPropriedadeDaLicenca ObterPropriedadeDaLicenca(ContratoBancario contratoBancario, string caminhoDaLicenca = null,
             ContratoBancarioLicenca licenca = null, bool validarLicenca = false);
+
+        /// <summary>
+        /// The licences of the bank that the licence server holds for the company; with
+        /// ignorarErroDoPortal a refusal of the server gives none.
+        /// </summary>
+        List<ContratoBancarioLicenca> ObterLicencaBanco(EmpresaLocal empresaLocal, string bancoNumero, bool ignorarErroDoPortal = false);
     }
 }

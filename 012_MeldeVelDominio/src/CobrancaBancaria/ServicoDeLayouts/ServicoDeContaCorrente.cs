@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LicenseControlLib;
+using LicenseControlLib.ApiRequests;
+using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Filiais;
@@ -19,6 +22,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts
     {
         private readonly ITodasAsImagensCobranca _todasAsImagensCobranca;
         private readonly IServicoDeFilial _servicoDeFilial;
+        private readonly ServidorDeLicencaApi _servidorDeLicenca = new ServidorDeLicencaApi();
 
         public ServicoDeContaCorrente(ITodasAsImagensCobranca todasAsImagensCobranca, IServicoDeFilial servicoDeFilial)
         {
@@ -150,6 +154,33 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts
             propriedade.Documentos = layout.ObterEspecieDocumento()?.ToList() ?? new List<KeyValuePair<string, string>>();
             propriedade.AcoesDeRemessa = layout.ObterAcoesRemessa()?.ToList() ?? new List<KeyValuePair<string, string>>();
             return propriedade;
+        }
+
+        /// <summary>
+        /// Asks the licence server for the bank licences of the company's tax ID and keeps those of
+        /// the bank ("756" or "756-0"; all with no bank), each as a licence from the bank.
+        /// </summary>
+        public List<ContratoBancarioLicenca> ObterLicencaBanco(EmpresaLocal empresaLocal, string bancoNumero, bool ignorarErroDoPortal = false)
+        {
+            var requisicao = new RequisicaoDaLicenca(new DadosDoAmbiente { ProductName = Seguranca.ProdutoNome })
+            {
+                Cnpj = ObterCedenteEmpresa(empresaLocal).CnpjCpf
+            };
+            List<ContratoBancarioLicenca> licencas;
+            try
+            {
+                licencas = _servidorDeLicenca.Enviar<List<ContratoBancarioLicenca>>("licencas/bancos", requisicao);
+            }
+            catch (Exception) when (ignorarErroDoPortal)
+            {
+                return new List<ContratoBancarioLicenca>();
+            }
+
+            var banco = bancoNumero?.Split('-')[0].Trim();
+            var doBanco = (licencas ?? new List<ContratoBancarioLicenca>())
+                .Where(l => string.IsNullOrEmpty(banco) || l.BancoCodigo?.Split('-')[0].Trim() == banco).ToList();
+            doBanco.ForEach(l => l.OrigemBanco = true);
+            return doBanco;
         }
 
         /// <summary>

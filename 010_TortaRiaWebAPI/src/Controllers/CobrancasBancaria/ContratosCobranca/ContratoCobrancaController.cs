@@ -254,7 +254,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 .Select(p => new ContratoBancarioParametrosApi
                 {
                     ContratoCodigo = contrato.Codigo,
-                    Nome = p.Valor,
+                    Nome = p.Nome,
                     Valor = p.Valor
                 }).ToList();
 

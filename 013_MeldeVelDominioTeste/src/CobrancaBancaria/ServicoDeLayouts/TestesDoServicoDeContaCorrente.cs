@@ -1,8 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using LicenseControlLib.ApiRequests;
+using LicenseControlLib.ApiRequests.Exceptions;
+using LicenseServer;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.Filiais;
+using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
 using Moq;
 using Xunit;
@@ -42,5 +49,24 @@ public class TestesDoServicoDeContaCorrente
 
         Assert.Null(propriedade.AgenciaLabel);
         Assert.Null(propriedade.NomeDoCedente);
+    }
+
+    [Fact]
+    public void Licencas_do_banco_vem_do_servidor_de_licenca_que_as_recusa()
+    {
+        var livre = new TcpListener(IPAddress.Loopback, 0);
+        livre.Start();
+        var porta = ((IPEndPoint)livre.LocalEndpoint).Port;
+        livre.Stop();
+        using var servidor = new ServidorDeLicencaQueRecusa($"http://localhost:{porta}/");
+        Environment.SetEnvironmentVariable(ServidorDeLicencaApi.VariavelDoEndereco, servidor.Url);
+        var filial = new Mock<IServicoDeFilial>();
+        filial.Setup(f => f.ObterEntidadeFilial(3, null, false)).Returns(new EntidadeBancaria { CnpjCpf = "11222333000181" });
+        var servico = new ServicoDeContaCorrente(new Mock<ITodasAsImagensCobranca>().Object, filial.Object);
+        var empresa = new EmpresaLocal { CodigoDaFilial = 3 };
+
+        Assert.Throws<LicencaServidorNaoEncontradaException>(() => servico.ObterLicencaBanco(empresa, "756"));
+        Assert.Empty(servico.ObterLicencaBanco(empresa, "756", ignorarErroDoPortal: true));
+        Assert.Equal(2, servidor.RequisicoesRecusadas);
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Ocorrencias;
 
 namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 {
@@ -31,5 +33,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         Renegociacao ObterRenegociacaoParaTeste(EmpresaLocal empresaLocal);
         Dictionary<string, object> ObterCamposDaRenegociacaoEValor(Renegociacao renegociacao, EmpresaLocal empresaLocal, bool somenteRenegociacao = false);
         string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado);
+        List<RenegociacaoProposta> ObterPropostasPor(int renegociacaoId, bool preencherCombos);
+        List<RenegociacaoParcela> ObterParcelaRenegociadaPor(int renegociacaoId, bool preencherCombos);
+        List<RenegociacaoHistorico> ObterRenegociacaoHistoricos(int renegociacaoId, bool preencherCombos);
+        void RemoverParcelasPor(List<RenegociacaoParcela> parcelas);
+        List<RenegociacaoRelatorio> GerarESalvaRelatorio(List<Renegociacao> renegociacoes);
+        List<IParceiroEmail> EnviarEmailRelatorio(List<Renegociacao> renegociacoes);
     }
 }

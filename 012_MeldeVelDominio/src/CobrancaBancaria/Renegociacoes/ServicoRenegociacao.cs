@@ -36,10 +36,12 @@ using MeldeVel.Dominio.Sbo.NotasFiscal;
 using MeldeVel.Dominio.Sbo.ReconciliacoesInterna;
 using MeldeVel.Dominio.Sbo.Vendedores;
 using MeldeVel.Dominio.Templates;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RelatorioRenegociacoes;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 
@@ -412,7 +414,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         /// The proposals with their shares of the original instalments; the labels are filled only
         /// when preencherCombos is set.
         /// </summary>
-        private List<RenegociacaoProposta> ObterPropostasPor(int renegociacaoId, bool preencherCombos)
+        public List<RenegociacaoProposta> ObterPropostasPor(int renegociacaoId, bool preencherCombos)
         {
             var propostas = _todasAsRenegociacaoProposta.ObterPor(renegociacaoId);
             var rateios = _todasAsRenegociacaoParcelaRateio.ObterPor(new List<int> { renegociacaoId });
@@ -435,7 +437,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         /// The renegotiated instalments; with preencherCombos each gets "code - name" labels, left
         /// empty when the code is not found.
         /// </summary>
-        private List<RenegociacaoParcela> ObterParcelaRenegociadaPor(int renegociacaoId, bool preencherCombos)
+        public List<RenegociacaoParcela> ObterParcelaRenegociadaPor(int renegociacaoId, bool preencherCombos)
         {
             var parcelas = _todasAsParcelaRenegociada.ObterPor(renegociacaoId);
             if (!preencherCombos || !parcelas.Any())
@@ -464,6 +466,72 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
                 parcela.VendedorCombo = vendedor != null ? $"{vendedor.Codigo} - {vendedor.Nome}" : string.Empty;
             });
             return parcelas;
+        }
+
+        /// <summary>
+        /// The history lines of the renegotiation; with preencherCombos each gets its origin's label.
+        /// </summary>
+        public List<RenegociacaoHistorico> ObterRenegociacaoHistoricos(int renegociacaoId, bool preencherCombos)
+        {
+            var historicos = _todasAsRenegociacaoHistorico.ObterPor(renegociacaoId);
+            if (preencherCombos)
+                historicos.ForEach(historico => historico.OrigemCombo = historico.OrigemOcorrenciaEnum.GetDescription());
+            return historicos;
+        }
+
+        public void RemoverParcelasPor(List<RenegociacaoParcela> parcelas)
+        {
+            _todasAsParcelaRenegociada.RemoverPor(parcelas);
+        }
+
+        /// <summary>
+        /// One PDF a partner of a company, through the company's renegotiation layout (the standard
+        /// one when it has none), holding each of his renegotiations as stored now with their
+        /// installments and proposals; renegotiations not found are left out.
+        /// </summary>
+        public List<RenegociacaoRelatorio> GerarESalvaRelatorio(List<Renegociacao> renegociacoes)
+        {
+            var renegociacoesAtuais = renegociacoes.Select(r => ObterRenegociacaoPor(r.Codigo)).Where(r => r != null).ToList();
+            return renegociacoesAtuais.GroupBy(r => new { r.EmpresaId, r.CodigoParceiro }).Select(grupo =>
+            {
+                var empresaLocal = _empresasLocals.FirstOrDefault(e => e.Codigo == grupo.Key.EmpresaId);
+                var parametro = _servicoDeRenegociacaoParametro.ObterPor(grupo.Key.EmpresaId);
+                var parceiro = _todosOsParceiros.ObterPor(grupo.Key.CodigoParceiro, empresaLocal?.BancoDeDados);
+                var relatorios = grupo.Select(renegociacao => ObterRelatorio(renegociacao, empresaLocal, parceiro, parametro)).ToList();
+                var nomeDoArquivo = Path.Combine(Path.GetTempPath(), $"Renegociacao_{string.Join("_", grupo.Select(r => r.Codigo))}.pdf");
+                return new RenegociacaoRelatorio
+                {
+                    CaminhoRelatorio = _impressaoDeRelatorioRenegociacao.SalvaPdfRelatorioEObterDiretorio(relatorios, nomeDoArquivo, parametro?.LayoutRelatorio?.RelatorioMemoria),
+                    Renegociacoes = grupo.ToList(),
+                    Parceiro = parceiro,
+                    RenegociacaoParametro = parametro,
+                    EmpresaLocal = empresaLocal
+                };
+            }).ToList();
+        }
+
+        private RelatorioRenegociacao ObterRelatorio(Renegociacao renegociacao, EmpresaLocal empresaLocal, Parceiro parceiro, RenegociacaoParametro parametro)
+        {
+            var relatorio = new RelatorioRenegociacao().CopyPropertiesFrom(renegociacao);
+            relatorio.NomeDaEmpresa = empresaLocal?.NomeDaEmpresa;
+            relatorio.EmailEmpresa = empresaLocal?.Email;
+            relatorio.CnpjCpfParceiro = parceiro?.CpfCnpj;
+            relatorio.AjustarDpiNoPdf = _parametroGerais?.AjustarDpiNoPdf ?? false;
+            if (parametro?.LogoEmpresa != null)
+                relatorio.LogoEmpresa = new Imagem { Arquivo = parametro.LogoEmpresa.Nome, Conteudo = parametro.LogoEmpresa.Conteudo, Altura = parametro.LogoAltura, Largura = parametro.LogoLargura };
+            relatorio.ParcelaRenegociadas = renegociacao.ParcelaRenegociadas.Select(p => new RelatorioRenegociacaoParcela().CopyPropertiesFrom(p)).ToList();
+            relatorio.Propostas = renegociacao.Propostas.Select(p => new RelatorioRenegociacaoProposta().CopyPropertiesFrom(p)).ToList();
+            return relatorio;
+        }
+
+        /// <summary>
+        /// Sends each partner his renegotiation reports; returns the partners left without any
+        /// recipient.
+        /// </summary>
+        public List<IParceiroEmail> EnviarEmailRelatorio(List<Renegociacao> renegociacoes)
+        {
+            var relatorios = GerarESalvaRelatorio(renegociacoes);
+            return relatorios.Any() ? _servicoDeEnvioDeEmail.EnviarEmailRenegociacao(relatorios) : new List<IParceiroEmail>();
         }
 
         /// <summary>

@@ -4,9 +4,12 @@ using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.LayoutRelatorios;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Ocorrencias;
+using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.Parametros;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.RelatorioRenegociacoes;
 using Moq;
 using Xunit;
 
@@ -19,6 +22,7 @@ namespace MeldeVel.Dominio.Teste.CobrancaBancaria.Renegociacoes;
 public class TestesDoServicoRenegociacao
 {
     private readonly Dictionary<Type, Mock> _mocks = new();
+    private readonly Func<ServicoRenegociacao> _novoServico;
     private readonly ServicoRenegociacao _servico;
     private readonly Renegociacao _renegociacao = new() { Codigo = 3, Status = StatusRenegociacaoEnum.Aberta, ValorTotalRenegociado = 800m };
 
@@ -32,7 +36,8 @@ public class TestesDoServicoRenegociacao
             _mocks[p.ParameterType] = mock;
             return mock.Object;
         }).ToArray();
-        _servico = (ServicoRenegociacao)construtor.Invoke(argumentos);
+        _novoServico = () => (ServicoRenegociacao)construtor.Invoke(argumentos);
+        _servico = _novoServico();
 
         Mock<IUsuarioConectado>().Setup(x => x.UserName).Returns("ana");
         Mock<IServicoDeAdministracaoAprovacaoCobranca>().Setup(x => x.ObterAdmAprovacaoDataVigenciaAtual(It.IsAny<EmpresaLocal>()))
@@ -74,5 +79,28 @@ public class TestesDoServicoRenegociacao
 
         Assert.Contains("acima do valor limite", erro.Message);
         Mock<ITodasAsRenegociacao>().Verify(x => x.Atualizar(It.IsAny<List<Renegociacao>>()), Times.Never);
+    }
+
+    [Fact]
+    public void Relatorio_gera_um_pdf_por_parceiro_da_empresa_com_o_layout_da_empresa()
+    {
+        var layout = new RenegociacaoLayoutRelatorio { Relatorio = new byte[] { 7 } };
+        var guardadas = new[] { new Renegociacao { Codigo = 3, EmpresaId = 1, CodigoParceiro = "C1" }, new Renegociacao { Codigo = 4, EmpresaId = 1, CodigoParceiro = "C1" }, new Renegociacao { Codigo = 5, EmpresaId = 1, CodigoParceiro = "C2" } };
+        Mock<IServicoDeEmpresaLocal>().Setup(x => x.ObterTodas()).Returns(new List<EmpresaLocal> { new() { Codigo = 1, NomeDaEmpresa = "Matriz" } });
+        Mock<IServicoDeRenegociacaoParametro>().Setup(x => x.ObterPor(1, false)).Returns(new RenegociacaoParametro { LayoutRelatorio = layout });
+        Mock<ITodasAsRenegociacao>().Setup(x => x.ObterPor(It.IsAny<int>())).Returns((int codigo) => guardadas.FirstOrDefault(r => r.Codigo == codigo));
+        Mock<ITodasAsRenegociacaoProposta>().Setup(x => x.ObterPor(It.IsAny<int>())).Returns(() => new List<RenegociacaoProposta>());
+        Mock<ITodasAsRenegociacaoParcelaRateio>().Setup(x => x.ObterPor(It.IsAny<List<int>>())).Returns(() => new List<RenegociacaoParcelaRateio>());
+        Mock<ITodasAsRenegociacaoParcela>().Setup(x => x.ObterPor(It.IsAny<int>())).Returns((int id) => new List<RenegociacaoParcela> { new() { DocumentoId = 10 + id } });
+        var impressos = new List<List<RelatorioRenegociacao>>();
+        Mock<IImpressaoDeRelatorioRenegociacao>().Setup(x => x.SalvaPdfRelatorioEObterDiretorio(Capture.In(impressos), It.IsAny<string>(), It.Is<System.IO.MemoryStream>(m => m.ToArray().SequenceEqual(layout.Relatorio)), It.IsAny<string>()))
+            .Returns((List<RelatorioRenegociacao> _, string caminho, System.IO.MemoryStream _, string _) => caminho);
+
+        var relatorios = _novoServico().GerarESalvaRelatorio(new List<Renegociacao> { new() { Codigo = 3 }, new() { Codigo = 5 }, new() { Codigo = 4 }, new() { Codigo = 9 } });
+
+        Assert.Equal(new[] { "3,4", "5" }, relatorios.Select(r => string.Join(",", r.Renegociacoes.Select(x => x.Codigo))));
+        Assert.Equal(new[] { 13, 14 }, impressos[0].Select(r => r.ParcelaRenegociadas.Single().DocumentoId));
+        Assert.All(impressos.SelectMany(l => l), r => Assert.Equal("Matriz", r.NomeDaEmpresa));
+        Assert.Equal(relatorios.Select(r => r.CaminhoRelatorio).Distinct().Count(), relatorios.Count);
     }
 }

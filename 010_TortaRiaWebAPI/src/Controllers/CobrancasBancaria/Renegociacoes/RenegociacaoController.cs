@@ -55,7 +55,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 				servicoRenegociacao.CalcularValoresRenegociados(renegociacao);
 				servicoRenegociacao.Salvar(renegociacao);
 				return Ok(
-					new RetornoComum<bool>(true)
+					new TodasMensagensRetorno<bool>(true)
 				);
 			}
 			catch (Exception ex)
@@ -86,7 +86,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
 				if (nomesColunasDePercentuais.Contains(renegociacaoCalcularParcela.NomeDaColuna))
 				{
-					servicoRenegociacao.CalcularValoresEncargosParcela(parcela, recalcularValorFinal: true);
+					servicoRenegociacao.CalcularValoresEncargosParcela(parcela, validaParcelaVencida: true);
 					AtualizarParcelaNaRenegociacao(renegociacao, parcela);
 					servicoRenegociacao.CalcularValoresRenegociados(renegociacao);
 				}
@@ -280,14 +280,14 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
 				var statusPermitidoEditar = new List<StatusRenegociacaoEnum>() { StatusRenegociacaoEnum.Aberta, StatusRenegociacaoEnum.Recusada };
 				var renegociacaoBloqueadaEditar = renegociacao.Codigo > 0 && statusPermitidoEditar.Contains(renegociacao!.Status) == false;
-				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
-				else if (!renegociacaoBloqueadaEditar) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
+				else if (!renegociacaoBloqueadaEditar) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				if (renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				}
 				var todasAsFormasDePagamento = _service.GetRequiredService<ITodasAsFormasDePagamento>();
-				var formasDePagamentoProposta = todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.AVista);
+				var formasDePagamentoProposta = todasAsFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
 				formasDePagamentoProposta.Insert(0, new FormaDePagamento()
 				{
 					Codigo = string.Empty,
@@ -334,15 +334,15 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 
 				var statusPermitidoEditar = new List<StatusRenegociacaoEnum>() { StatusRenegociacaoEnum.Aberta, StatusRenegociacaoEnum.Recusada };
 				var renegociacaoBloqueadaEditar = renegociacao.Codigo > 0 && statusPermitidoEditar.Contains(renegociacao!.Status) == false;
-				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				if (renegociacao.Codigo <= 0) _permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoIncluir, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				else if (!renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoAtualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 					renegociacaoEditar = true;
 				}
 				if (renegociacaoBloqueadaEditar)
 				{
-					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+					_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				}
 
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
@@ -364,7 +364,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 				var servicoDeConfiguracoesGerais = _service.GetService<IServicoDeConfiguracoesGerais>();
 				var configuracoesGerais = servicoDeConfiguracoesGerais!.Obter();
 				var exibirFormaPagamentoClienteEditavel = configuracoesGerais?.ConsiderarFormaPagamentoDaParcela ?? false;
-				var renegociacaoParametro = servicoParametrosRenegociacao.ObterPor(empresaLocalSelecionada.Codigo, retornarTodasInformacoes: false);
+				var renegociacaoParametro = servicoParametrosRenegociacao.ObterPor(empresaLocalSelecionada.Codigo, preencherCombos: false);
 				PreencherDadosPadrao(renegociacao, renegociacaoParametro);
 				var hoje = DateTime.Today;
 				var primeiroDiaDoMes = hoje.FirstDayOfMonth();
@@ -421,7 +421,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
@@ -447,7 +447,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoVisualizar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
@@ -509,7 +509,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 				servicoRenegociacao.AprovarRenegociacao(empresaLocalSelecionada, renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
@@ -530,7 +530,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 				servicoRenegociacao.ReprovarRenegociacao(empresaLocalSelecionada, renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
@@ -550,7 +550,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacaoCancelar, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				servicoRenegociacao.CancelarRenegociacao(renegociacaoOperacaoDto.Renegociacoes, renegociacaoOperacaoDto.Motivo);
 				return Ok(
@@ -568,7 +568,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				var parcelas = servicoRenegociacao.ObterParcelaRenegociadaPor(renegociacaoId, true);
 				var propostas = servicoRenegociacao.ObterPropostasPor(renegociacaoId, true);
@@ -595,7 +595,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var servicoRenegociacao = _service.GetRequiredService<IServicoRenegociacao>();
 				filtroRenegociacao.PreencherCombos = true;
 				var renegociacoes = servicoRenegociacao.ObterRenegociacaoPor(filtroRenegociacao);
@@ -619,7 +619,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			try
 			{
 				_permissao = _service.GetService<IPermissao>();
-				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, validarPermissao: true);
+				_permissao?.TemPermisssao(Seguranca.ProcessoRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
 				var todosOsEnumeradores = _service.GetRequiredService<ITodosOsEnumeradores>();
 				var renegociacaoAuxiliaresDto = ObterDadosAuxiliares();
 				var parametrosGerais = ObterConfiguracaoGeral() ?? new ConfiguracaoGeral();
@@ -693,7 +693,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 		{
 			var empresaLocalSelecionada = ObterEmpresaLocalSelecionada();
 			var servicoFormasDePagamento = _service.GetRequiredService<ITodasAsFormasDePagamento>();
-			var todasAsFormasDePagamento = servicoFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.AVista);
+			var todasAsFormasDePagamento = servicoFormasDePagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
 			todasAsFormasDePagamento.Insert(0, new FormaDePagamento()
 			{
 				Codigo = string.Empty,
@@ -760,7 +760,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 			var servicoVendedorSap = _service.GetRequiredService<ITodosOsVendedoresSap>();
 			var idVendedores = renegociacao.ParcelaRenegociadas.GroupBy(c => c.CodigoVendedor).Select(c => c.Key).ToList();
 			idVendedores.Add(-1);
-			var vendedores = servicoVendedorSap.ObterPor(idVendedores.ToList());
+			var vendedores = servicoVendedorSap.ObterPor(idVendedores.ToList(), empresaLocal: null);
 			renegociacao.CodigoVendedor = renegociacao?.CodigoVendedor <= 0 ? -1 : renegociacao.CodigoVendedor;
 			var vendedoresAtivados = vendedores.Where(c => c.Ativo).ToList();
 			if (!vendedoresAtivados.Any())
@@ -812,9 +812,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
 		private static List<ObjetoDeDocumento> ObterTiposObjetos(ITodosOsEnumeradores todosOsEnumeradores)
 		{
 			var tiposObjetosDisponiveis = new List<TipoDeDocumentoDeBoletoEnum>() {
-												  TipoDeDocumentoDeBoletoEnum.Faturas,
-												  TipoDeDocumentoDeBoletoEnum.Devolucoes,
-												  TipoDeDocumentoDeBoletoEnum.Cheques,
+												  TipoDeDocumentoDeBoletoEnum.NotaFiscalDeSaida,
 											};
 			var listaDeObjetos = new List<ObjetoDeDocumento>();
 			var tiposDeObjetosEnumeradorFiltrados = todosOsEnumeradores.ObterTodos<TipoDeDocumentoDeBoletoEnum>().Where(x => tiposObjetosDisponiveis.Contains(x.ID)).ToList();

@@ -99,7 +99,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         DiretaEspecialPix = 30,
 
         [Description("Avonline")]
-        Avonline = 31
+        Avonline = 31,
+
+        [Description("Sem Registro")]
+        SemRegistro = 32
     }
     /// <summary>
     /// The numeric values may be persisted, so append new statuses at the end instead of

@@ -253,7 +253,7 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                 filtroRenegociacaoParcela.DataVencientoDe = dataVencimentoDe?.DateTime;
                 filtroRenegociacaoParcela.DataVencimentoAte = dataVencimentoAte?.DateTime;
                 // Only installment and journal entry documents are offered for renegotiation.
-                filtroRenegociacaoParcela.TiposDocumento = new List<int> { Convert.ToInt32(ObjetoDeDocumentoEnum.Parcela), Convert.ToInt32(ObjetoDeDocumentoEnum.LancamentoContabil) };
+                filtroRenegociacaoParcela.TiposDocumento = new List<int> { Convert.ToInt32(ObjetoDeDocumentoEnum.NotaFiscalDeSaida), Convert.ToInt32(ObjetoDeDocumentoEnum.LancamentoContabil) };
 
                 var fromParcelasLista = new FormRenegociacaoParcelasLista(filtroRenegociacaoParcela);
                 var resultado = fromParcelasLista.ShowDialog(this) == DialogResult.OK;

@@ -69,7 +69,7 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                             .PermitirEdicao()
 
                             .IncluirCampo(c => c.DocumentoId, "Documento")
-                            .ComSetaLaranja(OnClickSetarLaranja: AposClicarSetaLaranjaDocumentoProposta)
+                            .ComSetaLaranja(AposClicarSetaLaranjaDocumentoProposta)
 
                             .IncluirCampo(c => c.GerarBoleto, "Permitir Gerar Boleto")
                             .PermitirEdicao()

@@ -274,11 +274,11 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                 // The screen values must be copied into the model before calculating, and the
                 // results written back afterwards. Reversing these steps would calculate on stale
                 // values or overwrite the results.
-                PreencherPropriedades(_formularioRenegociacao, _renegociacao);
+                _formularioRenegociacao.PreencherPropriedades(_renegociacao);
 
                 _servicoRenegociacao.CalcularValoresEncargos(_renegociacao);
 
-                PreencherTela(_formularioRenegociacao, _renegociacao);
+                _formularioRenegociacao.PreencherTela(_renegociacao);
 
                 PreencherGridParcelasEPropostas();
             }
@@ -333,7 +333,7 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 
                     _servicoRenegociacao.CalcularPercentuaisEncargosParcela(parcela);
                     _servicoRenegociacao.CalcularValoresRenegociados(_renegociacao);
-                    PreencherTela(_formularioRenegociacao, _renegociacao);
+                    _formularioRenegociacao.PreencherTela(_renegociacao);
 
                     PreencherGridParcelasEPropostas();
                 }
@@ -342,11 +342,10 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                 {
                     _renegociacao.Propostas.Clear();
 
-                    // considerarPercentuaisAtributos makes the amounts follow the percentages just
-                    // typed into the row.
-                    _servicoRenegociacao.CalcularValoresEncargosParcela(parcela, considerarPercentuaisAtributos: true);
+                    // The amounts follow the percentages just typed into the row.
+                    _servicoRenegociacao.CalcularValoresEncargosParcela(parcela, true);
                     _servicoRenegociacao.CalcularValoresRenegociados(_renegociacao);
-                    PreencherTela(_formularioRenegociacao, _renegociacao);
+                    _formularioRenegociacao.PreencherTela(_renegociacao);
 
                     PreencherGridParcelasEPropostas();
                 }
@@ -390,11 +389,11 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                 {
                     _renegociacao.Propostas.Clear();
 
-                    PreencherPropriedades(_formularioRenegociacao, _renegociacao);
+                    _formularioRenegociacao.PreencherPropriedades(_renegociacao);
 
                     _servicoRenegociacao.CalcularValoresEncargos(_renegociacao);
 
-                    PreencherTela(_formularioRenegociacao, _renegociacao);
+                    _formularioRenegociacao.PreencherTela(_renegociacao);
 
                     PreencherGridParcelasEPropostas();
 
@@ -419,12 +418,12 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 
                 _renegociacao.Propostas.Clear();
 
-                PreencherPropriedades(_formularioRenegociacao, _renegociacao);
+                _formularioRenegociacao.PreencherPropriedades(_renegociacao);
 
                 _servicoRenegociacao.CalcularJurosGlobal(_renegociacao, jurosGlobal);
 
                 // Populates the screen fields and updates the grid
-                PreencherTela(_formularioRenegociacao, _renegociacao);
+                _formularioRenegociacao.PreencherTela(_renegociacao);
                 PreencherGridParcelasEPropostas();
                 AtualizarStatusFormulario();
             }
@@ -480,7 +479,7 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 
             _todosOsContratos = _todosOsContratoBancario.ObterTodos();
             _todasAsFormasDepagamento = InjecaoDependenciaInfraUi.Resolve<ITodasAsFormasDePagamento>(this);
-            _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.FormasDePagamentoTitulo);
+            _formasDePagamento = _todasAsFormasDepagamento.ObterPorTipo(TiposDaFormaDePagamento.Recebimento);
 
             _tiposDeDocumento = _servicoRenegociacao.ObterTiposDocumento();
 

@@ -19,6 +19,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         List<RenegociacaoParcela> ObterParcelasSemDuplicar(List<RenegociacaoParcela> parcelasAdicionar, List<RenegociacaoParcela> antigasParcelas, Renegociacao renegociacao);
         void CalcularValoresEncargosParcela(RenegociacaoParcela parcela, bool validaParcelaVencida = true);
         void CalcularPercentuaisEncargosParcela(RenegociacaoParcela parcela);
+        List<KeyValuePair<int, string>> ObterTiposDocumento();
         void GerarPropostar(Renegociacao renegociacao);
         void RecalcularValoresParcelas(List<RenegociacaoParcela> parcelasAtualizadas, List<RenegociacaoParcela> parcelasOriginais);
         List<RenegociacaoParcela> ObterParcelaParaRenegociarPor(EmpresaLocal empresaLocal, FiltroRenegociacaoParcela filtro);

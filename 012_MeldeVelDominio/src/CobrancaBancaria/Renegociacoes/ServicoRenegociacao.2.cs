@@ -554,5 +554,16 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
                 proposta.ValorParcela = proposta.ParcelasRateio.Sum(p => p.ValorParcela + p.ValorJurosParcela + p.ValorTaxaParcela + p.ValorMultaParcela - p.ValorDescontoParcela));
         }
         #endregion
+
+        /// <summary>
+        /// The kinds of document whose installments a renegotiation takes, by object code, with
+        /// the name that the installments' grid shows.
+        /// </summary>
+        public List<KeyValuePair<int, string>> ObterTiposDocumento() => new List<KeyValuePair<int, string>>
+        {
+            new KeyValuePair<int, string>((int)Sbo.Documentos.ObjetoDeDocumentoEnum.NotaFiscalDeSaida, "Nota Fiscal de Saída"),
+            new KeyValuePair<int, string>((int)Sbo.Documentos.ObjetoDeDocumentoEnum.NotaDeCreditoDaSaida, "Devolução"),
+            new KeyValuePair<int, string>((int)Sbo.Documentos.ObjetoDeDocumentoEnum.LancamentoContabil, "Lançamento Contábil")
+        };
     }
 }

@@ -135,7 +135,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
 
     /// <summary>
     /// Painting for processed occurrences; it differs from the validated view only in the
-    /// BaixaEfetivada branch.
+    /// Baixado branch.
     /// </summary>
     private void ViewOccProcessed_CustomDrawCell(object sender, RowCellCustomDrawEventArgs evento)
     {
@@ -152,7 +152,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
             // A divergence, an unidentified title or a not-searched status always paints red,
             // whatever the payment status.
             if (!string.IsNullOrEmpty(row.Divergencia) || !row.Identificado ||
-                row.StatusEnum == StatusDeBoletoEnum.NaoPesquisado)
+                row.StatusEnum == StatusDeBoletoEnum.NaoInformado)
             {
                 evento.Appearance.BackColor = Color.OrangeRed;
             }
@@ -160,7 +160,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
             {
                 switch (row.StatusEnum)
                 {
-                    case StatusDeBoletoEnum.BaixaEfetivada:
+                    case StatusDeBoletoEnum.Baixado:
                         // A write-off with no receivable code (zero or negative) is painted red
                         // here. Unlike in the validated view, a confirmed write-off still needs
                         // its receipt.
@@ -185,15 +185,15 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
                             evento.Appearance.BackColor = Color.LightGreen;
 
                         break;
-                    case StatusDeBoletoEnum.LiquidadoNoBanco:
-                    case StatusDeBoletoEnum.EntradaConfirmada:
-                    case StatusDeBoletoEnum.ConfirmacaoAlteracaoInstrucao:
-                    case StatusDeBoletoEnum.BaixaBanco:
-                    case StatusDeBoletoEnum.PagamentoCooperativa:
+                    case StatusDeBoletoEnum.Liquidado:
+                    case StatusDeBoletoEnum.Confirmado:
+                    case StatusDeBoletoEnum.AlteracaoDeVencimento:
+                    case StatusDeBoletoEnum.Cancelado:
+                    case StatusDeBoletoEnum.PagamentoRegistrado:
                         evento.Appearance.BackColor = Color.LightGreen;
                         break;
-                    case StatusDeBoletoEnum.Protestado:
-                    case StatusDeBoletoEnum.Cartorio:
+                    case StatusDeBoletoEnum.LancadoCartorio:
+                    case StatusDeBoletoEnum.DespesaCartorio:
                         evento.Appearance.BackColor = Color.Khaki;
                         break;
                     default:
@@ -220,7 +220,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
             if (row == null) return;
 
             if (!string.IsNullOrEmpty(row.Divergencia) || !row.Identificado ||
-                row.StatusEnum == StatusDeBoletoEnum.NaoPesquisado)
+                row.StatusEnum == StatusDeBoletoEnum.NaoInformado)
             {
                 evento.Appearance.BackColor = Color.OrangeRed;
             }
@@ -230,7 +230,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
                 {
                     // Validated rows have no receipt yet, so there is no receivable-code or credit
                     // check here.
-                    case StatusDeBoletoEnum.BaixaEfetivada:
+                    case StatusDeBoletoEnum.Baixado:
                         if (row.ParcelaFechada)
                         {
                             evento.Appearance.BackColor = Color.White;
@@ -241,15 +241,15 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
                             evento.Appearance.BackColor = Color.LightGreen;
 
                         break;
-                    case StatusDeBoletoEnum.LiquidadoNoBanco:
-                    case StatusDeBoletoEnum.EntradaConfirmada:
-                    case StatusDeBoletoEnum.ConfirmacaoAlteracaoInstrucao:
-                    case StatusDeBoletoEnum.BaixaBanco:
-                    case StatusDeBoletoEnum.PagamentoCooperativa:
+                    case StatusDeBoletoEnum.Liquidado:
+                    case StatusDeBoletoEnum.Confirmado:
+                    case StatusDeBoletoEnum.AlteracaoDeVencimento:
+                    case StatusDeBoletoEnum.Cancelado:
+                    case StatusDeBoletoEnum.PagamentoRegistrado:
                         evento.Appearance.BackColor = Color.LightGreen;
                         break;
-                    case StatusDeBoletoEnum.Protestado:
-                    case StatusDeBoletoEnum.Cartorio:
+                    case StatusDeBoletoEnum.LancadoCartorio:
+                    case StatusDeBoletoEnum.DespesaCartorio:
                         evento.Appearance.BackColor = Color.Khaki;
                         break;
                     default:
@@ -455,5 +455,93 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
         FormatarColunasCentroDeCusto(ViewProcessed, RetornoCobrancaStatusEnum.Processado, _contratoSelecionado);
 
         PreencherRetorno(RetornoCobrancaStatusEnum.Aberto, ViewOpen);
+    }
+
+    private void FormatarGridRetornoAberto() => FormatarGridRetorno(ViewOpen);
+
+    /// <summary>
+    /// The validated returns are the ones whose bank debit may still be set by hand; the columns
+    /// show when the contract allows it (HabilitaDebitoNoBancoPorContrato).
+    /// </summary>
+    private void FormatarGridRetornoValidado()
+    {
+        FormatarGridRetorno(ViewValidated);
+        ViewValidated.Columns[nameof(RetornoCobranca.DefinirManual)].PermitirEdicao();
+    }
+
+    private void FormatarGridRetornoProcessado() => FormatarGridRetorno(ViewProcessed);
+
+    /// <summary>
+    /// One line a return file; an edited row is saved at once (pGridView_RowUpdated).
+    /// </summary>
+    private void FormatarGridRetorno(GridView view)
+    {
+        view.DefinirColunasCom<RetornoCobranca>()
+            .IncluirCampo(r => r.Codigo, "Nº Retorno")
+            .IncluirCampo(r => r.Descricao, "Arquivo")
+            .IncluirCampo(r => r.DataArquivo, "Data do Arquivo").ComoData()
+            .IncluirCampo(r => r.StatusDescricao, "Status")
+            .IncluirCampo(r => r.DebitoDoBanco, "Débito do Banco").ComoDecimal(2)
+            .IncluirCampo(r => r.DefinirManual, "Definir Manual")
+            .IncluirCampo(r => r.DebitoDoBancoManual, "Débito do Banco Manual").ComoDecimal(2)
+            .IncluirCampo(r => r.UsuarioProcesso, "Usuário")
+            .IncluirCampo(r => r.DataProcesso, "Data do Processamento").ComoDataHora();
+
+        view.SetVisible(new List<string> { nameof(RetornoCobranca.DefinirManual), nameof(RetornoCobranca.DebitoDoBancoManual) }, false);
+        view.RowUpdated += pGridView_RowUpdated;
+        DefinirPadroesSap(view);
+    }
+
+    private void FormatarGridOcorrenciaAberta() => FormatarGridOcorrencia(ViewOccOpen2);
+
+    private void FormatarGridOcorrenciaValidada()
+    {
+        FormatarGridOcorrencia(ViewOccValidated);
+        ViewOccValidated.CustomDrawCell += ViewOccValidated_CustomDrawCell;
+    }
+
+    private void FormatarGridOcorrenciaProcessada()
+    {
+        FormatarGridOcorrencia(ViewOccProcessed);
+        ViewOccProcessed.CustomDrawCell += ViewOccProcessed_CustomDrawCell;
+    }
+
+    /// <summary>
+    /// One line an occurrence of the return; the orange arrows open the partner, the document,
+    /// the incoming payment, the advance and the notary-expense entry.
+    /// </summary>
+    private void FormatarGridOcorrencia(GridView view)
+    {
+        view.DefinirColunasCom<RetornoCobrancaOcorrencia>()
+            .IncluirCampo(o => o.OcorrenciaCodigo, "Ocorrência")
+            .IncluirCampo(o => o.OcorrenciaDescricao, "Descrição da Ocorrência")
+            .IncluirCampo(o => o.StatusDescricao, "Status")
+            .IncluirCampo(o => o.SituacaoDescricao, "Situação")
+            .IncluirCampo(o => o.Divergencia, "Divergência")
+            .IncluirCampo(o => o.NossoNumero, "Nosso Número")
+            .IncluirCampo(o => o.NumeroControle, "Nº de Controle")
+            .IncluirCampo(o => o.ParceiroCodigo, "Código do PN").ComSetaLaranja(CriarSetaLaranjaParaParceiro)
+            .IncluirCampo(o => o.ParceiroNome, "Nome do PN")
+            .IncluirCampo(o => o.DocumentoId, "Documento").ComSetaLaranja(CriarSetaLaranjaParaODocumento)
+            .IncluirCampo(o => o.SerialNf, "Nº da Nota")
+            .IncluirCampo(o => o.ParcelaId, "Parcela")
+            .IncluirCampo(o => o.DataOcorrencia, "Data da Ocorrência").ComoData()
+            .IncluirCampo(o => o.DataCredito, "Data do Crédito").ComoData()
+            .IncluirCampo(o => o.ValorDaParcela, "Valor da Parcela").ComoDecimal(2)
+            .IncluirCampo(o => o.ValorPago, "Valor Pago").ComoDecimal(2)
+            .IncluirCampo(o => o.Juros, "Juros").ComoDecimal(2)
+            .IncluirCampo(o => o.Multa, "Multa").ComoDecimal(2)
+            .IncluirCampo(o => o.Desconto, "Desconto").ComoDecimal(2)
+            .IncluirCampo(o => o.TaxaBancaria, "Tarifa").ComoDecimal(2)
+            .IncluirCampo(o => o.ValorCredito, "Valor do Crédito").ComoDecimal(2)
+            .IncluirCampo(o => o.CodigoContaReceber, "Contas a Receber").ComSetaLaranja(CriarSetaLaranjaParaContasAReceber)
+            .IncluirCampo(o => o.CodigoAdiantamento, "Adiantamento").ComSetaLaranja(CriarSetaLaranjaParaOAdiantamento)
+            .IncluirCampo(o => o.CodigoLcmDespesasCartorio, "LCM Despesas Cartório").ComSetaLaranja(CriarSetaLaranjaParaLcmDespesasCartorio)
+            .IncluirCampo(o => o.EmpresaDescricao, "Empresa")
+            .IncluirCampo(o => o.LogDoProcessamento, "Log do Processamento");
+
+        AddGroupSummary(view, nameof(RetornoCobrancaOcorrencia.ValorPago));
+        AddGroupSummary(view, nameof(RetornoCobrancaOcorrencia.ValorCredito));
+        DefinirPadroesSap(view);
     }
 }

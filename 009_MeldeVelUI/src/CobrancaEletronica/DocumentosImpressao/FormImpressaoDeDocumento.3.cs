@@ -41,10 +41,9 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
             {
                 var objetosListaDeParcelas = ObterListaDeObjetosDeDocumento();
                 var codigosObjetosPermitidos = objetosListaDeParcelas.Select(x => x.Codigo).ToList();
-                var tiposSelecionadosPossiveisParaParcela = parametros.Objetos.Where(x => codigosObjetosPermitidos.Contains(x.TipoUdo)).Select(x => x.TipoUdo).FirstOrDefault();
-                // FirstOrDefault can yield null when no parameter type matches the allowed
-                // objects; that null is still added, so the later emptiness check passes with a
-                // null entry.
+                var tiposSelecionadosPossiveisParaParcela = parametros.Objetos.Where(x => codigosObjetosPermitidos.Contains(x.ObjetoCodigo)).Select(x => x.ObjetoCodigo).FirstOrDefault();
+                // FirstOrDefault yields 0 when no parameter type matches the allowed objects;
+                // that 0 is still added, so the later emptiness check passes with a 0 entry.
                 fil.Add(tiposSelecionadosPossiveisParaParcela);
             }
         }

@@ -288,7 +288,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
             catch (Exception ex)
             {
                 // Only the message text is shown; the stack trace is not kept.
-                ApplicationSAP.GetInstance().StatusBar(ex.Message);
+                Nampula.UI.ApplicationSAP.GetInstance().StatusBar(ex.Message);
             }
         }
 

@@ -59,7 +59,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 new() { CheckState = CheckState.Checked, Description = "Aguardando Aprovação", Enabled = true, Value = -1 },
                 new() { CheckState = CheckState.Checked, Description = "Estorno", Enabled = true, Value = 8 },
                 new() { CheckState = CheckState.Checked, Description = "Antecipado", Enabled = true, Value = 9 },
-                new() { CheckState = CheckState.Checked, Description = BoletoSituacao.Agendando.GetDescription(), Enabled = true, Value = 11 },
+                new() { CheckState = CheckState.Checked, Description = BoletoSituacao.AguardandoLiberacao.GetDescription(), Enabled = true, Value = 11 },
             };
             return situacoes;
         }
@@ -273,14 +273,14 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             var contextMenu = new ContextMenuStrip();
             var itemMenuIdentificacaoFiscal = contextMenu.Items.Add("Identificação Fiscal", null, VinculaDdaAutomaticoClick);
-            itemMenuIdentificacaoFiscal.Tag = TipoVinculoDdaEnum.Cnpj;
+            itemMenuIdentificacaoFiscal.Tag = TipoVinculoDdaEnum.VinculoAutomaticoPorIdentificacaoFiscal;
 
             var itemMenuNumeroDocumento = contextMenu.Items.Add("Nº do Documento", null, VinculaDdaAutomaticoClick);
 
-            itemMenuNumeroDocumento.Tag = TipoVinculoDdaEnum.NumeroDocumento;
+            itemMenuNumeroDocumento.Tag = TipoVinculoDdaEnum.VinculoAutomaticoPorDocumento;
 
             var itemMenuNumeroFatura = contextMenu.Items.Add("Nº da Fatura", null, VinculaDdaAutomaticoClick);
-            itemMenuNumeroFatura.Tag = TipoVinculoDdaEnum.NumeroDocumentoERP;
+            itemMenuNumeroFatura.Tag = TipoVinculoDdaEnum.VinculoAutomaticoPorNumeroFatura;
 
             buttonVinculoAutomaticoDDA.ContextMenuStrip = contextMenu;
 

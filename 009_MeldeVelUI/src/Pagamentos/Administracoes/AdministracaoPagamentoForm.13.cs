@@ -85,7 +85,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 {
                     new CondicaoListaDeSelecao()
                     {
-                        Operacao = CondicaoOperacaoEnum.IGUAL,
+                        Operacao = CondicaoOperacaoEnum.Igual,
                         Propriedade = nameof(Parceiro.CodigoDoTipoDeParceiro),
                         ValorDaPropriedade = TipoParceiroCodigo
                     }
@@ -195,7 +195,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 {
                     new CondicaoListaDeSelecao()
                     {
-                        Operacao = CondicaoOperacaoEnum.IGUAL,
+                        Operacao = CondicaoOperacaoEnum.Igual,
                         Propriedade = nameof(Parceiro.CodigoDoTipoDeParceiro),
                         ValorDaPropriedade = TipoParceiroCodigo
                     }
@@ -581,7 +581,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 Ocorrencia = "Inclusão de Pagamento no SAP",
                 ChaveBoleto = previsao.BoeKey,
                 UsuarioProcesso = _usuarioConectado.UserName,
-                Origem = ((int)EnumOrigemOcorrenciaDoPagamento.Inser),
+                Origem = ((int)EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento),
                 DataProcesso = DateTime.Now
             };
 

@@ -487,16 +487,16 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 return string.Empty;
 
             // The cancellation-reason form is reused here, with only its title changed.
-            var motivoForm = new MotivoDeCancelamento { Text = "Motivo da Alteração de Situação" };
+            var motivoForm = new CobrancaEletronica.Renegociacoes.FormMotivoCancelamento { Text = "Motivo da Alteração de Situação" };
             var result = motivoForm.ShowDialog(this);
 
             if (result != DialogResult.OK)
                 return string.Empty;
 
-            if (string.IsNullOrWhiteSpace(motivoForm.Comments))
+            if (string.IsNullOrWhiteSpace(motivoForm.Motivo))
                 throw new Exception("Informe o motivo da alteração de situação!");
 
-            return motivoForm.Comments;
+            return motivoForm.Motivo;
         }
 
         private void button7_Click(object sender, EventArgs e)

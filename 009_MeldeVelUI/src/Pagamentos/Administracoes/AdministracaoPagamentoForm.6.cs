@@ -229,7 +229,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         Ocorrencia = boleto.Observacao,
                         ChaveBoleto = boleto.BoeKey,
                         UsuarioProcesso = _usuarioConectado.UserName,
-                        Origem = EnumOrigemOcorrenciaDoPagamento.CancelamentoDaPrevisao.To<int>(),
+                        Origem = EnumOrigemOcorrenciaDoPagamento.CancelamentoPagamento.To<int>(),
                         DataProcesso = DateTime.Now
                     };
                     boleto.ListaDeOcorrenciasDoPagamento.Add(ocorrenciaDoPagamento);

@@ -56,8 +56,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             _boletoSelecionado.TipoBoleto = _linhaDigitavelDoBoleto.TipoDeBoleto.To<int>().ToString();
             // Exactly one option is checked: collection slips select the utility option, every
             // other type selects the bank option.
-            boletoBancarioOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.Arrecadacao;
-            boletoConcessionariaOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Arrecadacao;
+            boletoBancarioOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
+            boletoConcessionariaOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
             bancosCombo.EditValue = string.Empty;
 
             PreencherBeneficiario();

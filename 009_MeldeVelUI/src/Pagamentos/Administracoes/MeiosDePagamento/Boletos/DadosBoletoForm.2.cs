@@ -273,7 +273,7 @@ public partial class DadosBoletoForm : Form, IControleDeMeioDePagamento
         // A null sender or code 0 leaves the visibility of the tax fields unchanged.
         if ((tipoFormaPagamento ?? 0) == 0) return;
 
-        if (tipoFormaPagamento == TiposDeFormaDePagamentoBancoEnum.Previdenciario.To<int>())
+        if (tipoFormaPagamento == TiposDeFormaDePagamentoBancoEnum.TributoGps.To<int>())
         {
             // The social-security type shows only the revenue code, limited to 6 characters; FGTS
             // shows both fields and every other type hides both.
@@ -284,7 +284,7 @@ public partial class DadosBoletoForm : Form, IControleDeMeioDePagamento
         else
         {
             codigoDaReceitaEdit.Visible = codigoDaReceitaStatic.Visible = identificadorFgtsEdit.Visible =
-                identificadorFgtsStatic.Visible = tipoFormaPagamento == TiposDeFormaDePagamentoBancoEnum.Fgts.To<int>();
+                identificadorFgtsStatic.Visible = tipoFormaPagamento == TiposDeFormaDePagamentoBancoEnum.TributoFgtsGfip.To<int>();
         }
     }
 

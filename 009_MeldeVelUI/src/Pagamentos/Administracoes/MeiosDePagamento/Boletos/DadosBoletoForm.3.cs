@@ -54,8 +54,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
                     return;
                 }
 
-                boletoBancarioOption.Visible = boletoBancarioOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Bancario;
-                boletoConcessionariaOption.Visible = boletoConcessionariaOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Concessionaria;
+                boletoBancarioOption.Visible = boletoBancarioOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoBancario;
+                boletoConcessionariaOption.Visible = boletoConcessionariaOption.Checked = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
                 // Both are called, and each returns early for the other slip type, so only one of
                 // them fills the combos.
                 PreparaControlesBoleto();
@@ -140,20 +140,20 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
         private void PreparaControlesBoleto()
         {
             segmentoBoletoCombo.Visible = formaDePagamentoBancoStatic.Visible =
-                formaDePagamentoBancoCombo.Visible = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Concessionaria;
+                formaDePagamentoBancoCombo.Visible = _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
 
-            if (_linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Concessionaria)
+            if (_linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
             {
 
                 return;
             }
 
 
-            PreencherSegmentoDoBoleto(TipoSegmentoDeBoletoEnum.Generico);
+            PreencherSegmentoDoBoleto(TipoSegmentoDeBoletoEnum.NaoDefinido);
 
 
             IFiltroFormaDePagamentoBancoComMeioDePagamento[] filtros =
-                ContruaListaDeFiltro(TiposDeMeioPagamento.BoletoBancario, TipoSegmentoDeBoletoEnum.Generico);
+                ContruaListaDeFiltro(TiposDeMeioPagamento.Boleto, TipoSegmentoDeBoletoEnum.NaoDefinido);
 
 
             // ToDictionary throws on a duplicate FormaDePagamentoBanco. The handler's catch then
@@ -197,7 +197,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
         private void PreparaControlesBoletoArrecadacao()
         {
 
-            if (_linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.Concessionaria)
+            if (_linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
             {
 
                 return;
@@ -206,7 +206,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             PreencherSegmentoDoBoleto(_linhaDigitavelDoBoleto.SegmentoDoBoleto);
 
             IFiltroFormaDePagamentoBancoComMeioDePagamento[] filtros =
-                ContruaListaDeFiltro(TiposDeMeioPagamento.Arrecadacao, _linhaDigitavelDoBoleto.SegmentoDoBoleto);
+                ContruaListaDeFiltro(TiposDeMeioPagamento.BoletoDeArrecadacao, _linhaDigitavelDoBoleto.SegmentoDoBoleto);
 
 
             var vinculoFormaPagtoBancoMeioPagto =
@@ -223,7 +223,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             PreencherSugestaoData();
 
 
-            TipoSegmentoDeBoletoEnum[] TipoSegmentoSemVencimento = new[] { TipoSegmentoDeBoletoEnum.TributoMunicipal, TipoSegmentoDeBoletoEnum.Taxa, TipoSegmentoDeBoletoEnum.CreditoPagamentoEmCheque };
+            TipoSegmentoDeBoletoEnum[] TipoSegmentoSemVencimento = new[] { TipoSegmentoDeBoletoEnum.Prefeituras, TipoSegmentoDeBoletoEnum.Taxa, TipoSegmentoDeBoletoEnum.CreditoPagamentoEmCheque };
 
             // For segments outside this list, "Não configurada" (key 0) becomes the first and
             // default option.
@@ -233,7 +233,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             PreecherFormaDePagamentoBanco(todosOsFormaDePagamentosPorFiltros);
 
             formaDePagamentoBancoCombo.Visible = formaDePagamentoBancoStatic.Visible = segmentoBoletoCombo.Visible =
-                _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.Concessionaria;
+                _linhaDigitavelDoBoleto.TipoDeBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao;
 
         }
 

@@ -32,8 +32,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             .ValorParaControle(c => c.TiposDeMeioDePagamentoBoleto == TiposDeMeioDePagamentoBoleto.BoletoBancario)
             .ValorParaClasse(c => boletoBancarioOption.Checked ? TiposDeMeioDePagamentoBoleto.BoletoBancario : c.TiposDeMeioDePagamentoBoleto)
             .Para(c => c.TiposDeMeioDePagamentoBoleto, boletoConcessionariaOption)
-            .ValorParaControle(c => c.TiposDeMeioDePagamentoBoleto == TiposDeMeioDePagamentoBoleto.BoletoConcessionaria)
-            .ValorParaClasse(c => boletoConcessionariaOption.Checked ? TiposDeMeioDePagamentoBoleto.BoletoConcessionaria : c.TiposDeMeioDePagamentoBoleto)
+            .ValorParaControle(c => c.TiposDeMeioDePagamentoBoleto == TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
+            .ValorParaClasse(c => boletoConcessionariaOption.Checked ? TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao : c.TiposDeMeioDePagamentoBoleto)
             .Para(c => c.Vencimento, vencimentoEdit)
             .Para(c => c.CodigoDoContrato, codigoDoContratoEdit)
             .Para(c => c.Observacao, oberservacoesEdit)
@@ -66,7 +66,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
         {
             // Forms of payment are preselected only for utility/tax slips. Bank slips keep
             // whatever the combo already shows.
-            if (_linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.BoletoConcessionaria)
+            if (_linhaDigitavelDoBoleto.TipoDeBoleto != TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
                 return;
 
             // Only instalments with a non-zero TipoImposto count as taxes. The form-of-payment
@@ -86,7 +86,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
 
                 // For the Simples Nacional tax code, the due date comes from the first instalment
                 // and not from the slip line.
-                if (Pagamento.Parcelas.FirstOrDefault()?.TipoImposto == (int)ConvenioCodigoDeReceitaEnum.SimplesNacional)
+                if (Pagamento.Parcelas.FirstOrDefault()?.TipoImposto == (int)TiposDeFormaDePagamentoBancoEnum.TributoDarfSimples)
                     vencimentoEdit.EditValue = Pagamento.Parcelas.FirstOrDefault()?.DataVencimento;
             }
         }
@@ -281,7 +281,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
 
             // Every slip starts as a collection payment. Only after validation is a utility/tax
             // slip switched to tax payment, so the validators always see Cobrancas.
-            meioDePagamento.TipoDePagamento = TiposDeMeioPagamento.Cobrancas;
+            meioDePagamento.TipoDePagamento = TiposDeMeioPagamento.Boleto;
             previsao.BoeSum = parcelasSelecionadas.Sum(x => x.TotalDoPagamento);
 
             previsao.CodigoDaReceita = meioDePagamento.CodigoDaReceita;
@@ -293,7 +293,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             previsao.CodigoBarras = meioDePagamento.CodigoBarras;
             previsao.Observacao = meioDePagamento.Observacao;
 
-            previsao.TipoInscricaoTerceiro = EnumTipoDeInscricaoGenerico._EmBranco.To<int>();
+            previsao.TipoInscricaoTerceiro = EnumTipoDeInscricaoGenerico.NaoInformado.To<int>();
 
             // Instalments for legal interest are skipped. The invoice data comes from the first
             // other instalment that has an invoice number, and only that one is copied to the
@@ -313,9 +313,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             _servicoDePagamento.ValidarValorDasParcelasDoBoleto(parcelasSelecionadas, meioDePagamento);
             _servicoDePagamento.ValidaCreditoFornecedorNoMeioDePagamento(parcelasSelecionadas, meioDePagamento, _parametro);
 
-            if (meioDePagamento.TipoDoBoleto == (int)TiposDeMeioDePagamentoBoleto.BoletoConcessionaria)
+            if (meioDePagamento.TipoDoBoleto == (int)TiposDeMeioDePagamentoBoleto.BoletoDeArrecadacao)
             {
-                meioDePagamento.TipoDePagamento = TiposDeMeioPagamento.Impostos;
+                meioDePagamento.TipoDePagamento = TiposDeMeioPagamento.BoletoDeArrecadacao;
             }
 
             previsao.IncluirParcela(parcelasSelecionadas.ToArray());
@@ -363,7 +363,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
                 Ocorrencia = "Inclusão de Pagamento no SAP",
                 ChaveBoleto = previsao.BoeKey,
                 UsuarioProcesso = _usuarioConectado.UserName,
-                Origem = EnumOrigemOcorrenciaDoPagamento.Importacao.To<int>(),
+                Origem = EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento.To<int>(),
                 DataProcesso = DateTime.Now
             };
 

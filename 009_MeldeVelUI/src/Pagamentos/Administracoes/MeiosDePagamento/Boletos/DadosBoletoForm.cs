@@ -378,7 +378,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
                 // form.
                 condicoes.Add(new Dominio.Comum.ListaDeSelecao.CondicaoListaDeSelecao()
                 {
-                    Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.I,
+                    Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.Igual,
                     Propriedade = nameof(ContratoBancarioDePagamento.Inativo),
                     ValorDaPropriedade = false.To<int>()
                 });
@@ -402,7 +402,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
                 {
                     condicoes.Add(new Dominio.Comum.ListaDeSelecao.CondicaoListaDeSelecao()
                     {
-                        Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.I,
+                        Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.Igual,
                         Propriedade = "CodigoDaFilial",
                         ValorDaPropriedade = codigoDaFilial
                     });
@@ -414,7 +414,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
                     {
                         condicoes.Add(new MeldeVel.Dominio.Comum.ListaDeSelecao.CondicaoListaDeSelecao()
                         {
-                            Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.I,
+                            Operacao = Dominio.Comum.ListaDeSelecao.CondicaoOperacaoEnum.Igual,
                             Propriedade = nameof(ContratoBancarioDePagamento.Projeto),
                             ValorDaPropriedade = this._meioDePagamentoBoleto.Projeto
                         });

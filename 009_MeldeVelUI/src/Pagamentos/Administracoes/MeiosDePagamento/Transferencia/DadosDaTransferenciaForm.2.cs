@@ -8,6 +8,7 @@ using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Sbo.ItensDeFormulario;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
@@ -42,13 +43,13 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
                     .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.DOC)
                     .ValorParaClasse(c => ObterTipoDeTransferencia())
                 .Para(c => c.TipoDeTransferencia, tedCipOption)
-                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.TEDEntreBancos)
+                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.TED_CIP)
                     .ValorParaClasse(c => ObterTipoDeTransferencia())
                 .Para(c => c.TipoDeTransferencia, pixProprioBancoOption)
-                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.PixProprioBanco)
+                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco)
                     .ValorParaClasse(c => ObterTipoDeTransferencia())
                 .Para(c => c.TipoDeTransferencia, pixOutroBancoOption)
-                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.PixOutroBanco)
+                    .ValorParaControle(c => c.TipoDeTransferencia == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco)
                     .ValorParaClasse(c => ObterTipoDeTransferencia())
                 .Para(c => c.DataDePagamento, dataTransferenciaEdit)
                 .Para(c => c.TotalDoPagamento, valorTransferenciaEdit)
@@ -107,12 +108,12 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
         {
             switch (tipoTransfRealizar)
             {
-                case (int)TiposDeTransferenciaEnum.DOC:
+                case (int)TipoTransferenciaPadraoEnum.Doc:
                     // DOC and TED are checked only when the banks differ. With equal banks this
                     // sets Checked to false and selects no other option.
                     docOption.Checked = bancoPagamento != bancoConta;
                     break;
-                case (int)TiposDeTransferenciaEnum.TEDEntreBancos:
+                case (int)TipoTransferenciaPadraoEnum.Ted:
                     tedCipOption.Checked = bancoPagamento != bancoConta;
                     break;
                 // Value 2 always checks one of the two Pix options. It picks the own-bank option

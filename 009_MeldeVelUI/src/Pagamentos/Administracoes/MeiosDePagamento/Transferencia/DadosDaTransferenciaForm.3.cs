@@ -299,17 +299,17 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
         private TiposDeTransferenciaEnum ObterTipoDeTransferencia()
         {
             if (creditoEmContaOption.Checked)
-                return TiposDeTransferenciaEnum.CreditoDeContaMesmaTitularidade;
+                return TiposDeTransferenciaEnum.CreditoEmConta;
             else if (docOption.Checked)
-                return TiposDeTransferenciaEnum.DocComDestinoOutrosBancos;
+                return TiposDeTransferenciaEnum.DOC;
             else if (tedCipOption.Checked)
-                return TiposDeTransferenciaEnum.TedCip;
+                return TiposDeTransferenciaEnum.TED_CIP;
             else if (pixProprioBancoOption.Checked)
-                return TiposDeTransferenciaEnum.CreditoEmContaComChavePix;
+                return TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco;
             else if (pixOutroBancoOption.Checked)
-                return TiposDeTransferenciaEnum.PixComDestinoOutrosBancos;
+                return TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco;
             else
-                return TiposDeTransferenciaEnum.NenhumTipoTransferencia;
+                return TiposDeTransferenciaEnum.Nenhum;
         }
 
         private void ContaBancariaDoFornecedorCombo_SelectedValueChanged(object sender, EventArgs e)

@@ -5,6 +5,7 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.UI.Pagamentos.Extensoes;
@@ -128,13 +129,13 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             // account ticks account credit and TED instead.
             if (!string.IsNullOrEmpty(contaBancariaDoParceiro.ChavePix))
             {
-                pixProprioBancoOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.PIXPropriaInstituicao);
-                pixOutroBancoOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.PIXOutraInstituicao);
+                pixProprioBancoOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
+                pixOutroBancoOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
             }
             else
             {
                 creditoEmContaOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.CreditoEmConta);
-                tedCipOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.Ted);
+                tedCipOption.Checked = tiposDeTransferencias.Any(x => x == TiposDeTransferenciaEnum.TED_CIP);
             }
             
             // This copies again because the ticks set above may have changed the transfer's
@@ -158,12 +159,12 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             
             switch (_parametro.MeioPagamentoPadraoTransferenciaEmLote)
             {
-                case (int)TiposDeTransferenciaEnum.Doc:
+                case (int)TipoTransferenciaPadraoEnum.Doc:
                     // DOC and TED are ticked only when the contract's bank differs from the
                     // account's bank. With the same bank, the option is unticked.
                     docOption.Checked = codigoBancoDoContrato != codigoBancoDaConta;
                     break;
-                case (int)TiposDeTransferenciaEnum.Ted:
+                case (int)TipoTransferenciaPadraoEnum.Ted:
                     tedCipOption.Checked = codigoBancoDoContrato != codigoBancoDaConta;
                     break;
                 case 2:
@@ -195,19 +196,19 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
 
         private void DefinirTransacoesDisponiveis(params TiposDeTransferenciaEnum[] tiposDeTransferencias)
         {
-            tedCipOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.Ted);
-            docOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.Doc);
+            tedCipOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.TED_CIP);
+            docOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.DOC);
 
             creditoEmContaOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
             // For account credit and Pix, ticked follows visible. For TED and DOC only visibility
             // is set here, and their tick is left as it was.
             creditoEmContaOption.Checked = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.CreditoEmConta);
 
-            pixProprioBancoOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXPropriaInstituicao);
-            pixProprioBancoOption.Checked = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXPropriaInstituicao);
+            pixProprioBancoOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
+            pixProprioBancoOption.Checked = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco);
 
-            pixOutroBancoOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXOutraInstituicao);
-            pixOutroBancoOption.Checked = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXOutraInstituicao);
+            pixOutroBancoOption.Visible = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
+            pixOutroBancoOption.Checked = tiposDeTransferencias.Any(c => c == TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco);
         }
 
         private static void DesmarqueSeNaoEstiverVisivel(params OptionBtn[] optionsButtons)
@@ -289,13 +290,13 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
 
                 var tiposDeTransferenciaPix = new List<TiposDeTransferenciaEnum>()
                     {
-                        TiposDeTransferenciaEnum.PIXOutraInstituicao,
-                        TiposDeTransferenciaEnum.PIXPropriaInstituicao
+                        TiposDeTransferenciaEnum.PIXTransferenciaOutroBanco,
+                        TiposDeTransferenciaEnum.PIXTransferenciaProprioBanco
                     };
 
                 if (tiposDeTransferenciaPix.Contains(meio.TipoDeTransferencia))
                 {
-                    meio.AtualizarMeioDePagamento(TiposDeMeioPagamento.Pix);
+                    meio.AtualizarMeioDePagamento(TiposDeMeioPagamento.PixTransferencia);
                 }                
 
                 _servicoDePagamento.ValidaCreditoFornecedorNoMeioDePagamento(parcelasParaPagar, meio, _parametro);
@@ -320,7 +321,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
                 // only.
                 boleto.Moeda = parcelasParaPagar.FirstOrDefault().Moeda;
                 boleto.TotalMoedaEstrangeira = parcelasParaPagar.FirstOrDefault().TotalMoedaEstrangeira;
-                boleto.TipoInscricaoTerceiro = EnumTipoDeInscricaoGenerico.NaoEncontrado.To<int>();
+                boleto.TipoInscricaoTerceiro = EnumTipoDeInscricaoGenerico.NaoInformado.To<int>();
                 boleto.IdentificadorTedJudicial = meio.IdentificadorTedJudicial;
                 boleto.DataPagamento = meio.DataDePagamento;
                 boleto.IBAN = meio.IBAN;
@@ -388,6 +389,6 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
                 _transferencia.Contrato = null;
             }                
         }
-        private TiposDeMeioPagamento ObterTipoDePagamento() => pixProprioBancoOption.Checked || pixOutroBancoOption.Checked ? TiposDeMeioPagamento.Pix : TiposDeMeioPagamento.Boleto;
+        private TiposDeMeioPagamento ObterTipoDePagamento() => pixProprioBancoOption.Checked || pixOutroBancoOption.Checked ? TiposDeMeioPagamento.PixTransferencia : TiposDeMeioPagamento.Boleto;
     }
 }

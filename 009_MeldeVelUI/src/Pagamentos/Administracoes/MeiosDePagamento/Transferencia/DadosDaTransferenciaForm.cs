@@ -303,7 +303,7 @@ public partial class DadosDaTransferenciaForm : Nampula.UI.Form, IControleDeMeio
             // A missing bank method code casts to enum value 0.
             TiposDeFormaDePagamentoBancoEnum tipoPgto = (TiposDeFormaDePagamentoBancoEnum)(formaDePagamentoBancoCombo.ObterCodigo<int>() is not 0 ? formaDePagamentoBancoCombo.ObterCodigo<int>() : 0);
             identificacaoJudicialEdit.Enabled = finalidadeSelecionada.Codigo == FinalidadeDepositoJudicial;
-            identificadorTransacaoEdit.Enabled = finalidadeSelecionada.Codigo == FinalidadeDepositoJudicialItau && tipoPgto == TiposDeFormaDePagamentoBancoEnum.TedCip;
+            identificadorTransacaoEdit.Enabled = finalidadeSelecionada.Codigo == FinalidadeDepositoJudicialItau && tipoPgto == TiposDeFormaDePagamentoBancoEnum.DocTed;
         }
         catch (Exception)
         {
@@ -322,7 +322,7 @@ public partial class DadosDaTransferenciaForm : Nampula.UI.Form, IControleDeMeio
     {
         string finalidadeCriada = finalidadeCombo.ObterCodigo<int>().ToString().PadLeft(5, '0');
         TiposDeFormaDePagamentoBancoEnum tipoPgto = (TiposDeFormaDePagamentoBancoEnum)(formaDePagamentoBancoCombo.ObterCodigo<int>() is not 0 ? formaDePagamentoBancoCombo.ObterCodigo<int>() : 0);
-        identificadorTransacaoEdit.Enabled = finalidadeCriada == FinalidadeDepositoJudicialItau && tipoPgto == TiposDeFormaDePagamentoBancoEnum.TedCip;
+        identificadorTransacaoEdit.Enabled = finalidadeCriada == FinalidadeDepositoJudicialItau && tipoPgto == TiposDeFormaDePagamentoBancoEnum.DocTed;
     }
 
     /// <summary>
@@ -436,14 +436,14 @@ public partial class DadosDaTransferenciaForm : Nampula.UI.Form, IControleDeMeio
         if (pixProprioBancoOption.Checked || pixOutroBancoOption.Checked)
         {
             _filtroFormaDePagamentoBancoComMeioDePagamentoPorMeioDePagamento.MeioDePagamento =
-                TiposDeMeioPagamento.ChavePix;
+                TiposDeMeioPagamento.PixTransferencia;
         }
 
         filtros.Add(_filtroFormaDePagamentoBancoComMeioDePagamentoPorMeioDePagamento);
 
         // Boleto segment is not relevant for transfers, so all segments are accepted.
         _filtroFormaDePagamentoBancoComMeioDePagamentoPorSegmentoDoBoleto.SegmentoDoBoleto =
-            TipoSegmentoDeBoletoEnum.Todos;
+            TipoSegmentoDeBoletoEnum.NaoDefinido;
         filtros.Add(_filtroFormaDePagamentoBancoComMeioDePagamentoPorSegmentoDoBoleto);
 
         _filtroFormaDePagamentoBancoComMeioDePagamentoPorTipoDeTransferencia.TipoDeTransferencia =

@@ -18,7 +18,9 @@
 //   case, as HANA folds it (PostgreSQL would fold it to lower case);
 // - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
-// - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b.
+// - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b;
+// - UPDATE t [a] SET a.c = ... -> SET c = ... (PostgreSQL names no table in the SET list), and
+//   UPDATE t a SET ... FROM t a [INNER] JOIN u b ON x [WHERE w] -> UPDATE t a SET ... FROM u b WHERE (x) [AND (w)].
 // DUMMY, the HANA functions and the catalog views are objects instead (ObjetosDoHana).
 using System;
 using System.Collections.Generic;
@@ -60,6 +62,9 @@ namespace Sap.Data.Hana
         private static readonly Regex AlterarComLista = new Regex(@"\bALTER\s+TABLE\s+(" + Nome + @")\s+(ADD|ALTER|DROP)\s*\(", Opcoes);
         private static readonly Regex ProcedimentoSqlScript = new Regex(@"^[\s\u0001\u0002\d]*CREATE\s+PROCEDURE\s+(" + Nome + @")[\s\S]*?\bLANGUAGE\s+SQLSCRIPT\b[\s\S]*$", Opcoes);
         private static readonly Regex TabelaSemAspas = new Regex(@"(\b(?:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+)(?:(SYS|INFORMATION_SCHEMA)\s*\.\s*)?(?!(?:SELECT|LATERAL|ONLY|SET|OF|NOWAIT|SKIP)\b)([A-Za-z_][A-Za-z0-9_]*)\b(?!\s*[.(])", Opcoes);
+        private static readonly Regex ListaDoSet = new Regex(@"^(\s*UPDATE\s[\s\S]*?\bSET\s)([\s\S]*?)(?=\b(?:FROM|WHERE)\b|$)", Opcoes);
+        private static readonly Regex ColunaQualificada = new Regex(@"(^|,)(\s*)(?:" + Token + @"\s*\.\s*)+(" + Token + @"\s*=)", Opcoes);
+        private static readonly Regex AutoJuncao = new Regex(@"^(\s*UPDATE\s+" + Nome + @"\s+(\w+)\s+SET\s[\s\S]*?)\bFROM\s+" + Nome + @"\s+\2\s+(?:INNER\s+)?JOIN\s+(" + Nome + @"\s+\w+)\s+ON\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
@@ -109,6 +114,9 @@ namespace Sap.Data.Hana
             foreach (var (de, para) in Trocas)
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
+            resultado = ListaDoSet.Replace(resultado, m => m.Groups[1].Value + ColunaQualificada.Replace(m.Groups[2].Value, "$1$2$3"));
+            resultado = AutoJuncao.Replace(resultado, m => m.Groups[1].Value + "FROM " + m.Groups[3].Value + " WHERE (" + m.Groups[4].Value.Trim() + ")"
+                + (m.Groups[5].Success ? " AND (" + m.Groups[5].Value.Trim() + ")" : ""));
             resultado = BlocoAnonimo(resultado);
             resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
 

@@ -32,6 +32,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoe
                 .WithColumn("Inativo").AsBool(tiposDeConexaoComBancoDeDados.EhHana).Nullable() // Adição da função AsBool para tratar valor booleano, permitindo assim usar o null.
                 .WithColumn("DataInativacao").AsDateTime().Nullable()
                 .WithColumn("SequenciaRemessa").AsInt32().Nullable()
+                .WithColumn("SerieDoCliente").AsString(20).Nullable()
                 .WithColumn("NomeDoArquivoDeRemessa").AsString(100).Nullable()
                 .WithColumn("DiretorioParaRemessa").AsString(300).Nullable();
         }

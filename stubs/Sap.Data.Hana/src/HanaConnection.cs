@@ -3,7 +3,8 @@
 // SERVERNODE (or Server) is host:port, UID/PWD the role, DATABASENAME the database (the role's
 // name when absent), CURRENTSCHEMA the schema searched first; each HANA schema is a schema of that
 // one database. The netstandard2.0 build (the net48 programs under Mono) uses Npgsql 8, the last
-// one built for netstandard2.0.
+// one built for netstandard2.0. A connection that its owner drops unclosed goes back to the pool when
+// the collector finalizes it, and an Open refused for too many connections collects them and tries again.
 using System;
 using System.Collections.Concurrent;
 using System.Data;
@@ -53,7 +54,16 @@ namespace Sap.Data.Hana
                 return;
 
             Interna ??= CriarConexaoInterna();
-            Interna.Open();
+            try
+            {
+                Interna.Open();
+            }
+            catch (Npgsql.PostgresException e) when (e.SqlState == "53300")
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Interna.Open();
+            }
 
             // The HANA objects that PostgreSQL lacks are created once per database.
             if (BancosPreparados.TryAdd(Interna.DataSource + "/" + Interna.Database, true))
@@ -84,8 +94,9 @@ namespace Sap.Data.Hana
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
-                Interna?.Dispose();
+            // Finalized unclosed (disposing false): the Npgsql connection is still there, and closing it
+            // hands its server connection back to the pool.
+            Interna?.Dispose();
             base.Dispose(disposing);
         }
 

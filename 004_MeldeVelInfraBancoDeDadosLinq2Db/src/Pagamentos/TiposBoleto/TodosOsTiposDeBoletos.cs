@@ -10,8 +10,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.TiposBoleto;
 public class TodosOsTiposDeBoletos : ITodosOsTiposDeBoleto
 {
     public List<KeyValuePair<int, string>> ObterTodos() =>
+        Todos().Select(t => new KeyValuePair<int, string>(t.Codigo, t.Descricao)).ToList();
+
+    public List<TiposDeBoleto> Todos() =>
         Enum.GetValues(typeof(TiposDeMeioDePagamentoBoleto))
             .Cast<TiposDeMeioDePagamentoBoleto>()
-            .Select(t => new KeyValuePair<int, string>((int)t, t.GetDescription()))
+            .Select(t => new TiposDeBoleto { Codigo = (short)t, Descricao = t.GetDescription() })
             .ToList();
+
+    public TiposDeBoleto ObterPeloCodigo(int codigo) => Todos().FirstOrDefault(t => t.Codigo == codigo);
 }

@@ -9,7 +9,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos;
 /// <summary>
 /// The slip segments, as stored in IV_IB_TipoSegmentoDoBoleto (codes of TipoSegmentoDeBoletoEnum).
 /// </summary>
-public class TodosTipoSegmentoDeBoleto : Repositorio<TodosTipoSegmentoDeBoleto.Linha>, ITodosTipoSegmentoDeBoleto
+public class TodosTipoSegmentoDeBoleto : Repositorio<TipoSegmentoDoBoleto>, ITodosTipoSegmentoDeBoleto
 {
     private readonly IEmpresaLogada _empresaLogada;
 
@@ -22,24 +22,16 @@ public class TodosTipoSegmentoDeBoleto : Repositorio<TodosTipoSegmentoDeBoleto.L
 
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
     {
-        fluentMappingBuilder.Entity<Linha>()
+        fluentMappingBuilder.Entity<TipoSegmentoDoBoleto>()
             .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TipoSegmentoDoBoleto"))
             .Property(l => l.Codigo).IsPrimaryKey()
             .Property(l => l.Descricao);
     }
 
     public List<KeyValuePair<int, string>> ObterTodos() =>
-        ObterTodos(_empresaLogada.CompanyDb)
-            .OrderBy(l => l.Codigo)
-            .Select(l => new KeyValuePair<int, string>(l.Codigo, l.Descricao))
-            .ToList();
+        Todos().Select(l => new KeyValuePair<int, string>(l.Codigo, l.Descricao)).ToList();
 
-    /// <summary>
-    /// A row of the lookup table.
-    /// </summary>
-    public class Linha
-    {
-        public int Codigo { get; set; }
-        public string Descricao { get; set; }
-    }
+    public List<TipoSegmentoDoBoleto> Todos() => ObterTodos(_empresaLogada.CompanyDb).OrderBy(l => l.Codigo).ToList();
+
+    public TipoSegmentoDoBoleto ObterPeloCodigo(int codigo) => ObterSimplesPor(_empresaLogada.CompanyDb, l => l.Codigo == codigo);
 }

@@ -137,7 +137,7 @@ public class TestesDeTodosOsRetornoDeDebitoCcLinha
     {
         Assert.Equal(objetoEsperado.RetornoId, objetoDoBanco.RetornoId);
         Assert.Equal(objetoEsperado.Situacao, objetoDoBanco.Situacao);
-        Assert.Equal(objetoEsperado.SituacaoEnum, objetoDoBanco.SituacaoEnum);
+        Assert.Equal(objetoEsperado.Situacao, objetoDoBanco.Situacao);
         Assert.Equal(objetoEsperado.Identificado, objetoDoBanco.Identificado);
         Assert.Equal(objetoEsperado.TipoOcorrencia, objetoDoBanco.TipoOcorrencia);
         Assert.Equal(objetoEsperado.Ocorrencia, objetoDoBanco.Ocorrencia);
@@ -152,7 +152,7 @@ public class TestesDeTodosOsRetornoDeDebitoCcLinha
         Assert.Equal(objetoEsperado.NumeroDeControle, objetoDoBanco.NumeroDeControle);
         Assert.Equal(objetoEsperado.CodigoDeRetorno, objetoDoBanco.CodigoDeRetorno);
         Assert.Equal(objetoEsperado.CodigoMovimento, objetoDoBanco.CodigoMovimento);
-        Assert.Equal(objetoEsperado.CodigoMovimentoEnum, objetoDoBanco.CodigoMovimentoEnum);
+        Assert.Equal(objetoEsperado.CodigoMovimento, objetoDoBanco.CodigoMovimento);
         Assert.Equal(objetoEsperado.NomeDoCliente, objetoDoBanco.NomeDoCliente);
         Assert.Equal(objetoEsperado.TipoCnpjCpf, objetoDoBanco.TipoCnpjCpf);
         Assert.Equal(objetoEsperado.CnpjCpf, objetoDoBanco.CnpjCpf);

@@ -123,7 +123,7 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
         // Equality on BancoCodigo against CodigoDoItau must leave out the "001" row, which the
         // single-result assertion checks.
         var condicao = DadosDeCondicaoListaDeSelecaoParaTeste
-            .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.QtAPartirDoInicio);
+            .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And);
 
         //Act
         var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicaoLista: [condicao]);
@@ -155,12 +155,12 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
         var segundoExtratoConfiguracaoParaValidar = DadosDeExtratoConfiguracaoParaTeste.ObterExtratoConfiguracao(CodigoDoItau, NomeDoItau);
 
         var primeiraCondicao = DadosDeCondicaoListaDeSelecaoParaTeste
-            .ObterCondicao(CampoBancoCodigo, "001", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.QtAPartirDoInicio);
+            .ObterCondicao(CampoBancoCodigo, "001", CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.And);
         
-        // This condition uses QtCompleta while the first uses QtAPartirDoInicio. Both are equality
+        // This condition joins with Or while the first uses And. Both are equality
         // conditions on BancoCodigo, so each criterio is exercised once in the same OR query.
         var segundaCondicao = DadosDeCondicaoListaDeSelecaoParaTeste
-            .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.QtCompleta);
+            .ObterCondicao(CampoBancoCodigo, CodigoDoItau, CondicaoOperacaoEnum.Igual, CriterioConsultaEnum.Or);
 
         //Act
         var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(condicaoLista: [primeiraCondicao, segundaCondicao]);
@@ -191,7 +191,7 @@ public class TesteTodaListaDeSelecaoExtratoConfiguracao
         // expected single Santander row depends on how this DiferenteDe condition combines with
         // that search. Changing either the search or the condition changes which row survives.
         var condicao = DadosDeCondicaoListaDeSelecaoParaTeste
-            .ObterCondicao(CampoBancoCodigo, CodigoDoSantander, CondicaoOperacaoEnum.DiferenteDe, CriterioConsultaEnum.QtAPartirDoInicio);
+            .ObterCondicao(CampoBancoCodigo, CodigoDoSantander, CondicaoOperacaoEnum.DiferenteDe, CriterioConsultaEnum.And);
 
         //Act
         var resultado = _todaListaDeSelecaoExtratoConfiguracao.ObterPor(CampoBancoNome, "Banco", [condicao]);

@@ -908,10 +908,10 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Administracoes
             // must be accepted because interest counts toward the total to pay, even though the
             // plain balance alone is short.
             var parcela = DadosDePagamentoParaTeste.ObterParcelaDoPagamento(
-                valorParcela: 1500.00m,
-                valoresBrlParcela: 1000.00m,
-                valorJurosFixoParcela: 0.00m,
-                valorJurosPercentuaParcela: 50.00m);
+                totalDoPagamento: 1500.00m,
+                totalAPagar: 1000.00m,
+                valorMulta: 0.00m,
+                valorTotalJurosMora: 50.00m);
             var pagamento = DadosDePagamentoParaTeste.ObterPagamentoParaParcelaAberta(9102, 500, parcela);
 
             long codigoIncluido = _todosOsPagamento.Incluir(pagamento, false);

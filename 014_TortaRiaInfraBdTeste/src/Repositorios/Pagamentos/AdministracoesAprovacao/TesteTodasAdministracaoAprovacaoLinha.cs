@@ -41,7 +41,7 @@ public class TesteTodasAdministracaoAprovacaoLinha
 	/// </summary>
 	private int CriarAdministracaoAprovacaoParaTeste()
 	{
-		MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao.AdministracaoAprovacao administracaoAprovacao = DadosDeAdministracaoAprovacaoParaTeste.ObterAdministracaoAprovacao(tipoDocumento: 1, codigo: 1, entradaNoSistema: null, nome: "Administracao Aprovacao Para Teste De Linha");
+		MeldeVel.Dominio.Pagamentos.AdmintracoesAprovacao.AdministracaoAprovacao administracaoAprovacao = DadosDeAdministracaoAprovacaoParaTeste.ObterAdministracaoAprovacao(quantidadeAssinaturaPrevisao: 1, quantidadeAssinaturaOrdem: 1, dataVigencia: null, descricao: "Administracao Aprovacao Para Teste De Linha");
 		return _todasAsAdministracaoAprovacao.Incluir(administracaoAprovacao);
 	}
 

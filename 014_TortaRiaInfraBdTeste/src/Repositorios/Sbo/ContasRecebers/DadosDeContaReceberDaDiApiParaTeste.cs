@@ -128,7 +128,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasRecebers
         /// </summary>
         public static bs.ContaReceber ObterContaComCartoes()
         {
-            bs.ContaReceberTipoEnum tipo = bs.ContaReceberTipoEnum.DINHEIRO;
+            bs.ContaReceberTipoEnum tipo = bs.ContaReceberTipoEnum.Cliente;
 
             string contaContabil = "1.01.01.01";
 
@@ -149,12 +149,12 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasRecebers
                     tipo,
                     contaContabil,
                     valorPago,
-                    desconto: null,
+                    contaContabilDoDinheiro: null,
                     valorDesconto,
-                    juro: null,
+                    transferencia: null,
                     cartoes,
-                    cheque: null,
-                    transferencia: null
+                    cheques: null,
+                    notas: null
                 );
 
             return conta;
@@ -170,8 +170,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasRecebers
                 DadosDeContaReceberParaTeste.ObterCartao
                 (
                     9,
-                    bs.TipoRecebimentoCartaoEnum.DEBIT,
-                    debit: true,
+                    bs.TipoRecebimentoCartaoEnum.Regular,
+                    gerarComprovantes: true,
                     "COMP001"
                 );
 
@@ -187,7 +187,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasRecebers
         /// </summary>
         public static bs.ContaReceber ObterContaComModeloDeMensagemDeErro()
         {
-            bs.ContaReceberTipoEnum tipo = bs.ContaReceberTipoEnum.DINHEIRO;
+            bs.ContaReceberTipoEnum tipo = bs.ContaReceberTipoEnum.Cliente;
 
             string contaContabil = "1.01.01.01";
 
@@ -199,12 +199,12 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ContasRecebers
                     tipo,
                     contaContabil,
                     valorPago,
-                    desconto: null,
+                    contaContabilDoDinheiro: null,
                     valorDesconto,
-                    juro: null,
+                    transferencia: null,
                     cartoes: null,
-                    cheque: null,
-                    transferencia: null
+                    cheques: null,
+                    notas: null
                 );
 
             conta.MensagemExcessao = ModeloDeMensagemDeErro;

@@ -78,7 +78,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ExtratosBancarios
         public void Deve_enviar_o_extrato_bancario_para_a_service_layer_e_devolver_a_sequencia_gerada()
         {
             var extratoParaIncluir = DadosDeExtratoBancarioParaTeste.ObterExtratoBancario(
-                banco: 1,
+                sequencia: 1,
                 contaCodigo: "11301",
                 contaNome: "BeldeLor - Conta Movimento",
                 referencia: "REF-000001",
@@ -149,7 +149,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ExtratosBancarios
             var historicoMaiorQueOLimite = new string(CaractereDoHistoricoLongo, QuantidadeDeCaracteresDoHistoricoLongo);
             var historicoEsperado = new string(CaractereDoHistoricoLongo, QuantidadeMaximaDeCaracteresDoHistorico);
             var extratoParaIncluir = DadosDeExtratoBancarioParaTeste.ObterExtratoBancario(
-                banco: 1,
+                sequencia: 1,
                 contaCodigo: "11301",
                 contaNome: "BeldeLor - Conta Movimento",
                 referencia: "REF-000001",
@@ -188,7 +188,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ExtratosBancarios
         public void Deve_omitir_o_historico_ao_enviar_para_a_service_layer_um_extrato_bancario_sem_historico()
         {
             var extratoParaIncluir = DadosDeExtratoBancarioParaTeste.ObterExtratoBancario(
-                banco: 1,
+                sequencia: 1,
                 contaCodigo: "11301",
                 contaNome: "BeldeLor - Conta Movimento",
                 referencia: "REF-000001",
@@ -229,7 +229,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ExtratosBancarios
         public void Deve_propagar_a_excecao_quando_a_service_layer_recusa_a_inclusao_do_extrato_bancario()
         {
             var extratoParaIncluir = DadosDeExtratoBancarioParaTeste.ObterExtratoBancario(
-                banco: 1,
+                sequencia: 1,
                 contaCodigo: "11301",
                 contaNome: "BeldeLor - Conta Movimento",
                 referencia: "REF-000001",
@@ -270,7 +270,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ExtratosBancarios
         public void Deve_apagar_o_extrato_bancario_pela_conta_e_pela_sequencia_na_service_layer()
         {
             var extratoParaApagar = DadosDeExtratoBancarioParaTeste.ObterExtratoBancario(
-                banco: 1,
+                sequencia: 1,
                 contaCodigo: "11301",
                 contaNome: "BeldeLor - Conta Movimento",
                 referencia: "REF-000001",

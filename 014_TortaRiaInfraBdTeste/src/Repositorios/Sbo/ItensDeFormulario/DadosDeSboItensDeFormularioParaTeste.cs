@@ -147,7 +147,7 @@ public static class DadosDeSboItensDeFormularioParaTeste
 	/// </summary>
 	public static CondicaoListaDeSelecao ObterCondicaoComFiltroPreenchido(String trechoDaDescricao)
 	{
-		var condicao = ObterCondicaoDeDescricaoQueContenha(trechoDaDescricao, CriterioConsultaEnum.Qualquer);
+		var condicao = ObterCondicaoDeDescricaoQueContenha(trechoDaDescricao, CriterioConsultaEnum.And);
 
 		condicao.Filtros.Add(FiltroQualquerParaSerIgnorado);
 

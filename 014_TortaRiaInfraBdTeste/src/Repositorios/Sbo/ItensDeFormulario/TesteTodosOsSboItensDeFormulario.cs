@@ -152,7 +152,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
         campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
-        pesquisa: "Recebimento");
+        valorParaPesquisa: "Recebimento");
 
       Assert.Single(itensDeFormularioDoBanco);
       ValidarSboItensDeFormulario(itemDeRecebimentoEsperado, itensDeFormularioDoBanco.First());
@@ -167,7 +167,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
         campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
-        pesquisa: pesquisaInexistente);
+        valorParaPesquisa: pesquisaInexistente);
 
       Assert.Empty(itensDeFormularioDoBanco);
     }
@@ -202,14 +202,14 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       var itemDePagamentoEsperado = DadosDeSboItensDeFormularioParaTeste
         .ObterItemDeFormularioDePagamento();
 
-      // "mento" appears in both "Recebimento" and "Pagamento", so an Interno (contains) match
+      // "mento" appears in both "Recebimento" and "Pagamento", so a contains match
       // returns both items.
       const string trechoComum = "mento";
 
       var condicoes = new List<CondicaoListaDeSelecao>
       {
         DadosDeSboItensDeFormularioParaTeste
-          .ObterCondicaoDeDescricaoQueContenha(trechoComum, CriterioConsultaEnum.Interno)
+          .ObterCondicaoDeDescricaoQueContenha(trechoComum, CriterioConsultaEnum.And)
       };
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
@@ -231,10 +231,10 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       var condicoes = new List<CondicaoListaDeSelecao>
       {
         DadosDeSboItensDeFormularioParaTeste
-          .ObterCondicaoDeDescricaoQueContenha("Recebimento", CriterioConsultaEnum.Interno),
+          .ObterCondicaoDeDescricaoQueContenha("Recebimento", CriterioConsultaEnum.And),
 
         DadosDeSboItensDeFormularioParaTeste
-          .ObterCondicaoDeDescricaoQueContenha("Movimenta", CriterioConsultaEnum.Inicio)
+          .ObterCondicaoDeDescricaoQueContenha("Movimenta", CriterioConsultaEnum.Or)
       };
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
@@ -259,10 +259,10 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       var condicoes = new List<CondicaoListaDeSelecao>
       {
         DadosDeSboItensDeFormularioParaTeste
-          .ObterCondicaoDeDescricaoQueContenha("mento", CriterioConsultaEnum.Interno),
+          .ObterCondicaoDeDescricaoQueContenha("mento", CriterioConsultaEnum.And),
 
         DadosDeSboItensDeFormularioParaTeste
-          .ObterCondicaoDeDescricaoQueContenha("Fornecedores", CriterioConsultaEnum.Interno)
+          .ObterCondicaoDeDescricaoQueContenha("Fornecedores", CriterioConsultaEnum.And)
       };
 
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(condicaoLista: condicoes);
@@ -307,8 +307,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.ItensDeFormulario
       // so search and conditions must be applied together.
       var itensDeFormularioDoBanco = _listaDeSelecaoDeItensDeFormulario.ObterPor(
         campoDePesquisa: nameof(SboItensDeFormulario.Descricao),
-        pesquisa: "mento",
-        condicoes: condicoes);
+        valorParaPesquisa: "mento",
+        condicaoLista: condicoes);
 
       Assert.Single(itensDeFormularioDoBanco);
       ValidarSboItensDeFormulario(itemDePagamentoEsperado, itensDeFormularioDoBanco.First());

@@ -15,7 +15,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
         {
             components = new System.ComponentModel.Container();
             Text = "Centro de Impressão de Documentos";
-            ClientSize = new System.Drawing.Size(1100, 700);
+            ClientSize = new System.Drawing.Size(1310, 700);
 
             tabSetting = new TabControl { Dock = System.Windows.Forms.DockStyle.Fill };
             tabDocumentos = new XtraTabPage("Documentos");
@@ -50,25 +50,25 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
             showInstallmentChecked = Marca(aba, "Exibir parcelas", 732, 140);
             groupByDueDateCheckBox = Marca(aba, "Agrupar por vencimento", 732, 162);
             createGroupedBoeCheckBox = Marca(aba, "Gerar boleto agrupado", 732, 184);
-            checkBoxVisualizarBoletos = Marca(aba, "Visualizar boletos após gerados", 900, 184);
-            grdObjType = Grade(aba, out ViewObjType, 900, 8, 180, 170);
+            checkBoxVisualizarBoletos = Marca(aba, "Visualizar boletos após gerados", 732, 206);
+            grdObjType = Grade(aba, out ViewObjType, 1094, 8, 196, 232);
 
             cmdList = Botao(aba, "Listar", 8, 218, cmdList_Click);
-            cmdClearList = Botao(aba, "Limpar Lista", 94, 218, cmdClearList_Click);
-            cmdClearFilter = Botao(aba, "Limpar Filtros", 180, 218, cmdClearFilter_Click);
-            cmdListParam = Botao(aba, "Parâmetros Padrão", 266, 218, cmdListParam_Click);
-            cmdParam = Botao(aba, "Parâmetros", 352, 218, cmdParam_Click);
-            docGrid = Grade(aba, out docView, 8, 248, 1076, 360);
+            cmdClearList = Botao(aba, "Limpar Lista", 124, 218, cmdClearList_Click);
+            cmdClearFilter = Botao(aba, "Limpar Filtros", 240, 218, cmdClearFilter_Click);
+            cmdListParam = Botao(aba, "Parâmetros Padrão", 356, 218, cmdListParam_Click);
+            cmdParam = Botao(aba, "Parâmetros", 472, 218, cmdParam_Click);
+            docGrid = Grade(aba, out docView, 8, 248, 1282, 360);
             lblSumDocTotal = new StaticText();
             lblSumDocTotal.SetBounds(8, 612, 600, 18);
             aba.Controls.Add(lblSumDocTotal);
             cmdOk = Botao(aba, "OK", 8, 636, cmdOk_Click);
-            cmdCreateBOE = Botao(aba, "Gerar Boletos", 94, 636, null);
-            cmdPrintBOE = Botao(aba, "Imprimir", 180, 636, null);
-            cmdViewerBOE = Botao(aba, "Visualizar", 266, 636, null);
-            cmdEnviar = Botao(aba, "Enviar", 352, 636, null);
-            cmdExport = Botao(aba, "Exportar", 438, 636, null);
-            cmdRegistrar = Botao(aba, "Registrar", 524, 636, null);
+            cmdCreateBOE = Botao(aba, "Gerar Boletos", 124, 636, null);
+            cmdPrintBOE = Botao(aba, "Imprimir", 240, 636, null);
+            cmdViewerBOE = Botao(aba, "Visualizar", 356, 636, null);
+            cmdEnviar = Botao(aba, "Enviar", 472, 636, null);
+            cmdExport = Botao(aba, "Exportar", 588, 636, null);
+            cmdRegistrar = Botao(aba, "Registrar", 704, 636, null);
 
             aba = tabLancamento;
             Campo(aba, "Empresa", txtCodCompanyLc = new EditTextButton(), 8, 8);
@@ -92,19 +92,19 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
             checkBoxVisualizarBoletosLc = Marca(aba, "Visualizar boletos após gerados", 732, 158);
 
             cmdListLc = Botao(aba, "Listar", 8, 218, (sender, e) => Executar(() => { LimparListaLc(); PreencherLancamentos(); }));
-            cmdClearListLc = Botao(aba, "Limpar Lista", 94, 218, (sender, e) => Executar(LimparListaLc));
-            cmdClearFilterLc = Botao(aba, "Limpar Filtros", 180, 218, (sender, e) => Executar(LimparFiltrosLc));
-            lanGrid = Grade(aba, out lanView, 8, 248, 1076, 360);
+            cmdClearListLc = Botao(aba, "Limpar Lista", 124, 218, (sender, e) => Executar(LimparListaLc));
+            cmdClearFilterLc = Botao(aba, "Limpar Filtros", 240, 218, (sender, e) => Executar(LimparFiltrosLc));
+            lanGrid = Grade(aba, out lanView, 8, 248, 1282, 360);
             lblSumDocTotalLc = new StaticText();
             lblSumDocTotalLc.SetBounds(8, 612, 600, 18);
             aba.Controls.Add(lblSumDocTotalLc);
             cmdOkLc = Botao(aba, "OK", 8, 636, cmdOk_Click);
-            cmdCreateLc = Botao(aba, "Gerar Boletos", 94, 636, null);
-            cmdPrintLc = Botao(aba, "Imprimir", 180, 636, null);
-            cmdViewLc = Botao(aba, "Visualizar", 266, 636, null);
-            cmdEnviarLc = Botao(aba, "Enviar", 352, 636, null);
-            cmdExportLc = Botao(aba, "Exportar", 438, 636, null);
-            cmdRegistrarLc = Botao(aba, "Registrar", 524, 636, null);
+            cmdCreateLc = Botao(aba, "Gerar Boletos", 124, 636, null);
+            cmdPrintLc = Botao(aba, "Imprimir", 240, 636, null);
+            cmdViewLc = Botao(aba, "Visualizar", 356, 636, null);
+            cmdEnviarLc = Botao(aba, "Enviar", 472, 636, null);
+            cmdExportLc = Botao(aba, "Exportar", 588, 636, null);
+            cmdRegistrarLc = Botao(aba, "Registrar", 704, 636, null);
         }
 
         private static void Campo(XtraTabPage aba, string titulo, System.Windows.Forms.Control campo, int esquerda, int topo)
@@ -119,7 +119,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
         private static CheckBox Marca(XtraTabPage aba, string titulo, int esquerda, int topo)
         {
             var marca = new CheckBox { Text = titulo };
-            marca.SetBounds(esquerda, topo, 190, 20);
+            marca.SetBounds(esquerda, topo, 350, 20);
             aba.Controls.Add(marca);
             return marca;
         }
@@ -127,7 +127,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
         private static Button Botao(XtraTabPage aba, string titulo, int esquerda, int topo, System.EventHandler aoClicar)
         {
             var botao = new Button { Text = titulo };
-            botao.SetBounds(esquerda, topo, 82, 24);
+            botao.SetBounds(esquerda, topo, 110, 24);
             if (aoClicar != null) botao.Click += aoClicar;
             aba.Controls.Add(botao);
             return botao;

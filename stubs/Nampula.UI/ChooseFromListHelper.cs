@@ -24,24 +24,24 @@ namespace Nampula.UI
         private readonly string _campoDescricaoDaTabela;
         private readonly string _titulo;
 
-        public ChooseFromListHelper(TextEdit campoCodigo, Control campoDescricao, TableQuery query,
-            string campoChave, string campoDescricaoDaTabela, string titulo)
+        public ChooseFromListHelper(TextEdit target, Control targetName, TableQuery tableQuery,
+            string fromName, string toName, string queryCategoryName)
         {
-            _campoCodigo = campoCodigo;
-            _campoDescricao = campoDescricao;
-            Query = query;
-            _campoChave = campoChave;
-            _campoDescricaoDaTabela = campoDescricaoDaTabela;
-            _titulo = titulo;
-            if (campoCodigo is ButtonEdit campoComBotao)
+            _campoCodigo = target;
+            _campoDescricao = targetName;
+            Query = tableQuery;
+            _campoChave = fromName;
+            _campoDescricaoDaTabela = toName;
+            _titulo = queryCategoryName;
+            if (target is ButtonEdit campoComBotao)
             {
                 if (campoComBotao.Properties.Buttons.Count == 0)
                     campoComBotao.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis));
                 campoComBotao.ButtonClick += (s, e) => Escolher();
             }
             else
-                campoCodigo.DoubleClick += (s, e) => Escolher();
-            campoCodigo.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Escolher(); };
+                target.DoubleClick += (s, e) => Escolher();
+            target.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Escolher(); };
         }
 
         public TableQuery Query { get; }

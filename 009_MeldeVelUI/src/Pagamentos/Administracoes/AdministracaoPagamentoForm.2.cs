@@ -172,7 +172,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 _permissao = permissao;
                 // The permission check runs right after the form's controls are built and before
                 // any service is stored or any data is loaded.
-                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamento);
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamento, TipoDePermissaoEnum.SomenteLeitura);
                 _detalhesDaEmpresa = detalhesDaEmpresa;
                 _servicoComprovanteDePagamento = servicoComprovanteDePagamento;
                 _todosDdas = todosDdas;
@@ -351,9 +351,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             return origemDeImportacaoDeDdaApi.TipoDeComunicacao switch
             {
-                TiposDeComunicacao.TipoDeComunicacaoEnum.TEXTO => Resources.Text,
-                TiposDeComunicacao.TipoDeComunicacaoEnum.XML => Resources.Xml,
-                TiposDeComunicacao.TipoDeComunicacaoEnum.JSON => Resources.Json,
+                MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Txt => Resources.Text,
+                MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Xml => Resources.Xml,
+                MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Json => Resources.Json,
                 _ => null
             };
         }
@@ -406,7 +406,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                     {
                         // No contract is selected and an empty string is passed here; the import
                         // relies only on the chosen source.
-                        _servicoDeDda.ImportarDda(contratoSelecionado: null, "", origemDaImportacao,
+                        _servicoDeDda.ImportarDda(contrato: null, "", origemDaImportacao,
                             (progresso, total, mensagem) =>
                             {
                                 worker.StepProgress(progresso, total, mensagem);

@@ -54,7 +54,7 @@ public partial class AdministracaoPagamentoForm : Form
                 .ComoData<TransferenciaParaClienteParcela>()
             .IncluirCampo(c => c.CodigoDaFilial, "Código da Filial")
             .IncluirCampo(c => c.CodigoDaFilial, "Filial")
-                .ComoCombo(_filiais, c => c.Codigo, c => $"{c.NomeDaEmpresa}", null)
+                .ComoCombo(_filiais, c => c.Codigo, c => $"{c.NomeDaEmpresa}")
             .IncluirCampo(c => c.Projeto, "Projeto")
                 .ComSetaLaranja<TransferenciaParaClienteParcela>(BoLinkedObject.lf_ProjectCodes)
             .IncluirCampo(c => c.Moeda, "Moeda")

@@ -151,7 +151,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             viewHistoricoPagamento
                 .DefinirColunasCom<OcorrenciasDoPagamento>()
                 .IncluirCampo(c => c.Origem, "Origem",false)
-                .ComoCombo(_todasOrigensDeOcorrencias,c =>c.Key, c=>c.Value, null)
+                .ComoCombo(_todasOrigensDeOcorrencias,c =>c.Key, c=>c.Value)
                 .IncluirCampo(c => c.Ocorrencia, "Ocorrência", false)
                 .IncluirCampo(c => c.UsuarioProcesso, "Usuário", false)
                 .IncluirCampo(c => c.DataProcesso, "Data", false)
@@ -172,7 +172,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             gridViewOcorrencia
                 .DefinirColunasCom<OcorrenciasDoPagamento>()
                 .IncluirCampo(c => c.Origem, "Origem", false)
-                .ComoCombo(_todasOrigensDeOcorrencias, c => c.Key, c => c.Value, null)
+                .ComoCombo(_todasOrigensDeOcorrencias, c => c.Key, c => c.Value)
                 .IncluirCampo(c => c.Ocorrencia, "Ocorrência", false)
                 .IncluirCampo(c => c.UsuarioProcesso, "Usuário", false)
                 .IncluirCampo(c => c.DataProcesso, "Data", false)

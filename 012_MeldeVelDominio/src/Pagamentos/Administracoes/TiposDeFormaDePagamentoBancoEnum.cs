@@ -73,6 +73,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         [Description("Depósito Judicial em Poupança")]
         DepositoJudicialEmPoupanca = 72,
         [Description("Tributo - GRU")]
-        TributoGru = 73
+        TributoGru = 73,
+        // A bank slip whose issuing bank differs from the contract's bank; no CNAB code.
+        [Description("Boleto Bancário Não Identificado")]
+        BoletoBancarioNaoIdentificado = -1
     }
 }

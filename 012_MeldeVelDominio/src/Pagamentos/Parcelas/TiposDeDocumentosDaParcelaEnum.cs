@@ -8,6 +8,9 @@ public enum TiposDeDocumentosDaParcelaEnum
     /// </summary>
     Nenhum                         = 0x0,
     SaldoInicial                   = -2,
+    OutrosPagamentos               = -4,
+    JurosJuridico                  = -5,
+    NotaFiscalServico              = -6,
     NotaFiscalDeEntrada            = 0x12,
     NotaFiscalDeEntradaDev         = 0x13,
 

@@ -32,6 +32,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Boletos
         [Description("Segmento J")]
         SegmentoJ = 11,
         [Description("Segmento J52")]
-        SegmentoJ52 = 12
+        SegmentoJ52 = 12,
+        // Segments whose slips carry no due date.
+        [Description("Taxa")]
+        Taxa = 13,
+        [Description("Crédito/Pagamento em Cheque")]
+        CreditoPagamentoEmCheque = 14
     }
 }

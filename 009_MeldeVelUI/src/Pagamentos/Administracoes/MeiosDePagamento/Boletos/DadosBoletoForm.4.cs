@@ -178,8 +178,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             _meioDePagamentoBoleto.TiposDeMeioDePagamentoBoleto = _linhaDigitavelDoBoleto.TipoDeBoleto;
             // A code of 0 from the combo falls through as enum value 0, so an empty selection
             // never throws here.
-            _meioDePagamentoBoleto.FormaDePagamentoBanco = (TiposDeFormaDePagamentoBancoEnum)(formaDePagamentoBancoCombo.ObterCodigo(0) != 0 ? formaDePagamentoBancoCombo.ObterCodigo(0) : 0);
-            _meioDePagamentoBoleto.SegmentoDoBoleto = (TipoSegmentoDeBoletoEnum)(segmentoBoletoCombo.ObterCodigo(0) != 0 ? segmentoBoletoCombo.ObterCodigo(0) : 0);
+            _meioDePagamentoBoleto.FormaDePagamentoBanco = (TiposDeFormaDePagamentoBancoEnum)(formaDePagamentoBancoCombo.ObterCodigo<int>() != 0 ? formaDePagamentoBancoCombo.ObterCodigo<int>() : 0);
+            _meioDePagamentoBoleto.SegmentoDoBoleto = (TipoSegmentoDeBoletoEnum)(segmentoBoletoCombo.ObterCodigo<int>() != 0 ? segmentoBoletoCombo.ObterCodigo<int>() : 0);
 
             string validaBancoCobrancaLinhaDigitavel = ObterBancoDaLinhaDigitavel(_linhaDigitavelDoBoleto);
             ContratoBancarioDePagamento contrato = ObterContratoSelecionado();

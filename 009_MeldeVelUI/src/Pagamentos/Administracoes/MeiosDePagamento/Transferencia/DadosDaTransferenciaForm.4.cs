@@ -85,9 +85,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
         {
             // Like ObterContratoSelecionado, this returns a blank account instead of null when
             // nothing is selected in the combo.
-            if ((contaBancariaDoFornecedorCombo.SelectedItem as ItemComboBoxComFuncao<ContaBancariaDoParceiro>)?.Item == null) return new ContaBancariaDoParceiro();
+            if (contaBancariaDoFornecedorCombo.ObterSelecionado<ContaBancariaDoParceiro>() == null) return new ContaBancariaDoParceiro();
 
-            return (contaBancariaDoFornecedorCombo.SelectedItem as ItemComboBoxComFuncao<ContaBancariaDoParceiro>).Item;
+            return contaBancariaDoFornecedorCombo.ObterSelecionado<ContaBancariaDoParceiro>();
         }
 
         private void novaContaBancariaDoPaceiroButton_Click(object sender, EventArgs e)

@@ -73,5 +73,15 @@ namespace Nampula.UI
         public void SetTextOnStatusBar(string text, BoMessageTime time = BoMessageTime.bmt_Short,
             BoStatusBarMessageType type = BoStatusBarMessageType.smt_Error) =>
             Application.GetInstance().SetTextOnStatusBar(text, time, type);
+
+        /// <summary>
+        /// Closes the screen as confirmed (DialogResult OK), as the client's OK button does in the
+        /// view and ok modes.
+        /// </summary>
+        public void ConfirmAndClose()
+        {
+            DialogResult = DialogResult.OK;
+            Close();
+        }
     }
 }

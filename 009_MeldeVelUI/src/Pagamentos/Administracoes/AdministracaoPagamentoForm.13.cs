@@ -331,7 +331,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             else if (_numerosNotas.Any())
             {
-                filtro.NumerosDaNotaFiscal.AddRange(_numerosNotas.Select(x => x.NumeroDoDocumento));
+                filtro.NumerosDaNotaFiscal.AddRange(_numerosNotas.Select(x => x.Numero));
             }
 
             // Same precedence as the invoice number. The typed document number wins, and the
@@ -343,7 +343,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             }
             else if (_numerosDocumentos.Any())
             {
-                filtro.NumeroDoDocumento.AddRange(_numerosDocumentos.Select(x => x.NumeroDoDocumento));
+                filtro.NumeroDoDocumento.AddRange(_numerosDocumentos.Select(x => x.Numero));
             }
 
             // The branch filter applies only when multiple branches are enabled. Choosing "all

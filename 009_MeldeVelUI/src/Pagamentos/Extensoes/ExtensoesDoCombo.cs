@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraEditors;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.DDAs;
 using Nampula.UI;
 
 namespace MeldeVel.UI.Pagamentos.Extensoes
@@ -44,5 +46,11 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
         /// </summary>
         public static T ObterSelecionado<T>(this ComboBoxEdit combo) =>
             combo.EditValue is ItemDoCombo item && item.Objeto is T objeto ? objeto : default(T);
+
+        public static void PreencherComboDeStatusDDA(this ComboBoxEdit combo, IEnumerable<StatusDaDda> status) =>
+            combo.PreencherComboCom(status, s => s.Codigo, s => s.Descricao);
+
+        public static void PreencherComboDeTiposDeMeioDePagamentos(this ComboBoxEdit combo, IEnumerable<TipoDeMeioDePagamento> meiosDePagamento) =>
+            combo.PreencherComboCom(meiosDePagamento, m => m.Codigo, m => m.Descricao);
     }
 }

@@ -352,8 +352,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
 
         private void PrepararListaDeSelecaoDeContrato()
         {
-            var parametroParaContrato = new UI.Pagamentos.Contratos.ListaDeSelecaoParametroContratoDePagamento("Codigo");
-            var parametrosParaContrato = new UI.Pagamentos.Contratos.ListaDeSelecaoParametroContratoDePagamento("Descricao");
+            var parametroParaContrato = new ListaDeSelecaoParametroContratoDePagamento("Codigo");
+            var parametrosParaContrato = new ListaDeSelecaoParametroContratoDePagamento("Descricao");
 
             this.codigoDoContratoEdit.CriarListaDeSelecaoPara(this.AdministracaoPagamentoForm, this._listaDeSelecaoParaContratoDePagamento, parametroParaContrato, AntesDeSelecionarUmContrato, AposSelecionarUmContrato);
             this.nomeDoContratoEdit.CriarListaDeSelecaoPara(this.AdministracaoPagamentoForm, this._listaDeSelecaoParaContratoDePagamento, parametrosParaContrato, AntesDeSelecionarUmContrato, AposSelecionarUmContrato);

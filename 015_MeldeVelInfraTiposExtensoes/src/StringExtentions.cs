@@ -49,5 +49,11 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// True for null, blank or only zeros, as in an empty numeric field of a bank file.
         /// </summary>
         public static bool IsZeroOrNull(this string value) => string.IsNullOrEmpty(value?.Trim().TrimStart('0'));
+
+        /// <summary>
+        /// True when the text uses regular-expression syntax (@"\d{4}-\d"), false for a plain mask
+        /// ("0000-0") or null.
+        /// </summary>
+        public static bool EhUmRegex(this string value) => value != null && value.IndexOfAny(@"\[]{}()|+*^$".ToCharArray()) >= 0;
     }
 }

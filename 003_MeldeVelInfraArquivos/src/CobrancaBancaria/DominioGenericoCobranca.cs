@@ -95,6 +95,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         [Description("Comunicação")]
         Comunicacao = 29,
 
+        [Description("Cedente")]
+        Cedente = 33,
+
+        [Description("API")]
+        Api = 34,
+
+        [Description("API Recorrente")]
+        ApiRecorrente = 35,
+
+        [Description("Cobrança Cielo")]
+        CobrancaCielo = 36,
+
+        [Description("Boleto com PIX Integrado")]
+        BoletoComPixIntegrado = 37,
+
         [Description("Direta Especial PIX")]
         DiretaEspecialPix = 30,
 
@@ -330,6 +345,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
 
         [Description("Liquidação IntraC")]
         LiquidacaoIntraC = 80,
+
+        [Description("Errado")]
+        Errado = 81,
 
         [Description("Todos")]
         Todos = -1

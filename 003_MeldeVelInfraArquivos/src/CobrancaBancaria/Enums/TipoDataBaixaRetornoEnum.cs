@@ -37,5 +37,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums
 		CampoDeUsuarioCabecalhoDoLcm,
 		[Description("Do valor informado no campo de usuário da parcela")] ValorDoCampoDeUsuarioDaParcela,
 		[Description("Campo de usuário da nota fiscal de saída por entrega / Linha do LCM")] NotaFiscalSaidaEntrega,
+		[Description("Por faixa de valor do saldo")] PorFaixaDevalorDoSaldo,
+		[Description("Por faixa de valor da parcela")] PorFaixaDevalorDaParcela,
+		[Description("Por faixa de valor da parcela e valor fixo")] PorFaixaDevalorDaParcelaEValorFixo,
+		[Description("Por faixa de valor do saldo e percentual do frete")] PorFaixaDevalorDoSaldoPercentualFrete,
+		[Description("Por faixa de valor do campo de usuário")] PorFaixaDevalorDoCampoDoUsuario,
 	}
 }

@@ -46,7 +46,8 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
                 var campos = _servicoDeRetornoDeCobranca.ObterCamposParaObservacaoNoDiario(doc, ret, parcela);
 
                 // A contract with no template yet opens the editor with empty text.
-                var form = new FormContratoBancarioObservacaoDiario(campos, _contratoBancario.ObservacaoDoDiario ?? "");
+                var form = new MeldeVel.UI.Pagamentos.FormObservacaoDiarioBaixaManual(_todasAsTemplateDeString, campos,
+                    _contratoBancario.ObservacaoDoDiario ?? "", "Observação do Diário");
                 // Cancelling leaves the stored template unchanged.
                 if (form.ShowDialog(this) == DialogResult.OK)
                 {
@@ -434,6 +435,66 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             lblPercentage1.Visible = lblAdvInstamentUser1.Visible = advInstamentUser1Text.Visible
                 = advDiscountPrcnt1txt.Visible = false;
+        }
+
+        /// <summary>
+        /// A fixed percentage is typed in the row; no user field is read.
+        /// </summary>
+        private void PercentualFixedVisible1() => ExibirCamposDaLinha1(percentual: true, campoDeUsuario: false);
+
+        /// <summary>
+        /// The value ranges come from a user field, whose name is typed in the row.
+        /// </summary>
+        private void PortionUserVisible1() => ExibirCamposDaLinha1(percentual: false, campoDeUsuario: true);
+
+        /// <summary>
+        /// The other types read a user field (of the installment, document or entry) or the
+        /// partner's or payment terms' percentage: no percentage is typed.
+        /// </summary>
+        private void DefaultNonePercentual1() => ExibirCamposDaLinha1(percentual: false, campoDeUsuario: true);
+
+        private void ExibirCamposDaLinha1(bool percentual, bool campoDeUsuario)
+        {
+            lblPercentage1.Visible = advDiscountPrcnt1txt.Visible = percentual;
+            lblAdvInstamentUser1.Visible = advInstamentUser1Text.Visible = campoDeUsuario;
+        }
+
+        /// <summary>
+        /// Rows 2 and 3 follow the rule of row 1 (FormatCamp1) on their own fields.
+        /// </summary>
+        private void FormatCamp2(TipoDeDescontoAvancadoEnum selected) =>
+            ExibirCamposDoDesconto(selected, lblPercentage2, advDiscountPrcnt2txt, lblAdvInstamentUser2, advInstamentUser2Text);
+
+        private void FormatCamp3(TipoDeDescontoAvancadoEnum selected) =>
+            ExibirCamposDoDesconto(selected, lblPercentage3, advDiscountPrcnt3txt, lblAdvInstamentUser3, advInstamentUser3Text);
+
+        private static void ExibirCamposDoDesconto(TipoDeDescontoAvancadoEnum selected, StaticText rotuloPercentual,
+            EditText percentual, StaticText rotuloCampoDeUsuario, EditText campoDeUsuario)
+        {
+            var exibirPercentual = selected == TipoDeDescontoAvancadoEnum.PercentualFixo;
+            var exibirCampoDeUsuario = !exibirPercentual && selected != TipoDeDescontoAvancadoEnum.NaoDefinido
+                && selected != TipoDeDescontoAvancadoEnum.PorFaixaDevalorDoCampoDoUsuario;
+
+            rotuloPercentual.Visible = percentual.Visible = exibirPercentual;
+            rotuloCampoDeUsuario.Visible = campoDeUsuario.Visible = exibirCampoDeUsuario;
+        }
+
+        /// <summary>
+        /// The item of the customer's advance is asked only when a closed installment's payment
+        /// becomes an advance to the customer.
+        /// </summary>
+        private void installmentClosedBeahaviorCombBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                var comportamento = (ComportamentoDaParcelaFechadaEnum)Convert.ToInt32(cboInstallmentClosedBeahavior.Selected?.Value ?? 0);
+                txtAdvanceItemCode.Enabled = edittxtAdvanceItemDesc.Enabled =
+                    comportamento == ComportamentoDaParcelaFechadaEnum.GerarAdiantamentoParaOCliente;
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex, false);
+            }
         }
     }
 }

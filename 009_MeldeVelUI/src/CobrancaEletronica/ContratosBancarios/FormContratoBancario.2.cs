@@ -75,7 +75,7 @@ public partial class FormContratoBancario : Form
         _todasAsTemplateDeString = Inicializacao.InjecaoDependenciaInfraUi.Resolve<ITodasAsTemplateDeString>(this);
         // The access permission is checked before any data is loaded or controls are filled.
         permissao.TemPermisssao(MeldeVel.Dominio.AutorizacoesDeUsuario.Seguranca.CobrancaContrato,
-            MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura, consistirPermissao: true);
+            MeldeVel.Dominio.AutorizacoesDeUsuario.TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
         _todasListaDeSelecaoSboContaContabil = todasListaDeSelecaoSboContaContabil;
         _contratoBancario = contratoBancario;
         _servicoDeContratoBancario = servicoDeContratoBancario;
@@ -97,8 +97,7 @@ public partial class FormContratoBancario : Form
         // edits on the passed object are dropped.
         if (pMode != BoFormMode.fm_ADD_MODE)
             _contratoBancario = _servicoDeContratoBancario.ObterPor(
-                _contratoBancario?.Codigo ?? contratoId, preencherPropriedadeNavegacao: true,
-                preencherListaCorrespondentes: false);
+                _contratoBancario?.Codigo ?? contratoId, comLinhas: true);
         _servicoApiDeRegistroDeBoletoOnline = servicoApiDeRegistroDeBoletoOnline;
         _todasListaDeSelecaoSboProjeto = todasListaDeSelecaoSboProjeto;
         _todasListaDeSelecaoFormaDePagamento = todasListaDeSelecaoFormaDePagamento;
@@ -360,7 +359,7 @@ public partial class FormContratoBancario : Form
             SequenciaDaRemessa = Convert.ToInt32(txtSequencialRemittance.EditValue ?? 1),
             SequenciaDoArquivo = 1,
             TeamplateDoArquivo = sugestaoNomeArquivo,
-            TipoDaRemessa = Dominio.Pagamentos.OrdemDePagamento.TipoDaOrdemDePagamentoEnum.Remessa
+            TipoDaRemessa = Dominio.Pagamentos.OrdemDePagamento.TipoDaOrdemDePagamentoEnum.InclusaoDePagamento
         };
         return nomeDeArquivoDeRemessa;
     }
@@ -437,7 +436,7 @@ public partial class FormContratoBancario : Form
         {
             if (sender is not Nampula.UI.ComboBox combobox) return;
             // An empty selection is treated as SemProtesto, which hides the protest days.
-            var tipoProtesto = (Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum)(combobox.Selected?.Value ?? MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.SemProtesto);
+            var tipoProtesto = (MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum)(combobox.Selected?.Value ?? MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.NaoProtestar);
             MostrarEsconderDiasParaProtestoNegativacao(tipoProtesto);
         }
         catch (Exception ex)
@@ -450,11 +449,11 @@ public partial class FormContratoBancario : Form
     {
         // Protest days apply only to types not in this list. No protest, stay (Sustacao) and
         // negative listing (Negativacao) hide the field.
-        var masNaoExibir = new List<Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum>
+        var masNaoExibir = new List<MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum>
         {
-            Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.SemProtesto,
-            Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.Sustacao,
-            Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.Negativacao,
+            MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.NaoProtestar,
+            MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.CancelarProtestoNegativar,
+            MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.Negativar,
         };
         lblProtest.Visible = txtProtest.Visible = !masNaoExibir.Contains(tipoProtesto);
     }

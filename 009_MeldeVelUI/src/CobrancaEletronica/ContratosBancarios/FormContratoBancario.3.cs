@@ -102,6 +102,25 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             }
         }
 
+        private void ExibirEsconderGrupoDeParametroApi(bool exibir)
+        {
+            gbParamApi.Visible = exibir;
+        }
+
+        /// <summary>
+        /// The certificates of the contract's company, after a "not informed" entry (0); the
+        /// contract's certificate is selected again.
+        /// </summary>
+        private void PreencherComboCertificadoDaEmpresa()
+        {
+            cbCertificadoApi.ValidValues.Clear();
+            cbCertificadoApi.ValidValues.Add(0, "Não Informado");
+            if (_contratoBancario?.EmpresaLocal != null)
+                _servicoDeEmpresaLocal.ObterCertificadosPor(_contratoBancario.EmpresaLocal)
+                    .ForEach(c => cbCertificadoApi.ValidValues.Add(c.Codigo, c.Descricao));
+            cbCertificadoApi.Select(_contratoBancario?.CertificadoApi ?? 0);
+        }
+
         private void ChkGerarArquivoCsvEmailClienteRemessa_CheckStateChanged(object sender, EventArgs e)
         {
             try
@@ -433,7 +452,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         private void CboLayoutBillOfExchange_SelectedValueChanged(object sender, EventArgs e)
         {
             // The edit button shows only when the contract's license comes from a layout.
-            if (_contratoBancario.OrigemDaLicencaEnum != OrigemDaLicencaDoContratoEnum.Layout) return;
+            if (_contratoBancario.OrigemDaLicencaEnum != OrigemDaLicencaDoContratoEnum.OrigemArquivo) return;
 
             MostraBotaoEditarlayout(true);
         }
@@ -447,11 +466,11 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             switch (_contratoBancario.SacadorAvalistaTipoCnpjCpfEnum)
             {
-                case TipoDeCpfCnpjEnum.CPF:
+                case TipoDeCpfCnpjEnum.Cpf:
                     rdbdrawerGuarantorCpf.Checked = true;
                     SetConfigCpf();
                     break;
-                case TipoDeCpfCnpjEnum.CNPJ:
+                case TipoDeCpfCnpjEnum.Cnpj:
                     rdbdrawerGuarantorCnpj.Checked = true;
                     SetConfigCnpj();
                     break;

@@ -377,17 +377,6 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         }
 
         /// <summary>
-        /// Contracts for other receivables list advance-payment methods. All others list receipt
-        /// methods.
-        /// </summary>
-        private MeiosDaFormaDePagamento ObterMeioDaFormaDePagamentoDoContrato()
-        {
-            return _contratoBancario.EhOutrosRecebiveis
-                ? MeiosDaFormaDePagamento.Adiantamento
-                : MeiosDaFormaDePagamento.Recebimento;
-        }
-
-        /// <summary>
         /// This handler has no catch, so the missing-company exception reaches whatever raised the
         /// event.
         /// </summary>
@@ -402,15 +391,17 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             // This instance only supplies the code values that the filter below compares against.
             var forma = new FormaDePagamento()
             {
-                MeioDePagamento = ObterMeioDaFormaDePagamentoDoContrato(),
-                TipoDePagamento = TiposDaFormaDePagamento.Boleto,
+                // SAP types a payment method only as incoming or outgoing: the advances of other
+                // receivables are received through incoming methods as well.
+                MeioDePagamento = MeiosDaFormaDePagamento.Boleto,
+                TipoDePagamento = TiposDaFormaDePagamento.Recebimento,
                 AtivoEnum = SimNaoEnum.Sim
             };
 
             // Payment methods are looked up in the selected company's database.
             formaDePagamentoArgs.BancoDeDados = _contratoBancario.EmpresaLocal.BancoDeDados;
 
-            // There are three equality conditions: the method's medium, the slip payment type and
+            // There are three equality conditions: the slip medium, the incoming payment type and
             // the active flag.
             var condicao = new System.Collections.Generic.List<CondicaoListaDeSelecao>()
         {

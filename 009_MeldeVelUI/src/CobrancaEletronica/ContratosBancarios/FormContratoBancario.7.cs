@@ -210,7 +210,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             // Only the CNPJ radio button is read, so any state other than CNPJ checked is saved as
             // CPF.
-            _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum = rdbdrawerGuarantorCnpj.Checked ? TipoDeCpfCnpjEnum.CNPJ : TipoDeCpfCnpjEnum.CPF;
+            _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum = rdbdrawerGuarantorCnpj.Checked ? TipoDeCpfCnpjEnum.Cnpj : TipoDeCpfCnpjEnum.Cpf;
         }
 
         /// <summary>
@@ -291,8 +291,8 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             _formularioContratoBancario.PreencherTela(_contratoBancario);
 
-            rdbdrawerGuarantorCnpj.Checked = _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.CNPJ;
-            rdbdrawerGuarantorCpf.Checked = _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.CPF;
+            rdbdrawerGuarantorCnpj.Checked = _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.Cnpj;
+            rdbdrawerGuarantorCpf.Checked = _contratoBancario.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.Cpf;
 
             PreencherGridContratoEmpresas();
             PreencherGridDeLicencas();
@@ -306,7 +306,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             SetVisibleIdentificationBoeBeneficiary(_contratoBancario.AlterarBeneficiarioBoleto);
 
-            ExibirDiasParaBaixaOuDevolucao(_contratoBancario.CodigoDeBaixaERetornoEnum == CodigoDeBaixaNoRetornoEnum.BaixaOuDevolucao);
+            ExibirDiasParaBaixaOuDevolucao(_contratoBancario.CodigoDeBaixaERetornoEnum == CodigoDeBaixaNoRetornoEnum.BaixarDevolver);
 
             EnableCustomerIdBank(_contratoBancario.LayoutDeRemessa);
 
@@ -318,7 +318,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             // The edit-layout button is only ever turned on here, never hidden, so this relies on
             // its default state being hidden.
-            if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.Midd)
+            if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemArquivo)
                 MostraBotaoEditarlayout(true);
 
             if (_contratoBancario.EhOutrosRecebiveis)
@@ -351,8 +351,8 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
         /// <summary>
         /// Only a contract that was just added is reloaded. This refreshes it from the service by
-        /// its Codigo, which is expected to be set by the save, and then refills every control. The
-        /// company list is not loaded with it.
+        /// its Codigo, which is expected to be set by the save, with its lines, and then refills
+        /// every control.
         /// </summary>
         private void RecarregarContratoIncluido()
         {
@@ -363,7 +363,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             AtualizarFormModeParaOk();
 
-            _contratoBancario = _servicoDeContratoBancario.ObterPor(codigoContrato: _contratoBancario.Codigo, carregarEmpresa: false);
+            _contratoBancario = _servicoDeContratoBancario.ObterPor(_contratoBancario.Codigo, comLinhas: true);
 
             PreencherControlesDaTela();
         }

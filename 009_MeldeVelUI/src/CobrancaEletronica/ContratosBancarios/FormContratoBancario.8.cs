@@ -110,14 +110,14 @@ public partial class FormContratoBancario : Nampula.UI.Form
 		ViewLicense.Columns["Agencia"].Visible = flag;
 		// Which grid columns show depends on the contract's licence origin. NomeDoArquivo is shown
 		// exactly when the others in this group are hidden.
-		ViewLicense.Columns["OrigemBanco"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["CarteiraCodigo"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["CarteiraNome"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["BancoCodigo"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["NomeDoArquivo"].Visible = _contratoBancario.OrigemDaLicencaEnum != OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["LayoutRemessa"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["SacadorAvalista"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
-		ViewLicense.Columns["CnpjCpfSacador"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno;
+		ViewLicense.Columns["OrigemBanco"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["CarteiraCodigo"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["CarteiraNome"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["BancoCodigo"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["NomeDoArquivo"].Visible = _contratoBancario.OrigemDaLicencaEnum != OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["LayoutRemessa"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["SacadorAvalista"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
+		ViewLicense.Columns["CnpjCpfSacador"].Visible = _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco;
 		// Every control in this chain gets the same value. A licence from the bank follows
 		// TemOutrasInformacoes alone; a licence from a file also needs the bank not to be
 		// Citibank.
@@ -236,13 +236,23 @@ public partial class FormContratoBancario : Nampula.UI.Form
 
 	private bool EhParaExibirSacadorAvalista()
 	{
-		// A correspondent other than Boleto, or a Sicoob bank, always shows the guarantor.
+		// A correspondent other than None, or a Sicoob bank, always shows the guarantor.
 		// Otherwise the bank rule decides.
-		if (_contratoBancario.BancoCorrespondenteEnum != CorrespondenteBancarioEnum.Boleto || _servicoDeContratoBancario.EhBancoSicoob(_numberBankCode))
+		if (_contratoBancario.BancoCorrespondenteEnum != CorrespondenteBancarioEnum.None || _servicoDeContratoBancario.EhBancoSicoob(_numberBankCode))
 		{
 			return true;
 		}
 		return _servicoDeContratoBancario.PrecisaPreencherSacadorAvalista(_numberBankCode, _contratoBancario);
+	}
+
+	private void ExibirEsconderAlterarBeneficiario(bool exibir)
+	{
+		gbBeneficiaryBoe.Visible = exibir;
+	}
+
+	private void SetVisibleIdentificationBoeBeneficiary(bool exibir)
+	{
+		IdentificationBoeBeneficiaryStatic.Visible = IdentificationBoeBeneficiaryText.Visible = exibir;
 	}
 
 	private void ExibirEsconderSacadorAvalista(bool exibir)
@@ -273,8 +283,8 @@ public partial class FormContratoBancario : Nampula.UI.Form
 		AtribuirMascara(txtOtherInfo2, propriedadesDaLicenca.OutrasInformacao2Mascara);
 		AtribuirMascara(txtOutrasInformacoes3, propriedadesDaLicenca.OutrasInformacao3Mascara);
 		// For Daycoval, the agreement-code mask is left unchanged unless the licence origin is
-		// BancoCobrimaMaisBancoEDIRetorno.
-		if (!_servicoDeContratoBancario.EhBancoDaycoval(propriedadesDaLicenca.BancoNumero) || _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.BancoCobrimaMaisBancoEDIRetorno)
+		// OrigemBanco.
+		if (!_servicoDeContratoBancario.EhBancoDaycoval(propriedadesDaLicenca.BancoNumero) || _contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemBanco)
 		{
 			AtribuirMascara(txtTransferorCode, propriedadesDaLicenca.ConvenioMascara);
 		}
@@ -282,7 +292,7 @@ public partial class FormContratoBancario : Nampula.UI.Form
 
 	private void AtribuirMascaraBancoAbc(string bancoCodigo = "341")
 	{
-		if (_servicoDeContratoBancario.EhBancoItau(bancoCodigo) && _contratoBancario.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.AgenciaBancoABC)
+		if (_servicoDeContratoBancario.EhBancoItau(bancoCodigo) && _contratoBancario.BancoCorrespondenteEnum == CorrespondenteBancarioEnum.BancoAbcCorrespondente341)
 		{
 			AtribuirMascara(txtBranch, "0000-0");
 			AtribuirMascara(txtAccount, "000000-0");

@@ -9,6 +9,7 @@ using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Tipos.Extensoes;
+using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
 using System;
 using System.Collections.Generic;
@@ -131,6 +132,34 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             }
         }
 
+        /// <summary>
+        /// A changed flag of a command or a ticked status is a change of the contract; the
+        /// actions are folded in from the grids when the contract is filled.
+        /// </summary>
+        private void ViewActions_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            try
+            {
+                AtualizaFormularioParaModoUpdate();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
+        private void ViewStatus_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            try
+            {
+                AtualizaFormularioParaModoUpdate();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
         private void txtFileName_Validated(object sender, EventArgs e)
         {
             try
@@ -159,7 +188,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         }
 
         /// <summary>
-        /// Rebuilds the mode combo from the modes that have a licence plus Nulo, which is always
+        /// Rebuilds the mode combo from the modes that have a licence plus NaoDefinido, which is always
         /// offered. The licences grid refresh calls it again.
         /// </summary>
         private void CriarEAdicionarMenuLicencas()
@@ -174,7 +203,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
             List<BaseParaEnumerador<ModalidadeDeBoletoEnum>> enumeradores = _todosOsEnumeradores
                 .ObterTodos<ModalidadeDeBoletoEnum>()
-                .Where(p => _contratoBancario.Licencas.Any(c => c.ModalidadeEnum == p.ID) || p.ID == ModalidadeDeBoletoEnum.Nulo)
+                .Where(p => _contratoBancario.Licencas.Any(c => c.ModalidadeEnum == p.ID) || p.ID == ModalidadeDeBoletoEnum.NaoDefinido)
                 .ToList();
 
             // ToDictionary throws if a mode ID repeats; GetAll is expected to return each enum
@@ -210,7 +239,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             try
             {
                 // Bank-imported licences are refused when the contract's licence came from a file.
-                if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.Arquivo)
+                if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemArquivo)
                 {
                     throw new Exception("Licença não permitida para contrato com licença origem arquivo vinculada");
                 }
@@ -276,6 +305,26 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             }
         }
 
+        /// <summary>
+        /// The licences' columns, by the names that PreencherPropriedadesDaLicenca shows, hides and
+        /// relabels; the branch and the other information are typed in the grid.
+        /// </summary>
+        private void FormatarGridLicencas()
+        {
+            ViewLicense.DefinirColunasCom<ContratoBancarioLicenca>()
+                .IncluirCampo(l => l.ModalidadeId, "Modalidade").ComoCombo(_todasAsModalidadeDeBoleto, m => m.ID.To<int>(), m => m.Description)
+                .IncluirCampo(l => l.NomeDoArquivo, "Arquivo")
+                .IncluirCampo(l => l.OrigemBanco, "Origem Banco").ComoBooleano()
+                .IncluirCampo(l => l.BancoCodigo, "Banco")
+                .IncluirCampo(l => l.CarteiraCodigo, "Carteira")
+                .IncluirCampo(l => l.CarteiraNome, "Nome da Carteira")
+                .IncluirCampo(l => l.LayoutRemessa, "Layout de Remessa")
+                .IncluirCampo(l => l.Agencia, "Agência").PermitirEdicao()
+                .IncluirCampo(l => l.OutrasInformacoes, "Outras Informações").PermitirEdicao()
+                .IncluirCampo(l => l.SacadorAvalista, "Sacador Avalista")
+                .IncluirCampo(l => l.CnpjCpfSacador, "CNPJ/CPF do Sacador");
+        }
+
         private void PreencherGridDeLicencas()
         {
             grdLicense.DataSource = _contratoBancario.Licencas;
@@ -335,7 +384,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             var habilitarCamposGerarBoleto = modalidade == ModalidadeDeBoletoEnum.OutrosRecebiveis;
             // Example: for SemRegistro this is false and generar is false, so the file pages and
             // the boleto/journal pages are all disabled.
-            var visibilidadeFile = modalidade != ModalidadeDeBoletoEnum.Nulo && modalidade != ModalidadeDeBoletoEnum.SemRegistro && !habilitarCamposGerarBoleto;
+            var visibilidadeFile = modalidade != ModalidadeDeBoletoEnum.NaoDefinido && modalidade != ModalidadeDeBoletoEnum.SemRegistro && !habilitarCamposGerarBoleto;
 
             tblFile.PageEnabled = tbRemittanceAction.PageEnabled = txtBranch.Enabled = txtTransferorCode.Enabled = txtAccount.Enabled =
                     txtOtherInfo1.Enabled = txtOtherInfo2.Enabled = chkBankGenerateOurNumber.Enabled =
@@ -403,7 +452,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             {
                 var mode = (ModalidadeDeBoletoEnum)cboMode.Selected.Value;
 
-                if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.Arquivo)
+                if (_contratoBancario.OrigemDaLicencaEnum == OrigemDaLicencaDoContratoEnum.OrigemArquivo)
                 {
                     // For file-origin contracts the defaults are applied only once per form, so
                     // later mode changes do not overwrite the licence values read from the file.
@@ -445,11 +494,11 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             SetEnable(pMode);
 
-            if (pMode == ModalidadeDeBoletoEnum.Nulo)
+            if (pMode == ModalidadeDeBoletoEnum.NaoDefinido)
                 return;
 
             // First throws if no licence has this mode; the combo lists only modes that have a
-            // licence, plus Nulo, which returns above.
+            // licence, plus NaoDefinido, which returns above.
             ContratoBancarioLicenca licenca = _contratoBancario.Licencas.First(p => p.ModalidadeEnum == pMode);
 
             // Only new contracts receive the default file name pattern; existing ones keep their

@@ -115,11 +115,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
         {
             switch (origemDeImportacaoDeCartao.TipoDeComunicacao)
             {
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.File:
+                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Txt:
                     return MeldeVel.UI.Properties.Resources.Text;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.XMLWebService:
+                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Xml:
                     return MeldeVel.UI.Properties.Resources.Xml;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.JSONWebService:
+                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Json:
                     return MeldeVel.UI.Properties.Resources.Json;
                 default:
                     return null;
@@ -147,7 +147,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                 var barra = new FormBarraDeProgresso(worker, 1);
                 Exception excessao = null;
 
-                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.File)
+                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Txt)
                 {
                     var caixaDeDialogo = new System.Windows.Forms.OpenFileDialog();
                     var resultadoCaixaDeDialogo = caixaDeDialogo.ShowDialog(this);
@@ -235,7 +235,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
             filialCombo.Enabled = empresaMultifilial;
 
             if (!empresaMultifilial) return;
-            filialCombo.PreencherComboCom(_filiais, c => c.Codigo, (Filial c) => $"{c.Codigo} - {c.Descricao}");
+            filialCombo.PreencherComboCom(_filiais, c => c.Codigo, (Filial c) => $"{c.Codigo} - {c.NomeDaEmpresa}");
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
 
             var operadoras = ObterOperadorasDoConsolidador(consolidador);
 
-            operadoraConciliacaoCombo.PreencherComboCom(operadoras, c => c.Codigo, (OperadoraDeCartao c) => $"{c.Codigo} - {c.Descricao}");
+            operadoraConciliacaoCombo.PreencherComboCom(operadoras, c => c.Codigo, (OperadoraDeCartao c) => $"{c.Codigo} - {c.Nome}");
 
             // A single operator is selected automatically and the combo is disabled, because there
             // is nothing to choose.

@@ -15,7 +15,8 @@
 // - DO BEGIN [DECLARE v T; ...] ... END -> DO $$ DECLARE ... BEGIN ... END $$ (":v" -> "v",
 //   EXEC -> EXECUTE);
 // - an unquoted table name after FROM, JOIN, UPDATE or INSERT INTO (SYS.name too) -> quoted in upper
-//   case, as HANA folds it (PostgreSQL would fold it to lower case);
+//   case, as HANA folds it (PostgreSQL would fold it to lower case), and so is an unquoted qualifier
+//   of a quoted name (OBOE."DueDate") that the command also names as a table, quoted or not;
 // - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b;
@@ -65,6 +66,7 @@ namespace Sap.Data.Hana
         private static readonly Regex ListaDoSet = new Regex(@"^(\s*UPDATE\s[\s\S]*?\bSET\s)([\s\S]*?)(?=\b(?:FROM|WHERE)\b|$)", Opcoes);
         private static readonly Regex ColunaQualificada = new Regex(@"(^|,)(\s*)(?:" + Token + @"\s*\.\s*)+(" + Token + @"\s*=)", Opcoes);
         private static readonly Regex AutoJuncao = new Regex(@"^(\s*UPDATE\s+" + Nome + @"\s+(\w+)\s+SET\s[\s\S]*?)\bFROM\s+" + Nome + @"\s+\2\s+(?:INNER\s+)?JOIN\s+(" + Nome + @"\s+\w+)\s+ON\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
+        private static readonly Regex Qualificador = new Regex(@"(?<![\w"".\u0002])([A-Za-z_]\w*)(?=\s*\.\s*\u0001)", Opcoes);
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
@@ -109,8 +111,10 @@ namespace Sap.Data.Hana
             }
 
             var resultado = texto.ToString();
+            var citados = new HashSet<string>(guardados.Where(g => g.StartsWith("\"")).Select(g => g.Trim('"')));
             resultado = TabelaSemAspas.Replace(resultado, m => m.Groups[2].Value.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) ? m.Value
-                : m.Groups[1].Value + (m.Groups[2].Success ? "\"" + m.Groups[2].Value.ToUpperInvariant() + "\"." : "") + "\"" + m.Groups[3].Value.ToUpperInvariant() + "\"");
+                : m.Groups[1].Value + (m.Groups[2].Success ? "\"" + m.Groups[2].Value.ToUpperInvariant() + "\"." : "") + "\"" + Citado(citados, m.Groups[3].Value) + "\"");
+            resultado = Qualificador.Replace(resultado, m => citados.Contains(m.Value.ToUpperInvariant()) ? "\"" + m.Value.ToUpperInvariant() + "\"" : m.Value);
             foreach (var (de, para) in Trocas)
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
@@ -121,6 +125,12 @@ namespace Sap.Data.Hana
             resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
 
             return Regex.Replace(resultado, Abre + @"(\d+)" + Fecha, m => guardados[int.Parse(m.Groups[1].Value)]);
+        }
+
+        private static string Citado(HashSet<string> citados, string nome)
+        {
+            citados.Add(nome.ToUpperInvariant());
+            return nome.ToUpperInvariant();
         }
 
         private static string Marcador(HanaParameter parametro, List<HanaParameter> usados)

@@ -114,13 +114,13 @@ namespace Sap.Data.Hana
             var citados = new HashSet<string>(guardados.Where(g => g.StartsWith("\"")).Select(g => g.Trim('"')));
             resultado = TabelaSemAspas.Replace(resultado, m => m.Groups[2].Value.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) ? m.Value
                 : m.Groups[1].Value + (m.Groups[2].Success ? "\"" + m.Groups[2].Value.ToUpperInvariant() + "\"." : "") + "\"" + Citado(citados, m.Groups[3].Value) + "\"");
-            resultado = Qualificador.Replace(resultado, m => citados.Contains(m.Value.ToUpperInvariant()) ? "\"" + m.Value.ToUpperInvariant() + "\"" : m.Value);
             foreach (var (de, para) in Trocas)
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
             resultado = ListaDoSet.Replace(resultado, m => m.Groups[1].Value + ColunaQualificada.Replace(m.Groups[2].Value, "$1$2$3"));
             resultado = AutoJuncao.Replace(resultado, m => m.Groups[1].Value + "FROM " + m.Groups[3].Value + " WHERE (" + m.Groups[4].Value.Trim() + ")"
                 + (m.Groups[5].Success ? " AND (" + m.Groups[5].Value.Trim() + ")" : ""));
+            resultado = Qualificador.Replace(resultado, m => citados.Contains(m.Value.ToUpperInvariant()) ? "\"" + m.Value.ToUpperInvariant() + "\"" : m.Value);
             resultado = BlocoAnonimo(resultado);
             resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
 

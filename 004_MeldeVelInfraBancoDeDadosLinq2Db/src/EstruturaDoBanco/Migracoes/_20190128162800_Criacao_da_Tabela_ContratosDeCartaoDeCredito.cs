@@ -4,12 +4,12 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity, but CentroDeCustosAjustes, CentroDeCustosAjustes2,
+/// Creates the card contract table on a fresh company database, before the first migration that
+/// alters it, with the columns of its entity, but CentroDeCustosAjustes, CentroDeCustosAjustes2,
 /// CentroDeCustosAjustes3, CentroDeCustosAjustes4, CentroDeCustosAjustes5, ContasReceberAgrupado,
 /// GerarLcmAgrupadoComprovanteCartao, HabilitaCentroDeCustosParaAjustes, MatrizId,
-/// ValidarValoresConciliacaoAutomatica, WsChaveAutorizacaoEncryptedData, WsChaveAutorizacaoRawData,
-/// WsCodigoDoLayout, which later migrations add.
+/// ValidarValoresConciliacaoAutomatica, WsChaveAutorizacaoEncryptedData, WsChaveAutorizacaoRawData
+/// and WsCodigoDoLayout, which later migrations add.
 /// </summary>
 [Migration(20190128162800, "Criação da tabela IV_IB_ContratosDeCartaoDeCredito")]
 public class _20190128162800_Criacao_da_Tabela_ContratosDeCartaoDeCredito : Migration

@@ -4,8 +4,8 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity, but TransacaoId, which later migrations add.
+/// Creates the card movement table on a fresh company database, before the first migration that
+/// alters it, with the columns of its entity, but TransacaoId, which later migrations add.
 /// </summary>
 [Migration(20211210075500, "Criação da tabela IV_IB_MovimentosDeCartao")]
 public class _20211210075500_Criacao_da_Tabela_MovimentosDeCartao : Migration

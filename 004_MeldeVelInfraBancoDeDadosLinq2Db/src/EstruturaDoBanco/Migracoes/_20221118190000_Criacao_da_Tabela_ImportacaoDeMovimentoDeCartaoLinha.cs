@@ -4,8 +4,9 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity, but TransacaoId, which later migrations add.
+/// Creates the card movement import line table on a fresh company database, before the first
+/// migration that alters it, with the columns of its entity, but TransacaoId, which later
+/// migrations add.
 /// </summary>
 [Migration(20221118190000, "Criação da tabela IV_IB_ImportacaoDeMovimentoDeCartaoLinha")]
 public class _20221118190000_Criacao_da_Tabela_ImportacaoDeMovimentoDeCartaoLinha : Migration

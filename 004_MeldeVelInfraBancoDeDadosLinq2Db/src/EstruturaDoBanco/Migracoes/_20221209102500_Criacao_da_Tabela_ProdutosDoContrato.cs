@@ -4,8 +4,8 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity.
+/// Creates the card contract product table on a fresh company database, before the first migration
+/// that alters it, with the columns of its entity.
 /// </summary>
 [Migration(20221209102500, "Criação da tabela IV_IB_ProdutosDoContrato")]
 public class _20221209102500_Criacao_da_Tabela_ProdutosDoContrato : Migration

@@ -4,8 +4,8 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity.
+/// Creates the card operator brand table on a fresh company database, before the first migration
+/// that alters it, with the columns of its entity.
 /// </summary>
 [Migration(20221212181400, "Criação da tabela IV_IB_BandeirasDaOperadora")]
 public class _20221212181400_Criacao_da_Tabela_BandeirasDaOperadora : Migration

@@ -4,8 +4,8 @@ using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
-/// Creates the x table on a fresh company database, before the first migration that alters it, with
-/// the columns of its entity, but Origem, which later migrations add.
+/// Creates the card receipt table on a fresh company database, before the first migration that
+/// alters it, with the columns of its entity, but Origem, which later migrations add.
 /// </summary>
 [Migration(20240924162229, "Criação da tabela IV_IB_ComprovanteDeCartao")]
 public class _20240924162229_Criacao_da_Tabela_ComprovanteDeCartao : Migration

@@ -12,6 +12,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public int CodigoDoContrato { get; set; }
         public int CodigoOrdemDePagamentoManual { get; set; }
         public DateTime DataDeCriacao { get; set; }
+        public decimal DebitoDoBanco { get; set; }
+        public decimal DebitoDoBancoManual { get; set; }
+        public bool DefinirManual { get; set; }
         public string Descricao { get; set; }
         public bool ErroDeProcessamento { get; set; }
         public string HashArquivo { get; set; }

@@ -32,4 +32,8 @@ public class TodasAsTransferenciaParaClienteParcela : Repositorio<TransferenciaP
         ObterPor(_empresaLogada.CompanyDb, p => transferenciasIds.Contains(p.TransferenciaId));
 
     public void Incluir(List<TransferenciaParaClienteParcela> parcelas) => Incluir(_empresaLogada.CompanyDb, parcelas.ToArray());
+
+    public void Atualizar(List<TransferenciaParaClienteParcela> parcelas) => Atualizar(_empresaLogada.CompanyDb, parcelas.ToArray());
+
+    public void Remover(List<TransferenciaParaClienteParcela> parcelas) => Remover(_empresaLogada.CompanyDb, parcelas.ToArray());
 }

@@ -63,6 +63,21 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
 
     public TransferenciaParaCliente ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, t => t.Id == id);
 
+    public TransferenciaParaCliente ObterPor(string nrTransferencia) =>
+        ObterSimplesPor(_empresaLogada.CompanyDb, t => t.NrTransferencia == nrTransferencia);
+
+    public List<TransferenciaParaCliente> ObterPor(List<int> ids) => ObterPor(_empresaLogada.CompanyDb, t => ids.Contains(t.Id));
+
+    /// <summary>
+    /// The transfers whose status and situation are both other than cancelled.
+    /// </summary>
+    public List<TransferenciaParaCliente> ObterTransferenciaNaoCancelada()
+    {
+        const int statusCancelado = (int)BoletoStatus.Cancelado;
+        const int situacaoCancelada = (int)BoletoSituacao.Cancelado;
+        return ObterPor(_empresaLogada.CompanyDb, t => t.Status != statusCancelado && t.Situacao != situacaoCancelada);
+    }
+
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every transfer.
     /// </summary>
@@ -88,6 +103,12 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
     public void Atualizar(List<TransferenciaParaCliente> transferenciasParaCliente) =>
         Atualizar(_empresaLogada.CompanyDb, transferenciasParaCliente.ToArray());
 
+    public void Remover(List<TransferenciaParaCliente> transferenciasParaCliente) =>
+        Remover(_empresaLogada.CompanyDb, transferenciasParaCliente.ToArray());
+
+    public void RemoverPor(TransferenciaParaCliente transferenciaParaCliente) =>
+        Remover(_empresaLogada.CompanyDb, t => t.Id == transferenciaParaCliente.Id);
+
     public void AtualizarSituacao(List<int> ids, BoletoSituacao situacao)
     {
         var codigoDaSituacao = (int)situacao;
@@ -102,4 +123,11 @@ public class TodasTransferenciaParaCliente : Repositorio<TransferenciaParaClient
             .Where(t => t.Id == id)
             .Set(t => t.Situacao, idDaSituacao)
             .Update());
+
+    /// <summary>
+    /// The value of each of the transfer's columns, by property name.
+    /// </summary>
+    public Dictionary<string, object> ObterCamposDaTransferenciaParaClienteEValor(TransferenciaParaCliente transferenciaParaCliente) =>
+        Executar(_empresaLogada.CompanyDb, db => db.MappingSchema.GetEntityDescriptor(typeof(TransferenciaParaCliente)).Columns
+            .ToDictionary(c => c.MemberName, c => c.MemberAccessor.GetValue(transferenciaParaCliente)));
 }

@@ -7,5 +7,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         List<TransferenciaParaClienteParcela> ObterPor(int transferenciaParaClienteId);
         List<TransferenciaParaClienteParcela> ObterParcelaVinculadaATransfClientePor(List<int> transferenciasIds);
         void Incluir(List<TransferenciaParaClienteParcela> parcelas);
+        void Atualizar(List<TransferenciaParaClienteParcela> parcelas);
+        void Remover(List<TransferenciaParaClienteParcela> parcelas);
     }
 }

@@ -3,10 +3,12 @@ using B1SLayer;
 using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.Adiantamentos;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Adiantamentos;
 using Moq;
+using SAPbobsCOM;
 using Xunit;
 
 namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Adiantamentos;
@@ -44,6 +46,28 @@ public class TestesDeContratoAdiantamentoDeCliente
         Assert.Equal(DocEntryDoAdiantamentoCriado, docEntryViaDiApi);
         Assert.Equal(DocEntryDoAdiantamentoCriado, docEntryViaServiceLayer);
         Assert.Equal(docEntryViaDiApi, docEntryViaServiceLayer);
+    }
+
+    private int IncluirViaDiApi(AdiantamentoCliente adiantamentoCliente)
+    {
+        var company = new Mock<ICompany>();
+        var adiantamento = new Mock<Documents> { DefaultValue = DefaultValue.Mock };
+        var pagamento = new Mock<Payments> { DefaultValue = DefaultValue.Mock };
+        var controleDeTransacao = new Mock<IControleDeTransacao>();
+
+        company.Setup(x => x.GetBusinessObject(BoObjectTypes.oDownPayments)).Returns(adiantamento.Object);
+        company.Setup(x => x.GetBusinessObject(BoObjectTypes.oIncomingPayments)).Returns(pagamento.Object);
+        company.Setup(x => x.GetNewObjectKey()).Returns(DocEntryDoAdiantamentoCriado.ToString());
+        controleDeTransacao
+            .Setup(x => x.Company<ICompany>(It.IsAny<IEmpresaDoSapConectada>(), It.IsAny<IUsuarioConectado>()))
+            .Returns(company.Object);
+
+        var todosOsAdiantamentoDeCliente = new TodosOsAdiantamentoDeCliente(
+            controleDeTransacao.Object,
+            new EmpresaDoSapConectadaParaTeste(ambienteCloud: false, isHana: false) { CompanyDb = BancoDaEmpresa },
+            new UsuarioConectadoParaTeste { UserName = Usuario, Password = Senha });
+
+        return todosOsAdiantamentoDeCliente.Incluir(adiantamentoCliente, empresaLocal: null);
     }
 
     private int IncluirViaServiceLayer(AdiantamentoCliente adiantamentoCliente)

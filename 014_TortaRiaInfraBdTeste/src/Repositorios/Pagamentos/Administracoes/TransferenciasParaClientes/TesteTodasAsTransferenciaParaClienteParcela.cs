@@ -38,13 +38,13 @@ public class TesteTodasAsTransferenciaParaClienteParcela
     private TransferenciaParaClienteParcela IncluirParcela(int transferenciaId = TransferenciaId)
     {
         var parcela = DadosDeTransferenciaParaClienteParcelaParaTeste
-            .ObterTransferenciaParaClienteParcela(transferenciaId, itemPorTransferencia: 1);
+            .ObterTransferenciaParaClienteParcela(transferenciaId, codigoDoTipoDeDocumento: 1);
         // The row written to the table comes from a separate builder than the entity returned,
         // with the same transfer id and item 1, so the two must describe the same instalment or
         // every comparison against the returned entity fails.
         _banco.Inserir(TabelaTransferenciaParaClienteParcela,
             DadosDeTransferenciaParaClienteParcelaParaTeste
-            .ObterTransferenciaParaClienteParcelaParaTeste(transferenciaId, itemPorTransferencia: 1));
+            .ObterTransferenciaParaClienteParcelaParaTeste(transferenciaId, codigoDoTipoDeDocumento: 1));
         return parcela;
     }
 
@@ -68,7 +68,7 @@ public class TesteTodasAsTransferenciaParaClienteParcela
         _banco.LimparTabela(TabelaTransferenciaParaClienteParcela);
         TransferenciaParaClienteParcela parcelaInserida = IncluirParcela(TransferenciaId);
 
-        List<TransferenciaParaClienteParcela> parcelasEncontradas = _todasAsTransferenciaParaClienteParcela.ObterPor([TransferenciaId]);
+        List<TransferenciaParaClienteParcela> parcelasEncontradas = _todasAsTransferenciaParaClienteParcela.ObterParcelaVinculadaATransfClientePor([TransferenciaId]);
 
         Assert.Single(parcelasEncontradas);
         ValidarTransferenciaParaClienteParcela(parcelaInserida, parcelasEncontradas.First());
@@ -79,7 +79,7 @@ public class TesteTodasAsTransferenciaParaClienteParcela
     {
         _banco.LimparTabela(TabelaTransferenciaParaClienteParcela);
         TransferenciaParaClienteParcela parcela = DadosDeTransferenciaParaClienteParcelaParaTeste
-            .ObterTransferenciaParaClienteParcela(TransferenciaId, itemPorTransferencia: 1);
+            .ObterTransferenciaParaClienteParcela(TransferenciaId, codigoDoTipoDeDocumento: 1);
         List<TransferenciaParaClienteParcela> parcelas = [parcela];
 
         _todasAsTransferenciaParaClienteParcela.Incluir(parcelas);

@@ -72,8 +72,8 @@ public class TodasAsParcelasDosDocumentosDoSap : Repositorio<ParcelaDoDocumentoD
     public List<ParcelaDoDocumentoDoSap> ObterTodasPor(EmpresaLocal empresaLocal, IEnumerable<IdDoDocumento> idsDosDocumentos) =>
         ObterParcelas(empresaLocal?.BancoDeDados, idsDosDocumentos);
 
-    public List<ParcelaDoDocumentoDoSap> ObterPor(EmpresaLocal empresaLocal, List<IdDoDocumento> idsDosDocumentos, int parcelaId) =>
-        ObterParcelas(empresaLocal?.BancoDeDados, idsDosDocumentos, new List<int> { parcelaId });
+    public ParcelaDoDocumentoDoSap ObterPor(EmpresaLocal empresaLocal, IEnumerable<IdDoDocumento> idsDosDocumentos, int parcelaId) =>
+        ObterParcelas(empresaLocal?.BancoDeDados, idsDosDocumentos, new List<int> { parcelaId }).FirstOrDefault();
 
     public ParcelaDoDocumentoDoSap ObterComCampoDeUsuario(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento, int parcelaId, params string[] camposDeUsuario) =>
         ObterParcelas(empresaLocal?.BancoDeDados, new[] { idDoDocumento }, new List<int> { parcelaId }, camposDeUsuario).FirstOrDefault();
@@ -87,7 +87,7 @@ public class TodasAsParcelasDosDocumentosDoSap : Repositorio<ParcelaDoDocumentoD
     /// </summary>
     public bool EhParcelaPagaOuFechada(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento, int parcelaId)
     {
-        var parcela = ObterPor(empresaLocal, new List<IdDoDocumento> { idDoDocumento }, parcelaId).FirstOrDefault();
+        var parcela = ObterPor(empresaLocal, new[] { idDoDocumento }, parcelaId);
         return parcela != null && (parcela.DocStatusEnum == StatusDoDocumentoEnum.Fechado || parcela.PaidToDate >= parcela.InsTotal);
     }
 

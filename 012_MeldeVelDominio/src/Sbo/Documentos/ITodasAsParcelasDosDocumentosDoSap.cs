@@ -7,7 +7,7 @@ namespace MeldeVel.Dominio.Sbo.Documentos
     public interface ITodasAsParcelasDosDocumentosDoSap
     {
         List<ParcelaDoDocumentoDoSap> ObterTodasPor(EmpresaLocal empresaLocal, IEnumerable<IdDoDocumento> idsDosDocumentos);
-        List<ParcelaDoDocumentoDoSap> ObterPor(EmpresaLocal empresaLocal, List<IdDoDocumento> idsDosDocumentos, int parcelaId);
+        ParcelaDoDocumentoDoSap ObterPor(EmpresaLocal empresaLocal, IEnumerable<IdDoDocumento> idsDosDocumentos, int parcelaId);
         ParcelaDoDocumentoDoSap ObterComCampoDeUsuario(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento, int parcelaId, params string[] camposDeUsuario);
         List<ParcelaDoDocumentoDoSap> ObterPorComCampoDeUsuario(List<IdDoDocumento> idsDosDocumentos, List<int> parcelasIds, string[] camposDeUsuario, string bancoDeDados = null);
         bool EhParcelaPagaOuFechada(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento, int parcelaId);

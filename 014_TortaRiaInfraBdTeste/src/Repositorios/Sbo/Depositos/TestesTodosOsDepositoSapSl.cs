@@ -117,8 +117,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -149,8 +149,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
+             habilitarCentrosDeCustos: false,
+             historico: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -170,8 +170,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
+             habilitarCentrosDeCustos: false,
+             historico: DadosDeDepositoParaTeste.ObservacaoLongaDoDeposito);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -187,8 +187,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: "Deposito de cartao do dia");
+             habilitarCentrosDeCustos: false,
+             historico: "Deposito de cartao do dia");
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -203,8 +203,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -219,8 +219,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialNaoInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -236,8 +236,8 @@ public class TestesTodosOsDepositoSapSl
         using var http = ConfigurarServiceLayerSimulada();
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -276,8 +276,8 @@ public class TestesTodosOsDepositoSapSl
 
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         _todosOsDepositosSap.Incluir(depositoASerCriado);
 
@@ -293,8 +293,8 @@ public class TestesTodosOsDepositoSapSl
 
         var depositoASerCriado = DadosDeDepositoParaTeste.ObterDepositoParaIncluir(
              filialId: DadosDeDepositoChequeParaTeste.FilialInformadaNoDeposito,
-             depositoSemComprovante: false,
-             observacaoPersonalizada: null);
+             habilitarCentrosDeCustos: false,
+             historico: null);
 
         var idCriado = _todosOsDepositosSap.Incluir(depositoASerCriado);
 

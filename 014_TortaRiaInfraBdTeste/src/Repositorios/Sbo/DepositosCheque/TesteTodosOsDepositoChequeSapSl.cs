@@ -45,7 +45,7 @@ public class TesteTodosOsDepositoChequeSapSl
     private const bool EhAnteriorAoSap10 = false;
     private const int CodigoDeSucesso = 200;
 
-    private readonly ITodosOsDepositoChequeSap _todosOsDepositoChequeSap;
+    private readonly TodosOsDepositoChequeSapSl _todosOsDepositoChequeSap;
     private readonly IBancoDeDadosParaTeste _banco;
     private readonly string _companyDb;
     private readonly string _bancoDeDadosSemAsTabelasDoSap;

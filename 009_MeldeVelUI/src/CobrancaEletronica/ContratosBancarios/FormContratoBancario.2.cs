@@ -435,7 +435,7 @@ public partial class FormContratoBancario : Form
         try
         {
             if (sender is not Nampula.UI.ComboBox combobox) return;
-            // An empty selection is treated as SemProtesto, which hides the protest days.
+            // An empty selection is treated as NaoProtestar, which hides the protest days.
             var tipoProtesto = (MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum)(combobox.Selected?.Value ?? MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.NaoProtestar);
             MostrarEsconderDiasParaProtestoNegativacao(tipoProtesto);
         }
@@ -447,8 +447,8 @@ public partial class FormContratoBancario : Form
 
     private void MostrarEsconderDiasParaProtestoNegativacao(MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum tipoProtesto)
     {
-        // Protest days apply only to types not in this list. No protest, stay (Sustacao) and
-        // negative listing (Negativacao) hide the field.
+        // Protest days apply only to types not in this list. No protest, stay
+        // (CancelarProtestoNegativar) and negative listing (Negativar) hide the field.
         var masNaoExibir = new List<MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum>
         {
             MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums.TipoProtestoNegativacaoEnum.NaoProtestar,

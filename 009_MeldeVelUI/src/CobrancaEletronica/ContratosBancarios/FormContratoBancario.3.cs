@@ -451,7 +451,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
 
         private void CboLayoutBillOfExchange_SelectedValueChanged(object sender, EventArgs e)
         {
-            // The edit button shows only when the contract's license comes from a layout.
+            // The edit button shows only when the contract's license comes from a licence file.
             if (_contratoBancario.OrigemDaLicencaEnum != OrigemDaLicencaDoContratoEnum.OrigemArquivo) return;
 
             MostraBotaoEditarlayout(true);

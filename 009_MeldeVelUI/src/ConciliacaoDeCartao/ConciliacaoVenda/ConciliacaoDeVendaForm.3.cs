@@ -140,7 +140,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             // captured in DoWork is visible on the next line. An exception thrown inside DoWork is
             // caught there and stored rather than surfaced, which is why it is rethrown on the UI
             // thread here.
-            BarraDeProgressoForm.Exibir(worker, objInfo, "Importação de arquivo");
+            worker.RunWorkerAsync();
+            new FormBarraDeProgresso(worker, 1) { Text = "Importação de arquivo" }.ShowDialog(this);
 
             // Rethrowing skips CarregaGrid, so the grid is refreshed only after an import that
             // completed without error.

@@ -482,7 +482,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 
                 // The permission check comes after the confirmation, so a user without rights is
                 // asked first and then gets the error from TemPermisssao through the catch below.
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartao.CancelamentoDaAprovacao, TipoDePermissaoEnum.Completa);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartao, TipoDePermissaoEnum.Completa);
                 GridView view = ViewArquivos;
 
                 int[] indicesSelecionados = view.GetSelectedRows();
@@ -495,7 +495,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
                                              select Convert.ToInt32(id["ImportacaoDeMovimentoDeCartaoId"])
                                             ).ToList();
 
-                _servicoDeImportacaoDeMovimentoDeCartao.CancelarAprovacao(listaIdArquivos, _usuarioConectado.Id);
+                listaIdArquivos.ForEach(id => _servicoDeImportacaoDeMovimentoDeCartao.Cancelar(_servicoDeImportacaoDeMovimentoDeCartao.ObterPor(id)));
             }
             catch (Exception erro)
             {

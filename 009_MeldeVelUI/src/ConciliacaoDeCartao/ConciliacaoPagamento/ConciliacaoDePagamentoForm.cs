@@ -68,7 +68,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                     {
                         // Each progress report from the import service is passed to the worker,
                         // which drives the progress bar form.
-                        _servicoDeImportacaoDeMovimentoDeCartao.ImportacaoAutomatica(consolidador, stepMessage: (progresso, total, mensagem) =>
+                        _servicoDeImportacaoDeMovimentoDeCartao.ImportacaoAutomatica(consolidador, barraProgresso: (progresso, total, mensagem) =>
                         {
                             worker.StepProgress(progresso, total, mensagem);
                         });
@@ -115,11 +115,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
         {
             switch (origemDeImportacaoDeCartao.TipoDeComunicacao)
             {
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.File:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto:
                     return MeldeVel.UI.Properties.Resources.Text;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.XMLWebService:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.WebServiceSoap:
                     return MeldeVel.UI.Properties.Resources.Xml;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.JSONWebService:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.WebServiceRest:
                     return MeldeVel.UI.Properties.Resources.Json;
                 default:
                     return null;
@@ -147,7 +147,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                 var barra = new FormBarraDeProgresso(worker, 1);
                 Exception excessao = null;
 
-                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.File)
+                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto)
                 {
                     var caixaDeDialogo = new System.Windows.Forms.OpenFileDialog();
                     var resultadoCaixaDeDialogo = caixaDeDialogo.ShowDialog(this);
@@ -165,8 +165,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                     {
                         try
                         {
-                            var codigoGerado = _servicoDeImportacaoDeMovimentoDeCartao.ImportarArquivo(origemDaImportacao[0], caminhoRetorno);
-                            _servicoDeImportacaoDeMovimentoDeCartao.ImportarMovimento(codigoGerado);
+                            _servicoDeImportacaoDeMovimentoDeCartao.Aberto(caminhoRetorno, MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeConciliacao.Pagamento);
                         }
                         catch (Exception ex)
                         {
@@ -201,8 +200,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                 {
                     try
                     {
-                        var codigo = _servicoDeImportacaoDeMovimentoDeCartao.ObterArquivo(form.ParametrosWBasicAuthSoap, origemDaImportacao[0], form.IdWebServce, form.ModelName, form.Token);
-                        _servicoDeImportacaoDeMovimentoDeCartao.ImportarMovimento(codigo);
+                        _servicoDeImportacaoDeMovimentoDeCartao.Aberto(string.Empty, MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeConciliacao.Pagamento, origemDaImportacao);
                     }
                     catch (Exception ex)
                     {
@@ -235,7 +233,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
             filialCombo.Enabled = empresaMultifilial;
 
             if (!empresaMultifilial) return;
-            filialCombo.PreencherComboCom(_filiais, c => c.Codigo, (Filial c) => $"{c.Codigo} - {c.Descricao}");
+            filialCombo.PreencherComboCom(_filiais, c => c.Codigo, (Filial c) => $"{c.Codigo} - {c.NomeDaEmpresa}");
         }
 
         /// <summary>
@@ -319,7 +317,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
 
             var operadoras = ObterOperadorasDoConsolidador(consolidador);
 
-            operadoraConciliacaoCombo.PreencherComboCom(operadoras, c => c.Codigo, (OperadoraDeCartao c) => $"{c.Codigo} - {c.Descricao}");
+            operadoraConciliacaoCombo.PreencherComboCom(operadoras, c => c.Codigo, (OperadoraDeCartao c) => $"{c.Codigo} - {c.Nome}");
 
             // A single operator is selected automatically and the combo is disabled, because there
             // is nothing to choose.

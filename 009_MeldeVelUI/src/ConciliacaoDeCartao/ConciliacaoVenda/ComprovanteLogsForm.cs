@@ -1,34 +1,35 @@
+using System.Linq;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
-using System.Linq;
+using MeldeVel.UI.Pagamentos.Extensoes;
 
 namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 {
     /// <summary>
-    /// The history of a card receipt: its logs, newest first, with the conciliation type named.
+    /// The log of a card receipt of SAP: each message with its date, user and the kind of
+    /// reconciliation it came from, newest first.
     /// </summary>
     public class ComprovanteLogsForm : Nampula.UI.Form
     {
-        public ComprovanteLogsForm(ComprovanteDeCartaoSap comprovanteDeCartao,
-            ITodosComprovanteDeCartaoLog todosComprovanteDeCartaoLog,
+        public ComprovanteLogsForm(ComprovanteDeCartaoSap comprovante, ITodosComprovanteDeCartaoLog todosComprovanteDeCartaoLog,
             ITodoTipoDeConciliacaoDeCartao todoTipoDeConciliacaoDeCartao)
         {
-            Text = $"Histórico do Comprovante {comprovanteDeCartao.Id}";
-            ClientSize = new System.Drawing.Size(800, 400);
+            Text = $"Histórico do Comprovante {comprovante.Comprovante} - {comprovante.NomeDoParceiro}";
+            ClientSize = new System.Drawing.Size(760, 380);
 
-            var tipos = todoTipoDeConciliacaoDeCartao.ObterTodos();
             var grade = new Nampula.UI.DataGrid { Dock = System.Windows.Forms.DockStyle.Fill };
-            grade.MainView = new DevExpress.XtraGrid.Views.Grid.GridView { GridControl = grade };
-            grade.DataSource = todosComprovanteDeCartaoLog.ObterPorComprovante(comprovanteDeCartao.Id)
-                .OrderByDescending(l => l.DataDeCricao)
-                .Select(l => new
-                {
-                    Data = l.DataDeCricao,
-                    l.Usuario,
-                    Tipo = tipos.FirstOrDefault(t => t.Key == l.Origem).Value,
-                    Mensagem = l.MensagemLog
-                }).ToList();
+            var visao = new DevExpress.XtraGrid.Views.Grid.GridView { GridControl = grade };
+            grade.MainView = visao;
             Controls.Add(grade);
+
+            visao.DefinirColunasCom<ComprovanteDeCartaoLog>()
+                .IncluirCampo(l => l.DataDeCricao, "Data").ComoDataHora()
+                .IncluirCampo(l => l.Origem, "Origem").ComoCombo(todoTipoDeConciliacaoDeCartao.ObterTodos(), t => t.Key, t => t.Value)
+                .IncluirCampo(l => l.Usuario, "Usuário")
+                .IncluirCampo(l => l.MensagemLog, "Mensagem");
+            grade.DataSource = todosComprovanteDeCartaoLog.ObterPorComprovante(comprovante.Id)
+                .OrderByDescending(l => l.DataDeCricao).ToList();
+            visao.BestFitColumns();
         }
     }
 }

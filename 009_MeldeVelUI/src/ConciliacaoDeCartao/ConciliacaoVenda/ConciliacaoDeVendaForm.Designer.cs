@@ -48,8 +48,9 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             cmdEditarExtrato = Botao(tblConciliacao, "Editar Extrato", 6, 546);
             cmdGerarContaReceber = Botao(tblConciliacao, "Gerar Contas a Receber", 98, 546);
             cmdAnaliseVenda = Botao(tblConciliacao, "Análise de Venda", 190, 546);
+            Botao(tblConciliacao, "Histórico", 282, 546).Click += VisualizarLogMovimentoConciliado_Click;
             lblMsgProcessamento = new System.Windows.Forms.Label { Visible = false, AutoSize = true };
-            lblMsgProcessamento.SetBounds(290, 550, 600, 18);
+            lblMsgProcessamento.SetBounds(380, 550, 600, 18);
             tblConciliacao.Controls.Add(lblMsgProcessamento);
 
             cmdOK = new Nampula.UI.Button { Text = "OK" };

@@ -68,7 +68,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                     {
                         // Each progress report from the import service is passed to the worker,
                         // which drives the progress bar form.
-                        _servicoDeImportacaoDeMovimentoDeCartao.ImportacaoAutomatica(consolidador, stepMessage: (progresso, total, mensagem) =>
+                        _servicoDeImportacaoDeMovimentoDeCartao.ImportacaoAutomatica(consolidador, barraProgresso: (progresso, total, mensagem) =>
                         {
                             worker.StepProgress(progresso, total, mensagem);
                         });
@@ -115,11 +115,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
         {
             switch (origemDeImportacaoDeCartao.TipoDeComunicacao)
             {
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Txt:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto:
                     return MeldeVel.UI.Properties.Resources.Text;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Xml:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.WebServiceSoap:
                     return MeldeVel.UI.Properties.Resources.Xml;
-                case MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Json:
+                case MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.WebServiceRest:
                     return MeldeVel.UI.Properties.Resources.Json;
                 default:
                     return null;
@@ -147,7 +147,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                 var barra = new FormBarraDeProgresso(worker, 1);
                 Exception excessao = null;
 
-                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Tipos.TiposDeComunicacao.TipoDeComunicacaoEnum.Txt)
+                if (origemDaImportacao[0].TipoDeComunicacao == MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeComunicacaoGenerico.ArquivoTexto)
                 {
                     var caixaDeDialogo = new System.Windows.Forms.OpenFileDialog();
                     var resultadoCaixaDeDialogo = caixaDeDialogo.ShowDialog(this);
@@ -165,8 +165,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                     {
                         try
                         {
-                            var codigoGerado = _servicoDeImportacaoDeMovimentoDeCartao.ImportarArquivo(origemDaImportacao[0], caminhoRetorno);
-                            _servicoDeImportacaoDeMovimentoDeCartao.ImportarMovimento(codigoGerado);
+                            _servicoDeImportacaoDeMovimentoDeCartao.Aberto(caminhoRetorno, MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeConciliacao.Pagamento);
                         }
                         catch (Exception ex)
                         {
@@ -201,8 +200,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoPagamento
                 {
                     try
                     {
-                        var codigo = _servicoDeImportacaoDeMovimentoDeCartao.ObterArquivo(form.ParametrosWBasicAuthSoap, origemDaImportacao[0], form.IdWebServce, form.ModelName, form.Token);
-                        _servicoDeImportacaoDeMovimentoDeCartao.ImportarMovimento(codigo);
+                        _servicoDeImportacaoDeMovimentoDeCartao.Aberto(string.Empty, MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeConciliacao.Pagamento, origemDaImportacao);
                     }
                     catch (Exception ex)
                     {

@@ -18,11 +18,11 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
             // account.
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa>());
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "12345-6",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "12345-6",
+                paisDoBanco: "BR",
                 contaBancariaId: null,
-                agenciaDeDepositoAmanda: "0001-0");
+                agencia: "0001-0");
             var contaAPagar = DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar();
 
             var excecao = Record.Exception(() => ambiente.Servico.Incluir(contaAPagar, contrato));
@@ -38,15 +38,15 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
         [Fact]
         public void Incluir_deve_lancar_excecao_quando_conta_bancaria_id_do_contrato_nao_e_encontrada_mesmo_havendo_conta_que_bateria_por_agencia_e_numero()
         {
-            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(bankCode: "500", contaCorrenteAmanda: "12345-6", agenciaDeDepositoAmanda: "0001-0");
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(contaBancariaId: "500", numeroDaContaSap: "12345-6", numeroDaAgencia: "0001-0");
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
 
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "12345-6",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "12345-6",
+                paisDoBanco: "BR",
                 contaBancariaId: "999",
-                agenciaDeDepositoAmanda: "0001-0");
+                agencia: "0001-0");
             var contaAPagar = DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar();
 
             var excecao = Record.Exception(() => ambiente.Servico.Incluir(contaAPagar, contrato));
@@ -57,17 +57,17 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
         [Fact]
         public void Incluir_deve_prosseguir_quando_encontra_conta_bancaria_pelo_conta_bancaria_id_do_contrato()
         {
-            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(bankCode: "500", contaCorrenteAmanda: "12345-6", agenciaDeDepositoAmanda: "0001-0");
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(contaBancariaId: "500", numeroDaContaSap: "12345-6", numeroDaAgencia: "0001-0");
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
 
             // The id "500" is the bankCode of the only company account, so the id path finds it
             // while the contract's own bank id "001" is different.
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "12345-6",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "12345-6",
+                paisDoBanco: "BR",
                 contaBancariaId: "500",
-                agenciaDeDepositoAmanda: "0001-0");
+                agencia: "0001-0");
             // This test and the three after it use a payment type with no implementation. Reaching
             // the "Tipo de Pagamento não implementado" message shows that the bank account lookup
             // already succeeded, because that lookup runs first and would have thrown "não foi
@@ -85,15 +85,15 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
         [Fact]
         public void Incluir_deve_prosseguir_quando_encontra_conta_bancaria_por_agencia_e_numero_no_formato_com_traco()
         {
-            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(contaCorrenteAmanda: "12345-6", agenciaDeDepositoAmanda: "0001-0");
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(numeroDaContaSap: "12345-6", numeroDaAgencia: "0001-0");
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
 
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "12345-6",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "12345-6",
+                paisDoBanco: "BR",
                 contaBancariaId: null,
-                agenciaDeDepositoAmanda: "0001-0");
+                agencia: "0001-0");
             var contaAPagar = DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar(meioDePagamento: DadosDeContaAPagarBoletoSapParaTeste.ObterMeioDePagamentoNaoImplementado());
 
             var excecao = Record.Exception(() => ambiente.Servico.Incluir(contaAPagar, contrato));
@@ -108,15 +108,15 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
         [Fact]
         public void Incluir_deve_prosseguir_quando_encontra_conta_bancaria_ignorando_zeros_a_esquerda()
         {
-            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(contaCorrenteAmanda: "1001", agenciaDeDepositoAmanda: "0010-1");
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(numeroDaContaSap: "1001", numeroDaAgencia: "0010-1");
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
 
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "0100-1",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "0100-1",
+                paisDoBanco: "BR",
                 contaBancariaId: null,
-                agenciaDeDepositoAmanda: "0010-1");
+                agencia: "0010-1");
             var contaAPagar = DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar(meioDePagamento: DadosDeContaAPagarBoletoSapParaTeste.ObterMeioDePagamentoNaoImplementado());
 
             var excecao = Record.Exception(() => ambiente.Servico.Incluir(contaAPagar, contrato));
@@ -131,17 +131,17 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
         [Fact]
         public void Incluir_deve_prosseguir_quando_monta_conta_e_agencia_completas_a_partir_dos_campos_de_digito_sem_traco()
         {
-            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(contaCorrenteAmanda: "12345-6", agenciaDeDepositoAmanda: "0001-0");
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(numeroDaContaSap: "12345-6", numeroDaAgencia: "0001-0");
             var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
 
             var contrato = DadosDeContaAPagarBoletoSapParaTeste.ObterContrato(
-                bancoId: "001",
-                contaCorrenteAmanda: "12345",
-                bancoPais: "BR",
+                codigoDoBanco: "001",
+                contaCorrente: "12345",
+                paisDoBanco: "BR",
                 contaBancariaId: null,
-                agenciaDeDepositoAmanda: "0001",
-                agenciaDeDepositoDigitoAmanda: "0",
-                contaCorrenteDigitoAmanda: "6");
+                agencia: "0001",
+                agenciaDigito: "0",
+                contaDigito: "6");
             var contaAPagar = DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar(meioDePagamento: DadosDeContaAPagarBoletoSapParaTeste.ObterMeioDePagamentoNaoImplementado());
 
             var excecao = Record.Exception(() => ambiente.Servico.Incluir(contaAPagar, contrato));
@@ -164,7 +164,25 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
             // Gives the created document a fixed key for code that reads it after Add.
             paymentsMock.SetupGet(p => p.DocEntry).Returns(12345);
 
-            var servico = new MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.OrdensDePagamento.ContasAPagar.TodasAsContasAPagar(controleDeTransacaoMock.Object, companyMock.Object);
+            // The transaction hands out the mocked company, and the company accounts of the
+            // contract's bank are the given list.
+            controleDeTransacaoMock.Setup(c => c.Crie()).Returns(controleDeTransacaoMock.Object);
+            controleDeTransacaoMock
+                .Setup(c => c.Company<SAPbobsCOM.ICompany>(It.IsAny<MeldeVel.Dominio.ContextoDaAplicacao.IEmpresaDoSapConectada>(), It.IsAny<MeldeVel.Dominio.ContextoDaAplicacao.IUsuarioConectado>()))
+                .Returns(companyMock.Object);
+            var todosOsParametrosMock = new Mock<MeldeVel.Dominio.Pagamentos.Parametros.ITodosOsParametros>();
+            todosOsParametrosMock.Setup(p => p.Obter()).Returns(new MeldeVel.Dominio.Pagamentos.Parametros.Parametro());
+            var todasAsContasDaEmpresaMock = new Mock<DomainDetalhesDaEmpresa.ITodasAsContasBancariasDaEmpresa>();
+            todasAsContasDaEmpresaMock.Setup(c => c.ObterTodasPor(It.IsAny<List<string>>()))
+                .Returns(contasBancariasDaEmpresa ?? new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa>());
+
+            var servico = new MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.OrdensDePagamento.ContasAPagar.TodasAsContasAPagar(
+                controleDeTransacaoMock.Object,
+                Mock.Of<MeldeVel.Dominio.ContextoDaAplicacao.ITiposDeConexaoComBancoDeDados>(),
+                Mock.Of<MeldeVel.Dominio.ContextoDaAplicacao.IEmpresaDoSapConectada>(),
+                Mock.Of<MeldeVel.Dominio.ContextoDaAplicacao.IUsuarioConectado>(),
+                todosOsParametrosMock.Object,
+                todasAsContasDaEmpresaMock.Object);
 
             return new Ambiente
             {

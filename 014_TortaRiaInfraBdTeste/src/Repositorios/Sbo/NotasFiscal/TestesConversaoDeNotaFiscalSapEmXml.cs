@@ -29,7 +29,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_gerar_o_envelope_xml_basico_da_nota_fiscal()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -50,7 +50,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_usar_nota_fiscal_do_banco_vazia_quando_nao_informada()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(comLinha: false);
 
             // A null stored invoice must not throw. The converter treats it as empty, so the
             // header fields are written.
@@ -63,7 +63,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_definir_o_tipo_do_documento_como_itens_quando_o_tipo_da_nota_for_items()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.TipoDeNota = 0;
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
@@ -75,7 +75,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_definir_o_tipo_do_documento_como_servico_para_qualquer_outro_tipo()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             // Any value other than 0 maps to the service type. 99 here stands for an arbitrary
             // other value.
             notaFiscal.TipoDeNota = 99;
@@ -89,7 +89,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_campos_do_cabecalho_que_diferem_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(comLinha: false);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -111,8 +111,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Nao_deve_incluir_campos_do_cabecalho_que_sao_iguais_aos_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(incluirItem: false);
-            var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(comLinha: false);
+            var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(comLinha: false);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco);
 
@@ -141,7 +141,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_uma_linha_para_cada_item_ordenadas_pelo_numero_da_linha_e_refletir_o_sujeito_a_irf()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
             notaFiscal.Linhas.AddRange(DadosDeNotaFiscalParaTeste.ObterLinhasParaTeste());
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
@@ -166,7 +166,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Nao_deve_incluir_linhas_quando_a_nota_nao_tiver_itens()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -179,7 +179,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_uma_despesa_para_cada_item_ordenadas_pelo_codigo_da_despesa()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Despesas.AddRange(DadosDeNotaFiscalParaTeste.ObterDespesasParaTeste());
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
@@ -199,7 +199,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Nao_deve_incluir_despesas_quando_a_nota_nao_tiver_despesas()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -210,7 +210,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_uma_parcela_para_cada_item_com_seus_campos_de_usuario()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Parcelas.AddRange(DadosDeNotaFiscalParaTeste.ObterParcelasParaTeste());
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
@@ -226,7 +226,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Nao_deve_incluir_parcelas_quando_a_nota_nao_tiver_parcelas()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -237,7 +237,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_definir_o_uso_principal_a_partir_da_primeira_linha()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -249,7 +249,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_omitir_o_uso_principal_quando_a_nota_nao_tiver_linhas()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -262,7 +262,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_o_docentry_da_extensao_fiscal_quando_diferente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.DocumentoId = 4321;
 
             // With no stored invoice, the converter compares against an empty invoice, so any
@@ -277,7 +277,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Nao_deve_incluir_o_docentry_da_extensao_fiscal_quando_igual_ao_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.DocumentoId = 4321;
 
             // Passing the same object as the stored invoice makes every value equal, which
@@ -291,7 +291,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_mapear_o_tipo_do_documento_de_referencia_para_cada_tipo_conhecido()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.NotasReferencia.AddRange(DadosDeNotaFiscalParaTeste.ObterReferenciasDeTodosOsTipos());
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
@@ -306,7 +306,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Nao_deve_incluir_referencias_quando_a_nota_nao_tiver_notas_de_referencia()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             var xml = conversaoDeXml.ObterXml(notaFiscal, notaFiscalDoBanco: null);
 
@@ -318,7 +318,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Nao_deve_incluir_campos_da_linha_iguais_aos_da_linha_correspondente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
             notaFiscal.Linhas.Add(DadosDeNotaFiscalParaTeste.ObterLinhaCompleta(
                 5678,
                 1));
@@ -343,7 +343,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             var linha = DadosDeNotaFiscalParaTeste.ObterLinhaCompleta(
                 5678,
                 1);
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
             notaFiscal.Linhas.Add(linha);
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Linhas.Add(
@@ -366,7 +366,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             var linha = DadosDeNotaFiscalParaTeste.ObterLinhaCompleta(
                 5678,
                 1);
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
             notaFiscal.Linhas.Add(linha);
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Linhas.Add(
@@ -388,7 +388,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Nao_deve_incluir_campos_da_despesa_iguais_aos_da_despesa_correspondente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Despesas.Add(DadosDeNotaFiscalParaTeste.ObterDespesa(
                 10,
                 15d));
@@ -413,7 +413,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             var despesa = DadosDeNotaFiscalParaTeste.ObterDespesa(
                 10,
                 15d);
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Despesas.Add(despesa);
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Despesas.Add(DadosDeNotaFiscalParaTeste.ObterDespesa(
@@ -437,7 +437,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             var despesa = DadosDeNotaFiscalParaTeste.ObterDespesa(
                 10,
                 15d);
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Despesas.Add(despesa);
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Despesas.Add(DadosDeNotaFiscalParaTeste.ObterDespesa(
@@ -459,7 +459,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Nao_deve_incluir_campos_da_parcela_iguais_aos_da_parcela_correspondente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Parcelas.AddRange(DadosDeNotaFiscalParaTeste.ObterParcelasParaTeste());
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Parcelas.Add(DadosDeNotaFiscalParaTeste.ObterParcela(
@@ -480,7 +480,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Deve_incluir_somente_o_valor_da_parcela_quando_diferir_da_parcela_correspondente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Parcelas.AddRange(DadosDeNotaFiscalParaTeste.ObterParcelasParaTeste());
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Parcelas.Add(DadosDeNotaFiscalParaTeste.ObterParcela(
@@ -502,7 +502,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Deve_incluir_todos_os_campos_da_parcela_quando_o_banco_tiver_somente_parcelas_com_outro_vencimento()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.Parcelas.AddRange(DadosDeNotaFiscalParaTeste.ObterParcelasParaTeste());
             var notaFiscalDoBanco = DadosDeNotaFiscalParaTeste.ObterNotaFiscalDoBancoVazia();
             notaFiscalDoBanco.Parcelas.Add(DadosDeNotaFiscalParaTeste.ObterParcela(
@@ -527,7 +527,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Nao_deve_incluir_campos_da_referencia_iguais_aos_da_referencia_correspondente_do_banco()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.NotasReferencia.Add(DadosDeNotaFiscalParaTeste.ObterReferencia(
                 1,
                 13));
@@ -549,7 +549,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             Deve_incluir_todos_os_campos_da_referencia_quando_o_banco_tiver_o_mesmo_documento_com_outro_tipo()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.NotasReferencia.Add(DadosDeNotaFiscalParaTeste.ObterReferencia(
                 1,
                 13));
@@ -571,7 +571,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
         public void Deve_incluir_todos_os_campos_da_referencia_quando_o_banco_tiver_outro_documento_do_mesmo_tipo()
         {
             var conversaoDeXml = new ConversaoDeNotaFiscalSapEmXml();
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirItem: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
             notaFiscal.NotasReferencia.Add(DadosDeNotaFiscalParaTeste.ObterReferencia(
                 1,
                 13));

@@ -152,7 +152,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         var docEntryRetornado = _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -174,7 +174,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -193,7 +193,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         // Zero is the value this test treats as the items note type.
         notaFiscalParaIncluir.TipoDeNota = 0;
 
@@ -214,7 +214,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         // 99 is an arbitrary value different from zero. It shows that any non-items type falls
         // into service, not just one specific code.
         notaFiscalParaIncluir.TipoDeNota = 99;
@@ -236,7 +236,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalComCabecalhoCompleto(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -273,7 +273,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -302,7 +302,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: false);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
         notaFiscalParaIncluir.Linhas.AddRange(DadosDeNotaFiscalParaTeste.ObterLinhasParaTeste());
 
         // Act
@@ -329,7 +329,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: false);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
         notaFiscalParaIncluir.Linhas.Add(DadosDeNotaFiscalParaTeste.ObterLinhaComDocumento());
 
         // Act
@@ -357,7 +357,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: false);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
 
         // Act
         var docEntryRetornado = _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -379,7 +379,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -409,7 +409,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: false);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
         notaFiscalParaIncluir.Linhas.Add(DadosDeNotaFiscalParaTeste.ObterLinhaSemUtilizacaoNemDocumento());
 
         // Act
@@ -432,7 +432,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         notaFiscalParaIncluir.Parcelas.AddRange(DadosDeNotaFiscalParaTeste.ObterParcelasParaTeste());
 
         // Act
@@ -463,7 +463,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -485,7 +485,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         notaFiscalParaIncluir.Despesas.AddRange(DadosDeNotaFiscalParaTeste.ObterDespesasParaTeste());
 
         // Act
@@ -512,7 +512,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -533,7 +533,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         notaFiscalParaIncluir.NotasReferencia
             .AddRange(DadosDeNotaFiscalParaTeste.ObterReferenciasDeTodosOsTipos());
 
@@ -564,7 +564,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
         notaFiscalParaIncluir.NotasReferencia
             .AddRange(DadosDeNotaFiscalParaTeste.ObterReferenciasDeTodosOsTipos());
 
@@ -595,7 +595,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         requisicoesSimuladas
             .RespondWithJson(new ResponseBody<int>(4321));
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act
         _todasAsNotasFiscalXmlDoSapSl.Incluir(notaFiscalParaIncluir);
@@ -613,7 +613,7 @@ public class TestesTodasAsNotasFiscalXmlDoSapSl
         using var requisicoesSimuladas = SimularServiceLayerComSessaoAberta();
         ResponderComErroDaServiceLayer(requisicoesSimuladas);
         var notaFiscalParaIncluir =
-            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(incluirUmaLinhaNoPadrao: true);
+            DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
         // Act + Assert
         var excecao = Assert.ThrowsAny<Exception>(() =>

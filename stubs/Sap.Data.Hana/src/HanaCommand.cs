@@ -99,6 +99,10 @@ namespace Sap.Data.Hana
                 var parametro = comando.CreateParameter();
                 parametro.ParameterName = "p" + i;
                 parametro.Value = Valor(usados[i].Value);
+                // HANA converts a string to the column's type (a number, a date); PostgreSQL does so
+                // only for a value whose type it infers, as it does for a literal.
+                if (parametro.Value is string && parametro is Npgsql.NpgsqlParameter npgsql)
+                    npgsql.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
                 comando.Parameters.Add(parametro);
             }
             return comando;

@@ -21,7 +21,8 @@ public class _20261213220010_Criacao_da_Tabela_ConfiguracaoDeBanco : Migration
             .WithColumn("CodigoDoBanco").AsString(254).PrimaryKey("PK_" + _nomeDaTabela + "_CodigoDoBanco").NotNullable()
             .WithColumn("ValorMinimoDoTed").AsDecimal(19, 6).Nullable()
             .WithColumn("ValorMaximoDoDoc").AsDecimal(19, 6).Nullable()
-            .WithColumn("FinalidadeDocOuTed").AsString(254).Nullable();
+            .WithColumn("FinalidadeDocOuTed").AsString(254).Nullable()
+            .WithColumn("CodigoDeMultiplasOcorrencias").AsInt32().Nullable();
     }
 
     public override void Down()

@@ -29,6 +29,7 @@ public class TodosOsRetornosDePagamento : Repositorio<RetornoDeOrdemDePagamento>
             .HasTableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("RetornoDeOrdemDePagamento"))
             .Property(r => r.Codigo).IsPrimaryKey().IsIdentity()
             .Property(r => r.StatusEnum).HasColumnName("Status")
+            .Property(r => r.StatusId).IsNotColumn()
             .Property(r => r.StatusDescricao).IsNotColumn()
             .Property(r => r.ContratoDescricao).IsNotColumn()
             .Property(r => r.ArquivoCodigo).IsNotColumn()

@@ -53,5 +53,16 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public bool Validado { get; set; }
         public decimal ValorLancamento { get; set; }
         public decimal ValorPago { get; set; }
+        public bool Manual { get; set; }
+        public bool ParcelaFechada { get; set; }
+        public string Nome { get; set; }
+        public int SerialDaNf { get; set; }
+        public string TipoDoDocumento { get; set; }
+        public int ParcelasAgrupadas { get; set; }
+        public int Agencia { get; set; }
+        public int CodigoCedente { get; set; }
+        public string Carteira { get; set; }
+        public int ContaBancaria { get; set; }
+        public int LancamentoAgrupadoId { get; set; }
     }
 }

@@ -20,6 +20,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public string HashArquivo { get; set; }
         public int NrTentativaProcessamento { get; set; }
         public MeldeVel.Dominio.Pagamentos.RetornoDePagamento.StatusDoRetornoDeOrdemDePagamento StatusEnum { get; set; }
+        public int StatusId => (int)StatusEnum;
         public string UsuarioProcesso { get; set; }
     }
 }

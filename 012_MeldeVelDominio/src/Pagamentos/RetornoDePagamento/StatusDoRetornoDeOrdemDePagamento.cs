@@ -13,6 +13,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         NaoInformado = 0,
         Aberto = 1,
         Validado = 2,
-        Processado = 3
+        Processado = 3,
+        PagoEConciliado = 4,
+        NaoIdentificado = 5,
+        Bloqueado = 6
     }
 }

@@ -46,7 +46,7 @@ public class TesteTodosOsRetornosDePagamento
         // This object is never saved. It only serves as the expected value, and its Codigo is not
         // compared.
         RetornoDeOrdemDePagamento objeto = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -65,7 +65,7 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -74,7 +74,7 @@ public class TesteTodosOsRetornosDePagamento
         // The row is seeded with the same arguments as the expected object. ValidarRetorno
         // compares field by field, so both must come from the same values.
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -92,14 +92,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 7,
+            codigoDoContrato: 7,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 7,
+            codigoDoContrato: 7,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -119,14 +119,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 8,
+            codigoDoContrato: 8,
             status: StatusDoRetornoDeOrdemDePagamento.Processado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 8,
+            codigoDoContrato: 8,
             status: StatusDoRetornoDeOrdemDePagamento.Processado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -148,34 +148,34 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento retornoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 9,
+            codigoDoContrato: 9,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
-        // Two identical rows are seeded. Because they are indistinguishable, skipping either one
-        // leaves a row equal to the expected object, so the test does not depend on ordering.
+        // Two identical rows are seeded. Because they are indistinguishable, taking either one
+        // gives a row equal to the expected object, so the test does not depend on ordering.
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 9,
+            codigoDoContrato: 9,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001"));
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 9,
+            codigoDoContrato: 9,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001"));
 
-        // With linhasADesconsiderar set to 1, one of the two rows is skipped: 2 rows - 1 skipped =
-        // 1 returned, which is why the test asserts Single.
+        // With limiteDeLinhas set to 1, only one of the two rows is returned, which is why the test
+        // asserts Single.
         var lista = _todosOsRetornoDePagamento.ObterTodasPorStatus(
             StatusDoRetornoDeOrdemDePagamento.Aberto,
             codigoDoContrato: 9,
-            linhasADesconsiderar: 1);
+            limiteDeLinhas: 1);
 
         Assert.Single(lista);
         ValidarRetorno(retornoEsperado, lista.First());
@@ -187,14 +187,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -219,14 +219,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento retorno = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -252,16 +252,16 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001"));
 
-        // The generated code is needed because Remover takes a code, not an object.
+        // The generated code is needed because Remover takes codes, not objects.
         int codigo = _banco.ObterTodos<RetornoDeOrdemDePagamento>().Single().Codigo;
 
-        _todosOsRetornoDePagamento.Remover(codigo);
+        _todosOsRetornoDePagamento.Remover([codigo]);
 
         RetornoDeOrdemDePagamento? objetoDoBanco = _banco.ObterPor<RetornoDeOrdemDePagamento>(r => r.Codigo == codigo);
 
@@ -278,7 +278,7 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 10,
+            codigoDoContrato: 10,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo10.txt",
             anoMesArquivo: 202602,
@@ -287,9 +287,9 @@ public class TesteTodosOsRetornosDePagamento
         // The name, the contract and the date passed here all match the seeded row, so the check
         // is expected to find it.
         bool possuiArquivo = _todosOsRetornoDePagamento.ExisteRetornoComNomeDeArquivoECodigoDeContrato(
-            codigoDoContrato: 10,
+            codigoDeContrato: 10,
             nomeDoArquivo: "arquivo10.txt",
-            dataDeCriacaoArquivo: dataDeCriacaoArquivo);
+            dataArquivo: dataDeCriacaoArquivo);
 
         Assert.True(possuiArquivo);
     }
@@ -304,7 +304,7 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 11,
+            codigoDoContrato: 11,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo11.txt",
             anoMesArquivo: 202603,
@@ -312,10 +312,10 @@ public class TesteTodosOsRetornosDePagamento
 
         // This check also receives the file name and the date, not only the hash and the contract.
         bool possuiMesmoHash = _todosOsRetornoDePagamento.ExisteRetornoComMesmoHashECodigoDeContrato(
-            codigoDoContrato: 11,
+            codigoDeContrato: 11,
             nomeDoArquivo: "arquivo11.txt",
-            dataDeCriacaoArquivo: dataDeCriacaoArquivo,
-            hashDoArquivo: "HASH-011");
+            dataArquivo: dataDeCriacaoArquivo,
+            hashArquivo: "HASH-011");
 
         Assert.True(possuiMesmoHash);
     }
@@ -326,14 +326,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 12,
+            codigoDoContrato: 12,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 12,
+            codigoDoContrato: 12,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -357,14 +357,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Bloqueado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Bloqueado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -388,14 +388,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 13,
+            codigoDoContrato: 13,
             status: StatusDoRetornoDeOrdemDePagamento.Bloqueado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 13,
+            codigoDoContrato: 13,
             status: StatusDoRetornoDeOrdemDePagamento.Bloqueado,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -404,7 +404,7 @@ public class TesteTodosOsRetornosDePagamento
         // This second row shares the contract but has another status. It must be excluded, which
         // shows that the two filters are both applied rather than either one.
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 13,
+            codigoDoContrato: 13,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -434,14 +434,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -467,14 +467,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -498,14 +498,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
@@ -529,14 +529,14 @@ public class TesteTodosOsRetornosDePagamento
         _banco.LimparTabela(TabelaRetorno);
 
         RetornoDeOrdemDePagamento objetoEsperado = DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetorno(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,
             hashArquivo: "HASH-001");
 
         _banco.Inserir(TabelaRetorno, DadosDeRetornoDeOrdemDePagamentoParaTeste.ObterRetornoParaTeste(
-            contratoCodigo: 1,
+            codigoDoContrato: 1,
             status: StatusDoRetornoDeOrdemDePagamento.Aberto,
             descricao: "arquivo.txt",
             anoMesArquivo: 202601,

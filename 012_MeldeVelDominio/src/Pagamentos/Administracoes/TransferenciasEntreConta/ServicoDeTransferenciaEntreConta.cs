@@ -4,6 +4,7 @@ using System.Linq;
 using FluentValidation;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Sbo.ContasPagar;
@@ -43,6 +44,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
         private readonly IFiltraTransferenciaEntreContaPorStatus _filtroPorStatus;
         private readonly IFiltraTransferenciaEntreContaPorProtocoloPagamentoOnline _filtroPorProtocolo;
         private readonly IFiltraTransferenciaEntreContaPorLancamento _filtroPorLancamento;
+        private readonly ITodosOsTiposDeFormasDePagamentoBanco _todosOsTiposDeFormasDePagamentoBanco;
+        private readonly ITodosTipoDeTransferencia _todosTipoDeTransferencia;
         private readonly IValidator<TransferenciaEntreConta> _validadorDeTransferencia;
         private readonly ITodasAsTemplateDeString _todasAsTemplateDeString;
         private readonly ITodosSboVersion _todosSboVersion;
@@ -61,8 +64,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
             IFiltraTransferenciaEntreContaPorLancamento filtroPorLancamento,
             IValidator<TransferenciaEntreConta> validadorDeTransferencia,
             ITodasAsTemplateDeString todasAsTemplateDeString,
-            ITodosSboVersion todosSboVersion)
+            ITodosSboVersion todosSboVersion,
+            ITodosOsTiposDeFormasDePagamentoBanco todosOsTiposDeFormasDePagamentoBanco,
+            ITodosTipoDeTransferencia todosTipoDeTransferencia)
         {
+            _todosOsTiposDeFormasDePagamentoBanco = todosOsTiposDeFormasDePagamentoBanco;
+            _todosTipoDeTransferencia = todosTipoDeTransferencia;
             _todasTransferenciaEntreConta = todasTransferenciaEntreConta;
             _todosOsContratos = todosOsContratos;
             _todasAsContasBancariasDaEmpresa = todasAsContasBancariasDaEmpresa;
@@ -82,8 +89,39 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta
 
         public TransferenciaEntreConta ObterPor(int id) => _todasTransferenciaEntreConta.ObterPor(id);
 
-        public List<TransferenciaEntreConta> ObterPor(FiltroTransferenciaEntreConta filtro) =>
-            _todasTransferenciaEntreConta.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaEntreConta()).ToArray());
+        public List<TransferenciaEntreConta> ObterPor(FiltroTransferenciaEntreConta filtro)
+        {
+            var transferencias = _todasTransferenciaEntreConta.ObterPor(ObterFiltros(filtro ?? new FiltroTransferenciaEntreConta()).ToArray());
+            if (filtro?.PreencherCombos ?? false)
+                PreencherCombos(transferencias);
+            return transferencias;
+        }
+
+        /// <summary>
+        /// The captions the screens list (contracts, bank payment form, situation, status, transfer
+        /// type), read once for the whole list; a code that matches nothing gives an empty caption.
+        /// </summary>
+        private void PreencherCombos(List<TransferenciaEntreConta> transferencias)
+        {
+            if (!transferencias.Any()) return;
+
+            var contratos = transferencias.SelectMany(t => new[] { t.ContratoOrigem, t.ContratoDestino }).Distinct()
+                .Select(c => _todosOsContratos.ObterPor(c)).Where(c => c != null).ToList();
+            var formasDePagamentoBanco = _todosOsTiposDeFormasDePagamentoBanco.ObterTodos();
+            var tiposDeTransferencia = _todosTipoDeTransferencia.ObterTodos();
+            string DescricaoDoContrato(int codigo) =>
+                contratos.Where(c => c.Codigo == codigo).Select(c => $"{c.Codigo} - {c.Descricao}").FirstOrDefault() ?? string.Empty;
+
+            transferencias.ForEach(t =>
+            {
+                t.ContratoOrigemCombo = DescricaoDoContrato(t.ContratoOrigem);
+                t.ContratoDestinoCombo = DescricaoDoContrato(t.ContratoDestino);
+                t.FormaDePagamentoBancoCombo = formasDePagamentoBanco.FirstOrDefault(f => f.Key == t.FormaDePagamentoBanco).Value ?? string.Empty;
+                t.SituacaoCombo = t.SituacaoEnum.GetDescription() ?? string.Empty;
+                t.StatusCombo = t.StatusEnum.GetDescription() ?? string.Empty;
+                t.TipoDeTransfrenciaCombo = tiposDeTransferencia.FirstOrDefault(c => c.Codigo == t.TipoDeTransfrencia)?.Descricao ?? string.Empty;
+            });
+        }
 
         public void AtualizarSituacao(List<int> ids, BoletoSituacao situacao) =>
             _todasTransferenciaEntreConta.AtualizarSituacao(ids, situacao);

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using FluentValidation;
+using MeldeVel.Dominio.AutorizacoesDeUsuario;
+using MeldeVel.Dominio.Bancos;
+using MeldeVel.Dominio.Comum.Enumeradores;
+using MeldeVel.Dominio.Comum.ListaDeSelecao;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Filiais;
+using MeldeVel.Dominio.FormasDePagamento;
+using MeldeVel.Dominio.IntegracaosVanOnline.Vans;
+using MeldeVel.Dominio.LogsCadastro;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.PixQrCodes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
+using MeldeVel.Dominio.Pagamentos.Bancos;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Contratos.FiliaisDoContratoDePagamento;
+using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
+using MeldeVel.Dominio.Pagamentos.DDAs;
+using MeldeVel.Dominio.Pagamentos.DDAs.OnlinePorApi;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento;
+using MeldeVel.Dominio.Pagamentos.FormaDePagamentoBancoComMeioDePagamento.Filtros;
+using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.ParametroGerais;
+using MeldeVel.Dominio.ParametroGerais.Certificados;
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Dominio.Parceiros.Filtros;
+using MeldeVel.Dominio.Sbo.ContasContabils;
+using MeldeVel.Dominio.Sbo.ItensDeFormulario;
+using MeldeVel.Dominio.TiposDeEndereco;
+using MeldeVel.Dominio.Pagamentos.Administracoes.OrdensDePagamentoADisposicao;
+using MeldeVel.Dominio.WebHook;
+using MeldeVel.UI.Pagamentos.Extensoes;
+
+namespace MeldeVel.UI.Pagamentos.Administracoes
+{
+    /// <summary>
+    /// The contract, payment date, form item and project of a batch of payment orders at the
+    /// payee's disposal, and whether one order groups each partner's instalments.
+    /// </summary>
+    public class ParametrosParaOpADisposicaoEmLoteForm : ParametrosEmLoteForm
+    {
+        private readonly Nampula.UI.CheckBox _agruparPorParceiro = new Nampula.UI.CheckBox { Text = "Agrupar por parceiro" };
+
+        public ParametroDaOrdemDePagamentoADisposicao ParametroDaOrdemDePagamentoADisposicao { get; private set; }
+
+        public ParametrosParaOpADisposicaoEmLoteForm(
+            List<Parcela> parcelas,
+            DateTime dataDePagamentoSugerida,
+            string projeto,
+            int filial,
+            IServicoDoContrato servicoDoContrato,
+            ITodosOsSboItensDeFormulario todosOsSboItensDeFormulario,
+            ITodosOsParametros todosOsParametros,
+            ITodosOsParametrosGerais todosOsParametrosGerais,
+            IDetalhesDaEmpresa detalhesDaEmpresa,
+            IFiltraContratoBancarioDePagamentoPorFilial filtraContratoBancarioDePagamentoPorFilial,
+            IFiltraContratoBancarioDePagamentoPorStatus filtraContratoBancarioDePagamentoPorStatus,
+            IUsuarioConectado usuarioConectado,
+            ITodasFilialUsuario todasFilialUsuario,
+            ITodasListaDeSelecao<ContratoBancarioDePagamento> listaDeSelecaoParaContratoDePagamento,
+            IPermissao permissao,
+            ITodosOsBancos todosOsBancos,
+            ITodasAsFiliais todasAsFiliais,
+            ITodasAsFormasDePagamento todasAsFormasDePagamento,
+            ITodasAsFormasDePagamentoDoContratoDePagamento todasAsFormasDePagamentoDoContratoDePagamento,
+            ITodosOsCodigosDeMovimentoDeRemessa todosOsCodigosDeMovimentoDeRemessa,
+            ITodosOsTipoDeEndereco todosOsTipoDeEndereco,
+            IEmpresaLogada empresaLogada,
+            IServicoApiDePagamentoOnline servicoApiDePagamentoOnline,
+            IServicoPagamentoOnline servicoPagamentoOnline,
+            ITodasAsFilialDoContratoDePagamento todasAsFilialDoContratoDePagamento,
+            IServicoDePagamento servicoDePagamento,
+            IServicoCertificado servicoCertificado,
+            IServicoDeTransferenciaParaCliente servicoDeTransferenciaParaCliente,
+            IServicoDeTransferenciaEntreConta servicoDeTransferenciaEntreConta,
+            IServicoApiDeDdaOnline servicoApiDeDdaOnline,
+            IServicoDeDda servicoDeDda,
+            ITodosOsEnumeradores todosOsEnumeradores,
+            IServicoLogCadastro servicoLogCadastro,
+            ITodasListaDeSelecao<Filial> listaDeSelecaoFilial,
+            ITodasListaDeSelecao<ContaContabilDoSap> listaDeSelecaoSboContaContabil,
+            ITodosOsContratoBancarioDePagamentoParametroApi todosOsContratoBancarioDePagamentoParametroApi,
+            IServicoWebHook servicoWebHook,
+            IServicoVanOnlineApi servicoVanOnlineApi,
+            ITodasListaDeSelecao<ContaBancariaDaEmpresa> todasListaSelecaoContasBancariasEmpresa,
+            ITodasListaDeSelecao<Parceiro> todasListaDeSelecaoParceiro,
+            IFiltroParceiroPorLimitarLinha filtroParceiroPorLimitarLinha)
+            : base("Ordens de Pagamento à Disposição em Lote", servicoDoContrato, todosOsSboItensDeFormulario, filial, projeto,
+                dataDePagamentoSugerida == DateTime.MinValue ? (DateTime?)null : dataDePagamentoSugerida.Date)
+        {
+            SugerirVencimentoCheck.Visible = false;
+            AdicionarCampo("", _agruparPorParceiro);
+            AdicionarBotoes();
+        }
+
+        protected override void PreencherParametro()
+        {
+            ParametroDaOrdemDePagamentoADisposicao = new ParametroDaOrdemDePagamentoADisposicao
+            {
+                Contrato = ContratoSelecionado,
+                DataDoPagamento = DataDoPagamentoEdit.DateTime.Date,
+                ItemDeFormulario = ItemDeFormularioCombo.ObterCodigo<int>(),
+                PagarNoContratoPadraoDaFilial = PagarNoContratoPadraoDaFilialCheck.Checked,
+                Projeto = ProjetoEdit.Text,
+                RestringirProjeto = RestringirProjetoCheck.Checked,
+                AgrupaPorParceiro = _agruparPorParceiro.Checked
+            };
+        }
+    }
+}

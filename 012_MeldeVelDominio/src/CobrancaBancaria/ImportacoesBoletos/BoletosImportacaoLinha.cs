@@ -65,6 +65,19 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
         [Column] public string LogValidacao { get; set; }
         [Column] public int CodigoImportacaoBoleto { get; set; }
         [Column] public int TipoCobranca { get; set; }
+        [Column] public int EmpresaIdDocumento { get; set; }
+        [Column] public string InscricaoParceiro { get; set; }
+        [Column] public string BeneficiarioFinalCodigo { get; set; }
+        [Column] public string BeneficiarioFinalNome { get; set; }
+        [Column] public string NumeroNfse { get; set; }
+        [Column] public string UfCobranca { get; set; }
+        [Column] public string CodigoMunicipioCobranca { get; set; }
+        [Column] public string QrCodePix { get; set; }
+        [Column] public string LinkUrlPix { get; set; }
+        [Column] public string QueryNfse { get; set; }
+        [Column] public string TxIdPix { get; set; }
+        [Column] public int CondicaoDePagamentoCodigo { get; set; }
+        [Column] public string InformacaoCobranca { get; set; }
 
         [NotColumn]
         public SituacaoBoletoImportacaoEnum SituacaoImportacaoEnum

@@ -137,7 +137,7 @@ public static class DadosDeBoletosImportacaoLinhaParaTeste
             CodigoAdiantamento = codigoAdiantamento,
             Uf = uf,
             DataDeEnvio = dataDeEnvio ?? new DateTime(2026, 8, 12),
-            LinhaDigitavelRecalculada = linhaDigitavelRecalculada,
+            LinhaDigitavelRecalculada = linhaDigitavelRecalculada ? "Y" : "N",
             SituacaoImportacaoEnum = situacaoImportacaoEnum,
             LogValidacao = logValidacao,
             TipoCobranca = tipoCobranca,

@@ -20,7 +20,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_deve_gerar_a_estrutura_base_do_bom()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDoParceiro: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         // A null second argument means there is no stored payment to compare against, so every
         // populated field is expected to be written.
@@ -37,8 +37,8 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_deve_preencher_cardCode_quando_diferente_do_banco()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0002", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
-        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDoParceiro: "F0002", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDoParceiro: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, contaPagarNoBanco);
 
@@ -50,8 +50,8 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_nao_deve_preencher_cardCode_quando_igual_ao_banco()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
-        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(cardCode: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDoParceiro: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
+        var contaPagarNoBanco = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDoParceiro: "F0001", tipoDeObjeto: ContaPagarTipoEnum.ContaPagarFornecedor);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, contaPagarNoBanco);
 
@@ -91,7 +91,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_deve_preencher_conta_e_valor_em_dinheiro_quando_informados()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDaConta: "110000", valorEmDinheiro: 500m);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(contaContabilDinheiro: "110000", valorPagamentoDinheiro: 500m);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -104,7 +104,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_nao_deve_preencher_dinheiro_quando_valor_e_zero()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDaConta: "110000", valorEmDinheiro: 0);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(contaContabilDinheiro: "110000", valorPagamentoDinheiro: 0);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -116,7 +116,7 @@ public class TestesConversaoContasAPagarEmXml
     [Fact]
     public void ObterXml_nao_deve_preencher_dinheiro_quando_conta_nao_informada()
     {
-        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(codigoDaConta: null, valorEmDinheiro: 500m);
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(contaContabilDinheiro: null, valorPagamentoDinheiro: 500m);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -129,7 +129,7 @@ public class TestesConversaoContasAPagarEmXml
     public void ObterXml_deve_preencher_moeda_e_taxa_do_dinheiro_quando_informadas()
     {
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            codigoDaConta: "110000", valorEmDinheiro: 500m, moeda: "USD", taxa: 5.25m);
+            contaContabilDinheiro: "110000", valorPagamentoDinheiro: 500m, moeda: "USD", taxaMoeda: 5.25m);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -143,7 +143,7 @@ public class TestesConversaoContasAPagarEmXml
     public void ObterXml_nao_deve_preencher_moeda_e_taxa_do_dinheiro_quando_nao_informadas()
     {
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            codigoDaConta: "110000", valorEmDinheiro: 500m);
+            contaContabilDinheiro: "110000", valorPagamentoDinheiro: 500m);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -156,8 +156,8 @@ public class TestesConversaoContasAPagarEmXml
     {
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
             transferencia: DadosDeContaPagarParaTeste.ObterTransferencia(
-                codigoDaConta: "110000", data: null, referencia: "REF-001",
-                valorTotal: 1500.50m, moeda: "BRL", taxa: 1m));
+                contaContabil: "110000", dataTransferencia: null, referencia: "REF-001",
+                valorTotal: 1500.50m, moeda: "BRL", taxaMoeda: 1m));
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -198,7 +198,7 @@ public class TestesConversaoContasAPagarEmXml
         // A null currency with a rate of zero must leave both DocCurrency and DocRate out, even
         // though the transfer itself is written.
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            transferencia: DadosDeContaPagarParaTeste.ObterTransferencia(valorTotal: 1500.50m, moeda: null, taxa: 0));
+            transferencia: DadosDeContaPagarParaTeste.ObterTransferencia(valorTotal: 1500.50m, moeda: null, taxaMoeda: 0));
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -286,7 +286,7 @@ public class TestesConversaoContasAPagarEmXml
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
             cheques:
             [
-                DadosDeContaPagarParaTeste.ObterCheque(chequeManual: true, numero: 123)
+                DadosDeContaPagarParaTeste.ObterCheque(chequeManual: true, numeroCheque: 123)
             ]);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
@@ -300,8 +300,8 @@ public class TestesConversaoContasAPagarEmXml
     {
         // The stored cheque is manual and the incoming one is not; the incoming flag wins, giving
         // tNO, and a non-manual cheque never carries a CheckNumber.
-        var chequeManual = DadosDeContaPagarParaTeste.ObterCheque(chequeManual: true, numero: 0);
-        var chequeNaoManual = DadosDeContaPagarParaTeste.ObterCheque(chequeManual: false, numero: 0);
+        var chequeManual = DadosDeContaPagarParaTeste.ObterCheque(chequeManual: true, numeroCheque: 0);
+        var chequeNaoManual = DadosDeContaPagarParaTeste.ObterCheque(chequeManual: false, numeroCheque: 0);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(
             DadosDeContaPagarParaTeste.ObterContaPagar(cheques: [chequeNaoManual]),
@@ -331,7 +331,7 @@ public class TestesConversaoContasAPagarEmXml
     public void ObterXml_deve_preencher_payments_accounts_quando_tipo_de_objeto_e_conta()
     {
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(
-            tipoDeObjeto: ContaPagarTipoEnum.ContaPagarConta, codigoDaContaContabil: "110000");
+            tipoDeObjeto: ContaPagarTipoEnum.ContaPagarConta, contaContabil: "110000");
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
 
@@ -419,7 +419,7 @@ public class TestesConversaoContasAPagarEmXml
     {
         // Type 18 is a purchase invoice, so the discount goes in TotalDiscount and no DocLine is
         // written.
-        var parcela = DadosDeContaPagarParaTeste.ObterParcela(tipoDocumentoId: 18, valorDoDescontoFinanceiro: 50m);
+        var parcela = DadosDeContaPagarParaTeste.ObterParcela(tipoDocumentoId: 18, valorDoDesconto: 50m);
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(parcelas: [parcela]);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
@@ -433,7 +433,7 @@ public class TestesConversaoContasAPagarEmXml
     {
         // Type 30, a journal entry, takes the opposite branch: the instalment number goes in
         // DocLine and TotalDiscount is never written, even when a discount exists.
-        var parcela = DadosDeContaPagarParaTeste.ObterParcela(tipoDocumentoId: 30, parcela: 7);
+        var parcela = DadosDeContaPagarParaTeste.ObterParcela(tipoDocumentoId: 30, parcelaId: 7);
         var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(parcelas: [parcela]);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
@@ -477,9 +477,9 @@ public class TestesConversaoContasAPagarEmXml
     {
         // The stored record holds one instalment with a different document (101, value 999) and
         // one that matches on both document 100 and instalment 1. Matching must use both keys.
-        var parcelaCorrespondente = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 100, parcela: 1);
-        var parcelaComOutroDocumento = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 101, parcela: 2, valor: 999m);
-        var parcelaComOutraParcela = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 100, parcela: 1);
+        var parcelaCorrespondente = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 100, parcelaId: 1);
+        var parcelaComOutroDocumento = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 101, parcelaId: 2, valorTotalPagamento: 999m);
+        var parcelaComOutraParcela = DadosDeContaPagarParaTeste.ObterParcela(documentoId: 100, parcelaId: 1);
 
         var retorno = _conversaoContasAPagarEmXml.ObterXml(
             DadosDeContaPagarParaTeste.ObterContaPagar(parcelas: [parcelaCorrespondente]),

@@ -99,7 +99,7 @@ public class TesteConversaoDeContasAReceberEmXml
         // The customer header helper omits the document type, because no stored copy is passed.
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
         var objetoDeNegocio = ObterObjetoDeNegocio(xml);
@@ -122,7 +122,7 @@ public class TesteConversaoDeContasAReceberEmXml
         // Supplier payments carry the rSupplier document type along with the partner data.
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamento(conta, "rSupplier")
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
         var objetoDeNegocio = ObterObjetoDeNegocio(xml);
@@ -141,7 +141,7 @@ public class TesteConversaoDeContasAReceberEmXml
 
         // Account payments have no partner elements, only the header and the cash row.
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamento(conta, "rAccount")
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
         var objetoDeNegocio = ObterObjetoDeNegocio(xml);
@@ -160,15 +160,15 @@ public class TesteConversaoDeContasAReceberEmXml
     {
         var cartoes = new List<ContaReceberCartao>
         {
-            DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true),
-            DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true)
+            DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, gerarComprovantes: true),
+            DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.Regular, gerarComprovantes: true)
         };
 
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Conta,
             "1.01.01.01",
             150.75m,
-            Cartoes: cartoes);
+            cartoes: cartoes);
 
         // Expected when the account-type payment carries cards: the account row takes the sum of
         // the two cards, as built by the test data helper, not the 150.75 cash value. The cash row
@@ -197,7 +197,7 @@ public class TesteConversaoDeContasAReceberEmXml
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.02", Valor: 80.25m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.02", valorDoDinheiro: 80.25m));
 
         var xml = _conversao.ObterXml(conta);
 
@@ -217,7 +217,7 @@ public class TesteConversaoDeContasAReceberEmXml
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
 
@@ -237,7 +237,7 @@ public class TesteConversaoDeContasAReceberEmXml
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.02", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.02", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
 
@@ -255,7 +255,7 @@ public class TesteConversaoDeContasAReceberEmXml
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
 
@@ -302,16 +302,16 @@ public class TesteConversaoDeContasAReceberEmXml
     public void Deve_gerar_a_transferencia_quando_o_valor_e_maior_que_zero()
     {
         // Transfer elements follow the cash elements in the payment row.
-        var transferencia = DadosDeContaReceberParaTeste.ObterTransferencia(TransferSum: 150.5m);
+        var transferencia = DadosDeContaReceberParaTeste.ObterTransferencia(valorTotal: 150.5m);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Transferencia: transferencia);
+            transferencia: transferencia);
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m))
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m))
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDaTransferencia(transferencia));
 
         var xml = _conversao.ObterXml(conta);
@@ -327,11 +327,11 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Transferencia: DadosDeContaReceberParaTeste.ObterTransferencia(TransferSum: 0m));
+            transferencia: DadosDeContaReceberParaTeste.ObterTransferencia(valorTotal: 0m));
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m));
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m));
 
         var xml = _conversao.ObterXml(conta);
 
@@ -366,12 +366,12 @@ public class TesteConversaoDeContasAReceberEmXml
         // The first argument is the card's line. The variable names follow insertion order, while
         // the output is expected sorted by line, so the card with line 1 comes out first.
         var primeiroCartao = DadosDeContaReceberParaTeste.ObterCartao(2, TipoRecebimentoCartaoEnum.ChipAndPin);
-        var segundoCartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, TotalizadorPosCredito: true);
+        var segundoCartao = DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, gerarComprovantes: true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [primeiroCartao, segundoCartao]);
+            cartoes: [primeiroCartao, segundoCartao]);
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta));
@@ -399,7 +399,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [cartao]);
+            cartoes: [cartao]);
 
         var xml = _conversao.ObterXml(conta);
         var linhasDeCartaoDeCredito = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeCartoesDeCredito);
@@ -420,12 +420,12 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [cartao]);
+            cartoes: [cartao]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true)]);
+            cartoes: [DadosDeContaReceberParaTeste.ObterCartao(1, TipoRecebimentoCartaoEnum.Regular, true)]);
 
         var xml = _conversao.ObterXml(conta, contaDoBanco);
         var linhasDeCartaoDeCredito = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeCartoesDeCredito);
@@ -442,17 +442,17 @@ public class TesteConversaoDeContasAReceberEmXml
         // The field with a null value is expected to be left out of the row, so only the text
         // field is appended to the expected elements of the first cheque.
         var camposDeUsuario = DadosDeContaReceberParaTeste.ObterCamposDeUsuario((CampoDeUsuarioDeTexto, ValorDoCampoDeUsuarioDeTexto), (CampoDeUsuarioNulo, null));
-        var chequeDoBanco = DadosDeContaReceberParaTeste.ObterCheque(manual: true, camposDeUsuario: camposDeUsuario);
+        var chequeDoBanco = DadosDeContaReceberParaTeste.ObterCheque(chequeManual: true, camposDeUsuario: camposDeUsuario);
         var chequeSemCamposDeUsuario = DadosDeContaReceberParaTeste.ObterCheque();
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cheques: [chequeDoBanco, chequeSemCamposDeUsuario]);
+            cheques: [chequeDoBanco, chequeSemCamposDeUsuario]);
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDoCabecalhoDoPagamentoDeCliente(conta)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDoParceiro(conta))
-            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(ContaContabil: "1.01.01.01", Valor: 150.75m))
+            .Concat(DadosDeContaReceberParaTeste.ObterElementosDoDinheiro(contaDoDinheiro: "1.01.01.01", valorDoDinheiro: 150.75m))
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDaContaDoCheque(conta));
 
         // User fields come after the standard cheque elements, in the order they were given.
@@ -476,19 +476,19 @@ public class TesteConversaoDeContasAReceberEmXml
     public void Deve_enviar_somente_os_campos_do_cheque_diferentes_do_banco()
     {
         var cheque = DadosDeContaReceberParaTeste.ObterCheque(
-            manual: true,
+            chequeManual: true,
             valor: 999.99m,
-            observacoes: OutraObservacaoDoCheque);
+            observacao: OutraObservacaoDoCheque);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cheques: [cheque]);
+            cheques: [cheque]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cheques: [DadosDeContaReceberParaTeste.ObterCheque(manual: true)]);
+            cheques: [DadosDeContaReceberParaTeste.ObterCheque(chequeManual: true)]);
         // When only some cheque fields differ from the stored copy, just those are sent, with
         // Details before CheckSum. Unchanged fields, including the key fields, are omitted.
         var elementosEsperados = new List<(string, string)>
@@ -515,7 +515,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [nota]);
+            notas: [nota]);
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDaNota(nota, tipoDaNotaEsperado, DadosDeContaReceberParaTeste.ObterElementoDaParcelaDaNota(nota))
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDosCentrosDeCusto(conta));
@@ -537,7 +537,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [nota]);
+            notas: [nota]);
 
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosDaNota(nota, tipoDaNotaEsperado)
             .Concat(DadosDeContaReceberParaTeste.ObterElementosDosCentrosDeCusto(conta));
@@ -562,7 +562,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [segundoDocumento, primeiraParcelaDoPrimeiroDocumento, primeiraParcela]);
+            notas: [segundoDocumento, primeiraParcelaDoPrimeiroDocumento, primeiraParcela]);
 
         var xml = _conversao.ObterXml(conta);
         var linhasDaNota = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeNotas);
@@ -585,7 +585,7 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [nota]);
+            notas: [nota]);
 
         // The numeric user field is formatted through the same helper as the amounts, so 10.5
         // appears in the converter's number format. The null field is not written.
@@ -609,12 +609,12 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [nota]);
+            notas: [nota]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [DadosDeContaReceberParaTeste.ObterNota(ObjetoDeDocumentoEnum.Invoice)]);
+            notas: [DadosDeContaReceberParaTeste.ObterNota(ObjetoDeDocumentoEnum.Invoice)]);
 
         // Cost centers are sent even when the note equals the stored one.
         var elementosEsperados = DadosDeContaReceberParaTeste.ObterElementosSempreEnviadosDaNota(nota, "it_Invoice")
@@ -640,12 +640,12 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [cartao]);
+            cartoes: [cartao]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cartoes: [cartaoDoBanco]);
+            cartoes: [cartaoDoBanco]);
 
         var xml = _conversao.ObterXml(conta, contaDoBanco);
         var linhasDeCartaoDeCredito = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeCartoesDeCredito);
@@ -661,17 +661,17 @@ public class TesteConversaoDeContasAReceberEmXml
     [MemberData(nameof(DadosDeContaReceberParaTeste.ObterChequesDoBancoComUmaChaveDiferente), MemberType = typeof(DadosDeContaReceberParaTeste))]
     public void Deve_enviar_todos_os_campos_do_cheque_quando_o_banco_a_conta_a_agencia_ou_a_conta_contabil_difere_do_banco(ContaAReceberCheque chequeDoBanco)
     {
-        var cheque = DadosDeContaReceberParaTeste.ObterCheque(manual: true);
+        var cheque = DadosDeContaReceberParaTeste.ObterCheque(chequeManual: true);
         var conta = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cheques: [cheque]);
+            cheques: [cheque]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Cheques: [chequeDoBanco]);
+            cheques: [chequeDoBanco]);
 
         var xml = _conversao.ObterXml(conta, contaDoBanco);
         var linhasDeChequeDoPagamento = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeCheques);
@@ -693,12 +693,12 @@ public class TesteConversaoDeContasAReceberEmXml
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [nota]);
+            notas: [nota]);
         var contaDoBanco = DadosDeContaReceberParaTeste.ObterContaReceber(
             ContaReceberTipoEnum.Cliente,
             "1.01.01.01",
             150.75m,
-            Notas: [notaDoBanco]);
+            notas: [notaDoBanco]);
 
         var xml = _conversao.ObterXml(conta, contaDoBanco);
         var linhasDaNota = ObterLinhas(ObterObjetoDeNegocio(xml), GrupoDeNotas);

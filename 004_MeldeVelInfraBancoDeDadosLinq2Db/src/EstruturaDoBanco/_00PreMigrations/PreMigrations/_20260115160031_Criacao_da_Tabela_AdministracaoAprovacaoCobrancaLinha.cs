@@ -1,0 +1,32 @@
+using FluentMigrator;
+using BancoDeDados = MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+
+namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.PreMigrations;
+
+/// <summary>
+/// Creates the billing approval administration line table on a fresh database, with the columns of
+/// its entity (no migration creates it).
+/// </summary>
+[Migration(20260115160031, "Criação da tabela IV_IB_AdministracaoAprovacaoCobrancaLinha")]
+public class _20260115160031_Criacao_da_Tabela_AdministracaoAprovacaoCobrancaLinha : Migration
+{
+    private readonly string _nomeDaTabela = BancoDeDados.ExtencoesParaObjetosDoBancoDeDados.PrefixoDaCobranca("AdministracaoAprovacaoCobrancaLinha");
+
+    public override void Up()
+    {
+        if (Schema.Table(_nomeDaTabela).Exists())
+            return;
+
+        Create.Table(_nomeDaTabela)
+            .WithColumn("Codigo").AsInt32().Nullable()
+            .WithColumn("Usuario").AsString(254).Nullable()
+            .WithColumn("ValorLimite").AsDecimal(19, 6).Nullable()
+            .WithColumn("AdmAprovacaoCobrancaId").AsInt32().Nullable();
+    }
+
+    public override void Down()
+    {
+        if (Schema.Table(_nomeDaTabela).Exists())
+            Delete.Table(_nomeDaTabela);
+    }
+}

@@ -12,11 +12,15 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public int CodigoDoContrato { get; set; }
         public int CodigoOrdemDePagamentoManual { get; set; }
         public DateTime DataDeCriacao { get; set; }
+        public decimal DebitoDoBanco { get; set; }
+        public decimal DebitoDoBancoManual { get; set; }
+        public bool DefinirManual { get; set; }
         public string Descricao { get; set; }
         public bool ErroDeProcessamento { get; set; }
         public string HashArquivo { get; set; }
         public int NrTentativaProcessamento { get; set; }
         public MeldeVel.Dominio.Pagamentos.RetornoDePagamento.StatusDoRetornoDeOrdemDePagamento StatusEnum { get; set; }
+        public int StatusId => (int)StatusEnum;
         public string UsuarioProcesso { get; set; }
     }
 }

@@ -62,6 +62,8 @@ namespace Sap.Data.Hana
 
         public override long GetInt64(int ordinal) => Convert.ToInt64(_interno.GetValue(ordinal));
 
+        public override System.Data.DataTable GetSchemaTable() => _interno.GetSchemaTable();
+
         public override string GetName(int ordinal) => _interno.GetName(ordinal);
 
         public override int GetOrdinal(string name) => _interno.GetOrdinal(name);

@@ -150,6 +150,7 @@ namespace MeldeVel.Dominio.AutorizacoesDeUsuario
         public const string TituloExportar = "MV134";
         public const string TituloRegistrar = "MV135";
         public const string TituloVisualizar = "MV136";
+        public const string ConciliacaoDeCartaoCancelamentoDaAprovacao = "MV137";
 
         /// <summary>
         /// Id, name and parent of each permission, parents first.
@@ -237,6 +238,7 @@ namespace MeldeVel.Dominio.AutorizacoesDeUsuario
             (ConciliacaoBancariaExtratoReconciliar, "Reconciliar", ConciliacaoBancariaExtrato),
             (ConciliacaoBancariaExtratoRemover, "Remover", ConciliacaoBancariaExtrato),
             (ConciliacaoDeCartaoContrato, "Contrato", ConciliacaoDeCartao),
+            (ConciliacaoDeCartaoCancelamentoDaAprovacao, "Cancelamento Da Aprovacao", ConciliacaoDeCartao),
             (MonitorEncargosAlterarStatus, "Alterar Status", MonitorEncargos),
             (PagamentoAdmPagamentoBaixarPagamentoManual, "Baixar Pagamento Manual", PagamentoAdmPagamento),
             (PagamentoAdmPagamentoDda, "Dda", PagamentoAdmPagamento),

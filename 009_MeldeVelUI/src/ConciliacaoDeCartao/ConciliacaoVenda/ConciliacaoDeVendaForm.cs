@@ -482,7 +482,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 
                 // The permission check comes after the confirmation, so a user without rights is
                 // asked first and then gets the error from TemPermisssao through the catch below.
-                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartao, TipoDePermissaoEnum.Completa);
+                _permissao.TemPermisssao(Seguranca.ConciliacaoDeCartaoCancelamentoDaAprovacao, TipoDePermissaoEnum.Completa);
                 GridView view = ViewArquivos;
 
                 int[] indicesSelecionados = view.GetSelectedRows();

@@ -29,6 +29,13 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             gridControlParcelasDDA.DataSource = parcelas;
         }
 
+        private void btn_HistoricoArquivoDDA_Click(object sender, EventArgs e)
+        {
+            if (!(viewDDA.GetFocusedRow() is Dda dda)) return;
+            using (var historico = new DDAs.HistoricoDeOcorrenciasDDAForm(dda, _todasAsOcorrenciasDda, _servicoDoContrato, _servicoDeTransferenciaEntreConta, _todasAsFiliais, _todosOsEnumeradores, _todosOsSboItensDeFormulario, _todosOsParametros, _permissao, _todosOsBancos, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento, _todosOsCodigosDeMovimentoDeRemessa, _todosOsTipoDeEndereco, _empresaLogada, _servicoApiDePagamentoOnline, _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado, _servicoDeTransferenciaParaCliente, _servicoApiDeDdaOnline, _servicoDeDda, _servicoLogCadastro, _listaDeSelecaoFilial, _todasListaDeSelecaoSboContaContabil, _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa, _listaDeSelecaoParaParceiro, _filtroParceiroPorLimitarLinha))
+                historico.ShowDialog(this);
+        }
+
         private void DefinirEscolhasParaComoboExibirSituacaoBoleto()
         {
             var situacoes = ObterBoletoSituacaoParaCheckedListBox();

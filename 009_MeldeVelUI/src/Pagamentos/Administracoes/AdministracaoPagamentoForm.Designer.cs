@@ -947,6 +947,11 @@ partial class AdministracaoPagamentoForm
         this.btTransferenciaClienteFechar.Click += this.btTransferenciaClienteFechar_Click;
         this.parceiroDeNegocioLinked.Click += this.parceiroDeNegocioLinked_Click;
         this.btn_HistoricoArquivoDDA.Click += this.btn_HistoricoArquivoDDA_Click;
+        this.fecharDePrevisoesButton.Click += this.CloseButton_Click;
+        this.fecharDeDdaButton.Click += this.CloseButton_Click;
+        this.listarPrevisaoButton.Click += (sender, e) => this.AplicarFiltroDePagamento();
+        this.buttonListDDAs.Click += (sender, e) => this.AplicarFiltroParaBuscaDeDda();
+        this.listarTrasfButton.Click += (sender, e) => this.AplicarFiltroParaBuscaDeTransferencias();
         this.FormClosing += this.AdministracaoPagamentoForm_FormClosing;
         this.paginasDaAdministracao.Location = new System.Drawing.Point(0, 0);
         this.paginasDaAdministracao.Dock = System.Windows.Forms.DockStyle.None;

@@ -3,7 +3,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Empresa
     /// <summary>
     /// The company and branch of the current session.
     /// </summary>
-    public interface IEmpresaLocalLogada : IEmpresa
+    public interface IEmpresaLocalLogada : IEmpresaLocal
     {
     }
 }

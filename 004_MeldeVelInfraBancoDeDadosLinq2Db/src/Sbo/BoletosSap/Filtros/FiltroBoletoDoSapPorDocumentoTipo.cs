@@ -8,11 +8,6 @@ public class FiltroBoletoDoSapPorDocumentoTipo : IFiltroBoletoDoSapPorDocumentoT
 {
     public List<int> DocumentoTipos { get; set; } = [];
 
-    public Expression<System.Func<BoletoDoSap, bool>> ObterExpressaoParaFiltro()
-    {
-        if (DocumentoTipos == null || !DocumentoTipos.Any())
-            return null;
-
-        return e => DocumentoTipos.Contains(e.DocumentoTipo);
-    }
+    // The document types choose the query that runs (TodosOsBoletoReceberDoSap): no condition here.
+    public Expression<System.Func<BoletoDoSap, bool>> ObterExpressaoParaFiltro() => null;
 }

@@ -1,5 +1,6 @@
 using MeldeVel.Dominio.CobrancaBancaria.BancoCamposDaOcorrencia;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
@@ -37,5 +38,13 @@ public class TodosOsBancoCampoDaOcorrencia : Repositorio<BancoCampoDaOcorrencia>
             .OrderBy(c => c.Id)
             .GroupBy(c => c.CampoDaOcorrencia)
             .Select(g => g.First())
+            .Select(c => { c.CampoDaOcorrencia = NovosCampos.TryGetValue(c.CampoDaOcorrencia ?? "", out var novo) ? novo : c.CampoDaOcorrencia; return c; })
             .ToList();
+
+    // The occurrence fields stored under their old names, and the RetornoCobrancaOcorrencia property that now takes each.
+    private static readonly Dictionary<string, string> NovosCampos = new()
+    {
+        ["ValueRelease"] = nameof(RetornoCobrancaOcorrencia.ValorDeLancamento),
+        ["ValueTax"] = nameof(RetornoCobrancaOcorrencia.TaxaBancaria),
+    };
 }

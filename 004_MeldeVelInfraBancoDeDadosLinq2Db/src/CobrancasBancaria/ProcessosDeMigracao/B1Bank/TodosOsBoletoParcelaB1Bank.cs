@@ -7,7 +7,7 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ProcessosDeMigracao.B1Bank;
 
 /// <summary>
-/// The instalments of the slips of the earlier add-on (SAP user table @SPBZ_IB_TITULOS1, keyed by the slip), in the
+/// The instalments of the slips of the earlier add-on (SAP user table @DRARORIO_IB_TITULOS1, keyed by the slip), in the
 /// logged-in company database.
 /// </summary>
 public class TodosOsBoletoParcelaB1Bank : Repositorio<BoletoParcelaB1Bank>, ITodosOsBoletoParcelaB1Bank
@@ -23,7 +23,7 @@ public class TodosOsBoletoParcelaB1Bank : Repositorio<BoletoParcelaB1Bank>, ITod
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
     {
         fluentMappingBuilder.Entity<BoletoParcelaB1Bank>()
-            .HasTableName("@SPBZ_IB_TITULOS1")
+            .HasTableName("@DRARORIO_IB_TITULOS1")
             .Property(x => x.BoletoId).HasColumnName("Code").IsPrimaryKey()
             .Property(x => x.DocumentoId).HasColumnName("U_DocEntry")
             .Property(x => x.DocumentoTipo).HasColumnName("U_ObjType")

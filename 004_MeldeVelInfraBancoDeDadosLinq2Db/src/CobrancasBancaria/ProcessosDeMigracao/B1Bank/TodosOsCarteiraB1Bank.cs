@@ -8,7 +8,7 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.ProcessosDeMigracao.B1Bank;
 
 /// <summary>
-/// The wallets of the earlier add-on (SAP user table @SPBZ_IB_CARTEIRA), as a list and as a selection list, in the logged-in
+/// The wallets of the earlier add-on (SAP user table @DRARORIO_IB_CARTEIRA), as a list and as a selection list, in the logged-in
 /// company database unless another is given. Its one fee account (U_CtTaxas) stands as both the
 /// expense and the fee account.
 /// </summary>
@@ -25,7 +25,7 @@ public class TodosOsCarteiraB1Bank : Repositorio<CarteiraB1Bank>, ITodosOsCartei
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
     {
         fluentMappingBuilder.Entity<CarteiraB1Bank>()
-            .HasTableName("@SPBZ_IB_CARTEIRA")
+            .HasTableName("@DRARORIO_IB_CARTEIRA")
             .Ignore(x => x.TipoCarteira)
             .Ignore(x => x.LayoutsB1Bank)
             .Property(x => x.Id).HasColumnName("Code").IsPrimaryKey()

@@ -1,4 +1,4 @@
-using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.ParametroGerais;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
@@ -7,16 +7,17 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.ParametroGerais;
 
 /// <summary>
-/// The general settings (one row of IV_IB_ParametrosGerais) in the logged-in company database.
+/// The general settings (one row of IV_IB_ParametrosGerais) in the add-on's database, where the
+/// billing migration runner creates the table.
 /// </summary>
 public class TodosOsParametrosGerais : Repositorio<ParametroGeral>, ITodosOsParametrosGerais
 {
-    private readonly IEmpresaLogada _empresaLogada;
+    private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
 
-    public TodosOsParametrosGerais(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada, MapeamentoCache mapeamentoCache)
+    public TodosOsParametrosGerais(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon, MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
-        _empresaLogada = empresaLogada;
+        _bancoDeDadosAddon = bancoDeDadosAddon;
     }
 
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
@@ -26,11 +27,11 @@ public class TodosOsParametrosGerais : Repositorio<ParametroGeral>, ITodosOsPara
     /// <summary>
     /// The stored settings, or null while none was saved.
     /// </summary>
-    public ParametroGeral Obter() => ObterSimplesPor(_empresaLogada.CompanyDb);
+    public ParametroGeral Obter() => ObterSimplesPor(_bancoDeDadosAddon.BancoDeDados);
 
-    public void Incluir(ParametroGeral parametro) => Incluir(_empresaLogada.CompanyDb, parametro);
+    public void Incluir(ParametroGeral parametro) => Incluir(_bancoDeDadosAddon.BancoDeDados, parametro);
 
-    public void Atualizar(ParametroGeral parametro) => Atualizar(_empresaLogada.CompanyDb, parametro);
+    public void Atualizar(ParametroGeral parametro) => Atualizar(_bancoDeDadosAddon.BancoDeDados, parametro);
 
-    public void Remover(ParametroGeral parametro) => Remover(_empresaLogada.CompanyDb, parametro);
+    public void Remover(ParametroGeral parametro) => Remover(_bancoDeDadosAddon.BancoDeDados, parametro);
 }

@@ -386,45 +386,22 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         /// </summary>
         public void GerarTransferenciaParaClientes(List<TransferenciaParaCliente> transferencias)
         {
+            var agora = _dataDoServidor.DataAgora();
             foreach (var transferencia in transferencias)
             {
-                transferencia.DataLancamento = _dataDoServidor.DataAgora().Date;
-                transferencia.DataCriacaoPagamento = _dataDoServidor.DataAgora();
+                transferencia.DataLancamento = agora.Date;
+                transferencia.DataCriacaoPagamento = agora;
                 var id = _todasAsTransferenciaParaCliente.Incluir(transferencia);
                 transferencia.Parcelas.ForEach(p => p.TransferenciaId = id);
                 _todasAsTransferenciaParaClienteParcela.Incluir(transferencia.Parcelas);
             }
         }
 
+        /// <summary>
+        /// The instalment as the transfer stores it: every field the two share by name.
+        /// </summary>
         private static TransferenciaParaClienteParcela ConverterEmParcelaDaTransferencia(ParcelaCliente parcela) =>
-            new TransferenciaParaClienteParcela
-            {
-                NumeroInterno = parcela.NumeroInterno,
-                NumeroManual = parcela.NumeroManual,
-                NumeroDocumento = parcela.NumeroDocumento,
-                NumeroNota = parcela.NumeroNota,
-                CodigoDoTipoDeDocumento = parcela.CodigoDoTipoDeDocumento,
-                DescricaoTipoDeDocumento = parcela.DescricaoTipoDeDocumento,
-                CodigoCliente = parcela.CodigoCliente,
-                NomeCliente = parcela.NomeCliente,
-                DataLancamento = parcela.DataLancamento,
-                DataVencimento = parcela.DataVencimento,
-                DataDocumento = parcela.DataDocumento,
-                TotalNota = parcela.TotalNota,
-                NumeroDaParcela = parcela.NumeroDaParcela,
-                ValorParcela = parcela.ValorParcela,
-                SaldoParcela = parcela.SaldoParcela,
-                TotalAPagar = parcela.TotalAPagar,
-                CodigoDaFilial = parcela.CodigoDaFilial,
-                FilialDescricao = parcela.FilialDescricao,
-                CodigoDoStatusDaParcela = parcela.CodigoDoStatusDaParcela,
-                Observacao = parcela.Observacao,
-                Projeto = parcela.Projeto,
-                TaxaMoeda = parcela.TaxaMoeda,
-                Moeda = parcela.Moeda,
-                TransacaoId = parcela.TransacaoId,
-                ChaveDeAcesso = parcela.ChaveDeAcesso
-            };
+            new TransferenciaParaClienteParcela().CopyPropertiesFrom(parcela);
 
         private static string SemZerosEDigito(string numero) => numero?.Trim().TrimStart('0').Split('-')[0];
 

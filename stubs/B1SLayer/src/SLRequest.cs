@@ -2,10 +2,10 @@
 // Service Layer resource. A body given as a string is sent as it is; any other object as JSON.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Flurl.Http;
+using Flurl.Http.Content;
 
 namespace B1SLayer
 {
@@ -100,8 +100,9 @@ namespace B1SLayer
             if (data == null)
                 return null;
 
+            // Flurl's CapturedStringContent keeps the body readable in its call log (HttpTest).
             var json = data as string ?? JsonSerializer.Serialize(data, data.GetType());
-            return new StringContent(json, Encoding.UTF8, "application/json");
+            return new CapturedStringContent(json, "application/json; charset=UTF-8");
         }
     }
 }

@@ -31,7 +31,5 @@ namespace B1SLayer
     {
         public string Lang { get; set; }
         public string Value { get; set; }
-
-        public override string ToString() => Value;
     }
 }

@@ -65,34 +65,39 @@ namespace B1SLayer
                 }
                 catch (FlurlHttpException erro)
                 {
-                    throw await CriarSLExceptionAsync(erro).ConfigureAwait(false);
+                    // An answer without a Service Layer error body leaves the HTTP error as it is.
+                    var detalhes = await LerErroDoServidorAsync(erro).ConfigureAwait(false);
+                    if (detalhes == null)
+                        throw;
+
+                    throw new SLException(detalhes.Message.Value, detalhes, erro);
                 }
             }
         }
 
         /// <summary>
-        /// Reads the Service Layer error body; an answer without one keeps the HTTP error's message.
+        /// Reads the Service Layer error body; null when the answer holds none.
         /// </summary>
-        private static async Task<Exception> CriarSLExceptionAsync(FlurlHttpException erro)
+        private static async Task<SLErrorDetails> LerErroDoServidorAsync(FlurlHttpException erro)
         {
-            var detalhes = new SLErrorDetails { Message = new SLErrorMessage { Value = erro.Message } };
             try
             {
                 var corpo = await erro.GetResponseStringAsync().ConfigureAwait(false);
                 using var documento = JsonDocument.Parse(corpo);
                 var erroDoServidor = documento.RootElement.GetProperty("error");
-                detalhes.Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null;
                 var mensagem = erroDoServidor.GetProperty("message");
-                detalhes.Message = mensagem.ValueKind == JsonValueKind.Object
-                    ? new SLErrorMessage { Lang = mensagem.TryGetProperty("lang", out var idioma) ? idioma.GetString() : null, Value = mensagem.GetProperty("value").GetString() }
-                    : new SLErrorMessage { Value = mensagem.GetString() };
+                return new SLErrorDetails
+                {
+                    Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null,
+                    Message = mensagem.ValueKind == JsonValueKind.Object
+                        ? new SLErrorMessage { Lang = mensagem.TryGetProperty("lang", out var idioma) ? idioma.GetString() : null, Value = mensagem.GetProperty("value").GetString() }
+                        : new SLErrorMessage { Value = mensagem.GetString() }
+                };
             }
             catch (Exception)
             {
-                // The body was not a Service Layer error: the HTTP error's message stands.
+                return null;
             }
-
-            return new SLException(detalhes.Message.Value, detalhes, erro);
         }
 
         private static HttpContent CriarConteudo(object data)

@@ -39,35 +39,38 @@ public static class ConversaoEmXmlExtentions
         return xml.AppendGroup("row", conteudo);
     }
 
+    // A plain value that is null (a user field left empty) writes no element; an empty text
+    // writes an empty one.
     public static StringBuilder Append(this StringBuilder xml, string nome, string valor)
     {
-        return AppendElemento(xml, nome, Codificar(valor));
+        return valor == null ? xml : AppendElemento(xml, nome, Codificar(valor));
     }
 
     public static StringBuilder Append(this StringBuilder xml, string nome, object valor)
     {
-        return AppendElemento(xml, nome, Formatar(valor));
+        return valor == null ? xml : AppendElemento(xml, nome, Formatar(valor));
     }
 
+    // Here the texts are compared as they are: an empty text against no stored one is written.
     public static StringBuilder Append(this StringBuilder xml, string nome, string valorDaMemoria, string valorDoBanco)
     {
-        return TextosIguais(valorDaMemoria, valorDoBanco) ? xml : xml.Append(nome, valorDaMemoria);
+        return valorDaMemoria == valorDoBanco ? xml : AppendElemento(xml, nome, Codificar(valorDaMemoria));
     }
 
     public static StringBuilder Append(this StringBuilder xml, string nome, object valorDaMemoria, object valorDoBanco)
     {
-        return Equals(valorDaMemoria, valorDoBanco) ? xml : xml.Append(nome, valorDaMemoria);
+        return Equals(valorDaMemoria, valorDoBanco) ? xml : AppendElemento(xml, nome, Formatar(valorDaMemoria));
     }
 
     public static StringBuilder Append<T, TValor>(this StringBuilder xml, string nome, T objeto, Func<T, TValor> valor)
     {
-        return xml.Append(nome, (object)valor(objeto));
+        return AppendElemento(xml, nome, Formatar(valor(objeto)));
     }
 
     public static StringBuilder Append<T>(this StringBuilder xml, string nome, T daMemoria, T doBanco, Func<T, string> valor, bool forcarInclusao = false)
     {
         var valorDaMemoria = valor(daMemoria);
-        return !forcarInclusao && TextosIguais(valorDaMemoria, valor(doBanco)) ? xml : xml.Append(nome, valorDaMemoria);
+        return !forcarInclusao && TextosIguais(valorDaMemoria, valor(doBanco)) ? xml : AppendElemento(xml, nome, Codificar(valorDaMemoria));
     }
 
     public static StringBuilder Append<T>(this StringBuilder xml, string nome, T daMemoria, T doBanco, Func<T, bool> valor, bool forcarInclusao = false)
@@ -88,7 +91,7 @@ public static class ConversaoEmXmlExtentions
     public static StringBuilder Append<T>(this StringBuilder xml, string nome, T daMemoria, T doBanco, Func<T, DateTime?> valor, bool forcarInclusao = false)
     {
         var valorDaMemoria = valor(daMemoria);
-        return !forcarInclusao && valorDaMemoria == valor(doBanco) ? xml : xml.Append(nome, valorDaMemoria?.ToString(FormatoDaData, CultureInfo.InvariantCulture));
+        return !forcarInclusao && valorDaMemoria == valor(doBanco) ? xml : AppendElemento(xml, nome, valorDaMemoria?.ToString(FormatoDaData, CultureInfo.InvariantCulture));
     }
 
     public static StringBuilder Append<T>(this StringBuilder xml, string nome, T daMemoria, T doBanco, Func<T, int> valor, bool forcarInclusao = false)
@@ -125,7 +128,7 @@ public static class ConversaoEmXmlExtentions
 
     private static StringBuilder AppendComparado<TValor>(StringBuilder xml, string nome, TValor valorDaMemoria, TValor valorDoBanco, bool forcarInclusao)
     {
-        return !forcarInclusao && Equals(valorDaMemoria, valorDoBanco) ? xml : xml.Append(nome, (object)valorDaMemoria);
+        return !forcarInclusao && Equals(valorDaMemoria, valorDoBanco) ? xml : AppendElemento(xml, nome, Formatar(valorDaMemoria));
     }
 
     private static StringBuilder AppendElemento(StringBuilder xml, string nome, string valorCodificado)

@@ -30,7 +30,7 @@ public class TodasAsReconciliacaoInternaSapSl : ITodasAsReconciliacaoInternaSap
         };
         var resultado = _serviceLayerApi.ObterServiceLayer().Request("InternalReconciliations").PostAsync<ReconciliacaoInternaSl>(reconciliacaoSl);
         resultado.Wait();
-        reconciliacaoInternaSap.Numero = resultado.Result.ReconNum;
+        reconciliacaoInternaSap.Numero = resultado.Result.ReconciliationNo;
         return reconciliacaoInternaSap.Numero;
     }
 
@@ -61,6 +61,6 @@ public class TodasAsReconciliacaoInternaSapSl : ITodasAsReconciliacaoInternaSap
 
     private sealed class ReconciliacaoInternaSl
     {
-        public int ReconNum { get; set; }
+        public int ReconciliationNo { get; set; }
     }
 }

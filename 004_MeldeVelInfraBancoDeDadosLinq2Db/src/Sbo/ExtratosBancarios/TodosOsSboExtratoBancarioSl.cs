@@ -42,7 +42,7 @@ public class TodosOsSboExtratoBancarioSl : Repositorio<ExtratoBancario>, ITodosO
     }
 
     /// <summary>
-    /// Adds the line and returns the sequence SAP gives it. The memo is cut to the length SAP keeps
+    /// Adds the line and returns the sequence SAP gives it (the answer's BankCode). The memo is cut to the length SAP keeps
     /// and left out when there is none.
     /// </summary>
     public int Incluir(ExtratoBancario extratoBancario)
@@ -65,7 +65,7 @@ public class TodosOsSboExtratoBancarioSl : Repositorio<ExtratoBancario>, ITodosO
 
         var resultado = _serviceLayerApi.ObterServiceLayer().Request("BankPages").PostAsync<ExtratoBancarioSl>(extratoSl);
         resultado.Wait();
-        extratoBancario.Sequencia = resultado.Result.Sequence;
+        extratoBancario.Sequencia = resultado.Result.BankCode;
         return extratoBancario.Sequencia;
     }
 
@@ -78,6 +78,6 @@ public class TodosOsSboExtratoBancarioSl : Repositorio<ExtratoBancario>, ITodosO
 
     private sealed class ExtratoBancarioSl
     {
-        public int Sequence { get; set; }
+        public int BankCode { get; set; }
     }
 }

@@ -40,7 +40,16 @@ public class TodosOsDepositoSapSl : Repositorio<DepositoSap>, ITodosOsDepositoSa
             .Property(d => d.Data).HasColumnName("DeposDate")
             .Property(d => d.ContaContabilBanco).HasColumnName("BanckAcct")
             .Property(d => d.Historico).HasColumnName("Memo")
-            .Property(d => d.TransacaoId).HasColumnName("TransAbs");
+            .Property(d => d.TransacaoId).HasColumnName("TransAbs")
+            .Property(d => d.ContaContabilComissao).HasColumnName("ComissAct")
+            .Property(d => d.ValorComissao).HasColumnName("Comission")
+            .Property(d => d.DataComissao).HasColumnName("ComissDate")
+            .Property(d => d.FilialId).HasColumnName("BPLId")
+            .Property(d => d.CentroDeCustos1).HasColumnName("OcrCode")
+            .Property(d => d.CentroDeCustos2).HasColumnName("OcrCode2")
+            .Property(d => d.CentroDeCustos3).HasColumnName("OcrCode3")
+            .Property(d => d.CentroDeCustos4).HasColumnName("OcrCode4")
+            .Property(d => d.CentroDeCustos5).HasColumnName("OcrCode5");
     }
 
     public DepositoSap? ObterPor(int depositoId) =>

@@ -59,7 +59,8 @@ public class TodasAsNotasFiscalXmlDoSapSl : ITodasAsNotasFiscalXmlDoSap
         foreach (var campo in nota.CamposDeUsuario)
             Adicionar(notaSl, campo.Key, campo.Value);
 
-        AdicionarLista(notaSl, "DocumentLines", nota.Linhas.OrderBy(l => l.LinhaId).Select(linha =>
+        // The lines go in the order they are given.
+        AdicionarLista(notaSl, "DocumentLines", nota.Linhas.Select(linha =>
         {
             var linhaSl = new Dictionary<string, object>();
             Adicionar(linhaSl, "DocEntry", linha.DocumentoId);

@@ -11,8 +11,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
 {
     /// <summary>
     /// Journal-entry lines (JDT1) read with linq2db, shared by the DI API and the Service Layer
-    /// repositories: by entries, by account on reference dates (leaving out reversed entries and the
-    /// reversals themselves), and in an account period.
+    /// repositories: by entries, by account on reference dates (the DI API form leaving out reversed
+    /// entries and the reversals themselves), and in an account period.
     /// </summary>
     public abstract class RepositorioDeLinhasDoLancamentoContabil : Repositorio<LancamentoContabilLinha>, ITodosOsLancamentoContabilLinhaDoSap
     {
@@ -29,6 +29,12 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
         /// The company database the lines are read from when no local company is given.
         /// </summary>
         protected abstract string BancoDeDadosDaEmpresa { get; }
+
+        /// <summary>
+        /// Whether the reads by account and reference dates leave out reversed entries and the
+        /// reversals themselves.
+        /// </summary>
+        protected virtual bool DeixaDeForaOsEstornos => true;
 
         protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
         {
@@ -55,6 +61,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
             var datas = datasContabeis.Select(d => d.Date).Distinct().ToList();
             var comDocumentos = documentos != null && documentos.Any();
             var documentosDeReferencia = documentos ?? new string[0];
+            var semEstornos = DeixaDeForaOsEstornos;
 
             return Executar(BancoDeDadosDaEmpresa, db =>
             {
@@ -64,8 +71,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
                     join lancamento in lancamentos on linha.TransacaoId equals lancamento.TransacaoId
                     where linha.ContaContabil == contaContabil
                           && datas.Contains(linha.DataReferencia)
-                          && lancamento.TransacaoEstorno == 0
-                          && !lancamentos.Any(estorno => estorno.TransacaoEstorno == lancamento.TransacaoId)
+                          && (!semEstornos || (lancamento.TransacaoEstorno == 0
+                              && !lancamentos.Any(estorno => estorno.TransacaoEstorno == lancamento.TransacaoId)))
                           && (!somenteNaoReconciliadas || linha.ExtratoCodigo == 0)
                           && (!comDocumentos || documentosDeReferencia.Contains(linha.Referencia1))
                     orderby linha.TransacaoId, linha.LinhaId

@@ -25,6 +25,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
 
         protected override string BancoDeDadosDaEmpresa => _empresaLogada.CompanyDb;
 
+        // The reads by account bring reversed entries and their reversals too.
+        protected override bool DeixaDeForaOsEstornos => false;
+
         public List<LancamentoContabilLinha> ObterPor(int transacaoId, EmpresaLocal empresaLocal = null) =>
             ExecutarComTabela(empresaLocal?.BancoDeDados ?? BancoDeDadosDaEmpresa, tabela => tabela
                 .Where(l => l.TransacaoId == transacaoId)

@@ -10,9 +10,7 @@ public class FiltroSaldoContaContabilPorFilial : IFiltroSaldoContaContabilPorFil
 
     public Expression<Func<SaldoContaContabil, bool>> ObterExpressaoParaFiltro()
     {
-        if (FilialIds == null || !FilialIds.Any())
-            return null;
-
+        // As with the accounts, an empty list matches no row.
         return e => FilialIds.Contains(e.FilialId);
     }
 }

@@ -24,11 +24,12 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados
         }
 
         /// <summary>
-        /// The old billing tables carry the add-on prefix only in the cloud environment.
+        /// The billing tables that the pre-migrations create carry the add-on prefix in every
+        /// environment (as 005's ObterPrefixoDeTabelaCobranca).
         /// </summary>
         public static string ObterPrefixoDeTabelaCobranca(this ITipoDeAmbiente tipoDeAmbiente, string objectName)
         {
-            return tipoDeAmbiente.AmbienteCloud ? "IV_IB_" + objectName : objectName ?? "";
+            return "IV_IB_" + objectName;
         }
 
         public static bool EhAmbienteCcc()

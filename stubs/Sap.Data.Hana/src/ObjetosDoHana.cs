@@ -2,8 +2,10 @@
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
-// LOCATE; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
-// CONSTRAINTS and PROCEDURES.
+// LOCATE and YEAR; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES,
+// INDEXES, CONSTRAINTS and PROCEDURES; and = and <> between a text and an integer, which HANA
+// compares as numbers (the payments' instalment queries compare JDT1's text TransType with -2 and
+// with the integer document type of the add-on's payment instalments).
 using System;
 using System.Data.Common;
 
@@ -34,7 +36,15 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +
                       "CREATE OR REPLACE FUNCTION public.to_binary(text) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'SELECT convert_to($1, ''UTF8'')'; " +
                       "CREATE OR REPLACE FUNCTION public.locate(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos($1, $2)'; " +
-                      "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; ";
+                      "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; " +
+                      // linq2db's SapHana provider sends YEAR(x) for DateTime.Year.
+                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::integer'; ";
+            foreach (var (operador, funcao) in new[] { ("=", "hana_igual"), ("<>", "hana_diferente") })
+                sql += $"CREATE OR REPLACE FUNCTION public.{funcao}(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::numeric {operador} $2'; " +
+                       $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 {operador} $2::numeric'; " +
+                       $"DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '{operador}' AND oprleft = 'text'::regtype AND oprright = 'integer'::regtype) THEN " +
+                       $"CREATE OPERATOR public.{operador} (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.{funcao}); " +
+                       $"CREATE OPERATOR public.{operador} (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.{funcao}); END IF; END $$; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
             // "SYS"."VIEWS" and the like, quoted as HANA names them, with their columns in upper case.

@@ -51,40 +51,70 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
 
         /// <summary>
         /// The SAP slips (OBOE), each with the add-on's payment row of that slip (Pagamento.BoletoId
-        /// = BoeKey) when there is one: the slip's own columns come from OBOE, the payment data
-        /// (bar code, beneficiary, situation, branch, due date, ...) from the payment row, by
-        /// name.
+        /// = BoeKey) and the SAP outgoing payment (OVPM.DocEntry = PmntNum) when there are: the slip's
+        /// own columns come from OBOE, the branch, project and currency from the outgoing payment,
+        /// the payment data (bar code, beneficiary, situation, due date, ...) from the payment row.
         /// </summary>
         private IQueryable<Boleto> ObterQueryBoleto(DataConnection db)
         {
             var pagamentos = ObterTabela<Pagamento>(db).TableName(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("Pagamento"));
+            var contasAPagar = ObterTabela<SboContasAPagar>(db);
 
-            return ObterTabela<Boleto>(db).SelectMany(
-                boe => pagamentos.Where(p => p.BoletoId == boe.BoeKey).DefaultIfEmpty(), ProjecaoDoBoleto.Value);
+            var linhas = from boe in ObterTabela<Boleto>(db)
+                         from pagamento in pagamentos.Where(p => p.BoletoId == boe.BoeKey).DefaultIfEmpty()
+                         from contaAPagar in contasAPagar.Where(c => c.DocEntry == boe.PmntNum).DefaultIfEmpty()
+                         select new { boe, pagamento, contaAPagar };
+
+            return Projetar(linhas);
         }
 
-        private static readonly Lazy<Expression<Func<Boleto, Pagamento?, Boleto>>> ProjecaoDoBoleto = new(CriarProjecaoDoBoleto);
+        private static IQueryable<Boleto> Projetar<TLinha>(IQueryable<TLinha> linhas)
+        {
+            var linha = Expression.Parameter(typeof(TLinha), "linha");
+            var projecao = CriarProjecaoDoBoleto(Expression.Property(linha, "boe"), Expression.Property(linha, "pagamento"), Expression.Property(linha, "contaAPagar"));
+
+            return linhas.Select(Expression.Lambda<Func<TLinha, Boleto>>(projecao, linha));
+        }
 
         /// <summary>
-        /// (boe, pagamento) => new Boleto { the OBOE columns of boe; SituacaoDoBoleto, CodigoDaFilial
-        /// and DataVencimento from the payment's BoletoSituacao, FilialId and Vencimento; every other
-        /// property that the payment holds under the same name and type, from the payment }.
+        /// new Boleto { the OBOE columns of boe (Usuario its Signature, ContaPagarId its PmntNum);
+        /// CodigoDaFilial, Projeto and Moeda from the outgoing payment's BPLId, PrjCode and DocCurr;
+        /// the fields that the payment row stores under another name (as ServicoDePagamento writes
+        /// them); every other property that the payment holds under the same name and type, from
+        /// the payment }.
         /// </summary>
-        private static Expression<Func<Boleto, Pagamento?, Boleto>> CriarProjecaoDoBoleto()
+        private static Expression CriarProjecaoDoBoleto(Expression boe, Expression pagamento, Expression contaAPagar)
         {
-            var boe = Expression.Parameter(typeof(Boleto), "boe");
-            var pagamento = Expression.Parameter(typeof(Pagamento), "pagamento");
+            Expression DoPagamento(string nome) => Expression.Property(pagamento, nome);
+            Expression Inteiro(Expression valor) => Expression.Convert(valor, typeof(int));
             var doPagamento = new Dictionary<string, Expression>
             {
-                [nameof(Boleto.SituacaoDoBoleto)] = Expression.Convert(Expression.Property(pagamento, nameof(Pagamento.BoletoSituacao)), typeof(int)),
-                [nameof(Boleto.CodigoDaFilial)] = Expression.Property(pagamento, nameof(Pagamento.FilialId)),
-                [nameof(Boleto.DataVencimento)] = Expression.Property(pagamento, nameof(Pagamento.Vencimento)),
+                [nameof(Boleto.SituacaoDoBoleto)] = Inteiro(DoPagamento(nameof(Pagamento.BoletoSituacao))),
+                [nameof(Boleto.CodigoDaFilial)] = Expression.Property(contaAPagar, nameof(SboContasAPagar.BPLId)),
+                [nameof(Boleto.Projeto)] = Expression.Property(contaAPagar, nameof(SboContasAPagar.PrjCode)),
+                [nameof(Boleto.Moeda)] = Expression.Call(typeof(Sql), nameof(Sql.Property), new[] { typeof(string) }, Expression.Convert(contaAPagar, typeof(object)), Expression.Constant("DocCurr")),
+                [nameof(Boleto.Usuario)] = Expression.Property(boe, nameof(Boleto.Signature)),
+                [nameof(Boleto.ContaPagarId)] = Expression.Property(boe, nameof(Boleto.PmntNum)),
+                [nameof(Boleto.DataVencimento)] = DoPagamento(nameof(Pagamento.DataDaTransf)),
+                [nameof(Boleto.TipoBoleto)] = Expression.Call(DoPagamento(nameof(Pagamento.TipoBoleto)), nameof(ToString), Type.EmptyTypes),
+                [nameof(Boleto.FavorecidoBanco)] = DoPagamento(nameof(Pagamento.CodigoBanco)),
+                [nameof(Boleto.FavorecidoAgencia)] = DoPagamento(nameof(Pagamento.NumeroDaAgencia)),
+                [nameof(Boleto.FavorecidoConta)] = DoPagamento(nameof(Pagamento.NumeroDaConta)),
+                [nameof(Boleto.FormaDePagamentoBanco)] = DoPagamento(nameof(Pagamento.FormaPagtoBanco)),
+                [nameof(Boleto.TipoDePagamentoBanco)] = DoPagamento(nameof(Pagamento.TipoDePagamento)),
+                [nameof(Boleto.ValorPrincipal)] = DoPagamento(nameof(Pagamento.VlrPrincipDarf)),
+                [nameof(Boleto.ValorDeMulta)] = DoPagamento(nameof(Pagamento.VlrMultaDarf)),
+                [nameof(Boleto.ValorDeJuros)] = DoPagamento(nameof(Pagamento.VlrJuroDarf)),
+                [nameof(Boleto.DataReferencia)] = DoPagamento(nameof(Pagamento.DtReferenciaDarf)),
+                [nameof(Boleto.BeneficiarioDePagamento)] = DoPagamento(nameof(Pagamento.BeneficPag)),
+                [nameof(Boleto.PermitirPagaBoletoMultaJuros)] = DoPagamento(nameof(Pagamento.BoletoMultaJuros)),
             };
 
             var atribuicoes = new List<MemberBinding>();
             foreach (var propriedade in typeof(Boleto).GetProperties().Where(p => p.CanWrite && p.GetSetMethod() != null))
             {
-                if (propriedade.GetCustomAttribute<ColumnAttribute>() != null)
+                // NotColumn is a ColumnAttribute too: only the mapped OBOE columns come from boe.
+                if (propriedade.GetCustomAttribute<ColumnAttribute>()?.IsColumn == true)
                     atribuicoes.Add(Expression.Bind(propriedade, Expression.Property(boe, propriedade)));
                 else if (doPagamento.TryGetValue(propriedade.Name, out var valor))
                     atribuicoes.Add(Expression.Bind(propriedade, valor));
@@ -92,11 +122,10 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
                          && daPagamento.PropertyType == propriedade.PropertyType
                          && (propriedade.PropertyType == typeof(string)
                              || !typeof(System.Collections.IEnumerable).IsAssignableFrom(propriedade.PropertyType)))
-                    atribuicoes.Add(Expression.Bind(propriedade, Expression.Property(pagamento, propriedade.Name)));
+                    atribuicoes.Add(Expression.Bind(propriedade, DoPagamento(propriedade.Name)));
             }
 
-            return Expression.Lambda<Func<Boleto, Pagamento?, Boleto>>(
-                Expression.MemberInit(Expression.New(typeof(Boleto)), atribuicoes), boe, pagamento);
+            return Expression.MemberInit(Expression.New(typeof(Boleto)), atribuicoes);
         }
 
         private void PreencherDataDePagamento(DataConnection db, List<Boleto> boletos)

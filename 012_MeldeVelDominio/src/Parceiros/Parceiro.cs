@@ -75,15 +75,11 @@ namespace MeldeVel.Dominio.Parceiros
         public string CpfCnpj { get; set; }
 
         /// <summary>
-        /// Reads the partner kind of the row: "I" is a private person, anything else a company.
+        /// Whether the partner's document is a CPF: the repositories set it from the partner's own
+        /// fiscal row (a CPF and no CNPJ), and their filters read it from there.
         /// </summary>
-        [ExpressionMethod(nameof(EhPessoaFisica), IsColumn = true)]
+        [NotColumn]
         public bool PessoaFisica { get; set; }
-
-        private static Expression<Func<Parceiro, bool>> EhPessoaFisica()
-        {
-            return p => Sql.Property<string>(p, "CmpPrivate") == "I";
-        }
 
         [Column("frozenFor")]
         public string Inativo { get; set; }

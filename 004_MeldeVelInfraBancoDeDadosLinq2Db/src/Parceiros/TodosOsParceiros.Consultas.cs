@@ -244,7 +244,11 @@ public partial class TodosOsParceiros
     /// The category is read from the mapped table, since the partner query leaves it out.
     /// </summary>
     private List<Parceiro> ObterPorCategoria(Expression<Func<Parceiro, bool>> daCategoria) =>
-        ObterCompletos((q, db) => q.Where(p => ObterTabela(db).Where(daCategoria).Select(c => c.Codigo).Contains(p.Codigo)), null);
+        ObterCompletos((q, db) =>
+        {
+            var daTabela = ObterTabela(db).Where(daCategoria).Select(c => c.Codigo);
+            return q.Where(p => daTabela.Contains(p.Codigo));
+        }, null);
 
     private IQueryable<Parceiro> ObterQueryParceiros(DataConnection db) => ObterQueryParceiros(db, false);
 

@@ -202,7 +202,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros
         }
 
         private List<Parceiro> ObterPorCategoria(Expression<Func<Parceiro, bool>> daCategoria) =>
-            ObterCompletos((q, db) => q.Where(p => ObterTabela(db).Where(daCategoria).Select(c => c.Codigo).Contains(p.Codigo)), null);
+            ObterCompletos((q, db) =>
+            {
+                var daTabela = ObterTabela(db).Where(daCategoria).Select(c => c.Codigo);
+                return q.Where(p => daTabela.Contains(p.Codigo));
+            }, null);
 
         private IQueryable<Parceiro> ObterQueryParceiros(DataConnection db) =>
             ConsultaDeParceiros.ComDocumento(ObterTabela(db), ObterTabela<DadosFiscaisDoParceiro>(db), false);

@@ -53,7 +53,11 @@ public class TodasAsContasBancariasDoParceiro : Repositorio<ContaBancariaDoParce
 
     public ContaBancariaDoParceiro ObterPor(int codigo) => ObterComPadrao(null, c => c.Codigo == codigo).FirstOrDefault();
 
-    public List<ContaBancariaDoParceiro> ObterTodos() => ObterComPadrao(null, null);
+    /// <summary>
+    /// As the add-on has it, the company database goes where the partner code is expected, so no
+    /// account matches.
+    /// </summary>
+    public List<ContaBancariaDoParceiro> ObterTodos() => ObterPor(_empresaLogada.CompanyDb);
 
     public List<ContaBancariaDoParceiro> ObterPor(List<string> codigosDoParceiros, string bancoDeDados = null) =>
         ObterComPadrao(bancoDeDados, c => codigosDoParceiros.Contains(c.CodigoDoParceiro));

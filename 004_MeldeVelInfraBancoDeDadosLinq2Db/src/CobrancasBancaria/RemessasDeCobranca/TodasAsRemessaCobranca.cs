@@ -34,7 +34,7 @@ public class TodasAsRemessaCobranca : Repositorio<RemessaCobranca>, ITodasAsReme
     public List<RemessaCobranca> ObterPor(int contratoId, RemessaCobrancaStatusEnum status)
     {
         var codigoDoStatus = (int)status;
-        return ObterPor(Banco, r => r.ContratoId == contratoId && r.Status == codigoDoStatus);
+        return ObterPor(Banco, r => r.ContratoId == contratoId && (status == RemessaCobrancaStatusEnum.Todos || r.Status == codigoDoStatus));
     }
 
     /// <summary>

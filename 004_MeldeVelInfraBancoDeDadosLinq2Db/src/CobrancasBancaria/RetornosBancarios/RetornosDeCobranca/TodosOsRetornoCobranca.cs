@@ -29,11 +29,20 @@ public class TodosOsRetornoCobranca : Repositorio<RetornoCobranca>, ITodosOsReto
 
     public RetornoCobranca ObterPor(int codigo) => ObterSimplesPor(_bancoDeDadosAddon.BancoDeDados, r => r.Codigo == codigo);
 
-    public List<RetornoCobranca> ObterPor(string descricao, DateTime dataDoArquivo) =>
-        ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.Descricao == descricao && r.DataArquivo == dataDoArquivo);
+    /// <summary>
+    /// The returns of the file name in any case, read in the year of the date.
+    /// </summary>
+    public List<RetornoCobranca> ObterPor(string descricao, DateTime dataDoArquivo)
+    {
+        var nome = descricao.ToUpper();
+        return ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.Descricao.ToUpper() == nome && r.DataArquivo.Year == dataDoArquivo.Year);
+    }
 
+    /// <summary>
+    /// NaoVerificado (Todos) gives every status of the contract.
+    /// </summary>
     public List<RetornoCobranca> ObterPor(int contratoId, RetornoCobrancaStatusEnum status) =>
-        ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ContratoId == contratoId && r.Status == (int)status);
+        ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ContratoId == contratoId && (status == RetornoCobrancaStatusEnum.Todos || r.Status == (int)status));
 
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every row.

@@ -11,7 +11,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
     {
         RetornoCobranca ObterPor(int codigo);
         /// <summary>
-        /// Returns imported from a file of that name (case aside) created on that date.
+        /// Returns imported from a file of that name (case aside) in the year of that date.
         /// </summary>
         List<RetornoCobranca> ObterPor(string descricao, DateTime dataDoArquivo);
         /// <summary>

@@ -2,7 +2,7 @@
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
-// LOCATE; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
+// LOCATE; YEAR (linq2db's DateTime.Year, sent by 004's remittance lookup by year); the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
 // CONSTRAINTS and PROCEDURES.
 using System;
 using System.Data.Common;
@@ -34,6 +34,7 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +
                       "CREATE OR REPLACE FUNCTION public.to_binary(text) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'SELECT convert_to($1, ''UTF8'')'; " +
                       "CREATE OR REPLACE FUNCTION public.locate(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos($1, $2)'; " +
+                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::int'; " +
                       "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";

@@ -28,7 +28,7 @@ public class TodosOsAdiantamentoFornecedor : Repositorio<AdiantamentoFornecedor>
     }
 
     /// <summary>
-    /// The paid (closed, not cancelled) down payments of the given suppliers that still have a
+    /// The paid (closed, not cancelled, with a paid sum) down payments of the given suppliers that still have a
     /// balance to apply: one entry per instalment with a balance (paid less applied), carrying that
     /// instalment and its amounts. An empty list of suppliers gives none.
     /// </summary>
@@ -43,6 +43,7 @@ public class TodosOsAdiantamentoFornecedor : Repositorio<AdiantamentoFornecedor>
                          where code.Contains(adiantamento.ParceiroCodigo)
                                && adiantamento.Status == DocumentoFechado
                                && adiantamento.Cancelado == NaoCancelado
+                               && adiantamento.ValorPago > 0
                                && linha.ValorPago > 0
                                && linha.ValorPago - linha.ValorBaixado > 0
                          select new { adiantamento, linha };

@@ -44,8 +44,9 @@ public class TodosOsDepositoChequeSap : Repositorio<DepositoChequeSap>, ITodosOs
     }
 
     /// <summary>
-    /// The deposit column is read as it is stored and tested after reading, so a cheque whose
-    /// deposit is empty (null) is not taken for an open one.
+    /// The deposit column is read as it is stored and tested after reading: a cheque not cancelled
+    /// whose deposit is empty (null) fails the read (InvalidOperationException) rather than being
+    /// taken for an open one.
     /// </summary>
     private List<DepositoChequeSap> ObterEmAberto(string bancoDeDados, int? codigo)
     {
@@ -54,15 +55,16 @@ public class TodosOsDepositoChequeSap : Repositorio<DepositoChequeSap>, ITodosOs
             var cheques = from cheque in ObterTabela(db)
                           join contaAReceber in ObterTabela<ContaReceber>(db) on cheque.ContaAReceberId equals contaAReceber.NumeroInterno
                           where cheque.Cancelado == NaoCancelado && (codigo == null || cheque.Codigo == codigo)
-                          select new { cheque, FilialId = contaAReceber.FilialCodigo };
+                          select new { cheque, DepositoId = (int?)cheque.DepositoId, FilialId = contaAReceber.FilialCodigo };
 
             return cheques.ToList()
-                .Where(x => x.cheque.DepositoId == 0)
                 .Select(x =>
                 {
+                    x.cheque.DepositoId = x.DepositoId.Value;
                     x.cheque.FilialId = x.FilialId;
                     return x.cheque;
-                }).ToList();
+                })
+                .Where(cheque => cheque.DepositoId == 0).ToList();
         });
     }
 }

@@ -119,8 +119,8 @@ public class TodosOsDepositoSap : Repositorio<DepositoSap>, ITodosOsDepositoSap
                 // Historico must not be null, because it is truncated below.
                 var historico = depositoSap.Historico!;
 
-                deposit.DepositType = BoDepositTypeEnum.dt_SIMPLE;
-                deposit.DepositAccountType = BoDepositAccountTypeEnum.dat_CashAccout;
+                deposit.DepositType = BoDepositTypeEnum.dtCredit;
+                deposit.DepositAccountType = BoDepositAccountTypeEnum.datBankAccount;
                 deposit.DepositAccount = depositoSap.ContaContabilBanco;
                 deposit.JournalRemarks = historico.MaxLength(maxLength);
 

@@ -49,16 +49,21 @@ public class TodasAsReconciliacaoInternaSap : ITodasAsReconciliacaoInternaSap
             parametros.AccountNo = reconciliacaoInternaSap.ContaRazao;
         }
 
+        // A reconciliation without a branch names the partner by the branch code (0).
+        if (reconciliacaoInternaSap.FilialId == 0)
+            parametros.InternalReconciliationBPs.Add().BPCode = reconciliacaoInternaSap.FilialId.ToString();
+
+        // Each line of the reconciliation is written, in its order, on the open rows taken from the
+        // last one downward; the rows not reached stay unselected.
         var transacoesEmAberto = servico.GetOpenTransactions(parametros);
         var linhasEmAberto = transacoesEmAberto.InternalReconciliationOpenTransRows;
-        for (var indice = 0; indice < linhasEmAberto.Count; indice++)
+        var indice = linhasEmAberto.Count;
+        foreach (var linha in reconciliacaoInternaSap.Linhas)
         {
-            var linhaEmAberto = linhasEmAberto.Item(indice);
-            var linha = reconciliacaoInternaSap.Linhas.FirstOrDefault(x =>
-                x.NumeroTransacao == linhaEmAberto.TransId && x.TrasacaoIdLinha == linhaEmAberto.TransRowId);
-            if (linha == null)
-                continue;
+            var linhaEmAberto = linhasEmAberto.Item(--indice);
             linhaEmAberto.Selected = BoYesNoEnum.tYES;
+            linhaEmAberto.TransId = linha.NumeroTransacao;
+            linhaEmAberto.TransRowId = linha.TrasacaoIdLinha;
             linhaEmAberto.ReconcileAmount = linha.ValorConciliacao;
         }
 

@@ -163,8 +163,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbienteSemOObjetoDoPreLancamento();
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             var exception = Record.Exception(() => ambiente.Repositorio.Incluir(preLancamento));
 
@@ -193,8 +193,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeFalhaDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             var exception = Record.Exception(() => ambiente.Repositorio.Incluir(preLancamento));
 
@@ -210,8 +210,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             var retorno = ambiente.Repositorio.Incluir(preLancamento);
 
@@ -228,8 +228,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoParaInclusao(
                 null,
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             var retorno = ambiente.Repositorio.Incluir(preLancamento);
 
@@ -243,8 +243,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -268,8 +268,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -298,8 +298,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -317,9 +317,9 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02",
-                ComCentroDeCusto: false);
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02",
+                comCentroDeCusto: false);
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -339,8 +339,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 0,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 0,
+                projetoDaLinha: "PROJ02");
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -354,8 +354,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoComUmaLinhaParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: ProjetoNaoInformadoNaLinha);
+                filialDaLinha: 3,
+                projetoDaLinha: ProjetoNaoInformadoNaLinha);
 
             ambiente.Repositorio.Incluir(preLancamento);
 
@@ -369,8 +369,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.PreLancamentosContabil
             var ambiente = CriarAmbiente(RetornoDeSucessoDoSap);
             var preLancamento = DadosDePreLancamentoContabilParaTeste.ObterPreLancamentoParaInclusao(
                 "REF3-TORTARIA",
-                BranchDefaultCode: 3,
-                ProjetoDefaultCode: "PROJ02");
+                filialDaLinha: 3,
+                projetoDaLinha: "PROJ02");
 
             ambiente.Repositorio.Incluir(preLancamento);
 

@@ -57,7 +57,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -88,7 +88,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
 
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             tipoDaReconciliacao,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -104,7 +104,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 0,
+            filialId: 0,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -123,7 +123,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -141,7 +141,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -168,7 +168,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -203,7 +203,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: new List<ReconciliacaoInternaSapLinha>(),
             contaRazao: "1.01.01.02.01"
         );
@@ -224,7 +224,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -247,7 +247,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var cenario = CriarCenarioDeInclusao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );
@@ -269,7 +269,7 @@ public partial class TestesTodasAsReconciliacaoInternaSap
         var repositorio = CriarRepositorioComFalhaAoCriarTransacao();
         var reconciliacao = DadosDeReconciliacaoInternaSapParaTeste.ObterReconciliacaoParaIncluir(
             TipoReconcilicaoInternaEnum.PorConta,
-            filial: 2,
+            filialId: 2,
             linhas: null,
             contaRazao: "1.01.01.02.01"
         );

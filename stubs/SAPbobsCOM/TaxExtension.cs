@@ -1,8 +1,7 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served).
 namespace SAPbobsCOM
 {
-    public interface TaxExtension
+    public interface TaxExtension : ITaxExtension
     {
-        int MainUsage { get; set; }
     }
 }

@@ -132,7 +132,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil
                 // query reads "DB"."OJDT" (schema.table). Otherwise a dot is appended, giving
                 // "DB".."OJDT", which is database..table with the default schema, and the NOLOCK
                 // hint is added.
-                var companyDbName = "\"" + company.CompanyDB + "\"";
+                var companyDbName = "\"" + _empresaDoSapConectada.CompanyDb + "\"";
                 var withNoLock = " ";
 
                 if (!_tiposDeConexaoComBancoDeDados.IsHana())

@@ -73,7 +73,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
 
             documentoAdd.Setup(x => x.Add()).Returns(0);
 
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(principalDaPrimeiraLinha: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             repositorio.Incluir(notaFiscal);
 
@@ -91,7 +91,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
 
             documentoAdd.Setup(x => x.Add()).Returns(0);
 
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(principalDaPrimeiraLinha: false);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: false);
 
             repositorio.Incluir(notaFiscal);
 
@@ -105,7 +105,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.NotasFiscal
             var (repositorio, documentoAdd, _, _, xmlsLidos) = CriarRepositorioParaIncluir();
 
             documentoAdd.Setup(x => x.Add()).Returns(0);
-            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(principalDaPrimeiraLinha: true);
+            var notaFiscal = DadosDeNotaFiscalParaTeste.ObterNotaFiscalParaIncluir(comLinha: true);
 
             repositorio.Incluir(notaFiscal);
 

@@ -1,4 +1,4 @@
-using LinqToDB.Data;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.PreLancamentosContabil;

@@ -8,7 +8,8 @@ namespace Nampula.UI
     /// <summary>
     /// The add-on inside the SAP client. When the client's main window first shows, it connects to the
     /// company database and raises OnStartConnection, then OnStartCreateMenu; when the client shuts
-    /// down it raises OnShutDown. A handler's exception goes to the status bar.
+    /// down it raises OnShutDown. A handler's exception goes to the status bar and ends the start: no
+    /// further start event is raised after it.
     /// The connection comes from the add-on's settings (appSettings: Server, DbServerType, CompanyDb,
     /// DbUser, DbPassword, UserName, IsHostedEnvironment), as the client would hand it over.
     /// </summary>
@@ -59,8 +60,8 @@ namespace Nampula.UI
             {
                 SetTextOnStatusBar(ex.Message);
             }
-            Raise(OnStartConnection);
-            Raise(OnStartCreateMenu);
+            if (Raise(OnStartConnection))
+                Raise(OnStartCreateMenu);
         }
 
         private static ConnectionParameter ReadConnectionParameter()
@@ -78,15 +79,17 @@ namespace Nampula.UI
             };
         }
 
-        private void Raise(ApplicationEventHandler handler)
+        private bool Raise(ApplicationEventHandler handler)
         {
             try
             {
                 handler?.Invoke(this, new ApplicationEventArgs());
+                return true;
             }
             catch (Exception ex)
             {
                 SetTextOnStatusBar(ex.Message);
+                return false;
             }
         }
 

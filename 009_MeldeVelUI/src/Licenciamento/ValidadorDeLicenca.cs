@@ -12,7 +12,9 @@ namespace MeldeVel.UI.Licenciamento;
 /// <summary>
 /// The add-on's licence check: builds the licence connection data from the client's connection
 /// and hands checking or initialising the licence to IValidadorDeLicenciamento, as the service's
-/// validator does from its own connection.
+/// validator does from its own connection. The add-on checks its licence only here, at the start
+/// (the service's jobs check each company's licence before their work), so the licence server is
+/// asked each time.
 /// </summary>
 public class ValidadorDeLicenca : IValidadorDeLicenca
 {
@@ -44,7 +46,7 @@ public class ValidadorDeLicenca : IValidadorDeLicenca
             NomeDoUsuarioSap = conexao.UserName,
             SevidorSld = string.Empty,
             NumeroDaInstalacao = informacaoDoSistema.NumeroDaInstalacao,
-            VerificarLicenca = false,
+            VerificarLicenca = true,
             EhHana = Connection.Instance.IsHana,
             NomeBancoDeDados = bancoDeDados,
             Servidor = conexao.Server,

@@ -3,7 +3,7 @@
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
 // LOCATE; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
-// CONSTRAINTS and PROCEDURES.
+// CONSTRAINTS and PROCEDURES; M_DATABASE, whose VERSION the licence check reads (PostgreSQL's).
 using System;
 using System.Data.Common;
 
@@ -22,6 +22,7 @@ namespace Sap.Data.Hana
             "indexes AS SELECT schemaname::varchar AS schema_name, tablename::varchar AS table_name, indexname::varchar AS index_name FROM pg_indexes",
             "constraints AS SELECT c.constraint_schema::varchar AS schema_name, c.table_name::varchar AS table_name, k.column_name::varchar AS column_name, c.constraint_name::varchar AS constraint_name, c.constraint_type = 'PRIMARY KEY' AS is_primary_key, c.constraint_type IN ('PRIMARY KEY', 'UNIQUE') AS is_unique_key FROM information_schema.table_constraints c LEFT JOIN information_schema.key_column_usage k USING (constraint_schema, constraint_name, table_name)",
             "procedures AS SELECT routine_schema::varchar AS schema_name, routine_name::varchar AS procedure_name FROM information_schema.routines",
+            "m_database AS SELECT current_setting('server_version')::varchar AS version",
         };
 
         public static void Criar(DbConnection conexao)

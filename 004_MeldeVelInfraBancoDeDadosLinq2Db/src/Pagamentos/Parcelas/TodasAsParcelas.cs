@@ -623,9 +623,9 @@ public partial class TodasAsParcelas : Repositorio<Parcela>, ITodasAsParcelas
 		  
                         MAX((Case    When T0.""TransType""='18' then T3.""Serial""
 							When T0.""TransType""='19' then T3.""Serial""
-                                                When T0.""TransType""='201' then CAST(T0.""BaseRef"" AS INT)
-							When T0.""TransType""='204' then CAST(T0.""BaseRef"" AS INT)
-                                                When T0.""TransType""='46' then CAST(T0.""BaseRef"" AS INT)
+                                                When T0.""TransType""='201' then T0.""BaseRef""
+							When T0.""TransType""='204' then T0.""BaseRef""
+                                                When T0.""TransType""='46' then T0.""BaseRef""
                                                 else
                                                 0
                                                 end)) As ""NumeroNota"", 	

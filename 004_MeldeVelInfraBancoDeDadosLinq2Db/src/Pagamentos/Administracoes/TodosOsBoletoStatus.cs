@@ -5,15 +5,16 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes;
 
 /// <summary>
-/// The slip statuses: the values of BoletoStatus, keyed by their code or by the code as text.
+/// The slip statuses that OBOE stores (those Boleto.BoeStatusEnum maps), keyed by their code or by
+/// the letter stored in OBOE.BoeStatus.
 /// </summary>
 public class TodosOsBoletoStatus : ITodosOsBoletoStatus
 {
-    private static IEnumerable<BoletoStatus> Todos() => Enum.GetValues(typeof(BoletoStatus)).Cast<BoletoStatus>();
+    private static IEnumerable<BoletoStatus> Todos() => new[] { BoletoStatus.Gerado, BoletoStatus.Pago, BoletoStatus.Cancelado };
 
     public List<KeyValuePair<int, string>> ObterTodos() =>
         Todos().Select(s => new KeyValuePair<int, string>((int)s, s.GetDescription())).ToList();
 
     public List<KeyValuePair<string, string>> ObterTodosString() =>
-        Todos().Select(s => new KeyValuePair<string, string>(((int)s).ToString(), s.GetDescription())).ToList();
+        Todos().Select(s => new KeyValuePair<string, string>(new Boleto { BoeStatusEnum = s }.BoeStatus, s.GetDescription())).ToList();
 }

@@ -63,8 +63,15 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
         public string Dimensao5 { get; set; }
         public string Projeto { get; set; }
         public string ChaveDeAcesso { get; set; }
-        public int CodigoDoStatusDaParcela { get; set; }
-        public StatusDaParcela Status { get; set; }
+        /// <summary>
+        /// The status as the instalment query gives it: 'Aberto' or 'Fechado'.
+        /// </summary>
+        public string CodigoDoStatusDaParcela { get; set; }
+        public StatusDaParcela Status
+        {
+            get => CodigoDoStatusDaParcela == nameof(StatusDaParcela.Fechado) ? StatusDaParcela.Fechado : StatusDaParcela.Aberto;
+            set => CodigoDoStatusDaParcela = value.ToString();
+        }
         public int CodigoDoPagamento { get; set; }
         public string Observacao { get; set; }
         public string CodigoDeBarras { get; set; }

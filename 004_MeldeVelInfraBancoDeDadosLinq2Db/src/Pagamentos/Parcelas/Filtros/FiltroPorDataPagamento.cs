@@ -11,8 +11,9 @@ public class FiltroPorDataPagamento : IFiltroPorDataPagamento
 
     public Expression<Func<Parcela, bool>> ObterExpressaoLambdaParaFiltro()
     {
+        // With no date the predicate accepts every instalment.
         if (DataDeInicio == null && DataDeTermino == null)
-            return null;
+            return e => true;
 
         if (DataDeTermino == null)
             return e => e.DataPagamento >= DataDeInicio;

@@ -14,6 +14,10 @@ public class FiltroPorPagamentoVinculado : IFiltroPorPagamentoVinculado
         if (ComPagamentoVinculado)
             return e => e.CodigoDoPagamento > 0;
 
-        return e => e.CodigoDoPagamento == 0;
+        // As the query's form (CodigoDoPagamento compared with null), it matches no instalment.
+        if (SemPagamentoVinculado)
+            return e => (int?)e.CodigoDoPagamento == null;
+
+        return null;
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parcelas.Filtros;
 
@@ -11,7 +12,17 @@ public class FiltroPorStatusDaParcela : IFiltroPorStatusDaParcela
 
     public Expression<Func<Parcela, bool>> ObterExpressaoLambdaParaFiltro()
     {
-        var codigoDoStatus = new Parcela { Status = ParcelasAbertas ? StatusDaParcela.Aberto : StatusDaParcela.Fechado }.CodigoDoStatusDaParcela;
-        return e => e.CodigoDoStatusDaParcela == codigoDoStatus;
+        // Open and closed together are joined with OR; neither flag adds no condition.
+        Expression<Func<Parcela, bool>> expressao = null;
+
+        if (ParcelasAbertas)
+            expressao = e => e.Status == StatusDaParcela.Aberto;
+
+        if (ParcelasFechadas)
+            expressao = expressao == null
+                ? e => e.Status == StatusDaParcela.Fechado
+                : expressao.CombinarComAClausulaOr(e => e.Status == StatusDaParcela.Fechado);
+
+        return expressao;
     }
 }

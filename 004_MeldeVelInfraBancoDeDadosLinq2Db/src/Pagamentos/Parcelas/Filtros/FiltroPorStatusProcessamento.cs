@@ -11,8 +11,9 @@ public class FiltroPorStatusProcessamento : IFiltroStatusProcessamento
 
     public Expression<Func<Parcela, bool>> ObterExpressaoLambdaParaFiltro()
     {
+        // With no status the predicate accepts every instalment.
         if (StatusProcessamento == null || !StatusProcessamento.Any())
-            return null;
+            return e => true;
 
         var codigos = StatusProcessamento.Select(status => (int)status).ToList();
         return e => codigos.Contains(e.StatusProcessamento);

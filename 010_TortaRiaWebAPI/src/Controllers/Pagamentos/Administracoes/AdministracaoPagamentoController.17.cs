@@ -316,7 +316,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 CodigoDoTipoDeDocumento = parcelaCliente.CodigoDoTipoDeDocumento,
                 DescricaoTipoDeDocumento = parcelaCliente.DescricaoTipoDeDocumento,
                 NumeroDaParcela = parcelaCliente.NumeroDaParcela.To<short>(),
-                CodigoDoStatusDaParcela = (int)(parcelaCliente.Status == MeldeVel.Dominio.Pagamentos.ParcelaClientes.StatusDaParcelaCliente.Fechado ? StatusDaParcela.Fechado : StatusDaParcela.Aberto),
+                CodigoDoStatusDaParcela = parcelaCliente.CodigoDoStatusDaParcela,
                 ValorParcela = parcelaCliente.ValorParcela,
                 SaldoParcela = parcelaCliente.SaldoParcela,
                 TotalAPagar = parcelaCliente.TotalAPagar,

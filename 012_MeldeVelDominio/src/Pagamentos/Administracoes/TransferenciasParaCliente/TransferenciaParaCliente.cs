@@ -52,7 +52,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente
         public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao SituacaoEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoSituacao)Situacao; set => Situacao = (int)value; }
         public int Status { get; set; }
         public int TipoDeTransfrencia { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TiposDeTransferenciaEnum { get => (MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum)TipoDeTransfrencia; set => TipoDeTransfrencia = (int)value; }
         public string Usuario { get; set; }
         public decimal ValorDaTransferencia { get; set; }
         // Captions for the screens, filled by PreencherCombos; not stored.

@@ -1,3 +1,4 @@
+using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.DDAs;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores;
 
@@ -13,7 +14,7 @@ public class TodosStatusDaDda : ITodosStatusDda
     {
         return Enum.GetValues(typeof(EnumDdaTipoStatus))
             .Cast<EnumDdaTipoStatus>()
-            .Select(status => new StatusDaDda { Codigo = (int)status, Descricao = status.ToString() })
+            .Select(status => new StatusDaDda { Codigo = (int)status, Descricao = status.GetDescription() })
             .ToList();
     }
 }

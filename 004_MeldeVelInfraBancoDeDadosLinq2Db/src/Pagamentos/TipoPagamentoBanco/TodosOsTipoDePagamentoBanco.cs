@@ -1,3 +1,4 @@
+using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.TipoPagamentoBanco;
@@ -14,6 +15,6 @@ public class TodosOsTipoDePagamentoBanco : ITodosOsTipoDePagamentoBanco
     public List<TipoDePagamentoBanco> ObterTodos() =>
         Enum.GetValues(typeof(TipoDePagamentoBancoEnum))
             .Cast<TipoDePagamentoBancoEnum>()
-            .Select(t => new TipoDePagamentoBanco { Codigo = (int)t, Descricao = t.ToString() })
+            .Select(t => new TipoDePagamentoBanco { Codigo = (int)t, Descricao = t.GetDescription() })
             .ToList();
 }

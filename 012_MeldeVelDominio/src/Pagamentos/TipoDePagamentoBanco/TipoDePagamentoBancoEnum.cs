@@ -6,7 +6,9 @@ namespace MeldeVel.Dominio.Pagamentos.TipoDePagamentoBanco
     public enum TipoDePagamentoBancoEnum
     {
         Fornecedor = 1,
+        [System.ComponentModel.Description("Salário")]
         Salarios = 2,
+        [System.ComponentModel.Description("Benefício")]
         Beneficio = 3,
         Tributo = 4,
         Cliente = 5,

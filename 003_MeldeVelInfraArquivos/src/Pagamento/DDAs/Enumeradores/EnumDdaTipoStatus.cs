@@ -5,6 +5,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Enumeradores
     /// </summary>
     public enum EnumDdaTipoStatus
     {
+        [System.ComponentModel.Description("Não vinculado")]
         NaoVinculado = 0,
         Vinculado = 1,
         Cancelado = 2,

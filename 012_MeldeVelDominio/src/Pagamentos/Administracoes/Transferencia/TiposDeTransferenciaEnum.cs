@@ -7,11 +7,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
     /// </summary>
     public enum TiposDeTransferenciaEnum
     {
-        [Description("Nenhum")]
+        [Description("Não Definido")]
         Nenhum = 0,
-        [Description("Crédito em Conta")]
+        [Description("Credito em Conta")]
         CreditoEmConta = 1,
-        [Description("DOC")]
+        [Description("DOC COMPE")]
         DOC = 2,
         [Description("TED CIP")]
         TED_CIP = 3,
@@ -27,9 +27,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia
         PIX = 8,
         [Description("Pix QR Code")]
         PIX_QRCODE = 9,
-        [Description("Pix Transferência no Próprio Banco")]
+        [Description("PIX Transf. Próprio Banco")]
         PIXTransferenciaProprioBanco = 10,
-        [Description("Pix Transferência para Outro Banco")]
+        [Description("PIX Transf. Outro Banco")]
         PIXTransferenciaOutroBanco = 11,
         [Description("Boleto")]
         Boleto = 12,

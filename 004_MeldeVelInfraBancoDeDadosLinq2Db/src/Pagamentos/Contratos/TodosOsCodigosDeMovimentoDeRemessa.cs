@@ -1,5 +1,6 @@
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB.Mapping;
@@ -29,7 +30,13 @@ public class TodosOsCodigosDeMovimentoDeRemessa : Repositorio<CodigoDeMovimentoD
             .Property(c => c.Descricao);
     }
 
-    public List<CodigoDeMovimentoDeRemessa> ObterTodos() => ObterTodos(_empresaLogada.CompanyDb).OrderBy(c => c.Codigo).ToList();
+    /// <summary>
+    /// The stored codes and, first, the plain inclusion (-1, CodigoMovimentoRemessaEnum.InclusaoDePagamento),
+    /// which contracts store and the table's seeds do not hold.
+    /// </summary>
+    public List<CodigoDeMovimentoDeRemessa> ObterTodos() =>
+        ObterTodos(_empresaLogada.CompanyDb).Prepend(new CodigoDeMovimentoDeRemessa { Codigo = (int)CodigoMovimentoRemessaEnum.InclusaoDePagamento, Descricao = "Inclusão de Pagamento" })
+            .OrderBy(c => c.Codigo).ToList();
 
     public List<KeyValuePair<int, string>> ObterTodosChavesDeValores() =>
         ObterTodos().Select(c => new KeyValuePair<int, string>(c.Codigo, c.Descricao)).ToList();

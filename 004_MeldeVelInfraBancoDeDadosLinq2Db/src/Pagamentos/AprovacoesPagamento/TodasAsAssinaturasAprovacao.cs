@@ -29,11 +29,20 @@ public class TodasAsAssinaturasAprovacao : Repositorio<AssinaturasAprovacao>, IT
 
     public List<AssinaturasAprovacao> ObterTodos() => ObterTodos(_empresaLogada.CompanyDb);
 
+    /// <summary>
+    /// The signatures on the document, or of the user, of that code or name.
+    /// </summary>
     public List<AssinaturasAprovacao> ObterPor(string codigoDaOrdemDePagamento) =>
-        ObterPor(_empresaLogada.CompanyDb, a => a.CodigoDocumento == codigoDaOrdemDePagamento);
+        ObterPor(_empresaLogada.CompanyDb, a => a.CodigoDocumento == codigoDaOrdemDePagamento || a.NomeUsuario == codigoDaOrdemDePagamento);
 
-    public List<AssinaturasAprovacao> ObterPor(List<string> codigosDosDocumentos, string usuario) =>
-        ObterPor(_empresaLogada.CompanyDb, a => codigosDosDocumentos.Contains(a.CodigoDocumento) && a.NomeUsuario == usuario);
+    /// <summary>
+    /// An empty document list filters by the user alone.
+    /// </summary>
+    public List<AssinaturasAprovacao> ObterPor(List<string> codigosDosDocumentos, string usuario)
+    {
+        var todosOsDocumentos = codigosDosDocumentos == null || codigosDosDocumentos.Count == 0;
+        return ObterPor(_empresaLogada.CompanyDb, a => (todosOsDocumentos || codigosDosDocumentos.Contains(a.CodigoDocumento)) && a.NomeUsuario == usuario);
+    }
 
     public void Incluir(AssinaturasAprovacao assinatura) => Incluir(_empresaLogada.CompanyDb, assinatura);
 

@@ -10,10 +10,10 @@ public class FiltroDdaPorServicoVinculoAutomatico : IFiltroDdaPorServicoVinculoA
 
     public Expression<Func<Dda, bool>> ObterExpressaoLambdaParaFiltro()
     {
-        // The linking service takes the titles marked to be linked automatically; otherwise no condition.
+        // The linking service takes the titles it has not processed yet; otherwise no condition.
         if (ProcessoDdaServicoEnum != ProcessoDdaServicoEnum.ServicoVinculo)
             return null;
 
-        return e => e.VinculoAutomaticoServico;
+        return e => !e.VinculoAutomaticoServico;
     }
 }

@@ -10,7 +10,10 @@ public class FiltroParcelasClientePorBloqueioDePagamento : IFiltroParcelasClient
 
     public Expression<Func<ParcelaCliente, bool>> ObterExpressaoLambdaParaFiltro()
     {
-        var bloqueio = FiltrasBloqueioDePagamento ? "Y" : "N";
-        return e => e.CodigoBloqueioPagamento == bloqueio;
+        // Filtering the blocked instalments in keeps them all; otherwise only unblocked ones stay.
+        if (FiltrasBloqueioDePagamento)
+            return null;
+
+        return e => e.CodigoBloqueioPagamento == "N";
     }
 }

@@ -11,15 +11,16 @@ public class FiltroParcelasClientePorDataLancamento : IFiltroParcelasClientePorD
 
     public Expression<Func<ParcelaCliente, bool>> ObterExpressaoLambdaParaFiltro()
     {
+        // The customer instalments' posting range is checked on their document date.
         if (DataDeInicio == null && DataDeTermino == null)
             return null;
 
         if (DataDeTermino == null)
-            return c => c.DataLancamento >= DataDeInicio;
+            return c => c.DataDocumento >= DataDeInicio;
 
         if (DataDeInicio == null)
-            return c => c.DataLancamento <= DataDeTermino;
+            return c => c.DataDocumento <= DataDeTermino;
 
-        return c => c.DataLancamento >= DataDeInicio && c.DataLancamento <= DataDeTermino;
+        return c => c.DataDocumento >= DataDeInicio && c.DataDocumento <= DataDeTermino;
     }
 }

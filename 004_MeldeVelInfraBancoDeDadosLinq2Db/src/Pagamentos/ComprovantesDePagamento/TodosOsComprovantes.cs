@@ -548,7 +548,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
       ParceiroContato terceiro = null;
       if (boe.BeneficiarioDePagamento > 0)
       {
-        terceiro = _todosOsParceiroContato.ObterPor(boe.BeneficiarioDePagamento, _empresaLogada.CompanyDb);
+        terceiro = _todosOsParceiroContato.ObterPor(boe.BeneficiarioDePagamento, null);
         // ObterPor's result is used without a null check, so a BeneficiarioDePagamento greater
         // than zero must point to an existing contact.
         if (!string.IsNullOrEmpty(terceiro.CnpjCpfAutorizado))
@@ -924,7 +924,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
       {
         CodigoBanco = transferenciaEntreConta.SacadoBancoCodigo,
         NomeDoBanco = transferenciaEntreConta.SacadoBancoNome,
-        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.Transferencia)?.Description,
+        MeioDePagamento = _todoOsEnumeradores.ObterTodos<TiposDeMeioPagamento>().FirstOrDefault(c => c.ID == TiposDeMeioPagamento.TransferenciaEntreContas)?.Description,
         NomePagador = pagador.NomeDaFilial,
         CpfcnpjPagador = pagadorCpf + " " + pagadorCnpj,
         BancoPagador = transferenciaEntreConta.SacadoBancoCodigo + " - " + transferenciaEntreConta.SacadoBancoNome,

@@ -47,13 +47,24 @@ public class TodasAsEmpresaLocalCertificado : Repositorio<EmpresaLocalCertificad
     }
 
     /// <summary>
-    /// Loads the certificate from its stored file (the one in memory when the entity carries it).
+    /// Loads the certificate from its stored file (the one in memory when the entity carries it),
+    /// written to the temporary folder under its name, and fills the entity's serial number,
+    /// subject and, when it has none, expiry from it; none without a stored file.
     /// </summary>
     public object CarregarX509Certificado(EmpresaLocalCertificado empresaCertificado)
     {
-        var arquivo = empresaCertificado.ArquivoCobranca ?? _todosOsDeArquivosCobranca.ObterPor(empresaCertificado.ArquivoId)
-                      ?? throw new InvalidOperationException($"Arquivo do certificado {empresaCertificado.NomeDoArquivo} não encontrado.");
-        return new X509Certificate2(arquivo.Conteudo, CryptoHelper.DecryptStringAndNotError(empresaCertificado.SenhaCertificado),
+        var arquivo = empresaCertificado.ArquivoCobranca
+                      ?? (empresaCertificado.ArquivoId > 0 ? _todosOsDeArquivosCobranca.ObterPor(empresaCertificado.ArquivoId) : null);
+        if (arquivo is null)
+            return null;
+
+        var caminho = _todosOsDeArquivosCobranca.Exportar(arquivo, Path.GetTempPath(), true, false);
+        var certificado = new X509Certificate2(caminho, CryptoHelper.DecryptStringAndNotError(empresaCertificado.SenhaCertificado),
             X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
+        empresaCertificado.SerieCertificado = certificado.SerialNumber;
+        empresaCertificado.Certificado = certificado.Subject;
+        if (empresaCertificado.DataDeExpiracao == DateTime.MinValue)
+            empresaCertificado.DataDeExpiracao = certificado.NotAfter;
+        return certificado;
     }
 }

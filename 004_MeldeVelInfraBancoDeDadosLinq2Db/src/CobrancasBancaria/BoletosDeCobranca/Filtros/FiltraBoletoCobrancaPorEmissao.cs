@@ -11,16 +11,16 @@ public class FiltraBoletoCobrancaPorEmissao : IFiltraBoletoCobrancaPorEmissao
 
     public Expression<Func<BoletoDeCobranca, bool>> ObterExpressaoParaFiltro()
     {
-        // The slip is issued on the day it is generated (DataEmissao is the invoice's date).
+        // The issue date is the document's date (the posting date has its own filter).
         if (DataDeInicio == null && DataDeTermino == null)
             return null;
 
         if (DataDeTermino == null)
-            return e => e.DataGeracaoBoleto >= DataDeInicio;
+            return e => e.DataDocumento >= DataDeInicio;
 
         if (DataDeInicio == null)
-            return e => e.DataGeracaoBoleto <= DataDeTermino;
+            return e => e.DataDocumento <= DataDeTermino;
 
-        return e => e.DataGeracaoBoleto >= DataDeInicio && e.DataGeracaoBoleto <= DataDeTermino;
+        return e => e.DataDocumento >= DataDeInicio && e.DataDocumento <= DataDeTermino;
     }
 }

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca.Filtros;
+using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca.Filtros;
 
@@ -13,6 +14,8 @@ public class FiltraBoletoCobrancaPorInscricaoParceiro : IFiltraBoletoCobrancaPor
         if (string.IsNullOrEmpty(InscricaoParceiro))
             return null;
 
-        return e => e.InscricaoParceiro == InscricaoParceiro;
+        // The slip keeps the document with its mask; both sides are compared in digits.
+        var inscricao = InscricaoParceiro.RemovaSimbolos();
+        return e => e.InscricaoParceiro.Replace(".", "").Replace("/", "").Replace("-", "") == inscricao;
     }
 }

@@ -42,26 +42,51 @@ public class TodosOsBoletoDeCobrancaParcela : Repositorio<BoletoDeCobrancaParcel
         var linhas = Executar(Banco, db =>
             (from parcela in ObterTabela(db)
              join boleto in ObterTabela<BoletoDeCobranca>(db) on parcela.BoletoId equals boleto.Codigo
-             where empresaIds.Contains(parcela.EmpresaId) && tipos.Contains(parcela.TipoDocumento) && documentos.Contains(parcela.DocumentoId)
+             where empresaIds.Contains(boleto.EmpresaId) && tipos.Contains(parcela.TipoDocumento) && documentos.Contains(parcela.DocumentoId)
                    && statusIds.Contains(boleto.Status) && parcelasIds.Contains(parcela.Parcela)
-             select new { parcela, boleto.Status }).ToList());
+             select new { parcela, boleto.Status, boleto.EmpresaId }).ToList());
 
         // The type and entry lists are filtered apart in SQL; only the pairs asked for are kept.
         return linhas.Where(l => pares.Contains((l.parcela.TipoDocumento, l.parcela.DocumentoId)))
             .Select(l =>
             {
                 l.parcela.Status = l.Status;
+                l.parcela.EmpresaId = l.EmpresaId;
                 return l.parcela;
             }).ToList();
     }
 
-    public List<BoletoDeCobrancaParcela> ObterPor(int boletoId) => ObterPor(Banco, p => p.BoletoId == boletoId);
+    public List<BoletoDeCobrancaParcela> ObterPor(int boletoId) => ObterComAEmpresaDoBoleto(p => p.BoletoId == boletoId);
 
-    public List<BoletoDeCobrancaParcela> ObterPor(List<int> boletosIds) => ObterPor(Banco, p => boletosIds.Contains(p.BoletoId));
+    public List<BoletoDeCobrancaParcela> ObterPor(List<int> boletosIds) => ObterComAEmpresaDoBoleto(p => boletosIds.Contains(p.BoletoId));
 
     public void Incluir(List<BoletoDeCobrancaParcela> parcelas) => parcelas.ForEach(p => p.Id = Convert.ToInt32(IncluirComIdentity(Banco, p)));
 
+    /// <summary>
+    /// The installment's company is its slip's.
+    /// </summary>
     public bool ExiesteBoletoParaDocumentoEEmpresa(int empresaId, IdDoDocumento idDoDocumento, int parcelaId) =>
-        ExecutarComTabela(Banco, tabela => tabela.Any(p => p.EmpresaId == empresaId && p.TipoDocumento == idDoDocumento.TipoDoDocumento
-                                                        && p.DocumentoId == idDoDocumento.DocumentoId && p.Parcela == parcelaId));
+        Executar(Banco, db =>
+            (from parcela in ObterTabela(db)
+             join boleto in ObterTabela<BoletoDeCobranca>(db) on parcela.BoletoId equals boleto.Codigo
+             select new { parcela, boleto.EmpresaId })
+            .Any(l => l.EmpresaId == empresaId && l.parcela.TipoDocumento == idDoDocumento.TipoDoDocumento
+                      && l.parcela.DocumentoId == idDoDocumento.DocumentoId && l.parcela.Parcela == parcelaId));
+
+    /// <summary>
+    /// The installments with their slip's company (an installment without a slip keeps its own).
+    /// </summary>
+    private List<BoletoDeCobrancaParcela> ObterComAEmpresaDoBoleto(System.Linq.Expressions.Expression<Func<BoletoDeCobrancaParcela, bool>> filtro) =>
+        Executar(Banco, db =>
+        {
+            var boletos = ObterTabela<BoletoDeCobranca>(db);
+            return (from parcela in ObterTabela(db).Where(filtro)
+                    from boleto in boletos.Where(b => b.Codigo == parcela.BoletoId).DefaultIfEmpty()
+                    select new { parcela, EmpresaId = (int?)boleto.EmpresaId }).ToList();
+        })
+        .Select(l =>
+        {
+            l.parcela.EmpresaId = l.EmpresaId ?? l.parcela.EmpresaId;
+            return l.parcela;
+        }).ToList();
 }

@@ -31,7 +31,14 @@ public class TodosOsBoletosImportacao : Repositorio<BoletosImportacao>, ITodosOs
 
     public BoletosImportacao ObterPor(int codigo) => ObterSimplesPor(Banco, b => b.Codigo == codigo);
 
-    public BoletosImportacao ObterPor(string nomeArquivo) => ObterSimplesPor(Banco, b => b.NomeArquivo == nomeArquivo);
+    /// <summary>
+    /// The import of the file name in any case.
+    /// </summary>
+    public BoletosImportacao ObterPor(string nomeArquivo)
+    {
+        var nome = nomeArquivo?.ToUpper();
+        return ObterSimplesPor(Banco, b => b.NomeArquivo.ToUpper() == nome);
+    }
 
     /// <summary>
     /// The imports made on the day given.
@@ -52,7 +59,9 @@ public class TodosOsBoletosImportacao : Repositorio<BoletosImportacao>, ITodosOs
     public List<BoletosImportacao> ObterPor(List<int> codigos, StatusBoletoImportacaoEnum status)
     {
         var codigoDoStatus = (int)status;
-        return ObterPor(Banco, b => codigos.Contains(b.Codigo) && b.CodigoStatus == codigoDoStatus);
+        // An empty code list filters no code.
+        var todosOsCodigos = codigos == null || !codigos.Any();
+        return ObterPor(Banco, b => (todosOsCodigos || codigos.Contains(b.Codigo)) && b.CodigoStatus == codigoDoStatus);
     }
 
     public int Incluir(BoletosImportacao boletosImportacao)

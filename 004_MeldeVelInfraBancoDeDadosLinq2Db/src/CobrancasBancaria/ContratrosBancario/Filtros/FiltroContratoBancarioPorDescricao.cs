@@ -13,6 +13,6 @@ public class FiltroContratoBancarioPorDescricao : IFiltroContratoBancarioPorDesc
         if (string.IsNullOrEmpty(Descricao))
             return null;
 
-        return e => e.Descricao == Descricao;
+        return e => e.Descricao.Contains(Descricao);
     }
 }

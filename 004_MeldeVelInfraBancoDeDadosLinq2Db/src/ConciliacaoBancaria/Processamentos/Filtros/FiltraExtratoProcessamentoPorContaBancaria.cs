@@ -10,10 +10,8 @@ public class FiltraExtratoProcessamentoPorContaBancaria : IFiltraExtratoProcessa
 
     public Expression<Func<ExtratoProcessamento,Boolean>> ObterExpressaoLambdaParaFiltro()
     {
-        if (string.IsNullOrEmpty(ContaBancaria))
-            return null;
-
-        // A statement belongs to the account of its description.
-        return e => e.Descricao.Contains(ContaBancaria);
+        // The statement has no account of its own: the repository matches ContaBancaria on the
+        // accounts of the statement's lines.
+        return null;
     }
 }

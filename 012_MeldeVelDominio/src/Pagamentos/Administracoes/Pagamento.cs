@@ -1,5 +1,13 @@
+using LinqToDB.Mapping;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
+    /// <summary>
+    /// The add-on's payment table, which the repositories of slips, receipts and instalments also
+    /// read by this entity; every member but the instalments and the status text is a column, Codigo
+    /// the identity key.
+    /// </summary>
+    [Table(Name = "IV_IB_Pagamento", IsColumnAttributeRequired = false)]
     public class Pagamento
     {
         public int StatusId { get; set; }
@@ -14,6 +22,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string CentrosDeCusto { get; set; }
         public string ChavePix { get; set; }
         public string CnpjContribuinte { get; set; }
+        [Column(IsPrimaryKey = true, IsIdentity = true)]
         public long Codigo { get; set; }
         public string CodigoBanco { get; set; }
         public string CodigoBarras { get; set; }
@@ -66,6 +75,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public string PaisDoBanco { get; set; }
         public string ParceiroCodigo { get; set; }
         public string ParceiroNome { get; set; }
+        [NotColumn]
         public List<MeldeVel.Dominio.Pagamentos.Administracoes.PagamentoParcela> Parcelas { get; set; }
         public bool PermitirRiscoSacado { get; set; }
         public decimal PrcDescAntecip1 { get; set; }
@@ -78,6 +88,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public int SegmentoDoBoleto { get; set; }
         public string SerieStr { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus Status { get; set; }
+        [NotColumn]
         public string StatusStr { get; set; }
         public decimal TaxaAntecipacao { get; set; }
         public int TipoBoleto { get; set; }

@@ -1,7 +1,15 @@
+using LinqToDB.Mapping;
+
 namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
+    /// <summary>
+    /// The instalments each payment settles, which the instalment repository also reads by this
+    /// entity; every member but NumeroDaNota and VariacaoCambial is a column.
+    /// </summary>
+    [Table(Name = "IV_IB_PagamentoParcela", IsColumnAttributeRequired = false)]
     public class PagamentoParcela
     {
+        [Column(IsPrimaryKey = true, IsIdentity = true)]
         public int Codigo { get; set; }
         public long PagamentoCodigo { get; set; }
         public string ChaveDeAcesso { get; set; }
@@ -23,6 +31,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public int LancamentoRiscoSacadoId { get; set; }
         public string LinhaDigitavel { get; set; }
         public string Moeda { get; set; }
+        [NotColumn]
         public string NumeroDaNota { get; set; }
         public string NumeroNota { get; set; }
         public string ObervacoesDoDiario { get; set; }
@@ -50,6 +59,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public decimal ValorPago { get; set; }
         public decimal ValorParcela { get; set; }
         public decimal ValorTotalJurosMora { get; set; }
+        [NotColumn]
         public decimal VariacaoCambial { get; set; }
     }
 }

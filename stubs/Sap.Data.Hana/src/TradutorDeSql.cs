@@ -21,7 +21,10 @@
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b;
 // - UPDATE t [a] SET a.c = ... -> SET c = ... (PostgreSQL names no table in the SET list), and
-//   UPDATE t a SET ... FROM t a [INNER] JOIN u b ON x [WHERE w] -> UPDATE t a SET ... FROM u b WHERE (x) [AND (w)].
+//   UPDATE t a SET ... FROM t a [INNER] JOIN u b ON x [WHERE w] -> UPDATE t a SET ... FROM u b WHERE (x) [AND (w)];
+// - UPDATE a SET ... FROM u b [INNER] JOIN t a ON x [JOIN v c ON y] [WHERE w], the target named by its alias in
+//   the joins (the payment migrations 20160922105501 and 20230313142159 send it) -> UPDATE t a SET ... FROM u b,
+//   v c WHERE (x) AND (y) [AND (w)].
 // DUMMY, the HANA functions and the catalog views are objects instead (ObjetosDoHana).
 using System;
 using System.Collections.Generic;
@@ -66,6 +69,9 @@ namespace Sap.Data.Hana
         private static readonly Regex ListaDoSet = new Regex(@"^(\s*UPDATE\s[\s\S]*?\bSET\s)([\s\S]*?)(?=\b(?:FROM|WHERE)\b|$)", Opcoes);
         private static readonly Regex ColunaQualificada = new Regex(@"(^|,)(\s*)(?:" + Token + @"\s*\.\s*)+(" + Token + @"\s*=)", Opcoes);
         private static readonly Regex AutoJuncao = new Regex(@"^(\s*UPDATE\s+" + Nome + @"\s+(\w+)\s+SET\s[\s\S]*?)\bFROM\s+" + Nome + @"\s+\2\s+(?:INNER\s+)?JOIN\s+(" + Nome + @"\s+\w+)\s+ON\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
+        private static readonly Regex AlvoPeloApelido = new Regex(@"^(\s*UPDATE\s+)(\w+)(\s+SET\s[\s\S]*?)\bFROM\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
+        private static readonly Regex Juncao = new Regex(@"\s+(?:INNER\s+)?JOIN\s+", Opcoes);
+        private static readonly Regex ItemDaJuncao = new Regex(@"^(" + Nome + @")\s+(\w+)(?:\s+ON\s+([\s\S]+))?$", Opcoes);
         private static readonly Regex Qualificador = new Regex(@"(?<![\w"".\u0002])([A-Za-z_]\w*)(?=\s*\.\s*\u0001)", Opcoes);
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
@@ -110,7 +116,7 @@ namespace Sap.Data.Hana
                 }
             }
 
-            var resultado = texto.ToString();
+            var resultado = AtualizarPeloApelido(texto.ToString());
             var citados = new HashSet<string>(guardados.Where(g => g.StartsWith("\"")).Select(g => g.Trim('"')));
             resultado = TabelaSemAspas.Replace(resultado, m => m.Groups[2].Value.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) ? m.Value
                 : m.Groups[1].Value + (m.Groups[2].Success ? "\"" + m.Groups[2].Value.ToUpperInvariant() + "\"." : "") + "\"" + Citado(citados, m.Groups[3].Value) + "\"");
@@ -177,6 +183,24 @@ namespace Sap.Data.Hana
                 fim++;
             nome = sql.Substring(inicio, fim - inicio);
             return nome.Length > 0 && !char.IsDigit(nome[0]);
+        }
+
+        // UPDATE a SET ... FROM u b JOIN t a ON x ... -> UPDATE t a SET ... FROM u b WHERE (x) ...; inner joins only.
+        private static string AtualizarPeloApelido(string sql)
+        {
+            var m = AlvoPeloApelido.Match(sql);
+            if (!m.Success || Regex.IsMatch(m.Groups[4].Value, @"[()]|\b(?:LEFT|RIGHT|FULL|OUTER|CROSS)\b", Opcoes))
+                return sql;
+            var itens = Juncao.Split(m.Groups[4].Value.Trim()).Select(i => ItemDaJuncao.Match(i.Trim())).ToList();
+            var alvo = itens.FindIndex(i => i.Success && i.Groups[2].Value.Equals(m.Groups[2].Value, StringComparison.OrdinalIgnoreCase));
+            if (itens.Count < 2 || alvo < 0 || itens.Any(i => !i.Success))
+                return sql;
+            var condicoes = itens.Where(i => i.Groups[3].Success).Select(i => "(" + i.Groups[3].Value.Trim() + ")").ToList();
+            if (m.Groups[5].Success)
+                condicoes.Add("(" + m.Groups[5].Value.Trim() + ")");
+            return m.Groups[1].Value + itens[alvo].Groups[1].Value + " " + m.Groups[2].Value + m.Groups[3].Value
+                + "FROM " + string.Join(", ", itens.Where((i, n) => n != alvo).Select(i => i.Groups[1].Value + " " + i.Groups[2].Value))
+                + (condicoes.Count > 0 ? " WHERE " + string.Join(" AND ", condicoes) : "");
         }
 
         // DO BEGIN DECLARE n INT; ... :n ... EXEC '...'; END -> DO $$ DECLARE n INT; BEGIN ... n ... EXECUTE '...'; END $$

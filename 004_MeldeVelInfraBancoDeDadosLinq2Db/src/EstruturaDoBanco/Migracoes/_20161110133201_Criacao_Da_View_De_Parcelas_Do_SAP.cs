@@ -21,7 +21,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
         public override void Down()
         {
-            
+            // The later recreations leave the view in place; going below this version drops it.
+            Execute.Sql("DROP VIEW \"IV_IB_View_ParcelaDoSap\"");
         }
 
         #endregion

@@ -22,10 +22,12 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
         }
 
         /// <summary>
-        /// Down is empty, so rolling back leaves the recreated view as it is.
+        /// The later recreation leaves the view in place; going below this version drops it, as no
+        /// earlier migration has it.
         /// </summary>
         public override void Down()
         {
+            Execute.Sql("DROP VIEW \"IV_IB_View_ComprovanteDeCartaoSap\"");
         }
     }
 }

@@ -27,6 +27,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
 		public override void Down()
 		{
+			// The later recreations leave the view in place; going below this version drops it, as no
+			// earlier migration has it.
+			Execute.Sql("DROP VIEW \"IV_IB_View_ParcelaBaixadaDoSap\"");
 		}
 	}
 }

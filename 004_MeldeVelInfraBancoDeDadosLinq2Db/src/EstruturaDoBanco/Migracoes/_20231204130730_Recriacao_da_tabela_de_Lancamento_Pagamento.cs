@@ -19,8 +19,18 @@ public class _20231204130730_Recriacao_da_tabela_de_Lancamento_Pagamento : Migra
     /// </summary>
     public override void Up()
     {
+        // The copy is the table of 20230316150258 moved aside with CodigoContasPagar added; where no
+        // earlier step has made it (a fresh database), it is made here first.
+        var copia = $"Temple_{LancamentoPagamento}";
+        var semCopia = !Schema.Table(copia).Exists();
+        if (semCopia)
+        {
+            Rename.Table(LancamentoPagamento).To(copia);
+            Alter.Table(copia).AddColumn("CodigoContasPagar").AsInt32().Nullable();
+        }
+
         // The table is created only when it is missing. The copy below runs in both cases.
-        if (!Schema.Table(LancamentoPagamento).Exists())
+        if (semCopia || !Schema.Table(LancamentoPagamento).Exists())
         {
             // Codigo is an identity column, so rows copied in get new keys. They do not keep the
             // values they had in the temporary table.
@@ -39,8 +49,6 @@ public class _20231204130730_Recriacao_da_tabela_de_Lancamento_Pagamento : Migra
                 .WithColumn("CodigoContasPagar").AsInt32().Nullable();
         }
 
-        // The temporary table must still exist when this runs, or the statement fails and the
-        // migration stops.
         Execute.Sql(QueryMigracaoDados);
     }
 

@@ -3,7 +3,8 @@ using FluentMigrator;
 namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap;
 
 /// <summary>
-/// The outgoing payments, with the columns that the payables mappings and queries read.
+/// The outgoing payments, with the columns that the payables mappings and queries read (BoeAbs: the
+/// bill of exchange that View_ParcelaBaixadaDoSap joins).
 /// </summary>
 [Migration(20260101020003)]
 public class _20260101020003_OVPM_Criacao_de_Tabela : Migration
@@ -36,7 +37,8 @@ public class _20260101020003_OVPM_Criacao_de_Tabela : Migration
             .WithColumn("PrjCode").AsString(20).Nullable()
             .WithColumn("TransId").AsInt32().Nullable()
             .WithColumn("JrnlMemo").AsString(50).Nullable()
-            .WithColumn("AtcEntry").AsInt32().Nullable();
+            .WithColumn("AtcEntry").AsInt32().Nullable()
+            .WithColumn("BoeAbs").AsInt32().Nullable();
     }
 
     public override void Down()

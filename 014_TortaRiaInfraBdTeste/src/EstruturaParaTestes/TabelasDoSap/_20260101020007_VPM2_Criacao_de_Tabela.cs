@@ -4,7 +4,7 @@ namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap;
 
 /// <summary>
 /// The documents paid by each outgoing payment (OVPM), with the columns that the open-instalment queries of the
-/// payments read.
+/// payments and View_ParcelaBaixadaDoSap read (U_TipoDeJurosId: the add-on's user field, alphanumeric of 7).
 /// </summary>
 [Migration(20260101020007)]
 public class _20260101020007_VPM2_Criacao_de_Tabela : Migration
@@ -23,7 +23,8 @@ public class _20260101020007_VPM2_Criacao_de_Tabela : Migration
             .WithColumn("InstId").AsInt32().Nullable()
             .WithColumn("DocLine").AsInt32().Nullable()
             .WithColumn("SumApplied").AsDecimal(19, 6).Nullable()
-            .WithColumn("DcntSum").AsDecimal(19, 6).Nullable();
+            .WithColumn("DcntSum").AsDecimal(19, 6).Nullable()
+            .WithColumn("U_TipoDeJurosId").AsString(7).Nullable();
     }
 
     public override void Down()

@@ -2,8 +2,8 @@
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
-// LOCATE and YEAR; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES,
-// INDEXES, CONSTRAINTS and PROCEDURES; and = and <> between a text and an integer, which HANA
+// LOCATE, YEAR and DAYS_BETWEEN; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS,
+// SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES; and = and <> between a text and an integer, which HANA
 // compares as numbers (the payments' instalment queries compare JDT1's text TransType with -2 and
 // with the integer document type of the add-on's payment instalments).
 using System;
@@ -38,7 +38,9 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.locate(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos($1, $2)'; " +
                       "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; " +
                       // linq2db's SapHana provider sends YEAR(x) for DateTime.Year.
-                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::integer'; ";
+                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::integer'; " +
+                      // View_ParcelaBaixadaDoSap's HANA script sends DAYS_BETWEEN(d1, d2): the days from d1 to d2.
+                      "CREATE OR REPLACE FUNCTION public.days_between(timestamp, timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT $2::date - $1::date'; ";
             foreach (var (operador, funcao) in new[] { ("=", "hana_igual"), ("<>", "hana_diferente") })
                 sql += $"CREATE OR REPLACE FUNCTION public.{funcao}(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::numeric {operador} $2'; " +
                        $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 {operador} $2::numeric'; " +

@@ -31,6 +31,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
                                                     WHERE OBOE.""U_TipoMeioPagamento""={tipoFormaDePagamentoBoleto}
                                                     AND   OBOE.""BoeStatus"" ='{statusBoletoGerado}'");
 
+            // A fresh database never had these columns on the payments of the order (as in
+            // 20160825091630): nothing to copy or drop there.
+            if (!Schema.Table(ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("PagamentosDaOrdemDePagamento")).Column("Vencimento").Exists())
+                return;
+
             // This runs after the update above, so Vencimento picks up the newly filled
             // U_Vencimento. Bills of other media copy whatever U_Vencimento already held, which
             // may be NULL.

@@ -18,6 +18,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
         public override void Up()
         {
+            // A fresh database never had ValidarInscricaoTitularNoBanco (no mapping reads it):
+            // nothing to carry over.
+            if (!Schema.Table(NomeDaTabela).Column("ValidarInscricaoTitularNoBanco").Exists())
+                return;
+
             // The same SQL runs on each supported provider; providers matching neither guard skip
             // the update.
             IfDatabase(ConstantesDoBancoDados.SqlServerForMigration).Execute.Sql(_sqlUpdate);

@@ -349,11 +349,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes.Boletos
 
         /// <summary>
         /// True when at least one slip with BoeStatus "P" is joined to a payment whose situation is
-        /// neither cancelled nor apportioned (Rateio). Slips without a matching Pagamento row are never counted.
+        /// neither settled (Liquidado) nor apportioned (Rateio). Slips without a matching Pagamento row are never counted.
         /// </summary>
         public bool ExisteBoletosEmAberto()
         {   
-            var situacaoNaoPermitida = new List<BoletoSituacao> { BoletoSituacao.Cancelado, BoletoSituacao.Rateio };
+            var situacaoNaoPermitida = new List<BoletoSituacao> { BoletoSituacao.Liquidado, BoletoSituacao.Rateio };
 
             return Executar(_empresaLogada.CompanyDb, db =>
             {

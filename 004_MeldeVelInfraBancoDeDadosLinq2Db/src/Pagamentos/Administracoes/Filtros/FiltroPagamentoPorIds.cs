@@ -13,6 +13,7 @@ public class FiltroPagamentoPorIds : IFiltroPagamentoPorIds
         if (ListaDeIds == null || !ListaDeIds.Any())
             return null;
 
-        return e => ListaDeIds.Contains(e.Codigo);
+        // The ids are the slips' keys, the same list that FiltroBoletoPorIds takes.
+        return e => ListaDeIds.Contains(e.BoletoId);
     }
 }

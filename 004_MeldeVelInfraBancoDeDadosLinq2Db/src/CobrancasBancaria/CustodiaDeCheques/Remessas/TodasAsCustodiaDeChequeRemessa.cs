@@ -32,8 +32,15 @@ public class TodasAsCustodiaDeChequeRemessa : Repositorio<CustodiaDeChequeRemess
     public List<CustodiaDeChequeRemessa> ObterPor(int contratoId, CustodiaDeChequeRemessaStatusEnum statusId) =>
         ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ContratoId == contratoId && r.Status == (int)statusId);
 
-    public List<CustodiaDeChequeRemessa> ObterPor(int contratoId, CustodiaDeChequeRemessaStatusEnum statusId, DateTime data) =>
-        ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ContratoId == contratoId && r.Status == (int)statusId && r.Data == data);
+    /// <summary>
+    /// The contract's remittances in the status made on the day of the date (whatever the time).
+    /// </summary>
+    public List<CustodiaDeChequeRemessa> ObterPor(int contratoId, CustodiaDeChequeRemessaStatusEnum statusId, DateTime data)
+    {
+        var inicio = data.Date;
+        var fim = inicio.AddDays(1);
+        return ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ContratoId == contratoId && r.Status == (int)statusId && r.Data >= inicio && r.Data < fim);
+    }
 
     /// <summary>
     /// Every non-null filter expression joined with AND; no usable filter gives every row.

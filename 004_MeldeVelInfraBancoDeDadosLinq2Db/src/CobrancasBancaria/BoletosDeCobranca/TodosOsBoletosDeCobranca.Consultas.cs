@@ -9,15 +9,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
     public partial class TodosOsBoletosDeCobranca
     {
         /// <summary>
-        /// Every slip as stored, together with one row for each document of a grouped slip (its
+        /// Every slip as stored, together with one row for each document the slip collects (its
         /// instalment rows): such a row is the slip with that instalment's document, document type
-        /// and instalment, so that filters by document also find the grouped slips. Union drops
-        /// repeated rows.
+        /// and instalment, so that filters by document also find the slips that group several.
+        /// Union drops repeated rows.
         /// </summary>
         private IQueryable<BoletoDeCobranca> ObterQueryBoletoComAgrupado(DataConnection db)
         {
             var agrupados = ObterTabela<BoletoDeCobranca>(db)
-                .Where(boe => boe.ParcelasAgrupadas)
                 .Join(ObterTabela<BoletoDeCobrancaParcela>(db), boe => boe.Codigo, parcela => parcela.BoletoId,
                     ObterProjecaoDoBoletoComODocumentoDaParcela(db));
 

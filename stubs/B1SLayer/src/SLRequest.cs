@@ -2,10 +2,10 @@
 // Service Layer resource. A body given as a string is sent as it is; any other object as JSON.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Flurl.Http;
+using Flurl.Http.Content;
 
 namespace B1SLayer
 {
@@ -65,34 +65,39 @@ namespace B1SLayer
                 }
                 catch (FlurlHttpException erro)
                 {
-                    throw await CriarSLExceptionAsync(erro).ConfigureAwait(false);
+                    // An answer without a Service Layer error body leaves the HTTP error as it is.
+                    var detalhes = await LerErroDoServidorAsync(erro).ConfigureAwait(false);
+                    if (detalhes == null)
+                        throw;
+
+                    throw new SLException(detalhes.Message.Value, detalhes, erro);
                 }
             }
         }
 
         /// <summary>
-        /// Reads the Service Layer error body; an answer without one keeps the HTTP error's message.
+        /// Reads the Service Layer error body; null when the answer holds none.
         /// </summary>
-        private static async Task<Exception> CriarSLExceptionAsync(FlurlHttpException erro)
+        private static async Task<SLErrorDetails> LerErroDoServidorAsync(FlurlHttpException erro)
         {
-            var detalhes = new SLErrorDetails { Message = new SLErrorMessage { Value = erro.Message } };
             try
             {
                 var corpo = await erro.GetResponseStringAsync().ConfigureAwait(false);
                 using var documento = JsonDocument.Parse(corpo);
                 var erroDoServidor = documento.RootElement.GetProperty("error");
-                detalhes.Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null;
                 var mensagem = erroDoServidor.GetProperty("message");
-                detalhes.Message = mensagem.ValueKind == JsonValueKind.Object
-                    ? new SLErrorMessage { Lang = mensagem.TryGetProperty("lang", out var idioma) ? idioma.GetString() : null, Value = mensagem.GetProperty("value").GetString() }
-                    : new SLErrorMessage { Value = mensagem.GetString() };
+                return new SLErrorDetails
+                {
+                    Code = erroDoServidor.TryGetProperty("code", out var codigo) ? codigo.ToString() : null,
+                    Message = mensagem.ValueKind == JsonValueKind.Object
+                        ? new SLErrorMessage { Lang = mensagem.TryGetProperty("lang", out var idioma) ? idioma.GetString() : null, Value = mensagem.GetProperty("value").GetString() }
+                        : new SLErrorMessage { Value = mensagem.GetString() }
+                };
             }
             catch (Exception)
             {
-                // The body was not a Service Layer error: the HTTP error's message stands.
+                return null;
             }
-
-            return new SLException(detalhes.Message.Value, detalhes, erro);
         }
 
         private static HttpContent CriarConteudo(object data)
@@ -100,8 +105,9 @@ namespace B1SLayer
             if (data == null)
                 return null;
 
+            // Flurl's CapturedStringContent keeps the body readable in its call log (HttpTest).
             var json = data as string ?? JsonSerializer.Serialize(data, data.GetType());
-            return new StringContent(json, Encoding.UTF8, "application/json");
+            return new CapturedStringContent(json, "application/json; charset=UTF-8");
         }
     }
 }

@@ -2,8 +2,11 @@
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
-// LOCATE; YEAR (linq2db's DateTime.Year, sent by 004's remittance lookup by year); the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS, SEQUENCES, INDEXES,
-// CONSTRAINTS and PROCEDURES.
+// LOCATE, YEAR and DAYS_BETWEEN; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS,
+// SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES; M_DATABASE, whose VERSION the licence check reads
+// (PostgreSQL's); and = and <> between a text and an integer, which HANA
+// compares as numbers (the payments' instalment queries compare JDT1's text TransType with -2 and
+// with the integer document type of the add-on's payment instalments).
 using System;
 using System.Data.Common;
 
@@ -22,6 +25,7 @@ namespace Sap.Data.Hana
             "indexes AS SELECT schemaname::varchar AS schema_name, tablename::varchar AS table_name, indexname::varchar AS index_name FROM pg_indexes",
             "constraints AS SELECT c.constraint_schema::varchar AS schema_name, c.table_name::varchar AS table_name, k.column_name::varchar AS column_name, c.constraint_name::varchar AS constraint_name, c.constraint_type = 'PRIMARY KEY' AS is_primary_key, c.constraint_type IN ('PRIMARY KEY', 'UNIQUE') AS is_unique_key FROM information_schema.table_constraints c LEFT JOIN information_schema.key_column_usage k USING (constraint_schema, constraint_name, table_name)",
             "procedures AS SELECT routine_schema::varchar AS schema_name, routine_name::varchar AS procedure_name FROM information_schema.routines",
+            "m_database AS SELECT current_setting('server_version')::varchar AS version",
         };
 
         public static void Criar(DbConnection conexao)
@@ -34,8 +38,17 @@ namespace Sap.Data.Hana
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +
                       "CREATE OR REPLACE FUNCTION public.to_binary(text) RETURNS bytea LANGUAGE sql IMMUTABLE AS 'SELECT convert_to($1, ''UTF8'')'; " +
                       "CREATE OR REPLACE FUNCTION public.locate(text, text) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT strpos($1, $2)'; " +
-                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::int'; " +
-                      "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; ";
+                      "CREATE OR REPLACE FUNCTION public.bintostr(bytea) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT convert_from($1, ''UTF8'')'; " +
+                      // linq2db's SapHana provider sends YEAR(x) for DateTime.Year.
+                      "CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(year FROM $1)::integer'; " +
+                      // View_ParcelaBaixadaDoSap's HANA script sends DAYS_BETWEEN(d1, d2): the days from d1 to d2.
+                      "CREATE OR REPLACE FUNCTION public.days_between(timestamp, timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT $2::date - $1::date'; ";
+            foreach (var (operador, funcao) in new[] { ("=", "hana_igual"), ("<>", "hana_diferente") })
+                sql += $"CREATE OR REPLACE FUNCTION public.{funcao}(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::numeric {operador} $2'; " +
+                       $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 {operador} $2::numeric'; " +
+                       $"DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '{operador}' AND oprleft = 'text'::regtype AND oprright = 'integer'::regtype) THEN " +
+                       $"CREATE OPERATOR public.{operador} (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.{funcao}); " +
+                       $"CREATE OPERATOR public.{operador} (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.{funcao}); END IF; END $$; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";
             // "SYS"."VIEWS" and the like, quoted as HANA names them, with their columns in upper case.

@@ -3,6 +3,7 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using MeldeVel.Infra.Tipos.Extensoes;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros;
@@ -38,13 +39,23 @@ public class TodosOsDadosFiscaisDoParceiro : Repositorio<DadosFiscaisDoParceiro>
 
     public List<DadosFiscaisDoParceiro> ObterTodosPor(string bancoDeDados = null) => ObterTodos(bancoDeDados ?? _empresaLogada.CompanyDb);
 
-    public List<DadosFiscaisDoParceiro> ObterPorCnpj(string cnpj, string bancoDeDados = null) =>
-        ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, d => d.Cnpj == cnpj);
+    /// <summary>
+    /// The CNPJ is compared in digits, however it is stored.
+    /// </summary>
+    public List<DadosFiscaisDoParceiro> ObterPorCnpj(string cnpj, string bancoDeDados = null)
+    {
+        var digitos = cnpj.RemovaSimbolos();
+        return ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, d => d.Cnpj.Replace(".", "").Replace("/", "").Replace("-", "") == digitos);
+    }
 
+    /// <summary>
+    /// The default row (no address) of each partner for the address type.
+    /// </summary>
     public List<DadosFiscaisDoParceiro> ObterTodosPor(List<string> codigosDosParceiros, TipoDeEnderecoEnum tipoDeEnderecoEnum, string bancoDeDados = null)
     {
         var tipo = tipoDeEnderecoEnum.ParaTipoEnderecoString();
-        return ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, d => codigosDosParceiros.Contains(d.CodigoDoParceiro) && d.CodigoDoTipoDeEndereco == tipo);
+        return ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, d => codigosDosParceiros.Contains(d.CodigoDoParceiro) && d.CodigoDoTipoDeEndereco == tipo
+                                                                       && (d.CodigoDoEndereco == null || d.CodigoDoEndereco == string.Empty));
     }
 
     public DadosFiscaisDoParceiro ObterPor(string codigoDoParceiro, TipoDeEnderecoEnum tipoDeEnderecoEnum, string bancoDeDados = null)

@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Integridade;
@@ -27,7 +28,50 @@ public class TodasAsRemessaCobrancaBoleto : Repositorio<RemessaCobrancaBoleto>, 
 
     private string Banco => _bancoDeDadosAddon.BancoDeDados;
 
-    public List<RemessaCobrancaBoleto> ObterPor(int remessaId) => ObterPor(Banco, b => b.RemessaId == remessaId);
+    /// <summary>
+    /// The remittance's slip links with the slip's data and the remittance's status filled (the
+    /// due date is the link's own).
+    /// </summary>
+    public List<RemessaCobrancaBoleto> ObterPor(int remessaId)
+    {
+        return Executar(Banco, db =>
+        {
+            var boletos = ObterTabela<BoletoDeCobranca>(db);
+            var remessas = ObterTabela<RemessaCobranca>(db);
+            var consulta = from vinculo in ObterTabela(db).Where(b => b.RemessaId == remessaId)
+                           from boleto in boletos.Where(b => b.Codigo == vinculo.BoletoId).DefaultIfEmpty()
+                           from remessa in remessas.Where(r => r.Codigo == vinculo.RemessaId).DefaultIfEmpty()
+                           select new { vinculo, boleto, RemessaStatus = (int?)remessa.Status };
+            return consulta.ToList().Select(r =>
+            {
+                var vinculo = r.vinculo;
+                vinculo.RemessaStatus = r.RemessaStatus ?? 0;
+                vinculo.DataVencimento = vinculo.BoletoVencimento;
+                if (r.boleto is null)
+                    return vinculo;
+                vinculo.BoletoStatus = r.boleto.Status;
+                vinculo.Situacao = r.boleto.Situacao;
+                vinculo.DataCriacao = r.boleto.DataGeracaoBoleto;
+                vinculo.ValorParcela = r.boleto.ValorDaParcela;
+                vinculo.NossoNumero = r.boleto.NossoNumero;
+                vinculo.NumeroDeControle = r.boleto.NumeroDeControle;
+                vinculo.DataDocumento = r.boleto.DataDocumento;
+                vinculo.EmpresaId = r.boleto.EmpresaId;
+                vinculo.TipoDeDocumento = r.boleto.TipoDeDocumento;
+                vinculo.DocumentoId = r.boleto.DocumentoId;
+                vinculo.SerialNota = r.boleto.SerialDaNf;
+                vinculo.ParcelaId = r.boleto.ParcelaId;
+                vinculo.ParceiroCodigo = r.boleto.ParceiroCodigo;
+                vinculo.ParceiroNome = r.boleto.ParceiroNome;
+                vinculo.LinhaDigitavel = r.boleto.LinhaDigitavel;
+                vinculo.DataEnvio = r.boleto.DataDeEnvio;
+                vinculo.ModalidadeId = r.boleto.ModalidadeId;
+                vinculo.Uf = r.boleto.Uf;
+                vinculo.ParcelasAgrupadas = r.boleto.ParcelasAgrupadas;
+                return vinculo;
+            }).ToList();
+        });
+    }
 
     /// <summary>
     /// The links of the slips given to remittances in the status given, with that status filled.

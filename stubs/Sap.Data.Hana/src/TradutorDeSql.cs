@@ -25,6 +25,7 @@
 // - UPDATE a SET ... FROM u b [INNER] JOIN t a ON x [JOIN v c ON y] [WHERE w], the target named by its alias in
 //   the joins (the payment migrations 20160922105501 and 20230313142159 send it) -> UPDATE t a SET ... FROM u b,
 //   v c WHERE (x) AND (y) [AND (w)].
+// - THEN T0."BaseRef" -> THEN CAST(T0."BaseRef" AS INTEGER) (TodasAsParcelas' integer "NumeroNota" CASE);
 // DUMMY, the HANA functions and the catalog views are objects instead (ObjetosDoHana).
 using System;
 using System.Collections.Generic;
@@ -76,6 +77,7 @@ namespace Sap.Data.Hana
         private static readonly Regex InicioDoBloco = new Regex(@"^\s*DO\s+BEGIN\b\s*", Opcoes);
         private static readonly Regex Declaracao = new Regex(@"^(?:DECLARE\s+[^;]+;\s*)+", Opcoes);
         private static readonly Regex Nulidade = new Regex(@"\s+(NOT\s+)?NULL\b", Opcoes);
+        private static readonly Regex ThenBaseRef = new Regex(@"\bTHEN\s+(T0\s*\.\s*)\u0001(\d+)\u0002", Opcoes);
         private static readonly Regex PadraoDaColuna = new Regex(@"\s+DEFAULT\s+(.+)$", Opcoes | RegexOptions.Singleline);
 
         /// <summary>The PostgreSQL text of a HANA command, and the parameter of each @pN it holds.</summary>
@@ -129,6 +131,11 @@ namespace Sap.Data.Hana
             resultado = Qualificador.Replace(resultado, m => citados.Contains(m.Value.ToUpperInvariant()) ? "\"" + m.Value.ToUpperInvariant() + "\"" : m.Value);
             resultado = BlocoAnonimo(resultado);
             resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
+
+            // TodasAsParcelas' "NumeroNota" CASE mixes OPCH."Serial" (integer) with JDT1."BaseRef" (text): HANA
+            // converts the text branch to the integer of the first, PostgreSQL refuses mixed CASE types.
+            resultado = ThenBaseRef.Replace(resultado, m => guardados[int.Parse(m.Groups[2].Value)] == "\"BaseRef\""
+                ? "THEN CAST(" + m.Groups[1].Value + Abre + m.Groups[2].Value + Fecha + " AS INTEGER)" : m.Value);
 
             return Regex.Replace(resultado, Abre + @"(\d+)" + Fecha, m => guardados[int.Parse(m.Groups[1].Value)]);
         }

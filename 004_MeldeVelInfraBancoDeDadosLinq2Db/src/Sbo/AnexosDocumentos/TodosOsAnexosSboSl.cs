@@ -107,14 +107,18 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 		var documentos = idDoDocumentos.Where(c => RecursosDasNotas.ContainsKey(c.TipoDoDocumento)).ToArray();
 		if (!documentos.Any()) return;
 		var nomeDoAnexo = anexoSbo.NomeArquivo?.Split('.')[0];
-		foreach (var documento in _todosOsDocumentosDoSap.ObterPor(null, documentos))
+		foreach (var idDoDocumento in documentos)
 		{
+			// The resource is that of the type asked for, as the DI API form takes it.
+			var documento = _todosOsDocumentosDoSap.ObterPor(null, new[] { idDoDocumento }).FirstOrDefault();
+			if (documento == null) continue;
 			if (documento.AnexoId > 0 && Executar(_empresaDoSapConectada.CompanyDb, db => ObterTabela(db)
 				    .Any(a => a.Codigo == documento.AnexoId && a.NomeArquivo == nomeDoAnexo)))
 				return;
 
-			if (!AcrescentarAoAnexoExistente(documento.AnexoId, anexoSbo, true))
-				VincularAoDocumento($"{RecursosDasNotas[documento.DocumentoTipo]}({documento.DocumentoId})", anexoSbo);
+			if (AcrescentarAoAnexoExistente(documento.AnexoId, anexoSbo, true)) continue;
+			VincularAoDocumento($"{RecursosDasNotas[idDoDocumento.TipoDoDocumento]}({idDoDocumento.DocumentoId})", anexoSbo);
+			documento.AnexoId = anexoSbo.Codigo;
 		}
 	}
 

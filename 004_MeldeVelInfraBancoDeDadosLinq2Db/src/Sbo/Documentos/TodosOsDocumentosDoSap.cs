@@ -10,6 +10,10 @@ using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
 using LinqToDB.Linq;
 using LinqToDB.Mapping;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
+using MeldeVel.Infra.Tipos.Extensoes;
+using System.Reflection;
+using SAPbobsCOM;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
 
@@ -20,13 +24,25 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.Documentos;
 public class TodosOsDocumentosDoSap : Repositorio<DocumentoDoSap>, ITodosOsDocumentosDoSap
 {
     private const int Sim = 1;
+    private readonly IControleDeTransacao _controleDeTransacao;
+    private readonly IUsuarioConectado _usuarioConectado;
     private readonly IEmpresaDoSapConectada _empresaDoSapConectada;
+
+    /// <summary>
+    /// The mapped columns of the header, each read under the name of its property.
+    /// </summary>
+    private static readonly string ColunasDoDocumento = string.Join(", ", typeof(DocumentoDoSap).GetProperties()
+        .Select(p => (Propriedade: p.Name, Coluna: p.GetCustomAttribute<ColumnAttribute>()?.Name))
+        .Where(c => c.Coluna != null)
+        .Select(c => $"\"{c.Coluna}\" AS \"{c.Propriedade}\""));
 
     public TodosOsDocumentosDoSap(IControleDeTransacao controleDeTransacao, IUsuarioConectado usuarioConectado,
         IEmpresaDoSapConectada empresaDoSapConectada, ITodasAsTemplateDeString todasAsTemplateDeString,
         ITiposDeConexaoComBancoDeDados tiposDeConexaoComBancoDeDados, MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
+        _controleDeTransacao = controleDeTransacao;
+        _usuarioConectado = usuarioConectado;
         _empresaDoSapConectada = empresaDoSapConectada;
     }
 
@@ -52,6 +68,10 @@ public class TodosOsDocumentosDoSap : Repositorio<DocumentoDoSap>, ITodosOsDocum
         return query;
     }
 
+    /// <summary>
+    /// An empty list ([]) asks for documents by id, not by filters (the ids' forms come first).
+    /// </summary>
+    [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
     public List<DocumentoDoSap> ObterPor(EmpresaLocal empresaLocal, params IdDoDocumento[] idsDosDocumentos)
     {
         if (idsDosDocumentos == null || !idsDosDocumentos.Any())
@@ -60,6 +80,7 @@ public class TodosOsDocumentosDoSap : Repositorio<DocumentoDoSap>, ITodosOsDocum
         return Executar(BancoDe(empresaLocal), db => ObterDocumentos(db, idsDosDocumentos).ToList());
     }
 
+    [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
     public DocumentoDoSap ObterPor(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento) =>
         ObterPor(empresaLocal, new[] { idDoDocumento }).FirstOrDefault();
 
@@ -135,6 +156,40 @@ public class TodosOsDocumentosDoSap : Repositorio<DocumentoDoSap>, ITodosOsDocum
 
             return documentos;
         });
+    }
+
+    /// <summary>
+    /// The header read through the DI API, from the table of the document's type; null when it is
+    /// not there.
+    /// </summary>
+    public virtual DocumentoDoSap ObterPorDiApi(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento)
+    {
+        using var controle = _controleDeTransacao.Crie();
+        var company = controle.Company<ICompany>(_empresaDoSapConectada, _usuarioConectado);
+        var tabela = TipoDeObjetosDoSapExtencao.ObterTabelaParaObjeto(idDoDocumento.TipoDoDocumento);
+        var documento = company.SqlExecute<DocumentoDoSap>(
+            $"SELECT {ColunasDoDocumento} FROM \"{tabela}\" WHERE \"DocEntry\" = {idDoDocumento.DocumentoId}").FirstOrDefault();
+        controle.Complete();
+        return documento;
+    }
+
+    /// <summary>
+    /// Points the document at its attachment (AttachmentEntry) through the DI API. A document that
+    /// SAP does not find is left alone; a refused update is thrown.
+    /// </summary>
+    public virtual void AtualizarAnexo(DocumentoDoSap documentoDoSap)
+    {
+        using var controle = _controleDeTransacao.Crie();
+        var company = controle.Company<ICompany>(_empresaDoSapConectada, _usuarioConectado);
+        var documento = (Documents)company.GetBusinessObject((BoObjectTypes)documentoDoSap.DocumentoTipo);
+        if (documento.GetByKey(documentoDoSap.DocumentoId))
+        {
+            documento.AttachmentEntry = documentoDoSap.AnexoId;
+            if (documento.Update() != 0)
+                throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(), company.GetLastErrorDescription()));
+        }
+
+        controle.Complete();
     }
 
     public bool EhDocumentoFechado(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento) =>

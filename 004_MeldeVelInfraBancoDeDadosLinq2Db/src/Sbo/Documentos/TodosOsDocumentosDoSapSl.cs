@@ -1,3 +1,4 @@
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.Documentos;
@@ -36,10 +37,16 @@ public class TodosOsDocumentosDoSapSl : TodosOsDocumentosDoSap
     }
 
     /// <summary>
+    /// With no DI API, the header is read from the document's table in the company database.
+    /// </summary>
+    public override DocumentoDoSap ObterPorDiApi(EmpresaLocal empresaLocal, IdDoDocumento idDoDocumento) =>
+        ObterPor(empresaLocal, idDoDocumento);
+
+    /// <summary>
     /// Sets the attachment (AttachmentEntry) of the document; a refusal of the Service Layer is
     /// thrown.
     /// </summary>
-    public void AtualizarAnexo(DocumentoDoSap documentoDoSap)
+    public override void AtualizarAnexo(DocumentoDoSap documentoDoSap)
     {
         var recurso = RecursosDaServiceLayer[documentoDoSap.DocumentoTipo];
         _serviceLayerApi.ObterServiceLayer()

@@ -91,6 +91,8 @@ namespace MeldeVel.Dominio.Sbo.Documentos
                     return "ORPC";
                 case ObjetoDeDocumentoEnum.RecebimentoEfetuado:
                     return "ORCT";
+                case (ObjetoDeDocumentoEnum)46: // vendor payment, whose attachment TodosOsAnexosSbo reads
+                    return "OVPM";
                 case ObjetoDeDocumentoEnum.LancamentoManual:
                     return tipoDeObjeto == TipoDeObjectoEnum.Titulo ? "JDT1" : "OJDT";
                 case ObjetoDeDocumentoEnum.NotaFiscalDeSaidaDeDowPayment:

@@ -14,24 +14,24 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 
         public override void Up()
         {
-            // Each pair is id to new title; an id with no row updates nothing and raises no error.
+            // Each pair is code to new description; a code with no row updates nothing and raises no error.
             foreach (var tipoFormaPgtoDuplicatas in ObterListaDeTipoDeFormaDePagamentoBanco())
             {
                 Update.Table(_nomeDaTabela)
-                    .Set(new { Titulo = tipoFormaPgtoDuplicatas.Value })
-                        .Where(new { Id = tipoFormaPgtoDuplicatas.Key});
+                    .Set(new { Descricao = tipoFormaPgtoDuplicatas.Value })
+                        .Where(new { Codigo = tipoFormaPgtoDuplicatas.Key});
             }
         }
 
         /// <summary>
-        /// Down is empty, so rolling back keeps the new titles.
+        /// Down is empty, so rolling back keeps the new descriptions.
         /// </summary>
         public override void Down()
         {
         }
 
         /// <summary>
-        /// Ids 22, 23 and 24 must match rows already seeded in this table.
+        /// Codes 22, 23 and 24 must match rows already seeded in this table.
         /// </summary>
         private Dictionary<int, string> ObterListaDeTipoDeFormaDePagamentoBanco() => new Dictionary<int, string>
         {

@@ -6,11 +6,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
 /// Creates the table of the banks' payment forms (the CNAB 240 "forma de lançamento" codes) with
-/// its forms, where it is missing: no migration creates it, and 20250210112501 (GRU, left to it)
+/// its forms, where it is missing: no migration creates it, 20190429173950 reads it, and 20250210112501 (GRU, left to it)
 /// and the links of these forms to means of payment fill it after this one.
 /// </summary>
-[Migration(20190710083510, "Criação da tabela [TipoDeFormaDePagamentoBanco]")]
-public class _20190710083510_Criacao_da_Tabela_TipoDeFormaDePagamentoBanco : Migration
+[Migration(20190429173940, "Criação da tabela [TipoDeFormaDePagamentoBanco]")]
+public class _20190429173940_Criacao_da_Tabela_TipoDeFormaDePagamentoBanco : Migration
 {
     private readonly string _nomeDaTabela = ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("TipoDeFormaDePagamentoBanco");
 

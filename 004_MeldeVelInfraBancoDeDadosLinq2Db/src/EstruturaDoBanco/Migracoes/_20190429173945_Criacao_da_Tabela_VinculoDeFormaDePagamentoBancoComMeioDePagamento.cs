@@ -5,11 +5,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 
 /// <summary>
 /// Creates the table that links a means of payment, transfer type and slip segment to a bank
-/// payment form, where it is missing: no migration creates it, and 20250210114201 and
+/// payment form, where it is missing: no migration creates it, 20190429173950 reads it, and 20250210114201 and
 /// 20251003121501 load their links into it after this one.
 /// </summary>
-[Migration(20190710083520, "Criação da tabela [VinculoDeFormaDePagamentoBancoComMeioDePagamento]")]
-public class _20190710083520_Criacao_da_Tabela_VinculoDeFormaDePagamentoBancoComMeioDePagamento : Migration
+[Migration(20190429173945, "Criação da tabela [VinculoDeFormaDePagamentoBancoComMeioDePagamento]")]
+public class _20190429173945_Criacao_da_Tabela_VinculoDeFormaDePagamentoBancoComMeioDePagamento : Migration
 {
     private readonly string _nomeDaTabela = ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("VinculoDeFormaDePagamentoBancoComMeioDePagamento");
 

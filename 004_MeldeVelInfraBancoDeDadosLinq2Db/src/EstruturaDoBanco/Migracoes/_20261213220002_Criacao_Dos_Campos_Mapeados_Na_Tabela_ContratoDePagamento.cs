@@ -84,9 +84,6 @@ public class _20261213220002_Criacao_Dos_Campos_Mapeados_Na_Tabela_ContratoDePag
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "DdaNrUltimoRegistroApi")?.AsString(254).Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "DdaRefreshTokenApi")?.AsString(254).Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "VinculoAutomaticoParaTerceiro")?.AsBoolean().Nullable();
-        this.CriarCampoSeNaoExiste(_nomeDaTabela, "ChaveAutenticacao1Api")?.AsString(254).Nullable();
-        this.CriarCampoSeNaoExiste(_nomeDaTabela, "TokenApi")?.AsString(4000).Nullable();
-        this.CriarCampoSeNaoExiste(_nomeDaTabela, "SequencialPagamentoOnline")?.AsInt32().Nullable();
     }
 
     /// <summary>

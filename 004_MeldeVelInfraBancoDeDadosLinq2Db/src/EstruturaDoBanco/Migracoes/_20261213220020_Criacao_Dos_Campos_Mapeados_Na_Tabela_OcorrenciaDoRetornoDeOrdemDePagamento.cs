@@ -6,7 +6,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 /// <summary>
 /// Adds to OcorrenciaDoRetornoDeOrdemDePagamento the columns that its entity (an occurrence of a
 /// payment return: the payment's authentication, partner, our number, transfer, accounts-payable
-/// code, processing log, ...) maps and that no earlier migration adds, each only where it is
+/// code, ...) maps and that no earlier migration adds, each only where it is
 /// missing.
 /// </summary>
 [Migration(20261213220020, "Criação dos campos mapeados na tabela [OcorrenciaDoRetornoDeOrdemDePagamento]")]
@@ -21,7 +21,6 @@ public class _20261213220020_Criacao_Dos_Campos_Mapeados_Na_Tabela_OcorrenciaDoR
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "CodigoContasAPagar")?.AsInt32().Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "ContratoDestino")?.AsInt32().Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "ContratoOrigem")?.AsInt32().Nullable();
-        this.CriarCampoSeNaoExiste(_nomeDaTabela, "LogDoProcessamento")?.AsString(2000).Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "NossoNumero")?.AsString(254).Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "NrTransferencia")?.AsString(254).Nullable();
         this.CriarCampoSeNaoExiste(_nomeDaTabela, "NumeroDoBoleto")?.AsInt32().Nullable();

@@ -211,7 +211,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
                 // This releases only the Payments object from the last attempt. Objects created by
                 // earlier attempts are overwritten without being released.
                 if (contasAReceber != null)
-                    Marshal.ReleaseComObject(contasAReceber);
+                    contasAReceber.ReleaseCom();
             }
 
             // This line is reached only if the loop ends without returning or throwing, which the

@@ -244,7 +244,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
             GerarBoleto = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.QuantidadeBoleto : 0) < 1 ? true : false,
             DataDeEnvio = queryUnio
                 .Where(x => x.TipoDocumento == doc.Key.TipoObjeto && x.DocumentoId == doc.Key.TransacaoId)
-                .Max(x => x.DataDeEnvio),
+                .Max(x => (DateTime?)x.DataDeEnvio),
             Ref1Lancamento = doc.Key.Ref1Lancamento,
             SequenciaId = -1,
             ParceiroCnpj = doc.Key.ParceiroCnpj,

@@ -106,16 +106,21 @@ public partial class TodosOsDocumentoImpressao
         var boletos = ObterQueryBoletosDosDocumentos(empresaLocal, db, origemRenegociacao);
         var dadosFiscais = ObterQueryDadosFicaisParceiro(db).Where(f => f.CodigoDoEndereco == null || f.CodigoDoEndereco == string.Empty);
 
+        // The tables are taken before the query: linq2db does not call ObterTabela inside its expression.
+        var parcelas = ObterTabela<ParcelaDoDocumentoDoSap>(db).TableName(tabelaDeParcelas);
+        var parceiros = ObterTabela<Parceiro>(db);
+        var modelos = ObterTabela<ModeloDoDocumentoSap>(db);
+        var formas = ObterTabela<FormaDePagamento>(db);
+        var enderecos = ObterTabela<DocumentoDoSapEnderecoPagamento>(db).TableName(tabelaDeEnderecos);
+
         var query =
             from d in documentos
-            from p in ObterTabela<ParcelaDoDocumentoDoSap>(db).TableName(tabelaDeParcelas)
-                .Where(p => comParcela && p.DocEntry == d.DocumentoId).DefaultIfEmpty()
-            from parceiro in ObterTabela<Parceiro>(db).Where(x => x.Codigo == d.ParceiroCodigo).DefaultIfEmpty()
+            from p in parcelas.Where(p => comParcela && p.DocEntry == d.DocumentoId).DefaultIfEmpty()
+            from parceiro in parceiros.Where(x => x.Codigo == d.ParceiroCodigo).DefaultIfEmpty()
             from fiscal in dadosFiscais.Where(f => f.CodigoDoParceiro == d.ParceiroCodigo).DefaultIfEmpty()
-            from modelo in ObterTabela<ModeloDoDocumentoSap>(db).Where(m => m.ModeloId == d.ModeloId).DefaultIfEmpty()
-            from forma in ObterTabela<FormaDePagamento>(db).Where(f => f.Codigo == d.FormaDePagamento).DefaultIfEmpty()
-            from endereco in ObterTabela<DocumentoDoSapEnderecoPagamento>(db).TableName(tabelaDeEnderecos)
-                .Where(e => e.DocumentoId == d.DocumentoId).DefaultIfEmpty()
+            from modelo in modelos.Where(m => m.ModeloId == d.ModeloId).DefaultIfEmpty()
+            from forma in formas.Where(f => f.Codigo == d.FormaDePagamento).DefaultIfEmpty()
+            from endereco in enderecos.Where(e => e.DocumentoId == d.DocumentoId).DefaultIfEmpty()
             where !comParcela || p != null
             let parcelaId = comParcela ? p.InstlmntID : 0
             let doDocumento = boletos.Where(b => b.TipoDocumento == tipo && b.DocumentoId == d.DocumentoId && (!comParcela || b.Parcela == parcelaId))

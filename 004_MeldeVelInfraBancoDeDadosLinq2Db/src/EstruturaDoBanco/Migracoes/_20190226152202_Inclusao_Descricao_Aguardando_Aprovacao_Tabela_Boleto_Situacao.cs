@@ -25,7 +25,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 				.Row(new
 				{
 					Codigo = situacaoBoleto.Key,
-					Nome = situacaoBoleto.Value,
+					Descricao = situacaoBoleto.Value,
 				});
 			}
 		}
@@ -34,13 +34,13 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
 		{
 			foreach (var situacaoBoleto in _listaDeSituacaoBoleto)
 			{
-				// Deletes by Codigo and Nome together, so a row whose name was later edited is
+				// Deletes by Codigo and Descricao together, so a row whose description was later edited is
 				// left in place.
 				Delete.FromTable(_nomeDaTabelaDeSituacaoDeBoleto)
 				.Row(new
 				{
 					Codigo = situacaoBoleto.Key,
-					Nome = situacaoBoleto.Value,
+					Descricao = situacaoBoleto.Value,
 				});
 			}
 		}

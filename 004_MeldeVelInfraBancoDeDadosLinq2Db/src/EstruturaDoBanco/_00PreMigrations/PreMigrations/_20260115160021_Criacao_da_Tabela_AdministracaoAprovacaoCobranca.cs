@@ -18,7 +18,7 @@ public class _20260115160021_Criacao_da_Tabela_AdministracaoAprovacaoCobranca : 
             return;
 
         Create.Table(_nomeDaTabela)
-            .WithColumn("Codigo").AsInt32().Nullable()
+            .WithColumn("Codigo").AsInt32().PrimaryKey("PK_" + _nomeDaTabela + "_Codigo").Identity()
             .WithColumn("EmpresaId").AsInt32().Nullable()
             .WithColumn("DataVigencia").AsDateTime().Nullable()
             .WithColumn("QuantidadeAssinaturas").AsInt32().Nullable();

@@ -18,7 +18,7 @@ public class _20260115160022_Criacao_da_Tabela_AssinaturasAprovacaoCobranca : Mi
             return;
 
         Create.Table(_nomeDaTabela)
-            .WithColumn("Codigo").AsInt32().Nullable()
+            .WithColumn("Codigo").AsInt32().PrimaryKey("PK_" + _nomeDaTabela + "_Codigo").Identity()
             .WithColumn("Usuario").AsString(254).Nullable()
             .WithColumn("DataAssinatura").AsDateTime().Nullable()
             .WithColumn("DocumentoId").AsString(254).Nullable();

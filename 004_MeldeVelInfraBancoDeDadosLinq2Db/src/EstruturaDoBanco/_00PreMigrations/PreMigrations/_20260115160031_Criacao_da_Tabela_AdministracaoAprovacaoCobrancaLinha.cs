@@ -18,7 +18,7 @@ public class _20260115160031_Criacao_da_Tabela_AdministracaoAprovacaoCobrancaLin
             return;
 
         Create.Table(_nomeDaTabela)
-            .WithColumn("Codigo").AsInt32().Nullable()
+            .WithColumn("Codigo").AsInt32().PrimaryKey("PK_" + _nomeDaTabela + "_Codigo").Identity()
             .WithColumn("Usuario").AsString(254).Nullable()
             .WithColumn("ValorLimite").AsDecimal(19, 6).Nullable()
             .WithColumn("AdmAprovacaoCobrancaId").AsInt32().Nullable();

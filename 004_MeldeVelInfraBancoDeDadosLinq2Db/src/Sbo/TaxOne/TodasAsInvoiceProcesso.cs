@@ -4,6 +4,7 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.TaxOne;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
+using LinqToDB;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne;
@@ -73,8 +74,9 @@ public class TodasAsInvoiceProcesso : Repositorio<InvoiceProcesso>, ITodasAsInvo
     public InvoiceProcesso ObterPor(IEmpresaLocal empresaLocal, int tipoDocumento, int documentoId)
     {
         var entidadesIds = EntidadesIds(empresaLocal);
-        return ObterSimplesPor(BancoDeDados(empresaLocal), p => entidadesIds.Contains(p.EmpresaId) && p.TipoDocumento == tipoDocumento
+        var processo = ObterSimplesPor(BancoDeDados(empresaLocal), p => entidadesIds.Contains(p.EmpresaId) && p.TipoDocumento == tipoDocumento
             && p.DocumentoId == documentoId && StatusNfeAutorizada.Contains(p.Status));
+        return processo == null ? null : ComDadosDaNota(empresaLocal, [processo]).First();
     }
 
     public List<InvoiceProcesso> ObterPorAutorizacao(IEmpresaLocal empresaLocal, List<IdDoDocumento> idsDocumento)
@@ -82,7 +84,36 @@ public class TodasAsInvoiceProcesso : Repositorio<InvoiceProcesso>, ITodasAsInvo
         var entidadesIds = EntidadesIds(empresaLocal);
         var documentosIds = idsDocumento.Select(d => d.DocumentoId).ToList();
         var documentosTipos = idsDocumento.Select(d => d.TipoDoDocumento).Distinct().ToList();
-        return ObterPor(BancoDeDados(empresaLocal), p => entidadesIds.Contains(p.EmpresaId) && documentosIds.Contains(p.DocumentoId)
-            && documentosTipos.Contains(p.TipoDocumento) && StatusNfeAutorizada.Contains(p.Status) && !p.Cancelada);
+        return ComDadosDaNota(empresaLocal, ObterPor(BancoDeDados(empresaLocal), p => entidadesIds.Contains(p.EmpresaId) && documentosIds.Contains(p.DocumentoId)
+            && documentosTipos.Contains(p.TipoDocumento) && StatusNfeAutorizada.Contains(p.Status) && !p.Cancelada));
+    }
+
+    /// <summary>
+    /// The issue date, serial, total and series of each process come from its SAP document (the
+    /// table of its document type, in the company database).
+    /// </summary>
+    private List<InvoiceProcesso> ComDadosDaNota(IEmpresaLocal empresaLocal, List<InvoiceProcesso> processos)
+    {
+        foreach (var grupo in processos.GroupBy(p => p.TipoDocumento))
+        {
+            var ids = grupo.Select(p => p.DocumentoId).ToList();
+            var documentos = Executar(empresaLocal.BancoDeDados, db => ObterTabela<DocumentoDoSap>(db)
+                .TableName(TipoDeObjetosDoSapExtencao.ObterTabelaParaObjeto(grupo.Key))
+                .Where(d => ids.Contains(d.DocumentoId))
+                .Select(d => new { d.DocumentoId, d.DataDoDocumento, d.NumeroSerial, d.ValorTotal, d.Serie })
+                .ToList());
+
+            foreach (var processo in grupo)
+            {
+                var documento = documentos.FirstOrDefault(d => d.DocumentoId == processo.DocumentoId);
+                if (documento == null) continue;
+                processo.DataEmissao = documento.DataDoDocumento;
+                processo.NumeroSerial = documento.NumeroSerial.ToString();
+                processo.ValorTotal = documento.ValorTotal;
+                processo.SerieNotaFiscal = documento.Serie;
+            }
+        }
+
+        return processos;
     }
 }

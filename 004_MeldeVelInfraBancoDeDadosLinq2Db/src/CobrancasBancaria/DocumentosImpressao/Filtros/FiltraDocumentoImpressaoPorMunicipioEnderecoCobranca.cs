@@ -13,6 +13,6 @@ public class FiltraDocumentoImpressaoPorMunicipioEnderecoCobranca : IFiltraDocum
         if (string.IsNullOrEmpty(CodigoMunicipio))
             return null;
 
-        return e => e.MunicipioEnderecoCobranca == CodigoMunicipio;
+        return e => e.CodMunicipioEnderecoCobranca == CodigoMunicipio;
     }
 }

@@ -14,6 +14,20 @@ public class FiltraDocumentoImpressaoPorTipoDeFormaPagamento : IFiltraDocumentoI
         if (TiposDaFormaDePagameto == null || !TiposDaFormaDePagameto.Any())
             return null;
 
-        return e => TiposDaFormaDePagameto.Contains(e.MeioDePagamento);
+        // MeioDePagamento is worked out from the SAP letter of the payment method, which is what
+        // the query holds: the kinds are compared through their letters ("C", "T", "B").
+        var letras = TiposDaFormaDePagameto.Where(LetraDoMeio.ContainsKey).Select(t => LetraDoMeio[t]).ToList();
+        var comNenhum = TiposDaFormaDePagameto.Contains(MeiosDaFormaDePagamento.Nenhum);
+        var todasAsLetras = LetraDoMeio.Values.ToList();
+
+        return e => letras.Contains(e.CodigoDoMeioDePagamento)
+                    || (comNenhum && (e.CodigoDoMeioDePagamento == null || !todasAsLetras.Contains(e.CodigoDoMeioDePagamento)));
     }
+
+    private static readonly Dictionary<MeiosDaFormaDePagamento, string> LetraDoMeio = new()
+    {
+        { MeiosDaFormaDePagamento.Cheque, "C" },
+        { MeiosDaFormaDePagamento.Transferencia, "T" },
+        { MeiosDaFormaDePagamento.Boleto, "B" }
+    };
 }

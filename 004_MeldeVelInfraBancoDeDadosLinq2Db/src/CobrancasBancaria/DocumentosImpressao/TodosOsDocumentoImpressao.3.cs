@@ -208,6 +208,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
             DocumentoTipo = doc.Key.TipoObjeto, // é o Tipo do documento, no sql tem o mesmo valor que o tipo de objeto
             DocumentoId = doc.Key.TransacaoId,
             ParcelaId = doc.Key.LinhaId,
+            Parcelas = 1, // each journal-entry line is one instalment
             QuantidadeDeBoleto = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.QuantidadeBoleto : 0),
             QuantidadeDeBoletoImpresso = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.NrImpressao : 0),
             QuantidadeBoletoEnviado = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.NrBoletoEnviado : 0),

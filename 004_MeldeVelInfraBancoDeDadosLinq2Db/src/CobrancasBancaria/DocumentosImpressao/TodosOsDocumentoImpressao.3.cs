@@ -208,6 +208,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
             DocumentoTipo = doc.Key.TipoObjeto, // é o Tipo do documento, no sql tem o mesmo valor que o tipo de objeto
             DocumentoId = doc.Key.TransacaoId,
             ParcelaId = doc.Key.LinhaId,
+            Parcelas = 1, // each journal-entry line is one instalment
             QuantidadeDeBoleto = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.QuantidadeBoleto : 0),
             QuantidadeDeBoletoImpresso = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.NrImpressao : 0),
             QuantidadeBoletoEnviado = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.NrBoletoEnviado : 0),
@@ -244,7 +245,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
             GerarBoleto = doc.Sum(d => d.boletoDoInt != null ? d.boletoDoInt.QuantidadeBoleto : 0) < 1 ? true : false,
             DataDeEnvio = queryUnio
                 .Where(x => x.TipoDocumento == doc.Key.TipoObjeto && x.DocumentoId == doc.Key.TransacaoId)
-                .Max(x => x.DataDeEnvio),
+                .Max(x => (DateTime?)x.DataDeEnvio),
             Ref1Lancamento = doc.Key.Ref1Lancamento,
             SequenciaId = -1,
             ParceiroCnpj = doc.Key.ParceiroCnpj,

@@ -11,7 +11,6 @@ using LinqToDB;
 using LinqToDB.Linq;
 using LinqToDB.Mapping;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes.SBO;
-using MeldeVel.Infra.Tipos.Extensoes;
 using System.Reflection;
 using SAPbobsCOM;
 
@@ -186,7 +185,7 @@ public class TodosOsDocumentosDoSap : Repositorio<DocumentoDoSap>, ITodosOsDocum
         {
             documento.AttachmentEntry = documentoDoSap.AnexoId;
             if (documento.Update() != 0)
-                throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(), company.GetLastErrorDescription()));
+                company.ThrowExceptionForLastError($"Erro ao atualizar o anexo do documento [{documentoDoSap.DocumentoId}]");
         }
 
         controle.Complete();

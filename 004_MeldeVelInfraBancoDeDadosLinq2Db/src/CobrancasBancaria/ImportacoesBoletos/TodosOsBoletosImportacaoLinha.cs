@@ -32,13 +32,18 @@ public class TodosOsBoletosImportacaoLinha : Repositorio<BoletosImportacaoLinha>
     public List<BoletosImportacaoLinha> ObterPor(int codigoBoletoImportacao) =>
         ObterPor(Banco, l => l.CodigoImportacaoBoleto == codigoBoletoImportacao);
 
-    public List<BoletosImportacaoLinha> ObterPor(List<int> codigosBoletosImportacao) =>
-        ObterPor(Banco, l => codigosBoletosImportacao.Contains(l.CodigoImportacaoBoleto));
+    public List<BoletosImportacaoLinha> ObterPor(List<int> codigosBoletosImportacao)
+    {
+        // An empty code list filters no import, as in TodosOsBoletosImportacao.
+        var todosOsCodigos = codigosBoletosImportacao == null || !codigosBoletosImportacao.Any();
+        return ObterPor(Banco, l => todosOsCodigos || codigosBoletosImportacao.Contains(l.CodigoImportacaoBoleto));
+    }
 
     public List<BoletosImportacaoLinha> ObterPor(List<int> codigosBoletosImportacao, SituacaoBoletoImportacaoEnum situacaoBoleto)
     {
         var situacao = (int)situacaoBoleto;
-        return ObterPor(Banco, l => codigosBoletosImportacao.Contains(l.CodigoImportacaoBoleto) && l.SituacaoImportacao == situacao);
+        var todosOsCodigos = codigosBoletosImportacao == null || !codigosBoletosImportacao.Any();
+        return ObterPor(Banco, l => (todosOsCodigos || codigosBoletosImportacao.Contains(l.CodigoImportacaoBoleto)) && l.SituacaoImportacao == situacao);
     }
 
     public void Incluir(List<BoletosImportacaoLinha> boletosImportacaoLinhas) => Incluir(Banco, boletosImportacaoLinhas.ToArray());

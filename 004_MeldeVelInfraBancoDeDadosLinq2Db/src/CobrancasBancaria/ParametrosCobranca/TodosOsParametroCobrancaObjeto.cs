@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.TipoDeAmbiente;
+using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB.Mapping;
@@ -35,10 +36,21 @@ public class TodosOsParametroCobrancaObjeto : Repositorio<ParametroCobrancaObjet
             .Property(o => o.ObjetoCodigoEnum).IsNotColumn();
     }
 
-    public List<ParametroCobrancaObjeto> ObterPor(int parametroId) => ObterPor(_bancoDeDadosAddon.BancoDeDados, o => o.ParametroId == parametroId);
+    public List<ParametroCobrancaObjeto> ObterPor(int parametroId) =>
+        PreencherNomes(ObterPor(_bancoDeDadosAddon.BancoDeDados, o => o.ParametroId == parametroId));
 
     public List<ParametroCobrancaObjeto> ObterPor(List<int> parametrosIds) =>
-        ObterPor(_bancoDeDadosAddon.BancoDeDados, o => parametrosIds.Contains(o.ParametroId));
+        PreencherNomes(ObterPor(_bancoDeDadosAddon.BancoDeDados, o => parametrosIds.Contains(o.ParametroId)));
+
+    /// <summary>
+    /// Rows written by the old add-on (ParameterObjectCode) hold no ObjectName: the SAP document kind names them.
+    /// </summary>
+    private static List<ParametroCobrancaObjeto> PreencherNomes(List<ParametroCobrancaObjeto> objetos)
+    {
+        objetos.Where(o => string.IsNullOrEmpty(o.ObjetoNome)).ToList()
+            .ForEach(o => o.ObjetoNome = ((ObjetoDeDocumentoEnum)o.ObjetoCodigo).ObterNome());
+        return objetos;
+    }
 
     public void Incluir(List<ParametroCobrancaObjeto> objetos) => Incluir(_bancoDeDadosAddon.BancoDeDados, objetos.ToArray());
 

@@ -48,7 +48,7 @@ namespace MeldeVel.Dominio.Sbo.Documentos
                 case ObjetoDeDocumentoEnum.NotaFiscalDeSaida:
                     return "Nota Fiscal de Saída";
                 case ObjetoDeDocumentoEnum.NotaDeCreditoDaSaida:
-                    return "Nota de Crédito";
+                    return "Nota Fiscal de Saída ( Devolução )";
                 case ObjetoDeDocumentoEnum.Order:
                     return "Pedido de Venda";
                 case ObjetoDeDocumentoEnum.NotaFiscalDeEntrada:

@@ -230,11 +230,9 @@ public abstract class Repositorio<TModelo> where TModelo : class
             var vazia = condicao.Filtros.Any();
             if (vazia) continue;
 
-            var expressaoDaCondicao = condicao.Operacao == CondicaoOperacaoEnum.Contem
-                ? ExtencoesParaLambdaDinamica.ObterExpressaoDinamicaQueContenha<TModelo>(condicao.Propriedade, condicao.ValorDaPropriedade)
-                : ExtencoesParaLambdaDinamica.ObterExpressaoDinamicaDeIgualdade<TModelo>(condicao.Propriedade, condicao.ValorDaPropriedade);
-            if (condicao.Operacao == CondicaoOperacaoEnum.DiferenteDe)
-                expressaoDaCondicao = Expression.Lambda<Func<TModelo, bool>>(Expression.Not(expressaoDaCondicao.Body), expressaoDaCondicao.Parameters);
+            var expressaoDaCondicao = condicao.Operacao == CondicaoOperacaoEnum.Igual
+                ? ExtencoesParaLambdaDinamica.ObterExpressaoDinamicaDeIgualdade<TModelo>(condicao.Propriedade, condicao.ValorDaPropriedade)
+                : ExtencoesParaLambdaDinamica.ObterExpressaoDinamicaQueContenha<TModelo>(condicao.Propriedade, condicao.ValorDaPropriedade);
 
             // The first usable condition starts the chain; later ones join the running result with
             // Or or And, strictly left to right, so A, B Or, C And gives (A or B) and C.

@@ -1,8 +1,8 @@
 namespace MeldeVel.Dominio.Comum.ListaDeSelecao
 {
     /// <summary>
-    /// Igual compares for equality; Contem matches the value anywhere in the text; DiferenteDe
-    /// keeps what is not equal.
+    /// Igual compares for equality; every other operation matches the value anywhere in the text
+    /// (the repositories' condition expression).
     /// </summary>
     public enum CondicaoOperacaoEnum
     {

@@ -32,12 +32,25 @@ public class TodasAsBoletoDeCobrancaSituacao : Repositorio<BoletoDeCobrancaSitua
     private static BoletoDeCobrancaSituacao SituacaoSemSituacao => new BoletoDeCobrancaSituacao { Id = -2, Descricao = "Sem Situação" };
 
     /// <summary>
-    /// The special situations first, then the stored ones that have a description.
+    /// The situations that the migration creating the table seeds.
+    /// </summary>
+    private static readonly string[] DescricoesPadrao = { "Baixado", "Cartório", "Normal", "Carteira", "Protesto", "Prejuízo", "Contencioso" };
+
+    /// <summary>
+    /// The special situations first, then the stored ones that have a description. An empty table
+    /// gets the default situations first.
     /// </summary>
     public List<BoletoDeCobrancaSituacao> ObterTodos()
     {
+        var armazenadas = ObterTodos(Banco);
+        if (!armazenadas.Any())
+        {
+            Incluir(DescricoesPadrao.Select(d => new BoletoDeCobrancaSituacao { Descricao = d }).ToList());
+            armazenadas = ObterTodos(Banco);
+        }
+
         var situacoes = new List<BoletoDeCobrancaSituacao> { SituacaoPadraoNaoAlterar, SituacaoSemSituacao };
-        situacoes.AddRange(ObterTodos(Banco).Where(s => !string.IsNullOrWhiteSpace(s.Descricao)).OrderBy(s => s.Id));
+        situacoes.AddRange(armazenadas.Where(s => !string.IsNullOrWhiteSpace(s.Descricao)).OrderBy(s => s.Id));
         return situacoes;
     }
 

@@ -12,6 +12,7 @@ SELECT
     T3."CardName" AS "NomeFornecedor",
     T3."DocDate" AS "DataLancamento",
     T4."DueDate" AS "DataVencimento",
+    T4."DueDate" AS "DataRealVencimento",
     T3."TaxDate" AS "DataDocumento",
     T3."PeyMethod" AS "FormaDePagamento",
     T3."GroupNum" AS "CondicaoDePagamento",
@@ -46,7 +47,9 @@ SELECT
     0 AS "TipoImposto",
     T0."U_LinhaDigitavel" AS "LinhaDigitavel",
     T0."U_CodigoDaReceita" AS "CodigoDaReceita",
-    CAST(COALESCE(T2."U_TipoDeJurosId", '0') AS INT) AS "TipoDeJurosId"
+    CAST(COALESCE(T2."U_TipoDeJurosId", '0') AS INT) AS "TipoDeJurosId",
+    T3."DocCur" AS "Moeda",
+    CAST(COALESCE(T3."DocRate", 0) AS DECIMAL(19, 6)) AS "TaxaMoeda"
 FROM "OBOE" T0
 INNER JOIN "OVPM" T1 ON T1."BoeAbs" = T0."BoeKey"
 INNER JOIN "VPM2" T2 ON T2."DocNum" = T1."DocEntry" AND T2."InvType" = 18

@@ -41,7 +41,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
 
         // Only one seeded row has contract 10 and ArquivoProcessado status, and its file name is
         // custodia-002.ret.
-        var listaDeRetornos = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRetornoStatusEnum.Processado);
+        var listaDeRetornos = _repositorio.ObterPor(ContratoIdParaFiltro, CustodiaDeChequeRetornoStatusEnum.Validado);
         var retorno = Assert.Single(listaDeRetornos);
 
         Assert.Equal(DescricaoRetornoValidado, retorno.Descricao);
@@ -87,7 +87,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         var filtroDeStatus = new Mock<IFiltraCustodiaDeChequeRetorno>();
         filtroDeStatus
             .Setup(x => x.ObterExpressaoParaFiltro())
-            .Returns(x => x.Status == (int) CustodiaDeChequeRetornoStatusEnum.Processado);
+            .Returns(x => x.Status == (int) CustodiaDeChequeRetornoStatusEnum.Validado);
 
         // The filters are combined so that a row must match both contract and status; only one
         // seeded row does, hence Assert.Single.
@@ -174,7 +174,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
             StatuIds =
             [
                 (int) CustodiaDeChequeRetornoStatusEnum.EmAberto,
-                (int) CustodiaDeChequeRetornoStatusEnum.Processado
+                (int) CustodiaDeChequeRetornoStatusEnum.Validado
             ]
         };
 
@@ -259,7 +259,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
         {
             ContratoId = ContratoIdParaFiltro,
             DataArquivo = new DateTime(2026, 8, 10),
-            Status = (int) CustodiaDeChequeRetornoStatusEnum.Processado
+            Status = (int) CustodiaDeChequeRetornoStatusEnum.Validado
         };
     }
 
@@ -303,8 +303,8 @@ public class TestesDoRepositorioCustodiaDeChequeRetorno
     private static void ValidarCamposDoRetorno(CustodiaDeChequeRetorno retorno, int codigoEsperado)
     {
         Assert.Equal(codigoEsperado, retorno.Codigo);
-        Assert.Equal((int) CustodiaDeChequeRetornoStatusEnum.Processado, retorno.Status);
-        Assert.Equal(CustodiaDeChequeRetornoStatusEnum.Processado, retorno.StatusEnum);
+        Assert.Equal((int) CustodiaDeChequeRetornoStatusEnum.Validado, retorno.Status);
+        Assert.Equal(CustodiaDeChequeRetornoStatusEnum.Validado, retorno.StatusEnum);
         Assert.Equal(ContratoIdParaFiltro, retorno.ContratoId);
         Assert.Equal(DescricaoRetornoValidado, retorno.Descricao);
         // This row's date is 2026-08-11, one day after custodia-001.ret, which keeps the

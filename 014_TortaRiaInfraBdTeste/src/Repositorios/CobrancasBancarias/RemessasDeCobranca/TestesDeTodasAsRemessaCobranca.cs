@@ -66,7 +66,7 @@ public class TestesDeTodasAsRemessaCobranca
 
         // Of contract 10's two seeded remittances, only "remessa-002.txt" is expected to be
         // waiting.
-        var remessas = _repositorio.ObterPor(ContratoComDuasRemessas, RemessaCobrancaStatusEnum.EmAberto);
+        var remessas = _repositorio.ObterPor(ContratoComDuasRemessas, RemessaCobrancaStatusEnum.Processada);
 
         var remessa = Assert.Single(remessas);
 
@@ -92,7 +92,7 @@ public class TestesDeTodasAsRemessaCobranca
         // down how many rows come back, not how the date is compared.
         var remessas = _repositorio.ObterPor(
             ContratoComDuasRemessas,
-            RemessaCobrancaStatusEnum.EmAberto,
+            RemessaCobrancaStatusEnum.Processada,
             new DateTime(2026, 8, 11));
 
         Assert.Single(remessas);
@@ -112,7 +112,7 @@ public class TestesDeTodasAsRemessaCobranca
         var filtroDeStatus = new Mock<IFiltraRemessaCobranca>();
         filtroDeStatus
             .Setup(x => x.ObterExpressaoParaFiltro())
-            .Returns(x => x.Status == (int)RemessaCobrancaStatusEnum.EmAberto);
+            .Returns(x => x.Status == (int)RemessaCobrancaStatusEnum.Processada);
 
         var remessas = _repositorio.ObterPor(filtroDeContrato.Object, filtroDeStatus.Object);
 

@@ -92,9 +92,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         [Description("Serviço")]
         Servico = 28,
 
-        [Description("Comunicação")]
-        Comunicacao = 29,
-
         [Description("Cedente")]
         Cedente = 33,
 

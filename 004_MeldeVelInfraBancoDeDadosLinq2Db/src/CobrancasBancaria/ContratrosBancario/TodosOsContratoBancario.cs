@@ -129,7 +129,9 @@ public class TodosOsContratoBancario : Repositorio<ContratoBancario>, ITodosOsCo
 
     /// <summary>
     /// The selection list: the text search and the plain conditions, then the filters the
-    /// conditions carry (company filters aside, which only the filter search links).
+    /// conditions carry (company filters aside, which only the filter search links). A company
+    /// database keeps the contracts of the local companies in that database, own or linked; the
+    /// contracts are read from the add-on database all the same.
     /// </summary>
     public List<ContratoBancario> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
@@ -146,6 +148,17 @@ public class TodosOsContratoBancario : Repositorio<ContratoBancario>, ITodosOsCo
         if (expressaoDosFiltros is not null)
             expressao = expressao is null ? expressaoDosFiltros : expressao.CombinarComAClausulaAnd(expressaoDosFiltros);
 
-        return ExecutarComTabela(bancoDeDados ?? Banco, tabela => (expressao is null ? tabela : tabela.Where(expressao)).OrderBy(c => c.Codigo).ToList());
+        return Executar(Banco, db =>
+        {
+            var contratos = expressao is null ? ObterTabela(db) : ObterTabela(db).Where(expressao);
+            if (bancoDeDados is not null)
+            {
+                var empresas = ObterTabela<EmpresaLocal>(db).Where(e => e.BancoDeDados == bancoDeDados).Select(e => e.Codigo);
+                var vinculos = ObterTabela<ContratoBancarioEmpresa>(db);
+                contratos = contratos.Where(c => empresas.Contains(c.EmpresaId)
+                    || vinculos.Any(v => v.ContratoCodigo == c.Codigo && empresas.Contains(v.EmpresaCodigo)));
+            }
+            return contratos.OrderBy(c => c.Codigo).ToList();
+        });
     }
 }

@@ -17,9 +17,6 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques.Remessas
         Processada = 2,
         
         [Description("Cancelada")]
-        Cancelada = 3,
-
-        [Description("Arquivo Gerado")]
-        Arquivo_Gerado = 4
+        Cancelada = 3
     }
 }

@@ -131,7 +131,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
     /// <summary>
     /// Three outgoing batch rows. Contract 10 has sequences 1 and 2 and contract 20 restarts at 1,
     /// so the same SequenciaRemessa value occurs under two contracts. The first row is
-    /// Arquivo_Gerado and the other two are Processada.
+    /// EmAberto and the other two are Processada.
     /// </summary>
     public static List<Dictionary<string, object?>> ObterRemessas()
     {
@@ -143,7 +143,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
                 ["Descricao"] = "custodia-001.rem",
                 ["Data"] = new DateTime(2026, 8, 10, 9, 0, 0),
                 ["ContratoId"] = 10,
-                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.Arquivo_Gerado,
+                ["Status"] = (int)CustodiaDeChequeRemessaStatusEnum.EmAberto,
                 ["Usuario"] = "manager",
                 ["SequenciaRemessa"] = 1,
                 ["AgenciaEntrega"] = "1234"
@@ -400,7 +400,7 @@ public static class DadosDeCustodiaDeChequeParaTeste
         string descricao = "nova.rem",
         DateTime? data = null,
         int contratoId = 30,
-        CustodiaDeChequeRemessaStatusEnum status = CustodiaDeChequeRemessaStatusEnum.Arquivo_Gerado,
+        CustodiaDeChequeRemessaStatusEnum status = CustodiaDeChequeRemessaStatusEnum.EmAberto,
         string usuario = "manager",
         int sequenciaRemessa = 1,
         string agenciaEntrega = "1234")

@@ -52,7 +52,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetornoOcorrencia
         Limpar();
         // Return id 9 is not among the seeded ids, and the table is cleared first, so reading back
         // by RetornoId finds only this row.
-        var ocorrencia = DadosDeCustodiaDeChequeParaTeste.ObterOcorrenciaDeRetorno(retornoId: 9, status: CustodiaDeChequeStatusEnum.EmAberto);
+        var ocorrencia = DadosDeCustodiaDeChequeParaTeste.ObterOcorrenciaDeRetorno(retornoId: 9, status: CustodiaDeChequeStatusEnum.Recebido);
 
         _repositorio.Incluir([ocorrencia]);
 
@@ -65,7 +65,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetornoOcorrencia
     public void Deve_atualizar_ocorrencia()
     {
         Limpar();
-        var ocorrencia = DadosDeCustodiaDeChequeParaTeste.ObterOcorrenciaDeRetorno(retornoId: 9, status: CustodiaDeChequeStatusEnum.EmAberto);
+        var ocorrencia = DadosDeCustodiaDeChequeParaTeste.ObterOcorrenciaDeRetorno(retornoId: 9, status: CustodiaDeChequeStatusEnum.Recebido);
         // The row is inserted through a dictionary of named columns. Codigo is left out so the
         // database assigns it, and the updated row is then matched by that generated Codigo.
         _banco.Inserir(Tabela, ObterDicionarioDaOcorrencia(ocorrencia), _bancoDoAddon);
@@ -156,7 +156,7 @@ public class TestesDoRepositorioCustodiaDeChequeRetornoOcorrencia
     {
         Assert.True(ocorrencia.Codigo > 0);
         // Status is stored as an int, so the enum is cast before the comparison.
-        Assert.Equal((int)CustodiaDeChequeStatusEnum.EmAberto, ocorrencia.Status);
+        Assert.Equal((int)CustodiaDeChequeStatusEnum.Recebido, ocorrencia.Status);
         Assert.Equal("01", ocorrencia.OcorrenciaCodigo);
         Assert.Equal(new DateTime(2026, 8, 10), ocorrencia.DataOcorrencia);
         Assert.Equal(new DateTime(2026, 8, 9), ocorrencia.DataCheque);

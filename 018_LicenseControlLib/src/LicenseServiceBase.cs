@@ -20,7 +20,6 @@ namespace LicenseControlLib
     public abstract class LicenseServiceBase : IDisposable
     {
         private const int DiasDeAvisoAntesDeExpirar = 15;
-        private const string ChaveDosCnpjsVerificados = "ENCRYPTION_KEY_PLACEHOLDER";
 
         public Dictionary<MessageTypeEnum, string> NofitierDictionary { get; } = new Dictionary<MessageTypeEnum, string>();
         public DbConnectionString ConnectionString { get; private set; }

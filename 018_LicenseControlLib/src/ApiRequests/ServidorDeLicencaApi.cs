@@ -27,13 +27,14 @@ public class ServidorDeLicencaApi
     public string Endereco { get; }
 
     /// <summary>
-    /// An address that is missing or does not answer, and a 5xx answer, give
-    /// ServidorIndisponivelException; any other refusal gives the exception of its error code.
+    /// A missing address is an error of its own (not an outage, which a stored licence may outlast);
+    /// an address that does not answer, and a 5xx answer, give ServidorIndisponivelException; any
+    /// other refusal gives the exception of its error code.
     /// </summary>
     public T Enviar<T>(string recurso, IRequisicaoDaLicenca requisicao)
     {
         if (string.IsNullOrWhiteSpace(Endereco))
-            throw new ServidorIndisponivelException("Endereço do servidor de licença não configurado", recurso);
+            throw new InvalidOperationException("Endereço do servidor de licença não configurado");
 
         var url = Endereco.TrimEnd('/') + "/" + recurso;
         HttpResponseMessage resposta;

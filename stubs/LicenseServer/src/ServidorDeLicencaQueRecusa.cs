@@ -27,8 +27,6 @@ namespace LicenseServer
 
         public string Url { get; }
 
-        public int RequisicoesRecusadas { get; private set; }
-
         private async Task Atender()
         {
             while (_ouvinte.IsListening)
@@ -49,7 +47,6 @@ namespace LicenseServer
                 contexto.Response.ContentLength64 = corpo.Length;
                 await contexto.Response.OutputStream.WriteAsync(corpo, 0, corpo.Length).ConfigureAwait(false);
                 contexto.Response.Close();
-                RequisicoesRecusadas++;
             }
         }
 

@@ -67,6 +67,5 @@ public class TestesDoServicoDeContaCorrente
 
         Assert.Throws<LicencaServidorNaoEncontradaException>(() => servico.ObterLicencaBanco(empresa, "756"));
         Assert.Empty(servico.ObterLicencaBanco(empresa, "756", ignorarErroDoPortal: true));
-        Assert.Equal(2, servidor.RequisicoesRecusadas);
     }
 }

@@ -6,6 +6,4 @@ namespace LicenseControlLib.ApiRequests.Models;
 public class RetornoDaChaveDaLicenca : RetornoDaLicenca
 {
     public string chave_da_licenca;
-
-    public string ChaveDaLicenca { get => chave_da_licenca; set => chave_da_licenca = value; }
 }

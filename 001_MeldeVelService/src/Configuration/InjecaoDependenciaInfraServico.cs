@@ -197,8 +197,10 @@ public static class InjecaoDependenciaInfraServico
         serviceCollection.AddScoped<ITodasAsContasAPagar, TodasAsContasAPagarSl>();
         serviceCollection.AddScoped<ITodasAsTransacoesDeStatusDeBaixa, TodasAsTransacoesDeStatusDeBaixaSl>();
         // Concrete Service Layer types registered on their own to match the concrete registrations
-        // in the direct database set.
+        // in the direct database set; the Service Layer journal entries take the database line
+        // repository too.
         serviceCollection.AddScoped<Infra.BancoDeDados.Linq2Db.Sbo.LancamentosContabil.TodosOsLancamentoContabilLinhaDoSapSl>();
+        serviceCollection.AddScoped<LancamentosContabil_TodosOsLancamentoContabilLinhaDoSap>();
         serviceCollection.AddScoped<Infra.BancoDeDados.Linq2Db.Parceiros.TodosOsParceirosSl>();
     }
 }

@@ -136,6 +136,9 @@ public static class InjecaoDependenciasParaInfraBancoWeb
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.ContasRecebers.ITodosOsContasAReceberDoSap, TodosOsContasAReceberDoSapSl>();
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.LancamentosContabil.ITodosOsLancamentoContabilDoSap, TodosOsLancamentoContabilDoSapSl>();
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.LancamentosContabil.ITodosOsLancamentoContabilLinhaDoSap, TodosOsLancamentoContabilLinhaDoSapSl>();
+        // The Service Layer journal entries take both line repositories by their classes.
+        serviceCollection.AddScoped<TodosOsLancamentoContabilLinhaDoSap>();
+        serviceCollection.AddScoped<TodosOsLancamentoContabilLinhaDoSapSl>();
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.NotasFiscal.ITodasAsNotasFiscalXmlDoSap, TodasAsNotasFiscalXmlDoSapSl>();
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.ReconciliacoesInterna.ITodasAsReconciliacaoInternaSap, TodasAsReconciliacaoInternaSapSl>();
         serviceCollection.AddScoped<MeldeVel.Dominio.Sbo.BoletosSap.ITodosOsBoletoReceberDoSap, TodosOsBoletoReceberDoSapSl>();

@@ -33,7 +33,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
         void RemoverPor(Renegociacao renegociacao);
         Renegociacao ObterRenegociacaoParaTeste(EmpresaLocal empresaLocal);
         Dictionary<string, object> ObterCamposDaRenegociacaoEValor(Renegociacao renegociacao, EmpresaLocal empresaLocal, bool somenteRenegociacao = false);
-        string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado);
+        string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado, bool apenasMostrarNaTela = false);
         List<RenegociacaoProposta> ObterPropostasPor(int renegociacaoId, bool preencherCombos);
         List<RenegociacaoParcela> ObterParcelaRenegociadaPor(int renegociacaoId, bool preencherCombos);
         List<RenegociacaoHistorico> ObterRenegociacaoHistoricos(int renegociacaoId, bool preencherCombos);

@@ -148,9 +148,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 
 		/// <summary>
 		/// The subject of the renegotiation e-mail: the custom subject with the renegotiation's and
-		/// the company's fields filled in, or the standard subject when there is none.
+		/// the company's fields filled in, or the standard subject when there is none. The subject is
+		/// the same when the caller only shows it (apenasMostrarNaTela, the parameters' preview).
 		/// </summary>
-		public string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado)
+		public string ObterAssunto(EmpresaLocal empresaLocal, Renegociacao renegociacao, string assuntoCustomizado, bool apenasMostrarNaTela = false)
 		{
 			if (string.IsNullOrEmpty(assuntoCustomizado))
 				return "Proposta de renegociação " + empresaLocal.NomeDaEmpresa;

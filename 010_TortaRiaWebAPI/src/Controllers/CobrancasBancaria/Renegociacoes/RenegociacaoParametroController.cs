@@ -137,7 +137,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
                 RenegociacaoParametro parametro = renegociacaoParametroDto.RenegociacoesParametro.FirstOrDefault();
                 EmpresaLocal empresasLocal = servicoDeEmpresaLocal.ObterPor(parametro.EmpresaId);
                 Renegociacao renegociacao = servicoRenegociacao.ObterRenegociacaoParaTeste(empresasLocal);
-                string textoAssunto = servicoRenegociacao.ObterAssunto(empresasLocal, renegociacao, parametro.EmailAssuntoCustomizado);
+                string textoAssunto = servicoRenegociacao.ObterAssunto(empresasLocal, renegociacao, parametro.EmailAssuntoCustomizado, apenasMostrarNaTela: true);
                 var retorno = new TodasMensagensRetorno<string>(textoAssunto);
                 return Ok(retorno);
             }

@@ -20,11 +20,11 @@
 // - CREATE PROCEDURE p ... LANGUAGE SQLSCRIPT ... -> a procedure p that refuses when called (SQLScript
 //   needs HANA's own engine), so that DROP PROCEDURE p finds it;
 // - RENAME COLUMN t.c TO d -> ALTER TABLE t RENAME COLUMN c TO d; RENAME TABLE a TO b;
-// - UPDATE t [a] SET a.c = ... -> SET c = ... (PostgreSQL names no table in the SET list), and
-//   UPDATE t a SET ... FROM t a [INNER] JOIN u b ON x [WHERE w] -> UPDATE t a SET ... FROM u b WHERE (x) [AND (w)];
-// - UPDATE a SET ... FROM u b [INNER] JOIN t a ON x [JOIN v c ON y] [WHERE w], the target named by its alias in
-//   the joins (the payment migrations 20160922105501 and 20230313142159 send it) -> UPDATE t a SET ... FROM u b,
-//   v c WHERE (x) AND (y) [AND (w)].
+// - UPDATE t [a] SET a.c = ... -> SET c = ... (PostgreSQL names no table in the SET list);
+// - UPDATE [t] a SET ... FROM u b [INNER] JOIN t a ON x [JOIN v c ON y] [WHERE w], the target among the joined
+//   tables by its alias, first or not (the payment migrations 20160922105501 and 20230313142159 send it, and
+//   20260116094010 as UPDATE t a ... FROM t a JOIN u b) -> UPDATE t a SET ... FROM u b, v c WHERE (x) AND (y)
+//   [AND (w)].
 // - THEN T0."BaseRef" -> THEN CAST(T0."BaseRef" AS INTEGER) (TodasAsParcelas' integer "NumeroNota" CASE);
 // DUMMY, the HANA functions and the catalog views are objects instead (ObjetosDoHana).
 using System;
@@ -69,8 +69,7 @@ namespace Sap.Data.Hana
         private static readonly Regex TabelaSemAspas = new Regex(@"(\b(?:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+)(?:(SYS|INFORMATION_SCHEMA)\s*\.\s*)?(?!(?:SELECT|LATERAL|ONLY|SET|OF|NOWAIT|SKIP)\b)([A-Za-z_][A-Za-z0-9_]*)\b(?!\s*[.(])", Opcoes);
         private static readonly Regex ListaDoSet = new Regex(@"^(\s*UPDATE\s[\s\S]*?\bSET\s)([\s\S]*?)(?=\b(?:FROM|WHERE)\b|$)", Opcoes);
         private static readonly Regex ColunaQualificada = new Regex(@"(^|,)(\s*)(?:" + Token + @"\s*\.\s*)+(" + Token + @"\s*=)", Opcoes);
-        private static readonly Regex AutoJuncao = new Regex(@"^(\s*UPDATE\s+" + Nome + @"\s+(\w+)\s+SET\s[\s\S]*?)\bFROM\s+" + Nome + @"\s+\2\s+(?:INNER\s+)?JOIN\s+(" + Nome + @"\s+\w+)\s+ON\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
-        private static readonly Regex AlvoPeloApelido = new Regex(@"^(\s*UPDATE\s+)(\w+)(\s+SET\s[\s\S]*?)\bFROM\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
+        private static readonly Regex AlvoPeloApelido = new Regex(@"^(\s*UPDATE\s+)(?:" + Nome + @"\s+)?(\w+)(\s+SET\s[\s\S]*?)\bFROM\s+([\s\S]*?)(?:\s+WHERE\s+([\s\S]*))?$", Opcoes);
         private static readonly Regex Juncao = new Regex(@"\s+(?:INNER\s+)?JOIN\s+", Opcoes);
         private static readonly Regex ItemDaJuncao = new Regex(@"^(" + Nome + @")\s+(\w+)(?:\s+ON\s+([\s\S]+))?$", Opcoes);
         private static readonly Regex Qualificador = new Regex(@"(?<![\w"".\u0002])([A-Za-z_]\w*)(?=\s*\.\s*\u0001)", Opcoes);
@@ -126,8 +125,6 @@ namespace Sap.Data.Hana
                 resultado = de.Replace(resultado, para);
             resultado = AlterarListas(resultado);
             resultado = ListaDoSet.Replace(resultado, m => m.Groups[1].Value + ColunaQualificada.Replace(m.Groups[2].Value, "$1$2$3"));
-            resultado = AutoJuncao.Replace(resultado, m => m.Groups[1].Value + "FROM " + m.Groups[3].Value + " WHERE (" + m.Groups[4].Value.Trim() + ")"
-                + (m.Groups[5].Success ? " AND (" + m.Groups[5].Value.Trim() + ")" : ""));
             resultado = Qualificador.Replace(resultado, m => citados.Contains(m.Value.ToUpperInvariant()) ? "\"" + m.Value.ToUpperInvariant() + "\"" : m.Value);
             resultado = BlocoAnonimo(resultado);
             resultado = ProcedimentoSqlScript.Replace(resultado, "CREATE OR REPLACE PROCEDURE $1() LANGUAGE plpgsql AS $$$$ BEGIN RAISE EXCEPTION 'SQLScript procedure: only SAP HANA runs it'; END $$$$");
@@ -192,7 +189,7 @@ namespace Sap.Data.Hana
             return nome.Length > 0 && !char.IsDigit(nome[0]);
         }
 
-        // UPDATE a SET ... FROM u b JOIN t a ON x ... -> UPDATE t a SET ... FROM u b WHERE (x) ...; inner joins only.
+        // UPDATE [t] a SET ... FROM u b JOIN t a ON x ... -> UPDATE t a SET ... FROM u b WHERE (x) ...; inner joins only.
         private static string AtualizarPeloApelido(string sql)
         {
             var m = AlvoPeloApelido.Match(sql);

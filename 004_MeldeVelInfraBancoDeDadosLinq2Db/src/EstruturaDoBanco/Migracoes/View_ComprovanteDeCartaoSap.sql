@@ -1,21 +1,44 @@
--- View of the card receipts of SAP: the credit-card lines (RCT3) of the incoming payments (ORCT) that
--- are not cancelled. The same text runs on SQL Server and on HANA; it is embedded under the name of
--- each migration that recreates it.
+-- View of the card receipts of SAP, one row per instalment of the credit-card management (OCRH) of
+-- an incoming payment (ORCT) that is not cancelled, with the reconciliation fields that OCRH keeps
+-- for it (its U_ user fields). Id is the instalment (AbsId), DocNumero the payment's number; the
+-- receipt number, instalment and due date fall back on SAP's own voucher, instalment order and
+-- payment date while reconciliation has not set them; Baixado, DocBaixa and DataDaBaixa are the
+-- instalment's deposit. The same text runs on SQL Server and on HANA; it is embedded under the name
+-- of each migration that recreates it.
 CREATE VIEW "IV_IB_View_ComprovanteDeCartaoSap" AS
 SELECT
-    T0."DocEntry" AS "NumeroInterno",
-    T0."DocNum" AS "NumeroDoDocumento",
-    T0."DocDate" AS "DataDoDocumento",
-    T0."CardCode" AS "CodigoDoCliente",
-    T0."CardName" AS "NomeDoCliente",
-    T1."LineID" AS "Linha",
-    T1."CreditCard" AS "CodigoDoCartao",
-    T2."CardName" AS "NomeDoCartao",
-    T1."VoucherNum" AS "NumeroDoComprovante",
-    T1."NumOfPmnts" AS "QuantidadeDeParcelas",
-    T1."FirstDue" AS "PrimeiroVencimento",
-    T1."CreditSum" AS "Valor"
-FROM "ORCT" T0
-INNER JOIN "RCT3" T1 ON T1."DocNum" = T0."DocEntry"
-INNER JOIN "OCRC" T2 ON T2."CreditCard" = T1."CreditCard"
-WHERE T0."Canceled" = 'N'
+    T0."AbsId" AS "Id",
+    T1."DocNum" AS "DocNumero",
+    COALESCE(T1."BPLId", 0) AS "FilialId",
+    T1."CardCode" AS "CodigoDoParceiro",
+    T1."CardName" AS "NomeDoParceiro",
+    COALESCE(T0."U_Comprovante", T0."VoucherNum") AS "Comprovante",
+    T0."U_NumeroDocNsu" AS "NumeroDoDocNsu",
+    COALESCE(T0."U_Parcela", CAST(ROW_NUMBER() OVER (PARTITION BY T0."RctAbs", T0."RcptLineId" ORDER BY T0."PayDate", T0."AbsId") AS NVARCHAR(20))) AS "Parcela",
+    T0."CreditSum" AS "ValorDaParcela",
+    T1."DocDate" AS "DataDoDocumento",
+    COALESCE(T1."U_DtTransacaoCartao", T1."DocDate") AS "DataTransacaoCartao",
+    COALESCE(T0."U_DataDeVencimento", T0."PayDate") AS "DataDeVencimento",
+    T0."U_DataDoRvRo" AS "DataDoResumoDeVenda",
+    T0."U_DataReconhecimento" AS "DataDoReconhecimento",
+    T0."U_DataDoProcesso" AS "DataDoProcesso",
+    T0."DeposDate" AS "DataDaBaixa",
+    T0."U_DataCancelamento" AS "DataDoCancelamento",
+    T0."U_NumeroRvRo" AS "NumeroDoResumoDeVenda",
+    COALESCE(T0."U_Reconhecido", 0) AS "Reconhecido",
+    COALESCE(T0."U_ConciliadoMan", 0) AS "ConciliadoManual",
+    CASE WHEN T0."Deposited" = 'Y' THEN 1 ELSE 0 END AS "Baixado",
+    COALESCE(T0."DepNum", 0) AS "DocBaixa",
+    COALESCE(T0."U_MovVendaId", 0) AS "MovimentoVendaId",
+    COALESCE(T0."U_MovPagamentoId", 0) AS "MovimentoPagamentoId",
+    T0."U_Banco" AS "Banco",
+    T0."U_Agencia" AS "Agencia",
+    T0."U_ContaCorrente" AS "ContaCorrente",
+    T0."U_NrProcessoCbk" AS "NumeroDoProcessoDeChargeBack",
+    T0."U_MotivoCancelamento" AS "MotivoDoCancelamento",
+    T0."U_OrigemCancelamento" AS "OrigemDoCancelamento",
+    T0."Project" AS "Projeto",
+    T1."Comments" AS "Historico"
+FROM "OCRH" T0
+INNER JOIN "ORCT" T1 ON T1."DocEntry" = T0."RctAbs"
+WHERE T1."Canceled" = 'N'

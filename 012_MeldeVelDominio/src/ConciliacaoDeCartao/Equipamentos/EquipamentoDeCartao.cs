@@ -1,20 +1,18 @@
-using LinqToDB.Mapping;
 using System.Collections.Generic;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.Equipamentos
 {
     /// <summary>
-    /// A card terminal, known by its serial number; where it was in use is its history, not mapped
-    /// here and stored by the same serial number.
+    /// A card terminal, known by its serial number; where it was in use is its history, stored by
+    /// the same serial number. No table holds the terminals themselves: nothing reads or writes them
+    /// through a repository.
     /// </summary>
-    [Table(Name = "IV_IB_EquipamentoDeCartao")]
     public class EquipamentoDeCartao
     {
-        [Column("Id", IsPrimaryKey = true, IsIdentity = true)]
         public int Id { get; set; }
-        [Column] public string NumeroSerieTerminal { get; set; }
-        [Column] public string Descricao { get; set; }
+        public string NumeroSerieTerminal { get; set; }
+        public string Descricao { get; set; }
 
-        [NotColumn] public List<EquipamentoDeCartaoHistorico> Historicos { get; set; } = new List<EquipamentoDeCartaoHistorico>();
+        public List<EquipamentoDeCartaoHistorico> Historicos { get; set; } = new List<EquipamentoDeCartaoHistorico>();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using LinqToDB.Mapping;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 
 namespace MeldeVel.Dominio.Pagamentos.Parcelas
@@ -137,7 +138,7 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
         /// PagamentoAutomatico marks the instalment for the automatic run.
         /// </summary>
         public string PagamentoAutomatico { get; set; }
-        public bool EhPagamentoAutomatico => PagamentoAutomatico == "1";
+        [NotColumn] public bool EhPagamentoAutomatico => PagamentoAutomatico == "1";
         public int ContratoId { get; set; }
         public int MeioDePagamento { get; set; }
         public TiposDeMeioPagamento MeioPagamentoEnum => (TiposDeMeioPagamento)MeioDePagamento;

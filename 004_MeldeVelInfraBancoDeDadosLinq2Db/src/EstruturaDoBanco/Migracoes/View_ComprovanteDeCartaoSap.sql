@@ -2,9 +2,10 @@
 -- an incoming payment (ORCT) that is not cancelled, with the reconciliation fields that OCRH keeps
 -- for it (its U_ user fields). Id is the instalment (AbsId), DocNumero the payment's number; the
 -- receipt number, instalment and due date fall back on SAP's own voucher, instalment order and
--- payment date while reconciliation has not set them; Baixado, DocBaixa and DataDaBaixa are the
--- instalment's deposit. The same text runs on SQL Server and on HANA; it is embedded under the name
--- of each migration that recreates it.
+-- payment date while reconciliation has not set them; a receipt not cancelled has SAP's empty date
+-- (1899-12-30) as its cancellation date, which the not-cancelled filter compares; Baixado, DocBaixa
+-- and DataDaBaixa are the instalment's deposit. The same text runs on SQL Server and on HANA; it is
+-- embedded under the name of each migration that recreates it.
 CREATE VIEW "IV_IB_View_ComprovanteDeCartaoSap" AS
 SELECT
     T0."AbsId" AS "Id",
@@ -23,7 +24,7 @@ SELECT
     T0."U_DataReconhecimento" AS "DataDoReconhecimento",
     T0."U_DataDoProcesso" AS "DataDoProcesso",
     T0."DeposDate" AS "DataDaBaixa",
-    T0."U_DataCancelamento" AS "DataDoCancelamento",
+    COALESCE(T0."U_DataCancelamento", CAST('1899-12-30' AS DATE)) AS "DataDoCancelamento",
     T0."U_NumeroRvRo" AS "NumeroDoResumoDeVenda",
     COALESCE(T0."U_Reconhecido", 0) AS "Reconhecido",
     COALESCE(T0."U_ConciliadoMan", 0) AS "ConciliadoManual",

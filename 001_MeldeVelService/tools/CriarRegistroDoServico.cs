@@ -3,7 +3,8 @@
 // the assemblies that the net48 build copies beside the program (LiteDB needs System.Buffers):
 //   B=001_MeldeVelService/bin/Debug/net48
 //   INVENTAPP_DATA=/tmp/inventapp csharp -r:$B/System.Buffers.dll -r:$B/LiteDB.dll -r:$B/InventApp.Client.dll 001_MeldeVelService/tools/CriarRegistroDoServico.cs
-// It prints the id of the new entry. The connection points at this machine: SQL Server's form, or,
+// It prints the id of the new entry. The job's log goes to the LiteDB file that BancoDadosLog names,
+// beside the registry. The connection points at this machine: SQL Server's form, or,
 // when CONEXAO_HANA holds a HANA connection string (the database stand-in: CONEXAO_HANA="$(bash .ci/pg-start)"),
 // HANA's form with that string's SERVERNODE, UID, PWD and CURRENTSCHEMA (the company database).
 using InventApp.Client.InfrasLiteDb;
@@ -16,6 +17,7 @@ var servico = new Service
     AppVersion = "1.0.0",
     Arguments = "--mult-geracao-cobranca",
     IntervaloEmMinutos = 5,
+    BancoDadosLog = "MeldeVelGeracaoCobranca-log.db",
     Connection = new ServiceConnection
     {
         Id = 1,

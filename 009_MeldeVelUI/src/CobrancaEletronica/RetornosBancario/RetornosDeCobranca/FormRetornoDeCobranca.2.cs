@@ -167,7 +167,7 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
             // Only the journal entry number is editable, which lets its orange arrow button fire.
             // Debit and credit show two decimals.
             ViewAccounting.DefinirColunasCom<RetornoCobrancaLancamento>()
-                .IncluirCampo(r => r.Id, "Código")
+                .IncluirCampo(r => r.Codigo, "Código")
                     .NaoPermitirEdicao()
                 .IncluirCampo(r => r.RetornoId, "Retorno Nº")
                     .NaoPermitirEdicao()

@@ -352,7 +352,7 @@ public partial class FormRetornoDeCobranca : Nampula.UI.Form
             }
 
             // The first contract is selected by default.
-            cboContrato.Select(contratosBancarios.FirstOrDefault()?.Codigo, BoSearchKey.psk_Index);
+            cboContrato.Select(contratosBancarios.FirstOrDefault()?.Codigo, BoSearchKey.psk_ByValue);
 
             FormatarComboModalidade();
 

@@ -10,7 +10,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
     public class RetornoCobrancaLancamento
     {
         [Column("ID", IsPrimaryKey = true, IsIdentity = true)]
-        public int Id { get; set; }
+        public int Codigo { get; set; }
         [Column("ReturnOfBank")] public int RetornoId { get; set; }
         [Column("LcmDocEntry")] public int LancamentoContabilId { get; set; }
         [Column("LcmDebit")] public decimal TotalDebito { get; set; }

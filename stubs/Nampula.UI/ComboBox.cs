@@ -36,7 +36,8 @@ namespace Nampula.UI
         /// </summary>
         public void Select(object value, BoSearchKey searchKey = BoSearchKey.psk_ByValue)
         {
-            if (searchKey == BoSearchKey.psk_Index)
+            // A text that is no number (the empty value of an "all" entry) is looked up by value.
+            if (searchKey == BoSearchKey.psk_Index && !(value is string index && !int.TryParse(index, out _)))
             {
                 SelectedIndex = Convert.ToInt32(value);
                 return;

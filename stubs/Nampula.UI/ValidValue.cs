@@ -14,5 +14,7 @@ namespace Nampula.UI
 
         public object Value { get; }
         public string Description { get; }
+
+        public override string ToString() => Value + " - " + Description;
     }
 }

@@ -13,6 +13,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private GridControl _gridControl;
         private int _updateCount;
         private int _dataUpdateCount;
+        private bool _refreshPending;
 
         public string Name { get; set; } = "";
         public object Tag { get; set; }
@@ -31,6 +32,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public object DataSource => GridControl?.DataSource;
 
         protected bool IsUpdating => _updateCount > 0 || _dataUpdateCount > 0;
+
+        /// <summary>
+        /// True while an update is open: the data is then read again when the last update ends.
+        /// </summary>
+        protected bool DeferRefresh()
+        {
+            _refreshPending = IsUpdating;
+            return _refreshPending;
+        }
 
         public event KeyEventHandler KeyDown;
         public event KeyPressEventHandler KeyPress;
@@ -69,7 +79,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndUpdate()
         {
             if (_updateCount > 0) _updateCount--;
-            if (!IsUpdating) LayoutChanged();
+            if (IsUpdating) return;
+            if (_refreshPending) RefreshData();
+            LayoutChanged();
         }
 
         public void BeginDataUpdate() => _dataUpdateCount++;
@@ -77,7 +89,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate()
         {
             if (_dataUpdateCount > 0) _dataUpdateCount--;
-            if (!IsUpdating) RefreshData();
+            if (IsUpdating) _refreshPending = true;
+            else RefreshData();
         }
 
         public void ShowLoadingPanel()

@@ -59,7 +59,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public override void RefreshData()
         {
-            if (IsUpdating) return;
+            if (DeferRefresh()) return;
             var previousCount = _order.Count;
             if (!ReferenceEquals(_rows.DataSource, DataSource))
             {

@@ -45,7 +45,7 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
         /// The object of the entry picked, or the type's default.
         /// </summary>
         public static T ObterSelecionado<T>(this ComboBoxEdit combo) =>
-            combo.EditValue is ItemDoCombo item && item.Objeto is T objeto ? objeto : default(T);
+            combo.EditValue is ItemDoCombo item && item.Item is T objeto ? objeto : default(T);
 
         public static void PreencherComboDeStatusDDA(this ComboBoxEdit combo, IEnumerable<StatusDaDda> status) =>
             combo.PreencherComboCom(status, s => s.Codigo, s => s.Descricao);

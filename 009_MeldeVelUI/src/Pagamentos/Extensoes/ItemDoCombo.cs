@@ -7,16 +7,16 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
     /// </summary>
     public class ItemDoCombo
     {
-        public ItemDoCombo(object codigo, string descricao, object objeto)
+        public ItemDoCombo(object codigo, string descricao, object item)
         {
             Codigo = codigo;
             Descricao = descricao;
-            Objeto = objeto;
+            Item = item;
         }
 
         public object Codigo { get; }
         public string Descricao { get; }
-        public object Objeto { get; }
+        public object Item { get; }
 
         public override string ToString() => Descricao;
     }

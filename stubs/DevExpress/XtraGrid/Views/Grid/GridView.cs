@@ -298,6 +298,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (_table.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn || _table.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn) return;
             var text = RaiseCustomColumnDisplayText(e.RowIndex, column, value).DisplayText;
             var draw = new RowCellCustomDrawEventArgs(e.RowIndex, column, value, text);
+            draw.Appearance.Font = style.Font;
             CustomDrawCell?.Invoke(this, draw);
             Apply(draw.Appearance, style);
             e.Value = draw.DisplayText;

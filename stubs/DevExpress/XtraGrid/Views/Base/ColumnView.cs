@@ -48,6 +48,9 @@ namespace DevExpress.XtraGrid.Views.Base
         /// </summary>
         protected void RaiseRowUpdated(int rowHandle) => RowUpdated?.Invoke(this, new RowObjectEventArgs(rowHandle, GetRow(rowHandle)));
 
+        protected void RaiseCellValueChanged(int rowHandle, GridColumn column, object value) =>
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
+
         public List<GridColumn> VisibleColumns =>
             Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
 

@@ -202,7 +202,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (_table.Columns.Count == 0)
                     return;
                 _table.RowCount = 0;
-                _table.RowCount = RowCount;
+                _table.RowCount = RowCount + (HasNewItemRow ? 1 : 0);
                 _table.Invalidate();
             }
             finally
@@ -245,6 +245,23 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
+        /// <summary>
+        /// The new item row is drawn below the rows; a value typed there is added as a row
+        /// (AllowAddRows False: handed to CellValueChanged with the new item row's handle).
+        /// </summary>
+        private bool HasNewItemRow => OptionsView.NewItemRowPosition != NewItemRowPosition.None;
+
+        private void PushNewItemRowValue(GridColumn column, object value)
+        {
+            if (OptionsBehavior.AllowAddRows == Utils.DefaultBoolean.False)
+            {
+                RaiseCellValueChanged(GridControl.NewItemRowHandle, column, value);
+                return;
+            }
+            AddNewRow();
+            SetRowCellValue(FocusedRowHandle, column, value);
+        }
+
         private void OnCellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
             var column = ColumnAt(e.ColumnIndex);
@@ -259,6 +276,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (column == null) return;
             try
             {
+                if (e.RowIndex == RowCount)
+                {
+                    PushNewItemRowValue(column, e.Value);
+                    return;
+                }
                 SetRowCellValue(e.RowIndex, column, e.Value);
                 _changedRow = e.RowIndex;
             }
@@ -287,7 +309,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             var column = ColumnAt(e.ColumnIndex);
-            if (column == null || e.RowIndex < 0) return;
+            if (column == null || e.RowIndex < 0 || e.RowIndex >= RowCount) return;
             var style = e.CellStyle;
             var rowStyle = new RowStyleEventArgs(e.RowIndex);
             RowStyle?.Invoke(this, rowStyle);

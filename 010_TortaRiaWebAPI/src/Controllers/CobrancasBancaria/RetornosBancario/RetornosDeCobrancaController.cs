@@ -109,7 +109,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
 
                 var servicoDeRetorno = _service.GetService<IServicoDeRetornoDeCobranca>();
                 var retornoSelecionado = retornosDeCobrancaDto.RetornosCobranca.FirstOrDefault();
-                var lancamentosContabeis = servicoDeRetorno.ObterLancamentoContabil(retornoSelecionado.Codigo).OrderByDescending(x => x.Id);
+                var lancamentosContabeis = servicoDeRetorno.ObterLancamentoContabil(retornoSelecionado.Codigo).OrderByDescending(x => x.Codigo);
                 return Ok(new
                 {
                    lancamentosContabeis

@@ -4,7 +4,8 @@
 //   INVENTAPP_DATA=/tmp/inventapp dotnet run 010_TortaRiaWebAPI/tools/CriarRegistroDoServico.cs -- 5710
 // It prints the id of the new entry. The SAP connection points at this machine too: SQL Server's form, or,
 // when CONEXAO_HANA holds a HANA connection string (the database stand-in: CONEXAO_HANA="$(bash .ci/pg-start)"),
-// HANA's form with that string's SERVERNODE, UID, PWD and CURRENTSCHEMA (the company database).
+// HANA's form with that string's SERVERNODE, UID, PWD and CURRENTSCHEMA (the company database). SERVICE_LAYER,
+// when set, is the Service Layer address (the stand-in's, stubs/ServiceLayer: http://127.0.0.1:50000/b1s/v1).
 #:project ../../stubs/InventApp.Client/InventApp.Client.csproj
 using InventApp.Client.InfrasLiteDb;
 using InventApp.Client.ServicesConnection;
@@ -28,7 +29,7 @@ var servico = new Service
         DBUser = "sa",
         SAPUserName = "manager",
         SAPHost = "127.0.0.1",
-        ServiceLayer = "https://127.0.0.1:50000/b1s/v1"
+        ServiceLayer = System.Environment.GetEnvironmentVariable("SERVICE_LAYER") ?? "https://127.0.0.1:50000/b1s/v1"
     }
 };
 var hana = System.Environment.GetEnvironmentVariable("CONEXAO_HANA");

@@ -4,9 +4,10 @@
 // public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
 // LOCATE, YEAR and DAYS_BETWEEN; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS,
 // SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES; M_DATABASE, whose VERSION the licence check reads
-// (PostgreSQL's); and = and <> between a text and an integer, which HANA
+// (PostgreSQL's); = and <> between a text and an integer, which HANA
 // compares as numbers (the payments' instalment queries compare JDT1's text TransType with -2 and
-// with the integer document type of the add-on's payment instalments).
+// with the integer document type of the add-on's payment instalments); and LIKE / NOT LIKE of an
+// integer with a text pattern, which HANA matches on the integer's text.
 using System;
 using System.Data.Common;
 
@@ -48,6 +49,12 @@ namespace Sap.Data.Hana
                        $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 {operador} $2::numeric'; " +
                        $"DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '{operador}' AND oprleft = 'text'::regtype AND oprright = 'integer'::regtype) THEN " +
                        $"CREATE OPERATOR public.{operador} (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.{funcao}); " +
+                       $"CREATE OPERATOR public.{operador} (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.{funcao}); END IF; END $$; ";
+            // LIKE and NOT LIKE of an integer column with a text pattern (010's municipality search, whose
+            // code is OCNT's integer AbsId): HANA converts the integer to text.
+            foreach (var (operador, funcao, como) in new[] { ("~~", "hana_como", "LIKE"), ("!~~", "hana_nao_como", "NOT LIKE") })
+                sql += $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text {como} $2'; " +
+                       $"DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '{operador}' AND oprleft = 'integer'::regtype AND oprright = 'text'::regtype) THEN " +
                        $"CREATE OPERATOR public.{operador} (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.{funcao}); END IF; END $$; ";
             foreach (var visao in Catalogo)
                 sql += "CREATE OR REPLACE VIEW public." + visao + "; CREATE OR REPLACE VIEW sys." + visao.Substring(0, visao.IndexOf(' ')) + " AS SELECT * FROM public." + visao.Substring(0, visao.IndexOf(' ')) + "; ";

@@ -17,6 +17,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         EmAberto = 1,
         Aberto = EmAberto,
         Open = EmAberto,
+        CarregarNaExecucao = EmAberto,
 
         [Description("Validado")]
         Validado = 2,
@@ -32,8 +33,5 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
         [Description("Processado com Ocorrência")]
         ProcessadoComOcorrencia = 5,
-
-        [Description("Carregar na Execução")]
-        CarregarNaExecucao = 6
     }
 }

@@ -160,6 +160,17 @@ CALL pg_temp.tabela('OCRD', 'AliasName varchar(2000), Balance numeric(19,6), Ban
   U_AutorizacaoCobranca integer, U_IdentificadorExtrato varchar(100), VatIdUnCmp varchar(32),
   BankCtlKey varchar(2), DocEntry integer, ObjType varchar(20)');
 CALL pg_temp.tabela('OCRG', 'GroupCode integer, GroupName varchar(100)');
+CALL pg_temp.tabela('OCRH', 'AbsId integer, CardCode varchar(15), CardName varchar(100), CardValid timestamp,
+  Canceled varchar(1), CrdCardNum varchar(64), CreditCard smallint, CreditSum numeric(19,6),
+  CrTypeCode smallint, DepNum integer, DeposDate timestamp, Deposited varchar(1), NumOfPmnts smallint,
+  PayDate timestamp, Project varchar(20), RcptLineId integer, RctAbs integer, VoucherNum varchar(27),
+  U_Agencia varchar(10), U_Banco varchar(5), U_Comprovante varchar(20), U_ConciliacaoPagId integer,
+  U_ConciliacaoVendaId integer, U_ConciliadoMan integer, U_ContaCorrente varchar(20),
+  U_DataCancelamento timestamp, U_DataDeVencimento timestamp, U_DataDoProcesso timestamp,
+  U_DataDoRvRo timestamp, U_DataReconhecimento timestamp, U_MotivoCancelamento varchar(1000),
+  U_MovPagamentoId integer, U_MovVendaId integer, U_NrProcessoCbk varchar(20), U_NumeroDocNsu varchar(20),
+  U_NumeroRvRo varchar(20), U_OrigemCancelamento varchar(100), U_Parcela varchar(2),
+  U_ParcelaLegado varchar(20), U_Reconhecido integer');
 CALL pg_temp.tabela('OCRN', 'CurrCode varchar(3), CurrName varchar(20)');
 CALL pg_temp.tabela('OCRP', 'CreditCard smallint, CrTypeCode smallint, CrTypeName varchar(30),
   InstalMent varchar(1)');
@@ -223,7 +234,8 @@ CALL pg_temp.tabela('OQCN', 'CategoryId integer, CatName varchar(100)');
 CALL pg_temp.tabela('ORCT', 'BoeAbs integer, BoeNum integer, BPLId integer, CardCode varchar(15),
   CardName varchar(100), CashAcct varchar(15), CashSum numeric(19,6), DocCurr varchar(3), DocDate timestamp,
   DocDueDate timestamp, DocEntry integer, DocNum integer, DocTotal numeric(19,6), JrnlMemo varchar(50),
-  ObjType varchar(20), PrjCode varchar(20), TaxDate timestamp, TransId integer, Canceled varchar(1)');
+  ObjType varchar(20), PrjCode varchar(20), TaxDate timestamp, TransId integer, Canceled varchar(1),
+  Comments varchar(254), U_DtTransacaoCartao timestamp');
 CALL pg_temp.tabela('ORTT', 'Currency varchar(3), DataSource varchar(1), Rate numeric(19,6),
   RateDate timestamp, UserSign smallint');
 CALL pg_temp.tabela('OSHP', 'TrnspCode integer, TrnspName varchar(30)');

@@ -1,8 +1,11 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
 // a session on a company. No SAP Business One server is reachable from here: the session
-// connects once it names a server, a company and a user, and keeps its transaction state and the
-// user tables and fields created in it (in memory, for the process); other business objects are
-// not held, so asking for one fails and is recorded as the last error.
+// connects once it names a server, a company and a user, and keeps its transaction state. It hands
+// out the business objects and services that the add-on calls (the ...NaSessao classes), which keep
+// what is added in the session and write nothing into the company's tables, and the user tables and
+// fields (MetadadosDeUsuario) and queries (RecordsetNoBanco), which reach the company's database as
+// the session names it (BancoDaEmpresa). Items and alternative catalogue numbers, which no job asks
+// for, are refused and recorded as the last error.
 using System;
 
 namespace SAPbobsCOM
@@ -10,6 +13,7 @@ namespace SAPbobsCOM
     public class Company : ICompany
     {
         private int _lastErrorCode;
+        private string _newObjectKey = "";
         private string _lastErrorDescription = "";
 
         public virtual string Server { get; set; }
@@ -79,26 +83,41 @@ namespace SAPbobsCOM
 
         public virtual object GetBusinessObject(BoObjectTypes objectType)
         {
-            // User tables and fields are kept for the session, per server and company database.
-            if (objectType == BoObjectTypes.oUserFields)
-                return new UserFieldsMDEmMemoria(MetadadosDeUsuario.Da(this), Fail);
-            if (objectType == BoObjectTypes.oUserTables)
-                return new UserTablesMDEmMemoria(MetadadosDeUsuario.Da(this), Fail);
-
-            Fail(-1, $"Objeto {objectType} não disponível sem o SAP Business One.");
-            throw new NotSupportedException(_lastErrorDescription);
+            switch (objectType)
+            {
+                case BoObjectTypes.oUserFields: return new UserFieldsMDDaEmpresa(MetadadosDeUsuario.Da(this), Fail);
+                case BoObjectTypes.oUserTables: return new UserTablesMDDaEmpresa(MetadadosDeUsuario.Da(this), Fail);
+                case BoObjectTypes.BoRecordset: return new RecordsetNoBanco(this);
+                case BoObjectTypes.oIncomingPayments:
+                case BoObjectTypes.oVendorPayments: return new PaymentsNaSessao(this, objectType);
+                case BoObjectTypes.oJournalEntries: return new JournalEntriesNaSessao(this, objectType);
+                case BoObjectTypes.oJournalVouchers: return new JournalVouchersNaSessao(this);
+                case BoObjectTypes.oBillOfExchangeTransactions: return new BillOfExchangeTransactionNaSessao(this);
+                case BoObjectTypes.oBusinessPartners: return new BusinessPartnersNaSessao(this);
+                case BoObjectTypes.oCreditCards: return new CreditCardsNaSessao(this);
+                case BoObjectTypes.oAttachments2: return new Attachments2NaSessao(this);
+                case BoObjectTypes.oBankPages: return new BankPagesNaSessao(this);
+                case BoObjectTypes.oFormattedSearches: return new FormattedSearchesNaSessao(this);
+                case BoObjectTypes.oUserQueries: return new UserQueriesNaSessao(this);
+                case BoObjectTypes.oQueryCategories: return new QueryCategoriesNaSessao(this);
+                case BoObjectTypes.oUserPermissionTree: return new UserPermissionTreeNaSessao(this);
+                case BoObjectTypes.oItems:
+                case BoObjectTypes.oAlternateCatNum:
+                    Fail(-1, $"Objeto {objectType} não disponível sem o SAP Business One.");
+                    throw new NotSupportedException(_lastErrorDescription);
+                // The marketing documents, named or by their number.
+                default: return new DocumentsNaSessao(this, objectType);
+            }
         }
 
-        public virtual CompanyService GetCompanyService()
-        {
-            Fail(-1, "Serviços da empresa não disponíveis sem o SAP Business One.");
-            throw new NotSupportedException(_lastErrorDescription);
-        }
+        public virtual CompanyService GetCompanyService() => new CompanyServiceNaSessao(this);
 
         /// <summary>
-        /// The key of the last object added; none is ever added here.
+        /// The key of the last object added in this session.
         /// </summary>
-        public virtual string GetNewObjectKey() => "";
+        public virtual string GetNewObjectKey() => _newObjectKey;
+
+        internal void ChaveAdicionada(string chave) => _newObjectKey = chave;
 
         public virtual int GetLastErrorCode() => _lastErrorCode;
 

@@ -1,9 +1,14 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
-// the user tables and user fields of a company, which SAP keeps in the company's own metadata.
-// Here they live in memory for the process, one set per server and company database.
+// the user tables and user fields of a company. For a connected session they are the company's own,
+// as SAP keeps them: the tables listed in OUTB, each made as the table "@name" (Code, Name) in the
+// company's database, and the fields listed in CUFD, each made as the column U_name of its table;
+// removing one drops it. The valid values of a field are kept with the loaded field only. A session
+// that never connected (no database named) keeps them in memory for the process instead, one set per
+// server and company database.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SAPbobsCOM
 {
@@ -11,11 +16,41 @@ namespace SAPbobsCOM
     {
         private static readonly ConcurrentDictionary<string, MetadadosDeUsuario> PorEmpresa = new ConcurrentDictionary<string, MetadadosDeUsuario>(StringComparer.OrdinalIgnoreCase);
 
+        private readonly Company _banco;
+
         internal readonly Dictionary<string, string> Tabelas = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         internal readonly List<CampoDeUsuario> Campos = new List<CampoDeUsuario>();
 
-        internal static MetadadosDeUsuario Da(Company company) => PorEmpresa.GetOrAdd($"{company.Server}|{company.CompanyDB}", _ => new MetadadosDeUsuario());
+        private MetadadosDeUsuario(Company banco)
+        {
+            _banco = banco;
+        }
+
+        internal static MetadadosDeUsuario Da(Company company)
+        {
+            if (!company.Connected)
+                return PorEmpresa.GetOrAdd($"{company.Server}|{company.CompanyDB}", _ => new MetadadosDeUsuario(null));
+
+            var metadados = new MetadadosDeUsuario(company);
+            foreach (var linha in BancoDaEmpresa.Consultar(company, "SELECT \"TableName\", \"TableDescription\" FROM \"OUTB\"").Linhas)
+                metadados.Tabelas[(string)linha[0]] = (string)linha[1];
+            foreach (var linha in BancoDaEmpresa.Consultar(company, "SELECT \"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\" FROM \"CUFD\"").Linhas)
+                metadados.Campos.Add(new CampoDeUsuario
+                {
+                    Tabela = (string)linha[0],
+                    Id = Convert.ToInt32(linha[1]),
+                    Nome = (string)linha[2],
+                    Descricao = (string)linha[3],
+                    Tipo = (BoFieldTypes)Math.Max(0, TiposDaColuna.IndexOf(Convert.ToString(linha[4]) ?? "A")),
+                    SubTipo = string.IsNullOrWhiteSpace(Convert.ToString(linha[5])) ? BoFldSubTypes.st_None : (BoFldSubTypes)Convert.ToString(linha[5])[0],
+                    Tamanho = Convert.ToInt32(linha[6] ?? 0),
+                    ValorPadrao = (string)linha[7],
+                    Obrigatorio = Convert.ToString(linha[8]) == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO,
+                    TabelaVinculada = (string)linha[9],
+                });
+            return metadados;
+        }
 
         internal CampoDeUsuario Campo(string tabela, int idDoCampo) =>
             Campos.Find(c => string.Equals(c.Tabela, tabela, StringComparison.OrdinalIgnoreCase) && c.Id == idDoCampo);
@@ -23,17 +58,114 @@ namespace SAPbobsCOM
         internal CampoDeUsuario Campo(string tabela, string nome) =>
             Campos.Find(c => string.Equals(c.Tabela, tabela, StringComparison.OrdinalIgnoreCase) && string.Equals(c.Nome, nome, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>
-        /// Ids are numbered per table, from 0, as the fields of a table are created.
-        /// </summary>
-        internal int ProximoId(string tabela)
+        internal void AdicionarTabela(string nome, string descricao)
         {
-            var proximo = 0;
-            foreach (var campo in Campos)
-                if (string.Equals(campo.Tabela, tabela, StringComparison.OrdinalIgnoreCase) && campo.Id >= proximo)
-                    proximo = campo.Id + 1;
-            return proximo;
+            if (_banco != null)
+            {
+                if (!Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, "@" + nome))
+                    BancoDaEmpresa.Executar(_banco, $"CREATE COLUMN TABLE {Nome("@" + nome)} (\"Code\" NVARCHAR(50) NOT NULL PRIMARY KEY, \"Name\" NVARCHAR(100))");
+                BancoDaEmpresa.Executar(_banco, "INSERT INTO \"OUTB\" (\"TableName\", \"TableDescription\") VALUES (?, ?)", nome, descricao);
+            }
+            Tabelas[nome] = descricao;
         }
+
+        /// <summary>
+        /// The fields of a user table are named after it with the @ in front, and go with it.
+        /// </summary>
+        internal void RemoverTabela(string nome)
+        {
+            if (_banco != null)
+            {
+                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"CUFD\" WHERE \"TableID\" = ?", "@" + nome);
+                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"OUTB\" WHERE \"TableName\" = ?", nome);
+                BancoDaEmpresa.Executar(_banco, $"DROP TABLE {Nome("@" + nome)}");
+            }
+            Tabelas.Remove(nome);
+            Campos.RemoveAll(c => string.Equals(c.Tabela, "@" + nome, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Ids are numbered per table, from 0, as the fields of a table are created. A column that
+        /// the table already holds is kept as it is.
+        /// </summary>
+        internal void AdicionarCampo(CampoDeUsuario campo)
+        {
+            campo.Id = 0;
+            foreach (var outro in Campos)
+                if (string.Equals(outro.Tabela, campo.Tabela, StringComparison.OrdinalIgnoreCase) && outro.Id >= campo.Id)
+                    campo.Id = outro.Id + 1;
+            if (_banco != null)
+            {
+                if (!Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, campo.Tabela, "U_" + campo.Nome))
+                    BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})");
+                BancoDaEmpresa.Executar(_banco, "INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                    campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
+                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada);
+            }
+            Campos.Add(campo);
+        }
+
+        /// <summary>
+        /// The column takes the field's type and size again; a new name renames it.
+        /// </summary>
+        internal void AlterarCampo(CampoDeUsuario campo, string nomeAnterior)
+        {
+            if (_banco != null)
+            {
+                if (!string.Equals(nomeAnterior, campo.Nome, StringComparison.Ordinal))
+                    BancoDaEmpresa.Executar(_banco, $"RENAME COLUMN {Nome(campo.Tabela)}.{Nome("U_" + nomeAnterior)} TO {Nome("U_" + campo.Nome)}");
+                BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})");
+                BancoDaEmpresa.Executar(_banco, "UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
+                    campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
+                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id);
+            }
+        }
+
+        internal void RemoverCampo(CampoDeUsuario campo)
+        {
+            if (_banco != null)
+            {
+                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"CUFD\" WHERE \"TableID\" = ? AND \"FieldID\" = ?", campo.Tabela, (short)campo.Id);
+                BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} DROP ({Nome("U_" + campo.Nome)})");
+            }
+            Campos.Remove(campo);
+        }
+
+        /// <summary>
+        /// Runs a change: 0, or the company's last error with the change's error message.
+        /// </summary>
+        internal static int Gravar(Func<int, string, int> falhar, Action gravar)
+        {
+            try
+            {
+                gravar();
+                return falhar(0, "");
+            }
+            catch (Exception e)
+            {
+                return falhar(-1, e.Message);
+            }
+        }
+
+        // The letters CUFD's TypeID gives the types, in BoFieldTypes' order.
+        private const string TiposDaColuna = "AMNDB";
+
+        private static string TipoDaColuna(CampoDeUsuario campo)
+        {
+            switch (campo.Tipo)
+            {
+                case BoFieldTypes.db_Memo: return "NCLOB";
+                case BoFieldTypes.db_Numeric: return "INTEGER";
+                case BoFieldTypes.db_Date: return "TIMESTAMP";
+                case BoFieldTypes.db_Float: return "DECIMAL(21,6)";
+                default: return "NVARCHAR(" + (campo.Tamanho > 0 ? campo.Tamanho : 254).ToString(CultureInfo.InvariantCulture) + ")";
+            }
+        }
+
+        private static string Nome(string nome) => "\"" + nome.Replace("\"", "\"\"") + "\"";
+
+        private bool Existe(string sql, params object[] valores) =>
+            Convert.ToInt32(BancoDaEmpresa.Consultar(_banco, sql, valores).Linhas[0][0]) > 0;
     }
 
     internal class CampoDeUsuario

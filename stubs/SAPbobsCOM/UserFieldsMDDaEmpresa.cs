@@ -1,11 +1,12 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
-// a user field's definition, added, loaded, changed and removed in the company's in-memory
-// metadata (MetadadosDeUsuario). Failures return a non-zero code and set the company's last error.
+// a user field's definition, added, loaded, changed and removed in the company's user metadata
+// (MetadadosDeUsuario: for a connected session the column U_name of its table and its CUFD row in
+// the company's database). Failures return a non-zero code and set the company's last error.
 using System;
 
 namespace SAPbobsCOM
 {
-    internal class UserFieldsMDEmMemoria : UserFieldsMD
+    internal class UserFieldsMDDaEmpresa : UserFieldsMD
     {
         private const int Erro = -1;
         private readonly MetadadosDeUsuario _metadados;
@@ -13,7 +14,7 @@ namespace SAPbobsCOM
         private CampoDeUsuario _carregado;
         private ValidValuesMDEmMemoria _valoresValidos = new ValidValuesMDEmMemoria();
 
-        internal UserFieldsMDEmMemoria(MetadadosDeUsuario metadados, Func<int, string, int> falhar)
+        internal UserFieldsMDDaEmpresa(MetadadosDeUsuario metadados, Func<int, string, int> falhar)
         {
             _metadados = metadados;
             _falhar = falhar;
@@ -50,10 +51,9 @@ namespace SAPbobsCOM
                 if (_metadados.Campo(TableName, Name) != null)
                     return _falhar(Erro, $"O campo de usuário {Name} já existe na tabela {TableName}.");
 
-                var campo = new CampoDeUsuario { Id = _metadados.ProximoId(TableName), Tabela = TableName };
+                var campo = new CampoDeUsuario { Tabela = TableName };
                 Copiar(campo);
-                _metadados.Campos.Add(campo);
-                return _falhar(0, "");
+                return MetadadosDeUsuario.Gravar(_falhar, () => _metadados.AdicionarCampo(campo));
             }
         }
 
@@ -95,8 +95,9 @@ namespace SAPbobsCOM
                 if (outro != null && outro != _carregado)
                     return _falhar(Erro, $"O campo de usuário {Name} já existe na tabela {TableName}.");
 
+                var nomeAnterior = _carregado.Nome;
                 Copiar(_carregado);
-                return _falhar(0, "");
+                return MetadadosDeUsuario.Gravar(_falhar, () => _metadados.AlterarCampo(_carregado, nomeAnterior));
             }
         }
 
@@ -104,11 +105,12 @@ namespace SAPbobsCOM
         {
             lock (_metadados)
             {
-                if (_carregado == null || !_metadados.Campos.Remove(_carregado))
+                if (_carregado == null || !_metadados.Campos.Contains(_carregado))
                     return _falhar(Erro, "Nenhum campo de usuário carregado para remover.");
 
+                var resultado = MetadadosDeUsuario.Gravar(_falhar, () => _metadados.RemoverCampo(_carregado));
                 _carregado = null;
-                return _falhar(0, "");
+                return resultado;
             }
         }
 

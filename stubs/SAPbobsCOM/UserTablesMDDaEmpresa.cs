@@ -1,19 +1,20 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
-// a user table's definition, added, loaded and removed in the company's in-memory metadata
-// (MetadadosDeUsuario); removing a table removes its fields. Failures return a non-zero code and
-// set the company's last error.
+// a user table's definition, added, loaded and removed in the company's user metadata
+// (MetadadosDeUsuario: for a connected session the table "@name" and its OUTB row in the company's
+// database); removing a table removes its fields. Failures return a non-zero code and set the
+// company's last error.
 using System;
 
 namespace SAPbobsCOM
 {
-    internal class UserTablesMDEmMemoria : UserTablesMD
+    internal class UserTablesMDDaEmpresa : UserTablesMD
     {
         private const int Erro = -1;
         private readonly MetadadosDeUsuario _metadados;
         private readonly Func<int, string, int> _falhar;
         private string _carregada;
 
-        internal UserTablesMDEmMemoria(MetadadosDeUsuario metadados, Func<int, string, int> falhar)
+        internal UserTablesMDDaEmpresa(MetadadosDeUsuario metadados, Func<int, string, int> falhar)
         {
             _metadados = metadados;
             _falhar = falhar;
@@ -32,8 +33,7 @@ namespace SAPbobsCOM
                 if (_metadados.Tabelas.ContainsKey(TableName))
                     return _falhar(Erro, $"A tabela de usuário {TableName} já existe.");
 
-                _metadados.Tabelas[TableName] = TableDescription;
-                return _falhar(0, "");
+                return MetadadosDeUsuario.Gravar(_falhar, () => _metadados.AdicionarTabela(TableName, TableDescription));
             }
         }
 
@@ -58,13 +58,12 @@ namespace SAPbobsCOM
         {
             lock (_metadados)
             {
-                if (_carregada == null || !_metadados.Tabelas.Remove(_carregada))
+                if (_carregada == null || !_metadados.Tabelas.ContainsKey(_carregada))
                     return _falhar(Erro, "Nenhuma tabela de usuário carregada para remover.");
 
-                // The fields of a user table are named after it with the @ in front.
-                _metadados.Campos.RemoveAll(c => string.Equals(c.Tabela, "@" + _carregada, StringComparison.OrdinalIgnoreCase));
+                var resultado = MetadadosDeUsuario.Gravar(_falhar, () => _metadados.RemoverTabela(_carregada));
                 _carregada = null;
-                return _falhar(0, "");
+                return resultado;
             }
         }
     }

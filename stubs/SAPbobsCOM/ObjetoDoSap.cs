@@ -1,0 +1,195 @@
+// Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): what
+// the stand-in's business objects share. An object holds the values of its header and of its line
+// groups by the DI API's names, as its properties set them or as Browser.ReadXml gives them (the
+// header group, or else the first one, for the header; every other group by its name for lines).
+// Add keeps a copy in the session (ObjetosDaSessao) under a new key, numbered per type or taken from
+// the object's own key field, which Company.GetNewObjectKey returns; GetByKey loads that copy,
+// Update replaces it, Cancel marks it cancelled and Remove drops it. Nothing is written into the
+// company's tables. Add refuses an object whose required field is empty; the other calls refuse one
+// not loaded. A refusal returns a non-zero code and sets the company's last error.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Xml.Linq;
+
+namespace SAPbobsCOM
+{
+    internal abstract class ObjetoDoSap : DataBrowser
+    {
+        private const int Erro = -1;
+        protected readonly Company Company;
+        private readonly Enum _tipo;
+        private string _chave;
+
+        /// <summary>
+        /// The type is the object's (BoObjectTypes) or, for a service's object, the service's.
+        /// </summary>
+        protected ObjetoDoSap(Company company, Enum tipo)
+        {
+            Company = company;
+            _tipo = tipo;
+        }
+
+        internal ValoresDoObjeto Valores { get; private set; } = new ValoresDoObjeto();
+
+        /// <summary>
+        /// The header group's name in the object's XML.
+        /// </summary>
+        protected abstract string Cabecalho { get; }
+
+        /// <summary>
+        /// The field that must be filled for Add: a header field, or "group.field" for a field of any
+        /// of the group's lines.
+        /// </summary>
+        protected abstract string CampoObrigatorio { get; }
+
+        /// <summary>
+        /// The header field that holds the key: the object's own (a partner's CardCode), or else the
+        /// one where Add writes the number it gives.
+        /// </summary>
+        protected virtual string CampoDaChave => "DocEntry";
+
+        protected virtual bool ChaveDoProprioObjeto => false;
+
+        public DataBrowser Browser => this;
+
+        public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
+
+        public int Add()
+        {
+            foreach (var grupo in Valores.Grupos.Values)
+                grupo.RemoveAll(linha => linha.Values.All(Vazio));
+            var partes = CampoObrigatorio.Split('.');
+            var preenchido = partes.Length == 1
+                ? Valores.Cabecalho.TryGetValue(partes[0], out var valor) && !Vazio(valor)
+                : Valores.Grupos.TryGetValue(partes[0], out var linhas) && linhas.Any(linha => linha.TryGetValue(partes[1], out var valorDaLinha) && !Vazio(valorDaLinha));
+            if (!preenchido)
+                return Company.Fail(Erro, $"Campo obrigatório não informado: {CampoObrigatorio} ({_tipo}).");
+
+            if (!ChaveDoProprioObjeto)
+                Valores.Cabecalho[CampoDaChave] = ObjetosDaSessao.Da(Company).NovaChave(Tipo);
+            _chave = Texto(Valores.Cabecalho[CampoDaChave]);
+            ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
+            Company.ChaveAdicionada(_chave);
+            return Company.Fail(0, "");
+        }
+
+        public int Update()
+        {
+            if (_chave == null)
+                return NaoCarregado();
+            ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
+            return Company.Fail(0, "");
+        }
+
+        public int Cancel()
+        {
+            Valores.Cabecalho["Cancelled"] = BoYesNoEnum.tYES;
+            return Update();
+        }
+
+        public int Remove()
+        {
+            if (_chave == null || !ObjetosDaSessao.Da(Company).Remover(Tipo, _chave))
+                return NaoCarregado();
+            _chave = null;
+            return Company.Fail(0, "");
+        }
+
+        protected bool Carregar(object chave)
+        {
+            var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave));
+            if (valores == null)
+            {
+                Company.Fail(Erro, $"{_tipo} {chave} não encontrado.");
+                return false;
+            }
+
+            Valores = valores;
+            _chave = Texto(chave);
+            Company.Fail(0, "");
+            return true;
+        }
+
+        protected T Ler<T>([CallerMemberName] string nome = null) =>
+            Converter<T>(Valores.Cabecalho.TryGetValue(nome, out var valor) ? valor : null);
+
+        protected void Gravar(object valor, [CallerMemberName] string nome = null) => Valores.Cabecalho[nome] = valor;
+
+        /// <summary>
+        /// The lines of a group; one not set yet starts with an empty line, or with none for the
+        /// collections whose Add gives the new line.
+        /// </summary>
+        internal List<Dictionary<string, object>> Grupo(string nome, bool comLinhaVazia = true)
+        {
+            if (!Valores.Grupos.TryGetValue(nome, out var linhas))
+                Valores.Grupos[nome] = linhas = comLinhaVazia
+                    ? new List<Dictionary<string, object>> { ValoresDoObjeto.NovaLinha() }
+                    : new List<Dictionary<string, object>>();
+            return linhas;
+        }
+
+        /// <summary>
+        /// Reads the XML of the DI API's form (BOM / BO / groups / row / one element a field) into
+        /// the object: the header's fields over the ones it holds, each line group as it comes.
+        /// </summary>
+        public void ReadXml(string xml, int index)
+        {
+            var grupos = XDocument.Parse(xml).Descendants("BO").ElementAt(index).Elements().Where(e => e.Name.LocalName != "AdmInfo").ToList();
+            var cabecalho = grupos.FirstOrDefault(g => g.Name.LocalName == Cabecalho) ?? grupos.FirstOrDefault();
+            foreach (var grupo in grupos)
+            {
+                var linhas = grupo.Elements("row").Select(row => row.Elements().ToDictionary(campo => campo.Name.LocalName, campo => (object)campo.Value, StringComparer.OrdinalIgnoreCase)).ToList();
+                if (grupo != cabecalho)
+                    Valores.Grupos[grupo.Name.LocalName] = linhas;
+                else
+                    foreach (var campo in linhas.SelectMany(linha => linha))
+                        Valores.Cabecalho[campo.Key] = campo.Value;
+            }
+        }
+
+        public string GetAsXML()
+        {
+            XElement Grupo(string nome, IEnumerable<Dictionary<string, object>> linhas) =>
+                new XElement(nome, linhas.Select(linha => new XElement("row", linha.Select(campo => new XElement(campo.Key, Texto(campo.Value))))));
+
+            var bo = new XElement("BO", new XElement("AdmInfo", new XElement("Object", Convert.ToInt32(_tipo).ToString(CultureInfo.InvariantCulture))),
+                Grupo(Cabecalho, new[] { Valores.Cabecalho }), Valores.Grupos.Select(grupo => Grupo(grupo.Key, grupo.Value)));
+            return "<?xml version=\"1.0\" encoding=\"UTF-16\"?>" + new XElement("BOM", bo).ToString(SaveOptions.DisableFormatting);
+        }
+
+        internal static T Converter<T>(object valor) => (T)Converter(valor, typeof(T));
+
+        /// <summary>
+        /// A value as the property's type: the XML's texts are read as the DI API writes them (dates
+        /// as yyyyMMdd, numbers in the invariant culture, enums by name); a name the enum has not is
+        /// read as its first member.
+        /// </summary>
+        private static object Converter(object valor, Type tipo)
+        {
+            if (valor == null || (valor is string vazio && vazio.Length == 0 && tipo != typeof(string)))
+                return tipo.IsValueType ? Activator.CreateInstance(tipo) : null;
+            if (tipo.IsInstanceOfType(valor))
+                return valor;
+            var texto = Texto(valor);
+            if (tipo == typeof(string))
+                return texto;
+            if (tipo.IsEnum)
+                return Enum.IsDefined(tipo, texto) || int.TryParse(texto, out _) ? Enum.Parse(tipo, texto) : Activator.CreateInstance(tipo);
+            if (tipo == typeof(DateTime))
+                return DateTime.TryParseExact(texto, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var data) ? data : DateTime.Parse(texto, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(texto, tipo, CultureInfo.InvariantCulture);
+        }
+
+        internal static string Texto(object valor) =>
+            valor is DateTime data ? data.ToString("yyyyMMdd", CultureInfo.InvariantCulture) : Convert.ToString(valor, CultureInfo.InvariantCulture);
+
+        private static bool Vazio(object valor) => string.IsNullOrWhiteSpace(Texto(valor)) || Texto(valor) == "0";
+
+        private string Tipo => _tipo.ToString();
+
+        private int NaoCarregado() => Company.Fail(Erro, $"Nenhum {_tipo} carregado.");
+    }
+}

@@ -49,11 +49,22 @@ namespace SAPbobsCOM
             }
         }
 
-        internal static void Executar(Company company, string sql, params object[] valores)
+        /// <summary>
+        /// Runs the commands in one transaction: all of them or, when one fails, none.
+        /// </summary>
+        internal static void Executar(Company company, params (string Sql, object[] Valores)[] comandos)
         {
             using (var conexao = Abrir(company))
-            using (var comando = Comando(conexao, sql, valores))
-                comando.ExecuteNonQuery();
+            using (var transacao = conexao.BeginTransaction())
+            {
+                foreach (var (sql, valores) in comandos)
+                    using (var comando = Comando(conexao, sql, valores))
+                    {
+                        comando.Transaction = transacao;
+                        comando.ExecuteNonQuery();
+                    }
+                transacao.Commit();
+            }
         }
 
         private static HanaCommand Comando(HanaConnection conexao, string sql, object[] valores)

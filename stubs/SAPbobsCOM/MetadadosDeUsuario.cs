@@ -4,7 +4,7 @@
 // company's database, and the fields listed in CUFD, each made as the column U_name of its table;
 // removing one drops it. The valid values of a field are kept with the loaded field only. A session
 // that never connected (no database named) keeps them in memory for the process instead, one set per
-// server and company database.
+// server and company database. Each change to the database is one transaction.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -62,9 +62,10 @@ namespace SAPbobsCOM
         {
             if (_banco != null)
             {
+                var comandos = new List<(string, object[])> { Comando("INSERT INTO \"OUTB\" (\"TableName\", \"TableDescription\") VALUES (?, ?)", nome, descricao) };
                 if (!Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, "@" + nome))
-                    BancoDaEmpresa.Executar(_banco, $"CREATE COLUMN TABLE {Nome("@" + nome)} (\"Code\" NVARCHAR(50) NOT NULL PRIMARY KEY, \"Name\" NVARCHAR(100))");
-                BancoDaEmpresa.Executar(_banco, "INSERT INTO \"OUTB\" (\"TableName\", \"TableDescription\") VALUES (?, ?)", nome, descricao);
+                    comandos.Add(Comando($"CREATE COLUMN TABLE {Nome("@" + nome)} (\"Code\" NVARCHAR(50) NOT NULL PRIMARY KEY, \"Name\" NVARCHAR(100))"));
+                BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
             Tabelas[nome] = descricao;
         }
@@ -76,9 +77,8 @@ namespace SAPbobsCOM
         {
             if (_banco != null)
             {
-                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"CUFD\" WHERE \"TableID\" = ?", "@" + nome);
-                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"OUTB\" WHERE \"TableName\" = ?", nome);
-                BancoDaEmpresa.Executar(_banco, $"DROP TABLE {Nome("@" + nome)}");
+                BancoDaEmpresa.Executar(_banco, Comando("DELETE FROM \"CUFD\" WHERE \"TableID\" = ?", "@" + nome),
+                    Comando("DELETE FROM \"OUTB\" WHERE \"TableName\" = ?", nome), Comando($"DROP TABLE {Nome("@" + nome)}"));
             }
             Tabelas.Remove(nome);
             Campos.RemoveAll(c => string.Equals(c.Tabela, "@" + nome, StringComparison.OrdinalIgnoreCase));
@@ -96,11 +96,15 @@ namespace SAPbobsCOM
                     campo.Id = outro.Id + 1;
             if (_banco != null)
             {
+                var comandos = new List<(string, object[])>
+                {
+                    Comando("INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                        campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
+                        (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada)
+                };
                 if (!Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, campo.Tabela, "U_" + campo.Nome))
-                    BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})");
-                BancoDaEmpresa.Executar(_banco, "INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                    campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada);
+                    comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
+                BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
             Campos.Add(campo);
         }
@@ -112,12 +116,14 @@ namespace SAPbobsCOM
         {
             if (_banco != null)
             {
+                var comandos = new List<(string, object[])>();
                 if (!string.Equals(nomeAnterior, campo.Nome, StringComparison.Ordinal))
-                    BancoDaEmpresa.Executar(_banco, $"RENAME COLUMN {Nome(campo.Tabela)}.{Nome("U_" + nomeAnterior)} TO {Nome("U_" + campo.Nome)}");
-                BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})");
-                BancoDaEmpresa.Executar(_banco, "UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
+                    comandos.Add(Comando($"RENAME COLUMN {Nome(campo.Tabela)}.{Nome("U_" + nomeAnterior)} TO {Nome("U_" + campo.Nome)}"));
+                comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
+                comandos.Add(Comando("UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
                     campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id);
+                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id));
+                BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
         }
 
@@ -125,8 +131,8 @@ namespace SAPbobsCOM
         {
             if (_banco != null)
             {
-                BancoDaEmpresa.Executar(_banco, "DELETE FROM \"CUFD\" WHERE \"TableID\" = ? AND \"FieldID\" = ?", campo.Tabela, (short)campo.Id);
-                BancoDaEmpresa.Executar(_banco, $"ALTER TABLE {Nome(campo.Tabela)} DROP ({Nome("U_" + campo.Nome)})");
+                BancoDaEmpresa.Executar(_banco, Comando("DELETE FROM \"CUFD\" WHERE \"TableID\" = ? AND \"FieldID\" = ?", campo.Tabela, (short)campo.Id),
+                    Comando($"ALTER TABLE {Nome(campo.Tabela)} DROP ({Nome("U_" + campo.Nome)})"));
             }
             Campos.Remove(campo);
         }
@@ -161,6 +167,8 @@ namespace SAPbobsCOM
                 default: return "NVARCHAR(" + (campo.Tamanho > 0 ? campo.Tamanho : 254).ToString(CultureInfo.InvariantCulture) + ")";
             }
         }
+
+        private static (string, object[]) Comando(string sql, params object[] valores) => (sql, valores);
 
         private static string Nome(string nome) => "\"" + nome.Replace("\"", "\"\"") + "\"";
 

@@ -15,7 +15,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public int? NrBoleto { get; set; }
         public string ContratoDestinoDescricao { get; set; }
         public string ContratoOrigemDescricao { get; set; }
-        public int RetornoDeOrdemDePagamentoId { get; set; }
+        public int RetornoDeOrdemDePagamentoId { get => RetornoPagamento_Id; set => RetornoPagamento_Id = value; }
         public string SituacaoDescricao { get; set; }
         public string StatusDescricao { get; set; }
         public string TipoDePagamentoDescricao { get; set; }

@@ -143,9 +143,10 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 
         private void ProcessarBaixasIndividualBoletos(List<OcorrenciaDoRetornoDeOrdemDePagamento> ocorrenciasDoRetorno, ContratoBancarioDePagamento contrato, Action<string, object> logDeErro, RetornoDeOrdemDePagamento retorno, RestricaoDeLancamentoEmPeriodoDeEncerramento restricaoDeLancamento)
         {
-            // Only occurrences with a zero code are processed here.
+            // Only the slips' occurrences are processed here: those with a transfer (TecId) go
+            // through ProcessarBaixasIndividualTransferencia.
             var ocorrenciasDoRetornoOrdenadas = ocorrenciasDoRetorno
-                .Where(o => o.Codigo == 0)
+                .Where(o => o.TecId == 0)
                 .OrderBy(r => r.CodigoDoBanco)
                 .ToList();
 

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using MeldeVel.Dominio.Comum;
+using MeldeVel.Dominio.ContextoDaAplicacao;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Filiais;
+using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Licenciamentos;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta.Filtros;
+using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
+using MeldeVel.Dominio.Pagamentos.Bancos;
+using MeldeVel.Dominio.Pagamentos.Comprovante;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Enums;
+using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
+using MeldeVel.Dominio.Pagamentos.RetornoDePagamento.Filtros;
+using MeldeVel.Dominio.Sbo.LancamentosContabil;
+using MeldeVel.Dominio.Sbo.PeriodosContabeis;
+using MeldeVel.Infra.Arquivos.Arquivos;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.Pagamentos.RetornoDePagamento;
+
+/// <summary>
+/// The settlement of a validated payment return, as the service's --mult-retorno-pag-leitura job
+/// calls it: the occurrences stored for the return, read by its key, each settle their payment.
+/// </summary>
+public class TestesDoServicoDeRetornoDePagamento
+{
+    [Fact]
+    public void ProcessarBaixaOPagamentoDeCadaOcorrenciaGravadaDoRetorno()
+    {
+        var ocorrencias = new Mock<ITodasAsOcorrenciasDeRetornoDePagamento>();
+        ocorrencias.Setup(x => x.ObterTodasCodigosRetornos(It.IsAny<List<int>>())).Returns(new List<OcorrenciaDoRetornoDeOrdemDePagamento>
+        {
+            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, CodigoContasAPagar = 1001, Pago = true, Situacao = 5 },
+            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, CodigoContasAPagar = 1002, Pago = true, Situacao = 5 }
+        });
+        var contratos = new Mock<ITodosOsContratos>();
+        contratos.Setup(x => x.ObterPor(It.IsAny<int[]>()))
+            .Returns(new List<ContratoBancarioDePagamento> { new() { Codigo = 1, ProcessarBaixaIndividualRetorno = true } });
+        var pagamentos = new Mock<IServicoDePagamento>();
+        pagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>(), false)).Returns(new List<Boleto> { new() { BoeKey = 1001 }, new() { BoeKey = 1002 } });
+        var transferencias = new Mock<ITodasTransferenciaEntreConta>();
+        transferencias.Setup(x => x.ObterPor(It.IsAny<IFiltraTransferenciaEntreConta[]>())).Returns(new List<TransferenciaEntreConta>());
+        var transferenciasParaCliente = new Mock<IServicoDeTransferenciaParaCliente>();
+        transferenciasParaCliente.Setup(x => x.ObterPor(It.IsAny<List<int>>(), false)).Returns(new List<TransferenciaParaCliente>());
+        var servico = new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, ocorrencias.Object,
+            new Mock<ITodasAsOcorrenciasDeRetorno>().Object, new Mock<ITodasAsTransacoesDeStatusDeBaixa>().Object,
+            new Mock<IUsuarioConectado>().Object, pagamentos.Object, new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
+            contratos.Object, new Mock<IServicoDoContrato>().Object, new Mock<IServicoDeInfraArquivo>().Object,
+            transferencias.Object, new Mock<IFiltraTransferenciaEntreContaPorIds>().Object,
+            transferenciasParaCliente.Object, new Mock<ITodosOsPagamento>().Object,
+            new Mock<IServicoComprovanteDePagamento>().Object, null, new Mock<IInformacoesAmbiente>().Object,
+            new Mock<ITodosOsParametros>().Object, new Mock<IServicoDeTransferenciaEntreConta>().Object,
+            new Mock<ITodasAsContasBancariasDaEmpresa>().Object, new Mock<ITodosOsLancamentoContabilDoSap>().Object,
+            new Mock<ITodosOsLancamentoPagamento>().Object, new Mock<IFiltraRetornoDeOrdemDePagamentoPorContrato>().Object,
+            new Mock<IFiltraRetornoDeOrdemDePagamentoPorData>().Object, new Mock<IFiltraRetornoDeOrdemDePagamentoPorStatus>().Object,
+            new Mock<IServicoDeFilial>().Object, new Mock<ITodasAsSituacoesDoBoleto>().Object, new Mock<ITodosOsTiposDeMeioDePgto>().Object,
+            new Mock<ITodasAsContasAPagar>().Object, new Mock<IValidadorDeLicenca>().Object, new Mock<IEmpresaDoSapConectada>().Object,
+            new Mock<IServicoDeAutorizacaoDePeriodoContabil>().Object);
+
+        servico.Processar(new List<RetornoDeOrdemDePagamento>
+            { new() { Codigo = 7, CodigoDoContrato = 1, StatusEnum = StatusDoRetornoDeOrdemDePagamento.Validado } });
+
+        foreach (var chave in new[] { 1001, 1002 })
+            pagamentos.Verify(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.Is<Boleto>(b => b.BoeKey == chave),
+                It.IsAny<DateTime>(), StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago,
+                It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7", false, It.IsAny<DateTime>()), Times.Once);
+    }
+}

@@ -29,14 +29,27 @@ public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodos
     }
 
     /// <summary>
-    /// Every contract, with its description joined to its bank, agency and account for display.
+    /// Every read of contracts fills the description joined to the bank, agency and account, which
+    /// the screens, the web API and the service's logs show.
     /// </summary>
-    public List<ContratoBancarioDePagamento> ObterTodos()
+    private new List<ContratoBancarioDePagamento> ObterPor(string bancoDeDados, Expression<Func<ContratoBancarioDePagamento, bool>> predicate = null)
     {
-        var contratos = ObterTodos(_empresaLogada.CompanyDb);
-        contratos.ForEach(c => c.DescricaoComContaEBanco = $"{c.Descricao} ({c.CodigoDoBanco} - {c.Agencia} / {c.ContaCorrente})");
+        var contratos = base.ObterPor(bancoDeDados, predicate);
+        contratos.ForEach(Descrever);
         return contratos;
     }
+
+    private new ContratoBancarioDePagamento ObterSimplesPor(string bancoDeDados, Expression<Func<ContratoBancarioDePagamento, bool>> predicate)
+    {
+        var contrato = base.ObterSimplesPor(bancoDeDados, predicate);
+        if (contrato != null) Descrever(contrato);
+        return contrato;
+    }
+
+    private static void Descrever(ContratoBancarioDePagamento c) =>
+        c.DescricaoComContaEBanco = $"{c.Descricao} ({c.CodigoDoBanco} - {c.Agencia} / {c.ContaCorrente})";
+
+    public List<ContratoBancarioDePagamento> ObterTodos() => ObterPor(_empresaLogada.CompanyDb);
 
     public List<ContratoBancarioDePagamento> ObterIntegradosAVanApi() => ObterPor(_empresaLogada.CompanyDb, c => c.IntegracaoVanApi);
 
@@ -132,6 +145,6 @@ public class TodosOsContratos : Repositorio<ContratoBancarioDePagamento>, ITodos
     public List<ContratoBancarioDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        return base.ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
+        return ObterPor(bancoDeDados ?? _empresaLogada.CompanyDb, ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
     }
 }

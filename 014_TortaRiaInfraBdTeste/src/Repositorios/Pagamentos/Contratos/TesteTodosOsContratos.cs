@@ -203,6 +203,8 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.Contratos
 
             Assert.Single(contratoObtido);
             ValidarContrato(contratoEsperado, contratoObtido.First());
+            // The service's log lines name the contract by this description.
+            Assert.Equal("Contrato Teste (001 - 6789 / 12345)", contratoObtido.First().DescricaoComContaEBanco);
         }
 
         [Fact]

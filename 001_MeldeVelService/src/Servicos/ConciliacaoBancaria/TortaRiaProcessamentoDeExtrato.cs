@@ -216,7 +216,7 @@ namespace MeldeVel.Service.Servicos.ConciliacaoBancaria
                     // values.
                     processaExtratoFiltroPorBanco.BancoCodigo = configuracao.BancoCodigo;
                     listaFiltro.Add(processaExtratoFiltroPorBanco);
-                    processaExtratoFiltroPorStatus.StatusIds = new System.Collections.Generic.List<int> { (int)ExtratoProcessamentoStatusEnum.Importando };
+                    processaExtratoFiltroPorStatus.StatusIds = new System.Collections.Generic.List<int> { (int)ExtratoProcessamentoStatusEnum.Aberto };
                     listaFiltro.Add(processaExtratoFiltroPorStatus);
 
                     // An import failure for one bank is logged and swallowed. The processing and
@@ -239,7 +239,7 @@ namespace MeldeVel.Service.Servicos.ConciliacaoBancaria
                         _log.LogError(exception, msgErro);
                         _servicoProcessamentoLogs?.GravarLogCasoNecessario(DefinicaoDeServico.NomeDoServico, exception, msgErro);
                     }
-                    // Re-reads, after the import, the statements for this bank still in Importando
+                    // Re-reads, after the import, the statements for this bank still in Aberto
                     // status, which includes those just imported. An item that previously failed
                     // is kept only while its attempt count is below the limit; items with no error
                     // flag are always kept.
@@ -265,10 +265,10 @@ namespace MeldeVel.Service.Servicos.ConciliacaoBancaria
                             var msgErro = $"Erro [{exception.Message}] no processamento de extrato [{r.Id}] da base de dados {bancoDeDadosAtual}";
                             servicoProcessamentoLogs?.GravarLogCasoNecessario(DefinicaoDeServico.NomeDoServico, exception, msgErro);
                             _log.LogError(exception, msgErro);
-                            // Marks the item as errored while keeping it in Importando, so the
+                            // Marks the item as errored while keeping it in Aberto, so the
                             // next run selects it again through the retry-count filter above
                             // instead of dropping it.
-                            servicoDeProcessamentoDeExtrato.AtualizarStatusExtratoComoErroNoProcessamento(new System.Collections.Generic.List<ExtratoProcessamento> { r }, ExtratoProcessamentoStatusEnum.Importando);
+                            servicoDeProcessamentoDeExtrato.AtualizarStatusExtratoComoErroNoProcessamento(new System.Collections.Generic.List<ExtratoProcessamento> { r }, ExtratoProcessamentoStatusEnum.Aberto);
                         }
                     });
 

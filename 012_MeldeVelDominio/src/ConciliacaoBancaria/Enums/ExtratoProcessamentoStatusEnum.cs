@@ -30,7 +30,6 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Enums
         /// </summary>
         [Description("Cancelado")]
         Cancelado,
-        Importando,
         [Description("Conciliado Parcial")]
         ConciliadosParcial,
         [Description("Erro para Processar")]

@@ -346,7 +346,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                         // The inner exception message is preferred because it usually carries the
                         // underlying cause.
                         var msgError = ex.InnerException?.Message ?? ex.Message;
-                        _logDeErroServico?.Invoke("Erro [" + msgError + "]", ex);
+                        _logDeErroServico?.Invoke("Erro: [" + msgError + "]", ex);
                         _servicoDeInfraArquivo.MoverParaErros(arquivo);
                     }
                 }
@@ -382,7 +382,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 catch (Exception ex)
                 {
                     var msgError = ex.InnerException?.Message ?? ex.Message;
-                    logDeErroServico?.Invoke("Erro [" + msgError + "]", ex);
+                    logDeErroServico?.Invoke("Erro: [" + msgError + "]", ex);
                 }
             }
         }

@@ -3,6 +3,7 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.LogsServicos;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
+using LinqToDB.Data;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos;
@@ -51,6 +52,12 @@ public class TodosOsLogsServicosErros : Repositorio<LogServicoErro>, ITodosOsLog
     {
         Executar(_bancoDeDadosAddon.BancoDeDados, db =>
         {
+            // linq2db writes HANA's CREATE TABLE without the "if not exists" (SQL Server's has it),
+            // so there the catalog is asked first.
+            if (EhHana(db) && db.Execute<int>("SELECT COUNT(*) FROM TABLES WHERE SCHEMA_NAME = @esquema AND TABLE_NAME = @tabela",
+                    new DataParameter("esquema", _bancoDeDadosAddon.BancoDeDados),
+                    new DataParameter("tabela", ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("LogsServicosErros"))) > 0)
+                return true;
             db.CreateTable<LogServicoErro>(tableOptions: TableOptions.CreateIfNotExists);
             return true;
         });

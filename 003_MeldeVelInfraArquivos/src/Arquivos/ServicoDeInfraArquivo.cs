@@ -9,8 +9,8 @@ namespace MeldeVel.Infra.Arquivos.Arquivos
     public class ServicoDeInfraArquivo : IServicoDeInfraArquivo
     {
         /// <summary>
-        /// The trailing semicolon gives an empty filter after Split. That makes GetFiles run with
-        /// an empty pattern, and the results are merged with the "*.*" ones.
+        /// The trailing semicolon gives an empty filter after Split, which is skipped (.NET
+        /// Framework's GetFiles finds nothing for it, Mono's throws).
         /// </summary>
         private readonly string _filtroParaTodosOsArquivos = "*.*;";
 
@@ -34,7 +34,7 @@ namespace MeldeVel.Infra.Arquivos.Arquivos
             filtros = string.IsNullOrEmpty(filtros?.Trim()) ? _filtroParaTodosOsArquivos : filtros;
 
             var files = filtros
-                .Split(';')
+                .Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                 .SelectMany(filter => diretorioOrigem.GetFiles(filter, SearchOption.TopDirectoryOnly))
                 .Select(x => x.FullName)
                 .ToArray();

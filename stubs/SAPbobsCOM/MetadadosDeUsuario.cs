@@ -1,7 +1,8 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served):
 // the user tables and user fields of a company. For a connected session they are the company's own,
 // as SAP keeps them: the tables listed in OUTB, each made as the table "@name" (Code, Name) in the
-// company's database, and the fields listed in CUFD, each made as the column U_name of its table;
+// company's database, and the fields listed in CUFD, each made as the column U_name of its table
+// (of each marketing document's table of that kind, for a document's table);
 // removing one drops it. The valid values of a field are kept with the loaded field only. A session
 // that never connected (no database named) keeps them in memory for the process instead, one set per
 // server and company database. Each change to the database is one transaction.
@@ -102,24 +103,28 @@ namespace SAPbobsCOM
                         campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
                         (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada)
                 };
-                if (!Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, campo.Tabela, "U_" + campo.Nome))
-                    comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
+                foreach (var tabela in TabelasDoCampo(campo.Tabela))
+                    if (Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, tabela)
+                        && !Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, tabela, "U_" + campo.Nome))
+                        comandos.Add(Comando($"ALTER TABLE {Nome(tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
             Campos.Add(campo);
         }
 
         /// <summary>
-        /// The column takes the field's type and size again; a new name renames it.
+        /// The column takes the field's new type or size (the same ones leave it as it is: a view may
+        /// read it); a new name renames it.
         /// </summary>
-        internal void AlterarCampo(CampoDeUsuario campo, string nomeAnterior)
+        internal void AlterarCampo(CampoDeUsuario campo, string nomeAnterior, string tipoAnterior)
         {
             if (_banco != null)
             {
                 var comandos = new List<(string, object[])>();
                 if (!string.Equals(nomeAnterior, campo.Nome, StringComparison.Ordinal))
                     comandos.Add(Comando($"RENAME COLUMN {Nome(campo.Tabela)}.{Nome("U_" + nomeAnterior)} TO {Nome("U_" + campo.Nome)}"));
-                comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
+                if (TipoDaColuna(campo) != tipoAnterior)
+                    comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 comandos.Add(Comando("UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
                     campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
                     (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id));
@@ -156,7 +161,7 @@ namespace SAPbobsCOM
         // The letters CUFD's TypeID gives the types, in BoFieldTypes' order.
         private const string TiposDaColuna = "AMNDB";
 
-        private static string TipoDaColuna(CampoDeUsuario campo)
+        internal static string TipoDaColuna(CampoDeUsuario campo)
         {
             switch (campo.Tipo)
             {
@@ -166,6 +171,25 @@ namespace SAPbobsCOM
                 case BoFieldTypes.db_Float: return "DECIMAL(21,6)";
                 default: return "NVARCHAR(" + (campo.Tamanho > 0 ? campo.Tamanho : 254).ToString(CultureInfo.InvariantCulture) + ")";
             }
+        }
+
+        // The marketing documents share their user fields, as in SAP: a field of one document's
+        // header (OINV), lines (INV1), instalments (INV6), ... is a column of that table of each.
+        private static readonly string[] Documentos = { "INV", "RIN", "DPI", "PCH", "RPC", "DPO", "RDR" };
+
+        private static IEnumerable<string> TabelasDoCampo(string tabela)
+        {
+            foreach (var documento in Documentos)
+            {
+                var indice = tabela.IndexOf(documento, StringComparison.OrdinalIgnoreCase);
+                if ((indice == 1 && tabela.Length == 4 && char.ToUpperInvariant(tabela[0]) == 'O') || (indice == 0 && tabela.Length > 3 && char.IsDigit(tabela[3])))
+                {
+                    foreach (var outro in Documentos)
+                        yield return tabela.Substring(0, indice) + outro + tabela.Substring(indice + 3);
+                    yield break;
+                }
+            }
+            yield return tabela;
         }
 
         private static (string, object[]) Comando(string sql, params object[] valores) => (sql, valores);

@@ -96,8 +96,9 @@ namespace SAPbobsCOM
                     return _falhar(Erro, $"O campo de usuário {Name} já existe na tabela {TableName}.");
 
                 var nomeAnterior = _carregado.Nome;
+                var tipoAnterior = MetadadosDeUsuario.TipoDaColuna(_carregado);
                 Copiar(_carregado);
-                return MetadadosDeUsuario.Gravar(_falhar, () => _metadados.AlterarCampo(_carregado, nomeAnterior));
+                return MetadadosDeUsuario.Gravar(_falhar, () => _metadados.AlterarCampo(_carregado, nomeAnterior, tipoAnterior));
             }
         }
 

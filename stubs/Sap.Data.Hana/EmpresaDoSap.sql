@@ -51,9 +51,9 @@ CALL pg_temp.tabela('CRD7', 'Address varchar(50), AddrType varchar(1), CardCode 
   TaxId0 varchar(100), TaxId1 varchar(100), TaxId3 varchar(100), TaxId4 varchar(100), TaxId5 varchar(100)');
 CALL pg_temp.tabela('CSHS', 'ColID integer, FormID varchar(20), IndexID integer, ItemID varchar(50),
   QueryId integer');
-CALL pg_temp.tabela('CUFD', 'AliasID varchar(18), Descr varchar(30), EditSize smallint, EditType varchar(1),
-  FieldID smallint, LinkedTo varchar(20), SizeID smallint, TableID varchar(20), TypeID varchar(1),
-  ValorPadrao varchar(254)');
+CALL pg_temp.tabela('CUFD', 'AliasID varchar(50), Descr varchar(80), Dflt varchar(254), EditSize smallint,
+  EditType varchar(1), FieldID smallint, LinkedTo varchar(20), NotNull varchar(1), RTable varchar(20),
+  SizeID smallint, TableID varchar(20), TypeID varchar(1), ValorPadrao varchar(254)');
 CALL pg_temp.tabela('DPO15', 'BaseNetSc numeric(19,6), DocEntry integer, DpApplNetS numeric(19,6),
   LineNum integer, ObjType varchar(20), PaidNetSc numeric(19,6)');
 CALL pg_temp.tabela('DSC1', 'AbsEntry integer, Account varchar(50), AccountChk varchar(1),
@@ -249,7 +249,7 @@ CALL pg_temp.tabela('OUQR', 'IntrnalKey integer, QCategory integer, QName varcha
 CALL pg_temp.tabela('OUSG', 'ID varchar(255), Usage varchar(20)');
 CALL pg_temp.tabela('OUSR', 'ALLOWENCES text, USERID integer, U_NAME varchar(155), USER_CODE varchar(50),
   SUPERUSER varchar(1), FontSize integer');
-CALL pg_temp.tabela('OUTB', 'TableName varchar(30)');
+CALL pg_temp.tabela('OUTB', 'TableName varchar(30), TableDescription varchar(60), TableType varchar(1)');
 CALL pg_temp.tabela('OVPM', 'Address varchar(254), BPLId integer, BPLName varchar(100), Canceled varchar(1),
   CardCode varchar(15), CardName varchar(100), CashAcct varchar(15), CashSum numeric(19,6),
   DocCurr varchar(3), DocDate timestamp, DocDueDate timestamp, DocEntry integer, DocNum integer,
@@ -317,6 +317,13 @@ CALL pg_temp.tabela('@SPBZ_IB_TITULOS', 'Code integer, U_Agrup varchar(1), U_Bai
 -- A user field that the add-on creates itself (migration 20220215170654), made here as well: the view
 -- of paid instalments that the migrations recreate from 20190121135401 on reads it.
 CALL pg_temp.tabela('VPM2', 'U_TipoDeJurosId varchar(7)');
+
+-- User fields that the programs read and that no code of theirs creates: the slip generation's
+-- attempts on the documents, the account's operation on bank accounts, the collection authorisation
+-- check on payment methods.
+CALL pg_temp.tabela('OINV ORIN ODPI OPCH ORPC ODPO ORDR', 'U_NrTentaGerarBoleto integer');
+CALL pg_temp.tabela('DSC1 OCRB', 'U_IB_Operacao varchar(20)');
+CALL pg_temp.tabela('OPYM', 'U_VerificarAutorizacaoCobranca integer');
 
 INSERT INTO "OADM" ("CompnyName", "Country", "MainCurncy") SELECT :'empresa', 'BR', 'R$' WHERE NOT EXISTS (SELECT 1 FROM "OADM");
 INSERT INTO "ADM1" ("Country") SELECT 'BR' WHERE NOT EXISTS (SELECT 1 FROM "ADM1");

@@ -52,6 +52,17 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     .ForEach(movimento => movimento.CalcularComissaoEtarifa(
                         gropProdutosContrato.ToList(),
                         gropTaxasProdutosContrato.ToList()));
+
+                // Each calculated movement is a row of the analysis: the fields it names otherwise
+                // are set here, the rest copied by name.
+                analiseComissaoTarifa.AddRange(grupoMovimentoContrato.Select(movimento => new AnaliseComissaoTarifa
+                {
+                    CodigoMovimento = movimento.Id,
+                    FilialCodigo = movimento.FilialId,
+                    DataDaVenda = movimento.DataDaTransacao,
+                    QuantidadeDeParcela = movimento.NumeroDeParcelas,
+                    TaxaAdquirente = movimento.TaxaDeAdministracao
+                }.CopyPropertiesFrom(movimento)));
             }    
 
             return analiseComissaoTarifa;

@@ -1,13 +1,50 @@
+using MeldeVel.Dominio.AnalisesFinanceiras.Parametros;
+
 namespace MeldeVel.UI.AnalisesFinanceiras.Parametros;
 
 /// <summary>
-/// The screen of the menu entry TortaRia > Análises Financeiras > Configurações > Parâmetros. No file of the add-on lays out its
-/// contents: it opens as a plain add-on window under the entry's caption.
+/// The screen of TortaRia > Análises Financeiras > Configurações > Parâmetros: the single parameter record
+/// of the financial analyses (since when it is set) and the SAP user table of financial categories with
+/// the partners' category field, which the analyses and the partner links need.
 /// </summary>
-public class FormParametroAnaliseFinanceira : Nampula.UI.Form
+public partial class FormParametroAnaliseFinanceira : Nampula.UI.Form
 {
-    public FormParametroAnaliseFinanceira()
+    private readonly IServicoParametroAnaliseFinanceira _servicoParametroAnaliseFinanceira;
+
+    public FormParametroAnaliseFinanceira(IServicoParametroAnaliseFinanceira servicoParametroAnaliseFinanceira)
     {
-        Text = "Parâmetros";
+        InitializeComponent();
+        _servicoParametroAnaliseFinanceira = servicoParametroAnaliseFinanceira;
+        PreencherTela();
+    }
+
+    private void PreencherTela() =>
+        txtDataCriacao.EditValue = _servicoParametroAnaliseFinanceira.Obter()?.DataCriacao;
+
+    private void btCriarTabelas_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            _servicoParametroAnaliseFinanceira.CriarTabelasECamposDeUsuario();
+            ShowSucessfullMessage("Tabelas e campos de usuário criados com sucesso!");
+        }
+        catch (Exception ex)
+        {
+            ShowMessageError(ex, false);
+        }
+    }
+
+    private void btSalvar_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            _servicoParametroAnaliseFinanceira.Salvar(_servicoParametroAnaliseFinanceira.Obter() ?? new ParametroAnaliseFinanceira());
+            PreencherTela();
+            ShowSucessfullMessage("Parâmetros salvos com sucesso!");
+        }
+        catch (Exception ex)
+        {
+            ShowMessageError(ex, false);
+        }
     }
 }

@@ -1,13 +1,67 @@
+using MeldeVel.Dominio.AnalisesFinanceiras.Parametros.VinculoParceirosCategorias;
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.UI.Pagamentos.Extensoes;
+
 namespace MeldeVel.UI.AnalisesFinanceiras.Parametros;
 
 /// <summary>
-/// The screen of the menu entry TortaRia > Análises Financeiras > Configurações > Vínculo de Categoria a Parceiros. No file of the add-on lays out its
-/// contents: it opens as a plain add-on window under the entry's caption.
+/// The screen of TortaRia > Análises Financeiras > Configurações > Vínculo de Categoria a Parceiros: the
+/// partners with no financial category and those of the category chosen; the partners checked on the left
+/// are linked to that category.
 /// </summary>
-public class FormVinculoCategoriaParceiros : Nampula.UI.Form
+public partial class FormVinculoCategoriaParceiros : Nampula.UI.Form
 {
-    public FormVinculoCategoriaParceiros()
+    private readonly IServicoVinculoParceiroCategoria _servicoVinculoParceiroCategoria;
+
+    public FormVinculoCategoriaParceiros(IServicoVinculoParceiroCategoria servicoVinculoParceiroCategoria)
     {
-        Text = "Vínculo de Categoria a Parceiros";
+        InitializeComponent();
+        _servicoVinculoParceiroCategoria = servicoVinculoParceiroCategoria;
+        viewSemCategoria.DefinirColunasCom<Parceiro>()
+            .IncluirCampo(p => p.Codigo, "Parceiro")
+            .IncluirCampo(p => p.Nome, "Nome")
+            .MultiSelecaoComCheckBox();
+        viewDaCategoria.DefinirColunasCom<Parceiro>()
+            .IncluirCampo(p => p.Codigo, "Parceiro")
+            .IncluirCampo(p => p.Nome, "Nome");
+        cbCategoria.SelectedIndexChanged += (s, e) => Executar(Listar);
+        Shown += (s, e) => Executar(() =>
+        {
+            // The categories live in a SAP user table that the analysis parameters create.
+            if (!_servicoVinculoParceiroCategoria.ExisteTabelaCategoria())
+                throw new Exception("Tabela de categorias financeiras não criada: crie-a em Análises Financeiras > Configurações > Parâmetros.");
+            cbCategoria.PreencherComboCom(_servicoVinculoParceiroCategoria.ObterTodasCategoriasFinanceiras(), c => c.Codigo, c => c.Codigo + " - " + c.Nome);
+            Listar();
+        });
     }
+
+    private void Listar()
+    {
+        grdSemCategoria.DataSource = _servicoVinculoParceiroCategoria.ObterParceiroSemCategoria();
+        var categoria = cbCategoria.ObterCodigo<string>();
+        grdDaCategoria.DataSource = string.IsNullOrEmpty(categoria) ? null : _servicoVinculoParceiroCategoria.ObterParceiroPorCategoria(categoria);
+    }
+
+    private void Executar(Action acao)
+    {
+        try
+        {
+            acao();
+        }
+        catch (Exception ex)
+        {
+            ShowMessageError(ex, false);
+        }
+    }
+
+    private void btVincular_Click(object sender, EventArgs e) => Executar(() =>
+    {
+        var categoria = cbCategoria.ObterCodigo<string>();
+        if (string.IsNullOrEmpty(categoria))
+            throw new Exception("Nenhuma categoria selecionada!");
+        var parceiros = viewSemCategoria.GetSelectedRows().Select(l => viewSemCategoria.GetRow(l) as Parceiro).Where(p => p != null).ToList();
+        _servicoVinculoParceiroCategoria.VincularParceirosCategoria(parceiros, categoria);
+        Listar();
+        ShowSucessfullMessage("Parceiros vinculados com sucesso!");
+    });
 }

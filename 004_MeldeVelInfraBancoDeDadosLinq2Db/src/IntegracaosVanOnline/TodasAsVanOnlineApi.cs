@@ -1,4 +1,5 @@
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
@@ -15,11 +16,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline;
 public class TodasAsVanOnlineApi : Repositorio<VanOnlineApi>, ITodasAsVanOnlineApi
 {
     private readonly IEmpresaLogada _empresaLogada;
+    private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
 
-    public TodasAsVanOnlineApi(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada, MapeamentoCache mapeamentoCache)
+    public TodasAsVanOnlineApi(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada, IBancoDeDadosAddon bancoDeDadosAddon,
+        MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
         _empresaLogada = empresaLogada;
+        _bancoDeDadosAddon = bancoDeDadosAddon;
     }
 
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
@@ -42,11 +46,13 @@ public class TodasAsVanOnlineApi : Repositorio<VanOnlineApi>, ITodasAsVanOnlineA
     /// </summary>
     public string ValidaVanVinculadaProcesso(int id)
     {
+        // The billing contracts are kept in the add-on's database, the others in the company's.
+        var contratosDeCobranca = Executar(_bancoDeDadosAddon.BancoDeDados, db => ObterTabela<ContratoBancario>(db)
+            .Where(c => c.IntegracaoVanApi && c.VanApiCodigo == id)
+            .Select(c => c.Codigo).ToList());
         return Executar(_empresaLogada.CompanyDb, db =>
         {
-            var vinculos = ObterTabela<ContratoBancario>(db)
-                .Where(c => c.IntegracaoVanApi && c.VanApiCodigo == id)
-                .Select(c => c.Codigo).ToList()
+            var vinculos = contratosDeCobranca
                 .Select(c => $"Contrato de Cobrança Nº [{c}]")
                 .Concat(ObterTabela<ContratoBancarioDePagamento>(db)
                     .Where(c => c.IntegracaoVanApi && c.VanApiCodigo == id)

@@ -297,6 +297,7 @@ public static class ModuloDeInjecaoDeTesteInfra
         services.AddScoped<IFiltroEmpresaLocalPorBancoDados, FiltroEmpresaLocalPorBancoDados>();
 
         services.AddScoped<ITodosOsContratoBancario, TodosOsContratoBancario>();
+        services.AddScoped<MeldeVel.Dominio.IntegracaosVanOnline.Vans.ITodasAsVanOnlineApi, MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline.TodasAsVanOnlineApi>();
         services.AddScoped<ITodosOsContratoBancarioIdentificacaoClienteNoBanco, TodosOsContratoBancarioIdentificacaoClienteNoBanco>();
         services.AddScoped<ITodosOsContratoBancarioAcoesDaRemessa, TodosOsContratoBancarioAcoesDaRemessa>();
         services.AddScoped<ITodosOsContratoBancarioBandeiraCartao, TodosOsContratoBancarioBandeiraCartao>();

@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.LogsServicos;
+using MeldeVel.Dominio.Sbo;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
 using LinqToDB.Mapping;
@@ -9,16 +10,20 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos;
 
 /// <summary>
 /// The errors the services log (IV_IB_LogsServicosErros), in the add-on database; no migration
-/// creates the table, so CriarTabelaCasoNecessario does.
+/// creates the table, so CriarTabelaCasoNecessario does when the database lacks it (HANA's CREATE
+/// TABLE has no IF NOT EXISTS).
 /// </summary>
 public class TodosOsLogsServicosErros : Repositorio<LogServicoErro>, ITodosOsLogsServicosErros
 {
     private readonly IBancoDeDadosAddon _bancoDeDadosAddon;
+    private readonly ITodasAsVersaoDoBancoDeDados _todasAsVersaoDoBancoDeDados;
 
-    public TodosOsLogsServicosErros(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon, MapeamentoCache mapeamentoCache)
+    public TodosOsLogsServicosErros(IControleDeTransacao controleDeTransacao, IBancoDeDadosAddon bancoDeDadosAddon,
+        ITodasAsVersaoDoBancoDeDados todasAsVersaoDoBancoDeDados, MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
         _bancoDeDadosAddon = bancoDeDadosAddon;
+        _todasAsVersaoDoBancoDeDados = todasAsVersaoDoBancoDeDados;
     }
 
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
@@ -49,6 +54,8 @@ public class TodosOsLogsServicosErros : Repositorio<LogServicoErro>, ITodosOsLog
 
     public void CriarTabelaCasoNecessario()
     {
+        if (_todasAsVersaoDoBancoDeDados.ExisteATabelaNoBancoDeDados(_bancoDeDadosAddon.BancoDeDados, ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("LogsServicosErros")))
+            return;
         Executar(_bancoDeDadosAddon.BancoDeDados, db =>
         {
             db.CreateTable<LogServicoErro>(tableOptions: TableOptions.CreateIfNotExists);

@@ -298,6 +298,8 @@ public static class ModuloDeInjecaoDeTesteInfra
 
         services.AddScoped<ITodosOsContratoBancario, TodosOsContratoBancario>();
         services.AddScoped<MeldeVel.Dominio.IntegracaosVanOnline.Vans.ITodasAsVanOnlineApi, MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline.TodasAsVanOnlineApi>();
+        services.AddScoped<MeldeVel.Dominio.LogsServicos.ITodosOsLogsServicosErros, MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos.TodosOsLogsServicosErros>();
+        services.AddScoped<MeldeVel.Dominio.Sbo.ITodasAsVersaoDoBancoDeDados, MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.TodasAsVersaoDoBancoDeDados>();
         services.AddScoped<ITodosOsContratoBancarioIdentificacaoClienteNoBanco, TodosOsContratoBancarioIdentificacaoClienteNoBanco>();
         services.AddScoped<ITodosOsContratoBancarioAcoesDaRemessa, TodosOsContratoBancarioAcoesDaRemessa>();
         services.AddScoped<ITodosOsContratoBancarioBandeiraCartao, TodosOsContratoBancarioBandeiraCartao>();

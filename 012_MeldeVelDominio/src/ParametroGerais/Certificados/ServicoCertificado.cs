@@ -31,11 +31,15 @@ namespace MeldeVel.Dominio.ParametroGerais.Certificados
         }
 
         /// <summary>
-        /// A new certificate takes the code after the last one stored.
+        /// A new certificate takes the code after the last one stored; its file is stored with it, for
+        /// the certificate to be loaded later.
         /// </summary>
         public void Salvar(Certificado certificado)
         {
             _validador.ValidateAndThrow(certificado);
+
+            if (certificado.Arquivo != null)
+                certificado.ArquivoId = _todosOsDeArquivosCobranca.Incluir(certificado.Arquivo);
 
             var agora = DateTime.Now;
             certificado.Codigo = (_todosOsCertificado.ObterUltimo()?.Codigo ?? 0) + 1;

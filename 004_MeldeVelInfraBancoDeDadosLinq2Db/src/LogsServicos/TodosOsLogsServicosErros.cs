@@ -4,7 +4,6 @@ using MeldeVel.Dominio.LogsServicos;
 using MeldeVel.Dominio.Sbo;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
-using LinqToDB.Data;
 using LinqToDB.Mapping;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos;

@@ -70,10 +70,11 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// <summary>
         /// One log row for each such property whose value differs: Classe is the type name, Campo
         /// the property, ValorAntigo the value of the other (a null other counts as all nulls) and
-        /// ValorNovo this one's.
+        /// ValorNovo this one's. Two nulls differ in nothing.
         /// </summary>
         public static List<LogCadastro> PropriedadePublicaDiferente<T>(this T objeto, T outro, params string[] ignorar) where T : class
         {
+            if (objeto == null && outro == null) return new List<LogCadastro>();
             return PropriedadesComparaveis(objeto.GetType(), ignorar)
                 .Select(p => new { p.Name, Novo = p.GetValue(objeto), Antigo = outro == null ? null : p.GetValue(outro) })
                 .Where(x => !Equals(x.Novo, x.Antigo))

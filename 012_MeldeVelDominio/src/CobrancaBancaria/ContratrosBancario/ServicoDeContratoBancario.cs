@@ -1020,8 +1020,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
 
         private void SalvarAtualizarItens(ContratoBancario contratoBancario, ContratoBancario contratoBancarioDoBanco, List<LogCadastro> listaParaLog)
         {
-            // When both custody codes match, including both null, the differences are logged. If
-            // both are null, PropriedadePublicaDiferente is called on a null reference.
+            // When both custody codes match, including both null, the differences are logged (two
+            // null parameters differ in nothing).
             if (contratoBancario.ParametroCustodiaDeCheque?.Codigo == contratoBancarioDoBanco.ParametroCustodiaDeCheque?.Codigo)
             {
                 var logAlterado = contratoBancario.ParametroCustodiaDeCheque.PropriedadePublicaDiferente(contratoBancarioDoBanco.ParametroCustodiaDeCheque);

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FluentValidation;
+using FluentValidation.Results;
+using MeldeVel.Dominio.Bancos;
+using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
+using MeldeVel.Dominio.Integridade;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ContratosBancario;
+
+/// <summary>
+/// Saving a billing contract that the contract screen edited: the stored copy is read again and the
+/// changed header is written.
+/// </summary>
+public class TestesDoServicoDeContratoBancario
+{
+    private readonly Dictionary<Type, Mock> _mocks = new();
+    private readonly ServicoDeContratoBancario _servico;
+
+    public TestesDoServicoDeContratoBancario()
+    {
+        // Every collaborator is a loose mock whose lists come back empty, as for a contract with no lines.
+        var construtor = typeof(ServicoDeContratoBancario).GetConstructors().Single();
+        var argumentos = construtor.GetParameters().Select(p =>
+        {
+            var mock = (Mock)Activator.CreateInstance(typeof(Mock<>).MakeGenericType(p.ParameterType))!;
+            mock.DefaultValueProvider = new ListasVazias();
+            _mocks[p.ParameterType] = mock;
+            return mock.Object;
+        }).ToArray();
+        _servico = (ServicoDeContratoBancario)construtor.Invoke(argumentos);
+
+        Mock<IControleDeTransacao>().Setup(x => x.Crie()).Returns(Mock<IControleDeTransacao>().Object);
+        Mock<IValidator<ContratoBancario>>().Setup(x => x.Validate(It.IsAny<IValidationContext>())).Returns(new ValidationResult());
+        Mock<ITodosOsBancos>().Setup(x => x.ObterPor(It.IsAny<string>(), It.IsAny<string>())).Returns(new Banco { Id = 9, Codigo = "237", Nome = "Bradesco" });
+        Mock<ITodosOsContratoBancario>().Setup(x => x.ObterPor(2)).Returns(() => new ContratoBancario { Codigo = 2, Descricao = "Bradesco" });
+    }
+
+    private Mock<T> Mock<T>() where T : class => (Mock<T>)_mocks[typeof(T)];
+
+    [Fact]
+    public void Salvar_atualiza_o_contrato_sem_parametro_de_custodia_de_cheque()
+    {
+        var contrato = _servico.ObterPor(2);
+        contrato.Descricao = "Bradesco carteira 09";
+
+        _servico.Salvar(contrato);
+
+        Mock<ITodosOsContratoBancario>().Verify(x => x.Atualizar(It.Is<ContratoBancario>(c => c.Descricao == "Bradesco carteira 09")));
+    }
+
+    private class ListasVazias : LookupOrFallbackDefaultValueProvider
+    {
+        protected override object GetFallbackDefaultValue(Type type, Mock mock) =>
+            type.IsValueType || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
+                ? Activator.CreateInstance(type)
+                : null;
+    }
+}

@@ -23,12 +23,17 @@ namespace Nampula.UI
         }
 
         /// <summary>
-        /// The number with its decimal places, or null for a text field.
+        /// The number with its decimal places (a text that is no number as it is), or null for a text field.
         /// </summary>
         public static string Format(bool focused, BoDataType dataType, int decimalPlaces, object value)
         {
             if (dataType == BoDataType.Texto) return null;
             if (value == null || value is DBNull) return "";
+            if (value is string texto)
+            {
+                if (!decimal.TryParse(texto, NumberStyles.Any, CultureInfo.CurrentCulture, out var lido)) return texto;
+                value = lido;
+            }
             if (!(value is IConvertible)) return value.ToString();
             var number = Convert.ToDecimal(value, CultureInfo.CurrentCulture);
             if (dataType == BoDataType.Inteiro) return number.ToString("0", CultureInfo.CurrentCulture);

@@ -14,8 +14,23 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         {
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            TypeNameHandling = TypeNameHandling.Auto
+            TypeNameHandling = TypeNameHandling.Auto,
+            ContractResolver = new SemStreams()
         };
+
+        /// <summary>
+        /// Leaves out the members that are streams: they show the bytes the object holds elsewhere
+        /// (a contract's layouts, its invoice report), and a stream cannot be written as JSON.
+        /// </summary>
+        private class SemStreams : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var propriedade = base.CreateProperty(member, memberSerialization);
+                if (typeof(Stream).IsAssignableFrom(propriedade.PropertyType)) propriedade.Ignored = true;
+                return propriedade;
+            }
+        }
 
         /// <summary>
         /// A deep copy, made by writing the object to JSON and reading it back: lists and objects

@@ -52,6 +52,17 @@ public class TestesDoServicoDeContratoBancario
         Mock<ITodosOsContratoBancario>().Verify(x => x.Atualizar(It.Is<ContratoBancario>(c => c.Descricao == "Bradesco carteira 09")));
     }
 
+    [Fact]
+    public void Duplicar_copia_o_contrato_como_novo()
+    {
+        Mock<ITodosOsContratoBancario>().Setup(x => x.ObterPor(2)).Returns(() => new ContratoBancario
+            { Codigo = 2, Descricao = "Bradesco", ContratoLayout = new ContratoBancarioLayout { Id = 2 } });
+
+        var copia = _servico.Duplicar(new ContratoBancario { Codigo = 2 });
+
+        Assert.Equal((0, "Bradesco", 0), (copia.Codigo, copia.Descricao, copia.ContratoLayout.Id));
+    }
+
     private class ListasVazias : LookupOrFallbackDefaultValueProvider
     {
         protected override object GetFallbackDefaultValue(Type type, Mock mock) =>

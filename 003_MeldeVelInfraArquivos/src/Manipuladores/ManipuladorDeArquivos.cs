@@ -59,9 +59,9 @@ namespace MeldeVel.Infra.Arquivos.Manipuladores
                 if (!(Activator.CreateInstance(tipoDisponivel) is TBaseDeGeradorDeArquivo instanciaDoTipoAvaliado) || instanciaDoTipoAvaliado.LayoutBancario == null)
                     continue;
 
-                // Two classes with the same layout code make Add throw, which stops the factory
-                // from being built.
-                ManipuladoresDeLayouts.Add(instanciaDoTipoAvaliado.LayoutBancario.CodigoDoLayout, tipoDisponivel);
+                // A layout code that two classes serve keeps the first one found.
+                if (!ManipuladoresDeLayouts.ContainsKey(instanciaDoTipoAvaliado.LayoutBancario.CodigoDoLayout))
+                    ManipuladoresDeLayouts.Add(instanciaDoTipoAvaliado.LayoutBancario.CodigoDoLayout, tipoDisponivel);
             }
         }
     }

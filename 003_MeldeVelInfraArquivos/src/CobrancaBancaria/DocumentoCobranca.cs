@@ -25,6 +25,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
             MeusCampos = new List<IMeusCampos>();
             DocumentosRateio = new List<DocumentoRateio>();
             TabelasCustomizadas = new Dictionary<string, object>();
+            SacadorAvalista = new EntidadeBancaria();
         }
 
         // Bank, account and parties

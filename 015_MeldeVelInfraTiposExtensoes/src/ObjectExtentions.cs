@@ -14,8 +14,23 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         {
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            TypeNameHandling = TypeNameHandling.Auto
+            TypeNameHandling = TypeNameHandling.Auto,
+            ContractResolver = new SemStreams()
         };
+
+        /// <summary>
+        /// Leaves out the members that are streams: they show the bytes the object holds elsewhere
+        /// (a contract's layouts, its invoice report), and a stream cannot be written as JSON.
+        /// </summary>
+        private class SemStreams : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var propriedade = base.CreateProperty(member, memberSerialization);
+                if (typeof(Stream).IsAssignableFrom(propriedade.PropertyType)) propriedade.Ignored = true;
+                return propriedade;
+            }
+        }
 
         /// <summary>
         /// A deep copy, made by writing the object to JSON and reading it back: lists and objects
@@ -70,10 +85,11 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         /// <summary>
         /// One log row for each such property whose value differs: Classe is the type name, Campo
         /// the property, ValorAntigo the value of the other (a null other counts as all nulls) and
-        /// ValorNovo this one's.
+        /// ValorNovo this one's. Two nulls differ in nothing.
         /// </summary>
         public static List<LogCadastro> PropriedadePublicaDiferente<T>(this T objeto, T outro, params string[] ignorar) where T : class
         {
+            if (objeto == null && outro == null) return new List<LogCadastro>();
             return PropriedadesComparaveis(objeto.GetType(), ignorar)
                 .Select(p => new { p.Name, Novo = p.GetValue(objeto), Antigo = outro == null ? null : p.GetValue(outro) })
                 .Where(x => !Equals(x.Novo, x.Antigo))

@@ -66,7 +66,7 @@ var servico = new Service
     Connection = new ServiceConnection
     {
         DBProvider = (int)SapDBProvider.HANA, ServerName = conexao.Server, DBName = conexao.CompanyDb,
-        DBUser = conexao.DbUser, DBPassword = conexao.DbPassword, SAPUserName = conexao.UserName, SAPHost = "localhost"
+        DBUser = conexao.DbUser, DBPassword = conexao.DbPassword, SAPUserName = conexao.UserName, SAPHost = conexao.Server
     }
 };
 var registro = new ServiceLiteDbRepositorio();

@@ -302,7 +302,15 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 // exception part way through leaves nothing committed.
                 using (IControleDeTransacao transacao = _controleDeTransacao.Crie())
                 {
-                    contasPagar.ForEach(SalvarPagamentoSap);
+                    // Each payment posting links the new payable of its branch, and the slip
+                    // takes the payable's key, which the callers copy after the call (the online
+                    // payments to the payment, the payment return to its occurrence).
+                    contasPagar.ForEach(contaPagar =>
+                    {
+                        SalvarPagamentoSap(contaPagar);
+                        PreencherContasAPagarDoLancamentoPagamento(lancamentosPagamento, contaPagar);
+                        boleto.ContaPagarId = contaPagar.NumeroInterno;
+                    });
                     listaLancamentoCompensacao.ForEach(SalvarCompensacao);
                     lancamentosPagamento.ForEach(SalvarLancamentosPagamento);
                     transacao.Complete();

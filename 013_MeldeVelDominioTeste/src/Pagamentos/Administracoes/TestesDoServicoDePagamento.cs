@@ -1,0 +1,78 @@
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Pagamentos.Administracoes;
+using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
+using MeldeVel.Dominio.Pagamentos.Contratos;
+using MeldeVel.Dominio.Pagamentos.Enums;
+using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
+using MeldeVel.Dominio.Sbo.ContasPagar;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.Pagamentos.Administracoes;
+
+/// <summary>
+/// The payments of a company that keeps them in the add-on's own table (no SAP slips), as the
+/// payment return job settles them.
+/// </summary>
+public class TestesDoServicoDePagamento
+{
+    private readonly Mock<ITodosOsPagamento> _pagamentos = new();
+    private readonly Mock<ITodosOsContaPagarDoSap> _contasAPagarDoSap = new();
+    private readonly Mock<ITodosOsLancamentoPagamento> _lancamentos = new();
+    private readonly ServicoDePagamento _servico;
+
+    public TestesDoServicoDePagamento()
+    {
+        var parametros = new Mock<ITodosOsParametros>();
+        parametros.Setup(x => x.Obter()).Returns(new Parametro { NaoUtilizarFuncionalidadeBoletosSap = true });
+        var contasDaEmpresa = new Mock<ITodasAsContasBancariasDaEmpresa>();
+        contasDaEmpresa.Setup(x => x.ObterTodasPor(It.IsAny<List<string>>())).Returns(new List<ContaBancariaDaEmpresa>
+            { new() { CodigoDoPais = "BR", CodigoDoBanco = "341", NumeroDaAgencia = "1234", NumeroDaConta = "98765", ContaContabil = "1.01.01.02" } });
+        var dados = new Dictionary<Type, object>
+        {
+            [typeof(ITodosOsParametros)] = parametros.Object, [typeof(ITodasAsContasBancariasDaEmpresa)] = contasDaEmpresa.Object,
+            [typeof(ITodosOsPagamento)] = _pagamentos.Object, [typeof(ITodosOsContaPagarDoSap)] = _contasAPagarDoSap.Object,
+            [typeof(ITodosOsLancamentoPagamento)] = _lancamentos.Object
+        };
+        object Dado(Type tipo)
+        {
+            if (dados.TryGetValue(tipo, out var dado))
+                return dado;
+            var mock = (Mock)Activator.CreateInstance(typeof(Mock<>).MakeGenericType(tipo))!;
+            mock.DefaultValue = DefaultValue.Mock;
+            return mock.Object;
+        }
+        var construtor = typeof(ServicoDePagamento).GetConstructors().Single();
+        _servico = (ServicoDePagamento)construtor.Invoke(construtor.GetParameters().Select(p => Dado(p.ParameterType)).ToArray());
+    }
+
+    /// <summary>
+    /// Settling a slip posts its vendor payment; the add-on's row that links the posting to the
+    /// return names the new payable, and the slip takes its key, which the callers hand on to the
+    /// payment and the return's occurrence.
+    /// </summary>
+    [Fact]
+    public void ProcessarBoletoPagamentoLigaOLancamentoEOBoletoAoContasAPagarIncluido()
+    {
+        _contasAPagarDoSap.Setup(x => x.Incluir(It.IsAny<ContaPagar>(), null)).Callback((ContaPagar c, EmpresaLocal _) => c.NumeroInterno = 77);
+        var lancamentos = new List<LancamentoPagamento>();
+        _lancamentos.Setup(x => x.IncluirListaDeLancamento(It.IsAny<LancamentoPagamento>())).Callback((LancamentoPagamento l) => lancamentos.Add(l));
+        var contrato = new ContratoBancarioDePagamento { Codigo = 1, PaisDoBanco = "BR", CodigoDoBanco = "341", Agencia = "1234", ContaCorrente = "98765" };
+        var boleto = new Boleto
+        {
+            BoeKey = 1001, BoeNum = 1001, Contrato = contrato, CardCode = "F0001",
+            Parcelas = new List<Parcela> { new() { NumeroInterno = 501, NumeroDaParcela = 1, CodigoDaFilial = 1, CodigoFornecedor = "F0001", TotalDoPagamento = 1500m } }
+        };
+
+        _servico.ProcessarBoletoPagamento(contrato, boleto, new DateTime(2026, 12, 14), StatusDasTransacaosDeBaixa.Gerado,
+            StatusDasTransacaosDeBaixa.Pago, null, "7");
+
+        var lancamento = Assert.Single(lancamentos);
+        Assert.Equal((7, 1001, 77), (lancamento.CodigoRetorno, lancamento.NumeroPagamento, lancamento.CodigoContasPagar));
+        Assert.Equal(77, boleto.ContaPagarId);
+    }
+}

@@ -420,8 +420,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 return boletoDos;
             }
                 
+            // An unknown key gives no slip, as the SAP slips' branch above gives.
             var pagamento = _todosOsPagamento.ObterPor(chaveBoleto);
-            var  boleto = ConvertePagamentoEmBoleto(new List<Pagamento>() { pagamento }).FirstOrDefault();
+            var  boleto = pagamento == null ? null : ConvertePagamentoEmBoleto(new List<Pagamento>() { pagamento }).FirstOrDefault();
             PreencherUltimaOcorrenciaOcorrencia(new List<Boleto>() { boleto });
             return boleto;
             

@@ -75,4 +75,14 @@ public class TestesDoServicoDePagamento
         Assert.Equal((7, 1001, 77), (lancamento.CodigoRetorno, lancamento.NumeroPagamento, lancamento.CodigoContasPagar));
         Assert.Equal(77, boleto.ContaPagarId);
     }
+
+    /// <summary>
+    /// A key that no payment holds (a return's occurrence that named no known payment) gives no
+    /// slip, as the SAP slips' lookup gives none.
+    /// </summary>
+    [Fact]
+    public void ObterPorUmaChaveSemPagamentoNaoDaBoleto()
+    {
+        Assert.Null(_servico.ObterPor(0L));
+    }
 }

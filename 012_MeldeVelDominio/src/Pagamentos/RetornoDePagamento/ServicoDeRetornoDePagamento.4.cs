@@ -152,7 +152,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 
             ocorrenciasDoRetornoOrdenadas.ForEach(o => { ObterSituacaoDoBoletoTrataTitulosEnviadosEmBatchSap(o, null); });
 
-            var boletosIds = ocorrenciasDoRetornoOrdenadas.Select(o => (long)o.CodigoContasAPagar).ToList();
+            // The slips are read by the occurrences' slip keys, as the transitory-account entries
+            // below read them: an occurrence whose payment was not posted yet has no payable code.
+            var boletosIds = ocorrenciasDoRetornoOrdenadas.Select(o => (long)o.Boleto).ToList();
             var boletos = _servicoDePagamento.ObterPor(boletosIds, false);
             var ocorrenciasComErrosDeProcessamento = new List<OcorrenciaDoRetornoDeOrdemDePagamento>();
 

@@ -33,30 +33,36 @@ namespace MeldeVel.Dominio.Teste.Pagamentos.RetornoDePagamento;
 /// </summary>
 public class TestesDoServicoDeRetornoDePagamento
 {
-    [Fact]
-    public void ProcessarBaixaOPagamentoDeCadaOcorrenciaGravadaDoRetorno()
+    private readonly Mock<ITodasAsOcorrenciasDeRetornoDePagamento> _ocorrencias = new();
+    private readonly Mock<IServicoDePagamento> _pagamentos = new();
+    private readonly Mock<ITodosOsPagamento> _todosOsPagamentos = new();
+
+    /// <summary>
+    /// The slips 1001 and 1002 of contract 1, each read only when its key is asked for.
+    /// </summary>
+    public TestesDoServicoDeRetornoDePagamento()
     {
-        var ocorrencias = new Mock<ITodasAsOcorrenciasDeRetornoDePagamento>();
-        ocorrencias.Setup(x => x.ObterTodasCodigosRetornos(It.IsAny<List<int>>())).Returns(new List<OcorrenciaDoRetornoDeOrdemDePagamento>
-        {
-            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, CodigoContasAPagar = 1001, Pago = true, Situacao = 5 },
-            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, CodigoContasAPagar = 1002, Pago = true, Situacao = 5 }
-        });
+        var boletos = new List<Boleto> { new() { BoeKey = 1001, BoeNum = 1001 }, new() { BoeKey = 1002, BoeNum = 1002 } };
+        _pagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>(), false))
+            .Returns((List<long> ids, bool _) => boletos.Where(b => ids.Contains(b.BoeKey)).ToList());
+        _todosOsPagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>())).Returns(new List<Pagamento>());
+    }
+
+    private void ProcessarORetorno7(ContratoBancarioDePagamento contrato, params OcorrenciaDoRetornoDeOrdemDePagamento[] ocorrencias)
+    {
+        _ocorrencias.Setup(x => x.ObterTodasCodigosRetornos(It.IsAny<List<int>>())).Returns(ocorrencias.ToList());
         var contratos = new Mock<ITodosOsContratos>();
-        contratos.Setup(x => x.ObterPor(It.IsAny<int[]>()))
-            .Returns(new List<ContratoBancarioDePagamento> { new() { Codigo = 1, ProcessarBaixaIndividualRetorno = true } });
-        var pagamentos = new Mock<IServicoDePagamento>();
-        pagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>(), false)).Returns(new List<Boleto> { new() { BoeKey = 1001 }, new() { BoeKey = 1002 } });
+        contratos.Setup(x => x.ObterPor(It.IsAny<int[]>())).Returns(new List<ContratoBancarioDePagamento> { contrato });
         var transferencias = new Mock<ITodasTransferenciaEntreConta>();
         transferencias.Setup(x => x.ObterPor(It.IsAny<IFiltraTransferenciaEntreConta[]>())).Returns(new List<TransferenciaEntreConta>());
         var transferenciasParaCliente = new Mock<IServicoDeTransferenciaParaCliente>();
         transferenciasParaCliente.Setup(x => x.ObterPor(It.IsAny<List<int>>(), false)).Returns(new List<TransferenciaParaCliente>());
-        var servico = new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, ocorrencias.Object,
+        var servico = new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, _ocorrencias.Object,
             new Mock<ITodasAsOcorrenciasDeRetorno>().Object, new Mock<ITodasAsTransacoesDeStatusDeBaixa>().Object,
-            new Mock<IUsuarioConectado>().Object, pagamentos.Object, new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
+            new Mock<IUsuarioConectado>().Object, _pagamentos.Object, new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
             contratos.Object, new Mock<IServicoDoContrato>().Object, new Mock<IServicoDeInfraArquivo>().Object,
             transferencias.Object, new Mock<IFiltraTransferenciaEntreContaPorIds>().Object,
-            transferenciasParaCliente.Object, new Mock<ITodosOsPagamento>().Object,
+            transferenciasParaCliente.Object, _todosOsPagamentos.Object,
             new Mock<IServicoComprovanteDePagamento>().Object, null, new Mock<IInformacoesAmbiente>().Object,
             new Mock<ITodosOsParametros>().Object, new Mock<IServicoDeTransferenciaEntreConta>().Object,
             new Mock<ITodasAsContasBancariasDaEmpresa>().Object, new Mock<ITodosOsLancamentoContabilDoSap>().Object,
@@ -68,9 +74,21 @@ public class TestesDoServicoDeRetornoDePagamento
 
         servico.Processar(new List<RetornoDeOrdemDePagamento>
             { new() { Codigo = 7, CodigoDoContrato = 1, StatusEnum = StatusDoRetornoDeOrdemDePagamento.Validado } });
+    }
+
+    /// <summary>
+    /// The occurrences are stored with no payable code, as the import leaves them: their payments
+    /// are not posted yet, and each slip is read by the occurrence's slip key.
+    /// </summary>
+    [Fact]
+    public void ProcessarBaixaOPagamentoDeCadaOcorrenciaGravadaDoRetorno()
+    {
+        ProcessarORetorno7(new ContratoBancarioDePagamento { Codigo = 1, ProcessarBaixaIndividualRetorno = true },
+            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, Pago = true, Situacao = 5 },
+            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, Pago = true, Situacao = 5 });
 
         foreach (var chave in new[] { 1001, 1002 })
-            pagamentos.Verify(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.Is<Boleto>(b => b.BoeKey == chave),
+            _pagamentos.Verify(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.Is<Boleto>(b => b.BoeKey == chave),
                 It.IsAny<DateTime>(), StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago,
                 It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7", false, It.IsAny<DateTime>()), Times.Once);
     }

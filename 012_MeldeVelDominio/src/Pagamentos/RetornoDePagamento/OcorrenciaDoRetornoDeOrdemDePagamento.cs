@@ -7,12 +7,12 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         public decimal Multa { get; set; }
         public decimal OutrasTaxas { get; set; }
         public string CodigoDoBanco { get; set; }
-        public DateTime? DataPagamento { get; set; }
+        public DateTime DataPagamento { get => Data; set => Data = value; }
         public decimal Desconto { get; set; }
         public string FilialDescricao { get; set; }
         public short FormaDePagamento { get; set; }
         public int LancamentoContabilTransitoria { get; set; }
-        public int? NrBoleto { get; set; }
+        public long? NrBoleto => Boleto;
         public string ContratoDestinoDescricao { get; set; }
         public string ContratoOrigemDescricao { get; set; }
         public int RetornoDeOrdemDePagamentoId { get => RetornoPagamento_Id; set => RetornoPagamento_Id = value; }

@@ -79,7 +79,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 retorno.ErroDeProcessamento = false;
                 // Only occurrences that carry a slip number and no transfer number are treated as
                 // bank slips.
-                var transEntreCtaBoleto = ocorrenciasDoRetorno.Where(x => x.NrBoleto != null && x.NrTransferencia == null).Select(x => (long)x.NrBoleto.Value).ToList();
+                var transEntreCtaBoleto = ocorrenciasDoRetorno.Where(x => x.NrBoleto != null && x.NrTransferencia == null).Select(x => x.NrBoleto.Value).ToList();
                 
                 // Bank slips and then account transfers are settled before customer transfers, and
                 // the return is marked Processado only after all three steps succeed.

@@ -44,7 +44,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 {
                     StatusDeOrigem = StatusDasTransacaosDeBaixa.Gerado,
                     StatusDeDestino = StatusDasTransacaosDeBaixa.Pago,
-                    DataPagamento = transBaixa.Key.DataPagamento.Value
+                    DataPagamento = transBaixa.Key.DataPagamento
                 };
 
                 // Several occurrences for the same payable collapse into one entry, and the slip

@@ -35,6 +35,7 @@ public class TestesDoServicoDeRetornoDePagamento
 {
     private readonly Mock<ITodasAsOcorrenciasDeRetornoDePagamento> _ocorrencias = new();
     private readonly Mock<IServicoDePagamento> _pagamentos = new();
+    private readonly Mock<ITodasAsTransacoesDeStatusDeBaixa> _transacoes = new();
     private readonly Mock<ITodosOsPagamento> _todosOsPagamentos = new();
 
     /// <summary>
@@ -58,7 +59,7 @@ public class TestesDoServicoDeRetornoDePagamento
         var transferenciasParaCliente = new Mock<IServicoDeTransferenciaParaCliente>();
         transferenciasParaCliente.Setup(x => x.ObterPor(It.IsAny<List<int>>(), false)).Returns(new List<TransferenciaParaCliente>());
         var servico = new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, _ocorrencias.Object,
-            new Mock<ITodasAsOcorrenciasDeRetorno>().Object, new Mock<ITodasAsTransacoesDeStatusDeBaixa>().Object,
+            new Mock<ITodasAsOcorrenciasDeRetorno>().Object, _transacoes.Object,
             new Mock<IUsuarioConectado>().Object, _pagamentos.Object, new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
             contratos.Object, new Mock<IServicoDoContrato>().Object, new Mock<IServicoDeInfraArquivo>().Object,
             transferencias.Object, new Mock<IFiltraTransferenciaEntreContaPorIds>().Object,
@@ -91,5 +92,24 @@ public class TestesDoServicoDeRetornoDePagamento
             _pagamentos.Verify(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.Is<Boleto>(b => b.BoeKey == chave),
                 It.IsAny<DateTime>(), StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago,
                 It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7", false, It.IsAny<DateTime>()), Times.Once);
+    }
+
+    /// <summary>
+    /// A contract that does not settle each return on its own, on a company that uses SAP's slips,
+    /// settles the paid slips of a payment date in one transaction: the slips are read by the
+    /// occurrences' slip keys and dated with the date the return gives them.
+    /// </summary>
+    [Fact]
+    public void ProcessarBaixaOsBoletosPagosDeUmaDataNumaTransacao()
+    {
+        var data = new DateTime(2026, 12, 14);
+
+        ProcessarORetorno7(new ContratoBancarioDePagamento { Codigo = 1 },
+            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, NumeroDoBoleto = 1001, CodigoContasAPagar = 501, Pago = true, Situacao = 5, Data = data },
+            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, NumeroDoBoleto = 1002, CodigoContasAPagar = 502, Pago = true, Situacao = 5, Data = data });
+
+        _transacoes.Verify(x => x.AtualizarStatus(It.Is<TransacaoDeStatusDeBaixa>(t => t.DataPagamento == data
+            && t.StatusDeDestino == StatusDasTransacaosDeBaixa.Pago
+            && t.ContasAPagas.Select(c => c.CodigoDoBoleto).SequenceEqual(new[] { 1001, 1002 }))), Times.Once);
     }
 }

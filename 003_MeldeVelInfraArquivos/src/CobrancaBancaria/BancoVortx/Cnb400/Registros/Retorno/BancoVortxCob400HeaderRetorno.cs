@@ -2,6 +2,10 @@ using FileHelpers;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVortx.Cnb400.Registros.Retorno
 {
+    /// <summary>
+    /// The header of a 400-column return file; the reader takes the bank code (077-079) and the
+    /// recording date (095-100), at the positions of the CNAB 400 return header of the sibling layouts.
+    /// </summary>
     [FixedLengthRecord]
     public class BancoVortxCob400HeaderRetorno
     {
@@ -12,21 +16,33 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVortx.Cnb400.Registros.R
         public string TipoDeRegistro = "0";
 
         /// <summary>
-        /// 002-007
+        /// 002-076
         /// </summary>
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
-        public string DataDeGravacaoDoArquivo;
+        [FieldFixedLength(75), FieldAlign(AlignMode.Left, ' ')]
+        public string NaoUtilizado002A076;
 
         /// <summary>
-        /// 008-010
+        /// 077-079
         /// </summary>
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public string CodigoDoBanco;
 
         /// <summary>
-        /// 011-400
+        /// 080-094
         /// </summary>
-        [FieldFixedLength(390), FieldAlign(AlignMode.Left, ' ')]
-        public string Brancos;
+        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
+        public string NaoUtilizado080A094;
+
+        /// <summary>
+        /// 095-100
+        /// </summary>
+        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        public string DataDeGravacaoDoArquivo;
+
+        /// <summary>
+        /// 101-400
+        /// </summary>
+        [FieldFixedLength(300), FieldAlign(AlignMode.Left, ' ')]
+        public string NaoUtilizado101A400;
     }
 }

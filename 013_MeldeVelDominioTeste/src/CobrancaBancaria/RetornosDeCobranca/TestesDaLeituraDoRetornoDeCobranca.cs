@@ -1,0 +1,44 @@
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
+
+/// <summary>
+/// A billing return file is read by the reader of the account's layout, through the account as the
+/// return import reads it.
+/// </summary>
+public class TestesDaLeituraDoRetornoDeCobranca
+{
+    private static string Linha(params (int Coluna, string Texto)[] campos)
+    {
+        var linha = new string(' ', 400).ToCharArray();
+        foreach (var (coluna, texto) in campos)
+            texto.CopyTo(0, linha, coluna - 1, texto.Length);
+        return new string(linha);
+    }
+
+    [Fact]
+    public void Retorno_cnab400_do_vortx_e_lido_nas_posicoes_do_header_e_do_detalhe()
+    {
+        var zeros = new string('0', 13);
+        var arquivo = Path.GetTempFileName();
+        File.WriteAllLines(arquivo, new[]
+        {
+            Linha((1, "02RETORNO01COBRANCA"), (77, "310VORTX"), (95, "141226"), (395, "000001")),
+            Linha((1, "1"), (21, "00210091201234560"), (38, "7"), (71, "000000000071"), (109, "06141226"), (117, "5001-1"),
+                  (147, "0801270000000075000310"), (176, "0000000000250"), (228, zeros + zeros + "0000000075000" + zeros + zeros),
+                  (296, "141226"), (395, "000002")),
+            Linha((1, "9201310"), (395, "000003"))
+        });
+        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "310_Cnab400" };
+
+        conta.LeiaArquivoDeRetorno(arquivo);
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal(new DateTime(2026, 12, 14), conta.DataDoArquivo);
+        Assert.Equal(("06", "7", "000000000071", "21"), (ocorrencia.OcorrenciaCodigo, ocorrencia.NumeroControle, ocorrencia.NossoNumero, ocorrencia.Carteira));
+        Assert.Equal((750.00m, 2.50m, "14/12/2026"), (ocorrencia.ValorPago, ocorrencia.ValorTaxaCobranca, ocorrencia.DataCredito));
+    }
+}

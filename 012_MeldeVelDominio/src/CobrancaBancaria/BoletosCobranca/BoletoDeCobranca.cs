@@ -150,7 +150,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [NotColumn] public decimal ValorBrutoParcelas { get; set; }
 
         [NotColumn] public bool BoletoRenegociacao { get; set; }
-        [NotColumn] public int TipoDoObjetoDoSap { get; set; }
+        /// <summary>
+        /// The SAP object type of the slip's document: its stored type without the sign, as the
+        /// repository compares it (-13, the future-delivery invoice, is object 13).
+        /// </summary>
+        [NotColumn] public int TipoDoObjetoDoSap => Math.Abs(TipoDeDocumento);
         [NotColumn] public int EmpresaIdDocumento { get; set; }
         [NotColumn] public DateTime DataProtesto { get; set; }
         [NotColumn] public bool ErroAoEnviarRemessa { get; set; }

@@ -29,7 +29,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         [NotColumn] public TipoDeDocumentoDeBoletoEnum TipoDeDocumentoEnum { get => (TipoDeDocumentoDeBoletoEnum)TipoDocumento; set => TipoDocumento = (int)value; }
         [NotColumn] public int Status { get; set; }
         [NotColumn] public int FilialId { get; set; }
-        [NotColumn] public int TipoDoObjetoDoSap { get; set; }
+        [NotColumn] public int TipoDoObjetoDoSap => Math.Abs(TipoDocumento);
         [NotColumn] public string ChaveAcesso { get; set; }
         [NotColumn] public DateTime? DataEmissao { get; set; }
         [NotColumn] public decimal ValorNota { get; set; }

@@ -155,6 +155,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         ContaCorrenteCedente = contaCorrente.ContaCedente.Copy<IIdentificacaoDaContaCorrente>() as
                                                IIdentificacaoDaContaCorrente,
                         Cedente = contaCorrente.Cedente,
+                        // No guarantor until the contract or its licence names one.
+                        SacadorAvalista = new EntidadeBancaria(),
                         ValorAbatimento = boletoDeCobranca.ValorDeAbatimento,
                         CendenteDifBoleto = contrato.CedenteArquivoDiferenteBoleto,
                         ContaCedente = contrato.ContaCedenteRemessa,

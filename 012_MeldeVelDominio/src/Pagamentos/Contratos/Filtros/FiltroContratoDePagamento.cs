@@ -2,6 +2,12 @@ namespace MeldeVel.Dominio.Pagamentos.Contratos.Filtros
 {
     public class FiltroContratoDePagamento
     {
+        public FiltroContratoDePagamento()
+        {
+            CodigosBancos = new List<string>();
+            CodigosFilial = new List<int>();
+        }
+
         public List<string> CodigosBancos { get; set; }
         public List<int> CodigosFilial { get; set; }
         public string Descricao { get; set; }

@@ -2,6 +2,15 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas.Filtros
 {
     public class FiltroDaParcela
     {
+        public FiltroDaParcela()
+        {
+            CodigoDaFilial = new List<int>();
+            NumeroDoDocumento = new List<int>();
+            NumerosDaNotaFiscal = new List<int>();
+            StatusProcessamento = new List<MeldeVel.Dominio.Pagamentos.Administracoes.StatusProcessamentoEnum>();
+            TiposDeDocumentosDaParcelas = new List<MeldeVel.Dominio.Pagamentos.Parcelas.TiposDeDocumentosDaParcelaEnum>();
+        }
+
         public DateTime? DataLancamentoInicio { get; set; }
         public DateTime? DataLancamentoTermino { get; set; }
         public DateTime? DataVencimentoInicio { get; set; }

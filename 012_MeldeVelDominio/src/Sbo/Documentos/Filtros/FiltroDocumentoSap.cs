@@ -4,6 +4,13 @@ namespace MeldeVel.Dominio.Sbo.Documentos.Filtros
 {
     public class FiltroDocumentoSap
     {
+        public FiltroDocumentoSap()
+        {
+            DocumentosIds = new List<int>();
+            Status = new List<string>();
+            Tipos = new List<int>();
+        }
+
         public bool Cancelado { get; set; }
         public List<int> DocumentosIds { get; set; }
         public List<string> Status { get; set; }

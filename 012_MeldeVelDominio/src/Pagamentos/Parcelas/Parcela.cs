@@ -12,7 +12,11 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
     {
         public int NumeroInterno { get; set; }
         public int NumeroManual { get; set; }
-        public TiposDeDocumentosDaParcelaEnum TipoDeDocumento { get; set; }
+        /// <summary>
+        /// The document type as its enum; the same value as CodigoDoTipoDeDocumento, which the
+        /// instalment queries fill and the payments compare.
+        /// </summary>
+        public TiposDeDocumentosDaParcelaEnum TipoDeDocumento { get => (TiposDeDocumentosDaParcelaEnum)CodigoDoTipoDeDocumento; set => CodigoDoTipoDeDocumento = (int)value; }
         public int CodigoDoTipoDeDocumento { get; set; }
         public string DescricaoTipoDeDocumento { get; set; }
         public int NumeroNota { get; set; }

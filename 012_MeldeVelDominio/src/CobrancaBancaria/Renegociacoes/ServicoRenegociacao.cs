@@ -605,16 +605,17 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 
         /// <summary>
         /// The partner's installments with an open balance, journal entries through their own
-        /// query, each as an installment of a renegotiation of the company.
+        /// query, each as an installment of a renegotiation of the company. With no document
+        /// kinds given, every kind a renegotiation takes is searched.
         /// </summary>
         public List<RenegociacaoParcela> ObterParcelaParaRenegociarPor(EmpresaLocal empresaLocal, FiltroRenegociacaoParcela filtro)
         {
             var tipoLancamento = (int)ObjetoDeDocumentoEnum.LancamentoContabil;
-            var tipos = filtro.TiposDocumento ?? new List<int>();
+            var tipos = filtro.TiposDocumento?.Any() == true ? filtro.TiposDocumento : ObterTiposDocumento().Select(t => t.Key).ToList();
             var documentos = new List<DocumentoImpressao>();
 
             var tiposDeDocumento = tipos.Where(t => t != tipoLancamento).ToList();
-            if (!tipos.Any() || tiposDeDocumento.Any())
+            if (tiposDeDocumento.Any())
                 documentos.AddRange(_servicoDeDocumentoImpressao.ObterPor(empresaLocal, ObterFiltroDocumento(empresaLocal, filtro, tiposDeDocumento)));
             if (tipos.Contains(tipoLancamento))
                 documentos.AddRange(_servicoDeDocumentoImpressao.ObterPorLcmEmAberto(empresaLocal, ObterFiltroDocumento(empresaLocal, filtro, new List<int> { tipoLancamento })));

@@ -110,7 +110,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         [Column("UseBankCode")] public string CodigoUsoDoBanco { get; set; }
         [Column("CipCode")] public string CodigoCip { get; set; }
         [Column("DrawerGuarantor")] public string SacadorAvalista { get; set; }
-        [Column("DrawerGuarantorCnpjCpfTypeId")] public string SacadorAvalistaTipoCnpjCpf { get; set; }
+        [Column("DrawerGuarantorCnpjCpfTypeId")] public int SacadorAvalistaTipoCnpjCpf { get; set; }
         [Column("DrawerGuarantorCnpjCpf")] public string SacadorAvalistaCnpjCpf { get; set; }
         [Column("PlacePayment")] public string LocalDoPagamento { get; set; }
         [Column("ProtestInBusinessDays")] public bool ProtestarEmDiasUteis { get; set; }
@@ -325,8 +325,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         [NotColumn]
         public TipoDeCpfCnpjEnum SacadorAvalistaTipoCnpjCpfEnum
         {
-            get => int.TryParse(SacadorAvalistaTipoCnpjCpf, out var tipo) ? (TipoDeCpfCnpjEnum)tipo : TipoDeCpfCnpjEnum.NaoDefinido;
-            set => SacadorAvalistaTipoCnpjCpf = ((int)value).ToString();
+            get => (TipoDeCpfCnpjEnum)SacadorAvalistaTipoCnpjCpf;
+            set => SacadorAvalistaTipoCnpjCpf = (int)value;
         }
     }
 }

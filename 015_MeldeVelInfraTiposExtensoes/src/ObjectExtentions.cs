@@ -69,17 +69,20 @@ namespace MeldeVel.Infra.Tipos.Extensoes
 
         /// <summary>
         /// One log row for each such property whose value differs: Classe is the type name, Campo
-        /// the property, ValorAntigo the value of the other (a null other counts as all nulls) and
-        /// ValorNovo this one's.
+        /// the property, ValorAntigo the value of the other and ValorNovo this one's (a null one
+        /// counts as all nulls, so two nulls differ in nothing).
         /// </summary>
         public static List<LogCadastro> PropriedadePublicaDiferente<T>(this T objeto, T outro, params string[] ignorar) where T : class
         {
-            return PropriedadesComparaveis(objeto.GetType(), ignorar)
-                .Select(p => new { p.Name, Novo = p.GetValue(objeto), Antigo = outro == null ? null : p.GetValue(outro) })
+            var tipo = (objeto ?? outro)?.GetType();
+            if (tipo == null) return new List<LogCadastro>();
+
+            return PropriedadesComparaveis(tipo, ignorar)
+                .Select(p => new { p.Name, Novo = objeto == null ? null : p.GetValue(objeto), Antigo = outro == null ? null : p.GetValue(outro) })
                 .Where(x => !Equals(x.Novo, x.Antigo))
                 .Select(x => new LogCadastro
                 {
-                    Classe = objeto.GetType().Name,
+                    Classe = tipo.Name,
                     Campo = x.Name,
                     ValorAntigo = x.Antigo?.ToString(),
                     ValorNovo = x.Novo?.ToString()

@@ -1021,7 +1021,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         private void SalvarAtualizarItens(ContratoBancario contratoBancario, ContratoBancario contratoBancarioDoBanco, List<LogCadastro> listaParaLog)
         {
             // When both custody codes match, including both null, the differences are logged. If
-            // both are null, PropriedadePublicaDiferente is called on a null reference.
+            // both are null, PropriedadePublicaDiferente finds none.
             if (contratoBancario.ParametroCustodiaDeCheque?.Codigo == contratoBancarioDoBanco.ParametroCustodiaDeCheque?.Codigo)
             {
                 var logAlterado = contratoBancario.ParametroCustodiaDeCheque.PropriedadePublicaDiferente(contratoBancarioDoBanco.ParametroCustodiaDeCheque);

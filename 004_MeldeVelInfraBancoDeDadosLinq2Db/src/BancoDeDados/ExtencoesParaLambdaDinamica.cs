@@ -24,7 +24,7 @@ public static class ExtencoesParaLambdaDinamica
         {
             value = Convert.ChangeType(GetDefaultValue(property.Type), property.Type);
         }
-        var constant = Expression.Constant(value?.ToString());
+        var constant = Expression.Constant(value?.ToString(), typeof(string));
 
         var method = typeof(string).GetMethod("Contains", new[] { typeof(string) });
         Expression containsExpression;

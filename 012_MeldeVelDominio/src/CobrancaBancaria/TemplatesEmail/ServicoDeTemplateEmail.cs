@@ -217,9 +217,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.TemplatesEmail
 
             using (IControleDeTransacao transacao = _controleDeTransacao.Crie())
             {
-                // Codigo 0 means a new template; the id returned by Adicionar is set before the
-                // children are saved so they get the new TemplateId.
-                if (templateEmail.Codigo == 0M) templateEmail.Codigo = _todosOsTemplateEmail.Adicionar(templateEmail);
+                // Codigo 0 means a new template, registered now; the id returned by Adicionar is
+                // set before the children are saved so they get the new TemplateId.
+                if (templateEmail.Codigo == 0M)
+                {
+                    templateEmail.DataCadastro = DateTime.Now;
+                    templateEmail.Codigo = _todosOsTemplateEmail.Adicionar(templateEmail);
+                }
                 else _todosOsTemplateEmail.Atualizar(templateEmail);
 
                 SalvarTemplateEmailVinculoEmprasa(templateEmail);

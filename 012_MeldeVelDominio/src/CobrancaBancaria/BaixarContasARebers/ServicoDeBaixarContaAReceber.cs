@@ -1283,8 +1283,9 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
             TipoDoDocumento = documentoOuParcela.TipoDocumento,
         }, nomeDoCampoDeUsuario
         );
-        // Takes the first user field returned and throws if it is absent or null.
-        return documento.CamposDeUsuario.FirstOrDefault().Value.ToString();
+        // Takes the first user field returned; a document without a query gives null, as for the
+        // slip's query.
+        return documento.CamposDeUsuario.FirstOrDefault().Value?.ToString();
     }
 
     public List<KeyValuePair<string, string>> ObterCampos(BaixarContaAReceberParcela parcela)

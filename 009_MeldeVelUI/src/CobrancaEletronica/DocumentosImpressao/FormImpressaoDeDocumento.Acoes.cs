@@ -247,7 +247,8 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
             var parametro = _todosOsParametrosDeCobranca.ObterPreferindoComputador(empresaId, _usuarioConectado.UserName, _informacoesAmbiente.NomeMaquina)
                             ?? new ParametroCobranca { EmpresaId = empresaId, Computador = _informacoesAmbiente.NomeMaquina, Usuario = _usuarioConectado.UserName };
             parametro.Objetos = _todosOsParametroCobrancaObjeto.ObterPor(parametro.Id);
-            parametro.ParametroBoleto = _todosOsParametroCobrancaBoleto.ObterPor(empresaId, _usuarioConectado.UserName) ?? parametro.ParametroBoleto;
+            parametro.ParametroBoleto = _todosOsParametroCobrancaBoleto.ObterPor(empresaId, _usuarioConectado.UserName)
+                                        ?? new ParametroCobrancaBoleto { EmpresaId = empresaId, UsuarioNome = _usuarioConectado.UserName };
             parametro.Tipos = parametro.Objetos.Select(x => x.ObjetoCodigo).ToList();
             return parametro;
         }

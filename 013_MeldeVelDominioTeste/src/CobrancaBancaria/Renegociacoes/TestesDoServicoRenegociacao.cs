@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.AdministracoesDeAprovacao;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes;
 using MeldeVel.Dominio.CobrancaBancaria.Renegociacoes.LayoutRelatorios;
@@ -102,5 +104,19 @@ public class TestesDoServicoRenegociacao
         Assert.Equal(new[] { 13, 14 }, impressos[0].Select(r => r.ParcelaRenegociadas.Single().DocumentoId));
         Assert.All(impressos.SelectMany(l => l), r => Assert.Equal("Matriz", r.NomeDaEmpresa));
         Assert.Equal(relatorios.Select(r => r.CaminhoRelatorio).Distinct().Count(), relatorios.Count);
+    }
+
+    [Fact]
+    public void Parcelas_para_renegociar_sem_tipos_de_documento_buscam_todos_os_tipos_da_renegociacao()
+    {
+        Mock<IServicoDeDocumentoImpressao>().Setup(x => x.ObterPor(It.IsAny<IEmpresaLocal>(), It.IsAny<FiltroDocumentoImpressao>()))
+            .Returns(new List<DocumentoImpressao> { new() { DocumentoId = 101, DocumentoTipo = 13, ParcelaId = 1, ParceiroCodigo = "C1" } });
+        Mock<IServicoDeDocumentoImpressao>().Setup(x => x.ObterPorLcmEmAberto(It.IsAny<IEmpresaLocal>(), It.IsAny<FiltroDocumentoImpressao>()))
+            .Returns(new List<DocumentoImpressao> { new() { DocumentoId = 7, DocumentoTipo = 30, ParcelaId = 2, ParceiroCodigo = "C1" } });
+
+        var parcelas = _servico.ObterParcelaParaRenegociarPor(new EmpresaLocal(), new FiltroRenegociacaoParcela { CodigoCliente = "C1", FilialId = 1 });
+
+        Mock<IServicoDeDocumentoImpressao>().Verify(x => x.ObterPor(It.IsAny<IEmpresaLocal>(), It.Is<FiltroDocumentoImpressao>(f => f.Tipos.SequenceEqual(new[] { 13, 14 }) && f.ParceiroCodigo == "C1")));
+        Assert.Equal(new[] { 13, 30 }, parcelas.Select(p => p.TipoDocumento));
     }
 }

@@ -14,6 +14,7 @@ using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.TiposDeEndereco;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using Moq;
@@ -98,16 +99,5 @@ public class TestesDaGeracaoDeBoleto
         Gerar();
 
         Assert.Contains(_log, m => m.Contains("diferente do parceiro do documento [C0009 - Outro] de DocEntry [101]"));
-    }
-
-    /// <summary>
-    /// The repositories' lists come back empty, not null, as the database gives them.
-    /// </summary>
-    private class ListasVazias : LookupOrFallbackDefaultValueProvider
-    {
-        public ListasVazias()
-        {
-            Register(typeof(List<>), (tipo, _) => Activator.CreateInstance(tipo));
-        }
     }
 }

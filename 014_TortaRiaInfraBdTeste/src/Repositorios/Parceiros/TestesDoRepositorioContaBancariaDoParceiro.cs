@@ -154,6 +154,24 @@ public class TestesDoRepositorioContaBancariaDoParceiro
     }
 
     [Fact]
+    public void Deve_pesquisar_contas_do_parceiro_para_lista_de_selecao_sem_valor_pesquisado()
+    {
+        Preparar();
+        var lista = (ITodasListaDeSelecao<ContaBancariaDoParceiro>)_repositorio;
+
+        // As 010's partner-account search builds it when nothing is typed: the text conditions
+        // carry no value, the partner condition narrows them.
+        var contas = lista.ObterPor(string.Empty, string.Empty, new List<CondicaoListaDeSelecao>
+        {
+            new() { Propriedade = nameof(ContaBancariaDoParceiro.NumeroDaConta), Operacao = CondicaoOperacaoEnum.Contem, CriterioConsulta = CriterioConsultaEnum.Or },
+            new() { Propriedade = nameof(ContaBancariaDoParceiro.NomeDaConta), Operacao = CondicaoOperacaoEnum.Contem, CriterioConsulta = CriterioConsultaEnum.Or },
+            new() { Propriedade = nameof(ContaBancariaDoParceiro.CodigoDoParceiro), Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = "F000001" }
+        });
+
+        Assert.Equal(new[] { 1, 2 }, contas.Select(x => x.Codigo).OrderBy(x => x));
+    }
+
+    [Fact]
     public void Deve_retornar_verdadeiro_ao_comparar_conta_e_parceiro_nulos()
     {
         // Private static helper reached by reflection; renaming it or changing its signature makes

@@ -160,6 +160,20 @@ public class TesteTodasAsParcelas
     }
 
     [Fact]
+    public void ObtemAbertaPor_deve_retornar_a_parcela_com_o_tipo_do_documento_que_o_pagamento_usa()
+    {
+        LimparTabelasDoCenarioDeParcelaAberta();
+        MontarParcelaAbertaNoSap();
+
+        var parcela = _todasAsParcelas.ObtemAbertaPor().Single(p => p.NumeroInterno == 1);
+
+        // The payment built from the instalment takes TipoDeDocumento; its balance check looks the
+        // instalment up again by CodigoDoTipoDeDocumento, which the query fills.
+        Assert.Equal(TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada, parcela.TipoDeDocumento);
+        Assert.Equal((int)parcela.TipoDeDocumento, parcela.CodigoDoTipoDeDocumento);
+    }
+
+    [Fact]
     public void ObtemAbertaPor_com_filtro_por_chave_deve_lancar_excecao_porque_o_tipo_de_documento_e_interpolado_como_nome_do_enum()
     {
         // Arrange

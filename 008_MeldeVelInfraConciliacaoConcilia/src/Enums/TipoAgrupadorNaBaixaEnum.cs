@@ -1,7 +1,8 @@
 namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
 {
     /// <summary>
-    /// Which fields identify and group a card transaction when it is settled.
+    /// Which fields identify and group a card transaction when it is settled. The names that the
+    /// readers, the payments' identification and their settlement give one grouping share its value.
     /// </summary>
     public enum TipoAgrupadorNaBaixaEnum
     {
@@ -25,7 +26,7 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
         COMPROVANTE_DECARTAO_NSU = 17,
         COMPROVANTE_DECARTAO_NSU_DATADATRANSACAO_VALOR = 18,
         ConciliarPorCobrancaUnica = 19,
-        ConciliarPorResumoDeVendasDoCartao = 20,
+        ConciliarPorResumoDeVendasDoCartao = ResumoDeVenda,
         Consolidador = 21,
         Contrato = 22,
         Diaria = 23,
@@ -59,7 +60,7 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums
         PorNsuCv = 51,
         PorNsuDoAjuste = 52,
         PorResumoId = 53,
-        Resumo = 54,
+        Resumo = ResumoDeVenda,
         ResumoDeOperacao = 55,
         ResumoDeVenda = 56,
         RV = 57,

@@ -1,8 +1,11 @@
+using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao;
+using MeldeVel.Dominio.ConciliacaoDeCartao.ComprovantesDeCartao.Filtro;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ConsolidadorCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ContratoDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Enums;
 using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
+using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
@@ -14,7 +17,8 @@ namespace MeldeVel.Dominio.Teste.ConciliacaoDeCartao;
 
 /// <summary>
 /// A Pago card file as the service's --mult-importacao-retorno-cartao job reads it (the file readers
-/// that the program joins to the import). The repositories are mocks.
+/// that the program joins to the import), and its payments as --mult-conciliacao-automatica-cartao
+/// reconciles them. The repositories are mocks.
 /// </summary>
 public class TestesDaConciliacaoDeCartao
 {
@@ -51,6 +55,24 @@ public class TestesDaConciliacaoDeCartao
                 (TipoDeMovimentoCartaoEnum.LiquidacaoDebito, TipoDeConciliacao.Pagamento, 242.75m),
                 (TipoDeMovimentoCartaoEnum.LiquidacaoCredito, TipoDeConciliacao.Pagamento, 88.55m) },
             linhas.Select(l => (l.TipoDeMovimentoEnum, l.OrigemEnum, l.ValorDaParcela)));
+    }
+
+    [Fact]
+    public void ConciliarOPagamentoPagoPeloResumoDeVendaDoComprovanteDoSap()
+    {
+        var movimento = new MovimentoDeCartao
+        {
+            Id = 11, ConsolidadorCodigo = "008", ContratoCodigo = 4, TipoDeMovimentoEnum = TipoDeMovimentoCartaoEnum.LiquidacaoDebito,
+            AgrupadorNaBaixa = TipoAgrupadorNaBaixaEnum.Resumo, NumeroDoResumo = "000000001", DataDoResumo = new DateTime(2026, 12, 11), NumeroDaParcela = "01"
+        };
+        var comprovante = new ComprovanteDeCartaoSap { Id = 9001, NumeroDoResumoDeVenda = "000000001", DataDoResumoDeVenda = new DateTime(2026, 12, 11), Parcela = "1" };
+        var comprovantesDoSap = new Mock<ITodosComprovanteDeCartaoDoSap>();
+        comprovantesDoSap.Setup(x => x.ObterPor(It.IsAny<IFiltroComprovanteDeCartao[]>())).Returns([comprovante]);
+        var servico = Criar<ServicoDeMovimentoDeCartao>(comprovantesDoSap.Object);
+
+        servico.ProcessarConciliacaoDePagamento(servico.ValidaConciliacaoAutomaticaDePagamento([movimento]));
+
+        Assert.Equal((9001, StatusDoMovimentoDeCartaoEnum.Processado, 11), (movimento.ComprovanteDeCartaoLinhaId, movimento.StatusEnum, comprovante.MovimentoPagamentoId));
     }
 
     /// <summary>One Pago V1.07 transaction record (313 positions): record type, posting type, sale type, gross and net amounts.</summary>

@@ -44,7 +44,8 @@ namespace MeldeVel.Infra.Tipos.Extensoes
         }
 
         /// <summary>
-        /// A text that is not encrypted (not Base64, or not of this key) comes back as it is.
+        /// A text that is not encrypted (not Base64, not whole blocks, or not of this key) comes back as
+        /// it is; Mono reports a Base64 text of no whole block as an ArgumentException.
         /// </summary>
         public static string DecryptStringAndNotError(this string texto)
         {
@@ -52,7 +53,7 @@ namespace MeldeVel.Infra.Tipos.Extensoes
             {
                 return texto.DecryptString();
             }
-            catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+            catch (Exception)
             {
                 return texto;
             }

@@ -3,7 +3,7 @@ using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
-using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
 using LinqToDB.Mapping;
@@ -69,7 +69,7 @@ public class TodosOsCertificado : Repositorio<Certificado>, ITodosOsCertificado
     {
         var arquivo = ObterArquivo(certificado);
         var caminho = _todosOsDeArquivosCobranca.Exportar(arquivo, Path.Combine(Path.GetTempPath(), "Certificados"), true);
-        return new X509Certificate2(caminho, CryptoHelper.DecryptStringAndNotError(certificado.SenhaCertificado),
+        return new X509Certificate2(caminho, certificado.SenhaCertificado.DecryptStringAndNotError(),
             X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
     }
 
@@ -79,7 +79,7 @@ public class TodosOsCertificado : Repositorio<Certificado>, ITodosOsCertificado
     public object CarregarX509CertificadoEmMemoria(Certificado certificado)
     {
         var arquivo = ObterArquivo(certificado);
-        return new X509Certificate2(arquivo.Conteudo, CryptoHelper.DecryptStringAndNotError(certificado.SenhaCertificado),
+        return new X509Certificate2(arquivo.Conteudo, certificado.SenhaCertificado.DecryptStringAndNotError(),
             X509KeyStorageFlags.Exportable);
     }
 

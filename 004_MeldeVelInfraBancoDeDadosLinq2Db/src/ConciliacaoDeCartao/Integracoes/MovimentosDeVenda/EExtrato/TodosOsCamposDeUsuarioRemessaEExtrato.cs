@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Sbo;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using LinqToDB;
 using LinqToDB.Mapping;
@@ -9,17 +10,20 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.ConciliacaoDeCartao.Integracoes.Mo
 
 /// <summary>
 /// Creates, in the logged-in company database, the tables of the E-Extrato sales integration
-/// (IV_IB_RemessaEExtrato and IV_IB_RemessaEExtratoLinha) that no migration creates; a table that
-/// already exists is left as it is.
+/// (IV_IB_RemessaEExtrato and IV_IB_RemessaEExtratoLinha); a table that the database already holds is
+/// left as it is (HANA's CREATE TABLE has no IF NOT EXISTS).
 /// </summary>
 public class TodosOsCamposDeUsuarioRemessaEExtrato : Repositorio<RemessaEExtrato>, ITodosOsCamposDeUsuarioRemessaEExtrato
 {
     private readonly IEmpresaLogada _empresaLogada;
+    private readonly ITodasAsVersaoDoBancoDeDados _todasAsVersaoDoBancoDeDados;
 
-    public TodosOsCamposDeUsuarioRemessaEExtrato(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada, MapeamentoCache mapeamentoCache)
+    public TodosOsCamposDeUsuarioRemessaEExtrato(IControleDeTransacao controleDeTransacao, IEmpresaLogada empresaLogada,
+        ITodasAsVersaoDoBancoDeDados todasAsVersaoDoBancoDeDados, MapeamentoCache mapeamentoCache)
         : base(controleDeTransacao, mapeamentoCache)
     {
         _empresaLogada = empresaLogada;
+        _todasAsVersaoDoBancoDeDados = todasAsVersaoDoBancoDeDados;
     }
 
     protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
@@ -30,9 +34,14 @@ public class TodosOsCamposDeUsuarioRemessaEExtrato : Repositorio<RemessaEExtrato
     {
         Executar(_empresaLogada.CompanyDb, db =>
         {
-            db.CreateTable<RemessaEExtrato>(tableOptions: TableOptions.CreateIfNotExists);
-            db.CreateTable<RemessaEExtratoLinha>(tableOptions: TableOptions.CreateIfNotExists);
+            if (!ExisteATabela(nameof(RemessaEExtrato)))
+                db.CreateTable<RemessaEExtrato>(tableOptions: TableOptions.CreateIfNotExists);
+            if (!ExisteATabela(nameof(RemessaEExtratoLinha)))
+                db.CreateTable<RemessaEExtratoLinha>(tableOptions: TableOptions.CreateIfNotExists);
             return true;
         });
     }
+
+    private bool ExisteATabela(string entidade) =>
+        _todasAsVersaoDoBancoDeDados.ExisteATabelaNoBancoDeDados(_empresaLogada.CompanyDb, entidade.PrefixoDeTabela());
 }

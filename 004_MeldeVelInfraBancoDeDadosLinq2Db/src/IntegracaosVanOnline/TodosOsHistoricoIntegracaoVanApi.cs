@@ -29,7 +29,9 @@ public class TodosOsHistoricoIntegracaoVanApi : Repositorio<HistoricoIntegracaoV
     public HistoricoIntegracaoVanApi ObterPor(int id) => ObterSimplesPor(_empresaLogada.CompanyDb, h => h.Id == id);
 
     /// <summary>
-    /// The rows that every filter accepts; a filter whose expression is null does not restrict.
+    /// The rows that every filter accepts; a filter whose expression is null does not restrict. Each
+    /// comes with no VAN answers (the stored ones are ITodosHistoricoIntegracaoVanRetornoApi's), as
+    /// a resend saves the answers its history carries as new rows.
     /// </summary>
     public List<HistoricoIntegracaoVanApi> ObterPor(params IFiltroHistoricoIntegracaoVanApi[] filtros)
     {
@@ -38,7 +40,9 @@ public class TodosOsHistoricoIntegracaoVanApi : Repositorio<HistoricoIntegracaoV
             IQueryable<HistoricoIntegracaoVanApi> query = tabela;
             foreach (var expressao in filtros.Select(f => f.ObterExpressaoParaFiltro()).Where(e => e != null))
                 query = query.Where(expressao);
-            return query.OrderBy(h => h.Id).ToList();
+            var historicos = query.OrderBy(h => h.Id).ToList();
+            historicos.ForEach(h => h.HistoricoRetornosApi = new List<HistoricoIntegracaoVanRetornoApi>());
+            return historicos;
         });
     }
 

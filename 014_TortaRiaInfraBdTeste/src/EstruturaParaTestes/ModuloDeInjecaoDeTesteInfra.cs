@@ -301,6 +301,7 @@ public static class ModuloDeInjecaoDeTesteInfra
         services.AddScoped<MeldeVel.Dominio.LogsServicos.ITodosOsLogsServicosErros, MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos.TodosOsLogsServicosErros>();
         services.AddScoped<MeldeVel.Dominio.Sbo.ITodasAsVersaoDoBancoDeDados, MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados.TodasAsVersaoDoBancoDeDados>();
         services.AddScoped<MeldeVel.Dominio.ParametroGerais.Certificados.ITodosOsCertificado, MeldeVel.Infra.BancoDeDados.Linq2Db.ParametroGerais.Certificados.TodosOsCertificado>();
+        services.AddScoped<MeldeVel.Dominio.IntegracaosVanOnline.ITodosOsHistoricoIntegracaoVanApi, MeldeVel.Infra.BancoDeDados.Linq2Db.IntegracaosVanOnline.TodosOsHistoricoIntegracaoVanApi>();
         services.AddScoped<MeldeVel.Dominio.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato.ITodosOsCamposDeUsuarioRemessaEExtrato, MeldeVel.Infra.BancoDeDados.Linq2Db.ConciliacaoDeCartao.Integracoes.MovimentosDeVenda.EExtrato.TodosOsCamposDeUsuarioRemessaEExtrato>();
         services.AddScoped<ITodosOsContratoBancarioIdentificacaoClienteNoBanco, TodosOsContratoBancarioIdentificacaoClienteNoBanco>();
         services.AddScoped<ITodosOsContratoBancarioAcoesDaRemessa, TodosOsContratoBancarioAcoesDaRemessa>();

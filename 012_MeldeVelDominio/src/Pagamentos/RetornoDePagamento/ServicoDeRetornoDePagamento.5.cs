@@ -303,8 +303,25 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             var pagamentos = _todosOsPagamento.ObterPor(listaDeBoleto.Select(o => (long)o.BoeKey).ToList());
             var pagamentosRetorno = new List<Pagamento>();
             // Payments are collected in the order of the input slips. A slip key that appears
-            // twice adds its payments twice, and slips without payments add nothing.
-            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.BoletoId == o.BoeKey).ToList()));
+            // twice adds its payments twice, and slips without payments add nothing. Each payment
+            // takes what the return gave its slip, which AtualizacaoSituacaoEAutorizacaoPagamento
+            // writes: the situation with the status it stands for (as the online payments derive
+            // it), the authentication, the bank's number, the payable and the payment date.
+            listaDeBoleto.ForEach(o => pagamentosRetorno.AddRange(pagamentos.Where(p => p.BoletoId == o.BoeKey).Select(p =>
+            {
+                p.BoletoSituacao = o.BoletoSituacaoEnum;
+                p.StatusId = (int)(o.BoletoSituacaoEnum switch
+                {
+                    BoletoSituacao.Liquidado => BoletoStatus.Pago,
+                    BoletoSituacao.Cancelado or BoletoSituacao.Estorno => BoletoStatus.Cancelado,
+                    _ => BoletoStatus.Gerado
+                });
+                p.AutenticacaoPagamento = o.AutenticacaoPagamento;
+                p.NossoNumeroBanco = o.NossoNumeroBanco;
+                p.ContaPagarId = o.ContaPagarId;
+                p.DataPagamento = o.DataPagamento;
+                return p;
+            })));
             return pagamentosRetorno;
         }
 
@@ -327,13 +344,16 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             };
 
             // This is a lightweight slip that carries only the return data, so that situation,
-            // bank number and authentication can be applied to the stored slip without loading it.
+            // bank number, authentication, payable and payment date can be applied to the stored
+            // slip without loading it.
             var boletoComOcorrencia = new Boleto()
             {
                 BoeKey = ocorrencia.Boleto,
                 NossoNumeroBanco = ocorrencia.NossoNumero,
                 SituacaoDoBoleto = (short)ocorrencia.Situacao,
                 AutenticacaoPagamento = ocorrencia.AutenticacaoDoPagamento,
+                ContaPagarId = ocorrencia.CodigoContasAPagar ?? 0,
+                DataPagamento = ocorrencia.Data,
                 ListaDeOcorrenciasDoPagamento = new List<Administracoes.Ocorrencias.OcorrenciasDoPagamento> { ocorrenciaMoldadaParaOcorrenciaDoPagamento }
             };
 

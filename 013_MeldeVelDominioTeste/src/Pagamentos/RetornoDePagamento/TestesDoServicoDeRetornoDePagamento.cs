@@ -37,17 +37,30 @@ public class TestesDoServicoDeRetornoDePagamento
     private readonly Mock<IServicoDePagamento> _pagamentos = new();
     private readonly Mock<ITodasAsTransacoesDeStatusDeBaixa> _transacoes = new();
     private readonly Mock<ITodosOsPagamento> _todosOsPagamentos = new();
+    private readonly List<Pagamento> _pagamentosAtualizados = new();
 
     /// <summary>
-    /// The slips 1001 and 1002 of contract 1, each read only when its key is asked for.
+    /// The slips 1001 and 1002 of contract 1, each read only when its key is asked for, and their
+    /// stored payments, sent to the bank and not paid yet.
     /// </summary>
     public TestesDoServicoDeRetornoDePagamento()
     {
         var boletos = new List<Boleto> { new() { BoeKey = 1001, BoeNum = 1001 }, new() { BoeKey = 1002, BoeNum = 1002 } };
         _pagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>(), false))
             .Returns((List<long> ids, bool _) => boletos.Where(b => ids.Contains(b.BoeKey)).ToList());
-        _todosOsPagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>())).Returns(new List<Pagamento>());
+        var pagamentos = boletos.Select(b => new Pagamento { BoletoId = b.BoeKey, BoletoSituacao = BoletoSituacao.Remessa, StatusId = 1 }).ToList();
+        _todosOsPagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>()))
+            .Returns((List<long> ids) => pagamentos.Where(p => ids.Contains(p.BoletoId)).ToList());
+        _todosOsPagamentos.Setup(x => x.AtualizacaoSituacaoEAutorizacaoPagamento(It.IsAny<List<Pagamento>>()))
+            .Callback((List<Pagamento> atualizados) => _pagamentosAtualizados.AddRange(atualizados));
     }
+
+    /// <summary>
+    /// The payments as the settlement left them: liquidated and paid, with their payable and date.
+    /// </summary>
+    private void AssertPagamentosPagos(DateTime data, params int[] contasAPagar) =>
+        Assert.Equal(new[] { 1001L, 1002L }.Zip(contasAPagar, (chave, conta) => (chave, BoletoSituacao.Liquidado, (int)BoletoStatus.Pago, conta, (DateTime?)data)),
+            _pagamentosAtualizados.Select(p => (p.BoletoId, p.BoletoSituacao, p.StatusId, p.ContaPagarId, p.DataPagamento)));
 
     private void ProcessarORetorno7(ContratoBancarioDePagamento contrato, params OcorrenciaDoRetornoDeOrdemDePagamento[] ocorrencias)
     {
@@ -79,25 +92,34 @@ public class TestesDoServicoDeRetornoDePagamento
 
     /// <summary>
     /// The occurrences are stored with no payable code, as the import leaves them: their payments
-    /// are not posted yet, and each slip is read by the occurrence's slip key.
+    /// are not posted yet, and each slip is read by the occurrence's slip key. Each payment then
+    /// takes the payable that its settlement posted.
     /// </summary>
     [Fact]
     public void ProcessarBaixaOPagamentoDeCadaOcorrenciaGravadaDoRetorno()
     {
+        var data = new DateTime(2026, 12, 14);
+        _pagamentos.Setup(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.IsAny<Boleto>(), It.IsAny<DateTime>(),
+                It.IsAny<StatusDasTransacaosDeBaixa>(), It.IsAny<StatusDasTransacaosDeBaixa>(), It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(),
+                It.IsAny<string>(), It.IsAny<bool>(), It.IsAny<DateTime>()))
+            .Callback(new InvocationAction(chamada => ((Boleto)chamada.Arguments[1]).ContaPagarId = ((Boleto)chamada.Arguments[1]).BoeKey - 1000));
+
         ProcessarORetorno7(new ContratoBancarioDePagamento { Codigo = 1, ProcessarBaixaIndividualRetorno = true },
-            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, Pago = true, Situacao = 5 },
-            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, Pago = true, Situacao = 5 });
+            new() { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, Pago = true, Situacao = 5, Data = data },
+            new() { Codigo = 14, RetornoPagamento_Id = 7, Boleto = 1002, Pago = true, Situacao = 5, Data = data });
 
         foreach (var chave in new[] { 1001, 1002 })
             _pagamentos.Verify(x => x.ProcessarBoletoPagamento(It.IsAny<ContratoBancarioDePagamento>(), It.Is<Boleto>(b => b.BoeKey == chave),
                 It.IsAny<DateTime>(), StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago,
                 It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7", false, It.IsAny<DateTime>()), Times.Once);
+        AssertPagamentosPagos(data, 1, 2);
     }
 
     /// <summary>
     /// A contract that does not settle each return on its own, on a company that uses SAP's slips,
     /// settles the paid slips of a payment date in one transaction: the slips are read by the
-    /// occurrences' slip keys and dated with the date the return gives them.
+    /// occurrences' slip keys and dated with the date the return gives them; their payments keep
+    /// the occurrences' payables.
     /// </summary>
     [Fact]
     public void ProcessarBaixaOsBoletosPagosDeUmaDataNumaTransacao()
@@ -111,5 +133,6 @@ public class TestesDoServicoDeRetornoDePagamento
         _transacoes.Verify(x => x.AtualizarStatus(It.Is<TransacaoDeStatusDeBaixa>(t => t.DataPagamento == data
             && t.StatusDeDestino == StatusDasTransacaosDeBaixa.Pago
             && t.ContasAPagas.Select(c => c.CodigoDoBoleto).SequenceEqual(new[] { 1001, 1002 }))), Times.Once);
+        AssertPagamentosPagos(data, 501, 502);
     }
 }

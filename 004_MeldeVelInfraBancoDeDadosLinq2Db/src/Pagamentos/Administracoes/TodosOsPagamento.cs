@@ -44,8 +44,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Administracoes
         }
 
         /// <summary>
-        /// Payments live in the add-on's payment table; the instalments and the status text are
-        /// filled by the services, not stored on this row.
+        /// Payments live in the add-on's payment table; the instalments, filled by the services, and
+        /// the status text, read from the status, are not stored on this row.
         /// </summary>
         protected override void DefinirExtrutura(FluentMappingBuilder fluentMappingBuilder)
         {

@@ -88,8 +88,12 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public int SegmentoDoBoleto { get; set; }
         public string SerieStr { get; set; }
         public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus Status { get; set; }
+        /// <summary>
+        /// The stored status (StatusId) as the slip's status letter (Boleto.BoeStatus: P paid, C
+        /// cancelled, G otherwise), which the payments read as slips take.
+        /// </summary>
         [NotColumn]
-        public string StatusStr { get; set; }
+        public string StatusStr => StatusId switch { (int)Boletos.BoletoStatus.Pago => "P", (int)Boletos.BoletoStatus.Cancelado => "C", _ => "G" };
         public decimal TaxaAntecipacao { get; set; }
         public int TipoBoleto { get; set; }
         public MeldeVel.Infra.Arquivos.Bancos.TipoChavePixEnum TipoChavePix { get; set; }

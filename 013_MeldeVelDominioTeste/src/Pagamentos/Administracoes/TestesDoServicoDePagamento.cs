@@ -85,4 +85,16 @@ public class TestesDoServicoDePagamento
     {
         Assert.Null(_servico.ObterPor(0L));
     }
+
+    /// <summary>
+    /// A payment that a return left paid reads as a paid slip, so the payment administration shows
+    /// it paid and a later return of it is refused, not settled again.
+    /// </summary>
+    [Fact]
+    public void ObterPorUmPagamentoPagoDaUmBoletoPago()
+    {
+        _pagamentos.Setup(x => x.ObterPor(1001L)).Returns(new Pagamento { Codigo = 1001, BoletoId = 1001, StatusId = (int)BoletoStatus.Pago, BoletoSituacao = BoletoSituacao.Liquidado });
+
+        Assert.Equal(BoletoStatus.Pago, _servico.ObterPor(1001L).BoeStatusEnum);
+    }
 }

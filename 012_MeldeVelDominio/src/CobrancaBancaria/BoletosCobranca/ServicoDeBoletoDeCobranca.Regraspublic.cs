@@ -249,7 +249,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 }
                 else
                 {
-                   var contaCorrente = ObterContaCorrente(contrato, boletoDeCobranca.ModalidadeId);
+                   // A generation needs no images, as the new attempt after a repeated number (ValidaNossoNumeroParaGeracaoBoleto) asks.
+                   var contaCorrente = ObterContaCorrente(contrato, boletoDeCobranca.ModalidadeId, ehGeracao: true);
 
                    var documentoCobranca = ObterDocumentosDeCobranca(contrato, contaCorrente, new List<BoletoDeCobranca> { boletoDeCobranca }, empresaLocal).ToList();
 

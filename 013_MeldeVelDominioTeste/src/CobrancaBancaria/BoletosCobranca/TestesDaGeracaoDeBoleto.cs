@@ -10,6 +10,7 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa.Filtro;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Sbo.Documentos;
@@ -17,6 +18,7 @@ using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
 using Moq;
 using Xunit;
 
@@ -88,6 +90,29 @@ public class TestesDaGeracaoDeBoleto
 
         contaCorrente.Verify(x => x.CalcularBoleto(It.Is<List<DocumentoCobranca>>(l => l.Count == 1)), Times.Once, string.Join("\n", _log));
         Mock<ITodosOsBoletosDeCobranca>().Verify(x => x.Incluir(It.Is<BoletoDeCobranca>(b => b.DocumentoId == 101 && b.ParcelaId == 1 && b.ContratoId == 1)), Times.Once);
+    }
+
+    [Fact]
+    public void Boleto_e_gerado_pela_conta_do_contrato_sem_as_imagens_do_banco()
+    {
+        _contrato.BancoNumero = "237";
+        _contrato.Agencia = "1234";
+        _contrato.Conta = "54321-0";
+        _contrato.ProximoNossoNumero = "00000001";
+        _contrato.ModalidadeId = 1;
+        _contrato.EmpresaLocal = _empresa;
+        _contrato.Licencas = new List<ContratoBancarioLicenca> { new() { ModalidadeId = 1, OrigemBanco = true, BancoCodigo = "237", CarteiraCodigo = "09", LayoutRemessa = "237_CNAB400" } };
+        var imagens = new Mock<ITodasAsImagensCobranca>();
+        imagens.Setup(x => x.ObterCaminhoDasImagens()).Returns(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sem-imagens-" + Guid.NewGuid()));
+        var filial = new Mock<IServicoDeFilial>();
+        filial.Setup(x => x.ObterEntidadeFilial(1, null, false)).Returns(new EntidadeBancaria { Nome = "Tortaria", CnpjCpf = "12345678000195" });
+        var contas = new ServicoDeContaCorrente(imagens.Object, filial.Object);
+        Mock<IServicoDeContaCorrente>().Setup(x => x.ObterContaCorrente(It.IsAny<ContratoBancario>(), It.IsAny<int>(), It.IsAny<bool>(), It.IsAny<string>(), It.IsAny<bool>(), It.IsAny<ContratoBancarioLicenca>(), It.IsAny<bool>()))
+            .Returns((ContratoBancario c, int m, bool r, string a, bool g, ContratoBancarioLicenca l, bool p) => contas.ObterContaCorrente(c, m, r, a, g, l, p));
+
+        Gerar();
+
+        Mock<ITodosOsBoletosDeCobranca>().Verify(x => x.Incluir(It.Is<BoletoDeCobranca>(b => b.DocumentoId == 101 && !string.IsNullOrEmpty(b.LinhaDigitavel))), Times.Once, string.Join("\n", _log));
     }
 
     [Fact]

@@ -31,6 +31,24 @@ namespace Nampula.UI
 
         public ValidValue Selected => EditValue as ValidValue;
 
+        private bool _clearing;
+
+        /// <summary>
+        /// Empties the selection as the list is cleared, raising no change: the host raises one
+        /// only when a value is selected.
+        /// </summary>
+        internal void ClearSelection()
+        {
+            _clearing = true;
+            try { EditValue = null; }
+            finally { _clearing = false; }
+        }
+
+        protected override void OnEditValueChanged()
+        {
+            if (!_clearing) base.OnEditValueChanged();
+        }
+
         /// <summary>
         /// Picks the entry with that value (compared as text), or at that position.
         /// </summary>

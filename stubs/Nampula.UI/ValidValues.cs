@@ -32,7 +32,7 @@ namespace Nampula.UI
         public void Clear()
         {
             _combo.Properties.Items.Clear();
-            _combo.EditValue = null;
+            _combo.ClearSelection();
         }
 
         public IEnumerator<ValidValue> GetEnumerator()

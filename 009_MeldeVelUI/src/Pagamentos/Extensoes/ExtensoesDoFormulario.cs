@@ -78,7 +78,8 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
                     option.Checked = ComoBooleano(valor);
                     break;
                 case Nampula.UI.ComboBox combo:
-                    combo.Select(valor is Enum ? Convert.ToInt32(valor) : valor);
+                    // An enum picks the entry of its number, or itself where the combo holds enums.
+                    combo.Select(valor is Enum && !combo.ValidValues.Any(v => v.Value is Enum) ? Convert.ToInt32(valor) : valor);
                     break;
                 case ComboBoxEdit combo:
                     combo.AtribuirElementoPorCodigo(valor is Enum ? Convert.ToInt32(valor) : valor);

@@ -200,7 +200,7 @@ public class CobrancasController : AppController
         EmpresaLocal empresa)
     {
         var documentos = ObterDocumentosParaAgrupamento(empresa, boletosRequest);
-        var (boletos, notas) = _servicoDeBoletoDeCobranca.GerarBoletoAgrupado(documentos, empresa);
+        var (boletos, notas) = _servicoDeBoletoDeCobranca.GerarBoletoAgrupado(documentos, empresa, agrupado: true);
 
         // Any note from grouping aborts the whole batch with a 400 before anything is saved; there
         // is no partial save.
@@ -224,7 +224,7 @@ public class CobrancasController : AppController
             .Where(d => ExisteNaRequisicao(d, boletos))
             .ToList();
 
-        return _servicoDeDocumentoImpressao.ObterDocumentosOuParcela(empresa, documentosFiltrados);
+        return _servicoDeDocumentoImpressao.ObterDocumentosOuParcela(empresa, documentosFiltrados, true);
     }
 
     /// <summary>

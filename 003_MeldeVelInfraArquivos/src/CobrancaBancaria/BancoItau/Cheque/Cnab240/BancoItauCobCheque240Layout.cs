@@ -27,7 +27,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240
         public string DescricaoDoLayout => "Banco Itaú Custódia de Cheques CNAB240";
         public List<string> CodigosDeBanco => new List<string> { "341" };
         public List<string> Paises => new List<string> { "BR" };
-        public int TipoLayout => EnumTipoLayoutGenerico.LayoutCobrancaRemessa.To<int>();
+        public int TipoLayout => EnumTipoLayoutGenerico.LayoutChequeRemessaERetorno.To<int>();
 
         public Dictionary<string, string> ObterSiglaEspeciesDeDocumentos() => _tabelasDoBanco.ObterSiglaEspeciesDeDocumentos();
         public List<OcorrenciaBancaria> ObterOcorrenciaBancarias() => _tabelasDoBanco.OcorrenciaBancarias();

@@ -202,7 +202,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques
 
         /// <summary>
         /// One collection document a cheque: the company as beneficiary with the account of the
-        /// current account, the issuer as payer, the cheque's CMC7, value and good-for date.
+        /// current account, the issuer as payer with the cheque's bank, agency and account, the
+        /// cheque's CMC7, value and good-for date.
         /// </summary>
         public List<DocumentoCobranca> ObterDocumentosDeCobranca(ContratoBancario contrato, IContaCorrenteCobranca contaCorrente, List<CustodiaDeCheque> custodiaDeCheques,
             EmpresaLocal empresaLocal = null, bool ehRemessa = false)
@@ -225,6 +226,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.CustodiaDeCheques
                         CnpjCpf = parceiro?.CpfCnpj,
                         TipoDeInscricao = parceiro != null && parceiro.PessoaFisica ? EnumTipoDeInscricaoGenerico.Cpf : EnumTipoDeInscricaoGenerico.Cnpj
                     },
+                    ContaCorrenteSacado = new IdentificacaoDaContaCorrente { CodigoDoBanco = cheque.NumeroBanco, NumeroDaAgencia = cheque.Agencia, NumeroDaConta = cheque.Conta },
                     NumeroControle = cheque.Codigo.ToString(),
                     NumeroDoCheque = cheque.NumeroCheque.ToString(),
                     ChequeCodigoDeBarra = cheque.CodigoDeBarra,

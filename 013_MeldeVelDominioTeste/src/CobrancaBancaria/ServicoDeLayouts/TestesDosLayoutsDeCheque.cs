@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240;
+using MeldeVel.Infra.Arquivos.Layouts;
 using Xunit;
 
 namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
@@ -17,5 +20,13 @@ public class TestesDosLayoutsDeCheque
         var layouts = new ServicoCobrancaLayout().ObterPor(new List<int> { 14, 12, 13 }, "001");
 
         Assert.Contains("001_CHEQUE_CNAB240", layouts.Select(l => l.CodigoDoLayout));
+    }
+
+    [Fact]
+    public void O_layout_de_cheque_do_itau_tem_processador_para_a_remessa()
+    {
+        var processador = ProcessadorDeBoleto.ObtenhaInstancia(null).CrieManipuladorDeProcessador(new List<ILayoutBancario> { new BancoItauCobCheque240Layout() });
+
+        Assert.Equal("341_CHEQUE_CNAB240", processador.LayoutBancario.CodigoDoLayout);
     }
 }

@@ -1,0 +1,25 @@
+using FluentValidation;
+using MeldeVel.Dominio.Pagamentos.Parametros;
+using Moq;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.Pagamentos.Parametros;
+
+/// <summary>
+/// Saving the payment settings, as the general settings screen and route do.
+/// </summary>
+public class TestesDoServicoDeParametro
+{
+    [Fact]
+    public void SalvarIncluiOsParametrosECriaOsCamposDeUsuarioQueElesPedem()
+    {
+        var todosOsParametros = new Mock<ITodosOsParametros>();
+        var criacaoDeCampos = new Mock<ITodosOsParametrosCriacaoDeCampoDeUsuario>();
+        var parametro = new Parametro { GerarPagamentoAutomatico = true };
+
+        new ServicoDeParametro(todosOsParametros.Object, new Mock<IValidator<Parametro>>().Object, criacaoDeCampos.Object).Salvar(parametro);
+
+        todosOsParametros.Verify(x => x.Incluir(parametro));
+        criacaoDeCampos.Verify(x => x.CriarCamposDeUsuario(parametro));
+    }
+}

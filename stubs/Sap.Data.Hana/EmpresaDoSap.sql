@@ -87,6 +87,8 @@ CALL pg_temp.tabela('RPC6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varcha
   U_CodigoDeBarras varchar(254), U_IB_TipoImposto varchar(7), U_IV_Desconto numeric(19,6),
   U_LinhaDigitavel varchar(60), U_QrCodePix text, U_TipoTransfRealizar integer');
 CALL pg_temp.tabela('DPO6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
+CALL pg_temp.tabela('PCH6 DPO6', 'U_CodigoDeBarras varchar(254), U_IV_Desconto numeric(19,6),
+  U_LinhaDigitavel varchar(60), U_QrCodePix text, U_TipoTransfRealizar integer');
 CALL pg_temp.tabela('ITR1', 'ReconNum integer, TransId integer, TransRowId integer, SrcObjTyp varchar(20),
   SrcObjAbs integer, ReconSum numeric(19,6), InstID integer');
 CALL pg_temp.tabela('JDT1', 'Account varchar(30), BalDueCred numeric(19,6), BalDueDeb numeric(19,6),
@@ -213,6 +215,8 @@ CALL pg_temp.tabela('ORPC', 'U_BoeStatus varchar(20), U_BoletoGeradoServ varchar
   U_TX_NDfe varchar(20), OwnerCode integer, UserSign integer, VatSum numeric(19,6)');
 CALL pg_temp.tabela('ODPO', 'U_BoeStatus varchar(20), U_BoletoGeradoServ varchar(2), U_NrImpressaoNfe integer,
   U_TX_NDfe varchar(20), DpmApplSc numeric(19,6), PaidSumSc numeric(19,6), U_IB_ItemFluxo integer');
+CALL pg_temp.tabela('OPCH ODPO ORPC', 'CntctCode integer, OwnerCode integer, UserSign integer,
+  VatSum numeric(19,6), U_IB_ItemFluxo integer, U_IdentificadorFgts varchar(30), U_TX_DctfReceita varchar(10)');
 CALL pg_temp.tabela('ORDR', 'U_BoeStatus varchar(20), U_BoletoGeradoServ varchar(2), U_NrImpressaoNfe integer,
   U_TX_NDfe varchar(20)');
 CALL pg_temp.tabela('OITM', 'ItemCode varchar(50), ItemName varchar(200), ItmsGrpCod varchar(20)');

@@ -6,10 +6,19 @@
 //   the user (USER_CODE; a name with a domain, DOMAIN\user, as U_NAME), else SAP's error answer. The
 //   password is not checked: SAP's stored hashes cannot be checked here;
 // - POST Logout: ends the session of the B1SESSION cookie;
-// - POST UsersService_GetCurrentUser: the session's user code (UserCode) and name (UserName) from OUSR.
+// - POST UsersService_GetCurrentUser: the session's user code (UserCode) and name (UserName) from OUSR;
+// and, for the session's company, the user fields and formatted searches that 004's *Sl repositories make,
+// kept in the company's tables as SAP keeps them:
+// - POST UserFieldsMD {Name, Description, TableName, Type, EditSize, DefaultValue, Mandatory, LinkedTable}:
+//   handed on to the DI API stand-in's UserFieldsMD.Add: its CUFD row and the column U_<Name> on the
+//   table (on that table of each marketing document for a document's table: OPCH, ODPO, ORPC, ...);
+// - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
+//   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
+// - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it.
 // Anything else answers SAP's error answer (404).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Text.Json;
@@ -67,6 +76,8 @@ namespace ServiceLayer
         {
             var recurso = pedido.Url.AbsolutePath.TrimEnd('/');
             recurso = recurso.Substring(recurso.LastIndexOf('/') + 1);
+            var chave = recurso.EndsWith(")") ? recurso.Substring(recurso.IndexOf('(') + 1).TrimEnd(')') : null;
+            recurso = chave == null ? recurso : recurso.Substring(0, recurso.IndexOf('('));
             var sessaoId = pedido.Cookies["B1SESSION"]?.Value ?? string.Empty;
             try
             {
@@ -77,6 +88,14 @@ namespace ServiceLayer
                     case "POST Logout":
                         _sessoes.TryRemove(sessaoId, out _);
                         return (HttpStatusCode.NoContent, null);
+                    case "POST UserFieldsMD":
+                    case "POST QueryCategories":
+                    case "POST UserQueries":
+                    case "POST FormattedSearches":
+                    case "PATCH FormattedSearches":
+                        return _sessoes.TryGetValue(sessaoId, out var sessao)
+                            ? Gravar(recurso, chave, pedido, sessao[2])
+                            : Erro(HttpStatusCode.Unauthorized, "Invalid session or session already timeout.");
                     case "POST UsersService_GetCurrentUser":
                         return _sessoes.TryGetValue(sessaoId, out var usuario)
                             ? (HttpStatusCode.OK, new { UserCode = usuario[0], UserName = usuario[1] })
@@ -106,7 +125,7 @@ namespace ServiceLayer
                 return Erro(HttpStatusCode.Unauthorized, $"Login failed: no user [{nome}] in company database [{empresa}].");
 
             var sessaoId = Guid.NewGuid().ToString();
-            _sessoes[sessaoId] = usuario;
+            _sessoes[sessaoId] = new[] { usuario[0], usuario[1], empresa };
             resposta.Cookies.Add(new Cookie("B1SESSION", sessaoId));
             return (HttpStatusCode.OK, new { SessionId = sessaoId, Version = Versao, SessionTimeout = MinutosDaSessao });
         }
@@ -138,6 +157,94 @@ namespace ServiceLayer
                         return leitor.Read() ? new[] { leitor.GetString(0), leitor.IsDBNull(1) ? null : leitor.GetString(1) } : null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Makes a user field, or writes a formatted search into the company's tables in one transaction.
+        /// </summary>
+        private (HttpStatusCode, object) Gravar(string recurso, string chave, HttpListenerRequest pedido, string empresa)
+        {
+            Dictionary<string, JsonElement> corpo;
+            using (var leitor = new System.IO.StreamReader(pedido.InputStream, Encoding.UTF8))
+                corpo = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
+            string Texto(string nome) => corpo.TryGetValue(nome, out var valor) && valor.ValueKind != JsonValueKind.Null ? valor.ToString() : null;
+            int Numero(string nome) => int.TryParse(Texto(nome), out var valor) ? valor : 0;
+            if (recurso == "UserFieldsMD")
+                return CriarCampo(empresa, Texto);
+
+            using (var conexao = new HanaConnection(_conexao))
+            {
+                conexao.Open();
+                conexao.ChangeDatabase(empresa);
+                using (var transacao = conexao.BeginTransaction())
+                {
+                    object Executar(string sql, params object[] valores)
+                    {
+                        using (var comando = conexao.CreateCommand())
+                        {
+                            comando.Transaction = transacao;
+                            comando.CommandText = sql;
+                            foreach (var valor in valores)
+                                comando.Parameters.Add(new HanaParameter { Value = valor ?? DBNull.Value });
+                            return comando.ExecuteScalar();
+                        }
+                    }
+                    int Proximo(string sql, params object[] valores) => Convert.ToInt32(Executar(sql, valores)) + 1;
+
+                    object resposta;
+                    switch (pedido.HttpMethod + " " + recurso)
+                    {
+                        case "POST QueryCategories":
+                            var categoria = Proximo("SELECT IFNULL(MAX(\"CategoryId\"), 0) FROM \"OQCN\"");
+                            Executar("INSERT INTO \"OQCN\" (\"CategoryId\", \"CatName\") VALUES (?, ?)", categoria, Texto("Name"));
+                            resposta = new { AbsEntry = categoria, Name = Texto("Name") };
+                            break;
+                        case "POST UserQueries":
+                            var consulta = Proximo("SELECT IFNULL(MAX(\"IntrnalKey\"), 0) FROM \"OUQR\"");
+                            Executar("INSERT INTO \"OUQR\" (\"IntrnalKey\", \"QCategory\", \"QName\", \"QString\") VALUES (?, ?, ?, ?)",
+                                consulta, Numero("QueryCategory"), Texto("QueryDescription"), Texto("Query"));
+                            resposta = new { QueryId = consulta, QueryCategory = Numero("QueryCategory") };
+                            break;
+                        case "POST FormattedSearches":
+                            var indice = Proximo("SELECT IFNULL(MAX(\"IndexID\"), 0) FROM \"CSHS\"");
+                            Executar("INSERT INTO \"CSHS\" (\"IndexID\", \"FormID\", \"ItemID\", \"ColID\", \"QueryId\") VALUES (?, ?, ?, ?, ?)",
+                                indice, Texto("FormID"), Texto("ItemID"), Numero("ColumnID"), Numero("QueryID"));
+                            resposta = new { Index = indice };
+                            break;
+                        default:
+                            if (Convert.ToInt32(Executar("SELECT COUNT(*) FROM \"CSHS\" WHERE \"IndexID\" = ?", int.Parse(chave ?? "0"))) == 0)
+                                return Erro(HttpStatusCode.NotFound, $"No matching records found: FormattedSearches({chave})");
+                            Executar("UPDATE \"CSHS\" SET \"FormID\" = ?, \"ItemID\" = ?, \"ColID\" = ?, \"QueryId\" = ? WHERE \"IndexID\" = ?",
+                                Texto("FormID"), Texto("ItemID"), Numero("ColumnID"), Numero("QueryID"), int.Parse(chave));
+                            transacao.Commit();
+                            return (HttpStatusCode.NoContent, null);
+                    }
+                    transacao.Commit();
+                    return (HttpStatusCode.Created, resposta);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A user field is made by the DI API stand-in, connected to the company as a session of its own.
+        /// </summary>
+        private (HttpStatusCode, object) CriarCampo(string empresa, Func<string, string> texto)
+        {
+            var partes = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = _conexao };
+            var company = new SAPbobsCOM.Company { Server = (string)partes["SERVERNODE"], DbUserName = (string)partes["UID"], DbPassword = (string)partes["PWD"], CompanyDB = empresa, UserName = "ServiceLayer" };
+            company.Connect();
+            var campo = (SAPbobsCOM.UserFieldsMD)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+            campo.TableName = texto("TableName");
+            campo.Name = texto("Name");
+            campo.Description = texto("Description");
+            campo.Type = (SAPbobsCOM.BoFieldTypes)Enum.Parse(typeof(SAPbobsCOM.BoFieldTypes), texto("Type") ?? "db_Alpha");
+            campo.EditSize = int.TryParse(texto("EditSize"), out var tamanho) ? tamanho : 0;
+            campo.DefaultValue = texto("DefaultValue");
+            campo.Mandatory = texto("Mandatory") == "tYES" ? SAPbobsCOM.BoYesNoEnum.tYES : SAPbobsCOM.BoYesNoEnum.tNO;
+            campo.LinkedTable = texto("LinkedTable");
+            return campo.Add() == 0
+                ? (HttpStatusCode.Created, new { TableName = campo.TableName, Name = campo.Name })
+                : Erro(HttpStatusCode.BadRequest, company.GetLastErrorDescription());
         }
 
         // SAP's error answer; its code here is the HTTP status.

@@ -1,5 +1,6 @@
 using FluentValidation;
 using MeldeVel.Dominio.Pagamentos.Parametros;
+using MeldeVel.Dominio.Sbo.CentrosDeCusto;
 using Moq;
 using Xunit;
 
@@ -15,11 +16,13 @@ public class TestesDoServicoDeParametro
     {
         var todosOsParametros = new Mock<ITodosOsParametros>();
         var criacaoDeCampos = new Mock<ITodosOsParametrosCriacaoDeCampoDeUsuario>();
+        var camposDeCentrosDeCusto = new Mock<ICriarCampoCentrosDeCustoSbo>();
         var parametro = new Parametro { GerarPagamentoAutomatico = true };
 
-        new ServicoDeParametro(todosOsParametros.Object, new Mock<IValidator<Parametro>>().Object, criacaoDeCampos.Object).Salvar(parametro);
+        new ServicoDeParametro(todosOsParametros.Object, new Mock<IValidator<Parametro>>().Object, criacaoDeCampos.Object, camposDeCentrosDeCusto.Object).Salvar(parametro);
 
         todosOsParametros.Verify(x => x.Incluir(parametro));
         criacaoDeCampos.Verify(x => x.CriarCamposDeUsuario(parametro));
+        camposDeCentrosDeCusto.Verify(x => x.CriarCampoComConusltaCentrosDeCustoSbo());
     }
 }

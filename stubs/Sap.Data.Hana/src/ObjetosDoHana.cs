@@ -1,7 +1,7 @@
 // Part of the Sap.Data.Hana stand-in: the HANA objects that the project's SQL, linq2db and
 // FluentMigrator read and PostgreSQL lacks, created once per database in public (searched after
 // CURRENTSCHEMA), in sys and, under upper-case names with columns in both cases, in "SYS" and
-// public: the DUMMY table; IFNULL, CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
+// public: the DUMMY table; IFNULL (of a text and a number too, as a number), CURRENT_IDENTITY_VALUE(), TO_NVARCHAR, TO_BINARY, BINTOSTR and
 // LOCATE, YEAR and DAYS_BETWEEN; the catalog views SCHEMAS, TABLES, M_TABLES, TABLE_COLUMNS, VIEWS,
 // SEQUENCES, INDEXES, CONSTRAINTS and PROCEDURES; M_DATABASE, whose VERSION the licence check reads
 // (PostgreSQL's); = and <> between a text and an integer, which HANA
@@ -34,6 +34,10 @@ namespace Sap.Data.Hana
             var sql = "BEGIN; SELECT pg_advisory_xact_lock(7001); CREATE SCHEMA IF NOT EXISTS sys; " +
                       "CREATE OR REPLACE VIEW public.dummy AS SELECT 'X'::varchar(1) AS dummy; " +
                       "CREATE OR REPLACE FUNCTION public.ifnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
+                      // IFNULL of a text and a number (004's payables query, IFNULL(T0."U_IB_TipoImposto", 0)): HANA
+                      // converts the text to a number; the text pair keeps IFNULL(varchar, '') a text.
+                      "CREATE OR REPLACE FUNCTION public.ifnull(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
+                      "CREATE OR REPLACE FUNCTION public.ifnull(text, numeric) RETURNS numeric LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1::numeric, $2)'; " +
                       "CREATE OR REPLACE FUNCTION public.current_identity_value() RETURNS bigint LANGUAGE sql AS 'SELECT lastval()'; " +
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1'; " +
                       "CREATE OR REPLACE FUNCTION public.to_nvarchar(anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT $1::text'; " +

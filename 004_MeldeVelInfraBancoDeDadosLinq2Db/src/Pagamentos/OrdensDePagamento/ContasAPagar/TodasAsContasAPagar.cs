@@ -346,8 +346,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
         }
         finally
         {
-            if (payments is not null)
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(payments);
+            payments.ReleaseCom();
         }
     }
 

@@ -149,6 +149,23 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
             Assert.Contains("Tipo de Pagamento não implementado", excecao.Message);
         }
 
+        /// <summary>
+        /// The DI API refuses the payment: its own error reaches the caller, and releasing the
+        /// payment object, which is no COM object here, does not replace it.
+        /// </summary>
+        [Fact]
+        public void Incluir_deve_lancar_o_erro_do_sap_quando_o_pagamento_nao_e_adicionado()
+        {
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa();
+            var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
+            ambiente.Payments.Setup(p => p.Add()).Returns(-10);
+            ambiente.Company.Setup(c => c.GetLastErrorDescription()).Returns("Conta de controle inválida");
+
+            var excecao = Record.Exception(() => ambiente.Servico.Incluir(DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar(parcelas: []), DadosDeContaAPagarBoletoSapParaTeste.ObterContrato()));
+
+            Assert.Contains("Conta de controle inválida, Parceiro [ F0001", excecao.Message);
+        }
+
         private Ambiente CriarAmbiente(DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa? contaBancariaDaEmpresaNoContrato, List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa>? contasBancariasDaEmpresa = null)
         {
             var controleDeTransacaoMock = new Mock<IControleDeTransacao>();

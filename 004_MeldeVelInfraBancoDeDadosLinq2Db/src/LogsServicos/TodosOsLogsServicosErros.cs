@@ -9,9 +9,9 @@ using LinqToDB.Mapping;
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.LogsServicos;
 
 /// <summary>
-/// The errors the services log (IV_IB_LogsServicosErros), in the add-on database; no migration
-/// creates the table, so CriarTabelaCasoNecessario does when the database lacks it (HANA's CREATE
-/// TABLE has no IF NOT EXISTS).
+/// The errors the services log (IV_IB_LogsServicosErros), in the add-on database; migration
+/// 20261213220051 creates the table, and CriarTabelaCasoNecessario does where the database lacks it
+/// (HANA's CREATE TABLE has no IF NOT EXISTS).
 /// </summary>
 public class TodosOsLogsServicosErros : Repositorio<LogServicoErro>, ITodosOsLogsServicosErros
 {

@@ -5,6 +5,7 @@ using MeldeVel.Dominio.IntegracaosVanOnline.Filtros;
 using MeldeVel.Dominio.IntegracaosVanOnline.Layouts;
 using MeldeVel.Infra.Tipos.Extensoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
+using Nampula.UI.Helpers.Extentions;
 
 namespace MeldeVel.UI.IntegracaosVanOnline;
 
@@ -62,7 +63,7 @@ public partial class FormHistoricoIntegracaoVanApi : Nampula.UI.Form
     }
 
     private List<HistoricoIntegracaoVanApi> ObterSelecionados() =>
-        viewHistoricos.GetSelectedRows().Select(l => viewHistoricos.GetRow(l) as HistoricoIntegracaoVanApi).Where(h => h != null).ToList();
+        viewHistoricos.GetRowsSelected<HistoricoIntegracaoVanApi>();
 
     private void Executar(Action acao)
     {

@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.AnalisesFinanceiras.Parametros.VinculoParceirosCategorias;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.UI.Pagamentos.Extensoes;
+using Nampula.UI.Helpers.Extentions;
 
 namespace MeldeVel.UI.AnalisesFinanceiras.Parametros;
 
@@ -59,7 +60,7 @@ public partial class FormVinculoCategoriaParceiros : Nampula.UI.Form
         var categoria = cbCategoria.ObterCodigo<string>();
         if (string.IsNullOrEmpty(categoria))
             throw new Exception("Nenhuma categoria selecionada!");
-        var parceiros = viewSemCategoria.GetSelectedRows().Select(l => viewSemCategoria.GetRow(l) as Parceiro).Where(p => p != null).ToList();
+        var parceiros = viewSemCategoria.GetRowsSelected<Parceiro>();
         _servicoVinculoParceiroCategoria.VincularParceirosCategoria(parceiros, categoria);
         Listar();
         ShowSucessfullMessage("Parceiros vinculados com sucesso!");

@@ -6,6 +6,7 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
+using Nampula.UI.Helpers.Extentions;
 using System.Windows.Forms;
 
 namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios;
@@ -75,7 +76,7 @@ public partial class FormBoletoAvulsoAdministracao : Nampula.UI.Form
 
     private List<BoletoAvulso> Selecionados()
     {
-        var selecionados = viewBoletos.GetSelectedRows().Select(r => viewBoletos.GetRow(r)).OfType<BoletoAvulso>().ToList();
+        var selecionados = viewBoletos.GetRowsSelected<BoletoAvulso>();
         if (!selecionados.Any() && viewBoletos.GetFocusedRow() is BoletoAvulso focado) selecionados.Add(focado);
         return selecionados.Any() ? selecionados : throw new Exception("Nenhum boleto avulso selecionado!");
     }

@@ -6,6 +6,7 @@ using MeldeVel.Dominio.Comum.Validacoes;
 using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
 using MeldeVel.UI.Pagamentos.Extensoes;
+using Nampula.UI.Helpers.Extentions;
 
 namespace MeldeVel.UI.ParametrosGerais.Certificados;
 
@@ -87,7 +88,7 @@ public partial class ListaCertificadosForm : Nampula.UI.Form
 
     private void btRemover_Click(object sender, EventArgs e) => Executar(() =>
     {
-        var certificados = viewCertificados.GetSelectedRows().Select(l => viewCertificados.GetRow(l) as Certificado).Where(c => c != null).ToList();
+        var certificados = viewCertificados.GetRowsSelected<Certificado>();
         if (!certificados.Any())
             throw new Exception("Nenhum certificado selecionado!");
         _servicoCertificado.RemoverPor(certificados);

@@ -58,8 +58,8 @@ public partial class FormRemessaAdminCredito : Nampula.UI.Form
     private ConvenioAdminCredito ObterConvenio() =>
         _servicoDeConvenioAdminCredito.ObterPor(ConvenioId) ?? throw new Exception("Nenhum convênio selecionado!");
 
-    private ConvenioAdminCreditoLayout ObterLayout() =>
-        ObterConvenio().LayoutsDoConvenio.FirstOrDefault(l => l.Codigo == Convert.ToInt32(cboLayout.Selected?.Value ?? 0))
+    private ConvenioAdminCreditoLayout ObterLayout(ConvenioAdminCredito convenio) =>
+        convenio.LayoutsDoConvenio.FirstOrDefault(l => l.Codigo == Convert.ToInt32(cboLayout.Selected?.Value ?? 0))
         ?? throw new Exception("Nenhum layout selecionado!");
 
     private AdminCreditoRemessa RemessaSelecionada => viewRemessas.GetFocusedRow() as AdminCreditoRemessa;
@@ -105,8 +105,9 @@ public partial class FormRemessaAdminCredito : Nampula.UI.Form
 
     private void btNova_Click(object sender, EventArgs e) => Executar(() =>
     {
-        var layout = ObterLayout();
-        _servicoAdminCreditoRemessa.AdicionarRemessa(ObterConvenio(), layout.Layout, layout.TipoMovimento);
+        var convenio = ObterConvenio();
+        var layout = ObterLayout(convenio);
+        _servicoAdminCreditoRemessa.AdicionarRemessa(convenio, layout.Layout, layout.TipoMovimento);
     }, "Remessa adicionada com sucesso");
 
     private void btBoletos_Click(object sender, EventArgs e) => Executar(() =>

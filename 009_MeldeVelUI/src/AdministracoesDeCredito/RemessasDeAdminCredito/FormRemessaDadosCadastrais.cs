@@ -62,8 +62,8 @@ public partial class FormRemessaDadosCadastrais : Nampula.UI.Form
     private ConvenioAdminCredito ObterConvenio() =>
         _servicoDeConvenioAdminCredito.ObterPor(ConvenioId) ?? throw new Exception("Nenhum convênio selecionado!");
 
-    private ConvenioAdminCreditoLayout ObterLayout() =>
-        ObterConvenio().LayoutsDoConvenio.FirstOrDefault(l => l.Codigo == Convert.ToInt32(cboLayout.Selected?.Value ?? 0))
+    private ConvenioAdminCreditoLayout ObterLayout(ConvenioAdminCredito convenio) =>
+        convenio.LayoutsDoConvenio.FirstOrDefault(l => l.Codigo == Convert.ToInt32(cboLayout.Selected?.Value ?? 0))
         ?? throw new Exception("Nenhum layout selecionado!");
 
     private AdminCreditoRemessaDadosParceiros RemessaSelecionada => viewRemessas.GetFocusedRow() as AdminCreditoRemessaDadosParceiros;
@@ -109,8 +109,9 @@ public partial class FormRemessaDadosCadastrais : Nampula.UI.Form
 
     private void btNova_Click(object sender, EventArgs e) => Executar(() =>
     {
-        var layout = ObterLayout();
-        _servicoRemessaDadosParceiros.AdicionarRemessa(ObterConvenio(), layout.Layout, layout.TipoMovimento);
+        var convenio = ObterConvenio();
+        var layout = ObterLayout(convenio);
+        _servicoRemessaDadosParceiros.AdicionarRemessa(convenio, layout.Layout, layout.TipoMovimento);
     }, "Remessa adicionada com sucesso");
 
     private void btClientes_Click(object sender, EventArgs e) => Executar(() =>

@@ -118,7 +118,7 @@ public partial class FormVisaoDeFluxoLista : Nampula.UI.Form
     {
         try
         {
-            AbrirVisao(_servicoDeVisaoFluxo.Duplicar(_servicoDeVisaoFluxo.ObterPor(ObterVisaoSelecionada().Id)), BoFormMode.fm_ADD_MODE);
+            AbrirVisao(_servicoDeVisaoFluxo.Duplicar(ObterVisaoSelecionada()), BoFormMode.fm_ADD_MODE);
         }
         catch (Exception ex)
         {

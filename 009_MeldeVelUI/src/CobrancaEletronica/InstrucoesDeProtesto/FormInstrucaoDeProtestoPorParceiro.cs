@@ -62,7 +62,7 @@ public partial class FormInstrucaoDeProtestoPorParceiro : Nampula.UI.Form
     {
         try
         {
-            _contrato = _servicoDeContratoBancario.ObterPor(ContratoId, comLinhas: true) ?? throw new Exception("Não ha contrato bancário selecionado");
+            _contrato = _servicoDeContratoBancario.ObterPor(ContratoId, comLinhas: false) ?? throw new Exception("Não ha contrato bancário selecionado");
             var empresaLocal = _servicoDeEmpresaLocal.ObterPor(_contrato.EmpresaId)
                                ?? throw new Exception($"Empresa [{_contrato.EmpresaId}] do contrato não encontrada");
             _parceiros = _servicoDeParceiro.ObterPorTipo(TipoDeParceiro.Cliente, empresaLocal.BancoDeDados);

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using FluentValidation;
 using FluentValidation.Results;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using Moq;
 using Xunit;
 
@@ -52,6 +54,24 @@ public class TestesDoServicoDeContratoBancario
         Mock<ITodosOsContratoBancario>().Verify(x => x.Atualizar(It.Is<ContratoBancario>(c => c.Descricao == "Bradesco carteira 09")));
     }
 
+    /// <summary>
+    /// The contract as 010's salvarContrato hands it on: the screen's edit comes back as JSON (the
+    /// guarantor's CPF/CNPJ kind as the number 010's contract DTO gives it) and is saved over the
+    /// stored one, neither holding cheque-custody parameters.
+    /// </summary>
+    [Fact]
+    public void Contrato_editado_pela_tela_e_atualizado_sobre_o_contrato_guardado()
+    {
+        Mock<ITodosOsContratoBancario>().Setup(x => x.ObterPor(1)).Returns(new ContratoBancario { Codigo = 1, Descricao = "Cobrança", BancoNumero = "237", LayoutDeRemessa = "237_CNAB400" });
+
+        var editado = JsonSerializer.Deserialize<ContratoBancario>(
+            "{\"codigo\":1,\"descricao\":\"Cobrança revista\",\"bancoNumero\":\"237\",\"layoutDeRemessa\":\"237_CNAB400\",\"sacadorAvalistaTipoCnpjCpf\":2}",
+            new JsonSerializerOptions(JsonSerializerDefaults.Web));
+        _servico.Salvar(editado);
+
+        Mock<ITodosOsContratoBancario>().Verify(x => x.Atualizar(It.Is<ContratoBancario>(c => c.Descricao == "Cobrança revista" && c.SacadorAvalistaTipoCnpjCpfEnum == TipoDeCpfCnpjEnum.Cnpj)));
+    }
+
     [Fact]
     public void Duplicar_copia_o_contrato_como_novo()
     {
@@ -61,13 +81,5 @@ public class TestesDoServicoDeContratoBancario
         var copia = _servico.Duplicar(new ContratoBancario { Codigo = 2 });
 
         Assert.Equal((0, "Bradesco", 0), (copia.Codigo, copia.Descricao, copia.ContratoLayout.Id));
-    }
-
-    private class ListasVazias : LookupOrFallbackDefaultValueProvider
-    {
-        protected override object GetFallbackDefaultValue(Type type, Mock mock) =>
-            type.IsValueType || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)
-                ? Activator.CreateInstance(type)
-                : null;
     }
 }

@@ -1,9 +1,7 @@
 using System.Linq;
-using FluentValidation;
 using MeldeVel.Dominio.CobrancaBancaria.Arquivos;
-using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Filiais;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using Moq;
 using Xunit;
 
@@ -12,16 +10,15 @@ namespace MeldeVel.Dominio.Teste.ParametroGerais.Certificados;
 /// <summary>
 /// Adding a certificate (Cadastro de Certificados) keeps its file, for the bank APIs to load it later.
 /// </summary>
-public class TestesDoServicoCertificado
+public class TestesDoServicoCertificado : TesteBase
 {
     [Fact]
     public void Certificado_incluido_guarda_o_seu_arquivo()
     {
-        var certificados = new Mock<ITodosOsCertificado>();
-        var arquivos = new Mock<ITodosOsDeArquivosCobranca>();
+        var certificados = ObterMock<ITodosOsCertificado>();
+        var arquivos = ObterMock<ITodosOsDeArquivosCobranca>();
         arquivos.Setup(x => x.Incluir(It.IsAny<ArquivoCobranca>())).Returns(77);
-        var servico = new ServicoCertificado(certificados.Object, arquivos.Object, Mock.Of<ITodasAsFiliais>(),
-            Mock.Of<IUsuarioConectado>(), new ValidadorDeCertificado());
+        var servico = Obter<IServicoCertificado>();
         var certificado = DadosDeCertificadoParaTeste.ObterCertificadosParaTeste().First();
         certificado.ArquivoId = 0;
 

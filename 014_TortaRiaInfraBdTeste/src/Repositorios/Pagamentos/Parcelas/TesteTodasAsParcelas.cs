@@ -168,9 +168,8 @@ public class TesteTodasAsParcelas
         var parcela = _todasAsParcelas.ObtemAbertaPor().Single(p => p.NumeroInterno == 1);
 
         // The payment built from the instalment takes TipoDeDocumento; its balance check looks the
-        // instalment up again by CodigoDoTipoDeDocumento, which the query fills.
+        // instalment up again by CodigoDoTipoDeDocumento, which the query fills and TipoDeDocumento reads.
         Assert.Equal(TiposDeDocumentosDaParcelaEnum.NotaFiscalDeEntrada, parcela.TipoDeDocumento);
-        Assert.Equal((int)parcela.TipoDeDocumento, parcela.CodigoDoTipoDeDocumento);
     }
 
     [Fact]

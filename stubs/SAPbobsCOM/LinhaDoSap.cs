@@ -16,8 +16,7 @@ namespace SAPbobsCOM
             _valores = valores;
         }
 
-        protected T Ler<T>([CallerMemberName] string nome = null) =>
-            ObjetoDoSap.Converter<T>(_valores.TryGetValue(nome, out var valor) ? valor : null);
+        protected T Ler<T>([CallerMemberName] string nome = null) => ObjetoDoSap.Valor<T>(_valores, nome);
 
         protected void Gravar(object valor, [CallerMemberName] string nome = null) => _valores[nome] = valor;
 

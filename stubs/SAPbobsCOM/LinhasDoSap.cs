@@ -38,8 +38,7 @@ namespace SAPbobsCOM
             _linhaAtual = lineNum;
         }
 
-        protected T Ler<T>([CallerMemberName] string nome = null) =>
-            ObjetoDoSap.Converter<T>(Atual.TryGetValue(nome, out var valor) ? valor : null);
+        protected T Ler<T>([CallerMemberName] string nome = null) => ObjetoDoSap.Valor<T>(Atual, nome);
 
         protected void Gravar(object valor, [CallerMemberName] string nome = null) => Atual[nome] = valor;
 

@@ -113,8 +113,7 @@ namespace SAPbobsCOM
             return true;
         }
 
-        protected T Ler<T>([CallerMemberName] string nome = null) =>
-            Converter<T>(Valores.Cabecalho.TryGetValue(nome, out var valor) ? valor : null);
+        protected T Ler<T>([CallerMemberName] string nome = null) => Valor<T>(Valores.Cabecalho, nome);
 
         protected void Gravar(object valor, [CallerMemberName] string nome = null) => Valores.Cabecalho[nome] = valor;
 
@@ -160,7 +159,11 @@ namespace SAPbobsCOM
             return "<?xml version=\"1.0\" encoding=\"UTF-16\"?>" + new XElement("BOM", bo).ToString(SaveOptions.DisableFormatting);
         }
 
-        internal static T Converter<T>(object valor) => (T)Converter(valor, typeof(T));
+        /// <summary>
+        /// A field of a header's or line's values (null when not set) as the property's type.
+        /// </summary>
+        internal static T Valor<T>(Dictionary<string, object> valores, string nome) =>
+            (T)Converter(valores.TryGetValue(nome, out var valor) ? valor : null, typeof(T));
 
         /// <summary>
         /// A value as the property's type: the XML's texts are read as the DI API writes them (dates

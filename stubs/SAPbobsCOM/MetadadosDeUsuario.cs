@@ -10,6 +10,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace SAPbobsCOM
 {
@@ -100,8 +101,7 @@ namespace SAPbobsCOM
                 var comandos = new List<(string, object[])>
                 {
                     Comando("INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                        campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                        (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada)
+                        new object[] { campo.Tabela, (short)campo.Id }.Concat(ValoresDoCufd(campo)).ToArray())
                 };
                 foreach (var tabela in TabelasDoCampo(campo.Tabela))
                     if (Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, tabela)
@@ -126,8 +126,7 @@ namespace SAPbobsCOM
                 if (TipoDaColuna(campo) != tipoAnterior)
                     comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 comandos.Add(Comando("UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
-                    campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id));
+                    ValoresDoCufd(campo).Concat(new object[] { campo.Tabela, (short)campo.Id }).ToArray()));
                 BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
         }
@@ -191,6 +190,14 @@ namespace SAPbobsCOM
             }
             yield return tabela;
         }
+
+        // CUFD's values of a field, from AliasID to RTable.
+        private static object[] ValoresDoCufd(CampoDeUsuario campo) =>
+            new object[]
+            {
+                campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
+                (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada,
+            };
 
         private static (string, object[]) Comando(string sql, params object[] valores) => (sql, valores);
 

@@ -8,12 +8,10 @@ namespace SAPbobsCOM
 {
     internal class DocumentsNaSessao : ObjetoDoSap, Documents
     {
-        private readonly BoObjectTypes _tipo;
         private Document_Installments _parcelas;
 
         internal DocumentsNaSessao(Company company, BoObjectTypes tipo) : base(company, tipo)
         {
-            _tipo = tipo;
         }
 
         protected override string Cabecalho => "Documents";
@@ -54,7 +52,7 @@ namespace SAPbobsCOM
 
         public Documents CreateCancellationDocument()
         {
-            var cancelamento = new DocumentsNaSessao(Company, _tipo);
+            var cancelamento = new DocumentsNaSessao(Company, (BoObjectTypes)_tipo);
             cancelamento.ReadXml(GetAsXML(), 0);
             cancelamento.Valores.Cabecalho.Remove("DocEntry");
             return cancelamento;

@@ -20,7 +20,7 @@ namespace SAPbobsCOM
     {
         private const int Erro = -1;
         protected readonly Company Company;
-        private readonly Enum _tipo;
+        protected readonly Enum _tipo;
         private string _chave;
 
         /// <summary>

@@ -89,8 +89,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate()
         {
             if (_dataUpdateCount > 0) _dataUpdateCount--;
-            if (IsUpdating) _refreshPending = true;
-            else RefreshData();
+            RefreshData();
         }
 
         public void ShowLoadingPanel()

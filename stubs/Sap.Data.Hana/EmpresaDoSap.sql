@@ -80,13 +80,9 @@ CALL pg_temp.tabela('INV6 RIN6 DPI6 PCH6 RPC6 DPO6', 'DocEntry integer, DueDate 
   InsTotal numeric(19,6), InsTotalFC numeric(19,6), InstPrcnt numeric(19,6), ObjType varchar(20),
   Paid numeric(19,6), PaidFC numeric(19,6), PaidToDate numeric(19,6), Status varchar(1),
   U_InformacaoCobranca varchar(500), U_ParcelamentoCartao integer, WTSum numeric(19,6)');
-CALL pg_temp.tabela('RIN6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
-CALL pg_temp.tabela('DPI6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
-CALL pg_temp.tabela('PCH6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
-CALL pg_temp.tabela('RPC6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1),
-  U_CodigoDeBarras varchar(254), U_IB_TipoImposto varchar(7), U_IV_Desconto numeric(19,6),
+CALL pg_temp.tabela('RIN6 DPI6 PCH6 RPC6 DPO6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
+CALL pg_temp.tabela('RPC6', 'U_CodigoDeBarras varchar(254), U_IB_TipoImposto varchar(7), U_IV_Desconto numeric(19,6),
   U_LinhaDigitavel varchar(60), U_QrCodePix text, U_TipoTransfRealizar integer');
-CALL pg_temp.tabela('DPO6', 'U_IB_FormaPgto varchar(50), U_IB_GerarBoleto varchar(1)');
 CALL pg_temp.tabela('PCH6 DPO6', 'U_CodigoDeBarras varchar(254), U_IV_Desconto numeric(19,6),
   U_LinhaDigitavel varchar(60), U_QrCodePix text, U_TipoTransfRealizar integer');
 CALL pg_temp.tabela('ITR1', 'ReconNum integer, TransId integer, TransRowId integer, SrcObjTyp varchar(20),

@@ -103,9 +103,12 @@ namespace SAPbobsCOM
                     Comando("INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
                         new object[] { campo.Tabela, (short)campo.Id }.Concat(ValoresDoCufd(campo)).ToArray())
                 };
-                foreach (var tabela in TabelasDoCampo(campo.Tabela))
-                    if (Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, tabela)
-                        && !Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, tabela, "U_" + campo.Nome))
+                var tabelas = TabelasDoCampo(campo.Tabela).ToList();
+                var semAColuna = BancoDaEmpresa.Consultar(_banco, "SELECT TABLE_NAME FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME IN (" + string.Join(", ", tabelas.Select(_ => "?"))
+                    + ") AND TABLE_NAME NOT IN (SELECT TABLE_NAME FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND COLUMN_NAME = ?)",
+                    new object[] { _banco.CompanyDB }.Concat(tabelas).Concat(new object[] { _banco.CompanyDB, "U_" + campo.Nome }).ToArray()).Linhas.ConvertAll(linha => (string)linha[0]);
+                foreach (var tabela in tabelas)
+                    if (semAColuna.Contains(tabela))
                         comandos.Add(Comando($"ALTER TABLE {Nome(tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }

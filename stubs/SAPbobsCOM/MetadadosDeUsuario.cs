@@ -10,6 +10,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace SAPbobsCOM
 {
@@ -100,12 +101,14 @@ namespace SAPbobsCOM
                 var comandos = new List<(string, object[])>
                 {
                     Comando("INSERT INTO \"CUFD\" (\"TableID\", \"FieldID\", \"AliasID\", \"Descr\", \"TypeID\", \"EditType\", \"SizeID\", \"EditSize\", \"Dflt\", \"NotNull\", \"RTable\") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-                        campo.Tabela, (short)campo.Id, campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                        (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada)
+                        new object[] { campo.Tabela, (short)campo.Id }.Concat(ValoresDoCufd(campo)).ToArray())
                 };
-                foreach (var tabela in TabelasDoCampo(campo.Tabela))
-                    if (Existe("SELECT COUNT(*) FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME = ?", _banco.CompanyDB, tabela)
-                        && !Existe("SELECT COUNT(*) FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND TABLE_NAME = ? AND COLUMN_NAME = ?", _banco.CompanyDB, tabela, "U_" + campo.Nome))
+                var tabelas = TabelasDoCampo(campo.Tabela).ToList();
+                var semAColuna = BancoDaEmpresa.Consultar(_banco, "SELECT TABLE_NAME FROM SYS.TABLES WHERE SCHEMA_NAME = ? AND TABLE_NAME IN (" + string.Join(", ", tabelas.Select(_ => "?"))
+                    + ") AND TABLE_NAME NOT IN (SELECT TABLE_NAME FROM SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = ? AND COLUMN_NAME = ?)",
+                    new object[] { _banco.CompanyDB }.Concat(tabelas).Concat(new object[] { _banco.CompanyDB, "U_" + campo.Nome }).ToArray()).Linhas.ConvertAll(linha => (string)linha[0]);
+                foreach (var tabela in tabelas)
+                    if (semAColuna.Contains(tabela))
                         comandos.Add(Comando($"ALTER TABLE {Nome(tabela)} ADD ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
@@ -126,8 +129,7 @@ namespace SAPbobsCOM
                 if (TipoDaColuna(campo) != tipoAnterior)
                     comandos.Add(Comando($"ALTER TABLE {Nome(campo.Tabela)} ALTER ({Nome("U_" + campo.Nome)} {TipoDaColuna(campo)})"));
                 comandos.Add(Comando("UPDATE \"CUFD\" SET \"AliasID\" = ?, \"Descr\" = ?, \"TypeID\" = ?, \"EditType\" = ?, \"SizeID\" = ?, \"EditSize\" = ?, \"Dflt\" = ?, \"NotNull\" = ?, \"RTable\" = ? WHERE \"TableID\" = ? AND \"FieldID\" = ?",
-                    campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
-                    (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada, campo.Tabela, (short)campo.Id));
+                    ValoresDoCufd(campo).Concat(new object[] { campo.Tabela, (short)campo.Id }).ToArray()));
                 BancoDaEmpresa.Executar(_banco, comandos.ToArray());
             }
         }
@@ -191,6 +193,14 @@ namespace SAPbobsCOM
             }
             yield return tabela;
         }
+
+        // CUFD's values of a field, from AliasID to RTable.
+        private static object[] ValoresDoCufd(CampoDeUsuario campo) =>
+            new object[]
+            {
+                campo.Nome, campo.Descricao, TiposDaColuna[(int)campo.Tipo].ToString(), campo.SubTipo == BoFldSubTypes.st_None ? "" : ((char)campo.SubTipo).ToString(),
+                (short)campo.Tamanho, (short)campo.Tamanho, campo.ValorPadrao, campo.Obrigatorio == BoYesNoEnum.tYES ? "Y" : "N", campo.TabelaVinculada,
+            };
 
         private static (string, object[]) Comando(string sql, params object[] valores) => (sql, valores);
 

@@ -3,7 +3,8 @@
 // connects once it names a server, a company and a user, and keeps its transaction state. It hands
 // out the business objects and services that the add-on calls (the ...NaSessao classes), which keep
 // what is added in the session and write nothing into the company's tables, and the user tables and
-// fields (MetadadosDeUsuario) and queries (RecordsetNoBanco), which reach the company's database as
+// fields (MetadadosDeUsuario), queries (RecordsetNoBanco), bank statement lines (BankPagesNoBanco) and
+// external reconciliations (ExternalReconciliationsServiceNoBanco), which reach the company's database as
 // the session names it (BancoDaEmpresa). Items and alternative catalogue numbers, which no job asks
 // for, are refused and recorded as the last error.
 using System;
@@ -96,7 +97,7 @@ namespace SAPbobsCOM
                 case BoObjectTypes.oBusinessPartners: return new BusinessPartnersNaSessao(this);
                 case BoObjectTypes.oCreditCards: return new CreditCardsNaSessao(this);
                 case BoObjectTypes.oAttachments2: return new Attachments2NaSessao(this);
-                case BoObjectTypes.oBankPages: return new BankPagesNaSessao(this);
+                case BoObjectTypes.oBankPages: return new BankPagesNoBanco(this);
                 case BoObjectTypes.oFormattedSearches: return new FormattedSearchesNaSessao(this);
                 case BoObjectTypes.oUserQueries: return new UserQueriesNaSessao(this);
                 case BoObjectTypes.oQueryCategories: return new QueryCategoriesNaSessao(this);

@@ -16,7 +16,7 @@ namespace SAPbobsCOM
             switch (serviceType)
             {
                 case ServiceTypes.DepositsService: return new DepositsServiceNaSessao(_company);
-                case ServiceTypes.ExternalReconciliationsService: return new ExternalReconciliationsServiceNaSessao(_company);
+                case ServiceTypes.ExternalReconciliationsService: return new ExternalReconciliationsServiceNoBanco(_company);
                 default: return new InternalReconciliationsServiceNaSessao(_company);
             }
         }

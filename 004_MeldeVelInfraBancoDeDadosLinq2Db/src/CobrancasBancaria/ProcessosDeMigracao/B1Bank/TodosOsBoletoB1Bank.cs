@@ -1,4 +1,6 @@
+using System.Linq.Expressions;
 using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank;
+using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank.Filtros;
 using MeldeVel.Dominio.ContextoDaAplicacao;
 using MeldeVel.Dominio.Integridade;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
@@ -66,4 +68,13 @@ public class TodosOsBoletoB1Bank : Repositorio<BoletoB1Bank>, ITodosOsBoletoB1Ba
     }
 
     public BoletoB1Bank ObterPor(int codigo) => ObterSimplesPor(_empresaLogada.CompanyDb, x => x.Codigo == codigo);
+
+    public List<BoletoB1Bank> ObterPor(params IFiltroBoletoB1Bank[] filtros)
+    {
+        Expression<Func<BoletoB1Bank, bool>> expressao = null;
+        foreach (var expressaoDoFiltro in filtros.Select(f => f.ObterExpressaoParaFiltro()).Where(e => e != null))
+            expressao = expressao == null ? expressaoDoFiltro : expressao.CombinarComAClausulaAnd(expressaoDoFiltro);
+
+        return ObterPor(_empresaLogada.CompanyDb, expressao);
+    }
 }

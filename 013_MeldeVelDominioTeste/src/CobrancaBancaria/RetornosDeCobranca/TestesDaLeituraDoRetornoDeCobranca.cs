@@ -41,4 +41,27 @@ public class TestesDaLeituraDoRetornoDeCobranca
         Assert.Equal(("06", "7", "000000000071", "21"), (ocorrencia.OcorrenciaCodigo, ocorrencia.NumeroControle, ocorrencia.NossoNumero, ocorrencia.Carteira));
         Assert.Equal((750.00m, 2.50m, "14/12/2026"), (ocorrencia.ValorPago, ocorrencia.ValorTaxaCobranca, ocorrencia.DataCredito));
     }
+
+    [Fact]
+    public void Retorno_cnab400_do_itau_e_lido_nas_posicoes_que_o_seletor_confere()
+    {
+        var zeros = new string('0', 13);
+        var arquivo = Path.GetTempFileName();
+        File.WriteAllLines(arquivo, new[]
+        {
+            Linha((1, "02RETORNO01COBRANCA"), (27, "091200456789"), (77, "341BANCO ITAU SA"), (95, "141226"), (395, "000001")),
+            Linha((1, "10211222333000181091200456789"), (38, "1501-1"), (83, "109000001215"), (108, "I06141226"), (117, "1501-1"),
+                  (147, "0801270000000125000341"), (176, "0000000000250"), (215, zeros + zeros + zeros + "0000000125000" + zeros + zeros),
+                  (296, "151226"), (395, "000002")),
+            Linha((1, "9201341"), (395, "000003"))
+        });
+        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "341_CNAB400" };
+
+        conta.LeiaArquivoDeRetorno(arquivo);
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal((new DateTime(2026, 12, 14), "341"), (conta.DataDoArquivo, conta.Banco));
+        Assert.Equal(("06", "000001215", "109", "0912", "456789", "1501-1"), (ocorrencia.OcorrenciaCodigo, ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.Agencia, ocorrencia.ContaBancaria, ocorrencia.NumeroControle));
+        Assert.Equal((1250.00m, 1250.00m, 2.50m, "15/12/2026", true), (ocorrencia.ValorCredito, ocorrencia.ValorPago, ocorrencia.ValorTaxaCobranca, ocorrencia.DataCredito, ocorrencia.Pagamento));
+    }
 }

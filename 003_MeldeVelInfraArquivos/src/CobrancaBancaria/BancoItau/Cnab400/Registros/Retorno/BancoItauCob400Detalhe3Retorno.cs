@@ -12,10 +12,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400.Registros.R
         public string TipoDeRegistro = "3";
 
         /// <summary>
+        /// Numbered by the reader in file order, after the Detalhe1 it belongs to; not in the file.
+        /// </summary>
+        [FieldHidden]
+        public int Sequencia;
+
+        /// <summary>
         /// 002-011
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Right, '0')]
-        public int Sequencia;
+        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        public string Brancos1;
 
         /// <summary>
         /// 012-013

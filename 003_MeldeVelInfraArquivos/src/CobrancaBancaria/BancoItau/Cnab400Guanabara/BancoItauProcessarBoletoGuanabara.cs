@@ -1,7 +1,13 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab240;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400BRL;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400DDP;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Guanabara;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab444Trust;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Guanabara.Registros;
 using MeldeVel.Infra.Arquivos.ModulosDeCalculos;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -24,7 +30,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400Guanabara
         {
             LayoutsBancario = new List<ILayoutDeCobranca>()
             {
-                new BancoItauCob400LayoutGuanabara()
+                new BancoItauCob400LayoutGuanabara(),
+                new BancoItauCob400Layout(),
+                new BancoItauCob240Layout(),
+                new BancoItauCob400DdpLayout(),
+                new BancoItauCob400LayoutLsInt(),
+                new BancoItauCob444LayoutBrlTrust(),
+                new BancoItauCob444LayoutLanvaRa()
             };
 
             _moduloDeCalculo = new ModuloCalculo();

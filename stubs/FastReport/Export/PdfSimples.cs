@@ -1,4 +1,5 @@
-// Part of the FastReport stand-in: writes text lines into a minimal PDF (Helvetica, no images).
+// Part of the FastReport stand-in: writes text lines into a minimal PDF (Helvetica, no images), each
+// broken to the page's width.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -17,6 +18,8 @@ namespace FastReport.Export.Pdf
             float x = margemEsquerdaMm * PontosPorMilimetro, topo = altura - margemTopoMm * PontosPorMilimetro - tamanhoDaFonte;
             var entrelinha = tamanhoDaFonte * 1.2f;
             var linhasPorPagina = System.Math.Max(1, (int)((topo - margemTopoMm * PontosPorMilimetro) / entrelinha));
+            var colunas = System.Math.Max(20, (int)((largura - 2 * x) / (tamanhoDaFonte * 0.56f)));
+            linhas = linhas.SelectMany(l => Quebre(l, colunas)).ToList();
             var paginas = linhas.Count == 0
                 ? new List<List<string>> { new List<string>() }
                 : linhas.Select((l, i) => new { l, i }).GroupBy(p => p.i / linhasPorPagina).Select(g => g.Select(p => p.l).ToList()).ToList();
@@ -50,6 +53,22 @@ namespace FastReport.Export.Pdf
             Escreva(pdf, $"xref\n0 {objetos.Count + 1}\n0000000000 65535 f \n" + string.Concat(deslocamentos.Select(d => $"{d:0000000000} 00000 n \n")));
             Escreva(pdf, $"trailer\n<< /Size {objetos.Count + 1} /Root 1 0 R >>\nstartxref\n{inicioDaTabela}\n%%EOF\n");
             return pdf.ToArray();
+        }
+
+        /// <summary>
+        /// Breaks a line at the last space that fits in the page's width (at the width when none
+        /// does), so that no text runs off the page.
+        /// </summary>
+        private static IEnumerable<string> Quebre(string linha, int colunas)
+        {
+            while (linha.Length > colunas)
+            {
+                var corte = linha.LastIndexOf(' ', colunas);
+                if (corte <= 0) corte = colunas;
+                yield return linha.Substring(0, corte);
+                linha = linha.Substring(corte).TrimStart();
+            }
+            yield return linha;
         }
 
         private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");

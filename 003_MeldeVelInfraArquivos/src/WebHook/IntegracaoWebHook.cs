@@ -7,9 +7,10 @@ using MeldeVel.Infra.Arquivos.WebHook.Enums;
 namespace MeldeVel.Infra.Arquivos.WebHook
 {
     /// <summary>
-    /// Webhook query: it picks the bank's reader by CodigoApi (and TipoWebHookEnum, when set) on
-    /// every call, hands itself to it as the process, and collects the notices read in
-    /// DocumentosWebHook.
+    /// Webhook query: it picks the bank's reader by CodigoApi on every call (the contract's
+    /// version, offered from the readers of the contract's kind; TipoWebHookEnum is the caller's
+    /// side, Inbound or Pagamento, which no reader declares), hands itself to it as the process,
+    /// and collects the notices read in DocumentosWebHook.
     /// </summary>
     public class IntegracaoWebHook : IIntegracaoWebHook
     {
@@ -76,8 +77,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook
         private BaseIntegracaoWebHook ObtenhaProcessamento()
         {
             var processamento = new IntegracaoWebHookApis().ObterTodosOsProcessamentos()
-                .FirstOrDefault(p => p.IntegracaoWebHookApi.CodigoApi == CodigoApi &&
-                                     (TipoWebHookEnum == TipoWebHookEnum.NaoInformado || p.IntegracaoWebHookApi.TipoWebHookEnum == TipoWebHookEnum));
+                .FirstOrDefault(p => p.IntegracaoWebHookApi.CodigoApi == CodigoApi);
 
             if (processamento == null)
                 throw new Exception($"Não foi possível criar um manipulador para a API {CodigoApi} de WebHook.");

@@ -34,7 +34,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts
             string acaoDaRemessa = null, bool ehGeracao = false, ContratoBancarioLicenca licenca = null,
             bool processarOsArquivosRemessaRetorno = false)
         {
-            licenca = licenca ?? contratoBancario.Licencas?.FirstOrDefault(l => l.ModalidadeId == modalidadeId);
+            // With no licence of the modality, an empty one of it, which the check refuses.
+            licenca = licenca ?? contratoBancario.Licencas?.FirstOrDefault(l => l.ModalidadeId == modalidadeId)
+                              ?? new ContratoBancarioLicenca { ModalidadeId = modalidadeId };
             // Throws when the contract has no licence for the modality or its licence allows nothing.
             ObterPropriedadeDaLicenca(contratoBancario, null, licenca, true);
             // The return file is read with the return layout; slips and remittances use the remittance layout.

@@ -43,6 +43,19 @@ public class TestesDoServicoDeContaCorrente
     }
 
     [Fact]
+    public void Conta_corrente_de_modalidade_sem_licenca_e_recusada_mesmo_com_licenca_do_banco_de_outra()
+    {
+        var contrato = ContratoComLicencaDeArquivo();
+        contrato.BancoNumero = "756";
+        contrato.EmpresaLocal = new EmpresaLocal { CodigoDaFilial = 3 };
+        contrato.Licencas[0] = new() { ModalidadeId = 1, OrigemBanco = true, LayoutRemessa = "756_CNAB240" };
+
+        var erro = Assert.Throws<Exception>(() => _servico.ObterContaCorrente(contrato, 2));
+
+        Assert.Contains("sem licença válida para a modalidade", erro.Message);
+    }
+
+    [Fact]
     public void Licenca_de_arquivo_nao_da_propriedades_ao_contrato()
     {
         var propriedade = _servico.ObterPropriedadeDaLicenca(ContratoComLicencaDeArquivo());

@@ -5,7 +5,7 @@
 -- payment date while reconciliation has not set them; a receipt not cancelled has SAP's empty date
 -- (1899-12-30) as its cancellation date, which the not-cancelled filter compares; Baixado, DocBaixa
 -- and DataDaBaixa are the instalment's deposit. The same text runs on SQL Server and on HANA; it is
--- embedded under the name of each migration that recreates it.
+-- embedded under the names of the 2018 and 2019 migrations that recreate it.
 CREATE VIEW "IV_IB_View_ComprovanteDeCartaoSap" AS
 SELECT
     T0."AbsId" AS "Id",

@@ -118,13 +118,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco
 
         /// <summary>
         /// Agency (4), wallet (2), own number without digit (11), account without digit (7) and 0.
+        /// The own number comes with its digit, after a hyphen or, as generation stores it, without.
         /// </summary>
         private string ObterCampoLivre(DocumentoCobranca documento)
         {
             var conta = documento.ContaCorrenteCedente;
             var agencia = conta.NumeroDaAgencia.Split('-')[0].RemovaSimbolos().PadLeft(4, '0');
             var numeroDaConta = conta.NumeroDaConta.Split('-')[0].RemovaSimbolos().PadLeft(7, '0');
-            var nossoNumero = documento.NossoNumero.Split('-')[0].RemovaSimbolos().PadLeft(NossoNumeroMascara.Length, '0');
+            var nossoNumero = documento.NossoNumero.RemovaSimbolos().PadLeft(NossoNumeroMascara.Length + 1, '0').Substring(0, NossoNumeroMascara.Length);
             return agencia.Substring(agencia.Length - 4) + documento.Carteira.PadLeft(2, '0') + nossoNumero +
                    numeroDaConta.Substring(numeroDaConta.Length - 7) + "0";
         }

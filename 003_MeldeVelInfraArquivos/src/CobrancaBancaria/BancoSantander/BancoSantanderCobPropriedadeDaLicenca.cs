@@ -23,7 +23,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander
         public string ContaLabel => "Conta corrente";
         public string ContaMascara => "0000000-0";
         public string ConvenioLabel => "Código de Transmissão";
-        public string ConvenioMascara => "000000000000000";
+        public string ConvenioMascara => "0000000";
         public string DescricaoDoCedente => "Beneficiário";
         public List<KeyValuePair<string, string>> Documentos { get; set; }
         public List<KeyValuePair<string, string>> AcoesDaRemessa { get; set; }

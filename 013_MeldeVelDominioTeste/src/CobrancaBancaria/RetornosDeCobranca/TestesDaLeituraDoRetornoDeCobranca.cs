@@ -41,4 +41,26 @@ public class TestesDaLeituraDoRetornoDeCobranca
         Assert.Equal(("06", "7", "000000000071", "21"), (ocorrencia.OcorrenciaCodigo, ocorrencia.NumeroControle, ocorrencia.NossoNumero, ocorrencia.Carteira));
         Assert.Equal((750.00m, 2.50m, "14/12/2026"), (ocorrencia.ValorPago, ocorrencia.ValorTaxaCobranca, ocorrencia.DataCredito));
     }
+
+    [Fact]
+    public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda()
+    {
+        string Linha240(params (int Coluna, string Texto)[] campos) => Linha(campos)[..240].Replace(' ', '0');
+        var arquivo = Path.GetTempFileName();
+        File.WriteAllLines(arquivo, new[]
+        {
+            Linha240((1, "03300000"), (144, "14122026")),
+            Linha240((1, "03300011T01"), (192, "14122026"), (200, "14122026")),
+            Linha240((1, "0330001300001T 06"), (18, "3456"), (41, "0000000001001"), (54, "1"), (70, "31122026"), (78, "000000000075000"), (101, "7001")),
+            Linha240((1, "0330001300002U 06"), (78, "000000000075000"), (93, "000000000075000"), (138, "14122026"), (146, "14122026")),
+            Linha240((1, "03300015")),
+            Linha240((1, "03399999"))
+        });
+        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "033_CNAB240" };
+
+        conta.LeiaArquivoDeRetorno(arquivo);
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal(("0000000001001", "1", "06", 750.00m), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago));
+    }
 }

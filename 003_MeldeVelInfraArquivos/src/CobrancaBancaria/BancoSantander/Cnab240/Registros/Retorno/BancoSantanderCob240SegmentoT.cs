@@ -52,135 +52,135 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         public string CodigoMovimentoRetorno;
 
         /// <summary>
-        /// 018-022 Agência mantenedora da conta
+        /// 018-021 Agência do beneficiário
         /// </summary>
-        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(4), FieldAlign(AlignMode.Right, '0')]
         public string Agencia;
 
         /// <summary>
-        /// 023-023 Dígito verificador da agência
+        /// 022-022 Dígito da agência do beneficiário
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
         public string AgenciaDigito;
 
         /// <summary>
-        /// 024-035 Número da conta corrente
+        /// 023-031 Número da conta corrente
         /// </summary>
-        [FieldFixedLength(12), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(9), FieldAlign(AlignMode.Right, '0')]
         public string ContaCobranca;
 
         /// <summary>
-        /// 036-036 Dígito verificador da conta
+        /// 032-032 Dígito verificador da conta
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
         public string ContaDigito;
 
         /// <summary>
-        /// 037-037 Dígito verificador da agência/conta
+        /// 033-040 Reservado (uso Banco)
         /// </summary>
-        [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
-        public string AgenciaContaDigito;
+        [FieldFixedLength(8), FieldAlign(AlignMode.Left, ' ')]
+        public string Reservado;
 
         /// <summary>
-        /// 038-057 Identificação do título no banco
+        /// 041-053 Identificação do título no banco (nosso número com seu dígito)
         /// </summary>
-        [FieldFixedLength(20), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(13), FieldAlign(AlignMode.Left, ' ')]
         public string NossoNumero;
 
         /// <summary>
-        /// 058-058 Código da carteira
+        /// 054-054 Código da carteira
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
         public string CodigoCarteira;
 
         /// <summary>
-        /// 059-073 Número do documento de cobrança
+        /// 055-069 Número do documento de cobrança
         /// </summary>
         [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
         public string NumeroDocumento;
 
         /// <summary>
-        /// 074-081 Data do vencimento do título
+        /// 070-077 Data do vencimento do título
         /// </summary>
         [FieldFixedLength(8), FieldAlign(AlignMode.Right, '0')]
         public string DataVencimento;
 
         /// <summary>
-        /// 082-096 Valor nominal do título
+        /// 078-092 Valor nominal do título
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorDoTitulo;
 
         /// <summary>
-        /// 097-099 Número do banco cobrador/recebedor
+        /// 093-095 Número do banco cobrador/recebedor
         /// </summary>
         [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
         public string BancoCobrador;
 
         /// <summary>
-        /// 100-104 Agência cobradora/recebedora
+        /// 096-099 Agência cobradora/recebedora
         /// </summary>
-        [FieldFixedLength(5), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(4), FieldAlign(AlignMode.Right, '0')]
         public string AgenciaCobradora;
 
         /// <summary>
-        /// 105-105 Dígito da agência cobradora
+        /// 100-100 Dígito da agência cobradora
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Left, ' ')]
         public string AgenciaCobradoraDigito;
 
         /// <summary>
-        /// 106-130 Identificação do título na empresa
+        /// 101-125 Identificação do título na empresa
         /// </summary>
         [FieldFixedLength(25), FieldAlign(AlignMode.Left, ' ')]
         public string UsoEmpresa;
 
         /// <summary>
-        /// 131-132 Código da moeda
+        /// 126-127 Código da moeda
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string CodigoMoeda;
 
         /// <summary>
-        /// 133-133 Tipo de inscrição do pagador
+        /// 128-128 Tipo de inscrição do pagador
         /// </summary>
         [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
         public string TipoInscricaoSacado;
 
         /// <summary>
-        /// 134-148 Número de inscrição do pagador
+        /// 129-143 Número de inscrição do pagador
         /// </summary>
         [FieldFixedLength(15), FieldAlign(AlignMode.Right, '0')]
         public string InscricaoSacado;
 
         /// <summary>
-        /// 149-188 Nome do pagador
+        /// 144-183 Nome do pagador
         /// </summary>
         [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
         public string NomeSacado;
 
         /// <summary>
-        /// 189-198 Número do contrato da operação de crédito
+        /// 184-193 Conta cobrança
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string NumeroContrato;
 
         /// <summary>
-        /// 199-213 Valor da tarifa/custas
+        /// 194-208 Valor da tarifa/custas
         /// </summary>
         [FieldFixedLength(15), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
         public decimal ValorTarifas;
 
         /// <summary>
-        /// 214-223 Motivos da ocorrência
+        /// 209-218 Motivos da ocorrência
         /// </summary>
         [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
         public string MotivosOcorrencia;
 
         /// <summary>
-        /// 224-240 Uso exclusivo FEBRABAN
+        /// 219-240 Reservado (uso Banco)
         /// </summary>
-        [FieldFixedLength(17), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(22), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
     }
 }

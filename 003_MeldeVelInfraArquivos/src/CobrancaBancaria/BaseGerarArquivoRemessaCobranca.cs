@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Text;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
@@ -23,6 +24,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria
         public void GereArquivo(string nomeELocalDoArquivo)
         {
             var listaDeRegistros = CrieListaDeRegistros();
+            // A bank's file carries no byte-order mark: Latin-1, as the readers take a file without one.
+            EngineDeGeracaoDoArquivo.Encoding = Encoding.GetEncoding("ISO-8859-1");
             EngineDeGeracaoDoArquivo.WriteFile(nomeELocalDoArquivo, listaDeRegistros);
             CorrigirArquivosQuandoNecessario(nomeELocalDoArquivo);
         }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using MeldeVel.Infra.Arquivos.Manipuladores;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 
@@ -26,6 +27,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento
         public void GereArquivo(string nomeELocalDoArquivo)
         {
             var listaDeRegistros = CrieListaDeRegistros();
+            // A bank's file carries no byte-order mark: Latin-1, as the readers take a file without one.
+            EngineDeGeracaoDoArquivo.Encoding = Encoding.GetEncoding("ISO-8859-1");
             EngineDeGeracaoDoArquivo.WriteFile(nomeELocalDoArquivo, listaDeRegistros);
             CorrigirArquivosQuandoNecessario(nomeELocalDoArquivo);
         }

@@ -391,9 +391,8 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
                 // unsafe batch description stops the request before the service saves a file.
                 caminhoDoArquivoRemessa = ObterCaminhoNoDiretorio(diretorioDoArquivo, nomeDoArquivoRemessa);
 
-                // The service writes the file into the directory and the name is rebuilt here, so
-                // the file it saves must be named after the batch description for the read to find
-                // it.
+                // The service writes the file into the directory and its name is rebuilt there
+                // from the stored file's code and the batch description.
                 var arquivoCobranca = SalvarEObterArquivo(remessaCobranca, diretorioDoArquivo, nomeDoArquivoRemessa, out string nomeEDiretorio);
 
                 var contentDisposition = new Microsoft.Net.Http.Headers.ContentDispositionHeaderValue("attachment");
@@ -446,9 +445,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
             var servico = _service.GetService<IServicoDeRemessaDeCobranca>();
             var servicoInfraArquivo = _service.GetRequiredService<IServicoDeArquivoCobranca>();
 
-            nomeEDiretorio = ObterCaminhoNoDiretorio(diretorioDoArquivo, nomeDoArquivo);
-
             servico.SalvarArquivo(remessaCobranca, diretorioDoArquivo);
+
+            // The service exports the file as "code_name", its stored code before the name.
+            var arquivoId = servico.ObterPor(remessaCobranca.Codigo, true).Arquivos.FirstOrDefault()?.ArquivoId;
+            nomeEDiretorio = ObterCaminhoNoDiretorio(diretorioDoArquivo, $"{arquivoId}_{nomeDoArquivo}");
 
             var arquivoCobranca = servicoInfraArquivo.LerArquivo(nomeEDiretorio);
 

@@ -45,11 +45,17 @@ public class TestesDaLeituraDoRetornoDeCobranca
     [Fact]
     public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda()
     {
-        string Linha240(params (int Coluna, string Texto)[] campos) => Linha(campos)[..240].Replace(' ', '0');
+        string Linha240(params (int Coluna, string Texto)[] campos)
+        {
+            var linha = new string('0', 240).ToCharArray();
+            foreach (var (coluna, texto) in campos)
+                texto.CopyTo(0, linha, coluna - 1, texto.Length);
+            return new string(linha);
+        }
         var arquivo = Path.GetTempFileName();
         File.WriteAllLines(arquivo, new[]
         {
-            Linha240((1, "03300000"), (144, "14122026")),
+            Linha240((1, "03300000"), (144, "14122026"), (152, "      ")),
             Linha240((1, "03300011T01"), (192, "14122026"), (200, "14122026")),
             Linha240((1, "0330001300001T 06"), (18, "3456"), (41, "0000000001001"), (54, "1"), (70, "31122026"), (78, "000000000075000"), (101, "7001")),
             Linha240((1, "0330001300002U 06"), (78, "000000000075000"), (93, "000000000075000"), (138, "14122026"), (146, "14122026")),

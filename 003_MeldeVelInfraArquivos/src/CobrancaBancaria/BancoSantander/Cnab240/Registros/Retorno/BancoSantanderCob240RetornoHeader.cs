@@ -112,10 +112,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         public string DataGeracao;
 
         /// <summary>
-        /// 152-157 Hora de geração do arquivo
+        /// 152-157 Reservado (uso Banco), blank in the bank's layout
         /// </summary>
-        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "HHmmss")]
-        public DateTime HoraGeracao;
+        [FieldFixedLength(6), FieldAlign(AlignMode.Left, ' ')]
+        public string HoraGeracao;
 
         /// <summary>
         /// 158-163 Número sequencial do arquivo

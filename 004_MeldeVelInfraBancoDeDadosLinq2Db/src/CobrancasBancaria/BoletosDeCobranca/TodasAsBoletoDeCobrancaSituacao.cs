@@ -54,7 +54,16 @@ public class TodasAsBoletoDeCobrancaSituacao : Repositorio<BoletoDeCobrancaSitua
         return situacoes;
     }
 
-    public void Incluir(List<BoletoDeCobrancaSituacao> situacoes) => situacoes.ForEach(s => s.Id = Convert.ToInt32(IncluirComIdentity(Banco, s)));
+    /// <summary>
+    /// The key is no identity (the migration seeds 1 to 7): each new situation takes the one after
+    /// the highest stored.
+    /// </summary>
+    public void Incluir(List<BoletoDeCobrancaSituacao> situacoes)
+    {
+        var ultimo = ExecutarComTabela(Banco, t => t.Select(s => (int?)s.Id).Max()) ?? 0;
+        situacoes.ForEach(s => s.Id = ++ultimo);
+        Incluir(Banco, situacoes.ToArray());
+    }
 
     public void Atualizar(List<BoletoDeCobrancaSituacao> situacoes) => Atualizar(Banco, situacoes.ToArray());
 

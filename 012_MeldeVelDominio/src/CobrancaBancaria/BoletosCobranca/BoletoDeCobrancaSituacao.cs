@@ -8,7 +8,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
     [Table(Name = "IV_IB_BillOfExchangeSituation")]
     public class BoletoDeCobrancaSituacao
     {
-        [Column("ID", IsPrimaryKey = true, IsIdentity = true)]
+        [Column("ID", IsPrimaryKey = true)]
         public int Id { get; set; }
         [Column("Description")] public string Descricao { get; set; }
     }

@@ -1,6 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers;
+using MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers.Filtros;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao;
+using MeldeVel.Dominio.CobrancaBancaria.DocumentosImpressao.Filtros;
+using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.Contratos.Filtros;
@@ -15,7 +20,8 @@ namespace MeldeVel.Dominio.Teste.Comum;
 
 /// <summary>
 /// The searches that the jobs and lists ask with filters whose lists they leave alone: 011's
-/// partner invoices, the automatic payment's open instalments and the webhook's payment contracts.
+/// partner invoices, the automatic payment's open instalments, the webhook's payment contracts and
+/// the receivables' invoices.
 /// Each is asked as its caller asks it and reaches its repository with the filters it set.
 /// </summary>
 public class TestesDosFiltrosDasListas
@@ -67,5 +73,23 @@ public class TestesDosFiltrosDasListas
         servico.ObterPor(new FiltroContratoDePagamento { HabilitarWebHook = true, PagamentoOnlineApi = true });
 
         Mock<ITodosOsContratos>().Verify(x => x.ObterPor(It.Is<IFiltraContratoBancarioDePagamento[]>(f => f.Length == 2)));
+    }
+
+    [Fact]
+    public void Contas_a_receber_busca_as_notas_de_saida_uma_vez_com_as_de_entrega_futura()
+    {
+        var servico = Criar<ServicoDeBaixarContaAReceber>();
+        var tiposPedidos = new List<List<int>>();
+        Mock<IServicoDeDocumentoImpressao>().Setup(x => x.ObterPor(It.IsAny<IEmpresaLocal>(), It.IsAny<FiltroDocumentoImpressao>()))
+            .Callback<IEmpresaLocal, FiltroDocumentoImpressao>((_, f) => tiposPedidos.Add(f.Tipos.ToList())).Returns(new List<DocumentoImpressao>());
+
+        // The types that 010's ContasAReceber list asks when none is chosen.
+        servico.ObterParcelasParaBaixar(new FiltroParcelaParaBaixa
+        {
+            EmpresaLocal = new EmpresaLocal { BancoDeDados = "SBO_TESTE" },
+            Tipos = new List<int> { (int)ObjetoDeDocumentoEnum.NotaFiscalDeSaida, (int)ObjetoDeDocumentoEnum.NotaFiscalDeEntregaFutura }
+        });
+
+        Assert.Equal(new List<int> { 13 }, tiposPedidos.First());
     }
 }

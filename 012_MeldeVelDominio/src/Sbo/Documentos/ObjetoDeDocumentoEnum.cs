@@ -14,7 +14,12 @@ namespace MeldeVel.Dominio.Sbo.Documentos
         Factura = NotaFiscalDeSaida,
         Faturas = NotaFiscalDeSaida,
         oInvoices = NotaFiscalDeSaida,
-        NotaFiscalDeEntregaFutura = NotaFiscalDeSaida,
+
+        /// <summary>
+        /// An invoice of OINV marked for future delivery (isIns = Y), which the document queries show
+        /// as -13 (TipoDeDocumentoDeBoletoEnum.NotaDeEntregaFutura).
+        /// </summary>
+        NotaFiscalDeEntregaFutura = -13,
 
         NotaDeCreditoDaSaida = 14,
         NotaDeCredito = NotaDeCreditoDaSaida,

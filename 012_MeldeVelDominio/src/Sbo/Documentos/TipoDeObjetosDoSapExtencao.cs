@@ -80,6 +80,7 @@ namespace MeldeVel.Dominio.Sbo.Documentos
             switch ((ObjetoDeDocumentoEnum)objeto)
             {
                 case ObjetoDeDocumentoEnum.NotaFiscalDeSaida:
+                case ObjetoDeDocumentoEnum.NotaFiscalDeEntregaFutura:
                     return "OINV";
                 case ObjetoDeDocumentoEnum.NotaDeCreditoDaSaida:
                     return "ORIN";

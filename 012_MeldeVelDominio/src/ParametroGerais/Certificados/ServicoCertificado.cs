@@ -9,8 +9,8 @@ using MeldeVel.Dominio.Filiais;
 namespace MeldeVel.Dominio.ParametroGerais.Certificados
 {
     /// <summary>
-    /// Keeps certificates. With preencherCombos the file and the branch description of each
-    /// certificate are filled in as well.
+    /// Keeps certificates. With preencherCombos the branch description of each certificate is filled
+    /// in as well; one certificate read by its code also brings its file, for the bank APIs.
     /// </summary>
     public class ServicoCertificado : IServicoCertificado
     {
@@ -83,7 +83,7 @@ namespace MeldeVel.Dominio.ParametroGerais.Certificados
         public Certificado ObterPor(int codigo)
         {
             var certificado = _todosOsCertificado.ObterPor(codigo);
-            if (certificado != null) PreencherCombos(new List<Certificado> { certificado });
+            if (certificado != null) PreencherCombos(new List<Certificado> { certificado }, true);
             return certificado;
         }
 
@@ -100,13 +100,14 @@ namespace MeldeVel.Dominio.ParametroGerais.Certificados
         }
 
         /// <summary>
-        /// The branch shows as "code - name"; a certificate of no branch (code 0) has none.
+        /// The branch shows as "code - name"; a certificate of no branch (code 0) has none. The file
+        /// stays out of the lists (the web API answers them; it exports a file by its ArquivoId).
         /// </summary>
-        private void PreencherCombos(List<Certificado> certificados)
+        private void PreencherCombos(List<Certificado> certificados, bool comArquivo = false)
         {
             if (certificados == null || !certificados.Any()) return;
 
-            var arquivos = _todosOsDeArquivosCobranca.ObterTodosPor(certificados.Select(c => c.ArquivoId).Distinct().ToList()) ?? new List<ArquivoCobranca>();
+            var arquivos = comArquivo ? _todosOsDeArquivosCobranca.ObterTodosPor(certificados.Select(c => c.ArquivoId).Distinct().ToList()) ?? new List<ArquivoCobranca>() : new List<ArquivoCobranca>();
             var filiais = _todasAsFiliais.ObterPor(certificados.Select(c => c.FilialCodigo).Distinct().ToList()) ?? new List<Filial>();
 
             foreach (var certificado in certificados)

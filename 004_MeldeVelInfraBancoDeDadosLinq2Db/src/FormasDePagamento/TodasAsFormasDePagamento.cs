@@ -28,7 +28,7 @@ public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsF
     private string Banco(string bancoDeDados) => bancoDeDados ?? _empresaLogada.CompanyDb;
 
     /// <summary>
-    /// The stored codes of a direction: I for incoming, O for outgoing; null for Nenhum.
+    /// The stored codes of a direction: I for incoming, O for outgoing; null for Nenhum (any).
     /// </summary>
     private static string CodigoDoTipo(TiposDaFormaDePagamento tipo) => new FormaDePagamento { TipoDePagamento = tipo }.CodigoDoTipoDePagamento;
 
@@ -59,11 +59,13 @@ public class TodasAsFormasDePagamento : Repositorio<FormaDePagamento>, ITodasAsF
     }
 
     /// <summary>
-    /// The selection list: the rows whose field holds the value, under the list's conditions.
+    /// The selection list: the rows whose field holds the value, under the list's conditions. A
+    /// condition on no code (Nenhum's, null) restricts nothing.
     /// </summary>
     public List<FormaDePagamento> ObterPor(string campoDePesquisa, string valorParaPesquisa,
         List<CondicaoListaDeSelecao> condicaoLista = null, string bancoDeDados = null)
     {
-        return base.ObterPor(Banco(bancoDeDados), ObterExpressao(campoDePesquisa, valorParaPesquisa, condicaoLista));
+        var condicoes = condicaoLista?.Where(c => c.ValorDaPropriedade != null).ToList();
+        return base.ObterPor(Banco(bancoDeDados), ObterExpressao(campoDePesquisa, valorParaPesquisa, condicoes));
     }
 }

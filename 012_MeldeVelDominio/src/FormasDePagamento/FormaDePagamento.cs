@@ -52,7 +52,8 @@ namespace MeldeVel.Dominio.FormasDePagamento
         public MeiosDaFormaDePagamento MeioDePagamento
         {
             get => CodigoDoMeioDeDePagamento == "Y" ? MeiosDaFormaDePagamento.Transferencia : MeiosDaFormaDePagamento.Boleto;
-            set => CodigoDoMeioDeDePagamento = value == MeiosDaFormaDePagamento.Transferencia ? "Y" : "N";
+            set => CodigoDoMeioDeDePagamento = value == MeiosDaFormaDePagamento.Transferencia ? "Y"
+                : value == MeiosDaFormaDePagamento.Nenhum ? null : "N";
         }
 
         [NotColumn]

@@ -14,7 +14,8 @@
 //   table (on that table of each marketing document for a document's table: OPCH, ODPO, ORPC, ...);
 // - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
 //   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
-// - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it.
+// - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it;
+// - POST VendorPayments, IncomingPayments, BankPages: the objects that 010's jobs post (ServidorServiceLayer.Lancamentos.cs).
 // Anything else answers SAP's error answer (404).
 using System;
 using System.Collections.Concurrent;
@@ -27,7 +28,7 @@ using Sap.Data.Hana;
 
 namespace ServiceLayer
 {
-    public sealed class ServidorServiceLayer : IDisposable
+    public sealed partial class ServidorServiceLayer : IDisposable
     {
         private const string Versao = "1000190";
         private const int MinutosDaSessao = 30;
@@ -95,6 +96,12 @@ namespace ServiceLayer
                     case "PATCH FormattedSearches":
                         return _sessoes.TryGetValue(sessaoId, out var sessao)
                             ? Gravar(recurso, chave, pedido, sessao[2])
+                            : Erro(HttpStatusCode.Unauthorized, "Invalid session or session already timeout.");
+                    case "POST VendorPayments":
+                    case "POST IncomingPayments":
+                    case "POST BankPages":
+                        return _sessoes.TryGetValue(sessaoId, out var daSessao)
+                            ? Lancar(recurso, pedido, daSessao[2])
                             : Erro(HttpStatusCode.Unauthorized, "Invalid session or session already timeout.");
                     case "POST UsersService_GetCurrentUser":
                         return _sessoes.TryGetValue(sessaoId, out var usuario)

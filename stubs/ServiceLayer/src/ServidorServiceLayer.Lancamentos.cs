@@ -1,0 +1,224 @@
+// Stand-in for the SAP Business One Service Layer (see ServidorServiceLayer.cs): the objects that 010's
+// jobs post. SAP's own posting (journal entries, balances, checks) is not rebuilt: each post answers the
+// new object's keys and writes the rows that the add-on reads back, in the session's company, in one
+// transaction:
+// - POST VendorPayments, IncomingPayments: the payment's header (OVPM, ORCT) under the next DocEntry and
+//   DocNum, its invoice lines (PaymentInvoices: VPM2, RCT2) and, with a BillOfExchange, that bill of
+//   exchange (OBOE under the next BoeKey, status G, PmntNum the payment); answered with DocEntry, DocNum;
+// - POST BankPages: a line of the account's statement (OBNK) under the account's next Sequence; answered
+//   with AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads).
+// A property is written where the table has its column (the company's tables hold the columns that the
+// programs read); the U_ fields keep their names.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using Sap.Data.Hana;
+
+namespace ServiceLayer
+{
+    public sealed partial class ServidorServiceLayer
+    {
+        // The Service Layer's names of the payments' documents and their object codes.
+        private static readonly Dictionary<string, string> TiposDeDocumento = new Dictionary<string, string>
+        {
+            ["it_Invoice"] = "13", ["it_CredItnote"] = "14", ["it_DownPayment"] = "203", ["it_PurchaseInvoice"] = "18",
+            ["it_PurchaseCreditNote"] = "19", ["it_PurchaseDownPayment"] = "204", ["it_JournalEntry"] = "30"
+        };
+
+        private (HttpStatusCode, object) Lancar(string recurso, HttpListenerRequest pedido, string empresa)
+        {
+            Dictionary<string, JsonElement> corpo;
+            using (var leitor = new System.IO.StreamReader(pedido.InputStream, Encoding.UTF8))
+                corpo = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
+
+            using (var conexao = new HanaConnection(_conexao))
+            {
+                conexao.Open();
+                conexao.ChangeDatabase(empresa);
+                using (var transacao = conexao.BeginTransaction())
+                {
+                    var banco = new Tabelas(conexao, transacao);
+                    var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo) : LancarPagamento(banco, recurso, corpo);
+                    transacao.Commit();
+                    return (HttpStatusCode.Created, resposta);
+                }
+            }
+        }
+
+        private static object LancarPagamento(Tabelas banco, string recurso, Dictionary<string, JsonElement> corpo)
+        {
+            var saida = recurso == "VendorPayments";
+            var (cabecalho, linhas) = saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
+            var chave = banco.Proximo(cabecalho, "DocEntry");
+            var numero = banco.Proximo(cabecalho, "DocNum");
+            var valor = Valor(corpo);
+            var total = new[] { "CashSum", "TransferSum", "BillOfExchangeAmount" }.Sum(c => Numero(valor(c)))
+                        + Itens(corpo, "PaymentChecks").Sum(c => Numero(Valor(c)("CheckSum")))
+                        + Itens(corpo, "PaymentCreditCards").Sum(c => Numero(Valor(c)("CreditSum")))
+                        + Itens(corpo, "PaymentAccounts").Sum(c => Numero(Valor(c)("SumPaid")));
+            var tipo = valor("DocType");
+
+            var colunas = Campos(corpo);
+            colunas["DocEntry"] = chave;
+            colunas["DocNum"] = numero;
+            colunas["ObjType"] = saida ? "46" : "24";
+            colunas["DocType"] = tipo == "rAccount" ? "A" : tipo == "rSupplier" ? "S" : "C";
+            colunas["DocDueDate"] = Data(valor("DueDate") ?? valor("DocDate"));
+            colunas["DocCurr"] = valor("DocCurrency");
+            colunas["CashAcct"] = valor("CashAccount");
+            colunas["PrjCode"] = valor("ProjectCode");
+            colunas["BPLId"] = Inteiro(valor("BPLID"));
+            colunas["JrnlMemo"] = valor("JournalRemarks");
+            colunas["Comments"] = valor("Remarks");
+            colunas["DocTotal"] = total;
+            colunas["Canceled"] = "N";
+
+            var boleto = corpo.TryGetValue("BillOfExchange", out var b) && b.ValueKind == JsonValueKind.Object
+                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(b.GetRawText()) : null;
+            if (boleto != null)
+            {
+                var doBoleto = Valor(boleto);
+                var boeKey = banco.Proximo("OBOE", "BoeKey");
+                var colunasDoBoleto = Campos(boleto);
+                colunasDoBoleto["BoeKey"] = boeKey;
+                colunasDoBoleto["BoeNum"] = boeKey;
+                colunasDoBoleto["BoeType"] = saida ? "O" : "I";
+                colunasDoBoleto["BoeStatus"] = "G";
+                colunasDoBoleto["PmntNum"] = chave;
+                colunasDoBoleto["PmntDate"] = Data(valor("DocDate"));
+                colunasDoBoleto["TaxDate"] = Data(valor("TaxDate") ?? valor("DocDate"));
+                colunasDoBoleto["CreateDate"] = DateTime.Today;
+                colunasDoBoleto["DueDate"] = Data(doBoleto("BillOfExchangeDueDate"));
+                colunasDoBoleto["BoeSum"] = colunasDoBoleto["BoeSumSC"] = Numero(valor("BillOfExchangeAmount"));
+                colunasDoBoleto["CardCode"] = valor("CardCode");
+                colunasDoBoleto["CardName"] = valor("CardName");
+                colunasDoBoleto["BPLId"] = Inteiro(valor("BPLID"));
+                colunasDoBoleto["BPBankCod"] = doBoleto("BPBankCode");
+                colunasDoBoleto["BPBankAct"] = doBoleto("BPBankAct");
+                colunasDoBoleto["BPBankCtr"] = doBoleto("BPBankCountry");
+                colunasDoBoleto["PayMethCod"] = doBoleto("PaymentMethodCode");
+                colunasDoBoleto["Comments"] = doBoleto("Remarks");
+                banco.Inserir("OBOE", colunasDoBoleto);
+                colunas["BoeAbs"] = boeKey;
+                colunas["BoeNum"] = boeKey;
+            }
+
+            banco.Inserir(cabecalho, colunas);
+            var linha = 0;
+            foreach (var fatura in Itens(corpo, "PaymentInvoices"))
+            {
+                var daFatura = Valor(fatura);
+                var colunasDaLinha = Campos(fatura);
+                colunasDaLinha["DocNum"] = chave;
+                colunasDaLinha["InvoiceId"] = linha++;
+                colunasDaLinha["DocEntry"] = Numero(daFatura("DocEntry"));
+                colunasDaLinha["InvType"] = TiposDeDocumento.TryGetValue(daFatura("InvoiceType") ?? string.Empty, out var objeto) ? objeto : daFatura("InvoiceType");
+                colunasDaLinha["ObjType"] = colunasDaLinha["InvType"];
+                colunasDaLinha["InstId"] = Inteiro(daFatura("InstallmentId"));
+                colunasDaLinha["DocLine"] = Inteiro(daFatura("DocLine"));
+                colunasDaLinha["SumApplied"] = colunasDaLinha["AppliedSys"] = Numero(daFatura("SumApplied"));
+                colunasDaLinha["DcntSum"] = Numero(daFatura("TotalDiscount"));
+                banco.Inserir(linhas, colunasDaLinha);
+            }
+
+            return new { DocEntry = chave, DocNum = numero };
+        }
+
+        private static object LancarExtrato(Tabelas banco, Dictionary<string, JsonElement> corpo)
+        {
+            var valor = Valor(corpo);
+            var conta = valor("AccountCode");
+            var sequencia = banco.Proximo("OBNK", "Sequence", "AcctCode", conta);
+            banco.Inserir("OBNK", new Dictionary<string, object>
+            {
+                ["AcctCode"] = conta,
+                ["Sequence"] = sequencia,
+                ["VisOrder"] = sequencia,
+                ["Ref"] = valor("Reference"),
+                ["ExternCode"] = valor("ExternalCode"),
+                ["DueDate"] = Data(valor("DueDate")),
+                ["StatemNo"] = Inteiro(valor("StatementNumber")),
+                ["DocNum"] = valor("InvoiceNumberEx"),
+                ["DebAmount"] = Numero(valor("DebitAmount")),
+                ["CredAmnt"] = Numero(valor("CreditAmount")),
+                ["Memo"] = valor("Memo"),
+                ["CardCode"] = valor("BPCode"),
+                ["BankMatch"] = 0
+            });
+            return new { AccountCode = conta, Sequence = sequencia, BankCode = sequencia };
+        }
+
+        private static Func<string, string> Valor(Dictionary<string, JsonElement> corpo) =>
+            nome => corpo.TryGetValue(nome, out var valor) && valor.ValueKind != JsonValueKind.Null ? valor.ToString() : null;
+
+        private static decimal Numero(string texto) =>
+            decimal.TryParse(texto, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var numero) ? numero : 0;
+
+        private static object Inteiro(string texto) => texto == null ? (object)null : Numero(texto);
+
+        private static object Data(string texto) =>
+            DateTime.TryParseExact(texto, new[] { "yyyy-MM-dd", "yyyy-MM-ddTHH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.None, out var data) ? data : (object)null;
+
+        private static IEnumerable<Dictionary<string, JsonElement>> Itens(Dictionary<string, JsonElement> corpo, string nome) =>
+            corpo.TryGetValue(nome, out var itens) && itens.ValueKind == JsonValueKind.Array
+                ? itens.EnumerateArray().Select(i => JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(i.GetRawText()))
+                : Enumerable.Empty<Dictionary<string, JsonElement>>();
+
+        // The properties that are the table's columns by their own names (CardCode, DocDate, U_...).
+        private static Dictionary<string, object> Campos(Dictionary<string, JsonElement> corpo) =>
+            corpo.Where(c => c.Value.ValueKind != JsonValueKind.Object && c.Value.ValueKind != JsonValueKind.Array)
+                .ToDictionary(c => c.Key, c => c.Value.ValueKind == JsonValueKind.Null ? null
+                    : c.Value.ValueKind == JsonValueKind.Number ? Numero(c.Value.ToString())
+                    : Data(c.Value.ToString()) ?? c.Value.ToString(), StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The company's tables in the post's transaction.
+        /// </summary>
+        private sealed class Tabelas
+        {
+            private readonly HanaConnection _conexao;
+            private readonly HanaTransaction _transacao;
+
+            public Tabelas(HanaConnection conexao, HanaTransaction transacao)
+            {
+                _conexao = conexao;
+                _transacao = transacao;
+            }
+
+            private HanaCommand Comando(string sql, params object[] valores)
+            {
+                var comando = _conexao.CreateCommand();
+                comando.Transaction = _transacao;
+                comando.CommandText = sql;
+                foreach (var valor in valores)
+                    comando.Parameters.Add(new HanaParameter { Value = valor ?? DBNull.Value });
+                return comando;
+            }
+
+            public int Proximo(string tabela, string coluna, string filtro = null, object valor = null)
+            {
+                var onde = filtro == null ? string.Empty : $" WHERE \"{filtro}\" = ?";
+                using (var comando = filtro == null ? Comando($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"")
+                           : Comando($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"{onde}", valor))
+                    return Convert.ToInt32(comando.ExecuteScalar()) + 1;
+            }
+
+            public void Inserir(string tabela, Dictionary<string, object> valores)
+            {
+                List<string> colunas;
+                using (var comando = Comando($"SELECT * FROM \"{tabela}\" WHERE 1 = 0"))
+                using (var leitor = comando.ExecuteReader())
+                    colunas = Enumerable.Range(0, leitor.FieldCount).Select(leitor.GetName).ToList();
+
+                var usadas = colunas.Where(c => valores.ContainsKey(c) && valores[c] != null).ToList();
+                var sql = $"INSERT INTO \"{tabela}\" ({string.Join(", ", usadas.Select(c => $"\"{c}\""))}) VALUES ({string.Join(", ", usadas.Select(_ => "?"))})";
+                using (var comando = Comando(sql, usadas.Select(c => valores[c]).ToArray()))
+                    comando.ExecuteNonQuery();
+            }
+        }
+    }
+}

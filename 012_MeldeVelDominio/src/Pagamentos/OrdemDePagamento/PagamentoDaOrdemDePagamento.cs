@@ -123,7 +123,11 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         public int FavorecidoTipoInscricao { get; set; }
         [Column]
         public int FormaDePagamentoBanco { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeFormaDePagamentoBancoEnum FormaDePagamentoBancoEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeFormaDePagamentoBancoEnum FormaDePagamentoBancoEnum
+        {
+            get => (MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeFormaDePagamentoBancoEnum)FormaDePagamentoBanco;
+            set => FormaDePagamentoBanco = (int)value;
+        }
         [Column]
         public string InscricaoTerceiro { get; set; }
         [Column]
@@ -148,6 +152,10 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         public MeldeVel.Dominio.Pagamentos.Administracoes.Transferencia.TiposDeTransferenciaEnum TipoDeTransferenciaEnum { get; set; }
         [Column]
         public int TipoInscricaoTerceiro { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento TipoMeioPagamentoEnum { get; set; }
+        public MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento TipoMeioPagamentoEnum
+        {
+            get => (MeldeVel.Dominio.Pagamentos.Administracoes.TiposDeMeioPagamento)TipoMeioPagamento;
+            set => TipoMeioPagamento = (int)value;
+        }
     }
 }

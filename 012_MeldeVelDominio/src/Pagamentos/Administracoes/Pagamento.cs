@@ -4,8 +4,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 {
     /// <summary>
     /// The add-on's payment table, which the repositories of slips, receipts and instalments also
-    /// read by this entity; every member but the instalments and the status text is a column, Codigo
-    /// the identity key.
+    /// read by this entity; every member but the instalments and the status as enum and text is a
+    /// column, Codigo the identity key.
     /// </summary>
     [Table(Name = "IV_IB_Pagamento", IsColumnAttributeRequired = false)]
     public class Pagamento
@@ -87,7 +87,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
         public bool RestrigirProjeto { get; set; }
         public int SegmentoDoBoleto { get; set; }
         public string SerieStr { get; set; }
-        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus Status { get; set; }
+        [NotColumn]
+        public MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.BoletoStatus Status { get => (Boletos.BoletoStatus)StatusId; set => StatusId = (int)value; }
         /// <summary>
         /// The stored status (StatusId) as the slip's status letter (Boleto.BoeStatus: P paid, C
         /// cancelled, G otherwise), which the payments read as slips take.

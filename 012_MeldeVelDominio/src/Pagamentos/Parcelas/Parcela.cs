@@ -111,7 +111,7 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
         public string NumeroContaPadrao { get; set; }
         public string DigitoContaPadrao { get; set; }
         public string ChavePix { get; set; }
-        public int TipoDeConta { get; set; }
+        public string TipoDeConta { get; set; }
 
         public string Moeda { get; set; }
         public decimal TaxaMoeda { get; set; }

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parcelas;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.Pagamentos.Parcelas;
+
+/// <summary>
+/// The vendors' instalments as TodasAsParcelas reads them (--mult-processar-pag, the payment
+/// administration): each row of its query goes through the repository's own row mapper.
+/// </summary>
+public class TestesDasParcelasLidas
+{
+    /// <summary>
+    /// A vendor whose account has a type: the query gives the type's description.
+    /// </summary>
+    [Fact]
+    public void MapParcelaLeOTipoDeContaComoAConsultaODescreve()
+    {
+        var linhas = new DataTable();
+        linhas.Columns.Add("NumeroInterno", typeof(int));
+        linhas.Columns.Add("TipoDeConta", typeof(string));
+        linhas.Rows.Add(602, "Conta Corrente");
+        var leitor = linhas.CreateDataReader();
+        leitor.Read();
+        var mapeador = typeof(TodasAsParcelas).GetNestedType("ParcelaRowMapper", BindingFlags.NonPublic)!;
+
+        var parcela = (Parcela)mapeador.GetMethod("MapParcela", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(System.Activator.CreateInstance(mapeador, new Dictionary<int, PropertyInfo>()), new object[] { leitor })!;
+
+        Assert.Equal((602, "Conta Corrente"), (parcela.NumeroInterno, $"{parcela.TipoDeConta}"));
+    }
+}

@@ -36,7 +36,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 .IncluirCampo(p => p.FilialDescricao, "Filial")
                 .IncluirCampo(p => p.DataVencimento, "Vencimento").ComoData()
                 .IncluirCampo(p => p.TotalDoPagamento, "Valor").ComoDecimal()
-                .IncluirCampo(p => p.LogErro, "Erro");
+                .IncluirCampo(p => p.Observacao, "Erro");
             var fechar = new Nampula.UI.Button { Text = "Fechar", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
             Controls.Add(grid);
             Controls.Add(fechar);

@@ -49,20 +49,19 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.BoletosDeCobra
         }
 
         /// <summary>
-        /// With an empty table the repository fails while creating the default situations, and the
-        /// message is expected to mention ID.
+        /// With an empty table the repository creates the seven default situations, numbered from 1.
         /// </summary>
         [Fact]
-        public void Deve_lancar_erro_ao_criar_situacoes_padrao_quando_a_tabela_estiver_vazia()
+        public void Deve_criar_situacoes_padrao_quando_a_tabela_estiver_vazia()
         {
             //Arrange
             Limpar();
 
             //Act
-            var excecao = Assert.ThrowsAny<Exception>(() => _repositorio.ObterTodos());
+            var resultado = _repositorio.ObterTodos();
 
             //Assert
-            Assert.Contains("ID", excecao.Message);
+            Assert.Equal(new[] { -1, -2, 1, 2, 3, 4, 5, 6, 7 }, resultado.Select(x => x.Id));
         }
 
         [Fact]
@@ -98,21 +97,21 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.BoletosDeCobra
         }
 
         /// <summary>
-        /// Inserting a situation with an explicit id is expected to fail because of how the
-        /// identity column is mapped.
+        /// The key is no identity: a new situation takes the number after the highest stored.
         /// </summary>
         [Fact]
-        public void Deve_lancar_erro_ao_incluir_situacao_devido_ao_mapeamento_de_identidade()
+        public void Deve_incluir_situacao_com_o_numero_seguinte_ao_maior()
         {
             //Arrange
-            Limpar();
-            var situacao = DadosDeBoletoDeCobrancaSituacaoParaTeste.ObterSituacao(10, "Em análise");
+            Inserir();
+            var situacao = DadosDeBoletoDeCobrancaSituacaoParaTeste.ObterSituacao(0, "Em análise");
 
             //Act
-            var excecao = Assert.ThrowsAny<Exception>(() => _repositorio.Incluir([situacao]));
+            _repositorio.Incluir([situacao]);
+            var resultado = _banco.ObterPor<BoletoDeCobrancaSituacao>(x => x.Descricao == "Em análise", _bancoDoAddon);
 
             //Assert
-            Assert.Contains("ID", excecao.Message);
+            Assert.Equal(DadosDeBoletoDeCobrancaSituacaoParaTeste.ObterSituacoes().Max(x => x.Id) + 1, resultado.Id);
         }
 
         [Fact]

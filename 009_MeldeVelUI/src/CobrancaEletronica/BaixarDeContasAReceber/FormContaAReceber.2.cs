@@ -509,8 +509,11 @@ public partial class FormContaAReceber : Nampula.UI.Form
 
     private void PreencherCombos()
     {
+        // The company's document models (ONFM), as in the print centre: the filter compares the
+        // chosen model's id with the document's Model; 0 filters no model.
         cboModel.ValidValues.Clear();
-        _todosOsEnumeradores.ObterTodos<ParametroModeloEnum>().ForEach(m => cboModel.ValidValues.Add(m.ID.To<int>(), m.Description));
+        cboModel.ValidValues.Add(ParametroModeloEnum.Vazio.To<int>(), "Não Definido");
+        _modelosDeDocumento.ForEach(m => cboModel.ValidValues.Add(m.ModeloId, m.Nome));
         cboModel.Select(ParametroModeloEnum.Documento.To<int>(), Nampula.UI.BoSearchKey.psk_ByValue);
 
         // With titles restricted to the user's branches, only those branches are offered.

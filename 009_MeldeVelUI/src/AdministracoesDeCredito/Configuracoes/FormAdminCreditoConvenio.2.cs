@@ -83,14 +83,15 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
         }
 
         /// <summary>
-        /// The versions offered are the online APIs of the agreement's entity, filled once while
-        /// the combo is empty and the API is switched on.
+        /// The versions offered are the online APIs of the entity chosen on the screen (a new
+        /// agreement's entity reaches the agreement only on save), filled once while the combo is
+        /// empty and the API is switched on.
         /// </summary>
         private void PreencherComboVersaoApiSeNecessario()
         {
             if (!chkHabilitaOnlineApi.Checked || cbVersaoApi.ValidValues.Count > 0) return;
 
-            _servicoAdminCreditoLayout.ObterApisPor(_convenioAdminCredito.EntidadeEnum)
+            _servicoAdminCreditoLayout.ObterApisPor((EntidadeAdminEnum)(cbEntidade.Selected?.Value).To<int>())
                 .ForEach(api => cbVersaoApi.ValidValues.Add(api.CodigoApi, api.CodigoApi + " - " + api.DescricaoApi));
             cbVersaoApi.Select(_convenioAdminCredito.VersaoApi);
         }

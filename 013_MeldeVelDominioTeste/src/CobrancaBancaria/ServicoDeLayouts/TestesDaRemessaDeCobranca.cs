@@ -2,6 +2,7 @@ using MeldeVel.Dominio.Teste.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400;
 using Xunit;
 
 namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
@@ -36,5 +37,29 @@ public class TestesDaRemessaDeCobranca
         gerador.GereArquivo(arquivo);
 
         Assert.Equal("01REMESSA", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(arquivo), 0, 9));
+    }
+
+    [Fact]
+    public void Remessa_do_santander_segue_o_cnab_400_do_banco()
+    {
+        var conta = TestesDosDigitosDoBoleto.Conta("033", "033_CNAB400", "101");
+        conta.DocumentosCobranca = TestesDosDigitosDoBoleto.Calcular(conta, "0000000000019");
+        conta.DocumentosCobranca[0].NumeroDocumento = "7001";
+        conta.DocumentosCobranca[0].Sacado = new EntidadeBancaria { Nome = "Padaria", CnpjCpf = "12345678000195", Cep = "01001000" };
+        var gerador = RemessaDeCobranca.ObtenhaInstancia().CrieManipuladorDeArquivo(new BancoSantanderCob400Layout());
+        gerador.ContaCorrenteCobranca = (ContaCorrenteCobranca)conta;
+        var arquivo = Path.GetTempFileName();
+
+        gerador.GereArquivo(arquivo);
+
+        var linhas = File.ReadAllLines(arquivo);
+        Assert.All(linhas, l => Assert.Equal(400, l.Length));
+        // Header: remittance and service literals at 1-26, bank at 77-79; detail: bank's own number
+        // at 63-70, due date, value and bank at 121-142; trailer: 3 lines.
+        Assert.StartsWith("01REMESSA01COBRANCA", linhas[0]);
+        Assert.Equal("033", linhas[0].Substring(76, 3));
+        Assert.Equal("00000019", linhas[1].Substring(62, 8));
+        Assert.Equal("311226" + "0000000075000" + "033", linhas[1].Substring(120, 22));
+        Assert.StartsWith("9000003", linhas[2]);
     }
 }

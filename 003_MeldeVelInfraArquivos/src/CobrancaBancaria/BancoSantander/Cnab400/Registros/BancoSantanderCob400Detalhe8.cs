@@ -1,4 +1,5 @@
 using FileHelpers;
+using MeldeVel.Infra.Arquivos.Conversores;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Registros
 {
@@ -12,45 +13,69 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Regist
         public string TipoDeRegistro = "8";
 
         /// <summary>
-        /// 002-011
+        /// 002-003
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string TipoDePagamento;
 
         /// <summary>
-        /// 012-017
+        /// 004-005
         /// </summary>
-        [FieldFixedLength(6), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public int QuantidadeDePagamentos;
 
         /// <summary>
-        /// 018-027
+        /// 006-006
         /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string TipoChavePix;
-
-        /// <summary>
-        /// 028-037
-        /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string ChavePix;
-
-        /// <summary>
-        /// 038-047
-        /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
-        public string Txid;
-
-        /// <summary>
-        /// 048-057
-        /// </summary>
-        [FieldFixedLength(10), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
         public string TipoValorInformado;
 
         /// <summary>
-        /// 058-394
+        /// 007-019
         /// </summary>
-        [FieldFixedLength(337), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorMaximo;
+
+        /// <summary>
+        /// 020-024
+        /// </summary>
+        [FieldFixedLength(5), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal PercentualMaximo;
+
+        /// <summary>
+        /// 025-037
+        /// </summary>
+        [FieldFixedLength(13), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal ValorMinimo;
+
+        /// <summary>
+        /// 038-042
+        /// </summary>
+        [FieldFixedLength(5), FieldConverter(typeof(TwoDecimalsConverter)), FieldAlign(AlignMode.Right, '0')]
+        public decimal PercentualMinimo;
+
+        /// <summary>
+        /// 043-043
+        /// </summary>
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
+        public string TipoChavePix;
+
+        /// <summary>
+        /// 044-120
+        /// </summary>
+        [FieldFixedLength(77), FieldAlign(AlignMode.Left, ' ')]
+        public string ChavePix;
+
+        /// <summary>
+        /// 121-155
+        /// </summary>
+        [FieldFixedLength(35), FieldAlign(AlignMode.Left, ' ')]
+        public string Txid;
+
+        /// <summary>
+        /// 156-394
+        /// </summary>
+        [FieldFixedLength(239), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

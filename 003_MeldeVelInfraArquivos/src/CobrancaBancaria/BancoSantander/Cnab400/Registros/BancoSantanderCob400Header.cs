@@ -13,63 +13,69 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Regist
         public string TipoDeRegistro = "0";
 
         /// <summary>
-        /// 002-004
+        /// 002-002
         /// </summary>
-        [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
-        public string Banco;
-
-        /// <summary>
-        /// 005-006
-        /// </summary>
-        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(1), FieldAlign(AlignMode.Right, '0')]
         public int CodigoRemessa;
 
         /// <summary>
-        /// 007-013
+        /// 003-009
         /// </summary>
         [FieldFixedLength(7), FieldAlign(AlignMode.Left, ' ')]
         public string LiteralRemessa;
 
         /// <summary>
-        /// 014-028
-        /// </summary>
-        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
-        public string LiteralServico;
-
-        /// <summary>
-        /// 029-030
+        /// 010-011
         /// </summary>
         [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
         public string TipoDeServico;
 
         /// <summary>
-        /// 031-032
+        /// 012-026
         /// </summary>
-        [FieldFixedLength(2), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
+        public string LiteralServico;
+
+        /// <summary>
+        /// 027-046
+        /// </summary>
+        [FieldFixedLength(20), FieldAlign(AlignMode.Right, '0')]
         public string CodigoDeTransmissao;
 
         /// <summary>
-        /// 033-038
+        /// 047-076
         /// </summary>
-        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
-        public DateTime DataGeracao;
-
-        /// <summary>
-        /// 039-078
-        /// </summary>
-        [FieldFixedLength(40), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(30), FieldAlign(AlignMode.Left, ' ')]
         public string NomeDaEmpresa;
 
         /// <summary>
-        /// 079-093
+        /// 077-079
+        /// </summary>
+        [FieldFixedLength(3), FieldAlign(AlignMode.Right, '0')]
+        public string Banco;
+
+        /// <summary>
+        /// 080-094
         /// </summary>
         [FieldFixedLength(15), FieldAlign(AlignMode.Left, ' ')]
         public string NomeDoBanco;
 
         /// <summary>
-        /// 094-394
+        /// 095-100
         /// </summary>
-        [FieldFixedLength(301), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(6), FieldConverter(ConverterKind.Date, "ddMMyy")]
+        public DateTime DataGeracao;
+
+        /// <summary>
+        /// 101-116
+        /// </summary>
+        [FieldFixedLength(16), FieldAlign(AlignMode.Right, '0')]
+        public string Zeros;
+
+        /// <summary>
+        /// 117-394
+        /// </summary>
+        [FieldFixedLength(278), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos;
 
         /// <summary>

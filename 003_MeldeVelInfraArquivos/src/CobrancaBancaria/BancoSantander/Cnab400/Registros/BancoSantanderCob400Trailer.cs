@@ -27,8 +27,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400.Regist
         /// <summary>
         /// 021-394
         /// </summary>
-        [FieldFixedLength(374), FieldAlign(AlignMode.Left, ' ')]
-        public string Brancos;
+        [FieldFixedLength(374), FieldAlign(AlignMode.Right, '0')]
+        public string Zeros;
 
         /// <summary>
         /// 395-400

@@ -111,7 +111,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.CobrancasBancarias.BoletosDeCobra
             var resultado = _banco.ObterPor<BoletoDeCobrancaSituacao>(x => x.Descricao == "Em análise", _bancoDoAddon);
 
             //Assert
-            Assert.Equal(DadosDeBoletoDeCobrancaSituacaoParaTeste.ObterSituacoes().Max(x => x.Id) + 1, resultado.Id);
+            Assert.Equal(DadosDeBoletoDeCobrancaSituacaoParaTeste.ObterSituacoes().Max(x => (int)x["ID"]) + 1, resultado.Id);
         }
 
         [Fact]

@@ -193,6 +193,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 SegmentoDoBoleto = (TipoSegmentoDeBoletoEnum)previsao.SegmentoDoBoleto,
                 TipoDoBoleto = Convert.ToInt32(previsao.TipoBoleto),
                 TotalDoPagamento = previsao.BoeSum,
+                ValorDoBoleto = previsao.BoeSum,
                 TipoDePagamentoBanco = previsao.TipoDePagamentoBanco,
                 RestrigirProjeto = parametroParaBoletoEmLote.RestringirProjeto,
                 Projeto = parametroParaBoletoEmLote.Projeto,

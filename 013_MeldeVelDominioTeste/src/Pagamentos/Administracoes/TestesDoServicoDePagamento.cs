@@ -97,4 +97,22 @@ public class TestesDoServicoDePagamento
 
         Assert.Equal(BoletoStatus.Pago, _servico.ObterPor(1001L).BoeStatusEnum);
     }
+
+    /// <summary>
+    /// A batch of slips takes each slip's value from its barcode into the slip's payment means,
+    /// which the batch checks against the instalments and then generates; without it every slip
+    /// of the batch was refused ("Valor do Boleto não informado!").
+    /// </summary>
+    [Fact]
+    public void PrevisaoDeBoletosEmLoteLevaOValorDoCodigoDeBarrasAoMeioDePagamento()
+    {
+        var parcela = new Parcela { NumeroInterno = 601, NumeroDaParcela = 1, CodigoDaFilial = 1, CodigoFornecedor = "F0001", TotalDoPagamento = 1520.35m,
+            DataVencimento = new DateTime(2026, 12, 16), CodigoDeBarras = "23791166200001520353210090012345678901055440" };
+        var parametro = new ParametroParaBoletoEmLote { Contrato = new ContratoBancarioDePagamento { Codigo = 1, CodigoDoBanco = "341" }, DataDoPagamento = new DateTime(2026, 12, 16) };
+
+        var previsao = Assert.Single(_servico.ObterListaDePrevisaoPorBoletoEmLote(new List<Parcela> { parcela }, parametro));
+
+        Assert.Equal(1520.35m, ((MeioDePagamentoBoleto)previsao.MeioDePagamento).ValorDoBoleto);
+        Assert.DoesNotContain("Valor do Boleto", previsao.LogValidacao);
+    }
 }

@@ -20,7 +20,14 @@ public class _20261213220035_Recriacao_view_ComprovanteDeCartao_SAP : Migration
         IfDatabase(ConstantesDoBancoDados.HanaForMigration).Execute.EmbeddedScript(NomeDoArquivoDeScriptParaViewComprovanteDeCartaoSapHana);
     }
 
+    /// <summary>
+    /// Puts back the earlier recreation's view, which reads no add-on table, so that going further
+    /// down can drop the receipt table (IV_IB_ComprovanteDeCartao) that this view reads.
+    /// </summary>
     public override void Down()
     {
+        Execute.Sql("DROP VIEW \"IV_IB_View_ComprovanteDeCartaoSap\"");
+        IfDatabase(ConstantesDoBancoDados.SqlServerForMigration).Execute.EmbeddedScript("_20190404113201_Recriacao_Da_View_ComprovanteDeCartaoSap_Sql.sql");
+        IfDatabase(ConstantesDoBancoDados.HanaForMigration).Execute.EmbeddedScript("_20190404113201_Recriacao_Da_View_ComprovanteDeCartaoSap_Hana.sql");
     }
 }

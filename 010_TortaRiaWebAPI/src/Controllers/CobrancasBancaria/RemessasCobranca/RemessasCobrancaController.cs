@@ -393,7 +393,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
 
                 // The service writes the file into the directory and its name is rebuilt there
                 // from the stored file's code and the batch description.
-                var arquivoCobranca = SalvarEObterArquivo(remessaCobranca, diretorioDoArquivo, nomeDoArquivoRemessa, out string nomeEDiretorio);
+                var arquivoCobranca = SalvarEObterArquivo(remessaCobranca, diretorioDoArquivo, nomeDoArquivoRemessa, out caminhoDoArquivoRemessa);
 
                 var contentDisposition = new Microsoft.Net.Http.Headers.ContentDispositionHeaderValue("attachment");
                 Response.Headers[Microsoft.Net.Http.Headers.HeaderNames.ContentDisposition] = contentDisposition.ToString();
@@ -406,7 +406,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RemessasCobranca
                 contentDisposition.SetHttpFileName(nomeDoArquivoRemessa);
                 // The bytes are already held in memory in arquivoCobranca.Conteudo, so the file
                 // can be deleted before the response is returned.
-                servicoInfraArquivo.Remover(nomeEDiretorio);
+                servicoInfraArquivo.Remover(caminhoDoArquivoRemessa);
 
                 return File(arquivoCobranca.Conteudo, "text/plain", nomeDoArquivoRemessa);
             }

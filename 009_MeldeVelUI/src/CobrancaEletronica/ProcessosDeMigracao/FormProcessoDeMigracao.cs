@@ -9,6 +9,7 @@ using MeldeVel.UI.CobrancaEletronica.ProcessosDeMigracao.BoletosB1Bank;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
+using Nampula.UI.Helpers.Extentions;
 
 namespace MeldeVel.UI.CobrancaEletronica.ProcessosDeMigracao;
 
@@ -117,7 +118,7 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
     {
         try
         {
-            var boletos = viewBoletos.GetSelectedRows().Select(l => viewBoletos.GetRow(l) as BoletoB1Bank).Where(b => b != null).ToList();
+            var boletos = viewBoletos.GetRowsSelected<BoletoB1Bank>();
             var contrato = _servicoDeContratoBancario.ObterPor(Convert.ToInt32(cboContrato.Selected?.Value ?? 0), true)
                            ?? throw new Exception("Nenhum contrato selecionado!");
             _servicoDeMigracaoDeDados.Migrar(ProcessoSelecionado, contrato, boletos);

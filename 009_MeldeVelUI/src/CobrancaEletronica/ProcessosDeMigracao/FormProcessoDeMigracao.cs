@@ -69,8 +69,6 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
     private ProcessoDeMigracao ProcessoSelecionado =>
         _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0)) ?? throw new Exception("Nenhum processo selecionado!");
 
-    private static DateTime? Data(EditDateTime data) => data.EditValue == null ? null : data.DateTime;
-
     private void MostrarProcesso()
     {
         var processo = _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0));
@@ -100,7 +98,7 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
     {
         var status = Convert.ToInt32(cboStatus.Selected?.Value ?? 0);
         grdBoletos.DataSource = _servicoDeMigracaoDeDados.ObterBoletos(_carteiras, status == 0 ? new List<int>() : new List<int> { status },
-            Data(txtVencimentoDe), Data(txtVencimentoAte));
+            txtVencimentoDe.DateTime.ObterNullIfDateMin(), txtVencimentoAte.DateTime.ObterNullIfDateMin());
         viewBoletos.BestFitColumns();
     }
 

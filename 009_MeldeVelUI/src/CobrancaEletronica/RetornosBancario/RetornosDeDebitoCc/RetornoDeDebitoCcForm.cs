@@ -56,15 +56,13 @@ public partial class RetornoDeDebitoCcForm : Nampula.UI.Form
 
     private int ContratoId => Convert.ToInt32(cboContrato.Selected?.Value ?? 0);
 
-    private static DateTime? Data(EditDateTime data) => data.EditValue == null ? null : data.DateTime;
-
     private RetornoDeDebitoCc RetornoSelecionado => viewRetornos.GetFocusedRow() as RetornoDeDebitoCc;
 
     private void PreencherGrid()
     {
         var status = Convert.ToInt32(cboStatus.Selected?.Value ?? 0);
-        grdRetornos.DataSource = _servicoDeRetornoDeDebitoCc.ObterPor(ContratoId, Data(txtArquivoDe), Data(txtArquivoAte)?.AddDays(1).AddTicks(-1),
-                Data(txtProcessoDe), Data(txtProcessoAte)?.AddDays(1).AddTicks(-1), status == 0 ? new List<int>() : new List<int> { status })
+        grdRetornos.DataSource = _servicoDeRetornoDeDebitoCc.ObterPor(ContratoId, txtArquivoDe.DateTime.ObterNullIfDateMin(), txtArquivoAte.DateTime.ObterNullIfDateMin()?.LastHour(),
+                txtProcessoDe.DateTime.ObterNullIfDateMin(), txtProcessoAte.DateTime.ObterNullIfDateMin()?.LastHour(), status == 0 ? new List<int>() : new List<int> { status })
             .OrderByDescending(x => x.Id).ToList();
         viewRetornos.BestFitColumns();
         MostrarLinhas();

@@ -66,12 +66,13 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
         MostrarProcesso();
     }
 
-    private ProcessoDeMigracao ProcessoSelecionado =>
-        _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0)) ?? throw new Exception("Nenhum processo selecionado!");
+    private ProcessoDeMigracao Processo => _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0));
+
+    private ProcessoDeMigracao ProcessoSelecionado => Processo ?? throw new Exception("Nenhum processo selecionado!");
 
     private void MostrarProcesso()
     {
-        var processo = _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0));
+        var processo = Processo;
         txtDescricao.Text = processo?.Descricao;
         txtContaContabil.Text = processo?.ContaContabil;
         if (processo != null && cboSituacao.ValidValues.Any(v => Convert.ToInt32(v.Value) == processo.SituacaoBoleto))

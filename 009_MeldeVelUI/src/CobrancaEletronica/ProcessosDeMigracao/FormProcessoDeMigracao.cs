@@ -9,6 +9,7 @@ using MeldeVel.UI.CobrancaEletronica.ProcessosDeMigracao.BoletosB1Bank;
 using MeldeVel.UI.Comum.ListaDeSelecao.Extencoes;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI;
+using Nampula.UI.Helpers.Extentions;
 
 namespace MeldeVel.UI.CobrancaEletronica.ProcessosDeMigracao;
 
@@ -65,14 +66,13 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
         MostrarProcesso();
     }
 
-    private ProcessoDeMigracao ProcessoSelecionado =>
-        _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0)) ?? throw new Exception("Nenhum processo selecionado!");
+    private ProcessoDeMigracao Processo => _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0));
 
-    private static DateTime? Data(EditDateTime data) => data.EditValue == null ? null : data.DateTime;
+    private ProcessoDeMigracao ProcessoSelecionado => Processo ?? throw new Exception("Nenhum processo selecionado!");
 
     private void MostrarProcesso()
     {
-        var processo = _processos.FirstOrDefault(p => p.Codigo == Convert.ToInt32(cboProcesso.Selected?.Value ?? 0));
+        var processo = Processo;
         txtDescricao.Text = processo?.Descricao;
         txtContaContabil.Text = processo?.ContaContabil;
         if (processo != null && cboSituacao.ValidValues.Any(v => Convert.ToInt32(v.Value) == processo.SituacaoBoleto))
@@ -99,7 +99,7 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
     {
         var status = Convert.ToInt32(cboStatus.Selected?.Value ?? 0);
         grdBoletos.DataSource = _servicoDeMigracaoDeDados.ObterBoletos(_carteiras, status == 0 ? new List<int>() : new List<int> { status },
-            Data(txtVencimentoDe), Data(txtVencimentoAte));
+            txtVencimentoDe.DateTime.ObterNullIfDateMin(), txtVencimentoAte.DateTime.ObterNullIfDateMin());
         viewBoletos.BestFitColumns();
     }
 
@@ -117,7 +117,7 @@ public partial class FormProcessoDeMigracao : Nampula.UI.Form
     {
         try
         {
-            var boletos = viewBoletos.GetSelectedRows().Select(l => viewBoletos.GetRow(l) as BoletoB1Bank).Where(b => b != null).ToList();
+            var boletos = viewBoletos.GetRowsSelected<BoletoB1Bank>();
             var contrato = _servicoDeContratoBancario.ObterPor(Convert.ToInt32(cboContrato.Selected?.Value ?? 0), true)
                            ?? throw new Exception("Nenhum contrato selecionado!");
             _servicoDeMigracaoDeDados.Migrar(ProcessoSelecionado, contrato, boletos);

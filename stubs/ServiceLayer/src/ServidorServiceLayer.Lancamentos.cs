@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.Json;
 using Sap.Data.Hana;
 
@@ -30,21 +29,12 @@ namespace ServiceLayer
 
         private (HttpStatusCode, object) Lancar(string recurso, HttpListenerRequest pedido, string empresa)
         {
-            Dictionary<string, JsonElement> corpo;
-            using (var leitor = new System.IO.StreamReader(pedido.InputStream, Encoding.UTF8))
-                corpo = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
-
-            using (var conexao = new HanaConnection(_conexao))
+            var corpo = Corpo(pedido);
+            using (var banco = new Tabelas(_conexao, empresa))
             {
-                conexao.Open();
-                conexao.ChangeDatabase(empresa);
-                using (var transacao = conexao.BeginTransaction())
-                {
-                    var banco = new Tabelas(conexao, transacao);
-                    var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo) : LancarPagamento(banco, recurso, corpo);
-                    transacao.Commit();
-                    return (HttpStatusCode.Created, resposta);
-                }
+                var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo) : LancarPagamento(banco, recurso, corpo);
+                banco.Confirmar();
+                return (HttpStatusCode.Created, resposta);
             }
         }
 
@@ -176,17 +166,36 @@ namespace ServiceLayer
                     : Data(c.Value.ToString()) ?? c.Value.ToString(), StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
-        /// The company's tables in the post's transaction.
+        /// The company's tables in the post's transaction, on a connection of its own; what Confirmar
+        /// does not commit is rolled back.
         /// </summary>
-        private sealed class Tabelas
+        private sealed class Tabelas : IDisposable
         {
             private readonly HanaConnection _conexao;
             private readonly HanaTransaction _transacao;
 
-            public Tabelas(HanaConnection conexao, HanaTransaction transacao)
+            public Tabelas(string conexao, string empresa)
             {
-                _conexao = conexao;
-                _transacao = transacao;
+                _conexao = new HanaConnection(conexao);
+                try
+                {
+                    _conexao.Open();
+                    _conexao.ChangeDatabase(empresa);
+                    _transacao = _conexao.BeginTransaction();
+                }
+                catch
+                {
+                    _conexao.Dispose();
+                    throw;
+                }
+            }
+
+            public void Confirmar() => _transacao.Commit();
+
+            public void Dispose()
+            {
+                _transacao.Dispose();
+                _conexao.Dispose();
             }
 
             private HanaCommand Comando(string sql, params object[] valores)
@@ -199,13 +208,15 @@ namespace ServiceLayer
                 return comando;
             }
 
-            public int Proximo(string tabela, string coluna, string filtro = null, object valor = null)
+            public object Executar(string sql, params object[] valores)
             {
-                var onde = filtro == null ? string.Empty : $" WHERE \"{filtro}\" = ?";
-                using (var comando = filtro == null ? Comando($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"")
-                           : Comando($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"{onde}", valor))
-                    return Convert.ToInt32(comando.ExecuteScalar()) + 1;
+                using (var comando = Comando(sql, valores))
+                    return comando.ExecuteScalar();
             }
+
+            public int Proximo(string tabela, string coluna, string filtro = null, object valor = null) =>
+                Convert.ToInt32(filtro == null ? Executar($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"")
+                    : Executar($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\" WHERE \"{filtro}\" = ?", valor)) + 1;
 
             public void Inserir(string tabela, Dictionary<string, object> valores)
             {

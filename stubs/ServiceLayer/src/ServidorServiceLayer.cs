@@ -171,64 +171,43 @@ namespace ServiceLayer
         /// </summary>
         private (HttpStatusCode, object) Gravar(string recurso, string chave, HttpListenerRequest pedido, string empresa)
         {
-            Dictionary<string, JsonElement> corpo;
-            using (var leitor = new System.IO.StreamReader(pedido.InputStream, Encoding.UTF8))
-                corpo = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
-            string Texto(string nome) => corpo.TryGetValue(nome, out var valor) && valor.ValueKind != JsonValueKind.Null ? valor.ToString() : null;
-            int Numero(string nome) => int.TryParse(Texto(nome), out var valor) ? valor : 0;
+            var texto = Valor(Corpo(pedido));
+            int Numero(string nome) => int.TryParse(texto(nome), out var valor) ? valor : 0;
             if (recurso == "UserFieldsMD")
-                return CriarCampo(empresa, Texto);
+                return CriarCampo(empresa, texto);
 
-            using (var conexao = new HanaConnection(_conexao))
+            using (var banco = new Tabelas(_conexao, empresa))
             {
-                conexao.Open();
-                conexao.ChangeDatabase(empresa);
-                using (var transacao = conexao.BeginTransaction())
+                object resposta;
+                switch (pedido.HttpMethod + " " + recurso)
                 {
-                    object Executar(string sql, params object[] valores)
-                    {
-                        using (var comando = conexao.CreateCommand())
-                        {
-                            comando.Transaction = transacao;
-                            comando.CommandText = sql;
-                            foreach (var valor in valores)
-                                comando.Parameters.Add(new HanaParameter { Value = valor ?? DBNull.Value });
-                            return comando.ExecuteScalar();
-                        }
-                    }
-                    int Proximo(string sql, params object[] valores) => Convert.ToInt32(Executar(sql, valores)) + 1;
-
-                    object resposta;
-                    switch (pedido.HttpMethod + " " + recurso)
-                    {
-                        case "POST QueryCategories":
-                            var categoria = Proximo("SELECT IFNULL(MAX(\"CategoryId\"), 0) FROM \"OQCN\"");
-                            Executar("INSERT INTO \"OQCN\" (\"CategoryId\", \"CatName\") VALUES (?, ?)", categoria, Texto("Name"));
-                            resposta = new { AbsEntry = categoria, Name = Texto("Name") };
-                            break;
-                        case "POST UserQueries":
-                            var consulta = Proximo("SELECT IFNULL(MAX(\"IntrnalKey\"), 0) FROM \"OUQR\"");
-                            Executar("INSERT INTO \"OUQR\" (\"IntrnalKey\", \"QCategory\", \"QName\", \"QString\") VALUES (?, ?, ?, ?)",
-                                consulta, Numero("QueryCategory"), Texto("QueryDescription"), Texto("Query"));
-                            resposta = new { QueryId = consulta, QueryCategory = Numero("QueryCategory") };
-                            break;
-                        case "POST FormattedSearches":
-                            var indice = Proximo("SELECT IFNULL(MAX(\"IndexID\"), 0) FROM \"CSHS\"");
-                            Executar("INSERT INTO \"CSHS\" (\"IndexID\", \"FormID\", \"ItemID\", \"ColID\", \"QueryId\") VALUES (?, ?, ?, ?, ?)",
-                                indice, Texto("FormID"), Texto("ItemID"), Numero("ColumnID"), Numero("QueryID"));
-                            resposta = new { Index = indice };
-                            break;
-                        default:
-                            if (Convert.ToInt32(Executar("SELECT COUNT(*) FROM \"CSHS\" WHERE \"IndexID\" = ?", int.Parse(chave ?? "0"))) == 0)
-                                return Erro(HttpStatusCode.NotFound, $"No matching records found: FormattedSearches({chave})");
-                            Executar("UPDATE \"CSHS\" SET \"FormID\" = ?, \"ItemID\" = ?, \"ColID\" = ?, \"QueryId\" = ? WHERE \"IndexID\" = ?",
-                                Texto("FormID"), Texto("ItemID"), Numero("ColumnID"), Numero("QueryID"), int.Parse(chave));
-                            transacao.Commit();
-                            return (HttpStatusCode.NoContent, null);
-                    }
-                    transacao.Commit();
-                    return (HttpStatusCode.Created, resposta);
+                    case "POST QueryCategories":
+                        var categoria = banco.Proximo("OQCN", "CategoryId");
+                        banco.Executar("INSERT INTO \"OQCN\" (\"CategoryId\", \"CatName\") VALUES (?, ?)", categoria, texto("Name"));
+                        resposta = new { AbsEntry = categoria, Name = texto("Name") };
+                        break;
+                    case "POST UserQueries":
+                        var consulta = banco.Proximo("OUQR", "IntrnalKey");
+                        banco.Executar("INSERT INTO \"OUQR\" (\"IntrnalKey\", \"QCategory\", \"QName\", \"QString\") VALUES (?, ?, ?, ?)",
+                            consulta, Numero("QueryCategory"), texto("QueryDescription"), texto("Query"));
+                        resposta = new { QueryId = consulta, QueryCategory = Numero("QueryCategory") };
+                        break;
+                    case "POST FormattedSearches":
+                        var indice = banco.Proximo("CSHS", "IndexID");
+                        banco.Executar("INSERT INTO \"CSHS\" (\"IndexID\", \"FormID\", \"ItemID\", \"ColID\", \"QueryId\") VALUES (?, ?, ?, ?, ?)",
+                            indice, texto("FormID"), texto("ItemID"), Numero("ColumnID"), Numero("QueryID"));
+                        resposta = new { Index = indice };
+                        break;
+                    default:
+                        if (Convert.ToInt32(banco.Executar("SELECT COUNT(*) FROM \"CSHS\" WHERE \"IndexID\" = ?", int.Parse(chave ?? "0"))) == 0)
+                            return Erro(HttpStatusCode.NotFound, $"No matching records found: FormattedSearches({chave})");
+                        banco.Executar("UPDATE \"CSHS\" SET \"FormID\" = ?, \"ItemID\" = ?, \"ColID\" = ?, \"QueryId\" = ? WHERE \"IndexID\" = ?",
+                            texto("FormID"), texto("ItemID"), Numero("ColumnID"), Numero("QueryID"), int.Parse(chave));
+                        banco.Confirmar();
+                        return (HttpStatusCode.NoContent, null);
                 }
+                banco.Confirmar();
+                return (HttpStatusCode.Created, resposta);
             }
         }
 
@@ -252,6 +231,13 @@ namespace ServiceLayer
             return campo.Add() == 0
                 ? (HttpStatusCode.Created, new { TableName = campo.TableName, Name = campo.Name })
                 : Erro(HttpStatusCode.BadRequest, company.GetLastErrorDescription());
+        }
+
+        // The request's JSON body, by property.
+        private static Dictionary<string, JsonElement> Corpo(HttpListenerRequest pedido)
+        {
+            using (var leitor = new System.IO.StreamReader(pedido.InputStream, Encoding.UTF8))
+                return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
         }
 
         // SAP's error answer; its code here is the HTTP status.

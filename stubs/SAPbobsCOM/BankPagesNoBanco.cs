@@ -12,8 +12,6 @@ namespace SAPbobsCOM
 {
     internal class BankPagesNoBanco : ObjetoDoSap, BankPages
     {
-        private const int Erro = -1;
-
         /// <summary>
         /// The OBNK column of each property that Add writes and GetByKey reads.
         /// </summary>
@@ -59,7 +57,7 @@ namespace SAPbobsCOM
         public new int Add()
         {
             if (string.IsNullOrWhiteSpace(AccountCode))
-                return Company.Fail(Erro, $"Campo obrigatório não informado: {CampoObrigatorio} ({_tipo}).");
+                return SemCampoObrigatorio();
             var proximos = BancoDaEmpresa.Consultar(Company, "SELECT (SELECT \"AcctName\" FROM \"OACT\" WHERE \"AcctCode\" = ?), IFNULL(MAX(\"Sequence\"), 0) + 1, " +
                 "IFNULL(MAX(CASE WHEN \"StatemNo\" = ? THEN \"VisOrder\" END), 0) + 1 FROM \"OBNK\" WHERE \"AcctCode\" = ?", AccountCode, StatementNumber, AccountCode).Linhas[0];
             Gravar(Convert.ToInt32(proximos[1]), nameof(Sequence));
@@ -79,10 +77,7 @@ namespace SAPbobsCOM
                 " FROM \"OBNK\" WHERE \"AcctCode\" = ? AND \"Sequence\" = ?", accountCode, sequence).Linhas;
             _carregado = linhas.Count > 0;
             if (!_carregado)
-            {
-                Company.Fail(Erro, $"{_tipo} {accountCode} {sequence} não encontrado.");
-                return false;
-            }
+                return NaoEncontrado($"{accountCode} {sequence}");
             Valores.Cabecalho.Clear();
             foreach (var (propriedade, i) in Colunas.Keys.Select((propriedade, i) => (propriedade, i)))
                 Valores.Cabecalho[propriedade] = linhas[0][i];
@@ -93,7 +88,7 @@ namespace SAPbobsCOM
         public new int Remove()
         {
             if (!_carregado)
-                return Company.Fail(Erro, $"Nenhum {_tipo} carregado.");
+                return NaoCarregado();
             BancoDaEmpresa.Executar(Company, ("DELETE FROM \"OBNK\" WHERE \"AcctCode\" = ? AND \"Sequence\" = ?", new object[] { AccountCode, Sequence }));
             _carregado = false;
             return Company.Fail(0, "");

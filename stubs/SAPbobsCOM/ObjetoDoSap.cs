@@ -66,7 +66,7 @@ namespace SAPbobsCOM
                 ? Valores.Cabecalho.TryGetValue(partes[0], out var valor) && !Vazio(valor)
                 : Valores.Grupos.TryGetValue(partes[0], out var linhas) && linhas.Any(linha => linha.TryGetValue(partes[1], out var valorDaLinha) && !Vazio(valorDaLinha));
             if (!preenchido)
-                return Company.Fail(Erro, $"Campo obrigatório não informado: {CampoObrigatorio} ({_tipo}).");
+                return SemCampoObrigatorio();
 
             if (!ChaveDoProprioObjeto)
                 Valores.Cabecalho[CampoDaChave] = ObjetosDaSessao.Da(Company).NovaChave(Tipo);
@@ -102,10 +102,7 @@ namespace SAPbobsCOM
         {
             var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave));
             if (valores == null)
-            {
-                Company.Fail(Erro, $"{_tipo} {chave} não encontrado.");
-                return false;
-            }
+                return NaoEncontrado(chave);
 
             Valores = valores;
             _chave = Texto(chave);
@@ -193,6 +190,14 @@ namespace SAPbobsCOM
 
         private string Tipo => _tipo.ToString();
 
-        private int NaoCarregado() => Company.Fail(Erro, $"Nenhum {_tipo} carregado.");
+        protected int SemCampoObrigatorio() => Company.Fail(Erro, $"Campo obrigatório não informado: {CampoObrigatorio} ({_tipo}).");
+
+        protected bool NaoEncontrado(object chave)
+        {
+            Company.Fail(Erro, $"{_tipo} {chave} não encontrado.");
+            return false;
+        }
+
+        protected int NaoCarregado() => Company.Fail(Erro, $"Nenhum {_tipo} carregado.");
     }
 }

@@ -11,30 +11,43 @@ namespace MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
 /// </summary>
 public class TestesDaLeituraDoRetornoDeCobranca
 {
-    private static string Linha(params (int Coluna, string Texto)[] campos)
+    private static string Linha(params (int Coluna, string Texto)[] campos) => Linha(400, ' ', campos);
+
+    private static string Linha(int tamanho, char preenchimento, params (int Coluna, string Texto)[] campos)
     {
-        var linha = new string(' ', 400).ToCharArray();
+        var linha = new string(preenchimento, tamanho).ToCharArray();
         foreach (var (coluna, texto) in campos)
             texto.CopyTo(0, linha, coluna - 1, texto.Length);
         return new string(linha);
+    }
+
+    /// <summary>The account of the layout, after it has read the lines as a return file (removed after).</summary>
+    private static ContaCorrenteCobranca Leia(string layout, params string[] linhas)
+    {
+        var arquivo = Path.GetTempFileName();
+        try
+        {
+            File.WriteAllLines(arquivo, linhas);
+            var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = layout };
+            conta.LeiaArquivoDeRetorno(arquivo);
+            return conta;
+        }
+        finally
+        {
+            File.Delete(arquivo);
+        }
     }
 
     [Fact]
     public void Retorno_cnab400_do_vortx_e_lido_nas_posicoes_do_header_e_do_detalhe()
     {
         var zeros = new string('0', 13);
-        var arquivo = Path.GetTempFileName();
-        File.WriteAllLines(arquivo, new[]
-        {
+        var conta = Leia("310_Cnab400",
             Linha((1, "02RETORNO01COBRANCA"), (77, "310VORTX"), (95, "141226"), (395, "000001")),
             Linha((1, "1"), (21, "00210091201234560"), (38, "7"), (71, "000000000071"), (109, "06141226"), (117, "5001-1"),
                   (147, "0801270000000075000310"), (176, "0000000000250"), (228, zeros + zeros + "0000000075000" + zeros + zeros),
                   (296, "141226"), (395, "000002")),
-            Linha((1, "9201310"), (395, "000003"))
-        });
-        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "310_Cnab400" };
-
-        conta.LeiaArquivoDeRetorno(arquivo);
+            Linha((1, "9201310"), (395, "000003")));
 
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal(new DateTime(2026, 12, 14), conta.DataDoArquivo);
@@ -46,18 +59,12 @@ public class TestesDaLeituraDoRetornoDeCobranca
     public void Retorno_cnab400_do_itau_e_lido_nas_posicoes_que_o_seletor_confere()
     {
         var zeros = new string('0', 13);
-        var arquivo = Path.GetTempFileName();
-        File.WriteAllLines(arquivo, new[]
-        {
+        var conta = Leia("341_CNAB400",
             Linha((1, "02RETORNO01COBRANCA"), (27, "091200456789"), (77, "341BANCO ITAU SA"), (95, "141226"), (395, "000001")),
             Linha((1, "10211222333000181091200456789"), (38, "1501-1"), (83, "109000001215"), (108, "I06141226"), (117, "1501-1"),
                   (147, "0801270000000125000341"), (176, "0000000000250"), (215, zeros + zeros + zeros + "0000000125000" + zeros + zeros),
                   (296, "151226"), (395, "000002")),
-            Linha((1, "9201341"), (395, "000003"))
-        });
-        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "341_CNAB400" };
-
-        conta.LeiaArquivoDeRetorno(arquivo);
+            Linha((1, "9201341"), (395, "000003")));
 
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal((new DateTime(2026, 12, 14), "341"), (conta.DataDoArquivo, conta.Banco));
@@ -68,26 +75,14 @@ public class TestesDaLeituraDoRetornoDeCobranca
     [Fact]
     public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda()
     {
-        string Linha240(params (int Coluna, string Texto)[] campos)
-        {
-            var linha = new string('0', 240).ToCharArray();
-            foreach (var (coluna, texto) in campos)
-                texto.CopyTo(0, linha, coluna - 1, texto.Length);
-            return new string(linha);
-        }
-        var arquivo = Path.GetTempFileName();
-        File.WriteAllLines(arquivo, new[]
-        {
+        string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);
+        var conta = Leia("033_CNAB240",
             Linha240((1, "03300000"), (144, "14122026"), (152, "      ")),
             Linha240((1, "03300011T01"), (192, "14122026"), (200, "14122026")),
             Linha240((1, "0330001300001T 06"), (18, "3456"), (41, "0000000001001"), (54, "1"), (70, "31122026"), (78, "000000000075000"), (101, "7001")),
             Linha240((1, "0330001300002U 06"), (78, "000000000075000"), (93, "000000000075000"), (138, "14122026"), (146, "14122026")),
             Linha240((1, "03300015")),
-            Linha240((1, "03399999"))
-        });
-        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object) { LayoutDeCobranca = "033_CNAB240" };
-
-        conta.LeiaArquivoDeRetorno(arquivo);
+            Linha240((1, "03399999")));
 
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal(("0000000001001", "1", "06", 750.00m), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago));

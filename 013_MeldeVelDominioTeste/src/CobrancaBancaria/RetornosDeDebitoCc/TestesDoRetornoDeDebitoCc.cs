@@ -44,6 +44,7 @@ public class TestesDoRetornoDeDebitoCc
             new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object);
 
         var retorno = servico.AdicionarRetorno(contrato, arquivo);
+        File.Delete(arquivo);
 
         Assert.Equal((3, Path.GetFileName(arquivo), new DateTime(2026, 12, 10), RetornoCobrancaStatusEnum.EmAberto, "manager"),
             (retorno.ContratoId, retorno.Descricao, retorno.DataDoArquivo, retorno.StatusEnum, retorno.UsuarioProcesso));

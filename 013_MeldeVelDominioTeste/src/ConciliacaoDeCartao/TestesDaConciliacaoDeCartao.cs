@@ -7,6 +7,7 @@ using MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
 using MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Operadoras;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
@@ -44,7 +45,7 @@ public class TestesDaConciliacaoDeCartao
         var linhas = new List<ImportacaoDeMovimentoDeCartaoLinha>();
         var todasAsLinhas = new Mock<ITodasImportacaoDeMovimentoDeCartaoLinha>();
         todasAsLinhas.Setup(x => x.Incluir(It.IsAny<List<ImportacaoDeMovimentoDeCartaoLinha>>())).Callback<List<ImportacaoDeMovimentoDeCartaoLinha>>(linhas.AddRange);
-        var servico = Criar<ServicoDeImportacaoDeMovimentoDeCartao>(identificador, consolidadores.Object, contratos.Object,
+        var servico = ServicoComMocks.Criar<ServicoDeImportacaoDeMovimentoDeCartao>(identificador, consolidadores.Object, contratos.Object,
             contratosDoConsolidador.Object, operadoras.Object, todasAsLinhas.Object,
             new ConciliacaoCartao(new ConciliacaoDeCartaoAquivo(layouts, identificador), null, null));
 
@@ -68,7 +69,7 @@ public class TestesDaConciliacaoDeCartao
         var comprovante = new ComprovanteDeCartaoSap { Id = 9001, NumeroDoResumoDeVenda = "000000001", DataDoResumoDeVenda = new DateTime(2026, 12, 11), Parcela = "1" };
         var comprovantesDoSap = new Mock<ITodosComprovanteDeCartaoDoSap>();
         comprovantesDoSap.Setup(x => x.ObterPor(It.IsAny<IFiltroComprovanteDeCartao[]>())).Returns([comprovante]);
-        var servico = Criar<ServicoDeMovimentoDeCartao>(comprovantesDoSap.Object);
+        var servico = ServicoComMocks.Criar<ServicoDeMovimentoDeCartao>(comprovantesDoSap.Object);
 
         servico.ProcessarConciliacaoDePagamento(servico.ValidaConciliacaoAutomaticaDePagamento([movimento]));
 
@@ -82,19 +83,5 @@ public class TestesDaConciliacaoDeCartao
         return tipoDeRegistro + tipoDeVenda.ToString().PadLeft(9, '0') + tipoDeLancamento + tipoDeVenda.ToString("00") + "0" + "20261211" + "101500"
                + "20270111" + "12345".PadRight(20) + "TERM0001".PadRight(20) + "01" + "VIS" + "01" + "01" + Valor(valor) + Valor(valor - liquido)
                + Valor(0) + Valor(liquido) + Valor(liquido) + new string(' ', 163);
-    }
-
-    /// <summary>The service with the given objects for the dependencies they implement and mocks for the others.</summary>
-    private static T Criar<T>(params object[] dependencias)
-    {
-        object Dependencia(Type tipo)
-        {
-            var mock = (Mock)Activator.CreateInstance(typeof(Mock<>).MakeGenericType(tipo))!;
-            mock.DefaultValue = DefaultValue.Mock;
-            return dependencias.FirstOrDefault(tipo.IsInstanceOfType) ?? mock.Object;
-        }
-
-        var construtor = typeof(T).GetConstructors().Single();
-        return (T)construtor.Invoke(construtor.GetParameters().Select(p => Dependencia(p.ParameterType)).ToArray());
     }
 }

@@ -5,9 +5,8 @@ using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao;
 using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank;
-using MeldeVel.Dominio.CobrancaBancaria.ProcessosDeMigracao.B1Bank.Filtros;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using Moq;
 using Xunit;
@@ -36,10 +35,8 @@ public class TestesDaMigracaoDeDados
         baixa.Setup(x => x.ObterParcelasParaBaixar(It.Is<FiltroParcelaParaBaixa>(f => f.DocumentoIds.Single() == 101 && f.Tipos.Single() == 13)))
             .Returns(new List<BaixarContaAReceberParcela> { parcela, new BaixarContaAReceberParcela { DocumentoId = 101, ParcelaId = 1 } });
         baixa.Setup(x => x.Baixar(It.IsAny<BaixarContaAReceber>(), contrato.EmpresaLocal)).Returns(new List<BaixarContaAReceberParcela>());
-        var servico = new ServicoDeMigracaoDeDados(new Mock<ITodosOsProcessoDeMigracao>().Object, new Mock<ITodosOsBoletoB1Bank>().Object, migracoes.Object,
-            todosOsBoletos.Object, new Mock<IFiltroBoletoB1BankPorCarteira>().Object, new Mock<IFiltroBoletoB1BankPorStatus>().Object,
-            new Mock<IFiltroBoletoB1BankPorVencimento>().Object, baixa.Object, Mock.Of<IUsuarioConectado>(u => u.UserName == "manager"),
-            new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object);
+        var servico = ServicoComMocks.Criar<ServicoDeMigracaoDeDados>(migracoes.Object, todosOsBoletos.Object, baixa.Object,
+            Mock.Of<IUsuarioConectado>(u => u.UserName == "manager"));
 
         servico.Migrar(processo, contrato, new List<BoletoB1Bank> { boleto });
 

@@ -1,10 +1,9 @@
 using MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca;
 using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc;
-using MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeDebitoCc.Filtros;
 using MeldeVel.Dominio.CobrancaBancaria.ServicoDeLayouts;
 using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Integridade;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
 using Moq;
@@ -38,10 +37,8 @@ public class TestesDoRetornoDeDebitoCc
         var linhas = new List<RetornoDeDebitoCcLinha>();
         var todasAsLinhas = new Mock<ITodosOsRetornoDeDebitoCcLinha>();
         todasAsLinhas.Setup(x => x.Incluir(It.IsAny<List<RetornoDeDebitoCcLinha>>())).Callback<List<RetornoDeDebitoCcLinha>>(linhas.AddRange);
-        var servico = new ServicoDeRetornoDeDebitoCc(retornos.Object, todasAsLinhas.Object, new Mock<IFiltroRetornoDeDebitoCcPorContrato>().Object,
-            new Mock<IFiltroRetornoDeDebitoCcPorDataDoArquivo>().Object, new Mock<IFiltroRetornoDeDebitoCcPorDataDoProcesso>().Object,
-            new Mock<IFiltroRetornoDeDebitoCcPorStatus>().Object, contaCorrente.Object, Mock.Of<IUsuarioConectado>(u => u.UserName == "manager"),
-            new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object);
+        var servico = ServicoComMocks.Criar<ServicoDeRetornoDeDebitoCc>(retornos.Object, todasAsLinhas.Object, contaCorrente.Object,
+            Mock.Of<IUsuarioConectado>(u => u.UserName == "manager"));
 
         var retorno = servico.AdicionarRetorno(contrato, arquivo);
         File.Delete(arquivo);

@@ -1,27 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using FluentValidation;
-using MeldeVel.Dominio.Bancos;
-using MeldeVel.Dominio.Comum;
-using MeldeVel.Dominio.ContextoDaAplicacao;
-using MeldeVel.Dominio.Filiais;
-using MeldeVel.Dominio.Integridade;
-using MeldeVel.Dominio.LogsBloqueioProcessamento;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasEntreConta;
-using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
-using MeldeVel.Dominio.Pagamentos.AprovacoesPagamento;
-using MeldeVel.Dominio.Pagamentos.BloqueioDePagamento;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos;
-using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
-using MeldeVel.Dominio.Pagamentos.Parametros;
-using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
-using MeldeVel.Dominio.Parceiros;
-using MeldeVel.Infra.Arquivos.Arquivos;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using Moq;
 using Xunit;
 
@@ -56,17 +42,9 @@ public class TestesDoServicoDeOrdemDePagamento
         var pagamentos = new Mock<ITodosOsPagamento>();
         var atualizados = new List<Pagamento>();
         pagamentos.Setup(x => x.AtualizarSituacao(It.IsAny<List<Pagamento>>())).Callback((List<Pagamento> lista) => atualizados.AddRange(lista));
-        var servico = new ServicoDeOrdemDePagamento(ordens.Object, new Mock<IUsuarioConectado>().Object, pagamentosDaOrdem.Object,
-            new InlineValidator<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento>(), new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
-            contratos.Object, servicoDePagamento.Object, remessa.Object, new Mock<ITodosOsArquivosDeOrdensDePagamento>().Object, new NomeDeArquivoDeRemessa(),
-            new Mock<IServicoDeParceiro>().Object, new Mock<MeldeVel.Dominio.TiposDeEndereco.ITodosOsTipoDeEndereco>().Object, new Mock<IServicoDoContrato>().Object,
-            new Mock<ITodosOsBancos>().Object, new Mock<ITodosOsParametros>().Object, new Mock<ITodasAsAssinaturasAprovacao>().Object,
-            new Mock<IServicoDeTransferenciaParaCliente>().Object, pagamentos.Object, new Mock<IServicoDeInfraArquivo>().Object,
-            new Mock<MeldeVel.Dominio.Sbo.Usuarios.ITodosOsUsuariosSbo>().Object, new Mock<IServicoPagamentoOnline>().Object,
-            new Mock<IServicoDeTransferenciaEntreConta>().Object, new Mock<IFiltraOrdemDePagamentoPorContrato>().Object,
-            new Mock<IFiltraOrdemDePagamentoPorStatus>().Object, new Mock<IFiltraOrdemDePagamentoPorData>().Object, new Mock<ITodosTipoSegmentoDeBoleto>().Object,
-            new Mock<IInformacoesAmbiente>().Object, new Mock<IServicoDeFilial>().Object, new Mock<IServicoDeLogBloqueioProcessamento>().Object,
-            new Mock<ITodasTransferenciaEntreConta>().Object, new Mock<ITodasAsTransferenciaParaCliente>().Object, new Mock<IServicoDeBloqueioDePagamento>().Object);
+        var servico = ServicoComMocks.Criar<ServicoDeOrdemDePagamento>(ordens.Object, pagamentosDaOrdem.Object,
+            new InlineValidator<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento>(), contratos.Object, servicoDePagamento.Object, remessa.Object,
+            new NomeDeArquivoDeRemessa(), pagamentos.Object);
 
         servico.Processar(new List<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento> { new() { Codigo = 3, CodigoDoContratoBancario = 1 } });
 

@@ -9,6 +9,7 @@ using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
 using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
 using MeldeVel.Dominio.Sbo.ContasPagar;
+using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using Moq;
 using Xunit;
 
@@ -32,22 +33,8 @@ public class TestesDoServicoDePagamento
         var contasDaEmpresa = new Mock<ITodasAsContasBancariasDaEmpresa>();
         contasDaEmpresa.Setup(x => x.ObterTodasPor(It.IsAny<List<string>>())).Returns(new List<ContaBancariaDaEmpresa>
             { new() { CodigoDoPais = "BR", CodigoDoBanco = "341", NumeroDaAgencia = "1234", NumeroDaConta = "98765", ContaContabil = "1.01.01.02" } });
-        var dados = new Dictionary<Type, object>
-        {
-            [typeof(ITodosOsParametros)] = parametros.Object, [typeof(ITodasAsContasBancariasDaEmpresa)] = contasDaEmpresa.Object,
-            [typeof(ITodosOsPagamento)] = _pagamentos.Object, [typeof(ITodosOsContaPagarDoSap)] = _contasAPagarDoSap.Object,
-            [typeof(ITodosOsLancamentoPagamento)] = _lancamentos.Object
-        };
-        object Dado(Type tipo)
-        {
-            if (dados.TryGetValue(tipo, out var dado))
-                return dado;
-            var mock = (Mock)Activator.CreateInstance(typeof(Mock<>).MakeGenericType(tipo))!;
-            mock.DefaultValue = DefaultValue.Mock;
-            return mock.Object;
-        }
-        var construtor = typeof(ServicoDePagamento).GetConstructors().Single();
-        _servico = (ServicoDePagamento)construtor.Invoke(construtor.GetParameters().Select(p => Dado(p.ParameterType)).ToArray());
+        _servico = ServicoComMocks.Criar<ServicoDePagamento>(parametros.Object, contasDaEmpresa.Object, _pagamentos.Object, _contasAPagarDoSap.Object,
+            _lancamentos.Object);
     }
 
     /// <summary>

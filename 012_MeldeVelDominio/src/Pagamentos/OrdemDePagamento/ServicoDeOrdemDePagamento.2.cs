@@ -160,14 +160,14 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
             _servicoDePagamento.PreencherDadosBeneficiarioPagamento(prev, parceiro);
 
-            prev.FavorecidoEnderecoTipoLogradouro = parceiro.EnderecoPadraoPagamento.TipoDeLogradouro;
-            prev.FavorecidoEnderecoLogradouro = parceiro.EnderecoPadraoPagamento.Logradouro;
-            prev.FavorecidoEnderecoComplemento = parceiro.EnderecoPadraoPagamento.Complemento;
-            prev.FavorecidoEnderecoNumero = parceiro.EnderecoPadraoPagamento.Numero;
-            prev.FavorecidoEnderecoBairro = parceiro.EnderecoPadraoPagamento.Bairro;
-            prev.FavorecidoEnderecoCep = parceiro.EnderecoPadraoPagamento.Cep;
+            prev.FavorecidoEnderecoTipoLogradouro = parceiro.EnderecoPadraoPagamento?.TipoDeLogradouro;
+            prev.FavorecidoEnderecoLogradouro = parceiro.EnderecoPadraoPagamento?.Logradouro;
+            prev.FavorecidoEnderecoComplemento = parceiro.EnderecoPadraoPagamento?.Complemento;
+            prev.FavorecidoEnderecoNumero = parceiro.EnderecoPadraoPagamento?.Numero;
+            prev.FavorecidoEnderecoBairro = parceiro.EnderecoPadraoPagamento?.Bairro;
+            prev.FavorecidoEnderecoCep = parceiro.EnderecoPadraoPagamento?.Cep;
             // The city name falls back to the municipality name when Cidade is null.
-            prev.FavorecidoEnderecoMunicipio = parceiro.EnderecoPadraoPagamento.Cidade ?? parceiro.EnderecoPadraoPagamento?.Municipio?.Nome;
+            prev.FavorecidoEnderecoMunicipio = parceiro.EnderecoPadraoPagamento?.Cidade ?? parceiro.EnderecoPadraoPagamento?.Municipio?.Nome;
             prev.FavorecidoEnderecoUf = parceiro.EnderecoPadraoPagamento?.Estado;
         }
 

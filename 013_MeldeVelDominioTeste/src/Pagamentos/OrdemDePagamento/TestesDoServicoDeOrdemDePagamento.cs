@@ -7,6 +7,8 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos;
+using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.Teste.EstruturaParaTestes;
 using Moq;
 using Xunit;
@@ -14,8 +16,9 @@ using Xunit;
 namespace MeldeVel.Dominio.Teste.Pagamentos.OrdemDePagamento;
 
 /// <summary>
-/// The processing of a payment order, as the service's --mult-processar-remessa-pag job calls it:
-/// the file is generated and the order's slips move to Remessa.
+/// A payment order: the check of its suppliers when 010 creates it, and its processing, as the
+/// service's --mult-processar-remessa-pag job calls it: the file is generated and the order's slips
+/// move to Remessa.
 /// </summary>
 public class TestesDoServicoDeOrdemDePagamento
 {
@@ -51,5 +54,31 @@ public class TestesDoServicoDeOrdemDePagamento
         Assert.Equal(new[] { (1L, BoletoSituacao.Remessa, (int)BoletoStatus.Gerado), (2L, BoletoSituacao.Remessa, (int)BoletoStatus.Gerado) },
             atualizados.Select(p => (p.BoletoId, p.BoletoSituacao, p.StatusId)));
         File.Delete(arquivo);
+    }
+
+    /// <summary>
+    /// A new order's slips (010's novaOrdemDePagamento): a supplier with no address of the
+    /// contract's type is listed for the user to fix, and its slip stays out of the order.
+    /// </summary>
+    [Fact]
+    public void ValidaEnderecosListaOParceiroSemEnderecoDoTipoDoContrato()
+    {
+        var contrato = new ContratoBancarioDePagamento { Codigo = 1, TipoDeEnderecoEnum = TipoDeEnderecoEnum.Pagamento };
+        var contratos = new Mock<ITodosOsContratos>();
+        contratos.Setup(x => x.ObterPor(1)).Returns(contrato);
+        contratos.Setup(x => x.ObterTodos()).Returns(new List<ContratoBancarioDePagamento> { contrato });
+        var parceiros = new Mock<ITodosOsParceiros>();
+        parceiros.Setup(x => x.ObterTodosPor(It.IsAny<List<string>>(), null)).Returns(new List<Parceiro> { new() { Codigo = "F1", CpfCnpj = "45.678.901/0001-75" } });
+        var tipos = new Mock<ITodosOsTipoDeEndereco>();
+        tipos.Setup(x => x.ObterTodosChavesDeValores()).Returns(new List<KeyValuePair<int, string>> { new(1, "Pagamento") });
+        var servico = ServicoComMocks.Criar<ServicoDeOrdemDePagamento>(contratos.Object, tipos.Object,
+            ServicoComMocks.Criar<ServicoDeParceiro>(parceiros.Object));
+
+        var boletos = servico.ValidaEnderecosDeParceirosParaGeracaoDeOrdemDePagamento(
+            new List<Boleto> { new() { BoeKey = 1, CardCode = "F1", CodigoDoContrato = 1, TipoMeioPagamento = 1 } }, out var comErro, out var mensagem);
+
+        Assert.Empty(boletos);
+        Assert.Equal("F1", Assert.Single(comErro).Codigo);
+        Assert.Contains("[Pagamento]", mensagem);
     }
 }

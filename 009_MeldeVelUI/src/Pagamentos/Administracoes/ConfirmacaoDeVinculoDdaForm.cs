@@ -73,6 +73,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             var marcados = _view.GetSelectedRows().Select(l => _view.GetRow(l) as Dda).Where(d => d != null).ToList();
             _listaDeDda.RemoveAll(d => !marcados.Contains(d));
+            // Each DDA is linked on its own contract, as the service's automatic link does.
+            _listaDeDda.ForEach(d => d.ContratoVinculo = d.CodigoDoContrato);
             DialogResult = DialogResult.OK;
             Close();
         }

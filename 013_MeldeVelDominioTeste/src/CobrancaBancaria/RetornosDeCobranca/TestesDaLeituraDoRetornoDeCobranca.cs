@@ -73,18 +73,18 @@ public class TestesDaLeituraDoRetornoDeCobranca
     }
 
     [Fact]
-    public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda()
+    public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda_e_o_credito_do_segmento_u()
     {
         string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);
         var conta = Leia("033_CNAB240",
             Linha240((1, "03300000"), (144, "14122026"), (152, "      ")),
-            Linha240((1, "03300011T01"), (192, "14122026"), (200, "14122026")),
+            Linha240((1, "03300011T01"), (192, "14122026"), (200, "        ")),
             Linha240((1, "0330001300001T 06"), (18, "3456"), (41, "0000000001001"), (54, "1"), (70, "31122026"), (78, "000000000075000"), (101, "7001")),
-            Linha240((1, "0330001300002U 06"), (78, "000000000075000"), (93, "000000000075000"), (138, "14122026"), (146, "14122026")),
+            Linha240((1, "0330001300002U 06"), (78, "000000000075000"), (93, "000000000075000"), (138, "14122026"), (146, "15122026")),
             Linha240((1, "03300015")),
             Linha240((1, "03399999")));
 
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
-        Assert.Equal(("0000000001001", "1", "06", 750.00m), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago));
+        Assert.Equal(("0000000001001", "1", "06", 750.00m, "15/12/2026"), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago, ocorrencia.DataCredito));
     }
 }

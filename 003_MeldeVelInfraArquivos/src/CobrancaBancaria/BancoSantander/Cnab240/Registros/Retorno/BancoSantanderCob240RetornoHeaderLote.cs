@@ -136,10 +136,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240.Regist
         public DateTime DataGeracao;
 
         /// <summary>
-        /// 200-207 Data do crédito
+        /// 200-207 Data do crédito, blank in the bank's layout (the reader takes it from segment U)
         /// </summary>
         [FieldFixedLength(8), FieldConverter(ConverterKind.Date, "ddMMyyyy")]
-        public DateTime DataCredito;
+        public DateTime? DataCredito;
 
         /// <summary>
         /// 208-240 Uso exclusivo FEBRABAN

@@ -102,6 +102,7 @@ public partial class FormContratoBancario : Form
         var chavesPixPossiveis = _todosOsEnumeradores.ObterTodos<TipoChavePixEnum>();
         var tipoEmissaoDistribuicaoTitulo = _todosOsEnumeradores.ObterTodos<TipoEmissaoDistribuicaoTituloGenericoEnum>();
         var tipoContabilizacaoDespesaCartorio = _todosOsEnumeradores.ObterTodos<TipoContabilizacaoDespesaCartorioEnum>();
+        var tiposDeAmbienteApi = _todosOsEnumeradores.ObterTiposDeAmbienteApi();
 
         // Each combo is cleared before it is filled, so calling this method again does not
         // duplicate entries.
@@ -186,6 +187,10 @@ public partial class FormContratoBancario : Form
         cboTipoContabilizacaoDespesaCartorio.ValidValues.Clear();
         tipoContabilizacaoDespesaCartorio.ForEach(t => cboTipoContabilizacaoDespesaCartorio.ValidValues.Add(t.ID.To<int>(), t.Description));
         cboTipoContabilizacaoDespesaCartorio.Select(_contratoBancario.TipoContabilizacaoDespesaCartorio, BoSearchKey.psk_Index);
+
+        cbTipoAmbienteApi.ValidValues.Clear();
+        tiposDeAmbienteApi.ForEach(t => cbTipoAmbienteApi.ValidValues.Add(t.ID.To<int>(), t.Description));
+        cbTipoAmbienteApi.Select(_contratoBancario.TipoAmbienteApi);
     }
 
     private void PreencherComboCorrespondenteBancario(string bancoCodigo)
@@ -204,5 +209,18 @@ public partial class FormContratoBancario : Form
         // The contract's current correspondent is reselected after the list is rebuilt for the
         // bank.
         cboCorrespondingBank.Select(_contratoBancario.BancoCorrespondente);
+    }
+
+    /// <summary>
+    /// The online registration APIs that serve the bank, after the "not informed" entry ("0"); the
+    /// contract's version is selected again.
+    /// </summary>
+    private void PreencherComboVersaoApi(string bancoCodigo)
+    {
+        cbVersaoApi.ValidValues.Clear();
+        cbVersaoApi.ValidValues.Add("0", "Não Informada");
+        _servicoApiDeRegistroDeBoletoOnline.ObterTodosPor(bancoCodigo)
+            .ForEach(api => cbVersaoApi.ValidValues.Add(api.CodigoApi, api.DescricaoApi));
+        cbVersaoApi.Select(string.IsNullOrWhiteSpace(_contratoBancario.VersaoApi) ? "0" : _contratoBancario.VersaoApi.Trim());
     }
 }

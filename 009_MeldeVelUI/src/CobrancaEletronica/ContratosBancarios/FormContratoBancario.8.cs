@@ -190,6 +190,7 @@ public partial class FormContratoBancario : Nampula.UI.Form
 			ExibirEsconderCnpjSacadorAvalista(_servicoDeContratoBancario.EhBancoSicoob(contratoBancarioPropriedadeDaLicenca.BancoCodigo));
 		}
 		PreencherComboCorrespondenteBancario(contratoBancarioPropriedadeDaLicenca.BancoCodigo);
+		PreencherComboVersaoApi(contratoBancarioPropriedadeDaLicenca.BancoCodigo);
 		chkCodigoMultaPercentual.Enabled = _servicoDeContratoBancario.EhSantander(contratoBancarioPropriedadeDaLicenca.BancoCodigo);
 		_isBancoItau = _servicoDeContratoBancario.EhBancoItau(contratoBancarioPropriedadeDaLicenca.BancoCodigo);
 		if (!licensa.OrigemBanco)

@@ -84,13 +84,14 @@ namespace MeldeVel.UI.AdministracoesDeCredito.Configuracoes
 
         /// <summary>
         /// The versions offered are the online APIs of the entity chosen on the screen (a new
-        /// agreement's entity reaches the agreement only on save), filled once while the combo is
-        /// empty and the API is switched on.
+        /// agreement's entity reaches the agreement only on save), filled again each time the API
+        /// is switched on.
         /// </summary>
         private void PreencherComboVersaoApiSeNecessario()
         {
-            if (!chkHabilitaOnlineApi.Checked || cbVersaoApi.ValidValues.Count > 0) return;
+            if (!chkHabilitaOnlineApi.Checked) return;
 
+            cbVersaoApi.ValidValues.Clear();
             _servicoAdminCreditoLayout.ObterApisPor((EntidadeAdminEnum)(cbEntidade.Selected?.Value).To<int>())
                 .ForEach(api => cbVersaoApi.ValidValues.Add(api.CodigoApi, api.CodigoApi + " - " + api.DescricaoApi));
             cbVersaoApi.Select(_convenioAdminCredito.VersaoApi);

@@ -26,6 +26,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         public string CodigoSwiftContaEmpresa { get; set; }
         [Column]
         public string CodigoSwiftContaParceiro { get; set; }
+        [Column]
         public DateTime DataDePagamento { get; set; }
         [Column]
         public DateTime DataDeVencimento { get; set; }

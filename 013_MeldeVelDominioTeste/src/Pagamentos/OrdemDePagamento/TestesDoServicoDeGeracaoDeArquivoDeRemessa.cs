@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using FluentValidation;
 using MeldeVel.Dominio.Bancos;
 using MeldeVel.Dominio.Filiais;
@@ -17,6 +19,7 @@ using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.OrdensDePagamento;
 using Moq;
 using Xunit;
 
@@ -32,13 +35,7 @@ public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
     [Fact]
     public void GerarArquivoDeRemessaEscreveUmLotePorFormaComOBoletoEATransferenciaDaOrdem()
     {
-        var contrato = new ContratoBancarioDePagamento
-        {
-            Codigo = 1, CodigoDaFilial = 1, CodigoDoBanco = "341", Agencia = "1500", ContaCorrente = "12345", ContaDigito = "6",
-            NumeroDoConvenio = "123456789012", CodigoDoLayoutDaRemessa = "341_PAG240PIX", SequencialDaProximaRemessa = 1,
-            TemplateDoNomeDoArquivoDeRemessa = "SISPAG.REM"
-        };
-        var ordem = new MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento { Codigo = 3, Pagamentos = new List<PagamentoDaOrdemDePagamento>
+        var linhas = Gerar(new List<PagamentoDaOrdemDePagamento>
         {
             new() { ChaveBoleto = 1, TipoMeioPagamento = 1, FormaDePagamentoBanco = 31, CodigoDoParceiro = "F0001", NomeDoParceiro = "Fornecedor Alfa Ltda",
                 DataDeVencimento = new DateTime(2026, 12, 16), TotalDoPagamento = 1520.35m, SegmentoDoBoleto = 1,
@@ -46,7 +43,51 @@ public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
             new() { ChaveBoleto = 2, TipoMeioPagamento = 2, FormaDePagamentoBanco = 41, CodigoDoParceiro = "F0002", NomeDoParceiro = "Fornecedor Beta SA",
                 DataDeVencimento = new DateTime(2026, 12, 17), TotalDoPagamento = 820.35m, FavorecidoBanco = 237, FavorecidoAgencia = "3210",
                 FavorecidoConta = "55443-1", Finalidade = "01" }
-        }};
+        });
+
+        Assert.Equal(new[] { "1", "3A", "3B", "5", "1", "3J", "3J", "5" }, linhas[1..^1].Select(l => l[7] == '3' ? "3" + l[13] : l[7].ToString()));
+        Assert.Equal("000002", linhas[^1].Substring(17, 6));
+    }
+
+    /// <summary>
+    /// A slip and a TED paid a day before their due dates, as the job's order stores them
+    /// (TodosOsPagamentosDaOrdemDePagamento): the slip's DueDate is the payment's date, its
+    /// DataVencimento the slip's own due date.
+    /// </summary>
+    [Fact]
+    public void GerarArquivoDeRemessaEscreveADataDePagamentoEOVencimentoGuardadosNaOrdem()
+    {
+        var doBoleto = typeof(TodosOsPagamentosDaOrdemDePagamento).GetMethod("DoBoleto", BindingFlags.NonPublic | BindingFlags.Static)!;
+        PagamentoDaOrdemDePagamento Guardado(Boleto boleto) => (PagamentoDaOrdemDePagamento)doBoleto.Invoke(null, new object[] { 4, boleto })!;
+
+        var linhas = Gerar(new List<PagamentoDaOrdemDePagamento>
+        {
+            Guardado(new Boleto { BoeKey = 1, TipoMeioPagamento = 1, FormaDePagamentoBanco = 31, CardCode = "F0001", CardName = "Fornecedor Alfa Ltda",
+                DueDate = new DateTime(2026, 12, 15), DataVencimento = new DateTime(2026, 12, 16), BoeSum = 1520.35m, SegmentoDoBoleto = 1,
+                CodigoBarras = "23791166200001520353210090012345678901055440", LinhaDigitavel = "23793210099001234567589010554403116620000152035" }),
+            Guardado(new Boleto { BoeKey = 2, TipoMeioPagamento = 2, FormaDePagamentoBanco = 41, CardCode = "F0002", CardName = "Fornecedor Beta SA",
+                DueDate = new DateTime(2026, 12, 16), DataVencimento = new DateTime(2026, 12, 17), BoeSum = 820.35m, CodigoBanco = "237",
+                FavorecidoAgencia = "3210", FavorecidoConta = "55443-1", Finalidade = "01" })
+        });
+
+        var segmentoA = linhas.Single(l => l[7] == '3' && l[13] == 'A');
+        var segmentoJ = linhas.First(l => l[7] == '3' && l[13] == 'J');
+        Assert.Equal(("16122026", "16122026", "15122026"), (segmentoA.Substring(93, 8), segmentoJ.Substring(91, 8), segmentoJ.Substring(144, 8)));
+    }
+
+    /// <summary>
+    /// The lines of the SISPAG file (341_PAG240PIX) that the generator writes for an order with the
+    /// given payments, of partners F0001 and F0002 with their CNPJ.
+    /// </summary>
+    private static string[] Gerar(List<PagamentoDaOrdemDePagamento> pagamentosDaOrdem)
+    {
+        var contrato = new ContratoBancarioDePagamento
+        {
+            Codigo = 1, CodigoDaFilial = 1, CodigoDoBanco = "341", Agencia = "1500", ContaCorrente = "12345", ContaDigito = "6",
+            NumeroDoConvenio = "123456789012", CodigoDoLayoutDaRemessa = "341_PAG240PIX", SequencialDaProximaRemessa = 1,
+            TemplateDoNomeDoArquivoDeRemessa = "SISPAG.REM"
+        };
+        var ordem = new MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento { Codigo = 3, Pagamentos = pagamentosDaOrdem };
         var parceiros = new List<Parceiro>
         {
             new() { Codigo = "F0001", DadosFiscais = new DadosFiscaisDoParceiro { Cnpj = "11.222.333/0001-81" } },
@@ -66,7 +107,7 @@ public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
         servicoDoContrato.Setup(x => x.ObterContaContratoSacado(contrato)).Returns(new IdentificacaoDaContaCorrente
             { CodigoDoBanco = "341", NumeroDaAgencia = "1500", NumeroDaConta = "12345", DigitoVerificadorDaConta = "6" });
         var pagamentos = new Mock<IServicoDePagamento>();
-        pagamentos.Setup(x => x.ObterPor(It.IsAny<FiltroBoletoPagamento>())).Returns(new List<Boleto> { new() { BoeKey = 1, SituacaoDoBoleto = 7 }, new() { BoeKey = 2, SituacaoDoBoleto = 7 } });
+        pagamentos.Setup(x => x.ObterPor(It.IsAny<FiltroBoletoPagamento>())).Returns(pagamentosDaOrdem.Select(p => new Boleto { BoeKey = p.ChaveBoleto, SituacaoDoBoleto = 7 }).ToList());
         var contas = new Mock<ITodasAsContasBancariasDoParceiro>();
         contas.Setup(x => x.ObterPor(It.IsAny<List<string>>(), null)).Returns(new List<ContaBancariaDoParceiro>());
         var servico = new ServicoDeGeracaoDeArquivoDeRemessa(parceiro.Object, bancos.Object, parametros.Object, filial.Object, servicoDoContrato.Object,
@@ -75,9 +116,7 @@ public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
         var diretorio = Directory.CreateTempSubdirectory().FullName;
 
         var linhas = File.ReadAllLines(servico.GerarArquivoDeRemessa(diretorio, ordem, contrato, 1));
-
-        Assert.Equal(new[] { "1", "3A", "3B", "5", "1", "3J", "3J", "5" }, linhas[1..^1].Select(l => l[7] == '3' ? "3" + l[13] : l[7].ToString()));
-        Assert.Equal("000002", linhas[^1].Substring(17, 6));
         Directory.Delete(diretorio, true);
+        return linhas;
     }
 }

@@ -9,6 +9,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.CNAB240
     {
         CreditoEmContaCorrente = 1,
         CreditoEmContaCorrenteDoProprioBanco = 1,
+        CreditoEmContaCorrenteEmOutrasInstituições = 1,
         ChequePagamentoAdministrativo = 2,
         TransferenciasOutrosBancos = 3,
         CreditoEmContaPoupanca = 5,
@@ -37,7 +38,6 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.CNAB240
         Ted = 41,
         TedOutroTitular = 41,
         TransferenciaDentroTitularidade = 41,
-        CreditoEmContaCorrenteEmOutrasInstituições = 41,
         TedAudin = 43,
         TedMesmoTitutlar = 43,
         TransferenciaOutraTitularidade = 43,

@@ -32,8 +32,12 @@ namespace MeldeVel.Dominio.Teste.Pagamentos.OrdemDePagamento;
 /// </summary>
 public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
 {
+    /// <summary>
+    /// A slip, a TED to another bank and a credit to an account of the contract's bank (Itaú), as
+    /// the payment service stores their bank payment forms (31, 41 and 1).
+    /// </summary>
     [Fact]
-    public void GerarArquivoDeRemessaEscreveUmLotePorFormaComOBoletoEATransferenciaDaOrdem()
+    public void GerarArquivoDeRemessaEscreveUmLotePorFormaComOBoletoEAsTransferenciasDaOrdem()
     {
         var linhas = Gerar(new List<PagamentoDaOrdemDePagamento>
         {
@@ -42,11 +46,15 @@ public class TestesDoServicoDeGeracaoDeArquivoDeRemessa
                 CodigoDeBarras = "23791166200001520353210090012345678901055440", LinhaDigitavel = "23793210099001234567589010554403116620000152035" },
             new() { ChaveBoleto = 2, TipoMeioPagamento = 2, FormaDePagamentoBanco = 41, CodigoDoParceiro = "F0002", NomeDoParceiro = "Fornecedor Beta SA",
                 DataDeVencimento = new DateTime(2026, 12, 17), TotalDoPagamento = 820.35m, FavorecidoBanco = 237, FavorecidoAgencia = "3210",
-                FavorecidoConta = "55443-1", Finalidade = "01" }
+                FavorecidoConta = "55443-1", Finalidade = "01" },
+            new() { ChaveBoleto = 3, TipoMeioPagamento = 2, FormaDePagamentoBanco = 1, CodigoDoParceiro = "F0002", NomeDoParceiro = "Fornecedor Beta SA",
+                DataDeVencimento = new DateTime(2026, 12, 18), TotalDoPagamento = 415.75m, FavorecidoBanco = 341, FavorecidoAgencia = "0420",
+                FavorecidoConta = "33871-2", Finalidade = "01" }
         });
 
-        Assert.Equal(new[] { "1", "3A", "3B", "5", "1", "3J", "3J", "5" }, linhas[1..^1].Select(l => l[7] == '3' ? "3" + l[13] : l[7].ToString()));
-        Assert.Equal("000002", linhas[^1].Substring(17, 6));
+        Assert.Equal(new[] { "1", "3A", "3B", "5", "1", "3A", "3B", "5", "1", "3J", "3J", "5" }, linhas[1..^1].Select(l => l[7] == '3' ? "3" + l[13] : l[7].ToString()));
+        Assert.Equal("000003", linhas[^1].Substring(17, 6));
+        Assert.Equal(new[] { "41", "01", "31" }, linhas.Where(l => l[7] == '1').Select(l => l.Substring(11, 2)));
     }
 
     /// <summary>

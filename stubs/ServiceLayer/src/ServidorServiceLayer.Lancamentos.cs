@@ -1,12 +1,15 @@
 // Stand-in for the SAP Business One Service Layer (see ServidorServiceLayer.cs): the objects that 010's
-// jobs post. SAP's own posting (journal entries, balances, checks) is not rebuilt: each post answers the
-// new object's keys and writes the rows that the add-on reads back, in the session's company, in one
-// transaction:
+// jobs post. SAP's own posting (the payments' journal entries, balances, checks) is not rebuilt: each post
+// answers the new object's keys and writes the rows that the add-on reads back, in the session's company,
+// in one transaction:
 // - POST VendorPayments, IncomingPayments: the payment's header (OVPM, ORCT) under the next DocEntry and
 //   DocNum, its invoice lines (PaymentInvoices: VPM2, RCT2) and, with a BillOfExchange, that bill of
 //   exchange (OBOE under the next BoeKey, status G, PmntNum the payment); answered with DocEntry, DocNum;
 // - POST BankPages: a line of the account's statement (OBNK) under the account's next Sequence; answered
-//   with AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads).
+//   with AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads);
+// - POST JournalEntries: a manual journal entry (OJDT under the next TransId and Number, type 30) with its
+//   lines (JournalEntryLines: JDT1, numbered from 0, open for their whole debit or credit); answered with
+//   JdtNum (the TransId, which 004's TodosOsLancamentoContabilDoSapSl reads) and Number.
 // A property is written where the table has its column (the company's tables hold the columns that the
 // programs read); the U_ fields keep their names.
 using System;
@@ -32,7 +35,8 @@ namespace ServiceLayer
             var corpo = Corpo(pedido);
             using (var banco = new Tabelas(_conexao, empresa))
             {
-                var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo) : LancarPagamento(banco, recurso, corpo);
+                var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo)
+                    : recurso == "JournalEntries" ? LancarLancamentoContabil(banco, corpo) : LancarPagamento(banco, recurso, corpo);
                 banco.Confirmar();
                 return (HttpStatusCode.Created, resposta);
             }
@@ -139,6 +143,64 @@ namespace ServiceLayer
                 ["BankMatch"] = 0
             });
             return new { AccountCode = conta, Sequence = sequencia, BankCode = sequencia };
+        }
+
+        private static object LancarLancamentoContabil(Tabelas banco, Dictionary<string, JsonElement> corpo)
+        {
+            var transacao = banco.Proximo("OJDT", "TransId");
+            var numero = banco.Proximo("OJDT", "Number");
+            var valor = Valor(corpo);
+            var linhas = Itens(corpo, "JournalEntryLines").ToList();
+
+            // A date left empty (0001-01-01, as the add-on sends one it did not set) is the posting date.
+            var lancamento = Data(valor("ReferenceDate"));
+            object DataOuLancamento(string texto) => Data(texto) is DateTime data && data > DateTime.MinValue ? data : lancamento;
+
+            var colunas = Campos(corpo);
+            colunas["TransId"] = transacao;
+            colunas["Number"] = numero;
+            colunas["ObjType"] = 30;
+            colunas["TransType"] = "30";
+            colunas["RefDate"] = lancamento;
+            colunas["TaxDate"] = DataOuLancamento(valor("TaxDate"));
+            colunas["DueDate"] = DataOuLancamento(valor("DueDate"));
+            colunas["Ref1"] = valor("Reference");
+            colunas["Project"] = valor("ProjectCode");
+            colunas["TransCode"] = valor("TransactionCode");
+            colunas["AtcEntry"] = Inteiro(valor("AttachmentEntry"));
+            colunas["LocTotal"] = linhas.Sum(l => Numero(Valor(l)("Debit")));
+            colunas["BtfStatus"] = "O";
+            banco.Inserir("OJDT", colunas);
+
+            var linhaId = 0;
+            foreach (var linha in linhas)
+            {
+                var daLinha = Valor(linha);
+                var colunasDaLinha = Campos(linha);
+                var debito = Numero(daLinha("Debit"));
+                colunasDaLinha["TransId"] = transacao;
+                colunasDaLinha["Line_ID"] = linhaId++;
+                colunasDaLinha["ObjType"] = 30;
+                colunasDaLinha["TransType"] = "30";
+                colunasDaLinha["Account"] = daLinha("AccountCode");
+                colunasDaLinha["ShortName"] = daLinha("ShortName") ?? daLinha("AccountCode");
+                colunasDaLinha["ContraAct"] = daLinha("ContraAccount");
+                colunasDaLinha["Debit"] = colunasDaLinha["BalDueDeb"] = debito;
+                colunasDaLinha["Credit"] = colunasDaLinha["BalDueCred"] = Numero(daLinha("Credit"));
+                colunasDaLinha["DebCred"] = debito > 0 ? "D" : "C";
+                colunasDaLinha["RefDate"] = DataOuLancamento(daLinha("ReferenceDate1"));
+                colunasDaLinha["TaxDate"] = DataOuLancamento(daLinha("TaxDate"));
+                colunasDaLinha["DueDate"] = DataOuLancamento(daLinha("DueDate"));
+                colunasDaLinha["Project"] = daLinha("ProjectCode");
+                colunasDaLinha["ProfitCode"] = daLinha("CostingCode");
+                for (var dimensao = 2; dimensao <= 5; dimensao++)
+                    colunasDaLinha["OcrCode" + dimensao] = daLinha("CostingCode" + dimensao);
+                colunasDaLinha["BPLId"] = Inteiro(daLinha("BPLID"));
+                colunasDaLinha["ExtrMatch"] = 0;
+                banco.Inserir("JDT1", colunasDaLinha);
+            }
+
+            return new { JdtNum = transacao, Number = numero };
         }
 
         private static Func<string, string> Valor(Dictionary<string, JsonElement> corpo) =>

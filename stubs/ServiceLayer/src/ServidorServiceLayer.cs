@@ -15,7 +15,8 @@
 // - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
 //   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
 // - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it;
-// - POST VendorPayments, IncomingPayments, BankPages: the objects that 010's jobs post (ServidorServiceLayer.Lancamentos.cs).
+// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries: the objects that 010's jobs post
+//   (ServidorServiceLayer.Lancamentos.cs).
 // Anything else answers SAP's error answer (404).
 using System;
 using System.Collections.Concurrent;
@@ -100,6 +101,7 @@ namespace ServiceLayer
                     case "POST VendorPayments":
                     case "POST IncomingPayments":
                     case "POST BankPages":
+                    case "POST JournalEntries":
                         return _sessoes.TryGetValue(sessaoId, out var daSessao)
                             ? Lancar(recurso, pedido, daSessao[2])
                             : Erro(HttpStatusCode.Unauthorized, "Invalid session or session already timeout.");

@@ -325,7 +325,19 @@ CALL pg_temp.tabela('OINV ORIN ODPI OPCH ORPC ODPO ORDR', 'U_NrTentaGerarBoleto 
 CALL pg_temp.tabela('DSC1 OCRB', 'U_IB_Operacao varchar(20)');
 CALL pg_temp.tabela('OPYM', 'U_VerificarAutorizacaoCobranca integer');
 
-INSERT INTO "OADM" ("CompnyName", "Country", "MainCurncy") SELECT :'empresa', 'BR', 'R$' WHERE NOT EXISTS (SELECT 1 FROM "OADM");
+-- The NFS-e print query of the documents, a field of the company's fiscal add-on (U_TX_, beside the
+-- U_TX_DtComp, U_TX_Just, ... that 014's first-commit document tables hold and no code here makes):
+-- no code here writes it, and the add-on makes it only for a contract that carries the query to its
+-- slips (GravarQueryNfseNoBoleto), while the receivables template e-mail reads it for every invoice.
+CALL pg_temp.tabela('OINV ORIN ODPI OPCH ORPC ODPO ORDR', 'U_TX_QueryPrint varchar(250)');
+
+-- The company's decimal places, which the write-offs and payments round by: amounts (SumDec) 2, as the
+-- real's cents and the first commit's own default for a company that gives none
+-- (CasasDecimaisPadraoDeValores in ServicoDeParcela and PagamentoManual); rates (RateDec) 4, as the
+-- first commit's company data (DadosDeDetalheDaEmpresaParaTeste: CasasDecimaisDeValores = 2,
+-- CasasDecimaisDeTaxas = 4). No program reads the other places (PriceDec, QtyDec, ...).
+INSERT INTO "OADM" ("CompnyName", "Country", "MainCurncy", "SumDec", "RateDec") SELECT :'empresa', 'BR', 'R$', 2, 4
+  WHERE NOT EXISTS (SELECT 1 FROM "OADM");
 INSERT INTO "ADM1" ("Country") SELECT 'BR' WHERE NOT EXISTS (SELECT 1 FROM "ADM1");
 DELETE FROM "CINF";
 INSERT INTO "CINF" ("InstallNo", "Version") VALUES ('0000123456', 1000190);

@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using Sap.Data.Hana;
 
 namespace SAPbobsCOM
@@ -65,6 +66,29 @@ namespace SAPbobsCOM
                     }
                 transacao.Commit();
             }
+        }
+
+        /// <summary>
+        /// The next number of a table's key column (its greatest + 1), as SAP numbers a new object.
+        /// </summary>
+        internal static int Proximo(Company company, string tabela, string coluna) =>
+            Convert.ToInt32(Consultar(company, $"SELECT IFNULL(MAX(\"{coluna}\"), 0) + 1 FROM \"{tabela}\"").Linhas[0][0]);
+
+        /// <summary>
+        /// The command that inserts a row: the values named as the table's columns (case aside), each
+        /// as its column's type; the others, and those not set, are left out.
+        /// </summary>
+        internal static (string Sql, object[] Valores) Inserir(Company company, string tabela, Dictionary<string, object> valores)
+        {
+            var colunas = new List<(string Nome, Type Tipo)>();
+            using (var conexao = Abrir(company))
+            using (var comando = Comando(conexao, $"SELECT * FROM \"{tabela}\" WHERE 1 = 0", new object[0]))
+            using (var leitor = comando.ExecuteReader())
+                for (var i = 0; i < leitor.FieldCount; i++)
+                    if (valores.TryGetValue(leitor.GetName(i), out var valor) && valor != null && !"".Equals(valor))
+                        colunas.Add((leitor.GetName(i), leitor.GetFieldType(i)));
+            return ($"INSERT INTO \"{tabela}\" ({string.Join(", ", colunas.Select(c => $"\"{c.Nome}\""))}) VALUES ({string.Join(", ", colunas.Select(_ => "?"))})",
+                colunas.Select(c => ObjetoDoSap.Converter(valores[c.Nome], c.Tipo)).ToArray());
         }
 
         private static HanaCommand Comando(HanaConnection conexao, string sql, object[] valores)

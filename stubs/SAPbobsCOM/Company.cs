@@ -2,10 +2,11 @@
 // a session on a company. No SAP Business One server is reachable from here: the session
 // connects once it names a server, a company and a user, and keeps its transaction state. It hands
 // out the business objects and services that the add-on calls (the ...NaSessao classes), which keep
-// what is added in the session and write nothing into the company's tables, and the user tables and
-// fields (MetadadosDeUsuario), queries (RecordsetNoBanco), bank statement lines (BankPagesNoBanco) and
-// external reconciliations (ExternalReconciliationsServiceNoBanco), which reach the company's database as
-// the session names it (BancoDaEmpresa). Items and alternative catalogue numbers, which no job asks
+// what is added in the session (payments, journal entries and deposits also write their rows into the
+// company's tables once connected), and the user tables and fields (MetadadosDeUsuario), queries
+// (RecordsetNoBanco), bank statement lines (BankPagesNoBanco) and external reconciliations
+// (ExternalReconciliationsServiceNoBanco), which reach the company's database as the session names it
+// (BancoDaEmpresa). Items and alternative catalogue numbers, which no job asks
 // for, are refused and recorded as the last error.
 using System;
 

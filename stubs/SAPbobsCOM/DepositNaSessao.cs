@@ -1,6 +1,10 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a deposit
-// (ODPS), kept in the session (ObjetoDoSap) under its AbsEntry; it needs its deposit account.
+// (ODPS), kept in the session (ObjetoDoSap) under its AbsEntry; it needs its deposit account. A
+// connected session's Add writes the deposit and marks the vouchers it credits (Lancar), which the
+// add-on reads back; its journal entry is not rebuilt.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace SAPbobsCOM
 {
@@ -51,5 +55,31 @@ namespace SAPbobsCOM
         public CreditLines Credits => new CreditLinesNaSessao(Grupo("Credits", false));
 
         internal bool GetByKey(int absEntry) => Carregar(absEntry);
+
+        /// <summary>
+        /// The deposit (ODPS) under the next DeposId, which is also its number, and the card vouchers
+        /// that it credits (OCRH by AbsId) deposited by it (Deposited Y, DepNum, DeposDate), in one
+        /// transaction.
+        /// </summary>
+        protected override int? Lancar()
+        {
+            var chave = BancoDaEmpresa.Proximo(Company, "ODPS", "DeposId");
+            var comandos = new List<(string, object[])>
+            {
+                BancoDaEmpresa.Inserir(Company, "ODPS", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+                {
+                    ["DeposId"] = chave,
+                    ["DeposNum"] = chave,
+                    ["DeposType"] = DepositType == BoDepositTypeEnum.dtCredit ? "V" : null,
+                    ["DeposDate"] = Campo(nameof(DepositDate)),
+                    ["BanckAcct"] = DepositAccount,
+                    ["Memo"] = JournalRemarks,
+                }),
+            };
+            comandos.AddRange(Linhas("Credits").Select(credito => ("UPDATE \"OCRH\" SET \"Deposited\" = 'Y', \"DepNum\" = ?, \"DeposDate\" = ? WHERE \"AbsId\" = ?",
+                new object[] { chave, DepositDate, Valor<int>(credito, "AbsId") })));
+            BancoDaEmpresa.Executar(Company, comandos.ToArray());
+            return chave;
+        }
     }
 }

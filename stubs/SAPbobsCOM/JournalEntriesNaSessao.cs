@@ -1,7 +1,9 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a journal
 // entry (OJDT / JDT1), kept in the session (ObjetoDoSap) under its JdtNum; it needs a line with an
-// account.
+// account. A connected session's Add writes its rows, which the add-on reads back (Lancar).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace SAPbobsCOM
 {
@@ -38,5 +40,71 @@ namespace SAPbobsCOM
         public JournalEntries_Lines Lines => _linhas ?? (_linhas = new JournalEntries_LinesNaSessao(this));
 
         public bool GetByKey(int transId) => Carregar(transId);
+
+        /// <summary>
+        /// The entry's header (OJDT) under the next TransId and Number, a manual entry (TransType 30) of
+        /// its debits' total, and its lines (JDT1, Line_ID from 0, each open for its whole debit or
+        /// credit and in no external reconciliation), in one transaction; a field is written where the
+        /// table has a column of its name, the dates not given default to the header's (its document
+        /// date to its posting date).
+        /// </summary>
+        protected override int? Lancar()
+        {
+            var chave = BancoDaEmpresa.Proximo(Company, "OJDT", "TransId");
+            var numero = BancoDaEmpresa.Proximo(Company, "OJDT", "Number");
+            var linhas = Linhas("JournalEntries_Lines");
+            var comandos = new List<(string, object[])>
+            {
+                BancoDaEmpresa.Inserir(Company, "OJDT", new Dictionary<string, object>(Valores.Cabecalho, StringComparer.OrdinalIgnoreCase)
+                {
+                    ["TransId"] = chave,
+                    ["Number"] = numero,
+                    ["ObjType"] = "30",
+                    ["TransType"] = "30",
+                    ["CreatedBy"] = chave,
+                    ["BaseRef"] = numero,
+                    ["RefDate"] = Campo("ReferenceDate"),
+                    ["TaxDate"] = Campo("TaxDate") ?? Campo("ReferenceDate"),
+                    ["Ref1"] = Campo("Reference"),
+                    ["Project"] = Campo("ProjectCode"),
+                    ["TransCode"] = Campo("TransactionCode"),
+                    ["AtcEntry"] = Campo("AttachmentEntry"),
+                    ["LocTotal"] = linhas.Sum(linha => Valor<decimal>(linha, "Debit")),
+                }),
+            };
+            comandos.AddRange(linhas.Select((linha, i) => BancoDaEmpresa.Inserir(Company, "JDT1", new Dictionary<string, object>(linha, StringComparer.OrdinalIgnoreCase)
+            {
+                ["TransId"] = chave,
+                ["Line_ID"] = i,
+                ["ObjType"] = "30",
+                ["TransType"] = "30",
+                ["CreatedBy"] = chave,
+                ["BaseRef"] = numero,
+                ["Account"] = Campo(linha, "AccountCode"),
+                ["ShortName"] = Campo(linha, "ShortName") ?? Campo(linha, "AccountCode"),
+                ["ContraAct"] = Campo(linha, "ContraAccount"),
+                ["Debit"] = Valor<decimal>(linha, "Debit"),
+                ["Credit"] = Valor<decimal>(linha, "Credit"),
+                ["BalDueDeb"] = Valor<decimal>(linha, "Debit"),
+                ["BalDueCred"] = Valor<decimal>(linha, "Credit"),
+                ["DebCred"] = Valor<decimal>(linha, "Debit") != 0 ? "D" : "C",
+                ["RefDate"] = Campo(linha, "ReferenceDate1") ?? Campo("ReferenceDate"),
+                ["TaxDate"] = Campo(linha, "TaxDate") ?? Campo("TaxDate"),
+                ["DueDate"] = Campo(linha, "DueDate") ?? Campo("DueDate"),
+                ["Project"] = Campo(linha, "ProjectCode"),
+                ["BPLId"] = Campo(linha, "BPLID"),
+                ["ProfitCode"] = Campo(linha, "CostingCode"),
+                ["OcrCode2"] = Campo(linha, "CostingCode2"),
+                ["OcrCode3"] = Campo(linha, "CostingCode3"),
+                ["OcrCode4"] = Campo(linha, "CostingCode4"),
+                ["OcrCode5"] = Campo(linha, "CostingCode5"),
+                ["Ref1"] = Campo(linha, "Reference1"),
+                ["Ref2"] = Campo(linha, "Reference2"),
+                ["Ref3Line"] = Campo(linha, "AdditionalReference"),
+                ["ExtrMatch"] = 0,
+            })));
+            BancoDaEmpresa.Executar(Company, comandos.ToArray());
+            return chave;
+        }
     }
 }

@@ -4,9 +4,11 @@
 // header group, or else the first one, for the header; every other group by its name for lines).
 // Add keeps a copy in the session (ObjetosDaSessao) under a new key, numbered per type or taken from
 // the object's own key field, which Company.GetNewObjectKey returns; GetByKey loads that copy,
-// Update replaces it, Cancel marks it cancelled and Remove drops it. Nothing is written into the
-// company's tables. Add refuses an object whose required field is empty; the other calls refuse one
-// not loaded. A refusal returns a non-zero code and sets the company's last error.
+// Update replaces it, Cancel marks it cancelled and Remove drops it. For a connected session, Add of a
+// payment, journal entry or deposit also writes the rows that SAP writes for it into the company's
+// tables (Lancar), and the object takes their key; the other objects, and those of a session that never
+// connected, are kept in the session only. Add refuses an object whose required field is empty; the other
+// calls refuse one not loaded. A refusal returns a non-zero code and sets the company's last error.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -53,6 +55,12 @@ namespace SAPbobsCOM
 
         protected virtual bool ChaveDoProprioObjeto => false;
 
+        /// <summary>
+        /// Writes the rows of the object into the company's tables (BancoDaEmpresa) and gives the key
+        /// they take; null, and nothing written, for an object that stays in the session.
+        /// </summary>
+        protected virtual int? Lancar() => null;
+
         public DataBrowser Browser => this;
 
         public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
@@ -69,7 +77,7 @@ namespace SAPbobsCOM
                 return SemCampoObrigatorio();
 
             if (!ChaveDoProprioObjeto)
-                Valores.Cabecalho[CampoDaChave] = ObjetosDaSessao.Da(Company).NovaChave(Tipo);
+                Valores.Cabecalho[CampoDaChave] = (Company.Connected ? Lancar() : null) ?? ObjetosDaSessao.Da(Company).NovaChave(Tipo);
             _chave = Texto(Valores.Cabecalho[CampoDaChave]);
             ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
             Company.ChaveAdicionada(_chave);
@@ -113,6 +121,19 @@ namespace SAPbobsCOM
         protected T Ler<T>([CallerMemberName] string nome = null) => Valor<T>(Valores.Cabecalho, nome);
 
         protected void Gravar(object valor, [CallerMemberName] string nome = null) => Valores.Cabecalho[nome] = valor;
+
+        /// <summary>
+        /// A header field as it was set or read (null when not set).
+        /// </summary>
+        protected object Campo(string nome) => Campo(Valores.Cabecalho, nome);
+
+        internal static object Campo(Dictionary<string, object> valores, string nome) => valores.TryGetValue(nome, out var valor) ? valor : null;
+
+        /// <summary>
+        /// The lines of a group, none when it is not set.
+        /// </summary>
+        protected List<Dictionary<string, object>> Linhas(string nome) =>
+            Valores.Grupos.TryGetValue(nome, out var linhas) ? linhas : new List<Dictionary<string, object>>();
 
         /// <summary>
         /// The lines of a group; one not set yet starts with an empty line, or with none for the
@@ -167,7 +188,7 @@ namespace SAPbobsCOM
         /// as yyyyMMdd, numbers in the invariant culture, enums by name); a name the enum has not is
         /// read as its first member.
         /// </summary>
-        private static object Converter(object valor, Type tipo)
+        internal static object Converter(object valor, Type tipo)
         {
             if (valor == null || (valor is string vazio && vazio.Length == 0 && tipo != typeof(string)))
                 return tipo.IsValueType ? Activator.CreateInstance(tipo) : null;

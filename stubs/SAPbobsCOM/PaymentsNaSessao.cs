@@ -1,7 +1,11 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): an
 // incoming or outgoing payment (ORCT / OVPM), kept in the session (ObjetoDoSap); it needs its
-// partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount).
+// partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount). A
+// connected session's Add writes the rows that the add-on reads back, as the Service Layer stand-in
+// writes a posted payment (Lancar); SAP's own posting (journal entry, balances) is not rebuilt.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace SAPbobsCOM
 {
@@ -54,5 +58,83 @@ namespace SAPbobsCOM
         public Payments_Invoices Invoices => _invoices ?? (_invoices = new Payments_InvoicesNaSessao(this));
 
         public bool GetByKey(int docEntry) => Carregar(docEntry);
+
+        /// <summary>
+        /// The payment's header (OVPM, ORCT) under the next DocEntry and DocNum, its invoice lines (VPM2,
+        /// RCT2) and, with a bill of exchange, that bill (OBOE under the next BoeKey, status G, PmntNum the
+        /// payment), in one transaction; a field is written where the table has a column of its name.
+        /// </summary>
+        protected override int? Lancar()
+        {
+            var saida = _tipo.Equals(BoObjectTypes.oVendorPayments);
+            var (tabela, tabelaDasLinhas) = saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
+            var chave = BancoDaEmpresa.Proximo(Company, tabela, "DocEntry");
+            decimal Soma(string grupo, string campo) => Linhas(grupo).Sum(linha => Valor<decimal>(linha, campo));
+            var tipo = Texto(Campo("DocType"));
+            var pagamento = new Dictionary<string, object>(Valores.Cabecalho, StringComparer.OrdinalIgnoreCase)
+            {
+                ["DocEntry"] = chave,
+                ["DocNum"] = BancoDaEmpresa.Proximo(Company, tabela, "DocNum"),
+                ["ObjType"] = saida ? "46" : "24",
+                ["DocType"] = tipo == "rAccount" ? "A" : tipo == "rSupplier" ? "S" : "C",
+                ["DocDueDate"] = Campo("DueDate") ?? Campo("DocDate"),
+                ["DocCurr"] = Campo("DocCurrency"),
+                ["CashAcct"] = Campo("CashAccount"),
+                ["PrjCode"] = Campo("ProjectCode"),
+                ["BPLId"] = Campo("BPLID"),
+                ["JrnlMemo"] = Campo("JournalRemarks"),
+                ["Comments"] = Campo("Remarks"),
+                ["DocTotal"] = new[] { "CashSum", "TransferSum", "BillOfExchangeAmount" }.Sum(campo => Ler<decimal>(campo))
+                    + Soma("Payments_Checks", "CheckSum") + Soma("Payments_CreditCards", "CreditSum") + Soma("Payments_Accounts", "SumPaid"),
+                ["Canceled"] = "N",
+            };
+
+            var comandos = new List<(string, object[])>();
+            var boleto = Linhas("Payments_BillOfExchange").FirstOrDefault();
+            if (boleto != null)
+            {
+                var boeKey = BancoDaEmpresa.Proximo(Company, "OBOE", "BoeKey");
+                comandos.Add(BancoDaEmpresa.Inserir(Company, "OBOE", new Dictionary<string, object>(boleto, StringComparer.OrdinalIgnoreCase)
+                {
+                    ["BoeKey"] = boeKey,
+                    ["BoeNum"] = boeKey,
+                    ["BoeType"] = saida ? "O" : "I",
+                    ["BoeStatus"] = "G",
+                    ["PmntNum"] = chave,
+                    ["PmntDate"] = Campo("DocDate"),
+                    ["TaxDate"] = Campo("TaxDate") ?? Campo("DocDate"),
+                    ["CreateDate"] = DateTime.Today,
+                    ["DueDate"] = Campo(boleto, "BillOfExchangeDueDate"),
+                    ["BoeSum"] = Ler<decimal>(nameof(BillOfExchangeAmount)),
+                    ["BoeSumSC"] = Ler<decimal>(nameof(BillOfExchangeAmount)),
+                    ["CardCode"] = Campo("CardCode"),
+                    ["CardName"] = Campo("CardName"),
+                    ["BPLId"] = Campo("BPLID"),
+                    ["BPBankCod"] = Campo(boleto, "BPBankCode"),
+                    ["BPBankCtr"] = Campo(boleto, "BPBankCountry"),
+                    ["PayMethCod"] = Campo(boleto, "PaymentMethodCode"),
+                    ["Comments"] = Campo(boleto, "Remarks"),
+                }));
+                pagamento["BoeAbs"] = pagamento["BoeNum"] = boeKey;
+            }
+
+            comandos.Add(BancoDaEmpresa.Inserir(Company, tabela, pagamento));
+            comandos.AddRange(Linhas("Payments_Invoices").Select((fatura, linha) =>
+            {
+                var documento = Texto(Convert.ToInt32(Valor<BoRcptInvTypes>(fatura, "InvoiceType")));
+                return BancoDaEmpresa.Inserir(Company, tabelaDasLinhas, new Dictionary<string, object>(fatura, StringComparer.OrdinalIgnoreCase)
+                {
+                    ["DocNum"] = chave,
+                    ["InvoiceId"] = linha,
+                    ["InvType"] = documento,
+                    ["ObjType"] = documento,
+                    ["InstId"] = Campo(fatura, "InstallmentId"),
+                    ["AppliedSys"] = Campo(fatura, "SumApplied"),
+                    ["DcntSum"] = Campo(fatura, "TotalDiscount"),
+                });
+            }));
+            BancoDaEmpresa.Executar(Company, comandos.ToArray());
+            return chave;
+        }
     }
 }

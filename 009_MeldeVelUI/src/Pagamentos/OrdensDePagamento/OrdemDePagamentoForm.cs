@@ -616,7 +616,7 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             {
                 ContratoId = _contratoSelecionado?.Codigo ?? 0,
                 dataDaOrdemIni = (dataDaOrdemDeEdit.EditValue as DateTime?)?.Date,
-                dataDaOrdemFim = (dataDaOrdemAte.EditValue as DateTime?)?.Date,
+                dataDaOrdemFim = (dataDaOrdemAte.EditValue as DateTime?)?.LastHour(),
                 StatusIds = status == 0 ? new List<int>() : new List<int> { status },
                 PreencherCombo = true
             };

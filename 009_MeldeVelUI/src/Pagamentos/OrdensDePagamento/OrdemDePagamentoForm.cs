@@ -374,6 +374,8 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             KeyPress += OrdemDePagamentoForm_KeyPress;
             buttonLimparFiltro.Click += ButtonLimparFiltro_Click;
             buttonListar.Click += ButtonListar_Click;
+            cmdProcess.Click += CmdProcess_Click;
+            cmdSaveFile.Click += CmdSaveFile_Click;
             dataDaOrdemAte.KeyDown += LimparCampoData_KeyDown;
             dataDaOrdemDeEdit.KeyDown += LimparCampoData_KeyDown;
 
@@ -629,6 +631,67 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             grdTransacoesProcessadas.DataSource = new List<PagamentoDaOrdemDePagamento>();
             viewOrdemDePagamentoAbertas.BestFitColumns();
             viewOrdemDePagamentoProcessadas.BestFitColumns();
+        }
+
+        /// <summary>
+        /// Processes the checked open orders as 010's processarOrdemDePagamento does: the service
+        /// writes each order's remittance file (the online ones go to the bank's API).
+        /// </summary>
+        private void CmdProcess_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamentoProcessar, TipoDePermissaoEnum.Completa);
+                Cursor.Current = Cursors.WaitCursor;
+                var ordens = OrdensSelecionadas(viewOrdemDePagamentoAbertas, "processar");
+                var online = ordens.Where(o => o.TipoDePagamentoEnum == TipoDaOrdemDePagamentoEnum.InclusaoDePagamentoOnline).ToList();
+                if (ordens.Count > online.Count) _servicoDeOrdemDePagamento.Processar(ordens.Except(online).ToList(), _pastaAnterior);
+                if (online.Any()) _servicoDeOrdemDePagamento.ProcessarOnline(online);
+                ShowSucessfullMessage("Ordem(s) processada(s) com sucesso!");
+                ListarOrdens();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Saves the last file of each checked processed order, as 010's salvarArquivo does: into
+        /// the contract's remittance folder, or the folder chosen when the payment parameters allow
+        /// another (the service's rule; processing then takes that folder too).
+        /// </summary>
+        private void CmdSaveFile_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                _permissao.TemPermisssao(Seguranca.RemSaveFile, TipoDePermissaoEnum.SomenteLeitura);
+                var ordens = OrdensSelecionadas(viewOrdemDePagamentoProcessadas, "salvar");
+                if (_parametroDoPagamento.PermitirAlterarDiretorioRemessa)
+                {
+                    using var pasta = new FolderBrowserDialog { SelectedPath = _pastaAnterior };
+                    if (pasta.ShowDialog(this) != DialogResult.OK) return;
+                    _pastaAnterior = pasta.SelectedPath;
+                }
+                var arquivos = _servicoDeOrdemDePagamento.SalveUltimoArquivoGeradoEm(ordens, _pastaAnterior);
+                ShowSucessfullMessage($"Arquivo(s) salvo(s): {string.Join(", ", arquivos)}");
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
+        private static List<OrdemDePagamento> OrdensSelecionadas(GridView view, string acao)
+        {
+            var ordens = view.GetSelectedRows().Select(view.GetRow).OfType<OrdemDePagamento>().ToList();
+            if (!ordens.Any())
+                throw new Exception($"Nenhuma ordem de pagamento selecionada para {acao}");
+            return ordens;
         }
 
         /// <summary>

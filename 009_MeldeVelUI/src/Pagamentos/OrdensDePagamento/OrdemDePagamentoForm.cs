@@ -727,10 +727,9 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             if (!string.IsNullOrEmpty(mensagemParceiro))
                 throw new Exception(mensagemParceiro);
 
-            var mensagem = string.Empty;
-            _servicoDeOrdemDePagamento.GeraOrdemDePagamentosOuIncluiPagamentosNaOrdemSelecionada(somenteItens, boletosValidos ?? new List<Boleto>(),
-                transferenciasEntreContas, transferenciasParaClientes, somenteItens ? ordemSelecionada : null, ref mensagem, tipoDaOrdem);
-            ShowSucessfullMessage(string.IsNullOrEmpty(mensagem) ? "Operação realizada com sucesso." : mensagem);
+            var ordensGeradas = string.Empty;
+            ShowSucessfullMessage(_servicoDeOrdemDePagamento.GeraOrdemDePagamentosOuIncluiPagamentosNaOrdemSelecionada(somenteItens, boletosValidos ?? new List<Boleto>(),
+                transferenciasEntreContas, transferenciasParaClientes, somenteItens ? ordemSelecionada : null, ref ordensGeradas, tipoDaOrdem));
             ListarOrdens();
         }
 

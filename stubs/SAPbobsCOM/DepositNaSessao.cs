@@ -1,7 +1,7 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a deposit
 // (ODPS), kept in the session (ObjetoDoSap) under its AbsEntry; it needs its deposit account. A
-// connected session's Add writes the deposit and marks the vouchers it credits (Lancar), which the
-// add-on reads back; its journal entry is not rebuilt.
+// connected session's Add writes the deposit with its journal entry and marks the vouchers it credits
+// (Lancar), which the add-on reads back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,29 +57,64 @@ namespace SAPbobsCOM
         internal bool GetByKey(int absEntry) => Carregar(absEntry);
 
         /// <summary>
-        /// The deposit (ODPS) under the next DeposId, which is also its number, and the card vouchers
-        /// that it credits (OCRH by AbsId) deposited by it (Deposited Y, DepNum, DeposDate), in one
-        /// transaction.
+        /// The deposit (ODPS) under the next DeposId, which is also its number, with its journal entry
+        /// (TransAbs), and the card vouchers that it credits (OCRH by AbsId) deposited by it
+        /// (Deposited Y, DepNum, DeposDate), in one transaction.
         /// </summary>
         protected override int? Lancar()
         {
             var chave = BancoDaEmpresa.Proximo(Company, "ODPS", "DeposId");
-            var comandos = new List<(string, object[])>
+            var comandos = new List<(string, object[])>();
+            var lancamento = Lancamento(chave, comandos);
+            comandos.Add(BancoDaEmpresa.Inserir(Company, "ODPS", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
             {
-                BancoDaEmpresa.Inserir(Company, "ODPS", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
-                {
-                    ["DeposId"] = chave,
-                    ["DeposNum"] = chave,
-                    ["DeposType"] = DepositType == BoDepositTypeEnum.dtCredit ? "V" : null,
-                    ["DeposDate"] = Campo(nameof(DepositDate)),
-                    ["BanckAcct"] = DepositAccount,
-                    ["Memo"] = JournalRemarks,
-                }),
-            };
+                ["DeposId"] = chave,
+                ["DeposNum"] = chave,
+                ["DeposType"] = DepositType == BoDepositTypeEnum.dtCredit ? "V" : null,
+                ["DeposDate"] = Campo(nameof(DepositDate)),
+                ["BanckAcct"] = DepositAccount,
+                ["Memo"] = JournalRemarks,
+                ["TransAbs"] = lancamento,
+            }));
             comandos.AddRange(Linhas("Credits").Select(credito => ("UPDATE \"OCRH\" SET \"Deposited\" = 'Y', \"DepNum\" = ?, \"DeposDate\" = ? WHERE \"AbsId\" = ?",
                 new object[] { chave, DepositDate, Valor<int>(credito, "AbsId") })));
             BancoDaEmpresa.Executar(Company, comandos.ToArray());
             return chave;
+        }
+
+        /// <summary>
+        /// The deposit's journal entry (a JournalEntriesNaSessao of the deposit, type 25, whose rows
+        /// join the deposit's commands) on the deposit date, as SAP posts it: the deposit account
+        /// debited with the vouchers' total less the commission, the commission account with the
+        /// commission, and the account that each voucher's receipt line debited (RCT3's CreditAcct)
+        /// credited with its vouchers' sum, each line in the deposit's branch; gives its TransId.
+        /// </summary>
+        private int Lancamento(int chave, List<(string, object[])> comandos)
+        {
+            var cartoes = Linhas("Credits").SelectMany(credito => BancoDaEmpresa.Consultar(Company,
+                    "SELECT r.\"CreditAcct\", h.\"CreditSum\" FROM \"OCRH\" h JOIN \"RCT3\" r ON r.\"DocNum\" = h.\"RctAbs\" AND r.\"LineID\" = h.\"RcptLineId\" WHERE h.\"AbsId\" = ?",
+                    Valor<int>(credito, "AbsId")).Linhas)
+                .GroupBy(linha => Convert.ToString(linha[0]), linha => Convert.ToDouble(linha[1]))
+                .ToList();
+            var lancamento = new JournalEntriesNaSessao(Company, BoObjectTypes.oJournalEntries) { Documento = ("25", chave, comandos) };
+            lancamento.ReferenceDate = lancamento.TaxDate = lancamento.DueDate = DepositDate;
+            lancamento.Memo = JournalRemarks;
+            void Linha(string conta, double debito, double credito)
+            {
+                lancamento.Lines.Add();
+                lancamento.Lines.AccountCode = conta;
+                lancamento.Lines.Debit = debito;
+                lancamento.Lines.Credit = credito;
+                if (BPLID > 0)
+                    lancamento.Lines.BPLID = BPLID;
+            }
+
+            Linha(DepositAccount, cartoes.Sum(cartao => cartao.Sum()) - Commission, 0);
+            if (Commission != 0)
+                Linha(CommissionAccount, Commission, 0);
+            cartoes.ForEach(cartao => Linha(cartao.Key, 0, cartao.Sum()));
+            lancamento.Add();
+            return Convert.ToInt32(Company.GetNewObjectKey());
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a journal
 // entry (OJDT / JDT1), kept in the session (ObjetoDoSap) under its JdtNum; it needs a line with an
-// account. A connected session's Add writes its rows, which the add-on reads back (Lancar).
+// account. A connected session's Add writes its rows, which the add-on reads back (Lancar): a manual
+// entry's alone, a document's entry (a deposit's: DepositNaSessao) in the document's transaction.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,12 @@ namespace SAPbobsCOM
         protected override string CampoObrigatorio => "JournalEntries_Lines.AccountCode";
 
         protected override string CampoDaChave => "JdtNum";
+
+        /// <summary>
+        /// The document that posts the entry (its type and key) and the commands of its transaction,
+        /// which the entry's rows join; none for a manual entry.
+        /// </summary>
+        internal (string Tipo, int Chave, List<(string, object[])> Comandos)? Documento { get; set; }
 
         public string Reference { get => Ler<string>(); set => Gravar(value); }
 
@@ -42,17 +49,21 @@ namespace SAPbobsCOM
         public bool GetByKey(int transId) => Carregar(transId);
 
         /// <summary>
-        /// The entry's header (OJDT) under the next TransId and Number, a manual entry (TransType 30) of
-        /// its debits' total, and its lines (JDT1, Line_ID from 0, each open for its whole debit or
-        /// credit and in no external reconciliation), in one transaction; a field is written where the
-        /// table has a column of its name, the dates not given default to the header's (its document
-        /// date to its posting date).
+        /// The entry's header (OJDT) under the next TransId and Number, a manual entry (TransType 30) or
+        /// its document's (TransType, CreatedBy and BaseRef the document's type and key) of its debits'
+        /// total, and its lines (JDT1, Line_ID from 0, each open for its whole debit or credit and in no
+        /// external reconciliation), in one transaction (the document's, when it has one); a field is
+        /// written where the table has a column of its name, the dates not given default to the
+        /// header's (its document date to its posting date).
         /// </summary>
         protected override int? Lancar()
         {
             var chave = BancoDaEmpresa.Proximo(Company, "OJDT", "TransId");
             var numero = BancoDaEmpresa.Proximo(Company, "OJDT", "Number");
             var linhas = Linhas("JournalEntries_Lines");
+            var tipo = Documento?.Tipo ?? "30";
+            var documento = Documento?.Chave ?? chave;
+            var referencia = Documento?.Chave ?? numero;
             var comandos = new List<(string, object[])>
             {
                 BancoDaEmpresa.Inserir(Company, "OJDT", new Dictionary<string, object>(Valores.Cabecalho, StringComparer.OrdinalIgnoreCase)
@@ -60,9 +71,9 @@ namespace SAPbobsCOM
                     ["TransId"] = chave,
                     ["Number"] = numero,
                     ["ObjType"] = "30",
-                    ["TransType"] = "30",
-                    ["CreatedBy"] = chave,
-                    ["BaseRef"] = numero,
+                    ["TransType"] = tipo,
+                    ["CreatedBy"] = documento,
+                    ["BaseRef"] = referencia,
                     ["RefDate"] = Campo("ReferenceDate"),
                     ["TaxDate"] = Campo("TaxDate") ?? Campo("ReferenceDate"),
                     ["Ref1"] = Campo("Reference"),
@@ -77,9 +88,9 @@ namespace SAPbobsCOM
                 ["TransId"] = chave,
                 ["Line_ID"] = i,
                 ["ObjType"] = "30",
-                ["TransType"] = "30",
-                ["CreatedBy"] = chave,
-                ["BaseRef"] = numero,
+                ["TransType"] = tipo,
+                ["CreatedBy"] = documento,
+                ["BaseRef"] = referencia,
                 ["Account"] = Campo(linha, "AccountCode"),
                 ["ShortName"] = Campo(linha, "ShortName") ?? Campo(linha, "AccountCode"),
                 ["ContraAct"] = Campo(linha, "ContraAccount"),
@@ -103,7 +114,10 @@ namespace SAPbobsCOM
                 ["Ref3Line"] = Campo(linha, "AdditionalReference"),
                 ["ExtrMatch"] = 0,
             })));
-            BancoDaEmpresa.Executar(Company, comandos.ToArray());
+            if (Documento == null)
+                BancoDaEmpresa.Executar(Company, comandos.ToArray());
+            else
+                Documento.Value.Comandos.AddRange(comandos);
             return chave;
         }
     }

@@ -222,7 +222,8 @@ CALL pg_temp.tabela('OJDT', 'BaseRef varchar(11), BatchNum integer, BtfStatus va
   DataSource varchar(1), DueDate timestamp, LocTotal numeric(19,6), Memo varchar(50), Number integer,
   ObjType integer, Project varchar(100), Ref1 varchar(11), RefDate timestamp, StornoToTr integer,
   TaxDate timestamp, TransCode varchar(20), TransCurr varchar(255), TransId integer, TransRate numeric(19,6),
-  TransType varchar(20), SeriesStr varchar(3), UserSign smallint, VersionNum bigint, AtcEntry integer');
+  TransType varchar(20), SeriesStr varchar(3), UserSign smallint, VersionNum bigint, AtcEntry integer,
+  OrignCurr varchar(3)');
 CALL pg_temp.tabela('OMTH', 'MatchNum integer, MthAcctCod varchar(15)');
 CALL pg_temp.tabela('ONFM', 'AbsEntry integer, NfmCode varchar(20), NfmDescrip varchar(254),
   NfmName varchar(100)');

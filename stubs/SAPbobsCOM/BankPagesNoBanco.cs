@@ -2,8 +2,8 @@
 // an account's bank statement, a row of OBNK in the company's database (BancoDaEmpresa), as SAP writes
 // it: Add gives the line the account's next Sequence and the next VisOrder of its statement, with the
 // account's name (OACT) and no reconciliation (BankMatch 0); it needs its account. GetByKey reads the row
-// of the account and sequence and Remove deletes the row read. A refusal returns a non-zero code and
-// sets the company's last error.
+// of the account and sequence and Remove deletes the row read. The Service Layer stand-in's posted
+// BankPages are written here too. A refusal returns a non-zero code and sets the company's last error.
 using System;
 using System.Collections.Generic;
 using System.Linq;

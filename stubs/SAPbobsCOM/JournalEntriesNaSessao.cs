@@ -1,7 +1,8 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a journal
 // entry (OJDT / JDT1), kept in the session (ObjetoDoSap) under its JdtNum; it needs a line with an
 // account. A connected session's Add writes its rows, which the add-on reads back (Lancar): a manual
-// entry's alone, a document's entry (a deposit's: DepositNaSessao) in the document's transaction.
+// entry's alone (the Service Layer stand-in's posted JournalEntries too), a document's entry (a
+// deposit's: DepositNaSessao) in the document's transaction.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +61,7 @@ namespace SAPbobsCOM
         {
             var chave = BancoDaEmpresa.Proximo(Company, "OJDT", "TransId");
             var numero = BancoDaEmpresa.Proximo(Company, "OJDT", "Number");
+            Gravar(numero, "Number"); // the entry keeps its number (the Service Layer stand-in answers it)
             var linhas = Linhas("JournalEntries_Lines");
             var tipo = Documento?.Tipo ?? "30";
             var documento = Documento?.Chave ?? chave;

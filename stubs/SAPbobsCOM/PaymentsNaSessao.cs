@@ -1,8 +1,9 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): an
 // incoming or outgoing payment (ORCT / OVPM), kept in the session (ObjetoDoSap); it needs its
 // partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount). A
-// connected session's Add writes the rows that the add-on reads back, as the Service Layer stand-in
-// writes a posted payment (Lancar); SAP's own posting (journal entry, balances) is not rebuilt.
+// connected session's Add writes the rows that the add-on reads back (Lancar), the only writer of
+// them: the Service Layer stand-in hands its posted VendorPayments and IncomingPayments on to it;
+// SAP's own posting (journal entry, balances) is not rebuilt.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,12 +70,12 @@ namespace SAPbobsCOM
             var saida = _tipo.Equals(BoObjectTypes.oVendorPayments);
             var (tabela, tabelaDasLinhas) = saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
             var chave = BancoDaEmpresa.Proximo(Company, tabela, "DocEntry");
+            Gravar(BancoDaEmpresa.Proximo(Company, tabela, "DocNum"), "DocNum"); // the payment keeps its number (the Service Layer stand-in answers it)
             decimal Soma(string grupo, string campo) => Linhas(grupo).Sum(linha => Valor<decimal>(linha, campo));
             var tipo = Texto(Campo("DocType"));
             var pagamento = new Dictionary<string, object>(Valores.Cabecalho, StringComparer.OrdinalIgnoreCase)
             {
                 ["DocEntry"] = chave,
-                ["DocNum"] = BancoDaEmpresa.Proximo(Company, tabela, "DocNum"),
                 ["ObjType"] = saida ? "46" : "24",
                 ["DocType"] = tipo == "rAccount" ? "A" : tipo == "rSupplier" ? "S" : "C",
                 ["DocDueDate"] = Campo("DueDate") ?? Campo("DocDate"),

@@ -1,297 +1,104 @@
 // Stand-in for the SAP Business One Service Layer (see ServidorServiceLayer.cs): the objects that 010's
-// jobs post. SAP's own posting (the payments' journal entries, balances, checks) is not rebuilt: each post
-// answers the new object's keys and writes the rows that the add-on reads back, in the session's company,
-// in one transaction:
-// - POST VendorPayments, IncomingPayments: the payment's header (OVPM, ORCT) under the next DocEntry and
-//   DocNum, its invoice lines (PaymentInvoices: VPM2, RCT2) and, with a BillOfExchange, that bill of
-//   exchange (OBOE under the next BoeKey, status G, PmntNum the payment); answered with DocEntry, DocNum;
-// - POST BankPages: a line of the account's statement (OBNK) under the account's next Sequence; answered
-//   with AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads);
-// - POST JournalEntries: a manual journal entry (OJDT under the next TransId and Number, type 30) with its
-//   lines (JournalEntryLines: JDT1, numbered from 0, open for their whole debit or credit); answered with
-//   JdtNum (the TransId, which 004's TodosOsLancamentoContabilDoSapSl reads) and Number.
-// A property is written where the table has its column (the company's tables hold the columns that the
-// programs read); the U_ fields keep their names.
+// jobs post. Each post is handed on to the DI API stand-in's business object (stubs/SAPbobsCOM), in a
+// session of its own connected to the company, as a user field is (CriarCampo); that object writes the
+// rows that the add-on reads back and gives the keys that the post answers:
+// - POST VendorPayments, IncomingPayments: a payment (PaymentsNaSessao: OVPM or ORCT, its invoice lines
+//   in VPM2 or RCT2, its bill of exchange in OBOE); answered with DocEntry and DocNum;
+// - POST JournalEntries: a manual journal entry (JournalEntriesNaSessao: OJDT and its lines in JDT1);
+//   answered with JdtNum (the TransId, which 004's TodosOsLancamentoContabilDoSapSl reads) and Number;
+// - POST BankPages: a line of the account's statement (BankPagesNoBanco: OBNK); answered with
+//   AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads).
+// The body's properties are the DI object's fields by the same names (CardCode, DocDate, DocType
+// rSupplier, InvoiceType it_Invoice, U_...); its collections are the object's line groups under their
+// DI API names (GruposDoDi). The Service Layer's own rules, which the DI API's objects have not, are
+// kept here (RegrasDoServiceLayer). A refused post answers the DI object's error.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text.Json;
-using Sap.Data.Hana;
+using SAPbobsCOM;
 
 namespace ServiceLayer
 {
     public sealed partial class ServidorServiceLayer
     {
-        // The Service Layer's names of the payments' documents and their object codes.
-        private static readonly Dictionary<string, string> TiposDeDocumento = new Dictionary<string, string>
+        // The DI API's object that each posted entity is.
+        private static readonly Dictionary<string, BoObjectTypes> ObjetosDoDi = new Dictionary<string, BoObjectTypes>
         {
-            ["it_Invoice"] = "13", ["it_CredItnote"] = "14", ["it_DownPayment"] = "203", ["it_PurchaseInvoice"] = "18",
-            ["it_PurchaseCreditNote"] = "19", ["it_PurchaseDownPayment"] = "204", ["it_JournalEntry"] = "30"
+            ["VendorPayments"] = BoObjectTypes.oVendorPayments, ["IncomingPayments"] = BoObjectTypes.oIncomingPayments,
+            ["JournalEntries"] = BoObjectTypes.oJournalEntries, ["BankPages"] = BoObjectTypes.oBankPages
+        };
+
+        // The Service Layer's collections under the DI API's names of the objects' line groups.
+        private static readonly Dictionary<string, string> GruposDoDi = new Dictionary<string, string>
+        {
+            ["PaymentInvoices"] = "Payments_Invoices", ["PaymentChecks"] = "Payments_Checks", ["PaymentCreditCards"] = "Payments_CreditCards",
+            ["PaymentAccounts"] = "Payments_Accounts", ["BillOfExchange"] = "Payments_BillOfExchange", ["JournalEntryLines"] = "JournalEntries_Lines"
         };
 
         private (HttpStatusCode, object) Lancar(string recurso, HttpListenerRequest pedido, string empresa)
         {
-            var corpo = Corpo(pedido);
-            using (var banco = new Tabelas(_conexao, empresa))
-            {
-                var resposta = recurso == "BankPages" ? LancarExtrato(banco, corpo)
-                    : recurso == "JournalEntries" ? LancarLancamentoContabil(banco, corpo) : LancarPagamento(banco, recurso, corpo);
-                banco.Confirmar();
-                return (HttpStatusCode.Created, resposta);
-            }
+            var company = Conectar(empresa);
+            var objeto = (ObjetoDoSap)company.GetBusinessObject(ObjetosDoDi[recurso]);
+            foreach (var campo in Corpo(pedido))
+                if (campo.Value.ValueKind == JsonValueKind.Array || campo.Value.ValueKind == JsonValueKind.Object)
+                    objeto.Valores.Grupos[GruposDoDi.TryGetValue(campo.Key, out var grupo) ? grupo : campo.Key] =
+                        (campo.Value.ValueKind == JsonValueKind.Array ? campo.Value.EnumerateArray().ToList() : new List<JsonElement> { campo.Value })
+                        .Select(Campos).ToList();
+                else
+                    objeto.Valores.Cabecalho[campo.Key] = ValorDoCampo(campo.Value);
+            RegrasDoServiceLayer(recurso, objeto.Valores);
+
+            var extrato = objeto as BankPages;
+            if ((extrato?.Add() ?? objeto.Add()) != 0)
+                return Erro(HttpStatusCode.BadRequest, company.GetLastErrorDescription());
+            var chaves = objeto.Valores.Cabecalho;
+            return (HttpStatusCode.Created, extrato != null ? new { extrato.AccountCode, extrato.Sequence, BankCode = extrato.Sequence }
+                : recurso == "JournalEntries" ? new { JdtNum = chaves["JdtNum"], Number = chaves["Number"] }
+                : (object)new { DocEntry = chaves["DocEntry"], DocNum = chaves["DocNum"] });
         }
-
-        private static object LancarPagamento(Tabelas banco, string recurso, Dictionary<string, JsonElement> corpo)
-        {
-            var saida = recurso == "VendorPayments";
-            var (cabecalho, linhas) = saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
-            var chave = banco.Proximo(cabecalho, "DocEntry");
-            var numero = banco.Proximo(cabecalho, "DocNum");
-            var valor = Valor(corpo);
-            var total = new[] { "CashSum", "TransferSum", "BillOfExchangeAmount" }.Sum(c => Numero(valor(c)))
-                        + Itens(corpo, "PaymentChecks").Sum(c => Numero(Valor(c)("CheckSum")))
-                        + Itens(corpo, "PaymentCreditCards").Sum(c => Numero(Valor(c)("CreditSum")))
-                        + Itens(corpo, "PaymentAccounts").Sum(c => Numero(Valor(c)("SumPaid")));
-            var tipo = valor("DocType");
-
-            var colunas = Campos(corpo);
-            colunas["DocEntry"] = chave;
-            colunas["DocNum"] = numero;
-            colunas["ObjType"] = saida ? "46" : "24";
-            colunas["DocType"] = tipo == "rAccount" ? "A" : tipo == "rSupplier" ? "S" : "C";
-            colunas["DocDueDate"] = Data(valor("DueDate") ?? valor("DocDate"));
-            colunas["DocCurr"] = valor("DocCurrency");
-            colunas["CashAcct"] = valor("CashAccount");
-            colunas["PrjCode"] = valor("ProjectCode");
-            colunas["BPLId"] = Inteiro(valor("BPLID"));
-            colunas["JrnlMemo"] = valor("JournalRemarks");
-            colunas["Comments"] = valor("Remarks");
-            colunas["DocTotal"] = total;
-            colunas["Canceled"] = "N";
-
-            var boleto = corpo.TryGetValue("BillOfExchange", out var b) && b.ValueKind == JsonValueKind.Object
-                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(b.GetRawText()) : null;
-            if (boleto != null)
-            {
-                var doBoleto = Valor(boleto);
-                var boeKey = banco.Proximo("OBOE", "BoeKey");
-                var colunasDoBoleto = Campos(boleto);
-                colunasDoBoleto["BoeKey"] = boeKey;
-                colunasDoBoleto["BoeNum"] = boeKey;
-                colunasDoBoleto["BoeType"] = saida ? "O" : "I";
-                colunasDoBoleto["BoeStatus"] = "G";
-                colunasDoBoleto["PmntNum"] = chave;
-                colunasDoBoleto["PmntDate"] = Data(valor("DocDate"));
-                colunasDoBoleto["TaxDate"] = Data(valor("TaxDate") ?? valor("DocDate"));
-                colunasDoBoleto["CreateDate"] = DateTime.Today;
-                colunasDoBoleto["DueDate"] = Data(doBoleto("BillOfExchangeDueDate"));
-                colunasDoBoleto["BoeSum"] = colunasDoBoleto["BoeSumSC"] = Numero(valor("BillOfExchangeAmount"));
-                colunasDoBoleto["CardCode"] = valor("CardCode");
-                colunasDoBoleto["CardName"] = valor("CardName");
-                colunasDoBoleto["BPLId"] = Inteiro(valor("BPLID"));
-                colunasDoBoleto["BPBankCod"] = doBoleto("BPBankCode");
-                colunasDoBoleto["BPBankAct"] = doBoleto("BPBankAct");
-                colunasDoBoleto["BPBankCtr"] = doBoleto("BPBankCountry");
-                colunasDoBoleto["PayMethCod"] = doBoleto("PaymentMethodCode");
-                colunasDoBoleto["Comments"] = doBoleto("Remarks");
-                banco.Inserir("OBOE", colunasDoBoleto);
-                colunas["BoeAbs"] = boeKey;
-                colunas["BoeNum"] = boeKey;
-            }
-
-            banco.Inserir(cabecalho, colunas);
-            var linha = 0;
-            foreach (var fatura in Itens(corpo, "PaymentInvoices"))
-            {
-                var daFatura = Valor(fatura);
-                var colunasDaLinha = Campos(fatura);
-                colunasDaLinha["DocNum"] = chave;
-                colunasDaLinha["InvoiceId"] = linha++;
-                colunasDaLinha["DocEntry"] = Numero(daFatura("DocEntry"));
-                colunasDaLinha["InvType"] = TiposDeDocumento.TryGetValue(daFatura("InvoiceType") ?? string.Empty, out var objeto) ? objeto : daFatura("InvoiceType");
-                colunasDaLinha["ObjType"] = colunasDaLinha["InvType"];
-                colunasDaLinha["InstId"] = Inteiro(daFatura("InstallmentId"));
-                colunasDaLinha["DocLine"] = Inteiro(daFatura("DocLine"));
-                colunasDaLinha["SumApplied"] = colunasDaLinha["AppliedSys"] = Numero(daFatura("SumApplied"));
-                colunasDaLinha["DcntSum"] = Numero(daFatura("TotalDiscount"));
-                banco.Inserir(linhas, colunasDaLinha);
-            }
-
-            return new { DocEntry = chave, DocNum = numero };
-        }
-
-        private static object LancarExtrato(Tabelas banco, Dictionary<string, JsonElement> corpo)
-        {
-            var valor = Valor(corpo);
-            var conta = valor("AccountCode");
-            var sequencia = banco.Proximo("OBNK", "Sequence", "AcctCode", conta);
-            banco.Inserir("OBNK", new Dictionary<string, object>
-            {
-                ["AcctCode"] = conta,
-                ["Sequence"] = sequencia,
-                ["VisOrder"] = sequencia,
-                ["Ref"] = valor("Reference"),
-                ["ExternCode"] = valor("ExternalCode"),
-                ["DueDate"] = Data(valor("DueDate")),
-                ["StatemNo"] = Inteiro(valor("StatementNumber")),
-                ["DocNum"] = valor("InvoiceNumberEx"),
-                ["DebAmount"] = Numero(valor("DebitAmount")),
-                ["CredAmnt"] = Numero(valor("CreditAmount")),
-                ["Memo"] = valor("Memo"),
-                ["CardCode"] = valor("BPCode"),
-                ["BankMatch"] = 0
-            });
-            return new { AccountCode = conta, Sequence = sequencia, BankCode = sequencia };
-        }
-
-        private static object LancarLancamentoContabil(Tabelas banco, Dictionary<string, JsonElement> corpo)
-        {
-            var transacao = banco.Proximo("OJDT", "TransId");
-            var numero = banco.Proximo("OJDT", "Number");
-            var valor = Valor(corpo);
-            var linhas = Itens(corpo, "JournalEntryLines").ToList();
-
-            // A date left empty (0001-01-01, as the add-on sends one it did not set) is the posting date.
-            var lancamento = Data(valor("ReferenceDate"));
-            object DataOuLancamento(string texto) => Data(texto) is DateTime data && data > DateTime.MinValue ? data : lancamento;
-
-            var colunas = Campos(corpo);
-            colunas["TransId"] = transacao;
-            colunas["Number"] = numero;
-            colunas["ObjType"] = 30;
-            colunas["TransType"] = "30";
-            colunas["RefDate"] = lancamento;
-            colunas["TaxDate"] = DataOuLancamento(valor("TaxDate"));
-            colunas["DueDate"] = DataOuLancamento(valor("DueDate"));
-            colunas["Ref1"] = valor("Reference");
-            colunas["Project"] = valor("ProjectCode");
-            colunas["TransCode"] = valor("TransactionCode");
-            colunas["AtcEntry"] = Inteiro(valor("AttachmentEntry"));
-            colunas["LocTotal"] = linhas.Sum(l => Numero(Valor(l)("Debit")));
-            colunas["BtfStatus"] = "O";
-            banco.Inserir("OJDT", colunas);
-
-            var linhaId = 0;
-            foreach (var linha in linhas)
-            {
-                var daLinha = Valor(linha);
-                var colunasDaLinha = Campos(linha);
-                var debito = Numero(daLinha("Debit"));
-                colunasDaLinha["TransId"] = transacao;
-                colunasDaLinha["Line_ID"] = linhaId++;
-                colunasDaLinha["ObjType"] = 30;
-                colunasDaLinha["TransType"] = "30";
-                colunasDaLinha["Account"] = daLinha("AccountCode");
-                colunasDaLinha["ShortName"] = daLinha("ShortName") ?? daLinha("AccountCode");
-                colunasDaLinha["ContraAct"] = daLinha("ContraAccount");
-                colunasDaLinha["Debit"] = colunasDaLinha["BalDueDeb"] = debito;
-                colunasDaLinha["Credit"] = colunasDaLinha["BalDueCred"] = Numero(daLinha("Credit"));
-                colunasDaLinha["DebCred"] = debito > 0 ? "D" : "C";
-                colunasDaLinha["RefDate"] = DataOuLancamento(daLinha("ReferenceDate1"));
-                colunasDaLinha["TaxDate"] = DataOuLancamento(daLinha("TaxDate"));
-                colunasDaLinha["DueDate"] = DataOuLancamento(daLinha("DueDate"));
-                colunasDaLinha["Project"] = daLinha("ProjectCode");
-                colunasDaLinha["ProfitCode"] = daLinha("CostingCode");
-                for (var dimensao = 2; dimensao <= 5; dimensao++)
-                    colunasDaLinha["OcrCode" + dimensao] = daLinha("CostingCode" + dimensao);
-                colunasDaLinha["BPLId"] = Inteiro(daLinha("BPLID"));
-                colunasDaLinha["ExtrMatch"] = 0;
-                banco.Inserir("JDT1", colunasDaLinha);
-            }
-
-            return new { JdtNum = transacao, Number = numero };
-        }
-
-        private static Func<string, string> Valor(Dictionary<string, JsonElement> corpo) =>
-            nome => corpo.TryGetValue(nome, out var valor) && valor.ValueKind != JsonValueKind.Null ? valor.ToString() : null;
-
-        private static decimal Numero(string texto) =>
-            decimal.TryParse(texto, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var numero) ? numero : 0;
-
-        private static object Inteiro(string texto) => texto == null ? (object)null : Numero(texto);
-
-        private static object Data(string texto) =>
-            DateTime.TryParseExact(texto, new[] { "yyyy-MM-dd", "yyyy-MM-ddTHH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture,
-                System.Globalization.DateTimeStyles.None, out var data) ? data : (object)null;
-
-        private static IEnumerable<Dictionary<string, JsonElement>> Itens(Dictionary<string, JsonElement> corpo, string nome) =>
-            corpo.TryGetValue(nome, out var itens) && itens.ValueKind == JsonValueKind.Array
-                ? itens.EnumerateArray().Select(i => JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(i.GetRawText()))
-                : Enumerable.Empty<Dictionary<string, JsonElement>>();
-
-        // The properties that are the table's columns by their own names (CardCode, DocDate, U_...).
-        private static Dictionary<string, object> Campos(Dictionary<string, JsonElement> corpo) =>
-            corpo.Where(c => c.Value.ValueKind != JsonValueKind.Object && c.Value.ValueKind != JsonValueKind.Array)
-                .ToDictionary(c => c.Key, c => c.Value.ValueKind == JsonValueKind.Null ? null
-                    : c.Value.ValueKind == JsonValueKind.Number ? Numero(c.Value.ToString())
-                    : Data(c.Value.ToString()) ?? c.Value.ToString(), StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
-        /// The company's tables in the post's transaction, on a connection of its own; what Confirmar
-        /// does not commit is rolled back.
+        /// What the Service Layer does for a post and the DI API's objects do not: a paid document's
+        /// discount not sent is 0 (DcntSum); a journal entry is posted open (BtfStatus O), and its dates
+        /// sent empty (0001-01-01, as the add-on sends a date it did not set) or not sent, on the entry
+        /// (TaxDate, DueDate) or its lines (ReferenceDate1, TaxDate, DueDate), are its posting date
+        /// (ReferenceDate).
         /// </summary>
-        private sealed class Tabelas : IDisposable
+        private static void RegrasDoServiceLayer(string recurso, ValoresDoObjeto valores)
         {
-            private readonly HanaConnection _conexao;
-            private readonly HanaTransaction _transacao;
+            List<Dictionary<string, object>> Linhas(string grupo) => valores.Grupos.TryGetValue(grupo, out var linhas) ? linhas : new List<Dictionary<string, object>>();
+            foreach (var documento in Linhas("Payments_Invoices"))
+                documento["TotalDiscount"] = ObjetoDoSap.Campo(documento, "TotalDiscount") ?? 0m;
+            if (recurso != "JournalEntries")
+                return;
 
-            public Tabelas(string conexao, string empresa)
+            var lancamento = ObjetoDoSap.Campo(valores.Cabecalho, "ReferenceDate");
+            void Datar(Dictionary<string, object> campos, params string[] nomes)
             {
-                _conexao = new HanaConnection(conexao);
-                try
-                {
-                    _conexao.Open();
-                    _conexao.ChangeDatabase(empresa);
-                    _transacao = _conexao.BeginTransaction();
-                }
-                catch
-                {
-                    _conexao.Dispose();
-                    throw;
-                }
+                foreach (var nome in nomes)
+                    if (!(ObjetoDoSap.Campo(campos, nome) is DateTime data && data > DateTime.MinValue))
+                        campos[nome] = lancamento;
             }
 
-            public void Confirmar() => _transacao.Commit();
-
-            public void Dispose()
-            {
-                _transacao.Dispose();
-                _conexao.Dispose();
-            }
-
-            private HanaCommand Comando(string sql, params object[] valores)
-            {
-                var comando = _conexao.CreateCommand();
-                comando.Transaction = _transacao;
-                comando.CommandText = sql;
-                foreach (var valor in valores)
-                    comando.Parameters.Add(new HanaParameter { Value = valor ?? DBNull.Value });
-                return comando;
-            }
-
-            public object Executar(string sql, params object[] valores)
-            {
-                using (var comando = Comando(sql, valores))
-                    return comando.ExecuteScalar();
-            }
-
-            public int Proximo(string tabela, string coluna, string filtro = null, object valor = null) =>
-                Convert.ToInt32(filtro == null ? Executar($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"")
-                    : Executar($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\" WHERE \"{filtro}\" = ?", valor)) + 1;
-
-            public void Inserir(string tabela, Dictionary<string, object> valores)
-            {
-                List<string> colunas;
-                using (var comando = Comando($"SELECT * FROM \"{tabela}\" WHERE 1 = 0"))
-                using (var leitor = comando.ExecuteReader())
-                    colunas = Enumerable.Range(0, leitor.FieldCount).Select(leitor.GetName).ToList();
-
-                var usadas = colunas.Where(c => valores.ContainsKey(c) && valores[c] != null).ToList();
-                var sql = $"INSERT INTO \"{tabela}\" ({string.Join(", ", usadas.Select(c => $"\"{c}\""))}) VALUES ({string.Join(", ", usadas.Select(_ => "?"))})";
-                using (var comando = Comando(sql, usadas.Select(c => valores[c]).ToArray()))
-                    comando.ExecuteNonQuery();
-            }
+            Datar(valores.Cabecalho, "TaxDate", "DueDate");
+            foreach (var linha in Linhas("JournalEntries_Lines"))
+                Datar(linha, "ReferenceDate1", "TaxDate", "DueDate");
+            valores.Cabecalho["BtfStatus"] = "O";
         }
+
+        // A line's fields (its nested collections aside), each as ValorDoCampo gives it.
+        private static Dictionary<string, object> Campos(JsonElement linha) =>
+            linha.EnumerateObject().Where(c => c.Value.ValueKind != JsonValueKind.Object && c.Value.ValueKind != JsonValueKind.Array)
+                .ToDictionary(c => c.Name, c => ValorDoCampo(c.Value), StringComparer.OrdinalIgnoreCase);
+
+        // A property's value as the DI object holds it: a number as decimal, a date (yyyy-MM-dd, with or
+        // without its time) as DateTime, the rest as its text.
+        private static object ValorDoCampo(JsonElement valor) =>
+            valor.ValueKind == JsonValueKind.Null ? null
+                : valor.ValueKind == JsonValueKind.Number ? decimal.Parse(valor.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture)
+                : DateTime.TryParseExact(valor.ToString(), new[] { "yyyy-MM-dd", "yyyy-MM-ddTHH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture,
+                    System.Globalization.DateTimeStyles.None, out var data) ? data : (object)valor.ToString();
     }
 }

@@ -15,8 +15,8 @@
 // - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
 //   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
 // - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it;
-// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries: the objects that 010's jobs post
-//   (ServidorServiceLayer.Lancamentos.cs).
+// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries: the objects that 010's jobs post,
+//   handed on to the DI API stand-in's objects, which write their rows (ServidorServiceLayer.Lancamentos.cs).
 // Anything else answers SAP's error answer (404).
 using System;
 using System.Collections.Concurrent;
@@ -214,13 +214,22 @@ namespace ServiceLayer
         }
 
         /// <summary>
-        /// A user field is made by the DI API stand-in, connected to the company as a session of its own.
+        /// A session of the DI API stand-in of its own, connected to the company.
         /// </summary>
-        private (HttpStatusCode, object) CriarCampo(string empresa, Func<string, string> texto)
+        private SAPbobsCOM.Company Conectar(string empresa)
         {
             var partes = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = _conexao };
             var company = new SAPbobsCOM.Company { Server = (string)partes["SERVERNODE"], DbUserName = (string)partes["UID"], DbPassword = (string)partes["PWD"], CompanyDB = empresa, UserName = "ServiceLayer" };
             company.Connect();
+            return company;
+        }
+
+        /// <summary>
+        /// A user field is made by the DI API stand-in.
+        /// </summary>
+        private (HttpStatusCode, object) CriarCampo(string empresa, Func<string, string> texto)
+        {
+            var company = Conectar(empresa);
             var campo = (SAPbobsCOM.UserFieldsMD)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
             campo.TableName = texto("TableName");
             campo.Name = texto("Name");
@@ -242,6 +251,9 @@ namespace ServiceLayer
                 return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(leitor.ReadToEnd());
         }
 
+        private static Func<string, string> Valor(Dictionary<string, JsonElement> corpo) =>
+            nome => corpo.TryGetValue(nome, out var valor) && valor.ValueKind != JsonValueKind.Null ? valor.ToString() : null;
+
         // SAP's error answer; its code here is the HTTP status.
         private static (HttpStatusCode, object) Erro(HttpStatusCode status, string mensagem) =>
             (status, new { error = new { code = (int)status, message = new { lang = "en-us", value = mensagem } } });
@@ -250,6 +262,55 @@ namespace ServiceLayer
         {
             _ouvinte.Stop();
             _ouvinte.Close();
+        }
+
+        /// <summary>
+        /// The company's tables in the post's transaction, on a connection of its own; what Confirmar
+        /// does not commit is rolled back.
+        /// </summary>
+        private sealed class Tabelas : IDisposable
+        {
+            private readonly HanaConnection _conexao;
+            private readonly HanaTransaction _transacao;
+
+            public Tabelas(string conexao, string empresa)
+            {
+                _conexao = new HanaConnection(conexao);
+                try
+                {
+                    _conexao.Open();
+                    _conexao.ChangeDatabase(empresa);
+                    _transacao = _conexao.BeginTransaction();
+                }
+                catch
+                {
+                    _conexao.Dispose();
+                    throw;
+                }
+            }
+
+            public void Confirmar() => _transacao.Commit();
+
+            public void Dispose()
+            {
+                _transacao.Dispose();
+                _conexao.Dispose();
+            }
+
+            public object Executar(string sql, params object[] valores)
+            {
+                using (var comando = _conexao.CreateCommand())
+                {
+                    comando.Transaction = _transacao;
+                    comando.CommandText = sql;
+                    foreach (var valor in valores)
+                        comando.Parameters.Add(new HanaParameter { Value = valor ?? DBNull.Value });
+                    return comando.ExecuteScalar();
+                }
+            }
+
+            public int Proximo(string tabela, string coluna) =>
+                Convert.ToInt32(Executar($"SELECT IFNULL(MAX(\"{coluna}\"), 0) FROM \"{tabela}\"")) + 1;
         }
     }
 }

@@ -3,8 +3,10 @@
 // groups by the DI API's names, as its properties set them or as Browser.ReadXml gives them (the
 // header group, or else the first one, for the header; every other group by its name for lines).
 // Add keeps a copy in the session (ObjetosDaSessao) under a new key, numbered per type or taken from
-// the object's own key field, which Company.GetNewObjectKey returns; GetByKey loads that copy,
-// Update replaces it, Cancel marks it cancelled and Remove drops it. For a connected session, Add of a
+// the object's own key field, which Company.GetNewObjectKey returns; GetByKey loads that copy (for a
+// connected session, or else the object that the company's tables hold: LerDaEmpresa), Update replaces
+// it (and writes the fields it changes back into those tables: GravarNaEmpresa), Cancel marks it
+// cancelled and Remove drops it. For a connected session, Add of a
 // payment, journal entry or deposit also writes the rows that SAP writes for it into the company's
 // tables (Lancar), and the object takes their key; the other objects, and those of a session that never
 // connected, are kept in the session only. Add refuses an object whose required field is empty; the other
@@ -61,6 +63,18 @@ namespace SAPbobsCOM
         /// </summary>
         protected virtual int? Lancar() => null;
 
+        /// <summary>
+        /// The values that the company's tables hold for the key (the header and the line groups that
+        /// the add-on reads), for GetByKey of an object that the session does not hold; null when there
+        /// are none, and for the objects that stay in the session.
+        /// </summary>
+        protected virtual ValoresDoObjeto LerDaEmpresa(string chave) => null;
+
+        /// <summary>
+        /// Writes back into the company's rows of the object the fields that Update and Cancel change.
+        /// </summary>
+        protected virtual void GravarNaEmpresa() { }
+
         public DataBrowser Browser => this;
 
         public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
@@ -88,6 +102,8 @@ namespace SAPbobsCOM
         {
             if (_chave == null)
                 return NaoCarregado();
+            if (Company.Connected)
+                GravarNaEmpresa();
             ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
             return Company.Fail(0, "");
         }
@@ -108,7 +124,7 @@ namespace SAPbobsCOM
 
         protected bool Carregar(object chave)
         {
-            var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave));
+            var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave)) ?? (Company.Connected ? LerDaEmpresa(Texto(chave)) : null);
             if (valores == null)
                 return NaoEncontrado(chave);
 

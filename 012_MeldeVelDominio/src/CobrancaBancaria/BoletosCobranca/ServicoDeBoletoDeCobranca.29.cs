@@ -231,11 +231,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca {
             var empresas = _servicoDeEmpresaLocal.ObterPor(new FiltroEmpresaLocal { BancoDeDados = baseDeDados });
             var empresasIds = empresas.Select(x => x.Codigo).ToList();
 
-            // Registered and printed slips are excluded from the lookup, so only slips in the
-            // remaining statuses are found.
+            // Printed slips are excluded from the lookup, so only slips in the remaining statuses
+            // are found (a slip the bank confirmed, by its return or its online registration, too).
             var statusNaoPermitidos = new List<StatusDeBoletoEnum>
             {
-                StatusDeBoletoEnum.Confirmado,
                 StatusDeBoletoEnum.Impresso
             };
 

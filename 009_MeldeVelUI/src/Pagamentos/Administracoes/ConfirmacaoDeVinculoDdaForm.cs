@@ -65,7 +65,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             Controls.Add(botoes);
             CancelButton = fechar;
             grid.DataSource = listaDeDda.ToList();
-            if (!somenteErros) _view.SelectAll();
+            // The grid takes its rows once the window loads (a selection made here is lost then), so
+            // every match is selected when the window is shown.
+            if (!somenteErros) Shown += (s, e) => _view.SelectAll();
             _view.CreateMenuExport();
         }
 

@@ -1,6 +1,7 @@
 using MeldeVel.Dominio.Comum.ListaDeSelecao;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.Parceiros.Filtros;
+using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Infra.Tipos.Extensoes;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros;
@@ -12,12 +13,17 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros;
 internal static class ConsultaDeParceiros
 {
     /// <summary>
+    /// The partner's own fiscal row is its default row (no address) of the ship-to type, one a
+    /// partner: the row that the DDA link and the slips read as the partner's
+    /// (ITodosOsDadosFiscaisDoParceiro.ObterTodosPor with Entrega); a default row of another type
+    /// (the payment's) does not list the partner a second time.
     /// The simple form keeps the identifying members only, with the document in digits.
     /// </summary>
     public static IQueryable<Parceiro> ComDocumento(IQueryable<Parceiro> parceiros, IQueryable<DadosFiscaisDoParceiro> dadosFiscaisDosParceiros, bool simples)
     {
+        var tipoDoParceiro = TipoDeEnderecoEnum.Entrega.ParaTipoEnderecoString();
         var dadosFiscais = dadosFiscaisDosParceiros
-            .Where(d => d.CodigoDoEndereco == null || d.CodigoDoEndereco == string.Empty);
+            .Where(d => d.CodigoDoTipoDeEndereco == tipoDoParceiro && (d.CodigoDoEndereco == null || d.CodigoDoEndereco == string.Empty));
 
         var query =
             from p in parceiros

@@ -17,9 +17,9 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros;
 
 /// <summary>
 /// Business partners of the company's database (OCRD), with the document of their own fiscal row
-/// (CRD7 without an address): the CNPJ when there is one, else the CPF, which also makes the partner
-/// a private person. Partners are added and removed through the DI API; the financial category is a
-/// user field that not every company has.
+/// (CRD7 without an address, of the ship-to type): the CNPJ when there is one, else the CPF, which
+/// also makes the partner a private person. Partners are added and removed through the DI API; the
+/// financial category is a user field that not every company has.
 /// </summary>
 public partial class TodosOsParceiros
 {

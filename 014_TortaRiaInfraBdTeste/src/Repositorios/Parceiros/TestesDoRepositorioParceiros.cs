@@ -244,6 +244,30 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Parceiros
             Assert.Equal("12345678000190", parceiroObtido.CpfCnpj);
         }
 
+        /// <summary>
+        /// The supplier also has a default fiscal row (no address) of the payment type, with the
+        /// same CNPJ, as the payment remittance reads it: the DDA link's search by document still
+        /// finds it once.
+        /// </summary>
+        [Fact]
+        public void Deve_obter_o_parceiro_uma_vez_quando_tem_dados_fiscais_padrao_de_dois_tipos_de_endereco()
+        {
+            InserirParceirosComDadosFiscais();
+            _banco.Inserir("CRD7", new Dictionary<string, object>
+            {
+                ["CardCode"] = "F000001",
+                ["Address"] = "",
+                ["AddrType"] = "B",
+                ["TaxId0"] = "12.345.678/0001-90",
+                ["TaxId4"] = ""
+            });
+
+            var parceirosObtidos = _todosOsParceiros.ObterSimplesPorCnpj(["12345678000190"], null, false, TipoDeParceiro.Fornecedor);
+
+            var parceiroObtido = Assert.Single(parceirosObtidos);
+            Assert.Equal("F000001", parceiroObtido.Codigo);
+        }
+
         [Fact]
         public void Deve_retornar_lista_vazia_quando_nenhum_documento_for_informado()
         {

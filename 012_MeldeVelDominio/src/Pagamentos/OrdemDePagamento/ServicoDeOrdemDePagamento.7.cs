@@ -137,7 +137,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         {
             var ordensDePagamentoA = ordensDePagamento.Select(c => c.Codigo).ToList();
             // Payments for all orders are read in one query. An order with no payments gets a
-            // total of 0.
+            // total and a count of 0.
             var previsoesDaOrdem = _todasOsPagamentosDaOrdemDePagamento.ObterPor(ordensDePagamentoA);
 
             foreach (var ordemDePagamento in ordensDePagamento)
@@ -145,6 +145,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                 ordemDePagamento.ValorTotal = previsoesDaOrdem
                     .Where(c => c.CodigoDaOrdemDePagamento == ordemDePagamento.Codigo)
                     .Sum(c => c.TotalDoPagamento);
+                ordemDePagamento.QuantidadeDeTitulos = previsoesDaOrdem.Count(c => c.CodigoDaOrdemDePagamento == ordemDePagamento.Codigo);
             }
         }
 
@@ -325,6 +326,8 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             var listaDeFiltros = ObterFiltro(filtroOrdemDePagamento);
 
             var pdOrdemDePagamento = ObterPor(listaDeFiltros.ToArray(), false);
+            // The listed orders show their payments' count and total (009's and 010's order lists).
+            AtualizarValorDasOrdens(pdOrdemDePagamento);
 
             // Combo data is filled only when the filter asks for it.
             if (filtroOrdemDePagamento.PreencherCombo)

@@ -7,6 +7,7 @@ using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos.Filtros;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos;
+using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Filtros;
 using MeldeVel.Dominio.Parceiros;
 using MeldeVel.Dominio.TiposDeEndereco;
 using MeldeVel.Dominio.Teste.EstruturaParaTestes;
@@ -80,5 +81,24 @@ public class TestesDoServicoDeOrdemDePagamento
         Assert.Empty(boletos);
         Assert.Equal("F1", Assert.Single(comErro).Codigo);
         Assert.Contains("[Pagamento]", mensagem);
+    }
+
+    /// <summary>
+    /// The orders' list (009's Ordem de Pagamento Eletrônico, 010's obterPorFiltro): each order
+    /// shows the number and the total of its payments.
+    /// </summary>
+    [Fact]
+    public void ObterPorFiltroDaACadaOrdemAQuantidadeEOTotalDosSeusPagamentos()
+    {
+        var ordens = new Mock<ITodasAsOrdensDePagamento>();
+        ordens.Setup(x => x.ObterPor(It.IsAny<IFiltraOrdemDePagamento[]>())).Returns(new List<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento> { new() { Codigo = 1 }, new() { Codigo = 2 } });
+        var pagamentosDaOrdem = new Mock<ITodasOsPagamentosDaOrdemDePagamento>();
+        pagamentosDaOrdem.Setup(x => x.ObterPor(It.Is<List<int>>(c => c.SequenceEqual(new[] { 1, 2 })))).Returns(new List<PagamentoDaOrdemDePagamento>
+            { new() { CodigoDaOrdemDePagamento = 1, TotalDoPagamento = 100.10m }, new() { CodigoDaOrdemDePagamento = 2, TotalDoPagamento = 50m }, new() { CodigoDaOrdemDePagamento = 1, TotalDoPagamento = 20.5m } });
+        var servico = ServicoComMocks.Criar<ServicoDeOrdemDePagamento>(ordens.Object, pagamentosDaOrdem.Object);
+
+        var lista = servico.ObterPor(new FiltroOrdemDePagamento());
+
+        Assert.Equal(new[] { (1, 2, 120.60m), (2, 1, 50m) }, lista.Select(o => (o.Codigo, o.QuantidadeDeTitulos, o.ValorTotal)));
     }
 }

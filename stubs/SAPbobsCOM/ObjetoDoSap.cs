@@ -71,7 +71,9 @@ namespace SAPbobsCOM
         protected virtual ValoresDoObjeto LerDaEmpresa(string chave) => null;
 
         /// <summary>
-        /// Writes back into the company's rows of the object the fields that Update and Cancel change.
+        /// Writes back into the company's rows of the object the fields that Update and Cancel change;
+        /// called only for an object whose key is the company's (read by LerDaEmpresa or written by
+        /// Lancar), not for one that the session numbered.
         /// </summary>
         protected virtual void GravarNaEmpresa() { }
 
@@ -91,7 +93,11 @@ namespace SAPbobsCOM
                 return SemCampoObrigatorio();
 
             if (!ChaveDoProprioObjeto)
-                Valores.Cabecalho[CampoDaChave] = (Company.Connected ? Lancar() : null) ?? ObjetosDaSessao.Da(Company).NovaChave(Tipo);
+            {
+                var lancado = Company.Connected ? Lancar() : null;
+                Valores.NaEmpresa = lancado != null;
+                Valores.Cabecalho[CampoDaChave] = lancado ?? ObjetosDaSessao.Da(Company).NovaChave(Tipo);
+            }
             _chave = Texto(Valores.Cabecalho[CampoDaChave]);
             ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
             Company.ChaveAdicionada(_chave);
@@ -102,7 +108,7 @@ namespace SAPbobsCOM
         {
             if (_chave == null)
                 return NaoCarregado();
-            if (Company.Connected)
+            if (Company.Connected && Valores.NaEmpresa)
                 GravarNaEmpresa();
             ObjetosDaSessao.Da(Company).Guardar(Tipo, _chave, Valores);
             return Company.Fail(0, "");
@@ -124,7 +130,9 @@ namespace SAPbobsCOM
 
         protected bool Carregar(object chave)
         {
-            var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave)) ?? (Company.Connected ? LerDaEmpresa(Texto(chave)) : null);
+            var valores = ObjetosDaSessao.Da(Company).Obter(Tipo, Texto(chave));
+            if (valores == null && Company.Connected && (valores = LerDaEmpresa(Texto(chave))) != null)
+                valores.NaEmpresa = true;
             if (valores == null)
                 return NaoEncontrado(chave);
 

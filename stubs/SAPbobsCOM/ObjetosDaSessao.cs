@@ -55,11 +55,16 @@ namespace SAPbobsCOM
 
         internal Dictionary<string, List<Dictionary<string, object>>> Grupos = new Dictionary<string, List<Dictionary<string, object>>>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>
+        /// The object's key is that of its rows in the company's tables.
+        /// </summary>
+        internal bool NaEmpresa;
+
         internal static Dictionary<string, object> NovaLinha() => new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
         internal ValoresDoObjeto Copia()
         {
-            var copia = new ValoresDoObjeto { Cabecalho = new Dictionary<string, object>(Cabecalho, StringComparer.OrdinalIgnoreCase) };
+            var copia = new ValoresDoObjeto { Cabecalho = new Dictionary<string, object>(Cabecalho, StringComparer.OrdinalIgnoreCase), NaEmpresa = NaEmpresa };
             foreach (var grupo in Grupos)
                 copia.Grupos[grupo.Key] = grupo.Value.ConvertAll(linha => new Dictionary<string, object>(linha, StringComparer.OrdinalIgnoreCase));
             return copia;

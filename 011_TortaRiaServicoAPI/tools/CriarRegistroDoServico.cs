@@ -40,6 +40,7 @@ if (!string.IsNullOrEmpty(hana))
         .ToDictionary(parte => parte[0].Trim().ToUpperInvariant(), parte => parte[1].Trim());
     servico.Connection.DBProvider = (int)SapDBProvider.HANA;
     servico.Connection.ServerName = partes["SERVERNODE"];
+    servico.Connection.SAPHost = partes["SERVERNODE"]; // the DI API's server on HANA (SboApiCompany)
     servico.Connection.DBUser = partes["UID"];
     servico.Connection.DBPassword = partes["PWD"];
     servico.Connection.DBName = partes["CURRENTSCHEMA"];

@@ -75,10 +75,61 @@ namespace SAPbobsCOM
             Convert.ToInt32(Consultar(company, $"SELECT IFNULL(MAX(\"{coluna}\"), 0) + 1 FROM \"{tabela}\"").Linhas[0][0]);
 
         /// <summary>
+        /// The rows of a query, each its values by column name (case aside).
+        /// </summary>
+        internal static List<Dictionary<string, object>> Linhas(Company company, string sql, params object[] valores)
+        {
+            var (colunas, linhas) = Consultar(company, sql, valores);
+            return linhas.ConvertAll(linha =>
+            {
+                var valoresDaLinha = ValoresDoObjeto.NovaLinha();
+                for (var i = 0; i < colunas.Count; i++)
+                    valoresDaLinha[colunas[i]] = linha[i];
+                return valoresDaLinha;
+            });
+        }
+
+        /// <summary>
+        /// A row's values by the DI API's names: those of the columns that the names map to, the empty
+        /// ones left out.
+        /// </summary>
+        internal static Dictionary<string, object> Campos(Dictionary<string, object> linha, Dictionary<string, string> colunasDosCampos)
+        {
+            var campos = ValoresDoObjeto.NovaLinha();
+            foreach (var campo in colunasDosCampos)
+                if (linha.TryGetValue(campo.Value, out var valor) && valor != null)
+                    campos[campo.Key] = valor;
+            return campos;
+        }
+
+        /// <summary>
         /// The command that inserts a row: the values named as the table's columns (case aside), each
         /// as its column's type; the others, and those not set, are left out.
         /// </summary>
         internal static (string Sql, object[] Valores) Inserir(Company company, string tabela, Dictionary<string, object> valores)
+        {
+            var colunas = Colunas(company, tabela, valores);
+            return ($"INSERT INTO \"{tabela}\" ({string.Join(", ", colunas.Select(c => $"\"{c.Nome}\""))}) VALUES ({string.Join(", ", colunas.Select(_ => "?"))})",
+                colunas.Select(c => ObjetoDoSap.Converter(valores[c.Nome], c.Tipo)).ToArray());
+        }
+
+        /// <summary>
+        /// The command that updates the rows whose key columns hold the key's values, as Inserir
+        /// writes a row (the key's columns aside); none when no value names a column.
+        /// </summary>
+        internal static IEnumerable<(string Sql, object[] Valores)> Atualizar(Company company, string tabela, Dictionary<string, object> valores, params (string Coluna, object Valor)[] chave)
+        {
+            var colunas = Colunas(company, tabela, valores).Where(c => !chave.Any(k => string.Equals(k.Coluna, c.Nome, StringComparison.OrdinalIgnoreCase))).ToList();
+            if (colunas.Count == 0)
+                yield break;
+            yield return ($"UPDATE \"{tabela}\" SET {string.Join(", ", colunas.Select(c => $"\"{c.Nome}\" = ?"))} WHERE {string.Join(" AND ", chave.Select(k => $"\"{k.Coluna}\" = ?"))}",
+                colunas.Select(c => ObjetoDoSap.Converter(valores[c.Nome], c.Tipo)).Concat(chave.Select(k => k.Valor)).ToArray());
+        }
+
+        /// <summary>
+        /// The table's columns that the values name (case aside) and hold, with their types.
+        /// </summary>
+        private static List<(string Nome, Type Tipo)> Colunas(Company company, string tabela, Dictionary<string, object> valores)
         {
             var colunas = new List<(string Nome, Type Tipo)>();
             using (var conexao = Abrir(company))
@@ -87,8 +138,7 @@ namespace SAPbobsCOM
                 for (var i = 0; i < leitor.FieldCount; i++)
                     if (valores.TryGetValue(leitor.GetName(i), out var valor) && valor != null && !"".Equals(valor))
                         colunas.Add((leitor.GetName(i), leitor.GetFieldType(i)));
-            return ($"INSERT INTO \"{tabela}\" ({string.Join(", ", colunas.Select(c => $"\"{c.Nome}\""))}) VALUES ({string.Join(", ", colunas.Select(_ => "?"))})",
-                colunas.Select(c => ObjetoDoSap.Converter(valores[c.Nome], c.Tipo)).ToArray());
+            return colunas;
         }
 
         private static HanaCommand Comando(HanaConnection conexao, string sql, object[] valores)

@@ -3,7 +3,9 @@
 // partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount). A
 // connected session's Add writes the rows that the add-on reads back (Lancar), the only writer of
 // them: the Service Layer stand-in hands its posted VendorPayments and IncomingPayments on to it;
-// SAP's own posting (journal entry, balances) is not rebuilt.
+// SAP's own posting (journal entry, balances) is not rebuilt. GetByKey of a payment that the session
+// does not hold reads those rows (LerDaEmpresa), and Cancel marks the payment's row cancelled
+// (GravarNaEmpresa).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +14,26 @@ namespace SAPbobsCOM
 {
     internal class PaymentsNaSessao : ObjetoDoSap, Payments
     {
+        /// <summary>
+        /// The header's fields that the payment's table holds, by the DI API's name, and their columns.
+        /// </summary>
+        private static readonly Dictionary<string, string> ColunasDoPagamento = new Dictionary<string, string>
+        {
+            ["DocEntry"] = "DocEntry", ["DocNum"] = "DocNum", ["DocDate"] = "DocDate", ["TaxDate"] = "TaxDate", ["DueDate"] = "DocDueDate",
+            ["CardCode"] = "CardCode", ["CardName"] = "CardName", ["Address"] = "Address", ["Remarks"] = "Comments",
+            ["JournalRemarks"] = "JrnlMemo", ["ProjectCode"] = "PrjCode", ["CashAccount"] = "CashAcct", ["CashSum"] = "CashSum",
+            ["BPLID"] = "BPLId", ["DocCurrency"] = "DocCurr",
+        };
+
+        /// <summary>
+        /// The invoice lines' fields that the lines' table holds, and their columns.
+        /// </summary>
+        private static readonly Dictionary<string, string> ColunasDasFaturas = new Dictionary<string, string>
+        {
+            ["DocEntry"] = "DocEntry", ["DocLine"] = "DocLine", ["InstallmentId"] = "InstId", ["InvoiceType"] = "InvType",
+            ["SumApplied"] = "SumApplied", ["TotalDiscount"] = "DcntSum",
+        };
+
         private Payments_Invoices _invoices;
 
         internal PaymentsNaSessao(Company company, BoObjectTypes tipo) : base(company, tipo)
@@ -60,6 +82,33 @@ namespace SAPbobsCOM
 
         public bool GetByKey(int docEntry) => Carregar(docEntry);
 
+        private bool Saida => _tipo.Equals(BoObjectTypes.oVendorPayments);
+
+        private (string Pagamentos, string Faturas) Tabelas => Saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
+
+        /// <summary>
+        /// The payment's header (OVPM, ORCT) and its invoice lines (VPM2, RCT2).
+        /// </summary>
+        protected override ValoresDoObjeto LerDaEmpresa(string chave)
+        {
+            var pagamento = BancoDaEmpresa.Linhas(Company, $"SELECT * FROM \"{Tabelas.Pagamentos}\" WHERE \"DocEntry\" = ?", int.Parse(chave)).FirstOrDefault();
+            if (pagamento == null)
+                return null;
+            var valores = new ValoresDoObjeto { Cabecalho = BancoDaEmpresa.Campos(pagamento, ColunasDoPagamento) };
+            valores.Grupos["Payments_Invoices"] = BancoDaEmpresa.Linhas(Company, $"SELECT * FROM \"{Tabelas.Faturas}\" WHERE \"DocNum\" = ? ORDER BY \"DocEntry\", \"InstId\"", int.Parse(chave))
+                .ConvertAll(fatura => BancoDaEmpresa.Campos(fatura, ColunasDasFaturas));
+            return valores;
+        }
+
+        /// <summary>
+        /// Cancel's flag: the payment's row Canceled Y.
+        /// </summary>
+        protected override void GravarNaEmpresa()
+        {
+            if (Equals(Campo("Cancelled"), BoYesNoEnum.tYES))
+                BancoDaEmpresa.Executar(Company, ($"UPDATE \"{Tabelas.Pagamentos}\" SET \"Canceled\" = ? WHERE \"DocEntry\" = ?", new object[] { "Y", DocEntry }));
+        }
+
         /// <summary>
         /// The payment's header (OVPM, ORCT) under the next DocEntry and DocNum, its invoice lines (VPM2,
         /// RCT2) and, with a bill of exchange, that bill (OBOE under the next BoeKey, status G, PmntNum the
@@ -67,8 +116,8 @@ namespace SAPbobsCOM
         /// </summary>
         protected override int? Lancar()
         {
-            var saida = _tipo.Equals(BoObjectTypes.oVendorPayments);
-            var (tabela, tabelaDasLinhas) = saida ? ("OVPM", "VPM2") : ("ORCT", "RCT2");
+            var saida = Saida;
+            var (tabela, tabelaDasLinhas) = Tabelas;
             var chave = BancoDaEmpresa.Proximo(Company, tabela, "DocEntry");
             Gravar(BancoDaEmpresa.Proximo(Company, tabela, "DocNum"), "DocNum"); // the payment keeps its number (the Service Layer stand-in answers it)
             decimal Soma(string grupo, string campo) => Linhas(grupo).Sum(linha => Valor<decimal>(linha, campo));

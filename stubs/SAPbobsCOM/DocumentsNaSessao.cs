@@ -72,11 +72,7 @@ namespace SAPbobsCOM
         {
             if (!Tabelas.TryGetValue(Convert.ToInt32(_tipo), out var tabela))
                 return null;
-            List<Dictionary<string, object>> Consultar(string sql)
-            {
-                var (colunas, linhas) = BancoDaEmpresa.Consultar(Company, sql, int.Parse(chave));
-                return linhas.ConvertAll(linha => colunas.Select((coluna, i) => (coluna, linha[i])).ToDictionary(c => c.coluna, c => c.Item2, StringComparer.OrdinalIgnoreCase));
-            }
+            List<Dictionary<string, object>> Consultar(string sql) => BancoDaEmpresa.Linhas(Company, sql, int.Parse(chave));
 
             var cabecalho = Consultar($"SELECT * FROM \"O{tabela}\" WHERE \"DocEntry\" = ?").FirstOrDefault();
             if (cabecalho == null)

@@ -216,10 +216,10 @@ public partial class FormAdministracaoDeCreditoScores : Form
         if (!string.IsNullOrEmpty(txtConsultaAte.Text))
             filtro.DataFinal = txtConsultaAte.Text.To<DateTime>();
 
-        // 0 means no choice or no selection, so no risk filter is added. A chosen risk goes into
-        // the TiposRisco list.
+        // 0 means no choice or no selection, and Todos (-1) any risk, so no risk filter is added.
+        // A chosen risk goes into the TiposRisco list.
         var risco = cboRisco.Selected?.Value.To<int>() ?? 0;
-        if (risco != 0) filtro.TiposRisco.Add(risco);
+        if (risco > 0) filtro.TiposRisco.Add(risco);
 
         var tipoEntidade = cboEntidade.Selected?.Value.To<int>() ?? 0;
         if (tipoEntidade != 0) filtro.EntidadeId = tipoEntidade;

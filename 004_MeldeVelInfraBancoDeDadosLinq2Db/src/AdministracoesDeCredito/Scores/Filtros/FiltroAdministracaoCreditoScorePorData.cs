@@ -17,9 +17,10 @@ public class FiltroAdministracaoCreditoScorePorData : IFiltroAdministracaoCredit
         if (DataDeTermino == null)
             return c => c.DataConsulta >= DataDeInicio;
 
+        // The date box gives midnight and a consultation keeps its time, so the end day counts whole.
         if (DataDeInicio == null)
-            return c => c.DataConsulta <= DataDeTermino;
+            return c => c.DataConsulta < DataDeTermino.Value.Date.AddDays(1);
 
-        return c => c.DataConsulta >= DataDeInicio && c.DataConsulta <= DataDeTermino;
+        return c => c.DataConsulta >= DataDeInicio && c.DataConsulta < DataDeTermino.Value.Date.AddDays(1);
     }
 }

@@ -374,6 +374,9 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         public List<PagamentoDaOrdemDePagamento> ObterPagamentosPor(List<int> codigosDasOrdens, bool preencherCombo = false)
         {
             var previsaoDePagamentos = _todasOsPagamentosDaOrdemDePagamento.ObterPor(codigosDasOrdens);
+            // A payment's contract is its order's: the payments' table keeps none.
+            var ordens = _todasAsOrdensDePagamento.ObterPor(codigosDasOrdens);
+            previsaoDePagamentos.ForEach(p => p.NumeroDoContrato = ordens.FirstOrDefault(o => o.Codigo == p.CodigoDaOrdemDePagamento)?.CodigoDoContratoBancario ?? 0);
 
             PreencherCombo(preencherCombo, null, previsaoDePagamentos);
 

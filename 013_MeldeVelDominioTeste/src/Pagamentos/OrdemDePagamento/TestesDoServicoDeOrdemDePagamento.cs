@@ -101,4 +101,28 @@ public class TestesDoServicoDeOrdemDePagamento
 
         Assert.Equal(new[] { (1, 2, 120.60m), (2, 1, 50m) }, lista.Select(o => (o.Codigo, o.QuantidadeDeTitulos, o.ValorTotal)));
     }
+
+    /// <summary>
+    /// 010's removerPagamento of one payment as obterPagamentos gave it: the payment takes its
+    /// order's contract, whose approval by order sends the order back to awaiting approval.
+    /// </summary>
+    [Fact]
+    public void RemoverPagamentosComOsDeObterPagamentosPorUsaOContratoDaOrdem()
+    {
+        var ordem = new MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento { Codigo = 1, CodigoDoContratoBancario = 2 };
+        var ordens = new Mock<ITodasAsOrdensDePagamento>();
+        ordens.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Returns(new List<MeldeVel.Dominio.Pagamentos.OrdemDePagamento.OrdemDePagamento> { ordem });
+        var pagamentosDaOrdem = new Mock<ITodasOsPagamentosDaOrdemDePagamento>();
+        pagamentosDaOrdem.Setup(x => x.ObterPor(It.IsAny<List<int>>())).Returns(new List<PagamentoDaOrdemDePagamento>
+            { new() { Codigo = 10, CodigoDaOrdemDePagamento = 1 }, new() { Codigo = 11, CodigoDaOrdemDePagamento = 1 } });
+        var contratos = new Mock<ITodosOsContratos>();
+        contratos.Setup(x => x.ObterPor(2)).Returns(new ContratoBancarioDePagamento { Codigo = 2, TiposDeAprovacoesEnum = TiposDeAprovacoesEnum.Ordem });
+        var servico = ServicoComMocks.Criar<ServicoDeOrdemDePagamento>(ordens.Object, pagamentosDaOrdem.Object, contratos.Object);
+
+        var pagamentos = servico.ObterPagamentosPor(new List<int> { 1 });
+        servico.RemoverPagamentos(pagamentos.Take(1).ToList(), ordem);
+
+        Assert.Equal(StatusDaOrdemDePagamentoEnum.AguardandoAprovacao, ordem.Status);
+        pagamentosDaOrdem.Verify(x => x.Remover(It.Is<List<int>>(c => c.SequenceEqual(new[] { 10 }))));
+    }
 }

@@ -47,10 +47,11 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             grdMovimentoConciliado = Grade(tblConciliacao, ViewMovimentoConciliado = new DevExpress.XtraGrid.Views.Grid.GridView(), 344, 196);
             cmdEditarExtrato = Botao(tblConciliacao, "Editar Extrato", 6, 546);
             cmdGerarContaReceber = Botao(tblConciliacao, "Gerar Contas a Receber", 98, 546);
+            cmdDesfazerConciliacao = Botao(tblConciliacao, "Desfazer Conciliação", 374, 546);
             cmdAnaliseVenda = Botao(tblConciliacao, "Análise de Venda", 190, 546);
             Botao(tblConciliacao, "Histórico", 282, 546).Click += VisualizarLogMovimentoConciliado_Click;
             lblMsgProcessamento = new System.Windows.Forms.Label { Visible = false, AutoSize = true };
-            lblMsgProcessamento.SetBounds(380, 550, 600, 18);
+            lblMsgProcessamento.SetBounds(472, 550, 500, 18);
             tblConciliacao.Controls.Add(lblMsgProcessamento);
 
             cmdOK = new Nampula.UI.Button { Text = "OK" };

@@ -205,5 +205,43 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 
         private List<MovimentoDeCartao> ObterExtratosDaAdquirenteSelecionados() =>
             ViewExtratoAdquirente.GetSelectedRows().Select(i => ViewExtratoAdquirente.GetRow(i)).OfType<MovimentoDeCartao>().ToList();
+
+        /// <summary>
+        /// The receivables of the acquirer's statement lines selected; the lines the service
+        /// recognizes move to the conciliated movements when listed again.
+        /// </summary>
+        private void GerarContasAReceber()
+        {
+            _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.Completa);
+            var movimentos = ObterExtratosDaAdquirenteSelecionados();
+            if (!movimentos.Any()) throw new Exception("Selecione os extratos da adquirente para gerar as contas a receber!");
+            try
+            {
+                lblMsgProcessamento.Visible = true;
+                _servicoDeMovimentoDeCartao.ProcessarGeracaoDeContasReceberDeVenda(movimentos, AtualizarProgresso);
+            }
+            finally
+            {
+                lblMsgProcessamento.Visible = false;
+                AplicarFiltroDeMovimentoDeCartao();
+            }
+            ShowSucessfullMessage();
+        }
+
+        /// <summary>
+        /// Undoes the conciliation of the conciliated movements selected, which go back to the
+        /// acquirer's statement when listed again; called outside the service, the processed mark
+        /// is cleared, so the service's automatic conciliation takes them again.
+        /// </summary>
+        private void DesfazerConciliacao()
+        {
+            _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.Completa);
+            var movimentos = ViewMovimentoConciliado.GetSelectedRows().Select(i => ViewMovimentoConciliado.GetRow(i)).OfType<MovimentoDeCartao>().ToList();
+            if (!movimentos.Any()) throw new Exception("Selecione os movimentos conciliados para desfazer a conciliação!");
+            _servicoDeMovimentoDeCartao.DesfazerConciliacaoDeVenda(movimentos);
+            _servicoDeMovimentoDeCartao.AtualizarMovimentoProcessadoPeloServico(movimentos);
+            AplicarFiltroDeMovimentoDeCartao();
+            ShowSucessfullMessage();
+        }
     }
 }

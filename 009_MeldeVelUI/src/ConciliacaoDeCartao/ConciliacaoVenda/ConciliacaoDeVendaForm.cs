@@ -292,6 +292,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             // Receivables generation is enabled once at construction from the contract service; it
             // is not re-evaluated while the form stays open.
             cmdGerarContaReceber.Enabled = _servicoDeContratoDeCartaoDeCredito.ValidaSeHabilitaGeracaoDeContasAReceber();
+            cmdGerarContaReceber.Click += (sender, args) => ExecutarComMensagem(GerarContasAReceber);
+            cmdDesfazerConciliacao.Click += (sender, args) => ExecutarComMensagem(DesfazerConciliacao);
             cmdAnaliseVenda.Click += CmdAnaliseVenda_Click;
             CriaMenuEditarExtrato();
         }

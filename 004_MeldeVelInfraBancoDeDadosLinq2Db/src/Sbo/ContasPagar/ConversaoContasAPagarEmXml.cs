@@ -130,6 +130,7 @@ public class ConversaoContasAPagarEmXml
         stringBuilder.Append("PaymentType", "bopt_None", null)
                      .Append("DocObjectCode", "bopot_OutgoingPayments", null)
                      .Append("PaymentPriority", "bopp_Priority_6", null)
+                     .Append("DocType", ObterDocType(contaPagarParaSalvar.TipoDeObjeto), null)
                      .Append("DocTypte", ObterDocType(contaPagarParaSalvar.TipoDeObjeto), null)
                      .Append("CardCode", contaPagarParaSalvar, contaPagarBancoDeDados, (x) => x.CodigoDoParceiro)
                      .Append("CardName", contaPagarParaSalvar, contaPagarBancoDeDados, (x) => x.NomeDoParceiro)

@@ -77,6 +77,18 @@ public class TestesConversaoContasAPagarEmXml
     }
 
     [Fact]
+    public void ObterXml_deve_definir_o_docType_que_o_pagamento_le()
+    {
+        // The DI API's Payments reads DocType (a payment to accounts needs rAccount there, or it
+        // asks for a CardCode); DocTypte alone leaves it unset.
+        var contaPagar = DadosDeContaPagarParaTeste.ObterContaPagar(tipoDeObjeto: ContaPagarTipoEnum.ContaPagarConta);
+
+        var retorno = _conversaoContasAPagarEmXml.ObterXml(contaPagar, null);
+
+        Assert.Contains("<DocType>rAccount</DocType>", retorno);
+    }
+
+    [Fact]
     public void ObterXml_deve_lancar_excecao_quando_tipo_de_objeto_invalido()
     {
         // The value 99 is outside the defined enum members, which the converter is expected to

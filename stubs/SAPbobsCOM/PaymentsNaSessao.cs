@@ -2,10 +2,10 @@
 // incoming or outgoing payment (ORCT / OVPM), kept in the session (ObjetoDoSap); it needs its
 // partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount). A
 // connected session's Add writes the rows that the add-on reads back (Lancar), the only writer of
-// them: the Service Layer stand-in hands its posted VendorPayments and IncomingPayments on to it;
-// SAP's own posting (journal entry, balances) is not rebuilt. GetByKey of a payment that the session
-// does not hold reads those rows (LerDaEmpresa), and Cancel marks the payment's row cancelled
-// (GravarNaEmpresa).
+// them, with the payment's journal entry: the Service Layer stand-in hands its posted VendorPayments
+// and IncomingPayments on to it; balances are not rebuilt. GetByKey of a payment that the session
+// does not hold reads those rows (LerDaEmpresa), and Cancel marks the payment's row cancelled and
+// cancels its entry (GravarNaEmpresa).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +22,7 @@ namespace SAPbobsCOM
             ["DocEntry"] = "DocEntry", ["DocNum"] = "DocNum", ["DocDate"] = "DocDate", ["TaxDate"] = "TaxDate", ["DueDate"] = "DocDueDate",
             ["CardCode"] = "CardCode", ["CardName"] = "CardName", ["Address"] = "Address", ["Remarks"] = "Comments",
             ["JournalRemarks"] = "JrnlMemo", ["ProjectCode"] = "PrjCode", ["CashAccount"] = "CashAcct", ["CashSum"] = "CashSum",
-            ["BPLID"] = "BPLId", ["DocCurrency"] = "DocCurr",
+            ["BPLID"] = "BPLId", ["DocCurrency"] = "DocCurr", ["TransId"] = "TransId",
         };
 
         /// <summary>
@@ -101,18 +101,24 @@ namespace SAPbobsCOM
         }
 
         /// <summary>
-        /// Cancel's flag: the payment's row Canceled Y.
+        /// Cancel's flag: the payment's row Canceled Y, and its entry cancelled (its reversal posted).
         /// </summary>
         protected override void GravarNaEmpresa()
         {
-            if (Equals(Campo("Cancelled"), BoYesNoEnum.tYES))
-                BancoDaEmpresa.Executar(Company, ($"UPDATE \"{Tabelas.Pagamentos}\" SET \"Canceled\" = ? WHERE \"DocEntry\" = ?", new object[] { "Y", DocEntry }));
+            if (!Equals(Campo("Cancelled"), BoYesNoEnum.tYES))
+                return;
+            BancoDaEmpresa.Executar(Company, ($"UPDATE \"{Tabelas.Pagamentos}\" SET \"Canceled\" = ? WHERE \"DocEntry\" = ?", new object[] { "Y", DocEntry }));
+            var lancamento = new JournalEntriesNaSessao(Company, BoObjectTypes.oJournalEntries);
+            if (Ler<int>("TransId") > 0 && lancamento.GetByKey(Ler<int>("TransId")))
+                lancamento.Cancel();
         }
 
         /// <summary>
-        /// The payment's header (OVPM, ORCT) under the next DocEntry and DocNum, its invoice lines (VPM2,
-        /// RCT2) and, with a bill of exchange, that bill (OBOE under the next BoeKey, status G, PmntNum the
-        /// payment), in one transaction; a field is written where the table has a column of its name.
+        /// The payment's header (OVPM, ORCT) under the next DocEntry and DocNum, its total the means of
+        /// payment (cash, transfer, bill of exchange, cheques, cards), with its journal entry (TransId),
+        /// its invoice lines (VPM2, RCT2) and, with a bill of exchange, that bill (OBOE under the next
+        /// BoeKey, status G, PmntNum the payment), in one transaction; a field is written where the
+        /// table has a column of its name.
         /// </summary>
         protected override int? Lancar()
         {
@@ -121,6 +127,10 @@ namespace SAPbobsCOM
             var chave = BancoDaEmpresa.Proximo(Company, tabela, "DocEntry");
             Gravar(BancoDaEmpresa.Proximo(Company, tabela, "DocNum"), "DocNum"); // the payment keeps its number (the Service Layer stand-in answers it)
             decimal Soma(string grupo, string campo) => Linhas(grupo).Sum(linha => Valor<decimal>(linha, campo));
+            var total = new[] { "CashSum", "TransferSum", "BillOfExchangeAmount" }.Sum(campo => Ler<decimal>(campo))
+                + Soma("Payments_Checks", "CheckSum") + Soma("Payments_CreditCards", "CreditSum");
+            var comandos = new List<(string, object[])>();
+            Gravar(Lancamento(chave, total, comandos), "TransId");
             var tipo = Texto(Campo("DocType"));
             var pagamento = new Dictionary<string, object>(Valores.Cabecalho, StringComparer.OrdinalIgnoreCase)
             {
@@ -134,12 +144,10 @@ namespace SAPbobsCOM
                 ["BPLId"] = Campo("BPLID"),
                 ["JrnlMemo"] = Campo("JournalRemarks"),
                 ["Comments"] = Campo("Remarks"),
-                ["DocTotal"] = new[] { "CashSum", "TransferSum", "BillOfExchangeAmount" }.Sum(campo => Ler<decimal>(campo))
-                    + Soma("Payments_Checks", "CheckSum") + Soma("Payments_CreditCards", "CreditSum") + Soma("Payments_Accounts", "SumPaid"),
+                ["DocTotal"] = total,
                 ["Canceled"] = "N",
             };
 
-            var comandos = new List<(string, object[])>();
             var boleto = Linhas("Payments_BillOfExchange").FirstOrDefault();
             if (boleto != null)
             {
@@ -185,6 +193,58 @@ namespace SAPbobsCOM
             }));
             BancoDaEmpresa.Executar(Company, comandos.ToArray());
             return chave;
+        }
+
+        /// <summary>
+        /// The payment's journal entry (a JournalEntriesNaSessao of the payment, type 24 or 46, whose
+        /// rows join the payment's commands) on the payment's dates, as SAP posts it: first each means
+        /// of payment on its account (cash, transfer, each cheque's and card's, the bill of exchange on
+        /// the partner, on BoeAccount or else the partner's account), then where it goes: the account
+        /// lines of a payment to accounts (each its SumPaid) or else the partner (ShortName its
+        /// CardCode, on its control account, DebPayAcct, where the company holds one, or else on its
+        /// code) with the total; an incoming payment debits the means and credits the rest, an outgoing
+        /// one the other way round, each line in the payment's branch and against the first line of the
+        /// other side; gives its TransId.
+        /// </summary>
+        private int Lancamento(int chave, decimal total, List<(string, object[])> comandos)
+        {
+            var parceiro = CardCode;
+            var contaDoParceiro = string.IsNullOrEmpty(parceiro) ? null : BancoDaEmpresa.Linhas(Company, "SELECT * FROM \"OCRD\" WHERE \"CardCode\" = ?", parceiro)
+                .Select(linha => Campo(linha, "DebPayAcct")).FirstOrDefault() ?? parceiro;
+            var meios = new List<(object Conta, string Parceiro, decimal Valor)>
+            {
+                (Campo("CashAccount"), null, Ler<decimal>("CashSum")),
+                (Campo("TransferAccount"), null, Ler<decimal>("TransferSum")),
+                (Campo("BoeAccount") ?? contaDoParceiro, parceiro, Ler<decimal>("BillOfExchangeAmount")),
+            };
+            meios.AddRange(Linhas("Payments_Checks").Select(cheque => (Campo(cheque, "CheckAccount") ?? Campo("CheckAccount"), (string)null, Valor<decimal>(cheque, "CheckSum"))));
+            meios.AddRange(Linhas("Payments_CreditCards").Select(cartao => (Campo(cartao, "CreditAcct"), (string)null, Valor<decimal>(cartao, "CreditSum"))));
+            var destinos = Texto(Campo("DocType")) == "rAccount"
+                ? Linhas("Payments_Accounts").Select(conta => (Campo(conta, "AccountCode"), (string)null, Valor<decimal>(conta, "SumPaid"))).ToList()
+                : new List<(object, string, decimal)> { (contaDoParceiro, parceiro, total) };
+            Dictionary<string, object> Linha((object Conta, string Parceiro, decimal Valor) linha, bool debito) => new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+            {
+                ["AccountCode"] = linha.Conta,
+                ["ShortName"] = linha.Parceiro,
+                ["Debit"] = debito ? linha.Valor : 0m,
+                ["Credit"] = debito ? 0m : linha.Valor,
+                ["BPLID"] = BPLID > 0 ? (object)BPLID : null,
+            };
+
+            var linhas = meios.Where(meio => meio.Valor != 0).Select(meio => Linha(meio, !Saida))
+                .Concat(destinos.Where(destino => destino.Item3 != 0).Select(destino => Linha(destino, Saida))).ToList();
+            foreach (var linha in linhas)
+                linha["ContraAccount"] = linhas.Where(outra => (Valor<decimal>(outra, "Debit") != 0) != (Valor<decimal>(linha, "Debit") != 0))
+                    .Select(outra => Campo(outra, "ShortName") ?? Campo(outra, "AccountCode")).FirstOrDefault();
+            var lancamento = new JournalEntriesNaSessao(Company, BoObjectTypes.oJournalEntries) { Documento = (Saida ? "46" : "24", chave, comandos) };
+            lancamento.ReferenceDate = DocDate;
+            lancamento.TaxDate = Campo("TaxDate") == null ? DocDate : TaxDate;
+            lancamento.DueDate = Campo("DueDate") == null ? DocDate : DueDate;
+            lancamento.Memo = JournalRemarks;
+            lancamento.ProjectCode = ProjectCode;
+            lancamento.Valores.Grupos["JournalEntries_Lines"] = linhas;
+            lancamento.Add();
+            return Convert.ToInt32(Company.GetNewObjectKey());
         }
     }
 }

@@ -255,7 +255,8 @@ CALL pg_temp.tabela('OVPM', 'Address varchar(254), BPLId integer, BPLName varcha
   CardCode varchar(15), CardName varchar(100), CashAcct varchar(15), CashSum numeric(19,6),
   DocCurr varchar(3), DocDate timestamp, DocDueDate timestamp, DocEntry integer, DocNum integer,
   DocRate numeric(19,6), DocTotal numeric(19,6), DocType varchar(1), JrnlMemo varchar(50),
-  ObjType varchar(20), PrjCode varchar(20), TaxDate timestamp, TransId integer, BoeAbs integer');
+  ObjType varchar(20), PrjCode varchar(20), TaxDate timestamp, TransId integer, BoeAbs integer,
+  AtcEntry integer');
 CALL pg_temp.tabela('OWHT', 'WTCode varchar(4), WTTypeId varchar(155)');
 CALL pg_temp.tabela('OWTD', 'Inactive varchar(1), Rate numeric(19,6), WTCode varchar(4)');
 CALL pg_temp.tabela('OWTT', 'WTThresh numeric(19,6), WTTypeId varchar(155)');

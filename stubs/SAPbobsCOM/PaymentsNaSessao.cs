@@ -2,10 +2,10 @@
 // incoming or outgoing payment (ORCT / OVPM), kept in the session (ObjetoDoSap); it needs its
 // partner (CardCode), or an account line when it is a payment to accounts (DocType rAccount). A
 // connected session's Add writes the rows that the add-on reads back (Lancar), the only writer of
-// them, with the payment's journal entry: the Service Layer stand-in hands its posted VendorPayments
-// and IncomingPayments on to it; balances are not rebuilt. GetByKey of a payment that the session
-// does not hold reads those rows (LerDaEmpresa), and Cancel marks the payment's row cancelled and
-// cancels its entry (GravarNaEmpresa).
+// them, with the payment's journal entry and its card lines' instalments (RCT3, OCRH): the Service
+// Layer stand-in hands its posted VendorPayments and IncomingPayments on to it; balances are not
+// rebuilt. GetByKey of a payment that the session does not hold reads those rows (LerDaEmpresa),
+// and Cancel marks the payment's row cancelled and cancels its entry (GravarNaEmpresa).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,9 +116,11 @@ namespace SAPbobsCOM
         /// <summary>
         /// The payment's header (OVPM, ORCT) under the next DocEntry and DocNum, its total the means of
         /// payment (cash, transfer, bill of exchange, cheques, cards), with its journal entry (TransId),
-        /// its invoice lines (VPM2, RCT2) and, with a bill of exchange, that bill (OBOE under the next
-        /// BoeKey, status G, PmntNum the payment), in one transaction; a field is written where the
-        /// table has a column of its name.
+        /// its invoice lines (VPM2, RCT2), with a bill of exchange that bill (OBOE under the next
+        /// BoeKey, status G, PmntNum the payment), and its card lines (RCT3, LineID from 0) each with
+        /// its instalments in the card management (OCRH under the next AbsId, the first FirstPaymentDue
+        /// and CreditSum less the others' AdditionalPaymentSum, each further one a month later, not
+        /// deposited), in one transaction; a field is written where the table has a column of its name.
         /// </summary>
         protected override int? Lancar()
         {
@@ -191,6 +193,25 @@ namespace SAPbobsCOM
                     ["DcntSum"] = Campo(fatura, "TotalDiscount"),
                 });
             }));
+            var parcela = BancoDaEmpresa.Proximo(Company, "OCRH", "AbsId");
+            foreach (var (cartao, linha) in Linhas("Payments_CreditCards").Select((cartao, linha) => (cartao, linha)))
+            {
+                var parcelas = Math.Max(1, Valor<int>(cartao, "NumOfPayments"));
+                var (primeira, demais) = (Valor<DateTime>(cartao, "FirstPaymentDue"), Valor<decimal>(cartao, "AdditionalPaymentSum"));
+                comandos.Add(BancoDaEmpresa.Inserir(Company, "RCT3", new Dictionary<string, object>(cartao, StringComparer.OrdinalIgnoreCase)
+                {
+                    ["DocNum"] = chave, ["LineID"] = linha, ["NumOfPmnts"] = parcelas, ["FirstDue"] = primeira,
+                }));
+                for (var numero = 0; numero < parcelas; numero++)
+                    comandos.Add(BancoDaEmpresa.Inserir(Company, "OCRH", new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+                    {
+                        ["AbsId"] = parcela++, ["RctAbs"] = chave, ["RcptLineId"] = linha, ["CardCode"] = Campo("CardCode"), ["CardName"] = Campo("CardName"),
+                        ["CreditCard"] = Campo(cartao, "CreditCard"), ["VoucherNum"] = Campo(cartao, "VoucherNum"), ["NumOfPmnts"] = parcelas,
+                        ["CreditSum"] = numero == 0 ? Valor<decimal>(cartao, "CreditSum") - demais * (parcelas - 1) : demais,
+                        ["PayDate"] = primeira.AddMonths(numero), ["Project"] = Campo("ProjectCode"), ["Deposited"] = "N", ["Canceled"] = "N",
+                    }));
+            }
+
             BancoDaEmpresa.Executar(Company, comandos.ToArray());
             return chave;
         }

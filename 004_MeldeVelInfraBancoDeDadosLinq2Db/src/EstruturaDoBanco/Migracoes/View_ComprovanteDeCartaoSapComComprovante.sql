@@ -1,7 +1,8 @@
 -- The card receipt view of the migrations after the add-on's receipt table (IV_IB_ComprovanteDeCartao,
 -- 2024): as View_ComprovanteDeCartaoSap.sql, with the reconciliation fields that the reconciliation
 -- writes into that table for the instalment (ComprovanteId = AbsId) before OCRH's own, one row per
--- receipt of the table.
+-- receipt of the table; the receipt number, NSU and instalment that undoing a sale's reconciliation
+-- leaves as '' and '0' fall back on OCRH's, so that the sale can be reconciled again.
 CREATE VIEW "IV_IB_View_ComprovanteDeCartaoSap" AS
 SELECT
     T0."AbsId" AS "Id",
@@ -9,9 +10,9 @@ SELECT
     COALESCE(T1."BPLId", 0) AS "FilialId",
     T1."CardCode" AS "CodigoDoParceiro",
     T1."CardName" AS "NomeDoParceiro",
-    COALESCE(T2."Comprovante", T0."U_Comprovante", T0."VoucherNum") AS "Comprovante",
-    COALESCE(T2."NumeroDoDocNsu", T0."U_NumeroDocNsu") AS "NumeroDoDocNsu",
-    COALESCE(T2."Parcela", T0."U_Parcela", CAST(ROW_NUMBER() OVER (PARTITION BY T0."RctAbs", T0."RcptLineId" ORDER BY T0."PayDate", T0."AbsId") AS NVARCHAR(20))) AS "Parcela",
+    COALESCE(NULLIF(T2."Comprovante", ''), T0."U_Comprovante", T0."VoucherNum") AS "Comprovante",
+    COALESCE(NULLIF(T2."NumeroDoDocNsu", ''), T0."U_NumeroDocNsu") AS "NumeroDoDocNsu",
+    COALESCE(NULLIF(T2."Parcela", '0'), T0."U_Parcela", CAST(ROW_NUMBER() OVER (PARTITION BY T0."RctAbs", T0."RcptLineId" ORDER BY T0."PayDate", T0."AbsId") AS NVARCHAR(20))) AS "Parcela",
     T0."CreditSum" AS "ValorDaParcela",
     T1."DocDate" AS "DataDoDocumento",
     COALESCE(T1."U_DtTransacaoCartao", T1."DocDate") AS "DataTransacaoCartao",

@@ -203,8 +203,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             cmdEditarExtrato.Enabled = ViewExtratoAdquirente.RowCount > 0;
         }
 
-        private List<MovimentoDeCartao> ObterExtratosDaAdquirenteSelecionados() =>
-            ViewExtratoAdquirente.GetSelectedRows().Select(i => ViewExtratoAdquirente.GetRow(i)).OfType<MovimentoDeCartao>().ToList();
+        private static List<MovimentoDeCartao> ObterMovimentosSelecionados(DevExpress.XtraGrid.Views.Grid.GridView view) =>
+            view.GetSelectedRows().Select(i => view.GetRow(i)).OfType<MovimentoDeCartao>().ToList();
 
         /// <summary>
         /// The receivables of the acquirer's statement lines selected; the lines the service
@@ -213,7 +213,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
         private void GerarContasAReceber()
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.Completa);
-            var movimentos = ObterExtratosDaAdquirenteSelecionados();
+            var movimentos = ObterMovimentosSelecionados(ViewExtratoAdquirente);
             if (!movimentos.Any()) throw new Exception("Selecione os extratos da adquirente para gerar as contas a receber!");
             try
             {
@@ -236,7 +236,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
         private void DesfazerConciliacao()
         {
             _permissao.TemPermisssao(Seguranca.ConciliacaoDeVendas, TipoDePermissaoEnum.Completa);
-            var movimentos = ViewMovimentoConciliado.GetSelectedRows().Select(i => ViewMovimentoConciliado.GetRow(i)).OfType<MovimentoDeCartao>().ToList();
+            var movimentos = ObterMovimentosSelecionados(ViewMovimentoConciliado);
             if (!movimentos.Any()) throw new Exception("Selecione os movimentos conciliados para desfazer a conciliação!");
             _servicoDeMovimentoDeCartao.DesfazerConciliacaoDeVenda(movimentos);
             _servicoDeMovimentoDeCartao.AtualizarMovimentoProcessadoPeloServico(movimentos);

@@ -327,7 +327,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
                 _permissao.TemPermisssao(Seguranca.ConciliacaoDePagamentoEditarExtrato, TipoDePermissaoEnum.Completa);
                 Cursor.Current = Cursors.WaitCursor;
 
-                var movimentosSelecionados = ObterExtratosDaAdquirenteSelecionados();
+                var movimentosSelecionados = ObterMovimentosSelecionados(ViewExtratoAdquirente);
                 // With nothing selected an exception is thrown so the user sees the message
                 // through the outer handler instead of an empty dialog.
                 if (!movimentosSelecionados.Any())

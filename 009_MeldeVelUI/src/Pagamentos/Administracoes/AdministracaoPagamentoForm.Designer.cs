@@ -938,6 +938,10 @@ partial class AdministracaoPagamentoForm
         this.cmdBaixarTransf.Click += this.cmdBaixarTransf_Click;
         this.button7.Click += this.button7_Click;
         this.cmdCancelarTransf.Click += this.cmdCancelarTransf_Click;
+        this.cmdRelatorio.Click += this.cmdRelatorio_Click;
+        this.buttonVinculoManualDDA.Click += this.buttonVinculoManualDDA_Click;
+        this.btNovaTransferencia.Click += this.btNovaTransferencia_Click;
+        this.btCancelar.Click += this.btCancelar_Click;
         this.cmdAlterarSituacaoTransf.Click += this.cmdAlterarSituacaoTransf_Click;
         this.cmdEstornarBaixaTranf.Click += this.cmdEstornarBaixaTranf_Click;
         this.limparTransferenciaButton.Click += this.limparTransferenciaButton_Click;

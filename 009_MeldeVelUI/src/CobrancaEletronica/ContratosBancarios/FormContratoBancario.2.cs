@@ -169,6 +169,8 @@ public partial class FormContratoBancario : Form
         journalEntryHistButton.Click += journalEntryHistButton_Click;
         chkBaixarCrNaContaDoRetorno.CheckStateChanged += chkBaixarCrNaContaDoRetorno_CheckStateChanged;
         cbVanApiCodigo.SelectedValueChanged += CbVanApiCodigo_EditValueChanged;
+        cmdTesteBoletoApi.Click += CmdTesteBoletoApi_Click;
+        cmdCredenciar.Click += CmdCredenciar_Click;
 
         // This runs last so the programmatic changes above don't leave an existing contract in
         // update mode.
@@ -530,6 +532,31 @@ public partial class FormContratoBancario : Form
         catch (Exception ex)
         {
             ShowMessageError(ex);
+        }
+    }
+
+    private void CmdTesteBoletoApi_Click(object sender, EventArgs e) =>
+        ExibirRetornoDaApi(() => _servicoDeContratoBancario.TestarComunicacaoBoletoOnlineApi(_contratoBancario));
+
+    private void CmdCredenciar_Click(object sender, EventArgs e) =>
+        ExibirRetornoDaApi(() => _servicoDeContratoBancario.CredenciarOnlineApi(_contratoBancario));
+
+    /// <summary>
+    /// The contract as the screen holds it goes to the bank's API; the service's answer is shown,
+    /// as an error when it reports one in its text.
+    /// </summary>
+    private void ExibirRetornoDaApi(Func<string> chamadaDaApi)
+    {
+        try
+        {
+            PreencherClasse();
+            var retorno = chamadaDaApi();
+            if (retorno.Contains("Erro:")) ShowMessageError(new Exception(retorno), false);
+            else ShowSucessfullMessage(retorno);
+        }
+        catch (Exception ex)
+        {
+            ShowMessageError(ex, false);
         }
     }
 }

@@ -33,9 +33,9 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             grdArquivos = Grade(tblArquivo, ViewArquivos = new DevExpress.XtraGrid.Views.Grid.GridView(), 118, 420);
             cmdAdicionar = Botao(tblArquivo, "Importar", 6, 546);
             cmdAdicionar.Click += btnImportar_Click;
-            cmdAprovar = Botao(tblArquivo, "Aprovar", 98, 546);
-            cmdCancelarAprovacao = Botao(tblArquivo, "Cancelar Aprovação", 190, 546);
-            cmdRemover = Botao(tblArquivo, "Remover", 282, 546);
+            cmdAprovar = Botao(tblArquivo, "Aprovar", cmdAdicionar.Right + 6, 546);
+            cmdCancelarAprovacao = Botao(tblArquivo, "Cancelar Aprovação", cmdAprovar.Right + 6, 546);
+            cmdRemover = Botao(tblArquivo, "Remover", cmdCancelarAprovacao.Right + 6, 546);
 
             consolidadorStatic = Campo(tblConciliacao, "Consolidador", consolidadorConciliacaoCombo = new Nampula.UI.ComboBoxSimple(), 6, 8);
             filialStatic = Campo(tblConciliacao, "Filial", filialCombo = new Nampula.UI.ComboBoxSimple(), 480, 8);
@@ -46,12 +46,13 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
             grdExtratoAdquirente = Grade(tblConciliacao, ViewExtratoAdquirente = new DevExpress.XtraGrid.Views.Grid.GridView(), 118, 220);
             grdMovimentoConciliado = Grade(tblConciliacao, ViewMovimentoConciliado = new DevExpress.XtraGrid.Views.Grid.GridView(), 344, 196);
             cmdEditarExtrato = Botao(tblConciliacao, "Editar Extrato", 6, 546);
-            cmdGerarContaReceber = Botao(tblConciliacao, "Gerar Contas a Receber", 98, 546);
-            cmdDesfazerConciliacao = Botao(tblConciliacao, "Desfazer Conciliação", 374, 546);
-            cmdAnaliseVenda = Botao(tblConciliacao, "Análise de Venda", 190, 546);
-            Botao(tblConciliacao, "Histórico", 282, 546).Click += VisualizarLogMovimentoConciliado_Click;
+            cmdGerarContaReceber = Botao(tblConciliacao, "Gerar Contas a Receber", cmdEditarExtrato.Right + 6, 546);
+            cmdAnaliseVenda = Botao(tblConciliacao, "Análise de Venda", cmdGerarContaReceber.Right + 6, 546);
+            var cmdHistorico = Botao(tblConciliacao, "Histórico", cmdAnaliseVenda.Right + 6, 546);
+            cmdHistorico.Click += VisualizarLogMovimentoConciliado_Click;
+            cmdDesfazerConciliacao = Botao(tblConciliacao, "Desfazer Conciliação", cmdHistorico.Right + 6, 546);
             lblMsgProcessamento = new System.Windows.Forms.Label { Visible = false, AutoSize = true };
-            lblMsgProcessamento.SetBounds(472, 550, 500, 18);
+            lblMsgProcessamento.SetBounds(cmdDesfazerConciliacao.Right + 12, 550, 500, 18);
             tblConciliacao.Controls.Add(lblMsgProcessamento);
 
             cmdOK = new Nampula.UI.Button { Text = "OK" };
@@ -72,7 +73,8 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
         private Nampula.UI.Button Botao(System.Windows.Forms.Control pai, string titulo, int esquerda, int topo)
         {
             var botao = new Nampula.UI.Button { Text = titulo };
-            botao.SetBounds(esquerda, topo, 86, 24);
+            // At least 86 px, wider where the caption needs it.
+            botao.SetBounds(esquerda, topo, System.Math.Max(86, System.Windows.Forms.TextRenderer.MeasureText(titulo, botao.Font).Width + 20), 24);
             pai.Controls.Add(botao);
             return botao;
         }

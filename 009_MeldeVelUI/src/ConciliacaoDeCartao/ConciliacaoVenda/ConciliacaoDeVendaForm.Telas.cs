@@ -46,6 +46,7 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.ConciliacaoVenda
 
             ViewArquivos.OptionsSelection.MultiSelect = true;
             ViewExtratoAdquirente.OptionsSelection.MultiSelect = true;
+            ViewMovimentoConciliado.OptionsSelection.MultiSelect = true;
             cmdListarConciliacao.Click += (sender, args) => ExecutarComMensagem(AplicarFiltroDeMovimentoDeCartao);
         }
 

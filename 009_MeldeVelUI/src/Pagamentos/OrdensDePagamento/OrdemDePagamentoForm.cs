@@ -376,6 +376,18 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             buttonListar.Click += ButtonListar_Click;
             cmdProcess.Click += CmdProcess_Click;
             cmdSaveFile.Click += CmdSaveFile_Click;
+            cmdRemove.Click += (sender, args) => ExecutarNasOrdens(Seguranca.PagamentoOrdemPagamentoRemove,
+                () => _servicoDeOrdemDePagamento.Remover(OrdensSelecionadas(viewOrdemDePagamentoAbertas, "remover")), "Ordem(s) removida(s) com sucesso!");
+            incluirPrevisoesButton.Click += IncluirPrevisoesButton_Click;
+            removerPrevisoesButton.Click += (sender, args) => ExecutarNasOrdens(Seguranca.PagamentoOrdemPagamentoRemove,
+                RemoverPrevisoes, "Pagamento(s) removido(s) com sucesso!");
+            botaoDeCancelar.Click += (sender, args) => ExecutarNasOrdens(Seguranca.PagamentoOrdemPagamentoProcessar,
+                () => _servicoDeOrdemDePagamento.Cancelar(OrdensSelecionadas(viewOrdemDePagamentoProcessadas, "cancelar")), "Ordem(s) cancelada(s) com sucesso!");
+            buttonAprovarOrdens.Click += (sender, args) => ExecutarNasOrdens(Seguranca.PagamentoOrdemPagamento,
+                () => _servicoAprovacaoPagamento.AprovarOrdemPagamento(OrdensSelecionadas(viewOrdemDePagamentoAbertas, "aprovar")
+                    .Where(o => o.Status == StatusDaOrdemDePagamentoEnum.AguardandoAprovacao).ToList(), _usuarioConectado.UserName), "Ordem(s) aprovada(s) com sucesso!");
+            cmdOK.Click += (sender, args) => Close();
+            contractLinkedButton.Click += ContractLinkedButton_Click;
             dataDaOrdemAte.KeyDown += LimparCampoData_KeyDown;
             dataDaOrdemDeEdit.KeyDown += LimparCampoData_KeyDown;
 
@@ -679,6 +691,92 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
                 }
                 var arquivos = _servicoDeOrdemDePagamento.SalveUltimoArquivoGeradoEm(ordens, _pastaAnterior);
                 ShowSucessfullMessage($"Arquivo(s) salvo(s): {string.Join(", ", arquivos)}");
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
+        /// <summary>
+        /// An order action as Processar runs: its permission, the service call on the checked
+        /// orders (or the focused order's payments), the success message and the list again.
+        /// Remover, Remover Previsões, Cancelar and Aprovar Ordens call the services as 010's
+        /// removerOrdemDePagamento, removerPagamento, cancelarOrdemDePagamento and
+        /// aprovarOrdemDePagamento do; the service refuses to take payments out of an order that
+        /// holds approval signatures.
+        /// </summary>
+        private void ExecutarNasOrdens(string seguranca, Action acao, string mensagem)
+        {
+            try
+            {
+                _permissao.TemPermisssao(seguranca, TipoDePermissaoEnum.Completa);
+                Cursor.Current = Cursors.WaitCursor;
+                acao();
+                ShowSucessfullMessage(mensagem);
+                ListarOrdens();
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Remover Previsões: the payments selected in the focused open order's payments, out of that order.
+        /// </summary>
+        private void RemoverPrevisoes()
+        {
+            var pagamentos = ViewTransacoesAberta.GetSelectedRows().Select(ViewTransacoesAberta.GetRow).OfType<PagamentoDaOrdemDePagamento>().ToList();
+            if (!pagamentos.Any())
+                throw new Exception("Nenhum pagamento selecionado para remover");
+            _servicoDeOrdemDePagamento.RemoverPagamentos(pagamentos, viewOrdemDePagamentoAbertas.GetFocusedRow() as OrdemDePagamento);
+        }
+
+        /// <summary>
+        /// Adds the chosen payments of the contract to the focused open order, of that order's kind.
+        /// </summary>
+        private void IncluirPrevisoesButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                _permissao.TemPermisssao(Seguranca.PagamentoOrdemPagamentoAdd, TipoDePermissaoEnum.Completa);
+                Cursor.Current = Cursors.WaitCursor;
+                var ordem = viewOrdemDePagamentoAbertas.GetFocusedRow() as OrdemDePagamento;
+                InclusaoDePagamentosNaOrdemDePagamento(true, ordem?.TipoDePagamentoEnum ?? TipoDaOrdemDePagamentoEnum.InclusaoDePagamento);
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+            finally
+            {
+                Cursor.Current = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Opens the contracts screen on the selected contract, as the DDA history's link does.
+        /// </summary>
+        private void ContractLinkedButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                var contratosBancariosForm = new ContratosBancariosForm(_permissao, _servicoDoContrato, _todosOsBancos, _todasAsFiliais,
+                    _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento, _todosOsCodigosDeMovimentoDeRemessa,
+                    _todosOsTipoDeEndereco, _empresaLogada, _todosOsSboItensDeFormulario, _servicoApiDePagamentoOnline,
+                    _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado,
+                    _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline, _servicoDeDda,
+                    _todosOsParametros, _todosOsEnumeradores, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil,
+                    _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasContasBancariasEmpresa,
+                    _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
+                contratosBancariosForm.FocarNoContrato(_contratoSelecionado ?? new ContratoBancarioDePagamento());
+                contratosBancariosForm.Show();
+                contratosBancariosForm.BringToFront();
             }
             catch (Exception ex)
             {

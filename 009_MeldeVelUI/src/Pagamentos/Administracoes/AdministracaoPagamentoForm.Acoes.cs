@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.XtraGrid.Views.Grid;
 using MeldeVel.Dominio.AutorizacoesDeUsuario;
 using MeldeVel.Dominio.Pagamentos.Administracoes.TransferenciasParaCliente;
 using MeldeVel.Dominio.Pagamentos.Contratos;
@@ -73,7 +72,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
 
                 var fornecedor = _todosOsParceiros.ObterPorCnpj(dda.CedenteNumeroInscricao.RemoverFormatacao(), TipoDeParceiro.Fornecedor);
                 var parcelas = _servicoDeParcela.ObterPor(new FiltroDaParcela { ParceiroCodigo = fornecedor?.Codigo });
-                dda.ListaDeParcelas = SelecionarLinhas("Parcelas do Vínculo Manual", parcelas, colunas => colunas
+                dda.ListaDeParcelas = this.SelecionarLinhas("Parcelas do Vínculo Manual", parcelas, colunas => colunas
                     .IncluirCampo(p => p.CodigoFornecedor, "Fornecedor")
                     .IncluirCampo(p => p.NomeFornecedor, "Nome")
                     .IncluirCampo(p => p.NumeroInterno, "Documento")
@@ -129,7 +128,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
 
                 var parcelas = _servicoDeParcelasCliente.ObterParcelasComSaldoPositivoParaCliente(filtros.ToArray());
                 _servicoDeParcelasCliente.PreencherCombos(parcelas, true);
-                var selecionadas = SelecionarLinhas("Parcelas de Clientes", parcelas, colunas => colunas
+                var selecionadas = this.SelecionarLinhas("Parcelas de Clientes", parcelas, colunas => colunas
                     .IncluirCampo(p => p.CodigoCliente, "Cliente")
                     .IncluirCampo(p => p.NomeCliente, "Nome")
                     .IncluirCampo(p => p.NumeroDocumento, "Documento")
@@ -215,34 +214,6 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
 
             MessageBox($"Transferências {acao}:\n\n" + string.Join("\n", comErro.Select(t => $"{t.CodigoCliente} - {t.NomeCliente}: {t.Observacao}")),
                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
-        }
-
-        /// <summary>
-        /// The candidates in a checkbox grid with the columns given; OK returns the rows checked.
-        /// </summary>
-        private List<T> SelecionarLinhas<T>(string titulo, List<T> candidatos, Action<IColumnOrColumns<T>> colunas)
-        {
-            using (var janela = new Nampula.UI.Form { Text = titulo, ClientSize = new System.Drawing.Size(900, 460) })
-            {
-                var grid = new Nampula.UI.DataGrid();
-                var view = new GridView { GridControl = grid };
-                grid.MainView = view;
-                grid.SetBounds(8, 8, 884, 410);
-                janela.Controls.Add(grid);
-                colunas(view.DefinirColunasCom<T>().MultiSelecaoComCheckBox());
-                grid.DataSource = candidatos;
-
-                var ok = new Nampula.UI.Button { Text = "OK", DialogResult = DialogResult.OK };
-                ok.SetBounds(8, 426, 86, 24);
-                var cancelar = new Nampula.UI.Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
-                cancelar.SetBounds(100, 426, 86, 24);
-                janela.Controls.Add(ok);
-                janela.Controls.Add(cancelar);
-
-                return janela.ShowDialog(this) == DialogResult.OK
-                    ? view.GetSelectedRows().Select(view.GetRow).OfType<T>().ToList()
-                    : new List<T>();
-            }
         }
     }
 }

@@ -303,5 +303,33 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
                     new Rectangle(e.RowBounds.Left, e.RowBounds.Top, table.RowHeadersWidth - 4, e.RowBounds.Height),
                     table.RowHeadersDefaultCellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Right);
         }
+
+        /// <summary>
+        /// The candidates in a checkbox grid with the columns given; OK returns the rows checked.
+        /// </summary>
+        public static List<T> SelecionarLinhas<T>(this IWin32Window dono, string titulo, List<T> candidatos, Action<IColumnOrColumns<T>> colunas)
+        {
+            using (var janela = new Nampula.UI.Form { Text = titulo, ClientSize = new System.Drawing.Size(900, 460) })
+            {
+                var grid = new Nampula.UI.DataGrid();
+                var view = new GridView { GridControl = grid };
+                grid.MainView = view;
+                grid.SetBounds(8, 8, 884, 410);
+                janela.Controls.Add(grid);
+                colunas(view.DefinirColunasCom<T>().MultiSelecaoComCheckBox());
+                grid.DataSource = candidatos;
+
+                var ok = new Nampula.UI.Button { Text = "OK", DialogResult = DialogResult.OK };
+                ok.SetBounds(8, 426, 86, 24);
+                var cancelar = new Nampula.UI.Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
+                cancelar.SetBounds(100, 426, 86, 24);
+                janela.Controls.Add(ok);
+                janela.Controls.Add(cancelar);
+
+                return janela.ShowDialog(dono) == DialogResult.OK
+                    ? view.GetSelectedRows().Select(view.GetRow).OfType<T>().ToList()
+                    : new List<T>();
+            }
+        }
     }
 }

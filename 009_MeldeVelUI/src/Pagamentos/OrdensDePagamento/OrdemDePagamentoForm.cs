@@ -836,35 +836,14 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
         /// </summary>
         private List<PagamentoSelecao> SelecionarPagamentos(List<PagamentoSelecao> candidatos)
         {
-            using (var janela = new Nampula.UI.Form { Text = "Seleção de Pagamentos", ClientSize = new System.Drawing.Size(900, 460) })
-            {
-                var grid = new Nampula.UI.DataGrid();
-                var view = new GridView { GridControl = grid };
-                grid.MainView = view;
-                grid.SetBounds(8, 8, 884, 410);
-                janela.Controls.Add(grid);
-                view.DefinirColunasCom<PagamentoSelecao>()
-                    .IncluirCampo(p => p.CardCode, "Parceiro")
-                    .IncluirCampo(p => p.CardName, "Nome")
-                    .IncluirCampo(p => p.NumeroDaNota, "Nota")
-                    .IncluirCampo(p => p.NrTransferencia, "Transferência")
-                    .IncluirCampo(p => p.TipoMeioPagamentoDescricao, "Meio de Pagamento")
-                    .IncluirCampo(p => p.DataVencimento, "Vencimento").ComoData()
-                    .IncluirCampo(p => p.TotalPagamento, "Total").ComoDecimal(2);
-                view.MultiSelecaoComCheckoBox();
-                grid.DataSource = candidatos;
-
-                var ok = new Nampula.UI.Button { Text = "OK", DialogResult = DialogResult.OK };
-                ok.SetBounds(8, 426, 86, 24);
-                var cancelar = new Nampula.UI.Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
-                cancelar.SetBounds(100, 426, 86, 24);
-                janela.Controls.Add(ok);
-                janela.Controls.Add(cancelar);
-
-                return janela.ShowDialog(this) == DialogResult.OK
-                    ? view.GetSelectedRows().Select(view.GetRow).OfType<PagamentoSelecao>().ToList()
-                    : new List<PagamentoSelecao>();
-            }
+            return this.SelecionarLinhas("Seleção de Pagamentos", candidatos, colunas => colunas
+                .IncluirCampo(p => p.CardCode, "Parceiro")
+                .IncluirCampo(p => p.CardName, "Nome")
+                .IncluirCampo(p => p.NumeroDaNota, "Nota")
+                .IncluirCampo(p => p.NrTransferencia, "Transferência")
+                .IncluirCampo(p => p.TipoMeioPagamentoDescricao, "Meio de Pagamento")
+                .IncluirCampo(p => p.DataVencimento, "Vencimento").ComoData()
+                .IncluirCampo(p => p.TotalPagamento, "Total").ComoDecimal(2));
         }
 
         #endregion

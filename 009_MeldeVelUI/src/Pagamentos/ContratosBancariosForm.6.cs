@@ -51,6 +51,7 @@ namespace MeldeVel.UI.Pagamentos
                     cmdTesteComunicacaoDdaAPI.Visible =
                     lbDdaNrUltimoRegistroApi.Visible =
                     edDdaNrUltimoRegistroApi.Visible =
+                    cmdParametroDdaApi.Visible =
                     cmdCredenciamentoDdaApi.Visible = false;
             }
             else
@@ -96,9 +97,10 @@ namespace MeldeVel.UI.Pagamentos
 
                 lbDdaValidadeTokenApi.Visible = edDdaValidadeTokenApi.Visible = apiSelecionada.ExibirGravarValidadeToken;
 
-                // The test button and the last-record fields show for any selected API. Only
-                // credentialing depends on an API flag.
+                // The test and parameter buttons and the last-record fields show for any selected
+                // API. Only credentialing depends on an API flag.
                 cmdTesteComunicacaoDdaAPI.Visible = true;
+                cmdParametroDdaApi.Visible = true;
                 cmdCredenciamentoDdaApi.Visible = apiSelecionada.HabilitaCredenciamento;
 
                 lbDdaNrUltimoRegistroApi.Visible = edDdaNrUltimoRegistroApi.Visible = true;

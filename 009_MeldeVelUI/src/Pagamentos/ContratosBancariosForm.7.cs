@@ -208,6 +208,22 @@ namespace MeldeVel.UI.Pagamentos
             }
         }
 
+        private void cmdParametroDdaApi_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // As for the payment API, the contract is refreshed from the screen first, so the
+                // DDA API chosen and not yet saved is the one whose parameters are shown.
+                PreencherClasse();
+                var ddaOnlineApi = _servicoApiDeDdaOnline.ObterPor(_contratoBancarioDePagamento.DdaVersaoApi);
+                new ContratosBancariosParametrosApiForm(_contratoBancarioDePagamento, ddaOnlineApi.ParametrosApi, _todosOsContratoBancarioDePagamentoParametroApi).ShowDialog(this);
+            }
+            catch (Exception ex)
+            {
+                ShowMessageError(ex);
+            }
+        }
+
         private void chkHabilitarWebHook_CheckedChanged(object sender, EventArgs e)
         {
             try

@@ -289,7 +289,7 @@ namespace MeldeVel.UI.Pagamentos
                 Campo("Nº do Último Registro", edDdaNrUltimoRegistroApi = new EditText(), lbDdaNrUltimoRegistroApi = new StaticText());
                 Botao("Testar a Comunicação", cmdTesteComunicacaoDdaAPI = new Nampula.UI.Button());
                 Botao("Credenciamento", cmdCredenciamentoDdaApi = new Nampula.UI.Button());
-                Botao("Parâmetros da API", cmdParametroDdaApi = new Nampula.UI.Button());
+                Botao("Parâmetros da API", cmdParametroDdaApi = new Nampula.UI.Button(), cmdParametroDdaApi_Click);
             });
             Opcao("Buscar o retorno do DDA pelo nome", chkBuscarArquivoRetornoDdaPorNomeConfigurado = new Nampula.UI.CheckBox());
             Campo("Arquivos do DDA na VAN", lblNomeArquivosVanDda = new EditText(), txtNomeArquivosVanDda = new StaticText());

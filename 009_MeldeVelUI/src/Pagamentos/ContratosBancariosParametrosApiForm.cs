@@ -5,6 +5,7 @@ using MeldeVel.Dominio.Comum.Enumeradores;
 using MeldeVel.Dominio.Pagamentos.Contratos;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.UI.Pagamentos.Extensoes;
 using Nampula.UI.Helpers.Extentions;
 using System;
@@ -29,10 +30,21 @@ namespace MeldeVel.UI.Pagamentos
             ContratoBancarioDePagamento contratoBancarioDePagamento,
             IServicoApiDePagamentoOnline servicoApiDePagamentoOnline,
             ITodosOsContratoBancarioDePagamentoParametroApi todosOsContratoBancarioDePagamentoParametroApi)
+            : this(contratoBancarioDePagamento, servicoApiDePagamentoOnline.ObterPor(contratoBancarioDePagamento.VersaoApi).ParametrosApi, todosOsContratoBancarioDePagamentoParametroApi)
+        {
+        }
+
+        /// <summary>
+        /// The contract's parameters for the API whose own parameters are given: the payment
+        /// API's or the DDA API's.
+        /// </summary>
+        public ContratosBancariosParametrosApiForm(
+            ContratoBancarioDePagamento contratoBancarioDePagamento,
+            List<IParametroApi> parametrosDaApi,
+            ITodosOsContratoBancarioDePagamentoParametroApi todosOsContratoBancarioDePagamentoParametroApi)
         {
             InitializeComponent();
             _contratoBancarioDePagamento = contratoBancarioDePagamento;
-            var pagamentoOnlineApi = servicoApiDePagamentoOnline.ObterPor(_contratoBancarioDePagamento.VersaoApi);
             // Replaces whatever list the contract carried with the stored parameters for its code.
             // The caller's contract object is changed here, before the user picks OK or Cancel.
             _contratoBancarioDePagamento.ParametrosApi = todosOsContratoBancarioDePagamentoParametroApi.ObterPor(_contratoBancarioDePagamento.Codigo);
@@ -40,7 +52,7 @@ namespace MeldeVel.UI.Pagamentos
             // Adds each API parameter that has no stored entry with the exact same name
             // (case-sensitive), using the API's value as the default. Stored values always win:
             // stored {A=1} with API {A=0, B=5} gives A=1, B=5.
-            pagamentoOnlineApi.ParametrosApi.ForEach(p =>
+            parametrosDaApi.ForEach(p =>
             {
                 var parametroApi = _contratoBancarioDePagamento.ParametrosApi.FirstOrDefault(x => x.Nome == p.Nome);
                 if (parametroApi == null)

@@ -155,9 +155,10 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         }
 
         /// <summary>
-        /// This maps the selected tab index to the partner code field of that tab. Pages 1 and 4
-        /// both read the forecast partner field. An unknown index returns null, which the caller
-        /// treats as no partner.
+        /// This maps the selected tab index, in the layout's order (documents, forecasts, DDA,
+        /// transfers between accounts, transfers to customers), to the partner code field of that
+        /// tab. The transfers between accounts have no partner field; that page and an unknown
+        /// index return null, which the caller treats as no partner.
         /// </summary>
         private object ObterCodigoPaceiroPagSelecionada(int paginaId)
         {
@@ -168,11 +169,9 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 case 1:
                     return codigoParceiroDeNegocioPrevisaoEdit.EditValue;
                 case 2:
-                    return codigoParceiroDeNegocioTransfClienteEdit.EditValue;
-                case 3:
                     return codigoParceiroDeNegocioDdaEdit.EditValue;
                 case 4:
-                    return codigoParceiroDeNegocioPrevisaoEdit.EditValue;
+                    return codigoParceiroDeNegocioTransfClienteEdit.EditValue;
                 default:
                     return null;
             }

@@ -47,6 +47,26 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         }
 
         /// <summary>
+        /// Opens the payment contracts screen on a tab's chosen contract, as the DDA history's
+        /// contract link does; with none chosen the screen opens with no contract focused.
+        /// </summary>
+        private void AbrirContrato(ContratoBancarioDePagamento contrato)
+        {
+            try
+            {
+                var contratosBancariosForm = new ContratosBancariosForm(_permissao, _servicoDoContrato, _todosOsBancos, _todasAsFiliais, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento, _todosOsCodigosDeMovimentoDeRemessa, _todosOsTipoDeEndereco, _empresaLogada, _todosOsSboItensDeFormulario, _servicoApiDePagamentoOnline, _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado, _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline, _servicoDeDda, _todosOsParametros, _todosOsEnumeradores, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil, _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa, _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
+                // Focused once shown: the list, bound before, takes its first row when it is shown.
+                contratosBancariosForm.Show();
+                contratosBancariosForm.FocarNoContrato(contrato);
+                contratosBancariosForm.BringToFront();
+            }
+            catch (Exception exception)
+            {
+                ShowMessageError(exception, false);
+            }
+        }
+
+        /// <summary>
         /// Active contracts only, and only those of the user's branches when the user sees only
         /// the titles of his branches.
         /// </summary>

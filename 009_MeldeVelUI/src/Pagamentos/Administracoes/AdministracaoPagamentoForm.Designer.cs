@@ -444,11 +444,9 @@ partial class AdministracaoPagamentoForm
         this.paginaDealhesDoPagamento.Controls.AddRange(new System.Windows.Forms.Control[] { this.spliContainer1 });
         this.label2.Location = new System.Drawing.Point(8, 8);
         this.label2.Size = new System.Drawing.Size(180, 22);
-        this.button1.Location = new System.Drawing.Point(198, 8);
-        this.button1.Size = new System.Drawing.Size(120, 22);
         this.checkBox2.Location = new System.Drawing.Point(388, 8);
         this.checkBox2.Size = new System.Drawing.Size(180, 22);
-        this.spliContainer1.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.label2, this.button1, this.checkBox2 });
+        this.spliContainer1.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.label2, this.checkBox2 });
         this.gridControl2.Dock = System.Windows.Forms.DockStyle.Fill;
         this.spliContainer1.Panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.gridControl2 });
         this.buttonListDDAs.Location = new System.Drawing.Point(8, 8);
@@ -946,6 +944,14 @@ partial class AdministracaoPagamentoForm
         this.btListarTranfCliente.Click += this.btListarTranfCliente_Click;
         this.btTransferenciaClienteFechar.Click += this.btTransferenciaClienteFechar_Click;
         this.parceiroDeNegocioLinked.Click += this.parceiroDeNegocioLinked_Click;
+        this.linkedButton1.Click += this.parceiroDeNegocioLinked_Click;
+        this.linkedButton4.Click += this.parceiroDeNegocioLinked_Click;
+        this.codigoParceiroDeNegocioEdit.EditValueChanged += this.codigoParceiroDeNegocioEdit_EditValueChanged;
+        this.limparPrevisaoButton.Click += this.limparPrevisaoButton_Click;
+        this.contratoLinkedButton.Click += (sender, e) => this.AbrirContrato(this.ObterContratoSelecionadoPrevisao());
+        this.linkedButton2.Click += (sender, e) => this.AbrirContrato(this.ObterContratoSelecionadoDda());
+        this.linkedButton3.Click += (sender, e) => this.AbrirContrato(this.ObterContratoSelecionadoTransferencia());
+        this.linkedButtonContrato.Click += (sender, e) => this.AbrirContrato(this._contratoSelecionadoTransferenciaCliente);
         this.btn_HistoricoArquivoDDA.Click += this.btn_HistoricoArquivoDDA_Click;
         this.fecharDePrevisoesButton.Click += this.CloseButton_Click;
         this.fecharDeDdaButton.Click += this.CloseButton_Click;

@@ -136,6 +136,32 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         }
 
         /// <summary>
+        /// Clears every filter of the forecasts tab, and its lists, as the DDA tab's Limpar does.
+        /// </summary>
+        private void limparPrevisaoButton_Click(object sender, EventArgs e)
+        {
+            dataDaPrevisaDeEdit.EditValue = null;
+            dataPrevisaoAteEdit.EditValue = null;
+            codigoParceiroDeNegocioPrevisaoEdit.EditValue = null;
+            nomeParceiroDeNegocioPrevisaoEdit.EditValue = null;
+            codigoDoContratoPrevisaoEdit.EditValue = null;
+            nomeDoContratoPrevisaoEdit.EditValue = null;
+            _contratoSelecionadoPrevisao = new ContratoBancarioDePagamento();
+            tipoDePagamentoCombo.EditValue = null;
+            cboFormaDePag.EditValue = null;
+            cboGrupoParceiroPrevisao.EditValue = null;
+            previsoesPagProjetoCodigoEdit.EditValue = null;
+            previsoesPagProjetoNomeEdit.EditValue = null;
+            checkedComboBoxEditSituacaoBoleto.EditValue = null;
+            checkedComboBoxEditSituacaoBoleto.RefreshEditValue();
+            checkedComboBoxEditBoletoStatus.EditValue = null;
+            checkedComboBoxEditBoletoStatus.RefreshEditValue();
+            gridDeBoletos.DataSource = null;
+            gridDeParcelasDoPagamento.DataSource = null;
+            gridControlHistoricoPagamento.DataSource = null;
+        }
+
+        /// <summary>
         /// Delete or Backspace clears the date editor; a null value is how a date filter is removed.
         /// </summary>
         private void LimparCampoData_KeyDown(object sender, KeyEventArgs e)

@@ -81,7 +81,7 @@ namespace SAPbobsCOM
 
         public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
 
-        public int Add()
+        public virtual int Add()
         {
             foreach (var grupo in Valores.Grupos.Values)
                 grupo.RemoveAll(linha => linha.Values.All(Vazio));
@@ -114,7 +114,7 @@ namespace SAPbobsCOM
             return Company.Fail(0, "");
         }
 
-        public int Cancel()
+        public virtual int Cancel()
         {
             Valores.Cabecalho["Cancelled"] = BoYesNoEnum.tYES;
             return Update();

@@ -4,8 +4,10 @@
 // connected session's Add writes the rows that the add-on reads back (Lancar), the only writer of
 // them, with the payment's journal entry and its card lines' instalments (RCT3, OCRH): the Service
 // Layer stand-in hands its posted VendorPayments and IncomingPayments on to it; balances are not
-// rebuilt. GetByKey of a payment that the session does not hold reads those rows (LerDaEmpresa),
-// and Cancel marks the payment's row cancelled and cancels its entry (GravarNaEmpresa).
+// rebuilt; when its entry's Add fails, the payment's Add fails with that error and writes nothing.
+// GetByKey of a payment that the session does not hold reads those rows (LerDaEmpresa), and Cancel
+// marks the payment's row cancelled and cancels its entry (GravarNaEmpresa), or refuses a payment
+// already cancelled and posts nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,6 +83,31 @@ namespace SAPbobsCOM
         public Payments_Invoices Invoices => _invoices ?? (_invoices = new Payments_InvoicesNaSessao(this));
 
         public bool GetByKey(int docEntry) => Carregar(docEntry);
+
+        /// <summary>
+        /// Add, or the error of the payment's journal entry when its Add fails (Lancamento), nothing written.
+        /// </summary>
+        public override int Add()
+        {
+            try
+            {
+                return base.Add();
+            }
+            catch (LancamentoRecusado)
+            {
+                return Company.GetLastErrorCode();
+            }
+        }
+
+        /// <summary>
+        /// Cancel, refused for a payment already cancelled: in the session, or its row's Canceled Y.
+        /// </summary>
+        public override int Cancel()
+        {
+            var cancelado = Equals(Campo("Cancelled"), BoYesNoEnum.tYES) || Valores.NaEmpresa
+                && BancoDaEmpresa.Linhas(Company, $"SELECT \"Canceled\" FROM \"{Tabelas.Pagamentos}\" WHERE \"DocEntry\" = ?", DocEntry).Any(linha => Equals(Campo(linha, "Canceled"), "Y"));
+            return cancelado ? Company.Fail(-1, $"{_tipo} {DocEntry} já cancelado.") : base.Cancel();
+        }
 
         private bool Saida => _tipo.Equals(BoObjectTypes.oVendorPayments);
 
@@ -225,7 +252,7 @@ namespace SAPbobsCOM
         /// CardCode, on its control account, DebPayAcct, where the company holds one, or else on its
         /// code) with the total; an incoming payment debits the means and credits the rest, an outgoing
         /// one the other way round, each line in the payment's branch and against the first line of the
-        /// other side; gives its TransId.
+        /// other side; gives its TransId, or stops the payment's Add when the entry's Add fails.
         /// </summary>
         private int Lancamento(int chave, decimal total, List<(string, object[])> comandos)
         {
@@ -264,8 +291,13 @@ namespace SAPbobsCOM
             lancamento.Memo = JournalRemarks;
             lancamento.ProjectCode = ProjectCode;
             lancamento.Valores.Grupos["JournalEntries_Lines"] = linhas;
-            lancamento.Add();
+            if (lancamento.Add() != 0)
+                throw new LancamentoRecusado();
             return Convert.ToInt32(Company.GetNewObjectKey());
+        }
+
+        private class LancamentoRecusado : Exception
+        {
         }
     }
 }

@@ -143,9 +143,13 @@ namespace MeldeVel.Service.Servicos.Api.v2
             }
             else
             {
-                // Other document types always yield exactly one entry, for the installment given
-                // in the request. Whatever ObterPor returns is added as is.
-                documentoImpressoes.Add(servicoDeDocumentoImpressao.ObterPor(empresa, gerarBoletoRequest.NumeroDaNota, gerarBoletoRequest.TipoDeObjeto, gerarBoletoRequest.NumeroDaParcela));
+                // Other document types yield the one entry that ObterPor finds for the installment
+                // given in the request, or none when it finds no document.
+                var documentoImpressao = servicoDeDocumentoImpressao.ObterPor(empresa, gerarBoletoRequest.NumeroDaNota, gerarBoletoRequest.TipoDeObjeto, gerarBoletoRequest.NumeroDaParcela);
+                if (documentoImpressao != null)
+                {
+                    documentoImpressoes.Add(documentoImpressao);
+                }
             }
             return documentoImpressoes;
         }

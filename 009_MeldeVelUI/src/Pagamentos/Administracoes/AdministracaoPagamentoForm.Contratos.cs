@@ -55,9 +55,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
             try
             {
                 var contratosBancariosForm = new ContratosBancariosForm(_permissao, _servicoDoContrato, _todosOsBancos, _todasAsFiliais, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento, _todosOsCodigosDeMovimentoDeRemessa, _todosOsTipoDeEndereco, _empresaLogada, _todosOsSboItensDeFormulario, _servicoApiDePagamentoOnline, _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado, _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline, _servicoDeDda, _todosOsParametros, _todosOsEnumeradores, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil, _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa, _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
-                // Focused once shown: the list, bound before, takes its first row when it is shown.
-                contratosBancariosForm.Show();
                 contratosBancariosForm.FocarNoContrato(contrato);
+                contratosBancariosForm.Show();
                 contratosBancariosForm.BringToFront();
             }
             catch (Exception exception)

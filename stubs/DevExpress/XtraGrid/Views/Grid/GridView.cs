@@ -21,6 +21,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         private DataGridView _table;
         private bool _showing;
+        private bool _rebinding;
 
         public GridView()
         {
@@ -365,6 +366,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_showing) return;
             var cell = _table.CurrentCell;
+            // Whenever the table binds again (its handle made, on show) it drops its current cell and takes its first
+            // one: that is no user's move, and the table is put back on the focused row once it is done.
+            if (cell == null || _rebinding)
+            {
+                _rebinding = cell == null;
+                if (cell != null) _table.BeginInvoke(new Action(ShowFocus));
+                return;
+            }
             FocusedColumn = cell == null ? null : ColumnAt(cell.ColumnIndex);
             if (cell != null && cell.RowIndex != FocusedRowHandle) base.FocusedRowHandle = cell.RowIndex;
         }

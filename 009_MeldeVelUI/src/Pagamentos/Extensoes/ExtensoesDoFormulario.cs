@@ -72,7 +72,8 @@ namespace MeldeVel.UI.Pagamentos.Extensoes
             switch (controle)
             {
                 case System.Windows.Forms.CheckBox checkBox:
-                    checkBox.Checked = ComoBooleano(valor);
+                    // Through CheckState, so CheckStateChanged is raised as well (Mono's Checked raises CheckedChanged only).
+                    checkBox.CheckState = ComoBooleano(valor) ? CheckState.Checked : CheckState.Unchecked;
                     break;
                 case RadioButton option:
                     option.Checked = ComoBooleano(valor);

@@ -325,6 +325,23 @@ public partial class AdministracaoPagamentoForm : Nampula.UI.Form
     }
 
     /// <summary>
+    /// The batch transfers' parameter dialog for the instalments, suggested date, project and branch given.
+    /// </summary>
+    private ParametrosParaTransferenciaEmLoteForm NovoParametrosParaTransferenciaEmLote(List<Parcela> parcelas, DateTime dataPagamento, string projeto, int filial) =>
+        new ParametrosParaTransferenciaEmLoteForm(parcelas, dataPagamento, projeto,
+                filial, _todasAsFinalidadesDeTedOuDoc, _todasAsConfiguracaoesDeBancos, 
+                _todosOsEnumeradores, _servicoDoContrato, _todosOsSboItensDeFormulario, _todosOsParametros, _filtraContratoBancarioDePagamentoPorFilial,
+                _filtraContratoBancarioDePagamentoPorStatus, _todosOsParametrosGerais, _detalhesDaEmpresa, _usuarioConectado, _todasFilialUsuario,
+                _listaDeSelecaoParaContratoDePagamento, _permissao, _todosOsBancos,
+                _todasAsFiliais, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento,
+                _todosOsCodigosDeMovimentoDeRemessa, _todosOsTipoDeEndereco, _empresaLogada, _servicoApiDePagamentoOnline, 
+                _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado,
+                _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline, 
+                _servicoDeDda, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil,
+                _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa,
+                _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
+
+    /// <summary>
     /// Same flow for bank transfers, under its own permission. Unlike the slip batch, the raw date
     /// editor value is passed, time and MinValue included.
     /// </summary>
@@ -349,18 +366,7 @@ public partial class AdministracaoPagamentoForm : Nampula.UI.Form
 
             var filialSelecionada = ObterFilialSelecionadaNoFiltro();
 
-            var parametroDialog = new ParametrosParaTransferenciaEmLoteForm(parcelas, dataPagamentoSugestaoEdit.DateTime, projetoEdit.Text, 
-                filialSelecionada, _todasAsFinalidadesDeTedOuDoc, _todasAsConfiguracaoesDeBancos, 
-                _todosOsEnumeradores, _servicoDoContrato, _todosOsSboItensDeFormulario, _todosOsParametros, _filtraContratoBancarioDePagamentoPorFilial,
-                _filtraContratoBancarioDePagamentoPorStatus, _todosOsParametrosGerais, _detalhesDaEmpresa, _usuarioConectado, _todasFilialUsuario,
-                _listaDeSelecaoParaContratoDePagamento, _permissao, _todosOsBancos,
-                _todasAsFiliais, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento,
-                _todosOsCodigosDeMovimentoDeRemessa, _todosOsTipoDeEndereco, _empresaLogada, _servicoApiDePagamentoOnline, 
-                _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento, _servicoDePagamento, _servicoCertificado,
-                _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline, 
-                _servicoDeDda, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil,
-                _todosOsContratoBancarioDePagamentoParametroApi, _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa,
-                _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
+            var parametroDialog = NovoParametrosParaTransferenciaEmLote(parcelas, dataPagamentoSugestaoEdit.DateTime, projetoEdit.Text, filialSelecionada);
 
             if (parametroDialog.ShowDialog(this) != DialogResult.OK)
                 return;

@@ -139,15 +139,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 if (!selecionadas.Any())
                     throw new Exception("Nenhuma parcela selecionada para a transferência!");
 
-                var parametroDialog = new ParametrosParaTransferenciaEmLoteForm(new List<Parcela>(), DateTime.MinValue, string.Empty, 0,
-                    _todasAsFinalidadesDeTedOuDoc, _todasAsConfiguracaoesDeBancos, _todosOsEnumeradores, _servicoDoContrato, _todosOsSboItensDeFormulario,
-                    _todosOsParametros, _filtraContratoBancarioDePagamentoPorFilial, _filtraContratoBancarioDePagamentoPorStatus, _todosOsParametrosGerais,
-                    _detalhesDaEmpresa, _usuarioConectado, _todasFilialUsuario, _listaDeSelecaoParaContratoDePagamento, _permissao, _todosOsBancos,
-                    _todasAsFiliais, _todasAsFormasDePagamento, _todasAsFormasDePagamentoDoContratoDePagamento, _todosOsCodigosDeMovimentoDeRemessa,
-                    _todosOsTipoDeEndereco, _empresaLogada, _servicoApiDePagamentoOnline, _servicoPagamentoOnline, _todasAsFilialDoContratoDePagamento,
-                    _servicoDePagamento, _servicoCertificado, _servicoDeTransferenciaParaCliente, _servicoDeTransferenciaEntreConta, _servicoApiDeDdaOnline,
-                    _servicoDeDda, _servicoLogCadastro, _listaDeSelecaoFilial, _listaDeSelecaoSboContaContabil, _todosOsContratoBancarioDePagamentoParametroApi,
-                    _servicoWebHook, _servicoVanOnlineApi, _todasListaSelecaoContasBancariasEmpresa, _todasListaDeSelecaoParceiro, _filtroParceiroPorLimitarLinha);
+                var parametroDialog = NovoParametrosParaTransferenciaEmLote(new List<Parcela>(), DateTime.MinValue, string.Empty, 0);
                 if (parametroDialog.ShowDialog(this) != DialogResult.OK) return;
 
                 var parametro = parametroDialog.ParametroDaTransferenciaEmLote;

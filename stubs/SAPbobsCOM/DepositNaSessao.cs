@@ -87,7 +87,8 @@ namespace SAPbobsCOM
         /// join the deposit's commands) on the deposit date, as SAP posts it: the deposit account
         /// debited with the vouchers' total less the commission, the commission account with the
         /// commission, and the account that each voucher's receipt line debited (RCT3's CreditAcct)
-        /// credited with its vouchers' sum, each line in the deposit's branch; gives its TransId.
+        /// credited with its vouchers' sum, each line in the deposit's branch; gives its TransId, or stops
+        /// the deposit's Add when the entry's Add fails.
         /// </summary>
         private int Lancamento(int chave, List<(string, object[])> comandos)
         {
@@ -113,7 +114,8 @@ namespace SAPbobsCOM
             if (Commission != 0)
                 Linha(CommissionAccount, Commission, 0);
             cartoes.ForEach(cartao => Linha(cartao.Key, 0, cartao.Sum()));
-            lancamento.Add();
+            if (lancamento.Add() != 0)
+                throw new LancamentoRecusado();
             return Convert.ToInt32(Company.GetNewObjectKey());
         }
     }

@@ -64,6 +64,14 @@ namespace SAPbobsCOM
         protected virtual int? Lancar() => null;
 
         /// <summary>
+        /// Thrown by Lancar when the journal entry that it posts with the document fails (the
+        /// company's last error): the document's Add fails with that error and writes nothing.
+        /// </summary>
+        protected class LancamentoRecusado : Exception
+        {
+        }
+
+        /// <summary>
         /// The values that the company's tables hold for the key (the header and the line groups that
         /// the add-on reads), for GetByKey of an object that the session does not hold; null when there
         /// are none, and for the objects that stay in the session.
@@ -81,7 +89,7 @@ namespace SAPbobsCOM
 
         public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
 
-        public virtual int Add()
+        public int Add()
         {
             foreach (var grupo in Valores.Grupos.Values)
                 grupo.RemoveAll(linha => linha.Values.All(Vazio));
@@ -94,7 +102,15 @@ namespace SAPbobsCOM
 
             if (!ChaveDoProprioObjeto)
             {
-                var lancado = Company.Connected ? Lancar() : null;
+                int? lancado;
+                try
+                {
+                    lancado = Company.Connected ? Lancar() : null;
+                }
+                catch (LancamentoRecusado)
+                {
+                    return Company.GetLastErrorCode();
+                }
                 Valores.NaEmpresa = lancado != null;
                 Valores.Cabecalho[CampoDaChave] = lancado ?? ObjetosDaSessao.Da(Company).NovaChave(Tipo);
             }

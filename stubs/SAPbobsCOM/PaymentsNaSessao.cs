@@ -85,21 +85,6 @@ namespace SAPbobsCOM
         public bool GetByKey(int docEntry) => Carregar(docEntry);
 
         /// <summary>
-        /// Add, or the error of the payment's journal entry when its Add fails (Lancamento), nothing written.
-        /// </summary>
-        public override int Add()
-        {
-            try
-            {
-                return base.Add();
-            }
-            catch (LancamentoRecusado)
-            {
-                return Company.GetLastErrorCode();
-            }
-        }
-
-        /// <summary>
         /// Cancel, refused for a payment already cancelled: in the session, or its row's Canceled Y.
         /// </summary>
         public override int Cancel()
@@ -294,10 +279,6 @@ namespace SAPbobsCOM
             if (lancamento.Add() != 0)
                 throw new LancamentoRecusado();
             return Convert.ToInt32(Company.GetNewObjectKey());
-        }
-
-        private class LancamentoRecusado : Exception
-        {
         }
     }
 }

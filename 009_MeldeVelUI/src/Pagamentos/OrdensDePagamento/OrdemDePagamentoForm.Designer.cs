@@ -131,13 +131,14 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             incluirPrevisoesButton.SetBounds(476, 892, 110, 24);
             Controls.Add(incluirPrevisoesButton);
             removerPrevisoesButton.Text = "Remover Previsões";
-            removerPrevisoesButton.SetBounds(592, 892, 110, 24);
+            // As wide as its caption needs, the next buttons placed after it.
+            removerPrevisoesButton.SetBounds(592, 892, System.Windows.Forms.TextRenderer.MeasureText(removerPrevisoesButton.Text, removerPrevisoesButton.Font).Width + 20, 24);
             Controls.Add(removerPrevisoesButton);
             botaoDeCancelar.Text = "Cancelar";
-            botaoDeCancelar.SetBounds(708, 892, 110, 24);
+            botaoDeCancelar.SetBounds(removerPrevisoesButton.Right + 6, 892, 110, 24);
             Controls.Add(botaoDeCancelar);
             cmdSaveFile.Text = "Salvar Arquivo";
-            cmdSaveFile.SetBounds(824, 892, 110, 24);
+            cmdSaveFile.SetBounds(botaoDeCancelar.Right + 6, 892, 110, 24);
             Controls.Add(cmdSaveFile);
             buttonLimparFiltro.Text = "Limpar Filtro";
             buttonLimparFiltro.SetBounds(12, 922, 110, 24);

@@ -277,7 +277,16 @@ internal class TortaRiaConciliacaoAutomaticaDeCartao : System.ServiceProcess.Ser
                     {
                         _log.LogInformation($"Conciliação de Cartão Pagamentos, para o Consolidador [{consolidador.Codigo} - {consolidador.Nome}] da base de dados [{bancoDeDadosAtual}]");
 
-                        servicoDeMovimentoDeCartao.ProcessarConciliacaoDePagamento(recebimentoSelecionados, true);
+                        var movimentosComErro = new List<MovimentoDeCartao>();
+                        servicoDeMovimentoDeCartao.ProcessarConciliacaoDePagamento(recebimentoSelecionados, true, movimentoComErro: movimentosComErro);
+
+                        // A movement that could not be settled or deposited comes back with its error in Observacoes.
+                        foreach (var movimentoComErro in movimentosComErro)
+                        {
+                            var mensagem = $"Erro [{movimentoComErro.Observacoes}] na Conciliação do movimento [{movimentoComErro.Id}] comprovante [{movimentoComErro.NumeroDoComprovante}], conciliação de cartão do Consolidador [{consolidador.Codigo} - {consolidador.Nome}] da base de dados [{bancoDeDadosAtual}]";
+                            _log.LogError(mensagem);
+                            _servicoProcessamentoLogs?.GravarLogCasoNecessario(DefinicaoDeServico.NomeDoServico, movimentoComErro.Observacoes, mensagem);
+                        }
                     }
                 }
                 catch (Exception exception)

@@ -141,8 +141,6 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                             // grupoDeContrato rather than from the processed list.
                             var comprovateIdsComErros = itensParaCadaIteracao.ToList().Select(c => c.Id);
 
-                            // Assigning to the parameter does not reach the caller. If the caller
-                            // passed null, the errors collected here are lost to it.
                             movimentoComErro ??= new List<MovimentoDeCartao>();
 
                             var cartoesComErrosParaAdicionarNaLista = grupoDeContrato

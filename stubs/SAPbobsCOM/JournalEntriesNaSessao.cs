@@ -1,10 +1,12 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a journal
 // entry (OJDT / JDT1), kept in the session (ObjetoDoSap) under its JdtNum; it needs a line with an
-// account. A connected session's Add writes its rows, which the add-on reads back (Lancar): a manual
-// entry's alone (the Service Layer stand-in's posted JournalEntries too), a document's entry (a
-// deposit's: DepositNaSessao) in the document's transaction. GetByKey of an entry that the session
-// does not hold reads those rows (LerDaEmpresa); Update writes back the fields that a posted entry
-// lets change, and Cancel posts the entry's reversal (GravarNaEmpresa).
+// account, and each line an account or a partner (ShortName): Add refuses it otherwise, and the
+// document that posts it then fails with that error and writes nothing. A connected session's Add
+// writes its rows, which the add-on reads back (Lancar): a manual entry's alone (the Service Layer
+// stand-in's posted JournalEntries too), a document's entry (a deposit's: DepositNaSessao) in the
+// document's transaction. GetByKey of an entry that the session does not hold reads those rows
+// (LerDaEmpresa); Update writes back the fields that a posted entry lets change, and Cancel posts the
+// entry's reversal (GravarNaEmpresa).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +59,11 @@ namespace SAPbobsCOM
         protected override string CampoObrigatorio => "JournalEntries_Lines.AccountCode";
 
         protected override string CampoDaChave => "JdtNum";
+
+        /// <summary>
+        /// Each line names its account, or a partner (ShortName).
+        /// </summary>
+        protected override bool LinhasCompletas() => Linhas("JournalEntries_Lines").All(linha => !Vazio(Campo(linha, "AccountCode")) || !Vazio(Campo(linha, "ShortName")));
 
         /// <summary>
         /// The document that posts the entry (its type and key) and the commands of its transaction,

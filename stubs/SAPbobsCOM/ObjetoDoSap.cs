@@ -9,8 +9,9 @@
 // cancelled and Remove drops it. For a connected session, Add of a
 // payment, journal entry or deposit also writes the rows that SAP writes for it into the company's
 // tables (Lancar), and the object takes their key; the other objects, and those of a session that never
-// connected, are kept in the session only. Add refuses an object whose required field is empty; the other
-// calls refuse one not loaded. A refusal returns a non-zero code and sets the company's last error.
+// connected, are kept in the session only. Add refuses an object whose required field is empty, or one
+// with a line that lacks what each line needs (a journal entry's: LinhasCompletas); the other calls
+// refuse one not loaded. A refusal returns a non-zero code and sets the company's last error.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -85,6 +86,12 @@ namespace SAPbobsCOM
         /// </summary>
         protected virtual void GravarNaEmpresa() { }
 
+        /// <summary>
+        /// Whether each line holds what the object needs of every line (a journal entry's: an account
+        /// or a partner); always, for the other objects, whose required line field one line holds.
+        /// </summary>
+        protected virtual bool LinhasCompletas() => true;
+
         public DataBrowser Browser => this;
 
         public UserFields UserFields => new CamposDeUsuario(() => Valores.Cabecalho);
@@ -97,7 +104,7 @@ namespace SAPbobsCOM
             var preenchido = partes.Length == 1
                 ? Valores.Cabecalho.TryGetValue(partes[0], out var valor) && !Vazio(valor)
                 : Valores.Grupos.TryGetValue(partes[0], out var linhas) && linhas.Any(linha => linha.TryGetValue(partes[1], out var valorDaLinha) && !Vazio(valorDaLinha));
-            if (!preenchido)
+            if (!preenchido || !LinhasCompletas())
                 return SemCampoObrigatorio();
 
             if (!ChaveDoProprioObjeto)
@@ -247,7 +254,7 @@ namespace SAPbobsCOM
         internal static string Texto(object valor) =>
             valor is DateTime data ? data.ToString("yyyyMMdd", CultureInfo.InvariantCulture) : Convert.ToString(valor, CultureInfo.InvariantCulture);
 
-        private static bool Vazio(object valor) => string.IsNullOrWhiteSpace(Texto(valor)) || Texto(valor) == "0";
+        protected static bool Vazio(object valor) => string.IsNullOrWhiteSpace(Texto(valor)) || Texto(valor) == "0";
 
         private string Tipo => _tipo.ToString();
 

@@ -7,7 +7,9 @@
 // - POST JournalEntries: a manual journal entry (JournalEntriesNaSessao: OJDT and its lines in JDT1);
 //   answered with JdtNum (the TransId, which 004's TodosOsLancamentoContabilDoSapSl reads) and Number;
 // - POST BankPages: a line of the account's statement (BankPagesNoBanco: OBNK); answered with
-//   AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads).
+//   AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads);
+// - POST BillOfExchangeTransactions: bills moved to another status (BillOfExchangeTransactionNaSessao:
+//   OBOT, its lines in BOT1, each bill's BoeStatus in OBOE); answered with Number and BoeKey (its AbsEntry).
 // The body's properties are the DI object's fields by the same names (CardCode, DocDate, DocType
 // rSupplier, InvoiceType it_Invoice, U_...); its collections are the object's line groups under their
 // DI API names (GruposDoDi). The Service Layer's own rules, which the DI API's objects have not, are
@@ -27,14 +29,16 @@ namespace ServiceLayer
         private static readonly Dictionary<string, BoObjectTypes> ObjetosDoDi = new Dictionary<string, BoObjectTypes>
         {
             ["VendorPayments"] = BoObjectTypes.oVendorPayments, ["IncomingPayments"] = BoObjectTypes.oIncomingPayments,
-            ["JournalEntries"] = BoObjectTypes.oJournalEntries, ["BankPages"] = BoObjectTypes.oBankPages
+            ["JournalEntries"] = BoObjectTypes.oJournalEntries, ["BankPages"] = BoObjectTypes.oBankPages,
+            ["BillOfExchangeTransactions"] = BoObjectTypes.oBillOfExchangeTransactions
         };
 
         // The Service Layer's collections under the DI API's names of the objects' line groups.
         private static readonly Dictionary<string, string> GruposDoDi = new Dictionary<string, string>
         {
             ["PaymentInvoices"] = "Payments_Invoices", ["PaymentChecks"] = "Payments_Checks", ["PaymentCreditCards"] = "Payments_CreditCards",
-            ["PaymentAccounts"] = "Payments_Accounts", ["BillOfExchange"] = "Payments_BillOfExchange", ["JournalEntryLines"] = "JournalEntries_Lines"
+            ["PaymentAccounts"] = "Payments_Accounts", ["BillOfExchange"] = "Payments_BillOfExchange", ["JournalEntryLines"] = "JournalEntries_Lines",
+            ["BillOfExchangeTransactionLines"] = "BillOfExchangeTransaction_Lines", ["BillOfExchangeTransDeposits"] = "BillOfExchangeTrans_Deposits"
         };
 
         private (HttpStatusCode, object) Lancar(string recurso, HttpListenerRequest pedido, string empresa)
@@ -56,6 +60,7 @@ namespace ServiceLayer
             var chaves = objeto.Valores.Cabecalho;
             return (HttpStatusCode.Created, extrato != null ? new { extrato.AccountCode, extrato.Sequence, BankCode = extrato.Sequence }
                 : recurso == "JournalEntries" ? new { JdtNum = chaves["JdtNum"], Number = chaves["Number"] }
+                : recurso == "BillOfExchangeTransactions" ? new { Number = chaves["AbsEntry"], BoeKey = chaves["AbsEntry"] }
                 : (object)new { DocEntry = chaves["DocEntry"], DocNum = chaves["DocNum"] });
         }
 

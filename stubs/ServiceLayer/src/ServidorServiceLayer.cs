@@ -15,7 +15,7 @@
 // - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
 //   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
 // - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it;
-// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries: the objects that 010's jobs post,
+// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries, BillOfExchangeTransactions: the objects that 010's jobs post,
 //   handed on to the DI API stand-in's objects, which write their rows (ServidorServiceLayer.Lancamentos.cs).
 // Anything else answers SAP's error answer (404).
 using System;
@@ -102,6 +102,7 @@ namespace ServiceLayer
                     case "POST IncomingPayments":
                     case "POST BankPages":
                     case "POST JournalEntries":
+                    case "POST BillOfExchangeTransactions":
                         return _sessoes.TryGetValue(sessaoId, out var daSessao)
                             ? Lancar(recurso, pedido, daSessao[2])
                             : Erro(HttpStatusCode.Unauthorized, "Invalid session or session already timeout.");

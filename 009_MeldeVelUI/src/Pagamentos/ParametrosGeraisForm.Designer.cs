@@ -126,10 +126,10 @@ namespace MeldeVel.UI.Pagamentos
             chkPermitirAlterarDiretorioRemessa.SetBounds(652, 38, 300, 20);
             Controls.Add(chkPermitirAlterarDiretorioRemessa);
             chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento.Text = "Filtrar contrato por filial na geracao da previsao pagamento";
-            chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento.SetBounds(12, 64, 300, 20);
+            chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento.SetBounds(12, 64, LarguraDoTitulo(chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento), 20);
             Controls.Add(chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento);
             chkDefinirItemDeFormulario.Text = "Definir item de formulario";
-            chkDefinirItemDeFormulario.SetBounds(332, 64, 300, 20);
+            chkDefinirItemDeFormulario.SetBounds(chkFiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento.Right + 6, 64, LarguraDoTitulo(chkDefinirItemDeFormulario), 20);
             Controls.Add(chkDefinirItemDeFormulario);
             chkPermitirCnpjCpfTerceiro.Text = "Permitir cnpj cpf terceiro";
             chkPermitirCnpjCpfTerceiro.SetBounds(652, 64, 300, 20);
@@ -150,7 +150,7 @@ namespace MeldeVel.UI.Pagamentos
             chkUtilizarNomeDaFilial.SetBounds(332, 116, 300, 20);
             Controls.Add(chkUtilizarNomeDaFilial);
             chkNaoSugerirPeriodoPagamentoImpostosSemCodDeBarras.Text = "Nao sugerir periodo pagamento impostos sem cod de barras";
-            chkNaoSugerirPeriodoPagamentoImpostosSemCodDeBarras.SetBounds(652, 116, 300, 20);
+            chkNaoSugerirPeriodoPagamentoImpostosSemCodDeBarras.SetBounds(652, 116, LarguraDoTitulo(chkNaoSugerirPeriodoPagamentoImpostosSemCodDeBarras), 20);
             Controls.Add(chkNaoSugerirPeriodoPagamentoImpostosSemCodDeBarras);
             chkConsiderarDescontoCondicaoPagamento.Text = "Considerar desconto condicao pagamento";
             chkConsiderarDescontoCondicaoPagamento.SetBounds(12, 142, 300, 20);
@@ -188,10 +188,10 @@ namespace MeldeVel.UI.Pagamentos
             staticText10.SetBounds(12, 246, 300, 20);
             Controls.Add(staticText10);
             chkNaoGerarPagamentoParaFornecedorComCredito.Text = "Nao gerar pagamento para fornecedor com credito";
-            chkNaoGerarPagamentoParaFornecedorComCredito.SetBounds(332, 246, 300, 20);
+            chkNaoGerarPagamentoParaFornecedorComCredito.SetBounds(332, 246, LarguraDoTitulo(chkNaoGerarPagamentoParaFornecedorComCredito), 20);
             Controls.Add(chkNaoGerarPagamentoParaFornecedorComCredito);
             chkConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto.Text = "Considerar juros multa campo usuario parcela pagamento imposto";
-            chkConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto.SetBounds(652, 246, 300, 20);
+            chkConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto.SetBounds(652, 246, LarguraDoTitulo(chkConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto), 20);
             Controls.Add(chkConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto);
             chkNaoPermitirAlterarMultasJuros.Text = "Nao permitir alterar multas juros";
             chkNaoPermitirAlterarMultasJuros.SetBounds(12, 272, 300, 20);
@@ -202,13 +202,13 @@ namespace MeldeVel.UI.Pagamentos
             staticText16.SetBounds(652, 272, 300, 20);
             Controls.Add(staticText16);
             chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao.Text = "Usar item de fluxo do documento de entrada como item de formulario padrao";
-            chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao.SetBounds(12, 298, 300, 20);
+            chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao.SetBounds(12, 298, LarguraDoTitulo(chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao), 20);
             Controls.Add(chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao);
             chkPermitirInformarContaPagamentoDocumento.Text = "Permitir informar conta pagamento documento";
-            chkPermitirInformarContaPagamentoDocumento.SetBounds(332, 298, 300, 20);
+            chkPermitirInformarContaPagamentoDocumento.SetBounds(chkUsarItemDeFluxoDoDocumentoDeEntradaComoItemDeFormularioPadrao.Right + 6, 298, 300, 20);
             Controls.Add(chkPermitirInformarContaPagamentoDocumento);
             chkPermitirInformarPagamentoTerceiroDocumento.Text = "Permitir informar pagamento terceiro documento";
-            chkPermitirInformarPagamentoTerceiroDocumento.SetBounds(652, 298, 300, 20);
+            chkPermitirInformarPagamentoTerceiroDocumento.SetBounds(chkPermitirInformarContaPagamentoDocumento.Right + 6, 298, 300, 20);
             Controls.Add(chkPermitirInformarPagamentoTerceiroDocumento);
             chkPagarDataVencimentoParcela.Text = "Pagar data vencimento parcela";
             chkPagarDataVencimentoParcela.SetBounds(12, 324, 300, 20);
@@ -296,8 +296,8 @@ namespace MeldeVel.UI.Pagamentos
             staticText5.Text = "";
             staticText5.SetBounds(652, 584, 300, 20);
             Controls.Add(staticText5);
-            // A button whose caption needs more than 110 px is as wide as its caption, the next placed after it.
-            int LarguraDoTitulo(Nampula.UI.Button botao) => System.Windows.Forms.TextRenderer.MeasureText(botao.Text, botao.Font).Width + 20;
+            // A button whose caption needs more than 110 px, or a check box whose caption needs more than 300, is as wide as its caption, the next placed after it.
+            int LarguraDoTitulo(System.Windows.Forms.Control botao) => System.Windows.Forms.TextRenderer.MeasureText(botao.Text, botao.Font).Width + 20;
             cmdCancel.Text = "Cancelar";
             cmdCancel.SetBounds(12, 616, 110, 24);
             Controls.Add(cmdCancel);
@@ -328,7 +328,7 @@ namespace MeldeVel.UI.Pagamentos
             cmdAutenticarMicrosoft.Text = "Autenticar microsoft";
             cmdAutenticarMicrosoft.SetBounds(cmdRemoverIndicesPagamento.Right + 6, 646, LarguraDoTitulo(cmdAutenticarMicrosoft), 24);
             Controls.Add(cmdAutenticarMicrosoft);
-            ClientSize = new System.Drawing.Size(980, 682);
+            ClientSize = new System.Drawing.Size(chkPermitirInformarPagamentoTerceiroDocumento.Right + 28, 682); // the widest row, with the margin the others keep
             cmdOk.Click += cmdOk_Click;
             cmdCancel.Click += cmdCancel_Click;
             cmdEnviarEmailTeste.Click += cmdEnviarEmailTeste_Click;

@@ -86,20 +86,20 @@ partial class FormRemessaAdminCredito
         // 
         cboStatus.Location = new System.Drawing.Point(577, 7);
         cboStatus.Name = "cboStatus";
-        cboStatus.Size = new System.Drawing.Size(200, 20);
+        cboStatus.Size = new System.Drawing.Size(170, 20);
         cboStatus.TabIndex = 2;
         // 
         // lblDataDe
         // 
         lblDataDe.LinkedTo = txtDataDe;
-        lblDataDe.Location = new System.Drawing.Point(787, 7);
+        lblDataDe.Location = new System.Drawing.Point(757, 7);
         lblDataDe.Name = "lblDataDe";
         lblDataDe.Size = new System.Drawing.Size(70, 20);
         lblDataDe.Text = "Vencimento";
         // 
         // txtDataDe
         // 
-        txtDataDe.Location = new System.Drawing.Point(861, 7);
+        txtDataDe.Location = new System.Drawing.Point(831, 7);
         txtDataDe.Name = "txtDataDe";
         txtDataDe.Size = new System.Drawing.Size(110, 20);
         txtDataDe.TabIndex = 3;
@@ -107,14 +107,14 @@ partial class FormRemessaAdminCredito
         // lblDataAte
         // 
         lblDataAte.LinkedTo = txtDataAte;
-        lblDataAte.Location = new System.Drawing.Point(981, 7);
+        lblDataAte.Location = new System.Drawing.Point(951, 7);
         lblDataAte.Name = "lblDataAte";
         lblDataAte.Size = new System.Drawing.Size(40, 20);
         lblDataAte.Text = "Até";
         // 
         // txtDataAte
         // 
-        txtDataAte.Location = new System.Drawing.Point(1025, 7);
+        txtDataAte.Location = new System.Drawing.Point(995, 7);
         txtDataAte.Name = "txtDataAte";
         txtDataAte.Size = new System.Drawing.Size(110, 20);
         txtDataAte.TabIndex = 4;

@@ -142,7 +142,7 @@ partial class FormRetornoAdminCredito
         // btImportar
         // 
         btImportar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btImportar.Location = new System.Drawing.Point(920, 450);
+        btImportar.Location = new System.Drawing.Point(864, 450);
         btImportar.Name = "btImportar";
         btImportar.Size = new System.Drawing.Size(80, 23);
         btImportar.TabIndex = 7;
@@ -152,7 +152,7 @@ partial class FormRetornoAdminCredito
         // btValidar
         // 
         btValidar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btValidar.Location = new System.Drawing.Point(1006, 450);
+        btValidar.Location = new System.Drawing.Point(950, 450);
         btValidar.Name = "btValidar";
         btValidar.Size = new System.Drawing.Size(80, 23);
         btValidar.TabIndex = 8;
@@ -162,9 +162,9 @@ partial class FormRetornoAdminCredito
         // btCancelarValidacao
         // 
         btCancelarValidacao.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btCancelarValidacao.Location = new System.Drawing.Point(1092, 450);
+        btCancelarValidacao.Location = new System.Drawing.Point(1036, 450);
         btCancelarValidacao.Name = "btCancelarValidacao";
-        btCancelarValidacao.Size = new System.Drawing.Size(80, 23);
+        btCancelarValidacao.Size = new System.Drawing.Size(136, 23);
         btCancelarValidacao.TabIndex = 9;
         btCancelarValidacao.Text = "Cancelar Validação";
         btCancelarValidacao.Click += btCancelarValidacao_Click;

@@ -13,10 +13,10 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
             ClientSize = new System.Drawing.Size(1100, 720);
 
             var topo = 12;
-            Campo("Parceiro", txtCardCode = new Nampula.UI.EditTextButton(), 12, topo);
+            Campo("Parceiro", txtCardCode = new Nampula.UI.EditTextButton(), 12, topo).Width = 130;
             Campo("Nome do Parceiro", txtCardName = new Nampula.UI.EditTextButton(), 450, topo);
             parceiroDeNegocioLinked = new Nampula.UI.LinkedButton { LinkedTo = txtCardCode, LinkedObject = Nampula.UI.BoLinkedObject.lf_BusinessPartner };
-            parceiroDeNegocioLinked.SetBounds(440, topo, 20, 20);
+            parceiroDeNegocioLinked.SetBounds(145, topo, 20, 20);
             parceiroDeNegocioLinked.Click += parceiroDeNegocioLinked_Click;
             Controls.Add(parceiroDeNegocioLinked);
             topo += 26;

@@ -66,7 +66,8 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
             topo += 376;
 
             cmdCobrancaOnline = Botao("Cobrança Online", 12, topo, cmdCobrancaOnline_Click);
-            cmdEnviar = Botao("Enviar", 104, topo, cmdEnviar_Click);
+            cmdCobrancaOnline.Width = 122;
+            cmdEnviar = Botao("Enviar", 140, topo, cmdEnviar_Click);
             cmdFechar = Botao("Fechar", 902, topo, (sender, e) => Close());
         }
 

@@ -84,9 +84,9 @@ partial class FormRetornoConfiguracao
         // btImportar
         // 
         btImportar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btImportar.Location = new System.Drawing.Point(401, 390);
+        btImportar.Location = new System.Drawing.Point(348, 390);
         btImportar.Name = "btImportar";
-        btImportar.Size = new System.Drawing.Size(80, 23);
+        btImportar.Size = new System.Drawing.Size(133, 23);
         btImportar.TabIndex = 4;
         btImportar.Text = "Importar do Banco";
         btImportar.Click += btImportar_Click;

@@ -57,7 +57,8 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
             cmdClearList = Botao(aba, "Limpar Lista", 124, 218, cmdClearList_Click);
             cmdClearFilter = Botao(aba, "Limpar Filtros", 240, 218, cmdClearFilter_Click);
             cmdListParam = Botao(aba, "Parâmetros Padrão", 356, 218, cmdListParam_Click);
-            cmdParam = Botao(aba, "Parâmetros", 472, 218, cmdParam_Click);
+            cmdListParam.Width = 135;
+            cmdParam = Botao(aba, "Parâmetros", 497, 218, cmdParam_Click);
             docGrid = Grade(aba, out docView, 8, 248, 1282, 360);
             lblSumDocTotal = new StaticText();
             lblSumDocTotal.SetBounds(8, 612, 600, 18);

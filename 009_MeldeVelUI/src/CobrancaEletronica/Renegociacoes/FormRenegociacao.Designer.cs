@@ -95,22 +95,22 @@ partial class FormRenegociacao
         // 
         txtCliente.Location = new System.Drawing.Point(649, 7);
         txtCliente.Name = "txtCliente";
-        txtCliente.Size = new System.Drawing.Size(150, 20);
+        txtCliente.Size = new System.Drawing.Size(130, 20);
         txtCliente.TabIndex = 3;
         // 
         // lblStatus
         // 
         lblStatus.LinkedTo = cboStatus;
-        lblStatus.Location = new System.Drawing.Point(809, 7);
+        lblStatus.Location = new System.Drawing.Point(789, 7);
         lblStatus.Name = "lblStatus";
         lblStatus.Size = new System.Drawing.Size(42, 20);
         lblStatus.Text = "Status";
         // 
         // cboStatus
         // 
-        cboStatus.Location = new System.Drawing.Point(855, 7);
+        cboStatus.Location = new System.Drawing.Point(835, 7);
         cboStatus.Name = "cboStatus";
-        cboStatus.Size = new System.Drawing.Size(200, 20);
+        cboStatus.Size = new System.Drawing.Size(170, 20);
         cboStatus.TabIndex = 4;
         // 
         // btListar

@@ -125,7 +125,7 @@ partial class FormRetornoCustodiaCheque
         // btImportar
         // 
         btImportar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btImportar.Location = new System.Drawing.Point(570, 450);
+        btImportar.Location = new System.Drawing.Point(514, 450);
         btImportar.Name = "btImportar";
         btImportar.Size = new System.Drawing.Size(80, 23);
         btImportar.TabIndex = 6;
@@ -135,7 +135,7 @@ partial class FormRetornoCustodiaCheque
         // btValidar
         // 
         btValidar.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btValidar.Location = new System.Drawing.Point(656, 450);
+        btValidar.Location = new System.Drawing.Point(600, 450);
         btValidar.Name = "btValidar";
         btValidar.Size = new System.Drawing.Size(80, 23);
         btValidar.TabIndex = 7;
@@ -145,9 +145,9 @@ partial class FormRetornoCustodiaCheque
         // btCancelarValidacao
         // 
         btCancelarValidacao.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-        btCancelarValidacao.Location = new System.Drawing.Point(742, 450);
+        btCancelarValidacao.Location = new System.Drawing.Point(686, 450);
         btCancelarValidacao.Name = "btCancelarValidacao";
-        btCancelarValidacao.Size = new System.Drawing.Size(80, 23);
+        btCancelarValidacao.Size = new System.Drawing.Size(136, 23);
         btCancelarValidacao.TabIndex = 8;
         btCancelarValidacao.Text = "Cancelar Validação";
         btCancelarValidacao.Click += btCancelarValidacao_Click;

@@ -89,7 +89,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                 .IncluirCampo(c => c.SituacaoDoBoleto, "Situação").ComoCombo(_todasSituacaoBoleto, p => p.Key, p => p.Value)
                 .IncluirCampo(c => c.CreateDate, "Data de Criação").ComoData()
                 .IncluirCampo(c => c.DueDate, "Vencimento").ComoData()
-                .IncluirCampo(c => c.PmntDate, "Data de Pagamento").ComoData()
+                .IncluirCampo(c => c.DataPagamento, "Data de Pagamento").ComoData()
                 .IncluirCampo(c => c.NumeroDaNota, "Nr. Nota")
                 .IncluirCampo(c => c.NumeroDaFatura, "Nr. Fatura")
                 .IncluirCampo(c => c.Moeda, "Moeda")

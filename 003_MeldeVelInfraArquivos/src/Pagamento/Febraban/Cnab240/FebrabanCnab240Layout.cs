@@ -14,7 +14,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Febraban.Cnab240
     {
         public virtual string CodigoDoLayout => "FEBRABAN_PAG240";
         public virtual string DescricaoDoLayout => "Pagamentos Padrão FEBRABAN CNAB 240";
-        public virtual List<string> CodigosDeBanco => new List<string>();
+        // The banks whose files the standard's writer and reader handle (Uniprime, Unicred, Bradesco's
+        // MultiPag, Itaú, JPMorgan) and FEBRABAN's code for every bank.
+        public virtual List<string> CodigosDeBanco => new List<string> { "084", "136", "237", "341", "376", "999" };
         public List<string> Paises => new List<string> { "BR" };
         public int TipoLayout => EnumTipoLayoutGenerico.LayoutRemessaERetorno.To<int>();
         public virtual bool PixImplementado => true;

@@ -1,7 +1,9 @@
 // Stand-in for SAPbobsCOM (the SAP Business One DI API, a COM library of the host, not served): a bill of
 // exchange transaction (OBOT), which moves bills from one status to another; it needs a line naming a
 // bill. For a connected session, Add writes the transaction (Lancar) and takes its AbsEntry; for a
-// session that never connected, it is kept in the session (ObjetoDoSap) under its AbsEntry.
+// session that never connected, it is kept in the session (ObjetoDoSap) under its AbsEntry. It posts no
+// journal entry (OBOT's TransId stays empty), so the key that GetNewObjectKey then gives, which 004 reads
+// as the paid transaction's entry, names none.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +39,18 @@ namespace SAPbobsCOM
         public BillOfExchangeTransaction_Lines Lines => _linhas ?? (_linhas = new BillOfExchangeTransaction_LinesNaSessao(this));
 
         public BillOfExchangeTrans_Deposits Deposits => new BillOfExchangeTrans_DepositsNaSessao(this);
+
+        /// <summary>
+        /// Add (ObjetoDoSap's), after which GetNewObjectKey gives the transaction's journal entry
+        /// (OBOT's TransId): empty, as none is posted.
+        /// </summary>
+        int BillOfExchangeTransaction.Add()
+        {
+            var resultado = Add();
+            if (resultado == 0)
+                Company.ChaveAdicionada(string.Empty);
+            return resultado;
+        }
 
         /// <summary>
         /// The transaction (OBOT under the next AbsEntry, posted today) with a line in BOT1 for each bill

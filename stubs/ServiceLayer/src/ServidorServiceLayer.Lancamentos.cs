@@ -9,7 +9,8 @@
 // - POST BankPages: a line of the account's statement (BankPagesNoBanco: OBNK); answered with
 //   AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads);
 // - POST BillOfExchangeTransactions: bills moved to another status (BillOfExchangeTransactionNaSessao:
-//   OBOT, its lines in BOT1, each bill's BoeStatus in OBOE); answered with Number and BoeKey (its AbsEntry).
+//   OBOT, its lines in BOT1, each bill's BoeStatus in OBOE); answered with BoeKey (its AbsEntry), and with no
+//   Number (the transaction's journal entry, which 004 reads), as the transaction posts none.
 // The body's properties are the DI object's fields by the same names (CardCode, DocDate, DocType
 // rSupplier, InvoiceType it_Invoice, U_...); its collections are the object's line groups under their
 // DI API names (GruposDoDi). The Service Layer's own rules, which the DI API's objects have not, are
@@ -60,7 +61,7 @@ namespace ServiceLayer
             var chaves = objeto.Valores.Cabecalho;
             return (HttpStatusCode.Created, extrato != null ? new { extrato.AccountCode, extrato.Sequence, BankCode = extrato.Sequence }
                 : recurso == "JournalEntries" ? new { JdtNum = chaves["JdtNum"], Number = chaves["Number"] }
-                : recurso == "BillOfExchangeTransactions" ? new { Number = chaves["AbsEntry"], BoeKey = chaves["AbsEntry"] }
+                : recurso == "BillOfExchangeTransactions" ? new { BoeKey = chaves["AbsEntry"] }
                 : (object)new { DocEntry = chaves["DocEntry"], DocNum = chaves["DocNum"] });
         }
 

@@ -224,7 +224,8 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 
         /// <summary>
         /// An unknown contract or bank configuration falls back to an empty instance instead of
-        /// throwing. This assumes an empty ConfiguracaoDeBanco has a non-null Ocorrencias.
+        /// throwing; the bank's has no occurrences, so an identified occurrence stops on the
+        /// message that asks for the bank's occurrence to be configured.
         /// </summary>
         private void Validar(RetornoDeOrdemDePagamento retorno, List<ContratoBancarioDePagamento> contratos,
             List<OcorrenciaDoRetornoDeOrdemDePagamento> ocorrenciasDosRetornos,
@@ -237,7 +238,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 List<OcorrenciaDoRetornoDeOrdemDePagamento> ocorrenciasDoRetorno = ocorrenciasDosRetornos.Where(c =>
                     c.RetornoPagamento_Id == retorno.Codigo).ToList();
                 ConfiguracaoDeBanco configuracaoBanco = configuracoesDeBancos.FirstOrDefault(c =>
-                    c.CodigoDoBanco == contrato.CodigoDoBanco) ?? new ConfiguracaoDeBanco();
+                    c.CodigoDoBanco == contrato.CodigoDoBanco) ?? new ConfiguracaoDeBanco { Ocorrencias = new List<OcorrenciaDeRetorno>() };
                 // Only occurrences configured for the contract's return layout are eligible, so
                 // the same code can mean different things in different layouts.
                 List<OcorrenciaDeRetorno> ocorrenciasDeRetorno = configuracaoBanco.Ocorrencias.Where(x => x.Layout == contrato.CodigoDoLayoutDeRetorno).ToList();

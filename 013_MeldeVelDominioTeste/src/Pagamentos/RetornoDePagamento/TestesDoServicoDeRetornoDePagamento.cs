@@ -45,7 +45,7 @@ public class TestesDoServicoDeRetornoDePagamento
     /// </summary>
     public TestesDoServicoDeRetornoDePagamento()
     {
-        var boletos = new List<Boleto> { new() { BoeKey = 1001, BoeNum = 1001 }, new() { BoeKey = 1002, BoeNum = 1002 } };
+        var boletos = new List<Boleto> { new() { BoeKey = 1001, BoeNum = 1001, CodigoDoContrato = 1 }, new() { BoeKey = 1002, BoeNum = 1002, CodigoDoContrato = 1 } };
         _pagamentos.Setup(x => x.ObterPor(It.IsAny<List<long>>(), false))
             .Returns((List<long> ids, bool _) => boletos.Where(b => ids.Contains(b.BoeKey)).ToList());
         var pagamentos = boletos.Select(b => new Pagamento { BoletoId = b.BoeKey, BoletoSituacao = BoletoSituacao.Remessa, StatusId = 1 }).ToList();
@@ -62,7 +62,7 @@ public class TestesDoServicoDeRetornoDePagamento
         Assert.Equal(new[] { 1001L, 1002L }.Zip(contasAPagar, (chave, conta) => (chave, BoletoSituacao.Liquidado, (int)BoletoStatus.Pago, conta, (DateTime?)data)),
             _pagamentosAtualizados.Select(p => (p.BoletoId, p.BoletoSituacao, p.StatusId, p.ContaPagarId, p.DataPagamento)));
 
-    private void ProcessarORetorno7(ContratoBancarioDePagamento contrato, params OcorrenciaDoRetornoDeOrdemDePagamento[] ocorrencias)
+    private ServicoDeRetornoDePagamento CriarServico(ContratoBancarioDePagamento contrato, params OcorrenciaDoRetornoDeOrdemDePagamento[] ocorrencias)
     {
         _ocorrencias.Setup(x => x.ObterTodasCodigosRetornos(It.IsAny<List<int>>())).Returns(ocorrencias.ToList());
         var contratos = new Mock<ITodosOsContratos>();
@@ -71,13 +71,16 @@ public class TestesDoServicoDeRetornoDePagamento
         transferencias.Setup(x => x.ObterPor(It.IsAny<IFiltraTransferenciaEntreConta[]>())).Returns(new List<TransferenciaEntreConta>());
         var transferenciasParaCliente = new Mock<IServicoDeTransferenciaParaCliente>();
         transferenciasParaCliente.Setup(x => x.ObterPor(It.IsAny<List<int>>(), false)).Returns(new List<TransferenciaParaCliente>());
-        var servico = new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, _ocorrencias.Object,
+        var configuracoes = new Mock<ITodasAsConfiguracaoesDeBancos>();
+        configuracoes.Setup(x => x.ObterTodosPorBancos(It.IsAny<List<string>>())).Returns(new List<ConfiguracaoDeBanco>());
+        return new ServicoDeRetornoDePagamento(new Mock<ITodosOsRetornoDePagamento>().Object, _ocorrencias.Object,
             new Mock<ITodasAsOcorrenciasDeRetorno>().Object, _transacoes.Object,
             new Mock<IUsuarioConectado>().Object, _pagamentos.Object, new Mock<IControleDeTransacao> { DefaultValue = DefaultValue.Mock }.Object,
             contratos.Object, new Mock<IServicoDoContrato>().Object, new Mock<IServicoDeInfraArquivo>().Object,
             transferencias.Object, new Mock<IFiltraTransferenciaEntreContaPorIds>().Object,
             transferenciasParaCliente.Object, _todosOsPagamentos.Object,
-            new Mock<IServicoComprovanteDePagamento>().Object, null, new Mock<IInformacoesAmbiente>().Object,
+            new Mock<IServicoComprovanteDePagamento>().Object, new ServicoDeConfiguracaoDosBancos(configuracoes.Object,
+                new Mock<ITodasAsOcorrenciasDeRetorno>().Object, new Mock<ITodasAsFinalidadesDeTedOuDoc>().Object), new Mock<IInformacoesAmbiente>().Object,
             new Mock<ITodosOsParametros>().Object, new Mock<IServicoDeTransferenciaEntreConta>().Object,
             new Mock<ITodasAsContasBancariasDaEmpresa>().Object, new Mock<ITodosOsLancamentoContabilDoSap>().Object,
             new Mock<ITodosOsLancamentoPagamento>().Object, new Mock<IFiltraRetornoDeOrdemDePagamentoPorContrato>().Object,
@@ -85,9 +88,27 @@ public class TestesDoServicoDeRetornoDePagamento
             new Mock<IServicoDeFilial>().Object, new Mock<ITodasAsSituacoesDoBoleto>().Object, new Mock<ITodosOsTiposDeMeioDePgto>().Object,
             new Mock<ITodasAsContasAPagar>().Object, new Mock<IValidadorDeLicenca>().Object, new Mock<IEmpresaDoSapConectada>().Object,
             new Mock<IServicoDeAutorizacaoDePeriodoContabil>().Object);
+    }
 
-        servico.Processar(new List<RetornoDeOrdemDePagamento>
+    private void ProcessarORetorno7(ContratoBancarioDePagamento contrato, params OcorrenciaDoRetornoDeOrdemDePagamento[] ocorrencias) =>
+        CriarServico(contrato, ocorrencias).Processar(new List<RetornoDeOrdemDePagamento>
             { new() { Codigo = 7, CodigoDoContrato = 1, StatusEnum = StatusDoRetornoDeOrdemDePagamento.Validado } });
+
+    /// <summary>
+    /// A return whose contract's bank has no saved setting (Configuração de Dados Bancários) is
+    /// refused, for the occurrence of a slip of the contract, with the message that asks for the
+    /// bank's occurrence.
+    /// </summary>
+    [Fact]
+    public void ValidarSemConfiguracaoDoBancoPedeAOcorrenciaDoCodigo()
+    {
+        var servico = CriarServico(new ContratoBancarioDePagamento { Codigo = 1, CodigoDoBanco = "341" },
+            new OcorrenciaDoRetornoDeOrdemDePagamento { Codigo = 13, RetornoPagamento_Id = 7, Documento = "1001", Ocorrencia = "00" });
+
+        var erro = Assert.Throws<Exception>(() => servico.Validar(new List<RetornoDeOrdemDePagamento>
+            { new() { Codigo = 7, CodigoDoContrato = 1, StatusEnum = StatusDoRetornoDeOrdemDePagamento.Aberto } }));
+
+        Assert.Contains("Não foi encontrado ocorrência configurada para o código [00]", erro.Message);
     }
 
     /// <summary>

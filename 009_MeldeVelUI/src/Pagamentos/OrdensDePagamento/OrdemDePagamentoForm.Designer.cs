@@ -4,15 +4,16 @@ using DevExpress.XtraTab;
 namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
 {
     /// <summary>
-    /// The screen's controls (no designer file came with it): the ones its code uses, in a plain
-    /// layout of rows, its grids below them and its buttons at the foot.
+    /// The screen's controls (no designer file came with it): the ones its code uses, the filters
+    /// in rows, the orders' pages below them and OK at the foot. totalSelecionadoTxt, label1,
+    /// label3, lblOrdemDePagamento, lblTransacoesDePagamento, panel4 and
+    /// viewDeParcelasDeTransacoesAbertas, which the code neither fills nor reads, are left out.
     /// </summary>
     partial class OrdemDePagamentoForm
     {
         private void InitializeComponent()
         {
             Text = "Ordem de Pagamento Eletrônico";
-            totalSelecionadoTxt = new Nampula.UI.StaticText();
             contractLinkedButton = new Nampula.UI.LinkedButton();
             lblContract = new Nampula.UI.StaticText();
             cmdOK = new Nampula.UI.Button();
@@ -39,12 +40,6 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             cmdSaveFile = new Nampula.UI.Button();
             grdTransacoesProcessadas = new Nampula.UI.DataGrid();
             ViewTransacoesProcessada = new GridView();
-            lblTransacoesDePagamento = new System.Windows.Forms.Label();
-            lblOrdemDePagamento = new System.Windows.Forms.Label();
-            label1 = new System.Windows.Forms.Label();
-            viewDeParcelasDeTransacoesAbertas = new GridView();
-            panel4 = new System.Windows.Forms.Panel();
-            label3 = new System.Windows.Forms.Label();
             staticText1 = new Nampula.UI.StaticText();
             dataDaOrdemDeEdit = new Nampula.UI.EditDateTime();
             dataDaOrdemAte = new Nampula.UI.EditDateTime();
@@ -68,88 +63,90 @@ namespace MeldeVel.UI.Pagamentos.OrdensDePagamento
             tabRemessa.TabPages.Add(paginaProcessada);
             paginaEmAberto.Text = "Em Aberto";
             paginaProcessada.Text = "Processadas";
-            totalSelecionadoTxt.Text = "";
-            totalSelecionadoTxt.SetBounds(12, 12, 300, 20);
-            Controls.Add(totalSelecionadoTxt);
-            contractLinkedButton.SetBounds(332, 12, 300, 20);
-            Controls.Add(contractLinkedButton);
+            // The size first: the controls anchored to the right and bottom keep their distance
+            // to these edges.
+            ClientSize = new System.Drawing.Size(1000, 600);
+            // The filters, each caption left of its field; the contract's link beside its code.
             lblContract.Text = "Contrato";
-            lblContract.SetBounds(652, 12, 300, 20);
+            lblContract.SetBounds(12, 12, 90, 20);
             Controls.Add(lblContract);
-            lblTransacoesDePagamento.Text = "Transações de Pagamento";
-            lblTransacoesDePagamento.SetBounds(12, 38, 300, 20);
-            Controls.Add(lblTransacoesDePagamento);
-            lblOrdemDePagamento.Text = "Ordens de Pagamento";
-            lblOrdemDePagamento.SetBounds(332, 38, 300, 20);
-            Controls.Add(lblOrdemDePagamento);
-            label1.Text = "";
-            label1.SetBounds(652, 38, 300, 20);
-            Controls.Add(label1);
-            label3.Text = "";
-            label3.SetBounds(12, 64, 300, 20);
-            Controls.Add(label3);
+            contractLinkedButton.SetBounds(106, 10, 28, 24);
+            Controls.Add(contractLinkedButton);
+            codigoDoContratoEdit.SetBounds(140, 12, 100, 20);
+            Controls.Add(codigoDoContratoEdit);
+            nomeDoContratoEdit.SetBounds(246, 12, 300, 20);
+            Controls.Add(nomeDoContratoEdit);
             staticText1.Text = "Data da Ordem";
-            staticText1.SetBounds(332, 64, 300, 20);
+            staticText1.SetBounds(12, 38, 120, 20);
             Controls.Add(staticText1);
-            dataDaOrdemDeEdit.SetBounds(652, 64, 300, 20);
+            dataDaOrdemDeEdit.SetBounds(140, 38, 130, 20);
             Controls.Add(dataDaOrdemDeEdit);
-            dataDaOrdemAte.SetBounds(12, 90, 300, 20);
+            staticText3.Text = "Até";
+            staticText3.SetBounds(280, 38, 30, 20);
+            Controls.Add(staticText3);
+            dataDaOrdemAte.SetBounds(316, 38, 130, 20);
             Controls.Add(dataDaOrdemAte);
             staticText2.Text = "Status";
-            staticText2.SetBounds(332, 90, 300, 20);
+            staticText2.SetBounds(12, 64, 120, 20);
             Controls.Add(staticText2);
-            statusDaOrdemCbo.SetBounds(652, 90, 300, 20);
+            statusDaOrdemCbo.SetBounds(140, 64, 306, 20);
             Controls.Add(statusDaOrdemCbo);
-            staticText3.Text = "Contrato";
-            staticText3.SetBounds(12, 116, 300, 20);
-            Controls.Add(staticText3);
-            nomeDoContratoEdit.SetBounds(332, 116, 300, 20);
-            Controls.Add(nomeDoContratoEdit);
-            codigoDoContratoEdit.SetBounds(652, 116, 300, 20);
-            Controls.Add(codigoDoContratoEdit);
-            gridOrdemPagamentoAbertas.SetBounds(12, 148, 950, 180);
-            Controls.Add(gridOrdemPagamentoAbertas);
-            gridTransacoesAbertas.SetBounds(12, 334, 950, 180);
-            Controls.Add(gridTransacoesAbertas);
-            gridOrdemDePagamentoProcesssadas.SetBounds(12, 520, 950, 180);
-            Controls.Add(gridOrdemDePagamentoProcesssadas);
-            grdTransacoesProcessadas.SetBounds(12, 706, 950, 180);
-            Controls.Add(grdTransacoesProcessadas);
-            cmdOK.Text = "OK";
-            cmdOK.SetBounds(12, 892, 110, 24);
-            Controls.Add(cmdOK);
-            cmdProcess.Text = "Processar";
-            cmdProcess.SetBounds(128, 892, 110, 24);
-            Controls.Add(cmdProcess);
-            cmdAdd.Text = "Gerar Remessa";
-            cmdAdd.SetBounds(244, 892, 110, 24);
-            Controls.Add(cmdAdd);
-            cmdRemove.Text = "Remover";
-            cmdRemove.SetBounds(360, 892, 110, 24);
-            Controls.Add(cmdRemove);
-            incluirPrevisoesButton.Text = "Incluir Previsões";
-            incluirPrevisoesButton.SetBounds(476, 892, 110, 24);
-            Controls.Add(incluirPrevisoesButton);
-            removerPrevisoesButton.Text = "Remover Previsões";
-            // As wide as its caption needs, the next buttons placed after it.
-            removerPrevisoesButton.SetBounds(592, 892, System.Windows.Forms.TextRenderer.MeasureText(removerPrevisoesButton.Text, removerPrevisoesButton.Font).Width + 20, 24);
-            Controls.Add(removerPrevisoesButton);
-            botaoDeCancelar.Text = "Cancelar";
-            botaoDeCancelar.SetBounds(removerPrevisoesButton.Right + 6, 892, 110, 24);
-            Controls.Add(botaoDeCancelar);
-            cmdSaveFile.Text = "Salvar Arquivo";
-            cmdSaveFile.SetBounds(botaoDeCancelar.Right + 6, 892, 110, 24);
-            Controls.Add(cmdSaveFile);
-            buttonLimparFiltro.Text = "Limpar Filtro";
-            buttonLimparFiltro.SetBounds(12, 922, 110, 24);
-            Controls.Add(buttonLimparFiltro);
-            buttonListar.Text = "Listar";
-            buttonListar.SetBounds(128, 922, 110, 24);
-            Controls.Add(buttonListar);
-            buttonAprovarOrdens.Text = "Aprovar Ordens";
-            buttonAprovarOrdens.SetBounds(244, 922, 110, 24);
-            Controls.Add(buttonAprovarOrdens);
-            ClientSize = new System.Drawing.Size(980, 958);
+            // A button as wide as its caption needs, 110 px at the least.
+            void Botao(Nampula.UI.Button botao, string titulo, System.Windows.Forms.Control onde, int x, int y)
+            {
+                botao.Text = titulo;
+                botao.SetBounds(x, y, System.Math.Max(110, System.Windows.Forms.TextRenderer.MeasureText(titulo, botao.Font).Width + 20), 24);
+                onde.Controls.Add(botao);
+            }
+            Botao(buttonListar, "Listar", this, 878, 12);
+            Botao(buttonLimparFiltro, "Limpar Filtro", this, 878, 42);
+            buttonListar.Anchor = buttonLimparFiltro.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            // The orders in two pages, open first and processed second (TabPageDeTransacoesAbertas,
+            // TabPageDeTransacoesProcessados); in each, the orders above their payments.
+            tabRemessa.SetBounds(12, 94, 976, 464);
+            tabRemessa.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            Controls.Add(tabRemessa);
+            PaginaDeOrdens(paginaEmAberto, splitOpen, gridOrdemPagamentoAbertas, panel1, gridTransacoesAbertas, panel3);
+            PaginaDeOrdens(paginaProcessada, splitProcessed, gridOrdemDePagamentoProcesssadas, panel2, grdTransacoesProcessadas, null);
+            Botao(cmdAdd, "Gerar Remessa", panel1, 4, 3);
+            Botao(cmdRemove, "Remover", panel1, cmdAdd.Right + 6, 3);
+            Botao(cmdProcess, "Processar", panel1, cmdRemove.Right + 6, 3);
+            // Approves the open orders checked above (shown to approvers only).
+            Botao(buttonAprovarOrdens, "Aprovar Ordens", panel1, cmdProcess.Right + 6, 3);
+            Botao(incluirPrevisoesButton, "Incluir Previsões", panel3, 4, 3);
+            Botao(removerPrevisoesButton, "Remover Previsões", panel3, incluirPrevisoesButton.Right + 6, 3);
+            Botao(botaoDeCancelar, "Cancelar", panel2, 4, 3);
+            Botao(cmdSaveFile, "Salvar Arquivo", panel2, botaoDeCancelar.Right + 6, 3);
+            Botao(cmdOK, "OK", this, 12, 566);
+            cmdOK.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
+        }
+
+        /// <summary>
+        /// A page of orders: a split filling it, the orders' grid over their buttons above, the
+        /// payments' grid over theirs (when the page has any) below.
+        /// </summary>
+        private static void PaginaDeOrdens(XtraTabPage pagina, System.Windows.Forms.SplitContainer split, Nampula.UI.DataGrid ordens,
+            System.Windows.Forms.Panel botoesDasOrdens, Nampula.UI.DataGrid pagamentos, System.Windows.Forms.Panel botoesDosPagamentos)
+        {
+            // The page's size before the splitter's place, which follows the page's size from then on.
+            split.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            split.Size = new System.Drawing.Size(968, 438);
+            split.SplitterDistance = 200;
+            split.Dock = System.Windows.Forms.DockStyle.Fill;
+            pagina.Controls.Add(split);
+            ordens.Dock = System.Windows.Forms.DockStyle.Fill;
+            split.Panel1.Controls.Add(ordens);
+            botoesDasOrdens.Dock = System.Windows.Forms.DockStyle.Bottom;
+            botoesDasOrdens.Height = 30;
+            split.Panel1.Controls.Add(botoesDasOrdens);
+            pagamentos.Dock = System.Windows.Forms.DockStyle.Fill;
+            split.Panel2.Controls.Add(pagamentos);
+            if (botoesDosPagamentos != null)
+            {
+                botoesDosPagamentos.Dock = System.Windows.Forms.DockStyle.Bottom;
+                botoesDosPagamentos.Height = 30;
+                split.Panel2.Controls.Add(botoesDosPagamentos);
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ partial class AdministracaoPagamentoForm
 
     #region Windows Form Designer generated code
 
+    // checkBox1 to checkBox4, which the code neither reads nor gives a caption, are made but not placed.
     private void InitializeComponent()
     {
         this.closeButton = new Nampula.UI.Button();
@@ -464,9 +465,7 @@ partial class AdministracaoPagamentoForm
         this.paginaDealhesDoPagamento.Controls.AddRange(new System.Windows.Forms.Control[] { this.spliContainer1 });
         this.label2.Location = new System.Drawing.Point(8, 8);
         this.label2.Size = new System.Drawing.Size(180, 22);
-        this.checkBox2.Location = new System.Drawing.Point(388, 8);
-        this.checkBox2.Size = new System.Drawing.Size(180, 22);
-        this.spliContainer1.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.label2, this.checkBox2 });
+        this.spliContainer1.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.label2 });
         this.gridControl2.Dock = System.Windows.Forms.DockStyle.Fill;
         this.spliContainer1.Panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.gridControl2 });
         this.staticText1.Location = new System.Drawing.Point(8, 11);
@@ -534,10 +533,8 @@ partial class AdministracaoPagamentoForm
         this.paginaDDA.Size = new System.Drawing.Size(1017, 575);
         this.paginaDDA.Padding = new System.Windows.Forms.Padding(8, 84, 8, 36);
         this.paginaDDA.Controls.AddRange(new System.Windows.Forms.Control[] { this.spliContainerDda, this.staticText1, this.dataVencimentoDdaInicialEdit, this.staticText2, this.dataVencimentoDdaFinalEdit, this.staticText4, this.comboBoxSimpleStatusDDA, this.staticText25, this.linkedButton1, this.codigoParceiroDeNegocioDdaEdit, this.nomeParceiroDeNegocioDdaEdit, this.staticText27, this.cboFilialDda, this.lblContrato, this.linkedButton2, this.codigoDoContratoDdaEdit, this.nomeDoContratoDdaEdit, this.buttonListDDAs, this.buttonLimparFiltroDDAs, this.fecharDeDdaButton, this.buttonVinculoAutomaticoDDA, this.buttonVinculoManualDDA, this.buttonDesfazerVinculoDda, this.buttonImportarDDA, this.buttonCancelarDda, this.btn_HistoricoArquivoDDA });
-        this.checkBox3.Dock = System.Windows.Forms.DockStyle.Top;
-        this.checkBox3.Height = 30;
         this.tabParcelaDda.Dock = System.Windows.Forms.DockStyle.Fill;
-        this.spliContainerDda.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabParcelaDda, this.checkBox3 });
+        this.spliContainerDda.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabParcelaDda });
         this.gridControlParcelasDDA.Dock = System.Windows.Forms.DockStyle.Fill;
         this.xtraTabPage2.Controls.AddRange(new System.Windows.Forms.Control[] { this.gridControlParcelasDDA });
         this.groupBoxListaDda.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -618,9 +615,7 @@ partial class AdministracaoPagamentoForm
         this.spliContainer3.Panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.gridTransferencia, this.panel3 });
         this.label1.Location = new System.Drawing.Point(8, 8);
         this.label1.Size = new System.Drawing.Size(180, 22);
-        this.checkBox1.Location = new System.Drawing.Point(198, 8);
-        this.checkBox1.Size = new System.Drawing.Size(180, 22);
-        this.panel3.Controls.AddRange(new System.Windows.Forms.Control[] { this.label1, this.checkBox1 });
+        this.panel3.Controls.AddRange(new System.Windows.Forms.Control[] { this.label1 });
         this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
         this.spliContainer3.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabControl1 });
         this.gridTransfOcorrencia.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -698,9 +693,7 @@ partial class AdministracaoPagamentoForm
         this.spliContainer4.Panel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.gridTransferenciaCliente, this.panel4 });
         this.label3.Location = new System.Drawing.Point(8, 8);
         this.label3.Size = new System.Drawing.Size(180, 22);
-        this.checkBox4.Location = new System.Drawing.Point(198, 8);
-        this.checkBox4.Size = new System.Drawing.Size(180, 22);
-        this.panel4.Controls.AddRange(new System.Windows.Forms.Control[] { this.label3, this.checkBox4 });
+        this.panel4.Controls.AddRange(new System.Windows.Forms.Control[] { this.label3 });
         this.tabControl2.Dock = System.Windows.Forms.DockStyle.Fill;
         this.spliContainer4.Panel2.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabControl2 });
         this.gridTransfClienteOcorrencia.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -396,8 +396,10 @@ namespace MeldeVel.UI.Pagamentos
             rotulo.Text = titulo;
             rotulo.LinkedTo = campo;
             rotulo.AutoSize = false;
-            Celula(rotulo, 0, 3, 160, 18);
-            Celula(campo, 164, 0, escolha == null ? 214 : 190);
+            // A title longer than the label's 160 px takes room from its field.
+            var largura = System.Math.Max(160, TextRenderer.MeasureText(titulo, rotulo.Font).Width);
+            Celula(rotulo, 0, 3, largura, 18);
+            Celula(campo, largura + 4, 0, (escolha == null ? 214 : 190) - (largura - 160));
             if (escolha != null) Celula(escolha, 356, 0, 22);
             Proxima();
         }

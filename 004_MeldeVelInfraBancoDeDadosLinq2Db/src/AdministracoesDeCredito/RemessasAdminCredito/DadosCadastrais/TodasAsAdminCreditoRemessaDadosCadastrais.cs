@@ -35,7 +35,7 @@ public class TodasAsAdminCreditoRemessaDadosCadastrais : Repositorio<AdminCredit
         var status = (int)statusEnum;
 
         if (dataRemessa == null)
-            return ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ConvenioId == convenioId && r.Status == status);
+            return ObterPor(_bancoDeDadosAddon.BancoDeDados, r => r.ConvenioId == convenioId && (statusEnum == RemessaCobrancaStatusEnum.Todos || r.Status == status));
 
         var inicioDoDia = dataRemessa.Value.Date;
         var inicioDoDiaSeguinte = inicioDoDia.AddDays(1);

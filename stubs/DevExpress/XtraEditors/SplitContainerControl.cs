@@ -1,4 +1,5 @@
 // Stand-in for the DevExpress WinForms controls (not served here): a thin replacement on System.Windows.Forms.
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -52,6 +53,14 @@ namespace DevExpress.XtraEditors
             _splitter.Dock = Panel1.Dock;
             if (_horizontal) Panel1.Width = _splitterPosition;
             else Panel1.Height = _splitterPosition;
+            LayoutEngine.Layout(this, new LayoutEventArgs(this, "Bounds"));
+        }
+
+        // the panels take their bounds at once when the size or splitter changes, also under a suspended layout
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            LayoutEngine.Layout(this, new LayoutEventArgs(this, "Bounds"));
         }
 
         public void BeginInit() { }

@@ -3,7 +3,7 @@ namespace Nampula.UI
 {
     public class CheckBox : System.Windows.Forms.CheckBox
     {
-        private System.Windows.Forms.TextImageRelation textImageRelation;
+        private System.Windows.Forms.TextImageRelation _textImageRelation;
 
         public string DataSourceInformation { get; set; }
 
@@ -14,8 +14,8 @@ namespace Nampula.UI
         /// </summary>
         public new System.Windows.Forms.TextImageRelation TextImageRelation
         {
-            get { return textImageRelation; }
-            set { textImageRelation = value; base.TextImageRelation = Image == null ? System.Windows.Forms.TextImageRelation.Overlay : value; }
+            get { return _textImageRelation; }
+            set { _textImageRelation = value; base.TextImageRelation = Image == null ? System.Windows.Forms.TextImageRelation.Overlay : value; }
         }
     }
 }

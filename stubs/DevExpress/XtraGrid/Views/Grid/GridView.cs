@@ -231,9 +231,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                         _table.Rows[FocusedRowHandle].Selected = true;
                     }
                 }
-                else if (_table.RowCount == 0)
+                else if (_table.CurrentCell?.RowIndex != RowCount)
                 {
+                    // No row is focused (the new item row aside), so no cell is current and a click on any cell focuses
+                    // its row; a table made later takes its first cell when it binds, which is no user's move either.
                     _table.CurrentCell = null;
+                    _rebinding = !_table.IsHandleCreated && _table.RowCount > 0;
                 }
             }
             catch (InvalidOperationException)

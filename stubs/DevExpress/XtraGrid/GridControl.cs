@@ -35,6 +35,8 @@ namespace DevExpress.XtraGrid
             };
             Controls.Add(Table);
             Table.KeyDown += (sender, e) => ProcessGridKey?.Invoke(this, e);
+            // Mono lays the table's scroll bars out only while they show: a grid resized on a hidden page gets them laid out when shown.
+            Table.VisibleChanged += (sender, e) => { if (Table.Visible) Table.PerformLayout(); };
             Size = new System.Drawing.Size(400, 200);
         }
 

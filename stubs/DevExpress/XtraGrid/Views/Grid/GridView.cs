@@ -202,7 +202,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 if (_table.Columns.Count == 0)
                     return;
-                _table.RowCount = 0;
+                // While the table commits an edit (on Tab, Enter or an arrow) it holds the cell it moves to: its rows stay.
+                if (!_table.IsCurrentCellInEditMode) _table.RowCount = 0;
                 _table.RowCount = RowCount + (HasNewItemRow ? 1 : 0);
                 _table.Invalidate();
             }

@@ -139,6 +139,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_table == null || IsUpdating) return;
             _showing = true;
+            _fieldsKnown = Rows.Fields().Any();
             try
             {
                 _table.Columns.Clear();
@@ -160,10 +161,22 @@ namespace DevExpress.XtraGrid.Views.Grid
             ShowRows();
         }
 
+        private bool _fieldsKnown;
+
+        /// <summary>
+        /// Columns laid out before the view had a data source are laid out again once it has one, as each column's
+        /// editor follows its field's type (a check box for a bool).
+        /// </summary>
+        public override void RefreshData()
+        {
+            base.RefreshData();
+            if (!_fieldsKnown && Rows.Fields().Any()) LayoutChanged();
+        }
+
         private DataGridViewColumn CreateTableColumn(GridColumn column)
         {
             DataGridViewColumn tableColumn;
-            var fieldType = Rows.Count > 0 ? RowSource.FieldType(Rows[0], column.FieldName) : null;
+            var fieldType = Rows.Count > 0 ? RowSource.FieldType(Rows[0], column.FieldName) : Rows.Fields().FirstOrDefault(f => f.Name == column.FieldName)?.PropertyType;
             if (column.ColumnEdit is RepositoryItemCheckEdit || fieldType == typeof(bool) || fieldType == typeof(bool?))
                 tableColumn = new DataGridViewCheckBoxColumn();
             else if (column.ColumnEdit is RepositoryItemLookUpEdit lookUp)

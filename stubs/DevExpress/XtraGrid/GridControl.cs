@@ -20,6 +20,7 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         private int _initCount;
+        private bool _resizedWhileHidden;
 
         public GridControl()
         {
@@ -36,7 +37,13 @@ namespace DevExpress.XtraGrid
             Controls.Add(Table);
             Table.KeyDown += (sender, e) => ProcessGridKey?.Invoke(this, e);
             // Mono lays the table's scroll bars out only while they show: a grid resized on a hidden page gets them laid out when shown.
-            Table.VisibleChanged += (sender, e) => { if (Table.Visible) Table.PerformLayout(); };
+            Table.SizeChanged += (sender, e) => _resizedWhileHidden |= Table.IsHandleCreated && !Table.Visible;
+            Table.VisibleChanged += (sender, e) =>
+            {
+                if (!Table.Visible || !_resizedWhileHidden) return;
+                _resizedWhileHidden = false;
+                Table.PerformLayout();
+            };
             Size = new System.Drawing.Size(400, 200);
         }
 

@@ -186,12 +186,10 @@ namespace MeldeVel.Service.Configuration
             if (_company == null)
                 return;
 
-            // A company that is no longer connected is left cached and unreleased. Only a live
-            // connection is disconnected, released as a COM object and cleared.
-            if (!_company.Connected)
-                return;
-
-            _company.Disconnect();
+            // Only a live connection is disconnected. Either way the company is released as a
+            // COM object and cleared.
+            if (_company.Connected)
+                _company.Disconnect();
             Marshal.ReleaseComObject(_company);
             _company = null;
         }

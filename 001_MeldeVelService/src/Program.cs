@@ -182,7 +182,16 @@ namespace MeldeVel.Service
                 // Name are looked up by their "INV_{Id}" name. Only one that is Running blocks
                 // startup. Stopped siblings are skipped.
                 ServiceController? control = new ServiceController($"INV_{serv.Id}");
-                if (control.Status != ServiceControllerStatus.Running)
+                ServiceControllerStatus status;
+                try
+                {
+                    status = control.Status;
+                }
+                catch (InvalidOperationException)
+                {
+                    return;
+                }
+                if (status != ServiceControllerStatus.Running)
                 {
                     return;
                 }

@@ -135,9 +135,9 @@ public partial class ApiCobrancaV2 : NancyModule
             boleto.Email = businessPartner.EmailAddress;
 
         if (
-            !string.IsNullOrEmpty(businessPartner.State)
-            && !string.IsNullOrEmpty(businessPartner.Street)
-            && !string.IsNullOrEmpty(businessPartner.City)
+            string.IsNullOrEmpty(businessPartner.State)
+            || string.IsNullOrEmpty(businessPartner.Street)
+            || string.IsNullOrEmpty(businessPartner.City)
         )
             return;
 

@@ -40,6 +40,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
         private readonly IEmpresaLogada empresaLogada;
         private readonly ITodosOsEnumeradores todosOsEnumeradores;
         private static readonly object StaticObject = new object();
+        private static readonly ILoggerFactory LoggerFactoryCompartilhado = LoggerFactory.Create(builder => builder.AddConsole());
 
         private const string SimOuNaoTipoSim = "S";
         private const string SimOuNaoTipoNao = "N";
@@ -59,8 +60,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
             todosOsEnumeradores = InjecaoDependenciaInfraServico.Resolve<ITodosOsEnumeradores>(this);
             var todoOsEventoLogRepositorio = InjecaoDependenciaInfraServico.Resolve<RepositorioLiteDb<EventoLog>>(this);
 
-            var loggerFactory = LoggerFactory.Create(builder => builder.AddConsole());
-            _log = loggerFactory.CreateLogger<ApiCobrancaV2>();
+            _log = LoggerFactoryCompartilhado.CreateLogger<ApiCobrancaV2>();
 
             RecursosQueNaoPrecisarDeAutenticacao(empresaLogada, todosOsEnumeradores);
 
@@ -261,10 +261,13 @@ namespace MeldeVel.Service.Servicos.Api.v2
                     var valorImpresso = query["impresso"] ?? SimOuNaoTipoNao;
 
                     var bodystring = Request.ObterBodyString();
-                    // The value of "impresso" comes from the query string and is converted to bool
-                    // through dynamic conversion. When the parameter is absent it falls back to
+                    // The value of "impresso" comes from the query string and is read as a boolean
+                    // text or as "S"/"N". When the parameter is absent it falls back to
                     // "N".
-                    bool impresso = valorImpresso;
+                    string textoImpresso = valorImpresso;
+                    bool impresso = bool.TryParse(textoImpresso, out var impressoConvertido)
+                        ? impressoConvertido
+                        : string.Equals(textoImpresso, SimOuNaoTipoSim, StringComparison.OrdinalIgnoreCase);
                     var deserializeObject = JsonConvert.DeserializeObject<BoletoAvulso>(bodystring);
 
                     // An empty body, or the JSON literal null, deserializes to null and is

@@ -299,13 +299,24 @@ internal class TortaRiaRegistroDeBoletoOnlinePelaApi : ServiceBase
             // service.
             servicoDeBoletoDeCobranca.ChamadoPeloServico = true;
 
-            servicoDeBoletoDeCobranca.RegistrarCobrancaOnlineApiPeloServico(contrato, servicoDeRetornoDeCobranca, ExibirEGravarLogDoServico);
+            try
+            {
+                servicoDeBoletoDeCobranca.RegistrarCobrancaOnlineApiPeloServico(contrato, servicoDeRetornoDeCobranca, ExibirEGravarLogDoServico);
+            }
+            catch (Exception exp)
+            {
+                var msgErro = "Houve um erro ao tentar processar [" + exp.Message + "]";
+
+                _log?.LogError(exp, msgErro);
+
+                _servicoProcessamentoLogs?.GravarLogCasoNecessario(DefinicaoDeServico.NomeDoServico, exp, msgErro);
+            }
         }
 
         var setStartup = InjecaoDependenciaInfraServico.Resolve<ISetStartup>(this);
 
-        // Runs only after every contract has been processed; an exception from a contract skips
-        // it.
+        // Runs only after every contract has been processed; an exception from a contract is
+        // logged and does not skip it.
         setStartup.DesconectarDiApi();
 
         GC.Collect(0);

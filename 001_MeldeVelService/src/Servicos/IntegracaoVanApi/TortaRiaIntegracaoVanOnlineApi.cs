@@ -212,7 +212,7 @@ internal class TortaRiaIntegracaoVanOnlineApi : ServiceBase
         {
             GC.Collect();
 
-            var mensagem = $"[{e.Message}] no processamento de retorno de Integração com VAN via API da base de dados {companyDb}";
+            var mensagem = $"Erro: [{e.Message}] no processamento de retorno de Integração com VAN via API da base de dados {companyDb}";
             ExibirEGravarLogDoServico(mensagem, e);
         }
         GC.Collect();

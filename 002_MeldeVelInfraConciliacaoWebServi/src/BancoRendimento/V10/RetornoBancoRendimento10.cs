@@ -219,7 +219,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendim
         }
 
         /// <summary>
-        /// A paid sale with 0 installments maps to CreditoParceladoLojaPago, and any other count
+        /// A paid sale with more than one installment maps to CreditoParceladoLojaPago, and any other count
         /// maps to CreditoAVistaPago. Statuses that are not handled also fall back to
         /// CreditoAVistaPago.
         /// </summary>
@@ -230,7 +230,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendim
                 case BancoRendimentoCartao.StatusOperacao.Cancelado:
                     return Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeOperacao.CreditoAVistaDesagendado;
                 case BancoRendimentoCartao.StatusOperacao.Pago:
-                    return parcelas == 0
+                    return parcelas > 1
                         ? Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeOperacao.CreditoParceladoLojaPago
                         : Infra.Conciliacao.ConciliacaoDeCartao.Enums.TipoDeOperacao.CreditoAVistaPago;
             }

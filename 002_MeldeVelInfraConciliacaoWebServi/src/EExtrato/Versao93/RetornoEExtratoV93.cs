@@ -156,9 +156,9 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.EExtrato.Ve
             foreach (var movimento in sucessoRecebiveisV93)
             {
                 var dataTransacao = ObterDataFormatada(movimento.dataCreditoDebito, DateTime.MinValue);
-                // This check compares produto untrimmed, while the operation type below trims it,
-                // so " C" reads the debit amount but is still typed as a credit sale.
-                var valorLiquidoTransacao = (movimento.produto == "C")
+                // This check trims produto like the operation type below, so " C" reads the credit
+                // amount and is typed as a credit sale.
+                var valorLiquidoTransacao = (movimento.produto?.Trim() == "C")
                     ? Convert.ToDecimal(EstencoesParaStrings.TrocarPontoPorVirgula(movimento.credito))
                     : Convert.ToDecimal(EstencoesParaStrings.TrocarPontoPorVirgula(movimento.debito));
 

@@ -286,6 +286,9 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
                 IRestResponse respostaRelatorioLiberacao =
                     RealizarRequisicaoPagamentos(apiDeDownloadDoArquivo);
                 PreencherJsonRetornoApi(respostaRelatorioLiberacao);
+                if (respostaRelatorioLiberacao.StatusCode != HttpStatusCode.OK)
+                    throw new Exception(
+                        $"Erro: [{ObterErros(respostaRelatorioLiberacao)}] ao baixar o relatório liberação [{_nomeArquivo}]");
                 _listaDeRegistros.AddRange(DeserializarRelatorioCsv(respostaRelatorioLiberacao));
             }
         }

@@ -119,9 +119,11 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                     ? valorVenda
                     : valorVenda / numeroDeParcelasCalculada;
                 // Discount per installment, e.g. 100.00 - 97.00 = 3.00, giving 3 percent. A zero
-                // sale value per installment makes the percentage divide by zero.
+                // sale value per installment gives a zero percentage.
                 var taxaDeDesconto = valorVendaParcela - valorLiquidoParcela;
-                var percentualTaxaDeDesconto = taxaDeDesconto / valorVendaParcela * 100;
+                var percentualTaxaDeDesconto = valorVendaParcela == decimal.Zero
+                    ? decimal.Zero
+                    : taxaDeDesconto / valorVendaParcela * 100;
                 var valorDaTaxaDeAntecipacao = Convert.ToDecimal(EstencoesParaStrings.TrocarPontoPorVirgula(movimento.taxa_antecipacao));
 
                 // From here ValorLiquido holds the per-installment net, unless that is zero or
@@ -150,17 +152,17 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                 }
 
                 // The project number is the third underscore-separated part of the sale code, e.g.
-                // "x_y_123" gives "123". A null sale code makes the Length test throw.
+                // "x_y_123" gives "123". A null sale code leaves the project number empty.
                 var arrayCodigoVenda = movimento.codigo_venda?.Split('_');
                 var numeroProjeto = string.Empty;
-                if (arrayCodigoVenda.Length > 2)
+                if (arrayCodigoVenda?.Length > 2)
                 {
                     numeroProjeto = arrayCodigoVenda[2];
                 }
 
                 // Fallback: the digits from the first "A" onward, used only when "A" is not the
                 // first character.
-                if (string.IsNullOrEmpty(numeroProjeto) && movimento.codigo_venda.Contains("A"))
+                if (string.IsNullOrEmpty(numeroProjeto) && movimento.codigo_venda?.Contains("A") == true)
                 {
                     var index = movimento.codigo_venda.IndexOf("A");
                     if (index>decimal.Zero)
@@ -195,7 +197,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                     ValorTaxaDeAntecipacao = valorDaTaxaDeAntecipacao,
                     ValorLiquido = valorLiquido,
                     ValorVenda = valorVenda,
-                    ValorLiquidoDemaisParcelas = (decimal)parcelaCapturada > decimal.One ? valorVendaParcela : 0,
+                    ValorLiquidoDemaisParcelas = (decimal)parcelaCapturada > decimal.One ? valorLiquidoParcela : 0,
                     ValorLiquidoParcela1 =(decimal)parcelaCapturada > decimal.One ? 0 : valorLiquidoParcela,
                     ValorTaxaDeDesconto = taxaDeDesconto,
                     PercentualTaxaDeDesconto = percentualTaxaDeDesconto,
@@ -335,13 +337,14 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                             var retornoErro = new JsonDeserializer()
                                 .Deserialize<RetornoErroPagSeguroV20>(retornoApi);
 
-                            // A group always holds at least one contract, so as written every
-                            // non-OK response throws, and the page number never advances after an
-                            // error.
+                            // A group holding a single contract throws on a non-OK response;
+                            // otherwise the remaining pages of that contract are skipped.
                             if (contratosAdquirente.ToList().Count == 1)
                             {
                                 throw new Exception(retornoErro.code + " - " + retornoErro.message);
                             }
+
+                            break;
                         }
                         else
                         {

@@ -136,8 +136,10 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                 decimal valorLiquidoDemaisParcelas = pagToInfoAVista ? valorLiquido : valorLiquido / quantidadeParcelasDaVenda;
                 decimal valorRemanescenteDaVencia = pagToInfoAVista ? valorVenda : valorVenda / quantidadeParcelasDaVenda;
                 decimal valorTaxaDeDesconto = valorRemanescenteDaVencia - valorLiquidoDemaisParcelas;
-                // A zero sale value makes this division throw DivideByZeroException.
-                decimal percentualTaxaDeDesconto = (valorTaxaDeDesconto / valorRemanescenteDaVencia) * 100;
+                // A zero sale value gives a zero rate.
+                decimal percentualTaxaDeDesconto = valorRemanescenteDaVencia == 0M
+                    ? 0M
+                    : (valorTaxaDeDesconto / valorRemanescenteDaVencia) * 100;
                 decimal valorTaxaDeAntecipacao = Convert.ToDecimal(
                     EstencoesParaStrings.TrocarPontoPorVirgula(movimento.taxa_antecipacao));
 
@@ -168,14 +170,14 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                 // is one.
                 string[] codigoVendaSpliter = movimento.codigo_venda?.Split(new[] { '_' });
                 string numeroDoProjeto = string.Empty;
-                if (codigoVendaSpliter.Length > 2)
+                if (codigoVendaSpliter?.Length > 2)
                 {
                     numeroDoProjeto = codigoVendaSpliter[2];
                 }
 
                 // Otherwise the project is the digits found from the first "A" onwards, but only
                 // when "A" is not the first character.
-                if (string.IsNullOrEmpty(numeroDoProjeto) && movimento.codigo_venda.Contains("A"))
+                if (string.IsNullOrEmpty(numeroDoProjeto) && movimento.codigo_venda?.Contains("A") == true)
                 {
                     int indiceCaracterA = movimento.codigo_venda.IndexOf("A");
                     if (indiceCaracterA > 0)
@@ -216,7 +218,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.V
                     ValorTaxaDeAntecipacao = valorTaxaDeAntecipacao,
                     ValorLiquido = valorLiquido,
                     ValorVenda = valorVenda,
-                    ValorLiquidoDemaisParcelas = numeroParcelaRv > 1 ? valorRemanescenteDaVencia : 0M,
+                    ValorLiquidoDemaisParcelas = numeroParcelaRv > 1 ? valorLiquidoDemaisParcelas : 0M,
                     ValorLiquidoParcela1 = numeroParcelaRv > 1 ? 0m : valorLiquidoDemaisParcelas,
                     ValorTaxaDeDesconto = valorTaxaDeDesconto,
                     PercentualTaxaDeDesconto = percentualTaxaDeDesconto,

@@ -136,8 +136,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                     Decimal valorLiquidoCalculado = valorDaTransacao - valorRetidoTaxa;
                     String numeroDoCartao = !String.IsNullOrEmpty(cobranca.last_transaction?.card?.first_six_digits) ? cobranca.last_transaction?.card?.first_six_digits + "*******" + cobranca.last_transaction?.card?.last_four_digits : String.Empty;
                     // The fee percentage is rounded to 2 places; for example, a fee of 3.50 on
-                    // 100.00 gives 3.50. A zero amount makes this divide by zero and throw.
-                    Decimal percentualDaTaxa = Math.Round((valorRetidoTaxa / valorDaTransacao) * 100, 2);
+                    // 100.00 gives 3.50. A zero amount gives a percentage of zero.
+                    Decimal percentualDaTaxa = valorDaTransacao == Decimal.Zero ? Decimal.Zero : Math.Round((valorRetidoTaxa / valorDaTransacao) * 100, 2);
 
                     String idDoRecebedor = recipient?.id?.Trim() ?? "";
                     // Only the last 15 characters of the recipient id are kept. For example, a
@@ -267,12 +267,12 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                 // Net here also subtracts the anticipation fee. For example, 100.00 - (3.00 +
                 // 1.50) = 95.50.
                 Decimal valorLiquidoCalculado = valorDaTransacao - (valorRetidoTaxa + antecipacao);
-                Decimal percentualDaTaxa = Math.Round((valorRetidoTaxa / valorDaTransacao) * 100, 2);
+                Decimal percentualDaTaxa = valorDaTransacao == Decimal.Zero ? Decimal.Zero : Math.Round((valorRetidoTaxa / valorDaTransacao) * 100, 2);
 
                 String codigoExternoBandeira = movimentoPagamento.payment_method ?? movimentoPagamento.type ?? " ";
-                // This match is exact and case-sensitive, unlike the one in ObtemTransacoes, and a
-                // null CodigoExterno would throw.
-                BandeiraCartao bandeiraCartao = bandeiraCartaos.FirstOrDefault(x => x.CodigoExterno.Trim() == codigoExternoBandeira);
+                // This match is case-insensitive on the trimmed CodigoExterno, as in
+                // ObtemTransacoes.
+                BandeiraCartao bandeiraCartao = bandeiraCartaos.FirstOrDefault(x => x.CodigoExterno?.Trim().ToUpper() == codigoExternoBandeira.ToUpper());
 
                 TipoDeOperacao tipoDeOperacao = ObterTipoDeOperacao(movimentoPagamento.type ?? "", parcelas, movimentoPagamento.status);
 
@@ -348,11 +348,11 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
         /// Any status that contains "paid" turns card and other unlisted types into Ajuste, and
         /// debit, pix, boleto and ted into Debito. Chargeback and refund are always Estorno,
         /// whatever the status. An unpaid credit card with more than one installment is Credito;
-        /// otherwise it is Venda. pagamentoStatus must not be null.
+        /// otherwise it is Venda. A null pagamentoStatus is treated as unpaid.
         /// </summary>
         private TipoDeOperacao ObterTipoDeOperacao(String tipoPagamento, Int32 parcelas, String pagamentoStatus)
         {
-            var status = pagamentoStatus.Contains("paid");
+            var status = pagamentoStatus?.Contains("paid") == true;
 
             switch (tipoPagamento)
             {
@@ -398,10 +398,9 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                     listaDeRegistros.Recebedores.AddRange(deserialize.data);
                 }
 
-                // Paging continues until page equals paging.total, so total is compared against a
-                // page number. When total is null, the null != 0 test is true and page never
-                // equals null, so the loop only ends when a request fails.
-                while (deserialize?.paging?.total != Decimal.Zero && page != deserialize?.paging?.total)
+                // Paging continues while the last page returned data and page is below
+                // paging.total. A missing total or an empty or null page ends the loop.
+                while (deserialize?.data?.Any() == true && page < deserialize.paging?.total)
                 {
                     page++;
                     responseTransacao = ChamadaWebService(maxCount, "v5/recipients", page, isoDataInicialOperacao, isoDataFinalOperacao, NomePadraoDataIncialOperacao, NomePadraoDataFinalOperacao);
@@ -452,9 +451,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                     listaDeRegistros.Pagamentos.AddRange(deserialize.data);
                 }
 
-                // This condition is the same as in the recipients request, except that total is
-                // converted to Int32 before the comparisons.
-                while (deserialize?.paging?.total.To<Int32>() != Decimal.Zero && page != deserialize?.paging?.total.To<Int32>())
+                // Same condition as in the recipients request.
+                while (deserialize?.data?.Any() == true && page < deserialize.paging?.total)
                 {
                     page++;
                     responseTransacao = ChamadaWebService(maxCount, "v5/payables", page, isoDataInicialOperacao, isoDataFinalOperacao, NomePadraoDataIncialOperacao, NomePadraoDataFinalOperacao);
@@ -540,11 +538,12 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                 page++;
             } while (deserialize.data.Any());
 
-            List<String> gateways = listaDeRegistros.Pagamentos.Select(x => x.gateway_id).ToList();
+            List<String> gateways = listaDeRegistros.Pagamentos.Where(x => x.gateway_id != null).Select(x => x.gateway_id).ToList();
+            List<String> idsDosPagamentos = listaDeRegistros.Pagamentos.Select(x => x.id).ToList();
             // Payables by payment date whose gateway_id already appears among the day's payables
-            // are dropped here. Without this, ObtemTransacoes would add the same payable twice
-            // after merging the two lists.
-            listaDeRegistros.PagamentosPorDataDePagamento = listaDeRegistros.PagamentosPorDataDePagamento.Where(x => !gateways.Contains(x.gateway_id)).ToList();
+            // are dropped here; those without gateway_id are matched by id. Without this,
+            // ObtemTransacoes would add the same payable twice after merging the two lists.
+            listaDeRegistros.PagamentosPorDataDePagamento = listaDeRegistros.PagamentosPorDataDePagamento.Where(x => x.gateway_id != null ? !gateways.Contains(x.gateway_id) : !idsDosPagamentos.Contains(x.id)).ToList();
         }
 
         private void RealizarRequisicaoCobranca(RetornoSucessoPagarMeV5 listaDeRegistros, Int32 maxCount = 1000)
@@ -590,7 +589,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagarMe.V5
                     listaDeRegistros.Cobrancas.AddRange(deserialize.data);
                 }
 
-                while (deserialize?.paging?.total != Decimal.Zero && page != deserialize?.paging?.total)
+                while (deserialize?.data?.Any() == true && page < deserialize.paging?.total)
                 {
                     page++;
                     responseTransacao = ChamadaWebService(maxCount, "v5/charges", page, isoDataInicialOperacao, isoDataFinalOperacao, NomePadraoDataIncialOperacao, NomePadraoDataFinalOperacao);

@@ -46,8 +46,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
             // Invoices created on the day and invoices due on the day are read one after the
             // other. An invoice that was both created and due on that day appears in both
-            // responses and becomes two records. Records are appended in this order: created, due
-            // date, transfers, payouts.
+            // responses but becomes one record, from the created list. Records are appended in
+            // this order: created, due date, transfers, payouts.
             ObtemTransacaoesDeVendaCreated(retornoTransacao);
 
             ObtemTransacaoesDeVendaDueDate(retornoTransacao);
@@ -108,12 +108,12 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
                 // A missing or empty tax counts as zero. This keeps the percentage below from
                 // being computed.
-                var tax                     = string.IsNullOrEmpty(retornoTransacaoVendaStripeV10.tax) ? decimal.Zero : retornoTransacaoVendaStripeV10.tax.To<decimal>();
+                var tax                     = string.IsNullOrEmpty(retornoTransacaoVendaStripeV10.tax) ? decimal.Zero : retornoTransacaoVendaStripeV10.tax.To<decimal>() / 100;
                 var amount_excluding_tax    = retornoTransacaoVendaStripeV10.total_excluding_tax.To<decimal>() / 100;
 
                 transacaoDeCartao.ValorTaxaDeDesconto = tax;
                 // The percentage is only set when tax is positive, so zero tax never divides. For
-                // example, tax 5 with total_excluding_tax 10000 (100.00) gives 5 / 100 * 100 = 5.
+                // example, tax 500 (5.00) with total_excluding_tax 10000 (100.00) gives 5 / 100 * 100 = 5.
                 if (tax > 0) transacaoDeCartao.PercentualTaxaDeDesconto = (tax / amount_excluding_tax) * 100;
 
                 var lines = retornoTransacaoVendaStripeV10.lines.data;
@@ -168,9 +168,11 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
         private void ObtemTransacaoesDeVendaDueDate(RetornoTransacaoStripeV10 retornoTransacao)
         {
             // This follows the same rules as ObtemTransacaoesDeVendaCreated. Only the source list
-            // differs, so a change made in one loop needs the same change in the other.
+            // differs, and invoices already read from the created list are skipped, so a change
+            // made in one loop needs the same change in the other.
             foreach (var retornoTransacaoVendaStripeV10 in retornoTransacao.RetornoTransacaoVendaDueDate.data)
             {
+                if (retornoTransacao.RetornoTransacaoVendaCreated.data.Any(x => x.id == retornoTransacaoVendaStripeV10.id)) continue;
                 var vendaCancelada = (retornoTransacaoVendaStripeV10.status == "void");
 
                 var transacaoDeCartao = new TransacaoDeCartao
@@ -198,7 +200,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
                 };
 
-                var tax                     = string.IsNullOrEmpty(retornoTransacaoVendaStripeV10.tax) ? decimal.Zero : retornoTransacaoVendaStripeV10.tax.To<decimal>();
+                var tax                     = string.IsNullOrEmpty(retornoTransacaoVendaStripeV10.tax) ? decimal.Zero : retornoTransacaoVendaStripeV10.tax.To<decimal>() / 100;
                 var amount_excluding_tax    = retornoTransacaoVendaStripeV10.total_excluding_tax.To<decimal>() / 100;
 
                 transacaoDeCartao.ValorTaxaDeDesconto = tax;

@@ -354,7 +354,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
             {
                 ComunicadorWebService.WsApi = "v1/authorizations/refresh";
                 ComunicadorWebService.WsParams.Add("access_token", ConciliacaoDeCartao.WsChaveAutorizacaoRawData);
-                ComunicadorWebService.WsParams.Add("refresh token", ConciliacaoDeCartao.WsChaveAutorizacaoEncryptedData);
+                ComunicadorWebService.WsParams.Add("refresh_token", ConciliacaoDeCartao.WsChaveAutorizacaoEncryptedData);
             }
             else
             {

@@ -34,6 +34,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
         /// includes branch digits.
         /// </summary>
         private static readonly decimal CasaDeMilhares = 1000;
+        private bool _consultaRepetidaAposToken;
 
         public ProcessamentoAdminCreditoOnlineSerasaV14()
         {
@@ -243,7 +244,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
                     // Score object, because it reuses transacaoAnaliseCredito.Score. If renewal
                     // fails, its message becomes the transaction's error and nothing else is
                     // recorded.
-                    if (retornoErro.ErroToken)
+                    if (retornoErro.ErroToken && !_consultaRepetidaAposToken)
                     {
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
@@ -254,7 +255,15 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
                             // query, or it would go to the token endpoint.
                             PreencherDadosParaComunicacao();
 
-                            ConsultarRelatorioAvancado(transacaoAnaliseCredito);
+                            _consultaRepetidaAposToken = true;
+                            try
+                            {
+                                ConsultarRelatorioAvancado(transacaoAnaliseCredito);
+                            }
+                            finally
+                            {
+                                _consultaRepetidaAposToken = false;
+                            }
                         }
                         else
                         {
@@ -418,7 +427,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
 
                     // Same 401 handling as the CPF path: renew the token, restore the query
                     // settings and repeat the query. Otherwise record the token error.
-                    if (retornoErro.ErroToken)
+                    if (retornoErro.ErroToken && !_consultaRepetidaAposToken)
                     {
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
@@ -426,7 +435,15 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
                         {
                             PreencherDadosParaComunicacao();
 
-                            ConsultarRelatorioAvancado(transacaoAnaliseCredito);
+                            _consultaRepetidaAposToken = true;
+                            try
+                            {
+                                ConsultarRelatorioAvancado(transacaoAnaliseCredito);
+                            }
+                            finally
+                            {
+                                _consultaRepetidaAposToken = false;
+                            }
                         }
                         else
                         {
@@ -630,25 +647,6 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
 
         private static void PreecherEmpresas(RetornoSucessoSerasaApiV14 retornoSucesso, AnaliseCreditoScore score)
         {
-            var direitorsList = retornoSucesso?.reports?.FirstOrDefault()?.QSAReport?.directorCompleteReport?.directorsList;
-            direitorsList?.ForEach(e =>
-                                   {
-                                       var dataEntrada = string.IsNullOrEmpty(e.sinceDate?.Trim())
-                                                             ? null
-                                                             : e.sinceDate?.ConverteStringParaData("yyyy-MM-dd");
-
-                                       var analiseCreditoEmpresa =
-                                           new AnaliseCreditoScoreEmpresa
-                                               {
-                                                   Cnpj = e.documentId,
-                                                   RazaoSocial = e.name,
-                                                   Cargo = e.role,
-                                                   DataEntrada = dataEntrada
-                                               };
-
-                                       score.Empresas.Add(analiseCreditoEmpresa);
-                                   });
-
             // Administrators from the full QSA feature are stored as companies with their term
             // dates. A natural person's CPF is assembled into the Cnpj field.
             var qsaMembroAdministrador = retornoSucesso?.optionalFeatures?.qsaCompleteReport?.administrators;
@@ -1043,7 +1041,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
 
         private static void PreencherAcoesJudiciais(Report primeiroReport, AnaliseCreditoScore score)
         {
-            var judgementFilingsResponse = primeiroReport?.facts?.judgementFilings.judgementFilingsResponse;
+            var judgementFilingsResponse = primeiroReport?.facts?.judgementFilings?.judgementFilingsResponse;
             if (judgementFilingsResponse == null) return;
 
             judgementFilingsResponse.ForEach(x =>

@@ -167,7 +167,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130CON
             // splitting.
             var numeroTituloCompleto = string.IsNullOrWhiteSpace(detalheTitulo.NumTituloMaisQueDezPos)
                 ? detalheTitulo.NumTituloAteDezPos.RemovaEspacos()
-                : detalheTitulo.NumTituloMaisQueDezPos.RemovaEspacos();
+                : detalheTitulo.NumTituloMaisQueDezPos.RemovaEspacos().Substring(2);
 
             var serieEDocumentoSeparados = numeroTituloCompleto.Split('/');
 

@@ -113,7 +113,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab600PEFIN
 
             SerasaCob600DetalhePefin registro = new SerasaCob600DetalhePefin
             {
-                FilialEDvCnpjEmpresa = documento.Sacado.CnpjCpf.RemovaSimbolos().Substring(8),
+                FilialEDvCnpjEmpresa = AdministracaoCredito.Cedente.CnpjCpf?.RemovaSimbolos()?.Substring(TamanhoRaizCnpj),
                 DataOCorrencia = documento.DataVencimento.ToString("yyyyMMdd"),
                 DataTerminoContrato = documento.DataVencimento.ToString("yyyyMMdd"),
                 CodigoNaturesa = "NF",

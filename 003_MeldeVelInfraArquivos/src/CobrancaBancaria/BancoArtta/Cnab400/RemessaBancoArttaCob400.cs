@@ -185,9 +185,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400
             var detalhe7 = new BancoArttaCob400Detalhe7
             {
                 Endereco = documento.SacadorAvalista.Endereco.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
-                Cep = documento.Cedente.Cep.RemovaSimbolos().RemoverAcentos(),
-                Cidade = documento.Cedente.Cidade.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
-                Uf = documento.Cedente.Uf.EmMaiusculo(),
+                Cep = documento.SacadorAvalista.Cep.RemovaSimbolos().RemoverAcentos(),
+                Cidade = documento.SacadorAvalista.Cidade.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
+                Uf = documento.SacadorAvalista.Uf.EmMaiusculo(),
                 Carteira = ContaCorrenteCobranca.Carteira.Codigo,
                 Agencia = ContaCorrenteCobranca.ContaCedente.NumeroDaAgencia.RemovaSimbolos(),
                 ContaCorrente = documento.ContaCorrenteCedente.NumeroDaConta.RemovaSimbolos(),

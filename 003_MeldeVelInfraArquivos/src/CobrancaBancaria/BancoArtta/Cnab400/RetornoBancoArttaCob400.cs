@@ -172,9 +172,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400
                     pago = true;
 
                 var valorDesconto = detalhe1Retorno.DescontoConcedido;
-                // When the bank reports no discount, any shortfall of paid against face value is
-                // treated as discount, e.g. 100.00 face and 95.00 paid gives 5.00.
-                if (detalhe1Retorno.DescontoConcedido == 0 && detalhe1Retorno.ValorTitulo > detalhe1Retorno.ValorPago)
+                // When the bank reports no discount and an amount was paid, any shortfall of paid
+                // against face value is treated as discount, e.g. 100.00 face and 95.00 paid gives 5.00.
+                if (detalhe1Retorno.DescontoConcedido == 0 && detalhe1Retorno.ValorPago > 0 && detalhe1Retorno.ValorTitulo > detalhe1Retorno.ValorPago)
                     valorDesconto = detalhe1Retorno.ValorTitulo - detalhe1Retorno.ValorPago;
 
                 OcorrenciaCobranca ocorrenciaCobranca = new OcorrenciaCobranca

@@ -57,10 +57,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa {
         }
 
         private string CalculaDigitoDoBancoEObterNumero(string numeroBanco) {
-            // Splitting on '-' removes any digit that is already present, but the new digit is
-            // appended to the full input, so a value that already contains a digit ends up with
-            // two.
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
+            // Splitting on '-' removes any digit that is already present, and the new digit is
+            // appended to the remaining number, so a value that already contains a digit keeps
+            // only one.
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-')[0] + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
         }
 
         private string CalcularCodigoBarras(DocumentoCobranca documento) {

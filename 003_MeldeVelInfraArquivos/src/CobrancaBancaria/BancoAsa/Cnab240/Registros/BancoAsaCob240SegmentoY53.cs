@@ -103,7 +103,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240.Registros
         /// <summary>
         /// Filler at the end of the record.
         /// </summary>
-        [FieldFixedLength(185), FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(155), FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
     }
 }

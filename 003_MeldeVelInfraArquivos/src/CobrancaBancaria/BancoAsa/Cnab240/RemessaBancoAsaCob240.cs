@@ -390,9 +390,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240
 		private BancoAsaCob240SegmentoP ObterSegmentoP(DocumentoCobranca documento, string codigoDoLote)
 		{
 			TotalRegistroLote++;
-			// The title value is sent net of the rebate, and the rebate is also sent on its own.
-			// The batch trailer total sums these net values.
-			var vlrCobrado = documento.ValorDocumento - documento.ValorAbatimento;
+			// The title value is sent in full, and the rebate is sent on its own.
+			// The batch trailer total sums these title values.
+			var vlrCobrado = documento.ValorDocumento;
 
 			var segmentoP = new BancoAsaCob240SegmentoP
 			{

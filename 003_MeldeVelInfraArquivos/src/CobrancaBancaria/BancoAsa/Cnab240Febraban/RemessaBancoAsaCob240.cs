@@ -397,10 +397,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban
         {
             TotalRegistroLote++;
             
-            // The nominal value already has the rebate subtracted. For example, 100.00 − 10.00 =
-            // 90.00. The rebate is also sent in its own field, and the batch trailer totals this
-            // net value.
-            decimal valorNominal = documento.ValorDocumento - documento.ValorAbatimento;
+            // The nominal value is the full document value; the rebate is sent only in its own
+            // field, and the batch trailer totals this nominal value.
+            decimal valorNominal = documento.ValorDocumento;
             var registro = new BancoAsaCob240SegmentoP()
             {
                 NossoNumeroComDigito = documento.NossoNumero.RemoverAcentos().RemovaSimbolos(),
@@ -613,7 +612,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban
                 .Where(x => x.GetType() == typeof(BancoAsaCob240SegmentoP))
                 .Cast<BancoAsaCob240SegmentoP>();
 
-            // The total is the sum of the net slip values from segment P, across all slips.
+            // The total is the sum of the nominal slip values from segment P, across all slips.
             var somaDosSegmentoP = segmentosP.Sum(x=> x.ValorDoTitulo);
             
             var tral = new BancoAsaCob240TrailerLote

@@ -498,7 +498,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
             {
                 Banco = ContaCorrenteCobranca.Banco,
                 QuantidadeLote = quantidadeLote.To<string>(),
-                QuantidadeRegistro = ObterSequencialRegistroNoArquivo().To<string>()
+                QuantidadeRegistro = (listaDeRegistros.Count + 1).To<string>()
             };
             return trailer;
         }
@@ -555,8 +555,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
         }
 
         /// <summary>
-        /// A single counter runs across the whole file. It numbers the segments in order and feeds
-        /// the file trailer count.
+        /// A single counter runs across the whole file. It numbers the segments in order.
         /// </summary>
         private int ObterSequencialRegistroNoArquivo()
         {

@@ -63,7 +63,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBanese.Cnab240.Registros
         /// <summary>
         /// Filler that pads the record to 240 columns.
         /// </summary>
-        [FieldFixedLength(185)]
+        [FieldFixedLength(155)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
 

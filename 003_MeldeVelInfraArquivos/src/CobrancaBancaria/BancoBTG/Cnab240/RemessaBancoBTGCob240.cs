@@ -394,9 +394,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
                 return segmentoP;
 
             // When the collecting agency differs, AgenciaCedente is expected as "agency-digit".
-            // Without a hyphen, index 1 throws.
+            // Without a hyphen, the digit is left unset.
             segmentoP.AgenciaCobranca = documento.AgenciaCedente?.Split('-')[0];
-            segmentoP.AgCobDigito = documento.AgenciaCedente?.Split('-')[1];
+            segmentoP.AgCobDigito = documento.AgenciaCedente?.Split('-').ElementAtOrDefault(1);
             return segmentoP;
         }
 

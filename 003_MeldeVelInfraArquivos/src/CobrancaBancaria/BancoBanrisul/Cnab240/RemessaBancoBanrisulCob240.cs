@@ -438,10 +438,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBanrisul.Cnab240
                 return segmento;
             }
 
-            // AgenciaCedente is expected as "agency-digit"; a value without a hyphen throws on the
-            // second split.
+            // AgenciaCedente is expected as "agency-digit"; a value without a hyphen leaves the
+            // digit unset.
             segmento.AgenciaCobranca = documento.AgenciaCedente?.Split('-')[0];
-            segmento.AgenciaCobrancaDac = documento.AgenciaCedente?.Split('-')[1];
+            segmento.AgenciaCobrancaDac = documento.AgenciaCedente?.Split('-').ElementAtOrDefault(1);
 
             return segmento;
         }

@@ -465,8 +465,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicoob.Cnab240
             }
 
             segmentoP.AgenciaCobranca = documento.AgenciaCedente?.Split('-')[0];
-            // AgenciaCedente must contain a hyphen when it is not null, or index 1 throws.
-            segmentoP.AgenciaCobrancaDac = documento.AgenciaCedente?.Split('-')[1];
+            // An AgenciaCedente without a hyphen leaves the digit unset.
+            segmentoP.AgenciaCobrancaDac = documento.AgenciaCedente?.Split('-').ElementAtOrDefault(1);
 
             return segmentoP;
         }

@@ -51,7 +51,7 @@ public class BancoBpnParibasProcessarBoleto : BaseProcessadorDeBoleto
     {
         // Only the part before any existing "-" is used, so a number that already carries a digit
         // is not suffixed twice.
-        return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : $"{numeroBanco}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
+        return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : $"{numeroBanco.Split('-')[0]}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
     }
 
     private string CalcularCodigoBarras(DocumentoCobranca documento)

@@ -88,7 +88,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT
                                     EstadoSacado = documento.Sacado?.Uf?.RemoverAcentos().EmMaiusculo(),
                                     Bairro = documento.Sacado?.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                                     DataLimite = documento.ValorDesconto > 0 ? documento.DataVencimento.ConverteDataParaString("ddMMyy") : string.Empty,
-                                    ValorDesconto = documento.DescontoFinanceiro,
+                                    ValorDesconto = documento.ValorDesconto,
                                     EspecieTitulo = documento.TipoDocumento,
                                     SequencialArquivo = ObterSequencialRegistroNoArquivo().ToString(),
                                     NumeroTitulo = documento.NumeroDocumento.Split('_')[0],

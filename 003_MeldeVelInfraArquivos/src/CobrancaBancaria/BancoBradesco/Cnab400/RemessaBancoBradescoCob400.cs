@@ -365,7 +365,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400
 					// The digit is cleared first, so a document account without "-" is sent with
 					// no digit instead of the file account's digit.
 					digitoContaCorrenteEncontrada = string.Empty;
-					contaCorrenteEncontrada = conta[0];
+					contaCorrenteEncontrada = conta[0].PadLeft(7, '0');
 					
 					if (decimal.Compare(conta.Length, decimal.One) > 0)
 					{

@@ -291,7 +291,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATL
             var digitoDaConta = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
 
             // When the slip's cedent differs from the account's, the slip's agency and account
-            // replace the account's values. The slip's account part is not padded, and the digit
+            // replace the account's values. The slip's account part is padded to 7, and the digit
             // comes from after the "-", or is empty when there is no "-".
             if (documento.CendenteDifBoleto)
             {
@@ -303,7 +303,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATL
                 {
                     var contaCedSplit = documento.ContaCedente.Split('-');
                     digitoDaConta = string.Empty;
-                    conta = contaCedSplit[0] ;
+                    conta = contaCedSplit[0].PadLeft(7, '0');
                     if (contaCedSplit.Length > 1)
                     {
                         digitoDaConta = contaCedSplit[1];

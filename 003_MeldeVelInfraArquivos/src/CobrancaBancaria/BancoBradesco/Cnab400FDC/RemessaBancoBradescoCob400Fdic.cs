@@ -317,9 +317,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC
                     var contaContaCedente = documento.ContaCedente.Split('-');
                     // When the document carries its own account, the file's check digit is
                     // dropped. It is replaced only if the account has a '-' suffix, and this
-                    // account is not padded to 7.
+                    // account is padded to 7 as well.
                     digito = string.Empty;
-                    conta = contaContaCedente[0];
+                    conta = contaContaCedente[0].PadLeft(7, '0');
                     if (contaContaCedente.Length > 1)
                     {
                         digito = contaContaCedente[1];

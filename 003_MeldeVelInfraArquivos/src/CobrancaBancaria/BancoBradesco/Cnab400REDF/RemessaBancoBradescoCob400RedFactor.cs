@@ -232,7 +232,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400REDF
                 {
                     var contaCedente = documento.ContaCedente.Split('-');
                     digito           = String.Empty;
-                    conta            = contaCedente[0];
+                    conta            = contaCedente[0].PadLeft(7, '0');
                     if (contaCedente.Length > 1)
                     {
                         digito = contaCedente[1];
@@ -242,8 +242,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400REDF
 
             // Layout is a leading zero, then carteira (3 digits), agencia (5), conta and digito.
             // For example carteira "9", agencia "1234-5", conta "12345", digito "6" gives
-            // "0009012340012345" + "6". The per-document override account is not padded to 7
-            // digits.
+            // "0009012340012345" + "6". The per-document override account is padded to 7
+            // digits as well.
             var resultado = $"{"0"}{carteira}{agencia}{conta}{digito}";
             return resultado;
         }

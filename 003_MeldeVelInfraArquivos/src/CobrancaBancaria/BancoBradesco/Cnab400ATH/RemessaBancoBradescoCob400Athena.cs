@@ -60,14 +60,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATH
         }
         private BancoBradescoCob400Detalhe2Athena ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
-            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             // The first discount message goes in the main record (see PreencherDesconto1), so
             // Skip(1) keeps only the second and third discounts for this record; any beyond the
             // third are not written.
             var mensagensDesconto = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum)).Skip(1).ToList();
-            // This list never contains Outras messages, so the Mensagem4 lookup below finds
-            // nothing with this filter.
             var mensagensDemaisTipos = documento.Mensagens.Where(x => (tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum))).ToList();
             // Returning null before the sequence number is taken keeps the count unused when no
             // second record is written.
@@ -343,13 +341,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400ATH
 
                 if (!string.IsNullOrEmpty(documento.ContaCedente?.Trim()))
                 {
-                    // The per-slip account is not left-padded to 7 digits like the account-wide
-                    // one, so a short value shortens the identification.
+                    // The per-slip account is left-padded to 7 digits like the account-wide
+                    // one.
                     var dados = documento.ContaCedente.Split('-');
                     // The digit is cleared first so an account given without a hyphen carries no
                     // digit from the account-wide data.
                     digitoConta = string.Empty;
-                    conta = dados[0];
+                    conta = dados[0].PadLeft(7, '0');
                     if (dados.Length > 1)
                     {
                         digitoConta = dados[1];

@@ -72,7 +72,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA
 
         private BancoBradescoCob400Detalhe2Bma ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
-            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
 
             // The first eligible discount is written to the detail 1 record by PreencherDesconto1,
@@ -327,7 +327,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA
                 {
                     var conta = documento.ContaCedente.Split('-');
 
-                    contaCorrente = conta[0];
+                    contaCorrente = conta[0].PadLeft(7, '0');
 
                     op = string.Empty;
                     if (conta.Length > decimal.One)

@@ -75,8 +75,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BPA
 
         /// <summary>
         /// Builds the optional second record of a slip, with the extra discounts 2 and 3 and up to
-        /// four message lines. Returns null when there are no extra discounts and no fine, interest
-        /// or protest messages for the file.
+        /// four message lines. Returns null when there are no extra discounts and no fine, interest,
+        /// protest or other messages for the file.
         /// </summary>
         private BancoBradescoCob400Detalhe2Para ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
@@ -84,7 +84,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BPA
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagem = new List<DestinoMensagenEnum>()
@@ -441,9 +442,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BPA
                     var contaCedente = documento.ContaCedente.Split('-');
 
                     // The file account's digit is cleared, because a per-slip account without a
-                    // '-' suffix has no digit. That account number is also not padded to 7.
+                    // '-' suffix has no digit. That account number is padded to 7 like the file's.
                     digitoVerificador = string.Empty;
-                    numeroDaConta = contaCedente[0];
+                    numeroDaConta = contaCedente[0].PadLeft(7, '0');
 
                     if (contaCedente.Length > 1)
                     {

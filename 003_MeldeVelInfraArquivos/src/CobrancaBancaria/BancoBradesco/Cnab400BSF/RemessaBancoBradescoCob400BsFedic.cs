@@ -98,13 +98,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BSF
         /// <returns></returns>
         private BancoBradescoCob400Detalhe2BsFedic ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
-            // Only fine, interest and protest messages count toward creating detail 2. Messages
+            // Only fine, interest, protest and other messages count toward creating detail 2. Messages
             // must be addressed to the remittance, alone or together with the slip.
             var tiposDeMensagens = new List<TipoMensagemEnum>
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -433,8 +434,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BSF
             var contaCorrente = ContaCorrenteCobranca.ContaCedente.NumeroDaConta?.RemovaSimbolos().PadLeft(7, '0');
             var digitoDaContaCorrente = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
 
-            // A differing cedente replaces the agency and account. Its account is taken as
-            // written, without padding, and its digit is empty when there is no '-'.
+            // A differing cedente replaces the agency and account. Its account is padded to 7
+            // as well, and its digit is empty when there is no '-'.
             if (documento.CendenteDifBoleto == true)
             {
                 agenciaDoCedente = !string.IsNullOrEmpty(documento.AgenciaCedente) ? documento.AgenciaCedente.Split('-')[0].PadLeft(5, '0') : agenciaDoCedente;
@@ -443,7 +444,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BSF
                 {
                     var infos = documento.ContaCedente.Split('-');
                     digitoDaContaCorrente = string.Empty;
-                    contaCorrente = infos[0];
+                    contaCorrente = infos[0].PadLeft(7, '0');
 
                     if (infos.Length > 1)
                     {

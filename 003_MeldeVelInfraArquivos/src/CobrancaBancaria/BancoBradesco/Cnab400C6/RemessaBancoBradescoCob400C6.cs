@@ -74,6 +74,7 @@ public class RemessaBancoBradescoCob400C6 : BaseGerarArquivoRemessaCobranca
             TipoMensagemEnum.Multa,
             TipoMensagemEnum.Juros,
             TipoMensagemEnum.Protesto,
+            TipoMensagemEnum.Outras,
         };
 
         var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -138,8 +139,6 @@ public class RemessaBancoBradescoCob400C6 : BaseGerarArquivoRemessaCobranca
             registroDetalhe2.Mensagem3 = protesto.Descricao.EmMaiusculo().RemoverTagHtml();
         }
 
-        // TipoMensagemEnum.Outras is not in tiposDeMensagens, so the filtered list above never
-        // holds such a message and this lookup returns null.
         var outrasMensagens = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagenm.Contains(x.DestinoEnum));
         if (outrasMensagens != null)
         {
@@ -367,10 +366,10 @@ public class RemessaBancoBradescoCob400C6 : BaseGerarArquivoRemessaCobranca
                 // The registered check digit is cleared so that a document account given without
                 // "-digit" does not carry over the digit of the other account.
                 contaCorrenteDigito = string.Empty;
-                // The account taken from the document is not padded to 7 digits as the registered
-                // account is, so the identification string gets shorter when the document account
-                // has fewer digits.
-                contaCorrente = contaCorrenteSplitada[0];
+                // The account taken from the document is padded to 7 digits as the registered
+                // account is, so the identification string keeps its length when the document
+                // account has fewer digits.
+                contaCorrente = contaCorrenteSplitada[0].PadLeft(7, '0');
 
                 if (contaCorrenteSplitada.Length > 1)
                 {

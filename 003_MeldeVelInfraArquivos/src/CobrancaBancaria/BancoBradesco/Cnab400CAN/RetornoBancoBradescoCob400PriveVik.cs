@@ -199,7 +199,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400CAN
                     DataOcorrencia = dataOcorrencia.ConverteDataParaString("dd/MM/yyyy"),
                     MotivosOcorrencia = motivosOcorrencia,
                     NumeroDocumento = detalhe1Retorno.NumeroDocumento,
-                    ValorPago = detalhe1Retorno.ValorDoTitulo,
+                    ValorPago = detalhe1Retorno.ValorPago,
                     Pagamento = isPagamento
                 };
 

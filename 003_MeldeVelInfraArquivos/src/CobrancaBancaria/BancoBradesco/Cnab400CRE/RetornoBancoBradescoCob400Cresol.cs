@@ -194,7 +194,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400CRE
                     MotivosOcorrencia = motivosOcorrencia,
                     NumeroControle = detalhe1Retorno.NumeroControle?.TrimStart('0').Trim(),
                     NumeroDocumento = detalhe1Retorno.NumeroDocumento,
-                    ValorPago = detalhe1Retorno.ValorDoTitulo,
+                    ValorPago = detalhe1Retorno.ValorPago,
                     ValorMultaPaga = detalhe1Retorno.ValorMulta,
                     ValorAbatimento = detalhe1Retorno.ValorAbatimento,
                     ValorIof = detalhe1Retorno.ValorIof,

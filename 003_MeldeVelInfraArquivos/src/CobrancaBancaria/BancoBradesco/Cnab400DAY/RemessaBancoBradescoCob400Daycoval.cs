@@ -99,7 +99,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400DAY
 
         private BancoBradescoCob400Detalhe2Daycoval ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
-            var tiposDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tiposDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagenm = new List<DestinoMensagenEnum> { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             // The first discount message goes into the type 1 detail through PreencherDescontos.
             // Any further discount messages alone are enough to make this record be emitted.
@@ -107,7 +107,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400DAY
 
             var mensagens = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
             // The record is emitted only when there are extra discount messages or a late-fee,
-            // interest or protest message aimed at the remittance.
+            // interest, protest or other message aimed at the remittance.
             if (!todasMensagens.Any() && !mensagens.Any()) return null;
             // The sequence number is taken only after deciding the record will be emitted, so
             // skipped records leave no gaps.

@@ -429,7 +429,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN
             {
                 EnderecoBeneficiario = documento.Cedente.Endereco.EmMaiusculo().RemovaSimbolos().RemoverAcentos(),
                 Cep = documento.Cedente.Cep.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
-                Cidade = documento.Sacado.Cidade.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
+                Cidade = documento.Cedente.Cidade.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 Estado = documento.Cedente.Uf,
                 Carteira = documento.Carteira.RemovaSimbolos(),
                 Agencia = documento.ContaCorrenteCedente.NumeroDaAgencia.Split('-')[0],

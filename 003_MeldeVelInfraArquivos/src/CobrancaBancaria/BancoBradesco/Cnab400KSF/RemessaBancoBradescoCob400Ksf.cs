@@ -82,6 +82,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400KSF
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
                 TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras,
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -152,8 +153,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400KSF
                 registroDetalhe2.Mensagem3 = registroProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
 
-            // The list above holds only fine, interest and protest types, so this lookup never
-            // finds an "Outras" message and Mensagem4 stays unset.
+            // The list above includes the "Outras" type, so a matching message fills Mensagem4.
             var mensagemOutras = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras &&
                                                                destinoMensagenm.Contains(x.DestinoEnum));
 
@@ -412,7 +412,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400KSF
 
                     dvConta = string.Empty;
                     //a conta não veio split(sem digito)
-                    conta = endConta[0];
+                    conta = endConta[0].PadLeft(7, '0');
 
                     //caso venha a conta com o digito
                     if (endConta.Length > 1)

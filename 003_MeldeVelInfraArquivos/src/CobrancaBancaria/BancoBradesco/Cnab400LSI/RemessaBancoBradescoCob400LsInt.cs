@@ -362,7 +362,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400LSI
             string digitoContaCorrenteFormatada = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
 
             // When the bill has its own assignor, its agency is padded the same way. Its account
-            // is used as written before '-', without padding, and its digit is the part after '-',
+            // is the part before '-', padded to 7, and its digit is the part after '-',
             // or empty if there is none.
             if (documento.CendenteDifBoleto)
                 {
@@ -372,7 +372,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400LSI
                     {
                     string[] contaSplit = documento.ContaCedente.Split('-');
                     digitoContaCorrenteFormatada = string.Empty;
-                    contaCorrenteFormatada = contaSplit[0];
+                    contaCorrenteFormatada = contaSplit[0].PadLeft(7, '0');
 
                     if (contaSplit.Length > 1)
                         {

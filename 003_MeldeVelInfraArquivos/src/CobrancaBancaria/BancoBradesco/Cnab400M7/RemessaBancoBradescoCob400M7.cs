@@ -64,7 +64,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400M7
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -75,7 +76,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400M7
 
             // The first discount message goes into detail 1 (PreencherDesconto1), so it is skipped
             // here; the second and third become discounts 2 and 3. With one discount and no fine,
-            // interest or protest message, no detail 2 record is written.
+            // interest, protest or other message, no detail 2 record is written.
             var descontos = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum))
                 .Skip(1).ToList();
             
@@ -123,8 +124,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400M7
                 registroDetalhe2.Mensagem3 = protesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
 
-            // outrasMensagens was filtered to fine, interest and protest only, so this search for
-            // the "other" type finds nothing from that list.
             var outras = outrasMensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagenm.Contains(x.DestinoEnum));
             if (outras != null)
             {
@@ -351,18 +350,18 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400M7
                 {
                     var dadosConta = documento.ContaCedente.Split('-');
                     digitoCorrente = string.Empty;
-                    numeroDaContaCorrente = dadosConta[0];
+                    numeroDaContaCorrente = dadosConta[0].RemovaSimbolos().PadLeft(7, '0');
                     if (dadosConta.Length > decimal.One)
                     {
-                        digitoCorrente = dadosConta[1];
+                        digitoCorrente = dadosConta[1].RemovaSimbolos();
                     }
                 }
             }
             
             // The layout is "0", then the 3-digit portfolio, the 5-digit branch, the account and
             // its digit. Example: portfolio "9", branch "123-4", account "4567", digit "8" gives
-            // "0" + "009" + "00123" + "0004567" + "8". An account taken from the document is not
-            // padded, and its digit is empty when it has no hyphen.
+            // "0" + "009" + "00123" + "0004567" + "8". An account taken from the document is
+            // cleaned and padded the same way, and its digit is empty when it has no hyphen.
             var identificacaoDaEmpresaNoBanco = "0" + carteira + agencia + numeroDaContaCorrente + digitoCorrente;
             return identificacaoDaEmpresaNoBanco;
 

@@ -64,7 +64,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400NFO
         private BancoBradescoCob400Detalhe2NaFom? ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
             List<TipoMensagemEnum> tiposDeMensagens
-                = [TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto];
+                = [TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras];
 
             List<DestinoMensagenEnum> destinoMensagenm =
                 [DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa];
@@ -80,8 +80,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400NFO
                 .Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum))
                 .ToList();
 
-            // When there is neither an extra discount nor a fine, interest or protest message, no
-            // detail 2 record is emitted and no sequence number is used.
+            // When there is neither an extra discount nor a fine, interest, protest or other
+            // message, no detail 2 record is emitted and no sequence number is used.
             if (!descontos.Any() && !listaDeMultaJurosProtesto.Any())
                 return null;
 

@@ -108,7 +108,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PIN
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var listaMensagemCobrancaPermitida = new List<DestinoMensagenEnum>
@@ -121,8 +122,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PIN
             // PreencherDesconto1). The second and third discounts fill this record; any beyond the
             // third are dropped.
             var descontos = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && listaMensagemCobrancaPermitida.Contains(x.DestinoEnum)).Skip(1).ToList();
-            // Only fine, interest and protest messages are kept here, so the Outras lookup further
-            // down never finds a match and Mensagem4 stays unset.
+            // Only fine, interest, protest and other messages are kept here; other messages fill
+            // Mensagem4 further down.
             var mensagensCobranca = documento.Mensagens.Where(x => listaDescontos.Contains(x.TipoEnum) && listaMensagemCobrancaPermitida.Contains(x.DestinoEnum)).ToList();
 
             // With no extra discount and no message, no type-2 record is written and no sequence
@@ -400,7 +401,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PIN
 
                     var dadosConta = documento.ContaCedente.Split('-');
                     digito = string.Empty;
-                    conta = dadosConta[0];
+                    conta = dadosConta[0].PadLeft(7, '0');
 
                     if (dadosConta.Length > 1)
                     {
@@ -411,7 +412,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PIN
 
             // Layout is "0" + 3-digit portfolio + 5-digit agency + 7-digit account + check digit.
             // For example, portfolio 9, agency 123 and account 4567-8 give "0009001230004567" +
-            // "8". An account taken from the document is not zero-padded.
+            // "8". An account taken from the document is zero-padded the same way.
             return "0" + carteira + agencia + conta + digito;
         }
 

@@ -80,7 +80,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PLU
 
         /// <summary>
         /// Returns null when the slip has no discount message beyond the first and no fine,
-        /// interest or protest message aimed at the file. The first discount goes in the first
+        /// interest, protest or other message aimed at the file. The first discount goes in the first
         /// record, so this record starts at the second discount.
         /// </summary>
         private BancoBradescoCob400Detalhe2Plu ObterRegistroDetalhe2(DocumentoCobranca documento)
@@ -89,7 +89,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PLU
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -155,8 +156,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PLU
                 registroDetalhe2.Mensagem3 = mensagemProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
 
-            // mensagensMulta only holds fine, interest and protest types, so this lookup for
-            // Outras finds nothing and Mensagem4 stays unset.
+            // mensagensMulta also holds the other type, so the first such message goes in
+            // Mensagem4.
             var mensagemOutras = mensagensMulta.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagenm.Contains(x.DestinoEnum));
             if (mensagemOutras != null)
             {
@@ -377,8 +378,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PLU
         /// <summary>
         /// Builds "0" + wallet(3) + branch(5) + account(7) + digit. For example, wallet 9, branch
         /// 1234 and account 56789 with digit 0 give "0009012340056789" + "0". An account taken from
-        /// the slip's own ContaCedente is not padded, and when it has no '-' the digit is left
-        /// empty.
+        /// the slip's own ContaCedente is padded the same way, and when it has no '-' the digit is
+        /// left empty.
         /// </summary>
         private string ObterIdentificacaoDaEmpresaNoBanco(DocumentoCobranca documento)
         {
@@ -397,7 +398,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400PLU
                 {
                     string[] infosConta = documento.ContaCedente.Split('-');
                     digitoVerificadoDaConta = string.Empty;
-                    contaSemDigitoVerificador = infosConta[0];
+                    contaSemDigitoVerificador = infosConta[0].PadLeft(7,'0');
                     if (infosConta.Length > 1)
                     {
                         digitoVerificadoDaConta = infosConta[1];

@@ -101,8 +101,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA
         }
 
         /// <summary>
-        /// Returns null when there is neither a second discount nor a fine, interest or protest
-        /// message aimed at the remittance. In that case no sequential number is consumed.
+        /// Returns null when there is neither a second discount nor a fine, interest, protest or
+        /// other message aimed at the remittance. In that case no sequential number is consumed.
         /// </summary>
         private BancoBradescoCob400Detalhe2Quatar ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
@@ -110,7 +110,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
             var destinoMensagenm = new List<DestinoMensagenEnum>
             {
@@ -122,8 +123,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA
             var descontos = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum))
                    .Skip(1).ToList();
 
-            // The list holds only Multa, Juros and Protesto. So the Outras lookup below never
-            // finds anything, and Mensagem4 stays unset.
+            // The list holds Multa, Juros, Protesto and Outras, so each lookup below can find its
+            // message, and Outras fills Mensagem4.
             var instrucoes = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
             if (!descontos.Any() && !instrucoes.Any()) return null;
 
@@ -393,7 +394,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA
         /// <summary>
         /// Builds "0" + carteira (3 digits) + agência (5) + conta (7) + digit. For example,
         /// carteira "9", agency "123-4", account "4567" and digit "8" give "0009001230004567" +
-        /// "8". The account taken from the slip is neither padded nor stripped of symbols.
+        /// "8". The account taken from the slip is padded to seven digits but not stripped of symbols.
         /// </summary>
         private string ObterIdentificacaoDaEmpresaNoBanco(DocumentoCobranca documento)
         {
@@ -418,7 +419,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400QUA
                     // A slip account without '-' leaves the digit empty instead of keeping the
                     // file account's digit.
                     digitoVerificadorDaConta = string.Empty;
-                    conta = (contaCorrenteSemDigito[0]);
+                    conta = (contaCorrenteSemDigito[0]).PadLeft(7, '0');
                     
                     if (contaCorrenteSemDigito.Length > 1)
                     {

@@ -48,7 +48,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400RNX
 
         /// <summary>
         /// Each slip yields detail record 1, then detail record 2 only when it has a second
-        /// discount or a fine, interest or protest message.
+        /// discount or a fine, interest, protest or other message.
         /// </summary>
         private void AdicioneRegistros(List<object> listaDeRegistros)
         {
@@ -70,7 +70,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400RNX
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             List<DestinoMensagenEnum> destinoMensagenm = new List<DestinoMensagenEnum>
@@ -388,9 +389,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400RNX
                 {
                     var split = documento.ContaCedente.Split('-');
                     dac = string.Empty;
-                    // Unlike the account-record path, this account number is used as given,
-                    // without padding or symbol removal.
-                    conta = split[0];
+                    // Like the account-record path, this account number is padded to 7, but
+                    // its symbols are not removed.
+                    conta = split[0].PadLeft(7, '0');
                     if (split.Length > 1)
                     {
                         dac = split[1];

@@ -157,7 +157,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -175,9 +176,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF
             var mensagensDoTipo = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum)
             && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
 
-            // Detail 2 exists only if there is a second discount or a fine, interest or protest
-            // message. TipoMensagemEnum.Outras is not in tiposDeMensagens, so an "other" message
-            // alone never produces this record.
+            // Detail 2 exists only if there is a second discount or a fine, interest, protest or
+            // other message.
             if (!mensagens.Any() && !mensagensDoTipo.Any())
                 return null;
 
@@ -223,8 +223,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF
                 registroDetalhe2.Mensagem3 = protesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
 
-            // mensagensDoTipo holds only Multa, Juros and Protesto entries, so this lookup finds
-            // nothing and Mensagem4 stays unset.
             var outrasMensagens = mensagensDoTipo.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras
             && destinoMensagenm.Contains(x.DestinoEnum));
             if (outrasMensagens != null)
@@ -436,7 +434,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF
                     // The digit is cleared before the split, so an alternate account given without
                     // "-" sends no digit at all rather than the account's default digit.
                     contaDigito = string.Empty;
-                    conta = cedenteConta[0];
+                    conta = cedenteConta[0].PadLeft(7, '0');
                     if (cedenteConta.Length > 1)
                     {
                         contaDigito = cedenteConta[1];
@@ -446,8 +444,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF
 
             // Built as a leading "0", then carteira padded to 3, agencia padded to 5, conta padded
             // to 7, then the digit. For example carteira "9", agencia "1234-5", conta "67890" and
-            // digit "1" give "00090123400678901". A conta taken from documento.ContaCedente is not
-            // padded.
+            // digit "1" give "00090123400678901". A conta taken from documento.ContaCedente is
+            // padded the same way.
             var identificacaoBanco = $"0{carteira}{agencia}{conta}{contaDigito}";
             return identificacaoBanco;
         }

@@ -105,12 +105,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SIF
         private BancoBradescoCob400Detalhe2Sifra ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
             // Only these types, plus up to three discount messages, can fill the eight slots.
-            // Entries go in a fixed order: discounts first, then fine, interest and protest.
+            // Entries go in a fixed order: discounts first, then fine, interest, protest and other.
             var tiposDeMensagens = new List<TipoMensagemEnum>
                 {
                     TipoMensagemEnum.Multa,
                     TipoMensagemEnum.Juros,
-                    TipoMensagemEnum.Protesto
+                    TipoMensagemEnum.Protesto,
+                    TipoMensagemEnum.Outras
                 };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -349,7 +350,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SIF
                 {
                     var contas = documento.ContaCedente.Split('-');
                     contaDigito = string.Empty;
-                    conta = contas[0];
+                    conta = contas[0].RemovaSimbolos().PadLeft(7, '0');
                     if (contas.Length > 1)
                     {
                         contaDigito = contas[1];
@@ -358,8 +359,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SIF
             }
             // The layout is "0", then 3-digit carteira, 5-digit agency, 7-digit account and the
             // check digit. For example, carteira "9", agency "1234-5", account "12345" and digit
-            // "6" give "00090123400123456". Only the account-holder account is padded. An account
-            // taken from the document is used as given.
+            // "6" give "00090123400123456". An account taken from the document is cleaned and
+            // padded the same way as the account-holder account.
             var retorno = "0" + carteira + agencia + conta + contaDigito;
             return retorno;
         }

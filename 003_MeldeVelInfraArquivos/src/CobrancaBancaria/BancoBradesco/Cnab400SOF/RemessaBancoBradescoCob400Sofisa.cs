@@ -83,7 +83,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SOF
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -100,9 +101,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SOF
             var registrosDemaisMensagens = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
 
 
-            // With no extra discount and no fine, interest or protest message, no detail 2 is
-            // written. The check runs before the sequence number is taken, so an omitted detail 2
-            // leaves no gap in the numbering.
+            // With no extra discount and no fine, interest, protest or other message, no detail 2
+            // is written. The check runs before the sequence number is taken, so an omitted
+            // detail 2 leaves no gap in the numbering.
             if (!registrosDesconto2.Any() && !registrosDemaisMensagens.Any())
                 return null;
 
@@ -407,7 +408,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SOF
 
                     digitoVerificadorConta = string.Empty;
 
-                    conta = contaCorrente[0];
+                    conta = contaCorrente[0].PadLeft(07, '0');
 
                     if (contaCorrente.Length > 1)
                     {

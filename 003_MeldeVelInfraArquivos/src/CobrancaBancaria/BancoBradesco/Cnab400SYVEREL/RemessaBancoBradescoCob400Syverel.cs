@@ -88,6 +88,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SYVEREL
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
                 TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras,
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -405,16 +406,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SYVEREL
 
             if (documento.CendenteDifBoleto)
             {
-                // For a slip-level assignor, the agency is still padded to 5, but the account
-                // taken from the slip is used as written, without padding. Its digit is empty when
-                // the account has no '-' part.
+                // For a slip-level assignor, the agency is still padded to 5 and the account
+                // taken from the slip to 7. Its digit is empty when the account has no '-' part.
                 agencia = string.IsNullOrEmpty(documento.AgenciaCedente) ? agencia : documento.AgenciaCedente.Split('-')[0].PadLeft(5, '0');
 
                 if (!string.IsNullOrEmpty(documento.ContaCedente?.Trim()))
                 {
                     var contanAuux = documento.ContaCedente.Split('-');
                     digito = string.Empty;
-                    conta = contanAuux[0];
+                    conta = contanAuux[0].PadLeft(7, '0');
                     if (contanAuux.Length > 1)
                     {
                         digito = contanAuux[1];

@@ -80,8 +80,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM
         }
 
         /// <summary>
-        /// Returns null when the document has no second or third discount and no fine, interest or
-        /// protest message, so no sequence number is used.
+        /// Returns null when the document has no second or third discount and no fine, interest,
+        /// protest or other message, so no sequence number is used.
         /// </summary>
         private BancoBradescoCob400Detalhe2Tkm ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
@@ -94,7 +94,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM
             {
                 TipoMensagemEnum.Multa,
                 TipoMensagemEnum.Juros,
-                TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Protesto,
+                TipoMensagemEnum.Outras
             };
 
             // The first discount goes to detail 1, so Skip(1) keeps only the 2nd and 3rd; a 4th
@@ -150,8 +151,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM
                 registroDetalhe2.Mensagem3 = mensagemProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
 
-            // Outras is not among the types kept in mensagensDoDocumento, so this search finds
-            // nothing and Mensagem4 stays empty.
+            // Outras is among the types kept in mensagensDoDocumento, so its first message fills
+            // Mensagem4.
             var mensagemOutras = mensagensDoDocumento.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras &&
                                                                        destinoMensagenm.Contains(x.DestinoEnum));
             if (mensagemOutras != null)
@@ -385,9 +386,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM
                 {
                     var arrayConta = documento.ContaCedente.Split('-');
                     digito = string.Empty;
-                    // Account taken from the document is not padded to seven digits, unlike the
-                    // file account.
-                    conta = arrayConta[0];
+                    // Account taken from the document is padded to seven digits, like the file
+                    // account.
+                    conta = arrayConta[0].PadLeft(7, '0');
                     if (arrayConta.Length > 1)
                     {
                         digito = arrayConta[1];

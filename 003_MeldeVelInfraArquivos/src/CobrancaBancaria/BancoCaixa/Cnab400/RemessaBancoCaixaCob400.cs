@@ -303,9 +303,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoCaixa.Cnab400
                 x.TipoEnum == TipoMensagemEnum.Juros && destinoMensagenm.Contains(x.DestinoEnum));
 
             const string semCobrancaJurosMora = "5";
-            // A missing interest message, or one with a value of zero or less, sends code "5" and
-            // leaves the interest date and daily amount as they were.
-            if (mensagemJuros == null || mensagemJuros.Valor <= 0)
+            // A missing interest message, or one whose amount (or percentage, for a percentage
+            // instruction) is zero or less, sends code "5" and leaves the interest date and daily
+            // amount as they were.
+            if (mensagemJuros == null ||
+                (mensagemJuros.CodigoInstrucao.To<int>() ==
+                 ((int) TipoJurosPorAtrasoEnum.ValorPorDia).To<int>()
+                    ? mensagemJuros.Valor
+                    : mensagemJuros.Percentual) <= 0)
             {
                 registroDetalhe1.CodigoJuros = semCobrancaJurosMora;
             }

@@ -99,9 +99,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoIndustrial.Cnab400
         public string OutrasInformacao2Label => "Carteira";
         public string OutrasInformacao1Mascara => "0000000";
         /// <summary>
-        /// A single-digit mask, while the Carteiras list holds codes of two and three digits.
+        /// Two required digits and an optional third, matching the Carteiras codes of two and three digits.
         /// </summary>
-        public string OutrasInformacao2Mascara => "0";
+        public string OutrasInformacao2Mascara => "009";
         public string OutrasInformacao3Label => "";
         public string OutrasInformacao3Mascara => "";
         public List<string> LayoutsDeBoleto { get; set; }

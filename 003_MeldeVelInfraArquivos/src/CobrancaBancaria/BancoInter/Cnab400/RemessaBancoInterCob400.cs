@@ -131,7 +131,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoInter.Cnab400
             };
 
             // The destination check repeats the filter above and is already guaranteed by it.
-            var mensagem2 = mensagens.FirstOrDefault(c => c.Ordem == 2 && destinoMensagem.Contains(c.DestinoEnum));
+            var mensagem2 = mensagens.FirstOrDefault(c => c.Ordem == 2 && c.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(c.DestinoEnum));
 
             if (mensagem2 != null)
             {
@@ -149,7 +149,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoInter.Cnab400
                 detalheMensagem.DataLimiteDesconto2 = mensagem2.Data.ConverteDataParaString("ddMMyy");
             }
 
-            var mensagem3 = mensagens.FirstOrDefault(c => c.Ordem == 3 && destinoMensagem.Contains(c.DestinoEnum));
+            var mensagem3 = mensagens.FirstOrDefault(c => c.Ordem == 3 && c.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(c.DestinoEnum));
 
             if (mensagem3 != null)
             {

@@ -194,9 +194,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI
             }
             else
             {
-                // Checks Instrucao1, not CodigoInstrucao1 as the branch above does; when set, only
+                // Checks CodigoInstrucao1 as the branch above does; when set, only
                 // the protest days are applied and the instruction code is left alone.
-                if (string.IsNullOrEmpty(documento.Instrucao1))
+                if (string.IsNullOrEmpty(documento.CodigoInstrucao1))
                 {
                     var codigoInstrucao = "09"; //Protestar
                     registroDetalhe1.Instrucao1 = codigoInstrucao;
@@ -284,11 +284,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI
                 if (string.IsNullOrEmpty(documento.CodigoInstrucao1))
                 {
                     documento.CodigoInstrucao1 = "66";
+                    registroDetalhe1.Instrucao1 = "66";
                     registroDetalhe1.Prazo = documento.DiasProtesto.ToString();
                 }
                 else if (string.IsNullOrEmpty(documento.CodigoInstrucao2))
                 {
                     documento.CodigoInstrucao2 = "66";
+                    registroDetalhe1.Instrucao2 = "66";
                     registroDetalhe1.Prazo = documento.DiasProtesto.ToString();
                 }
             }
@@ -305,12 +307,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.CNAB400LSI
 
             var juros = mensagens.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Multa);
 
-            // A fine message with zero Valor is skipped even when it is percentage-based, because
-            // the check runs before Percentual is chosen.
-            if (juros == null || juros.Valor == 0) return null;
+            // A fine message whose chosen value (Percentual or Valor) is zero is skipped.
+            if (juros == null) return null;
 
             // Percentage fines send Percentual; any other code sends the fixed Valor.
             var multa = juros.CodigoInstrucao == TipoMultaEnum.Percentual.To<int>().ToString() ? juros.Percentual : juros.Valor;
+            if (multa == 0) return null;
 
             var registro = new BancoItauCob400Detalhe2LsInt()
             {

@@ -87,7 +87,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240
                 // 50.50 give 150.50 in both.
                 TotalValor += documento.ValorDocumento;
                 // Each cheque advances the file sequence and the batch count before its detail is
-                // built, so its SequencialRegistroLote carries the updated file sequence.
+                // built, so its SequencialRegistroLote is the batch count less the batch header.
                 SequencialRegistroArquivo++;
                 TotalRegistroLote++;
 
@@ -106,7 +106,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240
                 NumeroInscricao = documento.Cedente.CnpjCpf.RemovaSimbolos(),
                 ValorCheque = documento.ValorDocumento,
                 Cmc7 = documento.ChequeCodigoDeBarra.RetornaSomenteNumeros(),
-                SequencialRegistroLote = SequencialRegistroArquivo.ToString(),
+                SequencialRegistroLote = (TotalRegistroLote - 1).ToString(),
                 Agencia = documento.AgenciaCedente.Split('-')[0],
                 Conta = documento.ContaCedente.Split('-')[0],
                 DigitoAgenciaEConta = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta,
@@ -158,14 +158,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cheque.Cnab240
         private BancoItauCobCheque240Trailer ObterTrailer(List<object> listaDeRegistros)
         {
             // This counts batch trailers already added, which is 1 for the single batch.
-            // QuantidadeRegistro is the file sequence, meaning batch header, details and batch
-            // trailer. With 3 cheques that gives 5.
+            // QuantidadeRegistro counts every record in the file, file header and file trailer
+            // included. With 3 cheques that gives 7.
             var listaDeTrailerLote = listaDeRegistros.Where(x => x.GetType() == typeof(BancoItauCobCheque240TrailerLote)).Cast<BancoItauCobCheque240TrailerLote>().ToList();
             var trailer = new BancoItauCobCheque240Trailer
             {
                 TotalValor = TotalValor,
                 QuantidadeLote = listaDeTrailerLote.Count().To<string>(),
-                QuantidadeRegistro = SequencialRegistroArquivo.ToString()
+                QuantidadeRegistro = (listaDeRegistros.Count + 1).ToString()
             };
 
             return trailer;

@@ -616,7 +616,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240
                 ContaDigito = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta.RemovaSimbolos(),
                 CodigoRemessaRetorno = Arquivos.EnumTipoDeArquivo.Remessa.To<int>(),
                 DataGeracao = DateTime.Today,
-                HoraGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HoraGeracao = DateTime.Now.ToString("HHmmss"),
                 NomeDaEmpresa = campo,
                 NomeDoBanco = "ASA SOCIEDADE DE CRÉDITO DIRETO S.A.",
                 SequencialArquivo = ContaCorrenteCobranca.NumeroRemessa.ToString(),

@@ -651,7 +651,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban
                 ContaDigito = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta.RemovaSimbolos(),
                 CodigoRemessaRetorno = EnumTipoDeArquivo.Remessa.To<int>(),
                 DataGeracao = DateTime.Today,
-                HoraGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HoraGeracao = DateTime.Now.ToString("HHmmss"),
                 NomeDaEmpresa = meuCampo,
                 NomeDoBanco = "ASA SOCIEDADE DE CRÉDITO DIRETO S.A.",
                 SequencialArquivo = ContaCorrenteCobranca.NumeroRemessa.ToString(),

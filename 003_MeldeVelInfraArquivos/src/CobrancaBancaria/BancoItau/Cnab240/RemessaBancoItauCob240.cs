@@ -220,9 +220,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab240
         private BancoItauCob240SegmentoP ObterSegmentoP(DocumentoCobranca documento, string codigoDoLote)
         {
             TotalRegistroLote++;
-            // The title value is sent net of the rebate, and the rebate itself is also sent in its
-            // own field.
-            var valorDocumentoAbatimento = documento.ValorDocumento - documento.ValorAbatimento;
+            // The title value is sent gross, and the rebate is sent in its own field for the bank
+            // to deduct.
+            var valorDocumentoAbatimento = documento.ValorDocumento;
 
             var segmentoP = new BancoItauCob240SegmentoP
             {
@@ -462,7 +462,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab240
                 ContaDigito = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta.RemovaSimbolos(),
                 CodigoRemessaRetorno = EnumTipoDeArquivo.Remessa.To<int>(),
                 DataGeracao = DateTime.Today,
-                HoraGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HoraGeracao = DateTime.Now.ToString("HHmmss").RemovaSimbolos(),
                 NomeDaEmpresa = nomeCedente,
                 NomeDoBanco = "BANCO ITAU SA",
                 SequencialArquivo = ObterSequencialRegistroNoArquivo().ToString(),

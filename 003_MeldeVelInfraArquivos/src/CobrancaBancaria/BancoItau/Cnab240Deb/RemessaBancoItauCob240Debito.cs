@@ -250,7 +250,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab240Deb
                 ContaDigito = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta.RemovaSimbolos(),
                 CodigoRemessaRetorno = EnumTipoDeArquivo.Remessa.To<int>(),
                 DataGeracao = DateTime.Today,
-                HoraGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HoraGeracao = DateTime.Now.ToString("HHmmss"),
                 NomeDaEmpresa = nomeEmpresa,
                 NomeDoBanco = "BANCO ITAU SA",
                 SequencialArquivo = ContaCorrenteCobranca.NumeroRemessa.ToString(),

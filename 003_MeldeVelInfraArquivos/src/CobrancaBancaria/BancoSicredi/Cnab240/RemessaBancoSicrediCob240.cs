@@ -505,7 +505,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240
                 CoidgoRemessa = ((int)EnumTipoDeArquivo.Remessa).To<string>(),
                 NomeBanco = "SICREDI",
                 DataGeracao = DateTime.Today,
-                HorarioGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HorarioGeracao = DateTime.Now.ToString("HHmmss"),
                 NomeEmpresa = ContaCorrenteCobranca.Cedente.Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 SequencialArquivo = ContaCorrenteCobranca.NumeroRemessa.ToString()
             };

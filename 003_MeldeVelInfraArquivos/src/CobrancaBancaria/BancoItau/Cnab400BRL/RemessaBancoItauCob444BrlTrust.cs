@@ -157,9 +157,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400BRL
             {
                 // An empty or symbol-only document becomes fourteen zeros; otherwise the digits
                 // are left-padded with zeros to 14, e.g. "123.456" becomes "00000000123456".
-                var cnpjCedente = string.IsNullOrEmpty(documento.Cedente.CnpjCpf?.RemovaSimbolos()?.Trim())
+                var cnpjCedente = string.IsNullOrEmpty(documento.SacadorAvalista?.CnpjCpf?.RemovaSimbolos()?.Trim())
                     ? 0.ToString().PadLeft(14, '0')
-                    : documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos()?.Trim().PadLeft(14, '0');
+                    : documento.SacadorAvalista.CnpjCpf.RemovaSimbolos().Trim().PadLeft(14, '0');
 
                 // The guarantor name is left-padded with spaces to 45 characters and cut to
                 // exactly 45, then the 14-digit document is appended, giving a 59-character block

@@ -28,10 +28,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400DDP
         }
 
         /// <summary>
-        /// The engine is given the header, type 1 and trailer types but not the type 5 email record
-        /// type.
+        /// The engine is given the header, type 1, type 5 email record and trailer types.
         /// </summary>
-        protected override MultiRecordEngine CrieEngineDeGeracaoDoArquivo() => new MultiRecordEngine(typeof(BancoItauCob400DdpHeader), typeof(BancoItauCob400DdpDetalhe1), typeof(BancoItauCob400DdpTrailer));
+        protected override MultiRecordEngine CrieEngineDeGeracaoDoArquivo() => new MultiRecordEngine(typeof(BancoItauCob400DdpHeader), typeof(BancoItauCob400DdpDetalhe1), typeof(BancoItauCob400DdpDetalhe5), typeof(BancoItauCob400DdpTrailer));
         /// <summary>
         /// The order of these three calls is the order of the sequence numbers: header gets 1,
         /// details follow, trailer gets the last.

@@ -13,26 +13,26 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF.Registro
         public string TipoDeRegistro = "1";
 
         /// <summary>
-        /// Right aligned with zero padding, so a short message gets leading zeros.
+        /// Left aligned with blank padding, so a short message gets trailing blanks.
         /// </summary>
         [FieldFixedLength(80)]
-        [FieldAlign(AlignMode.Right, '0')]
+        [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem1;
 
         [FieldFixedLength(80)]
-        [FieldAlign(AlignMode.Right, '0')]
+        [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem2;
 
         [FieldFixedLength(80)]
-        [FieldAlign(AlignMode.Right, '0')]
+        [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem3;
 
         [FieldFixedLength(80)]
-        [FieldAlign(AlignMode.Right, '0')]
+        [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem4;
 
         [FieldFixedLength(80)]
-        [FieldAlign(AlignMode.Right, '0')]
+        [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem5;
 
         [FieldFixedLength(6)]

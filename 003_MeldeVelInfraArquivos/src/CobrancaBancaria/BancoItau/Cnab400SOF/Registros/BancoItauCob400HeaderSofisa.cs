@@ -74,7 +74,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF.Registro
         [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
         public DateTime DataGeracao;
 
-        [FieldFixedLength(278)]
+        [FieldFixedLength(281)]
         [FieldAlign(AlignMode.Right, ' ')]
         public string Linha3Brancos = "                                                                                                                                                                                                                                                                                                                      ";
 

@@ -355,12 +355,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF
             {
                 registroDetalhe1.CodigoMulta = multa.CodigoInstrucao;
                 registroDetalhe1.DiasAplicarMulta = multa.DiasAplicar.ToString("00");
-                // A percentage uses four decimals with separators removed, e.g. 2.5 becomes
-                // "25000", which does not fit the 4-column field; an amount uses two, e.g. 10.5
-                // becomes "1050".
+                // A percentage uses two decimals with separators removed, e.g. 2.5 becomes
+                // "250"; an amount also uses two, e.g. 10.5 becomes "1050".
                 registroDetalhe1.PercentualMulta =
                     multa.CodigoInstrucao.To<int>() == TipoMultaEnum.Percentual.To<int>()
-                        ? multa.Percentual.ToString("N4").RemoveCharacter(",.", "")
+                        ? multa.Percentual.ToString("N2").RemoveCharacter(",.", "")
                         : multa.Valor.ToString("N2").RemoveCharacter(",.", "");
             }
             else

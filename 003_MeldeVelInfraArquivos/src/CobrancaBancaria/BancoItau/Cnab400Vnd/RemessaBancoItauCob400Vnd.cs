@@ -34,6 +34,7 @@ public class RemessaBancoItauCob400Vnd : BaseGerarArquivoRemessaCobranca
   protected override MultiRecordEngine CrieEngineDeGeracaoDoArquivo() => new MultiRecordEngine(
     typeof(BancoItauCob400VndHeader),
     typeof(BancoItauCob400VndDetalhe1),
+    typeof(BancoItauCob400VndDetalhe5),
     typeof(BancoItauCob400VndTrailer));
 
   /// <summary>

@@ -156,7 +156,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab444Trust
             // RemovaSimbolos may shorten the name part, so the 45-column alignment is not
             // guaranteed.
             var Nome = documento.Cedente?.Nome?.PadRight(45, ' ').Substring(0, 45)
-                + (documento.Cedente.CnpjCpf?.RemovaSimbolos()?.Trim().PadLeft(14, '0') ?? Zero.ToString().PadLeft(14, '0'));
+                + (documento.Cedente?.CnpjCpf?.RemovaSimbolos()?.Trim().PadLeft(14, '0') ?? Zero.ToString().PadLeft(14, '0'));
 
             return Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos();
         }

@@ -130,9 +130,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoKobold.Cnab400
                     var informativo = $"Realizando a leitura do arquivo, ocorrências lidas {quantidadeProcessada} de {quantidadeRegistrosProcessar}";
                     progresso?.Invoke(quantidadeProcessada, quantidadeRegistrosProcessar, informativo);
                 }
-                // The rejection field is split into groups of 4 characters, and each group is
+                // The rejection field is split into groups of 2 characters, and each group is
                 // matched as one reason code.
-                var motivoList = detalhe1Retorno.MotivoRejeicao.ListaDeStringsPorGroupDe(4);
+                var motivoList = detalhe1Retorno.MotivoRejeicao.ListaDeStringsPorGroupDe(2);
 
                 var ocorrencia = ocorrenciaBancaria.FirstOrDefault(x => x.Codigo == detalhe1Retorno.Ocorrencia);
                 var motivos = new List<MotivoOcorrencia>();

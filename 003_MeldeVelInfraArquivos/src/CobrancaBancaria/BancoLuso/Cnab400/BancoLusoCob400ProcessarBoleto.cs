@@ -53,7 +53,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
         {
             // Anything after a '-' is ignored when computing the digit, so "600" becomes "600-"
             // plus its modulo 11 digit.
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + this._moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-')[0] + "-" + this._moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
         }
 
         private string CalcularCodigoDeBarras(DocumentoCobranca documento)

@@ -204,18 +204,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
                 return remessaRegistroNFE;
 
             remessaRegistroNFE.NotaFiscal2 = notaFiscal2.Numero;
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.ValorNota.ToString();
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.Chave;
 
             var notaFiscal3 = documento.NotasFiscais.Skip(2).FirstOrDefault();
             if (notaFiscal3 == null)
                 return remessaRegistroNFE;
 
             remessaRegistroNFE.NotaFiscal3 = notaFiscal3.Numero;
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.ValorNota.ToString();
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.Chave;
 
             return remessaRegistroNFE;
         }
@@ -466,8 +460,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
 #pragma warning disable CS0618 // 'StringExtentions.RemoverAcentos(string)' is obsolete: 'Utilize o método RemoverCaracteresEspeciais'
             var registrosacador = new BancoLusoCob400RegistroSacador
             {
-                CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-                NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+                CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+                NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
                 Logradouro = ObterEnderecoCompletoSacado(documento),
                 Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
                 Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

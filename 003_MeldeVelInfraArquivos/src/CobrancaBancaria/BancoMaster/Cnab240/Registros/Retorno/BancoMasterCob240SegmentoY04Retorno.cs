@@ -53,7 +53,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoMaster.Cnab240.Registros
         [FieldFixedLength(35)] [FieldAlign(AlignMode.Left, ' ')]
         public string Txid;
             
-        [FieldFixedLength(48)] [FieldAlign(AlignMode.Left, ' ')]
+        [FieldFixedLength(47)] [FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
 
         [FieldFixedLength(1)] [FieldAlign(AlignMode.Right, '0')]

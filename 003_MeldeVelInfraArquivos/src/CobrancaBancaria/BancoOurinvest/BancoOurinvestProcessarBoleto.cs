@@ -59,7 +59,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest
         {
             // Null or empty is returned as it is. Otherwise only the part before any hyphen is
             // checked, so "712" becomes "712-" followed by its modulo 11 digit.
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-')[0] + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
         }
 
         private string CalcularCodigoBarras(DocumentoCobranca documento)

@@ -12,15 +12,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
     public class BancoOuribankCob400Detalhe3Retorno
     {
         /// <summary>
-        /// FileHelpers parses this 16-column left-aligned field into an int, so the text must be
+        /// FileHelpers parses this 16-column left-aligned field into a long, so the text must be
         /// numeric after trimming.
         /// </summary>
         [FieldFixedLength(16)]
         [FieldAlign(AlignMode.Left)]
-        public int IdentificacaoEmpresaNoBanco;
+        public long IdentificacaoEmpresaNoBanco;
         [FieldFixedLength(12)]
         [FieldAlign(AlignMode.Left)]
-        public int IdentificacaoTituloNoBanco;
+        public long IdentificacaoTituloNoBanco;
         [FieldFixedLength(1)]
         [FieldAlign(AlignMode.Right, '0')]
         public int CodigoRateio;
@@ -36,6 +36,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(1)]
         [FieldAlign(AlignMode.Right, '0')]
         public string DigitoAgenciaBeneficiario;
+        [FieldFixedLength(12)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string ContaCorrenteBeneficiario;
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string DigitoContaCorrenteBeneficiario;
         /// <summary>
         /// TwoDecimalsConverter reads the 15 digits with two implied decimal places.
         /// </summary>
@@ -56,12 +62,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldAlign(AlignMode.Left)]
         public string QuantidadeDiasParaCredito;
         /// <summary>
-        /// This field declares a date converter with the day-month-year pattern but is typed as
-        /// string. Beneficiaries 2 and 3 use DateTime for the same layout.
+        /// This field declares a date converter with the day-month-year pattern and is typed as
+        /// DateTime. Beneficiaries 2 and 3 use DateTime for the same layout.
         /// </summary>
         [FieldFixedLength(8)]
         [FieldConverter(ConverterKind.Date, "ddMMyyyy")]
-        public string DataCredito;
+        public System.DateTime DataCredito;
         [FieldFixedLength(2)]
         [FieldAlign(AlignMode.Right, '0')]
         public string StatusMotivoOcorrenciaRateio;

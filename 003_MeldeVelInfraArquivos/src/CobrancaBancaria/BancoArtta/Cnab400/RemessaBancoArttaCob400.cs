@@ -322,8 +322,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400
             var contaDac = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
 
             // When the slip uses another beneficiary account, the document's agency and
-            // "account-digit" override the account's; the overriding account is not padded to
-            // seven digits.
+            // "account-digit" override the account's; the overriding account is padded to seven
+            // digits the same way.
             if (documento.CendenteDifBoleto)
             {
                 agencia = !string.IsNullOrEmpty(documento.AgenciaCedente) ? documento.AgenciaCedente.Split('-')[0].PadLeft(5, '0') : agencia;
@@ -332,7 +332,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400
                 {
                     string[] contaCorretiva = documento.ContaCedente.Split('-');
                     contaDac = string.Empty;
-                    conta = contaCorretiva[0];
+                    conta = contaCorretiva[0].RemovaSimbolos().PadLeft(7, '0');
                     
                     if (contaCorretiva.Length > 1) { 
                         contaDac = contaCorretiva[1];

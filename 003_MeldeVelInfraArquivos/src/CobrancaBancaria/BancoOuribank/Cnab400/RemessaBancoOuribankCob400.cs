@@ -285,7 +285,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400
             var digitoVerificadorConta = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
 
             // A document with its own agency or account overrides the account's values. Its
-            // account is used unpadded, and the digit is empty when there is no '-'.
+            // account is padded the same way, and the digit is empty when there is no '-'.
             if (documento.CendenteDifBoleto)
             {
                 agencia = !string.IsNullOrEmpty(documento.AgenciaCedente) ? documento.AgenciaCedente.Split('-')[0].PadLeft(5, '0') : agencia;
@@ -293,7 +293,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400
                 {
                     var arrayConta = documento.ContaCedente.Split('-');
                     digitoVerificadorConta = string.Empty;
-                    conta = arrayConta[0];
+                    conta = arrayConta[0].RemovaSimbolos().PadLeft(7, '0');
                     if (arrayConta.Length > 1)
                     {
                         digitoVerificadorConta = arrayConta[1];

@@ -374,7 +374,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400
                 {
                     var cedenteSplit = documento.ContaCedente.Split('-');
                     cendenteDigito = string.Empty;
-                    cendenteConta = cedenteSplit[0];
+                    cendenteConta = cedenteSplit[0].RemovaSimbolos().PadLeft(7, '0');
                     if (cedenteSplit.Length > 1)
                     {
                         cendenteDigito = cedenteSplit[1];
@@ -384,8 +384,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400
 
             // The company identifier is "0" + 3-digit portfolio + 5-digit agency + 7-digit account
             // + digit. For example, portfolio "9", agency "123-4" and account "4567", digit "8"
-            // give "0009001230004567" + "8". An account that comes from the document is not padded
-            // or stripped of symbols.
+            // give "0009001230004567" + "8". An account that comes from the document is padded
+            // and stripped of symbols the same way.
             var identificacaoDaEmpresaNoBanco = "0" + carteira + cendenteAgencia + cendenteConta + cendenteDigito;
             return identificacaoDaEmpresaNoBanco;
         }

@@ -131,14 +131,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
 
         /// <summary>
         /// A message record is produced only when the company itself emits the slip and there is at
-        /// least one fine, interest or protest message aimed at the remittance. Each of the first
-        /// three slots takes the first message of its type.
+        /// least one fine, interest, protest or other message aimed at the remittance. Each of the
+        /// four slots takes the first message of its type.
         /// </summary>
         private object ObterRegistroMensagem(DocumentoCobranca documento)
         {
             if (documento.BancoEmiteBoleto)
                 return null;
-            var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagem = new List<DestinoMensagenEnum> { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             var mensagens = documento.Mensagens.Where(x => tipoDeMensagens.Contains(x.TipoEnum) && destinoMensagem.Contains(x.DestinoEnum))
                                                .ToList();
@@ -164,8 +164,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
             if (mensagemProtesto != null)
                 remessaRegistroMensagem.Mensagem3 = mensagemProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
 
-            // Outras is not in the filter above, so this lookup finds nothing and Mensagem4 stays
-            // unset.
             var mensagemOutras = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagem.Contains(x.DestinoEnum));
             if (mensagemOutras != null)
                 remessaRegistroMensagem.Mensagem4 = mensagemOutras.Descricao.EmMaiusculo().RemoverTagHtml();

@@ -111,7 +111,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoQISociedade.Cnab400
         private BancoQiSociedadeCob400Detalhe2 ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
             List<TipoMensagemEnum> tiposDeMensagens = new List<TipoMensagemEnum> {
-                TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto
+                TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras
             };
 
             var destinoMensagenm = new List<DestinoMensagenEnum>
@@ -120,7 +120,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoQISociedade.Cnab400
             };
             // The first discount message goes into the first detail row (PreencherDesconto1), so
             // Skip(1) leaves only the second and third discounts for this row. A slip with only
-            // one discount and no fine, interest or protest message gets no second row.
+            // one discount and no fine, interest, protest or other message gets no second row.
             var mensagenDescontos = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum)).Skip(1).ToList();
             var mensagensUteis = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
 

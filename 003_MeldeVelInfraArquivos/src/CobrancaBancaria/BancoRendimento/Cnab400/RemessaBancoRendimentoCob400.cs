@@ -120,7 +120,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnab400
 
 		/// <summary>
 		/// A message record is written only when the company, not the bank, prints the slip, and
-		/// only if a fine, interest or protest message goes to the remittance. Otherwise it is null
+		/// only if a fine, interest, protest or other message goes to the remittance. Otherwise it is null
 		/// and no sequence number is consumed.
 		/// </summary>
 		private object ObterRegistroMensagem(DocumentoCobranca documento)
@@ -128,7 +128,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnab400
 			if (documento.BancoEmiteBoleto)
 				return null;
 
-			var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+			var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
 			var destinoMensagem = new List<DestinoMensagenEnum> { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
 			var mensagens = documento.Mensagens
 				.Where(x => tipoDeMensagens.Contains(x.TipoEnum) && destinoMensagem.Contains(x.DestinoEnum))

@@ -105,7 +105,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                 {
                     TipoMensagemEnum.Multa,
                     TipoMensagemEnum.Juros,
-                    TipoMensagemEnum.Protesto
+                    TipoMensagemEnum.Protesto,
+                    TipoMensagemEnum.Outras
                 };
 
             var destinoMensagem =
@@ -115,9 +116,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                     DestinoMensagenEnum.Remessa
                 };
 
-            // Only fine, interest and protest messages meant for the remittance pass this filter.
-            // Because of that, the "Outras" lookup below never finds a match, and Mensagem4 stays
-            // unset.
+            // Only fine, interest, protest and other messages meant for the remittance pass this
+            // filter.
             var mensagens =
                 documento
                     .Mensagens
@@ -134,8 +134,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                     NumeroSequencial = ObterSequenciaRegistro()
                 };
 
-            // Each kind fills a fixed slot: fine in 1, interest in 2, protest in 3. Only the first
-            // match of each kind is used.
+            // Each kind fills a fixed slot: fine in 1, interest in 2, protest in 3, other in 4.
+            // Only the first match of each kind is used.
             var multa = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Multa
                                                       && destinoMensagem.Contains(x.DestinoEnum));
             if (multa != null) registro.Mensagem1 = multa.Descricao.EmMaiusculo().RemoverTagHtml();

@@ -195,9 +195,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnab400
 			if (notaFiscal2 is not null)
 			{
 				registroDeNotaFiscaisEletronica.NotaFiscal2 = notaFiscal2.Numero;
-				registroDeNotaFiscaisEletronica.NotaFiscal2 = notaFiscal2.ValorNota.ToString();
-				registroDeNotaFiscaisEletronica.NotaFiscal2 = notaFiscal2.DataEmissao.ConverteDataParaString("ddMMyyyy");
-				registroDeNotaFiscaisEletronica.NotaFiscal2 = notaFiscal2.Chave;
 			}
 			else
 			{
@@ -208,9 +205,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnab400
 			if (notaFiscal3 is not null)
 			{
 				registroDeNotaFiscaisEletronica.NotaFiscal3 = notaFiscal3.Numero;
-				registroDeNotaFiscaisEletronica.NotaFiscal3 = notaFiscal3.ValorNota.ToString();
-				registroDeNotaFiscaisEletronica.NotaFiscal3 = notaFiscal3.DataEmissao.ConverteDataParaString("ddMMyyyy");
-				registroDeNotaFiscaisEletronica.NotaFiscal3 = notaFiscal3.Chave;
 			}
 			else
 			{
@@ -454,8 +448,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnab400
 
 			var registroSacador = new BancoRendimentoCob400RegistroSacador()
 			{
-				CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-				NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+				CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+				NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
 				Logradouro = ObterEnderecoCompletoSacado(documento),
 				Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
 				Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

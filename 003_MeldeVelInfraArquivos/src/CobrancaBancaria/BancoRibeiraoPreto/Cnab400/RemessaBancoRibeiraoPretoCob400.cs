@@ -422,15 +422,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
         private RibeiraoPretoCob400RegistroSacador ObterRegistroSacador(DocumentoCobranca documento)
         {
             // The guarantor record is written only when the guarantor has a CPF or CNPJ. Its
-            // inscription type comes from the company, and its number and address come from the
-            // payer.
+            // inscription type and number are the guarantor's; its address comes from the payer.
             if (string.IsNullOrEmpty(documento.SacadorAvalista?.CnpjCpf)) return null;
 
             var registro =
                 new RibeiraoPretoCob400RegistroSacador
                 {
-                    CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-                    NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+                    CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+                    NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
                     Logradouro = ObterEnderecoCompletoSacado(documento),
                     Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
                     Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

@@ -56,7 +56,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoInter
         {
             return string.IsNullOrEmpty(numeroBanco)
                 ? numeroBanco
-                : $"{numeroBanco}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
+                : $"{numeroBanco.Split('-')[0]}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
         }
 
         private string CalcularCodigoBarras(DocumentoCobranca documento)

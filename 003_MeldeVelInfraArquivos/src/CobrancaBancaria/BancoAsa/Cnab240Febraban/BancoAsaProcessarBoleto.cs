@@ -49,7 +49,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240Febraban
             // Null or empty input is returned unchanged. Any existing "-digit" is split off first,
             // so a number that already has a digit is not suffixed twice.
             return string.IsNullOrEmpty(numeroBanco) ? numeroBanco :
-                $"{numeroBanco}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
+                $"{numeroBanco.Split('-')[0]}-{_moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>()}";
         }
         
         private string CalcularCodigoBarras(DocumentoCobranca documento)

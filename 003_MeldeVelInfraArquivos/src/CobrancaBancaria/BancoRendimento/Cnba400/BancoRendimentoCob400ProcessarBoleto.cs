@@ -62,9 +62,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnba400
 
         string CalcularDigitoDoBancoEObterNumero(string numeroBanco)
         {
-            // Splitting on '-' means a number already carrying a digit gets a second "-digit"
-            // appended, as the whole input is kept.
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-').First()).To<string>();
+            // Splitting on '-' means a number already carrying a digit has it replaced by a
+            // freshly calculated one.
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-').First() + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-').First()).To<string>();
         }
 
         string CalcularCodigoDeBarras(DocumentoCobranca documento)

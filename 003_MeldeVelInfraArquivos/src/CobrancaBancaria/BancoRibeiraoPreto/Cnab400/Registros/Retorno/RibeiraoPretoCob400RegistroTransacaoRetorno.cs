@@ -1,5 +1,6 @@
 using FileHelpers;
 using System;
+using System.Globalization;
 
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400.Registros.Retorno
 {
@@ -182,7 +183,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400.Re
         public string ErrosRetorno;
 
         [FieldFixedLength(6)]
-        [FieldConverter(ConverterKind.Date, "ddMMyy")]
+        [FieldConverter(typeof(DataOpcionalConverter))]
         public DateTime DataDoCredito;
 
         [FieldFixedLength(3)]
@@ -197,5 +198,27 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400.Re
         [FieldAlign(AlignMode.Right, '0')]
 
         public string NumeroSequencial;
+
+        /// <summary>
+        /// ddMMyy date that may be blank or zero-filled; such values read as default(DateTime).
+        /// </summary>
+        private class DataOpcionalConverter : ConverterBase
+        {
+            // Without this the engine never passes a blank value here and throws on it instead.
+            protected override bool CustomNullHandling => true;
+
+            public override object StringToField(string from)
+            {
+                if (string.IsNullOrWhiteSpace(from) || from.Trim('0', ' ').Length == 0)
+                    return default(DateTime);
+                return DateTime.ParseExact(from.Trim(), "ddMMyy", CultureInfo.InvariantCulture);
+            }
+
+            public override string FieldToString(object from)
+            {
+                var data = (DateTime)from;
+                return data == default(DateTime) ? "000000" : data.ToString("ddMMyy", CultureInfo.InvariantCulture);
+            }
+        }
     }
 }

@@ -178,17 +178,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
             if (segundaNotaFiscal == null) return registro;
 
             registro.NotaFiscal2 = segundaNotaFiscal.Numero;
-            registro.NotaFiscal2 = segundaNotaFiscal.ValorNota.ToString();
-            registro.NotaFiscal2 = segundaNotaFiscal.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            registro.NotaFiscal2 = segundaNotaFiscal.Chave;
 
             var terceiraNotaFiscal = documento.NotasFiscais.Skip(2).FirstOrDefault();
             if (terceiraNotaFiscal == null) return registro;
 
             registro.NotaFiscal3 = terceiraNotaFiscal.Numero;
-            registro.NotaFiscal3 = terceiraNotaFiscal.ValorNota.ToString();
-            registro.NotaFiscal3 = terceiraNotaFiscal.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            registro.NotaFiscal3 = terceiraNotaFiscal.Chave;
 
             return registro;
         }

@@ -92,10 +92,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSafra.Cnab400
         private BancoSafraCob400Detalhe6 ObterRegistroDetalhe6(DocumentoCobranca documento)
         {
             // The first discount message goes in the type 1 record, so this keeps the second and
-            // third; any beyond the third are not written. The type 1 path also filters by
-            // destination while this one does not.
+            // third; any beyond the third are not written. Both paths filter by destination.
+            var destinoMensagem = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             var mensagemDesconto2E3 = documento.Mensagens
-                .Where(x => x.TipoEnum == TipoMensagemEnum.Desconto)
+                .Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(x.DestinoEnum))
                 .Skip(1)
                 .ToList();
 

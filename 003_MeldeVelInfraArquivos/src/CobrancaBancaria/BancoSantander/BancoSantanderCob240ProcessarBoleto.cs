@@ -73,9 +73,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander
 
         private string CalculaDigitoDoBancoEObterNumero(string numeroBanco)
         {
-            // Any existing "-digit" suffix is dropped before computing, yet the full input is kept
-            // in front, so passing an already suffixed number appends a second suffix.
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
+            // Any existing "-digit" suffix is dropped before computing and before appending, so
+            // passing an already suffixed number still yields a single suffix.
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-')[0] + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
         }
 
         private string CalcularCodigoBarras(DocumentoCobranca documento)

@@ -203,7 +203,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab240
 
                     //pix
                     var segmentoY = segmentoYGeral.FirstOrDefault(u => u.LoteDeServico == segmentoT.LoteDeServico &&
-                        u.SequencialRegistroLote.To<int>() > segmentoT.SequencialRegistroLote.To<int>() + 1);
+                        u.SequencialRegistroLote.To<int>() == segmentoT.SequencialRegistroLote.To<int>() + 2);
 
                     // The reasons field is split into two-character codes; for example "0300"
                     // gives "03" and "00".

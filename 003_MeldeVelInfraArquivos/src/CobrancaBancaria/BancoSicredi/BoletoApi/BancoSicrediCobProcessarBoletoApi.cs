@@ -57,7 +57,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.BoletoApi
             if (string.IsNullOrEmpty(numeroBanco))
                 return numeroBanco;
 
-            return numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
+            return numeroBanco.Split('-')[0] + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]).To<string>();
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.BoletoApi
             //AGENCIA[ID_DA_AGENCIA_SEM_DIGITO]
             numeroDaAgencia = numeroDaAgencia.PadLeft(propriedadeDaLicenca.AgenciaMascara.Split('-')[0].Length, '0');
             digitoAgencia = digitoAgencia.PadLeft(propriedadeDaLicenca.AgenciaMascara.Split('-')[1].Length, '0');
-            if (digitoAgencia.EhSomenteLetrasENumeros())
+            if (!digitoAgencia.EhSomenteLetrasENumeros())
                 digitoAgencia = "00";
 
             var compConvenio = documento.CodigoConvenio?.Trim().PadLeft(LayoutBancario.PropriedadeDaLicenca.ConvenioMascara.RemovaSimbolos().Length, '0');
@@ -118,7 +118,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.BoletoApi
 
         private void TenteCriarOCodigoDeBarrasParaBoletoBancario(DocumentoCobranca documento)
         {
-            string partNovo = documento.LinhaDigitavel;
+            string partNovo = Regex.Replace(documento.LinhaDigitavel, @"[.\s]", "");
             
             // Lines shorter than 47 digits are padded with zeros on the right so that the
             // substrings below do not throw.

@@ -189,7 +189,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240
             var multa = mensagens.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Multa);
 
             // R is written when there is a second or third discount or any fine message. A fine
-            // with Valor 0 still produces an R segment, but its fine fields stay unset.
+            // with Valor and Percentual both 0 still produces an R segment, but its fine fields stay unset.
             if (!desconto23.Any() && multa is null) return null;
 
             // Both counters advance only after the null checks, so a skipped R segment uses no
@@ -219,7 +219,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240
                 segmentoR.DataDesconto3 = desconto3.Data.ToString("ddMMyyyy");
             }
 
-            if (multa is not null && multa.Valor > 0M)
+            if (multa is not null && (multa.Valor > 0M || multa.Percentual > 0))
             {
                 segmentoR.CodigoMulta = multa.CodigoInstrucao;
                 segmentoR.DataMulta = multa.Data.ToString("ddMMyyyy");
@@ -433,9 +433,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab240
         private void PreencherDesconto1(DocumentoCobranca documento, BancoSicrediCob240SegmentoP segmentoP)
         {
             var destinoMensagem = ObterDestinoMensagem();
-            var mensagemDesconto1 = documento.Mensagens.FirstOrDefault(d => d.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(d.DestinoEnum));
-            // The first discount message in list order goes here, without the Codigo ordering used
-            // for the R segment.
+            var mensagemDesconto1 = documento.Mensagens.Where(d => d.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(d.DestinoEnum))
+                                                       .OrderBy(d => d.Codigo)
+                                                       .FirstOrDefault();
+            // The first discount message by Codigo goes here, the same ordering used for the R
+            // segment.
             if (mensagemDesconto1 is null) return;
             
             segmentoP.CodigoDesconto1 = mensagemDesconto1.CodigoInstrucao;

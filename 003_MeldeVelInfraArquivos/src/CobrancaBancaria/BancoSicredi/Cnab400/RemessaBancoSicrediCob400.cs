@@ -114,7 +114,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400
 
         private BancoSicrediCob400Detalhe2 ObterRegistroDetalhe2(DocumentoCobranca documento)
         {
-            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagenm = new List<DestinoMensagenEnum>() { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
 
             // The first discount message is written into detail 1 by PreencherDescontos. Skip(1)
@@ -122,7 +122,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400
             var descontos = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum)).Skip(1).ToList();
             var mensagens = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
 
-            // With no extra discounts and no fine, interest or protest messages, no detail 2 is
+            // With no extra discounts and no fine, interest, protest or other messages, no detail 2 is
             // produced. No sequence number is consumed in that case.
             if (descontos.Any() is false && mensagens.Any() is false)
                 return null;

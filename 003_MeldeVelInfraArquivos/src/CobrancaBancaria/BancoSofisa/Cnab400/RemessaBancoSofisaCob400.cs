@@ -281,8 +281,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSofisa.Cnab400
             if (string.IsNullOrEmpty(documento.SacadorAvalista.CnpjCpf)) return null;
             var registro = new BancoSofisaCob400RegistroSacador()
             {
-                CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-                NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+                CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+                NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
                 Logradouro = ObterEnderecoCompletoSacado(documento),
                 Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
                 Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

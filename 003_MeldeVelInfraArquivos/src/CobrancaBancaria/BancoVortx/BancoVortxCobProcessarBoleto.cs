@@ -112,7 +112,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoVortx
 
         private string CalcularDigitoDoBancoEObterNumero(string numeroBanco)
         {
-            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]);
+            return string.IsNullOrEmpty(numeroBanco) ? numeroBanco : numeroBanco.Split('-')[0] + "-" + _moduloDeCalculo.CalculaDigitoModulo11(numeroBanco.Split('-')[0]);
         }
 
         private string ObterCampoLivre(DocumentoCobranca documento)

@@ -198,10 +198,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab240.Convenio4
                                                                    u.SequencialRegistroLote.To<int>() == segmentoT.SequencialRegistroLote.To<int>() + 1);
                     if (segmentoU == null) continue;
 
-                    // Takes the first Y segment anywhere after the U in the same lot, not
-                    // necessarily the one belonging to this T.
+                    // Takes the first Y segment after the U in the same lot and before the next T,
+                    // so it belongs to this T.
+                    var proximoT = segmentosT.Select(t => t.SequencialRegistroLote.To<int>())
+                                             .Where(s => s > segmentoT.SequencialRegistroLote.To<int>())
+                                             .DefaultIfEmpty(int.MaxValue).Min();
                     var segmentoY4L = segmentosY4Ls.FirstOrDefault(u => u.LoteDeServico == segmentoT.LoteDeServico &&
-                                                                       u.SequencialRegistroLote.To<int>() > segmentoT.SequencialRegistroLote.To<int>() + 1);
+                                                                       u.SequencialRegistroLote.To<int>() > segmentoT.SequencialRegistroLote.To<int>() + 1 &&
+                                                                       u.SequencialRegistroLote.To<int>() < proximoT);
 
                     // The motive field is split into two-character codes; for "0312" that gives
                     // "03" and "12".

@@ -97,7 +97,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio6
             var registrosMensagensMulta = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) &&
                 destinoMensagenm.Contains(x.DestinoEnum)).ToList();
             var mensagemMulta = registrosMensagensMulta.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Multa);
-            if (mensagemMulta == null || mensagemMulta.Valor == 0m)
+            if (mensagemMulta == null || (mensagemMulta.Valor == 0m && mensagemMulta.Percentual == 0m))
                 return null;
             // This block only sets the days for receipt; the record built here is returned below
             // only when no fine message exists, which the early return above already rules out, so
@@ -224,14 +224,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio6
             PreencherJuros(detalhe1Bb,documento);
             PreencherSacadorAvalista(detalhe1Bb, documento);
             PreencherProtesto(detalhe1Bb,documento);
+            var instrucao2AntesDaBaixa = detalhe1Bb.Instrucao2;
             PreencherBaixaDevolucao(detalhe1Bb,documento);
             // Write-off requests override both instructions after all the fill steps; instruction
-            // 2 becomes "44", so the code set by PreencherBaixaDevolucao is replaced whenever the
-            // action is "02".
+            // 2 becomes "44" unless PreencherBaixaDevolucao set a write-off code, which is kept.
             if(detalhe1Bb.Ocorrencia!= AcaoRemessaPedidoDeBaixa)
                 return detalhe1Bb;
             detalhe1Bb.Instrucao1 = string.Empty;
-            detalhe1Bb.Instrucao2 = "44";
+            detalhe1Bb.Instrucao2 = detalhe1Bb.Instrucao2 != instrucao2AntesDaBaixa ? detalhe1Bb.Instrucao2 : "44";
             return detalhe1Bb;
         }       
 

@@ -255,17 +255,17 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
             this.PreencherJuros(registro, documento);
             this.PreencherSacadorAvalista(registro, documento);
             this.PreencherProtesto(registro, documento);
+            var instrucao2AntesDaBaixa = registro.Instrucao2;
             this.PreencherBaixaDevolucao(registro, documento);
             PreencherNegativacao(registro, documento);
 
-            // On a write-off request this replaces whatever the earlier steps set: Instrucao1 is
-            // cleared and Instrucao2 is forced to "44". Because of that, the "42" chosen by
-            // PreencherBaixaDevolucao never reaches the output.
+            // On a write-off request Instrucao1 is cleared and Instrucao2 becomes "44", unless
+            // PreencherBaixaDevolucao set a write-off code, which is kept.
             if (registro.Comando != AcaoRemessaPedidoDeBaixa)
                 return registro;
 
             registro.Instrucao1 = String.Empty;
-            registro.Instrucao2 = "44"; // SOLICITAÇÃO BAIXA. POR CREDITO EM C/C
+            registro.Instrucao2 = registro.Instrucao2 != instrucao2AntesDaBaixa ? registro.Instrucao2 : "44"; // SOLICITAÇÃO BAIXA. POR CREDITO EM C/C
             return registro;
             
         }

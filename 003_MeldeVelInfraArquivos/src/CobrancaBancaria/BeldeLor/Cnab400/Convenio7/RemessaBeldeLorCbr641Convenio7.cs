@@ -119,10 +119,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
 
             var multa = mensagens.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Multa);
 
-            // A fine message that is missing or has a zero Valor produces no record. This holds
+            // A fine message that is missing or whose amount to send is zero produces no record. This holds
             // even when DiasParaBaixaDevolucao is set, which makes the days-only branch below
             // unreachable from this path.
-            if (multa == null || multa.Valor == 0)
+            if (multa == null || (multa.CodigoInstrucao == Enums.TipoMultaEnum.ValorFixo.To<int>().ToString() ? multa.Valor : multa.Percentual) == 0)
                 return null;
 
             if (documento.DiasParaBaixaDevolucao > 0 || mensagens.Count > 0)

@@ -117,10 +117,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.IDServicosFianceiros.CNAB444
 
         private string ObterCedente(DocumentoCobranca documento)
         {
-            // Name is padded to 46 before cleaning, so removed symbols or accents can shorten it;
-            // the CNPJ/CPF is zero-padded to 14, giving 60 columns when nothing is stripped.
+            // Name is cleaned first, then padded or cut to exactly 46 columns;
+            // the CNPJ/CPF is zero-padded to 14, giving 60 columns.
             return
-                $"{documento.Cedente.Nome.PadRight(46, ' ').EmMaiusculo().RemoverAcentos().RemovaSimbolos()}{documento.Cedente.CnpjCpf?.Trim().RemovaSimbolos().PadLeft(14, '0')}";
+                $"{(documento.Cedente.Nome ?? string.Empty).EmMaiusculo().RemoverAcentos().RemovaSimbolos().PadRight(46, ' ').Substring(0, 46)}{documento.Cedente.CnpjCpf?.Trim().RemovaSimbolos().PadLeft(14, '0')}";
         }
 
         /// <summary>

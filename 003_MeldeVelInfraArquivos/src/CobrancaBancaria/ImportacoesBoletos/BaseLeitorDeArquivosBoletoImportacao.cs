@@ -30,7 +30,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.ImportacoesBoletos
         /// <summary>
         /// Opens the file and reads up to four leading bytes to choose an encoding. Each check
         /// compares those first bytes against a fixed pattern. When nothing matches, the result is
-        /// ASCII.
+        /// UTF-8 if the whole file is valid UTF-8, otherwise ISO-8859-1.
         /// </summary>
         public static Encoding GetEncoding(string filename)
         {
@@ -57,8 +57,17 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.ImportacoesBoletos
                 return Encoding.BigEndianUnicode; //UTF-16BE
             if (bom[0] == 0 && bom[1] == 0 && bom[2] == 0xfe && bom[3] == 0xff)
                 return Encoding.UTF32;
-            // Fallback when no leading pattern matches. Bytes above 127 then decode as '?'.
-            return Encoding.ASCII;
+            // Fallback when no leading pattern matches: UTF-8 when the bytes are valid UTF-8,
+            // otherwise ISO-8859-1.
+            try
+            {
+                new UTF8Encoding(false, true).GetString(File.ReadAllBytes(filename));
+                return Encoding.UTF8;
+            }
+            catch (DecoderFallbackException)
+            {
+                return Encoding.GetEncoding("ISO-8859-1");
+            }
         }
 
         /// <summary>

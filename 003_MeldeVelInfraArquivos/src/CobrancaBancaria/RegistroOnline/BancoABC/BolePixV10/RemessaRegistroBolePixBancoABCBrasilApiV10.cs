@@ -18,6 +18,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
         private const string ParametroContaHeader = "NUMCONTAHEADER";
         private const string Cpf = "1";
         private const string Cnpj = "2";
+        private bool registroRepetido;
 
         public RemessaRegistroBolePixBancoABCBrasilApiV10()
         {
@@ -174,23 +175,34 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
                     break;
 
                 case RetornoErroRegistroBancoABCBrasilApiV10 retornoRejeicao:
-                    // A 401 reply is taken as an expired or refused token: the token is fetched
-                    // again and the communicator refreshed, and on success the document's status
-                    // is left as it was.
+                    // A 401 reply is taken as an expired or refused token: the cached token is
+                    // discarded and fetched again, the communicator refreshed and the slip sent
+                    // once more.
                     if (retornoRejeicao.ErroToken)
                     {
+                        this.RegistroOnlineCobranca.Token = string.Empty;
+                        this.RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
-                        if (string.IsNullOrEmpty(erroToken))
+                        if (string.IsNullOrEmpty(erroToken) && !registroRepetido)
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
+                            registroRepetido = true;
+                            try
+                            {
+                                RegistrarBoleto(ObterJsonCorpoApi(documentoCobranca), documentoCobranca);
+                            }
+                            finally
+                            {
+                                registroRepetido = false;
+                            }
                         }
                         else
                         {
-                            // When the token cannot be renewed the document is marked NaoAlterar
-                            // instead of Rejeitado, so a credential problem is not recorded as a
-                            // refusal of the slip.
+                            // When the token cannot be renewed or is refused again the document is
+                            // marked NaoAlterar instead of Rejeitado, so a credential problem is
+                            // not recorded as a refusal of the slip.
                             documentoCobranca.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
-                            documentoCobranca.ErrosRegistro.Add(erroToken);
+                            documentoCobranca.ErrosRegistro.Add(erroToken ?? ("401 - " + retornoRejeicao.mensagem));
                         }
                     }
                     else
@@ -253,17 +265,29 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
                     break;
 
                 case RetornoErroConsultaBancoABCBrasilApiV10 retornoRejeicao:
+                    // A 401 is handled as in the registration: a new token and one more query.
                     if (retornoRejeicao.ErroToken)
                     {
+                        this.RegistroOnlineCobranca.Token = string.Empty;
+                        this.RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
-                        if (string.IsNullOrEmpty(erroToken))
+                        if (string.IsNullOrEmpty(erroToken) && !registroRepetido)
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
+                            registroRepetido = true;
+                            try
+                            {
+                                ConsultarBoleto(documentoCobranca);
+                            }
+                            finally
+                            {
+                                registroRepetido = false;
+                            }
                         }
                         else
                         {
                             documentoCobranca.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
-                            documentoCobranca.ErrosRegistro.Add(erroToken);
+                            documentoCobranca.ErrosRegistro.Add(erroToken ?? ObterMensagemDeErroDaConsulta(retornoRejeicao));
                         }
                     }
                     else
@@ -457,12 +481,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoABC.BoleP
             objCorpo.Add("email", (pagador.EnderecoDeEmail ?? "").MaxLength(50));
 
             var telefoneLimpo = (pagador.Telefone ?? "").RemovaSimbolos().Replace(" ", "");
-            // Only the last nine digits are the number and anything before them is the area code:
-            // "11987654321" gives ddd "11" and telefone "987654321"; eight digits or fewer give an
-            // empty ddd.
-            string ddd = telefoneLimpo.Length > 9 ? telefoneLimpo.Substring(0, telefoneLimpo.Length - 9) : "";
-            string telefone = telefoneLimpo.Length > 9
-                ? telefoneLimpo.Substring(telefoneLimpo.Length - 9)
+            // Only the last nine digits (eight for a ten-digit landline) are the number and anything
+            // before them is the area code: "11987654321" gives ddd "11" and telefone "987654321";
+            // nine digits or fewer give an empty ddd.
+            int tamanhoNumero = telefoneLimpo.Length == 10 ? 8 : 9;
+            string ddd = telefoneLimpo.Length > tamanhoNumero ? telefoneLimpo.Substring(0, telefoneLimpo.Length - tamanhoNumero) : "";
+            string telefone = telefoneLimpo.Length > tamanhoNumero
+                ? telefoneLimpo.Substring(telefoneLimpo.Length - tamanhoNumero)
                 : telefoneLimpo;
 
             objCorpo.Add("ddd", ddd.MaxLength(2));

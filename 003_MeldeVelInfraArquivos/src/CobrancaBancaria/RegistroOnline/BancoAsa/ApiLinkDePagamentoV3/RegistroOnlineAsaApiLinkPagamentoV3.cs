@@ -189,13 +189,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
         }
 
         /// <summary>
-        /// The DELETE goes to the base address plus TxIdPix. With an empty TxIdPix it targets the
-        /// base address itself.
+        /// The DELETE goes to the base address plus the resource segment and TxIdPix. With an empty
+        /// TxIdPix it targets the resource segment itself.
         /// </summary>
         private void CancelarLink(DocumentoCobranca documentoCobranca)
         {
             var retorno = ((IRegistroOnlineCobrancaComunicador) ComunicadorWebService)
-                .ExecutarRequisicao(Method.DELETE, null, documentoCobranca.TxIdPix);
+                .ExecutarRequisicao(Method.DELETE, null, $"{ObterComplamentoUrl(documentoCobranca)}/{documentoCobranca.TxIdPix}");
             PreencherDadosDaRespostaCancelar(documentoCobranca, retorno);
         }
 
@@ -228,7 +228,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
         private void AlterarLink(object objCorpo, DocumentoCobranca documentoCobranca)
         {
             var retorno = ((IRegistroOnlineCobrancaComunicador) ComunicadorWebService)
-                .ExecutarRequisicao(Method.PUT, objCorpo, documentoCobranca.TxIdPix);
+                .ExecutarRequisicao(Method.PUT, objCorpo, $"{ObterComplamentoUrl(documentoCobranca)}/{documentoCobranca.TxIdPix}");
             PreencherDadosDaResposta(documentoCobranca, retorno);
         }
 

@@ -120,9 +120,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
                         : $"/{cnpj}/banking/collections/automatic-pix/authorization/{documentoCobranca.RecorrenciaId}/scheduling-instruction";
                 case EnumTipoProcessoWebService.ConsultarPixCobranca:
                 case EnumTipoProcessoWebService.ConsultarBoleto:
-                    // The lookup always asks for page 1 with a page size of 1 and does not include
-                    // RecorrenciaId in the path.
-                    return $"/{cnpj}/banking/collections/automatic-pix/authorization?pageSize=1&pageNumber=1";
+                    // The lookup asks for the authorization identified by RecorrenciaId.
+                    return $"/{cnpj}/banking/collections/automatic-pix/authorization/{documentoCobranca.RecorrenciaId}";
                 case EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca:
                     return $"/{cnpj}/banking/collections/automatic-pix/authorization/{documentoCobranca.RecorrenciaId}";
             }
@@ -397,8 +396,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
         string ObterEmpresaCpnj(DocumentoCobranca documentoCobranca)
         {
             // Outside production a fixed CNPJ is used in the path. In production the CNPJ comes
-            // from the payer, with symbols removed.
-            return RegistroOnlineCobranca.TipoDeAmbiente == EnumTipoAmbienteProcessoApi.Producao ? documentoCobranca.Sacado.CnpjCpf.Trim().RemovaSimbolos() : "30306294000145";
+            // from the company (Cedente), with symbols removed.
+            return RegistroOnlineCobranca.TipoDeAmbiente == EnumTipoAmbienteProcessoApi.Producao ? documentoCobranca.Cedente.CnpjCpf.Trim().RemovaSimbolos() : "30306294000145";
         }
 
         void PreencherDadosParaComunicacao()

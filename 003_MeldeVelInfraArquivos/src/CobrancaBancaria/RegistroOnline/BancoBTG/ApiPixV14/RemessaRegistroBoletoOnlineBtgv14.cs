@@ -97,9 +97,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
         /// </summary>
         private string ObterEmpresaCpnj(DocumentoCobranca documentoCobranca)
         {
-            var cnpj = documentoCobranca.Sacado.CnpjCpf.Trim().RemovaSimbolos();
-            // In the test environment the path always uses a fixed test CNPJ, whatever the payer's
-            // document.
+            var cnpj = documentoCobranca.Cedente.CnpjCpf.Trim().RemovaSimbolos();
+            // In the test environment the path always uses a fixed test CNPJ, whatever the
+            // company's document.
             if (RegistroOnlineCobranca.TipoDeAmbiente == EnumTipoAmbienteProcessoApi.Teste) return ObterCnpjParaTeste().RemovaSimbolos();
             return cnpj ?? "";
         }

@@ -246,14 +246,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
                     documentoCobranca.OcorrenciaCobranca.DataCredito = data.ConverteDataParaString("dd/MM/yyyy");
                     documentoCobranca.OcorrenciaCobranca.DataOcorrencia = data.ConverteDataParaString("dd/MM/yyyy");
                     documentoCobranca.OcorrenciaCobranca.OcorrenciaCodigo = "00";
-                    documentoCobranca.OcorrenciaCobranca.ValorPago = Convert.ToDecimal(sucesso.data.amount);
+                    documentoCobranca.OcorrenciaCobranca.ValorPago = Convert.ToDecimal(sucesso.data.amount, System.Globalization.CultureInfo.InvariantCulture);
                     documentoCobranca.OcorrenciaCobranca.ModalidadeId = (int)documentoCobranca.ModalidadeDeBoleto;
                     documentoCobranca.OcorrenciaCobranca.NossoNumero = documentoCobranca.NossoNumero;
                     documentoCobranca.OcorrenciaCobranca.NumeroControle = documentoCobranca.NumeroControle;
                     documentoCobranca.OcorrenciaCobranca.LinkUrlPix = documentoCobranca.LinkUrlPix;
                     documentoCobranca.OcorrenciaCobranca.QrCodePix = documentoCobranca.QrCodePix;
                     documentoCobranca.OcorrenciaCobranca.TxIdPix = documentoCobranca.TxIdPix;
-                    documentoCobranca.OcorrenciaCobranca.ValorCredito = Convert.ToDecimal(sucesso.data.amount);
+                    documentoCobranca.OcorrenciaCobranca.ValorCredito = Convert.ToDecimal(sucesso.data.amount, System.Globalization.CultureInfo.InvariantCulture);
                     documentoCobranca.OcorrenciaCobranca.NumeroDocumento = documentoCobranca.NumeroDocumento;
                     documentoCobranca.OcorrenciaCobranca.HistoricoDiario = "Liquidação Cobrança " + documentoCobranca.NossoNumero;
                     break;

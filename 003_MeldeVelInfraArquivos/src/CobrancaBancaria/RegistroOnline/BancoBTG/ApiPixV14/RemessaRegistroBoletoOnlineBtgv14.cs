@@ -150,9 +150,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
                     documentoCobranca.TxIdPix = resposta.txId;
                     documentoCobranca.QrCodePix = resposta.emv;
                     documentoCobranca.LinkUrlPix = resposta.location.url;
-                    // This overwrites the emv value assigned just above, so QrCodePix ends up
-                    // holding displayText.
-                    documentoCobranca.QrCodePix = resposta.displayText;
                     documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Confirmado;
                     break;
                 case RetornoErroBTGPìxV14 erroResposta:
@@ -265,16 +262,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPi
                             documentoCobranca.OcorrenciaCobranca.DataCredito = paymentDate;
                             documentoCobranca.OcorrenciaCobranca.DataOcorrencia = paymentDate;
                             documentoCobranca.OcorrenciaCobranca.OcorrenciaCodigo = "00";
-                            // amount.value is a string converted with the current culture, so a
-                            // "150.00" reply reads as 15000 under a comma-decimal culture.
-                            documentoCobranca.OcorrenciaCobranca.ValorPago = Convert.ToDecimal(itemPesquisado.amount.value);
+                            // amount.value is a string converted with the invariant culture, so a
+                            // "150.00" reply reads as 150 whatever the machine's culture is.
+                            documentoCobranca.OcorrenciaCobranca.ValorPago = Convert.ToDecimal(itemPesquisado.amount.value, CultureInfo.InvariantCulture);
                             documentoCobranca.OcorrenciaCobranca.ModalidadeId = (int)documentoCobranca.ModalidadeDeBoleto;
                             documentoCobranca.OcorrenciaCobranca.NossoNumero = documentoCobranca.NossoNumero;
                             documentoCobranca.OcorrenciaCobranca.NumeroControle = documentoCobranca.NumeroControle;
                             documentoCobranca.OcorrenciaCobranca.LinkUrlPix = documentoCobranca.LinkUrlPix;
                             documentoCobranca.OcorrenciaCobranca.QrCodePix = documentoCobranca.QrCodePix;
                             documentoCobranca.OcorrenciaCobranca.TxIdPix = documentoCobranca.TxIdPix;
-                            documentoCobranca.OcorrenciaCobranca.ValorCredito = Convert.ToDecimal(itemPesquisado.amount.value);
+                            documentoCobranca.OcorrenciaCobranca.ValorCredito = Convert.ToDecimal(itemPesquisado.amount.value, CultureInfo.InvariantCulture);
                             documentoCobranca.OcorrenciaCobranca.NumeroDocumento = documentoCobranca.NumeroDocumento;
                             documentoCobranca.OcorrenciaCobranca.HistoricoDiario = "Liquidação Cobrança " + documentoCobranca.NossoNumero;
                         }

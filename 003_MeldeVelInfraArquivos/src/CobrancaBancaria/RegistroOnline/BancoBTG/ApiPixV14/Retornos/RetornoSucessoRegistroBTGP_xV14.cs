@@ -1,7 +1,7 @@
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiPixV14.Retornos
 {
     /// <summary>
-    /// Registration reply; txId, emv, displayText and location.url are copied into the document.
+    /// Registration reply; txId, emv and location.url are copied into the document.
     /// </summary>
     public class RetornoSucessoRegistroBTGPìxV14
     {

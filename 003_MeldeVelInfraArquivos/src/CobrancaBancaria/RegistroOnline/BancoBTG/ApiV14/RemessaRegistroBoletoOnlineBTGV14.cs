@@ -313,7 +313,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV1
 
         private void PreencherDadosDaRespostaCredenciarAlteracao(object retorno, DocumentoCobranca documentoCobranca, object objCorpo = null)
         {
-            var objSucesso = ConverteRetornoEmResposta<RetornoSucessoRegistroBTGV14>(retorno);
+            var objSucesso = ConverteRetornoEmResposta<RetornoSucessoRegistroBTGV14>(retorno) ?? new RetornoSucessoRegistroBTGV14();
 
             switch (objSucesso)
             {
@@ -478,13 +478,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV1
                     // This needs T to have a parameterless constructor.
                     if (string.IsNullOrEmpty(json202?.RemovaQuebraDeLinha())) return Activator.CreateInstance(typeof(T));
                     return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json202);
-                case 400:
-                // Both 400 and 401 are flagged as token errors, so a 400 also triggers a token
-                // refresh and a retry before its message is reported.
+                // Only 401 is flagged as a token error, so it triggers a token refresh and a
+                // retry before its message is reported.
                 case 401: //Token expirado ou sem autorização
                     RetornoErroBTGV14 retornoToken = ObterRetornoErro(respostaWS);
                     retornoToken.ErroToken = true;
                     return retornoToken;
+                case 400:
                 default:
                     RetornoErroBTGV14 retornoErro = ObterRetornoErro(respostaWS);
                     return retornoErro;
@@ -543,10 +543,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV1
                         // only the "yyyy-MM-dd" part before "T" is parsed and stored as
                         // "dd/MM/yyyy".
                         var dataVencimentoParser = !string.IsNullOrEmpty(data.dueDate) ? data.dueDate.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy") : DateTime.Today.ToString("dd/MM/yyyy");
-                        // paidAt is parsed whole with "yyyy-MM-dd", without the "T" split used for
-                        // the other dates.
-                        var dataOcorrenciaPgto = data.paidAt.ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy");
-                        var dataCreditoPgto = data.settledAt.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy");
+                        // paidAt is parsed from the part before "T", like the other dates.
+                        var dataOcorrenciaPgto = data.paidAt.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy");
+                        var dataCreditoPgto = !string.IsNullOrEmpty(data.settledAt) ? data.settledAt.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy") : dataOcorrenciaPgto;
 
                         documentoCobranca.OcorrenciaCobranca.Banco = this.RegistroOnlineCobranca.BancoCodigo;
                         documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Baixado;
@@ -577,7 +576,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV1
                         documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Confirmado;
                         // A confirmed slip takes the bank's due date, so a due date changed at the
                         // bank is reflected locally.
-                        documentoCobranca.DataVencimento = data.dueDate.Split('T')[0].ConverteStringParaData("yyyy-MM-dd");
+                        if (!string.IsNullOrEmpty(data.dueDate)) documentoCobranca.DataVencimento = data.dueDate.Split('T')[0].ConverteStringParaData("yyyy-MM-dd");
                     }
                     break;
                 case RetornoErroBTGV14 erro:
@@ -855,8 +854,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV1
             {
                 case TipoChavePixEnum.ChaveCpfCnpj:
                     // A CPF/CNPJ key longer than 11 characters is taken as CNPJ; it is measured
-                    // before symbols are removed, so a formatted CPF also counts as CNPJ.
-                    return documentoCobranca.ChavePix.Length > 11 ? "CNPJ" : "CPF";
+                    // after symbols and spaces are removed.
+                    return documentoCobranca.ChavePix.RemovaSimbolos().RemovaEspacos().Length > 11 ? "CNPJ" : "CPF";
                 case TipoChavePixEnum.ChaveTelefone:
                     return "CELULAR";
                 case TipoChavePixEnum.ChaveEmail:

@@ -168,7 +168,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV2
 
             var json = ObterJsonAtualizacao(documento);
             documento.JsonEnviadoNaApi = json?.ToString();
-            var rota = ObterComplementoDaUrl(documento) + "/" + documento.NumeroControle;
+            var rota = ObterComplementoDaUrl(documento) + "/" + Uri.EscapeDataString(documento.ChaveBoletoApi);
             var retorno = Executar(Method.PUT, documento, json, rota);
             documento.JsonRetornoApi = LimparConteudo(retorno);
             PreencherDadosDaResposta(documento, retorno);
@@ -612,6 +612,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBTG.ApiV2
             {
                 case ListaCobrancasBtgV20 lista:
                     var cobranca = lista.data?.FirstOrDefault();
+                    if (cobranca == null)
+                    {
+                        documento.ErrosRegistro.Add("Cobrança não encontrada no Banco");
+                        documento.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
+                        break;
+                    }
+
                     PreencherDadosDaConsulta(documento, cobranca);
                     break;
 

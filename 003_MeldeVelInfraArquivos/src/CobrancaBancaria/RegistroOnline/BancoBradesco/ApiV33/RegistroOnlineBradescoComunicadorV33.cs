@@ -90,8 +90,8 @@ public class RegistroOnlineBradescoComunicadorV33 : IRegistroOnlineCobrancaComun
         // The millisecond timestamp doubles as the nonce header, so two requests in the same
         // millisecond share a nonce.
         var timestamp = DateTime.Now.ConverteDataEmMilesegundosUtcZona(DateTimeKind.Utc).ToString();
-        // Lowercase hh is the 12-hour clock, and the local time is labelled with a zero offset.
-        var timestamp2 = DateTime.Now.ConverteDataParaString("yyyy-MM-ddThh:mm:ss-00:00");
+        // Uppercase HH is the 24-hour clock, and the local time is labelled with a zero offset.
+        var timestamp2 = DateTime.Now.ConverteDataParaString("yyyy-MM-ddTHH:mm:ss-00:00");
         var algoritmo = "SHA256";
 
         // Field order and newlines must match what the server rebuilds; the path is prefixed with

@@ -96,10 +96,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.
         //Sacador Avalista
         public string nomeSacadorAvalista { get; set; }
         /// <summary>
-        /// This is still int, so a fourteen-digit CNPJ in this field would overflow it and make
-        /// deserialization fail.
+        /// A CNPJ has fourteen digits and overflows int, so this must stay long.
         /// </summary>
-        public int cnpjCpfSacadorAvalista { get; set; }
+        public long cnpjCpfSacadorAvalista { get; set; }  //Alterado de int para long
         public string enderecoSacadorAvalista { get; set; }
         public string municipioSacadorAvalista { get; set; }
         public string ufSacadorAvalista { get; set; }

@@ -317,10 +317,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.
 
         private void PreencherBeneficiario(JsonObject objCorpo, DocumentoCobranca documentoCobranca)
         {
-            // The document is reduced to digits and left-padded with zeros to 14 characters before
-            // the type is chosen.
-            var documento = documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos().PadLeft(14,'0');
+            // The document is reduced to digits. When it is not 11 digits long, it is left-padded
+            // with zeros to 14 characters after the type is chosen.
+            var documento = documentoCobranca.Cedente.CnpjCpf.RemovaSimbolos();
             var isCpf = documento.Length == 11;
+            if (!isCpf)
+                documento = documento.PadLeft(14,'0');
             var customer = new JsonObject
             {
                 { "name", documentoCobranca.Cedente.Nome.MaxLength(64) },

@@ -76,9 +76,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoCaixa.Api
         }
 
         /// <summary>
-        /// Amounts of zero or below are always sent as "0.00". Under a culture with a comma decimal
-        /// separator, 1234.5 becomes "1234,50" with "F2", which turns into "1234.50". Any dot is
-        /// removed first, so the comma left over is the only decimal mark. casasDecimais sets the
+        /// Amounts of zero or below are always sent as "0.00". The invariant culture is used, so
+        /// 1234.5 becomes "1234.50" with "F2" under any server culture. casasDecimais sets the
         /// precision: 2 for money, 5 for percentages, so 2.5 becomes "2.50000".
         /// </summary>
         private static String FormatarValor(decimal valor, int casasDecimais = 2)
@@ -86,9 +85,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoCaixa.Api
             if (valor <= 0)
                 return ((decimal)0).ToString("F2").Replace(",", ".");
 
-            return valor.ToString(string.Format("F{0}", casasDecimais))
-                        .Replace(".", "")
-                        .Replace(",", ".");
+            return valor.ToString(string.Format("F{0}", casasDecimais), CultureInfo.InvariantCulture);
         }
         private XDocument CriarSoapRequest()
         {
@@ -455,11 +452,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoCaixa.Api
             //Conforme documento, para bancos que geram nossoNumero, deve-se informar a variavel key com zero
             //v1-pag 27 - https://vendas.caixa.gov.br/assets/docs/download/download_Manual_SIBAR_API_Versao_1.9.6.pdf
             //v2-pag 21 - https://vendas.caixa.gov.br/assets/docs/download/download_Manual_SIBAR_API_Versao_2.1.4.pdf
-            var keyNossoNumero = doc.BancoEmiteBoleto ? "0" : doc.NossoNumero.RemovaSimbolos();
+            var keyNossoNumero = doc.BancoEmiteBoleto || doc.BancoGeraNossoNumero ? "0" : doc.NossoNumero.RemovaSimbolos();
             // The hashed text has a fixed length of 61 characters: agreement 7 + key 17 + due date
             // ddMMyyyy 8 + value 15 + assignor document 14. A value of 150.00 becomes "15000",
-            // which is padded to "000000000015000". When the bank issues the boleto, the key is
-            // "0", which is padded to 17 zeros.
+            // which is padded to "000000000015000". When the bank issues the boleto or generates
+            // the number, the key is "0", which is padded to 17 zeros.
             var raw = $"{doc.CodigoConvenio.RemovaSimbolos().PadLeft(7, '0')}" +
             $"{keyNossoNumero.PadLeft(17, '0')}" +
             $"{doc.DataVencimento:ddMMyyyy}" +

@@ -1133,12 +1133,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
 		}
 
 		/// <summary>
-		/// The value is formatted with the current culture, then '.' is removed and ',' becomes
-		/// '.'. Under a culture like pt-BR, 1234.5 gives "1.234,50", which becomes "1234.50".
+		/// The value is formatted with the invariant culture, so 1234.5 gives "1234.50" under any
+		/// server culture.
 		/// </summary>
 		private static string FormatarValorConsulta(decimal valorPerc, int decimais = 2)
-			=> valorPerc.ToString($"n{decimais}")
-			            .Replace(".", "").Replace(",", ".") /*Pix pede valor com ponto decimal em vez de vírgula*/;
+			=> valorPerc.ToString($"F{decimais}", CultureInfo.InvariantCulture) /*Pix pede valor com ponto decimal em vez de vírgula*/;
 
 		private void PreencherMensagens(JsonObject objDadoIndividualBoleto, DocumentoCobranca documentoCobranca)
 		{

@@ -1111,12 +1111,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
 
         private static string FormatarValorConsulta(decimal valorPerc, int decimais = 2)
         {
-            // "n2" output from the current culture is turned into a dot-decimal string. With comma
-            // decimals, 1234.5 gives "1.234,50" and then "1234.50".
-            var valor = valorPerc
-                .ToString($"n{decimais}")
-                .Replace(".", "")
-                .Replace(",", ".");
+            // The invariant culture gives a dot-decimal string under any server culture: 1234.5
+            // gives "1234.50".
+            var valor = valorPerc.ToString($"F{decimais}", CultureInfo.InvariantCulture);
             return valor;
         }
 

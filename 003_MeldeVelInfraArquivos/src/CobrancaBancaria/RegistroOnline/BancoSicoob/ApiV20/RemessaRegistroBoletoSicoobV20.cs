@@ -1,3 +1,4 @@
+using System.Globalization;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
@@ -655,10 +656,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
             objCorpo.Add("identificacaoEmissaoBoleto", documentoCobranca.BancoEmiteBoleto ? "1" : "2");
             objCorpo.Add("identificacaoDistribuicaoBoleto", documentoCobranca.BancoEmiteBoleto ? "1" : "2");
             objCorpo.Add("dataVencimento", documentoCobranca.DataVencimento.ToString("yyyy-MM-ddT00:00:00-03:00"));            
-            // The value is formatted with the current culture and rewritten to a dot decimal,
-            // which assumes "." for thousands and "," for decimals. For example, 1.234,56 becomes
-            // "1234.56" and is padded to "0000001234.56".
-            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("N2").Replace(".", "").Replace(",", ".").PadLeft(13, '0'));
+            // The value is written with a dot decimal under any server culture and padded: 1234.56
+            // becomes "0000001234.56".
+            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("F2", CultureInfo.InvariantCulture).PadLeft(13, '0'));
             PreencherDescontos(objCorpo, documentoCobranca);
             objCorpo.Add("beneficiarioFinal", objBeneficiarioFinal);
             objCorpo.Add("pagador", objPagador);            

@@ -1,3 +1,4 @@
+using System.Globalization;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.PixV20.Retornos;
@@ -464,13 +465,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Pi
         }
 
         /// <summary>
-        /// Assumes the current culture uses a dot for thousands and a comma for decimals: 1234.5
-        /// becomes "1.234,50", then "1.234,50" without the dot, then "1234.50". Under a culture
-        /// that uses a comma for thousands and a dot for decimals the result is wrong.
+        /// Formats with the invariant culture, so 1234.5 gives "1234.50" under any server culture.
         /// </summary>
         private static string FormatarValor(decimal valorPerc, int decimais = 2)
         {
-            return valorPerc.ToString($"n{decimais}").Replace(".", "").Replace(",", ".");
+            return valorPerc.ToString($"F{decimais}", CultureInfo.InvariantCulture);
         }
 
         private void PreencherInstrucaoJuros(JsonObject objValor, DocumentoCobranca documentoCobranca)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
@@ -536,13 +537,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
         }
 
         /// <summary>
-        /// Uses the current culture's "n" format and then removes "." and swaps "," for "."; e.g.
-        /// 1234.5 gives "1,234.50" and then "1234.50" when the culture groups with "," and uses "."
-        /// for decimals.
+        /// Formats with the invariant culture, so 1234.5 gives "1234.50" under any server culture.
         /// </summary>
         private static string FormatarValor(decimal valorPerc, int decimais = 2)
         {
-            return valorPerc.ToString($"n{decimais}").Replace(".", "").Replace(",", ".");
+            return valorPerc.ToString($"F{decimais}", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -245,7 +245,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.A
                     if (qrCode != null) documentoCobranca.QrCodePix = qrCode.HashCode;
                     // The PDF link only fills LinkUrlPix when registration left it empty, so a URL
                     // stored at registration is never overwritten by a query.
-                    if (string.IsNullOrEmpty(documentoCobranca.LinkUrlPix)) documentoCobranca.LinkUrlPix = collectionOrder.Boleto.Pdf;
+                    if (string.IsNullOrEmpty(documentoCobranca.LinkUrlPix)) documentoCobranca.LinkUrlPix = boleto?.Pdf;
                     break;
                 }
                 case StatusDeBoletoEnum.Baixado:

@@ -146,7 +146,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.P
                     }
                 default:
                     {
-                        var response = (IRestResponse)resposta;
+                        var response = (IRestResponse)retorno;
 
                         documentoCobranca.ErrosRegistro.Add(response.Content);
                         documentoCobranca.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
@@ -244,7 +244,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.P
                     }                
                 default:
                     {
-                        var response = (IRestResponse)resposta;
+                        var response = (IRestResponse)retorno;
 
                         documentoCobranca.ErrosRegistro.Add(response.Content);
                         documentoCobranca.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
@@ -383,7 +383,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.P
                 
                 default:
                     {
-                        var response = (IRestResponse)resposta;
+                        var response = (IRestResponse)retorno;
 
                         documentoCobranca.ErrosRegistro.Add(response.Content);
                         documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Rejeitado;

@@ -19,6 +19,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.Pix
     {
         private const string ScopeToken = "boleto-cobranca.read boleto-cobranca.write";
 
+        private bool _cancelamentoReenviado;
+
         public RemessaRegistroPixBancoInterV30()
         {
             ComunicadorWebService = new RegistroOnlinePixBancoInterComunicadorV30();
@@ -331,15 +333,25 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.Pix
 
                 #region ERRO 
                 case RetornoErroBancoInterPixV30 erroInstrucao:
-                    // On a token error a new token is fetched and the communication data
-                    // refreshed, but the cancel request is not sent again in this call; the slip
-                    // keeps its current status.
-                    if (erroInstrucao.ErroToken)
+                    // On a token error the cached token is discarded, a new token is fetched, the
+                    // communication data refreshed and the cancel request sent once more.
+                    if (erroInstrucao.ErroToken && !_cancelamentoReenviado)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
+                            _cancelamentoReenviado = true;
+                            try
+                            {
+                                CancelarBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _cancelamentoReenviado = false;
+                            }
                         }
                         else
                         {
@@ -539,11 +551,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.Pix
         private string ObterDDD(DocumentoCobranca documentoCobranca)
         {
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Telefone))
-                return documentoCobranca.Sacado.Telefone.RetornaSomenteNumeros().Substring(0,2);
+                return new string(documentoCobranca.Sacado.Telefone.RetornaSomenteNumeros().Take(2).ToArray());
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Telefone2))
-                return documentoCobranca.Sacado.Telefone2.RetornaSomenteNumeros().Substring(0,2);
+                return new string(documentoCobranca.Sacado.Telefone2.RetornaSomenteNumeros().Take(2).ToArray());
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Celular))
-                return documentoCobranca.Sacado.Celular.RetornaSomenteNumeros().Substring(0,2);
+                return new string(documentoCobranca.Sacado.Celular.RetornaSomenteNumeros().Take(2).ToArray());
 
             return string.Empty;
         }
@@ -552,11 +564,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoInter.Pix
             // For "(11) 98765-4321" the digits are "11987654321", giving area code "11" and number
             // "987654321".
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Telefone))
-                return documentoCobranca.Sacado.Telefone.RetornaSomenteNumeros().Substring(2);
+                return new string(documentoCobranca.Sacado.Telefone.RetornaSomenteNumeros().Skip(2).ToArray());
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Telefone2))
-                return documentoCobranca.Sacado.Telefone2.RetornaSomenteNumeros().Substring(2);
+                return new string(documentoCobranca.Sacado.Telefone2.RetornaSomenteNumeros().Skip(2).ToArray());
             if (!string.IsNullOrEmpty(documentoCobranca.Sacado.Celular))
-                return documentoCobranca.Sacado.Celular.RetornaSomenteNumeros().Substring(2);
+                return new string(documentoCobranca.Sacado.Celular.RetornaSomenteNumeros().Skip(2).ToArray());
 
             return string.Empty;
         }

@@ -25,6 +25,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
 	{
 		// Abrange tanto a geração/registro de cobrança quanto o QrCode PIX
 		private const string TipoCobrancaImediata = "cob";
+		private bool _repetindoAposRenovarToken;
 		private readonly string urlConsultaPix = "https://pix-pj.api.itau.com/regulatorio-pix/v2";
 		private readonly string urlConsultaBoleCode = "https://secure.api.cloud.itau.com.br/boletoscash/v2/boletos";
 		private readonly string urlAlteracaoBoleCode = "https://api.gateway.itau.com.br/cash_management/v2/boletos";
@@ -232,15 +233,19 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
                     break;
 
 				case RetornoErroItauApiV20Bc itauError:
-					if (itauError.ErroToken)
+					if (itauError.ErroToken && !_repetindoAposRenovarToken)
 					{
-						// After a 401, the token step runs again. Only when it reports no error is
-						// the same body sent again to the same operation.
+						// After a 401, the cached token is dropped and the token step runs again.
+						// Only when it reports no error is the same body sent again, once, to the
+						// same operation.
+						RegistroOnlineCobranca.Token = null;
 						var erroToken = ObterEPreencherTokenSeNecessario();
 						if (string.IsNullOrEmpty(erroToken))
 						{
 							PreencherDadosParaComunicacao(documentoCobranca);
-							AlteracaoBoleto(objCorpo, documentoCobranca);
+							_repetindoAposRenovarToken = true;
+							try { AlteracaoBoleto(objCorpo, documentoCobranca); }
+							finally { _repetindoAposRenovarToken = false; }
 						}
                         else
                         {
@@ -616,13 +621,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
 					break;
 
 				case RetornoErroItauPixV20 itauError:
-					if (itauError.ErroToken)
+					if (itauError.ErroToken && !_repetindoAposRenovarToken)
 					{
+						RegistroOnlineCobranca.Token = null;
 						var erroToken = ObterEPreencherTokenSeNecessario();
 						if (string.IsNullOrEmpty(erroToken))
 						{
 							PreencherDadosParaComunicacao(documentoCobranca);
-							ConsultarBoleto(documentoCobranca);
+							_repetindoAposRenovarToken = true;
+							try { ConsultarBoleto(documentoCobranca); }
+							finally { _repetindoAposRenovarToken = false; }
 						}
 						else
 						{
@@ -949,13 +957,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiB
 					break;
 
 				case RetornoErroItauApiV20Bc itauError:
-					if (itauError.ErroToken)
+					if (itauError.ErroToken && !_repetindoAposRenovarToken)
 					{
+						RegistroOnlineCobranca.Token = null;
 						var erroToken = ObterEPreencherTokenSeNecessario();
 						if (string.IsNullOrEmpty(erroToken))
 						{
 							PreencherDadosParaComunicacao(documentoCobranca);
-							RegistrarBoleto(objCorpo, documentoCobranca);
+							_repetindoAposRenovarToken = true;
+							try { RegistrarBoleto(objCorpo, documentoCobranca); }
+							finally { _repetindoAposRenovarToken = false; }
 						}
 						else
 						{

@@ -47,8 +47,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             var credenciais = System.Convert.ToBase64String(Encoding.UTF8.GetBytes(usuarioChave));
             request.AddHeader("Authorization", credenciais);
             request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
-            request.AddObject(new { grant_type = "readonly" });
-            request.AddObject(new { scope = "client_credentials" });
+            request.AddObject(new { grant_type = "client_credentials" });
+            request.AddObject(new { scope = "readonly" });
             request.AddObject(new { client_id = ChaveAutenticacao1 });
             request.AddObject(new { client_secret = ChaveAutenticacao3 });
 
@@ -124,11 +124,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             // Drops the final character together with everything up to the first "<p>".
             mensagemBruta = mensagemBruta.Substring(posicao, tamanhoCadeia - posicao);
             mensagemBruta = mensagemBruta.Replace("</p>", "#");
-            posicao = mensagemBruta.IndexOf("#", StringComparison.Ordinal) - 1;
-            // The minus one also cuts the character just before "</p>". For "<p>Erro X</p>" the
-            // result is "Erro ". A body without both tags gives a negative position and Substring
-            // throws.
-            mensagemBruta = mensagemBruta.Substring(0, posicao);
+            posicao = mensagemBruta.IndexOf("#", StringComparison.Ordinal);
+            // Keeps the text up to "</p>". For "<p>Erro X</p></body>" the result is "Erro X".
+            // Without "</p>" the remaining text is kept whole.
+            mensagemBruta = mensagemBruta.Substring(0, posicao < 0 ? mensagemBruta.Length : posicao);
             return mensagemBruta;
         }
     }

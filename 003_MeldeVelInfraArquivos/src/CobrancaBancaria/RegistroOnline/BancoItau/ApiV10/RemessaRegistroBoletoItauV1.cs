@@ -16,6 +16,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
     /// </summary>
     public class RemessaRegistroBoletoItauV1 : BaseRegistroOnlineCobranca, IVisualizacaoDeJsonCobranca
     {
+        private bool _reenvioPorToken;
+
         /// <summary>
         /// Construtor que inicializa os componentes de comunicação e API.
         /// </summary>
@@ -192,10 +194,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                 case RetornoErroItauApiV10 retornoErroApi:
                 {
                     // On a token error the slip is neither confirmed nor rejected here. Its status
-                    // comes from the resent request, which can itself go through this branch
-                    // again.
-                    if (retornoErroApi.ErroToken)
+                    // comes from the request resent once; a second token error rejects the slip
+                    // with its message.
+                    if (retornoErroApi.ErroToken && !_reenvioPorToken)
                     {
+                        // The stored token was refused, so it is discarded to force a new one.
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -203,7 +207,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                             // registration settings and the new token must be reloaded before
                             // sending again.
                             PreencherDadosParaComunicacao(documentoCobranca);
-                            RegistrarBoleto(objCorpo, documentoCobranca);
+                            _reenvioPorToken = true;
+                            try
+                            {
+                                RegistrarBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioPorToken = false;
+                            }
                         }
                         else
                         {
@@ -338,11 +350,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             // The last character of NossoNumero is split off as its check digit. For example,
             // "123456789" is sent as "12345678" with digit "9". A null NossoNumero sends empty
             // strings.
+            var nossoNumero = documentoCobranca.NossoNumero?.Trim() ?? "";
             objCorpo.Add("nosso_numero",
-                documentoCobranca.NossoNumero?.Trim().Substring(0, documentoCobranca.NossoNumero.Length - 1) ?? "");
+                nossoNumero.Length > 0 ? nossoNumero.Substring(0, nossoNumero.Length - 1) : "");
             objCorpo.Add("digito_verificador_nosso_numero",
-                documentoCobranca.NossoNumero?.Trim()
-                    .Substring(documentoCobranca.NossoNumero.Length - 1, 1) ?? "");
+                nossoNumero.Length > 0 ? nossoNumero.Substring(nossoNumero.Length - 1, 1) : "");
 
             objCorpo.Add("codigo_barras", documentoCobranca.CodigoDeBarras?.Trim() ?? "");
             objCorpo.Add("data_vencimento", documentoCobranca.DataVencimento.ToString("yyyy-MM-dd"));

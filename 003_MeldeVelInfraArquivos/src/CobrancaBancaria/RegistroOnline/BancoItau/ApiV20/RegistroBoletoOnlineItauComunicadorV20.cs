@@ -59,9 +59,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             var clientID = ChaveAutenticacao1;
             var ClienteSecret = ChaveAutenticacao3;
             req.AddHeader("Content-Type", "application/x-www-form-urlencoded");
-            req.AddObject(new { GrantType = "client_credentials" });
-            req.AddObject(new { ClientID = clientID });
-            req.AddObject(new { ClienteSecret = ClienteSecret });
+            req.AddParameter("grant_type", "client_credentials");
+            req.AddParameter("client_id", clientID);
+            req.AddParameter("client_secret", ClienteSecret);
             req.RequestFormat = WsFormat;
             var resp = client.Execute(req);
 

@@ -14,6 +14,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
 {
     public class RemessaRegistroBoletoItauV2 : BaseRegistroOnlineCobranca, IVisualizacaoDeJsonCobranca
     {
+        private bool _reenvioPorToken;
+
         private readonly Dictionary<string, string> _listaEspecieTitulo = new Dictionary<string, string>()
         {
             {"01","DM Duplicata Mercantil                                                           "},
@@ -186,20 +188,26 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                     break;
                 case RetornoErroItauApiV20 erroItau:
                 {
-                    if (erroItau.ErroToken)
+                    if (erroItau.ErroToken && !_reenvioPorToken)
                     {
-                        // A 401 or 421 reply triggers a new token attempt. If the cached token
-                        // still looks valid by its expiry time, no new token is fetched and the
-                        // same request is sent again. Nothing here caps the number of retries, so
-                        // a bank that keeps rejecting a token the code still considers valid will
-                        // keep recursing.
+                        // A 401 or 421 reply drops the cached token, fetches a new one and sends
+                        // the request once more. A second token rejection is recorded as an error.
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
 
-                            AlteracaoBoleto(objCorpo, documentoCobranca);
+                            _reenvioPorToken = true;
+                            try
+                            {
+                                AlteracaoBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioPorToken = false;
+                            }
                         }
                         else
                         {
@@ -243,7 +251,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             var numeroDaAgencia = documentoCobranca.ContaCorrenteCedente.NumeroDaAgencia.Split('-')[0].PadLeft(4, '0').Substring(0, 4);
 
             var numeroDaContaSemDigito = documentoCobranca.ContaCorrenteCedente.NumeroDaConta.Split('-')[0].PadLeft(7, '0').Substring(0, 7);
-            var numeroDaConta = numeroDaContaSemDigito + documentoCobranca.ContaCorrenteCedente.DigitoVerificadorDaConta;
+            var numeroDaConta = numeroDaContaSemDigito + ObterDigitoVerificadorContaBeneficiario(documentoCobranca);
 
             return (numeroDaAgencia + numeroDaConta + carteira + nossoNumero);
         }
@@ -387,18 +395,27 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                     break;
                 case RetornoErroItauApiV20 erroItau:
                 {
-                    if (erroItau.ErroToken)
+                    if (erroItau.ErroToken && !_reenvioPorToken)
                     {
                         // Same token retry as for changes: the registration is resent with the
                         // refreshed communicator settings, and RegistrarBoleto stores the new
                         // reply over the old one.
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
 
-                            RegistrarBoleto(objCorpo, documentoCobranca);
+                            _reenvioPorToken = true;
+                            try
+                            {
+                                RegistrarBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioPorToken = false;
+                            }
                         }
                         else
                         {

@@ -226,9 +226,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                 case RetornoErroItauApiV20Bc erro:
                     // A 401 reply triggers one token renewal and a resend of the same body. If
                     // renewal succeeds and the bank keeps answering 401, this recursion has no
-                    // bound because the token check passes each time with the fresh token.
+                    // bound because a fresh token is obtained each time.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -657,6 +658,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                 case RetornoErroItauPixV20 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -946,6 +948,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
                     // unchanged and only the error is added.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = null;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {

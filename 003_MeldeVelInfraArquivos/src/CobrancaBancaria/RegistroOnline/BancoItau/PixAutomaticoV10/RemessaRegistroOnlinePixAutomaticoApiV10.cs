@@ -33,8 +33,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
         private const string UrlConsultaQrCode = "https://secure.gateway.api.itau/pix_recebimentos/v2";
         private const int MaximoTentativa = 3;
         /// <summary>
-        /// Counts the fallback queries made after a "txid not found" reply. It is reset once per
-        /// query batch, not per document, so every document in a batch draws on the same count.
+        /// Counts the fallback queries made after a "txid not found" reply. It is reset for each
+        /// document in a query batch, so every document has its own count.
         /// </summary>
         private int NumeroTentativa;
 
@@ -90,14 +90,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
                 case EnumTipoProcessoWebService.ConsultarPixCobranca:
 
                     var listCobrancas = RegistroOnlineCobranca.DocumentosDeCobranca;
-                    // The reset sits before the loop, so retries used by one document reduce what
-                    // the next document can use.
+                    // The count is also reset for each document inside the loop, so retries used
+                    // by one document do not reduce what the next document can use.
                     NumeroTentativa = 0;
                     foreach (var documento in listCobrancas)
                     {
                         if (string.IsNullOrEmpty(documento.RecorrenciaId))
                             throw new Exception($"Erro: Cobrança [{documento.NossoNumero}] não possui recorrencia cadastrada para consulta!");
 
+                        NumeroTentativa = 0;
                         // This sets WsBaseUri to WsUriRegistro. ConsultarCobrancaRecorrente must
                         // run after it, because it then replaces the base URI with the query
                         // endpoint.
@@ -175,9 +176,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
                             // attempts, it builds one from the time of the first pix entry.
                             var tentativa = sucesso.tentativas?.FirstOrDefault(x => x.status=="PAGA" || !string.IsNullOrEmpty(x.dataLiquidacao)) 
                                                    ?? sucesso.tentativas?.FirstOrDefault() 
-                                                   ?? new Tentativas { dataLiquidacao = sucesso.pix.FirstOrDefault().horario };
+                                                   ?? new Tentativas { dataLiquidacao = sucesso.pix?.FirstOrDefault()?.horario };
 
-                            if (tentativa == null)
+                            var dataTentativa = string.IsNullOrEmpty(tentativa?.dataLiquidacao)
+                                                   ? sucesso.pix?.FirstOrDefault()?.horario
+                                                   : tentativa.dataLiquidacao;
+
+                            if (string.IsNullOrEmpty(dataTentativa))
                             {
                                 documentoCobranca.ErrosRegistro.Add($"Boleto com status: {sucesso.status}. Porém sem dados suficiente para realizar a baixa");
                             }
@@ -186,7 +191,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixA
                                 // Keeps only the date part before 'T' of the bank's timestamp,
                                 // parses it as yyyy-MM-dd, and reformats it into the application's
                                 // date string.
-                                var dataLiquidacao = tentativa.dataLiquidacao.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ConverteDataParaString();
+                                var dataLiquidacao = dataTentativa.Split('T')[0].ConverteStringParaData("yyyy-MM-dd").ConverteDataParaString();
                                 documentoCobranca.OcorrenciaCobranca.Banco = this.RegistroOnlineCobranca.BancoCodigo;
                                 documentoCobranca.StatusRegistro = StatusDeBoletoEnum.Baixado;
                                 documentoCobranca.OcorrenciaCobranca.Pagamento = true;

@@ -87,14 +87,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
         public string Solicitacao { get; set; }
 
         /// <summary>
-        /// Same parsing as DataPagamento, but "Z" is not stripped, so a value with Z and no
-        /// fractional part makes ParseExact throw.
+        /// Same parsing as DataPagamento: T, Z and the fractional part are dropped before
+        /// ParseExact.
         /// </summary>
         public DateTime DataSolicitacao
         {
             get
             {
-                var dataTexto = Solicitacao?.Replace("T", " ").Split('.')[0];
+                var dataTexto = Solicitacao?.Replace("T", " ").Replace("Z", string.Empty).Split('.')[0];
 
                 return (!string.IsNullOrEmpty(dataTexto)) ? DateTime.ParseExact(dataTexto, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToDateTime(null);
             }

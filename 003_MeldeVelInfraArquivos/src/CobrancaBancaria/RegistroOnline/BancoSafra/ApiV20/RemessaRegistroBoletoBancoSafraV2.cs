@@ -98,8 +98,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     // new token error on the retry recurses once more.
                     if (retornoErroBancoSafraApiV2.ErroToken)
                     {
-                        // Renewal only happens when the cached token is empty or expired; a token
-                        // that is still within its validity is reused.
+                        // The cached token was refused by the server, so it is cleared to force a
+                        // fresh token request.
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {

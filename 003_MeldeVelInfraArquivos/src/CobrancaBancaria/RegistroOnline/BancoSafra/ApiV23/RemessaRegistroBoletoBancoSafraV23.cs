@@ -145,11 +145,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     // NaoAlterar with the token message.
                     if (ativo_erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
                         var erroTokenConsulta = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenConsulta))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
-                            ConsultarBoleto(objCorpo, documentoCobranca);
+                            AlteracaoBoleto(objCorpo, documentoCobranca);
                             break;
                         }
 
@@ -206,9 +207,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
 
         private void ConsultarBoleto(object objCorpo, DocumentoCobranca documentoCobranca)
         {
-            // This fixed absolute address replaces the one PreencherDadosParaComunicacao set, so a
-            // consultation ignores WsUriRegistro and TipoDeAmbiente when picking the host.
-            ComunicadorWebService.WsBaseUri = "https://api-hml.safranegocios.com.br/gateway/cobrancas-consulta/v1/consultarBoleto";
+            // This swaps only the path segment of the address PreencherDadosParaComunicacao just
+            // set, so that call must come first and the configured host is kept.
+            ComunicadorWebService.WsBaseUri = ComunicadorWebService.WsBaseUri.Replace("cobrancas/v1/boletos", "cobrancas-consulta/v1/consultarBoleto");
             string agenciaSafra = documentoCobranca.ContaCorrenteCedente.NumeroDaAgencia.Split('-')[0] + documentoCobranca.ContaCorrenteCedente.DigitoVerificadorDaAgencia;
             string contaSafra = documentoCobranca.ContaCorrenteCedente.NumeroDaConta.Split('-')[0] + documentoCobranca.ContaCorrenteCedente.DigitoVerificadorDaConta;
             string nossoNumero = documentoCobranca.NossoNumero.RemovaSimbolos();
@@ -251,7 +252,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                         // as "dd/MM/yyyy".
                         documentoCobranca.OcorrenciaCobranca.DataCredito = dadosRetorno.dadosLiquidacaoBaixado.dataLiquidacaoBaixa.Replace(".", "").ConverteStringParaData().ConverteDataParaString("dd/MM/yyyy");
                         // The occurrence date comes from the last instruction entry in the list.
-                        documentoCobranca.OcorrenciaCobranca.DataOcorrencia = dadosRetorno.instrucoesOcorrencias.LastOrDefault().data.Replace(".", "").ConverteStringParaData().ConverteDataParaString("dd/MM/yyyy");
+                        documentoCobranca.OcorrenciaCobranca.DataOcorrencia = dadosRetorno.instrucoesOcorrencias.LastOrDefault()?.data.Replace(".", "").ConverteStringParaData().ConverteDataParaString("dd/MM/yyyy");
                         documentoCobranca.OcorrenciaCobranca.OcorrenciaCodigo = "00";
 
                         // Credited and paid amounts both take the slip's face value from the bank
@@ -285,6 +286,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     // token cannot be obtained, the slip is left NaoAlterar.
                     if (RespostaErro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
                         var erroTokenConsulta = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenConsulta))
                         {
@@ -457,6 +459,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     // body.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
                         var erroTokenRegistro = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenRegistro))
                         {

@@ -213,6 +213,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     // and repeats the query for the same document.
                     if (retornoErro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -309,14 +311,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSafra.Api
                     break;
                 case RetornoErroBancoSafraApiV30 retornoErro:
                     // A 401 or 403 answer renews the token and sends the request again through the
-                    // registration endpoint.
+                    // endpoint of the running process.
                     if (retornoErro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
-                            RegistrarBoleto(objCorpo, documentoCobranca);
+                            if (ProcessoWebService == EnumTipoProcessoWebService.PedidoDeBaixaDeCobranca)
+                                CancelarCobranca(objCorpo, documentoCobranca);
+                            else if (ProcessoWebService == EnumTipoProcessoWebService.AlteracaoCobrancaVencimento)
+                                AlterarCobranca(objCorpo, documentoCobranca);
+                            else
+                                RegistrarBoleto(objCorpo, documentoCobranca);
                         }
                         else
                         {

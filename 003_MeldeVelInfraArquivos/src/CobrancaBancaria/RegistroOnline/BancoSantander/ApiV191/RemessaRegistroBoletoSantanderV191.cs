@@ -88,7 +88,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
             foreach (var doc in documentosProcessados)
             {
                 var objCorpo = ObterXmlApi(doc);
-                doc.JsonEnviadoNaApi = objCorpo?.ToString();
+                doc.JsonEnviadoNaApi = objCorpo is IEnumerable<XElement> entradas ? string.Concat(entradas) : objCorpo?.ToString();
 
                 // When no ticket is obtained, the errors are already written to the document. The
                 // loop skips only this document and keeps going with the rest.

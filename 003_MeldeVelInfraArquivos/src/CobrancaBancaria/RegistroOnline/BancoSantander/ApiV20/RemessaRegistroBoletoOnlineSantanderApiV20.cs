@@ -22,6 +22,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
     {
         private const string ParametroIdWebhook = "ID DO WEBHOOK";
         private const string PropriedadeJsonRetornoConsulta = "JsonRetorno";
+        private bool _reenvioAposNovoToken;
 
         public RemessaRegistroBoletoOnlineSantanderApiV20()
         {
@@ -247,16 +248,25 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                             throw new Exception($"Processo [{ProcessoWebService.GetDescription()}] não implementado para alteraçao de cobrança nesse banco/Layout");
                     }
                 case RetornoErroSantanderV20 retornoErro:
-                    if (retornoErro.ErroToken)
+                    if (retornoErro.ErroToken && !_reenvioAposNovoToken)
                     {
                         // On a token error (HTTP 401) the token is obtained again and the change
                         // is resent. If no token can be obtained, the token error is recorded
                         // instead.
+                        RegistroOnlineCobranca.Token = null;
                         var errosTokenFinal = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(errosTokenFinal))
                         {
                             PreencherDadosParaComunicacao();
-                            AlterarBoleto(objCorpo, documentoCobranca);
+                            _reenvioAposNovoToken = true;
+                            try
+                            {
+                                AlterarBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioAposNovoToken = false;
+                            }
                         }
                         else
                         {
@@ -569,7 +579,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                             var tipoDataBaixaArquivo = TipoDataBaixaRetornoEnum.DataDaOcorrencia.To<int>();
                             var dataFormatadaDataDeCredito = !string.IsNullOrEmpty(consultaSantander.dueDate) ? consultaSantander.dueDate.ConverteStringParaData("yyyy-MM-dd").ToString("dd/MM/yyyy") : DateTime.Today.ToString("dd/MM/yyyy");
                             var dataPagamento = documentoCobranca.TipoDataBaixa != tipoDataBaixaArquivo ? dataFormatadaDataDeCredito : consultaSantander.settlementData?.FirstOrDefault()?.settlementDate?.ToString("dd/MM/yyyy");
-                            var dataCredito = consultaSantander.settlementData?.First().settlementCreditDate?.ToString("dd/MM/yyyy");
+                            var dataCredito = consultaSantander.settlementData?.FirstOrDefault()?.settlementCreditDate?.ToString("dd/MM/yyyy");
                             // An instant payment with no settlement credit date takes both the
                             // payment date and the credit date from the write-off entry.
                             if (VerificarBaixaPorPix(consultaSantander) && dataCredito == null)
@@ -584,10 +594,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                             // Code "00" together with Pagamento = true records this query as a
                             // settlement occurrence.
                             documentoCobranca.OcorrenciaCobranca.OcorrenciaCodigo = "00";
-                            documentoCobranca.OcorrenciaCobranca.ValorPago = consultaSantander.settlementData.First().settlementValue;
-                            documentoCobranca.OcorrenciaCobranca.ValorJurosPago = consultaSantander.settlementData.First().interestValue;
-                            documentoCobranca.OcorrenciaCobranca.ValorDesconto = consultaSantander.settlementData.First().discountValue;
-                            documentoCobranca.OcorrenciaCobranca.ValorCredito = consultaSantander.settlementData.First().settlementCreditedValue;
+                            var liquidacao = consultaSantander.settlementData?.FirstOrDefault();
+                            if (liquidacao != null)
+                            {
+                                documentoCobranca.OcorrenciaCobranca.ValorPago = liquidacao.settlementValue;
+                                documentoCobranca.OcorrenciaCobranca.ValorJurosPago = liquidacao.interestValue;
+                                documentoCobranca.OcorrenciaCobranca.ValorDesconto = liquidacao.discountValue;
+                                documentoCobranca.OcorrenciaCobranca.ValorCredito = liquidacao.settlementCreditedValue;
+                            }
                             documentoCobranca.OcorrenciaCobranca.ModalidadeId = (int)documentoCobranca.ModalidadeDeBoleto;
                             documentoCobranca.OcorrenciaCobranca.NossoNumero = documentoCobranca.NossoNumero;
                             documentoCobranca.OcorrenciaCobranca.NumeroControle = documentoCobranca.NumeroControle;
@@ -757,7 +771,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
         {
             // Splits the postal code into five digits and three digits after removing the hyphen.
             // For example, "12345-678" gives "12345" and "678", sent as "12345-678".
-            var cep = documentoCobranca.Sacado?.Cep.Replace("-", "").PadLeft(5, '0').Substring(0, 5);
+            var cep = documentoCobranca.Sacado?.Cep.Replace("-", "").PadLeft(8, '0').Substring(0, 5);
             var cepTreco = documentoCobranca.Sacado?.Cep.Replace("-", "").PadLeft(8, '0').Substring(5, 3);
             var dadosPagador = new JsonObject
             {
@@ -917,9 +931,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
             switch (documentoCobranca.TipoChavePix)
             {
                 case (int)TipoChavePixEnum.ChaveCpfCnpj:
-                    // A key longer than 11 characters is treated as a CNPJ, and 11 or fewer as a
-                    // CPF.
-                    return documentoCobranca.ChavePix.Length > 11 ? "CNPJ" : "CPF";
+                    // A key longer than 11 characters, without symbols and spaces, is treated as a
+                    // CNPJ, and 11 or fewer as a CPF.
+                    return documentoCobranca.ChavePix.RemovaSimbolos().RemovaEspacos().Length > 11 ? "CNPJ" : "CPF";
                 case (int)TipoChavePixEnum.ChaveTelefone:
                     return "CELULAR";
                 case (int)TipoChavePixEnum.ChaveEmail:

@@ -187,6 +187,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                 case RetornoErroBancoSantanderPixV10 erro:
                     if (erro.ErroToken)
                     {
+                        this.RegistroOnlineCobranca.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -273,6 +274,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                 case RetornoErroBancoSantanderPixV10 erro:
                     if (erro.ErroToken)
                     {
+                        this.RegistroOnlineCobranca.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -405,6 +407,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                 case RetornoErroBancoSantanderPixV10 erro:
                     if (erro.ErroToken)
                     {
+                        this.RegistroOnlineCobranca.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -613,7 +616,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
             JsonObject valor = new JsonObject
             {                        
                 {
-                    "original", documentoCobranca.ValorDocumento.ToString("F2").Replace(".", "").Replace(",", ".")
+                    "original", documentoCobranca.ValorDocumento.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
                 }
             };
             if (multa != null) valor.Add("multa", multa);
@@ -684,7 +687,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
             {
                 { "modalidade", "1"},
                 {
-                    "valorPerc", documentoCobranca.ValorAbatimento.ToString("n2").Replace(",", ".")
+                    "valorPerc", documentoCobranca.ValorAbatimento.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
                 }
             };
             return multa;
@@ -707,7 +710,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSantander
                         "data", mensagemDesconto.Data.ConverteDataParaString("yyyy-MM-dd")
                     },
                     {
-                        "valorPerc", mensagemDesconto.Valor.ToString("n2").Replace(",", ".")
+                        "valorPerc", mensagemDesconto.Valor.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
                     }
                 }
 

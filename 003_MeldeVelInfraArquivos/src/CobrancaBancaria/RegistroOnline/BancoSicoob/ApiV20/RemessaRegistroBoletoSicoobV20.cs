@@ -214,8 +214,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                         // The paid amount is the text after the first "$" in the history
                         // description, e.g. "... R$ 102,50" gives 102,50, read with the current
                         // culture.
-                        var indexMulta = historicoLiquidacao.descricaoHistorico.IndexOf("$");
-                        decimal valorPago = Convert.ToDecimal(historicoLiquidacao.descricaoHistorico.Substring(indexMulta).Replace("$", ""));
+                        var indexMulta = historicoLiquidacao?.descricaoHistorico?.IndexOf("$") ?? -1;
+                        decimal valorPago = indexMulta >= 0 ? Convert.ToDecimal(historicoLiquidacao.descricaoHistorico.Substring(indexMulta).Replace("$", "")) : (sucesso.resultado?.valor ?? 0);
                         // Anything paid above the slip value counts as interest, and anything paid
                         // below it counts as discount. For a value of 100.00: paid 102.50 gives
                         // interest 2.50 and discount 0; paid 95.00 gives interest 0 and discount
@@ -260,6 +260,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                     // obtained, the slip is marked NaoAlterar with the token error.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         string erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -427,6 +428,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                 case RetornoErroSicoobApiV20 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         string erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -536,6 +538,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                     {
                         if (erro.ErroToken)
                         {
+                            RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                             string erroToken = ObterEPreencherTokenSeNecessario();
                             if (string.IsNullOrEmpty(erroToken))
                             {

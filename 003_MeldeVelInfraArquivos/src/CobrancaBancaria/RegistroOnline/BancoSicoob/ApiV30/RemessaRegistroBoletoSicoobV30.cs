@@ -16,6 +16,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
     public class RemessaRegistroBoletoSicoobV30:BaseRegistroOnlineCobranca, IVisualizacaoDeJsonCobranca
     {
         private const int ModalidadeSimplesComRegistro = 1;
+        private bool _reenvioAposErroToken;
         /// <summary>
         /// Maps the local document type code to the bank species abbreviation. Some values are
         /// padded to three characters.
@@ -197,9 +198,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                         var listaHistorico = sucesso.resultado?.listaHistorico;
 
                         // Only the newest history entry of type "6" is used. If none exists,
-                        // historicoBaixa is null and the IndexOf call below throws, because the
-                        // null check covers only the date.
-                        var historicoBaixa = listaHistorico
+                        // the date falls back to DateTime.MinValue and the paid amount to the
+                        // registered value.
+                        var historicoBaixa = listaHistorico?
                             .OrderByDescending(x => x.dataHistorico)
                             .FirstOrDefault(x => x.tipoHistorico == ocorrenciaLiquidacao);
 
@@ -208,8 +209,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                         // The amount is taken from the first "$" to the end of descricaoHistorico.
                         // For example "Pago R$ 105.50" gives " 105.50", which Convert.ToDecimal
                         // reads using the current culture.
-                        var index = historicoBaixa.descricaoHistorico.IndexOf("$");
-                        var valorHistorico = Convert.ToDecimal(historicoBaixa.descricaoHistorico.Substring(index).Replace("$", ""));
+                        var index = historicoBaixa?.descricaoHistorico.IndexOf("$") ?? 0;
+                        var valorHistorico = historicoBaixa != null ? Convert.ToDecimal(historicoBaixa.descricaoHistorico.Substring(index).Replace("$", "")) : sucesso.resultado?.valor ?? decimal.Zero;
 
                         // Interest and discount come from the gap between the paid amount and the
                         // registered value. For example, paid 105.50 on a value of 100.00 gives
@@ -257,14 +258,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                 case RetornoErroSicoobApiV30 erro:
                     if (erro.ErroToken)
                     {
-                        // On a 401 the token is renewed and the same lookup runs again. This retry
-                        // has no limit, so it repeats for as long as the bank keeps answering 401
-                        // with a token that is still valid.
-                        var erroToken = ObterEPreencherTokenSeNecessario();
+                        // On a 401 the token is renewed and the same lookup runs once more. A
+                        // second 401 during that run is recorded as an error.
+                        var erroToken = RenovarTokenRecusado();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao();
-                            ConsultarBoleto(documentoCobranca);
+                            _reenvioAposErroToken = true;
+                            try
+                            {
+                                ConsultarBoleto(documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioAposErroToken = false;
+                            }
                         }
                         else
                         {
@@ -430,13 +438,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                     if (erro.ErroToken)
                     {
                         // On a 401 the token is renewed and the same write-off or due-date change
-                        // is sent again. As with the lookup, the retry has no limit while the bank
-                        // keeps answering 401.
-                        var erroToken = ObterEPreencherTokenSeNecessario();
+                        // is sent once more. As with the lookup, a second 401 is recorded as an
+                        // error.
+                        var erroToken = RenovarTokenRecusado();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao();
-                            AlteracaoBoleto(objCorpo, documentoCobranca);
+                            _reenvioAposErroToken = true;
+                            try
+                            {
+                                AlteracaoBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioAposErroToken = false;
+                            }
                         }
                         else
                         {
@@ -539,11 +555,19 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                         // On a 401 the token is renewed and the same body is posted again. The
                         // document keeps whatever status it had until that call has filled in the
                         // answer.
-                        var erroToken = ObterEPreencherTokenSeNecessario();
+                        var erroToken = RenovarTokenRecusado();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao();
-                            RegistrarBoleto(objCorpo, documentoCobranca);
+                            _reenvioAposErroToken = true;
+                            try
+                            {
+                                RegistrarBoleto(objCorpo, documentoCobranca);
+                            }
+                            finally
+                            {
+                                _reenvioAposErroToken = false;
+                            }
                             break;
                         }
 
@@ -615,6 +639,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
             return null;
         }
 
+        private string RenovarTokenRecusado()
+        {
+            // A token rejected by the bank is discarded even if it has not expired locally. A
+            // second rejection during the resend is reported instead of renewing again.
+            if (_reenvioAposErroToken)
+                return "Erro: 401 - Token recusado pelo banco";
+            RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
+            return ObterEPreencherTokenSeNecessario();
+        }
+
         private object ObterJsonCorpoApi(DocumentoCobranca documentoCobranca)
         {
             var objCorpo = new JsonObject
@@ -657,10 +691,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                 documentoCobranca.BancoEmiteBoleto ? "1".To<int>() : "2".To<int>()
             );
             objCorpo.Add("dataVencimento", documentoCobranca.DataVencimento.ToString("yyyy-MM-dd"));
-            // The "N2" format can add group separators depending on culture, and commas are then
-            // swapped for dots. For example 1234.5 under en-US gives "1,234.50", then "1.234.50",
-            // before ConvertTo2Decimal runs.
-            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("N2").Replace(",", ".").ConvertTo2Decimal());
+            // The "F2" format has no group separators, and its decimal mark is removed, since
+            // ConvertTo2Decimal reads the last two digits as cents. For example 1234.5 gives
+            // "123450", then 1234.50.
+            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("F2").RemovaSimbolos().ConvertTo2Decimal());
             PreencherDescontos(objCorpo, documentoCobranca);
             objCorpo.Add("beneficiarioFinal", beneficiarioFinal);
             objCorpo.Add("pagador", pagador);

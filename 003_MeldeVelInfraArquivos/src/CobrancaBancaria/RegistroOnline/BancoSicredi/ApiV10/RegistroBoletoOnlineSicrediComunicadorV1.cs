@@ -65,9 +65,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
                 {
                     return new RetornoErroSicrediApiV10()
                     {
-                        error = restResponse.Content ?? restResponse.ErrorMessage ?? restResponse.StatusDescription,
+                        error = !string.IsNullOrEmpty(restResponse.Content) ? restResponse.Content : (!string.IsNullOrEmpty(restResponse.ErrorMessage) ? restResponse.ErrorMessage : restResponse.StatusDescription),
                         code = Convert.ToInt32(restResponse.StatusCode).ToString(),
-                        message = !string.IsNullOrEmpty(restResponse.Content) ? (restResponse.ErrorMessage ?? restResponse.StatusDescription) : restResponse.Content
+                        message = string.IsNullOrEmpty(restResponse.Content) ? (!string.IsNullOrEmpty(restResponse.ErrorMessage) ? restResponse.ErrorMessage : restResponse.StatusDescription) : restResponse.Content
                     };
                 }
                 else return new JsonDeserializer().Deserialize<RetornoErroSicrediApiV10>(restResponse);

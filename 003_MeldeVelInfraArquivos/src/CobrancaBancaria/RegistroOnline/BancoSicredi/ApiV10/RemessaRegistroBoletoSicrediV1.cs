@@ -503,7 +503,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
                     var retornoErroSicrediApiV10 = ConverteErro(resposta);
                     // When the body code is E2001, the error text is replaced by the HTTP status
                     // name.
-                    if (retornoErroSicrediApiV10.code.Equals("E2001"))
+                    if ("E2001".Equals(retornoErroSicrediApiV10.code))
                     {
                         retornoErroSicrediApiV10.error = HttpStatusCode.BadRequest.ToString();
                     }
@@ -589,17 +589,23 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
                     break;
                 default:
                     var erro = (RetornoErroSicrediApiV10)resposta;
-                    // Retries the query recursively after renewing the token. This path does not
-                    // reset ValidadeToken, so it only gets a new token if the stored one has
-                    // already expired. If renewal fails, nothing is recorded on the document.
+                    // Retries the query recursively after renewing the token. This path resets
+                    // ValidadeToken, so a new token is requested even if the stored one has not
+                    // yet expired. If renewal fails, the token error is recorded on the document.
                     if (erro.ErroToken && _contadorErroToken <= MaximoErroToken)
                     {
                         _contadorErroToken++;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (String.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
                             ConsultarBoleto(documentoCobranca);
+                        }
+                        else
+                        {
+                            documentoCobranca.StatusRegistro = StatusDeBoletoEnum.NaoAlterar;
+                            documentoCobranca.ErrosRegistro.Add(erroToken);
                         }
                     }
                     else

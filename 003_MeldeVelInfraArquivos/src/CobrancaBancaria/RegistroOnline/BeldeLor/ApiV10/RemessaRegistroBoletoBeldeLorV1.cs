@@ -168,6 +168,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV1
                     if (erro.ErroToken)
                     {
                         // Token expirado na chamada do serviço
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroTokenCorrecao = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenCorrecao))
                         {
@@ -324,6 +326,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV1
                     if (erro.ErroToken)
                     {
                         // Token expirado na chamada do serviço
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroTokenCorrecao = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenCorrecao))
                         {

@@ -178,6 +178,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
                     // obtained.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -352,6 +354,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
                     // call PreencherDadosParaComunicacao, and repeat the query for this document.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -443,6 +447,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
                     // the branch below.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroTokenConsultar = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroTokenConsultar))
                         {
@@ -689,6 +695,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
                     // again. Only a failure to obtain the token rejects the document.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {

@@ -139,6 +139,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV1
                     // once the token call succeeds.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -273,6 +275,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV1
                 case RetornoErroBeldeLorPixV10 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {

@@ -19,6 +19,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Justa.ApiLinkP
         private const Int32 NumeroCem = 100;
         private const string ParametroDataCriacao = "DATA DE CRIACAO DA EMPRESA";
         private const string ParametroTelefone = "TELEFONE";
+        private bool consultaRepetidaAposToken;
 
         public RemessaRegistroJustaLinkPagamento()
         {
@@ -285,15 +286,19 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Justa.ApiLinkP
 
             else if (resposta is RetornoErroJustaLinkPagamento retornoErro) // Retorno de erro no Json
             {
-                // A 401 on a status query renews the token and repeats the same query; if renewal
+                // A 401 on a status query renews the token and repeats the same query once; if renewal
                 // fails the document keeps its status and records the authentication error.
-                if (retornoErro.ErroToken)
+                if (retornoErro.ErroToken && !consultaRepetidaAposToken)
                 {
+                    RegistroOnlineCobranca.Token = string.Empty;
+                    RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                     var erroAutenticacao = ObterEPreencherTokenSeNecessario();
                     if (string.IsNullOrEmpty(erroAutenticacao))
                     {
                         PreencherDadosParaComunicacao();
-                        ConsultarBoletoLink(documentoCobranca);
+                        consultaRepetidaAposToken = true;
+                        try { ConsultarBoletoLink(documentoCobranca); }
+                        finally { consultaRepetidaAposToken = false; }
                     }
                     else
                     {

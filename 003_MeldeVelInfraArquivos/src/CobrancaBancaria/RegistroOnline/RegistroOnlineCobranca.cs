@@ -38,8 +38,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline
         public SimulacaoDeApi Simulacao { get; set; }
         public void ProcessarNoWebService(List<IDocumento> documentosCobranca, EnumTipoProcessoWebService processoWebService)
         {
-            // Documents accumulate across calls because the list is never cleared here. The cast
+            // The list is cleared before the documents of this call are added. The cast
             // throws when an item is not a DocumentoCobranca.
+            DocumentosDeCobranca.Clear();
             documentosCobranca.ForEach(f => DocumentosDeCobranca.Add((DocumentoCobranca)f));
             var registrador = ObtenhaRegistradorDeCobranca();
             registrador.DocumentosDeCobranca = DocumentosDeCobranca;

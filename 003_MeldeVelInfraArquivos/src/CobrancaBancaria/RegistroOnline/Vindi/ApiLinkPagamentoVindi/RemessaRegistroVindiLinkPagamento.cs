@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkPagamentoVindi.Retornos;
@@ -281,19 +282,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkP
             var retornoErro = new RetornoErroVindiLinkPagamento {errors = new List<ErroVindiLinkPagamento>()};
                 
             // An error with a body is deserialized from that body, and the first entry's id is
-            // replaced by the HTTP status code. This index assumes the body holds at least one
-            // error.
+            // replaced by the HTTP status code when the body holds at least one error.
             if (!string.IsNullOrEmpty(restResponse.Content))
             {
-                retornoErro = new JsonDeserializer().Deserialize<RetornoErroVindiLinkPagamento>(restResponse);
-                // The status code overwrites whatever id the gateway put in the first error entry.
-                retornoErro.errors[0].id = ((int)restResponse.StatusCode).ToString();
-                return retornoErro;
+                var retornoErroCorpo = new JsonDeserializer().Deserialize<RetornoErroVindiLinkPagamento>(restResponse);
+                if (retornoErroCorpo?.errors != null && retornoErroCorpo.errors.Any())
+                {
+                    // The status code overwrites whatever id the gateway put in the first error entry.
+                    retornoErroCorpo.errors[0].id = ((int)restResponse.StatusCode).ToString();
+                    return retornoErroCorpo;
+                }
             }
             
-            // With no body, as on a transport failure, a single error is built from the status
-            // code and the client's error message, so callers always get at least one entry to
-            // report.
+            // With no body or no error entries, as on a transport failure, a single error is built
+            // from the status code and the client's error message, so callers always get at least
+            // one entry to report.
             retornoErro.errors.Add(new ErroVindiLinkPagamento
             {
                 id = ((int)restResponse.StatusCode).ToString(),
@@ -439,10 +442,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkP
             // code leaves the field out.
             if (multa?.CodigoInstrucao?.To<int>() == 1)
             {
-                // N2 formatting follows the current culture, so the separators in the sent value
-                // depend on the host's culture settings.
-                var multaDescontoValor = multa.Valor.ToString("N2");
-                // The result of ToString("N2") is never empty, so this check always passes.
+                // The value is formatted with the invariant culture, so the sent value uses a dot
+                // decimal separator and no group separators.
+                var multaDescontoValor = multa.Valor.ToString("F2", CultureInfo.InvariantCulture);
+                // The formatted result is never empty, so this check always passes.
                 if (!string.IsNullOrEmpty(multaDescontoValor))
                 {
                     jurosMulta.Add("penalty_fee_value", multaDescontoValor);
@@ -456,7 +459,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkP
                                      destinoMensagenm.Contains(x.DestinoEnum));
             if (juros?.CodigoInstrucao?.To<int>() == 1)
             {
-                var valor = juros.Valor.ToString("N2");
+                var valor = juros.Valor.ToString("F2", CultureInfo.InvariantCulture);
                 if (!string.IsNullOrEmpty(valor))
                 {
                     jurosMulta.Add("daily_fee_value", valor);
@@ -476,7 +479,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.Vindi.ApiLinkP
             {
                 var descontoValores = new JsonObject
                 {
-                    { "value", desconto.Valor.ToString("N2") }, 
+                    { "value", desconto.Valor.ToString("F2", CultureInfo.InvariantCulture) }, 
                     { "value_type", "amount"}, 
                     { "days_before_due", desconto.DiasAplicar}
                 };

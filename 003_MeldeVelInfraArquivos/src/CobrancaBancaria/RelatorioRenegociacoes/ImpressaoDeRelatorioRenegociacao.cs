@@ -78,7 +78,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RelatorioRenegociacoes
             }
 
             var arquivo = nomeArquivo;
-            var diretorio = !string.IsNullOrEmpty(diretorioArquivo) ? diretorioArquivo : (!string.IsNullOrEmpty(diretorioOuNomeDoArquivo) ? diretorioOuNomeDoArquivo : Path.GetTempPath());
+            var diretorio = !string.IsNullOrEmpty(diretorioArquivo) ? diretorioArquivo : Path.GetTempPath();
 
             // Only creates a directory taken from the input; the temp folder is never created
             // here.

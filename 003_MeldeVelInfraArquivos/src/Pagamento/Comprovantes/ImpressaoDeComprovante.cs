@@ -260,7 +260,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Comprovantes
             }
 
             var arquivo = nomeArquivo;
-            var local = !string.IsNullOrEmpty(diretorio) ? diretorio : !string.IsNullOrEmpty(diretorioOuNomeDoArquivo) ? diretorioOuNomeDoArquivo : Path.GetTempPath();
+            var local = !string.IsNullOrEmpty(diretorio) ? diretorio : Path.GetTempPath();
 
             // Only an explicitly given folder is created; the temp folder is used as it is.
             CriarDiretorioSeNaoExiste(diretorio);

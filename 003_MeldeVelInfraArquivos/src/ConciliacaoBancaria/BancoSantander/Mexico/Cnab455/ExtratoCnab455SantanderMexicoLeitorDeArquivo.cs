@@ -68,7 +68,9 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.BancoSantander.Mexico.Cnab
 					).Cast<ExtratoCnab455SantanderMexicoRegistro1>();
 
             // The file date is taken from the first transaction's movement date.
-            base.ExtratoArquivo.DataDoArquivo = transacoes.FirstOrDefault().DataDoMovimento.ConverteStringParaData("ddMMyyyy");
+            var primeiraTransacao = transacoes.FirstOrDefault();
+            if (primeiraTransacao != null)
+                base.ExtratoArquivo.DataDoArquivo = primeiraTransacao.DataDoMovimento.ConverteStringParaData("ddMMyyyy");
             // The stored name is reduced to the file name alone, without directories.
             base.ExtratoArquivo.NomeArquivo = System.IO.Path.GetFileName(base.ExtratoArquivo.NomeArquivo);
             base.ExtratoArquivo.Banco = "0003";

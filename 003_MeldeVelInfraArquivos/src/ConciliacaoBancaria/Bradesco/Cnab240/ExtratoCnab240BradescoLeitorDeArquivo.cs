@@ -14,10 +14,10 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 	public class ExtratoCnab240BradescoLeitorDeArquivo : ExtratoBaseLeitorDeArquivos
 	{
 		/// <summary>
-		/// Static, so it holds the version of the last file header seen by any instance; entry
+		/// Holds the version of the file header of the current read on this instance; entry
 		/// records are typed from it, which relies on the file header being read before any entry.
 		/// </summary>
-		private static string _versaoLayout;
+		private string _versaoLayout;
 		private const string Versao030 = "030";
 		private const string Versao050 = "050";
 
@@ -32,6 +32,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 		/// </summary>
 		protected override MultiRecordEngine CrieEngineDeGeracaoDoArquivo()
 		{
+			_versaoLayout = null;
 			return new MultiRecordEngine(RecordSelector,
 							typeof(ExtratoCnab240BradescoHeaderArquivo),
 							typeof(ExtratoCnab240BradescoHeaderLote),
@@ -58,7 +59,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 			throw new Exception("Layout não identificado ou não suportado pelo sistema");
 		}
 
-		private static bool ValidaHeadersTrailers(string recordString, out Type type)
+		private bool ValidaHeadersTrailers(string recordString, out Type type)
 		{
 			if (SeForHeaderDoArquivo(recordString))
 			{
@@ -82,7 +83,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 			return false;
 		}
 
-		private static bool ValidaDetalhes(string recordString, out Type type1)
+		private bool ValidaDetalhes(string recordString, out Type type1)
 		{
 			if (SeForHeaderDoLote(recordString))
 			{
@@ -137,16 +138,16 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 			return recordString.StartsWith("237") && recordString.Substring(7, 1).Equals("1") && recordString.Substring(8, 1).Equals("E") && recordString.Substring(9, 2).Equals("04");
 		}
 
-		private static bool SeForLancamentoV30(string recordString)
+		private bool SeForLancamentoV30(string recordString)
 		{
 			// Detail record type "3" with segment "E" at column 14; the version 030 and 050 checks
 			// differ only in the captured layout version.
-			return recordString.StartsWith("237") && recordString.Substring(7, 1).Equals("3") && recordString.Substring(13, 1).Equals("E") && _versaoLayout.Equals(Versao030);
+			return recordString.StartsWith("237") && recordString.Substring(7, 1).Equals("3") && recordString.Substring(13, 1).Equals("E") && Versao030.Equals(_versaoLayout);
 		}
 
-		private static bool SeForLancamentoV50(string recordString)
+		private bool SeForLancamentoV50(string recordString)
 		{
-			return recordString.StartsWith("237") && recordString.Substring(7, 1).Equals("3") && recordString.Substring(13, 1).Equals("E") && _versaoLayout.Equals(Versao050);
+			return recordString.StartsWith("237") && recordString.Substring(7, 1).Equals("3") && recordString.Substring(13, 1).Equals("E") && Versao050.Equals(_versaoLayout);
 		}
 
 		private static bool SeForTrailerDoLote(string recordString)
@@ -172,7 +173,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Bradesco.Cnab240
 
 			// Any version other than 030, including an unexpected one, is handled by the version
 			// 050 mapping.
-			if (_versaoLayout.Equals(Versao030))
+			if (Versao030.Equals(_versaoLayout))
 				PreencherTransacaoV30(listaDeRegistrosDoArquivoDeExtrato, header);
 			else
 				PreencherTransacaoV50(listaDeRegistrosDoArquivoDeExtrato, header);

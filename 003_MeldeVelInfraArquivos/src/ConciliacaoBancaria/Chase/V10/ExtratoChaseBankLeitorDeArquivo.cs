@@ -99,7 +99,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Chase.V10
             type1 = null;
             return false;
         }
-        private bool SeForHeaderDoArquivo(string recordString) => recordString.StartsWith(@"Details");
+        private bool SeForHeaderDoArquivo(string recordString) => recordString.StartsWith(@"Details") || recordString.StartsWith(@"Details".ToUpper());
 
         private bool ValidaTransacoes(string recordString, out Type type2)
         {

@@ -32,11 +32,11 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBradesc
             switch (ProcessoWebService)
             {
                 case EnumTipoProcessoWebService.ConsultarExtratoBancario:
-                    // A token failure returns the transaction list unchanged, without raising an
-                    // error or calling the statement endpoint.
+                    // A token failure raises an error with the token message, without calling the
+                    // statement endpoint.
                     string mensagemErroToken = this.ObterEPreencherTokenSeNecessario();
                     if (!string.IsNullOrEmpty(mensagemErroToken))
-                        return ExtratoTransacoes;
+                        throw new Exception(mensagemErroToken);
 
                     // Reset before the account loop so this list holds only the raw success bodies
                     // of this run.

@@ -41,8 +41,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
         #region Processar Requisição
 
         /// <summary>
-        /// Only statement queries are handled. A token failure returns the current, possibly empty,
-        /// list instead of throwing.
+        /// Only statement queries are handled. A token failure throws with the token message.
         /// </summary>
         protected internal override object ProcessarNoWebService()
         {
@@ -52,7 +51,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
                     {
                         string msgErroTokenObterTokenSeNecessario = ObterEPreencherTokenSeNecessario();
                         if (!String.IsNullOrEmpty(msgErroTokenObterTokenSeNecessario))
-                            return this.ExtratoTransacoes;
+                            throw new Exception(msgErroTokenObterTokenSeNecessario);
 
                         // Raw JSON bodies from every page of every account are collected here, so
                         // the list is reset once per query.

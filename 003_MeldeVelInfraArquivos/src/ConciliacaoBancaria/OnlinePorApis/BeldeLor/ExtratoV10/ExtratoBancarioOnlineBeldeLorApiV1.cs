@@ -198,10 +198,10 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BeldeLor.Ext
                     {
                         var retornoFalha = ObterEPreencherTokenSeNecessario();
 
-                        // On token failure the current transaction list is returned without
-                        // querying, and the error text is discarded.
+                        // On token failure an error with the token message is raised without
+                        // querying.
                         if (!string.IsNullOrEmpty(retornoFalha))
-                            return ExtratoTransacoes;
+                            throw new Exception(retornoFalha);
 
                         ExtratoBancarioOnline.JsonsRetorno = new List<string>();
 

@@ -46,10 +46,10 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BeldeLor.Ext
                     // step points WsBaseUri at the token URI and the later step points it back at
                     // the statement URI.
                     msgErroToken = ObterEPreencherTokenSeNecessario();
-                    // When the token fails, the transactions collected so far are returned without
-                    // querying, and the token error message is dropped.
+                    // When the token fails, an error with the token message is raised without
+                    // querying.
                     if (!string.IsNullOrEmpty(msgErroToken))
-                        return ExtratoTransacoes;
+                        throw new Exception(msgErroToken);
                     // JsonsRetorno is reset here, so each run records only its own raw responses.
                     ExtratoBancarioOnline.JsonsRetorno = new List<string>();
                     PreencherDadosParaComunicacao();

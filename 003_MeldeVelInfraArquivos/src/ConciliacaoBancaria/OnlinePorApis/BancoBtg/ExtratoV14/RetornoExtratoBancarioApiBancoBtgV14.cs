@@ -107,9 +107,8 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBtg.Ext
 				if (response.StatusCode != HttpStatusCode.OK)
 					return;
 
-				// Removes surrounding quotes and every backslash, so escaped JSON strings become
-				// plain JSON; this also removes backslashes inside values.
-				string responseBase64 = response.Content.TrimStart('"').TrimEnd('"').Replace("\\", "");
+				// A body sent as a JSON string is unescaped into plain JSON.
+				string responseBase64 = response.Content.StartsWith("\"") ? JsonConvert.DeserializeObject<string>(response.Content) : response.Content;
 
 				if (responseBase64?.Length > 0 && !responseBase64.StartsWith("[") && !responseBase64.EndsWith("]"))
 				{
@@ -249,7 +248,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBtg.Ext
 			{
 				case 200:
 				case 201:
-					string responseBase64 = response.Content.TrimStart('"').TrimEnd('"').Replace("\\", "");
+					string responseBase64 = response.Content.StartsWith("\"") ? JsonConvert.DeserializeObject<string>(response.Content) : response.Content;
 					var resultJson = JsonConvert.DeserializeObject<List<ContaBtgId>>(responseBase64);
 					return resultJson;
 				// A failed account lookup yields an empty list, so matching falls back to the
@@ -267,7 +266,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoBtg.Ext
 			{
 				case 200:
 				case 201:
-					string responseBase64 = response.Content.TrimStart('"').TrimEnd('"').Replace("\\", "");
+					string responseBase64 = response.Content.StartsWith("\"") ? JsonConvert.DeserializeObject<string>(response.Content) : response.Content;
 					var resultJson = JsonConvert.DeserializeObject<T>(responseBase64);
 					ExtratoBancarioOnline.JsonsRetorno.Add(responseBase64);
 					return resultJson;

@@ -87,4 +87,21 @@ public class TestesDaLeituraDoRetornoDeCobranca
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal(("0000000001001", "1", "06", 750.00m, "15/12/2026"), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago, ocorrencia.DataCredito));
     }
+
+    [Fact]
+    public void Retorno_cnab400_do_fundo_do_bradesco_da_o_valor_pago_e_nao_o_do_titulo()
+    {
+        var zeros = new string('0', 13);
+        // Face value 750.00 at 153-165; fees to abatement 176-240, discount 10.00, paid 740.00
+        // at 254-266, fine and other credit 267-292.
+        var conta = Leia("237_CNAB400_CAN",
+            Linha((1, "02RETORNO01COBRANCA"), (77, "237BRADESCO"), (95, "141226"), (395, "000001")),
+            Linha((1, "102"), (71, "000000000071"), (109, "06141226"), (147, "3112260000000075000237"),
+                  (176, zeros + zeros + zeros + zeros + zeros + "0000000001000" + "0000000074000" + zeros + zeros),
+                  (296, "151226"), (395, "000002")),
+            Linha((1, "9201237"), (395, "000003")));
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal((740.00m, 740.00m, true), (ocorrencia.ValorPago, ocorrencia.ValorCredito, ocorrencia.Pagamento));
+    }
 }

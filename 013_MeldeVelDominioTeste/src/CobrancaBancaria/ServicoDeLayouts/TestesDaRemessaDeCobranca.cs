@@ -1,7 +1,14 @@
 using MeldeVel.Dominio.Teste.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT.Layout;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400C6;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SARF;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400TKM;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSantander.Cnab400;
 using MeldeVel.Infra.Arquivos.Layouts;
 using Xunit;
@@ -67,5 +74,76 @@ public class TestesDaRemessaDeCobranca
         Assert.Equal("00000019", linhas[1].Substring(62, 8));
         Assert.Equal("311226" + "0000000075000" + "033", linhas[1].Substring(120, 22));
         Assert.StartsWith("9000003", linhas[2]);
+    }
+
+    /// <summary>The lines that the generator writes to a file (removed after).</summary>
+    private static string[] Linhas(BaseGerarArquivoRemessaCobranca gerador)
+    {
+        var arquivo = Path.GetTempFileName();
+        gerador.GereArquivo(arquivo);
+        var linhas = File.ReadAllLines(arquivo);
+        File.Delete(arquivo);
+        return linhas;
+    }
+
+    /// <summary>The generator of one of the bank's 400-column layouts, with its one slip.</summary>
+    private static BaseGerarArquivoRemessaCobranca GeradorDoBradesco(Type tipoDoLeiaute, out DocumentoCobranca documento)
+    {
+        var leiaute = (ILayoutDeCobranca)Activator.CreateInstance(tipoDoLeiaute)!;
+        var gerador = Gerador(leiaute, "237", leiaute.CodigoDoLayout, "09", "00000000002P");
+        documento = gerador.ContaCorrenteCobranca.DocumentosCobranca[0];
+        return gerador;
+    }
+
+    [Theory]
+    [InlineData(typeof(BancoBradescoCob400Layout))]
+    [InlineData(typeof(BancoBradescoCob400LayoutTkm))]
+    [InlineData(typeof(BancoBradescoCob400LayoutFdic))]
+    public void Conta_do_cedente_do_boleto_vai_com_sete_digitos_na_identificacao_da_empresa(Type leiaute)
+    {
+        var gerador = GeradorDoBradesco(leiaute, out var documento);
+        (documento.CendenteDifBoleto, documento.AgenciaCedente, documento.ContaCedente) = (true, "4321", "98765-4");
+
+        // Columns 21-37: "0", wallet (3), agency (5), account (7) and its digit.
+        Assert.Equal("0" + "009" + "04321" + "0098765" + "4", Linhas(gerador)[1].Substring(20, 17));
+    }
+
+    [Theory]
+    [InlineData(typeof(BancoBradescoCob400LayoutBma))]
+    [InlineData(typeof(BancoBradescoCob400LayoutSarf))]
+    [InlineData(typeof(BancoBradescoCob400LayoutC6))]
+    public void Mensagem_de_outras_instrucoes_vai_na_quarta_mensagem_do_detalhe_2(Type leiaute)
+    {
+        var gerador = GeradorDoBradesco(leiaute, out var documento);
+        documento.Mensagens.Add(new Mensagem { TipoEnum = TipoMensagemEnum.Outras, DestinoEnum = DestinoMensagenEnum.Remessa, Descricao = "Nao receber apos 30 dias" });
+
+        // The slip's only message makes the detail 2 record, whose message 4 is at columns 242-321.
+        var detalhe2 = Assert.Single(Linhas(gerador), l => l.StartsWith("2"));
+        Assert.Equal("NAO RECEBER APOS 30 DIAS", detalhe2.Substring(241, 80).TrimEnd());
+    }
+
+    [Fact]
+    public void Remessa_nt_do_bradesco_da_o_desconto_do_boleto_e_o_desconto_financeiro_como_abatimento()
+    {
+        var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutNT), out var documento);
+        (documento.ValorDesconto, documento.DescontoFinanceiro) = (5m, 10m);
+
+        // Face value 67-79 (gross), discount date and value 197-215, abatement 248-260.
+        var detalhe = Linhas(gerador)[1];
+        Assert.Equal("0000000076000", detalhe.Substring(66, 13));
+        Assert.Equal("311226" + "0000000000500", detalhe.Substring(196, 19));
+        Assert.Equal("0000000001000", detalhe.Substring(247, 13));
+    }
+
+    [Fact]
+    public void Registro_7_da_remessa_genial_tem_a_cidade_do_beneficiario()
+    {
+        var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutGenial), out var documento);
+        documento.Cedente = new EntidadeBancaria { Endereco = "Rua Um", Cep = "13010000", Cidade = "Campinas", Uf = "SP" };
+        documento.Sacado.Cidade = "Santos";
+
+        // Address 2-46, postal code 47-54, city 55-74 and state 75-76.
+        var registro7 = Assert.Single(Linhas(gerador), l => l.StartsWith("7"));
+        Assert.Equal("CAMPINAS            SP", registro7.Substring(54, 22));
     }
 }

@@ -11,7 +11,7 @@ namespace MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
 /// </summary>
 public class TestesDaLeituraDoRetornoDeCobranca
 {
-    private static string Linha(params (int Coluna, string Texto)[] campos) => Linha(400, ' ', campos);
+    internal static string Linha(params (int Coluna, string Texto)[] campos) => Linha(400, ' ', campos);
 
     private static string Linha(int tamanho, char preenchimento, params (int Coluna, string Texto)[] campos)
     {
@@ -22,7 +22,7 @@ public class TestesDaLeituraDoRetornoDeCobranca
     }
 
     /// <summary>The account of the layout, after it has read the lines as a return file (removed after).</summary>
-    private static ContaCorrenteCobranca Leia(string layout, params string[] linhas)
+    internal static ContaCorrenteCobranca Leia(string layout, params string[] linhas)
     {
         var arquivo = Path.GetTempFileName();
         try

@@ -1,0 +1,53 @@
+using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.Layouts;
+using MeldeVel.Dominio.Teste.CobrancaBancaria.BoletosCobranca;
+using MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
+
+/// <summary>
+/// Luso's remittance and Artta's return, written and read through the account of the contract as
+/// the remittance and the return import do.
+/// </summary>
+public class TestesDosArquivosCnabDeOutrosBancos
+{
+    [Fact]
+    public void Registro_do_sacador_avalista_do_luso_leva_a_inscricao_do_avalista()
+    {
+        var conta = (ContaCorrenteCobranca)TestesDosDigitosDoBoleto.Conta("600", "600_CNAB400", "1");
+        // The contract's operation (Outras informações 1) stands in the slip's free field.
+        conta.OutrasInformacoes1 = "0001234";
+        conta.DocumentosCobranca = TestesDosDigitosDoBoleto.Calcular(conta, "00000000019");
+        conta.DocumentosCobranca[0].NumeroDocumento = "7001";
+        conta.DocumentosCobranca[0].Sacado = new EntidadeBancaria { Nome = "Padaria", CnpjCpf = "12345678000195", Cep = "01001000" };
+        conta.DocumentosCobranca[0].SacadorAvalista =
+            new EntidadeBancaria { Nome = "Avalista", CnpjCpf = "98765432100", TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cpf };
+        var gerador = RemessaDeCobranca.ObtenhaInstancia().CrieManipuladorDeArquivo(
+            new LayoutsDeCobranca().ObterTodosOsLayouts().Single(l => l.CodigoDoLayout == "600_CNAB400"));
+        gerador.ContaCorrenteCobranca = conta;
+
+        var arquivo = Path.GetTempFileName();
+        gerador.GereArquivo(arquivo);
+        var linhas = File.ReadAllLines(arquivo);
+        File.Delete(arquivo);
+
+        // Record 5, 1-17: record type, CPF type "01" and the guarantor's CPF.
+        Assert.Equal("5" + "01" + "00098765432100", linhas[2].Substring(0, 17));
+    }
+
+    [Fact]
+    public void Retorno_cnab400_do_artta_sem_pagamento_nao_da_desconto()
+    {
+        var zeros = new string('0', 13);
+        var conta = TestesDaLeituraDoRetornoDeCobranca.Leia("482_Cnab400",
+            TestesDaLeituraDoRetornoDeCobranca.Linha((1, "1010000000002000000141226" + zeros + zeros + "0000000075000" + "7"),
+                  (101, zeros), (119, zeros + zeros)),
+            TestesDaLeituraDoRetornoDeCobranca.Linha((1, "9")));
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        // Entry confirmed: face value 750.00, nothing paid, so no shortfall counts as discount.
+        Assert.Equal(("02", 750.00m, 0m, 0m), (ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago, ocorrencia.ValorCredito, ocorrencia.ValorDesconto));
+    }
+}

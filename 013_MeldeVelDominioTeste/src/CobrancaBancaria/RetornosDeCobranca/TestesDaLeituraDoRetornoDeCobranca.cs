@@ -104,4 +104,22 @@ public class TestesDaLeituraDoRetornoDeCobranca
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal((740.00m, 740.00m, true), (ocorrencia.ValorPago, ocorrencia.ValorCredito, ocorrencia.Pagamento));
     }
+
+    [Fact]
+    public void Retorno_cnab240_do_santander_da_o_pix_do_segmento_y_so_ao_boleto_que_ele_segue()
+    {
+        string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);
+        var conta = Leia("033_CNAB240",
+            Linha240((1, "03300000"), (144, "14122026"), (152, "      ")),
+            Linha240((1, "03300011T01"), (192, "14122026"), (200, "        ")),
+            Linha240((1, "0330001300001T 02"), (41, "0000000001001")),
+            Linha240((1, "0330001300002U 02")),
+            Linha240((1, "0330001300003T 02"), (41, "0000000001002")),
+            Linha240((1, "0330001300004U 02")),
+            Linha240((1, "0330001300005Y 0203"), (21, "pix.example/qr/1002".PadRight(77)), (98, "TX1002".PadRight(35))),
+            Linha240((1, "03300015")),
+            Linha240((1, "03399999")));
+
+        Assert.Equal(new[] { ("0000000001001", (string)null), ("0000000001002", "TX1002") }, conta.OcorrenciasCobranca.Select(o => (o.NossoNumero, o.TxIdPix)));
+    }
 }

@@ -88,20 +88,17 @@ public class RetornoBancoItauCob400Vnd : BaseLeitorDeArquivosCobranca
   private void PreencheListaDeRegistro(object[] listaDeRegistrosDoArquivo, Action<int, int, string?>? progresso = null)
   {
     ContaCorrenteCobranca.OcorrenciasCobranca.Clear();
-    // The filter looks for the remittance header type, but the selector only ever creates
-    // BancoItauCob400VndHeaderRetorno. So this finds nothing, and the date, file name and bank are
-    // not taken from the header.
-    var registroHeader = listaDeRegistrosDoArquivo.Where(c => c.GetType() == typeof(BancoItauCob400VndHeader)).Cast <BancoItauCob400VndHeader>().FirstOrDefault();
+    // The selector only ever creates BancoItauCob400VndHeaderRetorno for the header line; that record
+    // holds no date or bank, so only the file name is taken when it is found.
+    var registroHeader = listaDeRegistrosDoArquivo.Where(c => c.GetType() == typeof(BancoItauCob400VndHeaderRetorno)).Cast <BancoItauCob400VndHeaderRetorno>().FirstOrDefault();
 
     var registros = listaDeRegistrosDoArquivo.Where(c => c.GetType() == typeof(BancoItauCob400VndDetalhe1Retorno))
       .Cast<BancoItauCob400VndDetalhe1Retorno>().ToList();
 
     if (registroHeader != null)
     {
-      ContaCorrenteCobranca.DataDoArquivo = registroHeader.DataGeracao;
       // Keeps only the file name and drops the directory part of the path.
       ContaCorrenteCobranca.NomeArquivo = Path.GetFileName(ContaCorrenteCobranca.NomeArquivo);
-      ContaCorrenteCobranca.Banco = registroHeader.Banco;
     }
 
     var ocorrencias = new TabelasDoBancoItau().OcorrenciaBancarias();

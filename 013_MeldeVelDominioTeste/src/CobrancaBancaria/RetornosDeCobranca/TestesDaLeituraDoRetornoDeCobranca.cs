@@ -11,7 +11,7 @@ namespace MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
 /// </summary>
 public class TestesDaLeituraDoRetornoDeCobranca
 {
-    private static string Linha(params (int Coluna, string Texto)[] campos) => Linha(400, ' ', campos);
+    internal static string Linha(params (int Coluna, string Texto)[] campos) => Linha(400, ' ', campos);
 
     private static string Linha(int tamanho, char preenchimento, params (int Coluna, string Texto)[] campos)
     {
@@ -22,7 +22,7 @@ public class TestesDaLeituraDoRetornoDeCobranca
     }
 
     /// <summary>The account of the layout, after it has read the lines as a return file (removed after).</summary>
-    private static ContaCorrenteCobranca Leia(string layout, params string[] linhas)
+    internal static ContaCorrenteCobranca Leia(string layout, params string[] linhas)
     {
         var arquivo = Path.GetTempFileName();
         try
@@ -86,5 +86,40 @@ public class TestesDaLeituraDoRetornoDeCobranca
 
         var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
         Assert.Equal(("0000000001001", "1", "06", 750.00m, "15/12/2026"), (ocorrencia.NossoNumero, ocorrencia.Carteira, ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago, ocorrencia.DataCredito));
+    }
+
+    [Fact]
+    public void Retorno_cnab400_do_fundo_do_bradesco_da_o_valor_pago_e_nao_o_do_titulo()
+    {
+        var zeros = new string('0', 13);
+        // Face value 750.00 at 153-165; fees to abatement 176-240, discount 10.00, paid 740.00
+        // at 254-266, fine and other credit 267-292.
+        var conta = Leia("237_CNAB400_CAN",
+            Linha((1, "02RETORNO01COBRANCA"), (77, "237BRADESCO"), (95, "141226"), (395, "000001")),
+            Linha((1, "102"), (71, "000000000071"), (109, "06141226"), (147, "3112260000000075000237"),
+                  (176, zeros + zeros + zeros + zeros + zeros + "0000000001000" + "0000000074000" + zeros + zeros),
+                  (296, "151226"), (395, "000002")),
+            Linha((1, "9201237"), (395, "000003")));
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal((740.00m, 740.00m, true), (ocorrencia.ValorPago, ocorrencia.ValorCredito, ocorrencia.Pagamento));
+    }
+
+    [Fact]
+    public void Retorno_cnab240_do_santander_da_o_pix_do_segmento_y_so_ao_boleto_que_ele_segue()
+    {
+        string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);
+        var conta = Leia("033_CNAB240",
+            Linha240((1, "03300000"), (144, "14122026"), (152, "      ")),
+            Linha240((1, "03300011T01"), (192, "14122026"), (200, "        ")),
+            Linha240((1, "0330001300001T 02"), (41, "0000000001001")),
+            Linha240((1, "0330001300002U 02")),
+            Linha240((1, "0330001300003T 02"), (41, "0000000001002")),
+            Linha240((1, "0330001300004U 02")),
+            Linha240((1, "0330001300005Y 0203"), (21, "pix.example/qr/1002".PadRight(77)), (98, "TX1002".PadRight(35))),
+            Linha240((1, "03300015")),
+            Linha240((1, "03399999")));
+
+        Assert.Equal(new[] { ("0000000001001", (string)null), ("0000000001002", "TX1002") }, conta.OcorrenciasCobranca.Select(o => (o.NossoNumero, o.TxIdPix)));
     }
 }

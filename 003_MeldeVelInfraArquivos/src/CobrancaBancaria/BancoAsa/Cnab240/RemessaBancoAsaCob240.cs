@@ -390,9 +390,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240
 		private BancoAsaCob240SegmentoP ObterSegmentoP(DocumentoCobranca documento, string codigoDoLote)
 		{
 			TotalRegistroLote++;
-			// The title value is sent net of the rebate, and the rebate is also sent on its own.
-			// The batch trailer total sums these net values.
-			var vlrCobrado = documento.ValorDocumento - documento.ValorAbatimento;
+			// The title value is sent in full, and the rebate is sent on its own.
+			// The batch trailer total sums these title values.
+			var vlrCobrado = documento.ValorDocumento;
 
 			var segmentoP = new BancoAsaCob240SegmentoP
 			{
@@ -616,7 +616,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoAsa.Cnab240
                 ContaDigito = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta.RemovaSimbolos(),
                 CodigoRemessaRetorno = Arquivos.EnumTipoDeArquivo.Remessa.To<int>(),
                 DataGeracao = DateTime.Today,
-                HoraGeracao = DateTime.Now.ToString("T").RemovaSimbolos(),
+                HoraGeracao = DateTime.Now.ToString("HHmmss"),
                 NomeDaEmpresa = campo,
                 NomeDoBanco = "ASA SOCIEDADE DE CRÉDITO DIRETO S.A.",
                 SequencialArquivo = ContaCorrenteCobranca.NumeroRemessa.ToString(),

@@ -394,9 +394,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
                 return segmentoP;
 
             // When the collecting agency differs, AgenciaCedente is expected as "agency-digit".
-            // Without a hyphen, index 1 throws.
+            // Without a hyphen, the digit is left unset.
             segmentoP.AgenciaCobranca = documento.AgenciaCedente?.Split('-')[0];
-            segmentoP.AgCobDigito = documento.AgenciaCedente?.Split('-')[1];
+            segmentoP.AgCobDigito = documento.AgenciaCedente?.Split('-').ElementAtOrDefault(1);
             return segmentoP;
         }
 
@@ -498,7 +498,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
             {
                 Banco = ContaCorrenteCobranca.Banco,
                 QuantidadeLote = quantidadeLote.To<string>(),
-                QuantidadeRegistro = ObterSequencialRegistroNoArquivo().To<string>()
+                QuantidadeRegistro = (listaDeRegistros.Count + 1).To<string>()
             };
             return trailer;
         }
@@ -555,8 +555,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBTG.Cnab240
         }
 
         /// <summary>
-        /// A single counter runs across the whole file. It numbers the segments in order and feeds
-        /// the file trailer count.
+        /// A single counter runs across the whole file. It numbers the segments in order.
         /// </summary>
         private int ObterSequencialRegistroNoArquivo()
         {

@@ -68,7 +68,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC
             // the fourth is ignored.
             IEnumerable<IMensagem> mensagensDesconto = documento.Mensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagenm.Contains(x.DestinoEnum)).Skip(1).ToList();
             
-            List<TipoMensagemEnum> tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            List<TipoMensagemEnum> tiposDeMensagens = new List<TipoMensagemEnum>() { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var mensagens = documento.Mensagens.Where(x => tiposDeMensagens.Contains(x.TipoEnum) && destinoMensagenm.Contains(x.DestinoEnum)).ToList();
 
             // This check runs before ObterSequencialRegistroNoArquivo so a document with nothing
@@ -111,8 +111,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC
                 registroDetalhe2.Mensagem3 = mensagemProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
             }
             
-            // "mensagens" only holds Multa, Juros and Protesto, so this Outras lookup never finds
-            // a match and Mensagem4 stays unset.
             IMensagem mensagemOutros = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagenm.Contains(x.DestinoEnum));
             if (mensagemOutros != null)
             {
@@ -317,9 +315,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400FDC
                     var contaContaCedente = documento.ContaCedente.Split('-');
                     // When the document carries its own account, the file's check digit is
                     // dropped. It is replaced only if the account has a '-' suffix, and this
-                    // account is not padded to 7.
+                    // account is padded to 7 as well.
                     digito = string.Empty;
-                    conta = contaContaCedente[0];
+                    conta = contaContaCedente[0].PadLeft(7, '0');
                     if (contaContaCedente.Length > 1)
                     {
                         digito = contaContaCedente[1];

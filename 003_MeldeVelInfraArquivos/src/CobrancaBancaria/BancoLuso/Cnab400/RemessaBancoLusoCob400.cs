@@ -131,14 +131,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
 
         /// <summary>
         /// A message record is produced only when the company itself emits the slip and there is at
-        /// least one fine, interest or protest message aimed at the remittance. Each of the first
-        /// three slots takes the first message of its type.
+        /// least one fine, interest, protest or other message aimed at the remittance. Each of the
+        /// four slots takes the first message of its type.
         /// </summary>
         private object ObterRegistroMensagem(DocumentoCobranca documento)
         {
             if (documento.BancoEmiteBoleto)
                 return null;
-            var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto };
+            var tipoDeMensagens = new List<TipoMensagemEnum> { TipoMensagemEnum.Multa, TipoMensagemEnum.Juros, TipoMensagemEnum.Protesto, TipoMensagemEnum.Outras };
             var destinoMensagem = new List<DestinoMensagenEnum> { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
             var mensagens = documento.Mensagens.Where(x => tipoDeMensagens.Contains(x.TipoEnum) && destinoMensagem.Contains(x.DestinoEnum))
                                                .ToList();
@@ -164,8 +164,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
             if (mensagemProtesto != null)
                 remessaRegistroMensagem.Mensagem3 = mensagemProtesto.Descricao.EmMaiusculo().RemoverTagHtml();
 
-            // Outras is not in the filter above, so this lookup finds nothing and Mensagem4 stays
-            // unset.
             var mensagemOutras = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Outras && destinoMensagem.Contains(x.DestinoEnum));
             if (mensagemOutras != null)
                 remessaRegistroMensagem.Mensagem4 = mensagemOutras.Descricao.EmMaiusculo().RemoverTagHtml();
@@ -204,18 +202,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
                 return remessaRegistroNFE;
 
             remessaRegistroNFE.NotaFiscal2 = notaFiscal2.Numero;
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.ValorNota.ToString();
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            remessaRegistroNFE.NotaFiscal2 = notaFiscal2.Chave;
 
             var notaFiscal3 = documento.NotasFiscais.Skip(2).FirstOrDefault();
             if (notaFiscal3 == null)
                 return remessaRegistroNFE;
 
             remessaRegistroNFE.NotaFiscal3 = notaFiscal3.Numero;
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.ValorNota.ToString();
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            remessaRegistroNFE.NotaFiscal3 = notaFiscal3.Chave;
 
             return remessaRegistroNFE;
         }
@@ -466,8 +458,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
 #pragma warning disable CS0618 // 'StringExtentions.RemoverAcentos(string)' is obsolete: 'Utilize o método RemoverCaracteresEspeciais'
             var registrosacador = new BancoLusoCob400RegistroSacador
             {
-                CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-                NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+                CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+                NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
                 Logradouro = ObterEnderecoCompletoSacado(documento),
                 Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
                 Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

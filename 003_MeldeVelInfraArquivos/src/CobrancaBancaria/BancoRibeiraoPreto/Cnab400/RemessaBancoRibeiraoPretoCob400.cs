@@ -105,7 +105,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                 {
                     TipoMensagemEnum.Multa,
                     TipoMensagemEnum.Juros,
-                    TipoMensagemEnum.Protesto
+                    TipoMensagemEnum.Protesto,
+                    TipoMensagemEnum.Outras
                 };
 
             var destinoMensagem =
@@ -115,9 +116,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                     DestinoMensagenEnum.Remessa
                 };
 
-            // Only fine, interest and protest messages meant for the remittance pass this filter.
-            // Because of that, the "Outras" lookup below never finds a match, and Mensagem4 stays
-            // unset.
+            // Only fine, interest, protest and other messages meant for the remittance pass this
+            // filter.
             var mensagens =
                 documento
                     .Mensagens
@@ -134,8 +134,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
                     NumeroSequencial = ObterSequenciaRegistro()
                 };
 
-            // Each kind fills a fixed slot: fine in 1, interest in 2, protest in 3. Only the first
-            // match of each kind is used.
+            // Each kind fills a fixed slot: fine in 1, interest in 2, protest in 3, other in 4.
+            // Only the first match of each kind is used.
             var multa = mensagens.FirstOrDefault(x => x.TipoEnum == TipoMensagemEnum.Multa
                                                       && destinoMensagem.Contains(x.DestinoEnum));
             if (multa != null) registro.Mensagem1 = multa.Descricao.EmMaiusculo().RemoverTagHtml();
@@ -178,17 +178,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
             if (segundaNotaFiscal == null) return registro;
 
             registro.NotaFiscal2 = segundaNotaFiscal.Numero;
-            registro.NotaFiscal2 = segundaNotaFiscal.ValorNota.ToString();
-            registro.NotaFiscal2 = segundaNotaFiscal.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            registro.NotaFiscal2 = segundaNotaFiscal.Chave;
 
             var terceiraNotaFiscal = documento.NotasFiscais.Skip(2).FirstOrDefault();
             if (terceiraNotaFiscal == null) return registro;
 
             registro.NotaFiscal3 = terceiraNotaFiscal.Numero;
-            registro.NotaFiscal3 = terceiraNotaFiscal.ValorNota.ToString();
-            registro.NotaFiscal3 = terceiraNotaFiscal.DataEmissao.ConverteDataParaString("ddMMyyyy");
-            registro.NotaFiscal3 = terceiraNotaFiscal.Chave;
 
             return registro;
         }
@@ -422,15 +416,14 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRibeiraoPreto.Cnab400
         private RibeiraoPretoCob400RegistroSacador ObterRegistroSacador(DocumentoCobranca documento)
         {
             // The guarantor record is written only when the guarantor has a CPF or CNPJ. Its
-            // inscription type comes from the company, and its number and address come from the
-            // payer.
+            // inscription type and number are the guarantor's; its address comes from the payer.
             if (string.IsNullOrEmpty(documento.SacadorAvalista?.CnpjCpf)) return null;
 
             var registro =
                 new RibeiraoPretoCob400RegistroSacador
                 {
-                    CodigoInscricao = ObterTipoDeInscricao(documento.Cedente.TipoDeInscricao),
-                    NumeroInscricao = documento.Sacado.CnpjCpf?.RemovaSimbolos(),
+                    CodigoInscricao = ObterTipoDeInscricao(documento.SacadorAvalista.TipoDeInscricao),
+                    NumeroInscricao = documento.SacadorAvalista.CnpjCpf?.RemovaSimbolos(),
                     Logradouro = ObterEnderecoCompletoSacado(documento),
                     Cep = documento.Sacado.Cep?.RemoverAcentos().RemovaSimbolos(),
                     Bairro = documento.Sacado.BairroDoFavorecido?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),

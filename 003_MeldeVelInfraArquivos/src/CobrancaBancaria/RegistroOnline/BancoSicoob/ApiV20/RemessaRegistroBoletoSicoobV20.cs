@@ -1,3 +1,4 @@
+using System.Globalization;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Enums;
@@ -213,8 +214,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                         // The paid amount is the text after the first "$" in the history
                         // description, e.g. "... R$ 102,50" gives 102,50, read with the current
                         // culture.
-                        var indexMulta = historicoLiquidacao.descricaoHistorico.IndexOf("$");
-                        decimal valorPago = Convert.ToDecimal(historicoLiquidacao.descricaoHistorico.Substring(indexMulta).Replace("$", ""));
+                        var indexMulta = historicoLiquidacao?.descricaoHistorico?.IndexOf("$") ?? -1;
+                        decimal valorPago = indexMulta >= 0 ? Convert.ToDecimal(historicoLiquidacao.descricaoHistorico.Substring(indexMulta).Replace("$", "")) : (sucesso.resultado?.valor ?? 0);
                         // Anything paid above the slip value counts as interest, and anything paid
                         // below it counts as discount. For a value of 100.00: paid 102.50 gives
                         // interest 2.50 and discount 0; paid 95.00 gives interest 0 and discount
@@ -259,6 +260,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                     // obtained, the slip is marked NaoAlterar with the token error.
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         string erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -426,6 +428,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                 case RetornoErroSicoobApiV20 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         string erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
@@ -535,6 +538,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
                     {
                         if (erro.ErroToken)
                         {
+                            RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                             string erroToken = ObterEPreencherTokenSeNecessario();
                             if (string.IsNullOrEmpty(erroToken))
                             {
@@ -655,10 +659,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
             objCorpo.Add("identificacaoEmissaoBoleto", documentoCobranca.BancoEmiteBoleto ? "1" : "2");
             objCorpo.Add("identificacaoDistribuicaoBoleto", documentoCobranca.BancoEmiteBoleto ? "1" : "2");
             objCorpo.Add("dataVencimento", documentoCobranca.DataVencimento.ToString("yyyy-MM-ddT00:00:00-03:00"));            
-            // The value is formatted with the current culture and rewritten to a dot decimal,
-            // which assumes "." for thousands and "," for decimals. For example, 1.234,56 becomes
-            // "1234.56" and is padded to "0000001234.56".
-            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("N2").Replace(".", "").Replace(",", ".").PadLeft(13, '0'));
+            // The value is written with a dot decimal under any server culture and padded: 1234.56
+            // becomes "0000001234.56".
+            objCorpo.Add("valor", documentoCobranca.ValorDocumento.ToString("F2", CultureInfo.InvariantCulture).PadLeft(13, '0'));
             PreencherDescontos(objCorpo, documentoCobranca);
             objCorpo.Add("beneficiarioFinal", objBeneficiarioFinal);
             objCorpo.Add("pagador", objPagador);            

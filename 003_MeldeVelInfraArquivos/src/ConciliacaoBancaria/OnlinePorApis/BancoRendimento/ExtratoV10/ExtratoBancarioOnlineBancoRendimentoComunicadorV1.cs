@@ -50,10 +50,10 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoRendime
                     BancoRendimentoExtratoApiH.ConsultaParametroDTO parametro = new BancoRendimentoExtratoApiH.ConsultaParametroDTO()
                     { DataInicial = dataInicial, DataFinal = dataFinal };
 
-                    // Returns the pending Task without awaiting it, and the client is disposed
-                    // when the using block ends. The caller must get the ExtratoDTO from the Task.
+                    // The reply is awaited before the client is disposed at the end of the using
+                    // block, and the ExtratoDTO itself is returned, as the caller casts it.
                     Task<BancoRendimentoExtratoApiH.ExtratoDTO> retorno = rendimentoHomologacao.ConsultaAsync(parametro, ChaveAutenticacao1);
-                    return retorno;
+                    return retorno.GetAwaiter().GetResult();
                 }
             }
             else
@@ -64,7 +64,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoRendime
                     { DataInicial = dataInicial, DataFinal = dataFinal };
 
                     Task<BancoRendimentoExtratoApi.ExtratoDTO> retorno = rendimento.ConsultaAsync(parametro, ChaveAutenticacao1);
-                    return retorno;
+                    return retorno.GetAwaiter().GetResult();
                 }
             }
 

@@ -30,6 +30,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
         /// </summary>
         private int NumeroTentativa;
         private int TotaDePagina;
+        private int QuantidadeInicialDaConta;
         private int MaximoTentativa = 3;
 
         public RetornoExtratoBancarioOnlineBancoSantanderV1() : base()
@@ -80,6 +81,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
             {
                 this.TotaDePagina = decimal.One.To<int>();
                 this.NumeroTentativa = decimal.Zero.To<int>();
+                this.QuantidadeInicialDaConta = this.ExtratoTransacoes.Count();
                 this.ExecutarConsultaExtrato(contaApi);
             }
         }
@@ -161,11 +163,11 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis.BancoSantand
                             this.ExtratoTransacoes.Add(transacao);
 
                         });
-                        // The next page is requested while the total across all accounts is below
-                        // totalRecords. Each page is a recursive call, so deep paging grows the
+                        // The next page is requested while the entries read for this account are
+                        // below totalRecords. Each page is a recursive call, so deep paging grows the
                         // call stack.
                         this.TotaDePagina++;
-                        if (this.ExtratoTransacoes.Count() < sucesso._pageable.totalRecords)
+                        if (this.ExtratoTransacoes.Count() - this.QuantidadeInicialDaConta < sucesso._pageable.totalRecords)
                             this.ExecutarConsultaExtrato(contaApi, this.TotaDePagina);
 
                         // Runs after every page, including recursive ones. The file name always

@@ -16,12 +16,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoOfx
     {
         private readonly IConversor _conversor;
         
-        /// <summary>
-        /// Two implied decimals, so the divisor is 100.
-        /// </summary>
-        private const int MDecimals = 2;
         private const int NumeroZero = 0;
-        private readonly decimal _divisor = (decimal)Math.Pow(10, MDecimals);
 
         public ExtratoPadraoOfxLeitorDeArquivo()
         {
@@ -115,7 +110,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoOfx
 
                 // Drops the last character of the account, for example "123456" becomes "12345".
                 // An empty account throws.
-                if (headerTransacao.CodigoBanco?.TrimStart('0') == "208" || headerTransacao.CodigoBanco?.TrimStart('0') == "084")
+                if (headerTransacao.CodigoBanco?.TrimStart('0') == "208" || headerTransacao.CodigoBanco?.TrimStart('0') == "84")
                     conta = conta?.Substring(0, conta.Length - 1);
             }
             catch (Exception ex)
@@ -142,14 +137,9 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoOfx
                 if (string.IsNullOrEmpty(item.ValorTranscao))
                     item.ValorTranscao = decimal.Zero.ToString("n2");
 
-                // The parsed amount is divided by 100, for example "-1234" becomes -12.34. A
-                // decimal part with exactly one digit is divided by 10 instead, for example "50.5"
-                // gives 5.05. The parse is culture-dependent.
-                var valorDoLancamento = Convert.ToDecimal(decimal.Parse(item.ValorTranscao.SubstituaCaracteres(",", ".")) / _divisor);
-                var valorCompleto = item.ValorTranscao.SubstituaCaracteres(",", ".").Split('.');
-
-                if (valorCompleto?.Length > 1 && valorCompleto[1]?.Length == 1)
-                    valorDoLancamento = Convert.ToDecimal(decimal.Parse(item.ValorTranscao.SubstituaCaracteres(",", ".")) / 10);
+                // The amount is read as a plain decimal value, for example "-12.34" becomes -12.34
+                // and "50.5" gives 50.5. The parse uses the invariant culture.
+                var valorDoLancamento = decimal.Parse(item.ValorTranscao.SubstituaCaracteres(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture);
 
                 // The amount is stored as an absolute value; the sign only feeds the debit or
                 // credit rules below.

@@ -488,10 +488,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAbc
 
             foreach (var segmentoN2Darf in segmentosN2Darf)
             {
-                // N segments look up the Pix batch header instead of the V030 one. This loop
-                // therefore depends on that header type being chosen for the batch.
+                // N segments also take their payment method from the batch header with the same
+                // batch code; the V030 check above reads every batch header, whatever its layout.
                 var header = listaDeRegistrosDoArquivoDeRetorno
-                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLotePix)).Cast<BancoAbcPag240HeaderDoLotePix>()
+                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLoteV030)).Cast<BancoAbcPag240HeaderDoLoteV030>()
                     .FirstOrDefault(x => x.CodigoDoLote == segmentoN2Darf.CodigoDoLote);
 
                 if (header != null)
@@ -525,7 +525,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAbc
             foreach (var segmentoGps in segmentosGps)
             {
                 var header = listaDeRegistrosDoArquivoDeRetorno
-                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLotePix)).Cast<BancoAbcPag240HeaderDoLotePix>()
+                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLoteV030)).Cast<BancoAbcPag240HeaderDoLoteV030>()
                     .FirstOrDefault(x => x.CodigoDoLote == segmentoGps.CodigoDoLote);
 
                 if (header != null)
@@ -558,7 +558,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAbc
             foreach (var segmentoGareSp in segmentosGareSp)
             {
                 var header = listaDeRegistrosDoArquivoDeRetorno
-                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLotePix)).Cast<BancoAbcPag240HeaderDoLotePix>()
+                    .Where(c => c.GetType() == typeof(BancoAbcPag240HeaderDoLoteV030)).Cast<BancoAbcPag240HeaderDoLoteV030>()
                     .FirstOrDefault(x => x.CodigoDoLote == segmentoGareSp.CodigoDoLote);
 
                 if (header != null)

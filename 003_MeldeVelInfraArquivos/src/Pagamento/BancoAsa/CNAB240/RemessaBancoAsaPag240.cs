@@ -1301,16 +1301,19 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240
         }
 
         /// <summary>
-        /// Only current account, savings, cheque, DOC, both TED types and Pix transfers have a
-        /// clearing-house code. Any other modality reaching segment A throws here.
+        /// Only current account, real-time credit, savings, cheque, payment order, DOC, both TED
+        /// types and Pix transfers have a clearing-house code. Any other modality reaching segment
+        /// A throws here.
         /// </summary>
         private int ObterCodigoDaCamaraCompensacao(EnumModalidadesDePagamentoGenerico modalidadeDePagamento)
         {
             switch (modalidadeDePagamento)
             {
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente:
+                case EnumModalidadesDePagamentoGenerico.CreditoEmContaRealTime:
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupanca:
                 case EnumModalidadesDePagamentoGenerico.ChequeDeOrdemDePagamento:
+                case EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposição:
                     return EnumDeCodigoCamaraCompensacaoBancoAsa.Cc.To<int>();
                 case EnumModalidadesDePagamentoGenerico.DocCompe:
                     return EnumDeCodigoCamaraCompensacaoBancoAsa.Doc.To<int>();

@@ -347,6 +347,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoAsa.CNAB240
                 var registroBPix = BancoAsaPag240PixListaDetalhe.BuscarDetalheSegmentoBPix(
                     listaDeRegistrosDoArquivoDeRetorno,
                     registroA.LoteDeServico, registroA.NumeroSequencialDoRegistroNoLote);
+                if (registroBPix == null)
+                    return;
                 transacao.Cedente = new EntidadeBancaria
                 {
                     TipoDeInscricao = (EnumTipoDeInscricaoGenerico)registroBPix.TipoDeInscricaoDoFavorecido

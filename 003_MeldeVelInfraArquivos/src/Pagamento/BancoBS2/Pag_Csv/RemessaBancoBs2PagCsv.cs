@@ -92,10 +92,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBS2.Pag_Csv
 
                     listaDeRegistros.Add(registroDeDetalhe);
 
-                    // The header total sums ValorDoPagamento while each detail writes
-                    // ValorDoDocumento, so header and trailer totals can differ when those two
-                    // values differ.
-                    valorTotalPagamento += transacaoDePagamento.ValorDoPagamento;
+                    // The header total sums ValorDoDocumento, the same value each detail writes.
+                    valorTotalPagamento += transacaoDePagamento.ValorDoDocumento;
                 }
             }
 

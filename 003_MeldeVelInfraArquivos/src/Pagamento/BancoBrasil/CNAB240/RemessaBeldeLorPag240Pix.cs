@@ -135,7 +135,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
                 tributosGare.Contains(c.Key.FormaDePagamentoBancoPadraoConsolidado)))
             {
                 // The batch header converts the form through
-                // ConverterFormaDePagamentoTributoBanco. Only TributoGps and TributoGareSpIcms
+                // ConverterFormaDePagamentoTributoBanco. Only TributoGps and the three GARE forms
                 // map; any other form throws there and stops the file.
                 var header = ObterRegistroHeaderDoLote(
                     transacaoGrupada.Key.ModalidadeDePagamento,
@@ -1360,8 +1360,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
         }
 
         /// <summary>
-        /// Builds the W1 segment for FGTS. Without a third party, both the type field and the
-        /// identification field get the payer's type code.
+        /// Builds the W1 segment for FGTS. Without a third party, the type field gets the payer's
+        /// type code and the identification field gets the payer's CPF/CNPJ.
         /// </summary>
         private BancoBrasilPag240PixSegmentoW1 ObterComposicaoFgts(
             BancoBrasilPag240PixHeaderLote headerDoLote,
@@ -1375,7 +1375,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
                 IdentificadorDeTributo = transacaoDePagamento.IdentificadorFgts,
                 CodigoDaReceitaDoTributo = transacaoDePagamento.CodigoDaReceita,
                 TipoDeIdentificacaoDoContribuinte = ObterTipoDeInscricaoContribuinteTributos(ContaCorrente.Sacado.TipoDeInscricao).ToString(),
-                IdentificacaoDoContribuinte = ObterTipoDeInscricaoContribuinteTributos(ContaCorrente.Sacado.TipoDeInscricao).ToString(),
+                IdentificacaoDoContribuinte = ContaCorrente.Sacado.CnpjCpf?.RemoverAcentos().RemovaEspacos().RemovaSimbolos(),
                 CampoIdentificadorFgts = transacaoDePagamento.IdentificadorFgts,
             };
 
@@ -1618,6 +1618,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
             {
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente:
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupanca:
+                case EnumModalidadesDePagamentoGenerico.CreditoEmContaRealTime:
+                case EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposição:
                 case EnumModalidadesDePagamentoGenerico.ChequeDeOrdemDePagamento:
                     return EnumDeCodigoCamaraCompensacao.Cc.To<int>();
                 case EnumModalidadesDePagamentoGenerico.DocCompe:
@@ -1880,8 +1882,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
         }
 
         /// <summary>
-        /// Only TributoGps and TributoGareSpIcms map. Every other consolidated form throws with its
-        /// name in the message.
+        /// Only TributoGps and the three GARE forms map. Every other consolidated form throws with
+        /// its name in the message.
         /// </summary>
         private EnumFormaDePagamento? ConverterFormaDePagamentoTributoBanco(
             EnumFormaDePagamentoBancoPadraoConsolidado formaDePagamentoBancoPadraoConsolidado)
@@ -1891,6 +1893,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.CNAB240
                 case EnumFormaDePagamentoBancoPadraoConsolidado.TributoGps:
                     return EnumFormaDePagamento.Gps;
                 case EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpIcms:
+                case EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpDr:
+                case EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpItCmd:
                     return EnumFormaDePagamento.Gare;
                 default:
                     throw new Exception(string.Format("Forma de Pagamento {0} não convertida para forma de pagamento banco", formaDePagamentoBancoPadraoConsolidado));

@@ -76,7 +76,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork
         /// <summary>
         /// Every key here should also be in ObterOcorrencias so each return code gets both a text
         /// and a status; codes 28 to 30 are absent from both, so lookups for them find nothing.
-        /// "01" to "03" count as settled, "31" as scheduled and all others as rejected. The texts
+        /// "01" counts as settled, "31" as scheduled and all others as rejected. The texts
         /// are padded with trailing spaces, so a caller may need to trim them before display or
         /// comparison.
         /// </summary>
@@ -84,8 +84,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork
             new Dictionary<string, int>
             {
                 { "01", SituacaoDaOcorrenciaEnum.Liquidado.To<int>() },
-                { "02", SituacaoDaOcorrenciaEnum.Liquidado.To<int>() },
-                { "03", SituacaoDaOcorrenciaEnum.Liquidado.To<int>() },
+                { "02", SituacaoDaOcorrenciaEnum.Rejeitado.To<int>() },
+                { "03", SituacaoDaOcorrenciaEnum.Rejeitado.To<int>() },
                 { "04", SituacaoDaOcorrenciaEnum.Rejeitado.To<int>() },
                 { "05", SituacaoDaOcorrenciaEnum.Rejeitado.To<int>() },
                 { "06", SituacaoDaOcorrenciaEnum.Rejeitado.To<int>() },

@@ -98,7 +98,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork
                 .AdicioneLinhaFixa("101")
                 .AdicioneTagObrigatoria("20", this.ContaCorrente.SequencialDiarioDaRemessa.ToString().PadLeft(10, '0'),
                     10, "Sender's Reference")
-                .AdicioneTag("50L", this.ContaCorrente.Sacado?.Nome, 35)
+                .AdicioneTag("50L", this.ContaCorrente.Sacado?.Nome?.RemoverAcentos(), 35)
                 .AdicioneTagObrigatoria("50H", "/" + this.ContaCorrente.NumeroDaConta.NumeroDaConta, 34,
                     "Conta de débito")
                 .AdicioneLinhaFixa(":52A:BRASUS33XXX")
@@ -127,12 +127,12 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBrasil.NovaYork
                     "Instrução da conta")
                 .AdicioneTagObrigatoria("59", "/" + transacaoDePagamento.ContaFavorecido?.NumeroDaConta, 34,
                     "Conta do beneficiário")
-                .AdicioneLinhaDeContinuacao(transacaoDePagamento.Cedente?.Nome, 35);
+                .AdicioneLinhaDeContinuacao(transacaoDePagamento.Cedente?.Nome?.RemoverAcentos(), 35);
 
             enderecoDoCedente.ForEach(endereco => builderMt.AdicioneLinhaDeContinuacao(endereco, 35));
             // Observacoes takes priority, and NumeroDoDocumento is used only when Observacoes is
             // null.
-            builderMt.AdicioneTag("70", transacaoDePagamento.Observacoes?.Trim() ?? transacaoDePagamento.NumeroDoDocumento, 35);
+            builderMt.AdicioneTag("70", transacaoDePagamento.Observacoes?.Trim().RemoverAcentos() ?? transacaoDePagamento.NumeroDoDocumento, 35);
 
             return builderMt.Construa();
         }

@@ -884,7 +884,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoBtg.Cnab240
                 CodigoDeBarras = transacaoDePagamento.CodigoDeBarras.RemovaSimbolos().EmMaiusculo(),
                 NomeDaConcessionariaOuOrgao = transacaoDePagamento.Cedente.Nome.RemoverAcentos().RemovaSimbolos().EmMaiusculo(),
                 DataDoVencimento = transacaoDePagamento.DataDeVencimento.ConverteDataParaString("ddMMyyyy"),
-                ValorAPagar = transacaoDePagamento.ValorDoDocumento,
+                ValorAPagar = transacaoDePagamento.ValorDoPagamento,
                 DataDoPagamento = transacaoDePagamento.DataDePagamento.ConverteDataParaString("ddMMyyyy"),
                 NumeroDocAtribuidoPelaEmpresa = transacaoDePagamento.SeuNumero.RemovaSimbolos().EmMaiusculo()
             };

@@ -1146,7 +1146,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                 CodigoDeBarras = transacaoDePagamento.CodigoDeBarras.RemovaSimbolos().EmMaiusculo(),
                 NomeDaConcessionariaOuOrgao = transacaoDePagamento.Cedente.Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 DataDoVencimento = transacaoDePagamento.DataDeVencimento.ConverteDataParaString("ddMMyyyy"),
-                ValorAPagar = transacaoDePagamento.ValorDoDocumento,
+                ValorAPagar = transacaoDePagamento.ValorDoPagamento,
                 DataDoPagamento = transacaoDePagamento.DataDePagamento.ConverteDataParaString("ddMMyyyy"),
                 NumeroDocAtribuidoPelaEmpresa = transacaoDePagamento.SeuNumero.RemovaSimbolos().EmMaiusculo()
             };

@@ -247,8 +247,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
         }
 
         /// <summary>
-        /// Dates and amount are passed unformatted. The value to pay is the document value, not the
-        /// payment value.
+        /// Dates and amount are passed unformatted. The value to pay is the payment value, the one
+        /// the lot trailer sums.
         /// </summary>
         private ItauPag240PixSegmentoO ObterRegistroDeSegmentoO(ItauPag240PixHeaderDoLoteV30 headerDoLote, int numeroSequencialDoLote,
             TransacaoDePagamento transacaoDePagamento) => new ItauPag240PixSegmentoO
@@ -259,7 +259,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
                 CodigoDeBarras = transacaoDePagamento.CodigoDeBarras.RemovaSimbolos().EmMaiusculo(),
                 Nome = ObterNomeDoBeneficiarioFavorecido(transacaoDePagamento),
                 DataDoVencimento = transacaoDePagamento.DataDeVencimento,
-                ValorAPagar = transacaoDePagamento.ValorDoDocumento,
+                ValorAPagar = transacaoDePagamento.ValorDoPagamento,
                 DataDoPagamento = transacaoDePagamento.DataDePagamento,
                 NumeroDocAtribuidoPelaEmpresa = transacaoDePagamento.SeuNumero.RemovaSimbolos()
             };

@@ -1256,8 +1256,8 @@ public class RemessaFebrabanCnab240 : BaseGeradorDeArquivoDeRemessa
     }
 
     /// <summary>
-    /// Segment O: ValorAPagar takes ValorDoDocumento, while the lot trailer sums ValorDoPagamento
-    /// for the same payments.
+    /// Segment O: ValorAPagar takes ValorDoPagamento, the value the lot trailer sums for the same
+    /// payments.
     /// </summary>
     private Registros.Lote3.Febraban240SegmentoO
         ObterRegistroDeSegmentoO(
@@ -1275,7 +1275,7 @@ public class RemessaFebrabanCnab240 : BaseGeradorDeArquivoDeRemessa
             NomeDaConcessionariaOuOrgao =
                 transacaoDePagamento.Cedente.Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
             DataDoVencimento = transacaoDePagamento.DataDeVencimento.ConverteDataParaString("ddMMyyyy"),
-            ValorAPagar = transacaoDePagamento.ValorDoDocumento,
+            ValorAPagar = transacaoDePagamento.ValorDoPagamento,
             DataDoPagamento = transacaoDePagamento.DataDePagamento.ConverteDataParaString("ddMMyyyy"),
             NumeroDocAtribuidoPelaEmpresa =
                 transacaoDePagamento.SeuNumero.RemovaSimbolos().EmMaiusculo(),

@@ -1409,8 +1409,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
         /// <summary>
         /// TED CIP and TED STR both resolve by consolidated form: TedOutraTitularidade becomes
         /// TedOutroTitular and anything else becomes TedMesmoTitutlar. Any modality not listed
-        /// throws, including PagamentoDeTributosSemCodigoDeBarrasEFgts, which the GPS and GARE lots
-        /// use for their headers.
+        /// throws. PagamentoDeTributosSemCodigoDeBarrasEFgts, which the GPS and GARE lots use for
+        /// their headers, resolves to Gare for TributoGareSpIcms and to Gps otherwise.
         /// </summary>
         private EnumFormaDePagamento? ConverterParaLancamento(
             EnumModalidadesDePagamentoGenerico modalidadesDePagamento,
@@ -1448,6 +1448,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                     return EnumFormaDePagamento.LiquidacaoDeTitulosEmCarteiraDeCobrançaProprioBanco;
                 case EnumModalidadesDePagamentoGenerico.DarfNormal:
                     return EnumFormaDePagamento.DarfNormal;
+                case EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts:
+                    return formaDePagamentoBancoPadraoConsolidado == EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpIcms ? EnumFormaDePagamento.Gare : EnumFormaDePagamento.Gps;
                 case EnumModalidadesDePagamentoGenerico.Gps:
                 case EnumModalidadesDePagamentoGenerico.DarfSimples:
                 case EnumModalidadesDePagamentoGenerico.DareIcmsSp:

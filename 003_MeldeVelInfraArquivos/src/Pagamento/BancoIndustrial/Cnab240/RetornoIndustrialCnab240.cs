@@ -47,6 +47,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                 typeof(Industrial240HeaderDoLoteV040),
                 typeof(Industrial240HeaderDoLoteV046),
                 typeof(Industrial240HeaderDoLoteV012),
+                typeof(DdaRegistroHeaderLote),
                 typeof(Industrial240SegmentoA),
                 typeof(Industrial240SegmentoB),
                 typeof(Industrial240SegmentoC),

@@ -622,7 +622,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
                         .To<int>());
             }
 
-            return ObterTipoDeInscricao(ContaCorrente.Sacado.TipoDeInscricao).ToString();
+            return ObterTipoDeInscricaoContribuite(ContaCorrente.Sacado.TipoDeInscricao.To<int>());
         }
 
         /// <summary>
@@ -1087,14 +1087,14 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
             if (transacaoDePagamento.SeuNumero.Contains("TEC"))
             {
                 var valor = transacaoDePagamento.SeuNumero.Replace("TEC", "");
-                var quantidadeDeCaracteres = 6 - valor.Length;
+                var quantidadeDeCaracteres = Math.Max(6 - valor.Length, 0);
                 return $"{88}".PadRight(quantidadeDeCaracteres, '0') + valor;
             }
 
             if (transacaoDePagamento.SeuNumero.Contains("TPC"))
             {
                 var valor = transacaoDePagamento.SeuNumero.Replace("TPC", "");
-                var quantidadeDeCaracteres = 6 - valor.Length;
+                var quantidadeDeCaracteres = Math.Max(6 - valor.Length, 0);
                 return $"{99}".PadRight(quantidadeDeCaracteres, '0') + valor;
             }
 
@@ -1578,6 +1578,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
             switch (modalidadeDePagamento)
             {
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente:
+                case EnumModalidadesDePagamentoGenerico.CreditoEmContaRealTime:
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupanca:
                 case EnumModalidadesDePagamentoGenerico.ChequeDeOrdemDePagamento:
                 case EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposição:
@@ -1690,6 +1691,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
                 case EnumModalidadesDePagamentoGenerico.Dpvat:
                 case EnumModalidadesDePagamentoGenerico.Fgts:
                 case EnumModalidadesDePagamentoGenerico.Gnre:
+                case EnumModalidadesDePagamentoGenerico.Ipva:
                     return EnumFormaPagamentoCaixa.PagamentoDeContasETributosComCodigoDeBarras;
                 case EnumModalidadesDePagamentoGenerico.DepositoJudicialEmPoupanca:
                     return EnumFormaPagamentoCaixa.PagamentoGuiaDepositoJudicial;

@@ -460,7 +460,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
                 DataDeVencimento = registroJ.DataDeVencimento,
                 ValorDoPagamento = registroJ.ValorDoPagamento,
                 DataDePagamento = registroJ.DataDoPagamento,
-                AutenticacaoDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
+                AutenticacaoDoPagamento = registroZ != null ? registroZ.AutenticacaoDoPagamento : null,
                 ProtocoloDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null
             };
 
@@ -501,7 +501,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
                     DataDeVencimento = registroK.DataDoVencimento,
                     ValorDoPagamento = registroK.ValorDoPagamento,
                     DataDePagamento = registroK.DataDoPagamento,
-                AutenticacaoDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
+                AutenticacaoDoPagamento = registroZ != null ? registroZ.AutenticacaoDoPagamento : null,
                 ProtocoloDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null
             };
 
@@ -560,7 +560,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
                 NomeDoFavorecido = registroA.NomeDoFavorecido,
                 TipoChavePix = ObterTipoDeChavePixDoRetorno(registroB.TipoDeChavePix),
                 ChavePix = registroB.ChavePix?.Trim(),
-                AutenticacaoDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
+                AutenticacaoDoPagamento = registroZ != null ? registroZ.AutenticacaoDoPagamento : null,
                 ProtocoloDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
                 OcorrenciasDeRetorno = registroA.OcorrenciasParaRetorno.ListaDeStringsPorGroupDe(2)
             };
@@ -609,7 +609,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Caixa.CNAB240
             ValorDoDocumento = registroB.ValorDoDocumento,
             ValorDoDesconto = registroB.ValorDoDesconto,
             NomeDoFavorecido = registroA.NomeDoFavorecido,
-            AutenticacaoDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
+            AutenticacaoDoPagamento = registroZ != null ? registroZ.AutenticacaoDoPagamento : null,
             ProtocoloDoPagamento = registroZ != null ? registroZ.ProtocoloDePagamento : null,
             OcorrenciasDeRetorno = registroA.OcorrenciasParaRetorno.ListaDeStringsPorGroupDe(2)
             };

@@ -228,10 +228,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Citibank.EmeaXmlV3
                         ),
                         new XElement(_xmlns + "CdtrAcct",
                             new XElement(_xmlns + "Id",
-                                new XElement(_xmlns + "IBAN", transacaoDePagamento.ContaFavorecido.IBAN),
-                                new XElement(_xmlns + "Othr",
-                                    new XElement(_xmlns + "Id", transacaoDePagamento.ContaFavorecido.NumeroDaConta)
-                                )
+                                string.IsNullOrWhiteSpace(transacaoDePagamento.ContaFavorecido.IBAN)
+                                    ? new XElement(_xmlns + "Othr",
+                                        new XElement(_xmlns + "Id", transacaoDePagamento.ContaFavorecido.NumeroDaConta)
+                                    )
+                                    : new XElement(_xmlns + "IBAN", transacaoDePagamento.ContaFavorecido.IBAN)
                             )
                         ),
                         new XElement(_xmlns + "RmtInf",

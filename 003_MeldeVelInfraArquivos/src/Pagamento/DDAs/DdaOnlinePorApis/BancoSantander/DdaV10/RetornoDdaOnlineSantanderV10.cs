@@ -264,10 +264,15 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BancoSantander
                        DdaOnline.DdaTransacoes.Add(transacaoDDA);
                    });
 
-                    // The next query starts at the latest due date already collected, so later
-                    // requests move the window forward; slips on that boundary date come back
-                    // again and are skipped by the bar-code check.
-                    _dataInicial = DdaOnline.DdaTransacoes.Max(x => x.DataVencimento).To<DateTime>();
+                    // Once the pages of the current window run out, the next query starts at the
+                    // latest due date already collected, so later requests move the window forward;
+                    // slips on that boundary date come back again and are skipped by the bar-code
+                    // check. A window that cannot move forward ends the query.
+                    var dataMaisRecente = DdaOnline.DdaTransacoes.Max(x => x.DataVencimento).To<DateTime>();
+                    if (_paginaAtual == ValorZero && dataMaisRecente <= _dataInicial)
+                        _totalPaginado = ValorZero;
+                    if (_paginaAtual == ValorZero)
+                        _dataInicial = dataMaisRecente;
                     break;
                 case RetornoSantanderErroDdaV10 erro:
 

@@ -132,15 +132,19 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BeldeLor.DdaV1
                 case RetornoErroBbDdaV1 retornoErro:
                     {
                         // On a token error the token is renewed and the same page retried once per
-                        // error; if renewal fails the error is dropped silently.
+                        // error; if renewal fails an exception is thrown.
                         if (retornoErro.ErroToken)
                         {
+                            DdaOnline.Token = string.Empty;
+                            DdaOnline.ValidadeToken = DateTime.MinValue;
                             string erroToken = ObterEPreencherTokenSeNecessario();
                             if (string.IsNullOrEmpty(erroToken))
                             {
                                 PreencherDadosParaComunicacao();
                                 ConsultarRastreamentoDeDda();
                             }
+                            else
+                                throw new Exception($"Erro: [{erroToken}] ao obter o token para comunicação com o WebService!");
                             break;
                         }
                         if (retornoErro.Erros.Any())

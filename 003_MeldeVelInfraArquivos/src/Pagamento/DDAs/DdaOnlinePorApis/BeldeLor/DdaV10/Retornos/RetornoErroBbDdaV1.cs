@@ -36,11 +36,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.BeldeLor.DdaV1
         public string Ocorrencia { get => !string.IsNullOrEmpty(_ocorrencia?.Trim()) ? _ocorrencia : this.Error; set => _ocorrencia = value; }
 
         /// <summary>
-        /// Erros and Errors each fall back to the other when null, so either JSON key fills both
+        /// Erros and Errors each fall back to the other when null or empty, so either JSON key fills both
         /// views.
         /// </summary>
-        public List<RetornoErroBbDdaV1> Erros { get => _erros ?? this._errors; set => _erros = value; }
-        public List<RetornoErroBbDdaV1> Errors { get => _errors ?? _erros; set => _errors = value; }
+        public List<RetornoErroBbDdaV1> Erros { get => _erros?.Count > 0 || this._errors == null ? _erros : this._errors; set => _erros = value; }
+        public List<RetornoErroBbDdaV1> Errors { get => _errors?.Count > 0 || _erros == null ? _errors : _erros; set => _errors = value; }
 
         /// <summary>
         /// Never set by JSON parsing shown here; it stays false unless set in code.

@@ -67,10 +67,21 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.FitBank.DdaV14
                 PreencherDadosParaComunicacao();
             }
 
-            var json = ObterJsonCorpoApi();        
+            _paginaAtual = 0;
+            int quantidadeBoletos;
+            int quantidadeAntes;
+            do
+            {
+                quantidadeAntes = DdaOnline.DdaTransacoes.Count;
+                var json = ObterJsonCorpoApi();
 
-            var respostaDoWebService = ComunicadorWebService.ExecutarRequisicao(Method.POST, json);
-            PreencherDadosDaRespostaConsulta(respostaDoWebService);
+                var respostaDoWebService = ComunicadorWebService.ExecutarRequisicao(Method.POST, json);
+                PreencherDadosDaRespostaConsulta(respostaDoWebService);
+                quantidadeBoletos = ConverteRetornoEmRespostaConsultaOuAlteracao(respostaDoWebService)?.Boletos?.Count ?? 0;
+                _paginaAtual++;
+                // A full page that adds no new bill (the same page again) also ends the paging.
+            } while (quantidadeBoletos >= _limite && DdaOnline.DdaTransacoes.Count > quantidadeAntes);
+            _paginaAtual = 0;
 
         }
 
@@ -148,8 +159,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.DdaOnlinePorApis.FitBank.DdaV14
                 ?.FirstOrDefault(p => p.Nome == ParametroBusinessUnitId)?.Valor;
             var taxNumber = DdaOnline.Sacado?.CnpjCpf?.RemoverFormatacao();
 
-            // Dates go as dd/MM/yyyy. Only page _paginaAtual (0) of size _limite (60) is
-            // requested, so bills beyond the first 60 in the range are not fetched by this call.
+            // Dates go as dd/MM/yyyy. Page _paginaAtual of size _limite (60) is requested; the
+            // caller advances the page until a page returns fewer than _limite bills.
             var body = new SimpleJson.JsonObject
             {
                 { "method", "GetBoletosDDA" },

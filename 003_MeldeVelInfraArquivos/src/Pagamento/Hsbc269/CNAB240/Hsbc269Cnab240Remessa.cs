@@ -993,7 +993,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
                 CodigoDeReceitaDoTributo = transacaoDePagamento.CodigoDaReceita.RemovaSimbolos(),
                 TipoDeInscricaoDaEmpresa = ObterTipoDeInscricao(ContaCorrente.Sacado.TipoDeInscricao),
                 NumeroInscricaooDaEmpresa = ContaCorrente.Sacado.CnpjCpf?.RemovaSimbolos().EmMaiusculo(),
-                MesAnoCompetencia = transacaoDePagamento.DataReferencia.ConverteDataParaString("ddMMyy"),
+                MesAnoCompetencia = transacaoDePagamento.DataReferencia.ConverteDataParaString("MMyyyy"),
                 NumeroDocumentoBanco = transacaoDePagamento.NumeroDoDocumento.RemovaSimbolos(),
                 NomeDoContribuinte = ContaCorrente.Sacado.Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 ValorPrevistoINSS = transacaoDePagamento.ValorPrincipal - transacaoDePagamento.ValorOutrasEntidade,
@@ -1261,8 +1261,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
         }
 
         /// <summary>
-        /// Builds the O segment. The value field holds ValorDoDocumento, while the batch total adds
-        /// ValorDoPagamento.
+        /// Builds the O segment. The value field holds ValorDoPagamento, the same amount the batch
+        /// total adds.
         /// </summary>
         Hsbc269Cnab240DetalheSegmentoO ObterHsbc240DetalheDoSegmentoO(Hsbc269Cnab240RegistroHeaderDoLote headerDoLote, int numeroSequencialDoLote,
             TransacaoDePagamento transacaoDePagamento)
@@ -1276,7 +1276,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
                 NomeDoOrgao =
                     transacaoDePagamento.Cedente.Nome.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 DataDeVencimento = transacaoDePagamento.DataDeVencimento.ConverteDataParaString("ddMMyyyy"),
-                ValorDoPagamento = transacaoDePagamento.ValorDoDocumento,
+                ValorDoPagamento = transacaoDePagamento.ValorDoPagamento,
                 DataDePagamento = transacaoDePagamento.DataDePagamento.ConverteDataParaString("ddMMyyyy"),
                 NumeroDocumentoBanco = transacaoDePagamento.NossoNumero,
                 NumeroDocumentoCliente = transacaoDePagamento.SeuNumero,
@@ -1359,7 +1359,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
                 case EnumModalidadesDePagamentoGenerico.TituloBancarioProprioBanco:
                     return Hsbc269EmumFormaDePagamento.LiquidacaoDeTitulosEmCarteiraDeCobrançaProprioBanco;
                 case EnumModalidadesDePagamentoGenerico.Gps:
+                case EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts:
                     return Hsbc269EmumFormaDePagamento.GpsSemCodigoDeBarras;
+                case EnumModalidadesDePagamentoGenerico.PagamentoDeConcessionarias:
+                    return Hsbc269EmumFormaDePagamento.PagamentoDeContasETributosComCodigoDeBarras;
                 case EnumModalidadesDePagamentoGenerico.TributosComCodigoDeBarras:
                     return Hsbc269EmumFormaDePagamento.PagamentoDeContasETributosComCodigoDeBarras;
                 case EnumModalidadesDePagamentoGenerico.DarfNormal:

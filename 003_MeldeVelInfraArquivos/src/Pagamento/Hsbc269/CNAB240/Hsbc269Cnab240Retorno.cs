@@ -187,7 +187,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Hsbc269.CNAB240
             var empty = new string(' ', 3);
             return SeForBancoHsbcTipoRegistro(recordString)
                    && recordString.Substring(13, 1) == "B"
-                   && (recordString.Substring(14, 3) == 5.ToString() || recordString.Substring(14, 3) == empty);
+                   && (recordString.Substring(14, 3) == 5.ToString("000") || recordString.Substring(14, 3) == empty);
         }
 
         private static bool SeForSegmentoBPix(string recordString) =>

@@ -26,6 +26,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
         private const int DebitoContaCorrente = 2;
         private const int DebitoContaPoupanca = 3;
         private const int TamanhoDoCampoCodigoDeBarras = 54;
+        private bool repetindoAposRenovacaoToken;
 
         public RemessaPagamentoOnlineBradescoV10()
         {
@@ -241,7 +242,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
                 new ParametroApi
                 {
                     Nome = "dataOperacao",
-                    Valor = documentoPagamento.DataPagamento.ConverteDataParaString("dd.MM.YYYY")
+                    Valor = documentoPagamento.DataPagamento.ConverteDataParaString("dd.MM.yyyy")
                 },
             };
         }
@@ -286,8 +287,12 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
             // numeroCtrlCip in AutenticacaoPagamento, which the payment body then sends.
             foreach (var documentoPagamento in documentos)
             {
+                var protocoloAntesDaValidacao = documentoPagamento.ProtocoloPagamentoOnline;
                 ProcessarValidadorPagamento(documentoPagamento);
                 if(documentoPagamento.SituacaoPagamento == SituacaoDaOcorrenciaEnum.Rejeitado)
+                    continue;
+                // A token renewal during validation already resent this boleto under a new id.
+                if (documentoPagamento.ProtocoloPagamentoOnline != protocoloAntesDaValidacao)
                     continue;
                 var objCorpo = ObterCorpoBoleto(documentoPagamento);
                 ProcessarEnvioPagamento<RetornoSucessoRegistroBoletoBradescoV10>(documentoPagamento, objCorpo);
@@ -475,12 +480,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
 
                 case RetornoErroBradescoV10 erroRetorno:
                     // On a 401, the token is renewed once and the single document is sent again.
-                    // ErroToken is cleared before the retry, so this object cannot loop. A retry
-                    // that gets 401 again builds a fresh error object with ErroToken set, so it
-                    // will renew and resend once more.
-                    if (erroRetorno.ErroToken)
+                    // A retry that gets 401 again is recorded as an error.
+                    if (erroRetorno.ErroToken && !repetindoAposRenovacaoToken)
                     {
                         erroRetorno.ErroToken = false;
+                        PagamentoOnline.Token = string.Empty;
                         var erroToken = ObterErroToken(documentoPagamento);
                         if (!string.IsNullOrEmpty(erroToken))
                         {
@@ -492,7 +496,15 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
                             // The retry calls RegistrarRequisicao, which builds the body again.
                             // Arrecadação and boleto bodies receive a new transaction id, so the
                             // retried document is sent under a different id.
-                            RegistrarRequisicao(listaDocsPagamento);
+                            repetindoAposRenovacaoToken = true;
+                            try
+                            {
+                                RegistrarRequisicao(listaDocsPagamento);
+                            }
+                            finally
+                            {
+                                repetindoAposRenovacaoToken = false;
+                            }
                         }
                     }
                     else
@@ -520,9 +532,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
                 case RetornoErroBradescoV10 erroRetorno:
                     // Same one-shot token renewal as in registration, but for a status query. The
                     // document is queried again with a fresh token.
-                    if (erroRetorno.ErroToken)
+                    if (erroRetorno.ErroToken && !repetindoAposRenovacaoToken)
                     {
                         erroRetorno.ErroToken = false;
+                        PagamentoOnline.Token = string.Empty;
                         var erroToken = ObterErroToken(documentoPagamento);
                         if (!string.IsNullOrEmpty(erroToken))
                         {
@@ -531,7 +544,15 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
                         else
                         {
                             var listaDocsPagamento = new List<DocumentoPagamento> { documentoPagamento };
-                            ConsultarRequisicao(listaDocsPagamento);
+                            repetindoAposRenovacaoToken = true;
+                            try
+                            {
+                                ConsultarRequisicao(listaDocsPagamento);
+                            }
+                            finally
+                            {
+                                repetindoAposRenovacaoToken = false;
+                            }
                         }
                     }
                     else
@@ -736,7 +757,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.Pagament
             var jsonObject = new JsonObject
             {
                 {"tipoEntrada", 1},
-                {"dadosEntrada", documentoPagamento.CodigoDeBarras.PadLeft(TamanhoDoCampoCodigoDeBarras, '0') },
+                {"dadosEntrada", documentoPagamento.CodigoDeBarras.RemovaSimbolos().RemovaEspacos().PadLeft(TamanhoDoCampoCodigoDeBarras, '0') },
                 {"bancoTitulo", documentoPagamento.ContaSacado.CodigoDoBanco},
                 {"agenciaDeb", documentoPagamento.ContaSacado.NumeroDaAgencia},
                 {"contaDeb", documentoPagamento.ContaSacado.NumeroDaConta}

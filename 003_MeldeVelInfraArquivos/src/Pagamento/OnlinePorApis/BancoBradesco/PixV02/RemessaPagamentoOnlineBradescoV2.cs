@@ -18,6 +18,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.PixV02
     /// </summary>
     public class RemessaPagamentoOnlineBradescoV2 : BasePagamentoOnline, IVisualizacaoDeJsonPagamento
     {
+        private bool repetindoAposRenovacaoToken;
+
         public RemessaPagamentoOnlineBradescoV2()
         {
             ComunicadorWebService = new MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApisBancoBradesco.PixV02.PagamentoOnlineBradescoComunicadorV2();
@@ -192,26 +194,36 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBradesco.PixV02
                     // A 401 is treated as an expired token: the flag is cleared, the token is
                     // renewed and the same request is repeated once for this document. If renewal
                     // fails, the error is recorded instead of retrying.
-                    if (rejeicao.ErroToken)
+                    if (rejeicao.ErroToken && !repetindoAposRenovacaoToken)
                     {
                         // Clearing the flag means this rejection object is not read as a token
                         // error again.
                         rejeicao.ErroToken = false;
-                        // Renewal is skipped while the stored token is still within its validity,
-                        // so a token rejected early is reused as it is.
+                        // The stored validity is cleared so a token rejected early is renewed.
+                        this.PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         string erroToken = ObterErroToken(documentoPagamento);
 
-                        if (!string.IsNullOrEmpty(erroToken))
+                        if (string.IsNullOrEmpty(erroToken)) PreencherDadosParaComunicacao();
+
+                        repetindoAposRenovacaoToken = true;
+                        try
                         {
-                            documentoPagamento.ErrosPagamento.Add("Erro: [" + erroToken + "] ao realizar requisição do workspace da empresa [" + documentoPagamento.Cendente.Nome + "]");
+                            if (!string.IsNullOrEmpty(erroToken))
+                            {
+                                documentoPagamento.ErrosPagamento.Add("Erro: [" + erroToken + "] ao realizar requisição do workspace da empresa [" + documentoPagamento.Cendente.Nome + "]");
+                            }
+                            else if (ehConsulta)
+                            {
+                                ConsultarRequisicao(new List<DocumentoPagamento>() { documentoPagamento });
+                            }
+                            else
+                            {
+                                RegistrarRequisicao(new List<DocumentoPagamento>() { documentoPagamento });
+                            }
                         }
-                        else if (ehConsulta)
+                        finally
                         {
-                            ConsultarRequisicao(new List<DocumentoPagamento>() { documentoPagamento });
-                        }
-                        else
-                        {
-                            RegistrarRequisicao(new List<DocumentoPagamento>() { documentoPagamento });
+                            repetindoAposRenovacaoToken = false;
                         }
                     }
                     else

@@ -75,8 +75,6 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBtg.V14
                         EnviarLotePagamentoQrCodePix(docPagamento);
                         EnviarLoteBoletos(docPagamento);
                         EnviarLoteDarfNormal(docPagamento);
-
-                        return docPagamento;
                     }
 
                     return docsPagamento;
@@ -673,7 +671,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoBtg.V14
 
                 if (ehConsulta)
                 {
-                    ConsultarPagamento(documentoPagamento);
+                    if (ProcessoWebService == EnumTipoProcessoWebService.RegistroPagamento ||
+                        ProcessoWebService == EnumTipoProcessoWebService.RegistroPixPagamento)
+                        ConsultarBlocoDePagamento(documentoPagamento);
+                    else
+                        ConsultarPagamento(documentoPagamento);
                 }
                 else
                     EnviarPagamento(objCorpo, documentoPagamento);

@@ -26,6 +26,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
         private const int TamanhoMaximoDaContaTed = 20;
         private const int TamanhoMaximoDaContaWorkspace = 12;
         private const int TamanhoMaximoDaContaPix = 20;
+        private bool _reenviandoAposRenovarToken;
 
         public RemessaPagamentoOnlineSantanderV1()
         {
@@ -127,8 +128,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     #endregion
                     #region Consultando Pagamentos Realizados no Santander
                     // Pix (transfer and QR code) and TED queries skip documents already Liquidado
-                    // or without a protocol. Boleto, barcode and tax queries do not filter, so
-                    // they also query settled documents and documents with an empty protocol.
+                    // or without a protocol. Boleto, barcode and tax queries skip documents without
+                    // a protocol, but also query settled documents.
                     ConsultaTransferenciasPix(docsConsulta);
                     ConsultaPagamentoQrCodePix(docsConsulta);
                     ConsultaPagamentoBoletos(docsConsulta);
@@ -150,7 +151,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
             var tipoPagamentoGare = new List<EnumTipoPagamentoOnline>() { EnumTipoPagamentoOnline.PagamentoTributoSemCodigoDeBarras };
             var tiposDeTributosPermitido = new List<EnumFormaDePagamentoBancoPadraoConsolidado>() { EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpDr, EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpIcms, EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpItCmd };
             //Tributos GARE utiliza a mesma consulta da GPS
-            var documentosGare = docsConsulta.Where(c => tipoPagamentoGare.Contains(c.TipoPagamento) && tiposDeTributosPermitido.Contains(c.FormaDePagamentoBanco)).ToList();
+            var documentosGare = docsConsulta.Where(c => tipoPagamentoGare.Contains(c.TipoPagamento) && tiposDeTributosPermitido.Contains(c.FormaDePagamentoBanco) && !string.IsNullOrEmpty(c.ProtocoloPagamentoOnline)).ToList();
             if (!documentosGare.Any()) return;
             
             foreach (var documento in documentosGare)
@@ -624,7 +625,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
         private void ConsultaPagamentoGps(List<DocumentoPagamento> docsConsulta)
         {
             var tipoPagamentoGps = new List<EnumTipoPagamentoOnline> { EnumTipoPagamentoOnline.PagamentoTributoSemCodigoDeBarras };
-            var documentosGps = docsConsulta.Where(c => tipoPagamentoGps.Contains(c.TipoPagamento) && c.FormaDePagamentoBanco == EnumFormaDePagamentoBancoPadraoConsolidado.TributoGps).ToList();
+            var documentosGps = docsConsulta.Where(c => tipoPagamentoGps.Contains(c.TipoPagamento) && c.FormaDePagamentoBanco == EnumFormaDePagamentoBancoPadraoConsolidado.TributoGps && !string.IsNullOrEmpty(c.ProtocoloPagamentoOnline)).ToList();
             if (!documentosGps.Any()) return;
 
             foreach (var documento in documentosGps)
@@ -639,7 +640,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
         private void ConsultaPagamentoDarfNormal(List<DocumentoPagamento> docsConsulta)
         {
             var tipoPagamentoGuiasCodigoDeBarras = new List<EnumTipoPagamentoOnline> { EnumTipoPagamentoOnline.PagamentoTributoSemCodigoDeBarras };
-            var documentosTributo = docsConsulta.Where(c => tipoPagamentoGuiasCodigoDeBarras.Contains(c.TipoPagamento) && c.FormaDePagamentoBanco == EnumFormaDePagamentoBancoPadraoConsolidado.TributoDarfNormal).ToList();
+            var documentosTributo = docsConsulta.Where(c => tipoPagamentoGuiasCodigoDeBarras.Contains(c.TipoPagamento) && c.FormaDePagamentoBanco == EnumFormaDePagamentoBancoPadraoConsolidado.TributoDarfNormal && !string.IsNullOrEmpty(c.ProtocoloPagamentoOnline)).ToList();
             if (!documentosTributo.Any()) return;
             foreach (var documento in documentosTributo)
             {
@@ -664,7 +665,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
         private void ConsultaPagamentoGuiasComCodigoDeBarras(List<DocumentoPagamento> docsConsulta)
         {
             var tipoPagamentoGuiasCodigoDeBarras = new List<EnumTipoPagamentoOnline> { EnumTipoPagamentoOnline.PagamentoArrecadacao };
-            var documentosGuias = docsConsulta.Where(c => tipoPagamentoGuiasCodigoDeBarras.Contains(c.TipoPagamento)).ToList();
+            var documentosGuias = docsConsulta.Where(c => tipoPagamentoGuiasCodigoDeBarras.Contains(c.TipoPagamento) && !string.IsNullOrEmpty(c.ProtocoloPagamentoOnline)).ToList();
 
             if (!documentosGuias.Any()) return;
             
@@ -710,7 +711,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
         private void ConsultaPagamentoBoletos(List<DocumentoPagamento> docsConsulta)
         {
             var tipoPagamentoBoletos = new List<EnumTipoPagamentoOnline> { EnumTipoPagamentoOnline.PagamentoBoleto };
-            var documentosBoleto = docsConsulta.Where(c => tipoPagamentoBoletos.Contains(c.TipoPagamento)).ToList();
+            var documentosBoleto = docsConsulta.Where(c => tipoPagamentoBoletos.Contains(c.TipoPagamento) && !string.IsNullOrEmpty(c.ProtocoloPagamentoOnline)).ToList();
             if (!documentosBoleto.Any()) return;
             foreach (var documento in documentosBoleto)
             {
@@ -811,17 +812,25 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     PreencherDadosSucessoConsultaTransferenciaTed(retornoTed, documentoPagamento);
                     break;
                 case RetornoSantanderErroV10 erroV10:
-                    if (erroV10.ErroToken) //reenviar
+                    if (erroV10.ErroToken && !_reenviandoAposRenovarToken) //reenviar
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var retornoToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(retornoToken))
                         {
                             PreencherDadosParaComunicacao();
-                            // Repeats the same query after a new token and handles the new
-                            // response recursively. This does not end while the API keeps
-                            // returning 401 and the cached token is still valid.
-                            resposta = ConsultaPagamento<T>(urlComplemento, documentoPagamento);
-                            PrenecherDadosRespostaConsulta<T>(resposta, urlComplemento, documentoPagamento);
+                            // Repeats the same query once after a new token and handles the new
+                            // response. A second 401 is recorded as an error.
+                            _reenviandoAposRenovarToken = true;
+                            try
+                            {
+                                resposta = ConsultaPagamento<T>(urlComplemento, documentoPagamento);
+                                PrenecherDadosRespostaConsulta<T>(resposta, urlComplemento, documentoPagamento);
+                            }
+                            finally
+                            {
+                                _reenviandoAposRenovarToken = false;
+                            }
                         }
                         else
                         {
@@ -1056,16 +1065,25 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     PreencherDadosSucessoTed(retornoSucessoTed, documentoPagamento);
                     break;
                 case RetornoSantanderErroV10 erroLiberacaoPagamento:
-                    if (erroLiberacaoPagamento.ErroToken) //reenviará após receber novo token
+                    if (erroLiberacaoPagamento.ErroToken && !_reenviandoAposRenovarToken) //reenviará após receber novo token
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var retornoToken = ObterEPreencherTokenSeNecessario();
                         
                         if (string.IsNullOrEmpty(retornoToken))
                         {
                             PreencherDadosParaComunicacao();
-                            // Repeats the same authorization after a new token. There is no limit
-                            // on retries while the 401 continues.
-                            EnviarLiberacaoPagamento<T>(objCorpo, documentoPagamento, urlComplemento);
+                            // Repeats the same authorization once after a new token. A second 401
+                            // is recorded as an error.
+                            _reenviandoAposRenovarToken = true;
+                            try
+                            {
+                                EnviarLiberacaoPagamento<T>(objCorpo, documentoPagamento, urlComplemento);
+                            }
+                            finally
+                            {
+                                _reenviandoAposRenovarToken = false;
+                            }
                         }
                         else
                         {
@@ -1187,15 +1205,24 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     PreencherDadosDaRespostaTed(documentoPagamento, transferenciaTedSantander);
                     break;
                 case RetornoSantanderErroV10 erroRemessa:
-                    if (erroRemessa.ErroToken) //reenviará após receber novo token
+                    if (erroRemessa.ErroToken && !_reenviandoAposRenovarToken) //reenviará após receber novo token
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var retornoToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(retornoToken))
                         {
                             PreencherDadosParaComunicacao();
-                            // Resends the same body, including the same "id", after the token is
-                            // renewed.
-                            EnviarPagamentos<T>(objCorpo, documentoPagamento, complementoUrl);
+                            // Resends the same body, including the same "id", once after the token
+                            // is renewed.
+                            _reenviandoAposRenovarToken = true;
+                            try
+                            {
+                                EnviarPagamentos<T>(objCorpo, documentoPagamento, complementoUrl);
+                            }
+                            finally
+                            {
+                                _reenviandoAposRenovarToken = false;
+                            }
                         }
                         else
                         {
@@ -1233,8 +1260,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                 ["status"] = statusLiberado,
                 ["debitAccount"] = new
                 {
-                    branch = documentoTributoSemCodigoDeBarras.ContaCedente.NumeroDaAgencia?.RemovaSimbolos().MaxLength(4),
-                    number = documentoTributoSemCodigoDeBarras.ContaCedente.NumeroDaConta?.RemovaSimbolos().MaxLength(TamanhoMaximoDaContaWorkspace)
+                    branch = documentoTributoSemCodigoDeBarras.ContaSacado.NumeroDaAgencia?.RemovaSimbolos().MaxLength(4),
+                    number = documentoTributoSemCodigoDeBarras.ContaSacado.NumeroDaConta?.RemovaSimbolos().MaxLength(TamanhoMaximoDaContaWorkspace)
                 }
             };
 

@@ -15,6 +15,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
 {
     public class RemessaPagamentoOnlineSicoobV30 : BasePagamentoOnline, IVisualizacaoDeJsonPagamento
     {
+        private bool reenvioAposErroTokenEmAndamento;
+
         public RemessaPagamentoOnlineSicoobV30()
         {
             ComunicadorWebService = new PagamentoOnlineSicoobComunicadorV30();
@@ -244,8 +246,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
 
                     // If the key lookup returned no endToEndId (an error reply, or a token failure
                     // handled there), the transfer is not sent. The errors are already on the
-                    // document.
-                    if (string.IsNullOrEmpty(documentoPagamento.ProtocoloPagamentoOnline))
+                    // document. When a resend after a token error already sent the transfer, the
+                    // stored body is no longer the lookup body and the transfer is not sent again.
+                    if (string.IsNullOrEmpty(documentoPagamento.ProtocoloPagamentoOnline) || documentoPagamento.JsonEnviadoNaApi != objCorpo.ToString())
                         continue;
                 }
 
@@ -462,7 +465,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
                 // payment type, so a Pix document goes back through EnviarLotePix and starts again
                 // at the key lookup step if it still has no protocol.
                 case RetornoErroSicoob retornoRejeicao:
-                    if (retornoRejeicao.ErroToken)
+                    if (retornoRejeicao.ErroToken && !reenvioAposErroTokenEmAndamento)
                     {
                         // ErroToken is reset before the resend, so this same reply object is not
                         // read as a token error a second time.
@@ -478,7 +481,15 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
                         }
 
                         var docsPagamento = new List<DocumentoPagamento>() { documentoPagamento };
-                        RegistrarRequisicao(docsPagamento);
+                        reenvioAposErroTokenEmAndamento = true;
+                        try
+                        {
+                            RegistrarRequisicao(docsPagamento);
+                        }
+                        finally
+                        {
+                            reenvioAposErroTokenEmAndamento = false;
+                        }
                         break;
                     }
 
@@ -506,7 +517,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
                 // the query again instead of the payment, using ConsultarRequisicao with a list of
                 // just this document.
                 case RetornoErroSicoob retornoRejeicao:
-                    if (retornoRejeicao.ErroToken)
+                    if (retornoRejeicao.ErroToken && !reenvioAposErroTokenEmAndamento)
                     {
                         retornoRejeicao.ErroToken = false;
                         PagamentoOnline.Token = string.Empty;
@@ -518,7 +529,15 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSicoob.V30
                         }
 
                         var docsPagamento = new List<DocumentoPagamento>() { documentoPagamento };
-                        ConsultarRequisicao(docsPagamento);
+                        reenvioAposErroTokenEmAndamento = true;
+                        try
+                        {
+                            ConsultarRequisicao(docsPagamento);
+                        }
+                        finally
+                        {
+                            reenvioAposErroTokenEmAndamento = false;
+                        }
                         break;
                     }
 

@@ -1427,11 +1427,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
             {
                 case 200:
                 case 201:
-                    // Strips wrapping quotes, literal "\n" sequences and every backslash before
-                    // deserializing, so a body sent as a quoted JSON string parses as an object.
-                    // The same removal also drops backslashes that belong to values inside a plain
-                    // JSON body.
-                    var retornoJson = retornoDoResponse.Content.TrimStart('"').TrimEnd('"').Replace(@"\n", "").Replace(@"\", "");
+                    // A body sent as a quoted JSON string is unescaped before deserializing, so it
+                    // parses as an object; any other body is kept as it is.
+                    var retornoJson = LimparConteudo(retornoDoResponse.Content);
                     var descriptografarJson = JsonConvert.DeserializeObject<T>(retornoJson);
                     return descriptografarJson;
                 case 400:
@@ -1439,7 +1437,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     var objRetornoErro400 = new RetornoSantanderErroV10();
                     if (!string.IsNullOrEmpty(retornoDoResponse.Content) && retornoDoResponse.Content.Contains("{"))
                     {
-                        var retornoJsonErro = retornoDoResponse.Content.TrimStart('"').TrimEnd('"').Replace(@"\n", "").Replace(@"\", "");
+                        var retornoJsonErro = LimparConteudo(retornoDoResponse.Content);
                         objRetornoErro400 = JsonConvert.DeserializeObject<RetornoSantanderErroV10>(retornoJsonErro);
                         objRetornoErro400.JsonRetorno = retornoJsonErro;
                     }
@@ -1458,7 +1456,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     var objRetornoErro401 = new RetornoSantanderErroV10();
                     if (!string.IsNullOrEmpty(retornoDoResponse.Content) && retornoDoResponse.Content.Contains("{"))
                     {
-                        var retornoJsonErro = retornoDoResponse.Content.TrimStart('"').TrimEnd('"').Replace(@"\n", "").Replace(@"\", "");
+                        var retornoJsonErro = LimparConteudo(retornoDoResponse.Content);
                         objRetornoErro401 = JsonConvert.DeserializeObject<RetornoSantanderErroV10>(retornoJsonErro);
                         objRetornoErro401.JsonRetorno = retornoJsonErro;
                     }
@@ -1478,7 +1476,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     var objRetorno = new RetornoSantanderErroV10();
                     if (!string.IsNullOrEmpty(retornoDoResponse.Content) && retornoDoResponse.Content.Contains("{"))
                     {
-                        var retornoJsonErro = retornoDoResponse.Content.TrimStart('"').TrimEnd('"').Replace(@"\n", "").Replace(@"\", "");
+                        var retornoJsonErro = LimparConteudo(retornoDoResponse.Content);
                         objRetorno = JsonConvert.DeserializeObject<RetornoSantanderErroV10>(retornoJsonErro);
                         objRetorno.JsonRetorno = retornoJsonErro;
                     }
@@ -1495,6 +1493,16 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoSantander.V10
                     if (string.IsNullOrEmpty(objRetorno._message)) objRetorno._message = retornoDoResponse.ErrorMessage ?? retornoDoResponse.StatusDescription;
                     return objRetorno;
             }
+        }
+
+        private static string LimparConteudo(string conteudo)
+        {
+            var texto = conteudo ?? string.Empty;
+            var aparado = texto.Trim();
+            if (aparado.Length > 1 && aparado.StartsWith("\"") && aparado.EndsWith("\""))
+                return JsonConvert.DeserializeObject<string>(aparado) ?? string.Empty;
+
+            return texto;
         }
 
         private void PreencherDadosParaComunicacao()

@@ -727,8 +727,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.PagBbV12
         private object ConverterRetornoEmResposta<T>(object retorno)
         {
             var resposta = (IRestResponse)retorno;
-            // Surrounding quotes, escaped line breaks and backslashes are removed before parsing.
-            // This lets a body returned as an escaped JSON string be read as JSON.
+            // A body returned as an escaped JSON string is unescaped before parsing.
+            // This lets it be read as JSON; any other body is kept as it is.
             var retornoWebService = LimparConteudo(resposta.Content);
 
             switch ((int)resposta.StatusCode)
@@ -773,7 +773,12 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.PagBbV12
 
         private string LimparConteudo(string conteudo)
         {
-            return (conteudo ?? string.Empty).TrimStart('\"').TrimEnd('\"').Replace("\\n", "").Replace("\\", "");
+            var texto = conteudo ?? string.Empty;
+            var aparado = texto.Trim();
+            if (aparado.Length > 1 && aparado.StartsWith("\"") && aparado.EndsWith("\""))
+                return JsonConvert.DeserializeObject<string>(aparado) ?? string.Empty;
+
+            return texto;
         }
 
         private void PreencherDadosParaComunicacao()

@@ -32,6 +32,7 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
     private const int LimiteDeBoletosPorRequisicao = 150;
     private const int LimiteDeTributosSemCodigoDeBarrasPorRequisicao = 100;
     private readonly TabelaOcorrenciasPagamentoOnlineBbV10 _tabelaOcorrenciaPagamento;
+    private bool _repetindoAposRenovarToken;
 
     public RemessaPagamentoOnlineBbV1()
     {
@@ -249,7 +250,7 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
             lancamento.Add("numeroDocumentoDebito", documentoGps.ChaveDoBoleto);
             lancamento.Add("codigoSeuDocumento", documentoGps.SeuNumero);
             lancamento.Add("codigoReceitaTributoGuiaPrevidenciaSocial", documentoGps.CodigoDaReceita.RemovaSimbolos());
-            lancamento.Add("mesAnoCompetenciaGuiaPrevidenciaSocialo", ObterDataFormatada(documentoGps.DataReferencia, "MMyyyy"));
+            lancamento.Add("mesAnoCompetenciaGuiaPrevidenciaSocial", ObterDataFormatada(documentoGps.DataReferencia, "MMyyyy"));
             lancamento.Add("codigoTipoContribuinteGuiaPrevidenciaSocial", ObterTipoInscricaoContribuinte(documentoGps));
             lancamento.Add("numeroIdentificacaoContribuinteGuiaPrevidenciaSocial", ObterInscricaoContribuite(documentoGps));
             lancamento.Add("codigoIdentificadorTributoGuiaPrevidenciaSocial", documentoGps.FormaDePagamentoBanco.To<int>());
@@ -338,7 +339,7 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
             lancamento.Add("codigoIdentificadorTributo", documentoArrecadacao.FormaDePagamentoBanco.To<int>());
             lancamento.Add("dataApuracao", ObterDataFormatada(documentoArrecadacao.DataReferencia));
             lancamento.Add("numeroReferencia", documentoArrecadacao.ChaveDoBoleto);
-            lancamento.Add("valorPrincipal", documentoArrecadacao.ValorPagamento.FormatarValorEmFormatoCulturaEnUsComDecimais(2));
+            lancamento.Add("valorPrincipal", (documentoArrecadacao.ValorPagamento - documentoArrecadacao.ValorDeMulta - documentoArrecadacao.ValorDeJuros).FormatarValorEmFormatoCulturaEnUsComDecimais(2));
             lancamento.Add("valorMulta", documentoArrecadacao.ValorDeMulta.FormatarValorEmFormatoCulturaEnUsComDecimais(2));
             lancamento.Add("valorJuroEncargo", documentoArrecadacao.ValorDeJuros.FormatarValorEmFormatoCulturaEnUsComDecimais(2));
             lancamento.Add("dataVencimento", ObterDataFormatada(documentoArrecadacao.DataVencimento));
@@ -549,11 +550,11 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
         foreach (var documentoTitulo in documentosBoleto)
         {
             var lancamento = new JsonObject();
-            lancamento.Add("numeroDocumentoDebito", documentoTitulo.SeuNumero);
+            lancamento.Add("numeroDocumentoDebito", documentoTitulo.ChaveDoBoleto);
             lancamento.Add("numeroCodigoBarras", documentoTitulo.CodigoDeBarras);
             lancamento.Add("dataPagamento", ObterDataFormatada(documentoTitulo.DataPagamento));
             lancamento.Add("valorPagamento", documentoTitulo.ValorPagamento.FormatarValorEmFormatoCulturaEnUsComDecimais(2));
-            lancamento.Add("codigoSeuDocumento", documentoTitulo.ChaveDoBoleto);
+            lancamento.Add("codigoSeuDocumento", documentoTitulo.SeuNumero);
             lancamento.Add("codigoNossoDocumento", documentoTitulo.NossoNumero.RemovaSimbolos());
             lancamento.Add("valorNominal", ObterValorNominal(documentoTitulo));
             lancamento.Add("valorDesconto", documentoTitulo.ValorDesconto.FormatarValorEmFormatoCulturaEnUsComDecimais(2));
@@ -686,15 +687,24 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
                     PreencherDadosConsultaGru(sucessoConsultaGru, documentoPagamento);
                     break;
                 case RetornoErroSisPagBbV10 erro:
-                    if (erro.ErroToken)
+                    if (erro.ErroToken && !_repetindoAposRenovarToken)
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var mensagemToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(mensagemToken))
                         {
                             PreencherDadosParaComunicacao();
-                            resposta = ConsultaPagamento<T>(urlComplemento);
-                            PrenecherDadosRespostaConsulta<T>(resposta, urlComplemento, documentoPagamento);
+                            _repetindoAposRenovarToken = true;
+                            try
+                            {
+                                resposta = ConsultaPagamento<T>(urlComplemento);
+                                PrenecherDadosRespostaConsulta<T>(resposta, urlComplemento, documentoPagamento);
+                            }
+                            finally
+                            {
+                                _repetindoAposRenovarToken = false;
+                            }
                         }
                         else if (erro.Erros.Any())
                         {
@@ -1207,14 +1217,23 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
             case RetornoSucessoPagBbLiberarPagamento:
                 return;
             case RetornoErroSisPagBbV10 erro:
-                if (erro.ErroToken)
+                if (erro.ErroToken && !_repetindoAposRenovarToken)
                 {
+                    PagamentoOnline.ValidadeToken = DateTime.MinValue;
                     var mensagemToken = ObterEPreencherTokenSeNecessario();
 
                     if (string.IsNullOrEmpty(mensagemToken))
                     {
                         PreencherDadosParaComunicacao();
-                        EnviarLiberacaoPagamento<T>(objCorpo, urlComplemento, documentosPagamento);
+                        _repetindoAposRenovarToken = true;
+                        try
+                        {
+                            EnviarLiberacaoPagamento<T>(objCorpo, urlComplemento, documentosPagamento);
+                        }
+                        finally
+                        {
+                            _repetindoAposRenovarToken = false;
+                        }
                     }
                     else
                     {
@@ -1265,14 +1284,23 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
                     PreencherDadosDaRespostaCancelamento(documentoPagamentos, sucessoCancelamento);
                     break;
                 case RetornoErroSisPagBbV10 erro:
-                    if (erro.ErroToken)
+                    if (erro.ErroToken && !_repetindoAposRenovarToken)
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var mensagemToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(mensagemToken))
                         {
                             PreencherDadosParaComunicacao();
-                            EnviarCancelamento<T>(objCorpo, documentoPagamentos, complementoUrl);
+                            _repetindoAposRenovarToken = true;
+                            try
+                            {
+                                EnviarCancelamento<T>(objCorpo, documentoPagamentos, complementoUrl);
+                            }
+                            finally
+                            {
+                                _repetindoAposRenovarToken = false;
+                            }
                         }
                         else
                         {
@@ -1382,14 +1410,23 @@ public class RemessaPagamentoOnlineBbV1 : BasePagamentoOnline, IVisualizacaoDeJs
                     // A 401 triggers a new token and resends the same body only when the token
                     // came back without error. Otherwise the token message becomes each document's
                     // error.
-                    if (erro.ErroToken)
+                    if (erro.ErroToken && !_repetindoAposRenovarToken)
                     {
+                        PagamentoOnline.ValidadeToken = DateTime.MinValue;
                         var mensagemToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(mensagemToken))
                         {
                             PreencherDadosParaComunicacao();
-                            EnviarPagamentos<T>(objCorpo, documentoPagamentos, complementoUrl);
+                            _repetindoAposRenovarToken = true;
+                            try
+                            {
+                                EnviarPagamentos<T>(objCorpo, documentoPagamentos, complementoUrl);
+                            }
+                            finally
+                            {
+                                _repetindoAposRenovarToken = false;
+                            }
                         }
                         else
                         {

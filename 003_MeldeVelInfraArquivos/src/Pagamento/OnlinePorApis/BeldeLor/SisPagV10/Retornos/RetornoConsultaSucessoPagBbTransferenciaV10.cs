@@ -17,7 +17,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.SisPagV10.Ret
 
         /// <summary>
         /// listaPix is not initialised. If listaPagamentos ends up empty and listaPix is absent,
-        /// reading listaPagamentos returns null even though the constructor assigned a list.
+        /// reading listaPagamentos returns the stored list.
         /// </summary>
         public RetornoConsultaSucessoPagBbTransferenciaV10()
         {
@@ -52,15 +52,16 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BeldeLor.SisPagV10.Ret
         public string quantidadeOcorrenciaPix { get; set; }
 
         /// <summary>
-        /// If the stored list is null or empty, listaPix is returned instead. For example, when
-        /// listaPagamentos is [] and listaPix holds 2 items, the getter yields those 2 items.
+        /// If the stored list is null or empty and listaPix is present, listaPix is returned
+        /// instead. For example, when listaPagamentos is [] and listaPix holds 2 items, the getter
+        /// yields those 2 items.
         /// Callers that add to the returned list may therefore be modifying listaPix.
         /// </summary>
         public List<PagamentoTransferencia> listaPagamentos
         {
             get => _listPagamentos != null && _listPagamentos.Any()
                 ? _listPagamentos
-                : listaPix;
+                : listaPix ?? _listPagamentos;
             set => _listPagamentos = value;
         }
 

@@ -46,8 +46,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis
             EnumTipoProcessoWebService processoWebService)
         {
             // Each document must really be a DocumentoPagamento or the cast throws. The documents
-            // are appended rather than replacing earlier ones, so repeated calls on the same
-            // instance resend earlier documents.
+            // replace earlier ones, so repeated calls on the same instance send only the
+            // current batch.
+            DocumentosPagamento.Clear();
             documentosCobranca.ForEach(f => DocumentosPagamento.Add((DocumentoPagamento)f));
 
             var registradorTemporario = ObtenhaRegistradorDePagamento();

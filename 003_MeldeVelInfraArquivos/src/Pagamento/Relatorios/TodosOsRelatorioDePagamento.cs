@@ -27,7 +27,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Relatorios
         {
             string nomeDoRelatorio = "RelatorioPagamento";
 
-            Stream stream = ObterStreamFormatoRelatorio(nomeDoRelatorio);
+            using Stream stream = ObterStreamFormatoRelatorio(nomeDoRelatorio);
             var memory = new MemoryStream();
 
             // Ordenando o cliente por nome e codigo

@@ -528,9 +528,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos
 
         private decimal ObterTotalJurosMora()
         {
-            // The interest/penalty total sums ValorDaMulta, while the boleto detail's
-            // JurosMoraMulta field takes ValorDaMora.
-            return ContaCorrente.ListaDePagamentos.Sum(c => c.ValorDaMulta);
+            // The interest/penalty total sums ValorDaMora, the same value the boleto detail's
+            // JurosMoraMulta field takes.
+            return ContaCorrente.ListaDePagamentos.Sum(c => c.ValorDaMora);
         }
 
         private decimal ObterTotalAbatimento()

@@ -67,11 +67,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos
         }
 
         /// <summary>
-        /// Order matters. SeForRetornoConfirmacaoRejeicao does not look at the PIX marker at
-        /// columns 76-78. A PIX "C" record whose columns 142-145 are blank or all zeros is
-        /// therefore typed as the non-PIX confirmation. Only PIX "C" records with a non-zero value
-        /// there reach the PIX branch. A "K11" record with '1' at column 89 is caught as DDA before
-        /// any of these checks.
+        /// Order matters. SeForRetornoConfirmacaoRejeicao skips records with the PIX marker at
+        /// columns 76-78, so every PIX "C" or "A" record reaches the PIX branch. A "K11" record
+        /// with '1' at column 89 is caught as DDA before any of these checks.
         /// </summary>
         private bool ValidaDetalhes(string recordString, out Type type1)
         {
@@ -120,6 +118,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos
             // false.
             if (!recordString.StartsWith("1")) return false;
             if (!recordString.Substring(107, 1).Equals("C") && !recordString.Substring(107, 1).Equals("A")) return false;
+            if (recordString.Substring(76, 3).Equals("PIX")) return false;
 
             // The second test covers zero-filled values, which are not whitespace. Trimming both
             // '0' and ' ' from "00 0" leaves an empty string.
@@ -128,13 +127,12 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos
         }
 
         /// <summary>
-        /// Accepts only "C", not "A". A PIX "A" record with a non-zero value at columns 142-145
-        /// matches no detail type and aborts the file.
+        /// Accepts "C" and "A", whatever the value at columns 142-145.
         /// </summary>
         private bool SeForRetornoConfirmacaoRejeicaoPix(string recordString)
         {
             return recordString.StartsWith("1") && recordString.Substring(76, 3).Equals("PIX") &&
-                   recordString.Substring(107, 1).Equals("C");
+                   (recordString.Substring(107, 1).Equals("C") || recordString.Substring(107, 1).Equals("A"));
         }
 
         /// <summary>

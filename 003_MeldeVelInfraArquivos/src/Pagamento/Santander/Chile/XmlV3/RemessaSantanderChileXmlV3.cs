@@ -258,8 +258,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Santander.Chile.XmlV3
         }        
 
         /// <summary>
-        /// Suppliers, clients and every unlisted type map to SALA; only salaries and benefits map
-        /// to SUPP.
+        /// Suppliers and clients map to SUPP; salaries, benefits and every unlisted type map to
+        /// SALA.
         /// </summary>
         private static string ObterCodigoDoProduto(EnumTipoDePagamentoGenerico tipoDePagamento)
         {
@@ -267,10 +267,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Santander.Chile.XmlV3
             {
                 case EnumTipoDePagamentoGenerico.Fornecedores:
                 case EnumTipoDePagamentoGenerico.Clientes:
-                    return "SALA";
+                    return "SUPP";
                 case EnumTipoDePagamentoGenerico.Salarios:
                 case EnumTipoDePagamentoGenerico.Beneficios:
-                    return "SUPP";
+                    return "SALA";
                 default:
                     return "SALA";
             }

@@ -261,8 +261,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Santander.Colombia.XmlV3
         private static string ObterCodigoDoProduto(EnumTipoDePagamentoGenerico tipoDePagamento) =>
             tipoDePagamento switch
             {
-                EnumTipoDePagamentoGenerico.Fornecedores or EnumTipoDePagamentoGenerico.Clientes => "SALA",
-                EnumTipoDePagamentoGenerico.Salarios or EnumTipoDePagamentoGenerico.Beneficios => "SUPP",
+                EnumTipoDePagamentoGenerico.Fornecedores or EnumTipoDePagamentoGenerico.Clientes => "SUPP",
+                EnumTipoDePagamentoGenerico.Salarios or EnumTipoDePagamentoGenerico.Beneficios => "SALA",
                 _ => "SALA"
             };
 

@@ -1267,8 +1267,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Sicoob.CNAB240
             switch (modalidadeDePagamento)
             {
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaCorrente:
+                case EnumModalidadesDePagamentoGenerico.CreditoEmContaRealTime:
                 case EnumModalidadesDePagamentoGenerico.CreditoEmContaPoupanca:
                 case EnumModalidadesDePagamentoGenerico.ChequeDeOrdemDePagamento:
+                case EnumModalidadesDePagamentoGenerico.OrdemDePagamentoADisposição:
                     return 0;
                 case EnumModalidadesDePagamentoGenerico.DocCompe:
                     return 700;

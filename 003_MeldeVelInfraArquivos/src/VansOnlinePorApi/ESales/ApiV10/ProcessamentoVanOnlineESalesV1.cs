@@ -157,6 +157,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                         break;
                     }
 
+                    IntegracaoVanOnline.ValidadeToken = DateTime.MinValue;
                     var error = ObterEPreencherTokenSeNecessario();
                     if (error != null)
                     {
@@ -165,6 +166,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                         break;
                     }
 
+                    PreencherDadosParaComunicacao();
                     EnviarArquivoVanApi(arquivoVan);
                     break;
 
@@ -279,6 +281,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                     NumeroTentativa++;
                     if (NumeroTentativa <= MaximoTentativa)
                     {
+                        IntegracaoVanOnline.ValidadeToken = DateTime.MinValue;
                         var error = ObterEPreencherTokenSeNecessario();
                         if (error != null)
                         {
@@ -287,6 +290,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                             break;
                         }
 
+                        PreencherDadosParaComunicacao();
                         ListarArquivosDisponiveis();
                         // return is needed because the recursive call has already done the
                         // downloads. Without it the caller would go on with the null list.
@@ -401,6 +405,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                     NumeroTentativa++;
                     if (NumeroTentativa <= MaximoTentativa)
                     {
+                        IntegracaoVanOnline.ValidadeToken = DateTime.MinValue;
                         var error = ObterEPreencherTokenSeNecessario();
                         if (error != null)
                         {
@@ -408,6 +413,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                             break;
                         }
 
+                        PreencherDadosParaComunicacao();
                         // The retry does all the work, including adding the result, so return
                         // skips the steps below.
                         RealizarDownloadDoArquivo(arquivoVan, arquivoParabaixa, backup);
@@ -504,8 +510,11 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                         if (arquivo.ProcessoVan == ProcessoVanEnum.RetornoExtrato || arquivoParabaixa.StartsWith("EXT"))
                         {
                             var dadosArquivo = arquivoParabaixa.Split('_');
-                            arquivo.Agencia = dadosArquivo[2];
-                            arquivo.ContaBancaria = dadosArquivo[3];
+                            if (dadosArquivo.Length > 3)
+                            {
+                                arquivo.Agencia = dadosArquivo[2];
+                                arquivo.ContaBancaria = dadosArquivo[3];
+                            }
                         }
                     }
                     catch (UnauthorizedAccessException)
@@ -593,6 +602,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                         break;
                     }
 
+                    IntegracaoVanOnline.ValidadeToken = DateTime.MinValue;
                     var error = ObterEPreencherTokenSeNecessario();
                     if (error != null)
                     {
@@ -601,6 +611,7 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
                         break;
                     }
 
+                    PreencherDadosParaComunicacao();
                     MoverParaBackup(arquivoParabaixa, arquivoVan);
                     break;
 
@@ -680,8 +691,8 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
             // prefix from an unknown process matches every name.
             var arquivos = arquivosDisponiveis?.Where(x => prefixos.Any(prefixo => x.Contains(prefixo))).ToList();
 
-            var agenciasParaImportar = IntegracaoVanOnline.Contas?.Select(x => x.NumeroDaAgencia).ToList();
-            var contasParaImportar = IntegracaoVanOnline.Contas?.Select(x => x.NumeroDaConta).ToList();
+            var agenciasParaImportar = IntegracaoVanOnline.Contas?.Select(x => x.NumeroDaAgencia).ToList() ?? new List<string>();
+            var contasParaImportar = IntegracaoVanOnline.Contas?.Select(x => x.NumeroDaConta).ToList() ?? new List<string>();
 
             // The template's own branch and account are always accepted along with the configured
             // accounts.

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -581,19 +582,21 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
 
             prefixos = prefixos.Distinct().ToList();
 
-            // A plain Contains is used here, so the '*' in the prefixes below is compared as a
-            // literal character and not as a wildcard. No date filter is applied inside this
+            // The '*' in the prefixes below stands for any run of characters, and the rest is
+            // matched literally anywhere in the name. No date filter is applied inside this
             // method; the date window is applied afterwards by the caller.
-            return arquivosDisponiveis?.Where(arquivo => prefixos.Any(prefixo => arquivo.Contains(prefixo)))?.ToList() ?? new List<string>();
+            return arquivosDisponiveis?.Where(arquivo => prefixos.Any(prefixo => Regex.IsMatch(arquivo, Regex.Escape(prefixo).Replace("\\*", ".*"))))?.ToList() ?? new List<string>();
         }
 
         private static void AdicionarPrefixosExtrato(ICollection<string> prefixos, string bancoSemDigito, (string AgenciaSemDigito, string ContaSemDigito) item)
         {
             // The last character is treated as the check digit and cut off: "12345" gives "1234".
-            // A null or empty account or branch fails at this point, because Length is read before
-            // the null-conditional Substring is reached.
+            // An account without a number adds no prefixes, and a missing branch leaves the
+            // branch parts empty.
+            if (string.IsNullOrEmpty(item.ContaSemDigito))
+                return;
             var indexEnd = item.ContaSemDigito.Length - 1;
-            var indexEndAgencia = item.AgenciaSemDigito.Length - 1;
+            var indexEndAgencia = Math.Max((item.AgenciaSemDigito?.Length ?? 0) - 1, 0);
 
             var contaSemDigitoSemDV = item.ContaSemDigito?.Substring(0, indexEnd);
             var agenciaSemDigitoSemDV = item.AgenciaSemDigito?.Substring(0, indexEndAgencia);
@@ -684,9 +687,9 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
                 case RetornoSucessoFinnetV1 sucesso:
                     {
                         // The service can report an error inside a 2xx response, so any "ERROR" in
-                        // the text is treated as a failure. A null Retorno would throw at ToUpper
-                        // before the ?? fallback is reached.
-                        if (sucesso.Retorno.ToUpper().Contains("ERROR"))
+                        // a text that is not valid Base64 is treated as a failure. A null Retorno
+                        // would throw at ToUpper before the ?? fallback is reached.
+                        if (sucesso.Retorno.ToUpper().Contains("ERROR") && !EhBase64Valido(sucesso.Retorno))
                             throw new Exception(sucesso.Retorno ?? "");
 
                         var arquivoBase64 = sucesso.Retorno;
@@ -741,6 +744,19 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.Finnet.ApiV10
                 // added to the list.
                 case RetornoDeErroFinnetV1 erro:
                     throw new Exception($"{erro.Status} - [{erro.Mensagem}]");
+            }
+        }
+
+        private static bool EhBase64Valido(string texto)
+        {
+            try
+            {
+                Convert.FromBase64String(texto);
+                return true;
+            }
+            catch (FormatException)
+            {
+                return false;
             }
         }
 

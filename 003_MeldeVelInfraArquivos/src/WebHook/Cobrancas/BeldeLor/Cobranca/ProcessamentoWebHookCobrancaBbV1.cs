@@ -57,15 +57,16 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                         // Each relay message carries the bank payload as a JSON string in body,
                         // which is deserialized on its own below.
                         List<RetornoWebHook> retornos = new RestSharp.Deserializers.JsonDeserializer().Deserialize<List<RetornoWebHook>>(response);
+                        var mensagensLidas = new List<string>();
 
                         foreach (var retornoParam in retornos)
                         {
                             List<RetornoBbWebHookCobranca> Objretorno = DeserializarRetornoBbWebHook(retornoParam.body);
 
-                            var doc = new DocumentoWebHook();
-                            doc.JsonRetorno = retornoParam.body;
                             foreach (var sucesso in Objretorno)
                             {
+                                var doc = new DocumentoWebHook();
+                                doc.JsonRetorno = retornoParam.body;
                                 StatusDeBoletoEnum status = ObterStatusRetornoBoleto(sucesso);
                                 if (status == StatusDeBoletoEnum.Cancelado || status == StatusDeBoletoEnum.Rejeitado)
                                 {
@@ -76,7 +77,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                     // The relay message id is expected in the form
                                     // "prefix/messageId"; an id without a slash throws
                                     // IndexOutOfRangeException here.
-                                    MarcarComoLida(retornoParam.id.Split('/')[1]);
+                                    mensagensLidas.Add(retornoParam.id.Split('/')[1]);
                                     DocumentosWebHook.Add(doc);
 
                                 }
@@ -106,8 +107,8 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                         OcorrenciaCodigo = "00",
                                         HistoricoDiario = $"CR Boleto API [{nossoNumero}] Aprovado",
                                         ValorCredito = valorPago,
-                                        DataCredito = datudaeTresada.ConverteStringParaData("dd/MM/yyyy").ConverteDataParaString("dd/MM/yyyy"),
-                                        DataOcorrencia = datapresadaeesentoeumaEmesmoMes.ConverteStringParaData("dd/MM/yyyy").ConverteDataParaString("dd/MM/yyyy"),
+                                        DataCredito = datudaeTresada.ConverteStringParaData(datudaeTresada.Contains("-") ? "yyyy-MM-dd" : "dd/MM/yyyy").ConverteDataParaString("dd/MM/yyyy"),
+                                        DataOcorrencia = datapresadaeesentoeumaEmesmoMes.ConverteStringParaData(datapresadaeesentoeumaEmesmoMes.Contains("-") ? "yyyy-MM-dd" : "dd/MM/yyyy").ConverteDataParaString("dd/MM/yyyy"),
                                         Banco = this.IntegracaoWebHook.BancoCodigo,
                                         Pagamento = true,
                                         ValorDesconto = valorDesconto,
@@ -120,18 +121,20 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                     doc.Observacoes = ocorrencia.HistoricoDiario;
                                     doc.OcorrenciaCobranca = ocorrencia;
 
-                                    // The message is marked read only after the record is built,
-                                    // so a parse failure above leaves it unread for the next poll.
-                                    MarcarComoLida(retornoParam.id.Split('/')[1]);
+                                    // Messages are marked read only after the whole batch is read,
+                                    // so a parse failure leaves them unread for the next poll.
+                                    mensagensLidas.Add(retornoParam.id.Split('/')[1]);
                                     DocumentosWebHook.Add(doc);
                                 }
                             }
                         }
 
+                        foreach (var mensagemId in mensagensLidas)
+                            MarcarComoLida(mensagemId);
                         break;
                     }
-                // For non-200 responses with a body, the errors are parsed but not raised, so the
-                // poll ends without an exception or any documents.
+                // For non-200 responses with a body, the errors are raised with the status code
+                // and the body.
                 default:
                     {
                         if (string.IsNullOrEmpty(response.Content))
@@ -141,8 +144,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
 
                         List<RetornoErroWebHook> RetornoErross = new RestSharp.Deserializers.JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(response);
                         RetornoErross.FirstOrDefault().status = response.StatusCode.ToString();
-
-                        break;
+                        throw new Exception("Erro [" + response.StatusCode + "] ao consultar WebHook: " + response.Content);
                     }
             }
         }

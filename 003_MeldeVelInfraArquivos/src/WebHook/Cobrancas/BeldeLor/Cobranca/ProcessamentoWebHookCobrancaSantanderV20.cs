@@ -84,6 +84,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                         // Each relay message carries the provider event as a JSON string in body,
                         // so it is deserialized a second time below.
                         var retornoWebHook = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(json);
+                        var mensagensLidas = new List<string>();
                         foreach (var retorno in retornoWebHook)
                         {
                             // ISO dates in the event are converted to local time.
@@ -111,7 +112,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                 // The message id is expected as "prefix/id", and only the part
                                 // after the first slash is sent. An id with no slash throws
                                 // IndexOutOfRangeException.
-                                MarcarComoLida(retorno.id.Split('/')[1]);
+                                mensagensLidas.Add(retorno.id.Split('/')[1]);
                                 DocumentosWebHook.Add(documentoWebHook);
 
                                 continue;
@@ -160,11 +161,11 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                 var docSemWebhook = DocumentosWebHook.FirstOrDefault(d => d.Id == documentoWebHook.Id);
                                 if (docSemWebhook != null)
                                 {
-                                    MarcarComoLida(retorno.id.Split('/')[1]);
-                                    DocumentosWebHook.Add(documentoWebHook);
+                                    mensagensLidas.Add(retorno.id.Split('/')[1]);
+                                    continue;
                                 }
 
-                                MarcarComoLida(retorno.id.Split('/')[1]);
+                                mensagensLidas.Add(retorno.id.Split('/')[1]);
                                 DocumentosWebHook.Add(documentoWebHook);
                             }
                             else if (retornoEventoWebHook.pix?.Any() == true)
@@ -198,14 +199,19 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                                 var docSemWebhook = DocumentosWebHook.FirstOrDefault(d => d.Id == documentoWebHook.Id);
                                 if (docSemWebhook != null)
                                 {
-                                    MarcarComoLida(retorno.id.Split('/')[1]);
-                                    DocumentosWebHook.Add(documentoWebHook);
+                                    mensagensLidas.Add(retorno.id.Split('/')[1]);
+                                    continue;
                                 }
 
-                                MarcarComoLida(retorno.id.Split('/')[1]);
+                                mensagensLidas.Add(retorno.id.Split('/')[1]);
                                 DocumentosWebHook.Add(documentoWebHook);
                             }
                         }
+
+                        // Messages are marked read only after the whole batch is read, so a
+                        // failure leaves them unread for the next query.
+                        foreach (var mensagemId in mensagensLidas)
+                            MarcarComoLida(mensagemId);
                     }
 
                     break;
@@ -218,6 +224,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
 
                         var erroEx = new JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(json);
                         erroEx.FirstOrDefault().status = json.StatusCode.ToString();
+                        throw new Exception("Erro [" + json.StatusCode + "] ao consultar WebHook: " + json.Content);
                     }
 
                     break;

@@ -102,6 +102,7 @@ public class ProcessamentoWebHookPixBbV1: BaseIntegracaoWebHook
             case 200:
             {
                 var listRetorno = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(response);
+                var mensagensLidas = new List<string>();
                 foreach(var retWebHook in listRetorno)
                 {
                     var retWebHookPix = JsonConvert.DeserializeObject<RetornoBbWebHookPix>(retWebHook.body,
@@ -118,17 +119,17 @@ public class ProcessamentoWebHookPixBbV1: BaseIntegracaoWebHook
                         var dataCreditoCob = pix.horario;
                         var dataOcorrencia = pix.horario;
                         var valorCredito = pix.valor;
-                        // original is not null-checked. A payment without
-                        // componentesValor.original throws NullReferenceException here.
-                        var valorCobrado = pix.componentesValor.original.valor;
+                        // A payment without componentesValor.original is taken as charged at
+                        // the amount paid.
+                        var valorCobrado = pix.componentesValor?.original?.valor ?? valorCredito;
                         // The discount is the shortfall of the amount paid against the amount
                         // charged, and it is never negative. For example, charged 100.00 and paid
                         // 95.00 gives a discount of 5.00, while paying 105.00 gives 0.
                         var valorDesconto= valorCobrado>valorCredito?(valorCobrado-valorCredito):0;
                         // Interest and fine are optional in the payload and default to zero when
                         // absent.
-                        var valorJuros   = pix.componentesValor.juros?.valor??0;
-                        var valorMulta   = pix.componentesValor.multa?.valor??0;
+                        var valorJuros   = pix.componentesValor?.juros?.valor??0;
+                        var valorMulta   = pix.componentesValor?.multa?.valor??0;
                         var ocorrenciaCob = new OcorrenciaCobranca
                         {
                             OcorrenciaCodigo = "00",
@@ -148,12 +149,16 @@ public class ProcessamentoWebHookPixBbV1: BaseIntegracaoWebHook
                         retornoTitulo.OcorrenciaCobranca= ocorrenciaCob;
                         // The mark is sent once for each Pix entry rather than once per message,
                         // so a message with three entries is marked three times. A message with an
-                        // empty pix list is never marked and will come back on every poll.
-                        MarcarComoLida(retWebHook.id.Split('/')[1]);
+                        // empty pix list is never marked and will come back on every poll. Marks
+                        // are sent only after the whole batch is read, so a failure leaves the
+                        // messages unread.
+                        mensagensLidas.Add(retWebHook.id.Split('/')[1]);
                         DocumentosWebHook.Add(retornoTitulo);
                     }
                 }
 
+                foreach (var mensagemId in mensagensLidas)
+                    MarcarComoLida(mensagemId);
                 return;
             }
             default:
@@ -163,12 +168,13 @@ public class ProcessamentoWebHookPixBbV1: BaseIntegracaoWebHook
                     throw new Exception($"Erro [{response.ErrorMessage}] ao consultar WebHook");
                 }
 
-                // As in the PagarMe flow, a non-200 response with a body is parsed but not raised,
-                // and the call returns the documents collected so far.
+                // As in the PagarMe flow, a non-200 response with a body is raised with the status
+                // code and the body.
                 var erroPix = new JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(response);
-                var retornoErro = erroPix.FirstOrDefault();
-                retornoErro.status  = response.StatusCode.ToString();
-                break;
+                var retornoErro = erroPix?.FirstOrDefault();
+                if (retornoErro != null)
+                    retornoErro.status  = response.StatusCode.ToString();
+                throw new Exception($"Erro [{(int)response.StatusCode} {response.StatusCode}] ao consultar WebHook: {response.Content}");
             }
         }
     }

@@ -174,6 +174,7 @@ public class ProcessamentoWebHookPagarMeV5: BaseIntegracaoWebHook
             {
                 // An empty array gives no documents and marks nothing as read.
                 var listRetorno = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(response);
+                var mensagensLidas = new List<string>();
                 foreach(var retWebHook in listRetorno)
                 {
                     // Each message body is a separate JSON document. Dates are converted to local
@@ -218,10 +219,12 @@ public class ProcessamentoWebHookPagarMeV5: BaseIntegracaoWebHook
                         }
                     }
                     // Takes the second segment of the message id split on '/'. An id with no '/'
-                    // throws IndexOutOfRangeException and ends the loop, leaving the remaining
-                    // messages unread.
-                    MarcarComoLida(retWebHook.id.Split('/')[1]);
+                    // throws IndexOutOfRangeException and ends the loop, leaving all the messages
+                    // unread, as they are marked only after the whole batch is read.
+                    mensagensLidas.Add(retWebHook.id.Split('/')[1]);
                 }
+                foreach (var mensagemId in mensagensLidas)
+                    MarcarComoLida(mensagemId);
                 return;
             }
             default:
@@ -233,12 +236,13 @@ public class ProcessamentoWebHookPagarMeV5: BaseIntegracaoWebHook
                     throw new Exception($"Erro [{response.ErrorMessage}] ao consultar WebHook");
                 }
 
-                // The error body is expected to be a JSON array. Nothing is thrown in this branch,
-                // so the caller receives whatever documents were collected, which is none.
+                // The error body is expected to be a JSON array. The error is reported to the
+                // caller as an exception carrying the status code and the body.
                 var erroPagarMe = new JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(response);
-                var retornoErro = erroPagarMe.FirstOrDefault();
-                retornoErro.status  = response.StatusCode.ToString();
-                break;
+                var retornoErro = erroPagarMe?.FirstOrDefault();
+                if (retornoErro != null)
+                    retornoErro.status  = response.StatusCode.ToString();
+                throw new Exception($"Erro [{(int)response.StatusCode} {response.StatusCode}] ao consultar WebHook: {response.Content}");
             }
         }
     }

@@ -62,6 +62,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BTG.PixAutomaticoV10
                     // Each relay item wraps the bank payload as a JSON string in body, parsed
                     // separately below.
                     retorno = new JsonDeserializer().Deserialize<System.Collections.Generic.List<RetornoWebHook>>(response);
+                    var idsParaMarcar = new System.Collections.Generic.List<string>();
                     foreach (var item in retorno)
                     {
                         var documento = JsonConvert.DeserializeObject<RetornoWebHookBtgPixAutomaticoV10>(item.body, new JsonSerializerSettings
@@ -70,12 +71,11 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BTG.PixAutomaticoV10
                             DateTimeZoneHandling = DateTimeZoneHandling.Local
                         });
 
-                        // One document per relay item, reused for every entry in data, so each Add
-                        // inserts the same instance and the last entry's values win.
-                        var documentoWebHook = new DocumentoWebHook { JsonRetorno = item.body };
-
                         foreach (var cobranca in documento.data)
                         {
+                            // A separate document for each entry in data.
+                            var documentoWebHook = new DocumentoWebHook { JsonRetorno = item.body };
+
                             // Id holds the transaction id while RecorrenciaId holds the account
                             // id.
                             documentoWebHook.Id = cobranca.transactionId;
@@ -87,13 +87,16 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BTG.PixAutomaticoV10
 
                             // The message id is the second segment of the item id; an id without a
                             // slash throws here. An item whose data is empty is never marked read.
-                            MarcarComoLida(item.id.Split('/')[1]);
+                            // Marked read only after every item is processed.
+                            idsParaMarcar.Add(item.id.Split('/')[1]);
 
                             DocumentosWebHook.Add(documentoWebHook);
                         }
 
                     }
-              
+
+                    foreach (var idParaMarcar in idsParaMarcar)
+                        MarcarComoLida(idParaMarcar);
                     break;
 
                 default:
@@ -104,10 +107,10 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BTG.PixAutomaticoV10
                     }
                     else
                     {
-                        // The parsed errors are not returned, so a non-200 with a body ends
-                        // without documents and without throwing.
+                        // The errors are parsed and reported through an exception.
                         retornoErro = new JsonDeserializer().Deserialize<System.Collections.Generic.List<RetornoErroWebHook>>(response);
                         retornoErro.FirstOrDefault().status = response.StatusCode.ToString();
+                        throw new Exception($"Erro [{statusCode}] ao consultar WebHook: {response.Content}");
                     }
                     break;
 

@@ -57,6 +57,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Bradesco.Pix
             {
                 case "200":
                     retorno = new JsonDeserializer().Deserialize<System.Collections.Generic.List<RetornoWebHook>>(response);
+                    var idsParaMarcar = new System.Collections.Generic.List<string>();
                     foreach (var item in retorno)
                     {
                         // Dates are read as ISO and converted to local time, so the credit dates
@@ -67,13 +68,12 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Bradesco.Pix
                             DateTimeZoneHandling = DateTimeZoneHandling.Local
                         });
 
-                        // Shared by every pix entry of the item; each Add inserts the same
-                        // instance, holding the last entry's data.
-                        var documentoWebHook = new DocumentoWebHook();
-                        documentoWebHook.JsonRetorno = item.body;
-
                         foreach (var cobrancaBb in documento.pix)
                         {
+                            // A separate record for each pix entry of the item.
+                            var documentoWebHook = new DocumentoWebHook();
+                            documentoWebHook.JsonRetorno = item.body;
+
                             var dataOcorrencia = cobrancaBb.horario;
                             // Occurrence and credit dates both come from the payment time, since
                             // the payload carries a single timestamp.
@@ -99,14 +99,17 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Bradesco.Pix
                             documentoWebHook.Observacoes = ocorrenciaCobranca.HistoricoDiario;
                             documentoWebHook.OcorrenciaCobranca = ocorrenciaCobranca;
 
-                            // Marked read before the document is added; an id without a slash
+                            // Marked read only after every item is processed; an id without a slash
                             // throws, and items with no pix entries stay unread.
-                            MarcarComoLida(item.id.Split('/')[1]);
+                            idsParaMarcar.Add(item.id.Split('/')[1]);
 
                             DocumentosWebHook.Add(documentoWebHook);
                         }
 
                     }
+
+                    foreach (var idParaMarcar in idsParaMarcar)
+                        MarcarComoLida(idParaMarcar);
 
                     break;
 
@@ -118,10 +121,12 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Bradesco.Pix
                     }
                     else
                     {
-                        // The errors are parsed but not returned, so this path ends silently
-                        // without documents.
+                        // The errors are parsed and reported through an exception.
                         retornoErro = new JsonDeserializer().Deserialize<System.Collections.Generic.List<RetornoErroWebHook>>(response);
-                        retornoErro.FirstOrDefault().status = response.StatusCode.ToString();
+                        var primeiroErro = retornoErro?.FirstOrDefault();
+                        if (primeiroErro != null)
+                            primeiroErro.status = response.StatusCode.ToString();
+                        throw new Exception($"Erro [{statusCode}] ao consultar WebHook: {response.Content}");
                     }
                     break;
 

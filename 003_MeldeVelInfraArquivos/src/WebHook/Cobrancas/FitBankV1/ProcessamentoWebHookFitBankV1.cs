@@ -62,6 +62,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.FitBankV1
             {
                 case System.Net.HttpStatusCode.OK:
                     var retornoProcessado = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(resposta);
+                    var mensagensLidas = new List<string>();
                     foreach (var retorno in retornoProcessado)
                     {
                         var retornoWebHook = JsonConvert.DeserializeObject<RetornoFitBankWebHook>(retorno.body,
@@ -82,7 +83,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.FitBankV1
                             documento.ErrosRegistro.Add(retornoWebHook.ReturnCode + "-" + retornoWebHook.ReturnMessage);
                             // The message id is the segment after the first '/'. For "msg/123" the
                             // id is "123".
-                            MarcarComoLida(retorno.id.Split('/')[1]);
+                            mensagensLidas.Add(retorno.id.Split('/')[1]);
                             DocumentosWebHook.Add(documento);
                         }
                         else if (status == StatusDeBoletoEnum.Confirmado)
@@ -97,7 +98,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.FitBankV1
                             documento.ErrosRegistro.Add($"Boleto com Status: [{status}]");
                             documento.ErrosRegistro.Add(retornoWebHook.ReturnCode + "-" + retornoWebHook.ReturnMessage);
                             documento.StatusRegistro = status;
-                            MarcarComoLida(retorno.id.Split('/')[1]);
+                            mensagensLidas.Add(retorno.id.Split('/')[1]);
                             DocumentosWebHook.Add(documento);
                         }
                         else if (status == StatusDeBoletoEnum.Baixado)
@@ -142,21 +143,23 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.FitBankV1
                             documento.Id = retornoWebHook.DocumentNumber;
                             documento.StatusRegistro = status;                            
                             // Takes the first product's reference. A payload with no products
-                            // makes FirstOrDefault return null and this line throws.
-                            documento.Observacoes = retornoWebHook.Products.FirstOrDefault().Reference;
+                            // leaves Observacoes null.
+                            documento.Observacoes = retornoWebHook.Products?.FirstOrDefault()?.Reference;
                             documento.OcorrenciaCobranca = ocorrencia;
                             documento.LinkUrl = retornoWebHook.URL;  
                             documento.LinhaDigitavel = retornoWebHook.DigitableLine;
-                            // The message is marked read before the document is added, so a later
-                            // failure leaves it read without a document.
-                            MarcarComoLida(retorno.id.Split('/')[1]);
+                            // Messages are marked read only after the whole batch is read, so a
+                            // later failure leaves them unread.
+                            mensagensLidas.Add(retorno.id.Split('/')[1]);
                             DocumentosWebHook.Add(documento);
                         }
                     }
+                    foreach (var mensagemId in mensagensLidas)
+                        MarcarComoLida(mensagemId);
                     break;
 
                 // An error with an empty body throws with the transport error. Otherwise the error
-                // list is parsed and the method returns without documents or an exception.
+                // is raised with the status code and the body.
                 default:
                     if (string.IsNullOrEmpty(resposta.Content))
                     {
@@ -165,7 +168,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.FitBankV1
 
                     var retornoErroProcessado = new JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(resposta);
                     retornoErroProcessado.FirstOrDefault().status = resposta.StatusCode.ToString();
-                    break;
+                    throw new Exception("Erro [" + resposta.StatusCode + "] ao consultar WebHook: " + resposta.Content);
             }
 
         }

@@ -64,6 +64,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau.PixAutomaticoV10
                     // The response is a list of envelopes. Each envelope's body holds the bank
                     // payload as a JSON string.
                     var retornoProcessado = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(resposta);
+                    var mensagensLidas = new List<string>();
                     foreach (var retorno in retornoProcessado)
                     {
                         // ISO dates are read as local time.
@@ -83,16 +84,18 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau.PixAutomaticoV10
                             documento.StatusRecorrencia = ObterStatusDaRecorrencia(rec.status);                            
                             // The message id is the segment after the first '/'. For "msg/123" the
                             // id is "123". The same message is marked once per mandate in the
-                            // envelope. It is marked before the document is added, so a later
-                            // failure leaves it read.
-                            MarcarComoLida(retorno.id.Split('/')[1]);
+                            // envelope. Messages are marked only after the whole batch is read, so
+                            // a failure leaves them unread.
+                            mensagensLidas.Add(retorno.id.Split('/')[1]);
                             DocumentosWebHook.Add(documento);
                         }
                     }
+                    foreach (var mensagemId in mensagensLidas)
+                        MarcarComoLida(mensagemId);
                     break;
 
                 // An error with an empty body throws with the transport error. Otherwise the error
-                // list is parsed and the method returns without documents or an exception.
+                // is raised with the status code and the body.
                 default:
                     if (string.IsNullOrEmpty(resposta.Content))
                     {
@@ -101,7 +104,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau.PixAutomaticoV10
 
                     var retornoErroProcessado = new JsonDeserializer().Deserialize<List<RetornoErroWebHook>>(resposta);
                     retornoErroProcessado.FirstOrDefault().status = resposta.StatusCode.ToString();
-                    break;
+                    throw new Exception("Erro [" + resposta.StatusCode + "] ao consultar WebHook: " + resposta.Content);
             }
         }
 

@@ -68,6 +68,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau
 					{
 						var jsonDeserializer = new JsonDeserializer();
 						var webHooks = jsonDeserializer.Deserialize<List<RetornoWebHook>>(retorno);
+						var mensagensLidas = new List<string>();
 						foreach (var webHook in webHooks)
 						{
 							var retornoItauWebHookPix = JsonConvert.DeserializeObject<RetornoItauWebHookPix>(webHook.body, new JsonSerializerSettings
@@ -119,12 +120,15 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau
 								documentoWebHook.OcorrenciaCobranca = ocorrenciaCobranca;
 
 								// Marks the message read once for each transfer entry, so a
-								// message with N entries gets N PUTs.
-								MarcarComoLida(webHook.id.Split('/')[1]);
+								// message with N entries gets N PUTs, only after the whole batch
+								// is read.
+								mensagensLidas.Add(webHook.id.Split('/')[1]);
 
 								DocumentosWebHook.Add(documentoWebHook);
 							}
 						}
+						foreach (var mensagemId in mensagensLidas)
+							MarcarComoLida(mensagemId);
 						break;
 					}
 				default:
@@ -138,7 +142,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Itau
 						erroWebHooks = jsonDeserializer.Deserialize<List<RetornoErroWebHook>>(retorno);
 						// Throws if the error list is empty.
 						erroWebHooks.FirstOrDefault().status = retorno.StatusCode.ToString();
-						break;
+						throw new Exception("Erro [" + retorno.StatusCode + "] ao consultar WebHook: " + retorno.Content);
 					}
 			}
 		}

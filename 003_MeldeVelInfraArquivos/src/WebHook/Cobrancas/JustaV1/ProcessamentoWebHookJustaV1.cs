@@ -68,6 +68,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.JustaV1
 					{
 						var jsonDeserializer = new JsonDeserializer();
 						var webHooks = jsonDeserializer.Deserialize<List<RetornoWebHook>>(retorno);
+						var mensagensLidas = new List<string>();
 						foreach (var webHook in webHooks)
 						{
 							// The message body is itself a JSON string and needs a second
@@ -95,7 +96,8 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.JustaV1
 
 								// Message ids look like "x/y"; the part after the first slash is
 								// the id used in the read path. An id without a slash throws here.
-								MarcarComoLida(webHook.id.Split('/')[1]);
+								// Messages are marked read only after the whole batch is read.
+								mensagensLidas.Add(webHook.id.Split('/')[1]);
 
 								DocumentosWebHook.Add(documentoWebHook);
 
@@ -161,11 +163,13 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.JustaV1
 								// approval.
 								documentoWebHook.ErrosRegistro = new List<string> { sucesso.acquirerMessage };
 
-								MarcarComoLida(webHook.id.Split('/')[1]);
+								mensagensLidas.Add(webHook.id.Split('/')[1]);
 
 								DocumentosWebHook.Add(documentoWebHook);
 							}
 						}
+						foreach (var mensagemId in mensagensLidas)
+							MarcarComoLida(mensagemId);
 						break;
 					}
 				default:
@@ -178,7 +182,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.JustaV1
 						var jsonDeserializer = new JsonDeserializer();
 						erroWebHook = jsonDeserializer.Deserialize<RetornoErroWebHook>(retorno);
 						erroWebHook.status = retorno.StatusCode.ToString();
-						break;
+						throw new Exception("Erro [" + erroWebHook.status + "] ao consultar WebHook: " + retorno.Content);
 					}
 			}
 		}

@@ -61,6 +61,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicoob.Cobranca
             {
                 case 200: // sucesso
                     List<RetornoWebHook> responseStr = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(response);
+                    var pendentes = new List<KeyValuePair<string, DocumentoWebHook>>();
 
                     foreach (var retornoBtg in responseStr)
                     {
@@ -154,13 +155,19 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicoob.Cobranca
                                 documentoWebHook.Observacoes = ocorrencia.HistoricoDiario;
                                 documentoWebHook.OcorrenciaCobranca = ocorrencia;
 
-                                // The message is marked read before the document is added. If
-                                // marking throws, the slip is not returned in this run.
-                                MarcarComoLida(retornoBtg.id.Split('/')[1]);
-
-                                DocumentosWebHook.Add(documentoWebHook);
+                                // The message is marked read only after the whole batch is processed,
+                                // and before the document is added. If marking throws, the slip is
+                                // not returned in this run.
+                                pendentes.Add(new KeyValuePair<string, DocumentoWebHook>(retornoBtg.id.Split('/')[1], documentoWebHook));
                             }
                         }
+                    }
+
+                    foreach (var pendente in pendentes)
+                    {
+                        MarcarComoLida(pendente.Key);
+
+                        DocumentosWebHook.Add(pendente.Value);
                     }
                     break;
 
@@ -172,8 +179,10 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicoob.Cobranca
 
                     JsonDeserializer des = new JsonDeserializer();
                     var retorno = des.Deserialize<List<RetornoErroWebHook>>(response);
-                    retorno.FirstOrDefault().status = response.StatusCode.ToString();
-                    break;
+                    var erro = retorno?.FirstOrDefault();
+                    if (erro != null)
+                        erro.status = response.StatusCode.ToString();
+                    throw new Exception("Erro [" + response.StatusCode + "] ao consultar WebHook: " + response.Content);
             }
         }
 

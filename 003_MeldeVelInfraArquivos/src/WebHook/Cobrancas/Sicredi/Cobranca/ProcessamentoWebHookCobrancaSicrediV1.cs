@@ -78,6 +78,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicredi.Cobranca
                     // Each element carries the bank payload as a raw JSON string in body, so that
                     // body is parsed again below.
                     List<RetornoWebHook> responseStr = new JsonDeserializer().Deserialize<List<RetornoWebHook>>(response);
+                    var mensagensLidas = new List<string>();
 
                     foreach (var retornoBtg in responseStr)
                     {
@@ -132,14 +133,16 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicredi.Cobranca
 
                                 // The message id is expected to look like "prefix/messageId". The
                                 // part after the first slash is the id sent back to the relay.
-                                MarcarComoLida(retornoBtg.id.Split('/')[1]);
+                                // Messages are marked read only after the whole batch is read, so
+                                // a failure leaves them unread for the next query.
+                                mensagensLidas.Add(retornoBtg.id.Split('/')[1]);
 
-                                // The message is marked read before the document is added. If
-                                // marking throws, this slip is not returned in this run.
                                 DocumentosWebHook.Add(documentoWebHook);
                             }
                         }
                     }
+                    foreach (var mensagemId in mensagensLidas)
+                        MarcarComoLida(mensagemId);
                     break;
 
                 default:
@@ -153,7 +156,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicredi.Cobranca
                     JsonDeserializer des = new JsonDeserializer();
                     var retorno = des.Deserialize<List<RetornoErroWebHookSicrediV1>>(response);
                     retorno.FirstOrDefault().code = response.StatusCode.ToString();
-                    break;
+                    throw new Exception("Erro [" + response.StatusCode.ToString() + "] ao consultar WebHook: " + response.Content);
             }
         }
         /// <summary>

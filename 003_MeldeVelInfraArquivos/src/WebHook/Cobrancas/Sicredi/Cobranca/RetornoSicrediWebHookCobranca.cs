@@ -43,7 +43,7 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Sicredi.Cobranca
     public class StatusSicredi
     {
         public const string LIQUIDACAO_PIX = "LIQUIDACAO_PIX";
-        public const string LIQUIDACAO_REDE = "LIQUIDACAO_REDE **";
+        public const string LIQUIDACAO_REDE = "LIQUIDACAO_REDE";
         public const string LIQUIDACAO_COMPE_H5 = "LIQUIDACAO_COMPE_H5";
         public const string LIQUIDACAO_COMPE_H6 = "LIQUIDACAO_COMPE_H6";
         public const string LIQUIDACAO_COMPE_H8 = "LIQUIDACAO_COMPE_H8";

@@ -145,7 +145,7 @@ public partial class TodasAsAdminCreditoRemessaLinha : Repositorio<AdminCreditoR
             DataPagamento = tAdmCredLinha.DataPagamento,
             MeioDePagamento = tAdmCredLinha.MeioDePagamento ?? string.Empty,
             CotasAReceberId = tAdmCredLinha.CotasAReceberId,
-            BoletoId = tAdmCredLinha.CotasAReceberId,
+            BoletoId = tAdmCredLinha.BoletoId,
             BoletoStatus = queryBoleto.Where(a => a.NossoNumero == tAdmCredLinha.NossoNumero && a.DataVencimento == tAdmCredLinha.BoletoVencimento).DefaultIfEmpty().Min(a => a.Status),
             ValorBoleto = tAdmCredLinha.ValorBoleto,
             ValorParcela = tAdmCredLinha.ValorParcela,

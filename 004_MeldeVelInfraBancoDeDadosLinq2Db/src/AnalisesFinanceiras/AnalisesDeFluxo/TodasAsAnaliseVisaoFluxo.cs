@@ -1390,6 +1390,7 @@ public class TodasAsAnaliseVisaoFluxo : Repositorio<AnaliseVisaoFluxo>, ITodasAs
                               WHERE				  
 							       T1.""Account"" IN (SELECT ""AcctCode"" FROM ""OACT"" WHERE ""Finanse""='Y')
 								  AND T1.""TransType"" #PARAMS_TIPO_DOCUMENTO
+								  AND T1.""TransType"" NOT IN ('24','46')
 								  AND ISNULL(CPR.""Canceled"", 'N') = 'N'
 
                                   #PARAMS_DATA_LANCTO

@@ -37,7 +37,7 @@ public class DataConnectionFactory : IDataConnectionFactory
         var connecionString = GetDbConnectionStringBy(bancoDeDados);
         var connectionOptions = new ConnectionOptions(
         null,
-        connecionString.ConnectionString,
+        string.IsNullOrEmpty(bancoDeDados) ? connecionString.ConnectionStringSemBanco : connecionString.ConnectionString,
                     null,
         GetProviderName(connecionString),
         null,

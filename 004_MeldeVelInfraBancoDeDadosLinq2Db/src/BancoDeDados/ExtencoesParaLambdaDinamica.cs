@@ -15,14 +15,15 @@ public static class ExtencoesParaLambdaDinamica
         {
             return ObterExpressaoDinamicaDeIgualdade<T>(propriedade, valor);
         }
+        var targetType = Nullable.GetUnderlyingType(property.Type) ?? property.Type;
         object value;
         try
         {
-            value = Convert.ChangeType(valor, property.Type);
+            value = Convert.ChangeType(valor, targetType);
         }
         catch (Exception e)
         {
-            value = Convert.ChangeType(GetDefaultValue(property.Type), property.Type);
+            value = Convert.ChangeType(GetDefaultValue(targetType), targetType);
         }
         var constant = Expression.Constant(value?.ToString(), typeof(string));
 
@@ -46,16 +47,17 @@ public static class ExtencoesParaLambdaDinamica
         var type = typeof(T);
         var p = Expression.Parameter(type, "t");
         var property = Expression.Property(p, propriedade);
+        var targetType = Nullable.GetUnderlyingType(property.Type) ?? property.Type;
         object value;
         try
         {
-            value = Convert.ChangeType(valor, property.Type);
+            value = Convert.ChangeType(valor, targetType);
         }
         catch (Exception e)
         {
-            value = Convert.ChangeType(GetDefaultValue(property.Type), property.Type);
+            value = Convert.ChangeType(GetDefaultValue(targetType), targetType);
         }
-        var constant = Expression.Constant(value);
+        var constant = Expression.Constant(value, property.Type);
         
         var equalsExpression = Expression.Equal(property, constant);
 

@@ -60,7 +60,9 @@ public class TodasAsVersaoDoBancoDeDados : Repositorio<VersaoDeBancoDeDados>, IT
     public bool ExisteATabelaNoBancoDeDados(string bancoDeDados, string tabela)
     {
         var query = ObterQueryDeTabelas();
-        return Executar(_empresaLogada.CompanyDb, db =>
+        // On SQL Server the information schema lists only the connected database, so the query
+        // runs on a connection to the database being checked.
+        return Executar(bancoDeDados, db =>
         {
             // All tables on the server are loaded before filtering, so cost grows with the catalog
             // size.
@@ -74,7 +76,7 @@ public class TodasAsVersaoDoBancoDeDados : Repositorio<VersaoDeBancoDeDados>, IT
     public bool ExisteAColunaNoBancoDeDados(string bancoDeDados, string tabela, string nomeColuna)
     {
         var query = ObterQueryColunas();
-        return Executar(_empresaLogada.CompanyDb, db =>
+        return Executar(bancoDeDados, db =>
         {
             var tabelas = db.Query<Tabela>(query).Where(b => b.BancoDeDados == bancoDeDados && b.NomeDaTabela == tabela && b.NomeDaColuna == nomeColuna).ToList();
             

@@ -80,7 +80,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                     pdfEncryptionOptions.OwnerPasswordString = senhaDoPdf;
 
                     // Definir senha do usuário
-                    pdfEncryptionOptions.UserPasswordString = "Sa";
+                    pdfEncryptionOptions.UserPasswordString = senhaDoPdf;
 
                     // Escolher algoritmo para criptografar o documento 
                     pdfEncryptionOptions.Algorithm = PdfEncryptionAlgorithm.AES128;

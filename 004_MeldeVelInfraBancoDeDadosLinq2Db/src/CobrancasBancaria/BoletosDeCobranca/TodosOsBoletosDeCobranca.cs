@@ -398,7 +398,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 // the result is whichever number the newest row received. If the contract has no
                 // slips, this Max runs over an empty set.
                 var boletoIdMax = ObterTabela<BoletoDeCobranca>(db)
-                    .Where(m => m.ContratoId == contratoId).Max(m => m.Codigo);
+                    .Where(m => m.ContratoId == contratoId).Max(m => (int?)m.Codigo);
 
                 var queryMaxNossoNumero = ObterTabela<BoletoDeCobranca>(db)
                     .Where(m => m.Codigo == boletoIdMax).Select(x => x.NossoNumero);
@@ -602,6 +602,10 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
                 return query.Union(queryParcelas).Where(t => empresasIds.Contains(t.EmpresaId) &&
                                                              documentosIds.Contains(t.DocumentoId) &&
                                                              tiposDosDocumentos.Contains(Math.Abs(t.TipoDocumento)))
+                                                                .AsEnumerable()
+                                                                .Where(t => idsDosDocumentos.Any(i =>
+                                                                    i.DocumentoId == t.DocumentoId &&
+                                                                    i.TipoDoDocumento == Math.Abs(t.TipoDocumento)))
                                                                 .ToList();
             });
         }
@@ -618,9 +622,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
 
             foreach (var item in lista)
             {
-                // boletoTeste is dereferenced here, so a null slip, which ObterCampos accepts,
-                // fails at this point.
-                var propriedade = boletoTeste.GetType().GetProperty(item.Key);
+                // A null slip, which ObterCampos accepts, adds no slip values here.
+                var propriedade = boletoTeste?.GetType().GetProperty(item.Key);
                 if (propriedade != null)
                     if (!listaDeCampos.ContainsKey(propriedade.Name))
                         listaDeCampos.Add(item.Key, propriedade.GetValue(boletoTeste));
@@ -718,7 +721,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranc
 
             foreach (var item in lista)
             {
-                var propriedade = documentoOuParcela.GetType().GetProperty(item.Key);
+                var propriedade = documentoOuParcela?.GetType().GetProperty(item.Key);
                 if (propriedade != null)
                     if (!listaDeCampos.ContainsKey(propriedade.Name))
                         listaDeCampos.Add(item.Key, propriedade.GetValue(documentoOuParcela));

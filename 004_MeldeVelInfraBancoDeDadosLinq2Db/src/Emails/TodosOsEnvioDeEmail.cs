@@ -2,6 +2,7 @@ using MeldeVel.Dominio.CobrancaBancaria.Emails;
 using MeldeVel.Dominio.Emails;
 using System.Net.Mail;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Emails;
 
@@ -23,9 +24,8 @@ public class TodosOsEnvioDeEmail : ITodosOsEnvioDeEmail
         // An empty or null footer from the message is replaced by the fixed footer.
         var redape = !string.IsNullOrEmpty(parametroEmail.Mensagem.Rodape) ?
             parametroEmail.Mensagem.Rodape : ObterRedapeFixo();
-        // Every ampersand is escaped, including any already written as entities, so "&amp;"
-        // becomes "&amp;amp;".
-        var body = parametroEmail.Mensagem.CorpoDaMensagem.Replace("&", "&amp;");
+        // Bare ampersands are escaped; ampersands already written as entities are kept as they are.
+        var body = Regex.Replace(parametroEmail.Mensagem.CorpoDaMensagem, "&(?!(?:[a-zA-Z][a-zA-Z0-9]*|#[0-9]+|#[xX][0-9a-fA-F]+);)", "&amp;");
         using var emailMensagem = new MailMessage
         {
             Subject = parametroEmail.Mensagem.Assunto.Replace("\r\n", string.Empty),

@@ -58,6 +58,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
         public override void Down()
         {
             UserFieldRepository.Delete(GetUserFieldBoeServiceStatusToOINV());
+            UserFieldRepository.Delete(GetUserFieldBoeServiceStatusToODPI());
         }
     }
 }

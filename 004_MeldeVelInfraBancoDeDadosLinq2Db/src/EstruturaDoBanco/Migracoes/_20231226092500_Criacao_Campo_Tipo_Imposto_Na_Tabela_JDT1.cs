@@ -52,13 +52,14 @@ public class _20231226092500_Criacao_Campo_Tipo_Imposto_Na_Tabela_JDT1 : Migrati
     {
         var filtros = ContruaListaDeFiltro();
 
-        // ToDictionary throws if two links share the same bank payment type. Only the keys are
+        // Links that share the same bank payment type are grouped into one key. Only the keys are
         // used below.
         var listaDeDicionarioDeFormaPagamentoComMeio = PadraoParaInjecaoDependeciaDb
             .ResolveParaDb<ITodosOsVinculosDeFormaDePagamentoBancoComMeioDePagamento>(this)
             .ObterPor(filtros)
-            .ToDictionary(c => c.FormaDePagamentoBanco.To<int>(),
-                c => c.Codigo);
+            .GroupBy(c => c.FormaDePagamentoBanco.To<int>())
+            .ToDictionary(g => g.Key,
+                g => g.First().Codigo);
 
         var validValues = new Dictionary<string, string>();
 

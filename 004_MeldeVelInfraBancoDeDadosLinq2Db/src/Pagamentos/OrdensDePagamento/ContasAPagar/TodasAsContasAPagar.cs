@@ -262,7 +262,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
         // strings, so "0012340" and "1234" compare equal.
         return x =>
             (x.NumeroDaContaSap.Split('-')[0].TrimStart('0') == contaCompleta.Split('-')[0].TrimStart('0') || x.NumeroDaConta.RemovaSimbolos().Trim('0') == contaCompleta.Trim('0'))
-            && x.NumeroDaAgencia.RemovaSimbolos().Trim('0').Replace("X", "0") == agenciaCompleta.Trim('0');
+            && x.NumeroDaAgencia.RemovaSimbolos().Replace("X", "0").Trim('0') == agenciaCompleta.Trim('0');
     }
 
     private static string ObterAgenciaCompleta(ContratoBancarioDePagamento contrato)

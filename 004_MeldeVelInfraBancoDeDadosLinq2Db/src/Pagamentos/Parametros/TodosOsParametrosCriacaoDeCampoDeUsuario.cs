@@ -63,7 +63,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                        T0.""CardCode"" AS ""Nº PN""
 
                     FROM OCRB T0
-                    WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" =  $[{TabelaNomeOPch}.{campoBanco}]";
+                    WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" =  $[{campoBanco}]";
         }
 
         private string QueryContaSql(string campoBanco, string campoAgencia)
@@ -87,7 +87,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                          T0.""CardCode"" AS ""Nº PN""
 
                         FROM OCRB T0  
-                        WHERE ""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{TabelaNomeOPch}.{campoBanco}] AND T2.""Agencia"" = $[{TabelaNomeOPch}.{campoAgencia}]";
+                        WHERE ""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{campoBanco}] AND T2.""Agencia"" = $[{campoAgencia}]";
         }
 
         private string QueryBancoHana()
@@ -128,7 +128,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                        T0.""CardCode"" AS ""Nº PN""
 
                     FROM OCRB T0
-                     WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{TabelaNomeOPch}.{campoBanco}]";
+                     WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{campoBanco}]";
         }
         
         private string QueryContaHana(string campoBanco, string campoAgencia)
@@ -149,7 +149,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
                        T0.""CardCode"" AS ""Nº PN""
 
                     FROM OCRB T0
-                     WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{TabelaNomeOPch}.{campoBanco}] AND T2.""Agencia"" = $[{TabelaNomeOPch}.{campoAgencia}] ";
+                     WHERE T0.""CardCode"" = $[{TabelaNomeOPch}.CardCode]) T2 WHERE T2.""Banco"" = $[{campoBanco}] AND T2.""Agencia"" = $[{campoAgencia}] ";
         }
         
         public TodosOsParametrosCriacaoDeCampoDeUsuario(ITodosOsCamposDeUsuariosDoSap todosOsCamposDeUsuariosDoSap, ITodasAsConsultaFormatadaDoSap todasAsConsultaFormatadaDoSap, ITiposDeConexaoComBancoDeDados tiposDeConexaoComBancoDeDados)
@@ -204,8 +204,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
             // order matters: the agency search reads the bank field, and the account search reads
             // both the bank and agency fields.
             CriarConsultaFormatadaBanco("U_" + banco);
-            CriarConsultaFormatadaAgencia($"U_{banco}", $"U_{agencia}");
-            CriarConsultaFormatadaConta($"U_{banco}", $"U_{agencia}", $"U_{conta}");
+            CriarConsultaFormatadaAgencia($"{TabelaNomeOPch}.U_{banco}", $"U_{agencia}");
+            CriarConsultaFormatadaConta($"{TabelaNomeOPch}.U_{banco}", $"{TabelaNomeOPch}.U_{agencia}", $"U_{conta}");
             
         }
 
@@ -220,10 +220,10 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.Parametros
             const string agencia = "IV_Agencia";
             const string conta = "IV_Conta";
             // The same three lookup queries as for the header fields, here bound to the PCH6
-            // aliases. The SQL itself still refers to $[OPCH...].
+            // aliases. The bank and agency references point at PCH6; CardCode still comes from $[OPCH...].
             CriarConsultaFormatadaBanco("U_" + banco);
-            CriarConsultaFormatadaAgencia($"U_{banco}", $"U_{agencia}");
-            CriarConsultaFormatadaConta($"U_{banco}", $"U_{agencia}", $"U_{conta}");
+            CriarConsultaFormatadaAgencia($"{TabelaNomePch6}.U_{banco}", $"U_{agencia}");
+            CriarConsultaFormatadaConta($"{TabelaNomePch6}.U_{banco}", $"{TabelaNomePch6}.U_{agencia}", $"U_{conta}");
         }
 
         private void CriarCamposParaPagamentoImpostoSeNecessario(Parametro parametro)

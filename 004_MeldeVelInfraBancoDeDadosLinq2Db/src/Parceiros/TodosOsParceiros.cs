@@ -112,9 +112,8 @@ public partial class TodosOsParceiros : Repositorio<Parceiro>, ITodosOsParceiros
                 if (!temdocumentos)
                     continue;
 
-                // Prefix matching runs on the stored value as it is, without stripping symbols.
-                // The root "12345678" matches "12345678000190" only when the stored number has no
-                // punctuation.
+                // The simple query already gives the document with its symbols removed, so the
+                // root "12345678" matches "12.345.678/0001-90" as well as "12345678000190".
                 var query = queryBase
                     .Where(p => inscricoes.Any(x => p.CpfCnpj.StartsWith(x)));
 

@@ -77,7 +77,7 @@ public partial class TodosOsParceiros : Repositorio<Parceiro>, ITodosOsParceiros
                                              && p.PessoaFisica == false
                                              && documentosPj.Contains(p.CpfCnpj
                                                  .Replace(".", "").Replace("-", "").Replace("/", "")
-                                                 .PadLeft(tamanhoDocumentoPj, '0').Substring(0, tamanhoDocumentoPj))));
+                                                 .PadLeft(14, '0').Substring(0, tamanhoDocumentoPj))));
 
                 if (expressao != null)
                     query = query.Where(expressao);

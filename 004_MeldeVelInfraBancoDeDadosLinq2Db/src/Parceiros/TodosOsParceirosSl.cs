@@ -78,7 +78,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Parceiros
                                         .CpfCnpj.Replace(".", "")
                                         .Replace("-", "")
                                         .Replace("/", "")
-                                        .PadLeft(tamanhoDocumentoPj, '0')
+                                        .PadLeft(14, '0')
                                         .Substring(0, tamanhoDocumentoPj)
                                 )
                             )

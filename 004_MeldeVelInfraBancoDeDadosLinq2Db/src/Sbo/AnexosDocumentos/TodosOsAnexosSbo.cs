@@ -94,12 +94,12 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		var anexoSap = (Attachments2) company.GetBusinessObject(BoObjectTypes.oAttachments2);
 		anexoSap.Lines.Add();
 		anexoSap.Lines.SourcePath = anexo.DiretorioAnexo;
-		anexoSap.Lines.FileName = anexo.NomeArquivo!.Split('.')[0];
+		anexoSap.Lines.FileName = Path.ChangeExtension(anexo.NomeArquivo!, null);
 		
 		
 		// An explicit extension wins after RemovaSimbolos. Only when that result is null is the
-		// text after the first dot of the file name used, e.g. "nf.123.pdf" gives "123".
-		anexoSap.Lines.FileExtension = anexo.ExtensaoArquivo.RemovaSimbolos() ?? anexo.NomeArquivo?.Split('.')[1];
+		// text after the last dot of the file name used, e.g. "nf.123.pdf" gives "pdf".
+		anexoSap.Lines.FileExtension = anexo.ExtensaoArquivo.RemovaSimbolos() ?? Path.GetExtension(anexo.NomeArquivo!).TrimStart('.');
 		
 		if (anexoSap.Add() != NumeroZero)
 		{
@@ -150,8 +150,8 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				
 				anexoSap.Lines.Add();
 				anexoSap.Lines.SourcePath = anexoSbo.DiretorioAnexo;
-				anexoSap.Lines.FileName = anexoSbo.NomeArquivo?.Split('.')[0];
-				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo.RemovaSimbolos() ?? anexoSbo.NomeArquivo?.Split('.')[1];
+				anexoSap.Lines.FileName = Path.ChangeExtension(anexoSbo.NomeArquivo, null);
+				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo.RemovaSimbolos() ?? Path.GetExtension(anexoSbo.NomeArquivo)?.TrimStart('.');
 
 				if (anexoSap.Update() != NumeroZero)
 				{
@@ -218,8 +218,8 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				
 				anexoSap.Lines.Add();
 				anexoSap.Lines.SourcePath = anexoSbo.DiretorioAnexo;
-				anexoSap.Lines.FileName = anexoSbo.NomeArquivo?.Split('.')[0];
-				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo?.RemovaSimbolos() ?? anexoSbo.NomeArquivo?.Split('.')[1];
+				anexoSap.Lines.FileName = Path.ChangeExtension(anexoSbo.NomeArquivo, null);
+				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo?.RemovaSimbolos() ?? Path.GetExtension(anexoSbo.NomeArquivo)?.TrimStart('.');
 
 				if (anexoSap.Update() != NumeroZero)
 				{
@@ -275,13 +275,13 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 			{
 				var contemAnexo = false;
 				
-				// A file counts as already attached when the text before its first dot matches, so
+				// A file counts as already attached when its name without the extension matches, so
 				// "nota.pdf" and "nota.xml" are treated as the same file.
 				for (int i = 0; i < anexoSap.Lines.Count; i++)
 				{
 					anexoSap.Lines.SetCurrentLine(i);
-					var nomeAnexo = anexoSap.Lines.FileName?.Split('.')[0];
-					if (anexoSbo.NomeArquivo?.Split('.')[0] == nomeAnexo)
+					var nomeAnexo = anexoSap.Lines.FileName;
+					if (Path.ChangeExtension(anexoSbo.NomeArquivo, null) == nomeAnexo)
 					{
 						contemAnexo = true;
 						break;
@@ -289,7 +289,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 				}
 
 				if (contemAnexo)
-					return;
+					continue;
 				
 				string pastaArquivo = Path.Combine(aDiretorioDeAnexo, anexoSbo.NomeArquivo ?? "");
 				if (EstaDentroDoDiretorio(aDiretorioDeAnexo, pastaArquivo) && File.Exists(pastaArquivo))
@@ -297,9 +297,9 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 
 				anexoSap.Lines.Add();
 				anexoSap.Lines.SourcePath = anexoSbo.DiretorioAnexo;
-				anexoSap.Lines.FileName = anexoSbo.NomeArquivo?.Split('.')[0];
+				anexoSap.Lines.FileName = Path.ChangeExtension(anexoSbo.NomeArquivo, null);
 				
-				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo?.RemovaSimbolos() ?? anexoSbo.NomeArquivo?.Split('.')[1];
+				anexoSap.Lines.FileExtension = anexoSbo.ExtensaoArquivo?.RemovaSimbolos() ?? Path.GetExtension(anexoSbo.NomeArquivo)?.TrimStart('.');
 
 				if (anexoSap.Update() != NumeroZero)
 				{
@@ -311,10 +311,15 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 			else
 			{
 				Adicionar(new List<AnexoSbo>{anexoSbo});
-				// The document is pointed at the newly created attachment. The return value of
-				// Update is not checked here, unlike in the other branches.
+				// The document is pointed at the newly created attachment. A failed Update is
+				// reported as in the other branches.
 				documentoSap.AttachmentEntry = anexoSbo.Codigo;
-				documentoSap.Update();
+				if (documentoSap.Update() != NumeroZero)
+				{
+					controle.RollBack();
+					throw new Exception(ConvertExtentions.Fmt("{0} - {1}", company.GetLastErrorCode(),
+						company.GetLastErrorDescription()));
+				}
 			}
 			
 			controle.Complete();

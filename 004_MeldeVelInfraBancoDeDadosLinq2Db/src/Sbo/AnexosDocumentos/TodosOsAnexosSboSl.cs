@@ -106,7 +106,7 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 	{
 		var documentos = idDoDocumentos.Where(c => RecursosDasNotas.ContainsKey(c.TipoDoDocumento)).ToArray();
 		if (!documentos.Any()) return;
-		var nomeDoAnexo = anexoSbo.NomeArquivo?.Split('.')[0];
+		var nomeDoAnexo = Path.ChangeExtension(anexoSbo.NomeArquivo, null);
 		foreach (var idDoDocumento in documentos)
 		{
 			// The resource is that of the type asked for, as the DI API form takes it.
@@ -114,7 +114,7 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 			if (documento == null) continue;
 			if (documento.AnexoId > 0 && Executar(_empresaDoSapConectada.CompanyDb, db => ObterTabela(db)
 				    .Any(a => a.Codigo == documento.AnexoId && a.NomeArquivo == nomeDoAnexo)))
-				return;
+				continue;
 
 			if (AcrescentarAoAnexoExistente(documento.AnexoId, anexoSbo, true)) continue;
 			VincularAoDocumento($"{RecursosDasNotas[idDoDocumento.TipoDoDocumento]}({idDoDocumento.DocumentoId})", anexoSbo);
@@ -157,8 +157,8 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 	private static Dictionary<string, object?> ObterLinha(AnexoSbo anexo) => new()
 	{
 		["SourcePath"] = anexo.DiretorioAnexo,
-		["FileName"] = anexo.NomeArquivo?.Split('.')[0],
-		["FileExtension"] = anexo.ExtensaoArquivo?.RemovaSimbolos() ?? anexo.NomeArquivo?.Split('.').ElementAtOrDefault(1)
+		["FileName"] = Path.ChangeExtension(anexo.NomeArquivo, null),
+		["FileExtension"] = anexo.ExtensaoArquivo?.RemovaSimbolos() ?? Path.GetExtension(anexo.NomeArquivo)?.TrimStart('.')
 	};
 
 	private sealed class AnexoSl

@@ -90,16 +90,17 @@ public static class ExtencoesParaCampoDeUsuario
                     ).ToList();
             }
 
+            // Rows that match no loaded record are dropped.
+            if (!resultado.Any()) return default;
+
             foreach (var nomeDoCampoDeUsuario in camposDeUsuarios)
             {
                 var valor = x[nomeDoCampoDeUsuario];
-                // Throws if no record matches the row's keys, because First is called on an empty
-                // list.
                 resultado.First().AtribirValorDoCampoDeUsuario(nomeDoCampoDeUsuario, valor);
             }
 
             return resultado.First();
-        }, sql).ToList();
+        }, sql).Where(r => r != null).ToList();
 
         return dadosDaTabela;
     }
@@ -225,16 +226,20 @@ public class TodosOsCamposDeUsuariosDoSap
         var bd = empresaLocal?.BancoDeDados
             ?? _empresaDoSapConectada.CompanyDb;
 
+        var aliasDado = camposDeUsuarioDoSap.AliasID;
+        var aliasSemPrefixo = aliasDado.StartsWith("U_") ?
+            aliasDado.Substring(2, aliasDado.Length - 2) :
+            aliasDado;
+
         return ExecutarComBancoETabela(bd, (db, tab) =>
         {
             // User tables are registered with an @ prefix, so a field of table "ABC" is looked up
-            // under "@ABC". The alias match is a substring test of the stored alias within the
-            // given one.
+            // under "@ABC". The stored alias must equal the given one without its U_ prefix.
             var existeCampo = tab.Any(x =>
                 x.TableID == (camposDeUsuarioDoSap.TabelaDeUsuario ?
                         string.Format("@{0}", camposDeUsuarioDoSap.TableID) :
                         camposDeUsuarioDoSap.TableID)
-                && camposDeUsuarioDoSap.AliasID.Contains(x.AliasID)
+                && x.AliasID == aliasSemPrefixo
                 );
 
             return existeCampo;
@@ -252,9 +257,8 @@ public class TodosOsCamposDeUsuariosDoSap
             var tabela = campo.TabelaDeUsuario?
                     "@" + campo.TableID
                     : campo.TableID;
-            // The existence check always runs against the connected company, even when the field
-            // is created in the converted one.
-            if (ExisteCampo(_empresaDoSapConectada, tabela, campo.AliasID)) continue;
+            // The existence check runs against the company the field is created in.
+            if (ExisteCampo(empresaDoSapConectada, tabela, campo.AliasID)) continue;
 
             Incluir(empresaDoSapConectada, campo);
         }
@@ -267,7 +271,7 @@ public class TodosOsCamposDeUsuariosDoSap
 
         using (var controle = _controleDeTransacao.Crie())
         {
-            var audit = controle.Company<SAPbobsCOM.ICompany>(_empresaDoSapConectada, _usuarioConectado);
+            var audit = controle.Company<SAPbobsCOM.ICompany>(ConverteParaEmpresaDoSapConectada(empresaLocal), _usuarioConectado);
 
             var st = (SAPbobsCOM.UserTablesMD)audit.GetBusinessObject(BoObjectTypes.oUserTables);
             st.TableName = nomeDaTabela;

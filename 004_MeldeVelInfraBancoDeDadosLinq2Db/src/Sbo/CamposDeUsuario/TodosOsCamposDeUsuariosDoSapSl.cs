@@ -76,9 +76,10 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.CamposDeUsuario
             var database = empresaLocal?.BancoDeDados ?? _empresaDoSapConectada.CompanyDb;
             return ExecutarComBancoETabela<bool>(database, (db, tab) =>
             {
-                // Here the stored alias only has to be a substring of the given AliasID, not equal
-                // to it. For example, "Status" matches a stored "Stat".
-                var contem = db.GetTable<CampoDeUsuarioDoSap>().Any(x => x.TableID.Equals(camposDeUsuarioDoSap.TabelaDeUsuario ? $"@{camposDeUsuarioDoSap.TableID}" : camposDeUsuarioDoSap.TableID) && camposDeUsuarioDoSap.AliasID.Contains(x.AliasID));
+                // Here the stored alias must equal the given AliasID without its "U_" prefix.
+                // For example, "Status" does not match a stored "Stat".
+                var aliasSemPrefixo = camposDeUsuarioDoSap.AliasID.StartsWith("U_") ? camposDeUsuarioDoSap.AliasID[2..] : camposDeUsuarioDoSap.AliasID;
+                var contem = db.GetTable<CampoDeUsuarioDoSap>().Any(x => x.TableID.Equals(camposDeUsuarioDoSap.TabelaDeUsuario ? $"@{camposDeUsuarioDoSap.TableID}" : camposDeUsuarioDoSap.TableID) && x.AliasID == aliasSemPrefixo);
                 return contem;
             });
         }

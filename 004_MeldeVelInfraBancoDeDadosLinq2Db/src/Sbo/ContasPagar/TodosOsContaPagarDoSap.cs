@@ -141,18 +141,18 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasPagar
                 // in DefinirExtrutura.
                 var incluirAnexos = _todosSboVersion.EhSap10OuSuperior() ? "\"AtcEntry\" as \"AnexoId\", " : string.Empty;
 
-                // DocDate is aliased to DataDoDocumento and TaxDate to DataDeLancamento, the
-                // reverse of the fluent mapping, so this overload and the list overload return the
-                // two dates swapped.
+                // DocDate is aliased to DataDeLancamento and TaxDate to DataDoDocumento, matching
+                // the fluent mapping, so this overload and the list overload return the
+                // two dates alike.
                 var sql =
                     $"SELECT " +
                     $"\"DocEntry\" as \"NumeroInterno\", " +
                     $"\"DocNum\" as \"NumeroDocumento\", " +
                     $"\"ObjType\" as \"TipoDocumento\", " +
                     $"\"TransId\" as \"TransacaoId\", " +
-                    $"\"DocDate\" as \"DataDoDocumento\", " +
+                    $"\"DocDate\" as \"DataDeLancamento\", " +
                     $"\"DocDueDate\" as \"DataDeVencimento\", " +
-                    $"\"TaxDate\" as \"DataDeLancamento\", " +
+                    $"\"TaxDate\" as \"DataDoDocumento\", " +
                     $"\"CardCode\" as \"CodigoDoParceiro\", " +
                     $"\"CardName\" as \"NomeDoParceiro\", " +
                     $"\"CashSum\" as \"ValorPagamentoDinheiro\", " +

@@ -83,7 +83,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
                                  @$"Where ""DocEntry"" = {docEntry} ";
 
                 // This returns null when no payment has the given DocEntry. Callers such as
-                // AtualizarItemFormularioLcmCasoNecessario then dereference it.
+                // AtualizarItemFormularioLcmCasoNecessario check for that before using it.
                 contaReceber = company.SqlExecute<ContaReceber>(sqlCommand).FirstOrDefault();
 
                 // A connection to a database other than the connected company's has its DI
@@ -335,6 +335,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
             // The payment is reread to obtain TransacaoId, the journal entry the DI API created
             // for it.
             var contaReceber = ObterPor(contaAReceber.NumeroInterno, empresaLocal);
+            if (contaReceber == null)
+                return;
             var lancamentoOriginal = _todosOsLancamentoContabilDoSap.ObterPor(contaReceber.TransacaoId, true, empresaLocal);
             
             var contasContabeisDoSap = lancamentoOriginal.Linhas.Select(x => x.ContaContabil).ToList();

@@ -118,8 +118,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
                 // DocNum alone is not used to find the payment; it is paired with the document
                 // date.
                 var contaReceberCriada = ObterPorNumero(contaReceberSap.DocNum, contaReceber.DataDocumento, empresaLocal);
-                contaReceber.ItemDeFormulario = contaReceberCriada.ItemDeFormulario;
                 contaReceber.NumeroInterno = contaReceberCriada.NumeroInterno;
+                contaReceber.TransacaoId = contaReceberCriada.TransacaoId;
                 // DocNumero is given the internal number (DocEntry), which Cancelar then puts in
                 // the entity key.
                 contaReceber.DocNumero = contaReceberCriada.NumeroInterno;

@@ -54,7 +54,7 @@ public class TodasAsPropriedadeDadoUsuario : Repositorio<PropriedadeDadoUsuario>
     {
         // E2 is joined to every employee (ON 1 = 1) and the WHERE keeps only those reached by a
         // rule. The user always sees their own employee, and each HEM5 flag other than 'N' adds
-        // department, manager, peer, subordinate, team or branch matches. Peer and subordinate
+        // department, manager, peer, subordinate, team or branch matches. Peer and manager
         // need E1.manager > 0, so employees with no manager never match everyone else with no
         // manager. DISTINCT removes the repeats that several matching rules or team and branch
         // rows produce.
@@ -84,9 +84,9 @@ public class TodasAsPropriedadeDadoUsuario : Repositorio<PropriedadeDadoUsuario>
                                 (
                                     E2.""empID"" = E1.""empID""
                                     OR (H.""Dept""    <> 'N' AND E2.""dept""    = E1.""dept"")
-                                    OR (H.""Manager"" <> 'N' AND E2.""manager"" = E1.""empID"")
+                                    OR (H.""Manager"" <> 'N' AND E1.""manager"" > 0 AND E2.""empID""   = E1.""manager"")
                                     OR (H.""Peer""    <> 'N' AND E1.""manager"" > 0 AND E2.""manager"" = E1.""manager"")
-                                    OR (H.""Subord""  <> 'N' AND E1.""manager"" > 0 AND E2.""empID""   = E1.""manager"")
+                                    OR (H.""Subord""  <> 'N' AND E2.""manager"" = E1.""empID"")
                                     OR (H.""Team""    <> 'N' AND TM2.""empID"" IS NOT NULL)
                                     OR (H.""Branch""  <> 'N' AND B2.""empID"" IS NOT NULL)
                                 );";

@@ -125,18 +125,18 @@ public class TestesDoRepositorioPropriedadeDadoUsuario
     }
 
     /// <summary>
-    /// Manager flag goes downward: employees whose manager is the viewer (200 has manager 100). 300
-    /// has manager 0 and must stay out.
+    /// Subordinate flag goes downward: employees whose manager is the viewer (200 has manager 100).
+    /// 300 has manager 0 and must stay out.
     /// </summary>
-    [Fact] // Flag manager: 200 reporta a 100 e entra na lista; 300 nao reporta a ninguem e fica de fora
-    public void ObterPor_com_flag_manager_deve_retornar_os_subordinados_e_nao_quem_nao_reporta_a_ele()
+    [Fact] // Flag subord: 200 reporta a 100 e entra na lista; 300 nao reporta a ninguem e fica de fora
+    public void ObterPor_com_flag_subord_deve_retornar_os_subordinados_e_nao_quem_nao_reporta_a_ele()
     {
         LimparTabelas();
 
         CadastrarUsuarioViewer(100, 10, 0);
         CadastrarColaborador(200, 20, 100);
         CadastrarColaborador(300, 30, 0);
-        _banco.Inserir("HEM5", DadosDePropriedadeDadoUsuarioParaTeste.ObterAutorizacao(100, "N", "Y", "N", "N", "N", "N"));
+        _banco.Inserir("HEM5", DadosDePropriedadeDadoUsuarioParaTeste.ObterAutorizacao(100, "N", "N", "N", "Y", "N", "N"));
 
         List<PropriedadeDadoUsuario> propriedades = _todasAsPropriedadeDadoUsuario.ObterPor(CodigoDoUsuarioViewer);
 
@@ -148,17 +148,17 @@ public class TestesDoRepositorioPropriedadeDadoUsuario
     }
 
     /// <summary>
-    /// Subordinate flag goes upward: the viewer 200 reports to 100, so the viewer's own manager is
+    /// Manager flag goes upward: the viewer 200 reports to 100, so the viewer's own manager is
     /// returned.
     /// </summary>
-    [Fact] // Flag subord: o colaborador 200 reporta a 100, entao o gestor 100 entra na lista
-    public void ObterPor_com_flag_subord_deve_retornar_o_gestor_quando_o_colaborador_tem_gestor()
+    [Fact] // Flag manager: o colaborador 200 reporta a 100, entao o gestor 100 entra na lista
+    public void ObterPor_com_flag_manager_deve_retornar_o_gestor_quando_o_colaborador_tem_gestor()
     {
         LimparTabelas();
 
         CadastrarUsuarioViewer(200, 20, 100);
         CadastrarColaborador(100, 10, 0);
-        _banco.Inserir("HEM5", DadosDePropriedadeDadoUsuarioParaTeste.ObterAutorizacao(200, "N", "N", "N", "Y", "N", "N"));
+        _banco.Inserir("HEM5", DadosDePropriedadeDadoUsuarioParaTeste.ObterAutorizacao(200, "N", "Y", "N", "N", "N", "N"));
 
         List<PropriedadeDadoUsuario> propriedades = _todasAsPropriedadeDadoUsuario.ObterPor(CodigoDoUsuarioViewer);
 

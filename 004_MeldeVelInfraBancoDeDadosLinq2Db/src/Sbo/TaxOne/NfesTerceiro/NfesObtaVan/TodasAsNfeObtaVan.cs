@@ -98,13 +98,14 @@ public class TodasAsNfeObtaVan : Repositorio<Dominio.Sbo.TaxOne.NfeTerceiro.NfeT
 
         var nfe = innerQueryDoc.InnerJoin(
             innerQueryXML,
-                (doc, xml) => doc.nfe.DocumentoId == xml.DocumentoId,
+                (doc, xml) => doc.nfe.DocumentoId == xml.DocumentoId && doc.nfe.DocumentoTipo == xml.DocumentoTipo,
                 (doc, xml) => new { doc.doc , doc.nfe , xml} 
                 );
 
         // DocumentoTipo is matched against the type keys' ToString() text. Because of that, the
         // stored value must match those names exactly.
-        var nfe1 = nfe.Where(nfe => tipoDocumento.Contains(nfe.nfe.DocumentoTipo) && docEntriesDoPrimeiroRegistro.Contains(nfe.nfe.DocumentoId)); 
+        var tipoDoPrimeiroRegistro = registrosBanco.First().Key.ToString();
+        var nfe1 = nfe.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoPrimeiroRegistro && docEntriesDoPrimeiroRegistro.Contains(nfe.nfe.DocumentoId)); 
         
 
         var n5 = nfe1.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()
@@ -147,11 +148,12 @@ public class TodasAsNfeObtaVan : Repositorio<Dominio.Sbo.TaxOne.NfeTerceiro.NfeT
 
             var nfeNvezes = innerQueryDocNVezes.InnerJoin(
                 innerQueryXMLNVezes,
-                (doc, xml) => doc.nfe.DocumentoId == xml.DocumentoId,
+                (doc, xml) => doc.nfe.DocumentoId == xml.DocumentoId && doc.nfe.DocumentoTipo == xml.DocumentoTipo,
                 (doc, xml) => new { doc.doc , doc.nfe , xml} 
             );
 
-            var nfeNvezes1 = nfeNvezes.Where(nfe => tipoDocumento.Contains(nfe.nfe.DocumentoTipo) && idDoDocumento.Contains(nfe.nfe.DocumentoId)); 
+            var tipoDoRegistro = registo.Key.ToString();
+            var nfeNvezes1 = nfeNvezes.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoRegistro && idDoDocumento.Contains(nfe.nfe.DocumentoId)); 
             
 
             var n5Nvezes = nfeNvezes1.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()

@@ -89,7 +89,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne.NfesTerceiro.NfesObtaVa
 
             // The numeric document types become strings because they are compared with the invoice
             // record's string type column. For example, ids of types 13 and 14 give "13" and "14".
-            // Every group filters on all of these types, not just its own.
+            // Each group filters the invoice records on its own type only.
             var tipoDocumento = grouped.Select(x => x.Key.ToString()).ToList();
 
             // First throws InvalidOperationException when the id list is empty, so callers must
@@ -98,6 +98,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne.NfesTerceiro.NfesObtaVa
             var docEntriesDoPrimeiroRegistro = firstGroup
                 .Select(x => x.DocumentoId)
                 .ToList();
+            var tipoDoPrimeiroGrupo = firstGroup.Key.ToString();
 
             ITable<Filial> tFilial = ObterTabela<Filial>(db);
             ITable<DetalheDaEmpresa> tDetalhes = ObterTabela<DetalheDaEmpresa>(db);
@@ -144,7 +145,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne.NfesTerceiro.NfesObtaVa
                             sboEmpresa
                         }
                     )
-                    .Where(nfse => tipoDocumento.Contains(nfse.nfse.TipoDocumento) &&
+                    .Where(nfse => nfse.nfse.TipoDocumento == tipoDoPrimeiroGrupo &&
                         docEntriesDoPrimeiroRegistro.Contains(nfse.nfse.DocumentoId))
                     .Select(doc => new NfseTerceiro
                     {
@@ -172,6 +173,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne.NfesTerceiro.NfesObtaVa
                 // The document ids of this group are used both to filter the source table and to
                 // filter the invoice records.
                 var idDoDocumento = outroGrupo.Select(x => x.DocumentoId).ToList();
+                var tipoDoGrupo = outroGrupo.Key.ToString();
 
                 documentosPrincipais = ObterTabela<DocumentoDoSap>(db)
                     .TableName(TipoDeObjetosDoSapExtencao.ObterTabelaParaObjeto(outroGrupo.Key))
@@ -198,7 +200,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne.NfesTerceiro.NfesObtaVa
                         }
                     )
                     .Where(nfse =>
-                        tipoDocumento.Contains(nfse.nfse.TipoDocumento) &&
+                        nfse.nfse.TipoDocumento == tipoDoGrupo &&
                         idDoDocumento.Contains(nfse.nfse.DocumentoId))
                     .Select(doc => new NfseTerceiro
                     {

@@ -152,7 +152,8 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.TaxOne
             // A cancellation flag of null counts as not cancelled, so rows with no flag set are
             // still returned.
             return ObterPor(bancoDeDados, s => entidadesIds.Contains(s.EmpresaId) && documentosids.Contains(s.DocumentoId)
-            && documentosTipos.Contains(s.TipoDocumento) && StatusNfeNfseAutorizada.Contains(s.StatusId) && (s.EhCancelada == false || s.EhCancelada == null));
+            && documentosTipos.Contains(s.TipoDocumento) && StatusNfeNfseAutorizada.Contains(s.StatusId) && (s.EhCancelada == false || s.EhCancelada == null))
+                .Where(s => idsDocumento.Any(d => d.DocumentoId == s.DocumentoId && d.TipoDoDocumento == s.TipoDocumento)).ToList();
         }
     }
 }

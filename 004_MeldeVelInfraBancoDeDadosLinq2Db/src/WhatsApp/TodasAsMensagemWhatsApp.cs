@@ -38,6 +38,7 @@ public class TodasAsMensagemWhatsApp : ITodasAsMensagemWhatsApp
         foreach (var mensagem in parametroMensagem.Mensagens)
         {
             var objCorpo = ObterCorpoMensagem(mensagem);
+            quantidadeRequisicoes = 0;
             ExecutarRequisicaoApi(Method.POST, parametroMensagem, objCorpo);
         }
     }

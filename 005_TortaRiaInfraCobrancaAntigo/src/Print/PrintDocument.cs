@@ -224,7 +224,7 @@ namespace TortaRia.Infra.Cobranca.Antigo.Print
             if (invokeByService && companyLocal != null)
                 Company = companyLocal;
 
-            foreach (var type in ObjTypes)
+            foreach (eDocumentObjectType type in ObjTypes)
             {
                 queryDoc.InternalQuery.Add(
                     ShowINstallments

@@ -119,8 +119,8 @@ namespace TortaRia.Infra.Cobranca.Antigo.Remittances
         }
 
         /// <summary>
-        /// Marks every bill and file line as deleted before the header is removed. Only Boes is
-        /// saved here, so the file lines are only marked, not written.
+        /// Marks every bill and file line as deleted before the header is removed, and saves both
+        /// lists so the deletions are written.
         /// </summary>
         private void Remittance_OnBeforeRemove(object Sender, TableAdapterEventArgs e)
         {
@@ -128,6 +128,7 @@ namespace TortaRia.Infra.Cobranca.Antigo.Remittances
             Files.SetState(eState.Deleted);
 
             SaveLines(Boes);
+            SaveLines(Files);
         }
 
         /// <summary>

@@ -249,6 +249,7 @@ namespace TortaRia.Infra.Cobranca.Antigo
 
 													SET @SQL='SELECT @CardName = CardName FROM '+@Db+'..OCRD Where CardCode = @CardCode'
 													SET @ParameterList = '@CardName nvarchar(100) OUTPUT'
+													SET @CardName = NULL;
 
 													EXECUTE sp_executesql @SQL, N'@CardName nvarchar(100) output, @CardCode nvarchar(10)', @CardName output, @CardCode;
 

@@ -80,7 +80,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
 
         /// <summary>
         /// Determines a text file's encoding by analyzing its byte order mark (BOM).
-        /// Defaults to ASCII when detection of the text file's endianness fails.
+        /// Defaults to UTF-8 when detection of the text file's endianness fails.
         /// </summary>
         /// <param name="filename">The text file to analyze.</param>
         /// <returns>The detected encoding.</returns>
@@ -111,8 +111,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
         }
 
         /// <summary>
-        /// Same rules as the fixed-layout reader: the first match wins, some checks look at leading
-        /// digits rather than byte order marks, and the fallback is ASCII.
+        /// Based on the fixed-layout reader's rules: the first match wins, some checks look at leading
+        /// digits rather than byte order marks, and the fallback is UTF-8.
         /// </summary>
         private static Encoding ObterEncodingPeloBom(byte[] bom)
         {
@@ -130,7 +130,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
             if (bom[0] == 'A' && bom[1] == '0' && bom[2] == '0' && bom[3] == '0') return Encoding.UTF8; // Arquivos de DOC TED Bradesco 
             if (bom[0] == '0' && bom[1] == '0' && bom[2] == '0' && bom[3] == '0') return Encoding.UTF8; // Arquivos de conciliacao Bradesco
 
-            return Encoding.ASCII;
+            return Encoding.UTF8;
         }
     }
 }

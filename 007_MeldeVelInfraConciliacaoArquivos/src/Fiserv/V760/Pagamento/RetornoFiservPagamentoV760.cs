@@ -66,7 +66,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
         {
             try
             {
-                var tipoDeArquivo = BaseLeitorDeArquivosConciliacaoDeCartao.GetEncoding(nomeDoArquivo);
+                var tipoDeArquivo = GetEncoding(nomeDoArquivo);
                 var conteudo = File.ReadAllText(nomeDoArquivo, tipoDeArquivo);
 
                 // The parsed file is kept in a field that the fill methods read, so one instance

@@ -455,7 +455,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15 {
         [FieldFixedLength(10), FieldAlign(AlignMode.Right, '0')]
         public string NumeroEstabelecimentoPagamento; // Número Estabelecimento Pagamento
 
-        [FieldFixedLength(52), FieldAlign(AlignMode.Right, '0')]
+        [FieldFixedLength(80), FieldAlign(AlignMode.Right, '0')]
         public string UsoCielo; // Uso Cielo
 
         [FieldHidden]

@@ -172,7 +172,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._04P
                     BancoCredito = registroResumoDeVenda.Banco,
                     ContaCredito = registroResumoDeVenda.Conta.TrimStart('0'),
                     DataRvRo = registroResumoDeVenda.DataPagamento.ConverteStringParaData("ddMMyyyy"),
-                    DataTransacaoCv = registroResumoDeVenda.DataPagamento.ConverteStringParaData("yyMMdd"),
+                    DataTransacaoCv = registroResumoDeVenda.DataPagamento.ConverteStringParaData("ddMMyyyy"),
                     DataDebitoCredito = registroResumoDeVenda.DataPagamento.ConverteStringParaData("ddMMyyyy"),
                     DataProcessamento = registroResumoDeVenda.DataPagamento.ConverteStringParaData("ddMMyyyy"),
                     DataVencimento = registroResumoDeVenda.DataVencimentoOriginal.ConverteStringParaData("ddMMyyyy"),
@@ -218,8 +218,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._04P
             {
                 // Each detail is matched to a schedule record on unit key, entry type and
                 // submitting merchant. If no match is found, it reuses the last record that did
-                // match. If no detail has matched yet, the resume is null and building the
-                // transaction throws.
+                // match. If no detail has matched yet, the detail is skipped.
                 var rvNormal = listaDeRegistrosTipo1.FirstOrDefault(x =>
                     x.ChaveUR == transacao.ChaveUR &&
                     x.TipoLancamento == transacao.TipoLancamento &&
@@ -230,6 +229,9 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._04P
                 
                 else
                     rvNormal = registroResumoDeVenda;
+
+                if (rvNormal == null)
+                    continue;
 
                 var transacaoDeCartao = ObterDetalheDaVendaDaTransacaoDeVenda(transacao, rvNormal);
 

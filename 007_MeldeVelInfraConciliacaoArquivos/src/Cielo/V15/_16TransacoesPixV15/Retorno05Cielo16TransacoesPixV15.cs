@@ -137,7 +137,7 @@ public class Retorno05Cielo16TransacoesPixV15 : BaseLeitorDeArquivosConciliacaoD
                     registro.ValorTaxaAdministrativa / registro.ValorBruto * 100
                     : 0;
 
-            // Payment, capture and transaction dates are all read as yyMMdd. Gross, fee and net
+            // Payment and transaction dates are both read as yyMMdd. Gross, fee and net
             // values are copied as the record holds them.
             var transacaoCartao = new TransacaoDeCartao
             {
@@ -148,7 +148,7 @@ public class Retorno05Cielo16TransacoesPixV15 : BaseLeitorDeArquivosConciliacaoD
                 AgenciaCredito = registro.Agencia,
                 BancoCredito = registro.Banco,
                 ContaCredito = registro.Conta.TrimStart(new char[] { '0' }),
-                DataDebitoCredito = registro.DataCapturaTransacao.ConverteStringParaData("yyMMdd"),
+                DataDebitoCredito = registro.DataPagamento.ConverteStringParaData("yyMMdd"),
                 DataProcessamento = registro.DataPagamento.ConverteStringParaData("yyMMdd"),
                 DataVencimento = registro.DataTransacao.ConverteStringParaData("yyMMdd"),
                 DataTransacaoCv = registro.DataTransacao.ConverteStringParaData("yyMMdd"),

@@ -550,7 +550,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
             
             // Checked before the "00" prefixes used by Equals and Accesstage, because an EEVD
             // header of the form "00," also starts with "00".
-            if (recordString.Substring(0, 3).Equals("00,") && recordString.Contains("EEVD"))
+            if (recordString.StartsWith("00,") && recordString.Contains("EEVD"))
             {                
                 Identificado = true;
                 return typeof(Eevd00HeaderDoArquivo);
@@ -886,13 +886,13 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
                 return typeof(ZoopHeaderArquivoV1);
             }
 
-            if (recordString.Substring(0, 3).Equals("000") && recordString.Contains("FISERV"))
+            if (recordString.StartsWith("000") && recordString.Contains("FISERV"))
             {
                 Identificado = true;
                 return typeof(FiservHeaderArquivoV704);
             }
 
-            if (recordString.Substring(0, 3).Equals("02|") && recordString.Contains("HAGANA"))
+            if (recordString.StartsWith("02|") && recordString.Contains("HAGANA"))
             {
                 Identificado = true;
                 return typeof(MoozHeaderArquivoV40);
@@ -900,7 +900,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao
             
             // Amex is the last check. It requires fixed text at offsets 44, 71 and 102, and any
             // line that fails returns null so that the next line is tried.
-            if (!recordString.Substring(44, 3).Equals("0,0") || !recordString.Substring(71, 18).Equals("EXTRATO ELETR AMEX") || !recordString.Substring(102, 5).Equals("V 3.0"))
+            if (recordString.Length < 107 || !recordString.Substring(44, 3).Equals("0,0") || !recordString.Substring(71, 18).Equals("EXTRATO ELETR AMEX") || !recordString.Substring(102, 5).Equals("V 3.0"))
                 return null;
 
             Identificado = true;

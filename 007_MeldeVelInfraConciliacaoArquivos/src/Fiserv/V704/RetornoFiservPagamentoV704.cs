@@ -55,7 +55,11 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V704
                 typeof(FiservPagamentosValoresSuspensosV704),
                 typeof(FiservTrailerMatrizPagamentoV704),
                 typeof(FiservTrailerArquivoPagamentoV704),
-                typeof(FiservAjustesProgramadosV704)
+                typeof(FiservAjustesProgramadosV704),
+                typeof(FiservResumoPagamentoAntecipacoesV704),
+                typeof(FiservDetalhamentoPagamentoAntecipacoesV704),
+                typeof(FiservSolicitacaoComprovanteChargebackV704),
+                typeof(FiservTrailerAntecipacoesV704)
 
             );
         }

@@ -324,6 +324,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
                 AgenciaCredito = registroResumoDeVenda.agency,
                 BancoCredito = registroResumoDeVenda.bank,
                 ContaCredito = registroResumoDeVenda.accountNumber,
+                DataDebitoCredito = transacao.creditDate.ConverteStringParaData(),
                 NumeroCv = transacao.salesReceiptNumber,
                 ValorVenda = transacao.splitGrossAmountInstallment,
                 ValorTaxaDeDesconto = transacao.discountAmount,

@@ -254,9 +254,11 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V10
 		{
 			foreach (var comprovanteDeAjuste in comprovantesAjustados.OrderBy(x => x.NumeroDaFilial + x.NumeroRv))
 			{
-				// If no summary matches the adjustment's branch and RV, resumo is null and the
-				// rate computation below throws NullReferenceException.
+				// If no summary matches the adjustment's branch and RV, the adjustment is skipped
+				// because its rates and bank data come from the summary.
 				var resumo = resumosDeOperacao.FirstOrDefault(x => x.NumeroDaFilial == comprovanteDeAjuste.NumeroDaFilial && x.NumeroDoRv == comprovanteDeAjuste.NumeroRv);
+				if (resumo == null)
+					continue;
 				var transacaoCartao = ObterTransacaoAjustes(resumo, comprovanteDeAjuste);
 				ConciliacaoDeCartao.TransacaoDeCartao.Add(transacaoCartao);
 			}

@@ -5,9 +5,9 @@ using MeldeVel.Infra.Tipos.Extensoes;
 namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V101
 {
     /// <summary>
-    /// Without AllowVariableLength every line must match the full declared width exactly.
+    /// With AllowLessChars a line may end before the full declared width, but not run past it.
     /// </summary>
-    [FixedLengthRecord]
+    [FixedLengthRecord(FixedMode.AllowLessChars)]
     public class GetNet1ResumoDeOperacaoV101
     {
         [FieldFixedLength(1)]

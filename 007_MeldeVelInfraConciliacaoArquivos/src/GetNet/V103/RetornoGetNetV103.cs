@@ -302,10 +302,13 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
         {
             foreach (var comprovante in comprovantesAjustados.OrderBy(x => x.NumeroDaFilial + x.NumeroRv))
             {
-                // The resumo is looked up by exact, untrimmed filial and RV number, unlike the
-                // trimmed match used for sales receipts.
+                // The resumo is looked up by trimmed filial and RV number, like the match used
+                // for sales receipts. An adjustment with no matching resumo produces no transaction.
                 var resumo = resumosDeOperacao.FirstOrDefault(x =>
-                    x.NumeroDaFilial == comprovante.NumeroDaFilial && x.NumeroDoRv == comprovante.NumeroRv);
+                    x.NumeroDaFilial.Trim() == comprovante.NumeroDaFilial.Trim() && x.NumeroDoRv.Trim() == comprovante.NumeroRv.Trim());
+
+                if (resumo == null)
+                    continue;
 
                 var transacao = ObterTransacaoAjustes(resumo, comprovante);
 
@@ -317,9 +320,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V103
         private TransacaoDeCartao ObterTransacaoAjustes(GetNet1ResumoDeOperacaoV103 resumo,
             GetNet3AjustesV103 comprovante)
         {
-            // The rate comes from the matched resumo. If no resumo shares the adjustment's filial
-            // and RV number, resumo is null and this line throws NullReferenceException. A
-            // ValorBruto of zero also throws.
+            // The rate comes from the matched resumo; an adjustment without one does not reach
+            // this point. A ValorBruto of zero throws.
             var percentualTaxaDeDesconto =
                 Math.Abs(decimal.Round(resumo.ValorTaxaDesconto / resumo.ValorBruto * 100, 5));
 

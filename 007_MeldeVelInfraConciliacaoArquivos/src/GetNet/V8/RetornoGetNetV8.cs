@@ -308,11 +308,13 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V8
             // together.
             foreach (var comprovante in comprovantesAjustados.OrderBy(x => x.NumeroDaFilial + x.NumeroRv))
             {
-                // Filial and RV are compared untrimmed here, unlike in the sales pass, so they
-                // must match exactly.
-                var resumo = resumosDeOperacao.FirstOrDefault(x => x.NumeroDaFilial == comprovante.NumeroDaFilial
+                // Filial and RV are trimmed on both sides, as in the sales pass, because their
+                // padding can differ. Adjustments with no matching resumo are skipped.
+                var resumo = resumosDeOperacao.FirstOrDefault(x => x.NumeroDaFilial.Trim() == comprovante.NumeroDaFilial.Trim()
                                                                    &&
-                                                                   x.NumeroDoRv == comprovante.NumeroRv);
+                                                                   x.NumeroDoRv.Trim() == comprovante.NumeroRv.Trim());
+                if (resumo == null)
+                    continue;
                 var transacao = ObterTransacaoAjustes(resumo, comprovante);
                 ConciliacaoDeCartao.TransacaoDeCartao.Add(transacao);
             }
@@ -322,8 +324,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.GetNet.V8
                                                 GetNet3AjustesV8 comprovante)
         {
             // The fee rates come from the matching resumo and are then applied to the adjustment
-            // amount. The resumo is looked up by filial and RV, so an adjustment with no matching
-            // resumo reaches this point with a null resumo.
+            // amount. The resumo is looked up by filial and RV, and an adjustment with no matching
+            // resumo does not reach this point.
             var percentualTaxaDeDesconto = Math.Abs(decimal.Round(resumo.ValorTaxaDesconto /
                                                                   resumo.ValorBruto * 100,
                                                                   5));

@@ -336,10 +336,10 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.LinxPay.V402
                 valorTaxaDesconto = comprovante.ValorDoDesconto / numeroParcelas;
             }
 
-            // Length minus one keeps all but the last character when the trimmed terminal is under
-            // 30 characters, e.g. "TERM01" (6) gives 5 and yields "TERM0"; 30 characters or more
+            // The full length keeps every character when the trimmed terminal is under
+            // 30 characters, e.g. "TERM01" (6) gives 6 and yields "TERM01"; 30 characters or more
             // keeps the first 30.
-            var path = (comprovante.NumeroTerminal?.Trim().Length < 30) ? comprovante.NumeroTerminal?.Trim()?.Length - 1 : 30;
+            var path = (comprovante.NumeroTerminal?.Trim().Length < 30) ? comprovante.NumeroTerminal?.Trim()?.Length : 30;
 
             var transacaoDeCartao = new TransacaoDeCartao
             {

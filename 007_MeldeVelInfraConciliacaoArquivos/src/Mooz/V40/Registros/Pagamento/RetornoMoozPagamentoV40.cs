@@ -189,7 +189,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Mooz.V40.Regis
 
 				Bandeira = registroResumoDePagamento.Bandeira,
 
-				NumeroRvRo = transacao.NrResumoVenda.Substring(1, 10),
+				NumeroRvRo = transacao.NrResumoVenda.Length > 10 ? transacao.NrResumoVenda.Substring(1, 10) : transacao.NrResumoVenda,
 				
 				DataTransacaoCv = transacao.DataTransacao.ConverteStringParaData(),
 				

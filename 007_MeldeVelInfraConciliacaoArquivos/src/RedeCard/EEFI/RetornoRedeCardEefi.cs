@@ -560,9 +560,9 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEFI
         /// </summary>
         private void ObterTransacao035AjusteNetOuDesagendamento(object[] listaDeRegistrosDoArquivoDeRetorno)
         {
-            // Holds the sequence of the last 034 already used, so that each 034 is paired with at
-            // most one 035 and the pairings move forward through the file.
-            decimal sequenciaDetalheAnterior = 0;
+            // Holds the sequences of the 034 credits already used, so that each 034 is paired with
+            // at most one 035.
+            var sequenciasDetalhesUsados = new HashSet<decimal>();
 
             var listaDeTransacao035AjusteNetEDesagendamentos = listaDeRegistrosDoArquivoDeRetorno.Where(x => x.GetType() == typeof(Eefi035AjusteNetEDesagendamento)).Cast<Eefi035AjusteNetEDesagendamento>().ToList();
             var listaDeTransacao034Creditos = listaDeRegistrosDoArquivoDeRetorno.Where(x => x.GetType() == typeof(Eefi034Creditos)).Cast<Eefi034Creditos>().ToList();
@@ -590,17 +590,17 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEFI
                 if (listaDeTransacao034Creditos.Any())
                 {
                     // A 034 qualifies when it has the same PV and RV, comes before this 035, and
-                    // comes after the last credit already paired. For example, with credits at
+                    // has not been paired yet. For example, with credits at
                     // sequences 1 and 3 and 035s at 2 and 4, the 035 at 2 takes credit 1 and the
                     // one at 4 takes credit 3.
                     var transacao034 = listaDeTransacao034Creditos.FirstOrDefault(x => x.NumeroDoPvOriginal == transacao.NumeroDoPvOriginal
                         && x.NumeroDoRvRo == transacao.NumeroDoRvOriginal
                         && x.Sequencia < transacao.Sequencia
-                        && x.Sequencia > sequenciaDetalheAnterior);
+                        && !sequenciasDetalhesUsados.Contains(x.Sequencia));
                     
                     if (transacao034 != null)
                     {
-                        sequenciaDetalheAnterior = transacao034.Sequencia;
+                        sequenciasDetalhesUsados.Add(transacao034.Sequencia);
                         PreencherComplementoTransacao034Creditos(listaDeRegistrosDoArquivoDeRetorno, transacao034, detalheDoAjusteOuDesagendamento);
                     }
                 }

@@ -766,11 +766,12 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVC
                 DataDebitoCredito = resumoVenda.DataDeCredito,
                 DataTransacaoCv = transacao.DataDoCv,
                 NumeroCv = transacao.NumeroDoCvNsu,
+                NumeroDocNsu = transacao.NumeroDoCvNsu,
                 DataProcessamento = resumoVenda.DataDoRvRo,
                 ValorVenda = transacao.ValorDaVenda,
                 ValorTaxaDeDesconto = transacao.ValorDoDesconto,
                 PercentualTaxaDeDesconto = (transacao.ValorDoDesconto / transacao.ValorDaVenda) * 100,
-                ValorLiquido = transacao.ValorDaVenda,
+                ValorLiquido = transacao.ValorDaVenda - transacao.ValorDoDesconto,
                 StatusTransacao = transacao.StatusCvMotivoRejeicao,
                 NumeroAutorizacao = transacao.NrAutorizacao,
                 NumeroDoCartao = transacao.NumeroDoCartao,
@@ -787,7 +788,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.RedeCard.EEVC
                 Parcelas = new List<TransacaoDeCartaoParcela>{new TransacaoDeCartaoParcela
                                                                     {
                                                                         DataVencimento = resumoVenda.DataDeCredito,
-                                                                        ValorParcela = transacao.ValorDaVenda,
+                                                                        ValorParcela = transacao.ValorDaVenda - transacao.ValorDoDesconto,
                                                                         NumeroAutorizacao = transacao.NrAutorizacao,
                                                                         NumeroCartao = transacao.NumeroDoCartao,
                                                                         NumeroParcela = 1.ToString("00"),

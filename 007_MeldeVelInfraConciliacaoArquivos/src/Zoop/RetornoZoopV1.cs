@@ -454,7 +454,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Zoop
 
 				ValorLiquidoParcela1 = comprovante.QuantidadeParcela == decimal.One ? valorLiquido : decimal.Zero,
 
-				ValorLiquidoDemaisParcelas = comprovante.QuantidadeParcela >= decimal.One ? valorLiquido : decimal.Zero,
+				ValorLiquidoDemaisParcelas = comprovante.QuantidadeParcela > decimal.One ? valorLiquido : decimal.Zero,
 
 				NumeroPedido = string.Empty,
 

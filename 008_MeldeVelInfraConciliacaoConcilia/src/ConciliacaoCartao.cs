@@ -208,7 +208,7 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao
 					// to ArquivosImportados is visible here.
 					_conciliacaoCartaoWebService.ArquivosImportados = ArquivosImportados;
 					_conciliacaoCartaoWebService.NomeDoArquivo = NomeDoArquivo;
-					_conciliacaoCartaoArquivo.AgruparParcelaLiquidada = AgruparParcelaLiquidada;
+					_conciliacaoCartaoWebService.AgruparParcelaLiquidada = AgruparParcelaLiquidada;
 					break;
 
 				case TipoDeComunicacaoGenerico.WebServiceRest:
@@ -231,7 +231,7 @@ namespace MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao
 					_conciliacaoCartaoWebService.NaoImportarDetalheDeVenda = NaoImportarDetalheDeVenda;
                     _conciliacaoCartaoWebService.ArquivosImportados = ArquivosImportados;
                     _conciliacaoCartaoWebService.NomeDoArquivo = NomeDoArquivo;
-                    _conciliacaoCartaoArquivo.AgruparParcelaLiquidada = AgruparParcelaLiquidada;
+                    _conciliacaoCartaoWebService.AgruparParcelaLiquidada = AgruparParcelaLiquidada;
 					break;
 
 				case TipoDeComunicacaoGenerico.ArquivoJson:

@@ -516,7 +516,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
             if (sfd.ShowDialog() != DialogResult.OK) return;
             var arquivopdf = sfd.FileName;
 
-            Stream s = File.OpenWrite(arquivopdf);
+            Stream s = File.Create(arquivopdf);
             memoryPdf.WriteTo(s);
             s.Flush();
             s.Close();

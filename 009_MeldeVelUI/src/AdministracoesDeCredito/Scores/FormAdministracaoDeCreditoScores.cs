@@ -164,8 +164,8 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
         _servicoRelatorioScore = servicoRelatorioScore;
         _todasListaDeSelecaoParceiro = todasListaDeSelecaoParceiro;
         // Any failure while building the form, such as a missing permission, no agreement or no
-        // local company, is caught here and shown only on the status bar. The steps after the
-        // failing one do not run, so the form can end up partly initialised.
+        // local company, is shown on the status bar and then rethrown, so a partly initialised
+        // form is never returned.
         try
         {
             InitializeComponent();
@@ -206,6 +206,7 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
         catch (Exception erro)
         {
             ApplicationSAP.GetInstance().StatusBar(erro.Message);
+            throw;
         }
 
     }
@@ -294,8 +295,8 @@ public partial class FormAdministracaoDeCreditoScores : Nampula.UI.Form
             c.BancoDeDados == _empresaLocalLogada.BancoDeDados).ToList();
 
         // The form cannot work without a company for the current database. This exception reaches
-        // the constructor's catch block and is shown on the status bar, leaving the form open with
-        // _empresaLocalSelecionada still null.
+        // the constructor's catch block, is shown on the status bar and is rethrown, so the form
+        // is not created.
         if (!empresaMeldevel.Any()) throw new Exception($"Não existe empresa configurada para o banco [{_empresaLocalLogada.BancoDeDados}]");
 
         // When several local companies share the same database, the one with the lowest Codigo is

@@ -230,8 +230,8 @@ namespace MeldeVel.UI.CobrancaEletronica.BaixarDeContasAReceber
             // These strings must match the installment grid's column field names exactly. A
             // renamed property would silently drop out of the editability switch.
             var camposGrid = new List<string>{"PercentualJuroAoMes", "TotalJuros", "ValorMulta", "ValorDesconto", "PercentualMulta", "PercentualDesconto"};
-            viewParcelas.SetEditable(camposGrid, !permitirAlterarValores);
-            if(!permitirAlterarValores) _formularioBaixarContaAReceber.AtivarControles();
+            viewParcelas.SetEditable(camposGrid, permitirAlterarValores);
+            if(permitirAlterarValores) _formularioBaixarContaAReceber.AtivarControles();
             else _formularioBaixarContaAReceber.DesativarControles();
         }
 

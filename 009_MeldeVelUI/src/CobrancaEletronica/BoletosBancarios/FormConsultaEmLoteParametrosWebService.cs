@@ -61,6 +61,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
             }
             catch (Exception exception)
             {
+                DialogResult = DialogResult.None;
                 ShowMessageError(exception);
             }
         }

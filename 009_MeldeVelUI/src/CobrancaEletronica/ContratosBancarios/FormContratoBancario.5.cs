@@ -321,10 +321,6 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             try
             {
-                // When nothing is selected yet, the company check is skipped.
-                if (projetoArgs.ObjetoSelecionado == null)
-                    return;
-
                 if (_contratoBancario.EmpresaLocal?.BancoDeDados == null)
                 {
                     // PararExecucao is set before throwing, so the list stops. The exception is

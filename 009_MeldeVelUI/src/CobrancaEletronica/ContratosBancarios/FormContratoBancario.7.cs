@@ -109,11 +109,6 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             // instead.
             try
             {
-                // With no object picked yet, the method returns early, so neither the company
-                // check nor the database assignment runs.
-                if(contaArgs.ObjetoSelecionado is null)
-                    return;
-
                 if(_contratoBancario.EmpresaLocal?.BancoDeDados is null)
                 {
                     // PararExecucao is set before the throw, so the lookup is still cancelled even
@@ -166,9 +161,6 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         {
             try
             {
-                if (sboItemArg.ObjetoSelecionado is null)
-                    return;
-
                 if (_contratoBancario.EmpresaLocal?.BancoDeDados is null)
                 {
                     sboItemArg.PararExecucao = true;

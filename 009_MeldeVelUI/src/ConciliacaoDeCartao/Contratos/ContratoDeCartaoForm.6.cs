@@ -333,16 +333,12 @@ namespace MeldeVel.UI.ConciliacaoDeCartao.Contratos
         /// <summary>
         /// The list is limited to the logged company's database and filtered on ContaTitulo. The
         /// filter value comes from a ContaContabilDoSap with EhContaTitulo set to true, so the
-        /// stored form of the flag is taken from that class and not written here. Without a
-        /// selected object, the list is left unfiltered.
+        /// stored form of the flag is taken from that class and not written here.
         /// </summary>
         private void AntesDeSelecionarContaContabil(object arg1, ListaDeSelecaoEventArg<ContaContabilDoSap> contaContabilArg)
         {
             try
             {
-                if (contaContabilArg.ObjetoSelecionado == null)
-                    return;
-
                 contaContabilArg.BancoDeDados = _empresaLogada.CompanyDb;
                 ContaContabilDoSap contaContabil = new ContaContabilDoSap
                 {

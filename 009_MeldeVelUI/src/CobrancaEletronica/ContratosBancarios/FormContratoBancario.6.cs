@@ -199,6 +199,7 @@ public partial class FormContratoBancario : Form
         var correspondentes = _todosOsCorrespondenteBancario.ObterPor(bancoCodigo)
                                                             .OrderByDescending(x => x.Id);
 
+        cboCorrespondingBank.ValidValues.Clear();
         cboCorrespondingBank.Properties.Items.Clear();
 
         foreach (var item in correspondentes)

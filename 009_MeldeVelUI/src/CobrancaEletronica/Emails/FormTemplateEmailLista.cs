@@ -275,6 +275,7 @@ public class FormTemplateEmailLista : Nampula.UI.Form
     {
         try
         {
+            _permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoTemplateEmailNovo, TipoDePermissaoEnum.SomenteLeitura, true);
             var templateEmailSelecionado = ObterTemplateEmailSelecionado();
             if (templateEmailSelecionado is null)
                 throw new Exception("Nenhum Template Selecionado!");

@@ -394,11 +394,13 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
         }
 
         /// <summary>
-        /// This handler has no try/catch. Exceptions raised here, including the one for no selected
-        /// row, are not turned into a ShowMessageError dialog.
+        /// Exceptions raised here, including the one for no selected row, are turned into a
+        /// ShowMessageError dialog.
         /// </summary>
         private void btRemoverTemplate_Click(object sender, EventArgs e)
         {
+            try
+            {
                 var template = ObterTemplateSelecionado();
 
                 if (template == null)  throw new Exception("Nenhum Template Selecionado!");
@@ -415,6 +417,11 @@ namespace MeldeVel.UI.CobrancaEletronica.EmpresasLocal
                 viewtemplateEmail.RefreshData();
 
                 ShowSucessfullMessage();
+            }
+            catch (System.Exception ex)
+            {
+                ShowMessageError(ex);
+            }
         }
 
         private TemplateEmail ObterTemplateSelecionado()

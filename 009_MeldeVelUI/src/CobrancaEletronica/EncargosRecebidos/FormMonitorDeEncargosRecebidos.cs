@@ -180,7 +180,7 @@ namespace MeldeVel.UI.CobrancaEletronica.EncargosRecebidos
             txtDataDeApuracaoFim.EditValue = null;
             txtParceiro.Text = string.Empty;
             cboModelo.Select(Todos, BoSearchKey.psk_Index);
-            cboBanco.Select(string.Empty, BoSearchKey.psk_Index);
+            cboBanco.Select(Todos, BoSearchKey.psk_Index);
         }
 
         /// <summary>

@@ -202,6 +202,7 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
                 // persisted. Because the mode is now OK, the next click on Ok only closes the
                 // form.
                 _renegociacao = _servicoRenegociacao.ObterRenegociacaoPor(_renegociacao.Codigo);
+                PreencherGridParcelasEPropostas();
             }
             catch (Exception ex)
             {

@@ -210,13 +210,13 @@ namespace MeldeVel.UI.CobrancaEletronica.Renegociacoes
 
             // The grid columns and the four percentage fields follow the same flag, so the header
             // and the installments stay consistent.
-            viewParcelas.SetEditable(listaColunasEncargosEDesconto, !_renegociacaoParametro.PermitirEditarDescontoJurosMultaTaxa);
+            viewParcelas.SetEditable(listaColunasEncargosEDesconto, _renegociacaoParametro.PermitirEditarDescontoJurosMultaTaxa);
 
             this.txtJurosPercentual.Enabled =
             this.txtTaxaPercentual.Enabled =
             this.txtMultaPercentual.Enabled =
             this.txtDescontoPercentual.Enabled =
-                !_renegociacaoParametro.PermitirEditarDescontoJurosMultaTaxa;
+                _renegociacaoParametro.PermitirEditarDescontoJurosMultaTaxa;
         }
 
         private void AtualizarStatusFormulario()

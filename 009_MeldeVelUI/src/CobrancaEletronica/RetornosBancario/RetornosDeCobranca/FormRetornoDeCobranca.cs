@@ -212,8 +212,8 @@ public partial class FormRetornoDeCobranca : Form
         try
         {
             // With true as the last argument the permission check is expected to raise on denial.
-            // The catch below then reports the error on the SAP status bar, and the form is still
-            // created, possibly only partly set up.
+            // The catch below then reports the error on the SAP status bar and rethrows it, so the
+            // form is not created.
             _permissao.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Completa, true);
             var parametroGeral = todosOsParametrosGerais.Obter();
             // A missing general parameter record counts as false.
@@ -285,6 +285,7 @@ public partial class FormRetornoDeCobranca : Form
         catch (Exception e)
         {
             ApplicationSAP.GetInstance().StatusBar(e.Message);
+            throw;
         }
     }
 

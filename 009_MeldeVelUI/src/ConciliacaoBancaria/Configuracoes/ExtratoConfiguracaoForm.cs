@@ -21,12 +21,12 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             viewDeConfiguracao.FocusedRowHandle = -1;
             viewDeCategorias.FocusedRowHandle = -1;
 
-            // Only handles above zero are restored; the first row (handle 0) and negative handles
+            // Only handles of zero or above are restored; negative handles
             // such as group or new-item rows leave the grid unfocused.
-            if (rowHandle > 0)
+            if (rowHandle >= 0)
                 viewDeConfiguracao.FocusedRowHandle = rowHandle;
 
-            if (categoriaRowHandle > 0)
+            if (categoriaRowHandle >= 0)
                 viewDeCategorias.FocusedRowHandle = categoriaRowHandle;
         }
 

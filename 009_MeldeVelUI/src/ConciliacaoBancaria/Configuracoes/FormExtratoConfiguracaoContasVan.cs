@@ -284,13 +284,15 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
             {
                 if (contaBancariaArg.ObjetoSelecionado == null) return;
 
-                int focusedRowHandle = viewExtratoConfiguracaoContas.FocusedRowHandle;
-
                 var lista = (List<ExtratoConfiguracaoContas>)viewExtratoConfiguracaoContas.DataSource ?? new List<ExtratoConfiguracaoContas>();
-                // Looks up the edited object by using the focused row handle as an index into the
-                // bound list. This relies on the handle matching the list position, so a sorted,
-                // filtered or new-item row would pick a different entry or fail.
-                var contaBancariaSelecionada = lista[focusedRowHandle];
+                // Looks up the edited object from the focused row. With no object yet (new-item
+                // row), a new entry is created and appended to the bound list.
+                var contaBancariaSelecionada = viewExtratoConfiguracaoContas.GetFocusedRow() as ExtratoConfiguracaoContas;
+                if (contaBancariaSelecionada == null)
+                {
+                    contaBancariaSelecionada = new ExtratoConfiguracaoContas();
+                    lista.Add(contaBancariaSelecionada);
+                }
 
                 contaBancariaSelecionada.Agencia = contaBancariaArg.ObjetoSelecionado.NumeroDaAgencia;
                 contaBancariaSelecionada.Conta = contaBancariaArg.ObjetoSelecionado.NumeroDaConta;
@@ -300,8 +302,8 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
                 PreencherNomeDosArquivosVanSeNecessario(new List<ExtratoConfiguracaoContas> { contaBancariaSelecionada });
 
                 viewExtratoConfiguracaoContas.RefreshData();
-                // RefreshData can move focus, so the original row is focused again.
-                viewExtratoConfiguracaoContas.FocusedRowHandle = focusedRowHandle;
+                // RefreshData can move focus, so the edited row is focused again.
+                viewExtratoConfiguracaoContas.FocusedRowHandle = viewExtratoConfiguracaoContas.GetRowHandle(lista.IndexOf(contaBancariaSelecionada));
                 AtualizarModoParaUpdate();
             }
             catch (Exception ex)

@@ -73,14 +73,30 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Configuracoes
 
         private void PreencherDadosDaGrid()
         {
-            // Binds the live list of the chosen owner, so grid edits change that list directly,
-            // even if the dialog is later cancelled. In account mode a null account leaves the
+            // Binds a copy of the chosen owner's list, so grid edits reach the owner only when
+            // OK writes the list back. In account mode a null account leaves the
             // grid with no data source.
-            gridHistoricoContaContabil.DataSource = _origemCategoria 
+            gridHistoricoContaContabil.DataSource = CopiarHistorico(_origemCategoria 
                 ? _configuracaoCategoriaDeExtratoCorrente.HistoricoContaContabil 
-                : _extratoConfiguracaoCategoriaConta?.HistoricoContaContabil;
+                : _extratoConfiguracaoCategoriaConta?.HistoricoContaContabil);
             
             viewHistoricoContaContabil.BestFitColumns();
+        }
+
+        private static List<ExtratoConfiguracaoHistoricoContaContabil> CopiarHistorico(IEnumerable<ExtratoConfiguracaoHistoricoContaContabil> origem)
+        {
+            if (origem == null) return null;
+
+            var copia = new List<ExtratoConfiguracaoHistoricoContaContabil>();
+            foreach (var item in origem)
+            {
+                var novo = new ExtratoConfiguracaoHistoricoContaContabil();
+                foreach (var propriedade in typeof(ExtratoConfiguracaoHistoricoContaContabil).GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    if (propriedade.CanRead && propriedade.CanWrite && propriedade.GetIndexParameters().Length == 0)
+                        propriedade.SetValue(novo, propriedade.GetValue(item));
+                copia.Add(novo);
+            }
+            return copia;
         }
 
         private void CriarListaDeSelecaoParaHistoricoContaContabil()

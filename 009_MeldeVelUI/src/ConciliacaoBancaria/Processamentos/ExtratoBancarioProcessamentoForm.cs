@@ -280,12 +280,14 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
     /// <summary>
     /// On the Reconciled tab the general refresh button is hidden and the reconciliation refresh is
     /// shown instead. That button is placed in the undo button's column and the general refresh
-    /// button's row. On any other tab only the reconciliation refresh is hidden.
+    /// button's row. On any other tab the reconciliation refresh is hidden and the general refresh
+    /// follows that tab's rule again.
     /// </summary>
     private void MostarEsconderAtualizarReconciliacoes(int ePageIndex)
     {
         if (ePageIndex != TabConciliada)
         {
+            MostarEsconderAtualizar(ePageIndex);
             cmdAtualizarReconciliacao.Visible = false;
             return;
         }

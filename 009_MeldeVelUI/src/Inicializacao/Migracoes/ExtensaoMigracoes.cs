@@ -71,10 +71,10 @@ internal class ExtensaoMigracoes : IMigrationProgress
             worker.WorkerSupportsCancellation = true;
             worker.WorkerReportsProgress = true;
             var loadMigrations = migrationRunner.MigrationLoader.LoadMigrations();
-            // Going down uses the loaded migrations that are already applied; going up uses those
-            // not yet applied. Both keep the SortedList order, which is ascending by version.
+            // Going down uses the loaded migrations that are already applied, newest first; going up
+            // uses those not yet applied, in the SortedList order, which is ascending by version.
             var pendingMigrations =
-                down ? MigracoesParaRemover(migrationRunner, loadMigrations).ToList() :
+                down ? MigracoesParaRemover(migrationRunner, loadMigrations).Reverse().ToList() :
                 MigracoesParaExecutar(migrationRunner, loadMigrations).ToList();
 
             // With nothing pending no progress is announced, so First() below always has an

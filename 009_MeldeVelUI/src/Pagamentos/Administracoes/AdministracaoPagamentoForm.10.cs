@@ -143,9 +143,10 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                     throw new Exception("Não há nenhuma parcela selecionada!");
 
                 var parcelas = new List<Parcela>(parcelasSelecionadas);
-                // Every selected instalment gets the suggested payment date before the dialog
-                // opens. The new list holds the same objects, so the selection itself is changed.
-                parcelas.ForEach(c => c.DataPagamento = dataPagamentoSugestaoEdit.DateTime);
+                // When a suggested payment date is given, every selected instalment gets it before
+                // the dialog opens. The new list holds the same objects, so the selection itself is changed.
+                if (dataPagamentoSugestaoEdit.DateTime.Date != DateTime.MinValue)
+                    parcelas.ForEach(c => c.DataPagamento = dataPagamentoSugestaoEdit.DateTime);
 
                 var pagamentoManualForm = new PagamentoManualForm(
                   _todosOsBancos, _todasAsContasBancariasDaEmpresa, _empresaDoSapConectada, _servicoDePagamento,

@@ -393,6 +393,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             try
             {
+                _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAltSituacao, TipoDePermissaoEnum.Completa, true);
+
                 var selecionados = ObterListaPagamentosComprovantesTransCliente(out var selecionadoPagoNaoLiquidado);
 
                 if (selecionados.Any())
@@ -474,6 +476,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                     // The worker replaces this list with the service's result. If sending throws,
                     // it stays empty, so no partner form opens.
                     var listaParceirosSemEmail = new List<Parceiro>();
+                    Exception erroEnvio = null;
 
                     worker.DoWork += (workSender, workEvent) =>
                     {
@@ -494,15 +497,18 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
                         }
                         catch (Exception ex)
                         {
-                            // Errors from sending are shown from inside the worker. The success
-                            // message below still appears after the dialog closes.
-                            ShowMessageError(ex, false);
+                            // Errors from sending are kept here and thrown again on the UI
+                            // thread after the dialog closes.
+                            erroEnvio = ex;
                         }
                     };
 
                     worker.RunWorkerAsync();
 
                     progress.ShowDialog(this);
+
+                    if (erroEnvio != null)
+                        throw erroEnvio;
 
                     if (listaParceirosSemEmail.Any())
                         new ListaParceirosLogsEnvioEmailForm(listaParceirosSemEmail).ShowDialog(this);

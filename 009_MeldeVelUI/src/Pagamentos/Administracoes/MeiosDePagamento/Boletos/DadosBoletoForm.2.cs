@@ -104,7 +104,7 @@ public partial class DadosBoletoForm : Form, IControleDeMeioDePagamento
         try
         {
             if (sender is not EditText codigoDeBarrasTextBox) return;
-            var codigoDeBarras = codigoDeBarrasTextBox.EditValue?.ToString();
+            var codigoDeBarras = codigoDeBarrasTextBox.EditValue?.ToString()?.SomenteNumeros();
             if (string.IsNullOrEmpty(codigoDeBarras)) return;
             ValidarCodigoDeBarras(codigoDeBarras);
         }
@@ -293,8 +293,8 @@ public partial class DadosBoletoForm : Form, IControleDeMeioDePagamento
         try
         {
             if (e.KeyCode != Keys.Enter) return;
-            // Only digits are kept, so a pasted barcode with separators decodes; focus loss passes
-            // the raw text without this filtering.
+            // Only digits are kept, so a pasted barcode with separators decodes; focus loss applies
+            // the same filtering.
             var codigoDeBarras = ((EditText)sender).EditValue?.ToString()?.SomenteNumeros();
             if (string.IsNullOrEmpty(codigoDeBarras)) return;
             ValidarCodigoDeBarras(codigoDeBarras);

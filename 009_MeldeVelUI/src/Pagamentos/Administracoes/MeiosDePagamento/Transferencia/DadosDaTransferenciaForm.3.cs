@@ -81,7 +81,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
                 }
             }
 
-            if (_parametro != null && _parametro.FiltrarContratosPorProjetoProvisaoPagamento)
+            if (_parametro != null && _parametro.FiltrarContratosPorProjetoProvisaoPagamento
+                && !string.IsNullOrEmpty(_transferencia.Projeto))
             {
                 // Searches whichever list was loaded last. That is the filter branch's list when
                 // the filter branch was queried, otherwise the first installment's branch list. A

@@ -80,7 +80,7 @@ namespace MeldeVel.UI.Pagamentos
             });
             
             // A new contract, or one without a VAN API, preselects entry 0.
-            cbVanApiCodigo.Select(this._contratoBancarioDePagamento?.VanApiCodigo ?? 0, Nampula.UI.BoSearchKey.psk_Index);
+            cbVanApiCodigo.Select(this._contratoBancarioDePagamento?.VanApiCodigo ?? 0, Nampula.UI.BoSearchKey.psk_ByValue);
         }
         
         private void PreencherItensDeFormulario()

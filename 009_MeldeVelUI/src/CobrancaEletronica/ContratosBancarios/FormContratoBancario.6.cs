@@ -174,7 +174,7 @@ public partial class FormContratoBancario : Form
         // Code 0 is the "not informed" entry, placed ahead of the vans returned by the service.
         cbVanApiCodigo.ValidValues.Add(0, "Não Informada");
         vansOnline.ForEach(b => cbVanApiCodigo.ValidValues.Add(b.Id, b.DescricaoApi));
-        cbVanApiCodigo.Select(_contratoBancario.VanApiCodigo, BoSearchKey.psk_Index);
+        cbVanApiCodigo.Select(_contratoBancario.VanApiCodigo, BoSearchKey.psk_ByValue);
 
         cboTipoChavePix.ValidValues.Clear();
         chavesPixPossiveis.ForEach(b => cboTipoChavePix.ValidValues.Add(b.ID.To<int>(), b.Description));

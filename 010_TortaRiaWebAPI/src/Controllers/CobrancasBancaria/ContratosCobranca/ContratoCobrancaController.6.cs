@@ -237,7 +237,7 @@ public partial class ContratoCobrancaController : AppController
             Descricao = x
         }).ToList();
         
-        var listaLayoutDeRetorno = dados.LayoutsDeRemessa;
+        var listaLayoutDeRetorno = dados.LayoutsDeRetorno;
         var layoutsDeRetorno = listaLayoutDeRetorno.Select(x => new DadosParaCombo
         {
             Codigo = x,

@@ -64,16 +64,17 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.SituacoesBoletosBancari
                 // An empty list saves nothing yet still returns the success message.
                 if (situacao != null)
                 {
-                    // Only the first item's Id decides the path: the whole list is updated if that
-                    // Id already exists, otherwise the whole list is inserted, so a mixed batch
-                    // follows its first element.
-                    if (situacoesExistentes?.Any(x => x.Id == situacao.Id) == true)
+                    // Each item's Id decides its path: items whose Id already exists are updated,
+                    // the remaining items are inserted.
+                    var atualizar = boletosDeCobrancaSituacao.Where(b => situacoesExistentes?.Any(x => x.Id == b.Id) == true).ToList();
+                    var incluir = boletosDeCobrancaSituacao.Where(b => situacoesExistentes?.Any(x => x.Id == b.Id) != true).ToList();
+                    if (atualizar.Any())
                     {
-                        repos?.Atualizar(boletosDeCobrancaSituacao);
+                        repos?.Atualizar(atualizar);
                     }
-                    else
+                    if (incluir.Any())
                     {
-                        repos?.Incluir(boletosDeCobrancaSituacao);
+                        repos?.Incluir(incluir);
                     }
                 }
         

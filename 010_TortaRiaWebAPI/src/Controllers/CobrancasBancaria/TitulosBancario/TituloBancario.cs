@@ -1031,7 +1031,7 @@ public class TituloBancario : Apps.AppController
         
         // Obter o conteúdo do ZIP
         byte[] zipContent = memoryStream.ToArray();
-        var endereco = servicoDeArquivo.CombinarComCaminhoTemporario("XmlDasCobrancas");
+        var endereco = servicoDeArquivo.CombinarComCaminhoTemporario($"XmlDasCobrancas{Guid.NewGuid():N}");
         servicoDeArquivo.EscreverArquivo(endereco, zipContent);
         dadosDoArquivo = servicoDeArquivoCobranca.LerArquivo(endereco);
         RemoverArquivo(new List<string>{endereco});

@@ -111,7 +111,7 @@ namespace TortaRia.Web.API.Controllers.Dashboards
             Decimal ValorRecebidoNoVencimento = boletosRecebidosNoVencimento.Sum(x => x.ValorDocumento);
             Decimal ValorRecebidoComAtraso = boletosRecebidosComAtraso.Sum(x => x.ValorDocumento);
             Decimal ValorLiquidado = boletosLiquidados.Sum(x => x.ValorDocumento);
-            Decimal ValorTotalRecebidoEAReceber = boletosEmAberto.Sum(x => x.ValorDocumento);
+            Decimal ValorTotalRecebidoEAReceber = boletosEmAberto.Sum(x => x.ValorDocumento) + ValorLiquidado;
 
             // The three splits use the month's received total as the base, so with no rounding
             // they add up to 100. A payment with a null date or a null due date fails all three
@@ -120,8 +120,8 @@ namespace TortaRia.Web.API.Controllers.Dashboards
             Decimal PercentualRecebidoNoVencimento = ValorLiquidado > 0 ? Decimal.Round((ValorRecebidoNoVencimento / ValorLiquidado) * 100, 2) : 0;
             Decimal PercentualRecebidoComAtraso = ValorLiquidado > 0 ? Decimal.Round((ValorRecebidoComAtraso / ValorLiquidado) * 100, 2) : 0;
 
-            // This ratio divides the amount received this month by the sum of the open slips only.
-            // It is not bounded by 100: 1500 received against 1000 open gives 150.00.
+            // This ratio divides the amount received this month by the sum of the open slips plus
+            // the amount received: 1500 received against 1000 open gives 60.00.
             Decimal PercentualLiquidado = ValorTotalRecebidoEAReceber > 0 ? Decimal.Round((ValorLiquidado / ValorTotalRecebidoEAReceber) * 100, 2) : 0;
 
             List<Dashboard> ListaDashboardLiquidados = new List<Dashboard>() { new Dashboard() { Titulo = "Recebidos Antecipados", Valor = ValorRecebidoAntecipado, Percentual = PercentualRecebidoAntecipado }, new Dashboard() { Titulo = "Recebidos no Vencimento", Valor = ValorRecebidoNoVencimento, Percentual = PercentualRecebidoNoVencimento }, new Dashboard() { Titulo = "Recebidos com Atraso", Valor = ValorRecebidoComAtraso, Percentual = PercentualRecebidoComAtraso } };

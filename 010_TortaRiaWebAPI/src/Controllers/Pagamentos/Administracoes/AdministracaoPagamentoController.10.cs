@@ -114,7 +114,7 @@ public partial class AdministracaoPagamentoController : AppController
                     CodigoDoBanco = boletoDto.meioDePagamento.CodigoDoBanco,
                     CodigoDaReceita = boletoDto.CodigoDaReceita,
                     CodigoDoContrato = boletoDto.meioDePagamento.CodigoDoContrato,
-                    Contrato = boletoDto.Contrato,
+                    Contrato = contrato,
                     DataDePagamento = boletoDto.meioDePagamento.DataDePagamento,
                     FormaDePagamentoBanco = (TiposDeFormaDePagamentoBancoEnum)boletoDto.meioDePagamento.FormaDePagamentoBanco,
                     ItemDeFormulario = boletoDto.ItemDeFormulario,

@@ -173,10 +173,10 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     TiposDeTransferenciaEnum.DOC
                 };
 
-            // Ted and Doc are offered only when the account's bank equals the contract's bank. For
-            // different banks the list is replaced by transfer between accounts, TED and Pix, and
-            // Pix. When both sides are null the codes compare as equal, so Ted and Doc are kept.
-            if (contaPadraoDoParceiro?.CodigoDoBanco != contratoPadrao?.CodigoDoBanco)
+            // Ted and Doc are offered only when the account's bank differs from the contract's bank. For
+            // the same bank the list is replaced by transfer between accounts, TED and Pix, and
+            // Pix. When both sides are null the codes compare as equal, so the list is replaced.
+            if (contaPadraoDoParceiro?.CodigoDoBanco == contratoPadrao?.CodigoDoBanco)
             {
                 listaDeTiposDeTransf.Clear();
 

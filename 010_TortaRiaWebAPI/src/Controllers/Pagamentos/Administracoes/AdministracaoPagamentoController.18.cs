@@ -130,9 +130,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
         }
         /// <summary>
         /// Builds the slip filter. A null result tells the caller to skip slips entirely. When the
-        /// request names no payment types, the filter is returned early with no type list and no
-        /// branch restriction. The branch restriction below is applied only when the request does
-        /// name types.
+        /// request names no payment types, the filter is returned early with no type list. The
+        /// branch restriction is applied on both paths.
         /// </summary>
         private FiltroBoletoPagamento ObterFiltrosParaBoletos(AdministracaoPagamentoFiltroPrevisaoDto filtroPrevisaoDto)
         {
@@ -157,8 +156,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
             else
             {
                 // Early return when no types are requested. TiposPagamento stays unset, so every
-                // payment type is allowed, and FilialIds is never assigned on this path.
-                return new FiltroBoletoPagamento
+                // payment type is allowed.
+                var filtroSemTipos = new FiltroBoletoPagamento
                 {
                     PreencherCombos = true,
                     CodigoBarras = filtroPrevisaoDto.CodigoDeBarras,
@@ -171,6 +170,13 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     VencimentoTermino = filtroPrevisaoDto.DataVencimentoTermino,
                     FormaPagamentoBanco = (filtroPrevisaoDto?.FormaDePagamento ?? "0").To<int>()
                 };
+
+                if (_exibirSomenteTituloFilialUsuario)
+                {
+                    filtroSemTipos.FilialIds = ObterFilialUsuario().Select(x => x.Codigo).ToList();
+                }
+
+                return filtroSemTipos;
             }
 
             // Every requested type was one of the removed codes, so slips are not part of this

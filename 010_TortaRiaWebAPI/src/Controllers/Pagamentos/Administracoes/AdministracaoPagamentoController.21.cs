@@ -265,7 +265,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes {
 
                 // Matches only within the selected branch's contracts, so a project contract from
                 // another branch is never chosen here.
-                var contratosComProjetoInformado = todosOsContratos?.FirstOrDefault(c => c.Projeto == meioPagamentoDto.Projeto);
+                var contratosComProjetoInformado = String.IsNullOrEmpty(meioPagamentoDto.Projeto) ? null : todosOsContratos?.FirstOrDefault(c => c.Projeto == meioPagamentoDto.Projeto);
                 if (contratosComProjetoInformado != null) {
                     contratoPadraoDaPrevisao = contratosComProjetoInformado;
                 }

@@ -163,8 +163,8 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                 // Agency is compared without leading zeros and account without trailing zeros,
                 // both after removing formatting, and Contains rather than equality is used, so a
                 // partial number can match. The first account that matches wins. A null agency or
-                // account from the request leaves the matching to the registered accounts' data.
-                var contaBancariaDestinoSelecionado = contasBancariaLocados?.FirstOrDefault(c => c.NumeroDaAgencia.Trim().RemoverFormatacao().TrimStart('0').Contains(numeroDaAgncia) && c.NumeroDaConta.Trim().RemoverFormatacao().TrimEnd('0').Contains(numeroDaConta));
+                // account from the request matches no account.
+                var contaBancariaDestinoSelecionado = numeroDaAgncia == null || numeroDaConta == null ? null : contasBancariaLocados?.FirstOrDefault(c => c.NumeroDaAgencia.Trim().RemoverFormatacao().TrimStart('0').Contains(numeroDaAgncia) && c.NumeroDaConta.Trim().RemoverFormatacao().TrimEnd('0').Contains(numeroDaConta));
 
                 var servicoDoContrato = _service.GetService<IServicoDoContrato>();
                 var contratosBancarioDePagamento = servicoDoContrato.ObterTodos();

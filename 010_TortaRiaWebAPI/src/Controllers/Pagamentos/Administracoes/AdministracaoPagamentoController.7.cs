@@ -298,7 +298,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     {
                         DefinirItemDeFormulario = parametro?.DefinirItemDeFormulario ?? false,
                         ConsiderarJurosMultaCampoUsuario = !(parametro?.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto ?? false),
-                        PagarDataVencimentoParcela = !(parametro?.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto ?? false)
+                        PagarDataVencimentoParcela = parametro?.PagarDataVencimentoParcela ?? false
                     },
                     administracaoPagamentoAuxiliaresMeioPagamento = administracaoPagamentoAuxiliaresMeioPagamento
                 });

@@ -276,10 +276,10 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
 
                 // The edit model is a copy, so the changes below do not alter the first bill in
                 // the returned list.
-                var boletoEdit = boleto.Copy();
+                var boletoEdit = boleto?.Copy();
 
                 // Zero or negative means no form item was chosen, so the highest one is used.
-                if (boletoEdit.ItemDeFormulario <= 0) boletoEdit.ItemDeFormulario = maximoItemDeFormulario;
+                if (boletoEdit != null && boletoEdit.ItemDeFormulario <= 0) boletoEdit.ItemDeFormulario = maximoItemDeFormulario;
 
                 var auxiliaresDadosDoMeioPagamento = new AdministracaoPagamentoAuxiliaresMeioPagamento
                 {
@@ -302,7 +302,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.Administracoes
                     boletoEdit,
                     new
                     {
-                        ValorOutraEntidade = destino ? boletoEdit.ValorDeMulta : boletoEdit.ValorOutraEntidade,
+                        ValorOutraEntidade = destino ? boletoEdit?.ValorDeMulta : boletoEdit?.ValorOutraEntidade,
                         TipoGARE = tipoGARE,
                         TipoGPS = tipoGPS,
                         Destino = destino,

@@ -265,13 +265,18 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Comprovantes
             // Only an explicitly given folder is created; the temp folder is used as it is.
             CriarDiretorioSeNaoExiste(diretorio);
 
-            // The generated name uses NomeFavorecido and NumeroBoleto. Only supplied names have
-            // "/" and "&" removed.
-            arquivo = string.IsNullOrEmpty(arquivo) ? $"Comprovante_Pagamento_{comprovantePagamento.NomeFavorecido}_{comprovantePagamento.NumeroBoleto}.pdf" : arquivo.Replace("/", "").Replace("&", "");
+            // The generated name uses NomeFavorecido and NumeroBoleto, without characters invalid
+            // in file names. Supplied names have "/" and "&" removed.
+            arquivo = string.IsNullOrEmpty(arquivo) ? RemoverCaracteresInvalidos($"Comprovante_Pagamento_{comprovantePagamento.NomeFavorecido}_{comprovantePagamento.NumeroBoleto}.pdf") : arquivo.Replace("/", "").Replace("&", "");
 
             var caminhoCompleto = Path.Combine(local, arquivo);
 
             return caminhoCompleto;
+        }
+
+        private static string RemoverCaracteresInvalidos(string nome)
+        {
+            return string.Concat(nome.Split(Path.GetInvalidFileNameChars()));
         }
 
         private void CriarDiretorioSeNaoExiste(string diretorioDestino)

@@ -1,0 +1,72 @@
+using System.Net;
+using System.Text;
+using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
+using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
+using Xunit;
+
+namespace MeldeVel.Dominio.Teste.Pagamentos.PagamentosOnline;
+
+/// <summary>
+/// Online payments as the payment service sends them: the contract's API processes the documents
+/// against the bank's address, here a local listener that answers as the bank.
+/// </summary>
+public class TestesDosPagamentosOnlinePorApi
+{
+    /// <summary>
+    /// Answers every request until it is closed: a POST with the batch it created, a GET with its
+    /// first payment. Each request is recorded as "METHOD path".
+    /// </summary>
+    private static HttpListener Banco(int porta, List<string> pedidos)
+    {
+        var ouvinte = new HttpListener();
+        ouvinte.Prefixes.Add($"http://127.0.0.1:{porta}/");
+        ouvinte.Start();
+        Task.Run(() =>
+        {
+            while (ouvinte.IsListening)
+            {
+                var contexto = ouvinte.GetContext();
+                lock (pedidos) pedidos.Add(contexto.Request.HttpMethod + " " + contexto.Request.Url!.AbsolutePath);
+                var bytes = Encoding.UTF8.GetBytes(contexto.Request.HttpMethod == "POST"
+                    ? "{\"batchId\":\"b1\"}"
+                    : "{\"data\":[{\"paymentId\":\"p1\",\"status\":\"CREATED\",\"amount\":10.5,\"debitParty\":{\"number\":\"123456\"}}]}");
+                contexto.Response.ContentType = "application/json";
+                contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                contexto.Response.Close();
+            }
+        });
+        return ouvinte;
+    }
+
+    private static DocumentoPagamento Ted(string seuNumero) => new()
+    {
+        SeuNumero = seuNumero, TipoPagamento = EnumTipoPagamentoOnline.PagamentoTed, ValorPagamento = 10.5m, DataPagamento = new DateTime(2026, 12, 16),
+        Cendente = new EntidadeBancaria { Nome = "Fornecedor Alfa Ltda", CnpjCpf = "11.222.333/0001-81" },
+        Sacado = new EntidadeBancaria { Nome = "Tortaria Matriz", CnpjCpf = "12.345.678/0001-90" },
+        ContaCedente = new IdentificacaoDaContaCorrente { CodigoDoBanco = "237", NumeroDaAgencia = "3210", NumeroDaConta = "55443-1" },
+        ContaSacado = new IdentificacaoDaContaCorrente { CodigoDoBanco = "208", NumeroDaAgencia = "0001", NumeroDaConta = "12345-6" }
+    };
+
+    /// <summary>
+    /// A batch of two TEDs sends both, and a second batch on the same client sends only its own.
+    /// </summary>
+    [Fact]
+    public void Registro_no_btg_envia_cada_documento_do_lote_uma_vez()
+    {
+        var pedidos = new List<string>();
+        using var banco = Banco(55441, pedidos);
+        var pagamento = new PagamentoOnline
+        {
+            CodigoApi = "208_BTG_V1.4", WsUriRegistro = "http://127.0.0.1:55441/", Token = "t", ValidadeToken = DateTime.Now.AddHours(1),
+            TipoDeAmbiente = EnumTipoAmbienteProcessoApi.Teste, ParametrosApi = new List<IParametroApi>()
+        };
+        int Envios() { lock (pedidos) return pedidos.Count(p => p.StartsWith("POST")); }
+
+        pagamento.ProcessarNoWebService(new List<IDocumento> { Ted("7001"), Ted("7002") }, EnumTipoProcessoWebService.RegistroPagamento);
+        Assert.Equal(2, Envios());
+
+        pagamento.ProcessarNoWebService(new List<IDocumento> { Ted("7003") }, EnumTipoProcessoWebService.RegistroPagamento);
+        Assert.Equal(3, Envios());
+    }
+}

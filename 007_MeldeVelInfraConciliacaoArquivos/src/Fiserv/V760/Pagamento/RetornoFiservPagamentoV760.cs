@@ -66,7 +66,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
         {
             try
             {
-                var tipoDeArquivo = BaseLeitorDeArquivosConciliacaoDeCartao.GetEncoding(nomeDoArquivo);
+                var tipoDeArquivo = GetEncoding(nomeDoArquivo);
                 var conteudo = File.ReadAllText(nomeDoArquivo, tipoDeArquivo);
 
                 // The parsed file is kept in a field that the fill methods read, so one instance
@@ -200,10 +200,10 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pa
                 AgenciaCredito = registroResumoDeVenda.agency,
                 BancoCredito = registroResumoDeVenda.bank,
                 ContaCredito = transacao.accountNumber,
-                DataRvRo = transacao.transactionDate.ConverteStringParaData(),
+                DataRvRo = dataProcessamento,
                 DataDebitoCredito = transacao.paymentDate.ConverteStringParaData(),
-                DataTransacaoCv = transacao.transactionDate.ConverteStringParaData(),
-                DataCotacaoDoDolar = transacao.transactionDate.ConverteStringParaData(),
+                DataTransacaoCv = dataProcessamento,
+                DataCotacaoDoDolar = dataProcessamento,
                 DataProcessamento = transacao.recordDate.ConverteStringParaData(),
                 DataVencimento = transacao.valueDate.ConverteStringParaData(),
                 ValorVenda = transacao.grossAmountField.ToDecimal(2),

@@ -112,7 +112,6 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BTG.PixAutomaticoV10
                         retornoErro.FirstOrDefault().status = response.StatusCode.ToString();
                         throw new Exception($"Erro [{statusCode}] ao consultar WebHook: {response.Content}");
                     }
-                    break;
 
             }
         }

@@ -227,7 +227,6 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.BeldeLor.Cobranca
                         throw new Exception("Erro [" + json.StatusCode + "] ao consultar WebHook: " + json.Content);
                     }
 
-                    break;
             }
         }
 

@@ -128,7 +128,6 @@ namespace MeldeVel.Infra.Arquivos.WebHook.Cobrancas.Bradesco.Pix
                             primeiroErro.status = response.StatusCode.ToString();
                         throw new Exception($"Erro [{statusCode}] ao consultar WebHook: {response.Content}");
                     }
-                    break;
 
             }
         }

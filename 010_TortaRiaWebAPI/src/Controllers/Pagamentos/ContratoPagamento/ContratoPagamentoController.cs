@@ -21,6 +21,7 @@ using TortaRia.Web.API.ViewModels.Auxiliares;
 using TortaRia.Web.API.ViewModels.ContratoPagamento;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.ModelBinding;
 using Microsoft.Extensions.DependencyInjection;
 using MeldeVel.Dominio.Pagamentos.PagamentosOnline;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento;
@@ -373,7 +374,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
 
         [Route("obterListaDeCamposParcelas")]
         [HttpGet]
-        public IActionResult ObterListaDeCamposParcelas([FromBody] ContratoBancarioDePagamento contratoBancarioDePagamento)
+        public IActionResult ObterListaDeCamposParcelas([FromBody(EmptyBodyBehavior = EmptyBodyBehavior.Allow)] ContratoBancarioDePagamento contratoBancarioDePagamento)
         {
             IActionResult resultado;
             try
@@ -728,14 +729,14 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                 contratoBancario.UrlTokenApi = ehAmbienteTeste ? apiSelecionada.UriTokenTeste : apiSelecionada.UriToken;
                 contratoBancario.UrlProcessoApi = ehAmbienteTeste ? apiSelecionada.UriRegistroTeste : apiSelecionada.UriRegistro;
 
-                // Only parameters whose Nome is not already on the contract are kept, and the
-                // contract's ParametrosApi list is replaced by that set.
+                // Only parameters whose Nome is not already on the contract are added, after the
+                // contract's existing ParametrosApi.
                 if (_apiViewModel.ParametrosApi.Any())
                 {
                     //Verifica se os parametros da api já foram gravados
                     var paramentroJaAdicionados = contratoBancario.ParametrosApi.Select(c => c.Nome);
-                    contratoBancario.ParametrosApi = _apiViewModel.ParametrosApi.Where(p => !paramentroJaAdicionados.Contains(p.Nome))
-                        .Select(p => new ContratoBancarioDePagamentoParametroApi { Nome = p.Nome, Valor = p.Valor }).ToList();
+                    contratoBancario.ParametrosApi = contratoBancario.ParametrosApi.Concat(_apiViewModel.ParametrosApi.Where(p => !paramentroJaAdicionados.Contains(p.Nome))
+                        .Select(p => new ContratoBancarioDePagamentoParametroApi { Nome = p.Nome, Valor = p.Valor })).ToList();
                 }
             }
 
@@ -1152,10 +1153,10 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.ContratoPagamento
                     if (parametroPagamento.FiltrarContratosPorProjetoProvisaoPagamento)
                     {
                         // The project condition is added only when project filtering is on.
-                        // Without branch filtering it is added only when FiltroProjeto is empty,
-                        // and it then compares against that empty value. With branch filtering on,
+                        // Without branch filtering it is added only when FiltroProjeto is filled,
+                        // and it then compares against that value. With branch filtering on,
                         // it compares against ParcelasProjeto instead.
-                        if (!parametroPagamento.FiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento && string.IsNullOrEmpty(filtroContrato.FiltroProjeto))
+                        if (!parametroPagamento.FiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento && !string.IsNullOrEmpty(filtroContrato.FiltroProjeto))
                         {
                             listaDeCondicoes.Add(new CondicaoListaDeSelecao { Operacao = CondicaoOperacaoEnum.Igual, Propriedade = "Projeto", ValorDaPropriedade = parametroPagamento.FiltrarContratoPorFilialNaGeracaoDaPrevisaoPagamento ? filtroContrato.FiltroProjeto : filtroContrato.FiltroProjeto });
                         }

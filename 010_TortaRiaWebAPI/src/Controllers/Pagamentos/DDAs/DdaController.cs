@@ -453,7 +453,7 @@ public class DdaController : AppController
                 var dataAgora = dataDoServidor.DataAgora().Date;
                 var dataVencimentoInicio = dataAgora.AddDays(-(dataAgora.Day - 1));
                 var dataVencimentoFim = dataVencimentoInicio.AddMonths(1).AddDays(-1);
-                var contratoVinculo = ObterContratoVinculo(ddaDto);
+                var contratoVinculo = ObterContratoVinculo(ddaDto) ?? new ContratoBancarioDePagamento();
 
                 if (ddaDto.Ddas != null && ddaDto.Ddas.Any())
                 {

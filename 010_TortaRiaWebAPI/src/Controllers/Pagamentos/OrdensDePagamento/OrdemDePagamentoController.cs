@@ -335,7 +335,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.OrdensDePagamento
                 if (ordemOnLine != null)
                     throw new Exception($"Ordens [{string.Join(",", ordemOnLine.Codigo)}] não permite salvar arquivos");
 
-                nomeDoArquivo = ordem.NomeDoArquivo;
+                nomeDoArquivo = Path.GetFileName(ordem.NomeDoArquivo);
                 var diretorioDoArquivo = Path.GetTempPath();
                 var arquivo = SalvarEObterArquivo(ordem, diretorioDoArquivo, nomeDoArquivo, out var diretorioEArquivo);
 

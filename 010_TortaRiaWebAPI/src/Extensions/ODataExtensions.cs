@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.OData;
 using Microsoft.AspNetCore.OData.Batch;
 using Microsoft.AspNetCore.OData.NewtonsoftJson;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.OData;
 
 namespace TortaRia.Web.API.Extensions;
 
@@ -15,7 +16,7 @@ public static class ODataExtensions
             {
                 MaxNestingDepth = 2,
                 MaxOperationsPerChangeset = 10,
-                MaxReceivedMessageSize = 100
+                MaxReceivedMessageSize = new ODataMessageQuotas().MaxReceivedMessageSize
             }
         };
         builder.AddODataNewtonsoftJson().AddOData(options => options

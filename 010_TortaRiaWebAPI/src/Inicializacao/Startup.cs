@@ -152,7 +152,7 @@ public class Startup
         app.UseHttpsRedirection();
         // Must precede UseStaticFiles so a request to a folder is rewritten to its default
         // document before files are served.
-        app.UseDefaultFiles();
+        app.UseDefaultFiles(new DefaultFilesOptions { FileProvider = new PhysicalFileProvider(ObterDiretoriowwwroot()) });
         app.UseStaticFiles(new StaticFileOptions
         {
             FileProvider = new PhysicalFileProvider(ObterDiretoriowwwroot()),

@@ -50,12 +50,11 @@ public class TituloBancarioProcessamentoDto
     }
 
     /// <summary>
-    /// A null value throws InvalidOperationException, so a client that wants to clear this must
-    /// send the enum instead. Before any set, the value is 0.
+    /// A null value resets it to 0, the same value it holds before any set.
     /// </summary>
     public int? TipoAlteracaoCobrancaOnline
     {
         get => _tipoAlteracaoCobrancaOnline;
-        set => _tipoAlteracaoCobrancaOnline = value.Value;
+        set => _tipoAlteracaoCobrancaOnline = value.GetValueOrDefault();
     }
 }

@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.OData;
 using Microsoft.AspNetCore.OData.Batch;
 using Microsoft.AspNetCore.OData.NewtonsoftJson;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.OData;
 
 namespace TortaRia.Servico.API.Extensions;
 
@@ -15,8 +16,8 @@ public static class ODataExtensions
         // changeset.
         batchHandler.MessageQuotas.MaxNestingDepth = 2;
         batchHandler.MessageQuotas.MaxOperationsPerChangeset = 10;
-        // This quota is a byte count, so batch messages over 100 bytes are refused.
-        batchHandler.MessageQuotas.MaxReceivedMessageSize = 100;
+        // This quota is a byte count, so the library's default message size limit is kept.
+        batchHandler.MessageQuotas.MaxReceivedMessageSize = new ODataMessageQuotas().MaxReceivedMessageSize;
 
         builder.AddODataNewtonsoftJson()
             .AddOData(options => options.AddRouteComponents("odata", ODataExposedModels.GetEdmModels(), batchHandler)

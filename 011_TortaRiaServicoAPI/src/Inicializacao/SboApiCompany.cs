@@ -39,18 +39,16 @@ public class SboApiCompany(ITiposDeConexaoComBancoDeDados tiposDeConexaoComBanco
     }
 
     /// <summary>
-    /// Does nothing when there is no company or it is already disconnected; in that second case the
-    /// COM object is neither released nor cleared.
+    /// Does nothing when there is no company; one that is already disconnected is released and
+    /// cleared without calling Disconnect.
     /// </summary>
     public void Invalidate()
     {
         if (_company == null)
             return;
 
-        if (!_company.Connected)
-            return;
-
-        _company.Disconnect();
+        if (_company.Connected)
+            _company.Disconnect();
         // Releases the COM reference before the field is cleared, so the next access builds a
         // fresh CompanyClass.
         Marshal.ReleaseComObject(_company);

@@ -301,8 +301,8 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
 
         /// <summary>
         /// Each filter service is injected as one shared instance and mutated here. Its values
-        /// persist into later calls on the same instance, and the date filter keeps any bound a
-        /// previous call set.
+        /// persist into later calls on the same instance, so the date filter resets both bounds on
+        /// every call that uses it.
         /// </summary>
         private List<IFiltraAdminCreditoRetorno> ObterFiltros(FiltroAdminCreditoRetorno filtro)
         {
@@ -324,11 +324,9 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
             {
                 // DateTime.MinValue means the bound is unset, so that side of the range is left
                 // open.
-                if (filtro.DataArquivoDe != DateTime.MinValue)
-                    _filtraAdminCreditoRetornoPorData.DataDeInicio = filtro.DataArquivoDe;
+                _filtraAdminCreditoRetornoPorData.DataDeInicio = filtro.DataArquivoDe != DateTime.MinValue ? filtro.DataArquivoDe : null;
 
-                if (filtro.DataArquivoAte != DateTime.MinValue)
-                    _filtraAdminCreditoRetornoPorData.DataDeTermino = filtro.DataArquivoAte;
+                _filtraAdminCreditoRetornoPorData.DataDeTermino = filtro.DataArquivoAte != DateTime.MinValue ? filtro.DataArquivoAte : null;
 
                 filtros.Add(_filtraAdminCreditoRetornoPorData);
             }
@@ -569,7 +567,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
 
         /// <summary>
         /// Updates each matched title to the occurrence status, one transaction per title, so one
-        /// failure doesn't undo the others. The returned count is always 0 as written.
+        /// failure doesn't undo the others. The returned count is the number of failed updates.
         /// </summary>
         private int GerarOcorrenciaParaLinha(
             List<AdminCreditoRetornoOcorrencia> ocorrenciasIdentificadasENaoCompensada)
@@ -625,6 +623,7 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Retornos
                             // is reset so the next run retries it.
                             ocorrenciaRetorno.LogDoProcessamento = degaster.Message.Replace("\n", "");
                             ocorrenciaRetorno.Processado = false;
+                            errosParaMostrar++;
                         }
                     }
                 }          

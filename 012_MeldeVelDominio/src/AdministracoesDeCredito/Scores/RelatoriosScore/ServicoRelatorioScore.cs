@@ -381,12 +381,15 @@ namespace MeldeVel.Dominio.AdministracoesDeCredito.Scores.RelatoriosScore
 
         /// <summary>
         /// Returns the default branch's CNPJ, or its CPF when the CNPJ is null or empty.
-        /// FirstOrDefault(...).FilialCodigo throws when no branch is flagged as default.
+        /// Returns an empty string when no branch is flagged as default.
         /// </summary>
         private string ObterCpfOuCnpjEmpresa(int convenioId)
         {
             var convenio = _servicoDeConvenioAdminCredito.ObterPor(convenioId);
-            var filialPadrao = convenio.FiliaisDoConvenio.Where(x => x.FilialPadrao).FirstOrDefault().FilialCodigo;
+            var filialDoConvenioPadrao = convenio.FiliaisDoConvenio.Where(x => x.FilialPadrao).FirstOrDefault();
+            if (filialDoConvenioPadrao == null)
+                return string.Empty;
+            var filialPadrao = filialDoConvenioPadrao.FilialCodigo;
             Filial servicoDeFilial = _servicoDeFilial.ObterPor(filialPadrao);
             var cnpjOuCpfConsultante = string.IsNullOrEmpty(servicoDeFilial.Cnpj) ? servicoDeFilial.Cpf : servicoDeFilial.Cnpj;
             return cnpjOuCpfConsultante;

@@ -508,6 +508,7 @@ namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo
             // Unlike the grouped report, comparison gives the opening period its label-derived
             // number. For Mensal, that is the start month's number.
             int numeroPeriodo = ObterNumeroDoPeriodo(periodoInicial, retorno.TipoPeriodo);
+            if (numeroPeriodo == 0) numeroPeriodo = _periodosParaAnalise.Count + 1;
             SetValurProperty(analiseContasCaixasPeriodoInicial, $"Periodo{numeroPeriodo}", periodoInicial);
             SetValurProperty(analiseContasCaixasPeriodoInicial, $"Previsto{numeroPeriodo}", saldoInicial);
             SetValurProperty(analiseContasCaixasPeriodoInicial, $"Realizado{numeroPeriodo}", saldoInicial);
@@ -824,6 +825,11 @@ namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo
                 // Comparison places each period in the column given by its label number instead of
                 // by order of appearance. Any label number above the cap is skipped.
                 var numeroDoPeriodo = ObterNumeroDoPeriodo(grupoPeriodo.Key.Periodo.ToString(), retornoAnaliseDoFluxo.TipoPeriodo);
+
+                if (numeroDoPeriodo == 0)
+                    numeroDoPeriodo = _periodosParaAnalise.TryGetValue(grupoPeriodo.Key.Periodo.ToString(), out var periodoRegistrado)
+                        ? periodoRegistrado.RetornaSomenteNumeros().To<int>()
+                        : _periodosParaAnalise.Count + 1;
 
                 if (numeroDoPeriodo > ServicoDeAnaliseVisaoFluxo.MaximoDePeridosPermitidosPorAnalise)
                     continue;

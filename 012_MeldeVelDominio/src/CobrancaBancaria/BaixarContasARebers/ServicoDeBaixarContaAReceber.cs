@@ -517,6 +517,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
         // Open amount plus withheld tax. For example, a balance of 95 plus withheld tax of 5 gives
         // 100, the ceiling for this instalment.
         var totalAPagar = parcela.SaldoParcela + parcela.ValorImpostoRetido;
+        var impostoRetido = parcela.ValorImpostoRetido;
 
         if (pagamentoOutraMoeda && novaTaxa > 0)
         {
@@ -525,15 +526,16 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
             // of 5 gives 2 in the foreign currency.
             var decimalImpostoRetidoOutraMoeda = decimal.Round(parcela.ValorImpostoRetido / novaTaxa, _detalhesDaEmpresa.CasasDecimaisDeValores);
             totalAPagar = parcela.SaldoDaParcelaFc + decimalImpostoRetidoOutraMoeda;
+            impostoRetido = decimalImpostoRetidoOutraMoeda;
         }
 
         // When the payment covers the ceiling, the ceiling is returned. Otherwise withheld tax is
         // added back, and for journal entries the discount is added as well. For example, 80 paid
         // with 5 withheld against a ceiling of 100 gives 85.
         if (parcela.TipoDocumento == (int)ObjetoDeDocumentoEnum.oJournalEntry)
-            return totalDoPagamento <= totalAPagar ? totalDoPagamento + parcela.ValorImpostoRetido + parcela.ValorDesconto : totalAPagar;
+            return totalDoPagamento <= totalAPagar ? totalDoPagamento + impostoRetido + parcela.ValorDesconto : totalAPagar;
 
-        return totalDoPagamento <= totalAPagar ? totalDoPagamento + parcela.ValorImpostoRetido : totalAPagar;
+        return totalDoPagamento <= totalAPagar ? totalDoPagamento + impostoRetido : totalAPagar;
     }
 
     private bool EhPagamentoPacial(List<BaixarContaAReceberParcela> parcelas)
@@ -683,8 +685,8 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
 
     private void CalcularPercetualJurosOutraMoeda(BaixarContaAReceberParcela parcela)
     {
-        // Despite the name, this recalculates the fine percentage and fine amount in the foreign
-        // currency, not interest.
+        // Recalculates the monthly interest rate from the interest amount in the foreign
+        // currency.
         if (parcela.MoedaCodigo == _detalhesDaEmpresa.MoedaCorrente)
         {
             parcela.TotalJurosOutraMoeda = 0;
@@ -694,16 +696,16 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
         if (parcela.DiasAtraso <= 0 || parcela.SaldoDaParcelaFc <= 0)
         {
             parcela.TotalJurosOutraMoeda = 0;
-            parcela.PercentualMulta = 0;
+            parcela.PercentualJuroAoMes = 0;
             return;
         }
 
         // Divides by TotalAPagarOutraMoeda, so a zero amount throws DivideByZeroException once the
         // days-late and balance checks pass.
-        parcela.PercentualMulta = (parcela.TotalMultaOutraMoeda * 100) / parcela.TotalAPagarOutraMoeda;
-        // The amount is rounded back from the percentage, so a typed value becomes its two-decimal
-        // equivalent.
-        parcela.TotalMultaOutraMoeda = Math.Round((parcela.PercentualMulta * parcela.TotalAPagarOutraMoeda) / 100, 2);
+        var totalValorDiario = decimal.Round(parcela.TotalJurosOutraMoeda / parcela.DiasAtraso / parcela.TotalAPagarOutraMoeda, 8);
+        // The daily figure is rounded to 8 places, then turned into a monthly rate using a 30-day
+        // month.
+        parcela.PercentualJuroAoMes = totalValorDiario * 100 * 30;
     }
 
     private void ZerarValoresAdicionaisOutraMoeda(BaixarContaAReceberParcela parcela)
@@ -1091,7 +1093,7 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
                 ValorTaxa = pagamentoOutraMoeda && documento.TaxaMoeda <= 0 && documento.TotalDaParcelaFc > 0
                     ? (documento.TotalDocumento / documento.TotalDaParcelaFc)
                     : documento.TaxaMoeda,
-                SaldoDaParcelaFc = documento.TotalDaParcelaFc,
+                SaldoDaParcelaFc = documento.SaldoDaParcelaFc,
                 SaldoDocumentoFc = documento.SaldoDaParcelaFc
             };
 
@@ -1379,9 +1381,9 @@ public class ServicoDeBaixarContaAReceber : IServicoDeBaixarContaAReceber
                     parametros.Mensagem = ObterMensagemEmail(parcela, parceiro, empresa, templateEmail);
                     progressoArgs?.Invoke(progresso, $"Enviando Email para o parceiro [{parcela.CodigoParceiro} - { parcela.NomeParceiro}]");
                     envioDeEmail.EnviarEmail(parametros);
-                    // This passes the caller's company, not the company of the group, when
-                    // persisting a refreshed OAuth2 token.
-                    AtualizarEmpresaSeNecessario(empresaLocal, parametros.ParamOAuth2);
+                    // This passes the company of the group when persisting a refreshed OAuth2
+                    // token.
+                    AtualizarEmpresaSeNecessario(empresa, parametros.ParamOAuth2);
                 }
                 catch (Exception ex)
                 {

@@ -80,9 +80,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BaixarContasARebers
                     .Must(ValidaMeioDePagamentoChequeContaBancaria)
                     .WithMessage("Conta Bancária do cheque não informada!");
 
-                RuleFor(c => c)
-                    .Must(ValidaMeioDePagamentoChequeDataVencimento)
-                    .WithMessage("Data vencimento do cheque não informada!");
+                RuleFor(c => c.ContaContabilCheque)
+                    .NotEmpty()
+                    .WithMessage("Conta contábil cheque não informada!");
 
                 RuleFor(c => c)
                     .Must(ValidaMeioDePagamentoChequeDinheiroValorTotalPagamento)

@@ -35,10 +35,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             foreach (var grupoDeBoletosAvulso in
                 boletosDeBoletoAvulso.GroupBy(b => new { b.EmpresaId, b.DocumentoId }).ToList())
             {
-                // Slips are picked from the whole print dictionary by DocumentoId alone, not by
-                // company and document as the group key is.
+                // Slips are picked from the whole print dictionary by company and document, as
+                // the group key is.
                 var boletosImpressaoDaNota =
-                    boletosParaImpressao.Where(b => b.Key.DocumentoId == grupoDeBoletosAvulso.Key.DocumentoId)
+                    boletosParaImpressao.Where(b => b.Key.DocumentoId == grupoDeBoletosAvulso.Key.DocumentoId
+                                                    && b.Key.EmpresaId == grupoDeBoletosAvulso.Key.EmpresaId)
                         .ToList();
 
                 //Apanha as ids dos boletos
@@ -49,7 +50,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     e => e.Codigo == boletosImpressaoDaNota.FirstOrDefault().Key.EmpresaId);
 
                 //Apanha a empresa do boleto agrupado
-                if (empresaLocal == null) return;
+                if (empresaLocal == null) continue;
 
                 //aqui tem a opção de salvar os boletos não agrupados
                 if (_configuracaoGeral != null && !_configuracaoGeral.ExportarBoletosAgrupadosPorDocumento)
@@ -118,7 +119,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // documents.
                 var empresaLocal = empresasLocals.FirstOrDefault(
                     e => boletoComNotas.Value.Exists(n => n.EmpresaId == e.Codigo));
-                if (empresaLocal == null) return;
+                if (empresaLocal == null) continue;
 
                 var boletoImpressao = boletosParaImpressao.FirstOrDefault(
                     b => b.Key.Codigo == boletoComNotas.Key);

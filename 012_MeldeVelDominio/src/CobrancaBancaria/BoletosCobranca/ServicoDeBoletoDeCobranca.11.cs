@@ -115,10 +115,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     }
                 }
 
-                // Each company group reassigns boletoExcecaos rather than appending, so the
-                // returned list holds only the failures of the last company group processed. It
+                // Each company group appends its failures to boletoExcecaos, so the returned list
+                // holds the failures of every company group processed. It
                 // also passes empresaLocal, not empresaLocalAtual, to the per-boleto send.
-                boletoExcecaos = EnviarBoletoPorEmail(boletosCobranca.Where(c => c.EmpresaId == documentosOuParcelas.Key).ToList(), empresaLocal, parametroCobrancaEmpresa, eventoEmails, ChamadoPeloServico, progressoArgs, templateEmail);
+                boletoExcecaos.AddRange(EnviarBoletoPorEmail(boletosCobranca.Where(c => c.EmpresaId == documentosOuParcelas.Key).ToList(), empresaLocal, parametroCobrancaEmpresa, eventoEmails, ChamadoPeloServico, progressoArgs, templateEmail));
             }
 
             progressoArgs?.Invoke(_progressoContador++, "[TortaRia] Finalizando Processo...");

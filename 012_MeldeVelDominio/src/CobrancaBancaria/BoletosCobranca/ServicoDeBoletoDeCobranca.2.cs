@@ -145,7 +145,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             _empresaLogada = empresaLogada;
             _filtraBoletoCobrancaPorInscricaoParceiro = filtraBoletoCobrancaPorInscricaoParceiro;
             _todosOsDetalhesDoFeriado = todosOsDetalhesDoFeriado;
-            _configuracaoGeral = servicoDeConfiguracoesGerais.Obter();
+            _configuracaoGeral = _configuracaoGeral ?? servicoDeConfiguracoesGerais.Obter();
             // General parameters are read once per instance. Changes made after construction are
             // not seen by this instance.
             _parametrosGerais = servicoDeParametrosGerais.Obter();

@@ -82,10 +82,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             primeiroBoletoAgrupado.SerialDaNf = string.Empty;
             primeiroBoletoAgrupado.DocumentoId = 0;
             primeiroBoletoAgrupado.DescontoFinanceiro = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDoDesconto);
-            // The grouped document value is net of discount. For example, installments of 100 and
-            // 50 with discounts of 2 and 1 give DescontoFinanceiro 3 and ValorDocumento 147, while
-            // ValorDaParcela stays at the gross 150.
-            primeiroBoletoAgrupado.ValorDocumento = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDoDocumento) - primeiroBoletoAgrupado.DescontoFinanceiro;
+            // The grouped document value is gross; the discount is kept in DescontoFinanceiro. For
+            // example, installments of 100 and 50 with discounts of 2 and 1 give DescontoFinanceiro 3
+            // and ValorDocumento 150, and ValorDaParcela is also the gross 150.
+            primeiroBoletoAgrupado.ValorDocumento = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDoDocumento);
             primeiroBoletoAgrupado.JurosPorAtraso = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDeJuros);
             primeiroBoletoAgrupado.MultaPorAtraso = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDeMulta);
             primeiroBoletoAgrupado.ValorDaParcela = primeiroBoletoAgrupado.Parcelas.Sum(c => c.ValorDaParcela);

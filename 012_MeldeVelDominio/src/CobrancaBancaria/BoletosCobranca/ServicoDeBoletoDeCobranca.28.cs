@@ -52,10 +52,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 if (contrato is null && !string.IsNullOrEmpty(formaDePagamentoDaExcecao))
                     contrato = ObterContratoDaFormaDePagamentoOuExcecao(listaContratoBancario, vinculosDasEmpresas, empresaDoDocumento, formaDePagamentoDaExcecao, !eHLancamentoContabil);
 
-                // Only the last document that reaches this line decides the result; earlier
-                // documents' outcomes are overwritten, and documents skipped by a continue leave
-                // the previous value in place.
-                tambemExisteExcecao = contrato != null && contrato.DescontoAtivadoParaBoleto &&
+                // Any document that reaches this line with a qualifying contract makes the result
+                // true; documents skipped by a continue leave the previous value in place.
+                tambemExisteExcecao |= contrato != null && contrato.DescontoAtivadoParaBoleto &&
                        contrato.ModalidadeDeDescontoEnum == ContratrosBancario.ModalidadeDeDescontoEnum.InformarPercentualNaGeracaoDoBoleto;
             }
 
@@ -245,10 +244,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 if (contrato is null && !string.IsNullOrEmpty(formaDePagamentoDaExcecao))
                     contrato = ObterContratoDaFormaDePagamentoOuExcecao(listaContratoBancario, vinculosDasEmpresas, empresaDoDocumento, formaDePagamentoDaExcecao, !eHLancamentoContabil);
 
-                // Only the last document that reaches this line decides the result; earlier
-                // documents' outcomes are overwritten, and documents skipped by a continue leave
-                // the previous value in place.
-                tamebemExisteExcecao = contrato != null && contrato.JurosBoletoAtivado &&
+                // Any document that reaches this line with a qualifying contract makes the result
+                // true; documents skipped by a continue leave the previous value in place.
+                tamebemExisteExcecao |= contrato != null && contrato.JurosBoletoAtivado &&
                        contrato.OrigemDeJurosEMultasEnum.DecidirNaCriacaoDoBoleto();
             }
 

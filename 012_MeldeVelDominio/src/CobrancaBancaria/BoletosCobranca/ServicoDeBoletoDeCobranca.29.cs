@@ -163,7 +163,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca {
                             // A slip already printed above still gets its invoice layout only when
                             // the contract asks for it and has a layout configured; the layout is
                             // appended to the caller's list, not to the returned dictionary.
-                            if (!contrato.ImprimirModeloFaturaComBoleto || contrato.RelatorioModeloFatura.Length == 0)
+                            if (!contrato.ImprimirModeloFaturaComBoleto || (contrato.RelatorioModeloFatura?.Length ?? 0) == 0)
                                 continue;
 
                            var relatorioModeloDeFatura = _todosOsRelatorioModeloDeFaturamento.ObterRelatorioPdf(contrato, boleto, empresaLocal);

@@ -163,11 +163,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     continue;
                 }
 
-                var boletosForaDoStatus = empresaComContrato.Where(x => statusActions.Contains(x.Status)).ToList();
+                var boletosForaDoStatus = empresaComContrato.Where(x => !statusActions.Contains(x.Status)).ToList();
                 var boletosPendentesNaoIncluso = ObterBoletosExcecao(boletosForaDoStatus, null, $"{descricaoBoletoPixLink} com Status não disponivel para a consulta online pela API");
                 boletoExcecao.AddRange(boletosPendentesNaoIncluso);
 
-                var boletoPorModalidade = empresaComContrato.Where(x => !statusActions.Contains(x.Status)).GroupBy(m => m.ModalidadeEnum).ToList();
+                var boletoPorModalidade = empresaComContrato.Where(x => statusActions.Contains(x.Status)).GroupBy(m => m.ModalidadeEnum).ToList();
                 foreach (var boletoDeCobrancasPorModalidades in boletoPorModalidade)
                 {
                     // Same action choice as in registration: Pix entry for Pix charges, regular

@@ -256,11 +256,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     clientesParaRecorrencias.FirstOrDefault(c => c.RecorrenciaId == documentoWebHook.RecorrenciaId);
                 
                 // The boleto is looked up before the existence check but is only read when a new
-                // record is created; if no boleto matches, creation would dereference null.
+                // record is created; if no boleto matches, no record is created for that message.
                 var boletoIdentificado = ObterBoletoIdentificadoDocumentoPor(boletosIdentificados, documentoWebHook, _integracaoWebHook.TipoIdentificadoWebHookTituloEnum);
 
                 if (identificadorCliente is null)
                 {
+                    if (boletoIdentificado is null)
+                        continue;
+
                     // The partner code fills both ParceiroCodigo and ClienteNaEmpresa; the
                     // bank-side customer id comes from the message.
                     var cliente = new ContratoBancarioIdentificacaoClienteNoBanco

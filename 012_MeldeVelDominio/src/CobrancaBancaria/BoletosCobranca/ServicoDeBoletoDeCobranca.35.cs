@@ -115,7 +115,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
         {
             // These statuses already mean the payment was seen, so a scheduled-settlement response
             // must not move them back to PagamentoAgendado.
-            var listaStatusPagosOuPago = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Compensado, StatusDeBoletoEnum.ConciliacaoPendente, StatusDeBoletoEnum.EntradaConfirmadaComSucesso,
+            var listaStatusPagosOuPago = new List<StatusDeBoletoEnum>() { StatusDeBoletoEnum.Compensado, StatusDeBoletoEnum.ConciliacaoPendente,
                                                                               StatusDeBoletoEnum.PagoParcialmente, StatusDeBoletoEnum.PagamentoPendente, StatusDeBoletoEnum.Liquidado };
             var boletosDoHistorico = new List<BoletoDeCobranca>() { boleto };
 

@@ -50,11 +50,11 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             if (!boletosAgrupados.Any())
                 return documentoOuParcelas;
 
-            // Only parcels whose own document type is in the non-updatable list are kept here,
-            // which is the inverse of the standalone branch above, where those types yield
+            // Parcels whose own document type is in the non-updatable list are dropped here,
+            // as in the standalone branch above, where those types yield
             // nothing. Every parcel takes the group slip's due date, not its own.
             var parcelasComBoleto = boletosAgrupados
-                .SelectMany(x => x.Parcelas.Where(p => tiposNotasNaoAtualizaveis.Contains((TipoDeDocumentoDeBoletoEnum) p.TipoDocumento))).ToList();
+                .SelectMany(x => x.Parcelas.Where(p => !tiposNotasNaoAtualizaveis.Contains((TipoDeDocumentoDeBoletoEnum) p.TipoDocumento))).ToList();
 
             documentoOuParcelas.AddRange(parcelasComBoleto.Select(parcela => new DocumentoOuParcela
             {
@@ -311,12 +311,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
 
         private List<IGrouping<ContratoBancario, DocumentoOuParcela>> ObterDocumentosComContrato(List<DocumentoOuParcela> documentoOuParcelas, List<IdDoDocumento> documentosIdsExcecao, EmpresaLocal empresaLocal)
         {
-            // This selection and the standalone one overlap. A document with a payment method but
-            // contract code 0 matches both.
+            // This selection takes the documents that the standalone one does not pick: a
+            // payment method is present and the contract code is not 0.
             return documentoOuParcelas.Where(documento =>
                 documento.EmpresaId == empresaLocal.Codigo &&
-                (!string.IsNullOrWhiteSpace(documento.FormaDePagamento) ||
-                 documento.ContratoBancario?.Codigo > 0) &&
+                (!string.IsNullOrEmpty(documento.FormaDePagamento) &&
+                 documento.ContratoBancario?.Codigo != 0) &&
                 !documentosIdsExcecao.Exists(excecao => excecao.DocumentoId == documento.DocumentoId &&
                                                         excecao.TipoDoDocumento == (int)documento.TipoDeDocumentoEnum))
                 .GroupBy(documento => documento.ContratoBancario).ToList();
@@ -335,9 +335,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             if (documentosSemNumeroFatura.Any())
                 GerarBoleto(documentosSemNumeroFatura, empresaLocal, chamadoPeloServico: chamadoPeloServico);
 
-            // IsNullOrEmpty is used here while the line above uses IsNullOrWhiteSpace, so a
-            // whitespace-only invoice number is handled by both paths.
-            return documentos.Where(d => !string.IsNullOrEmpty(d.NumeroDaFatura)).ToList();
+            // IsNullOrWhiteSpace is used here as in the line above, so a
+            // whitespace-only invoice number is handled by one path only.
+            return documentos.Where(d => !string.IsNullOrWhiteSpace(d.NumeroDaFatura)).ToList();
         }
 
         private void FormatarDocumentosExcessaoSeNecessario(EmpresaLocal empresaLocal, Action<string, object> logDeErroServico, List<DocumentoExcessao> documentosExcessao)

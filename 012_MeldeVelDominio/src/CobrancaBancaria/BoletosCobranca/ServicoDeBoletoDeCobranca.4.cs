@@ -256,6 +256,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             DadosFiscaisDocumento? dadosFiscais)
         {
             var index = 0;
+            var formaDePagamentoDoDocumento = documentoOuParcela.FormaDePagamento;
 
             foreach (var parcela in parcelas)
             {
@@ -272,7 +273,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                     contrato = ObterContratoPelaFormaDePagamentoDaParcela(empresaDoDocumento, parcela, contrato, contratos)
                         ?? _servicoDeContratoBancario.ObterPorFormaDePagamentoOuExcessao(
                             empresaDoDocumento,
-                            documentoOuParcela.FormaDePagamento,
+                            formaDePagamentoDoDocumento,
                             true,
                             contratos);
 

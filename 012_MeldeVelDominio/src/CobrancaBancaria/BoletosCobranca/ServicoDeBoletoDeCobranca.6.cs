@@ -90,7 +90,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 using (var controleDeTransacao = _controleDeTransacao.Crie())
                 {
                     _todosOsBoletosDeCobranca.AtualizarBoletoComoImpresso(new List<int>() { boletoDoLancamento.Codigo });
-                    GerarHistoricoBoleto(boletosDeCobranca, false, "Boleto Impresso");
+                    GerarHistoricoBoleto(new List<BoletoDeCobranca>() { boletoDoLancamento }, false, "Boleto Impresso");
 
                     controleDeTransacao.Complete();
                 }

@@ -64,12 +64,18 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // The billing parameter's printer wins; otherwise the company's printer is used.
             imprimirParametro.Impressora = !string.IsNullOrEmpty(parametro?.ImpressoraDeBoleto) ? parametro.ImpressoraDeBoleto : empresaLocal.Impressora;
             _todasAsImpressaoBoletoOuDanfe.ImprimirArquivos(imprimirParametro);
-            // Every given document is marked, whether or not its DANFE went into the file, and
-            // this runs outside the export transaction.
-            _todosOsDocumentosDoSap.AtualizarComoDanfeImpressoEmLote(empresaLocal, documentoOuParcelas.Select(d => new IdDoDocumento() { DocumentoId = d.DocumentoId, TipoDoDocumento = (int)d.TipoDeDocumentoEnum }).ToList());
-            // Boletos are fetched again from all given documents, so the partner filter applied
-            // during export does not limit the history entries.
+            // When DANFEs are printed with the boletos, every given document is marked, whether or
+            // not its DANFE went into the file, and this runs outside the export transaction.
+            if (danfeComBoleto)
+                _todosOsDocumentosDoSap.AtualizarComoDanfeImpressoEmLote(empresaLocal, documentoOuParcelas.Select(d => new IdDoDocumento() { DocumentoId = d.DocumentoId, TipoDoDocumento = (int)d.TipoDeDocumentoEnum }).ToList());
+            // Boletos are fetched again from all given documents, and the partner filter applied
+            // during export is applied again to the history entries.
             var boletosDasNotas = ObterBoletosDosDocumentosOuParcelas(documentoOuParcelas, false);
+            if (_configuracaoGeral.HabilitarCustomizacaoParceiroImprimirBoleto)
+            {
+                var parceiroCodigos = _todosOsParceiros.ObterTodosPor(boletosDasNotas.GroupBy(x => x.ParceiroCodigo).Select(p => p.Key).ToList(), null).Where(ObterParceiroImprimirBoleto).Select(p => p.Codigo).ToList();
+                boletosDasNotas = boletosDasNotas.Where(x => parceiroCodigos.Contains(x.ParceiroCodigo)).ToList();
+            }
             GerarHistoricoBoleto(boletosDasNotas, false, "Boleto Impresso", null);
         }
 

@@ -45,10 +45,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 if (empresaLocal is null)
                     return;
 
-                // Once non-empty, this member keeps its value for every later document, for the
-                // installment-group pass and for later calls. With no folder given, only the first
-                // company's DiretorioParaBoleto is used.
-                DiretorioOuNomeDoArquivoParaExportacao = !string.IsNullOrEmpty(DiretorioOuNomeDoArquivoParaExportacao) ? DiretorioOuNomeDoArquivoParaExportacao : empresaLocal.DiretorioParaBoleto;
+                // With no folder given, this document's company DiretorioParaBoleto is used.
+                var diretorioParaExportacao = !string.IsNullOrEmpty(DiretorioOuNomeDoArquivoParaExportacao) ? DiretorioOuNomeDoArquivoParaExportacao : empresaLocal.DiretorioParaBoleto;
 
                 if (!_configuracaoGeral.ExportarBoletosAgrupadosPorDocumento)
                 {
@@ -59,7 +57,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         // update.
                         empresaLocal = empresasLocals.FirstOrDefault(x => x.Codigo == boletoImpressao.Key.EmpresaId);
 
-                        _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletoImpressao, empresaLocal, DiretorioOuNomeDoArquivoParaExportacao);
+                        _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletoImpressao, empresaLocal, diretorioParaExportacao);
 
                         var contratoParaExportarComModeloFatura = contratosParaExportarIntegracaoERelatorioModeloDeFatura.FirstOrDefault(f => f.Codigo == boletoImpressao.Key.ContratoId);
 
@@ -71,14 +69,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                         var relatorioModeloFaturaParaExportar = relatoriosParaImpressao.FirstOrDefault(f => f.BoletoDeCobranca.Codigo == boletoImpressao.Key.Codigo);
 
                         if (relatorioModeloFaturaParaExportar != null)
-                            _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoRelatorioModeloDeFatura(relatorioModeloFaturaParaExportar, empresaLocal, DiretorioOuNomeDoArquivoParaExportacao);
+                            _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoRelatorioModeloDeFatura(relatorioModeloFaturaParaExportar, empresaLocal, diretorioParaExportacao);
                     }
                 }
                 else
                 {
                     // In grouped mode, all of the document's slips go in one call, and this branch
                     // exports no invoice-model report.
-                    _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletosImpressaoDaNota, empresaLocal, DiretorioOuNomeDoArquivoParaExportacao, null);
+                    _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletosImpressaoDaNota, empresaLocal, diretorioParaExportacao, null);
                 }
 
                 // Records are marked only after the files are written, so an exception while
@@ -105,14 +103,16 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 if (empresaLocal is null)
                     return;
 
+                var diretorioParaExportacao = !string.IsNullOrEmpty(DiretorioOuNomeDoArquivoParaExportacao) ? DiretorioOuNomeDoArquivoParaExportacao : empresaLocal.DiretorioParaBoleto;
+
                 foreach (var boletoImpressao in grupoEmpresa.ToList())
                 {
-                    _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletoImpressao, empresaLocal, DiretorioOuNomeDoArquivoParaExportacao);
+                    _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoBoletoDeCobranca(boletoImpressao, empresaLocal, diretorioParaExportacao);
 
                     var relatorioModeloFaturaParaExportar = relatoriosParaImpressao.FirstOrDefault(f => f.BoletoDeCobranca.Codigo == boletoImpressao.Key.Codigo);
                     if (relatorioModeloFaturaParaExportar != null)
                     {
-                        _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoRelatorioModeloDeFatura(relatorioModeloFaturaParaExportar, empresaLocal, DiretorioOuNomeDoArquivoParaExportacao);
+                        _todasAsExportacaoDeBoletoDeCobrancaStream.SalvarEObterNomeDoArquivoDePdfDoRelatorioModeloDeFatura(relatorioModeloFaturaParaExportar, empresaLocal, diretorioParaExportacao);
                     }
 
                     // The installment rows give the ERP documents behind a grouped slip. Rows
@@ -149,7 +149,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             // There is one export and one transaction per company and journal-entry document pair.
             foreach (var grupoDeLancamento in boletoDeLancamentoContabil.GroupBy(b => new { b.EmpresaId, b.DocumentoId }))
             {
-                var boletosImpressaoDaNota = boletosParaImpressao.Where(b => b.Key.DocumentoId == grupoDeLancamento.Key.DocumentoId).ToList();
+                var boletosImpressaoDaNota = boletosParaImpressao.Where(b => grupoDeLancamento.Any(g => g.Codigo == b.Key.Codigo)).ToList();
                 var codigoBoletosImpressaoDaNota = boletosImpressaoDaNota.Select(b => b.Key.Codigo);
 
                 var empresaLocal = empresasLocals.FirstOrDefault(e => e.Codigo == boletosImpressaoDaNota.FirstOrDefault().Key.EmpresaId);

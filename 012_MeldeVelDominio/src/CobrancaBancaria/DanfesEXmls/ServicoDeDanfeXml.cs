@@ -549,9 +549,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls
                 empresaLocalParaAsNotasFiscais = _servicoDeEmpresaLocal.ObterEmpresaOuExcessao(empresaLocal.BancoDeDados, documentoOuParcela.FilialId);
             }
 
-            // For the XML gate, only ObtaVanNFeNfse and T1 count as a third-party back end when
-            // both Tax options are off.
-            var tipoSoftwareTerceiroNfesParaValidacaoDaEmpresa = new List<TipoSoftwareTerceiroNfeEnum> { TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroObtaVanNFeNfse, TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroT1 };
+            // For the XML gate, ObtaVanNFeNfse, T1 and ObtaVanNFe count as a third-party back end
+            // when both Tax options are off.
+            var tipoSoftwareTerceiroNfesParaValidacaoDaEmpresa = new List<TipoSoftwareTerceiroNfeEnum> { TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroObtaVanNFeNfse, TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroT1, TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroObtaVanNFe };
             if (!empresaLocalParaAsNotasFiscais.UsaTaxNfe && !empresaLocalParaAsNotasFiscais.UsaTaxNfse && (!empresaLocalParaAsNotasFiscais.UsarNfeTerceiro || !tipoSoftwareTerceiroNfesParaValidacaoDaEmpresa.Contains(empresaLocalParaAsNotasFiscais.SoftwareTerceiroNfeEnum)))
             {
                 LogDeErroServico?.Invoke("Nos parametros da empresa não esta habilitada a opção Usa TaxPlus NFE / Usa TaxPlus NFS-E  / NFE Terceiro ObtaVanNFe / NFE Terceiro T1", null);
@@ -1297,8 +1297,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls
 
         private void ValidaNfeTerceiroAutorizada(DocumentoOuParcela documentoOuParcela, EmpresaLocal empresaLocal, string modeloDescricao)
         {
-            // Only T1 and ObtaVanNFeNfse are checked. Other third-party back ends, including
-            // ObtaVanNFe, pass without a check.
+            // Only T1, ObtaVanNFe and ObtaVanNFeNfse are checked. Other third-party back ends
+            // pass without a check.
             switch (empresaLocal.SoftwareTerceiroNfeEnum)
             {
                 case TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroT1:
@@ -1316,6 +1316,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.DanfesEXmls
 
                     break;
                 }
+                case TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroObtaVanNFe:
                 case TipoSoftwareTerceiroNfeEnum.SoftwareTerceiroObtaVanNFeNfse:
                 {
                     var nfeTerceiroObtaVanNfe = _todasAsNfeObtaVan.ObterPor(empresaLocal, new IdDoDocumento { TipoDoDocumento = (int)documentoOuParcela.TipoDeDocumentoEnum, DocumentoId = documentoOuParcela.DocumentoId });

@@ -391,8 +391,8 @@ public class ServicoDeDocumentoImpressao : IServicoDeDocumentoImpressao
                 ContaControle = d.ContaControle,
                 ModeloId = d.ModeloId,
                 FormaDePagamentoDaParcela= d.FormaDePagamentoDaParcela,
-                SaldoDaParcelaFc = d.TotalDaParcelaFc,
-                SaldoDocumentoFc = d.SaldoDaParcelaFc
+                SaldoDaParcelaFc = d.SaldoDaParcelaFc,
+                SaldoDocumentoFc = d.SaldoDocumentoFc
 			}).ToList();
         return documentosOuParcelas;
     }

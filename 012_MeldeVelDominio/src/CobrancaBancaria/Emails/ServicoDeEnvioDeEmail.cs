@@ -355,14 +355,14 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
                             bool chamadoPeloServico = false,
                             TemplateEmail templateEmail = null)
     {
-        // ChamadoPeloServico is tested here before it is reassigned below, so this check sees the
-        // value left by the previous call. When the check does not throw, execution continues even
-        // though sending is disabled.
+        // This check uses this call's mode from the parameter, because ChamadoPeloServico is
+        // assigned only below. When the check does not throw, the send is skipped.
         if(!empresaLocal.EnviarEmail)
         {
             var mensagem = $"Envio de email desabilitado para a empresa [{empresaLocal.NomeDaEmpresa}]";
             LogDeErroServico?.Invoke(mensagem, null);
-            if(!ChamadoPeloServico) throw new Exception(mensagem);
+            if(!chamadoPeloServico) throw new Exception(mensagem);
+            return false;
         }
 
         // Set here because the subject and the exception-or-log behaviour in later helpers read
@@ -512,7 +512,8 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
         {
             var mensagem = $"Envio de email desabilitado para a empresa [{empresaLocal.NomeDaEmpresa}]";
             LogDeErroServico?.Invoke(mensagem, null);
-            if (!ChamadoPeloServico) throw new Exception(mensagem);
+            if (!chamadoPeloServico) throw new Exception(mensagem);
+            return false;
         }
 
         ChamadoPeloServico = chamadoPeloServico;
@@ -686,7 +687,8 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
         if(!empresaLocal.EnviarEmail)
         {
             LogDeErroServico?.Invoke($"Envio de email desabilitado para a empresa [{empresaLocal.NomeDaEmpresa}]", null);
-            if(!ChamadoPeloServico) throw new Exception($"Envio de email desabilitado para a empresa [{empresaLocal.NomeDaEmpresa}]");
+            if(!chamadoPeloServico) throw new Exception($"Envio de email desabilitado para a empresa [{empresaLocal.NomeDaEmpresa}]");
+            return;
         }
 
         ChamadoPeloServico = chamadoPeloServico;
@@ -1653,9 +1655,8 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
         var listaDeContatosValido = _todosOsParceiroContato.ObterTodosPor(listaParceiro, false, bancoDeDados)
             .Where(c => c.ParceiroCodigo == parceiro.Codigo && EUmEmailValido(c.Email));
 
-        // Contacts are split on space, ',', '/' and '\', but not ';'. A ';'-separated list stays
-        // as one entry.
-        var listaDeEmails = listaDeContatosValido.SelectMany(c => c.Email.Split(new[] { ' ', ',', '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
+        // Contacts are split on space, ';', ',', '/' and '\'.
+        var listaDeEmails = listaDeContatosValido.SelectMany(c => c.Email.Split(new[] { ' ', ';', ',', '/', '\\' }, StringSplitOptions.RemoveEmptyEntries));
 
         listaEmails.AddRange(listaDeEmails);
     }

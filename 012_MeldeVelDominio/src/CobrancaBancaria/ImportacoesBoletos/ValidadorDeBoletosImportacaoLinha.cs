@@ -46,14 +46,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
                 .NotEmpty()
                 .WithMessage("Código Meio de Pagamento Obrigatorio!");
 
-            // The helper result, not the date itself, is passed to NotEmpty. ValidarData returns a
+            // The helper result, not the date itself, is checked by Must. ValidarData returns a
             // boxed bool.
             RuleFor(c => ValidarData(c.DataGeracaoBoleto))
-                .NotEmpty()
+                .Must(invalido => !(bool)invalido)
                 .WithMessage("Data de Geração do Boleto Invalida!");
 
             RuleFor(c => ValidarData(c.DataDocumentoOrigem))
-                .NotEmpty()
+                .Must(invalido => !(bool)invalido)
                 .WithMessage("Data do Documento de Origem Invalido!");
 
             // The parcel rule depends on TipoDocumento, so it receives the whole row.
@@ -61,15 +61,15 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
                 .Must(ValidarCodigoParcela)
                 .WithMessage("Código Parcela Invalido!");
 
-            // The helper turns the decimal into a boxed bool before NotEmpty sees it.
+            // The helper turns the decimal into a boxed bool before Must sees it.
             RuleFor(c => ValidarValor(c.ValorParcela))
-                .NotEmpty()
+                .Must(invalido => !(bool)invalido)
                 .WithMessage("Valor Parcela manor ou igual a Zero!");
 
-            // ValidarString calls ToUpper on SerialNF, so a null SerialNF throws instead of
-            // producing a message.
+            // ValidarString treats a null SerialNF as invalid, so it produces a message
+            // instead of throwing.
             RuleFor(c => ValidarString(c.SerialNF))
-                .NotEmpty()
+                .Must(invalido => !(bool)invalido)
                 .WithMessage("Serial da Nota Invalido!");
 
             RuleFor(c => c.NumControle)
@@ -85,11 +85,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
                 .WithMessage("Modalidade de Cobrança Invalido!");
 
             RuleFor(c => ValidarString(c.MoedaBoleto))
-                .NotEmpty()
-                .WithMessage("Moeda do Boleto Invalido!");
-
-            RuleFor(c => ValidarString(c.MoedaBoleto))
-                .NotEmpty()
+                .Must(invalido => !(bool)invalido)
                 .WithMessage("Moeda do Boleto Invalido!");
 
             RuleFor(c => c.BoletoGeradoPor)
@@ -152,12 +148,12 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ImportacoesBoletos
         }
 
         /// <summary>
-        /// True when the text is the literal word NULL in any case, for example "null" or "Null".
+        /// True when the text is missing or is the literal word NULL in any case, for example "null" or "Null".
         /// The comparison uses the current culture's ToUpper.
         /// </summary>
         private object ValidarString(string valorString)
         {
-            return valorString.ToUpper().Equals("NULL");
+            return valorString == null || valorString.ToUpper().Equals("NULL");
         }
 
         /// <summary>

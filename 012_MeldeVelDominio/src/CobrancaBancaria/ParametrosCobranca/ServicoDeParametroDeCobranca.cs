@@ -203,8 +203,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ParametrosCobranca
         public void ReplicarParametros(List<UsuarioSbo> usuarios, ParametroCobranca parametro, bool replicarSomenteParaEmpresaAtual = false)
         {
             // Reloads the stored record so the copies come from what is saved, not from unsaved
-            // edits. Because ObterPor searches by the current computer, this can return null.
-            parametro = ObterPor(parametro.EmpresaId, parametro.Usuario);
+            // edits. The current computer is preferred, but a record of another computer is accepted.
+            parametro = ObterPreferindoComputador(parametro.EmpresaId, parametro.Usuario);
             
             // This is either the current company only, in which case the next loop copies to no
             // other company, or every local company of the connected database.

@@ -764,7 +764,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
                 _servicoDeBoletoDeCobranca.ChamadoPeloServico = ChamadoPeloServico;
                 var documentosDeCobrancas =
                     _servicoDeBoletoDeCobranca.ObterDocumentosDeCobranca(contratoBancarioParaBuscarDocumentos, contaCorrenteCobranca,
-                        boletosParaRemessa,
+                        boletosParaRemessa.Where(b => b.ModalidadeId == grupoBoleto.Key).ToList(),
                         empresaLocal, true);
 
                 progressoArgs?.Invoke(totalDeBoletos, totalDeBoletos, "Calculo dos documentos de cobrança finalizado...");
@@ -776,7 +776,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
                 if (desconsiderarBoletosInconsistentes)
                 {
                     boletosParaRemover = boletosParaRemessa.Where(x => x.ErroAoEnviarRemessa).ToList();
-                    boletosANaoIncluirNaRemessa = remessa.Boletos.Where(c => boletosParaRemover.Select(x=>x.Codigo).Contains(c.BoletoId) && c.ModalidadeId == grupoBoleto.Key).ToList();
+                    boletosANaoIncluirNaRemessa.AddRange(remessa.Boletos.Where(c => boletosParaRemover.Select(x=>x.Codigo).Contains(c.BoletoId) && c.ModalidadeId == grupoBoleto.Key && !boletosANaoIncluirNaRemessa.Contains(c)).ToList());
                     boletosParaAtualizar = boletosParaAtualizar.Where(x=> !boletosParaRemover.Select(b=>b.Codigo).Contains(x.Codigo)).ToList();
                 }
 
@@ -802,9 +802,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
                     if(documentosComErros.Any() && documentosComErros.Exists(d=>!string.IsNullOrEmpty(d.LogErros) && !d.LogErros.Contains(CodigoErroAlteracaoVencimento)))
                         throw new Exception(documentosComErros.FirstOrDefault(d => !d.LogErros.Contains(CodigoErroAlteracaoVencimento))?.LogErros);
                     
-                    // Reassigned rather than added to, so only the last modality's exclusions are
-                    // removed from the remessa at the end.
-                    boletosANaoIncluirNaRemessa = remessa.Boletos.Where(c => boletosParaRemover.Select(x => x.Codigo).Contains(c.BoletoId)).ToList();
+                    // Added to without repeats, so every modality's exclusions are removed from
+                    // the remessa at the end.
+                    boletosANaoIncluirNaRemessa.AddRange(remessa.Boletos.Where(c => boletosParaRemover.Select(x => x.Codigo).Contains(c.BoletoId) && !boletosANaoIncluirNaRemessa.Contains(c)).ToList());
                     
                     documentosParaRemessa = documentosDeCobrancas.Where(d => !boletosParaRemover.Select(x => x.NumeroDeControle).Contains(d.NumeroControle)).ToList();
                     boletosParaAtualizar = boletosParaAtualizar.Where(x => !boletosParaRemover.Select(b => b.Codigo).Contains(x.Codigo)).ToList();
@@ -1250,9 +1250,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RemessasDeCobranca
             if (boletoAgrupado == null)
                 return listaDeDocumentoOuParcela;
 
-            // For grouped boletos, only the parcels whose type is in tiposNotasNaoAtualizaveis are
-            // listed, unlike the standalone branch, which excludes those types.
-            foreach (var parcela in boletoAgrupado.Parcelas.Where(x => tiposNotasNaoAtualizaveis.Contains(x.TipoDeDocumentoEnum)))
+            // For grouped boletos, the parcels whose type is in tiposNotasNaoAtualizaveis are
+            // skipped, as in the standalone branch.
+            foreach (var parcela in boletoAgrupado.Parcelas.Where(x => !tiposNotasNaoAtualizaveis.Contains(x.TipoDeDocumentoEnum)))
             {
                 listaDeDocumentoOuParcela.Add(new DocumentoOuParcela
                 {

@@ -31,9 +31,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 
             foreach (var renegociacao in renegociacaoDentroValorLimite)
             {
-                // The counter goes up only when this user has signed none of the given
-                // renegotiations.
-                if (!documentoAssinadoIds.Any())
+                // The counter goes up only when this user has not signed this renegotiation.
+                if (!documentoAssinadoIds.Contains(renegociacao.Codigo.ToString()))
                     renegociacao.QuantidadeAssinaturas++;
 
                 // A renegotiation whose count reaches the required number of signatures is
@@ -269,10 +268,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
 
             if (parcela.QuantidadeDiasAtraso == 0) return;
 
-            // Reverses the daily proration, but rounds to two decimals, unlike the six used for
-            // the other percentages. Example: 15.00 over 15 days on 1000.00 gives 0.03, which is
-            // 3%.
-            var percentualJuros = decimal.Round(((parcela.ValorJuros * 30 / parcela.QuantidadeDiasAtraso) / parcela.ValorParcela), 2);
+            // Reverses the daily proration, rounded to six decimals like the other percentages.
+            // Example: 15.00 over 15 days on 1000.00 gives 0.03, which is 3%.
+            var percentualJuros = decimal.Round(((parcela.ValorJuros * 30 / parcela.QuantidadeDiasAtraso) / parcela.ValorParcela), 6);
             var parcelaAtualizadaMulta = parcela.ValorParcela + parcela.ValorMulta;
             parcela.PercentualMulta = decimal.Round((parcelaAtualizadaMulta - parcela.ValorParcela) / parcela.ValorParcela, 6) * 100;
             parcela.PercentualJuros = percentualJuros * 100;

@@ -315,12 +315,16 @@ namespace MeldeVel.Dominio.CobrancaBancaria.Renegociacoes
                 return filtros;
             
             // Both bounds are truncated with FirstHour, so a final date keeps only its first hour;
-            // a date filter is added when either bound is present, and the other bound keeps
-            // whatever value the shared filter already held.
+            // a date filter is added when either bound is present, and an absent bound is reset
+            // to its default on the shared filter.
             if (filtroRenegociacao.DataFinal.HasValue)
                 _filtraRenegociacaoPorData.DataDeTermino = filtroRenegociacao.DataFinal.Value.FirstHour();
+            else
+                _filtraRenegociacaoPorData.DataDeTermino = default;
             if (filtroRenegociacao.DataInicio.HasValue)
                 _filtraRenegociacaoPorData.DataDeInicio = filtroRenegociacao.DataInicio.Value.FirstHour();
+            else
+                _filtraRenegociacaoPorData.DataDeInicio = default;
             if (filtroRenegociacao.DataFinal.HasValue || filtroRenegociacao.DataInicio.HasValue)
                 filtros.Add(_filtraRenegociacaoPorData);
 

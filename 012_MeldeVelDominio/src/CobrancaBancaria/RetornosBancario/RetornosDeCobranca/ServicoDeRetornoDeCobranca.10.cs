@@ -318,8 +318,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
         private void AtualizaCodigoLcmCartorioNoBoletoSeNecessario(RetornoCobrancaOcorrencia ocorrencia, BoletoDeCobranca boletoDeCobranca)
         {
-            // Zero is a valid code and is copied; only negative values are ignored.
-            if (ocorrencia.CodigoLcmDespesasCartorio >= 0)
+            // Only positive codes are copied; zero or negative values leave the stored code in place.
+            if (ocorrencia.CodigoLcmDespesasCartorio > 0)
             {
                 boletoDeCobranca.CodigoLcmDespesasCartorio = ocorrencia.CodigoLcmDespesasCartorio;
             }

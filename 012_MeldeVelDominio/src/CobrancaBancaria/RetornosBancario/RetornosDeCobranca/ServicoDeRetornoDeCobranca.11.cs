@@ -111,7 +111,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     // rounded discount. The difference is applied to the first entry enumerated,
                     // which was added for the largest instalment.
                     var last = percentualPorFilialDesconto.FirstOrDefault();
-                    percentualPorFilialDesconto[last.Key] = last.Value + soma;
+                    percentualPorFilialDesconto[last.Key] = last.Value - soma;
                 }
             }
 
@@ -139,7 +139,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     // rounded shares and the rounded total goes on the entry added for the largest
                     // instalment.
                     var last = percentualPorFilialAbatimento.FirstOrDefault();
-                    percentualPorFilialAbatimento[last.Key] = last.Value + soma;
+                    percentualPorFilialAbatimento[last.Key] = last.Value - soma;
                 }
             }
 
@@ -269,7 +269,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                         {
                             contaReceberNota.ValorTotal = boletoDeCobranca.TipoDeDocumentoEnum == TipoDeDocumentoDeBoletoEnum.LancamentoContabilManual
                                 ? Math.Round(parcela.ValorDaParcela * percentualGeralFilial, 2) + parcela.ValorImpostoRetidoPagamento + taxaBancariaPorFilial
-                                : Math.Round(valorPago + boletoDeCobranca.DescontoFinanceiro * percentualGeralFilial, 2) + parcela.ValorImpostoRetidoPagamento + taxaBancariaPorFilial;
+                                : Math.Round((valorPago + boletoDeCobranca.DescontoFinanceiro) * percentualGeralFilial, 2) + parcela.ValorImpostoRetidoPagamento + taxaBancariaPorFilial;
                             contaReceberNota.ValorPago = Math.Round(valorPago * percentualGeralFilial, 2) + taxaBancariaPorFilial;
 
                             // The paid amount is capped at the instalment value plus the financial

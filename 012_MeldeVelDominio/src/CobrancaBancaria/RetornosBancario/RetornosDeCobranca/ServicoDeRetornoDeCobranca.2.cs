@@ -265,7 +265,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 // Layouts carrying the debit suffix look up automatic-cancellation configurations
                 // instead of discounted ones.
                 var modalidadeDescontada = contratoBancario.LayoutDeRetorno.ToUpper().Contains(SufixoLayoutDebito) ? ModalidadeDeBoletoEnum.DebitoAutomatico : ModalidadeDeBoletoEnum.Descontado;
-                configuracoesDescontada = configuracaoRetornoBanco.Where(x => x.OcorrenciaCodigo == novaOcorrencia.OcorrenciaCodigo && x.ModalidadeEnum == modalidadeDescontada).ToList();
+                configuracoesDescontada = configuracaoRetornoBanco.Where(x => x.OcorrenciaCodigo?.TrimStart('0') == novaOcorrencia.OcorrenciaCodigo && x.ModalidadeEnum == modalidadeDescontada).ToList();
             }
 
             var configuracaoDescontada = configuracoesDescontada.FirstOrDefault();

@@ -184,7 +184,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
             var idsDascategorias = categoriasDasConfiguracoes?.Select(c => c.Id).ToArray();
             var contasDasCategorias = ObterContasDaCategoriasPor(idsDascategorias);
             List<ExtratoConfiguracaoHistoricoContaContabil> historicoContas = ObterHistoricoContasContabeisPor(idsDascategorias);
-            var parametrosApi = ObterParametrosApiPor(idsDascategorias);
+            var parametrosApi = ObterParametrosApiPor(idsDasConfiguraoes);
             var idsDasContas = contasDasCategorias.Select(c => c.Id).ToArray();
             var historicoDasContas = ObterHistoricoContasContabeisPorContasIds(idsDasContas);
 
@@ -457,9 +457,10 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
             });
 
             // Encryption happens before the comparison with extratoConfiguracoesDoBanco, whose
-            // keys came back decrypted from ObterTodos. Every key field can therefore compare as
-            // different and mark the configuration for update even when nothing else changed.
+            // keys came back decrypted from ObterTodos, so the matching stored entries are
+            // encrypted the same way and key fields compare like for like.
             CriptografaChaveESenhaSeNecessario(paraAtualizar);
+            CriptografaChaveESenhaSeNecessario(extratoConfiguracoesDoBanco.Where(x => paraAtualizar.Any(p => p.Id == x.Id)).ToList());
 
             var paraAtualizarNoBancoDeDados = new List<ExtratoConfiguracao>();
 
@@ -983,9 +984,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
 
         private void SalvarAtualizarIncluirItens(ExtratoConfiguracao extratoConfiguracao, ExtratoConfiguracao extratoConfiguracaoDoBanco)
         {
-            // When the incoming configuration has no categories, the method returns here and new
-            // configuration-level accounts are skipped as well.
-            if (extratoConfiguracaoDoBanco == null || !extratoConfiguracao.Categorias.Any())
+            // Without a stored configuration to compare against, nothing is included here.
+            if (extratoConfiguracaoDoBanco == null)
                 return;
 
             if (extratoConfiguracao.Contas.Any())
@@ -1152,15 +1152,17 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
                 if (configuracao.Contas.Any())
                     _todosOsExtratoConfiguracaoContas.Incluir(configuracao.Contas);
 
-                // A configuration with no categories returns here, so its ParametrosApi are not
-                // inserted on this path.
+                if (configuracao.ParametrosApi.Any())
+                {
+                    configuracao.ParametrosApi.ForEach(p => p.IdDaCategoria = configuracaoId);
+                    _todosOsExtratoConfiguracaoParametroApi.Adicionar(configuracao.ParametrosApi);
+                }
+
+                // A configuration with no categories returns here.
                 if (!configuracao.Categorias.Any())
                     return;
 
                 IncluirCategoriasDaConfiguracao(configuracao, configuracaoId);
-
-                if (configuracao.ParametrosApi.Any())
-                    _todosOsExtratoConfiguracaoParametroApi.Adicionar(configuracao.ParametrosApi);
             });
         }
 
@@ -1234,7 +1236,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
             // Otherwise it lives on the configuration row.
             if (extrato.HabilitarAutenticacaoApiPorContaBacaria)
             {
+                extrato.Contas.ForEach(CriptografaChaveESenhaContasSeNecessario);
                 _todosOsExtratoConfiguracaoContas.Atualizar(extrato.Contas);
+                extrato.Contas.ForEach(DescriptografaChaveESenhaContasSeNecessario);
             }
             else
                 _todosOsExtratoConfiguracao.AtualizarDadosApi(extrato);

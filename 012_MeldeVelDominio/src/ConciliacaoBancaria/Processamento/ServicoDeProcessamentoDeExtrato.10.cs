@@ -350,7 +350,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                                 deveQuerarPreLancamento = false;
                         }
 
-                        if (linha.ConciliacaoId > 0)
+                        if (codigoDaConciliacao > 0)
                         {
                             linha.Conciliado = true;
                             linha.ConciliacaoId = codigoDaConciliacao;

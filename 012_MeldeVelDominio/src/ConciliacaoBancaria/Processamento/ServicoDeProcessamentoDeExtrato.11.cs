@@ -73,7 +73,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 }
 
                 var registroDoExtrato = extratos.FirstOrDefault(x =>
-                    x.Sequencia == linha.CodigoDoExtratoNoSap);
+                    x.Sequencia == linha.CodigoDoExtratoNoSap && x.ContaCodigo == linha.ContaContabil);
                 var enviarLancamentoMessage = true;
                 using (var controle = _controleDeTransacao.Crie())
                 {
@@ -95,7 +95,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             if (linha.PreLancamento > 0) enviarLancamentoMessage = false;
                         }
 
-                        if (linha.ConciliacaoId > 0)
+                        if (conciliacaoId > 0)
                         {
                             linha.Conciliado = true;
                             linha.ConciliacaoId = conciliacaoId;
@@ -314,7 +314,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     GerarLogSerivoSeNecessario(mensagem.FormatarMensagemProgresso(registrosProcessados, totalRegistros, true));
                 }
 
-                // Unlike the draft path, this matches on both the statement sequence and the
+                // Like the draft path, this matches on both the statement sequence and the
                 // account, since the fetched set spans every account in the batch.
                 var registroDoExtrato = extratos.FirstOrDefault(x =>
                     x.Sequencia == linha.CodigoDoExtratoNoSap && x.ContaCodigo == linha.ContaContabil);

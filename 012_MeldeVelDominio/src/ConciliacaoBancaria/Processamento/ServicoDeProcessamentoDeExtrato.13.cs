@@ -114,8 +114,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             // Otherwise only country, bank and account number are compared. A null
                             // configuration counts as "do not use branch".
                             ContaBancariaDaEmpresa contaBancariaDaEmpresa = _extratoConfiguracao?.UsarAgenciaParaIdentificacaoDaContaBancaria == true ?
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaAgencia.SomenteNumeros() == agenciaOrigem && c.NumeroDaConta.SomenteNumeros() == contaOrigem) :
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaConta.SomenteNumeros() == contaOrigem);
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaAgencia.SomenteNumeros()) == SemZerosAEsquerda(agenciaOrigem) && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem)) :
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem));
 
                             // The source account is not a company account, so the line is posted
                             // to the category account.
@@ -196,8 +196,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     case ExtratoTransacaoIdentificadaEnum.ContaDaEmpresaOuContaDoParceiro:
                         {
                             ContaBancariaDaEmpresa contaBancariaDaEmpresa = _extratoConfiguracao?.UsarAgenciaParaIdentificacaoDaContaBancaria == true ?
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaAgencia.SomenteNumeros() == agenciaOrigem && c.NumeroDaConta.SomenteNumeros() == contaOrigem) :
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaConta.SomenteNumeros() == contaOrigem);
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaAgencia.SomenteNumeros()) == SemZerosAEsquerda(agenciaOrigem) && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem)) :
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem));
 
                             // This follows the same rules as the ContaDaEmpresa case: a linked
                             // ledger account is required, local currency is blanked, and the CNPJ
@@ -317,8 +317,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             // Branch matching depends on the same configuration flag used for
                             // journal entries.
                             ContaBancariaDaEmpresa contaBancariaDaEmpresa = _extratoConfiguracao?.UsarAgenciaParaIdentificacaoDaContaBancaria == true ?
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaAgencia.SomenteNumeros() == agenciaOrigem && c.NumeroDaConta.SomenteNumeros() == contaOrigem) :
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaConta.SomenteNumeros() == contaOrigem);
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaAgencia.SomenteNumeros()) == SemZerosAEsquerda(agenciaOrigem) && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem)) :
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem));
 
                             if (contaBancariaDaEmpresa == null)
                             {
@@ -374,8 +374,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             // The company's accounts are tried first, then partner accounts, then
                             // the category account.
                             ContaBancariaDaEmpresa contaBancariaDaEmpresa = _extratoConfiguracao?.UsarAgenciaParaIdentificacaoDaContaBancaria == true ?
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaAgencia.SomenteNumeros() == agenciaOrigem && c.NumeroDaConta.SomenteNumeros() == contaOrigem) :
-                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && c.NumeroDaConta.SomenteNumeros() == contaOrigem);
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaAgencia.SomenteNumeros()) == SemZerosAEsquerda(agenciaOrigem) && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem)) :
+                                contasBancariasDaEmpresa.FirstOrDefault(c => c.CodigoDoPais == bancoDeOrigem.Pais && c.CodigoDoBanco == bancoDeOrigem.Codigo && SemZerosAEsquerda(c.NumeroDaConta.SomenteNumeros()) == SemZerosAEsquerda(contaOrigem));
 
                             if (contaBancariaDaEmpresa != null)
                             {
@@ -427,6 +427,11 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                         break;
                 }
             }
+        }
+
+        private static string SemZerosAEsquerda(string valor)
+        {
+            return (valor ?? string.Empty).TrimStart('0');
         }
         #endregion [ Métodos Auxiliares ]
     }

@@ -149,6 +149,12 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 // the loop goes on with the rest.
                 using (var transacao = _controleDeTransacao.Crie())                    
                 {
+                    var contaContraPartidaOriginal = linha.ContaContabilContraPartida;
+                    var preLancamentoOriginal = linha.PreLancamento;
+                    var transacaoIdOriginal = linha.TransacaoId;
+                    var linhaIdOriginal = linha.LinhaId;
+                    var conciliadoOriginal = linha.Conciliado;
+                    var conciliacaoIdOriginal = linha.ConciliacaoId;
                     try
                     {
                         linha.ContaContabilContraPartida = null;
@@ -166,6 +172,12 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     }
                     catch (Exception e)
                     {
+                        linha.ContaContabilContraPartida = contaContraPartidaOriginal;
+                        linha.PreLancamento = preLancamentoOriginal;
+                        linha.TransacaoId = transacaoIdOriginal;
+                        linha.LinhaId = linhaIdOriginal;
+                        linha.Conciliado = conciliadoOriginal;
+                        linha.ConciliacaoId = conciliacaoIdOriginal;
                         // On failure the line is flagged and its log keeps the reconciliation id
                         // it still holds; it is saved in the batch update after the loop, outside
                         // the rolled-back transaction.

@@ -123,6 +123,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
 
                 var configuracaoDoExtrato = origemImportacaoExtrato.ExtratoConfiguracao;
+                _extratoBancarioOnline.Token = origemImportacaoExtrato.TokenApi;
+                _extratoBancarioOnline.ValidadeToken = origemImportacaoExtrato.ValidadeTokenApi;
 
                 while (dataAtual <= origemImportacaoExtrato.DataDeOperacaoFinal)
                 {

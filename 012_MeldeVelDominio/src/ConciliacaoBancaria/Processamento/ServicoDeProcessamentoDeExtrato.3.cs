@@ -433,7 +433,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             // inscription is skipped. CPF and inscription are left-padded to 14 digits, so an
             // 11-digit CPF compares equal to its padded form in the file.
             var filial = filiais.FirstOrDefault(x => (x.Cnpj ?? string.Empty).RemovaSimbolos().Equals(transacao.Inscricao?.Trim())
-                                                         ^ (x.Cpf ?? string.Empty).RemovaSimbolos().PadLeft(14, '0').Equals(transacao.Inscricao?.Trim().PadLeft(14, '0'))
+                                                         ^ (!string.IsNullOrEmpty(x.Cpf) && (x.Cpf ?? string.Empty).RemovaSimbolos().PadLeft(14, '0').Equals(transacao.Inscricao?.Trim().PadLeft(14, '0')))
             );
 
             return filial;

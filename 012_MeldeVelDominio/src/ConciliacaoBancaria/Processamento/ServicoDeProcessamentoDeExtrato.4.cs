@@ -364,6 +364,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
             foreach (var origemDeImportacaoDeExtratoApi in _fabricaDeOrigemDeImportacaoDeExtratoApi.OrigemDeImportacaoDeExtratoApi)
             {
+                listaDeExtratosApi.Clear();
+
                 if (origemDeImportacaoDeExtratoApi.Value.ExtratoConfiguracao.ProcessarPeloServico)
                 {
                     // Service imports always request yesterday only, from start to end.
@@ -374,9 +376,8 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 
                 try
                 {
-                    // This runs once per source and passes the accumulated list each time. Sources
-                    // already added earlier are therefore passed again on later iterations. Errors
-                    // are logged without stopping the loop.
+                    // This runs once per source and passes only the current source when it is
+                    // processed by the service. Errors are logged without stopping the loop.
                     this.ImportarExtrato(null, null, listaDeExtratosApi, ExtensoesDeSimulacaoDeApi.SemRetornosSimulados(), null, true);
                 }
                 catch (Exception ex)

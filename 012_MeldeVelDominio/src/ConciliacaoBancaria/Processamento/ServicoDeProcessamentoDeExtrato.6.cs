@@ -71,14 +71,14 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 // below picks up reconciliations that exist only in SAP.
                 var linhasNaoConciliadas = linhaProcessadaNoSap.Where(x => x.ConciliacaoId <= 0 && x.CodigoDoExtratoNoSap > 0);
                 
-                var extratoBancariosJaConciliadas = extratosJaImportadosParaCancelarNoSap.Where(x => x.ConciliacaoCodigo > 0 && linhasNaoConciliadas.Select(a => a.CodigoDoExtratoNoSap).Contains(x.Sequencia)).ToList();
+                var extratoBancariosJaConciliadas = extratosJaImportadosParaCancelarNoSap.Where(x => x.ConciliacaoCodigo > 0 && linhasNaoConciliadas.Any(a => a.CodigoDoExtratoNoSap == x.Sequencia && a.ContaContabil == x.ContaCodigo)).ToList();
                 //Obter os codigo de reconciliacoes do SAP para excluir o grupo de transações externas 
                 var reconciliacoes = _todasAsReconciliacaoExternaSap.ObterPor(extratosJaImportadosParaCancelarNoSap.Select(x => x.ConciliacaoCodigo).ToList(),
                                                                               extratosJaImportadosParaCancelarNoSap.Select(x => x.ContaCodigo).ToList());
 
                 extratoBancariosJaConciliadas.ForEach(extrato=> { 
 
-                    var linha = linhasNaoConciliadas.FirstOrDefault(x => x.CodigoDoExtratoNoSap == extrato.Sequencia );
+                    var linha = linhasNaoConciliadas.FirstOrDefault(x => x.CodigoDoExtratoNoSap == extrato.Sequencia && x.ContaContabil == extrato.ContaCodigo);
                     if (linha == null) return;
 
                     using (var controle = _controleDeTransacao.Crie())

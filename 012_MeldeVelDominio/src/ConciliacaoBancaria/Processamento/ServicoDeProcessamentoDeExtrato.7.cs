@@ -196,6 +196,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 if (conta == null) continue;
                 using (var transacao = _controleDeTransacao.Crie())
                 {
+                    var contaAReceberCriada = false;
                     try
                     {
                         var conciliacaoId = conta.ConciliacaoCodigo;
@@ -204,11 +205,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                         if (conciliacaoId <= decimal.Zero)
                         {
                             var parcelas = new List<DocumentoImpressao>();
-                            // This compares against the identifier with only leading zeros
-                            // trimmed, not symbols removed, while the dictionary keys had symbols
-                            // removed. A partner that passed the filter above can still fail to
-                            // match here and be skipped.
-                            var parceiroComIdentificador = fornecedoresDictionary.FirstOrDefault(c => c.Key == linha.CodigoIdentificadorExtrato?.TrimStart('0')).Value;
+                            // This compares against the identifier with symbols removed and
+                            // leading zeros trimmed, the same way the dictionary keys were built.
+                            var parceiroComIdentificador = fornecedoresDictionary.FirstOrDefault(c => c.Key == linha.CodigoIdentificadorExtrato?.RemovaSimbolos()?.TrimStart('0')).Value;
 
                             if (parceiroComIdentificador == null)
                             {
@@ -260,6 +259,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             var contaAReceberDoSbo = _todosOsContasAReceberDoSap.ObterPor(contaAReceber.NumeroInterno, null);
                             linha.CodigoContaAReceber = contaAReceberDoSbo.NumeroInterno;
                             linha.TransacaoId = contaAReceberDoSbo.TransacaoId;
+                            contaAReceberCriada = true;
                             conciliacaoId = ReconciliarComTransacaoId(conta, linha.TransacaoId, linha);
                         }
                         linha.LogDoErro = string.Empty;
@@ -273,9 +273,18 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     {
                         transacao.RollBack();
                         // If a receivable was already created before the failure, it is cancelled.
-                        // When the failure happens earlier, CodigoContaAReceber still holds
-                        // whatever the line carried in.
-                        _todosOsContasAReceberDoSap.Cancelar(new ContaReceber { DocNumero = linha.CodigoContaAReceber }, null);
+                        // When the failure happens earlier, nothing is cancelled.
+                        if (contaAReceberCriada)
+                        {
+                            try
+                            {
+                                _todosOsContasAReceberDoSap.Cancelar(new ContaReceber { DocNumero = linha.CodigoContaAReceber }, null);
+                            }
+                            catch (Exception exCancelar)
+                            {
+                                GerarLogSerivoSeNecessario($"Erro [{exCancelar.Message}], ao cancelar o Contas a Receber {linha.CodigoContaAReceber}");
+                            }
+                        }
                         var errorLog = $"Erro [{ex.Message}], ao realizar baixa de Contas a Receber para a conta {linha.ContaContabil}, categoria {linha.Categoria}, Valor {linha.ValorLancamento}";
                         GerarLogSerivoSeNecessario(errorLog);
                         // The error is saved on a copy with the reconciliation and receivable ids

@@ -160,7 +160,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             // A line with an unknown identifier is only flagged when its criterion needs an
             // identifier. A DataEValor line with an unknown identifier is dropped by the next
             // filter and is not saved.
-            var nãoIdentificadoParceiros = linhasParaLancamento.Where(l => !identificadoParceiro.Contains(l.CodigoIdentificadorExtrato) && criteriosPermitidos.Contains(l.CriterioDaConciliacaoEnum)).ToList();
+            var nãoIdentificadoParceiros = linhasParaLancamento.Where(l => !identificadoParceiro.Contains(l.CodigoIdentificadorExtrato?.TrimStart('0')) && criteriosPermitidos.Contains(l.CriterioDaConciliacaoEnum)).ToList();
 
             nãoIdentificadoParceiros.ForEach(linha => {
                 linha.NaoIdentificadoParceiro = true;
@@ -172,7 +172,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             linhasAComConflito.AddRange(nãoIdentificadoParceiros);
 
             // Partner matching below assumes every remaining line has a known identifier.
-            linhasParaLancamento = linhasParaLancamento.Where(l => identificadoParceiro.Contains(l.CodigoIdentificadorExtrato)).ToList();
+            linhasParaLancamento = linhasParaLancamento.Where(l => identificadoParceiro.Contains(l.CodigoIdentificadorExtrato?.TrimStart('0'))).ToList();
 
             var detalheDaEmpresa = _detalhesDaEmpresa.Obter();
 
@@ -181,7 +181,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 BancoDeDados = _empresaDoSapConectada.CompanyDb
             };
 
-            var parceirosComIdentificador = parceiros.Where(p => identificadoParceiro.Contains(p.IdentifiacdorExtrato.TrimStart('0'))).Select(p => new KeyValuePair<string, Parceiros.Parceiro>(p.IdentifiacdorExtrato, p));
+            var parceirosComIdentificador = parceiros.Where(p => identificadoParceiro.Contains(p.IdentifiacdorExtrato.TrimStart('0'))).Select(p => new KeyValuePair<string, Parceiros.Parceiro>(p.IdentifiacdorExtrato.TrimStart('0'), p));
             var documentosImpressao = ObterParcelasEmAbertos(linhasParaLancamento, empresaLocal, parceirosComIdentificador);
 
             var extratoBancarios = ObterExtratoBancario(linhasParaLancamento);
@@ -234,11 +234,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                         {
                             var parcelas = new List<DocumentoImpressao>();
 
-                            // Keys in parceirosComIdentificador hold the identifier as stored on
-                            // the partner, but here they are compared with the line identifier
-                            // after trimming leading zeros. A partner whose stored identifier has
-                            // leading zeros never matches, and the line is skipped without being
-                            // logged.
+                            // Keys in parceirosComIdentificador hold the partner identifier with
+                            // leading zeros trimmed, and are compared here with the line identifier
+                            // trimmed the same way.
                             var parceiroComIdentificador = parceirosComIdentificador.FirstOrDefault(c => c.Key == linha.CodigoIdentificadorExtrato?.TrimStart('0')).Value;
 
                             if (parceiroComIdentificador == null)
@@ -298,6 +296,10 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                             linha.CodigoContaAReceber = contaAReceberNoSap.NumeroInterno;
                             linha.TransacaoId = contaAReceberNoSap.TransacaoId;
                             conciliacaoId = ReconciliarComTransacaoId(extratoBancario, linha.TransacaoId, linha);
+                            if (!gerarContasAReceberPorConta)
+                            {
+                                documentosImpressao.Remove(parcela);
+                            }
                         }
                         linha.LogDoErro = string.Empty;
                         linha.ErroNaConciliacao = false;

@@ -153,6 +153,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
                         // certificate.
                         if (contaBancaria.CertificadoApi <= 0)
                         {
+                            _extratoBancarioOnlineApi.Certificado = null;
                             listaErros.Add("[Conta [" + contaBancaria.Conta + "] ag. [" + contaBancaria.Agencia + "] : [" + _extratoBancarioOnlineApi.TestarComunicacaoComWebService() + "]]");
                         }
                         else
@@ -204,6 +205,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
 
                     // Without a certificate, the contract-level token and keys alone are used for
                     // the test.
+                    _extratoBancarioOnlineApi.Certificado = null;
                     if (extratoBancario.CertificadoApi <= 0)
                         resultadoTesteConexao = _extratoBancarioOnlineApi.TestarComunicacaoComWebService();
                     else
@@ -263,6 +265,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
 
                     if (contaBancaria.CertificadoApi <= 0)
                     {
+                        _extratoBancarioOnlineApi.Certificado = null;
                         var urlCredenciamento = _extratoBancarioOnlineApi.Credenciamento();
                         if (ehUmaUrlValida(urlCredenciamento))
                             listaDeUrlParaCredenciamento.Add(urlCredenciamento);
@@ -331,6 +334,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
 
                 // Without a certificate, credentialing goes straight to the bank with the token
                 // and keys already set.
+                _extratoBancarioOnlineApi.Certificado = null;
                 if (extratoBancario.CertificadoApi <= 0)
                     return ObterCrendenciamento(extratoBancario, listaDeUrlParaCredenciamento);
 

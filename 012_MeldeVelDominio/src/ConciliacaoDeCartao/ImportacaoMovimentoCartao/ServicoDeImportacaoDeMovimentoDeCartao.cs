@@ -1421,7 +1421,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
                     NumeroDoPedido = transacao.NumeroPedido,
                     NumeroTid = transacao.Tid,
                     ValorDaVenda = transacao.ValorVenda,
-                    TaxaDeAdministracao = Convert.ToInt32(transacao.NumeroDaParacelaRv) == 1 ? taxaDesconto + resto : taxaDesconto,
+                    TaxaDeAdministracao = Convert.ToInt32(ObterNumeroDaParcela(transacao)) == 1 ? taxaDesconto + resto : taxaDesconto,
                     PercentualTaxaAdministracao = transacao.PercentualTaxaDeDesconto,
                     ValorLiquidoVenda = transacao.ValorLiquido, 
                     ValorDoAjuste = decimal.Zero,
@@ -1475,7 +1475,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
                         NumeroDoResumo = transacao.NumeroRvRo,
                         DataDoResumo = transacao.DataRvRo.Equals(DateTime.MinValue) ? transacao.DataProcessamento : transacao.DataRvRo,
                         DataDoProcessamento = transacao.DataProcessamento,
-                        DataDaTransacao = parcela.DataVencimento.Equals(DateTime.MinValue) ? transacao.DataProcessamento : transacao.DataTransacaoCv,
+                        DataDaTransacao = transacao.DataTransacaoCv.Equals(DateTime.MinValue) ? transacao.DataProcessamento : transacao.DataTransacaoCv,
                         NumeroDoComprovante = !string.IsNullOrEmpty(transacao.NumeroCv) ? transacao.NumeroCv : transacao.NumeroAutorizacao,
                         NumeroDaAutorizacao = transacao.NumeroAutorizacao,
                         NumeroDoCartao = transacao.NumeroDoCartao,
@@ -1508,8 +1508,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
                         TaxaDeAntecipacao = transacao.ValorTaxaDeAntecipacao
                     };
 
-                    if (!transacao.DataVencimento.Equals(DateTime.MinValue))
-                        linha.DataDeVencimento = transacao.DataVencimento;
+                    if (!parcela.DataVencimento.Equals(DateTime.MinValue))
+                        linha.DataDeVencimento = parcela.DataVencimento;
 
                     if (!transacao.DataDebitoCredito.Equals(DateTime.MinValue))
                         linha.DataDebitoCredito = transacao.DataDebitoCredito;

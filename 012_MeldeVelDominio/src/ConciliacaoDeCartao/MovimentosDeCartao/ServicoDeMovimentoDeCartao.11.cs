@@ -204,7 +204,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                 FilialId = contrato.FilialId,
                 DataLancamento = lancamento.DataLancamento,
                 Historico = historicoLcm,
-                ValorDebito = valorDebitoCredito,
+                ValorDebito = ehCancelaParcial
+                    ? valorDebitoCredito + movimentoDeCartao.TaxaDeAdministracao
+                    : valorDebitoCredito,
                 ValorCredito = 0
             };
             lancamento.Linhas.Add(linhaDebito);
@@ -273,9 +275,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             }
             else
             {
-                // For a partial cancellation, this commission credit is the only line that carries
-                // the fee. With that fee line, debits and credits balance only if the value passed
-                // in already reflects the fee.
+                // For a partial cancellation, this commission credit carries the fee. It balances
+                // the fee that was added to the debit line above.
                 linhaId += 1;
                 var linhaCreditoComissao = new LancamentoContabilLinha
                 {

@@ -282,9 +282,11 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 
                     comprovante.DataDoReconhecimento = DateTime.Today;
                     comprovante.NumeroDoDocNsu = movimentoComIntegracaoOk.NumeroDoComprovante;
-                    // Only a null due date falls back to the transaction date here.
-                    comprovante.DataDeVencimento = (movimentoComIntegracaoOk.DataDeVencimento
-                        ?? movimentoComIntegracaoOk.DataDaTransacao).To<DateTime>();
+                    // A null or MinValue due date falls back to the transaction date here.
+                    comprovante.DataDeVencimento = (movimentoComIntegracaoOk.DataDeVencimento == null ||
+                        movimentoComIntegracaoOk.DataDeVencimento == DateTime.MinValue
+                        ? movimentoComIntegracaoOk.DataDaTransacao
+                        : movimentoComIntegracaoOk.DataDeVencimento).To<DateTime>();
                     comprovante.ConciliadoManual = false.To<int>();
                     comprovante.Comprovante = comprovante.Comprovante;
                     comprovante.DataDoResumoDeVenda = movimentoComIntegracaoOk.DataDoResumo;

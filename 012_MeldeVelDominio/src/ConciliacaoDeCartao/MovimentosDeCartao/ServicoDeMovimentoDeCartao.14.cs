@@ -219,7 +219,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                 // The principal pair uses the LiquidacaoCredito accounts: Item1 is debited and
                 // Item2 credited with the same amount, so the pair balances.
                 var contasDoContrato = ObterContasDoContratoLancamentoContabilAgrupado(contratoDoConsolidador, TipoDeMovimentoCartaoEnum.LiquidacaoCredito, produtoDoContrato);
-                var linhaId = lancamentoLcm.Linhas.Count + 1;
+                var linhaId = linhasDeLancamento.Count + 1;
                 var linha = new LancamentoContabilLinha
                 {
                     LinhaId = linhaId,
@@ -258,7 +258,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     var vlrTotalTaxaAdm = decimal.Round((movimentoDoContrato.Sum(x => x.TaxaDeAdministracao)), 2);
 
                     var produtoDoContrato2 = produtosDosContratos.FirstOrDefault(p => p.Codigo == produtoCodigo && p.CodigoDoContrato == contrato?.Codigo);
-                    var contasDoContrato2 = ObterContasDoContratoLancamentoContabilAgrupado(contratoDoConsolidador, TipoDeMovimentoCartaoEnum.Antecipacao, produtoDoContrato2);
+                    var contasDoContrato2 = ObterContasDoContratoLancamentoContabilAgrupado(contrato ?? contratoDoConsolidador, TipoDeMovimentoCartaoEnum.Antecipacao, produtoDoContrato2);
                     var linha3 = new LancamentoContabilLinha
                     {
                         LinhaId = linhaId,

@@ -185,8 +185,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                         FilialId = matrizId,
                         DataLancamento = lancamentoLcm.DataLancamento,
                         Historico = linhaHistorico,
-                        ValorDebito = decimal.Zero,
-                        ValorCredito = valor
+                        ValorDebito = credito,
+                        ValorCredito = debito
                     };
 
                     linhasDeLancamento.Add(linhaCb);

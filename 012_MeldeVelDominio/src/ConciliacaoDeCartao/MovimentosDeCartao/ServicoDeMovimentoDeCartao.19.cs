@@ -186,7 +186,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             //se não houver data de vencimento, utiliza a data do cancelamento como data do vencimento (regras tarifa de cancelamento)
             var dataDeVencimento = comprovanteDeCartaoSap.DataDeVencimento == DateTime.MinValue
                                    || comprovanteDeCartaoSap.DataDeVencimento == new DateTime(1899,12,30) 
-                ? comprovanteDeCartaoSap.DataDoCancelamento
+                ? (comprovanteDeCartaoSap.DataDoCancelamento == new DateTime(1899,12,30) ? DateTime.MinValue : comprovanteDeCartaoSap.DataDoCancelamento)
                 : comprovanteDeCartaoSap.DataDeVencimento;
 
             var dataDoCancelamento =

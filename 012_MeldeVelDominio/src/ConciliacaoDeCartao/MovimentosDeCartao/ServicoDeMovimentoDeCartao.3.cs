@@ -104,9 +104,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                 deposito.FilialId = Convert.ToInt32(comprovanteDeCartaoDoSap.FilialId);
             }
 
-            // The deposit is dated by DataDaBaixa, while the commission date takes the
-            // cancellation date.
-            deposito.Data = comprovanteDeCartaoDoSap.DataDaBaixa;
+            // The deposit and the commission are both dated by the cancellation date.
+            deposito.Data = comprovanteDeCartaoDoSap.DataDoCancelamento;
 
             deposito.ContaContabilBanco = comprovanteDeCartaoDoSap.ContaContabilCancelamento;
 
@@ -470,12 +469,17 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             {
                 DataDoCancelamento = grupo.Key.DataDoCancelamento,
                 ContaContabilCancelamento = grupo.Key.ContaContabilCancelamento,
-                FilialId = grupo.Key.FilialId
+                FilialId = grupo.Key.FilialId,
+                HabilitarCentrosDeCustos = grupo.First().HabilitarCentrosDeCustos,
+                CentroDeCustos1 = grupo.First().CentroDeCustos1,
+                CentroDeCustos2 = grupo.First().CentroDeCustos2,
+                CentroDeCustos3 = grupo.First().CentroDeCustos3,
+                CentroDeCustos4 = grupo.First().CentroDeCustos4,
+                CentroDeCustos5 = grupo.First().CentroDeCustos5
             }))
             {
                 // Each group commits in its own transaction. If a later group fails, the deposits
-                // already committed stay. The receipts are saved only after the last group, so the
-                // DocBaixa values of the committed groups are not persisted on the receipts.
+                // already committed stay, together with the DocBaixa values of their receipts.
                 using (var transacao = _controleDeTransacao.Crie())
                 {
                     var deposito = new DepositoSap();
@@ -523,7 +527,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 
                     var depositoId = _todosOsDepositoSap.Incluir(deposito);
 
-                    // Assigned in memory only. The receipts are saved after all groups.
+                    // The receipts of the group are saved below, inside the group's transaction.
                     comprovantesDoGrupo.ForEach(c => c.DocBaixa = depositoId);
 
                     if (geraLog)
@@ -548,16 +552,15 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                         _todosComprovanteDeCartaoLog.Incluir(depsBaixarComprovante);
                     }
 
+                    // This persists the DocBaixa values of the group's receipts set above.
+                    AtualizarOuIncluirComprovanteSeNecessario(comprovantesDoGrupo, comprovantesDeCartao,
+                        TipoAcaoDeComprovanteDeCartaoEnum.Nenhuma);
+
                     // The log insert sits inside the group's transaction, so it commits together
                     // with the deposit.
                     transacao.Complete();
                 }
             }
-
-            // This runs once, after all groups, and persists the DocBaixa values set above. It
-            // also runs on an empty list when no receipt was matched.
-            AtualizarOuIncluirComprovanteSeNecessario(comprovantesDeCartaoDoSap, comprovantesDeCartao,
-                TipoAcaoDeComprovanteDeCartaoEnum.Nenhuma);
         }
     }
 }

@@ -257,9 +257,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         _filtroComprovanteDeCartaoPorStatusBaixa.Baixado = true.To<int>();
         _filtroComprovanteDeCartaoPorDocBaixa.DocBaixa = agrupadorDeMovimento.Key.DepositoId;
         var listaDeComprovanteDeCartaoSap = _todosComprovanteDeCartaoDoSap.ObterPor(filtrosComprovante.ToArray());
-        // This return leaves the whole method, so any deposit groups still pending are not
-        // processed.
-        if (!listaDeComprovanteDeCartaoSap.Any()) return;
+        // A deposit with no settled receipts is skipped, and the remaining deposit groups are
+        // still processed.
+        if (!listaDeComprovanteDeCartaoSap.Any()) continue;
         var listaDeComprovanteDeCartaoId = listaDeComprovanteDeCartaoSap.Select(x => x.Id).ToList();
         var listaDeComprovanteDeCartao = _todosComprovanteDeCartao.ObterPor(listaDeComprovanteDeCartaoId);
         var listaDeComprovantes = new List<ComprovanteDeCartaoSap>();

@@ -220,7 +220,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                     // Only movements that have an NSU document, an instalment and no authorisation
                     // or card number are matched here. For consolidated contracts, the movement's
                     // branch must also be one of the allowed branches.
-                    var movimentosIdentificacao = movimentos.Where(m =>
+                    var movimentosIdentificacao = grupoContrato.Where(m =>
                             m.ConsolidadorCodigo == consolidador.Codigo &&
                             m.ContratoCodigo == contrato.Codigo &&
                             NormalizarNumero(m.NumeroDoComprovante, null) != string.Empty && string.IsNullOrWhiteSpace(m.NumeroDaAutorizacao) &&

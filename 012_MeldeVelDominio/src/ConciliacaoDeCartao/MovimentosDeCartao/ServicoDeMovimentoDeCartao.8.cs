@@ -25,7 +25,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             List<TipoDeMovimentoCartaoEnum> listaDeTipoDeMovimento = new List<TipoDeMovimentoCartaoEnum>() { TipoDeMovimentoCartaoEnum.LiquidacaoCredito, TipoDeMovimentoCartaoEnum.LiquidacaoDebito, TipoDeMovimentoCartaoEnum.Antecipacao };
 
             // Only these three settlement types decide which contracts are visited. The inner loop
-            // then reads movimentos by contract code alone.
+            // then reads only the settlement movements of that contract group.
             var grupoDeMovimentoPorContratos = movimentos
                 .Where(m => listaDeTipoDeMovimento.Contains(m.TipoDeMovimentoEnum))
                 .GroupBy(c => new { c.ContratoCodigo });
@@ -38,7 +38,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 
                 List<MovimentoDeCartao> listaDeMovimentosProcessados = new List<MovimentoDeCartao>();
 
-                foreach (MovimentoDeCartao movimentoLiquidado in movimentos.Where(m => m.ContratoCodigo == grupoDeContrato.Key.ContratoCodigo))
+                foreach (MovimentoDeCartao movimentoLiquidado in grupoDeContrato)
                 {
                     // The status is set before any receipt is looked up, so a movement is marked
                     // Processado even when no receipt matches.

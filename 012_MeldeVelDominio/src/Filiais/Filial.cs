@@ -89,7 +89,7 @@ namespace MeldeVel.Dominio.Filiais
                 }
                 else
                 {
-                    _cpf = value;
+                    Cpf = value;
                 }
             }
         }

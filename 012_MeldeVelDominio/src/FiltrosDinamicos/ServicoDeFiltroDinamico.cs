@@ -65,7 +65,10 @@ namespace MeldeVel.Dominio.FiltrosDinamicos
         /// </summary>
         public void Atualizar(FiltroDinamico filtro, string usuario)
         {
-            GarantirQuePertencemAoUsuario(new List<FiltroDinamico> { filtro }, usuario);
+            var filtroGravado = _todosOsFiltrosDinamicos.ObterPorCodigo(filtro.Codigo);
+            if (filtroGravado == null)
+                throw new Exception("Filtro não encontrado.");
+            GarantirQuePertencemAoUsuario(new List<FiltroDinamico> { filtroGravado }, usuario);
 
             _validadorDeFiltroDinamico.ValidateAndThrow(filtro);
             _todosOsFiltrosDinamicos.Atualizar(filtro);

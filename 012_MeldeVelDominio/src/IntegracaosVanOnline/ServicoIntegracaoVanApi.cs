@@ -532,7 +532,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                     _servicoDeInfraArquivo.Remover(arquivoVan?.FilePath);
                 }
                 Salvar(historicos);
-                return new Tuple<bool, string>(false, string.Empty);
+                return new Tuple<bool, string>(historicos.FirstOrDefault().ErroProcessamento, historicos.FirstOrDefault().LogProcessamento);
             }
             catch (Exception ex)
             {
@@ -999,9 +999,9 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                          || f.FileName.StartsWith("PAG")
                          || f.FileName.StartsWith("RPG")
                          || f.FileName.StartsWith("DDA")) return;
-                        // The folder is joined with no separator, unlike the other loops, so this
-                        // folder must end with a separator.
-                        f.FilePath = contratoCobranca.DiretorioParaRetorno + f.FileName;
+                        // The folder and the file name are joined with Path.Combine, so the
+                        // folder may or may not end with a separator.
+                        f.FilePath = Path.Combine(contratoCobranca.DiretorioParaRetorno, f.FileName);
                         f.Banco = contratoCobranca.BancoNumero;
                         f.Agencia = contratoCobranca.Agencia;
                         f.ContaBancaria = contratoCobranca.Conta;
@@ -1124,7 +1124,7 @@ namespace MeldeVel.Dominio.IntegracaosVanOnline
                                                     {
                                                         if (string.IsNullOrEmpty(f.FilePath)) return;
                                                         if (f.FileName.StartsWith("RCO") || f.FileName.StartsWith("COB") || f.FileName.StartsWith("EXT")
-                                                         || f.FileName.StartsWith("DDA")) return;
+                                                         || f.FileName.StartsWith("PAG") || f.FileName.StartsWith("RPG")) return;
                                                         f.FilePath = contratoDePagamento.DiretorioPadraoDeDda + "\\" + f.FileName;
                                                         f.Banco = contratoDePagamento.CodigoDoBanco;
                                                         f.Agencia = contratoDePagamento.Agencia;

@@ -308,11 +308,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             switch (situacaoPagamento)
             {
                 case BoletoSituacao.Liquidado:
-                    if (pagamento.BoeStatusEnum == BoletoStatus.Pago) break;
+                    if (pagamento.BoeStatusEnum == BoletoStatus.Pago) return;
                     pagamento.BoeStatusEnum = BoletoStatus.Pago;
                     return;
                 case BoletoSituacao.Cancelado:
-                    if (pagamento.BoeStatusEnum == BoletoStatus.Cancelado) break;
+                    if (pagamento.BoeStatusEnum == BoletoStatus.Cancelado) return;
                     pagamento.BoeStatusEnum = BoletoStatus.Cancelado;
                     return;
             }

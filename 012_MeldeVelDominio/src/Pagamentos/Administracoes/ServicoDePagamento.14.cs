@@ -220,7 +220,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                             ? (int) EnumTipoDeInscricaoGenerico.Cpf
                             : (int) EnumTipoDeInscricaoGenerico.Cnpj;
                     transferencia.FavorecidoInscricao =
-                        filialDeDestino?.Cnpj?.Trim() ?? filialDeDestino?.Cpf?.Trim() ?? "";
+                        string.IsNullOrEmpty(filialDeDestino?.Cnpj?.Trim())
+                            ? filialDeDestino?.Cpf?.Trim() ?? ""
+                            : filialDeDestino.Cnpj.Trim();
                     transferencia.FavorecidoNome = filialDeDestino?.NomeDaEmpresa ?? string.Empty;
                     transferencia.FavorecidoEnderecoTipoLogradouro = filialDeDestino?.TipoDoEndereco;
                     transferencia.FavorecidoEnderecoLogradouro = filialDeDestino?.Endereco;

@@ -396,7 +396,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                         DataVencimento = c.DataVencimento,
                         NumeroCheque = c.NumeroDoCheque,
                         PaisDoBanco = c.Pais,
-                        Valor = parcelasFornecedor.Sum(pagamentoManual.ObterTotalDaParcelaNaMoedaDaBaixa)
+                        Valor = parcelasFornecedor
+                            .Where(p => p.NumeroInterno == c.DocumentoId &&
+                                        p.CodigoDoTipoDeDocumento == c.TipoDocumentoId &&
+                                        p.NumeroDaParcela == c.ParcelaId)
+                            .Sum(pagamentoManual.ObterTotalDaParcelaNaMoedaDaBaixa)
                     }).ToList();
         }
     }

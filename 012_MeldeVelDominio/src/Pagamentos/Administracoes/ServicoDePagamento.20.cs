@@ -150,9 +150,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             parcelasAgrupadas.ForEach(grupo =>
             {
-                // The branch is looked up from the payment's branch code, not the group key, so
-                // every group resolves the same branch.
-                var filial = contrato.Filiais.FirstOrDefault(x => x.FilialId == pagamento.CodigoDaFilial);
+                // The branch is looked up from the group key, so each group resolves its own
+                // branch.
+                var filial = contrato.Filiais.FirstOrDefault(x => x.FilialId == grupo.Key);
 
                 if (filial == null)
                     return;
@@ -226,9 +226,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     }
                 });
 
-                // The line list is shared by all groups, so a later entry also gets the lines of
-                // the groups before it.
+                // The line list is emptied after each group, so each entry gets only its own
+                // group's lines.
                 compensacao.Linhas.AddRange(lancamentoCompensacao);
+                lancamentoCompensacao.Clear();
                 listaLancamentoCompensacao.Add(compensacao);
             });
 

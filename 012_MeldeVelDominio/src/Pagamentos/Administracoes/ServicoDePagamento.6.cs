@@ -274,7 +274,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 var valorOutraEntidade = 0m;
 
                 // Matches on the first instalment's document, object type and instalment number.
-                // If nothing matches, fine, interest and discount below fall back to 0.
+                // If nothing matches, fine and interest keep the group sums and the discount falls back to 0.
                 var parcelaComCampoUsuario = parcelasComCampoUsuario.FirstOrDefault(x =>
                     x.DocEntry == parcela.NumeroInterno &&
                     x.ObjType == parcela.TipoDeDocumento.To<int>() &&
@@ -282,7 +282,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
                 // Here fine and interest come from the first instalment's user fields instead of
                 // the group sums. Principal is recomputed from the same group total.
-                if (_parametrosPagamento != null && _parametrosPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto)
+                if (parcelaComCampoUsuario != null && _parametrosPagamento != null && _parametrosPagamento.ConsiderarJurosMultaCampoUsuarioParcelaPagamentoImposto)
                 {
                     valorMulta = (parcelaComCampoUsuario?.CamposDeUsuario.FirstOrDefault(x => x.Key == campoMultaParcela).Value ?? 0m).To<decimal>();
                     valorJuros = (parcelaComCampoUsuario?.CamposDeUsuario.FirstOrDefault(x => x.Key == campoJurosParcela).Value ?? 0m).To<decimal>();

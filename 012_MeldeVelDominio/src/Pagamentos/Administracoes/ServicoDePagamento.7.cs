@@ -137,10 +137,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     BoletoEhValido = true
                 };
 
-                // The first installment in the whole batch with a note number > 0 is used, not the
-                // current one. So every boleto in the batch gets the same note reference date,
-                // installment number and series.
-                var parcelaComNumeroNota = parcelas.FirstOrDefault(x => x.NumeroNota > 0);
+                // The current installment is used when its note number is > 0. So each boleto
+                // gets its own note reference date, installment number and series.
+                var parcelaComNumeroNota = parcela.NumeroNota > 0 ? parcela : null;
                 if (parcelaComNumeroNota != null && contratoBancario.GerarSegmentoF &&
                      parcelaComNumeroNota.TipoDeDocumento != TiposDeDocumentosDaParcelaEnum.LancamentoContabilManualDePagamento)
                 {

@@ -155,7 +155,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 		{
 			foreach (var grupoFornecedor in parcelas.GroupBy(x => x.CodigoFornecedor))
 			{
-				var primeiraParcela = parcelas.FirstOrDefault();
+				var primeiraParcela = grupoFornecedor.FirstOrDefault();
 
 				if (parametroDaTransferenciaEmLote.PagarNoContratoPadraoDaFilial)
 				{
@@ -210,7 +210,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 				}
 				var ocorrencia = ObtemOcorrenciaPagamento(EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento, "Inclusão de Pagamento no SAP");
 				previsao.ListaDeOcorrenciasDoPagamento.Add(ocorrencia);
-				Parcela parcelaComNota = parcelas.FirstOrDefault(x => x.NumeroNota > 0);
+				Parcela parcelaComNota = grupoFornecedor.FirstOrDefault(x => x.NumeroNota > 0);
 
 				// Note data is copied only when the contract generates segment F and the document
 				// is not a manual payment journal entry.

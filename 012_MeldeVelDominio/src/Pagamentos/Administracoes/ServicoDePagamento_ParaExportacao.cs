@@ -217,8 +217,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                                                     List<Parcela> parcelas, decimal valorDoRecebimento)
         {
             var cheques = ObterChequesDaBaixaDeRecebimento(pagamentoManual, parcelas);
-            // Every cheque gets the full receipt amount, not a share of it; with two matching
-            // cheques and a receipt of 100, each cheque line says 100.
+            // A lone cheque carries the full receipt amount; with several cheques each line
+            // carries the cheque's own value negated, as the notes negate the instalments,
+            // whose net is negative on a receipt.
             sboContaAReceber.Cheques =
                 cheques.Select(c => new ContaAReceberCheque
                 {
@@ -230,7 +231,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     DataVencimento = c.DataVencimento,
                     NumeroCheque = c.NumeroDoCheque,
                     PaisDoBanco = c.Pais,
-                    Valor = valorDoRecebimento
+                    Valor = cheques.Count == 1 ? valorDoRecebimento : Decimal.Negate(c.Valor)
                 }).ToList();
             // The cheque account is taken from the first kept cheque; with no cheques it stays
             // null.

@@ -30,7 +30,7 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
             {
                 // This is a shared filter instance. Its branch list must be set right before the
                 // query, because other methods also reassign it.
-                _filtraContratoBancarioDePagamentoPorFilial.CodigoFilial = admAprovacaoLinha.Filiais.Where(f => f.ValorLimiteOrdem > decimal.Zero && f.ValorMinimoOrdem > 0)
+                _filtraContratoBancarioDePagamentoPorFilial.CodigoFilial = admAprovacaoLinha.Filiais.Where(f => f.ValorLimiteOrdem > decimal.Zero)
                                                                                                    .Select(c => c.FilialCodigo).ToList();
 
                 var filtros = new List<IFiltraContratoBancarioDePagamento> { _filtraContratoBancarioDePagamentoPorFilial };
@@ -53,7 +53,7 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 
                     // This collects orders outside a branch's range. Further down, those orders
                     // are excluded from the line-wide fallback.
-                    ordensNaoDiponiveisPorValorFilial.AddRange(ordensDisponiveis.Where(o => contasFilialIds.Contains(o.CodigoDoContratoBancario) && o.ValorTotal >= filial.ValorLimiteOrdem || o.ValorTotal <= filial.ValorMinimoOrdem));
+                    ordensNaoDiponiveisPorValorFilial.AddRange(ordensDisponiveis.Where(o => contasFilialIds.Contains(o.CodigoDoContratoBancario) && (o.ValorTotal >= filial.ValorLimiteOrdem || o.ValorTotal <= filial.ValorMinimoOrdem)));
                     
                 }
 

@@ -94,7 +94,7 @@ namespace MeldeVel.Dominio.Pagamentos.BloqueioDePagamento
 
             var ids = boletos.Select(x => x.Id.To<long>()).ToList();
 
-            var boletosEmProcessamento = _servicoDePagamento.ObterPor(ids, false).Where(x => x.BoletoSituacaoEnum == BoletoSituacao.EmProcessamento).Select(x => x.BoeKey).ToList();
+            var boletosEmProcessamento = _servicoDePagamento.ObterPor(ids, false).Where(x => status.Contains(x.BoletoSituacaoEnum)).Select(x => x.BoeKey).ToList();
 
             return boletos.Where(x => boletosEmProcessamento.Contains(x.Id)).ToList();
         }

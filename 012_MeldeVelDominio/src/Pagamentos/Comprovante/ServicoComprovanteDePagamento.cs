@@ -137,7 +137,7 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
 
                     // Throwing here sends the group through the catch block, so it is reported and
                     // logged like any send failure. No email goes out with an empty "To" list.
-                    if (!emailsParaEnviar.Any())
+                    if (!emailsParaEnviar.Any(email => email != null))
                     {
                         var mensagem = usarEmailSolicitante ? "E-mail do solicitante invalido ou não informado" : "Nenhum e-mail válido no parceiro e E-mail do solicitante invalido ou não informado";
                         throw new Exception(mensagem);
@@ -271,9 +271,9 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
             const string padrao = @"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))" +
                                   @"(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-\w]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$";
 
-            // A null or empty string is invalid. The match is case-sensitive, so the [a-z] classes
-            // reject upper-case letters outside \w and quoted parts.
-            var asSeemsToBeValid = !string.IsNullOrEmpty(email) && Regex.IsMatch(email, padrao);
+            // A null or empty string is invalid. The match ignores case, so the [a-z] classes
+            // also accept upper-case letters.
+            var asSeemsToBeValid = !string.IsNullOrEmpty(email) && Regex.IsMatch(email, padrao, RegexOptions.IgnoreCase);
 
             if (!asSeemsToBeValid && !string.IsNullOrEmpty(email) && email.Contains("_@"))
             { // aceitar os underlines se forem antes do @ ex: abc_@abc.com.br
@@ -333,6 +333,7 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
 
         private string ObterEmailFornecedor(Parceiro parceiro, List<ComprovanteExcecao> boletoSemEMail)
         {
+            if (parceiro.Email == null || !EUmEmailValido(parceiro.Email)) return null;
             return parceiro.Email;
         }
 
@@ -408,8 +409,8 @@ namespace MeldeVel.Dominio.Pagamentos.Comprovante
                 rs.Mensagem.Anexos.Add(caminhoDoComprovante);
 
             var listaEmail = new List<EnderecoEmail>();
-            // Null entries are dropped here. ObterEmailFornecedor can return a partner's null
-            // Email, and this filter keeps it out of the recipient list.
+            // Null entries are dropped here. ObterEmailFornecedor gives null for a partner's
+            // missing or invalid Email, and this filter keeps it out of the recipient list.
             emailsParaEnviar.Where(email => email != null).ToList().ForEach(email => listaEmail.Add(new EnderecoEmail { Email = email }));
             rs.Mensagem.Para.AddRange(listaEmail);
             // A configured copy address is added to every email, including test sends.

@@ -100,8 +100,9 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
         private List<Dda> MontaListaDeDdaEmAbertoPorNumeroFatura(List<Dda> ddasSelecionadas, List<TaxaDeCambio> taxasDeCambio, List<ContratoBancarioDePagamento> contratosDosDdas)
         {
             // Only open installments due between the earliest and latest slip due dates are
-            // loaded, so the query covers every slip in a single call. Min and Max throw when the
-            // list is empty.
+            // loaded, so the query covers every slip in a single call. An empty list returns an
+            // empty result before Min and Max are reached.
+            if (!ddasSelecionadas.Any()) return new List<Dda>();
             var vencimentoMinimo = ddasSelecionadas.Min(x => x.VencimentoTitulo);
             var vencimentoMaximo = ddasSelecionadas.Max(x => x.VencimentoTitulo);
             _filtroPorVencimento.DataDeInicio = vencimentoMinimo;

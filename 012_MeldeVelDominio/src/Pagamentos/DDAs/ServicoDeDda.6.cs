@@ -206,7 +206,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                                                                                                               ddasSelecionadasDoContrato.ToList().Where(d => d.CedenteNumeroInscricao.RemovaSimbolos() == cnpjParceiro).ToList();
 
                     // Bills billed to a third party are found through the guarantor's registration
-                    // as well; a bill that matches on both fields is added twice.
+                    // as well; a bill that matches on both fields is added once.
                     if (contratoDoDda.VinculoAutomaticoParaTerceiro) // Cnpj raiz foi ignorado, retorno do dda foi faturado para terceiros
                     {
                         // Montar lista de dda pelo sacador avalista
@@ -214,7 +214,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                             ? ddasSelecionadasDoContrato.ToList().Where(d => d.SacadorAvalistaNumeroInscricao.RemovaSimbolos().Contains(cnpjParceiro)).ToList()
                             : ddasSelecionadasDoContrato.ToList().Where(d => d.SacadorAvalistaNumeroInscricao.RemovaSimbolos() == cnpjParceiro).ToList();
 
-                        ddasDoParceiro.AddRange(ddasPorSacadorAvalista);
+                        ddasDoParceiro.AddRange(ddasPorSacadorAvalista.Where(d => !ddasDoParceiro.Contains(d)).ToList());
                     }
 
                     if (!ddasDoParceiro.Any()) { continue; }
@@ -252,10 +252,15 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 
                         if (parcelaDoDda == null) { continue; }
 
+                        // Under root matching the same bill can come from several suppliers
+                        // sharing a root, so a bill that is already linked is skipped before it or
+                        // its installment is changed; the count check looks only at this supplier's bills.
+                        if (contratoDoDda != null && contratoDoDda.UsarCnpjRaizNoDda && (ddaVinculados.Count(d => ddasDoParceiro.Contains(d)) == ddasDoParceiro.Count || ddaVinculados.Contains(ddaAberta))) { continue; }
+
                         var totalDoPagamento = parcelaDoDda.TotalDoPagamento;
 
                         // The bill's discount is applied to the installment itself, so the
-                        // installment's totals change even if the bill is not added later.
+                        // installment's totals change.
                         if (_parametrosPagamento != null && _parametrosPagamento.SugerirDescontoPorInstrucao)
                         {
                             parcelaDoDda.ValorDoDesconto = Convert.ToDecimal(ddaAberta.Valor1Desconto);
@@ -279,11 +284,6 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 
                         // Captura o item de formulario para enviar o CodigoFornecedor na PaymentDocumentEntry
                         ddaAberta.ItemDeFormulario = parcelaDoDda.ItemDeFormulario;
-
-                        // Under root matching the same bill can come from several suppliers
-                        // sharing a root, so a bill that is already linked is skipped; the count
-                        // check compares the overall total against only this supplier's bills.
-                        if (contratoDoDda != null && contratoDoDda.UsarCnpjRaizNoDda && (ddaVinculados.Count == ddasDoParceiro.Count || ddaVinculados.Contains(ddaAberta))) { continue; }
 
                         ddaVinculados.Add(ddaAberta);
                         parcelasVinculadas.Add(parcelaDoDda);

@@ -356,10 +356,10 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
         {
             var inscricaoSemSimbolos = numeroInscricao.RemovaSimbolos().RemovaEspacos();
             // Inputs shorter than TamanhoDoCnpjSemMascara are treated as CPF and cut to TamanhoCpf
-            // characters; longer ones keep only the first 8 digits, the CNPJ root. There is no
-            // padding here, unlike the other root builders in this class, so an input shorter than
-            // the length it is cut to makes Substring throw ArgumentOutOfRangeException.
-            return inscricaoSemSimbolos.Length < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.Substring(0, TamanhoCpf) : inscricaoSemSimbolos.Substring(0, 8);
+            // characters; longer ones keep only the first 8 digits, the CNPJ root. As in the other
+            // root builders in this class, CPF inputs are first left-padded with zeros to
+            // TamanhoCpf.
+            return inscricaoSemSimbolos.Length < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : inscricaoSemSimbolos.Substring(0, 8);
         }
 
         private void ValidaFiltrosDda(FiltroDeDda filtroDeDda)

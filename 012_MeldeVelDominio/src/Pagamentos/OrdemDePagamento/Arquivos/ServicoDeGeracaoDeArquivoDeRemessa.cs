@@ -1167,9 +1167,9 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
                     }
                     else
                     {
-                        // Here the country test reads SacadoBancoCodigo. Line 977 reads
-                        // SacadoBancoPais for the same kind of decision.
-                        entidadeCedente.CnpjCpf = previsaoDepagamento.SacadoBancoCodigo != "BR" ? dadosFiscaisDoParceiro.Cnpj : dadosFiscaisDoParceiro.Cnpj.LimparCnpj();
+                        // Here the country test reads SacadoBancoPais, as the registration
+                        // branch above does for the same kind of decision.
+                        entidadeCedente.CnpjCpf = previsaoDepagamento.SacadoBancoPais != "BR" ? dadosFiscaisDoParceiro.Cnpj : dadosFiscaisDoParceiro.Cnpj.LimparCnpj();
                         entidadeCedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj;
                     }
 
@@ -1188,7 +1188,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento.Arquivos
 
             // For Brazilian payees only the digits are kept. For example, "12.345.678/0001-99"
             // becomes "12345678000199", 14 characters, so it is typed as CNPJ.
-            entidade.CnpjCpf = previsaoDepagamento.SacadoBancoCodigo != "BR" ? parceiro.IdentificacaoFiscalPadrao : parceiro.IdentificacaoFiscalPadrao.RetornaSomenteNumeros();
+            entidade.CnpjCpf = previsaoDepagamento.SacadoBancoPais != "BR" ? parceiro.IdentificacaoFiscalPadrao : parceiro.IdentificacaoFiscalPadrao.RetornaSomenteNumeros();
             entidade.TipoDeInscricao = entidade.CnpjCpf.Length > 11 ? EnumTipoDeInscricaoGenerico.Cnpj : EnumTipoDeInscricaoGenerico.Cpf;
         }
 

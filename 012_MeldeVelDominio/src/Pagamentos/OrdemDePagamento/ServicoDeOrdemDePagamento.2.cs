@@ -30,7 +30,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             if (!contrato.PermitirSomenteUmLoteNaRemessa)
                 return;
 
-            if (previsaoDePagamentos.Any() && transferenciasEntreContas.Any() && transferenciaParaClientes.Any())
+            if (new[] { previsaoDePagamentos.Any(), transferenciasEntreContas.Any(), transferenciaParaClientes.Any() }.Count(x => x) > 1)
             {
                 throw new Exception($"O contrato [{contrato.Codigo} - {contrato.DescricaoComContaEBanco}] permite somente um lote por arquivo de remessa!");
             }
@@ -104,7 +104,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                 var parceirosDosPagamentos = previsaoDoContrato.GroupBy(x => new { x.CardCode, x.CardName }).Select(p => p.Key.CardCode).ToList();
                 var listaDeParceiros = _servicoDeParceiro.ObterParceirosComEnderecoEDadosFiscais(contratoBancario.TipoDeEnderecoEnum, parceirosDosPagamentos);
 
-                previsaoDePagamentos.ForEach(prev =>
+                previsaoDoContrato.ForEach(prev =>
                 {
                     var p = listaDeParceiros.FirstOrDefault(p => p.Codigo == prev.CardCode);
                     if (p is not null)

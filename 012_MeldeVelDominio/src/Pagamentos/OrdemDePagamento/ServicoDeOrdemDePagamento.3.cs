@@ -54,9 +54,9 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             // Nothing is written when no payment qualifies.
             if (!listaParaAlterar.Any()) return;
             _servicoDePagamento.IncluirOcorreciaNoPagamento(listaParaAlterar);
-            // The bulk update is called with Gerado whatever state was set on the entities in the
+            // The bulk update is called with the same state that was set on the entities in the
             // loop above.
-            _servicoDeTransferenciaEntreConta.AtualizarSituacao(listaParaAlterar.Select(x => x.Id).ToList(),BoletoSituacao.Gerado);//atualizar em massa
+            _servicoDeTransferenciaEntreConta.AtualizarSituacao(listaParaAlterar.Select(x => x.Id).ToList(), EhRemessaExclusao(ordemDePagamento) ? BoletoSituacao.Agendado : BoletoSituacao.Gerado);//atualizar em massa
         }
 
         /// <summary>
@@ -361,9 +361,9 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
             //Cancelando remessa do TEC
             var tecParaAlterar = new List<TransferenciaEntreConta>();
-            // Unlike processing, every payment with a transfer id is selected here, whatever the
-            // "TEC" or "TPC" prefix, and handled as an inter-account transfer.
-            foreach (var pagamentoDaOrdemDePagamentoTec in pagamentoDaOrdemDePagamento.Where(x => x.TecId > 0))
+            // As in processing, payments with a transfer id are split by the "TEC" or "TPC"
+            // prefix into inter-account and client transfers.
+            foreach (var pagamentoDaOrdemDePagamentoTec in pagamentoDaOrdemDePagamento.Where(x => x.TecId > 0 && x.NrTransferencia.StartsWith("TEC")))
             {
                 var ocorrenciasDoTec = new OcorrenciasDoPagamento()
                 {
@@ -384,6 +384,28 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
             _servicoDeTransferenciaEntreConta.AtualizarSituacao(tecParaAlterar.Select(x => x.Id).ToList(), BoletoSituacao.VinculadoOp);//atualizar em massa
             _servicoDePagamento.IncluirOcorreciaNoPagamento(tecParaAlterar);
+
+            var tpcParaAlterar = new List<TransferenciaParaCliente>();
+            foreach (var pagamentoDaOrdemDePagamentoTpc in pagamentoDaOrdemDePagamento.Where(x => x.TecId > 0 && x.NrTransferencia.StartsWith("TPC")))
+            {
+                var ocorrenciasDoTpc = new OcorrenciasDoPagamento()
+                {
+                    ChaveTransferencia = pagamentoDaOrdemDePagamentoTpc.TecId,
+                    Origem = Convert.ToInt32(EnumOrigemOcorrenciaDoPagamento.GeracaoRemessa),
+                    Ocorrencia = "Cancelamento de Remessa para Pagamento",
+                    UsuarioProcesso = _usuarioConectado.UserName,
+                    DataProcesso = DateTime.Now
+                };
+                tpcParaAlterar.Add(new TransferenciaParaCliente
+                {
+                    Id = pagamentoDaOrdemDePagamentoTpc.TecId,
+                    Situacao = Convert.ToInt16(BoletoSituacao.VinculadoOp),
+                    Ocorrencias = new List<OcorrenciasDoPagamento>() { ocorrenciasDoTpc }
+                });
+            }
+
+            _servicoDeTransferenciaParaCliente.AtualizarSituacao(tpcParaAlterar.Select(c => c.Id).ToList(), BoletoSituacao.VinculadoOp);//atualizar em massa
+            _servicoDePagamento.IncluirOcorreciaNoPagamento(tpcParaAlterar);
 
             ordemDePagamento.Status = StatusDaOrdemDePagamentoEnum.Aberto;
             ordemDePagamento.DataArquivo = null;

@@ -234,7 +234,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
             // Non-Pix items may join the selected order only when adding items and that order is
             // not a Pix order; otherwise a fresh order keeps the two kinds apart.
-            if (!somenteItens || ordemEhPix)
+            if (ordemDePagamento == null || !somenteItens || ordemEhPix)
             {
                 ordemDePagamento = this.NovaOrdem(contrato, tipoDaOrdemDePagamentoEnum);
 

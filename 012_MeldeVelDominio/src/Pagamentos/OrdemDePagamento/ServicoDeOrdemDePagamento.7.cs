@@ -341,7 +341,7 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
         private List<IFiltraOrdemDePagamento> ObterFiltro(FiltroOrdemDePagamento filtroOrdemDePagamento)
         {
             // The filter objects are fields of the service. Each call sets only the properties it
-            // uses, and values from earlier calls stay in place.
+            // uses; the date bounds not given are reset to their default values.
             var listaDeFiltros = new List<IFiltraOrdemDePagamento>();
 
             if (filtroOrdemDePagamento.ContratoId > 0)
@@ -359,9 +359,13 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             // DateTime.MinValue means the bound was not given.
             if (filtroOrdemDePagamento.dataDaOrdemIni != DateTime.MinValue)
                 _filtraOrdemDePagamentoPorData.DataDeInicio = filtroOrdemDePagamento.dataDaOrdemIni;
+            else
+                _filtraOrdemDePagamentoPorData.DataDeInicio = default;
 
             if (filtroOrdemDePagamento.dataDaOrdemFim != DateTime.MinValue)
                 _filtraOrdemDePagamentoPorData.DataDeTermino = filtroOrdemDePagamento.dataDaOrdemFim;
+            else
+                _filtraOrdemDePagamentoPorData.DataDeTermino = default;
 
             // The date filter is applied when at least one bound is given.
             if (filtroOrdemDePagamento.dataDaOrdemIni != DateTime.MinValue

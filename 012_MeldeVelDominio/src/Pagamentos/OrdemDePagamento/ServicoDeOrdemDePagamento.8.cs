@@ -88,11 +88,10 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
                     var boletos = ValidaEnderecosDeParceirosParaGeracaoDeOrdemDePagamento(_servicoDePagamento.ConvertPagamentoSelecaoEmBoleto(
                             pagamentosSelecaoParaProcessar.Where(p => (p.BoletoOrigem?.BoeNum ?? 0) > 0).ToList()),
                         out var parceirosComProblemaFiscal, out var geraNFe);
-                    // This call does not use the null-conditional form, so a null logServico
-                    // throws here when some partner has fiscal data problems; the catch below then
-                    // invokes the same null delegate with "?." and the contract is skipped.
+                    // Partners with fiscal data problems are logged, and processing of the
+                    // contract continues.
                     if (parceirosComProblemaFiscal.Any())
-                        logServico("Parceiros [" +
+                        logServico?.Invoke("Parceiros [" +
                                    string.Join(",", parceirosComProblemaFiscal.Select(p => p.Codigo + " - " + (p?.NomeFantasia ?? p.RazaoSocial))) +
                                    "] com problema de dados ficais na inclusão da ordem de pagamento", null);
                     var transferenciasEntreContas =

@@ -200,11 +200,10 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
             switch (pagamento.TipoMeioPagamento)
             {
-                // Client transfers read the forma de pagamento from TransferenciaOrigem, not
-                // TransferenciaClienteOrigem, unlike ObterDataPagamento, which reads the date from
-                // TransferenciaClienteOrigem.
+                // Client transfers read the forma de pagamento from TransferenciaClienteOrigem,
+                // like ObterDataPagamento, which reads the date from TransferenciaClienteOrigem.
                 case (int)Administracoes.TiposDeMeioPagamento.TransferenciaParaCliente:
-                    formaPagamento = pagamento.TransferenciaOrigem.FormaDePagamentoBanco;
+                    formaPagamento = pagamento.TransferenciaClienteOrigem.FormaDePagamentoBanco;
                     break;
                 case (int)Administracoes.TiposDeMeioPagamento.PixQrCode:
                     formaPagamento = pagamento.TransferenciaOrigem.FormaDePagamentoBanco;

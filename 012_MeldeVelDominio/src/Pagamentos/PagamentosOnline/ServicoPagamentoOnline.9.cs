@@ -144,7 +144,10 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
             Action<string, object> logDeErroServico = null)
         {
             if (contratoBancario.HabilitarWebHook == false)
+            {
                 logDeErroServico?.Invoke($"WebHook não configurado para contrato de pagamento [{contratoBancario.Codigo} - {contratoBancario.Descricao}]", null);
+                return;
+            }
 
             var listaDeParametrosApi = new List<IParametroApi>();
 

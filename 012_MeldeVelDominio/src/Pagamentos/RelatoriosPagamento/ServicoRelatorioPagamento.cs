@@ -316,7 +316,8 @@ namespace MeldeVel.Dominio.Pagamentos.RelatoriosPagamento
             List<IFiltraTransferenciaEntreConta> filtros = ObterFitroTransferenciasEntreContas(filtroRelatorioPagamento);
 
             // An empty filter list means this kind of payment was excluded by the method filter,
-            // and the query is skipped. It does not mean "no restriction".
+            // or by a contract outside the branch, and the query is skipped. It does not mean "no
+            // restriction".
             return filtros.Any() ? _todasAsTransfConta.ObterPor(filtros.ToArray()) : new List<TransferenciaEntreConta>();
         }
 
@@ -357,11 +358,12 @@ namespace MeldeVel.Dominio.Pagamentos.RelatoriosPagamento
             if (filtroRelatorioPagamento.FilialCodigo <= Zero) return filtros;
 
             // Transfers reference a contract rather than a branch, so the branch is turned into
-            // the codes of its contracts. These codes are set on the same instance as the contract
-            // filter, so this list is what the instance holds when the query runs.
+            // the codes of its contracts, kept to the chosen contract when there is one. A chosen
+            // contract outside the branch leaves no code, and so no transfer.
             _filtraContratoBancarioDePagamentoPorFilial.CodigoFilial = new List<int> { filtroRelatorioPagamento.FilialCodigo };
             List<ContratoBancarioDePagamento> contratos = _servicoDoContrato.ObterPor(new IFiltraContratoBancarioDePagamento[] { _filtraContratoBancarioDePagamentoPorFilial }, false);
-            _filtroTrasfContaPorContrato.ContratosCodigo = contratos.Select(x => x.Codigo).ToList();
+            _filtroTrasfContaPorContrato.ContratosCodigo = contratos.Select(x => x.Codigo).Where(c => filtroRelatorioPagamento.ContratoCodigo <= Zero || c == filtroRelatorioPagamento.ContratoCodigo).ToList();
+            if (filtroRelatorioPagamento.ContratoCodigo > Zero && !_filtroTrasfContaPorContrato.ContratosCodigo.Any()) return new List<IFiltraTransferenciaEntreConta>();
 
             filtros.Add(_filtroTrasfContaPorContrato);
 
@@ -416,11 +418,12 @@ namespace MeldeVel.Dominio.Pagamentos.RelatoriosPagamento
 
             if (filtroRelatorioPagamento.FilialCodigo <= Zero) return filtros;
 
-            // The branch is again turned into its contract codes, written to the same instance
-            // used for the single-contract filter.
+            // The branch is again turned into its contract codes, kept to the chosen contract
+            // when there is one.
             _filtraContratoBancarioDePagamentoPorFilial.CodigoFilial = new List<int> { filtroRelatorioPagamento.FilialCodigo };
             List<ContratoBancarioDePagamento> contratos = _servicoDoContrato.ObterPor(new IFiltraContratoBancarioDePagamento[] { _filtraContratoBancarioDePagamentoPorFilial }, false);
-            _filtroTrasfClientePorContrato.ContratosCodigo = contratos.Select(x => x.Codigo).ToList();
+            _filtroTrasfClientePorContrato.ContratosCodigo = contratos.Select(x => x.Codigo).Where(c => filtroRelatorioPagamento.ContratoCodigo <= Zero || c == filtroRelatorioPagamento.ContratoCodigo).ToList();
+            if (filtroRelatorioPagamento.ContratoCodigo > Zero && !_filtroTrasfClientePorContrato.ContratosCodigo.Any()) return new List<IFiltraTransferenciaParaCliente>();
 
             filtros.Add(_filtroTrasfClientePorContrato);
 

@@ -128,9 +128,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                                                          boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Liquidado ||
                                                          occ.Situacao == (int)BoletoSituacao.BaixadoDevidoAArquivosEmDuplicidade);
 
-                // Reversing a Pago slip is allowed only when the slip is already in Estorno and
+                // Reversing a Pago slip is allowed only when the slip is Liquidado and
                 // the occurrence is situation 8.
-                var situacaoPagoOcorrenciaBaixada = boletoDoPagamento.BoeStatusEnum == BoletoStatus.Pago && boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Estorno && occ.Situacao == 8;
+                var situacaoPagoOcorrenciaBaixada = boletoDoPagamento.BoeStatusEnum == BoletoStatus.Pago && boletoDoPagamento.SituacaoDoBoleto == (int)BoletoSituacao.Liquidado && occ.Situacao == 8;
 
                 var situacaoPermitida = situacaoGeradoOcorrenciaLiquidada || situacaoPagoOcorrenciaBaixada;
 

@@ -169,10 +169,9 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
 
             foreach (var transBaixa in transBaixas)
             {
-                // The group members are selected again from all occurrences, not only the paid and
-                // identified ones. Any occurrence with the same key is therefore settled as Pago
-                // too.
-                var transferencias = ocorrenciasAProcessar.Where(x => x.CodigoDaFilial == transBaixa.Key.CodigoDaFilial && x.Data == transBaixa.Key.DataPagamento && x.FormaDePagamento == transBaixa.Key.FormaDePagamento).ToList();
+                // The group members are selected from the paid and identified occurrences only, so
+                // only those are settled as Pago.
+                var transferencias = pagamentosIdentificados.Where(x => x.CodigoDaFilial == transBaixa.Key.CodigoDaFilial && x.Data == transBaixa.Key.DataPagamento && x.FormaDePagamento == transBaixa.Key.FormaDePagamento).ToList();
 
                 var transferenciasParaBaixas = new List<TransferenciaParaCliente>();
 

@@ -129,8 +129,11 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     }
                     catch (Exception e)
                     {
-                        // A failure only marks the slips of the current date group with the
-                        // exception text; the remaining date groups are still processed.
+                        // A failure marks the slips and the stored occurrences of the current date
+                        // group with the exception text; the remaining date groups are still processed.
+                        var ocorrenciasDoGrupoComErro = ocorrencias.Where(o => grupDtPagamento.Select(b => b.BoeKey).Contains(o.Boleto)).ToList();
+                        ocorrenciasDoGrupoComErro.ForEach(o => { o.LogDoProcessamento = e.Message.Replace("\n", "").Replace("\r", "").MaxLength(TamamhoLogProcessamento); });
+                        _todasAsOcorreceniasDeRetornoDePagamento.AtualizarLista(ocorrenciasDoGrupoComErro);
                         foreach (Boleto boleto in grupDtPagamento)
                         {
                             boleto.LogValidacao = e.ToString();
@@ -198,7 +201,13 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             // A reversal first takes the paid settlement back to generated and then cancels it.
             // The two steps must stay in this order, because the second one expects the generated
             // status left by the first. After that the payable is cancelled.
-            AtualizarBaixaDeBoleto(StatusDasTransacaosDeBaixa.Pago, StatusDasTransacaosDeBaixa.Gerado, contrato, ocorrencia, boletos, listaDeOcorrenciasComErros, restricaoDeLancamento);
+            var errosDoEstorno = new List<OcorrenciaDoRetornoDeOrdemDePagamento>();
+            AtualizarBaixaDeBoleto(StatusDasTransacaosDeBaixa.Pago, StatusDasTransacaosDeBaixa.Gerado, contrato, ocorrencia, boletos, errosDoEstorno, restricaoDeLancamento);
+            if (errosDoEstorno.Any())
+            {
+                listaDeOcorrenciasComErros?.AddRange(errosDoEstorno);
+                return;
+            }
             AtualizarBaixaDeBoleto(StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Cancelado, contrato, ocorrencia, boletos, listaDeOcorrenciasComErros, restricaoDeLancamento);
             CancelarContasAPagar(boletos, ocorrencia);
         }

@@ -80,7 +80,7 @@ namespace MeldeVel.Dominio.Sbo.CamposDeUsuario
         /// <summary>
         /// Valor padrão caso aja
         /// </summary>
-        [Column]
+        [Column("Dflt")]
         public string ValorPadrao { get; set; }
         /// <summary>
         /// Identificador da tabela vinculada caso aja

@@ -261,8 +261,8 @@ CALL pg_temp.tabela('OWHT', 'WTCode varchar(4), WTTypeId varchar(155)');
 CALL pg_temp.tabela('OWTD', 'Inactive varchar(1), Rate numeric(19,6), WTCode varchar(4)');
 CALL pg_temp.tabela('OWTT', 'WTThresh numeric(19,6), WTTypeId varchar(155)');
 CALL pg_temp.tabela('RCT1', 'AcctNum varchar(35), BankCode varchar(20), Branch varchar(20), CheckAbs integer,
-  CheckAct varchar(15), CheckNum integer, CheckSum numeric(19,6), CountryCod varchar(3), DueDate timestamp,
-  LineID integer, ObjType integer');
+  CheckAct varchar(15), CheckNum integer, CheckSum numeric(19,6), CountryCod varchar(3), DocNum integer,
+  DueDate timestamp, LineID integer, ObjType integer');
 CALL pg_temp.tabela('RCT2', 'DocEntry integer, DocLine integer, DocNum integer, InstId integer,
   InvType varchar(20), ObjType varchar(20), SumApplied numeric(19,6)');
 CALL pg_temp.tabela('RCT3', 'CreditAcct varchar(15), CreditCard smallint, CreditSum numeric(19,6),

@@ -26,10 +26,9 @@ namespace MeldeVel.Dominio.Sbo.Cheques
         public int Codigo { get; set; }
 
         /// <summary>
-        /// DocumentoId and NumeroCheque both map CheckNum, so on load both hold the cheque number,
-        /// not a document key.
+        /// DocumentoId maps DocNum, the key of the parent payment document.
         /// </summary>
-        [Column("CheckNum")]
+        [Column("DocNum")]
         public int DocumentoId { get; set; }
 
         /// <summary>

@@ -18,6 +18,7 @@ public class _20260916143401_RCT1_Criacao_de_Tabela : Migration
         // OACT.CurrTotal is a double.
         Create.Table(_nomeDaTabelaCheque)
             .WithColumn("CheckAbs").AsInt32().PrimaryKey()
+            .WithColumn("DocNum").AsInt32().Nullable()
             .WithColumn("CheckNum").AsInt32().Nullable()
             .WithColumn("ObjType").AsInt32().Nullable()
             .WithColumn("LineID").AsInt32().Nullable()

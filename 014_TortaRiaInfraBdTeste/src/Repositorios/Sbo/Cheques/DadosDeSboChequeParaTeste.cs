@@ -18,6 +18,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Cheques
                     // CheckAbs values 1 to 3 are distinct across rows. The third row uses ObjType
                     // 30 while the others use 46, so a filter on ObjType can tell them apart.
                     ["CheckAbs"] = 1,
+                    ["DocNum"] = 11,
                     ["CheckNum"] = 100,
                     ["ObjType"] = 46,
                     ["LineID"] = 0,
@@ -32,6 +33,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Cheques
                 new()
                 {
                     ["CheckAbs"] = 2,
+                    ["DocNum"] = 12,
                     ["CheckNum"] = 101,
                     ["ObjType"] = 46,
                     ["LineID"] = 0,
@@ -46,6 +48,7 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Sbo.Cheques
                 new()
                 {
                     ["CheckAbs"] = 3,
+                    ["DocNum"] = 13,
                     ["CheckNum"] = 102,
                     ["ObjType"] = 30,
                     ["LineID"] = 0,

@@ -483,15 +483,15 @@ public class TestesTodosOsSboCheque
     #region [Métodos auxiliares]
 
     /// <summary>
-    /// Builds the expected cheque straight from the inserted row. Both DocumentoId and NumeroCheque
-    /// are taken from CheckNum, and NumeroBanco is taken from the BankCode column.
+    /// Builds the expected cheque straight from the inserted row. DocumentoId is taken from DocNum,
+    /// NumeroCheque from CheckNum, and NumeroBanco from the BankCode column.
     /// </summary>
     private static Dominio.Sbo.Cheques.SboCheque ObterChequeEsperado(Dictionary<string, object> chequeParaTeste)
     {
         return new Dominio.Sbo.Cheques.SboCheque
         {
             Codigo = (int)chequeParaTeste["CheckAbs"],
-            DocumentoId = (int)chequeParaTeste["CheckNum"],
+            DocumentoId = (int)chequeParaTeste["DocNum"],
             NumeroCheque = (int)chequeParaTeste["CheckNum"],
             TipoDocumento = (int)chequeParaTeste["ObjType"],
             LinhaId = (int)chequeParaTeste["LineID"],

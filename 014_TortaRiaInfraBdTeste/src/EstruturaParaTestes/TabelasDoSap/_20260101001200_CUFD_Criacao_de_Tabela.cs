@@ -38,9 +38,9 @@ public class _20260101001200_CUFD_Criacao_de_Tabela : Migration
             .WithColumn("RelUDO").AsString(20)
             .WithColumn("ValidRule").AsString(254);
 
-        // The key is FieldID plus AliasID. TableID is not part of it.
+        // The key is TableID, FieldID and AliasID.
         Create.PrimaryKey().OnTable(_nomeDaTabelaDoSap)
-            .Columns(new[] { "FieldID", "AliasID" });
+            .Columns(new[] { "TableID", "FieldID", "AliasID" });
     }
 
     public override void Down()

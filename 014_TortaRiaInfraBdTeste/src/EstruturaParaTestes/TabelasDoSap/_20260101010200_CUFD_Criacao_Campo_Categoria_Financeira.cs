@@ -30,7 +30,7 @@ namespace TortaRia.Infra.Bd.Teste.EstruturaParaTestes.TabelasDoSap
                     FieldType = 0,
                     Mandatory = "N",
                     JrnlColSW = "N",
-                    AliasID = new DateTime(2000, 1, 1),
+                    AliasID = "IB_Categ_Fin",
                     LinkedUDO = string.Empty,
                     DefValType = string.Empty
                 });

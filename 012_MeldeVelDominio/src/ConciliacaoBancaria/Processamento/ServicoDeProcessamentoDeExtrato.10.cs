@@ -318,9 +318,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                 }
 
 
-                // Unlike receivable settlement, the statement here is found by sequence alone,
-                // without the ledger account.
-                var extratoBancario = todosOsExtratosBancario.FirstOrDefault(x =>x.Sequencia == linha.CodigoDoExtratoNoSap);
+                // Like receivable settlement, the statement here is found by sequence and the
+                // ledger account.
+                var extratoBancario = todosOsExtratosBancario.FirstOrDefault(x =>x.Sequencia == linha.CodigoDoExtratoNoSap && x.ContaCodigo == linha.ContaContabil);
 
                 // The flag stays true when no pre-entry code comes back and no exception is
                 // raised. In that case the existing open pre-entry is looked up after the

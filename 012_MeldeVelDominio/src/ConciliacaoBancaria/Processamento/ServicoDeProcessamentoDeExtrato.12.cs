@@ -87,7 +87,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                                             $"Data[{linha.DataContabil}], Histórico[{linha.Historico}], Valor do Lançamento[{linha.ValorLancamento}]");
                     }
 
-                    var dadosDoExtratoBancario = todosOsExtratosBancariosDoSap.FirstOrDefault(x => x.Sequencia == linha.CodigoDoExtratoNoSap);
+                    var dadosDoExtratoBancario = todosOsExtratosBancariosDoSap.FirstOrDefault(x => x.Sequencia == linha.CodigoDoExtratoNoSap && x.ContaCodigo == linha.ContaContabil);
 
                     var configuracaoCategoria = configuracaoDasCategorias.FirstOrDefault(x => x.CategoriaCodigo.Equals(linha.Ocorrencia));
 

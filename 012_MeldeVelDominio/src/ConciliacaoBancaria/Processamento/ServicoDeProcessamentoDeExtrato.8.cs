@@ -315,12 +315,13 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
                     {
                         // The receipt may already exist in the accounting system outside this
                         // transaction, so it is cancelled explicitly. CodigoContaAReceber is zero
-                        // if the failure came before the receipt was posted.
+                        // if the failure came before the receipt was posted, and nothing is cancelled.
                         controleTransacao.RollBack();
-                        _todosOsContasAReceberDoSap.Cancelar(new ContaReceber
-                        {
-                            DocNumero = linha.CodigoContaAReceber
-                        }, null);
+                        if (linha.CodigoContaAReceber > 0)
+                            _todosOsContasAReceberDoSap.Cancelar(new ContaReceber
+                            {
+                                DocNumero = linha.CodigoContaAReceber
+                            }, null);
 
                         var mensagemErro = $"Erro [{ex.Message}], ao realizar baixa de Contas a Receber para a conta {linha.ContaContabil}, categoria {linha.Categoria}, Valor {linha.ValorLancamento}";
                         GerarLogSerivoSeNecessario(mensagemErro);

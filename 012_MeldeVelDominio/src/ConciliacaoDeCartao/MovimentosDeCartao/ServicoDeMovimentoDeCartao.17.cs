@@ -57,9 +57,9 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                 // For example, parcels of 0 (adjustment 10.00) and 25.50 give 35.50. Rounding
                 // happens once, after the sum.
                 var valor = Math.Round(cartao.Sum(x => x.ValorDaParcela == 0 ? x.ValorDoAjuste : x.ValorDaParcela), 2);
-                // Ids continue after the lines already in lancamentoLcm.Linhas. The new lines go
-                // to linhasDeLancamento.
-                var linhaId = lancamentoLcm.Linhas.Count() + 1;
+                // Ids continue after the lines already in linhasDeLancamento, where the new lines
+                // go.
+                var linhaId = linhasDeLancamento.Count + 1;
 
                 LancamentoContabilLinha linhaCredito = new LancamentoContabilLinha
                 {

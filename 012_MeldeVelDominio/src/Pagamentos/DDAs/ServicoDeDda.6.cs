@@ -22,8 +22,9 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
         /// </summary>
         private List<Dda>? MontaListaDeDdaEmAbertoPorDocumento(List<Dda> ddasSelecionadas, List<TaxaDeCambio>? taxasDeCambio, List<ContratoBancarioDePagamento>? contratosDosDdas)
         {
-            // Throws on an empty list because Min and Max need at least one element; the due-date
+            // An empty list returns an empty result before Min and Max are reached; the due-date
             // range of the selected bills limits which open installments are loaded.
+            if (!ddasSelecionadas.Any()) return new List<Dda>();
             var dataCapturaMinima = ddasSelecionadas.Min(x => x.VencimentoTitulo);
             var dataCapturaMaxima = ddasSelecionadas.Max(x => x.VencimentoTitulo);
 

@@ -73,9 +73,9 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca {
                 if (contratoDoDocumento == null && !string.IsNullOrEmpty(formaDePagamento))
                     contratoDoDocumento = ObterContratoDaFormaDePagamentoOuExcecao(contratosDasFormasDePagamento, vinculosContratoBancario, empresaDoDocumento, formaDePagamento, !lancamentoContabilManual);
 
-                // The flag is overwritten on every document, so the result reflects only the last
-                // document that reached this point, not any or all of them.
-                decideNaGeracao = contratoDoDocumento != null
+                // Any document that reaches this line with a qualifying contract makes the result
+                // true; documents skipped by a continue leave the previous value in place.
+                decideNaGeracao |= contratoDoDocumento != null
                     && contratoDoDocumento.JurosBoletoAtivado
                     && contratoDoDocumento.ModoOrigemVencimentoEnum.DecidirNaGeracaoDoBoleto();
             }

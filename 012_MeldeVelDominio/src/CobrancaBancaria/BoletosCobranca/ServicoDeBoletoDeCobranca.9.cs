@@ -40,10 +40,10 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // boletosComNota needs at least one slip in boletosParaImpressao.
                 var empresaLocal = empresasLocals.FirstOrDefault(e => e.Codigo == boletosImpressaoDaNota.FirstOrDefault().Key.EmpresaId);
 
-                // Return, not continue: a document whose company is not found ends the whole
-                // method, so later documents and the installment-group pass below are skipped.
+                // A document whose company is not found is skipped; later documents and the
+                // installment-group pass below still run.
                 if (empresaLocal is null)
-                    return;
+                    continue;
 
                 // With no folder given, this document's company DiretorioParaBoleto is used.
                 var diretorioParaExportacao = !string.IsNullOrEmpty(DiretorioOuNomeDoArquivoParaExportacao) ? DiretorioOuNomeDoArquivoParaExportacao : empresaLocal.DiretorioParaBoleto;
@@ -101,7 +101,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 var empresaLocal = empresasLocals.FirstOrDefault(e => e.Codigo == grupoEmpresa.Key);
                 if (empresaLocal is null)
-                    return;
+                    continue;
 
                 var diretorioParaExportacao = !string.IsNullOrEmpty(DiretorioOuNomeDoArquivoParaExportacao) ? DiretorioOuNomeDoArquivoParaExportacao : empresaLocal.DiretorioParaBoleto;
 
@@ -155,7 +155,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 var empresaLocal = empresasLocals.FirstOrDefault(e => e.Codigo == boletosImpressaoDaNota.FirstOrDefault().Key.EmpresaId);
 
                 if (empresaLocal is null)
-                    return;
+                    continue;
 
                 // A null configuration falls through to the grouped-by-document export.
                 if (_configuracaoGeral != null && !_configuracaoGeral.ExportarBoletosAgrupadosPorDocumento)

@@ -50,9 +50,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         }
 
         /// <summary>
-        /// Looks up each reconciled bank entry among this batch's lines by its Sequencia. It adds a
-        /// modified copy to the shared list, which is also returned, rather than changing the
-        /// loaded line.
+        /// Looks up each reconciled bank entry among this batch's lines by its Sequencia and account.
+        /// It adds a modified copy to the shared list, which is also returned, rather than changing
+        /// the loaded line.
         /// </summary>
         private List<ExtratoProcessamentoLinha> AtualizarReconciliacao(ExtratoProcessamento processamento,
             List<ExtratoBancario> extratosConciliados, List<ExtratoProcessamentoLinha> linhasParaAtualizar, Action<int, int, string> barraProgresso)
@@ -69,7 +69,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
             {
                 AtualizarBarraProgresso(barraProgresso, ref progressoAtual, totalLinhas, ref mensagem, limiteProgresso, extrato);
 
-                var linhaDoExtrato = processamento.Linhas.FirstOrDefault(linha => linha.CodigoDoExtratoNoSap == extrato.Sequencia);
+                var linhaDoExtrato = processamento.Linhas.FirstOrDefault(linha => linha.CodigoDoExtratoNoSap == extrato.Sequencia && linha.ContaContabil == extrato.ContaCodigo);
                 // This entry belongs to another batch.
                 if (linhaDoExtrato == null) continue;
 

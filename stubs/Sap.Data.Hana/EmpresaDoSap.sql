@@ -1,11 +1,11 @@
 -- Part of the Sap.Data.Hana stand-in: an SAP Business One company on the database stand-in. It makes
 -- the company schema (psql variable empresa) hold the SAP tables and columns that the programs' own
 -- queries name, typed as SAP types them and with no business rows (linq2db mappings of SAP objects,
--- the SQL of 004's repositories and migrations, the document tables of each document type), and what
+-- the SQL of MeldeVel.Infra.BancoDeDados.Linq2Db's repositories and migrations, the document tables of each document type), and what
 -- every SAP company holds: its row of OADM and ADM1 (company details and address), the installation
 -- row of CINF and the manager user in OUSR; and, in SBOCOMMON, the SLD address (SLIC) and the company
 -- in the list of companies (SRGC). The user fields that the add-on creates itself (UserFieldsMD) are
--- left to the DI API. Tables that already exist (014's test tables) keep their columns and get the
+-- left to the DI API. Tables that already exist (TortaRia.Infra.Bd.Teste's test tables) keep their columns and get the
 -- missing ones.
 --   psql -h 127.0.0.1 -p 54329 -U postgres -d tortaria -q -v ON_ERROR_STOP=1 -v empresa=SBO_TESTE -f stubs/Sap.Data.Hana/EmpresaDoSap.sql
 SET client_min_messages TO warning;
@@ -328,7 +328,7 @@ CALL pg_temp.tabela('DSC1 OCRB', 'U_IB_Operacao varchar(20)');
 CALL pg_temp.tabela('OPYM', 'U_VerificarAutorizacaoCobranca integer');
 
 -- The NFS-e print query of the documents, a field of the company's fiscal add-on (U_TX_, beside the
--- U_TX_DtComp, U_TX_Just, ... that 014's first-commit document tables hold and no code here makes):
+-- U_TX_DtComp, U_TX_Just, ... that TortaRia.Infra.Bd.Teste's first-commit document tables hold and no code here makes):
 -- no code here writes it, and the add-on makes it only for a contract that carries the query to its
 -- slips (GravarQueryNfseNoBoleto), while the receivables template e-mail reads it for every invoice.
 CALL pg_temp.tabela('OINV ORIN ODPI OPCH ORPC ODPO ORDR', 'U_TX_QueryPrint varchar(250)');

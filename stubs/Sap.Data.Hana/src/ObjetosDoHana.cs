@@ -34,7 +34,7 @@ namespace Sap.Data.Hana
             var sql = "BEGIN; SELECT pg_advisory_xact_lock(7001); CREATE SCHEMA IF NOT EXISTS sys; " +
                       "CREATE OR REPLACE VIEW public.dummy AS SELECT 'X'::varchar(1) AS dummy; " +
                       "CREATE OR REPLACE FUNCTION public.ifnull(anycompatible, anycompatible) RETURNS anycompatible LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
-                      // IFNULL of a text and a number (004's payables query, IFNULL(T0."U_IB_TipoImposto", 0)): HANA
+                      // IFNULL of a text and a number (MeldeVel.Infra.BancoDeDados.Linq2Db's payables query, IFNULL(T0."U_IB_TipoImposto", 0)): HANA
                       // converts the text to a number; the text pair keeps IFNULL(varchar, '') a text.
                       "CREATE OR REPLACE FUNCTION public.ifnull(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)'; " +
                       "CREATE OR REPLACE FUNCTION public.ifnull(text, numeric) RETURNS numeric LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1::numeric, $2)'; " +
@@ -54,7 +54,7 @@ namespace Sap.Data.Hana
                        $"DO $$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '{operador}' AND oprleft = 'text'::regtype AND oprright = 'integer'::regtype) THEN " +
                        $"CREATE OPERATOR public.{operador} (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.{funcao}); " +
                        $"CREATE OPERATOR public.{operador} (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.{funcao}); END IF; END $$; ";
-            // LIKE and NOT LIKE of an integer column with a text pattern (010's municipality search, whose
+            // LIKE and NOT LIKE of an integer column with a text pattern (TortaRia.Web.API's municipality search, whose
             // code is OCNT's integer AbsId): HANA converts the integer to text.
             foreach (var (operador, funcao, como) in new[] { ("~~", "hana_como", "LIKE"), ("!~~", "hana_nao_como", "NOT LIKE") })
                 sql += $"CREATE OR REPLACE FUNCTION public.{funcao}(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::text {como} $2'; " +

@@ -1,13 +1,13 @@
-// Stand-in for the SAP Business One Service Layer (see ServidorServiceLayer.cs): the objects that 010's
+// Stand-in for the SAP Business One Service Layer (see ServidorServiceLayer.cs): the objects that TortaRia.Web.API's
 // jobs post. Each post is handed on to the DI API stand-in's business object (stubs/SAPbobsCOM), in a
 // session of its own connected to the company, as a user field is (CriarCampo); that object writes the
 // rows that the add-on reads back and gives the keys that the post answers:
 // - POST VendorPayments, IncomingPayments: a payment (PaymentsNaSessao: OVPM or ORCT, its invoice lines
 //   in VPM2 or RCT2, its bill of exchange in OBOE); answered with DocEntry and DocNum;
 // - POST JournalEntries: a manual journal entry (JournalEntriesNaSessao: OJDT and its lines in JDT1);
-//   answered with JdtNum (the TransId, which 004's TodosOsLancamentoContabilDoSapSl reads) and Number;
+//   answered with JdtNum (the TransId, which MeldeVel.Infra.BancoDeDados.Linq2Db's TodosOsLancamentoContabilDoSapSl reads) and Number;
 // - POST BankPages: a line of the account's statement (BankPagesNoBanco: OBNK); answered with
-//   AccountCode, Sequence and BankCode (the sequence, which 004's TodosOsSboExtratoBancarioSl reads);
+//   AccountCode, Sequence and BankCode (the sequence, which MeldeVel.Infra.BancoDeDados.Linq2Db's TodosOsSboExtratoBancarioSl reads);
 // - POST BillOfExchangeTransactions: bills moved to another status (BillOfExchangeTransactionNaSessao:
 //   OBOT, its lines in BOT1, each bill's BoeStatus in OBOE); answered with BoeKey (its AbsEntry), and with no
 //   Number (the transaction's journal entry, which 004 reads), as the transaction posts none.

@@ -1,13 +1,13 @@
 // Stand-in for the SAP Business One Service Layer (SAP's own server, the host's sign-in), which cannot
 // be had here. It listens on this machine, at the address that a registry entry's ServiceLayer setting
-// gives, and answers only the sign-in that 010's login sends:
+// gives, and answers only the sign-in that TortaRia.Web.API's login sends:
 // - POST Login {CompanyDB, UserName, Password}: a session (SessionId, Version, SessionTimeout, and the
 //   B1SESSION cookie) when the company database is a schema of the database stand-in and its OUSR holds
 //   the user (USER_CODE; a name with a domain, DOMAIN\user, as U_NAME), else SAP's error answer. The
 //   password is not checked: SAP's stored hashes cannot be checked here;
 // - POST Logout: ends the session of the B1SESSION cookie;
 // - POST UsersService_GetCurrentUser: the session's user code (UserCode) and name (UserName) from OUSR;
-// and, for the session's company, the user fields and formatted searches that 004's *Sl repositories make,
+// and, for the session's company, the user fields and formatted searches that MeldeVel.Infra.BancoDeDados.Linq2Db's *Sl repositories make,
 // kept in the company's tables as SAP keeps them:
 // - POST UserFieldsMD {Name, Description, TableName, Type, EditSize, DefaultValue, Mandatory, LinkedTable}:
 //   handed on to the DI API stand-in's UserFieldsMD.Add: its CUFD row and the column U_<Name> on the
@@ -15,7 +15,7 @@
 // - POST QueryCategories {Name}: an OQCN row, answered with its key (AbsEntry); POST UserQueries
 //   {QueryCategory, QueryDescription, Query}: an OUQR row, answered with its key (QueryId);
 // - POST FormattedSearches {FormID, ItemID, ColumnID, QueryID}: a CSHS row; PATCH FormattedSearches(n) changes it;
-// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries, BillOfExchangeTransactions: the objects that 010's jobs post,
+// - POST VendorPayments, IncomingPayments, BankPages, JournalEntries, BillOfExchangeTransactions: the objects that TortaRia.Web.API's jobs post,
 //   handed on to the DI API stand-in's objects, which write their rows (ServidorServiceLayer.Lancamentos.cs).
 // Anything else answers SAP's error answer (404).
 using System;

@@ -166,14 +166,14 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 // document-address option is off), or no payer address was found, this falls back
                 // to the address matching the partner's default payment address code; otherwise
                 // the payer address chosen above is kept.
-                var d = (!_configuracaoGeral.DefinirDadosPagadorDoBoletoNoEnderecoPn &&
+                var enderecoDePagamentoDoParceiro = (!_configuracaoGeral.DefinirDadosPagadorDoBoletoNoEnderecoPn &&
                          (!_configuracaoGeral.DefinirDadosPagadorDoBoletoNoEnderecoPn ||
                           !_configuracaoGeral.UsarEnderecoEDadosFiscaisDoDocumento)) ||
                         enderecoDePagamentoPagador == null ? enderecosDosParceiros?.FirstOrDefault(x => x.CodigoDoParceiro == p.Codigo && x.CodigoDoEndereco == p.CodigoDoEnderecoPadraoDePagamento) : enderecoDePagamentoPagador;
 
                 if (!EhRemessa && !ChamadoPeloServicoDeEnvioDeEmail)
-                    ValidarEnderecoDePagamentoDoParceiro(d, p);
-                p.EnderecoPadraoPagamento = d;
+                    ValidarEnderecoDePagamentoDoParceiro(enderecoDePagamentoDoParceiro, p);
+                p.EnderecoPadraoPagamento = enderecoDePagamentoDoParceiro;
 
             });
         }

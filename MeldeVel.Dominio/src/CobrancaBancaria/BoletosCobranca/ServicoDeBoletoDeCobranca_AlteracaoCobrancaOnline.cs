@@ -69,9 +69,9 @@ public partial class ServicoDeBoletoDeCobranca
                 when boleto.StatusEnum == StatusDeBoletoEnum.Baixado ||
                      boleto.StatusEnum == StatusDeBoletoEnum.BaixaEmCartorio:
             {
-                var x = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
+                var atualizadoSucesso = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
 
-                if (x)
+                if (atualizadoSucesso)
                 {
                     this.Atualizar(boleto.ParaLista());
                 }

@@ -1639,8 +1639,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
         public ContratoBancario ObterPorFormaDePagamentoOuExcessao(EmpresaLocal empresaLocal,
             string formaDePagamento, bool validaSeOContratoEhNulo = true, List<ContratoBancario> contratos = null)
         {
-            var aux = contratos != null && contratos.Any();
-            if (!aux)
+            var recebeuContratos = contratos != null && contratos.Any();
+            if (!recebeuContratos)
             {
                 var filtro = new FiltroContratoBancario {
                     EmpresasIds = new List<int>{empresaLocal.Codigo},
@@ -1666,7 +1666,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
 
             // A contract taken from the caller's list that already has companies loaded is
             // returned as is. Otherwise campos, banco and empresas are loaded.
-            if (aux && contrato.Empresas.Any()) return contrato;
+            if (recebeuContratos && contrato.Empresas.Any()) return contrato;
             
             PreencherCampos(contrato);
             PreencherBanco(contrato);

@@ -32,13 +32,13 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                 return;
             }
 
-            var packageIsValid = parceiro.Ativo;
-            var invalid = parceiro.Inativo == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim);
+            var ehAtivo = parceiro.Ativo;
+            var marcadoComoInativo = parceiro.Inativo == SimNaoClasse.ParaSimNaoString(SimNaoEnum.Sim);
             var estaAtivo = parceiro.Ativo;
             var estaInativo = !parceiro.Ativo;
-            var packagingIsValid = packageIsValid && !estaAtivo || invalid && estaInativo;
+            var parceiroEstaInativo = ehAtivo && !estaAtivo || marcadoComoInativo && estaInativo;
 
-            if (!packagingIsValid)
+            if (!parceiroEstaInativo)
                 return;
 
             ocorrencia.Divergencia = $"O Parceiro {parceiro.Codigo} - {parceiro.RazaoSocial} está inativo";
@@ -60,7 +60,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
         private List<BoletoDeCobranca> ObterBoletosDoRetorno(RetornoCobranca retornoCobranca,
             ContratoBancario contratoBancario, Action<int, int, string> barraDeProgresso)
         {
-            var skip = 5000;
+            var tamanhoDoLote = 5000;
 
             var filtro = new FiltroBoletoCobranca();
             var boletos = new List<BoletoDeCobranca>();
@@ -79,18 +79,18 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
                     // list.
                     for (var i = 0; i < numeroDeControles.Count;)
                     {
-                        var n = numeroDeControles.Skip(i).Take(skip).ToList();
-                        i += n.Count;
+                        var numerosDoLote = numeroDeControles.Skip(i).Take(tamanhoDoLote).ToList();
+                        i += numerosDoLote.Count;
 
                         // The same filter is reused and only the number list changes between
                         // batches.
-                        filtro.NumerosDeControles = n;
-                        var b = _servicoDeBoletoDeCobranca.ObterPor(filtro);
+                        filtro.NumerosDeControles = numerosDoLote;
+                        var boletosDoLote = _servicoDeBoletoDeCobranca.ObterPor(filtro);
 
                         // Slips already collected by an earlier batch are skipped by Codigo, so
                         // each slip appears once.
                         var boletosQueNaoFoiEncontradoAinda =
-                            b.Where(x => !boletos.Exists(p => p.Codigo == x.Codigo));
+                            boletosDoLote.Where(x => !boletos.Exists(p => p.Codigo == x.Codigo));
 
                         boletos.AddRange(boletosQueNaoFoiEncontradoAinda);
 
@@ -107,18 +107,18 @@ namespace MeldeVel.Dominio.CobrancaBancaria.RetornosBancario.RetornosDeCobranca
 
                     var nossoNumeros = retornoCobranca.Ocorrencias.Select(o => o.NossoNumero).ToList();
                     // Nosso número lookups use batches of 2000 instead of 5000.
-                    skip = 2000;
+                    tamanhoDoLote = 2000;
 
                     for (var i = 0; i < nossoNumeros.Count;)
                     {
-                        var n = nossoNumeros.Skip(i).Take(skip).ToList();
-                        i += n.Count;
+                        var numerosDoLote = nossoNumeros.Skip(i).Take(tamanhoDoLote).ToList();
+                        i += numerosDoLote.Count;
 
-                        filtro.NossosNumeros = n;
-                        var b = _servicoDeBoletoDeCobranca.ObterPor(filtro);
+                        filtro.NossosNumeros = numerosDoLote;
+                        var boletosDoLote = _servicoDeBoletoDeCobranca.ObterPor(filtro);
 
                         var boletosQueNaoFoiEncontradoAinda =
-                            b.Where(x => !boletos.Exists(p => p.Codigo == x.Codigo));
+                            boletosDoLote.Where(x => !boletos.Exists(p => p.Codigo == x.Codigo));
 
                         boletos.AddRange(boletosQueNaoFoiEncontradoAinda);
 

@@ -1548,9 +1548,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.ContratrosBancario
 
         private Banco ObterBancoDoSap(ContratoBancario contratoBancario, IEmpresaLocal empresaLocal)
         {
-            var result = _todosOsBancos.ObterPor(contratoBancario.BancoId, empresaLocal?.BancoDeDados);
-
-            return result;
+            return _todosOsBancos.ObterPor(contratoBancario.BancoId, empresaLocal?.BancoDeDados);
         }
 
         /// <summary>

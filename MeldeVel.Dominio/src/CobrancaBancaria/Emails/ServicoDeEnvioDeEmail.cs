@@ -1006,9 +1006,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
 
         var variaveis = _todosOsBoletosDeCobranca.ObterCamposDoDocumentoOuParcelaEValor(documentoOuParcela, empresaLocal);
         var template = _todasAsTemplateDeString.ObterConversaoDeTemplateDeCamposAntigos(msgCustomizada);
-        var retorno = _todasAsTemplateDeString.ObterTemplateDaString(variaveis, template);
-
-        return retorno;
+        return _todasAsTemplateDeString.ObterTemplateDaString(variaveis, template);
     }
 
     private string ObterAssuntoEmailNota(EmpresaLocal empresaLocal, DocumentoOuParcela documentoOuParcela, string assuntoPadrao, TemplateEmail template = null)
@@ -1022,9 +1020,7 @@ public class ServicoDeEnvioDeEmail : IServicoDeEnvioDeEmail
 
             var variaveis = _todosOsBoletosDeCobranca.ObterCamposDoDocumentoOuParcelaEValor(documentoOuParcela, empresaLocal);
             var templateString = _todasAsTemplateDeString.ObterConversaoDeTemplateDeCamposAntigos(assuntoCustomizado);
-            var retorno = _todasAsTemplateDeString.ObterTemplateDaString(variaveis, templateString);
-
-            return retorno;
+            return _todasAsTemplateDeString.ObterTemplateDaString(variaveis, templateString);
     }
 
     /// <summary>

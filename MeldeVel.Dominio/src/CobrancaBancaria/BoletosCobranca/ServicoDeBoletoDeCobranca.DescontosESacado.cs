@@ -315,7 +315,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             {
                 Codigo = 1,
                 Ordem = 1,
-                CodigoInstrucao = ((TipoDescontoGenericoEnum)1).To<int>().ToString(),
+                CodigoInstrucao = TipoDescontoGenericoEnum.DescontoValor.To<int>().ToString(),
                 DestinoEnum = DestinoMensagenEnum.Remessa,
                 TipoEnum = TipoMensagemEnum.Desconto,
                 Data = dataDesconto,

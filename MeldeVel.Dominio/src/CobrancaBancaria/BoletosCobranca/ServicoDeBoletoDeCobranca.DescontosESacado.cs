@@ -320,7 +320,7 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 TipoEnum = TipoMensagemEnum.Desconto,
                 Data = dataDesconto,
                 DiasAplicar = diasVencimento,
-                Valor = descontoEmValor ? descontoPorcento : (decimal)Math.Round(descontoPorcento * boletoDeCobranca.ValorDocumento / 100, 6)
+                Valor = descontoEmValor ? descontoPorcento : Math.Round(descontoPorcento * boletoDeCobranca.ValorDocumento / 100, 6)
             };
             desconto.Descricao = FormatarMensagenDeDesconto(dataDesconto, desconto.Valor, descontoPorcento, boletoDeCobranca.ValorDocumento, descontoEmValor, contrato);
 

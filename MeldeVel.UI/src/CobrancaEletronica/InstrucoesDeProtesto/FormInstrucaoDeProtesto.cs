@@ -169,8 +169,7 @@ public partial class FormInstrucaoDeProtesto : Nampula.UI.Form
     {
         // This is the same list instance bound in PreencherControles, so rows appended to it in
         // the cell handler are included when saving.
-        var todasInstrucoes = viewProtest.DataSource as List<InstrucaoDeProtesto>;
-        return todasInstrucoes;
+        return viewProtest.DataSource as List<InstrucaoDeProtesto>;
     }
     private void cmdLog_Click(object sender, EventArgs e)
     {

@@ -464,8 +464,6 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         else if (string.IsNullOrEmpty(codigoConfiguracaoEdit.Text))
             return new ExtratoConfiguracao();
 
-        var extratoConfiguracao = _servicoDeExtratoConfiguracao.ObterPor(codigoConfiguracaoEdit.Text.To<int>());
-
-        return extratoConfiguracao;
+        return _servicoDeExtratoConfiguracao.ObterPor(codigoConfiguracaoEdit.Text.To<int>());
     }
 }

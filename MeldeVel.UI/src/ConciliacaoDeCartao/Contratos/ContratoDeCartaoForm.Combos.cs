@@ -60,8 +60,7 @@ public partial class ContratoDeCartaoForm : Form
     private string ObterCodigoLayoutSelecionado()
     {
         var itemSelecionado = cboLayoutWebService.SelectedItem.ToString();
-        var selectedItem = _layoutsCartao.FirstOrDefault(c => c.DescricaoDoLayout == itemSelecionado)?.CodigoDoLayout ?? string.Empty;
-        return selectedItem;
+        return _layoutsCartao.FirstOrDefault(c => c.DescricaoDoLayout == itemSelecionado)?.CodigoDoLayout ?? string.Empty;
     }
 
     /// <summary>

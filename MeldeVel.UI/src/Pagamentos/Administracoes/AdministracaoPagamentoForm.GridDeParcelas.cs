@@ -307,9 +307,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes
         {
             // This uses GetService, unlike the menu handler, so an unregistered type yields null
             // instead of throwing.
-            var meioDePagamento = InjecaoDependenciaInfraUi.GetProvider().GetService(itemMeioDePagamento.TipoDeMeioDePagamento) as IMeioDePagamento;
-
-            return meioDePagamento;
+            return InjecaoDependenciaInfraUi.GetProvider().GetService(itemMeioDePagamento.TipoDeMeioDePagamento) as IMeioDePagamento;
         }
 
         private void ExibirMeioPagamentoDePagamento(ItemDeTipoDePagamento itemDeTipoDePagamento, Boleto pagamento)

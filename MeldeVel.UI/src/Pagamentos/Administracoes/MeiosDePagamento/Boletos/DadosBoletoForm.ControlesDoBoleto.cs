@@ -171,8 +171,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
         private string ObterBancoDaLinhaDigitavel(LinhaDigitavelDoBoleto linhaDigitavelDoBoleto)
         {
             if (!linhaDigitavelDoBoleto.LinhaEhValida) return string.Empty;
-            var valor = linhaDigitavelDoBoleto.LinhaDigitavel?.Substring(0, 3) ?? string.Empty;
-            return valor;
+            return linhaDigitavelDoBoleto.LinhaDigitavel?.Substring(0, 3) ?? string.Empty;
         }
 
         /// <summary>

@@ -76,9 +76,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             if (string.IsNullOrEmpty(codigoDoContratoEdit.Text) || codigoDoContratoEdit.Text.Equals(decimal.Zero.To<int>().ToString())) return new ContratoBancarioDePagamento();
 
             int codigocontrato = Convert.ToInt32(codigoDoContratoEdit.Text);
-            var contrato = _servicoDoContrato.ObterPorCodigo(codigocontrato, true);
-
-            return contrato;
+            return _servicoDoContrato.ObterPorCodigo(codigocontrato, true);
         }
 
         private ContaBancariaDoParceiro ObterContaSelecionada()

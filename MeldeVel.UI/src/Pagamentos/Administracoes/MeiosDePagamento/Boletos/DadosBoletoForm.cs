@@ -332,7 +332,7 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Boletos
             var contratoPagamento = ObterContratoSelecionado();
             // Code 0 is the "no contract" value from ObterContratoSelecionado, so the boleto keeps
             // its current project settings.
-            if (contratoPagamento == null || (decimal)contratoPagamento.Codigo == 0) //Contrato banco não é obrigatório
+            if (contratoPagamento == null || contratoPagamento.Codigo == 0) //Contrato banco não é obrigatório
                 return;
 
             if (this._meioDePagamentoBoleto == null)

@@ -262,31 +262,31 @@ namespace MeldeVel.UI.Pagamentos
       var sugestaoRetorno = _servicoVanOnlineApi.ObterSugestaoDeNomeParaRemessaVan(templatesRetorno.FirstOrDefault());
 
 
-      var sugestao1 = lblSugestaoNomeRemessa.Text;
-      var sugestao2 = sugestao;
+      var nomeDigitado = lblSugestaoNomeRemessa.Text;
+      var nomeSugerido = sugestao;
 
       // When the box is checked and the user typed a template, that text replaces the return
       // suggestion. The remittance file name below still uses the service suggestion.
-      if (chkBuscarArquivoRetornoPagamentoPorNomeConfigurado.Checked && !String.IsNullOrWhiteSpace(sugestao1))
+      if (chkBuscarArquivoRetornoPagamentoPorNomeConfigurado.Checked && !String.IsNullOrWhiteSpace(nomeDigitado))
       {
-        sugestao2 = sugestao1;
-        sugestaoRetorno = sugestao1;
+        nomeSugerido = nomeDigitado;
+        sugestaoRetorno = nomeDigitado;
       }
 
-      lblSugestaoNomeRemessa.Text = sugestao2;
+      lblSugestaoNomeRemessa.Text = nomeSugerido;
       lblNomeArquivoRemessaVan.Text = FormatarTemplateNomeArquivoVan(sugestao, agencia, conta);
       lblNomeArquivoRetornoVan.Text = FormatarTemplateNomeArquivoVan(sugestaoRetorno, agencia, conta);
 
 
       // The first template containing "DDA" is used; it is null when there is none.
-      var sugestaoRetornoDDA = templatesDoNomeDoArquivoVan.FirstOrDefault(x => x.Contains("DDA"));
-      var sugestaoRetornoDda = _servicoVanOnlineApi.ObterSugestaoDeNomeParaRemessaVan(sugestaoRetornoDDA);
+      var templateRetornoDda = templatesDoNomeDoArquivoVan.FirstOrDefault(x => x.Contains("DDA"));
+      var sugestaoRetornoDda = _servicoVanOnlineApi.ObterSugestaoDeNomeParaRemessaVan(templateRetornoDda);
 
-      var sugestaoRetornoDda2 = lblTemplateNomeArquivoRetornoDdaVan.Text;
+      var nomeDdaDigitado = lblTemplateNomeArquivoRetornoDdaVan.Text;
 
       // A typed DDA template overrides the service suggestion only while its box is checked.
-      if (chkBuscarArquivoRetornoDdaPorNomeConfigurado.Checked && !String.IsNullOrWhiteSpace(sugestaoRetornoDda2))
-        sugestaoRetornoDda = sugestaoRetornoDda2;
+      if (chkBuscarArquivoRetornoDdaPorNomeConfigurado.Checked && !String.IsNullOrWhiteSpace(nomeDdaDigitado))
+        sugestaoRetornoDda = nomeDdaDigitado;
 
       lblTemplateNomeArquivoRetornoDdaVan.Text = sugestaoRetornoDda;
       lblNomeArquivosVanDda.Text = FormatarTemplateNomeArquivoVan(sugestaoRetornoDda, agencia, conta);

@@ -322,10 +322,10 @@ public partial class FormRetornoDeCobranca : Form
         var contextMenu = new ContextMenuStrip();
         cmdAdd.ContextMenuStrip = contextMenu;
         var menuComand = cmdAdd.ContextMenuStrip;
-        var item = menuComand.Items.Add("Selecionar Arquivo", Resources.Text);
-        item.Click += menuItemSelecionarArquivo_Click;
-        var item2 = menuComand.Items.Add("Importar Todos", Resources.PrintPreviewHS);
-        item2.Click += menuItemImportacaoAutomatica_Click;
+        var itemSelecionarArquivo = menuComand.Items.Add("Selecionar Arquivo", Resources.Text);
+        itemSelecionarArquivo.Click += menuItemSelecionarArquivo_Click;
+        var itemImportarTodos = menuComand.Items.Add("Importar Todos", Resources.PrintPreviewHS);
+        itemImportarTodos.Click += menuItemImportacaoAutomatica_Click;
         cmdAdd.ContextMenuStrip = menuComand;
         cmdAdd.Click += (object sender, System.EventArgs args) => { cmdAdd.ContextMenuStrip.Show(Cursor.Position); };
     }

@@ -36,8 +36,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
 
             if (contratos.Any())
             {
-                var t = contratos.Where(x => x.ContratoPadraoDaFilial).ToList();
-                contrato = t.FirstOrDefault();
+                var contratosPadraoDaFilial = contratos.Where(x => x.ContratoPadraoDaFilial).ToList();
+                contrato = contratosPadraoDaFilial.FirstOrDefault();
             }
 
             var filialFiltro = AdministracaoPagamentoForm.ObterFilialSelecionadaNoFiltro();
@@ -45,8 +45,8 @@ namespace MeldeVel.UI.Pagamentos.Administracoes.MeiosDePagamento.Transferencia
             {
                 contratos = _servicoDoContrato.ObterPorFilial(filialFiltro);
 
-                var t1 = contratos.Where(x => x.ContratoPadraoDaFilial).ToList();
-                contrato = t1.FirstOrDefault();
+                var contratosPadraoDaFilial = contratos.Where(x => x.ContratoPadraoDaFilial).ToList();
+                contrato = contratosPadraoDaFilial.FirstOrDefault();
 
                 if (contrato == null)
                 {

@@ -31,11 +31,11 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
         var parametros = ObterParametroCobranca();
 
         var tiposSelecionados = ObterTiposSelecionados();
-        var fil = tiposSelecionados.Select(x => x.Codigo).ToList();
+        var tiposDeDocumento = tiposSelecionados.Select(x => x.Codigo).ToList();
 
         // With no document type selected in the type grid, the first type in the billing
         // parameters that is also allowed as an instalment object is used instead.
-        if (!fil.Any())
+        if (!tiposDeDocumento.Any())
         {
             if (parametros != null && parametros.Objetos.Any())
             {
@@ -44,18 +44,18 @@ public partial class FormImpressaoDeDocumento : Nampula.UI.Form
                 var tiposSelecionadosPossiveisParaParcela = parametros.Objetos.Where(x => codigosObjetosPermitidos.Contains(x.ObjetoCodigo)).Select(x => x.ObjetoCodigo).FirstOrDefault();
                 // FirstOrDefault yields 0 when no parameter type matches the allowed objects;
                 // that 0 is still added, so the later emptiness check passes with a 0 entry.
-                fil.Add(tiposSelecionadosPossiveisParaParcela);
+                tiposDeDocumento.Add(tiposSelecionadosPossiveisParaParcela);
             }
         }
 
         // Reached only when nothing was selected and the parameters have no objects, so the
         // service is never queried without a type list.
-        if (!fil.Any()) throw new Exception("Nenhum tipo de documento foi selecionado!");
+        if (!tiposDeDocumento.Any()) throw new Exception("Nenhum tipo de documento foi selecionado!");
 
         var filtro = new FiltroDocumentoImpressao()
         {
             EmpresaLocal = _empresaLocalSelecionada,
-            Tipos = fil,
+            Tipos = tiposDeDocumento,
             ParceiroCodigo = txtCardCode.Text,
             ModeloEnum = (ParametroModeloEnum)(cboModel.Selected?.Value ?? decimal.Zero).To<int>(),
             FormaDePagamento = cboPayCode.Selected?.Value?.ToString() ?? "",

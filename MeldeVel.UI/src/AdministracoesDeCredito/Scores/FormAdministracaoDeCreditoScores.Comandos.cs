@@ -306,7 +306,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
             Cursor.Current = Cursors.WaitCursor;
 
             BackgroundWorker worker = new BackgroundWorker();
-            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
 
@@ -376,7 +376,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
             Cursor.Current = Cursors.WaitCursor;
 
             BackgroundWorker worker = new BackgroundWorker();
-            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
 
@@ -562,7 +562,7 @@ public partial class FormAdministracaoDeCreditoScores : Form
                 return;
 
             BackgroundWorker worker = new BackgroundWorker();
-            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+            FormBarraDeProgresso formBarraProgresso = new FormBarraDeProgresso(worker, 1);
             worker.WorkerReportsProgress = true;
             worker.WorkerSupportsCancellation = true;
 

@@ -62,7 +62,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
                     return;
 
                 var worker = new BackgroundWorker();
-                var formularioProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+                var formularioProgresso = new FormBarraDeProgresso(worker, 1);
 
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;
@@ -149,7 +149,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
                     return;
 
                 var worker = new BackgroundWorker();
-                var formularioProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+                var formularioProgresso = new FormBarraDeProgresso(worker, 1);
 
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;
@@ -288,7 +288,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
         private List<BoletoExcecao> ExecutarConsultaComRetornoSimulado(List<BoletoDeCobranca> boletoDeCobrancas, List<string> retornosSimulados)
         {
             var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            var formularioProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+            var formularioProgresso = new FormBarraDeProgresso(worker, 1);
             Exception excessao = null;
             var boletosComExcessao = new List<BoletoExcecao>();
 
@@ -337,7 +337,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
                 var dataFinal = formConsultaEmLote.dataFinal;
 
                 var worker = new BackgroundWorker();
-                var formularioProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+                var formularioProgresso = new FormBarraDeProgresso(worker, 1);
 
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;
@@ -398,7 +398,7 @@ namespace MeldeVel.UI.CobrancaEletronica.BoletosBancarios
                     return;
 
                 var worker = new BackgroundWorker();
-                var formularioProgresso = new FormBarraDeProgresso(worker, 1.To<int>());
+                var formularioProgresso = new FormBarraDeProgresso(worker, 1);
 
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;

@@ -373,7 +373,7 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
 
                 var whatsAppEmail = i == 1;
                 var worker = new BackgroundWorker();
-                var frm = new MeldeVel.UI.Comum.BarrasDeProgesso.FormBarraDeProgresso(worker, 1.To<int>());
+                var frm = new MeldeVel.UI.Comum.BarrasDeProgesso.FormBarraDeProgresso(worker, 1);
                 worker.WorkerReportsProgress = true;
                 worker.WorkerSupportsCancellation = true;
                 // The worker lambdas cannot throw back onto the UI thread, so any failure is

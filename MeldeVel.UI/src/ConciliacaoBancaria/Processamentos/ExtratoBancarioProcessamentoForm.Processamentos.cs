@@ -234,7 +234,7 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
 
             Cursor.Current = Cursors.WaitCursor;
             var processReturnBackGround = new BackgroundWorker();
-            var formPgr = new FormProgressoDoRetorno(processReturnBackGround, 0.To<int>());
+            var formPgr = new FormProgressoDoRetorno(processReturnBackGround, 0);
 
             processReturnBackGround.WorkerReportsProgress = true;
             processReturnBackGround.WorkerSupportsCancellation = true;

@@ -348,7 +348,7 @@ public partial class FormRetornoDeCobranca : Form
 
                 // The window opens with a total of zero because the number of files is not known
                 // up front; each progress report carries its own total.
-                using var formProgresso = new FormProgressoDoRetornoAsyncTask(0.To<int>())
+                using var formProgresso = new FormProgressoDoRetornoAsyncTask(0)
                 {
                     StartPosition = FormStartPosition.CenterScreen
                 };

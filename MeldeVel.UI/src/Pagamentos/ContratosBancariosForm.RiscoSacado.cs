@@ -281,12 +281,12 @@ namespace MeldeVel.UI.Pagamentos
         private void CriarListaDeSelecaoParaParceiroDeNegocio()
         {
             var parceiroRiscoSacadoEditColunaCodigoConfig = new ListaDeSelecaoParametroParceiro("Codigo");
-            var parceiroRiscoSacadoEdriColunaNomeConfig = new ListaDeSelecaoParametroParceiro("RazaoSocial");
+            var parceiroRiscoSacadoEditColunaNomeConfig = new ListaDeSelecaoParametroParceiro("RazaoSocial");
 
             // The code edit and the name edit share the same before and after handlers, so picking
             // from either fills both fields.
             parceiroDescricaoRiscoSacado.CriarListaDeSelecaoPara<Parceiro>(this, _todasListaDeSelecaoParceiro, parceiroRiscoSacadoEditColunaCodigoConfig, AntesDeSelecionarParceiro, AposSelecionarParceiro);
-            parceiroRiscoSacadoDescricaoEdit.CriarListaDeSelecaoPara<Parceiro>(this, _todasListaDeSelecaoParceiro, parceiroRiscoSacadoEdriColunaNomeConfig, AntesDeSelecionarParceiro, AposSelecionarParceiro);
+            parceiroRiscoSacadoDescricaoEdit.CriarListaDeSelecaoPara<Parceiro>(this, _todasListaDeSelecaoParceiro, parceiroRiscoSacadoEditColunaNomeConfig, AntesDeSelecionarParceiro, AposSelecionarParceiro);
 
         }
 

@@ -197,9 +197,9 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
         MostarEsconderAtualizar(tbcRetornoBancario.SelectedTabPageIndex);
     }
 
-    private void VisualizarEsconderBotaoDesbloquear(bool exbirDesconder)
+    private void VisualizarEsconderBotaoDesbloquear(bool exibir)
     {
-        cmdDesbloquear.Visible = exbirDesconder;
+        cmdDesbloquear.Visible = exibir;
     }
 
     private void AtualizaGridComExtratoProcessamentos(

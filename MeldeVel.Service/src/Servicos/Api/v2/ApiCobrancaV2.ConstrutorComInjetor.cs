@@ -25,10 +25,10 @@ public partial class ApiCobrancaV2 : NancyModule
     /// <summary>
     /// Every route below is served under the /CobrancaV2 prefix.
     /// </summary>
-    public ApiCobrancaV2(IInjetor norlenia)
+    public ApiCobrancaV2(IInjetor injetor)
         : base("/CobrancaV2")
     {
-        Injetor = norlenia;
+        Injetor = injetor;
 
         Get(
             "/GetEmpresas",
@@ -101,14 +101,14 @@ public partial class ApiCobrancaV2 : NancyModule
             "/GetBoletos",
             _ =>
             {
-                var norlenia = Injetor.Obtenha<IInjetor>();
+                var injetor = Injetor.Obtenha<IInjetor>();
                 var filtroUserInput = this.Bind<FiltroBoletos>();
 
                 // Keeps only the year and month and drops the day and time, so any day of a month
                 // becomes day 1 of that month at midnight.
                 var dataDeFaturamento = new DateTime(filtroUserInput.Data.Year, filtroUserInput.Data.Month, 1);
 
-                var servicoDeParametro = norlenia.Obtenha<IServicoDeParametro>();
+                var servicoDeParametro = injetor.Obtenha<IServicoDeParametro>();
                 // The billing month is stored on the parameter service resolved here, not returned
                 // to the caller.
                 servicoDeParametro.DataDeFaturamento = dataDeFaturamento;
@@ -164,9 +164,9 @@ public partial class ApiCobrancaV2 : NancyModule
     {
         var boletosRetorno = new List<Boleto>();
 
-        var norlenia = Injetor.Obtenha<IInjetor>();
+        var injetor = Injetor.Obtenha<IInjetor>();
 
-        var boletoDeCobranca = norlenia.Obtenha<IBoletoDeCobranca>();
+        var boletoDeCobranca = injetor.Obtenha<IBoletoDeCobranca>();
 
         var boletos = boletoDeCobranca.ObterPor(
             situacaoDoBoleto,

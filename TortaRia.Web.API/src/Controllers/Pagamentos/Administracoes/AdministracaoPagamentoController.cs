@@ -56,7 +56,7 @@ public partial class AdministracaoPagamentoController : AppController
                 TipoDePermissaoEnum.Completa);
 
             var servicoDeTransferencia = _service.GetRequiredService<IServicoDeTransferenciaParaCliente>();
-            var servicoDeParceDearCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
+            var servicoDeParcelasCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
             var todosAsFinalidadesTedDocs = _service.GetRequiredService<ITodasAsFinalidadesDeTedOuDoc>();
             var parametrosDaTrasnferencia = pagamentoTansferenciaParaClienteDto.ParametrosTransferenciaParaCliente;
             var servicoDeContrato = _service.GetService<IServicoDoContrato>();
@@ -65,7 +65,7 @@ public partial class AdministracaoPagamentoController : AppController
             parametrosDaTrasnferencia.Contrato =
                 servicoDeContrato.ObterPor(parametrosDaTrasnferencia.ContratoCodigo, true) ?? new ContratoBancarioDePagamento();
 
-            servicoDeParceDearCliente.PreencherCombos(pagamentoTansferenciaParaClienteDto.Parcelas, true);
+            servicoDeParcelasCliente.PreencherCombos(pagamentoTansferenciaParaClienteDto.Parcelas, true);
             // The purpose object is looked up again only when its code differs from the selected
             // code, including when the object is null. This keeps the two values consistent before
             // the transfer is built.
@@ -112,13 +112,13 @@ public partial class AdministracaoPagamentoController : AppController
             _permissao.TemPermisssao(Seguranca.PagamentoAdmPagamentoPrevisaoAddTransCliente,
                 TipoDePermissaoEnum.Completa);
             var servicoParametros = _service.GetRequiredService<ITodosOsParametros>();
-            var servicoDeParceDearCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
+            var servicoDeParcelasCliente = _service.GetRequiredService<IServicoDeParcelasCliente>();
             var parametro = servicoParametros.Obter();
             // The general parameters are passed in because the payment-block filter depends on
             // them.
             var filtros = ConstruaAListaDeFiltrosTransferenciaCliente(filtroParcelasTransferenciaParaClienteDto,parametro);
-            var parcelas = servicoDeParceDearCliente.ObterParcelasComSaldoPositivoParaCliente(filtros);
-            servicoDeParceDearCliente.PreencherCombos(parcelas, true);
+            var parcelas = servicoDeParcelasCliente.ObterParcelasComSaldoPositivoParaCliente(filtros);
+            servicoDeParcelasCliente.PreencherCombos(parcelas, true);
 
             return Ok(new
             {

@@ -37,7 +37,7 @@ public partial class AdministracaoPagamentoController : AppController
             case (int)TiposDeMeioPagamento.PixTransferencia:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoTransferencia>>();
-                var mioDoPg = new MeioDePagamentoTransferencia(validator)
+                return new MeioDePagamentoTransferencia(validator)
                 {
                     BeneficiarioDePagamento = boletoDto.BeneficiarioDePagamento,
                     ChavePix = boletoDto.ChavePix,
@@ -69,12 +69,11 @@ public partial class AdministracaoPagamentoController : AppController
                     NumeroDaAgencia = boletoDto.NumeroDaAgencia,
                     NumeroDaConta = boletoDto.NumeroDaConta,
                 };
-                return mioDoPg;
             }
             case (int)TiposDeMeioPagamento.OrdemDePagamentoADisposicao:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoOrdemDePagamentoADisposicao>>();
-                var mioDoPg = new MeioDePagamentoOrdemDePagamentoADisposicao(validator)
+                return new MeioDePagamentoOrdemDePagamentoADisposicao(validator)
                 {
                     BeneficiarioDePagamento = boletoDto.BeneficiarioDePagamento,
                     CodigoDoBanco = boletoDto.meioDePagamento.CodigoDoBanco,
@@ -101,14 +100,13 @@ public partial class AdministracaoPagamentoController : AppController
                     ValorPrincipal = boletoDto.ValorPrincipal,
                     Vencimento = boletoDto.DataVencimento
                 };
-                return mioDoPg;
             }
             case (int)TiposDeMeioPagamento.Boleto:
             case (int)TiposDeMeioPagamento.BoletoDeArrecadacao:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoBoleto>>();
 
-                var mioDoPg = new MeioDePagamentoBoleto(validator)
+                return new MeioDePagamentoBoleto(validator)
                 {
                     BeneficiarioDePagamento = boletoDto.BeneficiarioDePagamento,
                     CodigoDoBanco = boletoDto.meioDePagamento.CodigoDoBanco,
@@ -143,13 +141,12 @@ public partial class AdministracaoPagamentoController : AppController
                     ValorDescontoPorAntecipacao2 = boletoDto.VlDescAntecip2,
                     BoletoSemValor = boletoDto.meioDePagamento.BoletoSemValor
                 };
-                return mioDoPg;
             }
             case (int)TiposDeMeioPagamento.TributoSemCodigoDeBarras:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoTributoSemCodigoDeBarra>>();
 
-                var mioDoPg = new MeioDePagamentoTributoSemCodigoDeBarra(validator)
+                return new MeioDePagamentoTributoSemCodigoDeBarra(validator)
                 {
                     BeneficiarioDePagamento = boletoDto.BeneficiarioDePagamento,
                     CodigoDoBanco = boletoDto.meioDePagamento.CodigoDoBanco,
@@ -176,13 +173,12 @@ public partial class AdministracaoPagamentoController : AppController
                     ValorOutraEntidade = boletoDto.ValorOutraEntidade,
                     ValorPrincipal = boletoDto.ValorPrincipal,
                 };
-                return mioDoPg;
             }
             case (int)TiposDeMeioPagamento.PixQrCode:
             {
                 var validator = _service.GetService<IValidator<MeioDePagamentoPixQrCode>>();
 
-                var mioDoPg = new MeioDePagamentoPixQrCode(validator)
+                return new MeioDePagamentoPixQrCode(validator)
                 {
                     CodigoDoBanco = boletoDto.CodigoBanco,
                     CodigoDoContrato = boletoDto.CodigoDoContrato,
@@ -205,7 +201,6 @@ public partial class AdministracaoPagamentoController : AppController
                     DescontoPorInstrucao = boletoDto.DescontoPorInstrucao,
                     Observacao = boletoDto.Observacao,
                 };
-                return mioDoPg;
             }
         }
         throw new Exception("Meio Pagamento não implementado");

@@ -765,8 +765,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
             if (servicoDeFilial == null)
                 return new List<Filial>();
 
-            var piloto = servicoDeFilial.ObterPorUsuario(usuarioConectado?.UserName, bancoDeDados);
-            return piloto;
+            return servicoDeFilial.ObterPorUsuario(usuarioConectado?.UserName, bancoDeDados);
         }
 
         private static List<ObjetoDeDocumento> ObterTiposObjetos(ITodosOsEnumeradores todosOsEnumeradores)

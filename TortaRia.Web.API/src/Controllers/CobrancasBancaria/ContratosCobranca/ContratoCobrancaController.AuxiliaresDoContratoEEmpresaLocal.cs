@@ -134,16 +134,16 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
         {
             // Both services are required, so a missing registration throws here before any query
             // is made.
-            var empreLoalLogada = _service.GetRequiredService<IEmpresaLocalLogada>();
+            var empresaLocalLogada = _service.GetRequiredService<IEmpresaLocalLogada>();
             var servicoDeEmpresaLocal = _service.GetRequiredService<IServicoDeEmpresaLocal>();
 
-            var empresasLocal = servicoDeEmpresaLocal.ObterPor(empreLoalLogada.BancoDeDados);
+            var empresasLocal = servicoDeEmpresaLocal.ObterPor(empresaLocalLogada.BancoDeDados);
             // A filial of zero or below skips the branch filter and takes the first company of the
             // logged-in database. FirstOrDefault returns null when nothing matches, so callers
             // must handle a null company. The database comparison is repeated here, so only that
             // database's records are returned whatever ObterPor yields.
-            EmpresaLocal empresaSelecionada = filial > 0 ? empresasLocal.FirstOrDefault(e => e.BancoDeDados == empreLoalLogada.BancoDeDados && e.CodigoDaFilial == filial)
-                : empresasLocal.FirstOrDefault(e => e.BancoDeDados == empreLoalLogada.BancoDeDados);
+            EmpresaLocal empresaSelecionada = filial > 0 ? empresasLocal.FirstOrDefault(e => e.BancoDeDados == empresaLocalLogada.BancoDeDados && e.CodigoDaFilial == filial)
+                : empresasLocal.FirstOrDefault(e => e.BancoDeDados == empresaLocalLogada.BancoDeDados);
             return empresaSelecionada;
         }
     }

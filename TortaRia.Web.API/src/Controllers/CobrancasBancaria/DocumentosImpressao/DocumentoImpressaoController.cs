@@ -167,9 +167,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.DocumentosImpressao
         {
             var servicoDeEmpresaLocalLogada = _service.GetRequiredService<IEmpresaLocalLogada>();
             
-            var empreContaServico = _service.GetRequiredService<IServicoDeEmpresaLocal>();
+            var servicoDeEmpresaLocal = _service.GetRequiredService<IServicoDeEmpresaLocal>();
 
-            var empresas = empreContaServico.ObterPor(servicoDeEmpresaLocalLogada.BancoDeDados);
+            var empresas = servicoDeEmpresaLocal.ObterPor(servicoDeEmpresaLocalLogada.BancoDeDados);
 
             var empresaLocalSelecionada = filial > decimal.Zero
                 ? empresas.FirstOrDefault(e => e.BancoDeDados == servicoDeEmpresaLocalLogada.BancoDeDados &&

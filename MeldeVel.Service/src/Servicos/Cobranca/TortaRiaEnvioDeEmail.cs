@@ -177,12 +177,12 @@ namespace MeldeVel.Service.Servicos.Cobranca
         {
             // If MainModule is unavailable the file name falls back to an empty string and
             // Process.Start fails; the exception reaches the catch in ExecutarEnvioDeEmail.
-            var passagemPagamentoExe = Process.GetCurrentProcess().MainModule?.FileName ?? "";
+            var executavel = Process.GetCurrentProcess().MainModule?.FileName ?? "";
             // The child is started from this same executable with ProcessoEnvioDeEmailCobranca and
             // the connection id, so the actual sending runs in a separate process that gets this
             // service's connection.
             var command = $"{ProcessoEnvioDeEmailCobranca} {Program.ServiceIdExeArgumentName}={_servicoDeConexao.Id}";
-            var startInfo = new ProcessStartInfo(passagemPagamentoExe, command)
+            var startInfo = new ProcessStartInfo(executavel, command)
             {
                 WindowStyle = ProcessWindowStyle.Maximized,
                 UseShellExecute = true,

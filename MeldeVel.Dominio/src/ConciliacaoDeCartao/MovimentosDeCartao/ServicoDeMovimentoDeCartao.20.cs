@@ -1,6 +1,0 @@
-namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
-{
-    public partial class ServicoDeMovimentoDeCartao : IServicoDeMovimentoDeCartao
-    {
-    }
-}

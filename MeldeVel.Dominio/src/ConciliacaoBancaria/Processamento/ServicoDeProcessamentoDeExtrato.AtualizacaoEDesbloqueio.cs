@@ -12,7 +12,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
 {
     public partial class ServicoDeProcessamentoDeExtrato : IServicoDeProcessamentoDeExtrato
     {
-        #region TORTARIAUPDT-712
+        #region Atualização das reconciliações
 
         /// <summary>
         /// Marks lines as reconciled when the accounting side already reports a reconciliation code
@@ -106,7 +106,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         }
         #endregion
 
-        #region TORTARIAUPDT-763
+        #region Desbloqueio do processamento
 
         /// <summary>
         /// Returns batches stuck in EmProcessamento to Aberto and records an unlock log for each

@@ -41,26 +41,22 @@ namespace MeldeVel.Dominio.Filiais
 
         public List<Filial> ObterPor(List<int> codigos)
         {
-            var retorno = _todasAsFiliais.ObterPor(codigos);
-            return retorno;
+            return _todasAsFiliais.ObterPor(codigos);
         }
 
         public List<Filial> ObterTodas(string bancoDeDados = null)
         {
-            var retorno = _todasAsFiliais.ObterTodas(bancoDeDados);
-            return retorno;
+            return _todasAsFiliais.ObterTodas(bancoDeDados);
         }
 
         public Filial ObterPor(int codigo)
         {
-            var retorno = _todasAsFiliais.ObterPor(codigo);
-            return retorno;
+            return _todasAsFiliais.ObterPor(codigo);
         }
 
         public Filial ObterPor(int codigo, string bancoDeDados)
         {
-            var retorno = _todasAsFiliais.ObterPor(codigo, bancoDeDados);
-            return retorno;
+            return _todasAsFiliais.ObterPor(codigo, bancoDeDados);
         }
 
         public List<Filial> ObterSomenteComCnpjECpf()

@@ -670,7 +670,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.ImportacaoMovimentoCartao
             var contratosDeCartao = _servicoDeContratoDeCartaoDeCredito.ObterTodos();
             // Each operator in the data must exist for the consolidator, or the whole fill throws.
             // That exception is not caught per branch.
-            foreach (var operadora in tipsDeVenda.GroupBy(x => new { Operadora = (string)x.Operadora }))
+            foreach (var operadora in tipsDeVenda.GroupBy(x => new { Operadora = x.Operadora }))
             {
                 var operadoraAtual = _todasAsOperadoras.ObterPor(
                     consolidadorDeCartao.Codigo, operadora.Key.Operadora);

@@ -6,6 +6,7 @@ using MeldeVel.Dominio.Comum;
 using MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes;
 using MeldeVel.Dominio.ParametroGerais.Certificados;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria.OnlinePorApis;
+using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Infra.Arquivos.ConciliacaoBancaria;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using MeldeVel.Infra.Tipos.Extensoes;
@@ -45,7 +46,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
         public Dictionary<string, string> ObterLayouties()
         {
             var layouties = new LayoutDeExtrato().ObterTodosOsLayouts()
-                .Where(x => x.TipoLayout == 5).ToList();
+                .Where(x => x.TipoLayout == (int)EnumTipoLayoutGenerico.LayoutExtrato).ToList();
 
             // ToDictionary throws if two layouts of type 5 share the same CodigoDoLayout.
             return layouties.ToDictionary(
@@ -56,7 +57,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
         public Dictionary<string, string> ObterLayouties(string banco)
         {
             var layouties = new LayoutDeExtrato().ObterTodosOsLayouts()
-                .Where(x => x.TipoLayout == 5 && x.CodigosDeBanco.Contains(banco)).ToList();
+                .Where(x => x.TipoLayout == (int)EnumTipoLayoutGenerico.LayoutExtrato && x.CodigosDeBanco.Contains(banco)).ToList();
 
             // Only layouts of type 5 that list the given bank code are kept. An unknown bank
             // yields an empty dictionary.
@@ -68,7 +69,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
         public List<ILayoutDeExtrato> ObterLayoutsDoBanco(string banco)
         {
             var layouties = new LayoutDeExtrato().ObterTodosOsLayouts()
-                .Where(x => x.TipoLayout == 5 && x.CodigosDeBanco.Contains(banco)).ToList();
+                .Where(x => x.TipoLayout == (int)EnumTipoLayoutGenerico.LayoutExtrato && x.CodigosDeBanco.Contains(banco)).ToList();
 
             return layouties.ToList();
         }
@@ -77,7 +78,7 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria
         {
             // Returns null when no type-5 layout matches both the bank and the layout code.
             return new LayoutDeExtrato().ObterTodosOsLayouts()
-                .FirstOrDefault(x => x.TipoLayout == 5 && x.CodigosDeBanco.Contains(banco) &&x.CodigoDoLayout == codigoDoLayout);
+                .FirstOrDefault(x => x.TipoLayout == (int)EnumTipoLayoutGenerico.LayoutExtrato && x.CodigosDeBanco.Contains(banco) &&x.CodigoDoLayout == codigoDoLayout);
         }
 
         public List<ExtratoConfiguracaoCategoria> ObterCategoriasDoLayout(string banco, string layout)

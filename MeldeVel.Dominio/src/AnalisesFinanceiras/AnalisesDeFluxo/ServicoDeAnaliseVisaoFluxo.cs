@@ -788,9 +788,9 @@ namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo
                 // value is the net of inflows (type 1) minus outflows (type 2). Example: a type 1
                 // row with credit 100 and a type 2 row with debit 40 give 60.
                 var valorDoAgrupadorAgrupado = _agrupadorOperacional && analiseVisaoFluxoComparacao.TipoAgrupamento != TipoAgrupamentoFluxoFinanceiroEnum.SaldoOperacional
-                                                ? decimal.Round(analisesAgrupadas.Sum(x => x.TipoMovimento == 1 ? x.Credito - x.Debito : x.Debito - x.Credito), 2)
-                                                : analisesAgrupadas.Where(x => x.TipoMovimento == 1).Sum(x => x.Credito - x.Debito)
-                                                - analisesAgrupadas.Where(x => x.TipoMovimento == 2).Sum(x => x.Debito - x.Credito);
+                                                ? decimal.Round(analisesAgrupadas.Sum(x => x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada ? x.Credito - x.Debito : x.Debito - x.Credito), 2)
+                                                : analisesAgrupadas.Where(x => x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada).Sum(x => x.Credito - x.Debito)
+                                                - analisesAgrupadas.Where(x => x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Saida).Sum(x => x.Debito - x.Credito);
 
                 // Acumulado is the row total over the periods actually written. Periods skipped by
                 // the cap are not included.
@@ -859,27 +859,27 @@ namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo
                 if (_agrupadorOperacional && analiseVisaoFluxoComparacao.TipoAgrupamento != TipoAgrupamentoFluxoFinanceiroEnum.SaldoOperacional)
                 {
                     valorDoAgrupadorAgrupadoPrevisto = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Previsto.To<int>())
-                                                    .Sum(x => x.TipoMovimento == 1 ? x.Credito - x.Debito : x.Debito - x.Credito);
+                                                    .Sum(x => x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada ? x.Credito - x.Debito : x.Debito - x.Credito);
 
                     valorDoAgrupadorAgrupadoRealizado = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Realizado.To<int>())
-                                                    .Sum(x => x.TipoMovimento == 1 ? x.Credito - x.Debito : x.Debito - x.Credito);
+                                                    .Sum(x => x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada ? x.Credito - x.Debito : x.Debito - x.Credito);
 
                 }
                 else
                 {
-                    var valorDoAgrupadorAgrupadoPrevistoEntrada = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Previsto.To<int>() && x.TipoMovimento == 1)
+                    var valorDoAgrupadorAgrupadoPrevistoEntrada = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Previsto.To<int>() && x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada)
                                                     .Sum(x => x.Credito - x.Debito);
 
-                    var valorDoAgrupadorAgrupadoPrevistoSaida = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Previsto.To<int>() && x.TipoMovimento == 2)
+                    var valorDoAgrupadorAgrupadoPrevistoSaida = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Previsto.To<int>() && x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Saida)
                                                     .Sum(x => x.Debito - x.Credito);
 
                     valorDoAgrupadorAgrupadoPrevisto = valorDoAgrupadorAgrupadoPrevistoEntrada - valorDoAgrupadorAgrupadoPrevistoSaida;
 
 
-                    var valorDoAgrupadorAgrupadoRealizadoEntrada = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Realizado.To<int>() && x.TipoMovimento == 1)
+                    var valorDoAgrupadorAgrupadoRealizadoEntrada = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Realizado.To<int>() && x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Entrada)
                                                     .Sum(x => x.Credito - x.Debito);
 
-                    var valorDoAgrupadorAgrupadoRealizadoSaida = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Realizado.To<int>() && x.TipoMovimento == 2)
+                    var valorDoAgrupadorAgrupadoRealizadoSaida = analisesAgrupadas.Where(x => x.TipoFluxo == TipoFluxoFinanceiroEnum.Realizado.To<int>() && x.TipoMovimento == (int)TipoMovimentoFluxoFinanceiroEnum.Saida)
                                                     .Sum(x => x.Debito - x.Credito);
 
                     valorDoAgrupadorAgrupadoRealizado = valorDoAgrupadorAgrupadoRealizadoEntrada - valorDoAgrupadorAgrupadoRealizadoSaida;
@@ -1242,7 +1242,7 @@ namespace MeldeVel.Dominio.AnalisesFinanceiras.AnalisesDeFluxo
             var filtros = new List<IFiltroAnaliseVisaoFluxo>();
 
             // TipoFluxo 2 adds no flow-type filter.
-            if (filtro.TipoFluxo != 2)
+            if (filtro.TipoFluxo != (int)TipoFluxoFinanceiroEnum.Ambos)
             {
                 _filtroAnaliseVisaoFluxoPorTipoFluxo.TipoFluxo = filtro.TipoFluxo;
                 filtros.Add(_filtroAnaliseVisaoFluxoPorTipoFluxo);

@@ -20,6 +20,7 @@ using MeldeVel.Dominio.Sbo;
 using MeldeVel.Dominio.Sbo.ContasRecebers;
 using MeldeVel.Dominio.Sbo.Depositos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 
 namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
 {
@@ -244,7 +245,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
         /// </summary>
         private void ValidaDataFiltroProcesso(FiltroMovimentoDeCartao filtro)
         {
-            if (filtro.Origem == 1)
+            if (filtro.Origem == (int)TipoDeConciliacao.Venda)
             {
                 // Both ends of the range must be set. A range with only a start or only an end is
                 // rejected rather than treated as open-ended.
@@ -260,7 +261,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
             // The two checks are separate ifs, but Origem holds one value, so at most one rule
             // applies to a given filter. A new origin with its own date rule needs its own block
             // here.
-            if (filtro.Origem == 2)
+            if (filtro.Origem == (int)TipoDeConciliacao.Pagamento)
             {
                 // Same rule as above, applied to the debit/credit dates instead of the transaction
                 // dates. Transaction dates are not checked for this origin.

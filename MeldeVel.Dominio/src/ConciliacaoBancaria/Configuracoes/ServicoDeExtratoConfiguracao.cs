@@ -664,14 +664,14 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Configuracoes
                                                  !possiveisHistoricoDasCategoriasDiferentes.Any() &&
                                                  catb.HistoricoContaContabil.Count == x.HistoricoContaContabil.Count;
 
-                var semDifecarasNasContas = possiveisHistoricoContasDiferentes.Any() ||
+                var comDiferencasNasContas = possiveisHistoricoContasDiferentes.Any() ||
                                             historicoDasContas.Count != historicoContasParaAtualizar.Count;
 
                 // A category is kept when its own fields, accounts or category histories differ
                 // from the stored ones, or when its account histories differ by content or by
                 // count. Example: 2 stored account histories against 3 incoming keeps the
                 // category.
-                return !semDiferencasNasCategorias || semDifecarasNasContas;
+                return !semDiferencasNasCategorias || comDiferencasNasContas;
             }).ToList();
             return categoriasParaAtualizar;
         }

@@ -17,9 +17,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         {
             // The partner lookup only runs when at least one line reconciles by date, value and
             // identifier; otherwise the list is left untouched.
-            var existeOuvinteComIdentificador = 
+            var existeLinhaComIdentificador = 
                 linhasParaReconciliar.Exists(x => x.CriterioDaConciliacaoEnum == ExtratoCriterioConciliacaoEnum.DataValorEIdentificador);
-            if (!existeOuvinteComIdentificador)
+            if (!existeLinhaComIdentificador)
                 return;
 
             // Identifiers are deduplicated so the partner query gets each value once, even when
@@ -41,9 +41,9 @@ namespace MeldeVel.Dominio.ConciliacaoBancaria.Processamento
         {
             // As with the identifier lookup, nothing is queried unless some line reconciles by
             // date, value and tax data.
-            var existeOuvinteComDadosFiscais = 
+            var existeLinhaComDadosFiscais = 
                 linhasParaReconciliar.Exists(x => x.CriterioDaConciliacaoEnum == ExtratoCriterioConciliacaoEnum.DataValorEDadosFiscais);
-            if (!existeOuvinteComDadosFiscais)
+            if (!existeLinhaComDadosFiscais)
                 return;
             
             // Tax numbers are left-padded with zeros to the usual digit counts: more than 11

@@ -240,7 +240,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                         TipoDeContaContabilEnum.ContaContabilProvisao, movimentoDeCartao.Produto?.Trim());
 
                                 var conta = movimentoDeCartao.ContaContabilAjuste?.Trim() ?? contratoCartao.ContaContabilAjusteCredito;
-                                string? contracomputada = movimentoDeCartao.ContaContabilAjusteContraPartida?.Trim() ?? correspondenteEncontrado;
+                                string? contaContraPartida = movimentoDeCartao.ContaContabilAjusteContraPartida?.Trim() ?? correspondenteEncontrado;
                                 var valor = movimentoDeCartao.ValorDoAjuste;
                                 var dtLancamento = movimentoDeCartao.DataDebitoCredito == DateTime.MinValue ? movimentoDeCartao.DataDoProcessamento : movimentoDeCartao.DataDebitoCredito;
                                 
@@ -254,7 +254,7 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                                 var mensagem = $"Ajustes a Crédito de Cartão - Motivo [{movimentoDeCartao.MotivoAjuste?.Trim()}] ".MaxLength(maxLength);
 
 
-                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contracomputada, valor, mensagem, ehCancelaParcial: false, dtLancamento);
+                                var numberLcmGerado = this.PrepararEGravarLcmAjustePagamento(contratoCartao, movimentoDeCartao, conta, contaContraPartida, valor, mensagem, ehCancelaParcial: false, dtLancamento);
                                 if (numberLcmGerado > 0)
                                 {
                                     progresso?.Invoke($"Processando Ajustes de Crédito do [{contratoCartao.NumeroDoContrato}], LCM gerado [{numberLcmGerado}]");

@@ -396,7 +396,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
             // The partner group comes from the first installment only; with no installments, or a
             // null group, it becomes 0.
-            previsaoPagamento.GrupoParceiro = (int)(previsaoPagamento.Parcelas?.FirstOrDefault()?.GrupoParceiro ?? 0);
+            previsaoPagamento.GrupoParceiro = previsaoPagamento.Parcelas?.FirstOrDefault()?.GrupoParceiro ?? 0;
             previsaoPagamento.BoeStatusEnum = BoletoStatus.Gerado;
             previsaoPagamento.ListaDeOcorrenciasDoPagamento = previsaoPagamento.ListaDeOcorrenciasDoPagamento;
             // Notes are cut to 500 characters; for example, a 620-character note keeps its first

@@ -289,7 +289,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 case TiposDeMeioPagamento.BoletoDeArrecadacao:
                     // For tax boletos, the TipoImposto number is used directly as the bank payment
                     // method. The two enums must therefore keep matching values.
-                    return (TiposDeFormaDePagamentoBancoEnum)(int)previsao.TipoImposto;
+                    return (TiposDeFormaDePagamentoBancoEnum)previsao.TipoImposto;
                 default:
                     return TiposDeFormaDePagamentoBancoEnum.NaoConfigurada;
             }

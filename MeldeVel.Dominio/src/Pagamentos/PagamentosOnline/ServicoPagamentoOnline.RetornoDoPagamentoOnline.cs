@@ -59,8 +59,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         var pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
                         pagamentoSelecao.JsonRetornoApi = documentoPagamento.JsonRetornoApi;
-                        var listaExcessoesA = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
-                        return listaExcessoesA;
+                        return GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
                     }
 
                 case B.SituacaoDaOcorrenciaEnum.Liquidado:
@@ -95,8 +94,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
                         pagamentoSelecao.JsonRetornoApi = documentoPagamento.JsonRetornoApi;
 
-                        var listaExcessoesB = BaixarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento);
-                        return listaExcessoesB;
+                        return BaixarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento);
                     }
 
                 case B.SituacaoDaOcorrenciaEnum.Cancelado:
@@ -128,8 +126,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
 
                         // Passes true, so only the cancel path runs and the reversal path returns
                         // early.
-                        var listaExcessoesC = CancelarOuEstornarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento, true);
-                        return listaExcessoesC;
+                        return CancelarOuEstornarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento, true);
                     }
 
                 case B.SituacaoDaOcorrenciaEnum.Estorno:
@@ -163,8 +160,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         // gives ehCancelamento = true. Liquidado gives false, which posts Pago to
                         // Gerado and then Gerado to Cancelado.
                         var ehCancelamento = documentoPagamento.Situacao == BoletoSituacao.Agendado.To<int>();
-                        var listaExcessoesD = CancelarOuEstornarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento, ehCancelamento);
-                        return listaExcessoesD;
+                        return CancelarOuEstornarEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, stsPagamentoOnlinePorApis, contrato, restricaoDeLancamento, ehCancelamento);
                     }
 
                 case B.SituacaoDaOcorrenciaEnum.Rejeitado:
@@ -195,8 +191,7 @@ namespace MeldeVel.Dominio.Pagamentos.PagamentosOnline
                         pagamentoSelecao = (PagamentoSelecao)documentoPagamento.DocumentoOrigem;
                         pagamentoSelecao.JsonEnviadoNaApi = documentoPagamento.JsonEnviadoNaApi;
                         pagamentoSelecao.JsonRetornoApi = documentoPagamento.JsonRetornoApi;
-                        var listaExcessoesE = GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
-                        return listaExcessoesE;
+                        return GerarOcorrenciaEAtualizarSeNecessario(documentoPagamento, pagamentoSelecao, (BoletoSituacao)documentoPagamento.SituacaoPagamento, stsPagamentoOnlinePorApis, true);
                     }
 
                 // Any other answer, including the guarded cases that did not match, is an error.

@@ -300,7 +300,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 // Only a Gerado transfer in situation 2 or 3 accepts the occurrence. Situation 5
                 // marks it paid.
                 if (transferencia.StatusEnum == BoletoStatus.Gerado && (
-                    transferencia.Situacao == 3 || transferencia.Situacao == 2))
+                    transferencia.Situacao == (int)BoletoSituacao.Agendado || transferencia.Situacao == (int)BoletoSituacao.Remessa))
                 {
                     occ.Status = transferencia.Situacao;
                     occ.Situacao = Convert.ToInt32(configuracaoDaOcorrencia.Situacao);

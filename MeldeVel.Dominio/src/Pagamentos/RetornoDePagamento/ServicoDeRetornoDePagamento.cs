@@ -363,7 +363,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                 // Situacao 2 or 3. Otherwise Status and Situacao are still copied, but an
                 // observation records that the change is not allowed and Pago is left untouched.
                 if (transferenciaParaCliente.StatusEnum == BoletoStatus.Gerado &&
-                    (transferenciaParaCliente.Situacao == 3 || transferenciaParaCliente.Situacao == 2))
+                    (transferenciaParaCliente.Situacao == (int)BoletoSituacao.Agendado || transferenciaParaCliente.Situacao == (int)BoletoSituacao.Remessa))
                 {
                     ocorrenciaDoRetorno.Status =
                         transferenciaParaCliente.Situacao;

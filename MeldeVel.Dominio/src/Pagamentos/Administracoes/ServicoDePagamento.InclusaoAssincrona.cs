@@ -258,7 +258,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             // Duplicate installments are paid once.
             pagamento.Parcelas.Distinct().ToList().ForEach(parcela =>
             {
-                var elas = _todosOsPagamentoParcela.ObterTodosPorParcela(parcela.NumeroInterno);
+                var pagamentosDaParcela = _todosOsPagamentoParcela.ObterTodosPorParcela(parcela.NumeroInterno);
 
                 parcela.AlterarFluxoParaPago(pagamento.CodigoDaFilial);
                 parcela.ContratoId = pagamento.CodigoDoContrato;
@@ -271,7 +271,7 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
                 // An installment already linked under this log's operation number gets no new link
                 // and is left out of the payable.
-                if (!(elas.IsValuable() && elas.Any(x => x.OperationNumber == _log.OperationNumber)))
+                if (!(pagamentosDaParcela.IsValuable() && pagamentosDaParcela.Any(x => x.OperationNumber == _log.OperationNumber)))
                 {
                     var pagamentoParcela = new PagamentoParcela(_log)
                     {

@@ -196,13 +196,13 @@ namespace MeldeVel.Dominio.Pagamentos.AprovacoesPagamento
 					var agora = DateTime.Now;
 					// The hash input includes the time to the second. The same user signing the
 					// same order in a different second gives a different Assinatura.
-					var codigoA = $"{"OP"}{ordemDePagamento.Codigo}{admAprovacaoLinha.Usuario}{agora:ddMMyyyyHHmmss}".ObterCodigoHashMd5();
+					var assinatura = $"{"OP"}{ordemDePagamento.Codigo}{admAprovacaoLinha.Usuario}{agora:ddMMyyyyHHmmss}".ObterCodigoHashMd5();
 					listaDeAssinaturas.Add(new AssinaturasAprovacao
 					{
 						CodigoDocumento = "OP" + ordemDePagamento.Codigo,
 						DataAssinatura = agora,
 						NomeUsuario = admAprovacaoLinha.Usuario,
-						Assinatura = codigoA
+						Assinatura = assinatura
 					});
 				}
 

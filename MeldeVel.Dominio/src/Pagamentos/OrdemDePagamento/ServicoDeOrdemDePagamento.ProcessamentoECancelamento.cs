@@ -464,10 +464,10 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
             };
             var listaDeTransferenciaEntreContas = _servicoDeTransferenciaEntreConta.ObterPor(filtroTec);
 
-            var returno = listaDeTransferenciaEntreContas.Count(b => b.SituacaoEnum == BoletoSituacao.Agendado);
+            var quantidadeAgendadas = listaDeTransferenciaEntreContas.Count(b => b.SituacaoEnum == BoletoSituacao.Agendado);
             var strRetorno = "\nCancelamento não permitido para transferências com situação " + BoletoSituacao.Agendado.GetDescription() + "!";
 
-            if (returno > 0)
+            if (quantidadeAgendadas > 0)
                 throw new Exception(strRetorno);
         }
 

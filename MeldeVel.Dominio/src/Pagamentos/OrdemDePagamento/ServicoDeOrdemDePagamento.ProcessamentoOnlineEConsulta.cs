@@ -135,10 +135,10 @@ namespace MeldeVel.Dominio.Pagamentos.OrdemDePagamento
 
         public void AtualizarValorDasOrdens(List<OrdemDePagamento> ordensDePagamento)
         {
-            var ordensDePagamentoA = ordensDePagamento.Select(c => c.Codigo).ToList();
+            var codigosDasOrdens = ordensDePagamento.Select(c => c.Codigo).ToList();
             // Payments for all orders are read in one query. An order with no payments gets a
             // total and a count of 0.
-            var previsoesDaOrdem = _todasOsPagamentosDaOrdemDePagamento.ObterPor(ordensDePagamentoA);
+            var previsoesDaOrdem = _todasOsPagamentosDaOrdemDePagamento.ObterPor(codigosDasOrdens);
 
             foreach (var ordemDePagamento in ordensDePagamento)
             {

@@ -92,21 +92,21 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
             // whole batch.
             var ocorrenciasProcessamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)BoletoSituacao.Estorno).ToList();
             var boletoIds = ocorrenciasProcessamento.Select(r => (long)r.CodigoContasAPagar).ToList();
-            var boletos2 = _servicoDePagamento.ObterPor(boletoIds, false);
+            var boletosDosEstornos = _servicoDePagamento.ObterPor(boletoIds, false);
             foreach (var ocorrencia in ocorrenciasProcessamento)
             {
                 // A null error list is passed here, so this path keeps no per-occurrence error
                 // list.
-                EstornoDaPrevisao(contrato, ocorrencia, boletos2, restricaoDeLancamento, null);
+                EstornoDaPrevisao(contrato, ocorrencia, boletosDosEstornos, restricaoDeLancamento, null);
             }
 
             // Cancellations run last, against their own freshly loaded slips.
             var ocorrenciasCancelamento = ocorrenciasDoRetorno.Where(r => r.Situacao == (int)BoletoSituacao.Cancelado).ToList();
             boletoIds = ocorrenciasCancelamento.Select(r => (long)r.CodigoContasAPagar).ToList();
-            var boletos3 = _servicoDePagamento.ObterPor(boletoIds, false);
+            var boletosDosCancelamentos = _servicoDePagamento.ObterPor(boletoIds, false);
             foreach (var ocorrencia in ocorrenciasCancelamento)
             {
-                CancelamentoDaPrevisao(contrato, ocorrencia, boletos3, restricaoDeLancamento, null);
+                CancelamentoDaPrevisao(contrato, ocorrencia, boletosDosCancelamentos, restricaoDeLancamento, null);
             }
         }
 

@@ -156,7 +156,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                     // another branch of the same company still matches. This throws if the
                     // issuer's registration has fewer than eight characters after symbols are
                     // removed.
-                    if (string.IsNullOrEmpty(cnpjCpfFornecedor) || !cnpjCpfFornecedor.Contains(ddaSelecionado.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, 8))) continue;
+                    if (string.IsNullOrEmpty(cnpjCpfFornecedor) || !cnpjCpfFornecedor.Contains(ddaSelecionado.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, TamnhoRaizCnpj))) continue;
                 }
                 // The value before any discount is kept here because it feeds the note value and
                 // the payment value set on the slip below.

@@ -124,7 +124,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                             : (dadosDoFornecedor.DadosFiscais?.Cnpj?.RemovaSimbolos()?.Trim()));
                 
                 // Fazemos uma limpeza dos caracteres especiais no cnpj para fazer a busca
-                if (string.IsNullOrEmpty(cnpj) || !cnpj.Contains(ddaSelecionado.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, 8))) { continue; }
+                if (string.IsNullOrEmpty(cnpj) || !cnpj.Contains(ddaSelecionado.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, TamnhoRaizCnpj))) { continue; }
 
                 // The original total is kept before the discount changes it, because the note
                 // value has to report the amount before the discount.
@@ -198,7 +198,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                     // company's CNPJ is cut to its 8-digit root, so for example 12.345.678/0001-90
                     // becomes "12345678".
                     var cnpjParceiro = (contratoDoDda.IdentificarParceiroPorCnpjRaizVinculoAutomaticoDda)
-                        ? (dadosDoFornecedor.PessoaFisica ? dadosDoFornecedor.CpfCnpj.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : dadosDoFornecedor.CpfCnpj.RemovaSimbolos().PadLeft(8, '0').Substring(0, 8))
+                        ? (dadosDoFornecedor.PessoaFisica ? dadosDoFornecedor.CpfCnpj.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : dadosDoFornecedor.CpfCnpj.RemovaSimbolos().PadLeft(TamnhoRaizCnpj, '0').Substring(0, TamnhoRaizCnpj))
                         : dadosDoFornecedor.CpfCnpj.RemovaSimbolos();
 
                     // Root matching is a substring test on the issuer's registration, while full

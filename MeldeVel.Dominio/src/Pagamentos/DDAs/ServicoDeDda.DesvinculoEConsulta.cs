@@ -30,7 +30,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             // "12.345.678/0001-90" becomes "12345678". Without root matching, the whole document
             // is used with its symbols removed.
             var parceirosAProcurarPor = contrato.IdentificarParceiroPorCnpjRaizVinculoAutomaticoDda
-                ? grupoDdaContrato.ToList().GroupBy(d => d.CedenteNumeroInscricao).Select(d => d.Key.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? d.Key.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : d.Key.RemovaSimbolos().PadLeft(8, '0').Substring(0, 8)).ToList()
+                ? grupoDdaContrato.ToList().GroupBy(d => d.CedenteNumeroInscricao).Select(d => d.Key.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? d.Key.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : d.Key.RemovaSimbolos().PadLeft(TamnhoRaizCnpj, '0').Substring(0, TamnhoRaizCnpj)).ToList()
                 : grupoDdaContrato.ToList().GroupBy(d => d.CedenteNumeroInscricao).Select(d => d.Key.RemovaSimbolos()).ToList();
 
             // When the contract links to third parties, the guarantor/drawer documents are
@@ -40,7 +40,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             if (contrato.VinculoAutomaticoParaTerceiro)
             {
                 var cpsCnpjsTerceiros = contrato.IdentificarParceiroPorCnpjRaizVinculoAutomaticoDda
-                    ? grupoDdaContrato.ToList().GroupBy(d => d.SacadorAvalistaNumeroInscricao).Select(d => d.Key.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? d.Key.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : d.Key.RemovaSimbolos().PadLeft(8, '0').Substring(0, 8)).ToList()
+                    ? grupoDdaContrato.ToList().GroupBy(d => d.SacadorAvalistaNumeroInscricao).Select(d => d.Key.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? d.Key.RemovaSimbolos().PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : d.Key.RemovaSimbolos().PadLeft(TamnhoRaizCnpj, '0').Substring(0, TamnhoRaizCnpj)).ToList()
                     : grupoDdaContrato.ToList().GroupBy(d => d.SacadorAvalistaNumeroInscricao).Select(d => d.Key.RemovaSimbolos()).ToList();
 
                 parceirosAProcurarPor.AddRange(cpsCnpjsTerceiros);
@@ -71,7 +71,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             {
                 var inscricaoSemSimbolos = inscricao.RemovaSimbolos();
                 var tamanho = inscricaoSemSimbolos.Length;
-                return tamanho < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : inscricaoSemSimbolos.PadLeft(8, '0').Substring(0, 8);
+                return tamanho < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : inscricaoSemSimbolos.PadLeft(TamnhoRaizCnpj, '0').Substring(0, TamnhoRaizCnpj);
             };
 
             List<string> listaInscricaoParceirosContratos = ddasSelecionadas
@@ -359,7 +359,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             // characters; longer ones keep only the first 8 digits, the CNPJ root. As in the other
             // root builders in this class, CPF inputs are first left-padded with zeros to
             // TamanhoCpf.
-            return inscricaoSemSimbolos.Length < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : inscricaoSemSimbolos.Substring(0, 8);
+            return inscricaoSemSimbolos.Length < TamanhoDoCnpjSemMascara ? inscricaoSemSimbolos.PadLeft(TamanhoCpf, '0').Substring(0, TamanhoCpf) : inscricaoSemSimbolos.Substring(0, TamnhoRaizCnpj);
         }
 
         private void ValidaFiltrosDda(FiltroDeDda filtroDeDda)

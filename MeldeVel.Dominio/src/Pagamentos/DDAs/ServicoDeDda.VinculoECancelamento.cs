@@ -313,7 +313,7 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 			{
 				// Root matching uses the first 8 digits of a CNPJ; shorter inscriptions are
 				// treated as CPF and cut to TamanhoCpf digits.
-				cpfCnpj = ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, TamanhoCpf) : ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, 8);
+				cpfCnpj = ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Length < TamanhoDoCnpjSemMascara ? ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, TamanhoCpf) : ddaParam.CedenteNumeroInscricao.RemovaSimbolos().Substring(0, TamnhoRaizCnpj);
 				parceirosDoSapComRaizCnpj = _todosOsParceiros.ObterSimplesPorCnpj(new List<string> { cpfCnpj }, null, contratoBancarioDePagamento.UsarCnpjRaizNoDda, TipoDeParceiro.Fornecedor);
 				parceirosDoSapComRaizCnpj.ForEach(x => codigosDosParceirosDoDda.Add(x.Codigo));
 			}

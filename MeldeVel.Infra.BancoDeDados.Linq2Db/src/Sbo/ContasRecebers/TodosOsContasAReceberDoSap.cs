@@ -140,7 +140,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Sbo.ContasRecebers
                 // -2038.
                 for (var tentativa = 0; tentativa < 3; tentativa++)
                 {
-                    // Aplicada a lógica de aguardar para evitar de ocorrer esses erros, conforme descrito na tarefa 15319 do redmine
+                    // Aplicada a lógica de aguardar para evitar de ocorrer esses erros
                     //-2035: tentar após 500 milisegundos"
                     if (tentativa > 0)
                         System.Threading.Thread.Sleep(500);

@@ -8,6 +8,7 @@ using MeldeVel.Dominio.CobrancaBancaria.Empresa;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.BoletosDeCobranca;
 using MeldeVel.Dominio.Parceiros;
+using MeldeVel.Dominio.Sbo.Documentos;
 using MeldeVel.Dominio.Sbo.LancamentosContabil;
 using MeldeVel.Infra.Tipos;
 using LinqToDB;
@@ -87,7 +88,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
         // Only accounting entries with document type 30 are listed. Each entry is joined with its
         // lines on both transaction id and object type.
         var queryLacto = ObterTabela<LancamentoContabil>(db)
-            .Where(x => x.TipoDocumento == 30)
+            .Where(x => x.TipoDocumento == (int)ObjetoDeDocumentoEnum.LancamentoContabil)
             .InnerJoin(ObterTabela<LancamentoContabilLinha>(db), (lancamento, lactoLinha) => lactoLinha.TransacaoId == lancamento.TransacaoId &&
                                                                                              lactoLinha.TipoObjeto == lancamento.TipoObjeto,
                 (lancamento, lactoLinha) => new { lancamento, lactoLinha });

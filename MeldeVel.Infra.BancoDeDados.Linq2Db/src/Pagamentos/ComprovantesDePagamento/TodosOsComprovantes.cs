@@ -333,7 +333,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
               Conteudo = data
             };
             // The payables document is identified by the slip's PmntNum with document type 46.
-            var idDocumento = new List<IdDoDocumento>() { new IdDoDocumento { DocumentoId = boe.PmntNum, TipoDoDocumento = 46 } };
+            var idDocumento = new List<IdDoDocumento>() { new IdDoDocumento { DocumentoId = boe.PmntNum, TipoDoDocumento = (int)TipoDocumentoEnum.ContasAPagar } };
             _todosOsAnexosSbo.VincularAnexoContaAPagar(idDocumento, anexoSbo);
           }
           if (contrato.AnexarComprovanteDocumentos)
@@ -451,14 +451,14 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.Pagamentos.ComprovantesDePagamento
         // Codigo at its default.
         anexoSbo.Codigo = anexoSboDoBanco?.Codigo ?? 0;
         // CodigoTransferenciaSap is converted to int and linked with document type 46.
-        var idDocumento = new List<IdDoDocumento> { new IdDoDocumento { DocumentoId = transferencia.CodigoTransferenciaSap.To<int>(), TipoDoDocumento = 46 } };
+        var idDocumento = new List<IdDoDocumento> { new IdDoDocumento { DocumentoId = transferencia.CodigoTransferenciaSap.To<int>(), TipoDoDocumento = (int)TipoDocumentoEnum.ContasAPagar } };
         _todosOsAnexosSbo.VincularAnexoContaAPagar(idDocumento, anexoSbo);
       }
       if (contratoDePagamento.AnexarComprovanteDocumentos)
       {
         var anexoSbo = MontarAnexo(anexoSboDoBanco, caminhoComprovante);
         // Journal-entry instalments are picked here by document type code 30.
-        var parcelasLcm = transferencia.Parcelas.Where(c => c.CodigoDoTipoDeDocumento == 30).ToList();
+        var parcelasLcm = transferencia.Parcelas.Where(c => c.CodigoDoTipoDeDocumento == (int)TipoDocumentoEnum.LancamentoContabilManualDePagamento).ToList();
         if (parcelasLcm.Any())
         {
           var codigoStattusDocumento = parcelasLcm.Select(lcm => new IdDoDocumento

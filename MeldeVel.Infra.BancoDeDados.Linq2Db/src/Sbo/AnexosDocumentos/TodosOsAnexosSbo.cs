@@ -119,7 +119,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 		// Linking is skipped entirely below SAP 10, with no error.
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
 		string aDiretorioDeAnexo = _todosOsDiretorioAnexo.Obter().DiretorioDestinoAnexo!;
-		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == 30).Select(x => x.DocumentoId).ToList();
+		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == (int)TipoDocumentoEnum.LancamentoContabilManualDePagamento).Select(x => x.DocumentoId).ToList();
 		var lancamentosContabil = _todosOsLancamentoContabilDoSap.ObterPor(documentosId);
 		foreach (var lancamentoContabil in lancamentosContabil)
 		{
@@ -177,7 +177,7 @@ public class TodosOsAnexosSbo : Repositorio<AnexoSbo>, ITodosOsAnexosSbo
 	{
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
 		
-		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == 46).Select(x => x.DocumentoId).ToList();
+		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == (int)TipoDocumentoEnum.ContasAPagar).Select(x => x.DocumentoId).ToList();
 
 		List<ContaPagar> contaPagars = _todosOsContaPagarDoSap.ObterPor(documentosId);
 

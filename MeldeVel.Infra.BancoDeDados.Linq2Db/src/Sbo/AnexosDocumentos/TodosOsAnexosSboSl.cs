@@ -75,7 +75,7 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 	public override void VincularAnexoLcm(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
 	{
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
-		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == 30).Select(x => x.DocumentoId).ToList();
+		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == (int)TipoDocumentoEnum.LancamentoContabilManualDePagamento).Select(x => x.DocumentoId).ToList();
 		foreach (var lancamento in _todosOsLancamentoContabilDoSap.ObterPor(documentosId))
 		{
 			if (!AcrescentarAoAnexoExistente(lancamento.AnexoId, anexoSbo))
@@ -91,7 +91,7 @@ public class TodosOsAnexosSboSl : TodosOsAnexosSbo
 	public override void VincularAnexoContaAPagar(List<IdDoDocumento> idDoDocumentos, AnexoSbo anexoSbo)
 	{
 		if (!_todosSboVersion.EhSap10OuSuperior()) return;
-		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == 46).Select(x => x.DocumentoId).ToList();
+		var documentosId = idDoDocumentos.Where(c => c.TipoDoDocumento == (int)TipoDocumentoEnum.ContasAPagar).Select(x => x.DocumentoId).ToList();
 		foreach (var contaPagar in _todosOsContaPagarDoSap.ObterPor(documentosId))
 		{
 			if (!AcrescentarAoAnexoExistente(contaPagar.AnexoId, anexoSbo))

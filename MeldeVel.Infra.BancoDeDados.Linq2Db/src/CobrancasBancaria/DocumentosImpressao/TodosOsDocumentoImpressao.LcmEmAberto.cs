@@ -22,11 +22,11 @@ public partial class TodosOsDocumentoImpressao : Repositorio<Dominio.CobrancaBan
                 // Compares the exact type, so a subclass of
                 // FiltraDocumentoImpressaoPorLimitarLinha is not picked up. Only the first match
                 // counts, and the result is null when no limit filter is given.
-                var fltrLine = (IFiltraDocumentoImpressaoPorLimitarLinha)filtros.FirstOrDefault(x => x.GetType() == typeof(FiltraDocumentoImpressaoPorLimitarLinha));
-                var qtdLinha = fltrLine?.NumeroDeLinha ?? 0;
-                var filterExpressionT = MontaExpressaoDeFiltro(filtros);
+                var filtroDeLimitarLinha = (IFiltraDocumentoImpressaoPorLimitarLinha)filtros.FirstOrDefault(x => x.GetType() == typeof(FiltraDocumentoImpressaoPorLimitarLinha));
+                var qtdLinha = filtroDeLimitarLinha?.NumeroDeLinha ?? 0;
+                var filtroParaQuery = MontaExpressaoDeFiltro(filtros);
 
-                var queryContas = ObterQueryDocumentosPorLcmEmAberto(empresaLocal, db, filterExpressionT);
+                var queryContas = ObterQueryDocumentosPorLcmEmAberto(empresaLocal, db, filtroParaQuery);
 
                 // A limit of zero or less, or no limit filter at all, returns every row.
                 return qtdLinha > 0 ? queryContas.Take(qtdLinha).ToList() : queryContas.ToList();

@@ -24,7 +24,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
                     // above or at most zero). EhLancamento is never consulted.
                     var filtrosSemBoletoGerado = filtros.Where(x => x.GetType() != typeof(Filtros.FiltraDocumentoImpressaoPorBoletoGerado)).ToArray();
                     var expressao = MontaExpressaoDeFiltro(filtrosSemBoletoGerado);
-                    var boletosGerador = porBoleto?.BoletosGerado ?? false;
+                    var boletosGerados = porBoleto?.BoletosGerado ?? false;
 
                     var query = ObterQueryDocumentosPorLcm(empresaLocal, db, expressao);
 
@@ -35,7 +35,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
                         // The slip test applies only when a slip filter was passed. With
                         // BoletosGerado true it keeps rows with at least one slip, and with false
                         // it keeps rows with none.
-                        expressaoDeBoleto = boletosGerador ? x => x.QuantidadeDeBoleto > (decimal)0 : x => x.QuantidadeDeBoleto <= (decimal)0;
+                        expressaoDeBoleto = boletosGerados ? x => x.QuantidadeDeBoleto > (decimal)0 : x => x.QuantidadeDeBoleto <= (decimal)0;
                     }
 
                     // The slip filter runs before Take, so the cap counts only rows that pass it.

@@ -11,7 +11,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
     {
         public List<DocumentoImpressao> ObterPorFiltro(IEmpresaLocal empresaLocal, params IFiltraDocumentoImpressao[] filtros)
         {
-            var resultado = WithDataConnectionReadOnly(
+            return WithDataConnectionReadOnly(
                 db =>
                 {
                     // The row cap is read from the filter whose exact type is
@@ -40,15 +40,11 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.CobrancasBancaria.DocumentosImpres
 
                     // The slip filter runs before Take, so the cap counts only rows that pass it.
                     // A cap of zero or less returns every matching row.
-                    var resultado = numeroDeLinha > 0
+                    return numeroDeLinha > 0
                         ? (expressaoDeBoleto != null ? query.Where(expressaoDeBoleto).Take(numeroDeLinha).ToList() : query.Take(numeroDeLinha).ToList())
                         : (expressaoDeBoleto != null ? query.Where(expressaoDeBoleto).ToList() : query.ToList());
-
-                    return resultado;
                 }
             );
-    
-            return resultado;
         }
     }
 }

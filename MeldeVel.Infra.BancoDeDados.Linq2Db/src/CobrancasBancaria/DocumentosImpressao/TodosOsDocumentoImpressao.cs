@@ -65,9 +65,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
                 : ObterQueryDocumentos(empresaLocal, db, [tipoDoObjeto], expressao);
 
             // Returns null when no row matches.
-            var titulo = query.FirstOrDefault();
-
-            return titulo;
+            return query.FirstOrDefault();
         });
     }
 

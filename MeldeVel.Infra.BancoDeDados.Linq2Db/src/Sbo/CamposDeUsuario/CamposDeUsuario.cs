@@ -355,7 +355,7 @@ public class TodosOsCamposDeUsuariosDoSap
             // An edit size of 0 is treated the same as none.
             if (campoDeUsuario.EditSize.HasValue &&
                 campoDeUsuario.EditSize.Value != 0)
-                campoUser.EditSize = (int)campoDeUsuario.EditSize.Value;
+                campoUser.EditSize = campoDeUsuario.EditSize.Value;
 
             if (campoDeUsuario.LinkedSystemObject > 0)
                 campoUser.LinkedSystemObject = (UDFLinkedSystemObjectTypesEnum)campoDeUsuario.LinkedSystemObject;

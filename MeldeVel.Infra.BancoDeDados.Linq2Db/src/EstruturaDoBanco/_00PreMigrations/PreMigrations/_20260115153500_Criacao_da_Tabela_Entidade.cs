@@ -5,7 +5,7 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations.
     /// <summary>
     /// Model: Criação da Tabela Entidade do Cliente
     /// </summary>
-    [Migration((long)20260115153500, "Criação da tabela Entidade")]
+    [Migration(20260115153500, "Criação da tabela Entidade")]
     public class _20260115153500_Criacao_da_Tabela_Entidade : Migration
     {
         /// <summary>

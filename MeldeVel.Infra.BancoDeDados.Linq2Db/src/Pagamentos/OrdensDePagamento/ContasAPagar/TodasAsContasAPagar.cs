@@ -86,11 +86,11 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
             // by instalment id.
             if (payments.Invoices.InvoiceType == BoRcptInvTypes.it_JournalEntry)
             {
-                payments.Invoices.DocLine = (int)parcela.NumeroDaParcela;
+                payments.Invoices.DocLine = parcela.NumeroDaParcela;
             }
             else
             {
-                payments.Invoices.InstallmentId = (int)parcela.NumeroDaParcela;
+                payments.Invoices.InstallmentId = parcela.NumeroDaParcela;
             }
 
             payments.Invoices.UserFields.Fields.Item("U_TotalAPagar").Value = parcela.TotalAPagar.To<double>();

@@ -144,7 +144,7 @@ public class TodasAsContasAPagarSl : ITodasAsContasAPagar
             ["U_ImpostoRetidoPag"] = parcela.ValorDoImpostoRetido.To<double>()
         };
         // Journal-entry instalments are identified by line number, the others by instalment id.
-        linhaSl[ehLancamentoContabil ? "DocLine" : "InstallmentId"] = (int)parcela.NumeroDaParcela;
+        linhaSl[ehLancamentoContabil ? "DocLine" : "InstallmentId"] = parcela.NumeroDaParcela;
         if (!string.IsNullOrEmpty(parcela.ChaveDeAcesso))
             linhaSl["U_ChaveAcesso"] = parcela.ChaveDeAcesso;
 

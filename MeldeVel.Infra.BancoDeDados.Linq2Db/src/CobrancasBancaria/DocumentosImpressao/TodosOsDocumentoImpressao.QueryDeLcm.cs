@@ -37,7 +37,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
 
         // First source maps each slip directly to the document and installment stored on the slip
         // itself. QuantidadeBoleto is 1 per row so that summing it counts slips.
-        var query1 =
+        var queryDoBoleto =
             from boe in queryBoe.InnerJoin(queryEmpresa, joinOnEmpresa, (boleto, empresa) => new
             {
                 Parcela = boleto.ParcelaId,
@@ -58,7 +58,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
         // Second source reaches documents through slip installment rows. Document, type, serial
         // and installment come from the installment row, while counters and dates still come from
         // the slip. One slip with several installment rows appears once per row.
-        var query2 =
+        var queryDasParcelas =
             from boe in ObterTabela<BoletoDeCobranca>(db, _bancoDeDadosAddon!.BancoDeDados)
                 .Where(x => !listaStatusCancelado.Contains(x.Status))
                 .InnerJoin(queryEmpresa, joinOnEmpresa, (boleto, empresa) => boleto)
@@ -81,7 +81,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
         // Union merges slips linked straight to a document with slips linked through installment
         // rows. Union removes duplicate rows, so a slip that is identical in both sources counts
         // once in the sums below.
-        var queryUnio = query2.Union(query1);
+        var queryUnio = queryDasParcelas.Union(queryDoBoleto);
 
         var queryDadosFicaisParceiro = ObterQueryDadosFicaisParceiro(db);
 
@@ -204,7 +204,7 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
         // Projects one DocumentoImpressao per group. Counters sum only matched slips, so an entry
         // with no slip gets 0 in each count. QuantidadeGerarBoleto and GerarBoleto both test that
         // slip count, e.g. 0 slips gives 1/true and 2 slips gives 0/false.
-        IQueryable<DocumentoImpressao> e = groupedQuery.Select(doc => new DocumentoImpressao
+        IQueryable<DocumentoImpressao> documentos = groupedQuery.Select(doc => new DocumentoImpressao
         {
             DocumentoTipo = doc.Key.TipoObjeto, // é o Tipo do documento, no sql tem o mesmo valor que o tipo de objeto
             DocumentoId = doc.Key.TransacaoId,
@@ -264,6 +264,6 @@ public partial class TodosOsDocumentoImpressao : Repositorio<DocumentoImpressao>
 
         // The optional filter is applied last, over the projected documents, so it can use the
         // computed counters and flags.
-        return expressaoDeFiltros == null ? e : e.Where(expressaoDeFiltros);
+        return expressaoDeFiltros == null ? documentos : documentos.Where(expressaoDeFiltros);
     }
 }

@@ -105,10 +105,10 @@ public class TodasAsNfeObtaVan : Repositorio<Dominio.Sbo.TaxOne.NfeTerceiro.NfeT
         // DocumentoTipo is matched against the type keys' ToString() text. Because of that, the
         // stored value must match those names exactly.
         var tipoDoPrimeiroRegistro = registrosBanco.First().Key.ToString();
-        var nfe1 = nfe.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoPrimeiroRegistro && docEntriesDoPrimeiroRegistro.Contains(nfe.nfe.DocumentoId)); 
+        var nfeDoPrimeiroRegistro = nfe.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoPrimeiroRegistro && docEntriesDoPrimeiroRegistro.Contains(nfe.nfe.DocumentoId)); 
         
 
-        var n5 = nfe1.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()
+        var nfesTerceiro = nfeDoPrimeiroRegistro.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()
         {
             DocumentoId = doc.nfe.DocumentoId,
             DocumentoTipo = doc.nfe.DocumentoTipo,
@@ -153,10 +153,10 @@ public class TodasAsNfeObtaVan : Repositorio<Dominio.Sbo.TaxOne.NfeTerceiro.NfeT
             );
 
             var tipoDoRegistro = registo.Key.ToString();
-            var nfeNvezes1 = nfeNvezes.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoRegistro && idDoDocumento.Contains(nfe.nfe.DocumentoId)); 
+            var nfeDoRegistro = nfeNvezes.Where(nfe => nfe.nfe.DocumentoTipo == tipoDoRegistro && idDoDocumento.Contains(nfe.nfe.DocumentoId)); 
             
 
-            var n5Nvezes = nfeNvezes1.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()
+            var nfesTerceiroNVezes = nfeDoRegistro.Select(doc => new Dominio.Sbo.TaxOne.NfeTerceiro.NfeTerceiro()
             {
                 DocumentoId = doc.nfe.DocumentoId,
                 DocumentoTipo = doc.nfe.DocumentoTipo,
@@ -175,9 +175,9 @@ public class TodasAsNfeObtaVan : Repositorio<Dominio.Sbo.TaxOne.NfeTerceiro.NfeT
             
             // Union merges the rows and drops duplicate rows. Nothing runs until the caller
             // enumerates the result inside Executar.
-            n5 = n5.Union(n5Nvezes);
+            nfesTerceiro = nfesTerceiro.Union(nfesTerceiroNVezes);
         }
         
-        return n5;
+        return nfesTerceiro;
     }
 }

@@ -315,7 +315,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA
             var agencia = ContaCorrenteCobranca.ContaCedente.NumeroDaAgencia.Split('-')[0].PadLeft(5, '0');
             var carteira = ContaCorrenteCobranca.Carteira.Codigo.PadLeft(3, '0');
             var contaCorrente = ContaCorrenteCobranca.ContaCedente.NumeroDaConta?.RemovaSimbolos().PadLeft(7, '0');
-            var op = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
+            var digitoDaConta = ContaCorrenteCobranca.ContaCedente.DigitoVerificadorDaConta?.RemovaSimbolos();
             // When the slip's cedente differs from the file's, that document's own agency and
             // account replace the file account's. If no digit follows a '-', the check digit is
             // left empty.
@@ -329,10 +329,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA
 
                     contaCorrente = conta[0].PadLeft(7, '0');
 
-                    op = string.Empty;
+                    digitoDaConta = string.Empty;
                     if (conta.Length > decimal.One)
                     {
-                        op = conta[1];
+                        digitoDaConta = conta[1];
                     }
                 }
             }
@@ -340,7 +340,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400BMA
             // The layout is "0", then the carteira padded to 3, the agency padded to 5, the
             // account, then the check digit. For example, carteira "9", agency "1234-5", account
             // "12345" and digit "6" give "0" + "009" + "01234" + "0012345" + "6".
-            return "0" + carteira + agencia + contaCorrente + op;
+            return "0" + carteira + agencia + contaCorrente + digitoDaConta;
         }
 
         private void AdicioneTrailler(List<object> listaDeRegistros)

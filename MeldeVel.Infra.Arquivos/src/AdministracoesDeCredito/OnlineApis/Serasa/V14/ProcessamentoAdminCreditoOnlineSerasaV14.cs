@@ -1121,25 +1121,25 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
 
         private static void PreencherEmpresasAntecessoras(Report primeiroreport, AnaliseCreditoScore score)
         {
-            var aa = primeiroreport.identificationReport?.predecessorList;
+            var empresasAntecessoras = primeiroreport.identificationReport?.predecessorList;
             // An empty list is treated like a missing one, and nothing is added.
-            if (aa == null || !aa.Any()) return;
+            if (empresasAntecessoras == null || !empresasAntecessoras.Any()) return;
             
-            aa.ForEach(p =>
+            empresasAntecessoras.ForEach(p =>
                        {
                            var dataOcorrencia = string.IsNullOrEmpty(p.predecessorDate?.Trim())
                                                     ? null
                                                     : p.predecessorDate
                                                         ?.ConverteStringParaData("yyyy-MM-dd");
 
-                           var analiseScoreUltimasConsultas = new AnaliseCreditoScoreEmpresasAntecessoras
+                           var analiseScoreEmpresaAntecessora = new AnaliseCreditoScoreEmpresasAntecessoras
                                                                   {
                                                                       Data = dataOcorrencia,
                                                                       NomeDaEmpresa = p.predecessorName,
                                                                       CodigoNaturezaJuridica = primeiroreport.identificationReport.legalNatureCode
                                                                   };
 
-                           score.EmpresasAntecessoras.Add(analiseScoreUltimasConsultas);
+                           score.EmpresasAntecessoras.Add(analiseScoreEmpresaAntecessora);
                        });
         }
 

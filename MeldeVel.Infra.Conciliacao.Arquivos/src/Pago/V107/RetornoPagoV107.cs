@@ -182,7 +182,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Pago.V107
             var transacaoDeCartao = new TransacaoDeCartao
             {
                 TipoDeConciliacao = ObterTipoDeConciliacao(comprovante),
-                TipoDeOperacao = (Enums.TipoDeOperacao)tipoDeOperacao,
+                TipoDeOperacao = tipoDeOperacao,
 
                 Operadora = ConciliacaoDeCartao.Operadora,
                 NumeroFilial = headerArquivo.ProjetoParceiro,
@@ -272,7 +272,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Pago.V107
             var transacaoDeCartao = new TransacaoDeCartao
             {
                 TipoDeConciliacao = ObterTipoDeConciliacao(comprovante),
-                TipoDeOperacao = (Enums.TipoDeOperacao)ObterTipoDeOperacao(comprovante),
+                TipoDeOperacao = ObterTipoDeOperacao(comprovante),
                 TipoDeTransacao = 1.00M.ToString("00"),
 
                 Operadora = ConciliacaoDeCartao.Operadora,

@@ -67,7 +67,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
             
             foreach (var item in resultPagamentos.ToList().Where(x => !saldosNaoPagos.Contains(x.status ?? "") && x.payment_type_id != "pending"))
             {
-                var retorno = (PagamentoMercadoPago.Result)item;
+                var retorno = item;
                 // ISO text such as 2024-03-05T14:20:00Z becomes 2024-03-05 14:20:00 and only the
                 // date part is kept.
                 var dataTransacaoCv = retorno.date_created.Replace("T", " ").Replace("Z", "").To<DateTime>().Date;

@@ -229,7 +229,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
         /// </summary>
         private void PreencherDadosParaComunicacao(string apiTransacao)
         {
-            ((Dictionary<string, object>)ComunicadorWebService.WsParams).Clear();
+            ComunicadorWebService.WsParams.Clear();
             ComunicadorWebService.WsHeaders.Clear();
             ComunicadorWebService.WsApi = apiTransacao;
             ComunicadorWebService.WsBaseUri = ConciliacaoDeCartao.WsUrl;

@@ -49,7 +49,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400
                     // Only the first mask-length digits, without the check digit, are stored as
                     // the last used number.
                     ContaCorrenteCobranca.UltimoNossoNumero = documento.NossoNumero.RemovaSimbolos()
-                        .Substring(0, (int)this.LayoutBancario.PropriedadeDaLicenca.NossoNumeroMascara.RemovaSimbolos().Length);
+                        .Substring(0, this.LayoutBancario.PropriedadeDaLicenca.NossoNumeroMascara.RemovaSimbolos().Length);
                 }
 
                 // The barcode must be computed before the typeable line, because the line copies

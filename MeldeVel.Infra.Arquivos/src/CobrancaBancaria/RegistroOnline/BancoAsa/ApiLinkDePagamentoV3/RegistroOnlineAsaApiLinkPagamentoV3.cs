@@ -194,7 +194,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
         /// </summary>
         private void CancelarLink(DocumentoCobranca documentoCobranca)
         {
-            var retorno = ((IRegistroOnlineCobrancaComunicador) ComunicadorWebService)
+            var retorno = ComunicadorWebService
                 .ExecutarRequisicao(Method.DELETE, null, $"{ObterComplamentoUrl(documentoCobranca)}/{documentoCobranca.TxIdPix}");
             PreencherDadosDaRespostaCancelar(documentoCobranca, retorno);
         }
@@ -227,7 +227,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
 
         private void AlterarLink(object objCorpo, DocumentoCobranca documentoCobranca)
         {
-            var retorno = ((IRegistroOnlineCobrancaComunicador) ComunicadorWebService)
+            var retorno = ComunicadorWebService
                 .ExecutarRequisicao(Method.PUT, objCorpo, $"{ObterComplamentoUrl(documentoCobranca)}/{documentoCobranca.TxIdPix}");
             PreencherDadosDaResposta(documentoCobranca, retorno);
         }
@@ -247,7 +247,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoAsa.ApiLi
         private void RegistrarLinkOuCobrancaRecoorrente(object objCorpo, DocumentoCobranca documentoCobranca)
         {
             var complementoUrl = ObterComplamentoUrl(documentoCobranca);
-            var retorno = ((IRegistroOnlineCobrancaComunicador) ComunicadorWebService)
+            var retorno = ComunicadorWebService
                 .ExecutarRequisicao(Method.POST, objCorpo, complementoUrl);
             PreencherDadosDaResposta(documentoCobranca, retorno);
         }

@@ -626,7 +626,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.A
         {
             // The web-service response is not read here. The documents have already been updated
             // in place during processing.
-            return (IRegistroOnlineCobranca)RegistroOnlineCobranca;
+            return RegistroOnlineCobranca;
         }
 
         protected internal override object Credenciamento()

@@ -231,7 +231,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicredi.A
             // due-date change must carry a due date.
             var jsonObject = new JsonObject
             {
-                {"dataVencimento", ((DateTime) documentoCobranca.DataVencimento).ToString("yyyy-MM-dd")}
+                {"dataVencimento", documentoCobranca.DataVencimento.ToString("yyyy-MM-dd")}
             };
 
             return jsonObject;

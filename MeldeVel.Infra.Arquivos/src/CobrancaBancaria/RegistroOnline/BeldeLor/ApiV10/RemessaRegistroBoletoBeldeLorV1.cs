@@ -844,7 +844,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV1
 
             if (!string.IsNullOrEmpty(restResponse.Content))
             {
-                respErro = (RetornoErroBeldeLorApiV10)new JsonDeserializer().Deserialize<RetornoErroBeldeLorApiV10>(restResponse);
+                respErro = new JsonDeserializer().Deserialize<RetornoErroBeldeLorApiV10>(restResponse);
             }
             else
             {

@@ -927,7 +927,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.ApiV2
             var especie = especieListaDePara.FirstOrDefault(x => x.Key == documentoCobranca.TipoDocumento);
 
             List<KeyValuePair<string, string>> docApi = ObterEspecieDocumentoApi();
-            var Doc = docApi.FirstOrDefault(x => x.Key == ((string)especie.Value ?? "99"));
+            var Doc = docApi.FirstOrDefault(x => x.Key == (especie.Value ?? "99"));
             if (Doc.Key == null)
             {
                 Doc = new KeyValuePair<string, string>("99", "OUT");

@@ -152,7 +152,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoFitBank.A
             // BoletoInfo.Boleto holds the slip as a JSON string, so it is parsed again on every
             // read of this property; a null string yields null, and malformed JSON throws from the
             // getter.
-            get { return this.Boleto == null ? null : (Boleto)Newtonsoft.Json.JsonConvert.DeserializeObject<Boleto>(this.Boleto); }
+            get { return this.Boleto == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<Boleto>(this.Boleto); }
         }
     }
 }

@@ -178,7 +178,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicredi.Cnab400
                 DataEmissao = documento.DataDocumento,
                 DataVencimento = documento.DataVencimento,
                 ValorDoTitulo = documento.ValorDocumento,
-                TipoInscricaoPagador = (int)documento.Sacado.TipoDeInscricao == 0 ?
+                TipoInscricaoPagador = (int)documento.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ?
                                        "01".To<int>().ToString() :
                                        "02".To<int>().ToString(),
                 InscricaoPagador = documento.Sacado.CnpjCpf.RemovaSimbolos(),

@@ -303,9 +303,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
             }
             else if (!string.IsNullOrEmpty(transacaoDePagamento.InscricaoDoContribuinte))
             {
-                return (int)transacaoDePagamento.TipoInscricaoContribuinte == 0 ? 1 : 2;
+                return (int)transacaoDePagamento.TipoInscricaoContribuinte == (int)EnumTipoDeInscricaoGenerico.Cpf ? 1 : 2;
             }
-            return (int)ContaCorrente.Sacado.TipoDeInscricao == 0 ? 1 : 2;
+            return (int)ContaCorrente.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? 1 : 2;
         }
 
         /// <summary>
@@ -324,13 +324,13 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
             }
             else if (!string.IsNullOrEmpty(transacaoDePagamento.InscricaoDoContribuinte?.Trim().RemovaSimbolos()))
             {
-                return (int)transacaoDePagamento.TipoInscricaoContribuinte != 0 ?
+                return (int)transacaoDePagamento.TipoInscricaoContribuinte != (int)EnumTipoDeInscricaoGenerico.Cpf ?
                         transacaoDePagamento.InscricaoDoContribuinte?.RemovaSimbolos().RemovaEspacos().PadLeft(14, '0') :
                         transacaoDePagamento.InscricaoDoContribuinte?.RemovaSimbolos().RemovaEspacos().PadRight(14, ' ');
             }
             else
             {
-                return (int)ContaCorrente.Sacado.TipoDeInscricao != 0 ? ContaCorrente.Sacado.CnpjCpf?.RemovaSimbolos().RemovaEspacos().PadLeft(14, '0') : ContaCorrente.Sacado.CnpjCpf?.RemovaSimbolos().RemovaEspacos().PadRight(14, ' ');
+                return (int)ContaCorrente.Sacado.TipoDeInscricao != (int)EnumTipoDeInscricaoGenerico.Cpf ? ContaCorrente.Sacado.CnpjCpf?.RemovaSimbolos().RemovaEspacos().PadLeft(14, '0') : ContaCorrente.Sacado.CnpjCpf?.RemovaSimbolos().RemovaEspacos().PadRight(14, ' ');
             }
         }
 

@@ -260,7 +260,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoBradesco.
                 },
                 { "devedor", new JsonObject
                     {
-                        { (int)sacado.TipoDeInscricao == 0 ? "cpf" : "cnpj", sacado.CnpjCpf.RemovaSimbolos() },
+                        { (int)sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj", sacado.CnpjCpf.RemovaSimbolos() },
                         { "nome", col(sacado.Nome).MaxLength(200) },
                         { "logradouro", enderecoCompleto.MaxLength(200) },
                         { "cidade", col(sacado.Cidade) },

@@ -562,7 +562,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
         {
             // Inscription type 0 is treated as a person (cpf); any other value is treated as a
             // company (cnpj). This value also becomes the JSON key.
-            var tipoInscricao = (int)documentoCobranca.Sacado.TipoDeInscricao == 0 ? "cpf" : "cnpj";
+            var tipoInscricao = (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
 
             var objDevedor = new JsonObject
             {
@@ -593,7 +593,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
 
         private void PreencherRecebedor(JsonObject objCorpo, DocumentoCobranca documentoCobranca)
         {
-            var tipoInscricao = (int)documentoCobranca.Cedente.TipoDeInscricao == 0 ? "cpf" : "cnpj";
+            var tipoInscricao = (int)documentoCobranca.Cedente.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? "cpf" : "cnpj";
 
             var objRecebedor = new JsonObject
             {
@@ -1347,13 +1347,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             {
                 {
                     "codigo_tipo_pessoa",
-                    (int)documentoCobranca.Sacado.TipoDeInscricao == 0 ? "F" : "J"
+                    (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? "F" : "J"
                 },
                 {
-                    (int)documentoCobranca.Sacado.TipoDeInscricao == 0
+                    (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf
                         ? "numero_cadastro_pessoa_fisica"
                         : "numero_cadastro_nacional_pessoa_juridica",
-                    (int)documentoCobranca.Sacado.TipoDeInscricao == 0
+                    (int)documentoCobranca.Sacado.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf
                         ? documentoCobranca.Sacado?.CnpjCpf?.RemovaSimbolos()?.PadLeft(11, '0')
                         : documentoCobranca.Sacado?.CnpjCpf?.RemovaSimbolos()?.PadLeft(14, '0')
                 }
@@ -1434,12 +1434,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.ApiV
             if (!string.IsNullOrEmpty(documentoCobranca.SacadorAvalista?.CnpjCpf))
             {
                 objDadosPessoa.Add("codigo_tipo_pessoa",
-                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == 0 ? "F" : "J");
+                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf ? "F" : "J");
                 objDadosPessoa.Add(
-                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == 0
+                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf
                         ? "numero_cadastro_pessoa_fisica"
                         : "numero_cadastro_nacional_pessoa_juridica",
-                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == 0
+                    (int)documentoCobranca.SacadorAvalista.TipoDeInscricao == (int)EnumTipoDeInscricaoGenerico.Cpf
                         ? documentoCobranca.SacadorAvalista?.CnpjCpf?.RemovaSimbolos()?.PadLeft(11, '0')
                         : documentoCobranca.SacadorAvalista?.CnpjCpf?.RemovaSimbolos()?.PadLeft(14, '0')
                 );

@@ -356,8 +356,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.PadraoOfx
 
         protected override IEnumerable CrieListaDeRegistros()
         {
-            var resultado = new List<object>();
-            return resultado;
+            return new List<object>();
         }
     }
 

@@ -148,8 +148,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400
 		{
 			if (mensagens == null || mensagens.Count == 0) return string.Empty;
 
-			var retorno = string.Join(" ", mensagens.Where(m => !string.IsNullOrEmpty(m.Descricao.Trim())).Select(m => m.Descricao.Trim().EmMaiusculo().RemoverTagHtml().RemoverAcentos()));
-			return retorno;
+			return string.Join(" ", mensagens.Where(m => !string.IsNullOrEmpty(m.Descricao.Trim())).Select(m => m.Descricao.Trim().EmMaiusculo().RemoverTagHtml().RemoverAcentos()));
 		}
 		
 		/// <summary>

@@ -361,8 +361,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400SIF
             // check digit. For example, carteira "9", agency "1234-5", account "12345" and digit
             // "6" give "00090123400123456". An account taken from the document is cleaned and
             // padded the same way as the account-holder account.
-            var retorno = "0" + carteira + agencia + conta + contaDigito;
-            return retorno;
+            return "0" + carteira + agencia + conta + contaDigito;
         }
 
         private void AdicioneTrailler(List<object> listaDeRegistros)

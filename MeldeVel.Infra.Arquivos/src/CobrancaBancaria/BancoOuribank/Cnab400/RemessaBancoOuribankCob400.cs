@@ -302,8 +302,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOuribank.Cnab400
             }
 
             // Example: "0" + "009" + "01234" + "0012345" + "6" gives "0009012340012345" + "6".
-            var resultado = "0" + carteira + agencia + conta + digitoVerificadorConta;
-            return resultado;
+            return "0" + carteira + agencia + conta + digitoVerificadorConta;
         }
 
         private void AdicioneTrailler(List<object> listaDeRegistros)

@@ -200,8 +200,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoItau.CNAB240
 
             // Codes 341 and 409 take the same-bank layout; any other bank code, null included,
             // takes the other-bank layout.
-            var result = contaFavorecido.CodigoDoBanco == "341" || contaFavorecido.CodigoDoBanco == "409" ? ObterContaFavorecidoItau(contaFavorecido) : ObterContaFavorecidoOutroBanco(contaFavorecido);
-            return result;
+            return contaFavorecido.CodigoDoBanco == "341" || contaFavorecido.CodigoDoBanco == "409" ? ObterContaFavorecidoItau(contaFavorecido) : ObterContaFavorecidoOutroBanco(contaFavorecido);
         }
 
         private string ObterContaFavorecidoItau(IdentificacaoDaContaCorrente contaFavorecido)

@@ -1256,8 +1256,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.OnlineApis.Serasa.V14
         protected override object TestarComunicacaoComunicacao()
         {
             var erro = ObterEPreencherTokenSeNecessario();
-            var retorno = erro ?? IntegracaoAdminCreditoOnline.Token;
-            return retorno;
+            return erro ?? IntegracaoAdminCreditoOnline.Token;
         }
 
         /// <summary>

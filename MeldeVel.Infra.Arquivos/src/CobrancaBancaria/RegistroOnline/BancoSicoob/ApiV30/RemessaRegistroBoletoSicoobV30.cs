@@ -331,8 +331,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Ap
         private bool ehArquivoJson(IRestResponse restResponse)
         {
             // Throws if ContentType is null.
-            var ret = restResponse.ContentType.Contains("application/json");
-            return ret;
+            return restResponse.ContentType.Contains("application/json");
         }
 
         private object ConverteRetornoEmRespostaRegistroOuConsultaOuAlteracao(object retorno)

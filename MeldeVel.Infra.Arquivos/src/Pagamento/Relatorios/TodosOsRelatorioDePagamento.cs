@@ -107,14 +107,14 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Relatorios
 
                 // Paper size is taken only from the first page. Pages with other sizes are
                 // rendered at this size.
-                var pequisaProRelatorioEhAFirstGrid = (ReportPage)report.Pages[0];
+                var primeiraPagina = (ReportPage)report.Pages[0];
 
                 //ExportandoPdf
                 var htmlToPdf = new HtmlToPdfConverter()
                 {
                     Size = NReco.PdfGenerator.PageSize.Custom,
-                    PageWidth = pequisaProRelatorioEhAFirstGrid.PaperWidth,
-                    PageHeight = pequisaProRelatorioEhAFirstGrid.PaperHeight,
+                    PageWidth = primeiraPagina.PaperWidth,
+                    PageHeight = primeiraPagina.PaperHeight,
                     Margins = { Top = 0, Bottom = 0, Left = 5, Right = 9 },
                     Zoom = 1.99f,
                 };

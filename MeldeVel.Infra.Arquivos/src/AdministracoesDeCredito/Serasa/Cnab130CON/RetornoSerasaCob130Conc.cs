@@ -126,7 +126,7 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130CON
             int linhasLidas = 0;
             var linhasTotais = detalhesTituloRetorno.Count;
 
-            foreach (var detalheTeste in detalhesTituloRetorno)
+            foreach (var detalheTitulo in detalhesTituloRetorno)
             {
                 linhasLidas++;
                 // Progress is reported every 500 details. With 1200 details it fires at 500 and
@@ -137,25 +137,25 @@ namespace MeldeVel.Infra.Arquivos.AdministracoesDeCredito.Serasa.Cnab130CON
                     progresso?.Invoke(linhasLidas, linhasTotais, data);
                 }
 
-                var dataPagamento = detalheTeste.DataPagamento.ConverteStringParaData();
+                var dataPagamento = detalheTitulo.DataPagamento.ConverteStringParaData();
                 // A title counts as paid only when the payment date parses to a real date and the
                 // value is above zero. A blank or zero date gives MinValue.
-                var pago = dataPagamento != DateTime.MinValue && detalheTeste.ValorTitulo > 0;
+                var pago = dataPagamento != DateTime.MinValue && detalheTitulo.ValorTitulo > 0;
                 var ocorrenciaCobranca = new TransacaoAnaliseCredito
                 {
-                    DataEmissao = detalheTeste.DataEmissaoTitulo,
-                    DataVencimento = detalheTeste.DataVencimento,
+                    DataEmissao = detalheTitulo.DataEmissaoTitulo,
+                    DataVencimento = detalheTitulo.DataVencimento,
                     DataPagamento = dataPagamento,
-                    DataOcorrencia = detalheTeste.DataEmissaoTitulo,
-                    DataCompromisso = detalheTeste.DataEmissaoTitulo,
-                    ValorCompromisso = detalheTeste.ValorTitulo,
-                    InscricaoSacado = detalheTeste.CnpjSacado,
+                    DataOcorrencia = detalheTitulo.DataEmissaoTitulo,
+                    DataCompromisso = detalheTitulo.DataEmissaoTitulo,
+                    ValorCompromisso = detalheTitulo.ValorTitulo,
+                    InscricaoSacado = detalheTitulo.CnpjSacado,
                     ReservadoSerasa1 = header.ReservadoSerasa,
-                    ReservadoSerasa2 = detalheTeste.ReservadoSerasa,
+                    ReservadoSerasa2 = detalheTitulo.ReservadoSerasa,
                     ReservadoSerasa3 = header.DataFinalPeriodo,
                     Pago = pago
                 };
-                PreencherDetalhesTitulo(detalheTeste, ocorrenciaCobranca);
+                PreencherDetalhesTitulo(detalheTitulo, ocorrenciaCobranca);
                 AdministracaoCredito.TransacoesAnaliseCredito.Add(ocorrenciaCobranca);
             }
         }

@@ -133,7 +133,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoKobold.Cnab400
         /// </summary>
         private static string ObterEnderecoCompletoSacado(DocumentoCobranca documento)
         {
-            var auxs = new[]
+            var partesDoEndereco = new[]
             {
                 documento.Sacado.TipoDeEndereco?.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
                 " ",
@@ -144,9 +144,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoKobold.Cnab400
                 documento.Sacado.ComplementoDoEndereco?.EmMaiusculo().RemoverAcentos().RemovaSimbolos()
             };
 
-            var nomeSacado = string.Concat(auxs).Trim();
-            nomeSacado = nomeSacado.TrimStart().EmMaiusculo();
-            return nomeSacado;
+            var enderecoCompleto = string.Concat(partesDoEndereco).Trim();
+            enderecoCompleto = enderecoCompleto.TrimStart().EmMaiusculo();
+            return enderecoCompleto;
         }
 
         private void AdicioneTrailler(List<object> listaDeRegistros)

@@ -347,14 +347,14 @@ namespace MeldeVel.Infra.Arquivos.VansOnlinePorApi.ESales.ApiV10
             // ArquivosVan is cleared after the template copy is taken. From here on it holds one
             // result per downloaded name.
             ArquivosVan.Clear();
-            foreach (var www in arquivosParabaixar)
+            foreach (var arquivoParabaixar in arquivosParabaixar)
             {
                 NumeroTentativa = 0;
                 // Run again per file because a 401 retry may have replaced the token and the base
                 // URI on the communicator.
                 PreencherDadosParaComunicacao();
 
-                RealizarDownloadDoArquivo(arquivoVan, www);
+                RealizarDownloadDoArquivo(arquivoVan, arquivoParabaixar);
             }
         }
 

@@ -288,8 +288,8 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio6
             var complementoDoEndereco = documento.Sacado.ComplementoDoEndereco.RemovaSimbolos();
             // Empty parts leave their separators; for example, an empty complement gives "RUA X,
             // 10 -" because Trim only removes spaces.
-            var enderecoTeste = $"{tipoEndereco} {endereco}, {numeroDoEndereco} - {complementoDoEndereco}";
-            return enderecoTeste.Trim().RemoverAcentos();
+            var enderecoCompleto = $"{tipoEndereco} {endereco}, {numeroDoEndereco} - {complementoDoEndereco}";
+            return enderecoCompleto.Trim().RemoverAcentos();
         }
         decimal ObterValorDesconto(DocumentoCobranca documento)
         {

@@ -418,7 +418,7 @@ public partial class ServicoDeBoletoDeCobranca
             // while history is still written. The slip is saved only when some field changed.
             case StatusDeBoletoEnum.Confirmado:
             {
-                var atualizedoSucesso = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
+                var atualizadoSucesso = PreencherDadosBoletoCasoNecessario(documentoCobranca, boleto, apiCobranca);
 
                 var descricao = boletoOuPix + " " + processoRetorno + " Online pela API";
 
@@ -432,7 +432,7 @@ public partial class ServicoDeBoletoDeCobranca
                 }
                 GerarHistoricoBoleto([boleto], false, descricao);
 
-                if (atualizedoSucesso)
+                if (atualizadoSucesso)
                     this.Atualizar(boleto.ParaLista());
 
                 break;

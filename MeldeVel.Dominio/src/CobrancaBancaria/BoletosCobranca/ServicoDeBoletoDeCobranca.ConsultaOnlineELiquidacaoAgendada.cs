@@ -28,8 +28,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
             var listaDeParametrosApi = new List<IParametroApi>();
             contrato.ParametrosApi.ForEach(p =>
             {
-                var t = new List<IParametroApi>() { new ParametroApi() { Nome = p.Nome, Valor = p.Valor } };
-                listaDeParametrosApi.AddRange(t);
+                var parametroDaLista = new List<IParametroApi>() { new ParametroApi() { Nome = p.Nome, Valor = p.Valor } };
+                listaDeParametrosApi.AddRange(parametroDaLista);
             });
             var apiCobranca = _servicoApiDeRegistroDeBoletoOnline.ObterPor(contrato.VersaoApi);
 

@@ -117,8 +117,8 @@ namespace MeldeVel.Dominio.CobrancaBancaria.BoletosCobranca
                 {
                     if (atual % limite == 0)
                     {
-                        var ttMsg = $"Aguarde... Boletos agrupados preparados {atual} de {total}";
-                        barraProgresso?.Invoke(atual, total, ttMsg);
+                        var mensagemDeProgresso = $"Aguarde... Boletos agrupados preparados {atual} de {total}";
+                        barraProgresso?.Invoke(atual, total, mensagemDeProgresso);
                     }
                 }
                 else

@@ -184,21 +184,21 @@ namespace MeldeVel.UI.CobrancaEletronica.DocumentosImpressao
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Resolves every dependency, then fills and formats the controls. Any failure is reported
-        /// on the SAP status bar instead of being thrown, so the form can still open with some
-        /// fields left unset.
+        /// Checks the print centre permission, then resolves every dependency and fills and formats
+        /// the controls. A denied permission is thrown, so the menu shows it and the form does not
+        /// open; any other failure is reported on the SAP status bar instead of being thrown, so
+        /// the form can still open with some fields left unset.
         /// </summary>
         public FormImpressaoDeDocumento()
         {
             InitializeComponent();
 
+            _permissao = InjecaoDependenciaInfraUi.Resolve<IPermissao>(this);
+            // Checks the user's permission for the print centre before anything else is loaded.
+            _permissao.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.Completa);
+
             try
             {
-                _permissao = InjecaoDependenciaInfraUi.Resolve<IPermissao>(this);
-                // Checks the user's permission for the print centre before anything else is
-                // loaded.
-                _permissao.TemPermisssao(Seguranca.CentroImpressao, TipoDePermissaoEnum.Completa);
-
                 _empresaLocalLogada = InjecaoDependenciaInfraUi.Resolve<IEmpresaLocalLogada>(this);
                 var servicoDeEmpresa = InjecaoDependenciaInfraUi.Resolve<IServicoDeEmpresaLocal>(this);
                 _empresasLocals = servicoDeEmpresa.ObterTodas();

@@ -48,7 +48,7 @@ public class InstrucoesProtestoController : Controller
         try
         {
 			_permissao = _service.GetRequiredService<IPermissao>();
-			_permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoAtualizar, TipoDePermissaoEnum.Nenhuma, true);
+			_permissao.TemPermisssao(Seguranca.CobrancaConfiguracaoInstrucaoProtestoAtualizar, TipoDePermissaoEnum.Completa, true);
 			var instrucoesDeProtestoBancaria = _service.GetService<IServicoDeInstrucaoDeProtesto>();
 
 			instrucoesDeProtestoBancaria?.Salvar(instrucoesProtestos);

@@ -206,7 +206,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.Completa, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação foi encontrado");
 
@@ -248,7 +248,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.Renegociacoes
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.SomenteLeitura, geraExcessao: true);
+                _permissao?.TemPermisssao(Seguranca.ParametroRenegociacao, TipoDePermissaoEnum.Completa, geraExcessao: true);
                 if (renegociacaoParametroDto.RenegociacoesParametro == null || !renegociacaoParametroDto.RenegociacoesParametro.Any())
                     throw new Exception("Nenhum parametro de renegociação selecionado para remover");
                 

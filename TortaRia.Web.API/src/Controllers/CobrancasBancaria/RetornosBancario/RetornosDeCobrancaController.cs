@@ -211,7 +211,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
+                _permissao?.TemPermisssao(Seguranca.RetAdd, TipoDePermissaoEnum.SomenteLeitura);
                 var servicoDeRetorno = _service.GetService<IServicoDeRetornoDeCobranca>();
                 var servicoDeEmpresaLocal = _service.GetService<IServicoDeEmpresaLocal>();
                 var contrato = ObterContrato(retornosDeCobrancaDto.ContratoId);
@@ -257,10 +257,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
         public IActionResult ValidarRetorno([FromBody] RetornosDeCobrancaDto retornosDeCobrancaDto)
         {
             bool ocorreuErro = false;
+            bool temPermissao = false;
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.SomenteLeitura);
+                temPermissao = _permissao?.TemPermisssao(Seguranca.RetValidate, TipoDePermissaoEnum.SomenteLeitura) ?? true;
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para validar");
@@ -287,7 +288,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
                 return Conflict(new { ex.Message });
             }
             finally { 
-                if (ocorreuErro)
+                if (ocorreuErro && temPermissao)
                 {
                     AtualizarRetornos(retornosDeCobrancaDto, ocorreuErro);
                 }
@@ -299,10 +300,11 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
         public IActionResult ProcessarRetorno([FromBody] RetornosDeCobrancaDto retornosDeCobrancaDto)
         {
             bool ocorreuErro = false;
+            bool temPermissao = false;
             try
             {
                 _permissao = _service.GetService<IPermissao>();
-                _permissao?.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.SomenteLeitura);
+                temPermissao = _permissao?.TemPermisssao(Seguranca.RetProcess, TipoDePermissaoEnum.SomenteLeitura) ?? true;
 
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno selecionado para processar");
@@ -323,7 +325,7 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
             }
             finally
             {
-                if (ocorreuErro)
+                if (ocorreuErro && temPermissao)
                 {
                     AtualizarRetornos(retornosDeCobrancaDto, ocorreuErro);
                 }
@@ -505,6 +507,9 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.RetornosBancario
         {
             try
             {
+                _permissao = _service.GetService<IPermissao>();
+                _permissao?.TemPermisssao(Seguranca.Ret, TipoDePermissaoEnum.Completa);
+
                 if (!retornosDeCobrancaDto.RetornosCobranca.Any())
                     throw new Exception("Nenhum retorno foi modificado!");
 

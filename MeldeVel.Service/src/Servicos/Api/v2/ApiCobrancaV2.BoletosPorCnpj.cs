@@ -73,8 +73,7 @@ namespace MeldeVel.Service.Servicos.Api.v2
             var filtroLista = new List<StatusDeBoletoEnum>
             {
               StatusDeBoletoEnum.Aberto,
-              StatusDeBoletoEnum.Vencido,
-              StatusDeBoletoEnum.Baixado
+              StatusDeBoletoEnum.Vencido
             };
             var statusIds = filtroLista.Select(x => x.To<int>()).ToList();
             filtro.StatusIds = statusIds;

@@ -60,15 +60,14 @@ namespace MeldeVel.Service.Servicos.Api.v2
                        .Select(x => x.ID.To<int>())
                        .ToList();
 
-                    // With emaberto=S the list becomes exactly three statuses (awaiting payment,
-                    // paid, overdue), replacing the default list of every status except
+                    // With emaberto=S the list becomes exactly two statuses (awaiting payment,
+                    // overdue), replacing the default list of every status except
                     // Processando.
                     if (retornarStatusCanceladoTambem)
                     {
                         statusIds = new List<StatusDeBoletoEnum>
                         {
                             StatusDeBoletoEnum.Aberto,
-                            StatusDeBoletoEnum.Baixado,
                             StatusDeBoletoEnum.Vencido,
                         }
                        .Select(x => x.To<int>())

@@ -14,7 +14,7 @@ namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
 public class TestesDosRegistrosOpcionaisDaRemessa
 {
     /// <summary>The lines of the layout's remittance of one slip, filled in by the case (file removed after).</summary>
-    private static string[] Remessa(string layout, Action<DocumentoCobranca> preencher)
+    private static string[] Remessa(string layout, Action<DocumentoCobranca> preencher, string acaoRemessa = null)
     {
         var banco = layout.Substring(0, 3);
         var cedente = new EntidadeBancaria { Nome = "Tortaria", CnpjCpf = "12345678000195", TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj };
@@ -28,7 +28,7 @@ public class TestesDosRegistrosOpcionaisDaRemessa
         preencher(documento);
         var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object)
         {
-            LayoutDeCobranca = layout, EhRemessa = true, Carteira = new Carteira { Codigo = "1" }, Cedente = cedente, ContaCedente = contaCedente,
+            LayoutDeCobranca = layout, EhRemessa = true, AcaoRemessa = acaoRemessa, Carteira = new Carteira { Codigo = "1" }, Cedente = cedente, ContaCedente = contaCedente,
             DocumentosCobranca = new List<DocumentoCobranca> { documento }
         };
         conta.AtribuirBanco(banco, banco, "Banco");
@@ -88,6 +88,16 @@ public class TestesDosRegistrosOpcionaisDaRemessa
         var notas = Assert.Single(linhas, l => l.StartsWith('4'));
         // Second note's number at 84-98, third's at 99-113.
         Assert.Equal("000000000000502" + "000000000000503", notas.Substring(83, 30));
+    }
+
+    [Fact]
+    public void Registros_2_e_3_do_artta_comecam_pelo_tipo_e_terminam_no_sequencial()
+    {
+        var linhas = Remessa("482_Cnab400", d => (d.BancoEnviaBoletoPorEmail, d.Sacado.EnderecoDeEmail) = (true, "padaria@exemplo.com.br"), acaoRemessa: "01");
+
+        // Type at 1, the payer's e-mail (record 2) or the company at the bank (record 3) from 2, sequence at 395-400.
+        Assert.Equal(("2padaria@exemplo.com.br", "000003"), (linhas[2].Substring(0, 23), linhas[2].Substring(394)));
+        Assert.Equal(("30", "000004"), (linhas[3].Substring(0, 2), linhas[3].Substring(394)));
     }
 
     [Fact]

@@ -4,12 +4,15 @@ using MeldeVel.Infra.Arquivos.Conversores;
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros
 {
     /// <summary>
-    /// Type 2 detail; 393 + 6 + 1 columns make up the 400-column line, with the type digit last
-    /// rather than first.
+    /// Type 2 detail; 1 + 393 + 6 columns make up the 400-column line, with the type digit first.
     /// </summary>
     [FixedLengthRecord]
     public class BancoArttaCob400Detalhe2
     {
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "2";
+
         [FieldFixedLength(393)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string EmailPagador;
@@ -17,9 +20,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public string SequencialArquivo;
-
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "2";
     }
 }

@@ -5,15 +5,18 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros
 {
     /// <summary>
     /// Type 3 detail holding split-payment data for up to three receivers; widths total 400 and the
-    /// type digit "3" sits in the last column.
+    /// type digit "3" sits in the first column.
     /// </summary>
     [FixedLengthRecord]
     public class BancoArttaCob400Detalhe3
     {
         /// <summary>
-        /// The first 16 columns begin the line, so a line is picked as this type when this field
-        /// starts with "3".
+        /// First column of the line, the "3" a line is picked as this type by.
         /// </summary>
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string IdentificadorDoRegistro = "3";
+
         [FieldFixedLength(16)]
         [FieldAlign(AlignMode.Right, '0')]
         public string EmpresaBeneficiariaBanco;
@@ -151,12 +154,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoArtta.Cnab400.Registros
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public string NumeroSequencialRegistro;
-
-        /// <summary>
-        /// Last column of the line, after the six-digit sequence number.
-        /// </summary>
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string IdentificadorDoRegistro = "3";
     }
 }

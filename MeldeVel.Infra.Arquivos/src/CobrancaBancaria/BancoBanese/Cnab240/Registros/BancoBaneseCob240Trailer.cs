@@ -20,16 +20,16 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBanese.Cnab240.Registros
         [FileHelpers.FieldAlign(FileHelpers.AlignMode.Right,'9')]
         public string LoteDeServico;
 
-        [FileHelpers.FieldFixedLength(9)]
-        [FileHelpers.FieldAlign(FileHelpers.AlignMode.Left, ' ')]
-        public string Brancos;
-
         /// <summary>
         /// Record type 9 marks the file trailer, distinguishing it from the type 5 batch trailer.
         /// </summary>
         [FileHelpers.FieldFixedLength(1)]
         [FileHelpers.FieldAlign(FileHelpers.AlignMode.Right, '9')]
         public string TipoDeRegistro = "9";
+
+        [FileHelpers.FieldFixedLength(9)]
+        [FileHelpers.FieldAlign(FileHelpers.AlignMode.Left, ' ')]
+        public string Brancos;
 
         [FileHelpers.FieldFixedLength(6)]
         [FileHelpers.FieldAlign(FileHelpers.AlignMode.Right, '0')]

@@ -136,6 +136,17 @@ public class TestesDaRemessaDeCobranca
     }
 
     [Fact]
+    public void Remessa_nt_do_bradesco_da_o_tipo_de_inscricao_do_pagador()
+    {
+        var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutNT), out var documento);
+        gerador.ContaCorrenteCobranca.Cedente.TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj;
+        documento.Sacado = new EntidadeBancaria { Nome = "Maria", CnpjCpf = "987.654.321-00", TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cpf, Cep = "01001000" };
+
+        // The payer's inscription type (01, CPF) at 2-3 and number at 4-17, under a CNPJ holder.
+        Assert.Equal("01" + "00098765432100", Linhas(gerador)[1].Substring(1, 16));
+    }
+
+    [Fact]
     public void Registro_7_da_remessa_genial_tem_a_cidade_do_beneficiario()
     {
         var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutGenial), out var documento);

@@ -70,11 +70,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cbab400NT
         /// </summary>
         private BancoBradescoCob400Detalhe1NT ObterRegistroDetalhe1(DocumentoCobranca documento)
         {
-            // Cedente and Sacado.CnpjCpf are dereferenced without null checks, so a document
+            // Sacado's type and CnpjCpf are dereferenced without null checks, so a document
             // without a payer fails here even though later fields use null-conditional access.
             var registroDetalhe1 = new BancoBradescoCob400Detalhe1NT()
                                 {
-                                    IdentificacaoTipoInscricao = ObterTipoDeInscricao(ContaCorrenteCobranca.Cedente.TipoDeInscricao),
+                                    IdentificacaoTipoInscricao = ObterTipoDeInscricao(documento.Sacado.TipoDeInscricao),
                                     NumInscricaoSacado = documento.Sacado.CnpjCpf.RemovaSimbolos(),
                                     ControleEmpresa = documento.NumeroControle,
                                     NossoNumeroComDv = ObterNossoNumero(documento),

@@ -147,6 +147,16 @@ public class TestesDaRemessaDeCobranca
     }
 
     [Fact]
+    public void Header_da_remessa_genial_tem_o_sistema_antes_do_sequencial_da_remessa()
+    {
+        var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutGenial), out _);
+        gerador.ContaCorrenteCobranca.NumeroRemessa = 42;
+
+        // System "MX" at 109-110, remittance number at 111-117, blanks at 118-394.
+        Assert.Equal("MX" + "0000042" + new string(' ', 277), Linhas(gerador)[0].Substring(108, 286));
+    }
+
+    [Fact]
     public void Registro_7_da_remessa_genial_tem_a_cidade_do_beneficiario()
     {
         var gerador = GeradorDoBradesco(typeof(BancoBradescoCob400LayoutGenial), out var documento);

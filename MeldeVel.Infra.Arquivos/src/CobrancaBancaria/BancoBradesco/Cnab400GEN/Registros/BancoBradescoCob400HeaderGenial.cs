@@ -5,7 +5,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN.Regi
 {
     /// <summary>
     /// Header record, always the first line. The field widths add up to exactly 400:
-    /// 1+1+7+2+15+20+30+3+15+6+8+7+277+2+6. Any width change must be balanced by the filler fields,
+    /// 1+1+7+2+15+20+30+3+15+6+8+2+7+277+6. Any width change must be balanced by the filler fields,
     /// or the line no longer has 400 columns. Field order is the column order, so fields must not
     /// be reordered.
     /// </summary>
@@ -60,6 +60,10 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN.Regi
         [FieldFixedLength(8)][FieldAlign(AlignMode.Left, ' ')]
         public string Brancos1;
 
+        /// <summary>Identificador</summary>
+        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')]
+        public string Identificador = "MX";
+
         /// <summary>Sequencial da remessa</summary>
         [FieldFixedLength(7)][FieldAlign(AlignMode.Right, '0')]
         public string SequencialRemessa;
@@ -67,10 +71,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoBradesco.Cnab400GEN.Regi
         /// <summary>Brancos2</summary>
         [FieldFixedLength(277)][FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
-
-        /// <summary>Identificador</summary>
-        [FieldFixedLength(2)][FieldAlign(AlignMode.Left, ' ')]
-        public string Identificador = "MX";
 
         /// <summary>Código sequencial do registro</summary>
         [FieldFixedLength(6)][FieldAlign(AlignMode.Right, '0')]

@@ -41,7 +41,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
                 _permissao = _service.GetService<IPermissao>();
                 // The permission service is optional: if it is not registered, the check is
                 // skipped and the request proceeds.
-                _permissao?.TemPermisssao(Seguranca.PagamentoOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
+                _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamento, TipoDePermissaoEnum.SomenteLeitura, true);
 
                 // Forces the combo data to be filled whatever the client sent in the filter.
                 filtro.PreencherCombo = true;
@@ -347,11 +347,7 @@ namespace TortaRia.Web.API.Controllers.Pagamentos.RetornoDePagamento
             return filiais;
         }
 
-        /// <summary>
-        /// This is public and returns a contract, so outside callers get the same empty-contract
-        /// fallback for unknown codes.
-        /// </summary>
-        public ContratoBancarioDePagamento ObterContrato(int contratoId)
+        private ContratoBancarioDePagamento ObterContrato(int contratoId)
         {
             // Zero and negative codes mean no contract was chosen, and the request stops before
             // any service is resolved.

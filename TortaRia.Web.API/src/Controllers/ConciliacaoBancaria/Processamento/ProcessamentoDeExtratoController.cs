@@ -129,7 +129,7 @@ public class ProcessamentoDeExtratoController(IServiceProvider service) : AppCon
         try
         {
             _permissao = _service.GetService<IPermissao>();
-            _permissao?.TemPermisssao(Seguranca.PagamentoRetOrdemPagamentoAdd, TipoDePermissaoEnum.SomenteLeitura);
+            _permissao?.TemPermisssao(Seguranca.ConciliacaoBancariaExtrato, TipoDePermissaoEnum.SomenteLeitura);
 
             IServicoDeProcessamentoDeExtrato? servicoDeExtrato = _service.GetService<IServicoDeProcessamentoDeExtrato>();
             ExtratoConfiguracao configExtrato = ObterExtratoConfiguracao(extratoProcessamentoDto.ConfiguracaoExtratoId, true);

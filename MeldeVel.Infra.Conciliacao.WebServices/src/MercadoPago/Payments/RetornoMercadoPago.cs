@@ -206,23 +206,31 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
         }
  
         /// <summary>
-        /// Records are cleared so a new call returns only this request's results; the raw JSON is
-        /// kept before it is deserialized.
+        /// Records are cleared so a new call returns only this request's results; the raw JSON of
+        /// each page is kept before it is deserialized. Pages are requested until the results
+        /// read reach paging.total or a page comes back empty.
         /// </summary>
         protected override object ObterDoWebService()
         {
             _listaDeRegistros.Clear();
-            var retorno = RealizarRequisicaoPagamentos();
-            PreencherJsonRetornoApi(retorno);
-            DescerializarRetornoResposta(_listaDeRegistros, retorno);
+            var offset = 0;
+            PagamentoMercadoPago pagina;
+            do
+            {
+                var retorno = RealizarRequisicaoPagamentos(offset);
+                PreencherJsonRetornoApi(retorno);
+                DescerializarRetornoResposta(_listaDeRegistros, retorno);
+                pagina = _listaDeRegistros.LastOrDefault() as PagamentoMercadoPago;
+                offset += pagina?.results?.Count ?? 0;
+            } while (pagina?.results?.Any() == true && offset < pagina.paging?.total);
             return _listaDeRegistros;
         }
         
         /// <summary>
-        /// One request covers the whole UTC day, from 00:00:00.000 to 23:59:59.999, filtered by
-        /// release date and capped at maxCount results.
+        /// Each request covers the whole UTC day, from 00:00:00.000 to 23:59:59.999, filtered by
+        /// release date, and asks for up to maxCount results from the given offset.
         /// </summary>
-        private IRestResponse RealizarRequisicaoPagamentos(int maxCount = 1000)
+        private IRestResponse RealizarRequisicaoPagamentos(int offset, int maxCount = 1000)
         {
             var dataAux = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 0, 0, 0, 0, DateTimeKind.Utc);
             // The round-trip format writes 7 fraction digits; these are cut to 3, so midnight
@@ -246,6 +254,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
             ComunicadorWebService.WsParams.Add("begin_date", beginDate);
             ComunicadorWebService.WsParams.Add("end_date", endDate);
             ComunicadorWebService.WsParams.Add("limit", maxCount);
+            ComunicadorWebService.WsParams.Add("offset", offset);
 
             //busca na api externa:
             var retorno = ComunicadorWebService.ObtenhaResposta();

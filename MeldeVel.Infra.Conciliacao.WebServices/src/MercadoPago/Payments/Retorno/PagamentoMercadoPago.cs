@@ -10,6 +10,13 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago
     {
         public List<Result> results { get; set; }
 
+        public Paging paging { get; set; }
+
+        public class Paging
+        {
+            public int total { get; set; }
+        }
+
         public class Result
         {
             public string id { get; set; }

@@ -244,8 +244,8 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
             // path.
             ComunicadorWebService.WsBaseUri = ConciliacaoDeCartao.WsUrl.Replace("sales", "");
             const string wsApi = "schedulings";
-            // Start and end are both midnight UTC of the operation day, sent as seconds since the
-            // epoch.
+            // Start is midnight and end is 23:59:59.999 UTC of the operation day, both sent as
+            // seconds since the epoch.
             var startDate = new DateTime(
                 ConciliacaoDeCartao.DataDeOperacao.Year,
                 ConciliacaoDeCartao.DataDeOperacao.Month,
@@ -256,7 +256,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
                 ConciliacaoDeCartao.DataDeOperacao.Year,
                 ConciliacaoDeCartao.DataDeOperacao.Month,
                 ConciliacaoDeCartao.DataDeOperacao.Day,
-                0, 0, 0, 0, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
+                23, 59, 59, 999, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
 
             ComunicadorWebService.WsApi = wsApi;
             ComunicadorWebService.WsParams.Add("per_page", 1000);

@@ -4,8 +4,10 @@ using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendimento.V10;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.BancoRendimento.V10.BancoRendimentoCartao;
+using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.MercadoPago.Payments;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.PagSeguro.Versao20;
 using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10;
+using MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30;
 using Moq;
 using RestSharp;
 using Xunit;
@@ -86,5 +88,48 @@ public class TestesDosLeitoresDeWebService
 
         var parcela = Assert.Single(conciliacao.TransacaoDeCartao);
         Assert.Equal((97.00m, 0m), (parcela.ValorLiquidoDemaisParcelas, parcela.ValorLiquidoParcela1));
+    }
+
+    [Fact]
+    public void Mercado_pago_le_todas_as_paginas_dos_pagamentos_liberados_no_dia()
+    {
+        static string Pagamento(string id) => $$$"""{"id":"{{{id}}}","date_created":"2026-12-01T10:00:00Z","money_release_date":"2026-12-01T10:00:00Z","status":"approved","payment_type_id":"credit_card","transaction_amount":"100.00","installments":"1","transaction_details":{"net_received_amount":97.01},"fee_details":[{"amount":2.99}],"payment_method":{"type":"credit_card"}}""";
+        var pagamentos = new[] { Pagamento("P1"), Pagamento("P2"), Pagamento("P3") };
+        var conciliacao = new ConciliacaoCartaoWebService { DataDeOperacao = new DateTime(2026, 12, 1), WsUrl = "https://api.mercadopago.com/", ContratosAdquirente = ["LOJA1"] };
+        IComunicadorWebService comunicador = null!;
+        comunicador = Comunicador(_ =>
+        {
+            // The server gives at most two results a page from the offset asked for.
+            var offset = Convert.ToInt32(comunicador.WsParams.GetValueOrDefault("offset", 0));
+            return Json($$"""{"paging":{"total":3,"limit":2,"offset":{{offset}}},"results":[{{string.Join(",", pagamentos.Skip(offset).Take(2))}}]}""");
+        });
+        var leitor = new RetornoMercadoPago { ConciliacaoDeCartao = conciliacao, ComunicadorWebService = comunicador };
+
+        leitor.LeiaRetornoDoWebService();
+
+        Assert.Equal(["P1", "P2", "P3"], conciliacao.TransacaoDeCartao.Select(t => t.TransacaoId));
+    }
+
+    [Fact]
+    public void Yapay_le_as_parcelas_agendadas_ao_longo_do_dia_de_operacao()
+    {
+        // An instalment at 14:00 UTC of the operation day, in epoch milliseconds.
+        var dataDaParcela = new DateTimeOffset(2026, 12, 1, 14, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds();
+        var parcela = $$$"""{"id":7,"transaction_id":"T1","order_number":"O1","date":{{{dataDaParcela}}},"amount":97.00,"integral_amount":100.00,"split":{"current":1,"total":1},"status":{"id":2}}""";
+        var conciliacao = new ConciliacaoCartaoWebService { DataDeOperacao = new DateTime(2026, 12, 1), WsUrl = "https://api.yapay.test/v3/sales", ContratosAdquirente = ["LOJA1"] };
+        IComunicadorWebService comunicador = null!;
+        comunicador = Comunicador(_ =>
+        {
+            // The server gives the instalments dated from start_date to end_date, in seconds.
+            var noPeriodo = long.Parse((string)comunicador.WsParams["start_date"]) * 1000 <= dataDaParcela
+                            && dataDaParcela <= long.Parse((string)comunicador.WsParams["end_date"]) * 1000;
+            return Json($$"""{"pagination":{"current_page":0,"per_page":1000,"page_amount":1,"count":1},"data":[{{(noPeriodo ? parcela : "")}}]}""");
+        });
+        var leitor = new RetornoYapayV30 { ConciliacaoDeCartao = conciliacao, ComunicadorWebService = comunicador };
+
+        leitor.LeiaRetornoDoWebService();
+
+        var transacao = Assert.Single(conciliacao.TransacaoDeCartao);
+        Assert.Equal(("T1", 97.00m), (transacao.NumeroDocNsu, transacao.ValorLiquido));
     }
 }

@@ -132,4 +132,18 @@ public class TestesDosLeitoresDeWebService
         var transacao = Assert.Single(conciliacao.TransacaoDeCartao);
         Assert.Equal(("T1", 97.00m), (transacao.NumeroDocNsu, transacao.ValorLiquido));
     }
+
+    [Fact]
+    public void Yapay_para_com_erro_quando_o_servidor_responde_outro_status_com_corpo()
+    {
+        var conciliacao = new ConciliacaoCartaoWebService { DataDeOperacao = new DateTime(2026, 12, 1), WsUrl = "https://api.yapay.test/v3/sales" };
+        var leitor = new RetornoYapayV30
+        {
+            ConciliacaoDeCartao = conciliacao,
+            ComunicadorWebService = Comunicador(_ => new RestResponse { StatusCode = HttpStatusCode.InternalServerError, ResponseStatus = ResponseStatus.Completed, Content = """{"error":"indisponivel"}""" })
+        };
+
+        var erro = Assert.Throws<Exception>(() => leitor.LeiaRetornoDoWebService());
+        Assert.Contains("500", erro.Message);
+    }
 }

@@ -317,9 +317,9 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Yapay.V30
                         throw new Exception(atualizarToken.ToString());
                 }
 
-                // Reached for OK and for any status not handled above; an empty body stops the run
-                // with the HTTP code and description.
-                if (retorno.Content == null || string.IsNullOrEmpty(retorno.Content))
+                // Reached for OK and for any status not handled above; any status but OK, or an
+                // empty body, stops the run with the HTTP code and description.
+                if (retorno.StatusCode != System.Net.HttpStatusCode.OK || string.IsNullOrEmpty(retorno.Content))
                 {
                     var erro = $"{Convert.ToInt32(retorno.StatusCode)} - {retorno.StatusDescription}";
                     throw new Exception($"Erro [{erro}] na comunicação com o webservice", retorno.ErrorException);

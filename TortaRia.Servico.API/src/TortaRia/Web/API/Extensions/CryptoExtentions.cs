@@ -10,7 +10,6 @@ public static class CryptoExtentions
     public static string Decrypt(this string text, string criptKey)
     {
         var keyProvider = Encoding.UTF8.GetBytes(criptKey);
-        var saltProvider = Encoding.UTF8.GetBytes("IV_PLACEHOLDER16");
         if (string.IsNullOrEmpty(text))
         {
             return string.Empty;
@@ -20,6 +19,9 @@ public static class CryptoExtentions
 
         using var stream = new MemoryStream(cipherTextBytes);
         var crypto = new RijndaelManaged();
+        // O IV vem à frente do texto cifrado (ver Encrypt)
+        var saltProvider = new byte[crypto.BlockSize / 8];
+        stream.ReadExactly(saltProvider);
         using var decryptStream = new CryptoStream(stream, crypto.CreateDecryptor(keyProvider, saltProvider), CryptoStreamMode.Read);
         using (var reader = new StreamReader(decryptStream, true))
         {
@@ -30,7 +32,6 @@ public static class CryptoExtentions
     public static string Encrypt(this string text, string cryptKey)
     {
         var keyProvider = Encoding.UTF8.GetBytes(cryptKey);
-        var saltProvider = Encoding.UTF8.GetBytes("IV_PLACEHOLDER16");
 
         if (string.IsNullOrEmpty(text))
         {
@@ -40,7 +41,10 @@ public static class CryptoExtentions
         var cipherTextBytes = Encoding.UTF8.GetBytes(text);
         using var stream = new MemoryStream(cipherTextBytes.Length);
         var crypto = new RijndaelManaged();
-        using (var cs = new CryptoStream(stream, crypto.CreateEncryptor(keyProvider, saltProvider), CryptoStreamMode.Write))
+        // Um IV aleatório a cada mensagem, gravado à frente do texto cifrado
+        crypto.GenerateIV();
+        stream.Write(crypto.IV);
+        using (var cs = new CryptoStream(stream, crypto.CreateEncryptor(keyProvider, crypto.IV), CryptoStreamMode.Write))
         {
             cs.Write(cipherTextBytes, 0, cipherTextBytes.Length);
             cs.FlushFinalBlock();

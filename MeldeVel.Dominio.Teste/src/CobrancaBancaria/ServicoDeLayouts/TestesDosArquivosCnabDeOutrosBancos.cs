@@ -50,4 +50,32 @@ public class TestesDosArquivosCnabDeOutrosBancos
         // Entry confirmed: face value 750.00, nothing paid, so no shortfall counts as discount.
         Assert.Equal(("02", 750.00m, 0m, 0m), (ocorrencia.OcorrenciaCodigo, ocorrencia.ValorPago, ocorrencia.ValorCredito, ocorrencia.ValorDesconto));
     }
+
+    /// <summary>The lines of the layout's remittance for the account (file removed after).</summary>
+    private static string[] Remessa(ContaCorrenteCobranca conta, string layout)
+    {
+        var gerador = RemessaDeCobranca.ObtenhaInstancia().CrieManipuladorDeArquivo(
+            new LayoutsDeCobranca().ObterTodosOsLayouts().Single(l => l.CodigoDoLayout == layout));
+        gerador.ContaCorrenteCobranca = conta;
+        var arquivo = Path.GetTempFileName();
+        gerador.GereArquivo(arquivo);
+        var linhas = File.ReadAllLines(arquivo);
+        File.Delete(arquivo);
+        return linhas;
+    }
+
+    [Fact]
+    public void Registro_7_do_finaxis_leva_o_endereco_do_sacador_avalista()
+    {
+        var conta = (ContaCorrenteCobranca)TestesDosDigitosDoBoleto.Conta("094", "094_Cnab400", "10");
+        conta.DocumentosCobranca = TestesDosDigitosDoBoleto.Calcular(conta, "0000000001");
+        conta.DocumentosCobranca[0].NumeroDocumento = "7001";
+        conta.DocumentosCobranca[0].Sacado = new EntidadeBancaria { Nome = "Padaria", CnpjCpf = "12345678000195", Cep = "01001000" };
+        conta.DocumentosCobranca[0].SacadorAvalista = new EntidadeBancaria
+            { Nome = "Avalista", Endereco = "Rua Direita", NumeroDoEndereco = "10", Cep = "01002-000", Cidade = "São Paulo", Uf = "SP" };
+
+        var detalhe7 = Assert.Single(Remessa(conta, "094_Cnab400"), l => l.StartsWith('7'));
+        // Address at 2-46, CEP at 47-51 and its suffix at 52-54, city at 55-74, state at 75-76.
+        Assert.Equal("RUA DIREITA, 10 -".PadRight(45) + "01002" + "000" + "SAO PAULO".PadRight(20) + "SP", detalhe7.Substring(1, 75));
+    }
 }

@@ -213,8 +213,14 @@ public class RemessaBancoFinaxisCob400 : BaseGerarArquivoRemessaCobranca
         // skips it.
         if (string.IsNullOrWhiteSpace(documento.SacadorAvalista?.Nome)) return null;
 
+        string? cepDoSacadorAvalista = documento.SacadorAvalista.Cep.RemovaSimbolos()?.PadLeft(8, '0');
         return new BancoFinaxisCob400Detalhe7
         {
+            EnderecoDoSacadorAvalista = MontarEndereco(documento.SacadorAvalista),
+            Cep = cepDoSacadorAvalista?.Substring(0, 5),
+            SufixoDoCep = cepDoSacadorAvalista?.Substring(5),
+            Cidade = documento.SacadorAvalista.Cidade.EmMaiusculo().RemoverAcentos().RemovaSimbolos(),
+            Uf = documento.SacadorAvalista.Uf.EmMaiusculo(),
             Carteira = ContaCorrenteCobranca.Carteira.Codigo,
             Agencia = ObterAgenciaDoCedente(),
             ContaCorrente = ObterContaDoCedente(),

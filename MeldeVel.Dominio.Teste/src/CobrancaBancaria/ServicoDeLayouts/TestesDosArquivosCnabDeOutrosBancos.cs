@@ -1,8 +1,10 @@
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Dominio.Teste.CobrancaBancaria.BoletosCobranca;
 using MeldeVel.Dominio.Teste.CobrancaBancaria.RetornosDeCobranca;
+using Moq;
 using Xunit;
 
 namespace MeldeVel.Dominio.Teste.CobrancaBancaria.ServicoDeLayouts;
@@ -77,5 +79,32 @@ public class TestesDosArquivosCnabDeOutrosBancos
         var detalhe7 = Assert.Single(Remessa(conta, "094_Cnab400"), l => l.StartsWith('7'));
         // Address at 2-46, CEP at 47-51 and its suffix at 52-54, city at 55-74, state at 75-76.
         Assert.Equal("RUA DIREITA, 10 -".PadRight(45) + "01002" + "000" + "SAO PAULO".PadRight(20) + "SP", detalhe7.Substring(1, 75));
+    }
+
+    [Fact]
+    public void Multa_percentual_sem_valor_vai_no_segmento_r_do_sicoob()
+    {
+        // No slip processor serves 756, so the account is built here as the account service would.
+        var cedente = new EntidadeBancaria { Nome = "Tortaria", CnpjCpf = "12345678000195", TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj };
+        var contaCedente = new IdentificacaoDaContaCorrente { CodigoDoBanco = "756", NumeroDaAgencia = "1234", NumeroDaConta = "12345", DigitoVerificadorDaConta = "6" };
+        var documento = new DocumentoCobranca
+        {
+            NossoNumero = "0000001", NumeroDocumento = "7001", TipoDocumento = "02", DataVencimento = new DateTime(2026, 12, 31), ValorDocumento = 0.20m, Demonstrativo = "",
+            Cedente = cedente, ContaCorrenteCedente = contaCedente, Sacado = new EntidadeBancaria { Nome = "Padaria", CnpjCpf = "11222333000181", Cep = "01001000" }
+        };
+        documento.Mensagens.Add(new Mensagem
+        {
+            TipoEnum = TipoMensagemEnum.Multa, DestinoEnum = DestinoMensagenEnum.BoletoERemessa, CodigoInstrucao = "2", Percentual = 2m, Data = new DateTime(2027, 1, 1), Descricao = "Multa de 2%"
+        });
+        var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object)
+        {
+            LayoutDeCobranca = "756_CNAB240", EhRemessa = true, AcaoRemessa = "01", Carteira = new Carteira { Codigo = "1" }, Cedente = cedente, ContaCedente = contaCedente,
+            DocumentosCobranca = new List<DocumentoCobranca> { documento }
+        };
+        conta.AtribuirBanco("756", "756", "Sicoob");
+
+        var segmentoR = Assert.Single(Remessa(conta, "756_CNAB240"), l => l[13] == 'R');
+        // Fine code at 66, its date at 67-74 and the 2.00% at 75-89.
+        Assert.Equal("2" + "01012027" + "000000000000200", segmentoR.Substring(65, 24));
     }
 }

@@ -319,10 +319,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicoob.Cnab240
 
             var descontos = listaMensagens.Where(x => x.TipoEnum == TipoMensagemEnum.Desconto).OrderBy(x => x.Codigo).ToList();
             var multa = listaMensagens.FirstOrDefault(m => m.TipoEnum == TipoMensagemEnum.Multa);
+            // A percentual fine is sent by its percentage, any other by its value.
+            var valorDaMulta = multa?.CodigoInstrucao == TipoMultaEnum.Percentual.To<int>().ToString() ? multa.Percentual : multa?.Valor;
 
             // The list is non-empty, so when there is no discount a fine message must exist. If
             // that fine has value 0, the R segment would be empty and is skipped.
-            if (!descontos.Any() && multa?.Valor == 0)
+            if (!descontos.Any() && valorDaMulta == 0)
             {
                 return null;
             }
@@ -364,7 +366,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicoob.Cnab240
                 segmentoR.DataDesconto3 = desconto3.Data.ToString("ddMMyyyy");
             }
 
-            if (!(multa?.Valor > 0))
+            if (!(valorDaMulta > 0))
             {
                 return segmentoR;
             }

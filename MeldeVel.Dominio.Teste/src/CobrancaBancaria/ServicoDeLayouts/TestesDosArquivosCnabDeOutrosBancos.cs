@@ -1,5 +1,9 @@
+using FileHelpers;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoGuanabara.Cnab400.Registros.Retorno;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoMaster.Cnab240.Registros;
+using MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Registros.Retorno;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.Imagens;
 using MeldeVel.Infra.Arquivos.Layouts;
 using MeldeVel.Dominio.Teste.CobrancaBancaria.BoletosCobranca;
@@ -106,5 +110,29 @@ public class TestesDosArquivosCnabDeOutrosBancos
         var segmentoR = Assert.Single(Remessa(conta, "756_CNAB240"), l => l[13] == 'R');
         // Fine code at 66, its date at 67-74 and the 2.00% at 75-89.
         Assert.Equal("2" + "01012027" + "000000000000200", segmentoR.Substring(65, 24));
+    }
+
+    [Fact]
+    public void Registros_de_retorno_cnab400_do_guanabara_e_do_ouribank_leem_o_tipo_na_coluna_1()
+    {
+        var trailer = new FileHelperEngine<BancoGuanabaraCob400TrailerRetorno>().ReadString("9201041".PadRight(394) + "000009").Single();
+        var header = new FileHelperEngine<BancoOuribankCob400HeaderRetorno>().ReadString(("02RETORNO01" + "COBRANCA".PadRight(15) + "1".PadLeft(20, '0')
+            + "TORTARIA".PadRight(30) + "712" + "OURIBANK".PadRight(15) + "311226").PadRight(394) + "000001").Single();
+
+        // Trailer: bank at 5-7, sequence at 395-400; header: bank at 77-79, generation date at 95-100.
+        Assert.Equal(("041", "000009"), (trailer.Banco, trailer.SequencialRegistro));
+        Assert.Equal(("712", new DateTime(2026, 12, 31)), (header.Banco, header.DataGeracao));
+    }
+
+    [Fact]
+    public void Segmento_s_do_banco_master_leva_o_tipo_na_posicao_8_e_o_segmento_na_14()
+    {
+        var linha = new FileHelperEngine<BancoMasterCob240SegmentoS3>().WriteString(new[]
+        {
+            new BancoMasterCob240SegmentoS3 { Banco = "243", LoteDeServico = "1", SequencialRegistroLote = "3", CodigoMovimentoRemessa = "01", TipoImpressao = "3", Mensagem5 = "NAO RECEBER APOS O VENCIMENTO" }
+        });
+
+        // Bank, batch, type 3, sequence, segment S, blank, movement, print type, then message 5 at 19-58.
+        Assert.Equal("243" + "0001" + "3" + "00003" + "S" + " " + "01" + "3" + "NAO RECEBER APOS O VENCIMENTO", linha.Substring(0, 47));
     }
 }

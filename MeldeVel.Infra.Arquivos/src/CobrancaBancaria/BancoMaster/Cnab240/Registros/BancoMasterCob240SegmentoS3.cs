@@ -6,7 +6,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoMaster.Cnab240.Registros
     /// <summary>
     /// Fixed-width layout of 240 characters. FileHelpers reads and writes the fields in declaration
     /// order, so reordering fields or changing any width shifts every later column. The widths add
-    /// up to 240, and the record type and segment letter sit in the last two positions.
+    /// up to 240, and the record type and segment letter sit in positions 8 and 14.
     /// </summary>
     [FixedLengthRecord]
     public class BancoMasterCob240SegmentoS3
@@ -21,9 +21,19 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoMaster.Cnab240.Registros
 
         [FieldFixedLength(4)] [FieldAlign(AlignMode.Right, '0')]
         public string LoteDeServico;
+
+        /// <summary>
+        /// The default values mark this line as a detail record of segment S. Records built with
+        /// the default constructor carry them without being set.
+        /// </summary>
+        [FieldFixedLength(1)] [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "3";
         
         [FieldFixedLength(5)] [FieldAlign(AlignMode.Right, '0')]
         public string SequencialRegistroLote;
+
+        [FieldFixedLength(1)]
+        public string Segmento = "S";
 
         /// <summary>
         /// A one-character filler. It is still declared so that the following columns keep their
@@ -62,16 +72,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoMaster.Cnab240.Registros
         /// </summary>
         [FieldFixedLength(22)] [FieldAlign(AlignMode.Left, ' ')]
         public string Brancos2;
-        
-        /// <summary>
-        /// The default values mark this line as a detail record of segment S. Records built with
-        /// the default constructor carry them without being set.
-        /// </summary>
-        [FieldFixedLength(1)] [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "3";
-        
-        [FieldFixedLength(1)]
-        public string Segmento = "S";
         
         #endregion
     }

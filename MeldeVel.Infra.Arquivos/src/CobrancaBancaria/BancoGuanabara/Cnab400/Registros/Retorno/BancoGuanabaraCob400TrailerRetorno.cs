@@ -3,12 +3,18 @@ using FileHelpers;
 namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoGuanabara.Cnab400.Registros.Retorno
 {
     /// <summary>
-    /// Trailer of the return file: 1+2+3+387+6+1 columns add up to the 400-column record, so
+    /// Trailer of the return file: 1+1+2+3+387+6 columns add up to the 400-column record, so
     /// resizing one field means resizing another.
     /// </summary>
     [FixedLengthRecord]
     public class BancoGuanabaraCob400TrailerRetorno
     {
+        /// <summary>
+        /// Defaults to "9" so every trailer carries its record type without the caller setting it.
+        /// </summary>
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "9";
 
         [FieldFixedLength(1)]
         [FieldAlign(AlignMode.Right, '0')]
@@ -29,13 +35,6 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoGuanabara.Cnab400.Regist
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public string SequencialRegistro;
-
-        /// <summary>
-        /// Defaults to "9" so every trailer carries its record type without the caller setting it.
-        /// </summary>
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "9";
 
 
     }

@@ -10,6 +10,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
     [FixedLengthRecord(FixedMode.ExactLength)]
     public class BancoOuribankCob400HeaderRetorno
     {
+        /// <summary>
+        /// This is the default for records created in code; reading a file replaces it.
+        /// </summary>
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "0";
         [FieldFixedLength(1)]
         [FieldAlign(AlignMode.Right, '0')]
         public int Operacao;
@@ -63,11 +69,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public string SequencialRegistro;
-        /// <summary>
-        /// This is the default for records created in code; reading a file replaces it.
-        /// </summary>
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "0";
     }
 }

@@ -73,6 +73,18 @@ public class TestesDaLeituraDoRetornoDeCobranca
     }
 
     [Fact]
+    public void Retorno_cbr641_do_convenio_7_da_a_data_e_o_banco_do_header_ao_arquivo_e_as_ocorrencias()
+    {
+        var conta = Leia("001_CBR641_7",
+            Linha((1, "02RETORNO01COBRANCA"), (77, "001BANCO"), (95, "141226"), (395, "000001")),
+            Linha(400, '0', (1, "7006"), (64, "000000000071"), (395, "000002")),
+            Linha((1, "9201001"), (395, "000003")));
+
+        var ocorrencia = Assert.Single(conta.OcorrenciasCobranca);
+        Assert.Equal((new DateTime(2026, 12, 14), "001", "001"), (conta.DataDoArquivo, conta.Banco, ocorrencia.Banco));
+    }
+
+    [Fact]
     public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda_e_o_credito_do_segmento_u()
     {
         string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);

@@ -1,7 +1,6 @@
 using FileHelpers;
 using MeldeVel.Infra.Arquivos.Arquivos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
-using MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Registros.Retorno;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
@@ -141,12 +140,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
         {
             ContaCorrenteCobranca.OcorrenciasCobranca.Clear();
 
-            // The filter compares the exact type BeldeLorCbr641Header, not the return header
-            // type chosen by the selector; when no record has that exact type, header stays null
-            // and the file date, name and bank are left unchanged.
+            // The return header is the type the selector chose for the header line; without one,
+            // header stays null and the file date, name and bank are left unchanged.
             var header = listaDeRegistrosDoArquivo
-                .Where(c => c.GetType() == typeof(BeldeLorCbr641Header))
-                .Cast<BeldeLorCbr641Header>()
+                .Where(c => c.GetType() == typeof(BeldeLorCbr641HeaderRetorno))
+                .Cast<BeldeLorCbr641HeaderRetorno>()
                 .FirstOrDefault();
 
             var registrosDetalhe = listaDeRegistrosDoArquivo
@@ -161,7 +159,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
 
             if (header != null)
             {
-                ContaCorrenteCobranca.DataDoArquivo = header.DataGeracao;
+                ContaCorrenteCobranca.DataDoArquivo = header.DataGeracao.ConverteStringParaData("ddMMyy");
                 ContaCorrenteCobranca.NomeArquivo = Path.GetFileName(ContaCorrenteCobranca.NomeArquivo);
                 ContaCorrenteCobranca.Banco = header.Banco;
             }

@@ -116,11 +116,12 @@ public class TestesDosRegistrosOpcionaisDaRemessa
     }
 
     [Fact]
-    public void Remessa_da_id_leva_o_cnpj_do_cedente_depois_do_nome_de_46_posicoes()
+    public void Remessa_da_id_leva_o_tipo_na_coluna_1_e_o_cnpj_do_cedente_depois_do_nome_de_46_posicoes()
     {
         var linhas = Remessa("439_Cnab444", d => d.Cedente.Nome = "Tortaria Ltda.");
 
-        // Name at 334-379, CNPJ at 380-393.
-        Assert.Equal("TORTARIA LTDA".PadRight(46) + "12345678000195", linhas[1].Substring(333, 60));
+        // Detail: type at 1, name at 335-380, CNPJ at 381-394, sequence at 439-444; trailer: type at 1, sequence at 439-444.
+        Assert.Equal(("1", "TORTARIA LTDA".PadRight(46) + "12345678000195", "000002"), (linhas[1].Substring(0, 1), linhas[1].Substring(334, 60), linhas[1].Substring(438)));
+        Assert.Equal(("9", "000003"), (linhas[2].Substring(0, 1), linhas[2].Substring(438)));
     }
 }

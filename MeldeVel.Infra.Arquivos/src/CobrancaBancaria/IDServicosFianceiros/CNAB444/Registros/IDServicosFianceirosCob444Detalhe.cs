@@ -11,6 +11,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.IDServicosFianceiros.CNAB444.
     [FixedLengthRecord()]
     public class IDServicosFianceirosCob444Detalhe
     {
+        /// <summary>
+        /// Fixed first column identifying the record as a detail.
+        /// </summary>
+        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string IdentificacaoRegistro = "1";
+
         [FieldFixedLength(19)][FieldAlign(AlignMode.Left, ' ')]
         public string DebitoAutomatico;
 
@@ -168,10 +173,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.IDServicosFianceiros.CNAB444.
         /// </summary>
         [FieldFixedLength(6)][FieldAlign(AlignMode.Right, '0')]
         public string SequencialRegistro;
-
-        /// <summary>
-        /// Fixed final column identifying the record as a detail.
-        /// </summary>
-        [FieldFixedLength(1)][FieldAlign(AlignMode.Right, '0')] public string IdentificacaoRegistro = "1";
     }
 }

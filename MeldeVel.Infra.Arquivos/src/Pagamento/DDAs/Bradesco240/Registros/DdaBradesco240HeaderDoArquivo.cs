@@ -17,6 +17,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Bradesco240.Registros
         [FieldAlign(AlignMode.Right, '0')]
         public string CodigoDoLote;
 
+        [CampoObrigatorio]
+        [FieldFixedLength(1)]
+        public string TipoDeRegistro = "0";
+
         [FieldFixedLength(9)]
         [FieldAlign(AlignMode.Right, ' ')]
         public string Brancos1;
@@ -64,6 +68,12 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Bradesco240.Registros
         public string Brancos2;
 
         /// <summary>
+        /// Column 143, the remittance/return code; it defaults to the return file type.
+        /// </summary>
+        [FieldFixedLength(1)]
+        public int CodigoDoRetorno = System.Convert.ToInt32(MeldeVel.Infra.Arquivos.Arquivos.EnumTipoDeArquivo.Retorno);
+
+        /// <summary>
         /// Kept as text in ddMMyyyy and HHmmss form so the reader can parse date and time together.
         /// </summary>
         [FieldFixedLength(8)]
@@ -83,15 +93,5 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.DDAs.Bradesco240.Registros
         [FieldFixedLength(74)]
         [FieldAlign(AlignMode.Right, ' ')]
         public string Brancos3;
-
-        [CampoObrigatorio]
-        [FieldFixedLength(1)]
-        public string TipoDeRegistro = "0";
-
-        /// <summary>
-        /// Not backed by a column in the line; it defaults to the return file type.
-        /// </summary>
-        [FieldFixedLength(1)]
-        public int CodigoDoRetorno = System.Convert.ToInt32(MeldeVel.Infra.Arquivos.Arquivos.EnumTipoDeArquivo.Retorno);
     }
 }

@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.CobrancaBancaria;
@@ -83,5 +85,65 @@ public class TestesDosRegistrosOnlinePorApi
 
         Assert.Equal("DELETE /paymentLinks/lnk_1", banco.Result);
         Assert.Equal(StatusDeBoletoEnum.Cancelado, documento.StatusRegistro);
+    }
+
+    /// <summary>
+    /// Answers the first four requests as a bank whose token endpoint is /token and gives the token
+    /// "novo": any other path answers 401 unless it carries that token. Each request is recorded as
+    /// "METHOD path".
+    /// </summary>
+    private static HttpListener BancoQueRecusaOTokenAntigo(int porta, string resposta, List<string> pedidos)
+    {
+        var ouvinte = new HttpListener();
+        ouvinte.Prefixes.Add($"http://127.0.0.1:{porta}/");
+        ouvinte.Start();
+        Task.Run(() =>
+        {
+            for (var i = 0; i < 4; i++)
+            {
+                var contexto = ouvinte.GetContext();
+                var caminho = contexto.Request.Url!.AbsolutePath;
+                lock (pedidos) pedidos.Add(contexto.Request.HttpMethod + " " + caminho);
+                var aceito = caminho == "/token" || contexto.Request.Headers["Authorization"] == "Bearer novo";
+                var bytes = Encoding.UTF8.GetBytes(caminho == "/token" ? "{\"access_token\":\"novo\",\"token_type\":\"Bearer\",\"expires_in\":300}" : aceito ? resposta : "{}");
+                contexto.Response.StatusCode = aceito ? 200 : 401;
+                contexto.Response.ContentType = "application/json";
+                contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                contexto.Response.Close();
+            }
+            ouvinte.Close();
+        });
+        return ouvinte;
+    }
+
+    /// <summary>
+    /// Processes the pix with a cached token still within its validity, which the bank refuses;
+    /// returns the requests the bank received.
+    /// </summary>
+    private static List<string> ProcessarComTokenRecusado(string codigoApi, int porta, EnumTipoProcessoWebService processo, DocumentoCobranca documento)
+    {
+        var pedidos = new List<string>();
+        using var banco = BancoQueRecusaOTokenAntigo(porta, "{\"status\":\"ATIVA\",\"txid\":\"tx1\"}", pedidos);
+        var registro = new RegistroOnlineCobranca
+        {
+            CodigoApi = codigoApi, WsUriRegistro = $"http://127.0.0.1:{porta}/", WsUriToken = $"http://127.0.0.1:{porta}/token", Token = "Bearer velho",
+            ValidadeToken = DateTime.Now.AddHours(1), TipoDeAmbiente = EnumTipoAmbienteProcessoApi.Teste, ParametrosApi = new List<IParametroApi>(),
+            Certificado = new CertificateRequest("CN=teste", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1).CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddDays(1))
+        };
+        documento.TxIdPix = "tx1";
+        registro.ProcessarNoWebService(new List<IDocumento> { documento }, processo);
+        lock (pedidos) return pedidos.ToList();
+    }
+
+    [Fact]
+    public void Registro_pix_itau_recusado_com_token_ainda_valido_renova_o_token_e_repete_o_registro()
+    {
+        var documento = Documento();
+        documento.Sacado = new EntidadeBancaria { CnpjCpf = "123.456.789-09", Nome = "Maria", Endereco = "Rua A", NumeroDoEndereco = "1", Cidade = "Recife", Uf = "PE", Cep = "50000-000" };
+
+        var pedidos = ProcessarComTokenRecusado("341_PIX_V2.0", 55471, EnumTipoProcessoWebService.RegistroPixCobranca, documento);
+
+        Assert.Equal(new[] { "PUT /cobv/tx1", "POST /token", "PUT /cobv/tx1" }, pedidos.Take(3));
+        Assert.Contains("ATIVA", documento.JsonRetornoApi);
     }
 }

@@ -168,6 +168,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
                     // instead.
                     if (erros.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = null;
                         string erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))
@@ -367,6 +368,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoItau.PixV
                 case Retornos.RetornoErroItauPixV20 erros:
                     if (erros.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = null;
                         string erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))

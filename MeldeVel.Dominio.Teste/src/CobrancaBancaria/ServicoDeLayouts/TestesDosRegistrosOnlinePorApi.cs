@@ -146,4 +146,16 @@ public class TestesDosRegistrosOnlinePorApi
         Assert.Equal(new[] { "PUT /cobv/tx1", "POST /token", "PUT /cobv/tx1" }, pedidos.Take(3));
         Assert.Contains("ATIVA", documento.JsonRetornoApi);
     }
+
+    [Fact]
+    public void Consulta_pix_beldelor_recusada_com_token_ainda_valido_renova_o_token_e_repete_a_consulta()
+    {
+        var documento = Documento();
+
+        var pedidos = ProcessarComTokenRecusado("001_PIX_V2.3", 55472, EnumTipoProcessoWebService.ConsultarPixCobranca, documento);
+
+        Assert.Equal(new[] { "GET /cobv/tx1", "POST /token", "GET /cobv/tx1" }, pedidos);
+        Assert.Equal(StatusDeBoletoEnum.Confirmado, documento.StatusRegistro);
+        Assert.Empty(documento.ErrosRegistro);
+    }
 }

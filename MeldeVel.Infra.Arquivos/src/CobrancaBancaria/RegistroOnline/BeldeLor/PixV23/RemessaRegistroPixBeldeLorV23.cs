@@ -223,6 +223,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
                 case RetornoErroBeldeLorPixV23 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))
@@ -414,6 +415,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BeldeLor.PixV2
                 case RetornoErroBeldeLorPixV23 erro:
                     if (erro.ErroToken)
                     {
+                        RegistroOnlineCobranca.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
 
                         if (string.IsNullOrEmpty(erroToken))

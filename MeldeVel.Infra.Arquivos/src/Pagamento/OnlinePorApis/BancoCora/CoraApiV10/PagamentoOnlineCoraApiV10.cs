@@ -25,10 +25,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoCora.CoraApiV10
         public string Pais => "BR";
         public bool ExibirUriToken => true;
         public string LabelUriToken => "URL do Token";
-        /// <summary>
-        /// The production token URL is the same as the test one.
-        /// </summary>
-        public string UriToken => "https://api.stage.cora.com.br/oauth/token";
+        public string UriToken => "https://api.cora.com.br/oauth/token";
         public string UriTokenTeste => "https://api.stage.cora.com.br/oauth/token";  
         public bool ExibirUriRegistro => true;
         public string LabelUriRegistro => "URL de Pagamento";

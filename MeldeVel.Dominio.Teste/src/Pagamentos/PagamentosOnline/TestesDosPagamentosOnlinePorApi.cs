@@ -1,6 +1,9 @@
 using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using MeldeVel.Infra.Arquivos.Bancos;
+using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Xunit;
@@ -68,5 +71,50 @@ public class TestesDosPagamentosOnlinePorApi
 
         pagamento.ProcessarNoWebService(new List<IDocumento> { Ted("7003") }, EnumTipoProcessoWebService.RegistroPagamento);
         Assert.Equal(3, Envios());
+    }
+
+    /// <summary>
+    /// A 401 to a stored token that has not yet expired renews the token and sends the payment
+    /// again with the new one; the listener refuses the old token once and fails it after that.
+    /// </summary>
+    [Fact]
+    public void Registro_pix_no_itau_renova_o_token_vigente_recusado_com_401()
+    {
+        var recusas = 0;
+        using var banco = new HttpListener();
+        banco.Prefixes.Add("http://127.0.0.1:55449/");
+        banco.Start();
+        Task.Run(() =>
+        {
+            while (banco.IsListening)
+            {
+                var contexto = banco.GetContext();
+                var token = contexto.Request.Url!.AbsolutePath == "/token";
+                var novo = contexto.Request.Headers["Authorization"] == "Bearer novo";
+                contexto.Response.StatusCode = token ? 200 : novo ? 201 : recusas++ == 0 ? 401 : 500;
+                var bytes = Encoding.UTF8.GetBytes(token
+                    ? "{\"access_token\":\"novo\",\"token_type\":\"Bearer\",\"expires_in\":3600}"
+                    : "{\"StatusPagamento\":\"Efetuado\",\"CodPagamento\":\"p1\"}");
+                contexto.Response.ContentType = "application/json";
+                contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                contexto.Response.Close();
+            }
+        });
+        using var chave = RSA.Create(2048);
+        var pagamento = new PagamentoOnline
+        {
+            CodigoApi = "341_SISPAG_V1.0", WsUriToken = "http://127.0.0.1:55449/token", WsUriRegistro = "http://127.0.0.1:55449/",
+            Token = "Bearer velho", ValidadeToken = DateTime.Now.AddHours(1), ParametrosApi = new List<IParametroApi>(),
+            Certificado = new CertificateRequest("CN=Tortaria", chave, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                .CreateSelfSigned(DateTimeOffset.Now, DateTimeOffset.Now.AddDays(1))
+        };
+        var documento = Ted("7101");
+        documento.TipoPagamento = EnumTipoPagamentoOnline.TransferenciaPix;
+
+        pagamento.ProcessarNoWebService(new List<IDocumento> { documento }, EnumTipoProcessoWebService.RegistroPixPagamento);
+
+        Assert.Equal("Bearer novo", pagamento.Token);
+        Assert.Empty(documento.ErrosPagamento);
+        Assert.Equal(SituacaoDaOcorrenciaEnum.Liquidado, documento.SituacaoPagamento);
     }
 }

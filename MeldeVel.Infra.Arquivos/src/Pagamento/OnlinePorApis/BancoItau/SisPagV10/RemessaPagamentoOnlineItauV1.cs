@@ -287,11 +287,11 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.BancoItau.SisPagV10
 
                     break;
                 case RetornoErroSisPagItauV10 pixItauRetornoErro:
-                    // The retry runs only when the token is renewed, but the renewal is skipped
-                    // while the stored token has not expired, so a 401 with an unexpired token
-                    // sends the same token again and can repeat without limit.
+                    // The stored token is cleared first, so a 401 renews it even before its stored
+                    // expiry and the retry goes with the new token.
                     if (pixItauRetornoErro.ErroToken)
                     {
+                        PagamentoOnline.Token = string.Empty;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {

@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using MeldeVel.Infra.Arquivos.Bancos;
 using MeldeVel.Infra.Arquivos.Bancos.Ocorrencias;
+using MeldeVel.Infra.Arquivos.Pagamento.Enums;
 using MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis;
 using MeldeVel.Infra.Arquivos.ProcessamentoOnline;
 using Xunit;
@@ -116,5 +117,43 @@ public class TestesDosPagamentosOnlinePorApi
         Assert.Equal("Bearer novo", pagamento.Token);
         Assert.Empty(documento.ErrosPagamento);
         Assert.Equal(SituacaoDaOcorrenciaEnum.Liquidado, documento.SituacaoPagamento);
+    }
+
+    /// <summary>
+    /// A generic transfer whose bank payment form is Pix is registered with the Pix body and
+    /// queried at the Pix query.
+    /// </summary>
+    [Fact]
+    public void Transferencia_com_forma_pix_no_fitbank_vai_pelo_pix_no_registro_e_na_consulta()
+    {
+        var pedidos = new List<string>();
+        using var banco = new HttpListener();
+        banco.Prefixes.Add("http://127.0.0.1:55448/");
+        banco.Start();
+        Task.Run(() =>
+        {
+            while (banco.IsListening)
+            {
+                var contexto = banco.GetContext();
+                using (var leitor = new StreamReader(contexto.Request.InputStream))
+                    lock (pedidos) pedidos.Add(contexto.Request.Url!.AbsolutePath + " " + leitor.ReadToEnd());
+                var bytes = Encoding.UTF8.GetBytes("{\"Success\":true,\"DocumentNumber\":\"d1\"}");
+                contexto.Response.ContentType = "application/json";
+                contexto.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                contexto.Response.Close();
+            }
+        });
+        var pagamento = new PagamentoOnline { CodigoApi = "450_FitBankAPI_V1.0", WsUriRegistro = "http://127.0.0.1:55448/", ParametrosApi = new List<IParametroApi>() };
+        var documento = Ted("7201");
+        documento.TipoPagamento = EnumTipoPagamentoOnline.PagamentoTransferencia;
+        documento.FormaDePagamentoBanco = EnumFormaDePagamentoBancoPadraoConsolidado.PixTransferenciaOutroBanco;
+
+        pagamento.ProcessarNoWebService(new List<IDocumento> { documento }, EnumTipoProcessoWebService.RegistroPagamento);
+        pagamento.ProcessarNoWebService(new List<IDocumento> { documento }, EnumTipoProcessoWebService.ConsultarPagamento);
+
+        Assert.Equal(2, pedidos.Count);
+        Assert.StartsWith("/GeneratePixOut ", pedidos[0]);
+        Assert.Contains("\"Method\":\"GeneratePixOut\"", pedidos[0]);
+        Assert.StartsWith("/GetPixOutById ", pedidos[1]);
     }
 }

@@ -45,15 +45,16 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
                     var documentosPix = PagamentoOnline.DocumentosPagamento;
                     // Pix registration runs separately from the other types.
                     // EnviarPagamentoTransferenciaPix filters by Pix payment forms, while TED
-                    // registration below does not filter by form.
+                    // registration below leaves out only generic transfers with a Pix form.
                     EnviarPagamentoTransferenciaPix(documentosPix);
                     return documentosPix;
                 case EnumTipoProcessoWebService.RegistroPagamento:
                     PreencherDadosParaComunicacao();
                     var documentos = PagamentoOnline.DocumentosPagamento;
-                    // TED, boleto and tax sends each filter the same list by type. A document
+                    // TED, Pix, boleto and tax sends each filter the same list by type. A document
                     // whose type matches none of them is returned without being sent.
                     EnviarPagamentoTransferenciaTed(documentos);
+                    EnviarPagamentoTransferenciaPix(documentos);
                     EnviarPagamentoBoletos(documentos);
                     EnviarPagamentoTributoSemCodigoDeBarras(documentos);
                     return documentos;
@@ -62,6 +63,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
                     PreencherDadosParaComunicacao();
                     var docsConsulta = PagamentoOnline.DocumentosPagamento;
                     ConsultaTransferenciasTed(docsConsulta);
+                    ConsultaTransferenciasPix(docsConsulta);
                     ConsultaPagamentoBoletoBancario(docsConsulta);
                     ConsultaPagamentoTributoSemCodigoDeBarras(docsConsulta);
                     return docsConsulta;
@@ -275,7 +277,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
                 EnumTipoPagamentoOnline.TransferenciaPix
             };
 
-            var transferenciasAConsultar = docsConsultaPix.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento));
+            var transferenciasAConsultar = docsConsultaPix.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento)
+                && (c.TipoPagamento == EnumTipoPagamentoOnline.TransferenciaPix || ObterFormaDePagamentoPix().Contains(c.FormaDePagamentoBanco)));
 
             if (!transferenciasAConsultar.Any()) return;
 
@@ -508,7 +511,8 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
                 EnumTipoPagamentoOnline.PagamentoTransferencia
             };
 
-            var transferenciasAConsultar = docsConsulta.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento)).ToList();
+            var transferenciasAConsultar = docsConsulta.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento)
+                && (c.TipoPagamento == EnumTipoPagamentoOnline.PagamentoTed || !ObterFormaDePagamentoPix().Contains(c.FormaDePagamentoBanco))).ToList();
 
             if (!transferenciasAConsultar.Any()) return;
 
@@ -820,10 +824,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.OnlinePorApis.FitBank.V10
                 EnumTipoPagamentoOnline.PagamentoTransferencia
             };
 
-            // Generic transfers are not filtered by payment form here. A PagamentoTransferencia
-            // with a Pix form is still sent through this TED body, while ObterUrlComplementoPor
-            // routes it to "GeneratePixOut".
-            var transferenciasAPagar = docsPagamento.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento));
+            // A PagamentoTransferencia with a Pix form is left to EnviarPagamentoTransferenciaPix,
+            // which sends it with the Pix body.
+            var transferenciasAPagar = docsPagamento.Where(c => tiposDocumentoTransferencia.Contains(c.TipoPagamento)
+                && (c.TipoPagamento == EnumTipoPagamentoOnline.PagamentoTed || !ObterFormaDePagamentoPix().Contains(c.FormaDePagamentoBanco)));
 
             if (!transferenciasAPagar.Any()) return;
 

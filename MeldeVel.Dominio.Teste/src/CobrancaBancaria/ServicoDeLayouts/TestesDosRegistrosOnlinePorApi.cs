@@ -158,4 +158,16 @@ public class TestesDosRegistrosOnlinePorApi
         Assert.Equal(StatusDeBoletoEnum.Confirmado, documento.StatusRegistro);
         Assert.Empty(documento.ErrosRegistro);
     }
+
+    [Fact]
+    public void Consulta_pix_sicoob_recusada_com_token_ainda_valido_renova_o_token_e_repete_a_consulta()
+    {
+        var documento = Documento();
+        documento.Sacado = new EntidadeBancaria { CnpjCpf = "123.456.789-09", Nome = "Maria", Endereco = "Rua A", NumeroDoEndereco = "1", Cidade = "Recife", Uf = "PE", Cep = "50000-000" };
+
+        var pedidos = ProcessarComTokenRecusado("756_PIX_V2.2.1", 55473, EnumTipoProcessoWebService.ConsultarPixCobranca, documento);
+
+        Assert.Equal(new[] { "GET //cobv/tx1", "POST /token", "GET //cobv/tx1" }, pedidos.Take(3));
+        Assert.Empty(documento.ErrosRegistro);
+    }
 }

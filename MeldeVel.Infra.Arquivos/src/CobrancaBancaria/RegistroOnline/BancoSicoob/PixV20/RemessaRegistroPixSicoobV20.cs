@@ -187,17 +187,15 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Pi
                 var retornoErro = resposta as RetornoErroSicoobPixV20;
                 if (retornoErro == null) return;
 
-                // A 401 leads to a new token and one more query; if getting the token fails, the
-                // status is left unchanged and the token error is recorded.
+                // A 401 expires the cached token, so a new one is asked before one more query; if
+                // getting the token fails, the status is left unchanged and the token error is recorded.
                 if (retornoErro.ErroToken)
                 {
+                    RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                     var erroToken = ObterEPreencherTokenSeNecessario();
                     if (string.IsNullOrEmpty(erroToken))
                     {
                         PreencherDadosParaComunicacao(documentoCobranca);
-                        // This retry recurses; a server that keeps answering 401 while a token is
-                        // still handed out keeps the loop going, because the cached token is not
-                        // cleared first.
                         ConsultarPix(documentoCobranca);
                     }
                     else
@@ -347,12 +345,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.RegistroOnline.BancoSicoob.Pi
                 case RetornoErroSicoobPixV20 retornoErro:
                     if (retornoErro.ErroToken)
                     {
+                        RegistroOnlineCobranca.ValidadeToken = DateTime.MinValue;
                         var erroToken = ObterEPreencherTokenSeNecessario();
                         if (string.IsNullOrEmpty(erroToken))
                         {
                             PreencherDadosParaComunicacao(documentoCobranca);
-                            // After a new token the same body is sent again; this repeats for as
-                            // long as the bank answers 401 and a token can still be obtained.
+                            // After a new token the same body is sent again.
                             RegistrarPix(objCorpo, documentoCobranca);
                         }
                         else

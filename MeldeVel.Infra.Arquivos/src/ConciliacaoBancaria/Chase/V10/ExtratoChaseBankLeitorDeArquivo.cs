@@ -64,15 +64,15 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.Chase.V10
         }
 
         /// <summary>
-        /// A blank first column gives NaoInformado. Anything not starting with DEBIT, in any case,
-        /// is counted as a credit, including check entries.
+        /// A blank first column gives NaoInformado. DEBIT and the check entries (CHECK, DSLIP), in
+        /// any case, are debits, and anything else is counted as a credit.
         /// </summary>
         private int ObtertipoDeLancamento(TransacaoChaseBank lancamento)
         {
             var tipoLancamento = lancamento.TipoDeLancamento?.Trim();
             if (string.IsNullOrEmpty(tipoLancamento)) return ExtratoTipoDebitoCreditoEnum.NaoInformado.To<int>();
 
-            return tipoLancamento.ToUpper().StartsWith("DEBIT") ? ExtratoTipoDebitoCreditoEnum.Debito.To<int>() : ExtratoTipoDebitoCreditoEnum.Credito.To<int>();
+            return new[] { "DEBIT", "CHECK", "DSLIP" }.Any(tipoLancamento.ToUpper().StartsWith) ? ExtratoTipoDebitoCreditoEnum.Debito.To<int>() : ExtratoTipoDebitoCreditoEnum.Credito.To<int>();
         }
 
         protected override MultiRecordEngine CrieEngineDeGeracaoDoArquivo() =>

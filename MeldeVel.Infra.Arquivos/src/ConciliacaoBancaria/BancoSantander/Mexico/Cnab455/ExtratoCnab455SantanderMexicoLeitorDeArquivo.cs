@@ -96,7 +96,7 @@ namespace MeldeVel.Infra.Arquivos.ConciliacaoBancaria.BancoSantander.Mexico.Cnab
 					TipoOperacaoVemDoArquivo = string.IsNullOrEmpty(tipoLancamento.ToString())  ? false : true,
                     NumeroLancamento = item.Referencia.SomenteNumeros(),
 					Historico = item.Descricao,
-					TipoOcorrencia = tipoLancamento == ExtratoTipoDebitoCreditoEnum.Credito.To<int>() ? "001" : "002",
+					TipoOcorrencia = tipoLancamento == ExtratoTipoDebitoCreditoEnum.Credito.To<int>() ? "002" : "001",
 					Ocorrencia = item.Referencia.SomenteNumeros(),
 					ValorLancamento = item.Quantia,
 					BancoOrigem = item.NomeDoBancoParticipante,

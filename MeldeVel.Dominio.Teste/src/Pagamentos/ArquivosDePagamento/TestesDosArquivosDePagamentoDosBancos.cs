@@ -174,6 +174,37 @@ public class TestesDosArquivosDePagamentoDosBancos
     }
 
     /// <summary>
+    /// The Industrial return of its tax lots (GPS and GARE in segments N, FGTS in O with its W)
+    /// gives a payment per tax, each GARE with the authentication of the segment Z after it.
+    /// </summary>
+    [Fact]
+    public void Retorno_do_industrial_da_os_pagamentos_dos_tributos()
+    {
+        TransacaoDePagamento Tributo(EnumModalidadesDePagamentoGenerico modalidade, EnumFormaDePagamentoBancoPadraoConsolidado forma, string seuNumero)
+        {
+            var tributo = Pagamento(modalidade);
+            (tributo.FormaDePagamentoBancoPadraoConsolidado, tributo.SeuNumero, tributo.CodigoDaReceita, tributo.IdentificacaoContribuite, tributo.ValorPrincipal,
+                tributo.DataReferencia, tributo.CodigoDeBarras) = (forma, seuNumero, "2100", -2, 820.35m, new DateTime(2026, 11, 1), "85890000008203500001234567890123456789012345");
+            return tributo;
+        }
+        var semCodigoDeBarras = EnumModalidadesDePagamentoGenerico.PagamentoDeTributosSemCodigoDeBarrasEFgts;
+        var remessa = Remessa("604_CNAB240", "604", Tributo(semCodigoDeBarras, EnumFormaDePagamentoBancoPadraoConsolidado.TributoGps, "GPS1"),
+            Tributo(EnumModalidadesDePagamentoGenerico.Fgts, default, "FGTS1"),
+            Tributo(semCodigoDeBarras, EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpIcms, "GARE1"),
+            Tributo(semCodigoDeBarras, EnumFormaDePagamentoBancoPadraoConsolidado.TributoGareSpIcms, "GARE2"));
+        // The bank returns its code in columns 1-3 of each segment, the GARE-SP ICMS code (22) at
+        // columns 133-134, and a segment Z after each GARE.
+        var linhas = remessa.SelectMany(l => l[7] != '3' ? new[] { l } : l[13] == 'N' && l[132..134] == "00"
+            ? new[] { "604" + l[3..132] + "22" + l[134..], ("604" + l[3..8] + "00000Z" + "AUT" + l[17..37].Trim()).PadRight(240) }
+            : new[] { "604" + l[3..] });
+
+        var conta = Retorno("604_CNAB240", "604", linhas.ToArray());
+
+        Assert.Equal(new[] { ("FGTS1", ""), ("GPS1", ""), ("GARE1", "AUTGARE1"), ("GARE2", "AUTGARE2") },
+            conta.ListaDePagamentos.Select(p => (p.SeuNumero.Trim(), p.AutenticacaoDoPagamento.Trim())));
+    }
+
+    /// <summary>
     /// A Citibank EMEA payee with an IBAN is identified by the IBAN alone: the account id is a
     /// choice of IBAN or Othr.
     /// </summary>

@@ -7,6 +7,7 @@ using MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240.Registros.Lote3;
 using MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240.Registros.Lote4;
 using MeldeVel.Infra.Arquivos.Pagamento.DDAs.CNAB240.Registros;
 using MeldeVel.Infra.Arquivos.Pagamento.Enums;
+using MeldeVel.Infra.Arquivos.Pagamento.Febraban;
 using MeldeVel.Infra.Tipos.Extensoes;
 using System;
 using System.Collections.Generic;
@@ -181,6 +182,37 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                 return true;
             }
 
+            if (SeForSegmentoC(recordString))
+            {
+                type1 = typeof(Industrial240SegmentoC);
+                return true;
+            }
+
+            if (SeForSegmentoW(recordString))
+            {
+                type1 = typeof(Industrial240SegmentoW);
+                return true;
+            }
+
+            if (SeForSegmentoNDoTributo(recordString, EnumTributoFebraban.TributoGps))
+            {
+                type1 = typeof(Industrial240SegmentoN1Gps);
+                return true;
+            }
+
+            if (SeForSegmentoNDoTributo(recordString, EnumTributoFebraban.TributoDarfNormal))
+            {
+                type1 = typeof(Industrial240SegmentoN2Darf);
+                return true;
+            }
+
+            if (SeForSegmentoNDoTributo(recordString, EnumTributoFebraban.TributoGareSpIcms,
+                    EnumTributoFebraban.TributoGareSpDr, EnumTributoFebraban.TributoGareSpItcmd))
+            {
+                type1 = typeof(Industrial240SegmentoN4GareSp);
+                return true;
+            }
+
             if (SeForSegmentoZ(recordString))
             {
                 type1 = typeof(Industrial240SegmentoZ);
@@ -282,6 +314,27 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                    recordString.Substring(13, 1) == "O";
         }
 
+        private bool SeForSegmentoC(string recordString)
+        {
+            return SeForTipoDeRegistroDetalhe(recordString) &&
+                   recordString.Substring(13, 1) == "C";
+        }
+
+        private bool SeForSegmentoW(string recordString)
+        {
+            return SeForTipoDeRegistroDetalhe(recordString) &&
+                   recordString.Substring(13, 1) == "W";
+        }
+
+        /// <summary>
+        /// Tax segments N are told apart by the two-digit tax code at columns 132-133.
+        /// </summary>
+        private bool SeForSegmentoNDoTributo(string recordString, params EnumTributoFebraban[] tributos)
+        {
+            return SeForTipoDeRegistroDetalhe(recordString) && recordString.Substring(13, 1) == "N" &&
+                   tributos.Any(tributo => recordString.Substring(132, 2) == tributo.To<int>().ToString("00"));
+        }
+
         private bool SeForSegmentoZ(string recordString)
         {
             return SeForTipoDeRegistroDetalhe(recordString) &&
@@ -335,9 +388,9 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
             var contaCorrente = new ContaCorrente();
             var headerDoArquivo = BuscaHeaderDoArquivo(listaDeRegistrosDoArquivoDeRetorno);
 
-            // One counter is shared by the A, J, O, N1, N2 and Z segments, in file order. Example:
-            // A, B, Z, A, Z yields A=1, Z=2, A=3, Z=4. B, C, J52 and N4 lines are not numbered and
-            // keep their default Sequencia.
+            // One counter is shared by the A, J, O, N1, N2, N4 and Z segments, in file order. Example:
+            // A, B, Z, A, Z yields A=1, Z=2, A=3, Z=4. B, C, J52 and W lines are not numbered and
+            // keep the sequence read from the file.
             var sequenciaProximosegmentoTipoA = 1;
             foreach (var registroDoArquivoDeRetorno in listaDeRegistrosDoArquivoDeRetorno)
             {
@@ -361,6 +414,10 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
                         break;
                     case Industrial240SegmentoN2Darf segmentoN2:
                         segmentoN2.Sequencia = sequenciaProximosegmentoTipoA;
+                        sequenciaProximosegmentoTipoA++;
+                        break;
+                    case Industrial240SegmentoN4GareSp segmentoN4:
+                        segmentoN4.Sequencia = sequenciaProximosegmentoTipoA;
                         sequenciaProximosegmentoTipoA++;
                         break;
                     case Industrial240SegmentoZ segmentoZ:
@@ -660,9 +717,7 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.BancoIndustrial.Cnab240
         }
 
         /// <summary>
-        /// GARE-SP payments. No due date or protocol is set. N4 lines are never numbered in the
-        /// first pass, so every N4 keeps the default Sequencia, and the next-segment bound is 0
-        /// unless one has a higher value.
+        /// GARE-SP payments. No due date or protocol is set.
         /// </summary>
         private void DetalhesDeRegistroN4(ContaCorrente contaCorrente,
             List<Industrial240SegmentoN4GareSp> segmentosN4GareSp,

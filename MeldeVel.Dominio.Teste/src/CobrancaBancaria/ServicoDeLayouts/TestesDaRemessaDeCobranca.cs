@@ -77,7 +77,7 @@ public class TestesDaRemessaDeCobranca
     }
 
     /// <summary>The lines that the generator writes to a file (removed after).</summary>
-    private static string[] Linhas(BaseGerarArquivoRemessaCobranca gerador)
+    internal static string[] Linhas(BaseGerarArquivoRemessaCobranca gerador)
     {
         var arquivo = Path.GetTempFileName();
         gerador.GereArquivo(arquivo);

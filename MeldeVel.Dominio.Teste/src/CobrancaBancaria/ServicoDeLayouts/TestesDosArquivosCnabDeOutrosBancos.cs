@@ -63,11 +63,7 @@ public class TestesDosArquivosCnabDeOutrosBancos
         var gerador = RemessaDeCobranca.ObtenhaInstancia().CrieManipuladorDeArquivo(
             new LayoutsDeCobranca().ObterTodosOsLayouts().Single(l => l.CodigoDoLayout == layout));
         gerador.ContaCorrenteCobranca = conta;
-        var arquivo = Path.GetTempFileName();
-        gerador.GereArquivo(arquivo);
-        var linhas = File.ReadAllLines(arquivo);
-        File.Delete(arquivo);
-        return linhas;
+        return TestesDaRemessaDeCobranca.Linhas(gerador);
     }
 
     [Fact]

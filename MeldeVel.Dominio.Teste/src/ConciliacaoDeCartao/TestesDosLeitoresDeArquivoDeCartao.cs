@@ -1,4 +1,5 @@
 using System.Text;
+using FileHelpers;
 using MeldeVel.Dominio.ConciliacaoDeCartao.Layouts;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Cielo.V15._03VendaV15;
@@ -92,4 +93,39 @@ public class TestesDosLeitoresDeArquivoDeCartao
         var pagamento = Assert.Single(conciliacao.TransacaoDeCartao);
         Assert.Equal(("000123", "654321", 100.00m), (pagamento.NumeroRvRo, pagamento.NumeroCv, pagamento.ValorVenda));
     }
+
+    /// <summary>The JSON file as the job reads it: the layout is picked from the name and header, then read.</summary>
+    private static ConciliacaoDeCartaoArquivoJson LeiaFiservJson(string nomeDoArquivo, string json)
+    {
+        var servico = new ServicoDeLayoutDeConciliacaoDeCartao();
+        var conciliacao = new ConciliacaoDeCartaoArquivoJson(servico, new ConciliacaoDeCartaoIdentificaLayoutJson(servico));
+        conciliacao.LeiaRetornoConciliacao(nomeDoArquivo, Conteudo(json));
+        return conciliacao;
+    }
+
+    [Fact]
+    public void Fiserv_json_de_pagamento_le_o_arquivo_que_traz_os_trailers()
+    {
+        var cliente = """{"code":"CLI1","name":"LOJA","document":"12345678000190"}""";
+        var conciliacao = LeiaFiservJson("FISERV-0001-P-20261215.json", $$$"""
+            {"fileHeader":{"processingDate":"20261215060000","fileLayoutVersion":"7.6.0"},"debitFinanceSummary":[],"installmentFinanceSummary":[],"intraCountSummary":[],"financeAdjustments":[],
+             "creditFinanceSummary":[{"paymentInstructionNumber":"OP1","paymentDate":"15122026","creditFinanceReceipt":[
+              {"paymentInstructionNumber":"OP1","paymentDate":"15122026","transactionDate":"14122026","netAmountField":"9750","paymentType":{"code":"06"}}]}],
+             "financeClientFileTrailers":[{"recordType":"8","matrixClient":{{{cliente}}},"branchClient":{{{cliente}}}}],"financeFileTrailer":{"recordType":"9","matrixClient":{{{cliente}}}}}
+            """);
+
+        Assert.Equal(97.50m, Assert.Single(conciliacao.TransacaoDeCartao).ValorLiquido);
+    }
+
+    [Fact]
+    public void Fiserv_le_a_linha_de_largura_fixa_dos_trailers_de_pagamento()
+    {
+        var cliente = "CLI1".PadRight(15) + "LOJA".PadRight(137) + "12345678000190";
+
+        var trailerDoArquivo = new FileHelperEngine<FiservTrailerArquivoPagamentoV760>().ReadString(("9" + cliente).PadRight(565, '0')).Single();
+        var trailerDaMatriz = new FileHelperEngine<FiservTrailerMatrizPagamentoV760>().ReadString(("8" + cliente + "CLI1".PadRight(15) + cliente).PadRight(927, '0')).Single();
+
+        Assert.Equal(("CLI1", "CLI1", "LOJA"), (trailerDoArquivo.matrixClient.code, trailerDaMatriz.matrixClient.code, trailerDaMatriz.branchClient.name));
+    }
+
 }

@@ -23,14 +23,12 @@
             public string recordType { get; set; }
 
             /// <summary>
-            /// This takes 166 characters and is built by ClienteFiservConverter. Being optional, it
-            /// stays null when a line ends before this point. The width still counts toward the
-            /// offsets of every field that follows.
+            /// This takes 166 characters and is built by ClienteFiservConverter, which gives null
+            /// for a blank block. The width counts toward the offsets of every field that follows.
             /// </summary>
-            [FieldOptional()]
             [FieldFixedLength(166)]
             [FieldConverter(typeof(ClienteFiservConverter))]
-            [JsonProperty(ItemConverterType = typeof(ClienteFiservConverter))]
+            [JsonProperty]
             public ClienteFiservV760 matrixClient { get; set; }
 
             /// <summary>

@@ -22,13 +22,12 @@
             public string recordType { get; set; }
 
             /// <summary>
-            /// This takes 166 characters and is built by ClienteFiservConverter. Being optional, it
-            /// stays null when a line ends early. The width still moves every later field.
+            /// This takes 166 characters and is built by ClienteFiservConverter, which gives null
+            /// for a blank block. The width moves every later field.
             /// </summary>
-            [FieldOptional()]
             [FieldFixedLength(166)]
             [FieldConverter(typeof(ClienteFiservConverter))]
-            [JsonProperty(ItemConverterType = typeof(ClienteFiservConverter))]
+            [JsonProperty]
             public ClienteFiservV760 matrixClient { get; set; }
 
             /// <summary>
@@ -40,12 +39,11 @@
 
             /// <summary>
             /// The branch client uses the same 166-character converted block as the matrix client
-            /// and is optional in the same way.
+            /// and is null when blank in the same way.
             /// </summary>
-            [FieldOptional()]
             [FieldFixedLength(166)]
             [FieldConverter(typeof(ClienteFiservConverter))]
-            [JsonProperty(ItemConverterType = typeof(ClienteFiservConverter))]
+            [JsonProperty]
             public ClienteFiservV760 branchClient { get; set; }
 
             /// <summary>

@@ -7,6 +7,7 @@ using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V704;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Pagamento;
 using MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Mooz.V40.Registros.Pagamento;
 using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao;
+using MeldeVel.Infra.Conciliacao.ConciliacaoDeCartao.Enums;
 using Xunit;
 
 namespace MeldeVel.Dominio.Teste.ConciliacaoDeCartao;
@@ -128,4 +129,15 @@ public class TestesDosLeitoresDeArquivoDeCartao
         Assert.Equal(("CLI1", "CLI1", "LOJA"), (trailerDoArquivo.matrixClient.code, trailerDaMatriz.matrixClient.code, trailerDaMatriz.branchClient.name));
     }
 
+    [Fact]
+    public void Fiserv_json_de_venda_traz_o_debito_como_venda_a_debito()
+    {
+        var conciliacao = LeiaFiservJson("FISERV-0001-S-20261215.json", """
+            {"fileHeader":{"processingDate":"20261215060000","fileLayoutVersion":"7.6.0"},"creditSalesSummary":[],"salesInstallmentTransaction":[],
+             "debitSalesSummary":[{"salesDate":"14122026","salesSummaryNumber":"000123","transactionStatus":{"code":"01"},"debitSalesReceipt":[
+              {"salesDate":"14122026","salesSummaryNumber":"000123","salesReceiptNumber":"CV1","grossAmount":100.00,"netAmount":99.00}]}]}
+            """);
+
+        Assert.Equal(TipoDeOperacao.VendaDebito, Assert.Single(conciliacao.TransacaoDeCartao).TipoDeOperacao);
+    }
 }

@@ -228,8 +228,8 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
         private TransacaoDeCartao ObterDetalheDaVendaDaTransacaoDeVendaDebito(FiservComprovanteVendaDebitoV760 transacao, 
             FiservResumoVendasCartaoDebitoV760 registroResumoDeVenda)
         {
-            // Same mapping as credit, except that ContaCredito is not filled. Debit is also typed
-            // as CreditoAVista.
+            // Same mapping as credit, except that ContaCredito is not filled and the sale is typed
+            // as a debit sale.
             var transacaoDeCartao = new TransacaoDeCartao
             {
                 TipoDeConciliacao = TipoDeConciliacao.Cartao,
@@ -259,7 +259,7 @@ namespace MeldeVel.Infra.Conciliacao.Arquivos.ConciliacaoDeCartao.Fiserv.V760.Ve
                 NumeroDeParcelas = 1,
                 NumeroFilial = transacao.clientCode,
                 IdentificadoNaBaixaPor = TipoAgrupadorNaBaixaEnum.NumeroDoCv,
-                TipoDeOperacao = TipoDeOperacao.CreditoAVista,
+                TipoDeOperacao = TipoDeOperacao.VendaDebitoAvista,
             };
 
             return transacaoDeCartao;

@@ -97,19 +97,19 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.ContratosCobranca
                 new ()
                 {
                     // The same search text is compared for equality against Codigo, Nome and
-                    // GrupoCodigo, each condition marked with the E criterion.
+                    // GrupoCodigo, and an item matching any one of them is returned.
                     Propriedade = "Codigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.And
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                  new ()
                 {
                     Propriedade = "Nome", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.And
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                   new ()
                 {
                     Propriedade = "GrupoCodigo", Operacao = CondicaoOperacaoEnum.Igual, ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.And
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
             };
             return _listaCodigo;

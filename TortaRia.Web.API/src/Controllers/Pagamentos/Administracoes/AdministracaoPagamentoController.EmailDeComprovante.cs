@@ -89,10 +89,9 @@ public partial class AdministracaoPagamentoController : AppController
             var _servicoDeTransferenciaEntreConta = _service.GetRequiredService<IServicoDeTransferenciaEntreConta>();
             var _servicoComprovantePagamento = _service.GetRequiredService<IServicoComprovanteDePagamento>();
 
-            // Only selected items whose type is TransferenciaCliente or PagamentoImposto take part
-            // in this endpoint; any other items in the body are ignored and never appear in the
-            // response.
-            var previsoesEnvioEmailSolicitante = previsaoSelecaoDto.Where(p => tiposMeioPagamentoNaoPermitidos.Contains(p.TipoMeioDePagamento)).ToList();
+            // Selected items whose type is TransferenciaCliente or TributoSemCodigoDeBarras take no
+            // part in this endpoint; they are ignored and never appear in the response.
+            var previsoesEnvioEmailSolicitante = previsaoSelecaoDto.Where(p => !tiposMeioPagamentoNaoPermitidos.Contains(p.TipoMeioDePagamento)).ToList();
 
             List<AdministracaoPagamentoPrevisaoSelecaoDto> _respostas = new List<AdministracaoPagamentoPrevisaoSelecaoDto>();
 

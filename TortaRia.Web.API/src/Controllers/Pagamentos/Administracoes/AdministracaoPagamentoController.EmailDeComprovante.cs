@@ -215,10 +215,11 @@ public partial class AdministracaoPagamentoController : AppController
                                     .Where(p => p.CodigoCliente == parceiro.Codigo)
                                     .Select(p => p.Id.ToString()).ToList();
 
-                                _respostas.AddRange(categoryGroup
+                                var statusAposEnvio = categoryGroup
                                     .ToList()
-                                    .Where(p => numerosTransfenciaNaoEnvidas.Contains(p.NumeroInterno.ToString())));
-                                _respostas.ForEach(p => p.StatusComprovanteTexto = "Enviado");
+                                    .Where(p => numerosTransfenciaNaoEnvidas.Contains(p.NumeroInterno.ToString())).ToList();
+                                statusAposEnvio.ForEach(p => p.StatusComprovanteTexto = $"Erro: {parceiro.Observacoes}");
+                                _respostas.AddRange(statusAposEnvio);
                             }
                             break;
                         default:

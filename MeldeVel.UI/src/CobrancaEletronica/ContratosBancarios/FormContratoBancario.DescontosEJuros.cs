@@ -401,9 +401,9 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
         }
 
         /// <summary>
-        /// Maps a row-1 discount type to the fields it needs. PorFaixaDevalorDoCampoDoUsuario is
-        /// grouped with NaoDefinido, so both hide the row's detail fields. Types not listed go to
-        /// DefaultNonePercentual1.
+        /// Maps a row-1 discount type to the fields it needs. PorFaixaDevalorDoCampoDoUsuario, like
+        /// the other value ranges, shows the user field its ranges are read from. Types not listed
+        /// go to DefaultNonePercentual1.
         /// </summary>
         private void FormatCamp1(TipoDeDescontoAvancadoEnum selected)
         {
@@ -416,10 +416,10 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
                 case TipoDeDescontoAvancadoEnum.PorFaixaDevalorDaParcela:
                 case TipoDeDescontoAvancadoEnum.PorFaixaDevalorDaParcelaEValorFixo:
                 case TipoDeDescontoAvancadoEnum.PorFaixaDevalorDoSaldoPercentualFrete:
+                case TipoDeDescontoAvancadoEnum.PorFaixaDevalorDoCampoDoUsuario:
                     PortionUserVisible1();
                     break;
                 case TipoDeDescontoAvancadoEnum.NaoDefinido:
-                case TipoDeDescontoAvancadoEnum.PorFaixaDevalorDoCampoDoUsuario:
                     NaoDefinido1();
                     break;
                 default:
@@ -472,8 +472,7 @@ namespace MeldeVel.UI.CobrancaEletronica.ContratosBancarios
             EditText percentual, StaticText rotuloCampoDeUsuario, EditText campoDeUsuario)
         {
             var exibirPercentual = selected == TipoDeDescontoAvancadoEnum.PercentualFixo;
-            var exibirCampoDeUsuario = !exibirPercentual && selected != TipoDeDescontoAvancadoEnum.NaoDefinido
-                && selected != TipoDeDescontoAvancadoEnum.PorFaixaDevalorDoCampoDoUsuario;
+            var exibirCampoDeUsuario = !exibirPercentual && selected != TipoDeDescontoAvancadoEnum.NaoDefinido;
 
             rotuloPercentual.Visible = percentual.Visible = exibirPercentual;
             rotuloCampoDeUsuario.Visible = campoDeUsuario.Visible = exibirCampoDeUsuario;

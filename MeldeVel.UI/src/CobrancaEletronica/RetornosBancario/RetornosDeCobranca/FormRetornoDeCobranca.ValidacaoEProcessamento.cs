@@ -74,8 +74,8 @@ namespace MeldeVel.UI.CobrancaEletronica.RetornosBancario.RetornosDeCobranca
                         await Task.Run(() =>
                         {
                             _servicoDeRetornoDeCobranca.ValidarRetorno(retornoCobranca, dataDeCredito, false, (pos, total, msg) => progress.Report((pos, total, msg)));
-                            ShowSucessfullMessage("Operação realizada com sucesso.");
                         });
+                        ShowSucessfullMessage("Operação realizada com sucesso.");
                     }
                     catch (OperationCanceledException)
                     {

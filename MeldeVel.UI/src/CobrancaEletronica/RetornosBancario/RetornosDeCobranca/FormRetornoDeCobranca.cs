@@ -378,9 +378,9 @@ public partial class FormRetornoDeCobranca : Form
                             {
                                 ((IProgress<(int pos, int total, string msg)>)progress).Report((pos, total, msg));
                             });
-
-                        ShowSucessfullMessage(@"Operação realizada com sucesso.");
                     });
+
+                    ShowSucessfullMessage(@"Operação realizada com sucesso.");
                 }
                 catch (OperationCanceledException)
                 {

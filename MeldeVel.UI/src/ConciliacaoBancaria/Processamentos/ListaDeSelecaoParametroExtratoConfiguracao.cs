@@ -21,8 +21,7 @@ namespace MeldeVel.UI.ConciliacaoBancaria.Processamentos
 
             colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Id, titulo: "Codigo", tipo: TipoDaColuna.ft_Integer, largura: 10));
             colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoCodigo, titulo: "Banco Código", tipo: TipoDaColuna.ft_Integer, largura: 10));
-            // The bank name column is declared with the integer column type.
-            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoNome, titulo: "Nome", tipo: TipoDaColuna.ft_Integer, largura: 100));
+            colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.BancoNome, titulo: "Nome", tipo: TipoDaColuna.ft_AlphaNumeric, largura: 100));
             colunas.Add(new CampoColuna().Para<ExtratoConfiguracao, object>(c => c.Layout, titulo: "Layout", tipo: TipoDaColuna.ft_AlphaNumeric));
             // Boolean properties use the logical column type; these two columns have no explicit
             // width.

@@ -115,19 +115,18 @@ public partial class ContratosBancariosForm : Form
             return;
         prop.SetValue(formaPgtoSelecionada, propertyValue);
         // The duplicate check runs after the reflected assignment, so it compares against the
-        // payment means just chosen. It only throws for a row being created: a new row isn't in
-        // the list yet, so any match is another live (not deleted) row already linked to that
-        // means.
+        // payment means just chosen. It throws for a new row and for an edited one alike when
+        // another live (not deleted) row, not the row itself, is already linked to that means.
         if (_contratoBancarioDePagamento.FormasDePagamento.Where(
                 x => 
+                    x != formaPgtoSelecionada &&
                     x.MeioDePagamento == formaPgtoSelecionada.MeioDePagamento &&
-                    x.StateRecord != EnumStateRecord.eRemove).Count() > 0 &
-            isNew)
+                    x.StateRecord != EnumStateRecord.eRemove).Count() > 0)
             throw new Exception("Meio de Pagamento ja Vinculado nesse Contrato!");
         // An existing row was already changed through reflection. This branch copies its values to
-        // every live row with the same payment means, itself included. A row in srNone becomes
-        // srUpdated; srNew and other states are kept, so a row added in this session still saves
-        // as new.
+        // the live row with the same payment means, which after the check above is only itself. A
+        // row in srNone becomes srUpdated; srNew and other states are kept, so a row added in this
+        // session still saves as new.
         if (isNew)
         { _contratoBancarioDePagamento.FormasDePagamento.Add(formaPgtoSelecionada); }
         else

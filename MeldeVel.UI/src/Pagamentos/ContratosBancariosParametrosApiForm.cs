@@ -86,9 +86,11 @@ namespace MeldeVel.UI.Pagamentos
                 viewParametroAPI.BeginDataUpdate();
                 viewParametroAPI.BeginUpdate();
                 dataGridParametroAPI.DataSource = null;
-                // BindingList wraps this list without copying it, so rows edited, added or deleted
-                // in the grid change the contract's list directly.
-                dataGridParametroAPI.DataSource = new BindingList<ContratoBancarioDePagamentoParametroApi>(_contratoBancarioDePagamento.ParametrosApi);
+                // The grid edits copies of the contract's parameters, so rows edited, added or
+                // deleted reach the contract only through OK; Cancel leaves its list as it was.
+                dataGridParametroAPI.DataSource = new BindingList<ContratoBancarioDePagamentoParametroApi>(_contratoBancarioDePagamento.ParametrosApi
+                    .Select(p => new ContratoBancarioDePagamentoParametroApi { Codigo = p.Codigo, ContratoCodigo = p.ContratoCodigo, Nome = p.Nome, Valor = p.Valor })
+                    .ToList());
                 viewParametroAPI.RefreshData();
                 viewParametroAPI.BestFitColumns();
                 dataGridParametroAPI.RefreshDataSource();

@@ -238,7 +238,7 @@ public partial class ServicoDeBoletoDeCobranca
                             barraDeProgresso: barraProgresso);
 
                         //se processados ok atualiza o status do boleto
-                        boleto.StatusEnum = StatusDeBoletoEnum.Liquidado;
+                        boleto.StatusEnum = StatusDeBoletoEnum.BaixaEmCartorio;
 
                         GerarHistoricoBoleto(boletos, false,
                             $"Liquidação de {boletoOuPix} pela {processoRetorno} Online da API");

@@ -76,6 +76,28 @@ public class TestesDaConciliacaoDeCartao
         Assert.Equal((9001, StatusDoMovimentoDeCartaoEnum.Processado, 11), (movimento.ComprovanteDeCartaoLinhaId, movimento.StatusEnum, comprovante.MovimentoPagamentoId));
     }
 
+    [Fact]
+    public void IdentificarPorComprovanteCadaPagamentoUmaVezComOMesmoContratoEmDoisConsolidadores()
+    {
+        MovimentoDeCartao Pagamento(int id, string consolidador, string numero) => new()
+        {
+            Id = id, ConsolidadorCodigo = consolidador, ContratoCodigo = 4, TipoDeMovimentoEnum = TipoDeMovimentoCartaoEnum.LiquidacaoCredito,
+            AgrupadorNaBaixa = TipoAgrupadorNaBaixaEnum.Comprovante, NumeroDoComprovante = numero, NumeroDaParcela = "01", DataDaTransacao = new DateTime(2026, 12, 11)
+        };
+        var comprovantesDoSap = new Mock<ITodosComprovanteDeCartaoDoSap>();
+        comprovantesDoSap.Setup(x => x.ObterPor(It.IsAny<IFiltroComprovanteDeCartao[]>())).Returns(() =>
+        [
+            new ComprovanteDeCartaoSap { Id = 9001, Comprovante = "12345", Parcela = "1", DataDoDocumento = new DateTime(2026, 12, 11) },
+            new ComprovanteDeCartaoSap { Id = 9002, Comprovante = "67890", Parcela = "1", DataDoDocumento = new DateTime(2026, 12, 11) }
+        ]);
+        var filtroPorColecao = new Mock<IFiltroComprovanteDeCartaoPorColecao> { DefaultValue = DefaultValue.Mock }.SetupAllProperties();
+        var servico = ServicoComMocks.Criar<ServicoDeMovimentoDeCartao>(comprovantesDoSap.Object, filtroPorColecao.Object);
+
+        var identificados = servico.ValidaConciliacaoAutomaticaDePagamento([Pagamento(11, "008", "12345"), Pagamento(12, "001", "67890")]);
+
+        Assert.Equal(new[] { (11, 9001), (12, 9002) }, identificados.Select(m => (m.Id, m.ComprovanteDeCartaoLinhaId)));
+    }
+
     /// <summary>One Pago V1.07 transaction record (313 positions): record type, posting type, sale type, gross and net amounts.</summary>
     private static string TransacaoPago(string tipoDeRegistro, string tipoDeLancamento, int tipoDeVenda, decimal valor, decimal liquido)
     {

@@ -65,10 +65,8 @@ namespace MeldeVel.Dominio.ConciliacaoDeCartao.MovimentosDeCartao
                         listaDeFiliais.AddRange(idsDeFiliais);
                     }
 
-                    // Selects by contract across all entries, not only this consolidator group, so
-                    // entries of other consolidators or of another kind of settlement with the
-                    // same contract are matched too.
-                    List<MovimentoDeCartao> movimentosDoContrato = movimentos.Where(x => x.ContratoCodigo == grupoContrato.Key).ToList();
+                    // Only this consolidator's entries of the contract, so each entry is matched once.
+                    List<MovimentoDeCartao> movimentosDoContrato = grupoContrato.ToList();
                     PreencherListaDeFiltros(filialFiltro, movimentosDoContrato, contratoDoGrupo, listaNrIdentificador, listaNrParcelas, consolidadorDoGrupo, listaDeDatas, hashSetDeFiliais, ref listaDeFiliais);
 
                     var listaDeFiltros = new List<IFiltroComprovanteDeCartao>()

@@ -113,10 +113,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
             }
             var ocorrencia = ObtemOcorrenciaPagamento(EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento, "Inclusão de Pagamento no SAP");
             previsaoDePagamento.ListaDeOcorrenciasDoPagamento.Add(ocorrencia);
-            // The bank encoded in the QR code is compared with the batch parameter's contract, not
-            // with contratoBancario, which may have been replaced by the branch default above. An
-            // empty bank code counts as the same institution.
-            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != parametroParaPixQrCodeEmLote.Contrato.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco : TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco);
+            // The bank encoded in the QR code is compared with the contract that pays, the branch
+            // default when the batch says so. An empty bank code counts as the same institution.
+            previsaoDePagamento.FormaDePagamentoBanco = (int)(!string.IsNullOrEmpty(pix.CodigoDoBanco) && pix.CodigoDoBanco != contratoBancario.CodigoDoBanco ? TiposDeFormaDePagamentoBancoEnum.PixQrCodeOutroBanco : TiposDeFormaDePagamentoBancoEnum.PixQrCodeProprioBanco);
             var parcelaNfs = parcelas.FirstOrDefault(x => x.NumeroNota > 0m);
             // Note reference data is copied only when the contract generates segment F and the
             // first instalment with a note number is not a manual accounting entry.

@@ -37,8 +37,10 @@ public class TodasAsVisaoFluxo : Repositorio<VisaoFluxo>, ITodasAsVisaoFluxo
     {
         return Executar(_empresaLogada.CompanyDb, db =>
         {
-            var query = ObterTabela<VisaoFluxo>(db);
-            // Every row of the table is returned, with no filter applied.
+            var usuarios = ObterTabela<VisaoFluxoUsuario>(db);
+            // A view restricted to users is returned only to the users listed for it.
+            var query = ObterTabela<VisaoFluxo>(db)
+                .Where(v => !v.RestringirUsuario || usuarios.Any(u => u.VisaoFluxoId == v.Id && u.Usuario == usuario));
             return query.ToList();
         });
     }

@@ -2,6 +2,7 @@ using TortaRia.Infra.Bd.Teste.EstruturaParaTestes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.BancoDeDados;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco._00PreMigrations;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca;
+using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoes;
 using MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes;
 using Microsoft.Extensions.DependencyInjection;
 using System.Data;
@@ -67,6 +68,24 @@ public class TestesDoBancoDeDados
             // Runs in finally so the schema is restored even when an assertion fails. Later tests
             // in the collection need the tables back.
             SubirTodasAsMigracoes();
+        }
+    }
+
+    [Fact]
+    public void Deve_manter_os_campos_de_mensagem_da_CompanyLocal_ao_descer_a_migracao_que_os_alarga()
+    {
+        var runner = _migracoesCobranca.GetMigrationRunner();
+        var migracao = new _20220221134601_Alteracao_Campo_na_Tabela_CompanyLocal();
+        var tabela = ExtencoesParaObjetosDoBancoDeDados.PrefixoDaCobranca("CompanyLocal");
+        try
+        {
+            runner.Down(migracao);
+            Assert.All(new[] { "MessageCustom", "EmailMensagemNotaCustom", "EmailMensagemPixCustom" },
+                campo => Assert.True(runner.Processor.ColumnExists(null, tabela, campo), campo));
+        }
+        finally
+        {
+            runner.Up(migracao);
         }
     }
 

@@ -27,22 +27,22 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Cobranca.Migracoe
 		}
 
 		/// <summary>
-		/// Down drops the columns, and their data with them, instead of restoring the old sizes.
-		/// Each drop is guarded, so a missing column is skipped.
+		/// Down restores the sizes the columns had before Up (3500, 2000 and 4000), keeping their
+		/// data. Each change is guarded, so a missing column is skipped.
 		/// </summary>
 		public override void Down()
 		{
 			if (Schema.Table(_nomeDaTabela).Column("MessageCustom").Exists())
 			{
-				Delete.Column("MessageCustom").FromTable(_nomeDaTabela);
+				Alter.Column("MessageCustom").OnTable(_nomeDaTabela).AsString(3500).Nullable();
 			}
 			if (Schema.Table(_nomeDaTabela).Column("EmailMensagemNotaCustom").Exists())
 			{
-				Delete.Column("EmailMensagemNotaCustom").FromTable(_nomeDaTabela);
+				Alter.Column("EmailMensagemNotaCustom").OnTable(_nomeDaTabela).AsString(2000).Nullable();
 			}
 			if (Schema.Table(_nomeDaTabela).Column("EmailMensagemPixCustom").Exists())
 			{
-				Delete.Column("EmailMensagemPixCustom").FromTable(_nomeDaTabela);
+				Alter.Column("EmailMensagemPixCustom").OnTable(_nomeDaTabela).AsString(4000).Nullable();
 			}
 		}
 	}

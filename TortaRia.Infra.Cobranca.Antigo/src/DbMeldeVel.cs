@@ -125,9 +125,8 @@ namespace TortaRia.Infra.Cobranca.Antigo
                 }
                 catch
                 {
-                    // The transaction is completed on failure too, and then the exception is
+                    // The transaction is left uncompleted, so it rolls back, and the exception is
                     // rethrown to the caller.
-                    trans.Complete();
                     throw;
                 }
             }

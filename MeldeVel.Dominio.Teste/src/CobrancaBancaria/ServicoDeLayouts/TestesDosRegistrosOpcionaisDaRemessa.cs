@@ -101,6 +101,19 @@ public class TestesDosRegistrosOpcionaisDaRemessa
     }
 
     [Fact]
+    public void Registro_de_mensagens_do_itau_sofisa_tem_400_colunas()
+    {
+        var linhas = Remessa("341_CNAB400_SOF", d =>
+        {
+            d.Carteira = "109";
+            d.Mensagens.Add(Mensagem(TipoMensagemEnum.Outras, DestinoMensagenEnum.Remessa, descricao: "Nao receber apos o vencimento"));
+        }, acaoRemessa: "01");
+
+        // Type at 1, message 1 from 2, sequence at 395-400.
+        Assert.Equal((400, "1NAO RECEBER APOS O VENCIMENTO", "000003"), (linhas[2].Length, linhas[2].Substring(0, 30), linhas[2].Substring(394)));
+    }
+
+    [Fact]
     public void Registro_6_do_safra_leva_o_segundo_desconto_da_remessa()
     {
         var linhas = Remessa("422_CNAB400", d => d.Mensagens.AddRange(new[]

@@ -113,7 +113,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF
 
             var mensagemStr = new List<string>();
             // Accents and HTML tags are removed and text is upper-cased before the messages are
-            // placed in the fixed 80-column fields.
+            // placed in the fixed 40-column fields.
             mensagens.ForEach(m =>
             {
                 mensagemStr.Add(m.Descricao.RemoverAcentos().EmMaiusculo().RemoverTagHtml());

@@ -15,23 +15,23 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF.Registro
         /// <summary>
         /// Left aligned with blank padding, so a short message gets trailing blanks.
         /// </summary>
-        [FieldFixedLength(80)]
+        [FieldFixedLength(40)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem1;
 
-        [FieldFixedLength(80)]
+        [FieldFixedLength(40)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem2;
 
-        [FieldFixedLength(80)]
+        [FieldFixedLength(40)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem3;
 
-        [FieldFixedLength(80)]
+        [FieldFixedLength(40)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem4;
 
-        [FieldFixedLength(80)]
+        [FieldFixedLength(40)]
         [FieldAlign(AlignMode.Left, ' ')]
         public string Mensagem5;
 
@@ -52,11 +52,11 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoItau.Cnab400SOF.Registro
         public string SacadorAvalista = "N";
 
         /// <summary>
-        /// Filled with 129 zero characters.
+        /// Filled with 144 zero characters.
         /// </summary>
-        [FieldFixedLength(129)]
+        [FieldFixedLength(144)]
         [FieldAlign(AlignMode.Right, '0')]
-        public string Nulos = new string('0', 129);
+        public string Nulos = new string('0', 144);
 
         /// <summary>
         /// Set from the shared counter, one more than the main detail line of the same document.

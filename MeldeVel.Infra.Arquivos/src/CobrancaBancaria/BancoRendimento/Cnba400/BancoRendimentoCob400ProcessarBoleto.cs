@@ -97,9 +97,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoRendimento.Cnba400
             var agencia = documento.ContaCorrenteCedente.NumeroDaAgencia.Split('-').First().PadLeft(layout.AgenciaMascara.Split('-').First().Length, zeroChar).Substring(0, layout.AgenciaMascara.Split('-').First().Length);
             // Same carteira rule as CalcularNossoNumero, so the slip number and barcode agree.
             var carteira = documento.Carteira != carteira6 ? documento.Carteira.PadLeft(3, zeroChar) : carteira121;
-            // Null OutrasInformacoes1 leaves this null, and the concatenation then silently drops
-            // it, shortening the free field.
-            var codigoPlano = ContaCorrenteCobranca.OutrasInformacoes1?.RemovaSimbolos().PadLeft(layout.OutrasInformacao1Mascara.RemovaSimbolos().Length, zeroChar).Substring(0, layout.OutrasInformacao1Mascara.RemovaSimbolos().Length);
+            // A null OutrasInformacoes1 counts as empty, so the operation is all zeros and the free
+            // field keeps its 25 characters.
+            var codigoPlano = (ContaCorrenteCobranca.OutrasInformacoes1 ?? string.Empty).RemovaSimbolos().PadLeft(layout.OutrasInformacao1Mascara.RemovaSimbolos().Length, zeroChar).Substring(0, layout.OutrasInformacao1Mascara.RemovaSimbolos().Length);
             var nossoNumero = documento.NossoNumero?.RemovaSimbolos();
             var campoLivre = agencia + carteira + codigoPlano + nossoNumero;
 

@@ -114,10 +114,13 @@ public class TestesDosArquivosCnabDeOutrosBancos
         var trailer = new FileHelperEngine<BancoGuanabaraCob400TrailerRetorno>().ReadString("9201041".PadRight(394) + "000009").Single();
         var header = new FileHelperEngine<BancoOuribankCob400HeaderRetorno>().ReadString(("02RETORNO01" + "COBRANCA".PadRight(15) + "1".PadLeft(20, '0')
             + "TORTARIA".PadRight(30) + "712" + "OURIBANK".PadRight(15) + "311226").PadRight(394) + "000001").Single();
+        var trailerOuribank = new FileHelperEngine<BancoOuribankCob400TrailerRetorno>().ReadString(("9201712" + new string(' ', 10) + "00000003").PadRight(394) + "000005").Single();
 
-        // Trailer: bank at 5-7, sequence at 395-400; header: bank at 77-79, generation date at 95-100.
+        // Trailer: bank at 5-7, sequence at 395-400; header: bank at 77-79, generation date at 95-100;
+        // Ouribank's trailer: bank at 5-7, count of simple-collection titles at 18-25.
         Assert.Equal(("041", "000009"), (trailer.Banco, trailer.SequencialRegistro));
         Assert.Equal(("712", new DateTime(2026, 12, 31)), (header.Banco, header.DataGeracao));
+        Assert.Equal(("712", "00000003", "000005"), (trailerOuribank.Banco, trailerOuribank.TitulosCobrancaSimples, trailerOuribank.SequencialRegistro));
     }
 
     [Fact]

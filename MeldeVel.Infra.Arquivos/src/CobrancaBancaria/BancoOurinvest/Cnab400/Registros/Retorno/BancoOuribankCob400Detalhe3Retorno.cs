@@ -12,6 +12,13 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
     public class BancoOuribankCob400Detalhe3Retorno
     {
         /// <summary>
+        /// The initializer only sets the default for a new instance. On read, FileHelpers
+        /// overwrites it with the file's own column.
+        /// </summary>
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "3";
+        /// <summary>
         /// FileHelpers parses this 16-column left-aligned field into a long, so the text must be
         /// numeric after trimming.
         /// </summary>
@@ -30,6 +37,12 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(12)]
         [FieldAlign(AlignMode.Left)]
         public string Brancos;
+        /// <summary>
+        /// Each beneficiary's bank code sits just before its agency.
+        /// </summary>
+        [FieldFixedLength(3)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string CodigoBanco = "237";
         [FieldFixedLength(5)]
         [FieldAlign(AlignMode.Right, '0')]
         public string CodigoAgenciaBeneficiario;
@@ -71,6 +84,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(2)]
         [FieldAlign(AlignMode.Right, '0')]
         public string StatusMotivoOcorrenciaRateio;
+        [FieldFixedLength(3)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string CodigoBanco2 = "237";
         [FieldFixedLength(5)]
         [FieldAlign(AlignMode.Right, '0')]
         public string CodigoAgenciaCreditoBeneficiario2;      
@@ -110,6 +126,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(2)]
         [FieldAlign(AlignMode.Right, '0')]
         public string StatusMotivoOcorrenciaRateio2;
+        [FieldFixedLength(3)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string CodigoBancoBeneficiario3 = "237";
         [FieldFixedLength(5)]
         [FieldAlign(AlignMode.Right, '0')]
         public string CodigoAgenciaBeneficiario3;
@@ -150,25 +169,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public int SequencialArquivo;
-        /// <summary>
-        /// The initializer only sets the default for a new instance. On read, FileHelpers
-        /// overwrites it with the file's own column.
-        /// </summary>
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "3";
-        /// <summary>
-        /// The three bank codes sit after the record-type column, so they are read from the
-        /// record's last columns.
-        /// </summary>
-        [FieldFixedLength(3)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string CodigoBanco = "237";
-        [FieldFixedLength(3)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string CodigoBanco2 = "237";
-        [FieldFixedLength(3)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string CodigoBancoBeneficiario3 = "237";
     }
 }

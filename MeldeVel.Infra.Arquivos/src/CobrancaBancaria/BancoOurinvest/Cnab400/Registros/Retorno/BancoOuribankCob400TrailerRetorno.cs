@@ -9,9 +9,21 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
     [FixedLengthRecord(FixedMode.ExactLength)]
     public class BancoOuribankCob400TrailerRetorno
     {
+        /// <summary>
+        /// These default values are replaced by the file contents when the record is read.
+        /// </summary>
+        [FieldFixedLength(1)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeRegistro = "9";
         [FieldFixedLength(1)]
         [FieldAlign(AlignMode.Right, '0')]
         public string Operacao;
+        [FieldFixedLength(2)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string TipoDeServico = "01";
+        [FieldFixedLength(3)]
+        [FieldAlign(AlignMode.Right, '0')]
+        public string Banco = "237";
         [FieldFixedLength(10)]
         [FieldAlign(AlignMode.Left)]
         public string Brancos1;
@@ -78,7 +90,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldAlign(AlignMode.Left, '0')]
         public string ValorTitulosProtesto;
         /// <summary>
-        /// The filler's width keeps the split-payment totals, sequence and type at their fixed
+        /// The filler's width keeps the split-payment totals and the sequence at their fixed
         /// columns.
         /// </summary>
         [FieldFixedLength(174)]
@@ -96,17 +108,5 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoOurinvest.Cnab400.Regist
         [FieldFixedLength(6)]
         [FieldAlign(AlignMode.Right, '0')]
         public string SequencialRegistro;
-        /// <summary>
-        /// These default values are replaced by the file contents when the record is read.
-        /// </summary>
-        [FieldFixedLength(1)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeRegistro = "9";
-        [FieldFixedLength(2)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string TipoDeServico = "01";
-        [FieldFixedLength(3)]
-        [FieldAlign(AlignMode.Right, '0')]
-        public string Banco = "237";
     }
 }

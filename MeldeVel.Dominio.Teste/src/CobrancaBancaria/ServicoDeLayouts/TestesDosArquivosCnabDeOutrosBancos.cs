@@ -81,10 +81,9 @@ public class TestesDosArquivosCnabDeOutrosBancos
         Assert.Equal("RUA DIREITA, 10 -".PadRight(45) + "01002" + "000" + "SAO PAULO".PadRight(20) + "SP", detalhe7.Substring(1, 75));
     }
 
-    [Fact]
-    public void Multa_percentual_sem_valor_vai_no_segmento_r_do_sicoob()
+    /// <summary>The lines of the Sicoob remittance of one slip with the messages; no slip processor serves 756, so the account is built here as the account service would.</summary>
+    private static string[] RemessaDoSicoob(params Mensagem[] mensagens)
     {
-        // No slip processor serves 756, so the account is built here as the account service would.
         var cedente = new EntidadeBancaria { Nome = "Tortaria", CnpjCpf = "12345678000195", TipoDeInscricao = EnumTipoDeInscricaoGenerico.Cnpj };
         var contaCedente = new IdentificacaoDaContaCorrente { CodigoDoBanco = "756", NumeroDaAgencia = "1234", NumeroDaConta = "12345", DigitoVerificadorDaConta = "6" };
         var documento = new DocumentoCobranca
@@ -92,20 +91,36 @@ public class TestesDosArquivosCnabDeOutrosBancos
             NossoNumero = "0000001", NumeroDocumento = "7001", TipoDocumento = "02", DataVencimento = new DateTime(2026, 12, 31), ValorDocumento = 0.20m, Demonstrativo = "",
             Cedente = cedente, ContaCorrenteCedente = contaCedente, Sacado = new EntidadeBancaria { Nome = "Padaria", CnpjCpf = "11222333000181", Cep = "01001000" }
         };
-        documento.Mensagens.Add(new Mensagem
-        {
-            TipoEnum = TipoMensagemEnum.Multa, DestinoEnum = DestinoMensagenEnum.BoletoERemessa, CodigoInstrucao = "2", Percentual = 2m, Data = new DateTime(2027, 1, 1), Descricao = "Multa de 2%"
-        });
+        documento.Mensagens.AddRange(mensagens);
         var conta = new ContaCorrenteCobranca(new Mock<ITodasAsImagensCobranca>().Object)
         {
             LayoutDeCobranca = "756_CNAB240", EhRemessa = true, AcaoRemessa = "01", Carteira = new Carteira { Codigo = "1" }, Cedente = cedente, ContaCedente = contaCedente,
             DocumentosCobranca = new List<DocumentoCobranca> { documento }
         };
         conta.AtribuirBanco("756", "756", "Sicoob");
+        return Remessa(conta, "756_CNAB240");
+    }
 
-        var segmentoR = Assert.Single(Remessa(conta, "756_CNAB240"), l => l[13] == 'R');
+    [Fact]
+    public void Multa_percentual_sem_valor_vai_no_segmento_r_do_sicoob()
+    {
+        var segmentoR = Assert.Single(RemessaDoSicoob(new Mensagem
+        {
+            TipoEnum = TipoMensagemEnum.Multa, DestinoEnum = DestinoMensagenEnum.BoletoERemessa, CodigoInstrucao = "2", Percentual = 2m, Data = new DateTime(2027, 1, 1), Descricao = "Multa de 2%"
+        }), l => l[13] == 'R');
         // Fine code at 66, its date at 67-74 and the 2.00% at 75-89.
         Assert.Equal("2" + "01012027" + "000000000000200", segmentoR.Substring(65, 24));
+    }
+
+    [Fact]
+    public void Descontos_do_sicoob_vao_em_ordem_de_codigo_o_primeiro_no_segmento_p_e_o_segundo_no_r()
+    {
+        Mensagem Desconto(int codigo, decimal valor) =>
+            new() { TipoEnum = TipoMensagemEnum.Desconto, DestinoEnum = DestinoMensagenEnum.Remessa, Codigo = codigo, CodigoInstrucao = "1", Valor = valor, Data = new DateTime(2026, 12, 20) };
+        var linhas = RemessaDoSicoob(Desconto(2, 20m), Desconto(1, 10m));
+
+        // Discount 1 value at 151-165 of segment P, discount 2 value at 27-41 of segment R.
+        Assert.Equal(("000000000001000", "000000000002000"), (linhas.Single(l => l[13] == 'P').Substring(150, 15), linhas.Single(l => l[13] == 'R').Substring(26, 15)));
     }
 
     [Fact]

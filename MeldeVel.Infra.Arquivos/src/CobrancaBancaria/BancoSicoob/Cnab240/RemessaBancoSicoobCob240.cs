@@ -518,7 +518,7 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoSicoob.Cnab240
         private static void PreencherDesconto1(DocumentoCobranca documento, BancoSicoobCob240SegmentoP segmentoP)
         {
             var destinoMensagem = new List<DestinoMensagenEnum> { DestinoMensagenEnum.BoletoERemessa, DestinoMensagenEnum.Remessa };
-            var desconto = documento.Mensagens.FirstOrDefault(d => d.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(d.DestinoEnum));
+            var desconto = documento.Mensagens.Where(d => d.TipoEnum == TipoMensagemEnum.Desconto && destinoMensagem.Contains(d.DestinoEnum)).OrderBy(d => d.Codigo).FirstOrDefault();
             if (desconto == null)
             {
                 return;

@@ -85,6 +85,20 @@ public class TestesDaLeituraDoRetornoDeCobranca
     }
 
     [Fact]
+    public void Retorno_cbr641_do_convenio_7_so_da_o_desconto_pelo_layout_ao_titulo_descontado_com_credito_abaixo_do_pago()
+    {
+        // Occurrence 72 at 4-5, credit at 6-18, discount interest 5.00 at 211-223, face value 750.00 at 234-246.
+        string Detalhe(string credito, string sequencial) =>
+            Linha(400, '0', (1, "70072" + credito), (211, "0000000000500"), (234, "0000000075000"), (395, sequencial));
+        var conta = Leia("001_CBR641_7",
+            Linha((1, "02RETORNO01COBRANCA"), (77, "001BANCO"), (95, "141226"), (395, "000001")),
+            Detalhe("0000000074000", "000002"), Detalhe("0000000075000", "000003"),
+            Linha((1, "9201001"), (395, "000004")));
+
+        Assert.Equal(new[] { (true, 2), (false, 0) }, conta.OcorrenciasCobranca.Select(o => (o.ValoresDescontoDuplicataVemDoLayout, o.ModalidadeId)));
+    }
+
+    [Fact]
     public void Retorno_cnab240_do_santander_da_o_nosso_numero_do_segmento_t_como_o_boleto_o_guarda_e_o_credito_do_segmento_u()
     {
         string Linha240(params (int Coluna, string Texto)[] campos) => Linha(240, '0', campos);

@@ -286,10 +286,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BeldeLor.Cnab400.Convenio7
 
                 // A discounted title (72) whose credit is below the paid amount and has discount
                 // interest takes its discount values from the layout and gets modality 2.
-                // ValorCredito is read here before it is assigned further down.
                 if (detalhe1Retorno.Ocorrencia == OcorrenciaDescontada72)
                 {
-                    if (ocorrenciaCobranca.ValorCredito < ocorrenciaCobranca.ValorPago &&
+                    if (valorCredito < ocorrenciaCobranca.ValorPago &&
                         ocorrenciaCobranca.JurosDoDesconto > decimal.Zero)
                     {
                         ocorrenciaCobranca.ValoresDescontoDuplicataVemDoLayout = true;

@@ -74,6 +74,24 @@ public class TestesDosLeitoresDeWebService
     }
 
     [Fact]
+    public void Stripe_le_todas_as_paginas_das_transferencias_do_dia()
+    {
+        var conciliacao = new ConciliacaoCartaoWebService { DataDeOperacao = new DateTime(2025, 12, 15), WsUrl = "https://api.stripe.com/v1/" };
+        var leitor = new RetornoStripeV10
+        {
+            ConciliacaoDeCartao = conciliacao,
+            // The server gives one transfer a page; the second comes after the first's id.
+            ComunicadorWebService = Comunicador(caminho => Json(!caminho.StartsWith("transfers") ? """{"data":[]}"""
+                : caminho.EndsWith("starting_after=tr_1") ? """{"data":[{"id":"tr_2","created":1765800000,"amount":200}],"has_more":false}"""
+                : """{"data":[{"id":"tr_1","created":1765800000,"amount":100}],"has_more":true}"""))
+        };
+
+        leitor.LeiaRetornoDoWebService();
+
+        Assert.Equal(["tr_1", "tr_2"], conciliacao.TransacaoDeCartao.Select(t => t.NumeroDocNsu));
+    }
+
+    [Fact]
     public void Pag_seguro_informa_o_liquido_das_demais_parcelas()
     {
         const string movimento = """{"detalhes":[{"movimento_api_codigo":"M1","tipo_evento":"1","codigo_transacao":"T1","codigo_venda":"V1","valor_total_transacao":"300","pagamento_prazo":"P","parcela":"2","quantidade_parcela":"3","data_venda_ajuste":"2026-12-01","data_inicial_transacao":"2026-11-01","data_prevista_pagamento":"2026-12-01","data_movimentacao":"2026-12-01","valor_liquido_transacao":"291","meio_pagamento":"3","instituicao_financeira":"VISA","nsu":"123","taxa_antecipacao":"0","valor_liquido_antecipacao":"0"}],"pagination":{"totalPages":"1"}}""";

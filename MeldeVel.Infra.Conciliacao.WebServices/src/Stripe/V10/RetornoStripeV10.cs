@@ -389,7 +389,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
         /// requests. Without this, the Authorization header would be added a second time on the
         /// next call.
         /// </summary>
-        private RetornoTransacaoVendaStripeV10 ObterVendasPorCreatedRequisicaoApi()
+        private RetornoTransacaoVendaStripeV10 ObterVendasPorCreatedRequisicaoApi(string aposId = null)
         {
             //build stripe api
             ComunicadorWebService.WsParams.Clear();
@@ -404,9 +404,9 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
             // 23:59:59.999 becomes whole seconds, so the upper bound covers the last second of the
             // day. Both bounds are inclusive.
             var fim = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 23, 59, 59, 999, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
-            // Each request asks for at most 100 records. Only this single response is read, with
-            // no further pages requested.
-            var dateParam = $"invoices?created[gte]={ini}&created[lte]={fim}&limit=100";
+            // Each request asks for at most 100 records. While the answer says has_more, the next
+            // page, after the last id read, is asked for and its records appended.
+            var dateParam = $"invoices?created[gte]={ini}&created[lte]={fim}&limit=100" + (aposId == null ? "" : $"&starting_after={aposId}");
             ComunicadorWebService.WsApi = dateParam;
 
             //autenticação
@@ -424,6 +424,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
             {
                 var jsonDeserializer = new JsonDeserializer();
                 var respostaExemplo = jsonDeserializer.Deserialize<RetornoTransacaoVendaStripeV10>(retorno);
+                if (respostaExemplo.has_more && respostaExemplo.data.Any()) respostaExemplo.data.AddRange(ObterVendasPorCreatedRequisicaoApi(respostaExemplo.data.Last().id).data);
 
                 //return the response
                 return respostaExemplo;
@@ -452,7 +453,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
         /// <summary>
         /// Same flow as the created query, but filtered on due_date.
         /// </summary>
-        private RetornoTransacaoVendaStripeV10 ObterVendasPorDueDateRequisicaoApi()
+        private RetornoTransacaoVendaStripeV10 ObterVendasPorDueDateRequisicaoApi(string aposId = null)
         {
             //build stripe api
             ComunicadorWebService.WsParams.Clear();
@@ -462,7 +463,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
             var ini = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 0, 0, 0, 0, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
             var fim = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 23, 59, 59, 999, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
-            var dateParam = $"invoices?due_date[gte]={ini}&due_date[lte]={fim}&limit=100";
+            var dateParam = $"invoices?due_date[gte]={ini}&due_date[lte]={fim}&limit=100" + (aposId == null ? "" : $"&starting_after={aposId}");
             ComunicadorWebService.WsApi = dateParam;
 
             //autenticação
@@ -478,6 +479,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
             {
                 var jsonDeserializer = new JsonDeserializer();
                 var respostaExemplo = jsonDeserializer.Deserialize<RetornoTransacaoVendaStripeV10>(retorno);
+                if (respostaExemplo.has_more && respostaExemplo.data.Any()) respostaExemplo.data.AddRange(ObterVendasPorDueDateRequisicaoApi(respostaExemplo.data.Last().id).data);
 
                 //return the response
                 return respostaExemplo;
@@ -502,7 +504,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
         /// <summary>
         /// Same request flow, against the transfers endpoint.
         /// </summary>
-        private RetornoTransacaoTransferenciaStripeV10 ObterTransferenciaRequisicaoApi()
+        private RetornoTransacaoTransferenciaStripeV10 ObterTransferenciaRequisicaoApi(string aposId = null)
         {
             //build stripe api
             ComunicadorWebService.WsParams.Clear();
@@ -512,7 +514,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
             var ini = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 0, 0, 0, 0, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
             var fim = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 23, 59, 59, 999, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
-            var dateParam = $"transfers?created[gte]={ini}&created[lte]={fim}&limit=100";
+            var dateParam = $"transfers?created[gte]={ini}&created[lte]={fim}&limit=100" + (aposId == null ? "" : $"&starting_after={aposId}");
             ComunicadorWebService.WsApi = dateParam;
 
             //autenticação
@@ -528,6 +530,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
             {
                 var jsonDeserializer = new JsonDeserializer();
                 var respostaExemplo = jsonDeserializer.Deserialize<RetornoTransacaoTransferenciaStripeV10>(retorno);
+                if (respostaExemplo.has_more && respostaExemplo.data.Any()) respostaExemplo.data.AddRange(ObterTransferenciaRequisicaoApi(respostaExemplo.data.Last().id).data);
 
                 //return the response
                 return respostaExemplo;
@@ -552,7 +555,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
         /// <summary>
         /// Same request flow, against the payouts endpoint.
         /// </summary>
-        private RetornoTransacaoPagamentoStripeV10 ObterPagamentoRequisicaoApi()
+        private RetornoTransacaoPagamentoStripeV10 ObterPagamentoRequisicaoApi(string aposId = null)
         {
             //build stripe api
             ComunicadorWebService.WsParams.Clear();
@@ -562,7 +565,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
 
             var ini = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 0, 0, 0, 0, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
             var fim = new DateTime(ConciliacaoDeCartao.DataDeOperacao.Year, ConciliacaoDeCartao.DataDeOperacao.Month, ConciliacaoDeCartao.DataDeOperacao.Day, 23, 59, 59, 999, DateTimeKind.Utc).ConverteDataEmSegundosUtcZona(DateTimeKind.Utc);
-            var dateParam = $"payouts?created[gte]={ini}&created[lte]={fim}&limit=100";
+            var dateParam = $"payouts?created[gte]={ini}&created[lte]={fim}&limit=100" + (aposId == null ? "" : $"&starting_after={aposId}");
             ComunicadorWebService.WsApi = dateParam;
 
             //autenticação
@@ -578,6 +581,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10
             {
                 var jsonDeserializer = new JsonDeserializer();
                 var respostaExemplo = jsonDeserializer.Deserialize<RetornoTransacaoPagamentoStripeV10>(retorno);
+                if (respostaExemplo.has_more && respostaExemplo.data.Any()) respostaExemplo.data.AddRange(ObterPagamentoRequisicaoApi(respostaExemplo.data.Last().id).data);
 
                 //return the response
                 return respostaExemplo;

@@ -8,5 +8,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10.
     public class RetornoTransacaoPagamentoStripeV10
     {
         public List<DataPagamento> data { get; set; }
+
+        public bool has_more { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace MeldeVel.Infra.Conciliacao.WebServices.ConciliacaoDeCartao.Stripe.V10.
     public class RetornoTransacaoVendaStripeV10
     {
         public List<DataVenda> data { get; set; }
+
+        public bool has_more { get; set; }
     }
 }

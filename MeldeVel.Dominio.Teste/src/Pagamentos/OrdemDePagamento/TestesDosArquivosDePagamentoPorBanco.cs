@@ -112,4 +112,29 @@ public class TestesDosArquivosDePagamentoPorBanco
         var pagamento = Assert.Single(conta.ListaDePagamentos);
         Assert.Equal(("7001", "TX7001"), (pagamento.SeuNumero, pagamento.TxIdPix?.Trim()));
     }
+
+    /// <summary>
+    /// A Pix liquidation (operation "L") paid and authorised at 850.35: the record has no
+    /// abatement, so none is read.
+    /// </summary>
+    [Fact]
+    public void Retorno_do_safra_le_a_liquidacao_pix_sem_abatimento()
+    {
+        const string valor = "0000000085035";
+        var arquivo = Path.GetTempFileName();
+        File.WriteAllLines(arquivo, new[]
+        {
+            Linha((1, "02RETORNO11"), (77, "422"), (95, "151226")),
+            Linha((1, "1"), (77, "PIX"), (91, "7001"), (108, "L00161226" + valor), (143, valor), (156, "FORNECEDOR ALFA LTDA"),
+                (273, "161226" + valor), (298, "TX7001"), (395, "000002")),
+            Linha((1, "9" + new string('0', 60)), (395, "000003"))
+        });
+        var conta = new ContaCorrente { LayoutDePagamento = "422_PAG400" };
+
+        conta.LeiaArquivoDeRetornoDePagamento(arquivo);
+        File.Delete(arquivo);
+
+        var pagamento = Assert.Single(conta.ListaDePagamentos);
+        Assert.Equal((850.35m, 0m), (pagamento.ValorDoPagamento, pagamento.ValorDoAbatimento));
+    }
 }

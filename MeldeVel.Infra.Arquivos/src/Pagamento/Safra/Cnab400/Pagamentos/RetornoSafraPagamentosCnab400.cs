@@ -363,7 +363,6 @@ namespace MeldeVel.Infra.Arquivos.Pagamento.Safra.Cnab400.Pagamentos
                     DataDeVencimento = registroDeLiquidacao.DataVencimentoComp,
                     DataDePagamento = registroDeLiquidacao.DataPagamento,
                     SeuNumero = registroDeLiquidacao.SeuNumero?.Trim(),
-                    ValorDoAbatimento = registroDeLiquidacao.ValorAutorizado,
                     ValorDoPagamento = registroDeLiquidacao.ValorPago,
                     Cedente = new EntidadeBancaria()
                     {

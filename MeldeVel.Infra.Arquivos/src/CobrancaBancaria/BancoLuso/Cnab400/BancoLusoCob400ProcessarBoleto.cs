@@ -88,9 +88,9 @@ namespace MeldeVel.Infra.Arquivos.CobrancaBancaria.BancoLuso.Cnab400
             // Wallet 6 is written as 121 here and in the slip-number digit, so the two stay
             // consistent.
             var carteira = documento.Carteira != carteira6 ? documento.Carteira.PadLeft(3, '0') : carteira121;
-            // A null OutrasInformacoes1 leaves the operation empty, which shortens the free field
-            // and shifts later substrings.
-            var operacao = ContaCorrenteCobranca.OutrasInformacoes1?.RemovaSimbolos().PadLeft(propiedadesDaLicenca.OutrasInformacao1Mascara.RemovaSimbolos().Length, '0').Substring(0, propiedadesDaLicenca.OutrasInformacao1Mascara.RemovaSimbolos().Length);
+            // A null OutrasInformacoes1 counts as empty, so the operation is all zeros and the free
+            // field keeps its length.
+            var operacao = (ContaCorrenteCobranca.OutrasInformacoes1 ?? string.Empty).RemovaSimbolos().PadLeft(propiedadesDaLicenca.OutrasInformacao1Mascara.RemovaSimbolos().Length, '0').Substring(0, propiedadesDaLicenca.OutrasInformacao1Mascara.RemovaSimbolos().Length);
             var nossoNumero = documento.NossoNumero?.RemovaSimbolos();
 
             return $"{agencia}{carteira}{operacao}{nossoNumero}";

@@ -284,14 +284,14 @@ namespace TortaRia.Web.API.Controllers.CobrancasBancaria.InstrucoesProtestoClien
                     Propriedade = "Descricao",
                     Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.And
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 },
                 new CondicaoListaDeSelecao()
                 {
                     Propriedade = "Dias",
                     Operacao = CondicaoOperacaoEnum.Contem,
                     ValorDaPropriedade = dadosPesquisa,
-                    CriterioConsulta = CriterioConsultaEnum.And
+                    CriterioConsulta = CriterioConsultaEnum.Or
                 }
             };
 

@@ -55,12 +55,11 @@ namespace MeldeVel.Service.Servicos.Api.v2
                         {
                             tipoOrdenacao = ordem.ToUpper().Equals("D") ? TipoOrdenacaoEnum.Decrescente : TipoOrdenacaoEnum.Crescente;
                         }
-                        // By default every slip status except Vencido is included. Whether a slip
-                        // is overdue is decided by the due-date bounds set further down, not by
-                        // its status.
+                        // By default every slip status is included, Vencido among them, so
+                        // cobrancasVencida "S" also finds the slips whose status is already
+                        // overdue.
                         var statusIds = todosOsEnumeradores
                            .ObterTodos<StatusDeBoletoEnum>()
-                           .Where(x => x.ID != StatusDeBoletoEnum.Vencido)
                            .ToList()
                            .Select(x => x.ID.To<int>())
                            .ToList();

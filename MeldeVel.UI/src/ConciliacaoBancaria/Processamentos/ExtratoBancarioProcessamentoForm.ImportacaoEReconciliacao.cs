@@ -327,9 +327,6 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
                         {
                             processReturnBackGround.StepProgress(posicao, total, mensagem);
                         });
-                    // On success, a second success message is not shown after this one in this
-                    // handler, unlike the reconciliation actions.
-                    ShowSucessfullMessage("Operação realizada com sucesso.");
                 }
                 catch (Exception ex)
                 {
@@ -347,6 +344,8 @@ public partial class ExtratoBancarioProcessamentoForm : Nampula.UI.Form
             // The line grid is refilled for the open-statements view, which is where the unblocked
             // items return.
             PreencheGridExtratoProcessamentoLinha(ViewAbertas, ViewLinhasAbertas);
+
+            ShowSucessfullMessage("Operação realizada com sucesso.");
         }
         catch (Exception ex)
         {

@@ -7,6 +7,7 @@ using MeldeVel.Dominio.Pagamentos.Enums;
 using MeldeVel.Dominio.Pagamentos.OrdemDePagamento.ContasAPagar;
 using MeldeVel.Dominio.Pagamentos.Parametros;
 using MeldeVel.Dominio.Pagamentos.Parcelas;
+using MeldeVel.Dominio.Pagamentos.Parcelas.Filtros;
 using MeldeVel.Dominio.Pagamentos.RetornoDePagamento;
 using MeldeVel.Dominio.Sbo.ContasPagar;
 using MeldeVel.Dominio.Teste.EstruturaParaTestes;
@@ -101,5 +102,26 @@ public class TestesDoServicoDePagamento
 
         Assert.Equal(1520.35m, ((MeioDePagamentoBoleto)previsao.MeioDePagamento).ValorDoBoleto);
         Assert.DoesNotContain("Valor do Boleto", previsao.LogValidacao);
+    }
+
+    /// <summary>
+    /// The automatic pass (--mult-processar-pag) counts the attempt of an instalment whose contract
+    /// the contract service does not return (an inactive one), so with one attempt allowed it ends
+    /// in Erro; uncounted, it stayed unprocessed and was retried on every pass.
+    /// </summary>
+    [Fact]
+    public void ProcessamentoAutomaticoContaATentativaDaParcelaSemContratoEncontrado()
+    {
+        var parcela = new Parcela { NumeroInterno = 801, PagamentoAutomatico = "1", ContratoId = 9, MeioDePagamento = (int)TiposDeMeioPagamento.Transferencia };
+        var parcelas = new Mock<IServicoDeParcela>();
+        parcelas.Setup(x => x.ObterPor(It.IsAny<FiltroDaParcela>())).Returns(new List<Parcela> { parcela });
+        var contratos = new Mock<IServicoDoContrato>();
+        contratos.Setup(x => x.ObterPor(It.IsAny<int[]>(), true)).Returns(new List<ContratoBancarioDePagamento>());
+        var parametros = new Mock<ITodosOsParametros>();
+        parametros.Setup(x => x.Obter()).Returns(new Parametro { NumeroMaximoTentativasGerarPagamento = 1 });
+
+        ServicoComMocks.Criar<ServicoDePagamento>(parametros.Object, parcelas.Object, contratos.Object).ProcessamentoAutomatico(null);
+
+        Assert.Equal((1, StatusProcessamentoEnum.Erro), (parcela.NrTentativasGerarPagamento, parcela.StatusProcessamentoEnum));
     }
 }

@@ -57,6 +57,11 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                 try
                 {
                     logServico?.Invoke($"Iniciando processamento da parcela [Nr Documento: {parcela.NumeroInterno} - {parcela.NumeroDaParcela}]", null);
+                    //incrementando número de tentativas de pagamento para nao travar processo
+                    parcela.NrTentativasGerarPagamento++;
+                    // The attempt is counted before anything below can throw. That way an
+                    // instalment that keeps throwing ends up in Erro instead of being retried
+                    // forever.
                     // A missing contract throws here, which turns into a counted failed attempt
                     // for this instalment instead of stopping the pass.
                     ContratoBancarioDePagamento contrato = ObterContrato(parcela, contratos);
@@ -68,14 +73,8 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
 
                     Filial filial = filiais.FirstOrDefault(c => c.Codigo == parcela.CodigoDaFilial);
 
-                    // Comes before the counter increment. If this line throws, the attempt is not
-                    // counted, yet the error is still saved.
                     ConfiguracaoDeBanco configuracao = configuracoesDadosBancarios.FirstOrDefault(c => c.CodigoDoBanco == contrato.CodigoDoBanco);
 
-                    //incrementando número de tentativas de pagamento para nao travar processo
-                    parcela.NrTentativasGerarPagamento++;
-                    // The attempt is counted before building the payment. That way an instalment
-                    // that keeps throwing ends up in Erro instead of being retried forever.
                     Boleto boleto = ObterBoleto(parcela, contrato, fornecedor, filial, bancos, configuracao);
 
                     Incluir(boleto);

@@ -1,5 +1,7 @@
 using MeldeVel.Dominio.CobrancaBancaria.Empresa;
+using FluentValidation;
 using MeldeVel.Dominio.DetalhesDaEmpresas;
+using MeldeVel.Dominio.Integridade;
 using MeldeVel.Dominio.Pagamentos.Administracoes;
 using MeldeVel.Dominio.Pagamentos.Administracoes.Boletos;
 using MeldeVel.Dominio.Pagamentos.Contratos;
@@ -123,5 +125,31 @@ public class TestesDoServicoDePagamento
         ServicoComMocks.Criar<ServicoDePagamento>(parametros.Object, parcelas.Object, contratos.Object).ProcessamentoAutomatico(null);
 
         Assert.Equal((1, StatusProcessamentoEnum.Erro), (parcela.NrTentativasGerarPagamento, parcela.StatusProcessamentoEnum));
+    }
+
+    /// <summary>
+    /// Moving a payment to a contract that has no payment form for its means: saving the new
+    /// payment fails, so the transaction that cancelled the original is not completed; it was
+    /// completed first, leaving the original cancelled with no replacement.
+    /// </summary>
+    [Fact]
+    public void TransferirPagamentoDeContratoQueNaoSalvaONovoNaoCompletaOCancelamento()
+    {
+        var escopos = new List<Mock<IControleDeTransacao>>();
+        var controle = new Mock<IControleDeTransacao>();
+        controle.Setup(x => x.Crie()).Returns(() => { escopos.Add(new Mock<IControleDeTransacao>()); return escopos[^1].Object; });
+        var parcelas = new Mock<ITodasAsParcelas>();
+        parcelas.Setup(x => x.ObtemParcelaVinculadaAoBoletoPor(1001)).Returns(new List<Parcela> { new() { NumeroManual = 501, NumeroDaParcela = 1, TotalDoPagamento = 1500m } });
+        var parametros = new Mock<ITodosOsParametros>();
+        parametros.Setup(x => x.Obter()).Returns(new Parametro { NaoUtilizarFuncionalidadeBoletosSap = true });
+        var servico = ServicoComMocks.Criar<ServicoDePagamento>(parametros.Object, controle.Object, parcelas.Object,
+            new InlineValidator<Boleto>(), new InlineValidator<MeioDePagamentoBoleto>());
+        var pagamento = new Boleto { BoeKey = 1001, BoeNum = 1001, CodigoDoContrato = 1, BoletoSituacaoEnum = BoletoSituacao.Gerado, BoeSum = 1500m,
+            TipoMeioPagamentoEnum = TiposDeMeioPagamento.Boleto, CodigoBarras = "23791166200001520353210090012345678901055440" };
+
+        var erros = servico.TransferirPagamentoDeContrato(new List<Boleto> { pagamento }, new ContratoBancarioDePagamento { Codigo = 2, CodigoDoBanco = "341" });
+
+        Assert.Contains("forma de pagamento", Assert.Single(erros).MensagemErro);
+        escopos[0].Verify(x => x.Complete(), Times.Never());
     }
 }

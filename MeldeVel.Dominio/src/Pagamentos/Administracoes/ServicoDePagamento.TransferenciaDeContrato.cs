@@ -181,9 +181,9 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                     var ocorrenciaPagamento = ObtemOcorrenciaPagamento(EnumOrigemOcorrenciaDoPagamento.GeracaoPagamento, novaPrevisaoDePagamento.Observacao);
                     novaPrevisaoDePagamento.ListaDeOcorrenciasDoPagamento.Add(ocorrenciaPagamento);
 
-                    // Complete is reached only when the cancellation and both validations finish
-                    // without throwing. Any throw leaves the block without it and lands in the
-                    // catch.
+                    // Complete is reached only when the cancellation, both validations and the
+                    // saving of the new payment finish without throwing. Any throw leaves the
+                    // block without it and lands in the catch.
                     using (var transaction = _controleDeTransacao.Crie())
                     {
                         Cancelar(AtuallizarparaCacelado);
@@ -194,12 +194,10 @@ namespace MeldeVel.Dominio.Pagamentos.Administracoes
                         ValidateAndThrow(novaPrevisaoDePagamento);
                         novaPrevisaoDePagamento.MeioDePagamento.ValidateAndThrow();
 
+                        Incluir(novaPrevisaoDePagamento);
+
                         transaction.Complete();
                     }
-
-                    // The new payment is saved only after the block above completes, and outside
-                    // it.
-                    Incluir(novaPrevisaoDePagamento);
                 }
                 catch (Exception ex)
                 {

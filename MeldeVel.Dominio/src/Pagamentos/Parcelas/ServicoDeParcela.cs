@@ -1020,11 +1020,11 @@ namespace MeldeVel.Dominio.Pagamentos.Parcelas
             var valor = (EnumDdaCodigoJuroMoraGenerico)codigoJurosMora;
             switch (valor)
             {
-                case EnumDdaCodigoJuroMoraGenerico.PercentualMes:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualAoDia:
                 case EnumDdaCodigoJuroMoraGenerico.ValorAoDia:
                     return ParcelaTipoDeJurosEnum.JurosAoDia;
                 case EnumDdaCodigoJuroMoraGenerico.Isento:
-                case EnumDdaCodigoJuroMoraGenerico.PercentualAoDia:
+                case EnumDdaCodigoJuroMoraGenerico.PercentualMes:
                     return ParcelaTipoDeJurosEnum.JurosAoMes;
                 default:
                     return ParcelaTipoDeJurosEnum.JurosManual;

@@ -14,8 +14,8 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
         /// <summary>
         /// Saves each return once per branch found in its occurrences, then updates the linked
         /// orders, manual orders and slip payments. For each branch group, four entries are added
-        /// in a fixed order: the group's occurrences, the source return, the resolved branch id,
-        /// and the first paid grouped-entry id (0 if none).
+        /// in a fixed order: the group's paid occurrences without an observation, the source
+        /// return, the resolved branch id and the first paid grouped-entry id (0 if none).
         /// </summary>
         public List<dynamic> PersistirRetornoDeOrdemDePagamento(List<RetornoDeOrdemDePagamento> listaRetornos, ContratoBancarioDePagamento contrato)
         {
@@ -130,15 +130,16 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                     if (retornoDeOrdemDePagamento.CodigoOrdemDePagamentoManual > 0)
                         AtualizarOrdemDePagamentoManual(retornoDeOrdemDePagamento);
 
+                    var ocorrenciasPadraoPagas = ocorrenciasFilial.ToList();
                     foreach (var ocor in ocorrenciasFilial.ToList())
                     {
                         if (!string.IsNullOrEmpty(ocor.Observacao) || !ocor.Pago) //REMOVE OCORRENCIAS NAO PADRAO E NAO PAGAS
                         {
-                            ocorrenciasFilial.ToList().Remove(ocor);
+                            ocorrenciasPadraoPagas.Remove(ocor);
                         }
                     }
 
-                    listaResultados.Add(ocorrenciasFilial.ToList());
+                    listaResultados.Add(ocorrenciasPadraoPagas);
                     listaResultados.Add(retorno);
 
                     listaResultados.Add(filialId);

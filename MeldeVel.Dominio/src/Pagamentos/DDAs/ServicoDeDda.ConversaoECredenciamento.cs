@@ -57,15 +57,14 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             var valorMulta = dda?.ValorDaMulta ?? 0;
 
             // A discount code picks which field the bank's single Valor1Desconto lands in. The
-            // first three codes store it as a percentage, the next three store it as a money
+            // first two codes store it as a percentage, the next four store it as a money
             // value, and any other code leaves both fields at their starting values.
-            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
-                ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
+            if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite))
             {
                 percentual1desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
             }
-            else if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto)
+            else if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto) || ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData)
             )
             {
                 // SemDesconto also lands here, so a "no discount" code copies whatever amount the
@@ -74,28 +73,26 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
             }
 
             // Same routing as the first discount, applied to the second discount slot.
-            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
-                ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
+            if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
             {
                 percentual2desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
             }
-            else if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto)
+            else if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto) || ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData)
             )
             {
                 valor2desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
             }
 
             // Same routing as the first discount, applied to the third discount slot.
-            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
-                ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
+            if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualComValorDataLimite) ||
                 ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPercentualDataLimite)
             )
             {
                 percentual3desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
             }
-            else if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto)
+            else if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoDataLimite) || ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSemValorLimite) || ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.SemDesconto) || ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData)
             )
             {
                 valor3desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);

@@ -94,35 +94,35 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
                         ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
                         ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
-                        percentual1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
+                        valor1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
                     else if (ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
                              ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
                              ddaTransacao.Codigo1Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
-                        valor1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
+                        percentual1Desconto = Convert.ToDouble(ddaTransacao.Valor1Desconto);
 
                     if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                         ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
                         ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
-                        percentual2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
+                        valor2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
                     else if (ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
                              ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
                              ddaTransacao.Codigo2Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
-                        valor2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
+                        percentual2Desconto = Convert.ToDouble(ddaTransacao.Valor2Desconto);
 
 
                     if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorFixoAteData) ||
                         ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaCorrido) ||
                         ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.ValorPorAntecipacaoDiaUtil)
                     )
-                        percentual3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
+                        valor3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
                     else if (ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualAteData) ||
                              ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaCorrido) ||
                              ddaTransacao.Codigo3Desconto == Convert.ToInt32(EnumDdaCodigoDescontoGenerico.PercentualSobreValorNominalDiaUtil)
                     )
-                        valor3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
+                        percentual3Desconto = Convert.ToDouble(ddaTransacao.Valor3Desconto);
 
                     // Interest works the same way. Codes outside the four listed store zero in
                     // both interest fields.

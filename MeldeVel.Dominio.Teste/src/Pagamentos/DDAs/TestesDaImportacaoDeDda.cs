@@ -22,7 +22,8 @@ public class TestesDaImportacaoDeDda
     }
 
     /// <summary>
-    /// Imports a file of one notice whose first discount is a fixed value of 50.00 (code 1), with the given
+    /// Imports a file of one notice whose first discount is a fixed value of 50.00 (code 1) and whose interest is
+    /// 1.50 a day (code 1), with the given
     /// notices already on record; returns the notices stored as new.
     /// </summary>
     private static List<Dda> Importar(params Dda[] jaImportados)
@@ -33,7 +34,7 @@ public class TestesDaImportacaoDeDda
             File.WriteAllLines(arquivo, new[]
             {
                 Linha((1, "34100011I"), (19, "12345678000195")),
-                Linha((1, "34100013"), (14, "G"), (206, "1"), (215, "000000000005000"))
+                Linha((1, "34100013"), (14, "G"), (190, "1000000000000150"), (206, "1"), (215, "000000000005000"))
             });
             var detalhes = new Mock<IDetalhesDaEmpresa>();
             detalhes.Setup(x => x.Obter(null)).Returns(new DetalheDaEmpresa { Cnpj = "12345678000195" });
@@ -67,5 +68,13 @@ public class TestesDaImportacaoDeDda
 
         Assert.Empty(Importar(jaImportado));
         Assert.Equal((50.0, 0.0), (jaImportado.Valor1Desconto, jaImportado.Percentual1Desconto));
+    }
+
+    [Fact]
+    public void Juros_de_valor_ao_dia_de_um_dda_novo_e_gravado_como_valor_e_nao_como_percentual()
+    {
+        var dda = Assert.Single(Importar());
+
+        Assert.Equal((1.5, 0.0), (dda.JurosMora, dda.PercentualJuroMora));
     }
 }

@@ -126,12 +126,12 @@ namespace MeldeVel.Dominio.Pagamentos.DDAs
 
                     // Interest works the same way. Codes outside the four listed store zero in
                     // both interest fields.
-                    if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorAoDia) ||
-                        ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PercentualMes) ||
+                    if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PercentualMes) ||
                         ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.PercentualAno)
                     )
                         percentualJuroMora = Convert.ToDouble(ddaTransacao.JurosDeMora);
-                    else if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.VALOR_POR_ANO))
+                    else if (ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.ValorAoDia) ||
+                             ddaTransacao.CodigoJurosMora == Convert.ToInt32(EnumDdaCodigoJuroMoraGenerico.VALOR_POR_ANO))
                         jurosDeMora = Convert.ToDouble(ddaTransacao.JurosDeMora);
 
                     // For the fine, only the percentage code and the fixed-value code are kept.

@@ -225,7 +225,7 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
 
        
         return ObterContaBancariaEmpresa(contasBancarias, ObterContaCorrespondeAoContratoFormatado(contrato, agenciaCompleta, contaCompleta))
-            ?? ObterContaBancariaEmpresa(contasBancarias, ObterContaCorrespondeAoContratoIgnorandoZerosEsquerda(agenciaCompleta, contaCompleta));
+            ?? ObterContaBancariaEmpresa(contasBancarias, ObterContaCorrespondeAoContratoIgnorandoZerosEsquerda(contrato, agenciaCompleta, contaCompleta));
     }
 
     private static ContaBancariaDaEmpresa? ObterContaBancariaEmpresa(
@@ -255,13 +255,13 @@ public class TodasAsContasAPagar : ITodasAsContasAPagar
     }
 
     private static Func<ContaBancariaDaEmpresa, bool> ObterContaCorrespondeAoContratoIgnorandoZerosEsquerda(
-        string agenciaCompleta, string contaCompleta)
+        ContratoBancarioDePagamento contrato, string agenciaCompleta, string contaCompleta)
     {
         // Second pass, tried only when the exact match finds nothing. It drops leading zeros from
         // both account numbers. It also trims zeros at both ends of the full account and agency
         // strings, so "0012340" and "1234" compare equal.
         return x =>
-            (x.NumeroDaContaSap.Split('-')[0].TrimStart('0') == contaCompleta.Split('-')[0].TrimStart('0') || x.NumeroDaConta.RemovaSimbolos().Trim('0') == contaCompleta.Trim('0'))
+            (x.NumeroDaContaSap.Split('-')[0].TrimStart('0') == contrato.ContaCorrente.Split('-')[0].TrimStart('0') || x.NumeroDaConta.RemovaSimbolos().Trim('0') == contaCompleta.Trim('0'))
             && x.NumeroDaAgencia.RemovaSimbolos().Replace("X", "0").Trim('0') == agenciaCompleta.Trim('0');
     }
 

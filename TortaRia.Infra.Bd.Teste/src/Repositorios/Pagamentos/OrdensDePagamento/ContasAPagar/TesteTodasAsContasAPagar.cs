@@ -166,6 +166,24 @@ namespace TortaRia.Infra.Bd.Teste.Repositorios.Pagamentos.OrdensDePagamento.Cont
             Assert.Contains("Conta de controle inválida, Parceiro [ F0001", excecao.Message);
         }
 
+        /// <summary>
+        /// The company keeps the account with leading zeros and without its check digit: the second
+        /// pass matches it on the contract's number without the digit, and the payment reaches the
+        /// DI API.
+        /// </summary>
+        [Fact]
+        public void Incluir_deve_encontrar_a_conta_pelo_numero_do_sap_sem_zeros_a_esquerda_e_sem_digito()
+        {
+            var contaNaEmpresa = DadosDeContaBancariaDaEmpresaParaTeste.ObterContaBancariaDaEmpresa(numeroDaContaSap: "0012345");
+            var ambiente = CriarAmbiente(contaBancariaDaEmpresaNoContrato: null, contasBancariasDaEmpresa: new List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa> { contaNaEmpresa });
+            ambiente.Payments.Setup(p => p.Add()).Returns(-10);
+            ambiente.Company.Setup(c => c.GetLastErrorDescription()).Returns("Conta de controle inválida");
+
+            var excecao = Record.Exception(() => ambiente.Servico.Incluir(DadosDeContaAPagarBoletoSapParaTeste.ObterContaAPagar(parcelas: []), DadosDeContaAPagarBoletoSapParaTeste.ObterContrato()));
+
+            Assert.Contains("Conta de controle inválida", excecao.Message);
+        }
+
         private Ambiente CriarAmbiente(DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa? contaBancariaDaEmpresaNoContrato, List<DomainDetalhesDaEmpresa.ContaBancariaDaEmpresa>? contasBancariasDaEmpresa = null)
         {
             var controleDeTransacaoMock = new Mock<IControleDeTransacao>();

@@ -89,6 +89,22 @@ public class TestesDoBancoDeDados
         }
     }
 
+    [Fact]
+    public void Deve_manter_a_tabela_SequencialApiPagamentoOnline_ao_descer_a_migracao_que_a_recria()
+    {
+        var runner = _migracoesPagamento.GetMigrationRunner();
+        var migracao = new _20250320102122_Criacao_Tabela_SequencialApiPagamentoOnline();
+        try
+        {
+            runner.Down(migracao);
+            Assert.True(runner.Processor.TableExists(null, ExtencoesParaObjetosDoBancoDeDados.PrefixoDeTabela("SequencialApiPagamentoOnline")));
+        }
+        finally
+        {
+            runner.Up(migracao);
+        }
+    }
+
     /// <summary>
     /// The order is the exact reverse of DescerTodasAsMigracoes: test migrations, then
     /// pre-migrations, payment and billing.

@@ -12,11 +12,26 @@ namespace MeldeVel.Infra.BancoDeDados.Linq2Db.EstruturaDoBanco.Migracoes
     {
         private static readonly string NomeDaTabela = "SequencialApiPagamentoOnline".PrefixoDeTabela();
 
+        /// <summary>
+        /// Rebuilds the table as the creation migration left it (4000-character key), copying the
+        /// sequences back.
+        /// </summary>
         public override void Down()
         {
             if (Schema.Table(NomeDaTabela).Exists())
             {
-                Delete.Table(NomeDaTabela);
+                Rename.Table(NomeDaTabela).To(NomeDaTabela + "Temp");
+
+                Create.Table(NomeDaTabela)
+                  .WithColumn("Codigo").AsInt32().Identity().PrimaryKey("PK_" + NomeDaTabela + "_Codigo")
+                  .WithColumn("ChaveApi").AsString(4000)
+                  .WithColumn("Banco").AsAnsiString(5)
+                  .WithColumn("Sequencial").AsInt32();
+
+                Execute.Sql(@"INSERT INTO ""IV_IB_SequencialApiPagamentoOnline"" (""ChaveApi"", ""Banco"", ""Sequencial"")
+                           SELECT ""ChaveApi"", ""Banco"", ""Sequencial"" FROM ""IV_IB_SequencialApiPagamentoOnlineTemp""");
+
+                Delete.Table(NomeDaTabela + "Temp");
             }
         }
 

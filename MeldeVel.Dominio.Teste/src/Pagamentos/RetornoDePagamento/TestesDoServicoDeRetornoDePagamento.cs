@@ -137,6 +137,23 @@ public class TestesDoServicoDeRetornoDePagamento
     }
 
     /// <summary>
+    /// A slip paid in advance (Antecipado) keeps that situation in the occurrence's Status, and its
+    /// occurrence is not flagged paid: the return settles the advance's risk entry and the payment.
+    /// </summary>
+    [Fact]
+    public void ProcessarBaixaOBoletoAntecipadoComSeuLancamentoDeRiscoSacado()
+    {
+        var contrato = new ContratoBancarioDePagamento { Codigo = 1, ProcessarBaixaIndividualRetorno = true, ParceiroRiscoSacadoCodigo = "F0001" };
+
+        ProcessarORetorno7(contrato, new OcorrenciaDoRetornoDeOrdemDePagamento { Codigo = 13, RetornoPagamento_Id = 7, Boleto = 1001, Status = 12, Situacao = 5, Data = new DateTime(2026, 12, 14) });
+
+        _pagamentos.Verify(x => x.BaixarLancamentoContabilDeRiscoSacado(contrato, It.Is<Boleto>(b => b.BoeKey == 1001), It.IsAny<DateTime>(),
+            StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago, It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7"), Times.Once);
+        _pagamentos.Verify(x => x.ProcessarBoletoPagamento(contrato, It.Is<Boleto>(b => b.BoeKey == 1001), It.IsAny<DateTime>(),
+            StatusDasTransacaosDeBaixa.Gerado, StatusDasTransacaosDeBaixa.Pago, It.IsAny<RestricaoDeLancamentoEmPeriodoDeEncerramento>(), "7", false, It.IsAny<DateTime>()), Times.Once);
+    }
+
+    /// <summary>
     /// A contract that does not settle each return on its own, on a company that uses SAP's slips,
     /// settles the paid slips of a payment date in one transaction: the slips are read by the
     /// occurrences' slip keys and dated with the date the return gives them; their payments keep

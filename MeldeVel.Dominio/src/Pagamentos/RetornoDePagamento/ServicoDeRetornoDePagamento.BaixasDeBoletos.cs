@@ -184,7 +184,7 @@ namespace MeldeVel.Dominio.Pagamentos.RetornoDePagamento
                                 // The journal entry for early payment must run before the
                                 // settlement. It also fills in the payable code the settlement may
                                 // need.
-                                if (ocorrencia.Pago || ocorrencia.Situacao == (int)BoletoSituacao.Antecipado)
+                                if (ocorrencia.Pago || ocorrencia.Status == (int)BoletoSituacao.Antecipado)
                                 {
                                     GerarLancamentoContabilPosAntecipacao(contrato, ocorrencia, boletos, ocorrenciasComErrosDeProcessamento, retorno, restricaoDeLancamento);
                                     BaixarBoletoIndividual(contrato, ocorrencia, boletos, ocorrenciasComErrosDeProcessamento, retorno, restricaoDeLancamento);

@@ -108,7 +108,7 @@ public class TestesDoServicoDePagamento
 
     /// <summary>
     /// The automatic pass (--mult-processar-pag) counts the attempt of an instalment whose contract
-    /// the contract service does not return (an inactive one), so with one attempt allowed it ends
+    /// the contract service does not return (a code no contract row holds), so with one attempt allowed it ends
     /// in Erro; uncounted, it stayed unprocessed and was retried on every pass.
     /// </summary>
     [Fact]
